@@ -1,0 +1,17 @@
+namespace Prisarix.Electrica.GUI;
+
+/// <summary>
+/// Режим работы формы
+/// </summary>
+public enum TechnicalFormMode
+{
+    /// <summary>
+    /// Можно изменять тех задания
+    /// </summary>
+    Edit,
+
+    /// <summary>
+    /// На форме можно только выбрать ТТ
+    /// </summary>
+    Select
+}

@@ -1,0 +1,6 @@
+namespace Prisarix.Electrica;
+
+public interface IElLtNoteService
+{
+    void CreateNotes();
+}

@@ -1,0 +1,9 @@
+using Prisarix.Reflection;
+
+namespace Prisarix.CAE.Model.BoM.Spec {
+  /// <summary>
+  /// Marks a property as a column in the bill of materials, as SpecCount does.
+  /// </summary>
+  public sealed class SpecFieldAttribute : ItemAttribute {
+  }
+}

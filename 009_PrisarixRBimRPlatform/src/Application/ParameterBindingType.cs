@@ -1,0 +1,16 @@
+namespace Prisarix.RBim.RPlatform.Application {
+    /// <summary>
+    /// Тип привязки параметра
+    /// </summary>
+    public enum ParameterBindingType {
+        /// <summary>
+        /// Параметр экземпляра
+        /// </summary>
+        InstanceBinding,
+
+        /// <summary>
+        /// Параметр типа
+        /// </summary>
+        TypeBinding
+    }
+}

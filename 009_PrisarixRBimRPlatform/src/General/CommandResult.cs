@@ -1,0 +1,21 @@
+namespace Prisarix.RBim.RPlatform.General {
+    /// <summary>
+    /// The numeric values are fixed: Failed is -1, Succeeded is 0 and Canceled is 1.
+    /// </summary>
+    public enum CommandResult {
+        /// <summary>
+        /// При выполнении команды произошла ошибка
+        /// </summary>
+        Failed = -1,
+
+        /// <summary>
+        /// Команда успешно выполнена
+        /// </summary>
+        Succeeded = 0,
+
+        /// <summary>
+        /// Команда была отменена пользователем
+        /// </summary>
+        Canceled = 1
+    }
+}

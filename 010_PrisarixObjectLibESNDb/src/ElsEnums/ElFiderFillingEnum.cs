@@ -1,0 +1,87 @@
+using Prisarix.Reflection;
+using Prisarix.ObjectLib.ESN.Db.Localization;
+
+namespace Prisarix.ObjectLib.ESN.Db.ElsEnums
+{
+    /// <summary>
+    /// Заполнение фидера
+    /// </summary>
+    [EnumAttribute(ElFiderFillingEnum.NONE, ElsLocalizationDictionary.WithoutEquipment,
+        ElFiderFillingEnum.AUTOMAT, ElsLocalizationDictionary.Automat,
+        ElFiderFillingEnum.AUTOMAT_UZO, ElsLocalizationDictionary.AutomatPlusUzo,
+        ElFiderFillingEnum.AUTOMAT_STARTER, ElsLocalizationDictionary.AutomatPlusStarter,
+        ElFiderFillingEnum.KNIFE, ElsLocalizationDictionary.KnifeSwitch,
+        ElFiderFillingEnum.KNIFE_UZO, ElsLocalizationDictionary.KnifeSwitchPlusUzo,
+        ElFiderFillingEnum.KNIFE_FUSE, ElsLocalizationDictionary.KnifeSwitchPlusFuse,
+        ElFiderFillingEnum.FUSE, ElsLocalizationDictionary.SafeFuse,
+        ElFiderFillingEnum.STARTER, ElsLocalizationDictionary.Starter,
+        ElFiderFillingEnum.FREQUENCY_TRANSFORMER, ElsLocalizationDictionary.FreqTransformer,
+        ElFiderFillingEnum.UZO, ElsLocalizationDictionary.Uzo,
+        ElFiderFillingEnum.KNIFE_STARTER, ElsLocalizationDictionary.KnifeSwitchPlusStarter,
+        ElFiderFillingEnum.KNIFE_AUTOMAT, ElsLocalizationDictionary.KnifeSwitchPlusAutomat,
+        ElFiderFillingEnum.KNIFE_AUTOMAT_KNIFE, ElsLocalizationDictionary.KnifeSwitchPlusAutomatPlusKnifeSwitch,
+        ElFiderFillingEnum.UZDP, ElsLocalizationDictionary.УЗДП)]
+    public enum ElFiderFillingEnum
+    {
+        /// <summary>
+        /// Без оборудования
+        /// </summary>
+        NONE,
+        /// <summary>
+        /// Автомат
+        /// </summary>
+        AUTOMAT,
+        /// <summary>
+        /// Автомат + УЗО
+        /// </summary>
+        AUTOMAT_UZO,
+        /// <summary>
+        /// Автомат + Пускатель 
+        /// </summary>
+        AUTOMAT_STARTER,
+        /// <summary>
+        /// Рубильник
+        /// </summary>
+        KNIFE,
+        /// <summary>
+        /// Рубильник + УЗО
+        /// </summary>
+        KNIFE_UZO,
+        /// <summary>
+        /// Рубильник + Предохранитель
+        /// </summary>
+        KNIFE_FUSE,
+        /// <summary>
+        /// Предохранитель
+        /// </summary>
+        FUSE,
+        /// <summary>
+        /// Пускатель
+        /// </summary>
+        STARTER,
+        /// <summary>
+        /// Преобразователь частоты
+        /// </summary>
+        FREQUENCY_TRANSFORMER,
+        /// <summary>
+        /// УЗО
+        /// </summary>
+        UZO,
+        /// <summary>
+        /// Рубильник + Пускатель
+        /// </summary>
+        KNIFE_STARTER,
+        /// <summary>
+        /// Рубильник + Автомат
+        /// </summary>
+        KNIFE_AUTOMAT,
+        /// <summary>
+        /// Рубильник + Автомат + Рубильник
+        /// </summary>
+        KNIFE_AUTOMAT_KNIFE,
+        /// <summary>
+        /// УЗДП
+        /// </summary>
+        UZDP
+    }
+}

@@ -1,0 +1,41 @@
+namespace Prisarix.ObjectLib.ESN.Db
+{
+    /// <summary>
+    /// Перечисление иконок
+    /// </summary>
+    public enum Images
+    {
+        /// <summary>
+        /// Коннектор
+        /// </summary>
+        connector,
+        /// <summary>
+        /// БД
+        /// </summary>
+        db,
+        /// <summary>
+        /// Компас
+        /// </summary>
+        compass,
+        /// <summary>
+        /// Ки из БД
+        /// </summary>
+        KiAndPm,
+        /// <summary>
+        /// Ки
+        /// </summary>
+        Ki,
+        /// <summary>
+        /// Pм
+        /// </summary>
+        Pm,
+        /// <summary>
+        /// Копирование параметров светильника
+        /// </summary>
+        CopyLightingParams,
+        /// <summary>
+        /// Изолинии
+        /// </summary>
+        Isolines
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using Prisarix.NativeWrappersGenerator.Utils;
+using Prisarix.Utils;
+using Prisarix.Acad.Interop.Interface;
+
+namespace CppInterop
+{
+    /// <summary>
+    /// Wraps one native object for ICadDocLockWrp. It holds no array helpers.
+    /// </summary>
+    public class CadDocLockWrpImplementation : ICadDocLockWrp
+    {
+        public IntPtr _instance;
+        private IntPtr _originalVTables;
+    }
+}

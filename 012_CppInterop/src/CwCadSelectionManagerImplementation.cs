@@ -1,0 +1,33 @@
+using System;
+using Prisarix.NativeWrappersGenerator.Utils;
+using Prisarix.Utils;
+using Prisarix.Acad.Interop.NativeComponent;
+
+namespace CppInterop
+{
+    /// <summary>
+    /// Wraps one native selection-manager object. It keeps one helper per array element type it
+    /// passes.
+    /// </summary>
+    public class CwCadSelectionManagerImplementation : ICwCadSelectionManager, IWlAppModuleComponent
+    {
+        public IntPtr _instance;
+        /// <summary>
+        /// Helper for string arrays.
+        /// </summary>
+        ArxArrayUtils _arxArrayUtils_StringArxArray_CwCenterCore_dll_CreateCstrArray_DeleteCstrArray;
+        /// <summary>
+        /// Helper for object-id arrays.
+        /// </summary>
+        ArxArrayUtils _arxArrayUtils_ArxArray_CwCenterCore_dll_CreateObjectIdArray_DeleteObjectIdArray;
+        /// <summary>
+        /// Helper for 3D point arrays.
+        /// </summary>
+        ArxArrayUtils _arxArrayUtils_ArxArray_CwCenterCore_dll_CreateWlPoint3dArray_DeleteWlPoint3dArray;
+        /// <summary>
+        /// Helper for global-id arrays.
+        /// </summary>
+        ArxArrayUtils _arxArrayUtils_ArxArray_CwCenterCore_dll_CreateGlobalIdArray_DeleteGlobalIdArray;
+        private IntPtr _originalVTables;
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+using Prisarix.NativeWrappersGenerator.Utils;
+using Prisarix.Utils;
+using Prisarix.Acad.Interop.Interface;
+
+namespace CppInterop
+{
+    /// <summary>
+    /// Wraps one native object for IWoComplex. It keeps one helper per array element type it
+    /// passes.
+    /// </summary>
+    public class WoComplexImplementation : IWoComplex
+    {
+        public IntPtr _instance;
+        /// <summary>
+        /// Helper for object-id arrays.
+        /// </summary>
+        ArxArrayUtils _arxArrayUtils_ArxArray_CwCenterCore_dll_CreateObjectIdArray_DeleteObjectIdArray;
+        /// <summary>
+        /// Helper for 3D point arrays.
+        /// </summary>
+        ArxArrayUtils _arxArrayUtils_ArxArray_CwCenterCore_dll_CreateWlPoint3dArray_DeleteWlPoint3dArray;
+        /// <summary>
+        /// Helper for integer arrays.
+        /// </summary>
+        ArxArrayUtils _arxArrayUtils_ArxArray_CwCenterCore_dll_CreateIntArray_DeleteIntArray;
+        private IntPtr _originalVTables;
+    }
+}

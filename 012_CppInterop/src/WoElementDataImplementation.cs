@@ -1,0 +1,21 @@
+using System;
+using Prisarix.NativeWrappersGenerator.Utils;
+using Prisarix.Utils;
+using Prisarix.Acad.Interop.Interface;
+
+namespace CppInterop
+{
+    /// <summary>
+    /// Wraps one native element-data object. It is exposed through both the full and the simplified
+    /// interface.
+    /// </summary>
+    public class WoElementDataImplementation : IWoElementData, IWoElementDataSimplified
+    {
+        public IntPtr _instance;
+        /// <summary>
+        /// Helper for thread-segment arrays.
+        /// </summary>
+        ArxArrayUtils _arxArrayUtils_ArxArray_CwCenterCore_dll_CreateThreadSegmentArray_DeleteThreadSegmentArray;
+        private IntPtr _originalVTables;
+    }
+}

@@ -1,0 +1,81 @@
+namespace Prisarix.ObjectLib.SCS.Db;
+
+// Ресурсы
+public enum Images
+{
+   /// <summary>
+   /// Every member has an explicit number from 0 to 20; keep the numbers unique when adding
+   /// members.
+   /// </summary>
+   db = 0,
+
+   connector = 1,
+
+   /// <summary>
+   /// Рабочее место
+   /// </summary>
+   WorkPlace = 2,
+
+   GroupConnection = 3,
+
+   ShellDistr = 4,
+
+   SocketPanel = 5,
+
+   PhoneCross = 6,
+
+   /// <summary>
+   /// Коммутационная панель
+   /// </summary>
+   CommutationPanel = 7,
+
+   /// <summary>
+   /// Кабельная панель
+   /// </summary>
+   CabelOrganaizer = 8,
+
+   /// <summary>
+   /// Активное оборудование
+   /// </summary>
+   Commutator = 9,
+
+   PortObject = 10,
+
+   Port = 11,
+
+   ServiceColumn = 12,
+
+   PortModule = 13,
+
+   /// <summary>
+   /// Порт подключен кабелем
+   /// </summary>
+   AttachedPort = 14,
+
+   /// <summary>
+   /// Свободный порт
+   /// </summary>
+   DettachedPort = 15,
+
+   /// <summary>
+   /// Порт с перебросом
+   /// </summary>
+   OverPort = 16,
+
+   /// <summary>
+   /// Неиспользуемый порт
+   /// </summary>
+   UnusedPort = 17,
+
+   /// <summary>
+   /// Plus and Cable follow the port-state images in numbering.
+   /// </summary>
+   Plus = 18,
+
+   Cable = 19,
+
+   /// <summary>
+   /// люк
+   /// </summary>
+   hatch = 20,
+}

@@ -1,0 +1,59 @@
+using Prisarix.Acad;
+using Prisarix.Acad.Interop.NativeComponent;
+using Prisarix.Platform.FormExtension;
+using System.Runtime.InteropServices;
+
+namespace Prisarix.Cad.Impl;
+
+/// <inheritdoc cref="ICadInteractionFromDialogService"/>
+[Component]
+public sealed class CadInteractionFromDialogService : ICadInteractionFromDialogService
+{
+	private readonly IDialogStack _dialogStack;
+	private readonly IEngProjectService _engProjectService;
+	private readonly ICwCadDocService _cadDocService;
+
+	public CadInteractionFromDialogService
+	(
+		IDialogStack dialogStack,
+		IEngProjectService engProjectService,
+		ICwCadDocService cadDocService
+	)
+	{
+		Guard.ThrowIf.Argument.IsNull(dialogStack, nameof(dialogStack));
+		Guard.ThrowIf.Argument.IsNull(engProjectService, nameof(engProjectService));
+		Guard.ThrowIf.Argument.IsNull(cadDocService, nameof(cadDocService));
+
+		_dialogStack = dialogStack;
+		_engProjectService = engProjectService;
+		_cadDocService = cadDocService;
+	}
+
+	private const int SwHide = 0;
+	private const int SwShowNoActivate = 8;
+
+	[DllImport("user32.dll")]
+	private static extern bool EnableWindow(IntPtr hWnd, bool bEnable);
+
+	[DllImport("user32.dll")]
+	private static extern bool IsWindowEnabled(IntPtr hWnd);
+
+	[DllImport("user32.dll")]
+	private static extern bool ShowWindow(IntPtr hWnd, int nCmdShow);
+
+	[DllImport("user32.dll")]
+	private static extern bool IsWindowVisible(IntPtr hWnd);
+
+	[DllImport("user32.dll")]
+	private static extern bool SetForegroundWindow(IntPtr hWnd);
+
+	/// <summary>
+	/// The CAD window counts as reachable only if the engine returns a current drawing with a
+	/// non-empty name.
+	/// </summary>
+	public bool CanAccessCadWindow()
+	{
+		var result = _cadDocService.GetCurrentDwg(out var curDoc);
+		return result == ErrCode.eOk && !string.IsNullOrEmpty(curDoc);
+	}
+}

@@ -1,0 +1,6 @@
+namespace Prisarix.Platform.UI.AboutApplicationWindow;
+
+public interface ICopyrightService
+{
+  string GetCopyright();
+}

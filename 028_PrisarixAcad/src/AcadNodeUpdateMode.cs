@@ -1,0 +1,13 @@
+using System;
+
+namespace Prisarix.Acad;
+
+/// <summary>
+/// Flags that can be combined, e.g. Mode2D | Mode3D gives 3.
+/// </summary>
+[Flags]
+public enum AcadNodeUpdateMode
+{
+    Mode2D = 1,
+    Mode3D = 1 << 1
+}

@@ -1,0 +1,27 @@
+namespace Prisarix.Acad;
+
+/// <summary>
+/// Values after ClassElement count up from 1; ClassCurveConn jumps to 9, so 8 is unused and later
+/// values continue from 10.
+/// </summary>
+public enum ClassType
+{
+    ClassElement = 1,
+    ClassConnector,
+    ClassNode,
+    ClassAttribute,
+    ClassNotetext,
+    ClassFitting,
+    ClassComplex,
+    ClassCurveConn = 9,
+    ClassCircletext,
+
+    ClassTextelem,
+    ClassRegionelem,
+
+    ClassBracket,
+    ClassTablelist,
+    ClassContour,
+    ClassDotfield,
+    ClassBlockobject
+}

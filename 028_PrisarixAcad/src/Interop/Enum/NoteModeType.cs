@@ -1,0 +1,29 @@
+using Prisarix.NativeWrappersGenerator;
+using Prisarix.Platform.Core.Dictionary;
+using Prisarix.Reflection;
+
+namespace Prisarix.Acad.Interop.Enum
+{
+    /// <summary>
+    /// Тип выноски
+    /// </summary>
+    [Enum(NoteModeType.MND_VIEW, PlatformLocalizationDictionary.NoteModeTypeMndView,
+        NoteModeType.MLINE_VIEW, PlatformLocalizationDictionary.NoteModeTypeMlineView,
+        NoteModeType.INCLINE_VIEW, PlatformLocalizationDictionary.NoteModeTypeInclineView)]
+    [NativeAPI]
+    public enum NoteModeType
+    {
+        /// <summary>
+        /// тип выноски MND_VIEW
+        /// </summary>
+        MND_VIEW = 1, 
+        /// <summary>
+        /// тип выноски MLINE_VIEW 
+        /// </summary>
+        MLINE_VIEW, 
+        /// <summary>
+        /// тип выноски INCLINE_VIEW
+        /// </summary>
+        INCLINE_VIEW 
+    }
+}

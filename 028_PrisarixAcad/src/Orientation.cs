@@ -1,0 +1,13 @@
+using System;
+
+namespace Prisarix.Acad;
+
+/// <summary>
+/// Orientation for extension threads of a connector.
+/// </summary>
+[Flags]
+public enum Orientation
+{
+    LEFT,
+    RIGHT
+}

@@ -1,0 +1,59 @@
+namespace Prisarix.Acad;
+
+/// <summary>
+/// Wise object kinds; values are shared with the native core, so keep them unchanged.
+/// </summary>
+public enum WiseObjectType
+{
+    /// <summary>
+    /// Неопределен
+    /// </summary>
+    WoUnknown       = -1,
+
+    /// <summary>
+    /// Элемент
+    /// </summary>
+    WoElement       = 1,
+
+    /// <summary>
+    /// Послеовательность элементов
+    /// </summary>
+    WoConnector     = 2,
+
+    /// <summary>
+    /// Элемент соединения
+    /// </summary>
+    WoNode          = 3,
+
+    /// <summary>
+    /// Модификатор
+    /// </summary>
+    WoModifier      = 4,
+
+    /// <summary>
+    /// Атрибут
+    /// </summary>
+    WoAttribute      = 5,
+
+    /// <summary>
+    /// Условное графическое обозначение
+    /// </summary>
+    WoComplex       = 6,
+
+    /// <summary>
+    /// Текстовая таблица
+    /// </summary>
+    WoTexttable     = 7,
+    /// <summary>
+    /// Контур
+    /// </summary>
+    WoContour       = 8,
+    /// <summary>
+    /// Заливка
+    /// </summary>
+    WoDotfield      = 9,
+    /// <summary>
+    /// Поясняющая надпись
+    /// </summary>
+    WoBlockobject    = 10
+}

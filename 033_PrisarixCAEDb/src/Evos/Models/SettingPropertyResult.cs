@@ -1,0 +1,13 @@
+namespace Prisarix.CAE.Db.Evos.Models;
+
+/// <summary>
+/// Success is zero, the default value. Every other member gives why a value was not set.
+/// </summary>
+public enum SettingPropertyResult
+{
+    Success,
+    EmptyPropertyWasNotFilledIn,
+    NegativeValueWasNotFilledIn,
+    FailedCreationSpecialValue,
+    OptionalSkipped,
+}

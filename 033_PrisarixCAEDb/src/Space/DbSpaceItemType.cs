@@ -1,0 +1,9 @@
+namespace Prisarix.CAE.Db.Space;
+
+public enum DbSpaceItemType
+{
+    /// <summary>
+    /// Starts at 1, so the default value 0 matches no member.
+    /// </summary>
+    Element = 1,
+}

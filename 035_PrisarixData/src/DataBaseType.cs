@@ -1,0 +1,7 @@
+namespace Prisarix.Data;
+
+public enum DataBaseType
+{
+    Unknown,
+    Sql
+}

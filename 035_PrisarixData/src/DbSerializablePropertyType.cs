@@ -1,0 +1,8 @@
+namespace Prisarix.Data;
+
+public enum DbSerializablePropertyType
+{
+    Primitive,
+    PrimitiveGroup,
+    DbObject
+}

@@ -1,0 +1,37 @@
+using System;
+using Prisarix.Electrica.Calc.Localization;
+using Prisarix.Platform.Localization;
+
+namespace Prisarix.Electrica.Calc
+{
+    /// <summary>
+    /// Подгруппа нагрузок "Лифтовые установки"
+    /// </summary>
+    public class SgLifting : SgSubGroup
+    {
+        #region Конструктор
+
+        public SgLifting()
+        {
+            // Has no GetKc override, so the base subgroup table or user rules apply.
+            Text = ElectricaCalcLocalizationDictionary.ЛифтовыеУстановки.GetLocalizedString();
+        }
+
+        #endregion
+
+        #region Функции
+
+        #region Общие
+
+        /// <summary>
+        /// Очистить подгруппу
+        /// </summary>
+        internal void Clear()
+        {
+            throw new Exception("The method or operation is not implemented.");
+        }
+        #endregion
+
+        #endregion
+    }
+}

@@ -1,0 +1,13 @@
+using Eldeza.Cds.Core.Mapping;
+using Evos.ModelsRepository.Connection;
+
+namespace Eldeza.Cds.Core.Publisher
+{
+    internal interface IFamilyDescriptionsPublisher
+    {
+        /// <summary>
+        /// Writes the family descriptions of the model through the given access.
+        /// </summary>
+        void PublishFamilyDescriptions(RepositoryWriteAccess access, PublishModelMap publishModelMap);
+    }
+}

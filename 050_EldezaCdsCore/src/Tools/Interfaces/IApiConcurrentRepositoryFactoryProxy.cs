@@ -1,0 +1,17 @@
+using Evos.Core.Container.ProjectScope;
+using Evos.ModelsRepository;
+
+namespace Eldeza.Cds.Core.Tools.Interfaces
+{
+    public interface IApiConcurrentRepositoryFactoryProxy
+    {
+        /// <summary>
+        /// Opens an existing repository at the location.
+        /// </summary>
+        IConcurrentRepository OpenRepository(IProjectLocation projectLocation);
+        /// <summary>
+        /// Opens a new repository at the location.
+        /// </summary>
+        IConcurrentRepository OpenNewRepository(IProjectLocation projectLocation);
+    }
+}

@@ -1,0 +1,13 @@
+using Evos.Api.Repository.VCS;
+using Evos.ModelsRepository;
+
+namespace Eldeza.Cds.Core.Tools.Interfaces
+{
+    public interface IApiRepositoryVCSControllerFactoryProxy
+    {
+        /// <summary>
+        /// Creates a version control controller for the repository.
+        /// </summary>
+        IApiRepositoryVCSController CreateController(IConcurrentRepository repository);
+    }
+}

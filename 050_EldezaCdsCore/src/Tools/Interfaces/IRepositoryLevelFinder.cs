@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+using Evos.Api.Model.Models;
+
+namespace Eldeza.Cds.Core.Tools.Interfaces
+{
+    public interface IRepositoryLevelFinder
+    {
+        /// <summary>
+        /// Lists the levels found in the repository at the path.
+        /// </summary>
+        List<EvosLevelLocation> GetLevels(string repositoryPath);
+    }
+}

@@ -1,0 +1,48 @@
+namespace Prisarix.Platform.Localization.Serializers;
+
+/// <summary>
+/// Per-dictionary CSV with the columns identifier, default text, translation. Rows are written with
+/// semicolons.
+/// </summary>
+public sealed class LocalizationCsvSerializer : CsvSerializerT<LocalizationStringInfo>, ILocalizationSerializer
+{
+    public void Serialize(string filePath, IEnumerable<LocalizationStringInfo> localizationStrings)
+    {
+        Serialize(filePath, localizationStrings, SaveElement);
+    }
+
+    public ICollection<LocalizationStringInfo> Deserialize(string filePath)
+    {
+        return Deserialize(filePath, LoadElement);
+    }
+
+    private string SaveElement(LocalizationStringInfo localizationStringInfo)
+    {
+        return $@"{localizationStringInfo.Identifier};{localizationStringInfo.DefaultValue};{localizationStringInfo.Value}";
+    }
+
+    private LocalizationStringInfo? LoadElement(string[] parts)
+    {
+        // Rows are parsed with the base delimiter, a comma, while SaveElement joins columns with
+        // semicolons. A row needs exactly three comma-separated fields.
+        if (parts.Length != 3)
+        {
+            return null;
+        }
+        string value = parts[2];
+        string identifier = parts[0];
+        string defaultValue = parts[1];
+
+        // Rows with no identifier or no default text are skipped, but an empty translation is
+        // kept.
+        if (string.IsNullOrEmpty(identifier) || string.IsNullOrEmpty(defaultValue))
+        {
+            return null;
+        }
+
+        return new LocalizationStringInfo(identifier, defaultValue)
+        {
+            Value = value
+        };
+    }
+}

@@ -1,0 +1,13 @@
+using Prisarix.Platform.Application;
+
+namespace Prisarix.Platform.Platform.ProductNameGetters
+{
+    public sealed class EvviVelProductPrefixGetter : IProductPrefixGetter
+    {
+        public string GetProductPrefix(ProductLanguage language)
+        {
+            // The same prefix is returned for every language.
+            return "evviVel";
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using Prisarix.Reflection;
+using Prisarix.Utils;
+
+namespace Prisarix.Studio;
+
+/// <summary>
+/// Values start at 1, so default(ApplicationTypeEnum) is 0, which matches no member. Check
+/// Enum.IsDefined when a value comes from storage.
+/// </summary>
+public enum ApplicationTypeEnum
+{
+	[EnumValue(PlatformLocalizationDictionary.Electrica)]
+	[CadPlatforSpecificProductName(CadPlatform.EvviVel, PlatformLocalizationDictionary.Electro)]
+	Electrica = 1,
+
+	[EnumValue(PlatformLocalizationDictionary.SCS)]
+	SCS = 2,
+
+	[EnumValue(PlatformLocalizationDictionary.OPS)]
+	OPS = 3,
+
+	/// <summary>
+	/// Attribute order has no effect; both attributes attach to WaterSupply either way.
+	/// </summary>
+	[CadPlatforSpecificProductName(CadPlatform.EvviVel, PlatformLocalizationDictionary.WS)]
+	[EnumValue(PlatformLocalizationDictionary.WaterSupply)]
+	WaterSupply = 4,
+
+	[EnumValue(PlatformLocalizationDictionary.Heating)]
+	Heating = 5,
+
+	[EnumValue(PlatformLocalizationDictionary.ASU)]
+	ASU = 6,
+}

@@ -1,0 +1,19 @@
+namespace Prisarix.Studio.AutoTest;
+
+public enum TestMessageType
+{
+	/// <summary>
+	/// None is zero, so it is the value before any result is set.
+	/// </summary>
+	None,
+
+	/// <summary>
+	/// Успешный тест
+	/// </summary>
+	Ok,
+
+	/// <summary>
+	/// Тест с ошибкой
+	/// </summary>
+	Error
+}

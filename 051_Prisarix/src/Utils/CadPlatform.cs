@@ -1,0 +1,28 @@
+using System;
+using Prisarix.Platform.Platform.ProductNameGetters;
+
+
+namespace Prisarix.Utils;
+
+[Flags]
+public enum CadPlatform
+{
+	/// <summary>
+	/// Unknown is 0, so HasFlag(CadPlatform.Unknown) is always true.
+	/// </summary>
+	Unknown = 0,
+
+	[CadPlatformProcessName("acad", typeof(AutoCadProductPrefixGetter), "CwAcadGate.arx")]
+	AutoCad = 1,
+
+	[CadPlatformProcessName("ncad", typeof(EvviVelProductPrefixGetter), "CwWelterenGate_csd.tx")]
+	EvviVel = 1 << 1,
+
+	[CadPlatformProcessName("bricscad", typeof(BricsCadProductPrefixGetter), "CwBricsGate.brx")]
+	BricsCad = 1 << 2,
+
+	/// <summary>
+	/// 1 + 2 + 4 = 7. Addition equals bitwise OR here only because no two members share a bit.
+	/// </summary>
+	All = AutoCad + EvviVel + BricsCad
+}

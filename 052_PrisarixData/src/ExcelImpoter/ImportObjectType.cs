@@ -1,0 +1,23 @@
+namespace Prisarix.Data.ExcelImpoter
+{
+    /// <summary>
+    /// Предопреденные типы обрабатываемых объектов
+    /// </summary>
+    public enum ImportObjectType
+    {
+        /// <summary>
+        /// Новый объект
+        /// </summary>
+        New,
+
+        /// <summary>
+        /// Объект обновления
+        /// </summary>
+        Update,
+
+        /// <summary>
+        /// Потерянный объект
+        /// </summary>
+        Deleted
+    }
+}

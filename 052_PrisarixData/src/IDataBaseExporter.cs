@@ -1,0 +1,10 @@
+namespace Prisarix.Data
+{
+    public interface IDataBaseExporter
+    {
+        /// <summary>
+        /// Returns the exported counterpart of the given data object.
+        /// </summary>
+        IDataObject Export( IDataObject dataObject );
+    }
+}

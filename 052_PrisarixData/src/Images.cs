@@ -1,0 +1,52 @@
+namespace Prisarix.Data
+{
+    /// <summary>
+    /// Коды иконок
+    /// </summary>
+    public enum Images
+    {
+        /// <summary>
+        /// Names of icon resources; members with the N suffix form a separate icon set alongside
+        /// the unsuffixed ones.
+        /// </summary>
+        dbs,
+        DbAddIn,
+        DbAdd,
+        NewDocumentHS,
+        openHS,
+        Delete,
+        EditTableHS,
+        DbBarrel,
+        Gear,
+        DbAdd_1,
+        Delete_1,
+        DbEdit,
+        DdList,
+        HelpContents,
+        addDBaseN,
+        dbN,
+        dbsN,
+        DeleteN,
+        EditTableHSN,
+        GearN,
+        NewDocumentHSN,
+        folderOpenN,
+        SortN,
+        database_refresh,
+        table_multiple,
+        dbManager,
+        ImportDir,
+        ImportFile,
+        ImportExport,
+        Export,
+        NewElement,
+        ExistingElement,
+        ConflictedObject,
+        CorrectObject,
+        RemoveProfile,
+        ConfigureProfile,
+        CreateNewProfile,
+        AddProfile,
+        ImportProfile
+    }
+}

@@ -1,0 +1,26 @@
+using Prisarix.ASU.Bridge.Contract;
+using System;
+
+namespace Prisarix.ASU.AiBridge.Channel;
+
+/// <summary>
+/// Локальная настройка доступа ИИ к проекту: какие инструменты разрешены.
+/// </summary>
+public interface IAiAccessStore
+{
+    /// <summary>
+    /// Текущая настройка.
+    /// </summary>
+    AiAccess Current { get; }
+
+    /// <summary>
+    /// Записывает настройку.
+    /// </summary>
+    /// <param name="access">Записываемая настройка.</param>
+    void Save(AiAccess access);
+
+    /// <summary>
+    /// Возникает, когда настройка записана.
+    /// </summary>
+    event EventHandler? Changed;
+}

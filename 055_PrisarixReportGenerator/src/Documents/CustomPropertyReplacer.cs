@@ -1,0 +1,224 @@
+using DocumentFormat.OpenXml;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Wordprocessing;
+using Prisarix.Common.Guard;
+using Prisarix.Extensions;
+using Prisarix.ReportGenerator.Utils;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Prisarix.ReportGenerator.Documents;
+
+/// <summary>
+/// Replaces a custom property name with its value in the main body, every header and every footer
+/// of an open document, both as plain text and as the cached result of DOCPROPERTY fields.
+/// </summary>
+public sealed class CustomPropertyReplacer
+{
+    private readonly WordprocessingDocument _wordprocessingDocument;
+
+    public CustomPropertyReplacer(WordprocessingDocument document)
+    {
+        _wordprocessingDocument = document;
+    }
+
+    public void ReplaceCustomPropertyField(string name, string value)
+    {
+        // The main part is added before the null check, and a null entry is then skipped in the
+        // loop by the root check.
+        var headerAndFooterParts = new List<OpenXmlPart>() { _wordprocessingDocument.MainDocumentPart };
+
+        if (_wordprocessingDocument.MainDocumentPart != null)
+        {
+            headerAndFooterParts.AddRange(_wordprocessingDocument.MainDocumentPart.HeaderParts);
+            headerAndFooterParts.AddRange(_wordprocessingDocument.MainDocumentPart.FooterParts);
+        }
+
+        foreach (var part in headerAndFooterParts)
+        {
+            var root = part?.RootElement;
+            if (root == null)
+            {
+                continue;
+            }
+
+            // ToList takes a snapshot because ReplaceTextInParagraph removes and appends runs
+            // while the tree is being walked.
+            foreach (var paragraph in root.Descendants<Paragraph>().ToList())
+            {
+                ReplaceTextInParagraph(paragraph, name, value);
+            }
+
+            // Runs after the paragraph rewrite, so only fields whose begin, code and separate
+            // markers are still sibling runs are found here; a merged paragraph no longer has
+            // them.
+            ReplaceDocPropertyFieldValues(name, value, root);
+            ReplaceTextOccurrences(name, value, root);
+        }
+    }
+
+    private void ReplaceDocPropertyFieldValues(
+        string name,
+        string value,
+        OpenXmlPartRootElement root)
+    {
+        // Matching on the field code is by substring and ignores case, so a property whose name
+        // contains another one, such as "Date" inside "DateSigned", also gets the shorter name's
+        // value.
+        var docPropertyFields = root.Descendants<FieldChar>()
+            .Where(f => f.FieldCharType == FieldCharValues.Begin).ToList();
+
+
+        foreach (var fieldBegin in docPropertyFields)
+        {
+            var fieldCodeRun = fieldBegin?.Parent?.ElementsAfter()
+                .OfType<Run>()
+                .FirstOrDefault(r => r.GetFirstChild<FieldCode>() != null);
+
+            var fieldCode = fieldCodeRun?.GetFirstChild<FieldCode>();
+
+            if (fieldCode == null ||
+                !fieldCode.Text.Contains("DOCPROPERTY", StringComparison.OrdinalIgnoreCase) ||
+                !fieldCode.Text.Contains(name, StringComparison.OrdinalIgnoreCase))
+            {
+                continue;
+            }
+
+
+            // Only the cached result between the separate and end markers is replaced, and the
+            // field code is left as it is, so updating fields recomputes the same field.
+            var fieldSeparate = fieldCodeRun!.ElementsAfter().OfType<FieldChar>()
+                .FirstOrDefault(f => f.FieldCharType == FieldCharValues.Separate);
+
+            if (fieldSeparate == null)
+            {
+                continue;
+            }
+
+            var runs = GetRuns(fieldSeparate);
+
+            CLearRuns(runs);
+            InsertInFirstRun(value, runs);
+        }
+    }
+
+    /// <summary>
+    /// Collects the runs that follow the separate marker up to the end marker, where the marker is
+    /// the node itself. The loop also stops when it runs past the last sibling.
+    /// </summary>
+    private static List<Run> GetRuns(FieldChar fieldSeparate)
+    {
+        var runs = new List<Run>();
+        OpenXmlElement? next = fieldSeparate;
+
+        while (next is not null and not FieldChar { FieldCharType.Value: FieldCharValues.End })
+        {
+            next = next.NextSibling();
+            if (next is Run run)
+            {
+                runs.Add(run);
+            }
+        }
+
+        return runs;
+    }
+
+    private static void CLearRuns(List<Run> runs)
+    {
+        foreach (var run in runs)
+        {
+            var text = run?.GetFirstChild<Text>();
+
+            if (text != null)
+            {
+                text.Text = string.Empty;
+            }
+        }
+    }
+
+    /// <summary>
+    /// The whole value goes into the first run's text and the other runs stay empty, so the result
+    /// keeps the first run's formatting. If that run has no Text child, nothing is written.
+    /// </summary>
+    private static void InsertInFirstRun(string value, IReadOnlyList<Run> runs)
+    {
+        if (runs.Count > 0)
+        {
+            var firstText = runs[0]?.GetFirstChild<Text>();
+
+            if (firstText != null)
+            {
+                firstText.Text = value;
+            }
+        }
+    }
+
+    private void ReplaceTextOccurrences(string name, string value, OpenXmlPartRootElement root)
+    {
+        // Ordinal and case-sensitive, unlike the field-code match above, and it only finds a name
+        // that sits inside a single Text element.
+        var texts = root.Descendants<Text>().WhereNotNull()
+            .Where(t => t.Text.Contains(name, StringComparison.Ordinal)).ToList();
+
+        Guard.ThrowIf.Variable.IsNull(texts, nameof(texts));
+
+        foreach (var text in texts)
+        {
+            Guard.ThrowIf.Variable.IsNull(text, nameof(text));
+            text.Text = text.Text.Replace(name, value, StringComparison.Ordinal);
+        }
+    }
+
+    /// <summary>
+    /// Joins the text of all runs so that a name split across several runs still matches. If it
+    /// matches, every direct run is replaced by one run that has the first run's properties. Other
+    /// formatting, and run content other than text such as breaks or field characters, is lost.
+    /// </summary>
+    private static void ReplaceTextInParagraph(Paragraph paragraph, string name, string value)
+    {
+        // An empty name would match every paragraph and collapse all of its runs, so it is
+        // skipped.
+        if (paragraph == null || string.IsNullOrEmpty(name))
+        {
+            return;
+        }
+
+        var runs = paragraph.Elements<Run>().ToList();
+        var allTextElements = runs.WhereNotNull().SelectMany(r => r.Elements<Text>()).ToList();
+
+        if (!allTextElements.Any())
+        {
+            return;
+        }
+
+        var combinedText = string.Concat(allTextElements.WhereNotNull().Select(t => t.Text));
+
+        if (!combinedText.Contains(name, StringComparison.Ordinal))
+        {
+            return;
+        }
+
+        var updatedText = combinedText.Replace(name, value, StringComparison.Ordinal);
+
+        // The properties are cloned before the runs are removed, because the original node goes
+        // away together with its run.
+        var runProperties = runs.FirstOrDefault()?.RunProperties?.CloneNode(true) as RunProperties;
+
+        foreach (var run in runs)
+        {
+            paragraph.RemoveChild(run);
+        }
+
+        var newRun = new Run(new Text(updatedText));
+
+        if (runProperties != null)
+        {
+            newRun.PrependChild(runProperties);
+        }
+
+        // Appended after any non-run children left in the paragraph, such as hyperlinks, so the
+        // text can change position relative to them.
+        paragraph.AppendChild(newRun);
+    }
+}

@@ -1,0 +1,9 @@
+using Prisarix.Data;
+
+namespace Prisarix.CAE.CadCommand.Commands.DbDwgEditor
+{
+    public interface ISpaceEditorController
+    {
+        void Edit(IDbObject editObject);
+    }
+}

@@ -1,0 +1,12 @@
+using Prisarix.CAE.Db.Evos.Interface;
+
+namespace Prisarix.CAE.Evos.Services;
+
+
+    /// <inheritdoc cref="IInProcessEvosServerLauncher"/>
+    [Component(Singletone = false)]
+public sealed class InProcessEvosEvosServerLauncher : IInProcessEvosServerLauncher
+{
+    /// <inheritdoc />
+    public Task EnsureServerStarted(CancellationToken cancellationToken) => Task.CompletedTask;
+}

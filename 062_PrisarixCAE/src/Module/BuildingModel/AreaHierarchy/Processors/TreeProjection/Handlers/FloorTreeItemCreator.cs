@@ -1,0 +1,16 @@
+using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Models;
+
+namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.TreeProjection.Handlers;
+
+[Component]
+internal sealed class FloorTreeItemCreator : TreeItemCreator<FloorNode>
+{
+    /// <summary>
+    /// Floors never produce a tree item; the check still rejects null.
+    /// </summary>
+    protected override IItemComposite? CreateNodeItem(FloorNode node)
+    {
+        ThrowIf.Argument.IsNull(node);
+        return null;
+    }
+}

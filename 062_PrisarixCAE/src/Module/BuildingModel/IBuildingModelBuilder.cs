@@ -1,0 +1,24 @@
+using Prisarix.Acad;
+using Prisarix.Acad.BuildingModel;
+using Prisarix.CAE.Module.BuildingModel.IFaces;
+using System.Collections.Generic;
+
+namespace Prisarix.CAE.Module.BuildingModel;
+
+public interface IBuildingModelBuilder
+{
+	/// <summary>
+	/// With isSilent set, the model is built without prompting the user.
+	/// </summary>
+	IBuildingModelBuilding GenerateModelForNet(IAcadNet net,
+		List<BuildingModel> buildings,
+		BuildingModelContext context,
+		bool isSilent = false);
+
+	/// <summary>
+	/// Returns false when the model could not be generated.
+	/// </summary>
+	bool GenerateModelForBuilding(IBuildingModelBuilding buildingModel, BuildingModelContext context);
+
+	IBuildingModelLinksGenerator LinksGenerator { get; }
+}

@@ -1,0 +1,30 @@
+using Prisarix.Platform.Project;
+
+namespace Prisarix.CAE.Module;
+
+public interface ICaeServiceSettingsManager : IProjectInfo
+{
+	/// <summary>
+	/// With onlyGlobalSettings set, the service keeps no settings per project.
+	/// </summary>
+	void AddService(IAppProjectService srv, string globalPath, string fileName, bool onlyGlobalSettings);
+
+	/// <summary>
+	/// Loads the application-wide settings before any project is opened.
+	/// </summary>
+	void LoadAppSettings();
+
+	/// <summary>
+	/// Creates the project settings at the given path.
+	/// </summary>
+	void CreateProject(string projectSettingsPath);
+
+	void OpenProject(string projectSettingsPath);
+
+	void CloseProject();
+
+	/// <summary>
+	/// Saves both the global and the project settings.
+	/// </summary>
+	void SaveSettings();
+}

@@ -1,0 +1,6 @@
+namespace Prisarix.CAE.Module;
+
+public interface IEmptyTraceDataSetterProvider
+{
+	ITraceDataSetter ProvideEmptyTraceDataSetter();
+}

@@ -1,0 +1,44 @@
+using System;
+using System.ComponentModel;
+using Prisarix.Acad;
+using Prisarix.Acad.Interop.NativeComponent;
+using Prisarix.ModuleBase.UserInterface;
+using Prisarix.Net.PathId;
+using Prisarix.Platform.ValueCachePlugin.Collections;
+using Prisarix.Uni.Extensions;
+using Prisarix.CAE.Project.NameProviders;
+
+namespace Prisarix.CAE.Module;
+
+/// <summary>
+/// Name cache that only passes its dependencies to the shared base.
+/// </summary>
+[Prisarix.Utils.Component]
+public sealed class HeatingInputOutputNamesCache : NameProviderCacheBase, IHeatingInputOutputNamesCache
+{
+
+	public HeatingInputOutputNamesCache(IWoBankCollection? bankCollectionService, Prisarix.Acad.Net.IAcadNetFactory? netFactory) : base(bankCollectionService, netFactory)
+	{
+	}
+}
+
+/// <summary>
+/// Marks cache types that are gathered by the collector below.
+/// </summary>
+[AttributeUsage(AttributeTargets.Class)]
+public sealed class HeatingInputOutputNamesCacheAttribute : ValueCacheTypeAttributeBase
+{
+	public HeatingInputOutputNamesCacheAttribute() { }
+}
+
+/// <summary>
+/// Collects the types marked with the attribute above for the injected cache.
+/// </summary>
+[Prisarix.Utils.Component]
+public sealed class HeatingInputOutputNamesCacheCollector : ValueCacheTypeCollectorBase<IHeatingInputOutputNamesCache, HeatingInputOutputNamesCacheAttribute>,
+	IHeatingInputOutputNamesCacheCollector
+{
+	public HeatingInputOutputNamesCacheCollector(IHeatingInputOutputNamesCache? cache) : base(cache)
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using Prisarix.Acad;
+
+namespace Prisarix.CAE.Module;
+
+public interface IStartRotationService
+{
+	void Rotate(IAcadObject acadObject);
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Prisarix.CAE.Module;
+
+public interface IUgoTypesProvider
+{
+	/// <summary>
+	/// Returns the registered symbol type numbers.
+	/// </summary>
+	IReadOnlyList<int> GetTypeList();
+}

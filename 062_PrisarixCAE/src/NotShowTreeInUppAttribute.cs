@@ -1,0 +1,8 @@
+using System;
+
+namespace Prisarix.CAE
+{
+    public sealed class NotShowTreeInUppAttribute : Attribute
+    {
+    }
+}

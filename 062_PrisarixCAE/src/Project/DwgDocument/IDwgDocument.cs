@@ -1,0 +1,9 @@
+namespace Prisarix.CAE.Project.DwgDocument;
+
+public interface IDwgDocument
+{
+	/// <summary>
+	/// Makes this document the active one.
+	/// </summary>
+	void Activate();
+}

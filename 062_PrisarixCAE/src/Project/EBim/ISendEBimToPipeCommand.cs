@@ -1,0 +1,10 @@
+namespace Prisarix.CAE.Project.EBim
+{
+	public interface ISendEBimToPipeCommand
+	{
+		/// <summary>
+		/// Sends the collaboration model through a pipe instead of a file.
+		/// </summary>
+		void SendEBim();
+	}
+}

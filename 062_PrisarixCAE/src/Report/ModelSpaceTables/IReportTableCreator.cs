@@ -1,0 +1,26 @@
+using Prisarix.Acad;
+using Prisarix.CAE.Report.ModelSpaceTables.AutocadTable;
+using Prisarix.Data;
+using Prisarix.Data.SchemaData;
+using Prisarix.Studio.Tree;
+using Prisarix.Utils.Point3d;
+using Prisarix.Platform.UI.Localization;
+using Prisarix.Studio.Core.Logging;
+using Prisarix.Utils;
+using Prisarix.Utils.TableDrawOptions;
+using static Prisarix.CAE.Localization.CaeProjectLocalizationDictionary.SpecificationHelper;
+
+namespace Prisarix.CAE.Report.ModelSpaceTables;
+
+/// <summary>
+/// Задаёт выполнение операциий по рисованию таблиц в модели дочерних документов ведомости помещений.
+/// </summary>
+public interface IReportTableCreator
+{
+	/// <summary>
+	/// Добавляет таблицу в текущий документ (ReportDocument sender).
+	/// </summary>
+	/// <param name="report">Корневой документ ведомости помещений report.</param>
+	/// <param name="templateFileName">Шаблон</param>
+	void DrawTable(ReportDocument report, string templateFileName);
+}

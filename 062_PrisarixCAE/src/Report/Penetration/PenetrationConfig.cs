@@ -1,0 +1,17 @@
+using Prisarix.CAE.Kit.Common.Resources;
+using Prisarix.CAE.Project.PathConfiguration;
+using Prisarix.Studio;
+
+#pragma warning disable CS1591
+
+namespace Prisarix.CAE.Report.Penetration;
+
+/// <summary>
+/// An empty subclass; all of its behaviour comes from Config.
+/// </summary>
+internal class PenetrationConfig : Config
+{
+    public PenetrationConfig()
+    {
+    }
+}

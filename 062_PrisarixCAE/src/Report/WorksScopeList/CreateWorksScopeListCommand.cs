@@ -1,0 +1,24 @@
+using Prisarix.Acad;
+using Prisarix.Acad.Model;
+using Prisarix.CAE.AcadAddin;
+using Prisarix.CAE.Report._Common;
+using Prisarix.OS;
+
+using CaeProject = Prisarix.CAE.Project.CaeAddin.CaeProject;
+
+namespace Prisarix.CAE.Report.WorksScopeList;
+
+/// <summary>
+/// Only binds CreateBaseListCommand to the works-scope list and passes on its dependencies.
+/// </summary>
+public sealed class CreateWorksScopeListCommand : CreateBaseListCommand<WorksScopeList>
+{
+    public CreateWorksScopeListCommand(
+        ICaeApplication caeApplication,
+        Platform.PlatformIfaces.IMessageBox messageBoxOutput,
+        IAcadReportService acadReportService,
+        IDocReportSettingsService docReportSettings)
+        : base(caeApplication, messageBoxOutput, acadReportService, docReportSettings)
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using Prisarix.Midas.Shared.Io;
+using System.Collections.Generic;
+
+namespace Prisarix.CAE.RoomsAndFloors.DoorTemplateSerialization;
+
+public interface IDoorTemplateSerializator
+{
+	/// <summary>
+	/// Writes door templates and reads them back as a list.
+	/// </summary>
+	void Serialize(List<DoorTemplate> templates);
+	List<DoorTemplate> Deserialize();
+}

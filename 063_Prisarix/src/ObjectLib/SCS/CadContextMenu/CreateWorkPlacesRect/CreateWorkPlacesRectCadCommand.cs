@@ -1,0 +1,73 @@
+using System.Linq;
+using Prisarix.Acad;
+using Prisarix.Acad.CadCommand;
+using Prisarix.Acad.ObjectService;
+using Prisarix.CAE.RoomsAndFloors;
+using Prisarix.Kit;
+using Prisarix.ObjectLib.WireCommon.BuildingModel;
+
+namespace Prisarix.ObjectLib.SCS.CadContextMenu.CreateWorkPlacesRect
+{
+    /// <summary>
+    /// Client ICadCommand implementation class
+    /// </summary>
+    [CadCommand]
+    public sealed class CreateWorkPlacesRectCadCommand : ICreateWorkPlacesRectCadCommand
+    {
+        /// <summary>
+        /// Сервис автоматического выбора стандартного ящика из базы данных для установки в произвольно выбранное пространство.
+        /// </summary>
+        private readonly IAutoPlaceWpService _autoPlaceWpService;
+
+        /// <summary>
+        /// Сервис открывающий выбранный агуирующий объект.
+        /// </summary>
+        private readonly ICadOpenService _openService;
+
+        /// <summary>
+        /// Конструктор CreateWorkPlacesCadCommand
+        /// </summary>
+        /// <param name="autoPlaceWpService">Реализация сервиса IAutoPlaceWpService.</param>
+        /// <param name="openService">Класс открытия объекта</param>
+        public CreateWorkPlacesRectCadCommand(IAutoPlaceWpService autoPlaceWpService, ICadOpenService openService)
+        {
+            Guard.ThrowIf.Argument.IsNull(openService, nameof(openService));
+            Guard.ThrowIf.Argument.IsNull(autoPlaceWpService, nameof(autoPlaceWpService));
+
+            _autoPlaceWpService = autoPlaceWpService;
+            _openService = openService;
+        }
+
+        /// <summary>
+        /// Группа к которой относится эта комада
+        /// </summary>
+        public string Group => "CONTEXT_MENU_COMMANDS";
+
+        /// <summary>
+        /// Имя команды
+        /// </summary>
+        public string Name => "CREATE_WORK_PLACES_RECT";
+
+        /// <summary>
+        /// Тип команды
+        /// </summary>
+        public CadCommandTypeEnum Type => CadCommandTypeEnum.NOT_CHECKED_MODEL_OBJECT_COMMAND;
+
+        /// <summary>
+        /// Метод выполнения команды
+        /// </summary>
+        public void Invoke()
+        {
+            // The selection is re-read when the command runs and may differ from the objects
+            // Support saw.
+            var objects = _openService.GetSelectedAcadObjects();
+
+            // Fails at once if the open service returned no selection instead of a list.
+            Guard.ThrowIf.Variable.IsNull(objects, nameof(objects));
+
+            // Non-room objects are dropped here. false selects the rectangle mode; the evenly
+            // command passes true.
+            _autoPlaceWpService.AutoPlaceWpsInRoom(objects.OfType<IRoomContour>(), false);
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using Prisarix.ObjectLib.WireCommon.Db.Localization;
+using Prisarix.Reflection;
+using Prisarix.ObjectLib.SCS.Db.Localization;
+
+namespace Prisarix.ObjectLib.SCS.Enums
+{
+    /// <summary>
+    /// Алгоритм автоматического размещения ящиков на сетчатых планах.
+    /// </summary>
+    [Enum(Wp_Room_Alg, WireCommonLocalizationDictionary.EvenlyDistributingAlgorithm,
+        Wp_Floor_Alg, ObjectLibScsLocalizationDictionary.RectangleDistributingAlgorithm)]
+    public enum NumWpAlgorithms
+    {
+        /// <summary>
+        /// Размещение равномерно.
+        /// </summary>
+        Wp_Room_Alg = 1,
+
+        /// <summary>
+        /// Размещение прямоугольниками.
+        /// </summary>
+        Wp_Floor_Alg = 2
+    }
+}

@@ -1,0 +1,17 @@
+using Prisarix.ObjectLib.SCS.Db.Localization;
+
+namespace Prisarix.SCS
+{
+    /// <summary>
+    /// Lists sockets whose type is neither module nor preassembled, or that have no database
+    /// object.
+    /// </summary>
+    [SpecTable(Text = ObjectLibScsLocalizationDictionary.ScsUtpSocketAccessory, Category = ObjectLibScsLocalizationDictionary.ScsUtpSocketAccessory)]
+    internal sealed class ScsUtpSocketAccessorySpecProxy : ScsUtpSocketSpecProxy
+    {
+        public ScsUtpSocketAccessorySpecProxy(ScsUtpSocket socket)
+            : base(socket)
+        {
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using Prisarix.ObjectLib.SCS.Db.Localization;
+
+namespace Prisarix.SCS
+{
+    /// <summary>
+    /// Lists sockets whose database type is Preassembled.
+    /// </summary>
+    [SpecTable(Text = ObjectLibScsLocalizationDictionary.ScsUtpSocketPreassembled, Category = ObjectLibScsLocalizationDictionary.ScsUtpSocketPreassembled)]
+    internal sealed class ScsUtpSocketPreassembledSpecProxy : ScsUtpSocketSpecProxy
+    {
+        public ScsUtpSocketPreassembledSpecProxy(ScsUtpSocket socket)
+            : base(socket)
+        {
+        }
+    }
+}

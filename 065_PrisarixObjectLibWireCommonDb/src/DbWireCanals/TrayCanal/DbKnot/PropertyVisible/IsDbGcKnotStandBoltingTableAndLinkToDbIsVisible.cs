@@ -1,0 +1,42 @@
+using Prisarix.Kit.Reflection;
+
+namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbKnot.PropertyVisible
+{
+    public partial class PropertyVisible
+    {
+        /// <summary>
+        /// Видимость свойств крепежа в стойке
+        /// </summary>
+        public sealed class IsDbGcKnotStandBoltingTableAndLinkToDbIsVisible : IFilterPropertyProvider
+        {
+            /// <summary>
+            /// Поле <see cref="Stand"/>.
+            /// </summary>
+            private readonly IDbGcKnotStand _stand;
+
+            /// <summary>
+            /// Конструктор класса <see cref="IsDbGcKnotStandBoltingTableAndLinkToDbIsVisible"/>.
+            /// </summary>
+            /// <param name="stand">Стойки</param>
+            public IsDbGcKnotStandBoltingTableAndLinkToDbIsVisible(IDbGcKnotStand stand)
+            {
+                Guard.ThrowIf.Argument.IsNull(stand, nameof(stand));
+                _stand = stand;
+            }
+
+            /// <summary>
+            /// Видимость параметра.
+            /// </summary>
+            public bool Visible
+            {
+                get
+                {
+                    var isVisiblle = new IsDbGcKnotStandLinkToDbFieldsVisible(_stand);
+                    // Shown only when the stand's link fields are visible, which needs a gutter
+                    // node whose stand type is not NO, and when the stand uses a bolting table.
+                    return isVisiblle.Visible && _stand.IsBoltingTable;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,102 @@
+using Prisarix.Platform.Localization;
+using System.Drawing;
+using Prisarix.Studio.Graphic;
+using Prisarix.Studio.Graphic.Dimensions;
+using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGcSystem;
+using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbKnot;
+using Prisarix.Studio.Graphic.GraphicEntity;
+using System.Drawing.Imaging;
+using Prisarix.Kit.ImageContainer;
+using Prisarix.Studio.Drawing;
+using Prisarix.Studio.Drawing.Drawers;
+using Prisarix.Studio.Drawing.Transformations;
+using Prisarix.Studio.Model;
+using Prisarix.Studio.Base.Strings;
+using Prisarix.ObjectLib.WireCommon.Db.Localization;
+using Prisarix.Studio.Model.Drawing;
+using Prisarix.Studio.Model.Drawing.GraphicContext;
+using Prisarix.Studio.Model.Drawing.Model;
+using Prisarix.Studio.Model.Drawing.Seq;
+using Prisarix.ObjectLib.WireCommon.CommonSettings;
+using Prisarix.Studio.DrawingAlgorithm;
+using Prisarix.Studio.Options;
+using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbMountSystem;
+using Prisarix.ObjectLib.WireCommon.DbWires.Verification;
+using System.Collections.Generic;
+using System.Drawing.Drawing2D;
+using Transformer = Prisarix.Studio.Drawing.Transformations.ITransformer;
+using Video.Common;
+using Image = System.Drawing.Image;
+
+namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.SectionGenerator
+{
+    /// <summary>
+    /// Has no Enum attribute, so no display text is paired with it. Values are implicit, 0 to 5 in
+    /// the listed order.
+    /// </summary>
+    public enum DimensionType { STAND, PLAIN_BOTTOM, LEVEL, ELEVATION_DIMENSIONS, VERICAL_LEVELS, HORIZONTAL_DIMENSION };
+
+    /// <summary>
+    /// Draws a cross-section either as an image, for a support configuration or a mount system, or
+    /// into a CAD draw context.
+    /// </summary>
+    public interface IPictureGenarator
+    {
+	    /// <summary>
+	    /// oldImage is optional and defaults to null.
+	    /// </summary>
+	    IImageSource GeneratePicture(DbScsGutterUtilitySet knot, IImageSource oldImage = null);
+
+		IImageSource GeneratePicture(DbScsGutterUtilitySet knot, bool mirrow, IImageSource oldImage = null);
+
+		IImageSource GeneratePicture(DbGcMountSystem	gcSystem,
+								   double				baseLevel,
+								   IImageSource			oldImage = null);
+
+		/// <summary>
+		/// As an out parameter, scaleFactor is always assigned when the call returns normally.
+		/// </summary>
+		IImageSource GeneratePicture(DbGcMountSystem	gcSystem,
+		                          double				baseLevel,
+		                          out double			scaleFactor,
+		                          IImageSource			oldImage = null);
+
+	    IImageSource GeneratePicture(DbGcMountSystem gcSystem,
+		                          double				baseLevel,
+		                          bool					mirrow,
+		                          out double			scaleFactor,
+		                          IImageSource			oldImage = null);
+
+	    /// <summary>
+	    /// The CAD overloads return the dimensions they produce as a List.
+	    /// </summary>
+	    List<Dimension> GenerateCadPicture(IDrawContext			drawContext,
+	                                       DbGcMountSystem		gcSystem,
+	                                       double				baseLevel);
+
+        List<Dimension> GenerateCadPicture(IDrawContext			drawContext,
+                                           DbGcMountSystem		gcSystem,
+                                           double				baseLevel,
+                                           out double			scaleFactor);
+
+	    List<Dimension> GenerateCadPicture(IDrawContext			drawContext,
+	                                       DbGcMountSystem		gcSystem,
+	                                       double				baseLevel,
+	                                       bool					mirrow,
+	                                       out double			scaleFactor);
+
+	    /// <summary>
+	    /// Returns IEnumerable rather than List, so a caller that needs indexing or a count must
+	    /// copy the result first.
+	    /// </summary>
+	    IEnumerable<Dimension> GenerateCadPicture(IDrawContext			drawContext,
+	                                              DbGcMountSystem		gcSystem,
+	                                              CadPictureGenaratorOptions options,
+	                                              out double			scaleFactor);
+
+		/// <summary>
+		/// Takes only a draw context and returns nothing.
+		/// </summary>
+		void GenerateEmpty(IDrawContext drawContext);
+	}
+}

@@ -1,0 +1,19 @@
+using Prisarix.Data;
+using Prisarix.ObjectLib.WireCommon.Db.Localization;
+using Prisarix.Platform.Localization;
+using Prisarix.Reflection;
+
+namespace Prisarix.ObjectLib.WireCommon.Db.DbWires.FireProofLines
+{
+	/// <summary>
+	/// Implicit 0 to 2. NoFireProof is 0, so an unset field means no fire-proof line.
+	/// </summary>
+	[Enum(new object[]{FireProofCableMode.NoFireProof,
+						WireCommonLocalizationDictionary.БезОКЛ,
+						FireProofCableMode.FireProof,
+						WireCommonLocalizationDictionary.ТолькоОКЛ,
+						FireProofCableMode.Combine,
+						WireCommonLocalizationDictionary.КомбинированноеОКЛ})]
+	
+	public enum FireProofCableMode {NoFireProof,FireProof,Combine}
+}

@@ -1,0 +1,18 @@
+using System.Windows.Media;
+using Prisarix.Data;
+using Prisarix.Platform.Localization;
+using Prisarix.Reflection.Reference;
+using Prisarix.Studio.Drawing.Transformations;
+using Prisarix.Studio.TreeView;
+using Prisarix.Data.Database_kits;
+using Prisarix.Reflection;
+using Prisarix.Studio.DocCore;
+using Prisarix.Studio.Drawing;
+using Transformer = Prisarix.Studio.Drawing.Transformations.Transformer;
+using Prisarix.ObjectLib.WireCommon.Db.Localization;
+using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbMountSystem;
+using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbFittings;
+
+namespace Prisarix.ObjectLib.WireCommon.Db.EquipmentInstallation
+{
+}

@@ -1,0 +1,10 @@
+using Prisarix.Data;
+
+namespace Prisarix.ASU.AddIn.ProjectFiles;
+
+/// <inheritdoc />
+public sealed class AsuDbCreator : DataBaseCreator
+{
+    /// <inheritdoc />
+    public AsuDbCreator() : base(typeof(AsuDbDocument)) { }
+}

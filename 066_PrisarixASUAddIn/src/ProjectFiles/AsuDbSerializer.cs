@@ -1,0 +1,10 @@
+using Prisarix.Data;
+
+namespace Prisarix.ASU.AddIn.ProjectFiles;
+
+/// <inheritdoc />
+public sealed class AsuDbSerializer : DataBaseSerializer
+{
+    /// <inheritdoc />
+    public AsuDbSerializer() : base(typeof(AsuDbDocument)) { }
+}

@@ -1,0 +1,13 @@
+using Prisarix.Reflection;
+using Prisarix.Studio.DocCore.Generics;
+namespace Prisarix.ASU.AddIn.Reports.SignalList;
+
+/// <summary>
+/// Marks record properties that become columns in the signal list schema.
+/// </summary>
+public sealed class AsuSignalListFieldAttribute : ItemAttribute
+{
+    public AsuSignalListFieldAttribute()
+    {
+    }
+}

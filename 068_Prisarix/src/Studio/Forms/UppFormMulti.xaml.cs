@@ -1,0 +1,217 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using Prisarix;
+using Prisarix.Common.Guard;
+using Prisarix.Platform.Localization;
+using Prisarix.Platform.UI;
+using Prisarix.Reflection;
+using Prisarix.Studio.Tree;
+using Prisarix.Studio.WPF;
+using Prisarix.Utils;
+using Prisarix.Common.Extensions;
+
+namespace Prisarix.Studio.Forms;
+
+using System.Collections.Generic;
+
+/// <summary>
+/// Логика взаимодействия для UppFormMulti.xaml
+/// </summary>
+public partial class UppFormMulti {
+    private Type _typeDescriptor;
+    private static readonly string AllText = LocalizationManager.Localize(PlatformLocalizationDictionary.All);
+
+    #region Объекты
+
+    /// <summary>
+    /// Объект для отображения в PropertyGrid
+    /// </summary>
+    private class MultiPropGridItem : ItemCompositeSingleImage {
+        private const string AllName = "All";
+        private const string CountTepmplateString = " ({0})";
+        internal Object Object { get; set; }
+        public override string Category { get {
+            // Objects that supply their own category override the node's default one.
+            IMultiPropPageCategorized categories=Object as IMultiPropPageCategorized;
+            return categories == null ? base.Category : categories.Category;
+        }}
+
+        private GetTextForObjectDelegate getTextDelegate;
+        private GetImageForObjectDelegate getImageDelegate;
+
+        public void UpdateText() {
+            // Without a delegate, the object's ToString is used.
+            Text = getTextDelegate == null ? Object.ToString() : getTextDelegate(Object);
+        }
+
+        public void UpdateImage() {
+            // Without a delegate, the image becomes null.
+            Image = getImageDelegate?.Invoke(Object);
+        }
+
+        public MultiPropGridItem() : base(null) { }
+
+        /// <summary>
+        /// все объекты, включая обернутые экземпляры
+        /// </summary>
+        public IEnumerable<object> GetObjects() {
+            // The node's own object comes first, then its children depth-first. Root and group
+            // nodes have no Object, so they add only leaf objects.
+            List<object> list = new List<object>();
+            if (Object != null) {
+                list.Add(Object);
+            }
+            foreach (MultiPropGridItem children in Children.OfType<MultiPropGridItem>()) {
+                list.AddRange(children.GetObjects());
+            }
+            return list;
+        }
+
+        public static MultiPropGridItem Build(IEnumerable<object> objs,
+            GetTextForTypeDelegate getTextForType = null,
+            GetTextForObjectDelegate getTextForObject = null,
+            GetImageForObjectDelegate getImageForObject=null) {
+
+            MultiPropGridItem root = new MultiPropGridItem { Text = AllText, Name = AllName, Image = Images.Table};
+            foreach (object o in objs) {
+                IItemType itemType=ItemTypeBuilder.GetItemType(o.GetType());
+                // Objects with the same item type name share one group node under the root.
+                MultiPropGridItem typeRoot=root.Children[itemType.Name] as MultiPropGridItem;
+                //множество элементов для каждого типа
+                if (typeRoot == null) {
+                    //типов может быть много, поэтому сведения о них собираются в отдельном элементе
+                    //получим заголовок для типа
+                    string name = getTextForType != null ? getTextForType.Invoke(o.GetType()) : itemType.Text;
+                    // Fall back to the item type text when the delegate gives null or an empty
+                    // title.
+                    if (string.IsNullOrEmpty(name)) {
+                        name = itemType.Text;
+                    }
+                    typeRoot = new MultiPropGridItem {
+                        Text = name,
+                        Name = itemType.Name,
+                        IsCategorized = true,
+                        Image = Images.Table
+                    };
+                    root.Children.Add(typeRoot);
+                }
+                MultiPropGridItem objRoot = new MultiPropGridItem {
+                    getTextDelegate = getTextForObject,
+                    getImageDelegate=getImageForObject,
+                    Object = o
+                };
+                objRoot.UpdateText();
+                objRoot.UpdateImage();
+                typeRoot.Children.Add(objRoot);
+            }
+            // Counts are appended only after all objects are placed. For example, 3 objects of one
+            // type and 2 of another give " (3)", " (2)" and a root of " (5)".
+            int count = 0;
+            foreach (IItem item in root.Children) {
+                if (item is MultiPropGridItem gridItem) {
+                    // Group text is never recomputed later, because only leaves with an Object
+                    // call UpdateText.
+                    gridItem.Text += string.Format(CountTepmplateString, gridItem.Children.Count);
+                    count += gridItem.Children.Count;
+                }
+            }
+            root.Text += string.Format(CountTepmplateString, count);
+            return root;
+        }
+    }
+
+    /// <summary>
+    /// получает текст по типу объекта
+    /// </summary>
+    public delegate string GetTextForTypeDelegate(Type type);
+    /// <summary>
+    /// получает текст по объекту
+    /// </summary>
+    public delegate string GetTextForObjectDelegate(object obj);
+
+    public delegate Enum GetImageForObjectDelegate(object obj);
+    #endregion
+
+    public UppFormMulti() {
+        Model=new UppFormMultiModel();
+        DataContext = Model;
+        InitializeComponent();
+        EvviVelEscUnregistrator.UnregisterEscInEvviVel(CloseButton);
+    }
+
+    private void PropertyGridOnPropertyValueChanged(object o, PropertyGridValueChangedEventArgs propertyGridValueChangedEventArgs) {
+        //если меняются поля в PropertyGrid значит нужно переименовать элемент в дереве
+        foreach (IItem selectedItem in _treeControl.SelectedItems) {
+            UpdateTextForTree(selectedItem);
+        }
+    }
+
+    private static void UpdateTextForTree(IItem selectedItem) {
+        MultiPropGridItem multiItem = selectedItem as MultiPropGridItem;
+        // A leaf with an Object refreshes itself. Root and group nodes pass the refresh down to
+        // every leaf below them.
+        if (multiItem != null) {
+            if (multiItem.Object != null) {
+                multiItem.UpdateText();
+                multiItem.UpdateImage();
+                return;
+            }
+            foreach (IItem child in multiItem.Children) {
+                UpdateTextForTree(child);
+            }
+        }
+    }
+
+    private UppFormMultiModel Model { get; }
+
+
+    private void CloseButtonClick(object sender, RoutedEventArgs e) {
+        DialogResult = true;
+        Close();
+    }
+
+
+    /// <summary>
+    /// заполняет PropertyGrid свойствами выбранных объектов
+    /// </summary>
+    /// <param name="objs">список объектов</param>
+    /// <param name="getTextForType">делегат функции, возвращающей текст для типа</param>
+    /// <param name="getTextForObject">делегат функции, возвращающей текст для объекта</param>
+    public void SelectObjects<T>(object[] objs, GetTextForTypeDelegate getTextForType = null, GetTextForObjectDelegate getTextForObject = null,GetImageForObjectDelegate getImageForObject=null) where T : ObjectTypeDescriptor {
+        _treeControl.ClearTree();
+        // Kept so that every later selection change passes the same descriptor to the grid.
+        _typeDescriptor = typeof(T);
+        MultiPropGridItem rootItem = MultiPropGridItem.Build(objs, getTextForType, getTextForObject, getImageForObject);
+        _treeControl.AddRoot(rootItem);
+        _treeControl.ExpandRoot();
+        // Subscribe before selecting the root so that the first selection already fills the grid
+        // with every object.
+        _treeControl.SelectionChanged += TreeControlSelectionChanged;
+        _treeControl.SelectItem(rootItem);
+        // Setting the count also rebuilds the window title.
+        Model.ObjCount = objs.Length;
+    }
+
+    private void TreeControlSelectionChanged(object sender, EventArgs e) {
+        // Detach first so that clearing the grid does not relabel the tree. Detaching before
+        // attaching also keeps the handler from being attached twice.
+        _propertyGrid.PropertyValueChanged -= PropertyGridOnPropertyValueChanged;
+        _propertyGrid.Select(null);
+        List<MultiPropGridItem> list=new List<MultiPropGridItem>();
+        list.AddRange(_treeControl.GetItemsInSelected<MultiPropGridItem>(false));
+        List<object> selObjects = new List<object>();
+        foreach (MultiPropGridItem gridItem in list) {
+            selObjects.AddRange(gridItem.GetObjects());
+        }
+        // With nothing to show, the grid stays empty and the handler stays detached.
+        if (selObjects.Count == 0) {
+            return;
+        }
+        // Attach again only once the grid is about to hold real objects.
+        _propertyGrid.PropertyValueChanged += PropertyGridOnPropertyValueChanged;
+        _propertyGrid.SelectObjects(selObjects.ToArray(), _typeDescriptor);
+    }
+}

@@ -1,0 +1,17 @@
+namespace Prisarix.Electrica;
+
+/// <summary>
+/// Normal or emergency operating mode for the load calculation.
+/// </summary>
+public enum PowerCalculationMode
+{
+   /// <summary>
+   /// Нормальный режим
+   /// </summary>
+   Normal,
+
+   /// <summary>
+   /// Аварийный
+   /// </summary>
+   TechEmergency,
+}

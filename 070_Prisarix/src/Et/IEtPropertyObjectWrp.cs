@@ -1,0 +1,12 @@
+namespace Prisarix.Et;
+
+/// <summary>
+/// Exposes the wrapper object used for property display.
+/// </summary>
+public interface IEtPropertyObjectWrp
+{
+   object PropertyWrapper
+   {
+      get;
+   }
+}

@@ -1,0 +1,19 @@
+using Prisarix.ObjectLib.WireCommon.Db.Localization;
+using Prisarix.Reflection;
+
+namespace Prisarix.ObjectLib.WireCommon.PathEstimation;
+
+/// <summary>
+/// Pairs each value with its display text. Keep this list in step with the members.
+/// </summary>
+[Enum(new object[]
+{
+    TraceRoutingMethodEnum.Precise, WireCommonLocalizationDictionary.PreciseRouting,
+    TraceRoutingMethodEnum.Estimation, WireCommonLocalizationDictionary.EstimatedRouting
+})]
+public enum TraceRoutingMethodEnum
+{
+    // Precise is value 0 and therefore the default.
+    Precise,
+    Estimation
+}

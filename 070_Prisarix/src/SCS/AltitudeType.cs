@@ -1,0 +1,17 @@
+using Prisarix.ObjectLib.WireCommon.Db.Localization;
+using Prisarix.Reflection;
+
+namespace Prisarix.SCS;
+
+/// <summary>
+/// Members are stored by position, so add new ones only at the end.
+/// </summary>
+public enum AltitudeType
+{
+    [EnumValue(WireCommonLocalizationDictionary.Levels)]
+    LEVELS,
+    [EnumValue(WireCommonLocalizationDictionary.Clearance)]
+    CLEARANCE,
+    [EnumValue(WireCommonLocalizationDictionary.LevelsClearance)]
+    LEVELS_CLEARANCE
+}

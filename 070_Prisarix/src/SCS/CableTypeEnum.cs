@@ -1,0 +1,20 @@
+using Prisarix.ObjectLib.WireCommon.Db.Localization;
+using Prisarix.Reflection;
+
+namespace Prisarix.SCS;
+
+/// <summary>
+/// Pairs each value with its display text. POWER is value 0 and therefore the default.
+/// </summary>
+[Enum(new object[]
+{
+    CableTypeEnum.POWER, WireCommonLocalizationDictionary.PowerCable,
+    CableTypeEnum.CONTROL, WireCommonLocalizationDictionary.ControlCable,
+    CableTypeEnum.INFO, WireCommonLocalizationDictionary.InfoCable
+})]
+public enum CableTypeEnum
+{
+    POWER,
+    CONTROL,
+    INFO
+}

@@ -1,0 +1,20 @@
+using Prisarix.ObjectLib.WireCommon.Db.Localization;
+using Prisarix.Reflection;
+
+namespace Prisarix.SCS;
+
+/// <summary>
+/// Pairs each value with its display text. METRE is value 0 and therefore the default.
+/// </summary>
+[Enum(new object[]
+{
+    CanalMeasureUnit.METRE, WireCommonLocalizationDictionary.Metre,
+    CanalMeasureUnit.PIECE, WireCommonLocalizationDictionary.Piece,
+    CanalMeasureUnit.BOX, WireCommonLocalizationDictionary.Box
+})]
+public enum CanalMeasureUnit
+{
+    METRE,
+    PIECE,
+    BOX
+}

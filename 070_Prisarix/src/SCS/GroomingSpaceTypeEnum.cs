@@ -1,0 +1,12 @@
+namespace Prisarix.SCS;
+
+/// <summary>
+/// Shape of a grooming space. EMPTY is last, so it is not the default.
+/// </summary>
+public enum GroomingSpaceTypeEnum
+{
+    RECT,
+    CIRCLE,
+    LINEAR,
+    EMPTY
+}

@@ -1,0 +1,23 @@
+using Prisarix.ObjectLib.WireCommon.Db.Localization;
+using Prisarix.Reflection;
+
+namespace Prisarix.SCS
+{
+    /// <summary>
+    /// Способ указания ограничения для кабелей в канале
+    /// </summary>
+    public enum ScsRestrictionCablesInCanalEnum
+    {
+        /// <summary>
+        /// По объему
+        /// </summary>
+        [EnumValue( WireCommonLocalizationDictionary.RestrictionCablesByVolume)]
+        BY_VOLUME,
+
+        /// <summary>
+        /// По количеству
+        /// </summary>
+        [EnumValue( WireCommonLocalizationDictionary.RestrictionCablesByNumber)]
+        BY_NUMBER
+    }
+}

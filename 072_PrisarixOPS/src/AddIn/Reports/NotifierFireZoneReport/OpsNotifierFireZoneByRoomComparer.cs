@@ -1,0 +1,16 @@
+using Prisarix.Utils;
+
+namespace Prisarix.OPS.AddIn.Reports.NotifierFireZoneReport;
+
+internal sealed class OpsNotifierFireZoneByRoomComparer : IComparer<OpsNotifierFireZoneTableRecord>
+{
+    public int Compare(OpsNotifierFireZoneTableRecord x, OpsNotifierFireZoneTableRecord y)
+    {
+        // Nulls sort first; rooms are compared with numbers in the text taken into account.
+        if (ReferenceEquals(x, y))
+            return 0;
+        if (y == null)
+            return 1;
+        return x == null ? -1 : StringNumberCompareHelper.Compare(x.Rooms, y.Rooms);
+    }
+}

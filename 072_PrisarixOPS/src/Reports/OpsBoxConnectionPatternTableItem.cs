@@ -1,0 +1,11 @@
+using System.Xml.Serialization;
+using Prisarix.Studio.DocCore;
+using Prisarix.Studio.Reflection;
+
+namespace Prisarix.OPS.Reports
+{
+    [ItemSerializable]
+    public class OpsBoxConnectionPatternTableItem : PatternTableItem
+    {
+    }
+}

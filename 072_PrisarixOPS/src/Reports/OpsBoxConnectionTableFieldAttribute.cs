@@ -1,0 +1,8 @@
+using Prisarix.Reflection;
+
+namespace Prisarix.OPS.Reports
+{
+    public class OpsBoxConnectionTableFieldAttribute : ItemAttribute
+    {
+    }
+}

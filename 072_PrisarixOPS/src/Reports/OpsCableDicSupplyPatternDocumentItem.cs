@@ -1,0 +1,18 @@
+using Prisarix.CAE.Report._Common;
+using Prisarix.Studio.Reflection;
+
+namespace Prisarix.OPS.Reports
+{
+    [ItemSerializable]
+    public class OpsCableDicSupplyPatternDocumentItem : OpsCableDicPatternDocumentItem
+    {
+        /// <summary>
+        /// Takes templates from the supply journal's folder. Without this override the base method
+        /// throws.
+        /// </summary>
+        protected override string GetConfigPath()
+        {
+            return OpsCableDicSupplyReport.ConfigPath;
+        }
+    }
+}

@@ -1,0 +1,96 @@
+using Prisarix.CAE.Project;
+using Prisarix.CAE.Report._Common;
+using Prisarix.CAE.Source._Common;
+using Prisarix.OPS.Attributes.Reports;
+using Prisarix.OPS.ObjectLib.ExtendedCableDic;
+using Prisarix.Studio.Attributes;
+using Prisarix.Studio.DocCore;
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace Prisarix.OPS.Reports
+{
+    /// <summary>
+    /// Хранитель отчета пользовательского журнала (питание)
+    /// </summary>
+    [DocumentAttribute(
+        Name = "Кабельный журнал электропитания",
+        Text = Prisarix.CAE.Localization.CaeProjectLocalizationDictionary.Кабельный_журнал_электропитания,
+        Category = OPS.AddIn.Localization.OpsAddinLocalizationDictionary.КабельныеЖурналы,
+        Description = Prisarix.CAE.Localization.CaeProjectLocalizationDictionary.Кабельный_журнал_электропитания,
+        Icon = CaeImages.Register1_16,
+        IconSmall = CaeImages.Register1_20,
+        FileExt = new string[] { "xml" },
+        FileName = "Cable supply register.xml",
+        DefaultFolder = Prisarix.CAE.Localization.CaeProjectLocalizationDictionary.Кабельный_журнал_электропитания,
+        Serializer = typeof(DocReportSerializer<OpsCableDicSupplyReport>),
+        Creator = typeof(DocReportCreator<OpsCableDicSupplyReport>),
+        ViewTypes = new Type[] { typeof(Prisarix.CAE.Report.DocReportView) },
+        DefaultDocumentApplications = new Studio.ApplicationTypeEnum[] { Studio.ApplicationTypeEnum.Graphic }, 
+        DefaultOrder = 800)]
+    public class OpsCableDicSupplyReport:  CaeProject.ReportDocument, IReportUpdater
+    {
+        // Must match the name given to DocSchema.Create, because GetSchemaName returns this
+        // constant.
+        public const string SupplyDicSchemaName = "SupplyDicPattern";
+
+        // Static and shared by every instance, and read by OpsCableDicSupplyPatternDocumentItem
+        // when it looks for templates. It is null until assigned.
+        public static string ConfigPath { get; set; }
+
+        #region ReportDocument
+
+        /// <summary>
+        /// Метод получения базового пути конфигурации отчета
+        /// 
+        /// </summary>
+        /// <returns></returns>
+        public override string GetBaseFolder()
+        {
+            // The folder resolves to the install directory, then Report, then SupplyCableReport.
+            string digitalPath = CaeAddin.Studio.Directories.ProgramInstallation;
+            digitalPath = OS.PathCombiner.Combine(digitalPath, "Report");
+            digitalPath = OS.PathCombiner.Combine(digitalPath, "SupplyCableReport");
+
+            return digitalPath;
+        }
+
+        public override string GetSchemaName()
+        {
+            return SupplyDicSchemaName;
+        }
+
+        public override string GetConfigName()
+        {
+            return ConfigPath;
+        }
+        #endregion
+
+        #region Persistents
+        // Uses the same cable table and field attributes as the interface journal. Only the schema
+        // name and the document item type set the two apart.
+        public static DocSchema CreateSchema(
+            List<Assembly> assemblies)
+        {
+            DocSchema result = DocSchema.Create(SupplyDicSchemaName);
+            result.Assemblies.AddRange(assemblies);
+
+            result.TableAttributes.Add(typeof(CableDicTableAttribute));
+            result.FieldAttributes.Add(typeof(CableDicFieldAttribute));
+            // This item type takes its templates from this report's ConfigPath.
+            result.DocumentItemType = typeof(OpsCableDicSupplyPatternDocumentItem);
+            result.BuildSchema();
+            return result;
+        }
+        #endregion
+
+        #region IReportUpdater
+        public void Update()
+        {
+            // The shared generic update command is closed over the supply report type.
+            ReportUpdater.UpdateReport<OpsCableDicSupplyReport, OPS.AddIn.Reports.InterfaceReport.OpsCableDicUpdateCmd<OpsCableDicSupplyReport>>(this);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,30 @@
+using Prisarix.Acad;
+using Prisarix.Acad.CadContextMenu;
+using System.Collections.Generic;
+using Prisarix.Acad.CadContextMenu.Commands.RotateCommands;
+using Prisarix.Piping.Common.Pipes.Acad;
+using Prisarix.Platform.Localization;
+
+namespace Prisarix.Piping.Common.CadContexMenu.RotateCommands;
+
+/// <summary>
+/// Построитель контекстно-менюшных команд <see cref="IMirrorXCadCommand"/>
+/// </summary>
+[CommandBuilderAttribute]
+public sealed class MirrorXCommandBuilder : RotateCommandBuilderBase<IMirrorXCadCommand>
+{
+    /// <summary>
+    /// Конструктор.
+    /// </summary>
+    public MirrorXCommandBuilder(IMirrorXCadCommand cadCommand) : 
+        base(cadCommand, PlatformLocalizationDictionary.OX.GetLocalizedString())
+    {
+    } 
+    
+    /// <inheritdoc cref="RotateCommandBuilderBase{TCadCommand}.SupportedTypes" />
+    protected override List<WiseObjectType> SupportedTypes => 
+        [WiseObjectType.TwinStandPipe, WiseObjectType.Trace];
+
+    /// <inheritdoc cref="INameable.Name"/>
+    public override string Name => nameof(MirrorXCommandBuilder);
+}

@@ -1,0 +1,30 @@
+using Prisarix.Acad;
+using Prisarix.Acad.CadContextMenu;
+using System.Collections.Generic;
+using Prisarix.Acad.CadContextMenu.Commands.RotateCommands;
+using Prisarix.Piping.Common.Pipes.Acad;
+using Prisarix.Platform.Localization;
+
+namespace Prisarix.Piping.Common.CadContexMenu.RotateCommands;
+
+/// <summary>
+/// Построитель контекстно-менюшных команд <see cref="IRotateXCadCommand"/>
+/// </summary>
+[CommandBuilderAttribute]
+public sealed class RotateXCommandBuilder : RotateWithCustomAngleCommandBuilderBase<IRotateXCadCommand>
+{
+    /// <summary>
+    /// Конструктор.
+    /// </summary>
+    public RotateXCommandBuilder(IRotateXCadCommand cadCommand) : 
+        base(cadCommand, PlatformLocalizationDictionary.Повернуть_по_оси_X.GetLocalizedString())
+    {
+    } 
+    
+    /// <inheritdoc cref="RotateCommandBuilderBase{TCadCommand}.SupportedTypes" />
+    protected override List<WiseObjectType> SupportedTypes => 
+        [WiseObjectType.Trace];
+
+    /// <inheritdoc cref="INameable.Name"/>
+    public override string Name => nameof(RotateXCommandBuilder);
+}

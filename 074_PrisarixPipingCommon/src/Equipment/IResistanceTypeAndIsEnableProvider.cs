@@ -1,0 +1,20 @@
+using Prisarix.WS.DbObjects;
+
+namespace Prisarix.Piping.Common.Equipment
+{
+    /// <summary>
+    /// Провайдер типа сопротивления
+    /// </summary>
+    public interface IResistanceTypeAndIsEnableProvider
+    {
+        /// <summary>
+        /// Тип сопротивления
+        /// </summary>
+        LocalResistanceType ResistanceType { get; }
+
+        /// <summary>
+        /// Учитывать в гидравлическом расчете
+        /// </summary>
+        bool IsEnable { get; set; }
+    }
+}

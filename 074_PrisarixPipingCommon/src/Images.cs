@@ -1,0 +1,47 @@
+namespace Prisarix.Piping.Common;
+
+/// <summary>
+/// Icon keys; the names are kept as they stand.
+/// </summary>
+public enum Images
+{
+	db,
+	Fixture,
+	Linkup,
+	Pipe,
+	PipeH,
+	TerminalLeft,
+	TerminalRight,
+	TerminalTop,
+	TerminalBottom,
+	IntermediateH,
+	IntermediateV,
+	System,
+	SystemRoot,
+	Consumer,
+	Joint,
+	LinkupUpCork,
+	LinkupDownCork,
+	LinkupUpAngle,
+	LinkupDownAngle,
+	TowelDryer1,
+	Floor,
+	TowelDryer,
+	WsKaplya,
+	CuttingPipe,
+	StandPipe,
+	TubeRed,
+	TubeBlue,
+	TubeGreen,
+	TubeSky,
+	TubeYellow,
+	TubeOrange,
+	TwinStandPipe,
+	RedStandPipe,
+	SystemOut,
+	Boiler,
+	Cork,
+	UpGag,
+	DownGag,
+	VertFunnel,
+}

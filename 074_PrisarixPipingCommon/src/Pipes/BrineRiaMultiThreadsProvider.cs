@@ -1,0 +1,7 @@
+namespace Prisarix.Piping.Common.Pipes
+{
+    public interface BrineRiaMultiThreadsProvider
+    {
+        bool IsMultiThreads { get; }
+    }
+}

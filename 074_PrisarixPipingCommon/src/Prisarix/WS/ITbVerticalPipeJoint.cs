@@ -1,0 +1,12 @@
+using Prisarix.Acad;
+
+namespace Prisarix.WS
+{
+    public interface ITbVerticalPipeJoint : INetObject
+    {
+        /// <summary>
+        /// System the joint belongs to.
+        /// </summary>
+        int SystemId { get; set; }
+    }
+}

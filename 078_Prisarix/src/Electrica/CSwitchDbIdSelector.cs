@@ -1,0 +1,16 @@
+using System;
+using Prisarix.Data.UI;
+using Prisarix.ObjectLib.ESN.Db.DbImpl;
+
+namespace Prisarix.Electrica
+{
+    public class CSwitchDbIdSelector: IObjectTypeSelector
+    {
+        public Type SelectType()
+        {
+            // The type comes from the empty catalog reference, so it matches the concrete class
+            // used for unset switch references.
+            return DbElCSwitch.EmptyObjRef.GetType();
+        }
+    }
+}

@@ -1,0 +1,26 @@
+namespace Prisarix.Electrica
+{
+    using System;
+    using Prisarix.Acad.Accessibility;
+    using Prisarix.Acad.Db;
+    using Prisarix.Data;
+    using Prisarix.Data.UI;
+    using Prisarix.ObjectLib.ESN.Db;
+    using Prisarix.ObjectLib.ESN.Db.DbImpl;
+    using Prisarix.Studio.AL.Entities;
+    using Prisarix.Studio.Kit.Comparers;
+
+    /// <summary>
+    /// Селектор видов светильников.
+    /// </summary>
+    public class ElLightingDbIdSelector : IObjectTypeSelector
+    {
+        /// <inheritdoc />
+        public Type SelectType()
+        {
+            // The selected type is taken from the runtime type of the empty reference, so the
+            // selector follows whatever concrete class DbElLighting.EmptyObjRef is.
+            return DbElLighting.EmptyObjRef.GetType();
+        }
+    }
+}

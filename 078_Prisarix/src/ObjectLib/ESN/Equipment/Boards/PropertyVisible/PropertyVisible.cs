@@ -1,0 +1,5 @@
+namespace Prisarix.ObjectLib.ESN.Equipment.Boards.PropertyVisible;
+
+public partial class PropertyVisible
+{
+}

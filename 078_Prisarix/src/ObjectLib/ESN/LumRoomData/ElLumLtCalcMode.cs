@@ -1,0 +1,17 @@
+using Prisarix.ObjectLib.WireCommon.Db.Localization;
+using Prisarix.Reflection;
+
+namespace Prisarix.ObjectLib.ESN.LumRoomData
+{
+    [EnumAttribute(new object[]
+    {
+        ElLumLtCalcMode.BY_TYPE, WireCommonLocalizationDictionary.ByType,
+        ElLumLtCalcMode.BY_LIGHTING, WireCommonLocalizationDictionary.ByLighting
+    })]
+    public enum ElLumLtCalcMode
+    {
+        // BY_TYPE is 0 and so is the default mode.
+        BY_TYPE = 0,
+        BY_LIGHTING = 1,
+    }
+}

@@ -1,0 +1,7 @@
+using Avalonia.Controls;
+
+namespace Prisarix.AgentChat.Palette;
+
+sealed partial class FeedView : UserControl
+{
+}

@@ -1,0 +1,30 @@
+namespace Prisarix.Piping.Common.WaterSystems
+{
+    using System.Collections.Generic;
+    using Prisarix.Piping.Common.Base;
+
+    public class HtSystemSetting : WaterSystemSettings
+    {
+
+        /// <summary>
+        /// The heating system types this setting accepts; a new heating layout has to be added here
+        /// before it can be chosen.
+        /// </summary>
+        protected override List<TbNetType> GetPossibleSystemTypes() =>
+            new()
+            {
+                TbNetType.СистемаОтоплениеСВерхнейРазводкой,
+                TbNetType.СистемаОтоплениеСНижнейРазводкой,
+                TbNetType.СистемаОтоплениеСВнутреннимСтоякомСТермостатом,
+                TbNetType.СистемаОтоплениеСВнутреннимСтоякомБезТермостата,
+                TbNetType.СистемаОтоплениеСНаружнимДлительныйПрогрев,
+                TbNetType.СистемаОтоплениеСНаружнимБыстрыйПрогрев,
+                TbNetType.СистемаОтоплениеСНаружнимОчень,
+                TbNetType.СистемаОтоплениеСНаружнимВнутриПроем,
+                TbNetType.СистемаОтоплениеСНаружнимПоСтене,
+                TbNetType.СистемаОтоплениеСВнутреннимСтоякомБезТерморегулятора,
+                TbNetType.СистемаОтоплениеСВнутреннимСтоякомСТерморегулятором
+            };
+        public override string SpecPartName { get; set; }
+    }
+}

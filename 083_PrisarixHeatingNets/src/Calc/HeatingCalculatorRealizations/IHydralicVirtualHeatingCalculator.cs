@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using Prisarix.Heating.Nets.CAE.Adapters;
+
+namespace Prisarix.Heating.Nets.Calc.HeatingCalculatorRealizations;
+
+/// <summary>
+/// Гидравлический расчет на виртуальной модели.
+/// </summary>
+public interface IHydralicVirtualHeatingCalculator
+{
+    /// <summary>
+    /// Расчет всех тепловых сетей виртуальной модели, разбиение на циркуляционные кольца.
+    /// Гидравлический расчет.
+    /// </summary>
+    IReadOnlyCollection<IHeatingCalcNetwork> CalcNet();
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using Prisarix.Heating.Nets.CAE.Adapters;
+
+namespace Prisarix.Heating.Nets.Calc.IFaces;
+
+/// <summary>
+/// Расчет параметров тепловой сети по виртуальной модели.
+/// </summary>
+public interface IFullVirtualHeatingCalculator
+{
+    /// <summary>
+    /// Расчет всех тепловых сетей виртуальной модели, разбиение на циркуляционные кольца.
+    /// </summary>
+    IReadOnlyCollection<IHeatingCalcNetwork> CalcNet();
+}

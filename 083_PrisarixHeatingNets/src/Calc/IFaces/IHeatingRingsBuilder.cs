@@ -1,0 +1,9 @@
+namespace Prisarix.Heating.Nets.Calc.IFaces;
+
+public interface IHeatingRingsBuilder
+{
+	/// <summary>
+	/// Returns every circulating ring found in the network.
+	/// </summary>
+	List<IHeatingCirculatingRing> FindCirculatingRings(IHeatingCalcNetwork network);
+}

@@ -1,0 +1,18 @@
+namespace Prisarix.Heating.Nets.Calc;
+
+using Acad.BuildingModel.Helpers;
+using Acad.Graph;
+using Prisarix.CAE.Module.BuildingModel.IFaces;
+
+/// <summary>
+/// Построитель ориентированного графа.
+/// </summary>
+public interface IHeatingOrientedGraphBuilder
+{
+    /// <summary>
+    /// Построить ориентированный граф.
+    /// </summary>
+    /// <param name="network">Тепловая сеть.</param>
+    /// <param name="building">Модель здания.</param>
+    HtOrientedGraphResult Build(IHeatingCalcNetwork network, IBuildingModelBuilding building);
+}

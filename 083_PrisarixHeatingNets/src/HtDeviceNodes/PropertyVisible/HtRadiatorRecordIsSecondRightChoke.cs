@@ -1,0 +1,34 @@
+using Prisarix.Kit.Reflection;
+
+namespace Prisarix.Heating.Nets.HtDeviceNodes.PropertyVisible;
+
+public partial class PropertyVisible
+{
+    /// <summary>
+    /// Grid visibility filter for the upper right connection; the row shows only while
+    /// IsSecondRightChoke is set.
+    /// </summary>
+    public sealed class HtRadiatorRecordIsSecondRightChoke : IFilterPropertyProvider
+    {
+        private readonly IHtRadiatorRecord _record;
+
+        public HtRadiatorRecordIsSecondRightChoke(IHtRadiatorRecord record)
+        {
+            // A null record is rejected here, so Visible never has to check.
+            Guard.ThrowIf.Argument.IsNull(record, nameof(record));
+            _record = record;
+        }
+
+        #region IFilterPropertyProvider members
+
+        public bool Visible
+        {
+            get
+            {
+                return _record.IsSecondRightChoke;
+            }
+        }
+
+        #endregion
+    }
+}

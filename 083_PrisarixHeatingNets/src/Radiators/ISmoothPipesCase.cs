@@ -1,0 +1,5 @@
+namespace Prisarix.Heating.Nets.Radiators {
+    public interface ISmoothPipesCase {
+        double PrimaryPipeLength { get; }
+    }
+}

@@ -1,0 +1,15 @@
+using Prisarix.Acad.BuildingModel;
+using Prisarix.Acad.Ifaces.Model;
+
+namespace Prisarix.Acad.BuildingModel.ModelObjects
+{
+	/// <summary>
+	/// Fitting element that uses the shared element placement and connection point logic unchanged.
+	/// </summary>
+	public sealed class FittingModel : ElementModelBase
+	{
+		public FittingModel(IAcadObject owner, IBuildingModelObjectViewCreator viewCreator) : base(owner, viewCreator)
+		{
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace Prisarix.Acad.CadContextMenu.Commands.ComplexCommands;
+
+public sealed class ComplexLockCommandsAction
+{
+    public void Invoke(IReadOnlyList<IAcadObject> objects, bool isSingleGripMode)
+    {
+        Guard.ThrowIf.Argument.IsNull(objects);
+        // Objects that are not complexes are skipped silently.
+        objects.OfType<IAcadComplex>()
+               .ForEach(o => { o.IsSingleGripMode = isSingleGripMode; });
+    }
+}

@@ -1,0 +1,16 @@
+namespace Prisarix.Acad.CadContextMenu.Commands.ComplexCommands;
+
+[CadCommand]
+public sealed class UnlockComplexCadCommand : ComplexCadCommandBase, IUnlockComplexCadCommand
+{
+    public UnlockComplexCadCommand(ICadOpenService openService) : base(openService) { }
+
+    #region Overrides of ComplexCadCommandBase
+
+    public override bool IsSingleGripMode => false;
+
+    public override string Group => "CONTEXT_MENU_COMMANDS";
+    public override string Name => "UNLOCK_COMPLEX";
+
+    #endregion
+}

@@ -1,0 +1,24 @@
+using Prisarix.Acad.CadCommand;
+using Prisarix.Acad.ObjectService;
+using Prisarix.Utils.Point3d;
+
+namespace Prisarix.Acad.CadContextMenu.Commands.RotateCommands
+{
+	/// <summary>
+	/// Команда поворота объекта на 90 градусов влево
+	/// </summary>
+	[CadCommand]
+	public sealed class RotateToLeftCadCommand : RotateCadCommandBase, IRotateToLeftCadCommand
+	{
+		public RotateToLeftCadCommand(ICadOpenService openService) : base(openService)
+		{
+		}
+
+		/// <inheritdoc/>
+		public override double Angle => -90d * System.Math.PI / 180;
+		/// <inheritdoc/>
+		public override Point3d RotAxe => new Point3d(0, 0, -1);
+		/// <inheritdoc/>
+		public override string Name => "ROTATE_TO_LEFT";
+	}
+}

@@ -1,0 +1,11 @@
+namespace Prisarix.Acad;
+
+/// <summary>
+/// DotCross is 0 and is the default value.
+/// </summary>
+public enum DotFieldMode
+{
+    DotCross,
+    DotFillSquare,
+    DotFillRect
+}

@@ -1,0 +1,17 @@
+namespace Prisarix.Acad.Events
+{
+    /// <summary>
+    /// Способ создания объекта
+    /// </summary>
+    public enum ObjectCreationMode
+    {
+        /// <summary>
+        /// По умолчанию
+        /// </summary>
+        Default,
+        /// <summary>
+        /// Назначено технологическое оборудование
+        /// </summary>
+        TechnicalEquipAssigned
+    }
+}

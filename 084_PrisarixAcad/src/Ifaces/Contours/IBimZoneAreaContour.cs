@@ -1,0 +1,13 @@
+namespace Prisarix.Acad.Ifaces.Contours
+{
+  /// <summary>
+  /// Контур зона
+  /// </summary>
+  public interface IBimZoneAreaContour: IBimAreaContour, IRectangleCalculator
+  {
+    /// <summary>
+    /// Номер объекта
+    /// </summary>
+    string Id { get; }
+  }
+}

@@ -1,0 +1,59 @@
+namespace Prisarix.Acad
+{
+  /// <summary>
+  /// Изображения Toolware
+  /// </summary>
+  public enum Images
+  {
+    /// <summary>Папка утилит</summary>
+    UtilityContainer,
+    /// <summary>Набор утилит</summary>
+    UtilitySet,
+    /// <summary>Утилита</summary>
+    UtilityUnit,
+    /// <summary>База УГО</summary>
+    UgoDb,
+    /// <summary>Редактировать</summary>
+    Edit,
+    /// <summary>Обновить</summary>
+    Update,
+    /// <summary>Чертеж</summary>
+    Dwg,
+    /// <summary>Удалить</summary>
+    Remove,
+    /// <summary>Добавить утилиту</summary>
+    AddUtility,
+    /// <summary>Папка</summary>
+    Folder,
+    /// <summary>Материал</summary>
+    Material,
+    /// <summary>Вертикальная стойка</summary>
+    VerticalStand,
+    /// <summary>Здание</summary>
+    Building,
+    /// <summary>Отображение на плане</summary>
+    ShowOnPlan,
+    /// <summary>Переименовать стойку</summary>
+    RenameStand,
+    /// <summary>Сегмент</summary>
+    VS_Segment,
+    /// <summary>Разрезанный сегмент</summary>
+    VS_CutSegment,
+    /// <summary>Соединение</summary>
+    VS_Linkup,
+    /// <summary>Соединение - нижний угол</summary>
+    VS_LinkupDownAngle,
+    /// <summary>Соединение - нижняя заглушка</summary>
+    VS_LinkupDownCork,
+    /// <summary>Соединение - верхний угол</summary>
+    VS_LinkupUpAngle,
+    /// <summary>Соединение - верхняя заглушка</summary>
+    VS_LinkupUpCork,
+    /// <summary>Стык</summary>
+    VS_Joint,
+    /// <summary>Потребитель</summary>
+    VS_Consumer,
+    /// <summary>Чертеж - синий</summary>
+    DwgBlue,
+  }
+}

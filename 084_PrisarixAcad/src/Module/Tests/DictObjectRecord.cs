@@ -1,0 +1,13 @@
+using Prisarix.Acad.Module.DbValidations;
+using Prisarix.Studio.Dict;
+using Prisarix.Studio.Tree;
+
+namespace Prisarix.Acad.Module.Tests
+{
+    /// <summary>
+    /// Empty subclass of ItemComposite with no members of its own.
+    /// </summary>
+    public class DictObjectRecord : ItemComposite
+    {
+    }
+}

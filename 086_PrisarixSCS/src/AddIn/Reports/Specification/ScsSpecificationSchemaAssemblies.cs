@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+using System.Reflection;
+using Prisarix.Acad.Net;
+using Prisarix.CAE.Db.DbDevice.Opening;
+using Prisarix.CAE.Objects.Opening;
+using Prisarix.CAE.Report.Specification.BuildingModel;
+using Prisarix.ObjectLib.SCS.Db.Canals.Exportable.DbScsSystemCanalPorts;
+
+namespace Prisarix.SCS.AddIn.Reports.Specification
+{
+	/// <summary>
+	/// Assemblies scanned for specification schema types: openings, the net, layers and workplaces.
+	/// </summary>
+	public static class ScsSpecificationSchemaAssemblies
+	{
+		public static List<Assembly> Get()
+		{
+			return new List<Assembly>
+			{
+				typeof(DbOpeningElement).Assembly,
+				typeof(AcadOpeningKit).Assembly,
+				typeof(IAcadNetFactory).Assembly,
+				typeof(CadLayerService).Assembly,
+				typeof (ScsWorkPlace).Assembly
+			};
+		}
+	}
+}

@@ -1,0 +1,17 @@
+using Prisarix.CAE;
+using Prisarix.CAE.Report;
+using Prisarix.Cad.Model;
+
+namespace Prisarix.SCS.Reports
+{
+  /// <summary>
+  /// Report creator bound to the document type T.
+  /// </summary>
+  public class CabelDictCreator<T> : DocReportCreator where T : class
+  {
+    public CabelDictCreator()
+      : base(typeof(T))
+    {
+    }
+  }
+}

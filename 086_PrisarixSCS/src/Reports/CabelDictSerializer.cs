@@ -1,0 +1,17 @@
+using Prisarix.CAE;
+using Prisarix.CAE.Report;
+using Prisarix.Cad.Model;
+
+namespace Prisarix.SCS.Reports
+{
+  /// <summary>
+  /// Report serializer bound to the document type T.
+  /// </summary>
+  public class CabelDictSerializer<T> : DocReportSerializer where T : class
+  {
+    public CabelDictSerializer()
+      : base(typeof(T))
+    {
+    }
+  }
+}

@@ -1,0 +1,88 @@
+using Prisarix.Acad;
+using Prisarix.Acad.Objects;
+using Prisarix.Acad.Objects.DefaultDataSetter;
+using Prisarix.OPS.Db.DbTables.BaseItems;
+using Prisarix.OPS.Db.DbTables.DbAnnunciators;
+using Prisarix.OPS.Interfaces.OpsDeviceShells.FireAlarm;
+using Prisarix.OPS.Interfaces.OpsSubjectArea;
+using System;
+using Prisarix.CAE.Model.BoM;
+using Prisarix.CAE.Model.Markers;
+using Prisarix.Data;
+using Prisarix.Utils;
+using System.Collections.Generic;
+
+namespace Prisarix.OPS.Impl.Devices.FireAlarm
+{
+    /// <summary>
+    /// Puts each new linear sensor on its own "OpsLinearSensor" layer of the paper it sits on.
+    /// </summary>
+    [Component]
+    internal sealed class OpsLinearSensorDefaultLayerSetter : IDefaultDataSetterT<OpsLinearSensor>
+    {
+        private readonly IObjectDefaultLayerSetter _defaultLayerSetter;
+
+        public OpsLinearSensorDefaultLayerSetter(IObjectDefaultLayerSetter defaultLayerSetter)
+        {
+            Guard.ThrowIf.Argument.IsNull(defaultLayerSetter, nameof(defaultLayerSetter));
+
+            _defaultLayerSetter = defaultLayerSetter;
+        }
+
+        public void SetupObject(OpsLinearSensor objToSetup)
+        {
+            _defaultLayerSetter.CreateLayer(objToSetup.AcId.paperId, "OpsLinearSensor");
+        }
+    }
+    /// <summary>
+    /// Shared base of the transmitter and receiver; data comes from a DbOpsFireLinearSensor record.
+    /// </summary>
+    public abstract class OpsLinearSensor : OpsFireSensor, IOpsLinearSensor
+    {
+        public const int Version = 21;
+
+        protected OpsLinearSensor(IAcadNet net)
+            : base(net)
+        {
+
+        }
+
+        /// <summary>
+        /// Null when DbRef is some other record type; the members below fall back to defaults then.
+        /// </summary>
+        public DbOpsFireLinearSensor Db => DbRef as DbOpsFireLinearSensor;
+
+        protected override IDbObject EmptyDbRef() => DbOpsFireLinearSensor.EmptyObjRef;
+
+        public override bool IsDictate => false;
+
+        public override List<IDbSpecificationObject> GetChildReportObjects(IMarkersFiltersInfo specFiltersInfo)
+        {
+            List<IDbSpecificationObject> specItems = base.GetChildReportObjects(specFiltersInfo);
+
+            // The sensor base is added twice, so the parts list counts two bases per sensor.
+            if (HasBase && SensorBase != null && specFiltersInfo.ShowObject(this))
+            {
+                specItems.Add(SensorBase);
+                specItems.Add(SensorBase);
+            }
+
+            return specItems;
+        }
+
+        #region ICurrentProvider
+
+        /// <summary>
+        /// Missing database data gives 0 mA duty and alarm current, powered from the train, no
+        /// battery.
+        /// </summary>
+        double ICurrentProvider.IstandBy => Db?.DutyCurrent ?? 0;
+
+        double ICurrentProvider.Ialarm => Db?.FireCurrent ?? 0;
+
+        public bool IsTrainSupply => Db?.TrainSupply ?? true;
+
+        public bool IsBatterySupply => Db?.IsBatterySupply ?? false;
+        #endregion
+    }
+}

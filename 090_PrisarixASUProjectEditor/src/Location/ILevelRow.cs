@@ -1,0 +1,30 @@
+using Prisarix.ASU.ProjectEditor.Shell;
+using Prisarix.ObjectLib.ASU.Db.Rows;
+using Prisarix.ObjectLib.Spatial.Db;
+
+namespace Prisarix.ASU.ProjectEditor.Location;
+
+/// <summary>
+/// Строка‑уровень в дереве расположения. Необязательные уровни отдаются
+/// реализациями по умолчанию и равны <see langword="null"/>.
+/// </summary>
+public interface ILevelRow : IProjectRow, IKeyedRow<TreeRowKey>
+{
+    /// <summary>Уровень, к которому относятся помещения этой строки.</summary>
+    DbSpatialLevel? LevelForRooms { get; }
+
+    /// <summary>
+    /// Уровень, к которому привязываются планы; по умолчанию его нет.
+    /// </summary>
+    public DbSpatialLevel? LevelForPlans => null;
+
+    /// <summary>
+    /// Уровень переходов; по умолчанию его нет.
+    /// </summary>
+    public DbSpatialLevel? LevelForTransitions => null;
+
+    /// <summary>
+    /// Уровень, который можно скопировать; по умолчанию его нет.
+    /// </summary>
+    public DbSpatialLevel? LevelToCopy => null;
+}

@@ -1,0 +1,6 @@
+namespace Prisarix.ASU.ProjectEditor.Shell;
+
+/// Разделитель в строке панели ленты.
+public sealed class BarSeparator
+{
+}

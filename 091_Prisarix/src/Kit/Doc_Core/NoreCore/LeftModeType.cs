@@ -1,0 +1,28 @@
+using Prisarix.Common.Extensions;
+using Prisarix.Kit.Doc_Core;
+using Prisarix.Kit.Doc_Core.Doc_Settings;
+using Prisarix.Kit.Doc_Core.IFaces;
+using Prisarix.Localization;
+using Prisarix.Platform.Localization;
+using Prisarix.Reflection;
+using System.Windows.Forms;
+using System.Xml.Schema;
+using Prisarix.Kit.Localization;
+
+namespace Prisarix.Kit.Doc_Core.NoreCore
+{
+    /// <summary>
+    /// Each mode is paired with its localized display label.
+    /// </summary>
+    [EnumAttribute(
+          LeftModeType.LEFT_MODE, PlatformLocalizationDictionary.ПоЛевомуКраю
+         , LeftModeType.RIGHT_MODE, PlatformLocalizationDictionary.ПоПравомуКраю)]
+    public enum LeftModeType
+    {
+        /// <summary>
+        /// Numbering starts at one, so a default zero value matches neither mode.
+        /// </summary>
+        LEFT_MODE = 1,
+        RIGHT_MODE
+    }
+}

@@ -1,0 +1,10 @@
+namespace Prisarix.Kit.Reflection
+{
+    /// <summary>
+    /// Controls whether a property descriptor shows an empty value.
+    /// </summary>
+    public interface IAllowedShowEmptyPropertyDescriptor
+    {
+        bool ShowEmpty { get; set; }
+    }
+}

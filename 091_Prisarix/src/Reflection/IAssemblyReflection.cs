@@ -1,0 +1,13 @@
+using Prisarix.Studio.Tree;
+using Prisarix.Studio.Xml;
+
+namespace Prisarix.Reflection
+{
+	/// <summary>
+	/// Reflects an assembly and adds type reflections for its types.
+	/// </summary>
+	public interface IAssemblyReflection : IReflection<System.Reflection.Assembly>
+	{
+		ITypeReflection AddTypeReflection();
+	}
+}

@@ -1,0 +1,16 @@
+using System;
+
+using Prisarix.Reflection;
+using Prisarix.Studio.Tree;
+using Prisarix.Studio.Resources;
+
+namespace Prisarix.Reflection
+{
+    /// <summary>
+    /// Supplies an image identifier for a list control item.
+    /// </summary>
+    public interface IListControlImageProvider
+    {
+        Enum Image { get; }
+    }
+}

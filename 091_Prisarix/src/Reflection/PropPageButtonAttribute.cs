@@ -1,0 +1,9 @@
+using System;
+
+namespace Prisarix.Reflection
+{
+	public sealed class PropPageButtonAttribute : ItemIconedAttribute
+	{
+		public Type HandlerType { get; set; }
+	}
+}

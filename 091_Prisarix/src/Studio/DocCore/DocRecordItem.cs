@@ -1,0 +1,10 @@
+using Prisarix.Studio.Reflection;
+using Prisarix.Studio.Tree;
+
+namespace Prisarix.Studio.DocCore
+{
+    [ItemSerializable]
+    public class DocRecordItem : ItemComposite
+    {
+    }
+}

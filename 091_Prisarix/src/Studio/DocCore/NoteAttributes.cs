@@ -1,0 +1,12 @@
+namespace Prisarix.Studio.DocCore
+{
+  /// <summary>
+  /// Marks a type as a note table for schema building.
+  /// </summary>
+  public sealed class NoteTableAttribute : DocSchemaTableAttribute
+  {
+  }
+  public sealed class NoteFieldAttribute : Prisarix.Reflection.ItemAttribute
+  {
+  }
+}

@@ -1,0 +1,9 @@
+namespace Prisarix.OPS;
+
+public interface IOpsNoteInstallService
+{
+	/// <summary>
+	/// Places the notes.
+	/// </summary>
+	void InstallNotes();
+}

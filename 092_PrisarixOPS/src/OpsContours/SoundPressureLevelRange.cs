@@ -1,0 +1,7 @@
+namespace Prisarix.OPS.OpsContours;
+#nullable disable
+/// <summary>
+/// Диапазон значений УЗД
+/// </summary>
+public readonly record struct SoundPressureLevelRange(double Minimum, double Maximum);
+#nullable enable

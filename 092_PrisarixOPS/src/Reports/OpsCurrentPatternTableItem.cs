@@ -1,0 +1,15 @@
+using Prisarix.Studio.DocCore;
+using Prisarix.Studio.Reflection;
+using Platform.JetBrains.Annotations;
+
+namespace Prisarix.OPS.Reports
+{
+  /// <summary>
+  /// Row type for current pattern tables.
+  /// </summary>
+  [ItemSerializable]
+  [UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+  public class OpsCurrentPatternTableItem : PatternTableItem
+  {
+  }
+}

@@ -1,0 +1,16 @@
+using Prisarix.Acad;
+using Prisarix.CAE.Model.Markers;
+using Prisarix.Common.StructLinq;
+using Prisarix.Objects;
+using Prisarix.OPS.Common;
+using Prisarix.OPS.Interfaces.OpsDeviceShells;
+using Prisarix.OPS.ObjectModel;
+
+namespace Prisarix.OPS.SensorInstaller;
+
+/// <summary>
+/// Selector for access-control devices; all behaviour comes from the generic base.
+/// </summary>
+public class CheckerSelector : UgoSensorSelector<IOpsSystemControlAccessDevice>
+{
+}

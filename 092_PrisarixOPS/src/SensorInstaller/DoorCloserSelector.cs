@@ -1,0 +1,16 @@
+using Prisarix.Acad;
+using Prisarix.CAE.Model.Markers;
+using Prisarix.Common.StructLinq;
+using Prisarix.Objects;
+using Prisarix.OPS.Common;
+using Prisarix.OPS.Interfaces.OpsDeviceShells;
+using Prisarix.OPS.ObjectModel;
+
+namespace Prisarix.OPS.SensorInstaller;
+
+/// <summary>
+/// Door closers are picked from executive devices; all behaviour is in the base.
+/// </summary>
+public class DoorCloserSelector : UgoSensorSelector<IOpsExecutiveDevice>
+{
+}

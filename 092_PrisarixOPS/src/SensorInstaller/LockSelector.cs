@@ -1,0 +1,16 @@
+using Prisarix.Acad;
+using Prisarix.CAE.Model.Markers;
+using Prisarix.Common.StructLinq;
+using Prisarix.Objects;
+using Prisarix.OPS.Common;
+using Prisarix.OPS.Interfaces.OpsDeviceShells;
+using Prisarix.OPS.ObjectModel;
+
+namespace Prisarix.OPS.SensorInstaller;
+
+/// <summary>
+/// Locks share the executive device type with door closers; behaviour is in the base.
+/// </summary>
+public class LockSelector : UgoSensorSelector<IOpsExecutiveDevice>
+{
+}

@@ -1,0 +1,12 @@
+namespace Prisarix.Studio.WPF.TreeControl
+{
+    /// <summary>
+    /// Sort direction of tree items; NONE keeps the original order.
+    /// </summary>
+    public enum SortOrder
+    {
+        NONE,
+        ASCENDING,
+        DESCENDING
+    }
+}

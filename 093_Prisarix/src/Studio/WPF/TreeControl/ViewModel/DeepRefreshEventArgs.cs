@@ -1,0 +1,9 @@
+using System;
+
+namespace Prisarix.Studio.WPF.TreeControl.ViewModel;
+
+/// <summary>
+/// Carries no data; the event type alone is the signal.
+/// </summary>
+public sealed class DeepRefreshEventArgs : EventArgs
+{}

@@ -1,0 +1,30 @@
+using System.Security.Principal;
+
+namespace Prisarix.CAE.AiBridge.Contract;
+
+/// <summary>
+/// One request/response per connection, one JSON line each way. Newline works as the frame
+/// delimiter because <see cref="BridgeJson"/> always serializes without indentation. The single
+/// place any of it is decided — every other type touches the protocol through these rules.
+/// </summary>
+public static class BridgeContract {
+    /// <summary>
+    /// Upper bound for one line. Protects the host's RAM against a malformed client.
+    /// </summary>
+    public const int MaxMessageBytes = 8 * 1024 * 1024;
+
+    /// <summary>
+    /// Short, because an absent host should surface as unavailable instead of stalling the agent.
+    /// </summary>
+    public static TimeSpan ConnectTimeout { get; } = TimeSpan.FromSeconds(2);
+
+    public static TimeSpan ResponseTimeout { get; } = TimeSpan.FromSeconds(60);
+
+    public static SecurityIdentifier CurrentUser() {
+        using WindowsIdentity identity = WindowsIdentity.GetCurrent();
+        // Every pipe name is derived from this SID, so relay and host must run as the same user to
+        // meet.
+        return identity.User
+               ?? throw new InvalidOperationException("The current Windows identity has no SID");
+    }
+}
