@@ -1,0 +1,21 @@
+#!/usr/bin/env bash
+# Builds the library and the tests, then runs the tests under Mono (Xvfb for the forms).
+# Last line: "N passed, N failed" from the runner's summary. Exit code non-zero when the build or a test fails.
+set -eo pipefail
+cd "$(dirname "$0")/.."
+export MONO_IOMAP=all
+dotnet build tests/Prisarix.Tests/Prisarix.Tests.csproj -v q -clp:NoSummary -nologo
+runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+out=tests/Prisarix.Tests/bin/Debug/net48
+set +e
+xvfb-run -a mono "$runner" "$out/Prisarix.Tests.dll" -noshadow -nocolor | tee /tmp/prisarix-tests.log
+rc=${PIPESTATUS[0]}
+set -e
+summary=$(grep -E "Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+" /tmp/prisarix-tests.log | tail -1)
+total=$(sed -E 's/.*Total: ([0-9]+).*/\1/' <<<"$summary")
+failed=$(sed -E 's/.*Failed: ([0-9]+).*/\1/' <<<"$summary")
+skipped=$(sed -E 's/.*Skipped: ([0-9]+).*/\1/' <<<"$summary")
+errors=$(sed -E 's/.*Errors: ([0-9]+).*/\1/' <<<"$summary")
+if [ -z "$summary" ]; then echo "0 passed, 1 failed"; exit 1; fi
+echo "$((total - failed - skipped)) passed, $((failed + errors)) failed"
+exit $rc
