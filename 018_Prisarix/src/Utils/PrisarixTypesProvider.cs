@@ -31,7 +31,7 @@ namespace Prisarix.Utils
                     {
                         var name = a?.GetName().Name;
                         return name != null &&
-                                name.StartsWith("Prisarix.", StringComparison.Ordinal) &&
+                                (name == "Prisarix" || name.StartsWith("Prisarix.", StringComparison.Ordinal)) &&
                                 !name.StartsWith("Prisarix.Xceed", StringComparison.Ordinal) &&
                                 !name.StartsWith(ChatAssemblyPrefix, StringComparison.Ordinal);
                     });
