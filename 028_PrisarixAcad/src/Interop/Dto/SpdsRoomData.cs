@@ -1,3 +1,6 @@
+using Prisarix.NativeWrappersGenerator;
+using Prisarix.NativeWrappersGenerator.MarshalAsPrisarixAttribute;
+
 namespace Prisarix.Acad.Interop.Dto;
 
 /// <summary>

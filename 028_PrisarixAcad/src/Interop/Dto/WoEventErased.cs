@@ -1,3 +1,5 @@
+using Prisarix.NativeWrappersGenerator;
+
 namespace Prisarix.Acad.Interop.Dto;
 
 /// <summary>
