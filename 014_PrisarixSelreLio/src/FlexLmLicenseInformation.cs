@@ -1,5 +1,7 @@
 namespace Prisarix.SelreLio;
 
+using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Text;
 

@@ -1,7 +1,9 @@
 using Prisarix.Acad;
 using Prisarix.Common.Guard;
 using Prisarix.Utils;
+using System;
 using System.Diagnostics;
+using System.IO;
 using System.Runtime.InteropServices;
 
 namespace Prisarix.SelreLio;

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Common.Guard;
 using Prisarix.Platform;
 using Prisarix.Platform.Licensing;

@@ -3,6 +3,9 @@ using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Interop.NativeComponent.Exceptions;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 using CallingConvention = System.Runtime.InteropServices.CallingConvention;
 

@@ -1,6 +1,7 @@
 using Prisarix.Acad;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Platform.FormExtension;
+using System;
 using System.Runtime.InteropServices;
 
 namespace Prisarix.Cad.Impl;

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Acad.Interop.NativeComponent;
 
 namespace Prisarix.Cad.Impl;

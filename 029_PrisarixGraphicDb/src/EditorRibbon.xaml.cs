@@ -1,3 +1,4 @@
+using System.Windows.Controls.Ribbon;
 using Fluent;
 
 namespace Prisarix.Graphic.Db;

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Controls.Platform.Dialogs;
 using Prisarix.Electrica.Calc.Localization;
 using Prisarix.Kit.Common;

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.CAE.Localization;
 using Prisarix.Electrica.Calc.Localization;
 using Prisarix.Kit.Common;

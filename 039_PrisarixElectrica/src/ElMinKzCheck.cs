@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Electrica.Calc.Localization;
 using Prisarix.Extensions;
 using Prisarix.Kit.Common;

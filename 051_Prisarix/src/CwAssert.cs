@@ -1,3 +1,4 @@
+using System;
 using Prisarix.ModuleBase;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;

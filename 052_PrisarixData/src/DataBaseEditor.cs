@@ -1,5 +1,6 @@
 using Prisarix.Platform;
 using Prisarix.Reflection;
+using System.Collections.Generic;
 using System.Reflection;
 using Prisarix.Studio;
 using Prisarix.Studio.Core;

@@ -5,6 +5,7 @@ using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
+using System;
 using System.Collections.Generic;
 
 namespace Prisarix.Data

@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Linq;
 using Prisarix.ASU.AiBridge.Channel;
 using Prisarix.ASU.AiBridge.Catalog;
 using Prisarix.ASU.Assistant;

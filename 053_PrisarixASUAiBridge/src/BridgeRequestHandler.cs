@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Immutable;
 using System.Text.Json;
 using Prisarix.ASU.Assistant;

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.ASU.Assistant;
 using Prisarix.Scaffolding;
 using Guard;

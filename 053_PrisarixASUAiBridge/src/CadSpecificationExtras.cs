@@ -9,8 +9,11 @@ using Prisarix.ObjectLib.ASU.Db.Project;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
+using System;
+using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.IO;
+using System.Linq;
 
 namespace Prisarix.ASU.AiBridge;
 

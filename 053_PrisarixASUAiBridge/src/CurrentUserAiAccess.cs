@@ -1,3 +1,4 @@
+using System;
 using Prisarix.ASU.AiBridge.Channel;
 using Prisarix.ASU.Bridge.Contract;
 using Prisarix.ASU.Bridge.Contract.Tools;

@@ -1,6 +1,7 @@
 using Prisarix.ASU.AiBridge.Channel;
 using Prisarix.Studio.Core;
 using Prisarix.Utils;
+using System;
 using System.IO;
 
 namespace Prisarix.ASU.AiBridge;

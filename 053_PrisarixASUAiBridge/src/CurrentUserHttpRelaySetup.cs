@@ -4,6 +4,7 @@ using Prisarix.ASU.Bridge.Contract;
 using Prisarix.ASU.Bridge.Contract.Tools;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils;
+using System;
 using System.IO;
 
 namespace Prisarix.ASU.AiBridge;

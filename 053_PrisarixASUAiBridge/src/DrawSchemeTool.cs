@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ASU.Assistant;
 using Prisarix.ASU.Bridge.Contract.Tools;
 using Prisarix.ASU.ProjectEditor.Roles;

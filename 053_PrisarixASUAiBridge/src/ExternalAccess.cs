@@ -4,7 +4,9 @@ using Prisarix.ASU.AiBridge.Localization;
 using Prisarix.ASU.AiBridge.Relay;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils;
+using System;
 using System.Globalization;
+using System.Threading.Tasks;
 
 namespace Prisarix.ASU.AiBridge;
 

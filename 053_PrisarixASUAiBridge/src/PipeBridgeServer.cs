@@ -1,7 +1,11 @@
+using System;
 using System.Collections.Immutable;
+using System.IO;
 using System.IO.Pipes;
 using System.Security.Principal;
 using System.Text.Json;
+using System.Threading;
+using System.Threading.Tasks;
 using Prisarix.ASU.Bridge.Contract;
 using Prisarix.Scaffolding;
 using Guard;

@@ -9,6 +9,7 @@ using Prisarix.Piping.Common.Module;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.Forms;
 using Prisarix.Utils;
+using System;
 using System.Diagnostics;
 
 namespace Prisarix.IfcTools

@@ -1,3 +1,4 @@
+using System.IO;
 using Prisarix.Acad;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Net;

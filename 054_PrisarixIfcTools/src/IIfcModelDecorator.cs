@@ -1,3 +1,4 @@
+using System;
 using Xbim.Ifc4.Interfaces;
 using Prisarix.CAE.Project.Ifc;
 using Prisarix.Utils.Point3d;

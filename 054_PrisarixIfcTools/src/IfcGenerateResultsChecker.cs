@@ -1,5 +1,6 @@
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
+using System.Linq;
 using System.Text;
 
 namespace Prisarix.IfcTools

@@ -1,7 +1,10 @@
 using JetBrains.Annotations;
 using Prisarix.CAE.Project.Ifc;
 using Prisarix.Utils.Point3d;
+using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.IO;
 
 #region ◄ Using ►
 using Xbim.Ifc;

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Xbim.Ifc4.Interfaces;

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.CAE.Project.Ifc.Interfaces;
 
 #region ◄ Using ►

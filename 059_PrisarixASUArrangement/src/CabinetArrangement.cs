@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ObjectLib.ASU.Db.Project;
 
 namespace Prisarix.ASU.Arrangement;

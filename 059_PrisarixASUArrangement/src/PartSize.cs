@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Graphic.Interfaces;
 using Prisarix.Graphic.Services;
 

@@ -1,4 +1,9 @@
+using System;
 using System.Collections.Immutable;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Input;
 using Prisarix.AgentChat.Answers;
 using Prisarix.AgentChat.Compaction;

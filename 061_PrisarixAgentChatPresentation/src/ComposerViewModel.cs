@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.AgentChat.Conversations;
 using Prisarix.AgentChat.Presentation.Attachments;
 using Prisarix.AgentChat.Settings;

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.AgentChat.Answers;
 using Prisarix.AgentChat.Compaction;
 using Prisarix.AgentChat.Conversations;

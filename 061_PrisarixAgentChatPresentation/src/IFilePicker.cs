@@ -1,4 +1,5 @@
 using System.Collections.Immutable;
+using System.Threading.Tasks;
 
 namespace Prisarix.AgentChat.Presentation;
 

@@ -1,6 +1,8 @@
 #region using
 
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 
 using Prisarix.CAE.Db.Space;
 using Prisarix.CAE.Model.BoM;

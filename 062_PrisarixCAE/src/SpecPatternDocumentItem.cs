@@ -1,5 +1,6 @@
 #region using
 
+using System.IO;
 using Prisarix.CAE.Report;
 using Prisarix.OS;
 using Prisarix.Studio.Reflection;

@@ -1,5 +1,9 @@
 #region using
 
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using Prisarix.Acad;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.Kit;

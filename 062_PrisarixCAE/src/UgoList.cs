@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
 
 using Prisarix.Acad;
 using Prisarix.Acad.Module;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Prisarix.ASU.Core.ProjectModel.Signals;
 using Prisarix.ASU.Core.ProjectModel.Store;
 using Prisarix.ObjectLib.ASU.Db.Project;

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+
 namespace Prisarix.ASU.Core.ProjectModel;
 
 /// <summary>

@@ -1,5 +1,6 @@
 using System.Collections.Immutable;
 using System.Globalization;
+using System.Threading.Tasks;
 using Prisarix.AgentChat.Products;
 using Prisarix.ASU.AiBridge;
 using Prisarix.ASU.AiBridge.Channel;

@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using Prisarix.AgentChat.Products;
 using Prisarix.ASU.AiChat.Localization;
 using Prisarix.CAE;

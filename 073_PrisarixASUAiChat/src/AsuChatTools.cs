@@ -6,6 +6,7 @@ using Prisarix.ASU.Bridge.Contract.Tools;
 using Prisarix.Utils;
 using System.Collections.Immutable;
 using System.Text.Json;
+using System.Threading.Tasks;
 
 namespace Prisarix.ASU.AiChat;
 

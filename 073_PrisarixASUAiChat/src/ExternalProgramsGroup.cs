@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Immutable;
 using System.Globalization;
+using System.IO;
+using System.Threading.Tasks;
 using Prisarix.ASU.AiBridge;
 using Prisarix.ASU.AiBridge.Localization;
 using Prisarix.ASU.AiBridge.Relay;

@@ -1,6 +1,9 @@
 namespace Prisarix.ASU.Assistant {
 
+	using System;
+	using System.Collections.Generic;
 	using System.Collections.Immutable;
+	using System.Linq;
 	using Prisarix.ASU.Core.ProjectModel;
 	using Prisarix.CAE.AiBridge.Catalog;
 	using Prisarix.CAE.AiBridge.Contract;

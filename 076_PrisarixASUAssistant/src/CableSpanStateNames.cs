@@ -1,5 +1,6 @@
 namespace Prisarix.ASU.Assistant {
 
+	using System;
 	using Prisarix.ASU.Core.ProjectModel.Cables;
 
 	/// <summary>The tool name of <see cref="CableSpanState"/> members</summary>

@@ -1,5 +1,6 @@
 namespace Prisarix.ASU.Assistant {
 
+	using System;
 	using System.Collections.Immutable;
 	using Prisarix.CAE.AiBridge.Contract;
 	using Prisarix.Collections.WriteProtected.Constant.Dictionary;

@@ -1,6 +1,8 @@
 namespace Prisarix.ASU.Assistant {
 
+	using System;
 	using System.Collections.Immutable;
+	using System.Linq;
 	using Prisarix.ASU.Core.ProjectModel;
 	using Prisarix.CAE.AiBridge.Contract;
 	using Prisarix.ObjectLib.ASU.Db.Project;

@@ -5,7 +5,9 @@ using Prisarix.ObjectLib.ASU.Db.Project;
 using Prisarix.ObjectLib.Spatial;
 using Prisarix.ObjectLib.Spatial.Db;
 using Prisarix.ObjectLib.Spatial.Model;
+using System;
 using System.Collections.Immutable;
+using System.Linq;
 using Point = Prisarix.ObjectLib.Spatial.Model.PlanPoint;
 
 namespace Prisarix.ASU.Assistant;

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Prisarix.CAE.AiBridge.Contract;
 using Prisarix.ObjectLib.ASU.Db.Project;
 

@@ -1,7 +1,9 @@
 using Prisarix.ASU.Core.ProjectModel;
 using Prisarix.CAE.AiBridge.Contract;
 using Prisarix.ObjectLib.ASU.Db.Project;
+using System;
 using System.Collections.Immutable;
+using System.Linq;
 
 namespace Prisarix.ASU.Assistant;
 

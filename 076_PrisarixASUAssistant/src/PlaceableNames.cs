@@ -3,7 +3,10 @@ using Prisarix.ASU.Core.ProjectModel.Spatial;
 using Prisarix.CAE.AiBridge.Contract;
 using Prisarix.ObjectLib.ASU.Db.Project;
 using Prisarix.ObjectLib.Spatial;
+using System;
+using System.Collections.Generic;
 using System.Collections.Immutable;
+using System.Linq;
 
 namespace Prisarix.ASU.Assistant;
 

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ASU.Core.ProjectModel;
 using Prisarix.CAE.AiBridge.Contract;
 using Prisarix.ObjectLib.Spatial.Db;

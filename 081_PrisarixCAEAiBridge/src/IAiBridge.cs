@@ -1,3 +1,5 @@
+using System;
+using System.Threading.Tasks;
 using Prisarix.CAE.AiBridge.Channel;
 using Prisarix.CAE.AiBridge.Relay;
 using Prisarix.Common.Collections.WriteProtected;

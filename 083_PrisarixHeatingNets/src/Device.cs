@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;

@@ -1,5 +1,6 @@
 namespace Prisarix.Heating.Nets;
 
+using System;
 using System.ComponentModel;
 using Acad;
 using Acad.Objects;

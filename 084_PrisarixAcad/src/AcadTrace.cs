@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Prisarix.Acad.Cad.CadObjects;
 using Prisarix.Acad.Design;
 using Prisarix.CAE.Model;

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.Reflection;

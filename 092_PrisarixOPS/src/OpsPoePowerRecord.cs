@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.Common.Guard;
 using Prisarix.OPS.Interfaces;

@@ -10,6 +10,8 @@ using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
+using System;
+using System.Collections.Generic;
 using System.IO;
 
 namespace Prisarix.OPS;

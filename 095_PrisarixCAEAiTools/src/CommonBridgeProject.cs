@@ -1,3 +1,4 @@
+using System.IO;
 using Prisarix.CAE.Aibridge.Channel;
 using Prisarix.CAE.AiBridge.Catalog;
 using Prisarix.CAE.Db.DatabaseProxyComponent;

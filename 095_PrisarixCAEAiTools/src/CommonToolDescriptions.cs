@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.AgentChat.Products;
 using Prisarix.CAE.AiBridge.Access;
 using Prisarix.CAE.AiBridge.Contract;

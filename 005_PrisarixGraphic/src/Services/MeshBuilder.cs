@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
+using System.Windows.Media;
 using System.Windows.Media.Media3D;
 
 namespace Prisarix.Graphic.Services

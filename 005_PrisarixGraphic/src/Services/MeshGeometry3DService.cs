@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Media;
 using System.Windows.Media.Media3D;
 using Prisarix.Graphic.EntityGraphics;
 using Prisarix.Graphic.Interfaces;

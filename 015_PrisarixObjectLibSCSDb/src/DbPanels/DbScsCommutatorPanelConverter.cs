@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.Data;
 using Prisarix.OPS.Db.DbTables.DbDevices;
 using Prisarix.Reflection;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Prisarix.ObjectLib.SCS.Db.DbPanels;
 
 /// <summary>

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Prisarix.ObjectLib.SCS.Db.DbPanels;
 
 /// <see cref="T:Prisarix.Graphic.Interfaces.IDbGraphicProvider" />

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.Data.UI;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.SCS.Db.DbPanels.PropertyVisible;

@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+
 namespace Prisarix.ObjectLib.SCS.Db.DbPanels;
 
 internal static class ModuleSlotsSerializer

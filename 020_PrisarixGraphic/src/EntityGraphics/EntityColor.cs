@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Extensions;
 using Prisarix.Utils;
 

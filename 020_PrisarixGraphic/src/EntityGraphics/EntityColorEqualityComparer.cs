@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Prisarix.Graphic.EntityGraphics;
 
 public sealed class EntityColorEqualityComparer : IEqualityComparer<EntityColor>

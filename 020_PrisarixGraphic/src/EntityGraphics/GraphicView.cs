@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Prisarix.Extensions;
 using Prisarix.Graphic.Interfaces;
 using Prisarix.Graphic.Services;

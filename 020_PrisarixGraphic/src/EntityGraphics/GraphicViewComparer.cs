@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Prisarix.Graphic.Interfaces;
 using Prisarix.Utils.Point3d;
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using JetBrains.Annotations;
 using Prisarix.Graphic.EntityGraphics;
 using Prisarix.Graphic.Interfaces;

@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using JetBrains.Annotations;
 using Prisarix.Extensions;
 using Prisarix.Graphic.EntityGraphics;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using IfcImporter;
 using JetBrains.Annotations;
 using Prisarix.Graphic.Geometry;

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Prisarix.Graphic.EntityGraphics;
 using Prisarix.Graphic.Interfaces;
 using Prisarix.Utils.Point3d;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Prisarix.Graphic.TriangulatedMesh;
 
 public static class TriangulatedMeshNormals

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.Graphic.Geometry;
 using Prisarix.Graphic.TriangulatedMesh;
 

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+
 namespace Prisarix.Graphic.TriangulatedMeshToolkit;
 
 internal sealed class TopologyMeshVertex

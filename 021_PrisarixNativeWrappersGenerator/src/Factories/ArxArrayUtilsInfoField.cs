@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Reflection;
 using System.Reflection.Emit;
 using Prisarix.NativeWrappersGenerator.MarshalAsPrisarixAttribute;

@@ -8,6 +8,8 @@ using Prisarix.NativeWrappersGenerator.InteropTypesWrappers.Argument.Ref;
 using Prisarix.NativeWrappersGenerator.InteropTypesWrappers.ReturnValue;
 using Prisarix.NativeWrappersGenerator.MarshalAsPrisarixAttribute;
 using Prisarix.NativeWrappersGenerator.Utils;
+using System;
+using System.Collections.Generic;
 using System.Reflection;
 using System.Reflection.Emit;
 

@@ -1,6 +1,9 @@
 using Prisarix.NativeWrappersGenerator.InteropTypesWrappers;
 using Prisarix.NativeWrappersGenerator.Factories;
 using Prisarix.NativeWrappersGenerator.InteropTypesWrappers.Argument;
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
 using System.Runtime.InteropServices;

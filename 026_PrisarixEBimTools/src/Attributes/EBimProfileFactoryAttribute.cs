@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Platform.Platform;
 
 namespace Prisarix.EBimTools.Attributes;

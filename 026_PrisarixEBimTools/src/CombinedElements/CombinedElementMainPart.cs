@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.EBimSerializer.Serialize;
 using Prisarix.EBimSerializer.Serialize.Shapes;
 using Prisarix.Utils.Point3d;

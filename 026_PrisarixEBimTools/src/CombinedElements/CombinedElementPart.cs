@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.EBimSerializer.Serialize.Shapes;
 
 namespace Prisarix.EBimTools.CombinedElements;

@@ -1,5 +1,8 @@
 namespace Prisarix.EBimSerializer.Serialize.Serializers;
 
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
 using Prisarix.EBimSerializer.Serialize.Extensions;
 using Prisarix.EBimSerializer.Serialize.SerializableObjects;
 using Prisarix.EBimSerializer.Serialize.SerializableObjects.SerializableGraphics;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.EBimSerializer.Serialize.SerializableObjects;
 using Prisarix.RBimExchangerCommon;
 using Prisarix.RBimExchangerCommon.Interfaces;

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Prisarix.EBimSerializer.Serialize.Extensions;
 using Prisarix.EBimSerializer.Serialize.Profiles;
 using Prisarix.Geometry.Objects;

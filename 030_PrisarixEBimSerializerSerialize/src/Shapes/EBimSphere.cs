@@ -1,3 +1,4 @@
+using System;
 using Prisarix.EBimSerializer.Serialize.Extensions;
 using Prisarix.Geometry.Objects;
 using Prisarix.Utils;

@@ -2,6 +2,7 @@ using CadLibTools.BimModel;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Studio.WPF.PropertyGrid;
+using System;
 using System.Windows;
 
 namespace CadLibTools.CadLibSettings

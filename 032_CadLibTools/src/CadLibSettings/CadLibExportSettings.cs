@@ -5,7 +5,9 @@ using Prisarix.Extensions;
 using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Utils.Point3d;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows;
 using Reflection = Prisarix.Reflection;
 

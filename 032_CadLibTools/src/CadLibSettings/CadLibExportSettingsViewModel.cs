@@ -1,6 +1,8 @@
 using CadLibTools.BimModel;
 using Prisarix.Reflection;
 using Prisarix.Studio.Tree;
+using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 
 namespace CadLibTools.CadLibSettings

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Prisarix.Utils.Geometry;
 using Prisarix.Utils.Point3d;
 using Prisarix.Acad;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;

@@ -4,7 +4,9 @@ using Prisarix.Acad.BuildingModel;
 using Prisarix.Graphic.EntityGraphics;
 using Prisarix.Utils.Geometry;
 using Prisarix.Utils.Point3d;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 
 namespace CadLibTools.ViewParts
 {

@@ -2,6 +2,7 @@ using CadLibTools.ViewParts.Infrastructure;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Graphic.EntityGraphics;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
 namespace CadLibTools.ViewParts

@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
+using System.Linq;
 
 using Prisarix.CAE.Db.DatabaseProxyComponent;
 using Prisarix.CAE.Db.Evos.Attributes;

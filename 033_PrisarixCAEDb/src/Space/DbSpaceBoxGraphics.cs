@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.Graphic.EntityGraphics;
 using Prisarix.Utils.Point3d;
 

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Prisarix.CAE.Db.DatabaseProxyComponent;
 using Prisarix.CAE.Db.DbMaterialSet;
 using Prisarix.CAE.Db.Evos.Attributes;

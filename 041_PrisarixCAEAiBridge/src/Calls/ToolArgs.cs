@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.CAE.AiBridge.Contract;
 
 namespace Prisarix.CAE.AiBridge.Calls;

@@ -1,5 +1,7 @@
+using System;
 using System.Buffers;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.Platform;
 
 namespace Prisarix.CAE.AiBridge.Catalog;

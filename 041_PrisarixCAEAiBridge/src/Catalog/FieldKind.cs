@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Immutable;
 using System.Globalization;
+using System.Linq;
 using Prisarix.Collections.WriteProtected.Constant.Dictionary;
 using Prisarix.Platform;
 using Prisarix.Reflection;

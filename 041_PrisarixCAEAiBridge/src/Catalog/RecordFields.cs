@@ -1,4 +1,5 @@
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.CAE.AiBridge.Calls;
 using Prisarix.CAE.AiBridge.Contract;
 using Prisarix.Data;

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.CAE.Model.TableService;
 using Prisarix.Platform.Localization;
 using Prisarix.ObjectLib.SP130.Localization;

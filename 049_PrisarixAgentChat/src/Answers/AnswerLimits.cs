@@ -1,3 +1,4 @@
+using System;
 using Prisarix.AgentChat.Models;
 using Prisarix.Common.Guard;
 

@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Immutable;
+using System.Threading;
+using System.Threading.Tasks;
 using Prisarix.AgentChat.Compaction;
 using Prisarix.AgentChat.Conversations;
 using Prisarix.AgentChat.Memory;

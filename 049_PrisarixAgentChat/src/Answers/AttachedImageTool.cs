@@ -1,6 +1,11 @@
+using System;
+using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Globalization;
+using System.Linq;
 using System.Text.Json;
+using System.Threading;
+using System.Threading.Tasks;
 using Prisarix.AgentChat.Attachments;
 using Prisarix.AgentChat.Conversations;
 using Prisarix.AgentChat.Hosting;

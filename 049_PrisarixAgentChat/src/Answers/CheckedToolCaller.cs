@@ -1,3 +1,6 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
 using Prisarix.AgentChat.Conversations;
 using Prisarix.AgentChat.Hosting;
 using Prisarix.AgentChat.Json;

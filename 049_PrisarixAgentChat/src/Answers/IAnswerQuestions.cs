@@ -1,6 +1,8 @@
 namespace Prisarix.AgentChat.Answers;
 
 using System.Collections.Immutable;
+using System.Threading;
+using System.Threading.Tasks;
 using Prisarix.AgentChat.Conversations;
 
 /// <summary>

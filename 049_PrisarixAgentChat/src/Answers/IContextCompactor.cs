@@ -1,6 +1,8 @@
 namespace Prisarix.AgentChat.Answers;
 
 using System.Collections.Immutable;
+using System.Threading;
+using System.Threading.Tasks;
 using Prisarix.AgentChat.Compaction;
 using Prisarix.AgentChat.Conversations;
 using Prisarix.AgentChat.Products;

@@ -1,6 +1,10 @@
 namespace Prisarix.AgentChat.Answers;
 
+using System;
 using System.Collections.Immutable;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using Prisarix.AgentChat.Conversations;
 using Prisarix.AgentChat.Products;
 using Prisarix.AgentChat.Sessions;

@@ -1,6 +1,9 @@
 namespace Prisarix.AgentChat.Answers;
 
+using System;
 using System.Collections.Immutable;
+using System.Linq;
+using System.Threading.Tasks;
 using Prisarix.AgentChat.Memory;
 using Prisarix.AgentChat.Products;
 using Prisarix.AgentChat.Search;

@@ -1,6 +1,9 @@
 namespace Prisarix.AgentChat.Answers;
 
+using System;
+using System.Collections.Generic;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.AgentChat.Hosting;
 using Prisarix.AgentChat.Products;
 using Prisarix.Collections.WriteProtected.Constant.Dictionary;

@@ -1,4 +1,9 @@
+using System;
 using System.Collections.Immutable;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using Prisarix.AgentChat.Conversations;
 using Prisarix.AgentChat.Hosting;
 using Prisarix.AgentChat.Products;

@@ -1,5 +1,6 @@
 using Prisarix.AgentChat.Conversations;
 using Prisarix.AgentChat.Settings;
+using System;
 using System.Collections.Immutable;
 using System.Linq;
 using System.Text.Json.Serialization;

@@ -1,6 +1,8 @@
 using Prisarix.AgentChat.Hosting;
 using Prisarix.AgentChat.Products;
 using Prisarix.Collections.WriteProtected.Constant.Dictionary;
+using System;
+using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;

@@ -3,8 +3,10 @@ using Prisarix.AgentChat.Hosting;
 using Prisarix.AgentChat.Products;
 using Prisarix.AgentChat.Sessions;
 using Prisarix.AgentChat.Settings;
+using System;
 using System.Collections.Immutable;
 using System.Threading;
+using System.Threading.Tasks;
 
 namespace Prisarix.AgentChat.Attachments;
 

@@ -1,6 +1,9 @@
 namespace Prisarix.AgentChat.Attachments;
 
 using System.Collections.Immutable;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
 
 /// <summary>
 /// Reads the readable content of a document take the kind of file into account and

@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Immutable;
+using System.IO;
+using System.Threading;
 using Prisarix.AgentChat.Conversations;
 using Prisarix.AgentChat.Hosting;
 

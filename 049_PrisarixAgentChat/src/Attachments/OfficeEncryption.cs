@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Prisarix.AgentChat.Products;
 using Prisarix.Common.Guard;
 

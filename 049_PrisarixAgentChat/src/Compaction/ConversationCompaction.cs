@@ -1,4 +1,6 @@
 using System.Collections.Immutable;
+using System.Threading;
+using System.Threading.Tasks;
 using Prisarix.AgentChat.Answers;
 using Prisarix.AgentChat.Conversations;
 using Prisarix.AgentChat.Models;

@@ -1,5 +1,8 @@
 using System.Collections.Immutable;
+using System.Linq;
 using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using Prisarix.AgentChat.Conversations;
 using Prisarix.AgentChat.Models;
 using Prisarix.AgentChat.Products;

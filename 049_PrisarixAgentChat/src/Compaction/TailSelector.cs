@@ -1,4 +1,5 @@
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.AgentChat.Conversations;
 
 namespace Prisarix.AgentChat.Compaction;

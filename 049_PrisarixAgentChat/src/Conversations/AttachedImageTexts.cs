@@ -1,5 +1,6 @@
 namespace Prisarix.AgentChat.Conversations;
 
+using System;
 using Guard;
 
 /// <summary>

@@ -1,4 +1,8 @@
+using System;
+using System.Collections.Generic;
 using System.Collections.Immutable;
+using System.Linq;
+using System.Threading.Tasks;
 using Prisarix.AgentChat.Hosting;
 using Prisarix.AgentChat.Memory;
 using Prisarix.AgentChat.Products;

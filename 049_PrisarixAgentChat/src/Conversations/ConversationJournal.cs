@@ -1,6 +1,9 @@
+using System;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
+using System.IO;
 using System.Text;
+using System.Threading.Tasks;
 
 namespace Prisarix.AgentChat.Conversations;
 

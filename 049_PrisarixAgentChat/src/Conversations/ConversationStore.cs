@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Immutable;
 using System.Globalization;
+using System.IO;
 using Prisarix.AgentChat.Hosting;
 using Prisarix.AgentChat.Products;
 

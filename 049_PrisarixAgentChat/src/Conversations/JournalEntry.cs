@@ -1,5 +1,7 @@
 using System.Collections.Immutable;
+using System.Linq;
 using System.Text;
+using System.Text.Json;
 using Prisarix.AgentChat.Search;
 
 namespace Prisarix.AgentChat.Conversations;

@@ -1,4 +1,8 @@
+using System;
+using System.Collections.Generic;
 using System.Collections.Immutable;
+using System.IO;
+using System.Text.Json;
 using Prisarix.AgentChat.Json;
 
 namespace Prisarix.AgentChat.Conversations;

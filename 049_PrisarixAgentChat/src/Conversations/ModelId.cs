@@ -1,3 +1,4 @@
+using System.Text.Json;
 using Prisarix.AgentChat.Json;
 
 namespace Prisarix.AgentChat.Conversations;

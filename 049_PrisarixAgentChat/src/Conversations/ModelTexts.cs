@@ -1,3 +1,4 @@
+using System;
 using Prisarix.AgentChat.Memory;
 using Prisarix.AgentChat.Search;
 using Prisarix.Common.Guard;

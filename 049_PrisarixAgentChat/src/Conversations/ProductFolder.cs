@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using Prisarix.AgentChat.Products;
 using Prisarix.Common.Guard;
 

@@ -1,5 +1,7 @@
+using System;
 using System.Buffers;
 using System.Collections.Immutable;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text.Json;
 using Prisarix.AgentChat.Json;

@@ -1,5 +1,6 @@
 using System.Buffers;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.Common.Guard;
 
 namespace Prisarix.AgentChat.Conversations;

@@ -1,3 +1,4 @@
+using System;
 using System.Buffers;
 using System.Collections.Immutable;
 using System.Text.Json;

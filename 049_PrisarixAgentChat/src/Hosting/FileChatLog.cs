@@ -1,4 +1,6 @@
+using System;
 using System.Globalization;
+using System.IO;
 
 namespace Prisarix.AgentChat.Hosting;
 

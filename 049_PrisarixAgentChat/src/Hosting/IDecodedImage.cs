@@ -1,5 +1,6 @@
 namespace Prisarix.AgentChat.Hosting;
 
+using System;
 using System.Collections.Immutable;
 
 /// <summary>

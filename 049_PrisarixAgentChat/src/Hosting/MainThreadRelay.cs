@@ -1,3 +1,5 @@
+using System;
+using System.Threading;
 using Prisarix.Scaffolding;
 
 namespace Prisarix.AgentChat.Hosting;

@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+
 namespace Prisarix.AgentChat.Hosting;
 
 /// <summary>

@@ -1,3 +1,5 @@
+using System;
+
 namespace Prisarix.AgentChat.Memory;
 
 /// <summary>Signals that a remembered-instructions file cannot be read from disk (permissions, a locked share).</summary>

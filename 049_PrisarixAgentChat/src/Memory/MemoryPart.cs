@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+
 namespace Prisarix.AgentChat.Memory;
 
 /// <summary>One part of the remembered instructions - the product's memory or one project's memory.</summary>

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.AgentChat.Conversations;
 
 namespace Prisarix.AgentChat.Memory;

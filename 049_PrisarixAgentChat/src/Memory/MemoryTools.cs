@@ -1,6 +1,10 @@
+using System;
+using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Globalization;
+using System.Linq;
 using System.Text.Json;
+using System.Threading.Tasks;
 using Prisarix.AgentChat.Answers;
 using Prisarix.AgentChat.Conversations;
 using Prisarix.AgentChat.Hosting;

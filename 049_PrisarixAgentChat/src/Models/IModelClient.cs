@@ -1,6 +1,7 @@
 namespace Prisarix.AgentChat.Models;
 
 using System.Collections.Generic;
+using System.Threading;
 
 /// <summary>
 /// Sends a request on a model and gives the events of the reply until it is complete.

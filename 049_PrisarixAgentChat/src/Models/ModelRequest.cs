@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Immutable;
 using Prisarix.AgentChat.Conversations;
 using Prisarix.AgentChat.Products;

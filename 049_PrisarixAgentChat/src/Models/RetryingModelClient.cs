@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using Prisarix.AgentChat.Hosting;
 
 namespace Prisarix.AgentChat.Models;

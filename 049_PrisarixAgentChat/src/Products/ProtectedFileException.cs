@@ -1,3 +1,5 @@
+using System;
+
 namespace Prisarix.AgentChat.Products;
 
 /// <summary>A file is locked behind a password.</summary>

@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Immutable;
+using System.IO;
 using System.Text;
+using System.Threading;
 using Prisarix.AgentChat.Conversations;
 using Prisarix.AgentChat.Hosting;
 

@@ -1,5 +1,9 @@
+using System;
 using System.Collections.Immutable;
+using System.Linq;
 using System.Text.Json;
+using System.Threading;
+using System.Threading.Tasks;
 using Prisarix.AgentChat.Answers;
 using Prisarix.AgentChat.Conversations;
 using Prisarix.AgentChat.Json;

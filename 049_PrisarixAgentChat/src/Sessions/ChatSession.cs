@@ -7,7 +7,12 @@ using Prisarix.AgentChat.Products;
 using Prisarix.AgentChat.Settings;
 using Prisarix.Common.Guard;
 using Prisarix.Scaffolding;
+using System;
 using System.Collections.Immutable;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace Prisarix.AgentChat.Sessions;
 

@@ -1,5 +1,6 @@
 namespace Prisarix.AgentChat.Settings;
 
+using System;
 using System.Collections.Immutable;
 using Prisarix.AgentChat.Hosting;
 using Prisarix.AgentChat.Models;

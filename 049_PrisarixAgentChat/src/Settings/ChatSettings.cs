@@ -1,6 +1,9 @@
 namespace Prisarix.AgentChat.Settings;
 
+using System;
+using System.Collections.Generic;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.AgentChat.Answers;
 using Prisarix.AgentChat.Attachments;
 using Prisarix.AgentChat.Compaction;

@@ -1,5 +1,6 @@
 namespace Prisarix.AgentChat.Settings;
 
+using System;
 using Prisarix.AgentChat.Models;
 using Prisarix.AgentChat.Hosting;
 using Prisarix.AgentChat.Models.GigaChat;

@@ -1,5 +1,6 @@
 namespace Prisarix.AgentChat.Settings;
 
+using System;
 using Prisarix.AgentChat.Answers;
 using Prisarix.AgentChat.Models;
 

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Net.Http;
 using Prisarix.AgentChat.Answers;
 using Prisarix.AgentChat.Hosting;

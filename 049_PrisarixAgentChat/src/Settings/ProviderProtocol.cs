@@ -1,5 +1,6 @@
 using System.Collections.Immutable;
 using System.ComponentModel;
+using System.Linq;
 using Prisarix.AgentChat.Models.Claude;
 using Prisarix.AgentChat.Models.GigaChat;
 using Prisarix.AgentChat.Models.OpenAi;

@@ -1,3 +1,4 @@
+using System;
 using Eldeza.Api.Model.Cds;
 using Eldeza.Api.Repository;
 using Eldeza.ModelsRepository.Connection;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Eldeza.ModelsRepository.DataProvider;
 using Eldeza.ModelsRepository.Families;
 using Eldeza.ModelsRepository.ObjectsProperties;

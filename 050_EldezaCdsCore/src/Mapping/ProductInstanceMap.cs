@@ -1,3 +1,4 @@
+using System;
 using Eldeza.Api.Model.Cds;
 using Eldeza.ModelsRepository.Products;
 

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Eldeza.Api.Model.Cds;
 using Eldeza.ModelsRepository.Connection;
 using Eldeza.ModelsRepository.DataProvider;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Eldeza.Api.Model.Cds;
 
 namespace Eldeza.Cds.Core.Mapping;

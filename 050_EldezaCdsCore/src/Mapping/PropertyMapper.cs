@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Eldeza.ModelsRepository.Products;
 
 namespace Eldeza.Cds.Core.Mapping;

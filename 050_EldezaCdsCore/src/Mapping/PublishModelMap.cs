@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Eldeza.Api.Model.Cds;
 using Eldeza.Api.Model.Publish;
 using Eldeza.ModelsRepository.DataProvider;

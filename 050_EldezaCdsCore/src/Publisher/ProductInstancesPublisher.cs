@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Eldeza.Api.Model.Cds;
 using Eldeza.Api.Model.Cds.Graphic;
 using Eldeza.Api.Model.Output;

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using Eldeza.Api.Model.Models;
 using Eldeza.Api.Model.Output;

@@ -1,4 +1,7 @@
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
+using System.Linq;
 using System.Text;
 using Eldeza.Api.Model.Output;
 using Eldeza.Cds.Core.Tools.Interfaces;

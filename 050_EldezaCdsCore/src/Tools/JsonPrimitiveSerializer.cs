@@ -1,4 +1,6 @@
 using Eldeza.DataStream;
+using System;
+using System.Collections.Generic;
 using System.Text.Json;
 
 namespace Eldeza.Cds.Core.Tools;

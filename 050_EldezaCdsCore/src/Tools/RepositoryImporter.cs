@@ -1,3 +1,4 @@
+using System.IO;
 using Prisarix.Common.Guard;
 using Eldeza.Api.Model.Output;
 using Eldeza.Cds.Core.Tools.Interfaces;

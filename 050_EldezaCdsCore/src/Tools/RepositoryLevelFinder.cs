@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Eldeza.Api.Repository;
 using Eldeza.Api.Model.Models;
 using Eldeza.Api.Model.Serializer;

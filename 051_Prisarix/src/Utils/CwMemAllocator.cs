@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Prisarix.Platform.PlatformIfaces;
 
 namespace Prisarix.Utils

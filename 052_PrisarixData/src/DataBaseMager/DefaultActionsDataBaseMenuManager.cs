@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Prisarix.Common.Extensions;
 using Prisarix.Kit.ContextMenu;
 using Prisarix.Studio.Tree;

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Prisarix.ASU.Bridge.Contract;
 
 namespace Prisarix.ASU.AiBridge.Channel;

@@ -1,3 +1,4 @@
+using System;
 using System.Text.Json;
 using Prisarix.ASU.Bridge.Contract;
 using Prisarix.Collections.WriteProtected.Constant.Dictionary;

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Scaffolding;
 
 namespace Prisarix.ASU.AiBridge.Channel;

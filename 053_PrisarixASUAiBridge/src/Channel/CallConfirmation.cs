@@ -1,3 +1,4 @@
+using System;
 using Prisarix.ASU.Bridge.Contract;
 
 namespace Prisarix.ASU.AiBridge.Channel;

@@ -1,3 +1,5 @@
+using System;
+using System.Threading.Tasks;
 using System.Windows.Threading;
 
 namespace Prisarix.ASU.AiBridge.Channel;

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Prisarix.ASU.Bridge.Contract;
 using Prisarix.Utils;
 namespace Prisarix.ASU.AiBridge.Relay

@@ -1,4 +1,7 @@
+using System;
 using System.Diagnostics;
+using System.IO;
+using System.Threading;
 using Prisarix.ASU.Bridge.Contract;
 
 namespace Prisarix.ASU.AiBridge.Relay;

@@ -1,5 +1,7 @@
+using System;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.IO;
 
 namespace Prisarix.ASU.AiBridge.Relay;
 

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
 using Prisarix.Acad;
 using Prisarix.CAE.Project.Ifc;
 using Prisarix.CAE.Project.Ifc.Interfaces;

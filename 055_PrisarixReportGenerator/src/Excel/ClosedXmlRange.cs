@@ -1,3 +1,4 @@
+using System;
 using ClosedXML.Excel;
 
 namespace Prisarix.ReportGenerator.Excel

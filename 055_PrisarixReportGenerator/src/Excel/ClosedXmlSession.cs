@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using ClosedXML.Excel;
 using Prisarix.Studio;

@@ -1,5 +1,6 @@
 #nullable enable
 using System;
+using System.Linq;
 using Prisarix.Common.ValueObjects.Geometry.Projection;
 namespace Prisarix.Common.ValueObjects.Geometry.BVH;
 

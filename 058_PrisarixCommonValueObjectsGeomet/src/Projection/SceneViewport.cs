@@ -1,3 +1,4 @@
+using System;
 using JetBrains.Annotations;
 
 namespace Prisarix.Common.ValueObjects.Geometry.Projection;

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Immutable;
+using System.Threading;
 using System.Windows.Input;
 using Prisarix.AgentChat.Conversations;
 

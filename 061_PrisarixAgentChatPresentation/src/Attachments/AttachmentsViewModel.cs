@@ -1,7 +1,12 @@
+using System;
+using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.ComponentModel;
 using System.Collections.ObjectModel;
 using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using Prisarix.AgentChat.Attachments;
 using Prisarix.AgentChat.Conversations;
 using Prisarix.AgentChat.Hosting;

@@ -1,3 +1,5 @@
+using System;
+using System.Threading;
 using Prisarix.AgentChat.Conversations;
 
 namespace Prisarix.AgentChat.Presentation.Feed;

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.AgentChat.Hosting;
 
 namespace Prisarix.AgentChat.Presentation.Feed;

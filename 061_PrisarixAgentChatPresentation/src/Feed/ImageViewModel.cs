@@ -1,3 +1,4 @@
+using System.Collections.Immutable;
 using Prisarix.AgentChat.Conversations;
 
 namespace Prisarix.AgentChat.Presentation.Feed;

@@ -1,3 +1,5 @@
+using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.AgentChat.Conversations;
 
 namespace Prisarix.AgentChat.Presentation.Feed;

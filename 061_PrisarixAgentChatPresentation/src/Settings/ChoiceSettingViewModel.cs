@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Immutable;
+using System.Linq;
+using System.Threading.Tasks;
 using Prisarix.AgentChat.Products;
 
 namespace Prisarix.AgentChat.Presentation.Settings;

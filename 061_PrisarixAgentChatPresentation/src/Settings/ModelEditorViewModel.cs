@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Immutable;
 using System.Globalization;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using Prisarix.AgentChat.Settings;
 using Prisarix.Common.Guard;

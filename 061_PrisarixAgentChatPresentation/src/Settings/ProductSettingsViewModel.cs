@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Immutable;
 using System.Globalization;
+using System.Linq;
+using System.Threading.Tasks;
 using Prisarix.AgentChat.Hosting;
 using Prisarix.AgentChat.Products;
 using Prisarix.AgentChat.Sessions;

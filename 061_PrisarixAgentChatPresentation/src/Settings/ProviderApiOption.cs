@@ -1,5 +1,6 @@
 using System.Collections.Immutable;
 using System.ComponentModel;
+using System.Linq;
 using Prisarix.AgentChat.Settings;
 
 namespace Prisarix.AgentChat.Presentation.Settings;

@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Immutable;
 using System.Globalization;
+using System.Linq;
 using System.Windows.Input;
 using Prisarix.AgentChat.Conversations;
 using Prisarix.AgentChat.Hosting;

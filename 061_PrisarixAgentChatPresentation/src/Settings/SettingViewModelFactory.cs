@@ -1,3 +1,5 @@
+using System;
+using System.Threading.Tasks;
 using Prisarix.AgentChat.Hosting;
 using Prisarix.AgentChat.Products;
 

@@ -1,4 +1,10 @@
+using System;
+using System.Collections.Immutable;
 using System.Collections.ObjectModel;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Windows.Input;
 using Prisarix.AgentChat.Conversations;
 using Prisarix.AgentChat.Hosting;
 using Prisarix.AgentChat.Providers;

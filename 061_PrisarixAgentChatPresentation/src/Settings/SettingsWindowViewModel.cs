@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Immutable;
+
 namespace Prisarix.AgentChat.Presentation.Settings;
 
 /// <summary>

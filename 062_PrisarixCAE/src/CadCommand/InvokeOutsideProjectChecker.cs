@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.Interop.NativeComponent;

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.Acad.StructureCompose;

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Windows;
 using Prisarix.CAE.Module.BuildingModel;
 using Prisarix.CAE.Module.BuildingModel.IFaces;

@@ -1,5 +1,9 @@
 using Prisarix.CAE.Http.Interfaces;
+using System;
+using System.Collections.Generic;
 using System.Net.Http;
+using System.Threading;
+using System.Threading.Tasks;
 using Evos.Api.Model.Output;
 using Evos.Api.Model.Read;
 using RestSharp;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Model.Markable;
 using Prisarix.CAE.Project;

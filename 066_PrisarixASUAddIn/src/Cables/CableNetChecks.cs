@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Globalization;
+using System.IO;
+using System.Linq;
 using Prisarix.Acad;
 using Prisarix.ASU.AddIn.Localization;
 using Prisarix.ASU.Core.ProjectModel.Cables;

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ASU.AddIn.ProjectFiles;
 using Prisarix.ASU.Core.ProjectModel;
 using Prisarix.ASU.ProjectEditor.Checks;

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.Acad;
 using Prisarix.ASU.AddIn.ProjectFiles;
 using Prisarix.ASU.ProjectEditor.Checks;

@@ -8,6 +8,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
+using System;
 using System.Collections.Immutable;
 using System.Linq;
 using static System.Math;

@@ -5,6 +5,7 @@ using Prisarix.ObjectLib.Spatial.Cad.Drawing;
 using Prisarix.ObjectLib.Spatial.Cad.Sessions;
 using Prisarix.Utils;
 using System.Collections.Immutable;
+using System.IO;
 using System.Linq;
 namespace Prisarix.ASU.AddIn.Plans;
 /// <summary>

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.ASU.AddIn.ProjectFiles;
 using Prisarix.ASU.Core.ProjectModel;
 using Prisarix.ASU.Core.ProjectModel.Store;

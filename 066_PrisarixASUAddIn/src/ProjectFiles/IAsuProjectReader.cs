@@ -1,3 +1,4 @@
+using System;
 using Prisarix.ASU.Core.ProjectModel;
 
 namespace Prisarix.ASU.AddIn.ProjectFiles;

@@ -1,5 +1,6 @@
 namespace Prisarix.ASU.AddIn.Reconciliation;
 
+using System;
 using System.Collections.Immutable;
 using System.Linq;
 

@@ -7,6 +7,7 @@ using Prisarix.ObjectLib.ASU.Db.Marking;
 using Prisarix.Piping.Common.Module;
 using Prisarix.Studio.Core;
 using Prisarix.Utils;
+using System;
 using System.IO;
 
 namespace Prisarix.ASU.AddIn.Settings

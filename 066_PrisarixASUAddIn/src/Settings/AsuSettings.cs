@@ -5,6 +5,7 @@ using Prisarix.Reflection;
 using Prisarix.Studio.Attributes;
 using Prisarix.ObjectLib.ASU.Db.Marking;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
+using System;
 using System.ComponentModel;
 using System.Linq;
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.ASU.AddIn.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.CAE;

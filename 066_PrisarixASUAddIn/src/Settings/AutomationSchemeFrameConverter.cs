@@ -2,6 +2,7 @@ using Prisarix.Acad.Frame;
 using Prisarix.ASU.AddIn.Reports.AutomationScheme;
 using Prisarix.Reflection;
 using Prisarix.Utils;
+using System;
 using System.ComponentModel;
 using System.Globalization;
 

@@ -1,6 +1,7 @@
 using Prisarix.Data;
 using Prisarix.Graphic.Interfaces;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.Common.Guard;
 using Prisarix.ObjectLib.ASU.Db.Project;
 

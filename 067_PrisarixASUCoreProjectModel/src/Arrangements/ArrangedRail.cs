@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Immutable;
 using Prisarix.Common.Guard;
 using Prisarix.ObjectLib.ASU.Db.Project;

@@ -1,4 +1,5 @@
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.Common.Guard;
 using Prisarix.Data;
 using Prisarix.Graphic.Interfaces;

@@ -1,3 +1,5 @@
+using System;
+
 namespace Prisarix.ASU.Core.ProjectModel.Arrangements;
 
 /// <summary>

@@ -1,5 +1,6 @@
 namespace Prisarix.ASU.Core.ProjectModel.Cabinets;
 
+using System;
 using System.Collections.Immutable;
 using Prisarix.ASU.Core.ProjectModel.Signals;
 using Prisarix.ObjectLib.ASU.Db.Project;

@@ -1,6 +1,7 @@
 namespace Prisarix.ASU.Core.ProjectModel.Cabinets;
 
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ObjectLib.ASU.Db.Wiring.Ports;
 using Prisarix.ASU.Core.ProjectModel.Marking;
 using Prisarix.ASU.Core.ProjectModel.Signals;

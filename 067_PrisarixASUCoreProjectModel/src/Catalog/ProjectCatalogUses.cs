@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ASU.Core.ProjectModel.Tables;
 using Prisarix.Data;
 using Prisarix.ObjectLib.ASU.Db.Project;

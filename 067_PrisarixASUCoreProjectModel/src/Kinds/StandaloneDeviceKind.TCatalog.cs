@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Data;
 using Prisarix.ObjectLib.ASU.Db.Catalog.Devices;
 using Prisarix.ObjectLib.ASU.Db.Marking;

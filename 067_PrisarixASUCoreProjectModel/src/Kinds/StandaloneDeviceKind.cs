@@ -1,7 +1,9 @@
 using Prisarix.Data;
 using Prisarix.ObjectLib.ASU.Db.Catalog.Devices;
 using Prisarix.ObjectLib.ASU.Db.Marking;
+using System;
 using System.Collections.Immutable;
+using System.Linq;
 
 namespace Prisarix.ASU.Core.ProjectModel.Kinds;
 

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ASU.Core.ProjectModel.Cabinets;
 using Prisarix.Data;
 using Prisarix.ObjectLib.ASU.Db.Kinds;

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ASU.Core.ProjectModel.Cabinets;
 using Prisarix.ASU.Core.ProjectModel.Signals;
 using Prisarix.ASU.Core.ProjectModel.Store;

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.ObjectLib.ASU.Db.Marking;
 using Prisarix.ObjectLib.Spatial;
 

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ObjectLib.ASU.Db.Localization;
 using Prisarix.Platform.Localization;
 

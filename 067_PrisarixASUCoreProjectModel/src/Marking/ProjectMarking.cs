@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Immutable;
 using Prisarix.ASU.Core.ProjectModel.Store;
 using Prisarix.ASU.Core.ProjectModel.Tables;

@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.Data;
 using Prisarix.ObjectLib.ASU.Db.Catalog.Templates;
 using Prisarix.ObjectLib.ASU.Db.Project;

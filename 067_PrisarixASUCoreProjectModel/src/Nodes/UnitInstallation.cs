@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.Immutable;
 using Prisarix.ASU.Core.ProjectModel.Nodes;
 using Prisarix.ObjectLib.ASU.Db.Catalog.Devices;

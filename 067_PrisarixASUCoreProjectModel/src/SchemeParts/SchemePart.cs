@@ -1,4 +1,5 @@
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ASU.Core.ProjectModel.Schemes;
 
 namespace Prisarix.ASU.Core.ProjectModel.SchemeParts;

@@ -1,4 +1,5 @@
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ASU.Core.ProjectModel.Schemes;
 using Prisarix.ASU.Core.ProjectModel.Systems;
 using Prisarix.ObjectLib.ASU.Db.Project;

@@ -1,3 +1,5 @@
+using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ASU.Core.ProjectModel.Store;
 using Prisarix.ASU.Core.ProjectModel.Tables;
 using Prisarix.ObjectLib.ASU.Db.Catalog.Devices;

@@ -2,6 +2,7 @@ using Prisarix.ASU.Core.ProjectModel.Store;
 using Prisarix.ASU.Core.ProjectModel.Tables;
 using Prisarix.ObjectLib.ASU.Db.Project;
 using Prisarix.ObjectLib.ASU.Db.Signals;
+using System;
 using System.Linq;
 
 namespace Prisarix.ASU.Core.ProjectModel.Signals;

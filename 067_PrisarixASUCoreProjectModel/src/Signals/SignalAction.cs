@@ -2,6 +2,7 @@ using Prisarix.ASU.Core.ProjectModel.Kinds;
 using Prisarix.Data;
 using Prisarix.ObjectLib.ASU.Db.Catalog.Devices;
 using Prisarix.ObjectLib.ASU.Db.Project;
+using System;
 using System.Collections.Immutable;
 using System.Linq;
 

@@ -1,3 +1,5 @@
+using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ASU.Core.ProjectModel.Marking;
 using Prisarix.ASU.Core.ProjectModel.Nodes;
 using Prisarix.ASU.Core.ProjectModel.Signals;

@@ -1,3 +1,4 @@
+using System.Collections.Immutable;
 using Prisarix.ASU.Arrangement;
 using Prisarix.ASU.Core.ProjectModel.Kinds;
 using Prisarix.ASU.Core.ProjectModel.Marking;

@@ -1,3 +1,4 @@
+using System.Collections.Immutable;
 using Prisarix.ASU.Core.ProjectModel.Nodes;
 using Prisarix.ASU.Core.ProjectModel.Signals;
 using Prisarix.ASU.Core.ProjectModel.Tables;

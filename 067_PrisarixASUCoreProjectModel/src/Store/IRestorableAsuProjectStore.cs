@@ -1,3 +1,4 @@
+using System;
 using Prisarix.ObjectLib.ASU.Db.Project;
 
 namespace Prisarix.ASU.Core.ProjectModel.Store;

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.Collections.WriteProtected.Constant.Dictionary;
 using Prisarix.Data;
 

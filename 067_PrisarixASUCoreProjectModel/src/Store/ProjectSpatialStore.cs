@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Immutable;
 using Prisarix.Guard;
 using Prisarix.ObjectLib.Spatial.Db;

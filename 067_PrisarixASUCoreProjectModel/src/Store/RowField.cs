@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Guard;
 using Prisarix.Data;
 

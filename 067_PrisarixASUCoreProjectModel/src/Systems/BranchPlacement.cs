@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Prisarix.ASU.Core.ProjectModel.Marking;
 using Prisarix.ASU.Core.ProjectModel.Store;
 using Prisarix.ASU.Core.ProjectModel.Tables;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.ASU.Core.ProjectModel.Store;
 using Prisarix.ASU.Core.ProjectModel.Tables;
 using Prisarix.ObjectLib.ASU.Db;

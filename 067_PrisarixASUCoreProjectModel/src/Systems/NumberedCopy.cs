@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.ASU.Core.ProjectModel.Marking;
 using Prisarix.ObjectLib.ASU.Db;
 using Prisarix.ObjectLib.ASU.Db.Marking;

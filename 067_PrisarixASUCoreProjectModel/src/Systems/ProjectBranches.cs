@@ -3,6 +3,7 @@ using Prisarix.ASU.Core.ProjectModel.Store;
 using Prisarix.ASU.Core.ProjectModel.Tables;
 using Prisarix.ObjectLib.ASU.Db.Project;
 using System.Collections.Immutable;
+using System.Linq;
 
 namespace Prisarix.ASU.Core.ProjectModel.Systems;
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.ASU.Core.ProjectModel.Kinds;
 using Prisarix.ASU.Core.ProjectModel.Marking;
 using Prisarix.Collections.WriteProtected.Constant.Dictionary;

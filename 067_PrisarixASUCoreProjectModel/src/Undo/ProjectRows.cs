@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Prisarix.ASU.Core.ProjectModel.Store;
 
 namespace Prisarix.ASU.Core.ProjectModel.Undo;

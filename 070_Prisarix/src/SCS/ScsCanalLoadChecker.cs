@@ -5,6 +5,8 @@ using Prisarix.ModuleBase;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils;
+using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace Prisarix.SCS

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Prisarix.Collections;
 using Prisarix.Data;
 using Prisarix.Extensions;

@@ -14,6 +14,8 @@ using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Settings;
 using Prisarix.Utils;
+using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Point3d = Prisarix.Utils.Point3d.Point3d;
 

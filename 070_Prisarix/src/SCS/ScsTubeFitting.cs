@@ -15,6 +15,8 @@ using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
+using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing.Design;
 using Point3d = Prisarix.Utils.Point3d.Point3d;

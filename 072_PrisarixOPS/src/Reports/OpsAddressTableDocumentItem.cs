@@ -1,3 +1,4 @@
+using System.IO;
 using System.Xml.Serialization;
 using Prisarix.CAE.Report;
 using Prisarix.OS;

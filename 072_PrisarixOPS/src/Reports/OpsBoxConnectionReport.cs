@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Reflection;
 using Prisarix.CAE;
 using Prisarix.CAE.Project;

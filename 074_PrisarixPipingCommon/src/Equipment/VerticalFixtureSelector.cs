@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Data.UI;
 using Prisarix.Piping.Common.Fixture;
 using Prisarix.WS;

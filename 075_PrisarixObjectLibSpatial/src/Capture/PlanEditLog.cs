@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ObjectLib.Spatial.Db;
 using Prisarix.ObjectLib.Spatial.Model;
 using Prisarix.ObjectLib.Spatial.Plans;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.ObjectLib.Spatial.Db;
 using Prisarix.ObjectLib.Spatial.Model;
 using Prisarix.ObjectLib.Spatial.Plans;

@@ -1,5 +1,6 @@
 using System.Collections.Immutable;
 using System.Globalization;
+using System.Linq;
 using Prisarix.Graphic.EntityGraphics;
 using Prisarix.Graphic.Interfaces;
 using Prisarix.Common.Guard;

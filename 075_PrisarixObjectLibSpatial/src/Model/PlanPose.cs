@@ -1,3 +1,5 @@
+using System;
+
 namespace Prisarix.ObjectLib.Spatial.Model;
 
 /// <summary>

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Common.Geometry;
 using Prisarix.ObjectLib.Spatial.Db;
 

@@ -1,5 +1,8 @@
+using System;
+using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Globalization;
+using System.Linq;
 using Prisarix.Geometry.Objects;
 using Prisarix.RectangularAreaCalculator;
 using Prisarix.ValueObjects.Common;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.Immutable;
 
 namespace Prisarix.ObjectLib.Spatial.Plans;

@@ -1,5 +1,7 @@
 using Prisarix.ASU.Bridge.Contract;
+using System;
 using System.Collections.Immutable;
+using System.Linq;
 
 namespace Prisarix.ASU.Assistant.Calls;
 

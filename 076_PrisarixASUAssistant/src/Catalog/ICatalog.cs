@@ -1,4 +1,5 @@
 using Prisarix.Data;
+using System;
 using System.Collections.Immutable;
 
 namespace Prisarix.ASU.Assistant.Catalog;

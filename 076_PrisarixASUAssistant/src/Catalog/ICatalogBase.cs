@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Prisarix.ASU.Assistant.Catalog;
 
 public interface ICatalogBase

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Data;
 
 namespace Prisarix.ASU.Assistant.Catalog;

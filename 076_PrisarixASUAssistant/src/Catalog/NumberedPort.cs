@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Immutable;
 using System.Globalization;
+using System.Linq;
 using Prisarix.Data;
 using Prisarix.OPS.Db.DbTables.TrainDevices;
 using Prisarix.ObjectLib.ASU.Db.Catalog.Devices;

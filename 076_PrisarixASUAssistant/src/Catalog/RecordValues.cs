@@ -1,5 +1,6 @@
 using Prisarix.Data;
 using System.Collections.Immutable;
+using System.Linq;
 
 namespace Prisarix.ASU.Assistant.Catalog;
 

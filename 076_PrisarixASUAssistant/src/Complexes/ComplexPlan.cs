@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ASU.Assistant.Catalog;
 using Prisarix.ASU.Bridge.Contract.Tools;
 using Prisarix.ASU.Core.ProjectModel.Kinds;

@@ -1,4 +1,5 @@
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ASU.Bridge.Contract.Tools;
 using Prisarix.CAE.AiBridge.Calls;
 using Prisarix.CAE.AiBridge.Catalog;

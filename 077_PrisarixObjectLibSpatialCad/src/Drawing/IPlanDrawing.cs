@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Immutable;
 using Prisarix.Acad;
 using Prisarix.ObjectLib.Spatial.Capture;

@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Acad.Ifaces;
 using Prisarix.Acad.Interop.NativeComponent;

@@ -1,4 +1,5 @@
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.Acad;
 using Prisarix.ObjectLib.Spatial.Cad.Objects;
 

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.CAE;
 using Prisarix.CAE.Project;
 using Prisarix.CAE.Project.DwgDocument;

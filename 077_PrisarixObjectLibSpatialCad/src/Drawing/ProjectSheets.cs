@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Immutable;
 using System.IO;
+using System.Linq;
 using Prisarix.CAE;
 using Prisarix.Studio.Solution;
 using Prisarix.Utils;

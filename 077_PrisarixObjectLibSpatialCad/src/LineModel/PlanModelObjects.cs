@@ -1,5 +1,8 @@
 namespace Prisarix.ObjectLib.Spatial.Cad.LineModel;
 
+using System;
+using System.Collections.Generic;
+using System.Collections.Immutable;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.ObjectLib.Spatial.Cad.Drawing;
 using Prisarix.ObjectLib.Spatial.Cad.Objects;

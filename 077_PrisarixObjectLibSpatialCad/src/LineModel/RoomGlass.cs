@@ -1,5 +1,7 @@
 namespace Prisarix.ObjectLib.Spatial.Cad.LineModel;
 
+using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.Acad.ViewParts;
 using Prisarix.Graphic.EntityGraphics;
 using Prisarix.ObjectLib.Spatial.Model;

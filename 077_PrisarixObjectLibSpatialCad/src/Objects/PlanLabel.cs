@@ -1,4 +1,5 @@
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.Acad.Cad.CadObjects;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Utils.Point3d;

@@ -1,3 +1,4 @@
+using System;
 using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.CAE.Model.BoM.Spec;

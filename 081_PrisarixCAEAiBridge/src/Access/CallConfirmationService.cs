@@ -3,6 +3,7 @@ using Prisarix.CAE.AiBridge.Channel;
 using Prisarix.CAE.AiBridge.Contract;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Utils;
+using System;
 using System.Runtime.InteropServices;
 using System.Text.Encodings.Web;
 using System.Text.Json;

@@ -1,5 +1,6 @@
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.UI.Commands;
+using System;
 using System.ComponentModel;
 using System.Windows.Input;
 using static System.Globalization.CultureInfo;

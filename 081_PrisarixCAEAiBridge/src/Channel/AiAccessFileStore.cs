@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Prisarix.CAE.AiBridge.Contract;
 
 namespace Prisarix.CAE.AiBridge.Channel;

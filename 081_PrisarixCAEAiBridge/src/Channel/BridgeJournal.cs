@@ -1,5 +1,7 @@
 using Prisarix.CAE.AiBridge.Contract;
 using Prisarix.Utils;
+using System;
+using System.IO;
 using System.Runtime.ExceptionServices;
 using System.Text;
 

@@ -1,5 +1,6 @@
 using Prisarix.Scaffolding;
 using Prisarix.CAE.AiBridge.Contract;
+using System;
 using System.Collections.Immutable;
 
 namespace Prisarix.CAE.AiBridge.Channel;

@@ -1,6 +1,8 @@
 using Prisarix.CAE.AiBridge.Access;
 using Prisarix.CAE.AiBridge.Contract;
+using System;
 using System.Collections.Immutable;
+using System.Linq;
 using System.Text.Json;
 
 namespace Prisarix.CAE.AiBridge.Channel;

@@ -1,4 +1,5 @@
 using Prisarix.CAE.AiBridge.Access;
+using System;
 using System.Collections.Immutable;
 using Prisarix.Collections.WriteProtected.Constant.Dictionary;
 

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.CAE.AiBridge.Contract;
 
 namespace Prisarix.CAE.AiBridge.Channel;

@@ -1,3 +1,5 @@
+using System;
+
 namespace Prisarix.CAE.AiBridge.Channel;
 
 /// Журнал и место записи ошибок.

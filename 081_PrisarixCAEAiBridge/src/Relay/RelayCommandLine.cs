@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Immutable;
+using System.Linq;
 using System.Text;
 
 namespace Prisarix.CAE.AiBridge.Relay;

@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+
 namespace Prisarix.CAE.AiBridge.Relay;
 
 /// <summary>Lays the copies of the Relay Exe into a folder, each one of its own path, and clears the old ones.</summary>

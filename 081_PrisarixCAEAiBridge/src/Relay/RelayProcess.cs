@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Immutable;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.IO;
 using Prisarix.Utils;
 
 namespace Prisarix.CAE.AiBridge.Relay;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.CAE.ChecksLib;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.CAE.Module.BuildingModel.IFaces;
 using Prisarix.Heating.Nets.Calc.IFaces;
 

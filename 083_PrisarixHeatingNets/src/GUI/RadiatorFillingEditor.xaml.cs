@@ -1,3 +1,9 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+
 namespace Prisarix.Heating.Nets.GUI;
 
 public sealed partial class RadiatorFillingEditor

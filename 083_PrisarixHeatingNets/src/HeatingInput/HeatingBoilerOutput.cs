@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.Platform.Localization;
 using Prisarix.PipingDB.Localization;
 

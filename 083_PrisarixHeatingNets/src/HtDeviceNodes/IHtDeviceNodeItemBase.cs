@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.Heating.Nets.Radiators;
 
 namespace Prisarix.Heating.Nets.HtDeviceNodes;

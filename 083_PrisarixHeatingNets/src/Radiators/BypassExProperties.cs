@@ -1,5 +1,6 @@
 namespace Prisarix.Heating.Nets.Radiators;
 
+using System;
 using Prisarix;
 using Prisarix.Acad.Localization;
 using Prisarix.CAE.Db.Evos.Attributes;

@@ -1,6 +1,9 @@
 namespace Prisarix.Heating.Nets.Radiators;
 
+using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using Prisarix;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Acad.Objects.DefaultDataSetter;
 using Prisarix.Acad;
 using Prisarix.Utils;

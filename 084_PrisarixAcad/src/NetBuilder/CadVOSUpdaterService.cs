@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.Common.Guard;
 using Prisarix.Utils;
 

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Localization;
 using Prisarix.Acad.NetBuilder;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 using Prisarix.Collections.WriteProtected.Constant.List;
 using Prisarix.Utils.Geometry;

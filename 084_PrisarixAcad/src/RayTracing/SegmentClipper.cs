@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Media.Media3D;
 using Prisarix.Extensions;
 using Prisarix.Utils.Geometry;

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Data;
 using Prisarix.OPS.Attributes;
 using Prisarix.OPS.Db.DbTables.DbObjects;

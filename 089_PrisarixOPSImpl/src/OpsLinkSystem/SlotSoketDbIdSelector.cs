@@ -1,3 +1,5 @@
+using System;
+
 namespace Prisarix.OPS.Impl.OpsLinkSystem;
 
 /// <summary>

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Immutable;
 using Guard;
 using Prisarix.ASU.ProjectEditor.Localization;

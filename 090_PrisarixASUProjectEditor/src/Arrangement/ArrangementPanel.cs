@@ -1,5 +1,8 @@
+using System;
+using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.ComponentModel;
+using System.Linq;
 using Prisarix.ASU.Arrangement;
 using Prisarix.ASU.Core.ProjectModel.Tables;
 using Prisarix.ASU.ProjectEditor.Localization;

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Windows;
 using HelixToolkit.Wpf.SharpDX;

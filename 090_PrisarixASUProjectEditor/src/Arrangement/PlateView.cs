@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Immutable;
+using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;

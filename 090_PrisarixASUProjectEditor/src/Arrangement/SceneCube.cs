@@ -1,6 +1,8 @@
+using System.Collections.Immutable;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
+using System.IO;
 using HelixToolkit.SharpDX.Core;
 using Prisarix.Graphic.UI.Properties;
 

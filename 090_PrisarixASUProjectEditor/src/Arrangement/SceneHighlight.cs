@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Immutable;
+using System.Linq;
 using System.Windows.Media;
 using HelixToolkit.Wpf.SharpDX;
 using Prisarix.Graphic.UI.UI.SharpGlControl;

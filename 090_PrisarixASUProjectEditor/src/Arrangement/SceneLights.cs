@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Data;
 using System.Windows.Media;
 using HelixToolkit.Wpf.SharpDX;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using HelixToolkit.Wpf.SharpDX;
 using Prisarix.Graphic.UI;

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.ASU.ProjectEditor.Localization;
 using Prisarix.Platform.Localization;
 

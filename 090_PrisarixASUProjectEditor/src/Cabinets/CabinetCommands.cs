@@ -16,6 +16,7 @@ using Prisarix.ObjectLib.ASU.Db.Localization;
 using Prisarix.ObjectLib.ASU.Db.Project;
 using Prisarix.OPS.Db.DbTables.DbDevices;
 using Prisarix.Platform.Localization;
+using System;
 using System.Collections.Immutable;
 using System.Linq;
 using System.Windows.Input;

@@ -2,6 +2,7 @@ using Prisarix.ASU.Core.ProjectModel;
 using Prisarix.ASU.Core.ProjectModel.Cabinets;
 using Prisarix.ObjectLib.ASU.Db.Project;
 using Prisarix.ObjectLib.ASU.Db.Signals;
+using System;
 using System.Collections.Immutable;
 
 namespace Prisarix.ASU.ProjectEditor.Cabinets;

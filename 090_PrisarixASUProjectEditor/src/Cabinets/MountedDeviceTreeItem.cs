@@ -10,7 +10,9 @@ using Prisarix.ObjectLib.ASU.Db.Project;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
+using System.Collections.Generic;
 using System.Collections.Immutable;
+using System.Linq;
 
 namespace Prisarix.ASU.ProjectEditor.Cabinets;
 

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Prisarix.ASU.Core.ProjectModel.Cabinets;
 using Prisarix.ASU.Core.ProjectModel.Nodes;
 using Prisarix.ASU.ProjectEditor.Nodes;

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Immutable;
+using System.Linq;
 using System.Windows.Input;
 using Prisarix.ASU.Core.ProjectModel;
 using Prisarix.ASU.Core.ProjectModel.Cables;

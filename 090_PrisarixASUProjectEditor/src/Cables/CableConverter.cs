@@ -1,3 +1,4 @@
+using System;
 using Prisarix.ASU.ProjectEditor.Shell;
 using Prisarix.Platform.Localization;
 using Prisarix.ASU.ProjectEditor.Localization;

@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using Prisarix.ASU.ProjectEditor.Shell;
 using Prisarix.Data;

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Immutable;
 using Prisarix.ASU.Core.ProjectModel.Cables;
 using Prisarix.ASU.ProjectEditor.Cabinets;
 using Prisarix.ASU.ProjectEditor.Cables;

@@ -1,3 +1,4 @@
+using System;
 using System.Globalization;
 using Prisarix.ASU.Core.ProjectModel.Cables;
 using Prisarix.ASU.ProjectEditor.Cables;

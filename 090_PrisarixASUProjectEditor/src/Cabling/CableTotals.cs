@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Globalization;
+using System.Linq;
 
 using Prisarix.ASU.ProjectEditor.Localization;
 using Prisarix.Platform.Localization;

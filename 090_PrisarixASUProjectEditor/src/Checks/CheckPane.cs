@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Input;
 
 using Prisarix.ASU.ProjectEditor.Localization;

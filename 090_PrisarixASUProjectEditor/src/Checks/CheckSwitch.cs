@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 
 namespace Prisarix.ASU.ProjectEditor.Checks;

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ASU.ProjectEditor.Arrangement;
 using Prisarix.ASU.ProjectEditor.Cables;
 using Prisarix.ASU.ProjectEditor.Cabinets;

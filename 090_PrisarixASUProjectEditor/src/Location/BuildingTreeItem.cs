@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Collections.Immutable;
 using Prisarix.ASU.Core.ProjectModel;
 using Prisarix.ASU.Core.ProjectModel.Signals;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.Studio;
 
 namespace Prisarix.ASU.ProjectEditor.Location;

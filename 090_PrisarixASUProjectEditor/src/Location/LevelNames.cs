@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Immutable;
 using System.Globalization;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Prisarix.ASU.ProjectEditor.Localization;
 using Prisarix.ObjectLib.Spatial.Db;

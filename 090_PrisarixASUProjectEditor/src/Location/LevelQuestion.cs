@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Immutable;
 using System.ComponentModel;
+using System.Linq;
 using Prisarix.ASU.ProjectEditor.Localization;
 using Prisarix.ObjectLib.Spatial.Db;
 

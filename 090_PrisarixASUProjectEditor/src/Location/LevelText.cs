@@ -5,6 +5,7 @@ using Prisarix.ObjectLib.ASU.Db;
 using Prisarix.ObjectLib.ASU.Db.Project;
 using Prisarix.ObjectLib.Spatial.Db;
 using Prisarix.Platform.Localization;
+using System;
 using System.Collections.Immutable;
 using System.Globalization;
 

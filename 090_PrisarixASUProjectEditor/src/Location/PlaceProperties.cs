@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Immutable;
 using Prisarix.Kit.Reflection;
 using Prisarix.ASU.Core.ProjectModel.Spatial;

@@ -1,4 +1,5 @@
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ASU.ProjectEditor.Roles;
 using Prisarix.ASU.ProjectEditor.Shell;
 using Prisarix.ObjectLib.Spatial;

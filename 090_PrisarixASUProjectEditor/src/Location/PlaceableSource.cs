@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Immutable;
 using Prisarix.ASU.ProjectEditor.Nodes;
 using Prisarix.ASU.ProjectEditor.Roles;

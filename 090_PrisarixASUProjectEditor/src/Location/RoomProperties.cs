@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ASU.Core.ProjectModel.Tables;
 using Prisarix.ASU.ProjectEditor.Cabinets;
 using Prisarix.ASU.ProjectEditor.Localization;

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.ASU.ProjectEditor.Shell;
 using Prisarix.Data;
 using Prisarix.ObjectLib.ASU.Db.Catalog.Templates;

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Prisarix.ObjectLib.ASU.Db.Project;
 
 namespace Prisarix.ASU.ProjectEditor.Nodes;

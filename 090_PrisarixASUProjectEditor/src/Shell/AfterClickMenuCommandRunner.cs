@@ -1,3 +1,4 @@
+using System;
 using Prisarix.ASU.Core.ProjectModel.Store;
 
 namespace Prisarix.ASU.ProjectEditor.Shell;

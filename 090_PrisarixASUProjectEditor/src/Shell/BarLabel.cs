@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Platform.Localization;
 
 namespace Prisarix.ASU.ProjectEditor.Shell;

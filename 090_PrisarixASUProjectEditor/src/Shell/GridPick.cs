@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Prisarix.Studio.Utils;
 using Prisarix.Studio.WPF.DataGridObjects;
 

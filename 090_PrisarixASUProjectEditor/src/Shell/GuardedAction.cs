@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Studio.Utils;
 
 namespace Prisarix.ASU.ProjectEditor.Shell;

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Collections.Immutable;
+using System.Linq;
 using System.Windows;
 
 namespace Prisarix.ASU.ProjectEditor.Shell;

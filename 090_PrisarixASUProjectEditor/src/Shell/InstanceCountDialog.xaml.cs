@@ -1,4 +1,5 @@
 using Prisarix.Xceed.Wpf.Toolkit.NumericUpDown.Implementation;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

@@ -1,3 +1,5 @@
+using System;
+
 namespace Prisarix.ASU.ProjectEditor.Shell;
 
 /// <summary>What the instance count dialog asks for.</summary>

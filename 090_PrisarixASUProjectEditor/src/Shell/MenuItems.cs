@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Tree;
 

@@ -1,3 +1,5 @@
+using System;
+
 namespace Prisarix.ASU.ProjectEditor.Shell;
 
 /// <summary>A plain caption (not a command) menu row.</summary>

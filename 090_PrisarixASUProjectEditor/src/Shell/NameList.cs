@@ -1,4 +1,5 @@
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.Platform.Localization;
 
 namespace Prisarix.ASU.ProjectEditor.Shell;

@@ -1,5 +1,6 @@
 namespace Prisarix.ASU.ProjectEditor.Shell;
 
+using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.ComponentModel;

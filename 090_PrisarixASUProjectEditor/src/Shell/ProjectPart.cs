@@ -1,4 +1,5 @@
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ASU.Core.ProjectModel;
 using Prisarix.ASU.ProjectEditor.Localization;
 using Prisarix.ASU.ProjectEditor.Systems;

@@ -1,4 +1,5 @@
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ASU.Core.ProjectModel.Cabinets;
 using Prisarix.ASU.Core.ProjectModel.Signals;
 using Prisarix.ObjectLib.ASU.Db.Wiring.Ports;

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.ASU.Core.ProjectModel.Signals;
 using Prisarix.ObjectLib.ASU.Db.Signals;
 

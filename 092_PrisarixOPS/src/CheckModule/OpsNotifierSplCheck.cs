@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.Immutable;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.OPS.Enums;

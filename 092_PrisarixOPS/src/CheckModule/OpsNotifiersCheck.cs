@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 
 namespace Prisarix.OPS.CheckModule

@@ -1,3 +1,4 @@
+using System.Linq;
 using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.CAE;

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.CAE.Module.BuildingModel.RoomServices;
 using Prisarix.Acad;
 using Prisarix.SCS;

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.CAE.AiBridge.Catalog;
 using Prisarix.CAE.AiBridge.Contract;
 using Prisarix.Data;

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.CAE.AiBridge.Calls;
 using Prisarix.CAE.AiBridge.Catalog;
 using Prisarix.CAE.AiBridge.Contract;

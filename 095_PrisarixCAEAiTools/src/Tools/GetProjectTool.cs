@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Immutable;
 using System.IO;
+using System.Linq;
 using Prisarix.CAE.AiBridge.Catalog;
 using Prisarix.CAE.AiTools.Contract;
 using Prisarix.Studio.Solution;

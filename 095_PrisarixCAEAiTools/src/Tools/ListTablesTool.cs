@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Immutable;
 using Prisarix.CAE.AiBridge.Catalog;
 using Prisarix.CAE.AiTools.Catalog;

@@ -1,3 +1,5 @@
+using System.Threading;
+using System.Threading.Tasks;
 using Prisarix.CAE.Mcp.Relay;
 
 namespace Prisarix.CAE.Mcp;

@@ -1,3 +1,6 @@
+using System.Collections.Immutable;
+using System.Linq;
+
 namespace Prisarix.CAE.Mcp;
 
 /// <summary>Разбор параметров запуска реле.</summary>

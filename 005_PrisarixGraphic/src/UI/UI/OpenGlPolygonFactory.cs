@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using Prisarix.Graphic.EntityGraphics;
 using Prisarix.Graphic.Interfaces;
 using SharpGL.SceneGraph;

@@ -4,6 +4,7 @@ using Prisarix.Data;
 using Prisarix.Kit.RectPropertyControl;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
+using System;
 using System.Collections.Generic;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.Platform;

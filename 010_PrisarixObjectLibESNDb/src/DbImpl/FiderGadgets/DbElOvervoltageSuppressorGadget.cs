@@ -1,3 +1,4 @@
+using System;
 using Prisarix.CAE.Db.DbMaterialSet;
 using Prisarix.Data;
 using Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets.PropertyVisible;

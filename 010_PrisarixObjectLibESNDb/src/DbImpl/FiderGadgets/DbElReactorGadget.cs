@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Studio.Reflection;
 using Prisarix.Kit.RectPropertyControl;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;

@@ -1,6 +1,7 @@
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio;
+using System;
 using System.ComponentModel;
 using System.Collections.Generic;
 using Prisarix.Data;

@@ -6,6 +6,7 @@ using Prisarix.Extensions;
 using Prisarix.Kit.RectPropertyControl;
 using Prisarix.Reflection;
 using Prisarix.Studio.Reflection;
+using System;
 using System.Text;
 using Prisarix.Kit.Reflection;
 using Prisarix.Platform.Localization;

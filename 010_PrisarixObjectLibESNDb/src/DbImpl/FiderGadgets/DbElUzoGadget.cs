@@ -4,6 +4,7 @@ using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio.Reflection;
+using System;
 using System.ComponentModel;
 using System.Collections.Generic;
 using Prisarix.Extensions;

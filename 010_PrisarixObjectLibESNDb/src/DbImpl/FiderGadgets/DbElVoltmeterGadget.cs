@@ -1,3 +1,4 @@
+using System;
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;
 using Prisarix.Studio.Reflection;
 using Prisarix.Kit.RectPropertyControl;

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Data.UI;
 using Prisarix.ObjectLib.SCS.Db.DbPorts;
 

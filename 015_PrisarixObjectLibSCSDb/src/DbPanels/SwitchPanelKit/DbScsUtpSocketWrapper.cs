@@ -1,5 +1,8 @@
+using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing.Design;
+using System.Linq;
 using Prisarix.CAE.Db.DbMaterialSet;
 using Prisarix.CAE.Db.Space;
 using Prisarix.CAE.Model.Localization;

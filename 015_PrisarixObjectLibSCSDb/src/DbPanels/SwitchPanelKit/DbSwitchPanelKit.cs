@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Prisarix.CAE.Db.Space;
 using Prisarix.CAE.Studio.Reflection;
 using Prisarix.Data;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.CAE.Db.Space;
 using Prisarix.Graphic.EntityGraphics;
 using Prisarix.Graphic.Interfaces;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Prisarix.ObjectLib.SCS.Db.DbPorts;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPanels.SwitchPanelKit;

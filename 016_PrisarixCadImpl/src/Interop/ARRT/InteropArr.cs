@@ -1,6 +1,8 @@
 using Prisarix.Acad;
 using Prisarix.Cad.Impl.Interop.String;
 using Prisarix.Utils.Point3d;
+using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace Prisarix.Cad.Impl.Interop.ARRT;

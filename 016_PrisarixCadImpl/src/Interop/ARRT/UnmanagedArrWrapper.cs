@@ -1,3 +1,5 @@
+using System;
+
 namespace Prisarix.Cad.Impl.Interop.ARRT;
 
 public sealed partial class UnmanagedArrWrapper : IDisposable

@@ -3,6 +3,7 @@ using Prisarix.Cad.DataContainers;
 using Prisarix.Cad.Impl.Interop.ARRT;
 using Prisarix.Cad.Services;
 using Prisarix.Utils;
+using System;
 using System.Runtime.InteropServices;
 
 namespace Prisarix.Cad.Impl.Interop.DsData;

@@ -1,3 +1,4 @@
+using System;
 using Clipper2Lib;
 
 namespace Prisarix.Graphic.Geometry.PolygonClipper;

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Clipper2Lib;
 using Prisarix.Utils.Geometry3d;
 using Prisarix.Utils.Point3d;

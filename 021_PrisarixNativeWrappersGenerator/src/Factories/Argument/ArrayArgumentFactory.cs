@@ -4,6 +4,7 @@ using Prisarix.NativeWrappersGenerator.InteropTypesWrappers.Argument.Out;
 using Prisarix.NativeWrappersGenerator.InteropTypesWrappers.Argument.Ref;
 using Prisarix.NativeWrappersGenerator.MarshalAsPrisarixAttribute;
 using Prisarix.NativeWrappersGenerator.Utils;
+using System;
 using System.Reflection;
 using System.Reflection.Emit;
 using RefAttribute = Prisarix.NativeWrappersGenerator.MarshalAsPrisarixAttribute.RefAttribute;

@@ -1,6 +1,7 @@
 using Prisarix.NativeWrappersGenerator.InteropTypesWrappers.Argument;
 using Prisarix.NativeWrappersGenerator.InteropTypesWrappers.Argument.In;
 using Prisarix.NativeWrappersGenerator.InteropTypesWrappers.Argument.Out;
+using System;
 using System.Reflection;
 using RefAttribute = Prisarix.NativeWrappersGenerator.MarshalAsPrisarixAttribute.RefAttribute;
 

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.NativeWrappersGenerator.InteropTypesWrappers.ReturnValue;
 
 namespace Prisarix.NativeWrappersGenerator.Factories.ReturnValue

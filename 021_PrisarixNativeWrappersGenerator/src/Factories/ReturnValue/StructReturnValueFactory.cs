@@ -1,3 +1,4 @@
+using System;
 using Prisarix.NativeWrappersGenerator.Generators;
 using Prisarix.NativeWrappersGenerator.InteropTypesWrappers.ReturnValue;
 using Prisarix.NativeWrappersGenerator.Utils;

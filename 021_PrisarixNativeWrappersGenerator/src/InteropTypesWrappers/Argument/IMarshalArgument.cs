@@ -1,3 +1,4 @@
+using System;
 using System.Reflection.Emit;
 
 namespace Prisarix.NativeWrappersGenerator.InteropTypesWrappers.Argument

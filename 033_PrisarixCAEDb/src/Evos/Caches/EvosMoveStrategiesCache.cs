@@ -1,3 +1,4 @@
+using System;
 using Prisarix.CAE.Db.Evos.Interface;
 using Prisarix.CAE.Db.Evos.Caches.Creation;
 using Prisarix.Collections.WriteProtected.Constant.Dictionary;

@@ -1,5 +1,7 @@
 using Prisarix.Utils;
 using Prisarix.ModuleBase;
+using System;
+using System.Collections.Generic;
 using System.Reflection;
 using Prisarix.CAE.Db.Evos.Attributes;
 using Prisarix.CAE.Db.Evos.Interface;

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Prisarix.Utils;
 using Prisarix.CAE.Db.Evos.Interface;
 

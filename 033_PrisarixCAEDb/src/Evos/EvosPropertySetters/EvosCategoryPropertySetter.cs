@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.CAE.Db.Evos.Attributes;
 using Prisarix.CAE.Db.Evos.Models;
 using Prisarix.CAE.Model.Localization;

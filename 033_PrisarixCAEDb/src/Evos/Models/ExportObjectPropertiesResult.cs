@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Evos.Api.Model;
 
 namespace Prisarix.CAE.Db.Evos.Models;

@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using Prisarix.ObjectLib.ESN.LumRoomData;
 using Prisarix.OS;
 using Prisarix.Studio;

@@ -1,5 +1,10 @@
 using Prisarix.Common.Guard;
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
 using System.Net.Http.Headers;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace Prisarix.AgentChat.Models.Claude;
 

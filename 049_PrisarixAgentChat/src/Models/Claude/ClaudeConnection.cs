@@ -1,3 +1,5 @@
+using System;
+using System.Net.Http;
 using Prisarix.Common.Guard;
 
 namespace Prisarix.AgentChat.Models.Claude;

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.AgentChat.Conversations;
 using Prisarix.Common.Guard;
 

@@ -1,4 +1,9 @@
+using System;
+using System.Collections.Generic;
 using System.Collections.Immutable;
+using System.Net.Http;
+using System.Threading;
+using System.Threading.Tasks;
 using Prisarix.AgentChat.Attachments;
 using Prisarix.AgentChat.Conversations;
 using Prisarix.Common.Guard;

@@ -1,3 +1,5 @@
+using System;
+using System.Net.Http;
 using System.Net.Http.Headers;
 using Prisarix.AgentChat.Hosting;
 using Prisarix.Common.Guard;

@@ -1,5 +1,12 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text.Json.Nodes;
+using System.Threading;
+using System.Threading.Tasks;
 using Prisarix.AgentChat.Attachments;
 using Prisarix.AgentChat.Conversations;
 

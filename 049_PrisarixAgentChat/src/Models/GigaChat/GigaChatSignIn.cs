@@ -1,8 +1,14 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Collections.Immutable;
+using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using System.Threading;
+using System.Threading.Tasks;
 using Prisarix.AgentChat.Hosting;
 
 namespace Prisarix.AgentChat.Models.GigaChat;

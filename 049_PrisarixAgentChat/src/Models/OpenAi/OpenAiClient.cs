@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Runtime.CompilerServices;
 using System.Threading;
+using System.Threading.Tasks;
 using Prisarix.AgentChat.Conversations;
 
 namespace Prisarix.AgentChat.Models.OpenAi;

@@ -1,3 +1,5 @@
+using System;
+
 namespace Prisarix.Platform.FormExtension;
 
 public interface IControlWithOwner : IControl

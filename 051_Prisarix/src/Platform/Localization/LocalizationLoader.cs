@@ -1,4 +1,8 @@
+using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
+using System.Linq;
 using System.Xml;
 using Prisarix.Platform.Localization.Serializers;
 using Prisarix.Studio.Utils;

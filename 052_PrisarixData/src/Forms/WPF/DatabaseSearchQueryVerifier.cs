@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 
 using Prisarix.Platform.SearchToolkit;
 using Prisarix.Reflection;

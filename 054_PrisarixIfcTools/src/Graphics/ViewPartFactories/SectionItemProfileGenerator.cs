@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Xbim.Ifc4.Interfaces;
 using Prisarix.Acad;
 using Prisarix.Utils.Point3d;

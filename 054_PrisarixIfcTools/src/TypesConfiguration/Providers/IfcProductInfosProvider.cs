@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Prisarix.CAE.Project.Ifc;
 using Prisarix.CAE.Project.Ifc.Interfaces;
 using Prisarix.Collections.WriteProtected.Constant.Dictionary;

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Prisarix.CAE.Project.Ifc;
 using Prisarix.Collections.WriteProtected.Constant.List;
 using Prisarix.Extensions;

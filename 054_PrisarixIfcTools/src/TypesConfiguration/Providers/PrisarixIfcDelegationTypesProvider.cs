@@ -1,3 +1,4 @@
+using System;
 using Prisarix.CAE.Project.Ifc.Interfaces;
 using Prisarix.Collections.WriteProtected.Constant.Dictionary;
 using Prisarix.IfcTools.TypesConfiguration.Collectors;

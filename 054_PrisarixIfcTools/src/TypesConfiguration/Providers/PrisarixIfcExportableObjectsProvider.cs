@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Collections.WriteProtected.Constant.List;
 using Prisarix.IfcTools.TypesConfiguration.Collectors;
 using Prisarix.Utils;

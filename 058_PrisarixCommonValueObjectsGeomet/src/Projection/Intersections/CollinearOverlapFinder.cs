@@ -1,5 +1,8 @@
+using System;
 using System.Numerics;
 using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 
 using Prisarix.Common.ValueObjects.Geometry.Projection.Silhouette;
 

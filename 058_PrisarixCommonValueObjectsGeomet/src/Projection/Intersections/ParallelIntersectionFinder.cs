@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Concurrent;
 using System.Runtime.CompilerServices;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace Prisarix.Common.ValueObjects.Geometry.Projection.Intersections;
 

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Common.Guard;
 
 namespace Prisarix.Common.ValueObjects.Geometry.Projection.Silhouette;

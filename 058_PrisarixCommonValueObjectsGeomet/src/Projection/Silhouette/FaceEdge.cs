@@ -1,3 +1,5 @@
+using System;
+
 namespace Prisarix.Common.ValueObjects.Geometry.Projection.Silhouette;
 
 /// <summary>

@@ -2,6 +2,7 @@ using Prisarix.Acad;
 using Prisarix.Acad.CadContextMenu;
 using Prisarix.CAE.Localization;
 using Prisarix.Platform.Localization;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Guard;
 

@@ -3,6 +3,7 @@ using Prisarix.Acad;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.Extensions;
 using System.Collections.ObjectModel;
+using System.Linq;
 
 namespace Prisarix.CAE.CadContextMenu.ChangeRoomRectZoneVisibility;
 

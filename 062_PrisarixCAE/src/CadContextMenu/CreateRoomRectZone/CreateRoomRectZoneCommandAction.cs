@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using Prisarix.Acad;
 using Prisarix.Acad.Ifaces.Contours;

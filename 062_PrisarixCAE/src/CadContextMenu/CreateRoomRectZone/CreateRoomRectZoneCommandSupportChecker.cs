@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using System.Linq;
 using Prisarix.Acad;
 using Prisarix.CAE.RoomsAndFloors;
 using Guard;

@@ -1,6 +1,7 @@
 using Prisarix.Acad;
 using Prisarix.Acad.CadContextMenu;
 using Prisarix.Platform.Localization;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Guard;
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Prisarix.CAE.Localization;
 using Prisarix.Extensions;

@@ -1,3 +1,4 @@
+using System.IO;
 using Evos.Api.Model;
 using Evos.Api.Model.Serialization;
 using Evos.Api.Model.Serialization.Interfaces;

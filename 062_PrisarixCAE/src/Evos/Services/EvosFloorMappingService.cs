@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Evos.Api.Model;
 using Evos.Api.Model.Output;
 using Evos.Api.Model.Read;

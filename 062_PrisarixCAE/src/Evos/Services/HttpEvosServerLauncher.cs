@@ -2,10 +2,13 @@ using Prisarix.CAE.Db.Evos.Interface;
 using Prisarix.CAE.Evos.Ui;
 using Prisarix.CAE.Http.Interfaces;
 using Prisarix.Platform.Localization;
+using System;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using CE = Prisarix.CAE.Evos.Ui.GalmeriaEvosToolsLocalizationDictionary;
 
 namespace Prisarix.CAE.Evos.Services;

@@ -1,3 +1,5 @@
+using System.Threading;
+using System.Threading.Tasks;
 using Prisarix.CAE.Db.Evos.Interface;
 
 namespace Prisarix.CAE.Evos.Services;

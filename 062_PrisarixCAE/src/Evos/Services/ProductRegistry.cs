@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Evos.Api.Model;
 using Evos.Api.Model.Identifiers;
 using Prisarix.CAE.Db.Evos.Interface;

@@ -1,3 +1,4 @@
+using System;
 using Evos.Api.Model;
 using Evos.Api.Model.Serialization;
 using Prisarix.CAE.Db.Evos.Caches;

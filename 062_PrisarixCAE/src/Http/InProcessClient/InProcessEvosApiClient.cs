@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using System.Threading.Tasks;
 using Evos.Api.CollaborationRepository;
 using Evos.Api.Model;

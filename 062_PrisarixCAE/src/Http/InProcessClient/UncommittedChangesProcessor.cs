@@ -12,6 +12,7 @@ using Evos.ModelsRepository.PredefinedFamilies;
 using Evos.ModelsRepository.Products;
 using Prisarix.Collections.WriteProtected.Constant.List;
 using Prisarix.CAE.Evos.Utils;
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;

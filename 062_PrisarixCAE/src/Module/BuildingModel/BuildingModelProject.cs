@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy;
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.TreeProjection.ViewModels;

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Prisarix.Acad.Ifaces;
 using Prisarix.Platform;
 using Prisarix.Studio.NoteCore;

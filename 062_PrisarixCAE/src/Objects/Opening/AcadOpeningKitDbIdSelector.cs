@@ -1,3 +1,4 @@
+using System;
 using Prisarix.CAE.Db.DbDevice.Opening;
 using Prisarix.Data.UI;
 

@@ -1,3 +1,4 @@
+using System;
 using Evos.Api.Model.Graphic;
 using Evos.Api.Model.PredefinedFamilies;
 using Prisarix.Acad;

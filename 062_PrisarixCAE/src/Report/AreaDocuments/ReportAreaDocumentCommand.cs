@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+
 namespace Prisarix.CAE.Report.AreaDocuments;
 
 public abstract class ReportAreaDocumentCommand<TReport, TRecord> : DocReportCommand<TReport>

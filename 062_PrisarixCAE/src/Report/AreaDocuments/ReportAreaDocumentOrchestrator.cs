@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.IO;
+
 namespace Prisarix.CAE.Report.AreaDocuments;
 
 public static class ReportAreaDocumentOrchestrator

@@ -1,3 +1,4 @@
+using System.IO;
 using Prisarix.OS;
 using Prisarix.Studio.Reflection;
 

@@ -1,5 +1,8 @@
 namespace Prisarix.CAE.RoomsAndFloors.IfcRoomImport;
 
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Localization;
 using Prisarix.Graphic.Interfaces;
 using RoomImportCommon;

@@ -1,5 +1,6 @@
 namespace Prisarix.CAE.RoomsAndFloors.IfcRoomImport;
 
+using System.Collections.Generic;
 using RoomImportCommon.Interfaces;
 using Guard;
 using Platform.FormExtension;

@@ -1,5 +1,6 @@
 namespace Prisarix.CAE.RoomsAndFloors.RevitRoomImport;
 
+using System;
 using RoomImportCommon;
 using RoomImportCommon.Interfaces;
 using Acad;

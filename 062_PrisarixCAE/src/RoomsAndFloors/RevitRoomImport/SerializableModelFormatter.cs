@@ -1,5 +1,7 @@
 namespace Prisarix.CAE.RoomsAndFloors.RevitRoomImport;
 
+using System.Threading;
+using System.Threading.Tasks;
 using Prisarix.RBimExchangerCommon.Serializer;
 using RbimSerializer;
 using RbimSerializer.Serializable;

@@ -1,5 +1,6 @@
 namespace Prisarix.CAE.RoomsAndFloors.RevitRoomImport;
 
+using System;
 using RBimExchangerCommon.Interfaces;
 using RbimSerializer;
 using RbimSerializer.Serializable;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Guard;
 using Prisarix.Acad;
 using Prisarix.CAE.Module.BuildingModel.TerritoryServices;

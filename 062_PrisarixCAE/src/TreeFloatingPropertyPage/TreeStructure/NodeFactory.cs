@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Guard;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Studio.Tree;

@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWires.FireProofLines;
 
 /// <summary>

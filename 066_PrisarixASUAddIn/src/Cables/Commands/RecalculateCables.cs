@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.Net;

@@ -1,3 +1,4 @@
+using System.Linq;
 using Prisarix.ObjectLib.ASU.Db.Signals;
 
 namespace Prisarix.ASU.AddIn.Reports.AutomationScheme;

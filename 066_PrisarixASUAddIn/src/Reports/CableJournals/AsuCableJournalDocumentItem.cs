@@ -1,3 +1,4 @@
+using System.IO;
 using Prisarix.CAE.Report;
 using Prisarix.Reflection;
 using Prisarix.Studio.Reflection;

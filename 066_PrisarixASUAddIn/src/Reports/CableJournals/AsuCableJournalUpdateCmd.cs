@@ -1,3 +1,5 @@
+using System.Collections.Immutable;
+using System.IO;
 using Prisarix.ASU.Core.ProjectModel.Cables;
 using Prisarix.CAE;
 using Prisarix.CAE.Report._Common;

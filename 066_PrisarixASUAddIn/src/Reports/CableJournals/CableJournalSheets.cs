@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ASU.Core.ProjectModel;
 using Prisarix.ASU.Core.ProjectModel.Cables;
 using Prisarix.ObjectLib.ASU.Db.Project;

@@ -5,6 +5,7 @@ using Prisarix.Common.Guard;
 using Prisarix.ObjectLib.ASU.Db;
 using Prisarix.ObjectLib.ASU.Db.Project;
 using System.Collections.Immutable;
+using System.Linq;
 
 namespace Prisarix.ASU.AddIn.Reports.DivisionScheme;
 

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ASU.AddIn.Reports.Sheets;
 using Prisarix.Utils.Point3d;
 namespace Prisarix.ASU.AddIn.Reports.DivisionScheme;

@@ -1,3 +1,5 @@
+using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ASU.AddIn.Reports.Sheets;
 using Prisarix.Utils.Point3d;
 namespace Prisarix.ASU.AddIn.Reports.DivisionScheme;

@@ -1,3 +1,4 @@
+using System.Collections.Immutable;
 using Prisarix.ASU.AddIn.ProjectReading;
 namespace Prisarix.ASU.AddIn.Reports.DivisionScheme;
 

@@ -13,6 +13,8 @@ using Prisarix.CAE.AiBridge.Core;
 using Prisarix.Graphic;
 using Prisarix.Common.Guard;
 using Prisarix.ASU.AddIn.Localization;
+using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 
 namespace Prisarix.ASU.AddIn.Reports.EmbeddedParts;

@@ -5,7 +5,9 @@ using Prisarix.Common.Guard;
 using Prisarix.ObjectLib.ASU.Db;
 using Prisarix.ObjectLib.ASU.Db.Catalog.Devices;
 using Prisarix.ObjectLib.ASU.Db.Project;
+using System.Collections.Generic;
 using System.Collections.Immutable;
+using System.Linq;
 
 namespace Prisarix.ASU.AddIn.Reports.EmbeddedParts;
 

@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Immutable;
 using System.Globalization;
+using System.IO;
+using System.Linq;
 using Guard;
 using Prisarix.Acad;
 using Prisarix.Acad.Interop.NativeComponent;

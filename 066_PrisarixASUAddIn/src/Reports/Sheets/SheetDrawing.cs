@@ -1,4 +1,5 @@
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.Utils;
 
 namespace Prisarix.ASU.AddIn.Reports.Sheets;

@@ -1,6 +1,7 @@
 using Prisarix.Collections.WriteProtected.Constant.Dictionary;
 using Prisarix.Common.Guard;
 using System.Globalization;
+using System.Linq;
 
 
 namespace Prisarix.ASU.AddIn.Reports.Sheets;

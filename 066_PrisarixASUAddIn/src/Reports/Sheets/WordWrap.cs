@@ -1,4 +1,5 @@
 using Prisarix.Common.Guard;
+using System;
 using System.Collections.Immutable;
 
 namespace Prisarix.ASU.AddIn.Reports.Sheets;

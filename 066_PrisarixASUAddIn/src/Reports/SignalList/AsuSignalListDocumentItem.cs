@@ -2,6 +2,7 @@ using Prisarix.CAE.Report;
 using Prisarix.Reflection;
 using Prisarix.Studio.Reflection;
 using Prisarix.Utils;
+using System.IO;
 using System.Text.Json.Serialization;
 namespace Prisarix.ASU.AddIn.Reports.SignalList;
 

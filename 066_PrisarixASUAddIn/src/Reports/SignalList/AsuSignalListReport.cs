@@ -14,7 +14,9 @@ using Prisarix.Studio.Solution;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
+using System.Collections.Generic;
 using System.Collections.Immutable;
+using System.IO;
 using System.Reflection;
 namespace Prisarix.ASU.AddIn.Reports.SignalList;
 

@@ -12,8 +12,10 @@ using Localization;
 using ObjectLib.ASU.Db.Wiring.Ports;
 using Platform;
 using Platform.Localization;
+using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Globalization;
+using System.Linq;
 
 /// <summary>The port a signal lands on (cabinet, controller, port, channel, address and marking); <see
 /// cref="None"/> stands for no port at all.</summary>

@@ -4,6 +4,7 @@ using Prisarix.ASU.Core.ProjectModel.Cables;
 using Prisarix.CAE.Report.Specification.BuildingModel;
 using Prisarix.ObjectLib.ASU.Db.Project;
 using Prisarix.Utils;
+using System;
 using System.Collections.Immutable;
 namespace Prisarix.ASU.AddIn.Reports.Specification;
 

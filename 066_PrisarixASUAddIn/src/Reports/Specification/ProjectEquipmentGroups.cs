@@ -6,7 +6,10 @@ using Prisarix.CAE.Report.Specification.BuildingModel;
 using Prisarix.Data;
 using Prisarix.ObjectLib.ASU.Db.Project;
 using Prisarix.Utils;
+using System;
+using System.Collections.Generic;
 using System.Collections.Immutable;
+using System.Linq;
 namespace Prisarix.ASU.AddIn.Reports.Specification;
 
 /// <summary>

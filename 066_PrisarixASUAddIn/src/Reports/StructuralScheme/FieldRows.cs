@@ -1,6 +1,7 @@
 namespace Prisarix.ASU.AddIn.Reports.StructuralScheme;
 
 using System.Collections.Immutable;
+using System.Linq;
 using static Prisarix.Common.Guard.ThrowIf;
 
 /// <summary>

@@ -1,6 +1,8 @@
 namespace Prisarix.ASU.AddIn.Reports.StructuralScheme;
 
+using System.Collections.Generic;
 using System.Collections.Immutable;
+using System.Linq;
 using static Prisarix.Common.Guard.ThrowIf;
 
 /// <summary>

@@ -1,4 +1,5 @@
 using Prisarix.Utils;
+using System;
 using System.Collections.Immutable;
 using System.Linq;
 

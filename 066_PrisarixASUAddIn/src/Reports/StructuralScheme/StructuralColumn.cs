@@ -5,6 +5,7 @@ using Prisarix.ASU.AddIn.Reports.WireMap;
 using Prisarix.ASU.Core.ProjectModel;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils;
+using System;
 using System.Collections.Immutable;
 using System.Linq;
 

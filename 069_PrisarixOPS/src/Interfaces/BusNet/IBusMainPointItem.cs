@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.ObjectLib.WireCommon.PathEstimation;
 
 namespace Prisarix.OPS.Interfaces.BusNet;

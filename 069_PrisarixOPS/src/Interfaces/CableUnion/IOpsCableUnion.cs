@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.ObjectLib.WireCommon.Traces.Wire;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.Studio.Tree;
 

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Prisarix.Acad.Objects;
 using Prisarix.Extensions;
 using Prisarix.PipingDB;

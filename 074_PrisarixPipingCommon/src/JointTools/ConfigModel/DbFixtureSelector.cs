@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Prisarix.CAE.Db.DatabaseProxyComponent;
 using Prisarix.Kit.Editors;
 using Prisarix.PipingDB.Valves;

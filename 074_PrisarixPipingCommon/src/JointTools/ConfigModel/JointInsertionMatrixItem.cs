@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Tree;
 using Prisarix.Acad;

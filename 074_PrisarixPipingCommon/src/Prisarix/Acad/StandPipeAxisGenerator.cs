@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.Utils.Point3d;
 
 namespace Prisarix.Acad

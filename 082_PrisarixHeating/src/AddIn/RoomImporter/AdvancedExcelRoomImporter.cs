@@ -6,6 +6,8 @@ using Prisarix.OS;
 using Prisarix.Reflection;
 using Prisarix.Studio.Core;
 using Prisarix.Studio.Tree;
+using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 
 namespace Prisarix.Heating.AddIn.RoomImporter;

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.CadContextMenu;

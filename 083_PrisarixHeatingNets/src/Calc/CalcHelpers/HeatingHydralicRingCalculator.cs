@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Prisarix.Common.Guard;
 using Prisarix.Extensions;
 using Prisarix.Heating.Nets.Calc.IFaces;

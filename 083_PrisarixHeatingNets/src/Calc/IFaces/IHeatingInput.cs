@@ -5,6 +5,7 @@ using Prisarix.Common.Nets;
 using Prisarix.Data;
 using Prisarix.Kit.Reflection;
 using Prisarix.Studio.Tree;
+using System;
 using System.ComponentModel;
 
 namespace Prisarix.Heating.Nets.Calc.IFaces;

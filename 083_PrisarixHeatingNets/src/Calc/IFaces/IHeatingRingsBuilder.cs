@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Prisarix.Heating.Nets.Calc.IFaces;
 
 public interface IHeatingRingsBuilder

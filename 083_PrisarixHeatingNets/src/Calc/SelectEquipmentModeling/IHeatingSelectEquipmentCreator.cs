@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Heating.Nets.Calc;
 using Prisarix.Heating.Nets.Calc.IFaces;
 using Prisarix.Piping.Common.SelectEquipment;

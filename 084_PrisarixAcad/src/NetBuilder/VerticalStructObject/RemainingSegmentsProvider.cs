@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Prisarix.Common.Guard;
 using Prisarix.Common.Nets;
 using Prisarix.Extensions;

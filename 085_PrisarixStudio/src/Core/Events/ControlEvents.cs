@@ -1,3 +1,5 @@
+using System;
+
 namespace Prisarix.Studio.Core.Events;
 
 public class ControlEvents : IControlEvents

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Studio.Solution;
 
 namespace Prisarix.Studio.Core.Solution;

@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using AvalonDock;
 using AvalonDock.Layout;
 using Prisarix.Platform.FormExtension;

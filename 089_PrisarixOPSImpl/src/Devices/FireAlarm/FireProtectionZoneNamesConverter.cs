@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Prisarix.Common.Guard;
 using Prisarix.OPS.Module.FireProtectionZone;
 using Prisarix.Studio;

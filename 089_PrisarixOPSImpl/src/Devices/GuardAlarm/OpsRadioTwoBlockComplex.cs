@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using Prisarix.Acad;
 using Prisarix.Acad.Objects;

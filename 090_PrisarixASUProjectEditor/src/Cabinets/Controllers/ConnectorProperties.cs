@@ -1,3 +1,4 @@
+using System;
 using Prisarix.ObjectLib.ASU.Db.Wiring.Modules;
 
 namespace Prisarix.ASU.ProjectEditor.Cabinets.Controllers;

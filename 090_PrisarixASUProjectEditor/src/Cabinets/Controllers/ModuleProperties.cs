@@ -1,4 +1,5 @@
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ASU.ProjectEditor.Shell;
 using Prisarix.ASU.ProjectEditor.Nodes;
 using Prisarix.Data;

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.ASU.Core.ProjectModel.Links;
 using Prisarix.ASU.Core.ProjectModel.Store;
 using Prisarix.ASU.Core.ProjectModel.Tables;

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.ASU.Core.ProjectModel.Links;
 using Prisarix.ObjectLib.ASU.Db.Wiring.Links;
 

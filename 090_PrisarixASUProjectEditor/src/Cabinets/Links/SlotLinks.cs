@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ASU.Core.ProjectModel.Links;
 using Prisarix.ASU.ProjectEditor.Cabinets.Controllers;
 

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Prisarix.Kit;
 using Prisarix.Kit.Doc_Core;
 using Prisarix.Kit.Doc_Core.NoreCore;

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using JetBrains.Annotations;
 using Prisarix.Kit.Doc_Core;
 using Prisarix.Kit.Doc_Core.NoreCore;

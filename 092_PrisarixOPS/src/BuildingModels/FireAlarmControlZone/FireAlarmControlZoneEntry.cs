@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.CAE.RoomsAndFloors;
 
 namespace Prisarix.OPS.BuildingModels.FireAlarmControlZone;

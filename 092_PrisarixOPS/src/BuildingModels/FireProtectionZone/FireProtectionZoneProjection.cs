@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Prisarix.OPS.BuildingModels.FireProtectionZone;
 
 /// <summary>

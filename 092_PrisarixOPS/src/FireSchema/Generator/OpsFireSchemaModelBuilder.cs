@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Linq.Expressions;
 using Prisarix.Acad;
 using Prisarix.Acad.Net;

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Xml.Serialization;
 using Prisarix.OPS.FireSchema.Model;
 using Prisarix.Utils;

@@ -1,3 +1,4 @@
+using System.Linq;
 using Prisarix.OPS.OpsContours;
 
 namespace Prisarix.OPS.Module.FireProtectionZone;

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.OPS.OpsContours;
 using Prisarix.Extensions;

@@ -1,3 +1,4 @@
+using System.Linq;
 using Prisarix.Acad;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.FireAlarm;
 using Prisarix.OPS.Module.PointSensorZones.ZoneBuilder;

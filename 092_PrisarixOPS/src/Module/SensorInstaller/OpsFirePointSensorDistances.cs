@@ -1,3 +1,4 @@
+using System;
 using Prisarix.CAE.RoomsAndFloors.EntityInstaller;
 using Prisarix.OPS.Db.Enums;
 using Prisarix.OPS.GostTable;

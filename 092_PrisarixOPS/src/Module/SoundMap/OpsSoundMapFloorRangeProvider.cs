@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.OPS.Interfaces.SoundMap;

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
+using System.Linq;
 
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;

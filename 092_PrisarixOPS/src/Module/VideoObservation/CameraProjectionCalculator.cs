@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Common.Guard;
 using Prisarix.Extensions;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.VideoSurveillance;

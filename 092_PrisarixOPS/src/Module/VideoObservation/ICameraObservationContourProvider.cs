@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.VideoSurveillance;
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.VideoSurveillance;
 using Prisarix.Utils.Point3d;
 

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Acad.RayTracing;

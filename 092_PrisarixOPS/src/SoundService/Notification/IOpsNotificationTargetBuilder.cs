@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.OPS.OpsContours;
 

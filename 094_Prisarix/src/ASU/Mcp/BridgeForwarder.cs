@@ -1,6 +1,9 @@
+using System;
 using System.IO;
 using System.Text;
 using System.Text.Json;
+using System.Threading;
+using System.Threading.Tasks;
 using ModelContextProtocol.Protocol;
 using Prisarix.ASU.Bridge.Contract;
 

@@ -1,4 +1,6 @@
 using System.ComponentModel;
+using System.Threading;
+using System.Threading.Tasks;
 using Prisarix.ASU.Bridge.Contract.Tools;
 using Prisarix.CAE.Mcp.Relay;
 using ModelContextProtocol.Protocol;

@@ -1,5 +1,7 @@
 using System.Collections.Immutable;
 using System.ComponentModel;
+using System.Threading;
+using System.Threading.Tasks;
 using Prisarix.ASU.Bridge.Contract.Tools;
 using Prisarix.CAE.AiBridge.Contract;
 using Prisarix.CAE.Mcp.Relay;

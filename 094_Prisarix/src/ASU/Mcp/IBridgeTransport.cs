@@ -1,3 +1,5 @@
+using System.Threading;
+using System.Threading.Tasks;
 using Prisarix.ASU.Bridge.Contract;
 
 namespace Prisarix.ASU.Mcp;

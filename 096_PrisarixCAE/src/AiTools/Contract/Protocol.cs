@@ -1,3 +1,4 @@
+using System;
 using Prisarix.CAE.AiBridge.Contract;
 using Prisarix.CAE.AiTools.Contract;
 

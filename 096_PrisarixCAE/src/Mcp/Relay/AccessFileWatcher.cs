@@ -1,3 +1,8 @@
+using System;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
+
 namespace Prisarix.CAE.Mcp.Relay;
 
 /// <summary>Watches the shared AI-rights file and tells the host that it changed.</summary>

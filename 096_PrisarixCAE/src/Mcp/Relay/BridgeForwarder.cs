@@ -1,3 +1,10 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Text.Json;
+using System.Threading;
+using System.Threading.Tasks;
+
 namespace Prisarix.CAE.Mcp.Relay;
 
 /// <summary>Turns a tool call into a bridge answer as a tool result.</summary>

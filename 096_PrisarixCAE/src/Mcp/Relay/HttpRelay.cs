@@ -1,3 +1,9 @@
+using System;
+using System.IO;
+using System.Security.Cryptography;
+using System.Threading;
+using System.Threading.Tasks;
+
 namespace Prisarix.CAE.Mcp.Relay;
 
 /// <summary>Сборка бэкенда evviVel, выставляемого по Streamable HTTP.</summary>

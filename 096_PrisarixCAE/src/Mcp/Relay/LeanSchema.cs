@@ -1,3 +1,7 @@
+using System.Linq;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+
 namespace Prisarix.CAE.Mcp.Relay;
 
 /// <summary>Trims a parameters schema to what an agent reads.</summary>

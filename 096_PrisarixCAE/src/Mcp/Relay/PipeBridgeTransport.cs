@@ -1,3 +1,6 @@
+using System.Threading;
+using System.Threading.Tasks;
+
 namespace Prisarix.CAE.Mcp.Relay;
 
 /// <summary>The named pipe to the current Windows user's evviVel bridge.</summary>

@@ -1,3 +1,7 @@
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+
 namespace Prisarix.CAE.Mcp.Relay;
 
 /// <summary>Chooses the relay's TCP port on <c>127.0.0.1</c>.</summary>

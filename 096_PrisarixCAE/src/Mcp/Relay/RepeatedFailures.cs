@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Prisarix.CAE.Mcp.Relay;
 
 /// <summary>The calls that have just failed, to tell a bridge that no tool can tell what is wrong.</summary>

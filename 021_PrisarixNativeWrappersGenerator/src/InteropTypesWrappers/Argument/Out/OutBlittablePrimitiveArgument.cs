@@ -1,3 +1,4 @@
+using System;
 using System.Reflection.Emit;
 using Prisarix.Common.Guard;
 using Prisarix.NativeWrappersGenerator.Generators;

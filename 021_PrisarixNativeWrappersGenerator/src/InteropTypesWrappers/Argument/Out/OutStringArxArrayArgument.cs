@@ -3,6 +3,7 @@ using Prisarix.NativeWrappersGenerator.InteropTypesWrappers.NativeTypesWrappers;
 using Prisarix.NativeWrappersGenerator.Model.NativeType;
 using Prisarix.NativeWrappersGenerator.TypesInfo;
 using Prisarix.NativeWrappersGenerator.Utils;
+using System;
 using System.Reflection.Emit;
 using OpCodes = System.Reflection.Emit.OpCodes;
 

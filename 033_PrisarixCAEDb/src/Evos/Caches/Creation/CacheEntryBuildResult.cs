@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.CAE.Db.Evos.Caches.Validation;
 using Prisarix.Collections.WriteProtected.Constant.List;
 

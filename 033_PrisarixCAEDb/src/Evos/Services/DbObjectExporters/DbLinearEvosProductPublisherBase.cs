@@ -1,3 +1,4 @@
+using System;
 using Evos.Api.Common.Families;
 using Evos.Api.Model;
 using Evos.Api.Model.Graphic;

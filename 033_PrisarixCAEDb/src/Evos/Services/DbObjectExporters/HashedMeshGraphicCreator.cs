@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Evos.Api.Model.Graphic;
 using Prisarix.Graphic.Interfaces;
 

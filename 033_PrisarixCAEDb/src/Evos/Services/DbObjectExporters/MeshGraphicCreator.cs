@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using Evos.Api.Model.Graphic;
 using Prisarix.Graphic.EntityGraphics;
 using Prisarix.Graphic.TriangulatedMesh;

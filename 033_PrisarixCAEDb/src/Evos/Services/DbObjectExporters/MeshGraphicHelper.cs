@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Evos.Api.Model.Graphic;
 using Prisarix.CAE.Db.Evos.Models;
 using Prisarix.CAE.Model.DataBase.Local.Linear;

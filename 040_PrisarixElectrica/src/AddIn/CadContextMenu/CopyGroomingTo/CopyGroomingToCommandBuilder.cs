@@ -5,6 +5,7 @@ using Prisarix.Common.Guard;
 using Prisarix.Electrica.AddIn.CadContextMenu.Grooming;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
 namespace Prisarix.Electrica.AddIn.CadContextMenu.CopyGroomingTo {

@@ -1,6 +1,7 @@
 using Prisarix.Acad;
 using Prisarix.Common.Guard;
 using System.Collections.ObjectModel;
+using System.Linq;
 
 namespace Prisarix.Electrica.AddIn.CadContextMenu.CreateTrain {
     /// <summary>

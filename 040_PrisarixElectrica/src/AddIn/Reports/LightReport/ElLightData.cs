@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.Electrica.AddIn.Localization;
 using Prisarix.Electrica.Reports.LightReport;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.IO;
 using Prisarix.Acad.Net;
 using Prisarix.CAE;
 using Prisarix.CAE.Report._Common;

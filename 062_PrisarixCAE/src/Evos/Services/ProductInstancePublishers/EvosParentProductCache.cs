@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Evos.Api.Model;
 using Prisarix.Acad;
 using Prisarix.CAE.Db.Evos.Interface;

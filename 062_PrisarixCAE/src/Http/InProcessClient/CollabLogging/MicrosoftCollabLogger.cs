@@ -1,3 +1,4 @@
+using System;
 using Evos.Api.CollaborationRepository.Logging;
 
 using Microsoft.Extensions.Logging;

@@ -1,6 +1,7 @@
 using Microsoft.Extensions.Logging;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.CAE.Evos.CadTaskClassic;
+using System;
 using System.Text;
 
 namespace Prisarix.CAE.Http.InProcessClient.WelterenLogging;

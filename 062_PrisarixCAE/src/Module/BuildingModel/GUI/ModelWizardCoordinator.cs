@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using Prisarix.CAE.Module.BuildingModel.BuildingModelWizardPlugins;
 using Prisarix.Extensions;
 using Prisarix.Studio;

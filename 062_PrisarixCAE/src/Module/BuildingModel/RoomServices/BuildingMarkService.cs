@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.CAE.BuildingModel;
 using Prisarix.Utils;

@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using Prisarix.CAE;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Tree;

@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Acad.Emit;
 using Prisarix.Acad.Net;

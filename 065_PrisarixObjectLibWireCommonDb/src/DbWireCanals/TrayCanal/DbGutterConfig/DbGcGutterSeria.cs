@@ -1,5 +1,7 @@
 #region
 
+using System;
+using System.Collections.Generic;
 using Prisarix.Data;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbSegment;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;

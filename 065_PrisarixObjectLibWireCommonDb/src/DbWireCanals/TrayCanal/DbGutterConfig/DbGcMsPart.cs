@@ -1,5 +1,7 @@
 #region
 
+using System;
+using System.Collections.Generic;
 using Prisarix.CAE.Db.DbMaterialSet;
 using Prisarix.CAE.Db.DbMaterialSets;
 using Prisarix.Data;

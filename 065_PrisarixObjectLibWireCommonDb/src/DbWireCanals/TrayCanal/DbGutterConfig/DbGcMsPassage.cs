@@ -1,5 +1,7 @@
 #region
 
+using System;
+using System.Collections.Generic;
 using Prisarix.Data;
 using Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.GutterConfig.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbCover;

@@ -1,5 +1,7 @@
 #region
 
+using System;
+using System.Collections.Generic;
 using Prisarix.CAE.Model.Localization;
 using Prisarix.Data;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbSegment;

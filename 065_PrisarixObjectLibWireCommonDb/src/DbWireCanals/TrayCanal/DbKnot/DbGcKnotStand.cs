@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Prisarix.CAE.Db.DbMaterialSets;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbBoltingUnits;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig;

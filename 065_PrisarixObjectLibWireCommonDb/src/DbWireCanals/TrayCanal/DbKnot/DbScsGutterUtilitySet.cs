@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Prisarix.Data;
 using Prisarix.Data.Database_kits;
 using Prisarix.Data.Localization;

@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using Prisarix.Et;
 using Prisarix.Platform.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
 using Prisarix.Acad;
 using Prisarix.Et;
 using Prisarix.Studio;

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+
 namespace Prisarix.ObjectLib.WireCommon.EtModel;
 
 /// <summary>

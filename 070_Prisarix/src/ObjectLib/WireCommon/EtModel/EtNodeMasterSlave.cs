@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
 namespace Prisarix.ObjectLib.WireCommon.EtModel;
 
 /// <summary>

@@ -1,4 +1,6 @@
+using System;
 using System.Collections;
+using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.Extensions;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;

@@ -1,5 +1,9 @@
 #region
 
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Net;

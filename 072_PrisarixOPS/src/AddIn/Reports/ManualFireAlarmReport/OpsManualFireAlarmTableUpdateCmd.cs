@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using Prisarix.Acad.Net;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.CAE;

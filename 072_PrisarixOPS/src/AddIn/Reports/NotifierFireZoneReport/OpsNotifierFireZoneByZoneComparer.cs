@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.Utils;
 
 namespace Prisarix.OPS.AddIn.Reports.NotifierFireZoneReport;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Prisarix.Acad;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.BoxStuff;

@@ -1,6 +1,7 @@
 namespace Prisarix.Heating.AddIn.Report.HeatingDeviceNodes
 {
     using System.Collections.Generic;
+    using System.Data;
     using Prisarix.CAE.Report;
     using Prisarix.CAE.Report._Common;
     using Prisarix.Data;

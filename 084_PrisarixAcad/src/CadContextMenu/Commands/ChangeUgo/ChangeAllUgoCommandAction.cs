@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Prisarix.Acad.Net;
 
 namespace Prisarix.Acad.CadContextMenu.Commands.ChangeUgo;

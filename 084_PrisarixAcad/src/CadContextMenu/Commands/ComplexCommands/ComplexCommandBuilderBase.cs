@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+
 namespace Prisarix.Acad.CadContextMenu.Commands.ComplexCommands;
 
 /// <summary>

@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+
 namespace Prisarix.Acad.CadContextMenu.Commands.ComplexCommands;
 
 public abstract class ComplexRotateCommandBuilderBase : ICommandBuilder

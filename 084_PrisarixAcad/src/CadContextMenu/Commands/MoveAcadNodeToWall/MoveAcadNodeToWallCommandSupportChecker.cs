@@ -1,3 +1,6 @@
+using System.Collections.ObjectModel;
+using System.Linq;
+
 namespace Prisarix.Acad.CadContextMenu.Commands.MoveAcadNodeToWall;
 
 public sealed class MoveAcadNodeToWallCommandSupportChecker

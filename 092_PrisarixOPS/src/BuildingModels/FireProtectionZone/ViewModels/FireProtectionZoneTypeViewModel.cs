@@ -1,5 +1,7 @@
 namespace Prisarix.OPS.BuildingModels.FireProtectionZone.ViewModels;
 
+using System;
+using System.Collections.Generic;
 using CAE;
 using Studio.Tree;
 

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Prisarix.CAE;
 using Prisarix.CAE.Localization;
 using Prisarix.Platform.Localization;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Prisarix.Acad;
 using Prisarix.OPS.Db.DbTables.DbAnnunciators;
 using Prisarix.OPS.Db.Enums;

@@ -1,3 +1,4 @@
+using System;
 using System.Security.Principal;
 
 namespace Prisarix.CAE.AiBridge.Contract;

@@ -1,4 +1,8 @@
+using System;
+using System.IO;
 using System.IO.Pipes;
+using System.Threading;
+using System.Threading.Tasks;
 using Prisarix.Common.Guard;
 
 namespace Prisarix.CAE.AiBridge.Contract;

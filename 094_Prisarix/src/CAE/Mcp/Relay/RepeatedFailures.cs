@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.Common.Guard;
 
 namespace Prisarix.CAE.Mcp.Relay;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Cad.Impl.DataContainers;
 using Prisarix.Cad.CadDataSerialization;
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Windows;
 using Prisarix.CAE.Evos.Ui.EvosTreeLog.ViewModels;
 using Prisarix.CAE.Evos.Ui.EvosTreeLog.Views;

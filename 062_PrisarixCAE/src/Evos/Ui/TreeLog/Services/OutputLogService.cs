@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using Evos.Api.Model.Output;
 using Prisarix.CAE.Evos.Ui.TreeLog.Interfaces;
 using Prisarix.CAE.Evos.Ui.TreeLog.ViewModels;

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Evos.Api.Model.Output;
 using Prisarix.CAE.Evos.Ui.EvosTreeLog.ViewModels;
 using Prisarix.CAE.Evos.Ui.TreeLog.Interfaces;

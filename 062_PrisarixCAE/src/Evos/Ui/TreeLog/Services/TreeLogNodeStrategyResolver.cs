@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Prisarix.CAE.Evos.Ui.TreeLog.Interfaces;
 using Prisarix.Utils;
 

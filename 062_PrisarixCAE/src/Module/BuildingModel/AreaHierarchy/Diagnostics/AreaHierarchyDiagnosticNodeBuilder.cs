@@ -1,3 +1,4 @@
+using System;
 using Evos.Api.Model.Output;
 using Prisarix.Acad;
 using Prisarix.CAE.Evos.Ui.TreeLog.Services;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Evos.Api.Model.Output;
 using Prisarix.CAE.Evos.Ui.TreeLog.Interfaces;
 using Prisarix.CAE.Localization;

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Models;
 
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Handlers;

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Collections.WriteProtected.Constant.List;
 using Prisarix.Utils;

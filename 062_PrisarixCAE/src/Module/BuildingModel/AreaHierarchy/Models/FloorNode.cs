@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.Acad.BuildingModel;
 
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Models;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.Acad.Ifaces.Contours;
 
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Models;

@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
 namespace Prisarix.ObjectLib.WireCommon.Canals.Canal
 {
   public sealed class CanalPropertyPageContextMenuManager : IContextMenuManager

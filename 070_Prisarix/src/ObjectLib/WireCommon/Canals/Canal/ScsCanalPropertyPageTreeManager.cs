@@ -1,3 +1,5 @@
+using System;
+
 namespace Prisarix.ObjectLib.WireCommon.Canals.Canal
 {
   [Component]

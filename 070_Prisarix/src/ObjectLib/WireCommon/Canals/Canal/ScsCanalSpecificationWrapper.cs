@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Prisarix.ObjectLib.WireCommon.Canals.Canal
 {
   /// <summary>

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
+using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Acad.NetBuilder;
 using Prisarix.CAE;

@@ -1,5 +1,8 @@
 #nullable enable
+using System;
+using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.OPS.AddIn.Reports.SchemaReport.Devices;

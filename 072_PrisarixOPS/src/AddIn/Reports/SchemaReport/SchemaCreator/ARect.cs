@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.Acad.Net;
 using Prisarix.OPS.Db.Enums;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.Extensions;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.Utils.Point3d;

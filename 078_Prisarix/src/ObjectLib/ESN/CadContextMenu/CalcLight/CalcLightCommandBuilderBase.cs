@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Prisarix.Acad;
 using Prisarix.Acad.CadContextMenu;

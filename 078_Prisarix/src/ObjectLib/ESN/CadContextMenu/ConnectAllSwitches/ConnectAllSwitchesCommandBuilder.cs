@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Acad.CadContextMenu;
 using Prisarix.Electrica;

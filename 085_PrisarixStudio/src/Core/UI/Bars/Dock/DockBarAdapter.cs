@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.Utils;
 using Prisarix.Studio.Core.UI.Bars.Menu;

@@ -1,3 +1,5 @@
+using System;
+
 namespace Prisarix.Studio.Core.UI.Bars.Menu;
 
 /// <summary>

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Studio.Attributes;
 
 namespace Prisarix.Studio.Core.UI.Bars.Menu;

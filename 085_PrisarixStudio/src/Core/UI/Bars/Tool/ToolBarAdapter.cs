@@ -1,3 +1,5 @@
+using System.Collections.Immutable;
+
 namespace Prisarix.Studio.Core.UI.Bars.Tool;
 
 /// <summary>

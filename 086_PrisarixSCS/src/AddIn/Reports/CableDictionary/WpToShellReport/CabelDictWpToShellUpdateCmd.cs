@@ -1,5 +1,7 @@
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.Acad.Interop.NativeComponent;

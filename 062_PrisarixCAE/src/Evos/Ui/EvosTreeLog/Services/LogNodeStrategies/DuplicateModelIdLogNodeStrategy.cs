@@ -1,3 +1,4 @@
+using System.Linq;
 using Evos.Api.Model.Cds;
 using Evos.Api.Model.Output;
 using Evos.Api.Model.Publish;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Evos.Api.Model;
 using Evos.Api.Model.Output;
 using Evos.Api.Model.Validation;

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Evos.Api.Model.Output;
 using Evos.Api.Model.Validation;
 using Prisarix.CAE.Db.Evos;

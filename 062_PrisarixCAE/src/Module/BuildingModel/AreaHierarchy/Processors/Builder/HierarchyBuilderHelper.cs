@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.Builder;
 
 internal static class HierarchyBuilderHelper

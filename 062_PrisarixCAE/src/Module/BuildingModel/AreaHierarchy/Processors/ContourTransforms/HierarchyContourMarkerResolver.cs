@@ -1,5 +1,6 @@
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.ContourTransforms;
 
+using System.Collections.Generic;
 using Evos.Api.Model.Output;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;

@@ -1,5 +1,8 @@
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.ContourTransforms;
 
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Evos.Api.Model.Output;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.CAE;
 using Prisarix.Electrica;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Model;

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Prisarix.Common.Guard;
 using Prisarix.Electrica.Calc;
 using Prisarix.Et;

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Net;

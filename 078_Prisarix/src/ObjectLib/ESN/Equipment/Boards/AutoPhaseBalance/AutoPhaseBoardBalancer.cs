@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Prisarix.Acad.Objects;
 using Prisarix.Electrica;
 using Prisarix.Extensions;

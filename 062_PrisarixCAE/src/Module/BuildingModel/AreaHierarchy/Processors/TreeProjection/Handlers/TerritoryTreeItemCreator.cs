@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Models;
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.TreeProjection.ViewModels;
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Rules;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.TreeProjection.Handlers;
 
 /// <summary>

@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.TreeProjection.ViewModels;
 
 internal sealed class AreaHierarchyContourViewModel : ItemComposite, IFaces.IBuildingPropertyViewItem,

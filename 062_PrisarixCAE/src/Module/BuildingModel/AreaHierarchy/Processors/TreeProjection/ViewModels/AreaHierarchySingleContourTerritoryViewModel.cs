@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Models;
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Rules;
 

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.SCS;
 
 namespace Prisarix.ObjectLib.WireCommon.Canals.Grooming.Model.Identity;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 using Prisarix.SCS;

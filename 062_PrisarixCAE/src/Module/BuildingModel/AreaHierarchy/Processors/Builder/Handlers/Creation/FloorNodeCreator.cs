@@ -1,3 +1,4 @@
+using System.Linq;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Models;
 using Prisarix.Utils;

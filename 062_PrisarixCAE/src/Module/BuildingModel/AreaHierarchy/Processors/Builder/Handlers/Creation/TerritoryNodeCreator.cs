@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Models;
