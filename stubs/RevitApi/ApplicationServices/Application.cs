@@ -1,0 +1,81 @@
+// A stand-in for the Revit API, written from the callers in the Revit parts.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Autodesk.Revit.DB;
+
+namespace Autodesk.Revit.ApplicationServices
+{
+    /// <summary>The host application: its open documents, creation methods and shared parameter file.</summary>
+    public class Application
+    {
+        private readonly List<Document> _documents = new List<Document>();
+
+        public Application() { }
+
+        public Creation.Application Create { get; } = new Creation.Application();
+        public string SharedParametersFilename { get; set; } = string.Empty;
+        public string VersionNumber => "2022";
+        public string VersionName => "Stand-in 2022";
+        public string Username { get; set; } = Environment.UserName;
+        public LanguageType Language => LanguageType.English_USA;
+        public IEnumerable<Document> Documents => _documents.ToList();
+
+        /// <summary>Reads the shared parameter file named by <see cref="SharedParametersFilename"/>; null when there is none.</summary>
+        public DefinitionFile OpenSharedParameterFile()
+        {
+            if (string.IsNullOrEmpty(SharedParametersFilename) || !File.Exists(SharedParametersFilename))
+                return null;
+            return DefinitionFile.Read(SharedParametersFilename);
+        }
+
+        /// <summary>A new project with the template's basics: two phases, a level at zero with its plan view (the active view), and the view family types.</summary>
+        public Document NewProjectDocument(UnitSystem unitSystem)
+        {
+            var document = new Document(this, "Project" + (_documents.Count + 1), false);
+            document.SetUnitsUnchecked(new Units(unitSystem));
+            using (var transaction = new Transaction(document, "New project"))
+            {
+                transaction.Start();
+                foreach (var name in new[] { "Existing", "New Construction" })
+                    document.AddElement(new Phase()).Name = name;
+                foreach (ViewFamily family in Enum.GetValues(typeof(ViewFamily)))
+                    if (family != ViewFamily.Invalid)
+                        document.AddElement(new ViewFamilyType(family)).Name = family.ToString();
+                var level = Level.Create(document, 0);
+                level.Name = "Level 1";
+                var plan = document.AddElement(new ViewPlan(level));
+                plan.Name = level.Name;
+                document.ActiveView = plan;
+                transaction.Commit();
+            }
+            _documents.Add(document);
+            return document;
+        }
+
+        public Document NewProjectDocument(string templateFileName) => NewProjectDocument(UnitSystem.Metric);
+
+        public Document NewFamilyDocument(string templateFileName) => NewFamilyDocumentInternal(Path.GetFileNameWithoutExtension(templateFileName ?? "Family"));
+
+        internal Document NewFamilyDocumentInternal(string title)
+        {
+            var document = new Document(this, title, true);
+            _documents.Add(document);
+            return document;
+        }
+
+        internal void RemoveDocument(Document document) => _documents.Remove(document);
+    }
+
+    public enum LanguageType { Unknown = -1, English_USA = 0, Russian = 13 }
+
+    /// <summary>The application as seen at start-up, before a document is open.</summary>
+    public class ControlledApplication
+    {
+        internal ControlledApplication(Application application) { Application = application; }
+        internal Application Application { get; }
+        public string VersionNumber => Application.VersionNumber;
+        public string SharedParametersFilename { get => Application.SharedParametersFilename; set => Application.SharedParametersFilename = value; }
+    }
+}
