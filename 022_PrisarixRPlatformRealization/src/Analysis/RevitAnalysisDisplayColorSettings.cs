@@ -35,7 +35,7 @@ namespace Prisarix.RPlatform.Realization.Analysis
         {
             // The Revit settings are changed in place, so anything else holding RevitSettings sees
             // the change.
-            set => RevitSettings.ColorSettingsType = value;
+            set => RevitSettings.ColorSettingsType = (AnalysisDisplayStyleColorSettingsType)value;
         }
 
         /// <summary>

@@ -54,7 +54,7 @@ namespace Prisarix.RPlatform.Realization.Application
         public Prisarix.RBim.RPlatform.Application.TaskDialogIcon Icon
         {
             // The platform icon value is assigned directly to the Revit MainIcon property.
-            set => _reviTaskDialog.MainIcon = value;
+            set => _reviTaskDialog.MainIcon = (Autodesk.Revit.UI.TaskDialogIcon)value;
         }
 
         /// <summary>
@@ -63,7 +63,7 @@ namespace Prisarix.RPlatform.Realization.Application
         public Prisarix.RBim.RPlatform.Application.TaskDialogButtons Buttons
         {
             // The platform button value is assigned directly to Revit's CommonButtons.
-            set => _reviTaskDialog.CommonButtons = value;
+            set => _reviTaskDialog.CommonButtons = (TaskDialogCommonButtons)value;
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace Prisarix.RPlatform.Realization.Application
         {
             // The Revit result is returned directly as the platform's TaskDialogResult type; this
             // blocks until the user closes the dialog.
-            return _reviTaskDialog.Show();
+            return (Prisarix.RBim.RPlatform.Application.TaskDialogResult)_reviTaskDialog.Show();
         }
     }
 }

@@ -47,8 +47,8 @@ namespace Prisarix.RPlatform.Realization.General
 
 		public RevitRoundingMethod RoundingMethod
 		{
-			get => FormatOptions.RoundingMethod;
-			set => FormatOptions.RoundingMethod = value;
+			get => (RevitRoundingMethod)FormatOptions.RoundingMethod;
+			set => FormatOptions.RoundingMethod = (RoundingMethod)value;
 		}
 
 		public double Accuracy
@@ -59,15 +59,15 @@ namespace Prisarix.RPlatform.Realization.General
 
 		public RevitDisplayUnitType DisplayUnits
 		{
-			get => FormatOptions.DisplayUnits;
-			set => FormatOptions.DisplayUnits = value;
+			get => (RevitDisplayUnitType)FormatOptions.DisplayUnits;
+			set => FormatOptions.DisplayUnits = (DisplayUnitType)value;
 		}
 
 		public RevitUnitSymbolType UnitSymbolType
 		{
 			// The interface name UnitSymbolType maps onto the Revit property UnitSymbol.
-			get => FormatOptions.UnitSymbol;
-			set => FormatOptions.UnitSymbol = value;
+			get => (RevitUnitSymbolType)FormatOptions.UnitSymbol;
+			set => FormatOptions.UnitSymbol = (UnitSymbolType)value;
 		}
 
 		#endregion

@@ -50,7 +50,7 @@ namespace Prisarix.RPlatform.Realization.General
 
         public IRevitScheduleField AddField(RevitScheduleFieldType fieldType)
         {
-            return new RevitScheduleField(Definition.AddField(fieldType));
+            return new RevitScheduleField(Definition.AddField((ScheduleFieldType)fieldType));
         }
 
         public IEnumerable<IRevitSchedulableField> GetSchedulableFields()

@@ -20,7 +20,7 @@ namespace Prisarix.RPlatform.Realization.General
 
 
             return new RevitScheduleFilter(new Autodesk.Revit.DB.ScheduleFilter(
-                ((RevitScheduleFieldId)scheduleFieldId).ScheduleFieldId, scheduleFilterType, elementId.ToRevitId()));
+                ((RevitScheduleFieldId)scheduleFieldId).ScheduleFieldId, (Autodesk.Revit.DB.ScheduleFilterType)scheduleFilterType, elementId.ToRevitId()));
         }
 
         /// <inheritdoc />
@@ -33,7 +33,7 @@ namespace Prisarix.RPlatform.Realization.General
 
 
             return new RevitScheduleFilter(new Autodesk.Revit.DB.ScheduleFilter(
-                ((RevitScheduleFieldId)scheduleFieldId).ScheduleFieldId, scheduleFilterType, value));
+                ((RevitScheduleFieldId)scheduleFieldId).ScheduleFieldId, (Autodesk.Revit.DB.ScheduleFilterType)scheduleFilterType, value));
         }
 
         /// <inheritdoc />
@@ -44,7 +44,7 @@ namespace Prisarix.RPlatform.Realization.General
             ThrowIf.Argument.IsNull(scheduleFieldId, nameof(scheduleFieldId));
 
             return new RevitScheduleFilter(new Autodesk.Revit.DB.ScheduleFilter(
-                ((RevitScheduleFieldId)scheduleFieldId).ScheduleFieldId, scheduleFilterType, value));
+                ((RevitScheduleFieldId)scheduleFieldId).ScheduleFieldId, (Autodesk.Revit.DB.ScheduleFilterType)scheduleFilterType, value));
         }
 
         /// <inheritdoc />
@@ -55,7 +55,7 @@ namespace Prisarix.RPlatform.Realization.General
             ThrowIf.Argument.IsNull(scheduleFieldId, nameof(scheduleFieldId));
 
             return new RevitScheduleFilter(new Autodesk.Revit.DB.ScheduleFilter(
-                ((RevitScheduleFieldId)scheduleFieldId).ScheduleFieldId, scheduleFilterType));
+                ((RevitScheduleFieldId)scheduleFieldId).ScheduleFieldId, (Autodesk.Revit.DB.ScheduleFilterType)scheduleFilterType));
         }
     }
 }

@@ -18,6 +18,6 @@ namespace Prisarix.RPlatform.Realization.General
 
         /// <inheritdoc />
         public IRevitFormatOptions GetFormatOptions(RevitUnitType unitType) =>
-            new RevitFormatOptions(Units.GetFormatOptions(unitType));
+            new RevitFormatOptions(Units.GetFormatOptions((Autodesk.Revit.DB.UnitType)unitType));
     }
 }

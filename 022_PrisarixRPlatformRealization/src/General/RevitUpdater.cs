@@ -56,7 +56,7 @@ namespace Prisarix.RPlatform.Realization.General
 
         public ChangePriority GetChangePriority()
         {
-            return _innerUpdater.GetChangePriority();
+            return (ChangePriority)_innerUpdater.GetChangePriority();
         }
 
         public string GetUpdaterName()

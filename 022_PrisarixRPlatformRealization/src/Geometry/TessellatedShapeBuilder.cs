@@ -43,7 +43,7 @@ namespace Prisarix.RPlatform.Realization.Geometry
             {
                 this.RevitTessellatedShapeBuilder.Build();
             }
-            catch (InvalidOperationException e)
+            catch (Autodesk.Revit.Exceptions.InvalidOperationException e)
             {
                 throw new PrisarixInvalidOperationException(e.Message);
             }

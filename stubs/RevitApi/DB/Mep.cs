@@ -27,16 +27,16 @@ namespace Autodesk.Revit.DB
                 case BuiltInCategory.OST_ElectricalEquipment:
                     return new ElectricalEquipment(instance);
                 case BuiltInCategory.OST_LightingFixtures:
-                    return new Lighting.LightingFixture(instance);
+                    return new LightingFixture(instance);
                 case BuiltInCategory.OST_LightingDevices:
-                    return new Lighting.LightingDevice(instance);
+                    return new LightingDevice(instance);
                 case BuiltInCategory.OST_ElectricalFixtures:
                 case BuiltInCategory.OST_FireAlarmDevices:
                 case BuiltInCategory.OST_CommunicationDevices:
                 case BuiltInCategory.OST_DataDevices:
                 case BuiltInCategory.OST_SecurityDevices:
                 case BuiltInCategory.OST_MechanicalEquipment:
-                    return new Lighting.ElectricalConsumer(instance);
+                    return new ElectricalConsumer(instance);
                 default:
                     return null;
             }
@@ -266,6 +266,24 @@ namespace Autodesk.Revit.DB.Electrical
         public IEnumerator GetEnumerator() => _items.GetEnumerator();
     }
 
+    /// <summary>The MEP model of a lighting fixture.</summary>
+    public class LightingFixture : MEPModel
+    {
+        internal LightingFixture(FamilyInstance owner) : base(owner) { }
+    }
+
+    /// <summary>The MEP model of a lighting device (switch, sensor).</summary>
+    public class LightingDevice : MEPModel
+    {
+        internal LightingDevice(FamilyInstance owner) : base(owner) { }
+    }
+
+    /// <summary>The MEP model of other electrical loads (fixtures, devices, mechanical equipment).</summary>
+    public class ElectricalConsumer : MEPModel
+    {
+        internal ElectricalConsumer(FamilyInstance owner) : base(owner) { }
+    }
+
     /// <summary>A wire type: its material's temperature rating gives the sizes it comes in.</summary>
     public class WireType : ElementType
     {
@@ -344,24 +362,6 @@ namespace Autodesk.Revit.DB.Electrical
 
 namespace Autodesk.Revit.DB.Lighting
 {
-    /// <summary>The MEP model of a lighting fixture.</summary>
-    public class LightingFixture : MEPModel
-    {
-        internal LightingFixture(FamilyInstance owner) : base(owner) { }
-    }
-
-    /// <summary>The MEP model of a lighting device (switch, sensor).</summary>
-    public class LightingDevice : MEPModel
-    {
-        internal LightingDevice(FamilyInstance owner) : base(owner) { }
-    }
-
-    /// <summary>The MEP model of other electrical loads (fixtures, devices, mechanical equipment).</summary>
-    public class ElectricalConsumer : MEPModel
-    {
-        internal ElectricalConsumer(FamilyInstance owner) : base(owner) { }
-    }
-
     public abstract class InitialIntensity
     {
         protected InitialIntensity(double value) { InitialIntensityValue = value; }
@@ -392,7 +392,7 @@ namespace Autodesk.Revit.DB.Lighting
         /// <summary>The light type of a lighting fixture instance's symbol, or null for other elements.</summary>
         public static LightType GetLightTypeFromInstance(Document document, ElementId instanceId)
         {
-            if (!(document.GetElement(instanceId) is FamilyInstance instance) || !(instance.MEPModel is LightingFixture))
+            if (!(document.GetElement(instanceId) is FamilyInstance instance) || !(instance.MEPModel is Electrical.LightingFixture))
                 return null;
             return Types.GetValue(instance.Symbol, _ => new LightType());
         }

@@ -89,7 +89,7 @@ namespace Prisarix.RPlatform.Realization.Types.Mechanical
 
                         // For a line the start point alone is enough, because the next edge's
                         // start point supplies its end.
-                        if (curve is Line)
+                        if (curve is Autodesk.Revit.DB.Line)
                             return points;
 
                         var start = curve.GetEndParameter(0);
@@ -142,7 +142,7 @@ namespace Prisarix.RPlatform.Realization.Types.Mechanical
             var geometryOptions = application.Create.NewGeometryOptions();
             // Only the first solid in the geometry is used, and a non-solid first object gives
             // null; in both of these cases no faces are returned.
-            var solid = RevitSpace.get_Geometry(geometryOptions).Select(geometryObject => geometryObject as Solid).FirstOrDefault();
+            var solid = RevitSpace.get_Geometry(geometryOptions).Select(geometryObject => geometryObject as Autodesk.Revit.DB.Solid).FirstOrDefault();
             if (solid != null)
             {
                 var ceilingHeight = cuttingHeight.GetValueInFt().Value;
