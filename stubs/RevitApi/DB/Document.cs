@@ -253,7 +253,9 @@ namespace Autodesk.Revit.DB
                 bool overwrite = false;
                 return familyLoadOptions != null && familyLoadOptions.OnFamilyFound(true, out overwrite) && overwrite;
             }
+            // A family file holds at least one type; the stand-in reads no file, so the type is named after the family.
             family = Family.CreateIn(this, name, null);
+            FamilySymbol.CreateIn(this, family, name);
             return true;
         }
 
