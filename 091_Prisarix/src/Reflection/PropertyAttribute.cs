@@ -11,6 +11,19 @@ namespace Prisarix.Reflection
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
 	public class PropertyAttribute : ItemViewableAttribute
 	{
+		public PropertyAttribute()
+		{
+		}
+
+		/// <summary>
+		/// Sets the text and the category; callers name the arguments Text: and Category:.
+		/// </summary>
+		public PropertyAttribute(object Text, object Category)
+		{
+			this.Text = Text;
+			this.Category = Category;
+		}
+
 		public int Order { get; set; } = -1;
 
 		public Type ItemType { get; set; }
@@ -24,5 +37,7 @@ namespace Prisarix.Reflection
 		public Type PropertyImageProviderType { get; set;}
 
 		public bool HasResetMenuItem { get; set; }
+
+		public bool ChildrenReadOnly { get; set; }
 	}
 }

@@ -1,0 +1,71 @@
+using System;
+
+namespace Prisarix.Reflection
+{
+    /// <summary>
+    /// Описывает колонку таблицы, в которой показывается свойство. Колонки упорядочиваются
+    /// по <see cref="ColumnNumber"/>.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
+    public sealed class ColumnInfo : ItemViewableAttribute, IComparable<ColumnInfo>, IComparable
+    {
+        /// <summary>
+        /// Номер колонки; колонки сортируются по возрастанию номера
+        /// </summary>
+        public int ColumnNumber { get; set; }
+
+        /// <summary>
+        /// Ширина колонки: вес при автоподборе, пиксели или миллиметры, смотря по режиму грида.
+        /// 100 совпадает с шириной и весом колонки по умолчанию в DataGridView.
+        /// </summary>
+        public int Width { get; set; } = 100;
+
+        /// <summary>
+        /// Тип значений колонки; если не задан, отчёт подставляет тип свойства
+        /// </summary>
+        public Type ColumnType { get; set; }
+
+        /// <summary>
+        /// Переносить текст ячеек по словам
+        /// </summary>
+        public bool WordWrap { get; set; }
+
+        /// <summary>
+        /// Сохранять значение колонки
+        /// </summary>
+        public bool Serialize { get; set; } = true;
+
+        /// <summary>
+        /// Тип редактора ячеек колонки
+        /// </summary>
+        public Type Editor { get; set; }
+
+        /// <summary>
+        /// Сравнивает колонки по номеру; null идёт первым.
+        /// </summary>
+        public int CompareTo(ColumnInfo other)
+        {
+            if (other is null)
+            {
+                return 1;
+            }
+
+            return ColumnNumber.CompareTo(other.ColumnNumber);
+        }
+
+        int IComparable.CompareTo(object obj)
+        {
+            if (obj is null)
+            {
+                return 1;
+            }
+
+            if (!(obj is ColumnInfo other))
+            {
+                throw new ArgumentException($"Object must be of type {nameof(ColumnInfo)}.", nameof(obj));
+            }
+
+            return CompareTo(other);
+        }
+    }
+}
