@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 
 namespace Prisarix.Reflection
 {
@@ -39,6 +40,20 @@ namespace Prisarix.Reflection
         /// Тип редактора ячеек колонки
         /// </summary>
         public Type Editor { get; set; }
+
+        /// <summary>
+        /// Колонки равны, только если это один и тот же экземпляр: отчёт хранит колонки в словаре
+        /// по экземпляру атрибута, а у двух свойств атрибуты могут совпадать по значениям.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            return ReferenceEquals(this, obj);
+        }
+
+        public override int GetHashCode()
+        {
+            return RuntimeHelpers.GetHashCode(this);
+        }
 
         /// <summary>
         /// Сравнивает колонки по номеру; null идёт первым.
