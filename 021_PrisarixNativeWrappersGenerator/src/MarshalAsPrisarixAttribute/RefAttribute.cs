@@ -3,8 +3,8 @@ using System;
 namespace Prisarix.NativeWrappersGenerator.MarshalAsPrisarixAttribute
 {
     /// <summary>
-    /// Marks a parameter that the native side takes by reference (a pointer to the value) although
-    /// the managed signature passes it by value.
+    /// Passes the parameter to native code by reference. The argument factories of the wrapper
+    /// generator check for it on string, array, bool, enum, struct and primitive parameters.
     /// </summary>
     [AttributeUsage(AttributeTargets.Parameter)]
     public sealed class RefAttribute : Attribute
