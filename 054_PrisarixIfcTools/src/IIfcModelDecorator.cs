@@ -2,6 +2,7 @@ using Xbim.Ifc4.Interfaces;
 using Prisarix.CAE.Project.Ifc;
 using Prisarix.Utils.Point3d;
 using Xbim.Common;
+using Xbim.Ifc4;
 
 namespace Prisarix.IfcTools;
 

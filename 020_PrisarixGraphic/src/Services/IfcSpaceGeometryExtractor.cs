@@ -1,4 +1,4 @@
-using IfcImporter;
+using static Prisarix.Graphic.Services.IfcImporter;
 using JetBrains.Annotations;
 using Prisarix.Graphic.Geometry;
 using Prisarix.Graphic.TriangulatedMesh;

@@ -1,0 +1,30 @@
+// Stand-in for Xbim, written from the callers: the entity interfaces of the IFC4 ActorResource that the parts read and set.
+using System;
+using System.Collections.Generic;
+using Xbim.Common;
+using Xbim.Ifc4.DateTimeResource;
+using Xbim.Ifc4.Interfaces;
+using Xbim.Ifc4.MeasureResource;
+using Xbim.Ifc4.PresentationOrganizationResource;
+using Xbim.Ifc4.UtilityResource;
+
+namespace Xbim.Ifc4.Interfaces
+{
+    public partial interface IIfcPerson : IPersistEntity
+    {
+        IfcLabel? FamilyName { get; set; }
+        IfcLabel? GivenName { get; set; }
+    }
+
+    public partial interface IIfcOrganization : IPersistEntity
+    {
+        IfcLabel Name { get; set; }
+        IfcText? Description { get; set; }
+    }
+
+    public partial interface IIfcPersonAndOrganization : IPersistEntity
+    {
+        IIfcPerson ThePerson { get; set; }
+        IIfcOrganization TheOrganization { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for Xbim, written from the callers: the entity interfaces of the IFC4 SharedBldgElements that the parts read and set.
+using System;
+using System.Collections.Generic;
+using Xbim.Common;
+using Xbim.Ifc4.DateTimeResource;
+using Xbim.Ifc4.Interfaces;
+using Xbim.Ifc4.MeasureResource;
+using Xbim.Ifc4.PresentationOrganizationResource;
+using Xbim.Ifc4.UtilityResource;
+
+namespace Xbim.Ifc4.Interfaces
+{
+    public partial interface IIfcBuildingElementProxy : IIfcBuildingElement
+    {
+        IfcBuildingElementProxyTypeEnum? PredefinedType { get; set; }
+    }
+}

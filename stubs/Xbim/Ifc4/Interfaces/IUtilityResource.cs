@@ -1,0 +1,28 @@
+// Stand-in for Xbim, written from the callers: the entity interfaces of the IFC4 UtilityResource that the parts read and set.
+using System;
+using System.Collections.Generic;
+using Xbim.Common;
+using Xbim.Ifc4.DateTimeResource;
+using Xbim.Ifc4.Interfaces;
+using Xbim.Ifc4.MeasureResource;
+using Xbim.Ifc4.PresentationOrganizationResource;
+using Xbim.Ifc4.UtilityResource;
+
+namespace Xbim.Ifc4.Interfaces
+{
+    public partial interface IIfcOwnerHistory : IPersistEntity
+    {
+        IIfcPersonAndOrganization OwningUser { get; set; }
+        IIfcApplication OwningApplication { get; set; }
+        IfcChangeActionEnum? ChangeAction { get; set; }
+        IfcTimeStamp CreationDate { get; set; }
+    }
+
+    public partial interface IIfcApplication : IPersistEntity
+    {
+        IIfcOrganization ApplicationDeveloper { get; set; }
+        IfcLabel Version { get; set; }
+        IfcLabel ApplicationFullName { get; set; }
+        IfcIdentifier ApplicationIdentifier { get; set; }
+    }
+}
