@@ -84,12 +84,6 @@ namespace Xbim.Common
                 _values[name] = value;
         }
 
-        internal object GetOrCreateList(string name)
-        {
-            var property = GetType().GetProperty(name);
-            return property?.GetValue(this);
-        }
-
         /// <summary>
         /// Called once when the model creates the entity, to fill in what the model sets by itself.
         /// </summary>
