@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using IfcImporter;
+using static Prisarix.Graphic.Services.IfcImporter;
 using JetBrains.Annotations;
 using Prisarix.Graphic.Geometry;
 using Prisarix.Graphic.TriangulatedMesh;
