@@ -1,0 +1,36 @@
+using Prisarix.Platform.Localization;
+
+namespace Prisarix.ObjectLib.WireCommon.Db.Localization
+{
+    /// <summary>
+    /// Display texts looked up through LocalizationManager: each member is a key, and its
+    /// DefaultLocalizeValue is the text shown until a loaded translation for the dictionary named
+    /// in LocalizationEnum replaces it. Members have no explicit values, so each number follows its
+    /// position; texts ending in {n} placeholders are format strings whose callers pass that many
+    /// arguments.
+    /// </summary>
+    [LocalizationEnum("CommonLocalizationDictionary")]
+    public enum CommonLocalizationDictionary
+    {
+        [DefaultLocalizeValue("Высота")]
+        Высота,
+        [DefaultLocalizeValue("Габариты")]
+        Габариты,
+        [DefaultLocalizeValue("Глубина")]
+        Глубина,
+        [DefaultLocalizeValue("Идентификация")]
+        Идентификация,
+        [DefaultLocalizeValue("Категория")]
+        Категория,
+        [DefaultLocalizeValue("Окружающая среда")]
+        Окружающая_среда,
+        [DefaultLocalizeValue("Тип устройства")]
+        ТипУстройства,
+        [DefaultLocalizeValue("Число фаз")]
+        ЧислоФаз,
+        [DefaultLocalizeValue("Ширина")]
+        Ширина,
+        [DefaultLocalizeValue("Электротехнические параметры")]
+        Электротехнические_параметры,
+    }
+}
