@@ -22,8 +22,12 @@ namespace Prisarix.OPS.Localization
         AccessReaderIn,
         [DefaultLocalizeValue("Access reader out")]
         AccessReaderOut,
+        [DefaultLocalizeValue("Add cable union")]
+        AddCableUnion,
         [DefaultLocalizeValue("Adding items count")]
         AddingItemsCount,
+        [DefaultLocalizeValue("Additional properties")]
+        AdditionalProperties,
         [DefaultLocalizeValue("Address converter prefix {0}")]
         AddressConverter_Prefix,
         [DefaultLocalizeValue("Address count name")]
@@ -98,6 +102,8 @@ namespace Prisarix.OPS.Localization
         BatteryIdName,
         [DefaultLocalizeValue("Battery model")]
         BatteryModel,
+        [DefaultLocalizeValue("Battery name bracket")]
+        BatteryNameBracket,
         [DefaultLocalizeValue("Battery on device name")]
         BatteryOnDeviceName,
         [DefaultLocalizeValue("Battery prp")]
@@ -120,12 +126,16 @@ namespace Prisarix.OPS.Localization
         BoxCableRouting,
         [DefaultLocalizeValue("Box contact group")]
         BoxContactGroup,
+        [DefaultLocalizeValue("Box count")]
+        BoxCount,
         [DefaultLocalizeValue("Box count caption")]
         BoxCountCaption,
         [DefaultLocalizeValue("Box device")]
         BoxDevice,
         [DefaultLocalizeValue("Box device return")]
         BoxDeviceReturn,
+        [DefaultLocalizeValue("Box name")]
+        BoxName,
         [DefaultLocalizeValue("Box no wire")]
         BoxNoWire,
         [DefaultLocalizeValue("Box wire begin")]
@@ -232,6 +242,8 @@ namespace Prisarix.OPS.Localization
         ControlDeviceName,
         [DefaultLocalizeValue("Control device number")]
         ControlDeviceNumber,
+        [DefaultLocalizeValue("Control device number name")]
+        ControlDeviceNumberName,
         [DefaultLocalizeValue("Control device number 2")]
         ControlDeviceNumber_2,
         [DefaultLocalizeValue("Control panel slot socket property")]
@@ -278,6 +290,8 @@ namespace Prisarix.OPS.Localization
         DataTransfer,
         [DefaultLocalizeValue("Decclared voltage")]
         DecclaredVoltage,
+        [DefaultLocalizeValue("Detailing")]
+        Detailing,
         [DefaultLocalizeValue("Dev supply duty current of annunciator property")]
         DevSupplyDutyCurrentOfAnnunciatorProperty,
         [DefaultLocalizeValue("Dev supply fire current of annunciator property")]
@@ -468,6 +482,8 @@ namespace Prisarix.OPS.Localization
         LabelCompleteBattery,
         [DefaultLocalizeValue("Legend grid table name")]
         LegendGridTableName,
+        [DefaultLocalizeValue("Lens")]
+        Lens,
         [DefaultLocalizeValue("Levels name")]
         LevelsName,
         [DefaultLocalizeValue("Lib fire alarm linear fps complex note text")]
@@ -568,6 +584,8 @@ namespace Prisarix.OPS.Localization
         NoMatchingDeviceType,
         [DefaultLocalizeValue("Noise level")]
         NoiseLevel,
+        [DefaultLocalizeValue("Not need")]
+        NotNeed,
         [DefaultLocalizeValue("Not specified")]
         NotSpecified,
         [DefaultLocalizeValue("Notifier")]
@@ -988,6 +1006,8 @@ namespace Prisarix.OPS.Localization
         ResPowerSupply3300,
         [DefaultLocalizeValue("Reserved levels name")]
         ReservedLevelsName,
+        [DefaultLocalizeValue("Resolution")]
+        Resolution,
         [DefaultLocalizeValue("Return cable")]
         ReturnCable,
         [DefaultLocalizeValue("Return cable name")]
@@ -1008,6 +1028,10 @@ namespace Prisarix.OPS.Localization
         SchemaElementType,
         [DefaultLocalizeValue("Schema link type")]
         SchemaLinkType,
+        [DefaultLocalizeValue("Security cameras")]
+        SecurityCameras,
+        [DefaultLocalizeValue("Select camera direction on plan")]
+        SelectCameraDirectionOnPlan,
         [DefaultLocalizeValue("Select direction of view camera")]
         SelectDirectionOfViewCamera,
         [DefaultLocalizeValue("Select opposite sensors {0}")]
@@ -1024,6 +1048,10 @@ namespace Prisarix.OPS.Localization
         ShellChecks,
         [DefaultLocalizeValue("Shelve splitter")]
         ShelveSplitter,
+        [DefaultLocalizeValue("Short circuit protection device name")]
+        ShortCircuitProtectionDeviceName,
+        [DefaultLocalizeValue("Show editable zone")]
+        ShowEditableZone,
         [DefaultLocalizeValue("Show sound zone")]
         ShowSoundZone,
         [DefaultLocalizeValue("Side A")]
@@ -1160,6 +1188,8 @@ namespace Prisarix.OPS.Localization
         TooltipRecipient,
         [DefaultLocalizeValue("Tooltip control device {0}")]
         Tooltip_ControlDevice,
+        [DefaultLocalizeValue("Total complex")]
+        TotalComplex,
         [DefaultLocalizeValue("Train")]
         Train,
         [DefaultLocalizeValue("Train and zone code type")]
@@ -1228,6 +1258,8 @@ namespace Prisarix.OPS.Localization
         UserMultiLetterCode,
         [DefaultLocalizeValue("Vertical field of view angle")]
         VerticalFieldOfViewAngle,
+        [DefaultLocalizeValue("Video device")]
+        VideoDevice,
         [DefaultLocalizeValue("Video objective")]
         VideoObjective,
         [DefaultLocalizeValue("Video observation")]
