@@ -219,5 +219,51 @@ namespace Prisarix.Graphic
         Ширина,
         [DefaultLocalizeValue("Диаметр")]
         Диаметр,
+        [DefaultLocalizeValue("Auto select size")]
+        AutoSelectSize,
+        [DefaultLocalizeValue("Caption 30")]
+        Caption30,
+        [DefaultLocalizeValue("Choose graphic file")]
+        ChooseGraphicFile,
+        [DefaultLocalizeValue("Compress graphic context menu item final message")]
+        CompressGraphicContextMenuItemFinalMessage,
+        [DefaultLocalizeValue("Compress graphic context menu item header text")]
+        CompressGraphicContextMenuItemHeaderText,
+        [DefaultLocalizeValue("Compress graphic context menu item text")]
+        CompressGraphicContextMenuItemText,
+        [DefaultLocalizeValue("Coord X {0} {1}")]
+        CoordX,
+        [DefaultLocalizeValue("Coord Y {0} {1}")]
+        CoordY,
+        [DefaultLocalizeValue("Coord Z {0} {1}")]
+        CoordZ,
+        [DefaultLocalizeValue("Coordinate X open gl geometry 3 D view control {0} {1}")]
+        CoordinateX_OpenGlGeometry3DViewControl,
+        [DefaultLocalizeValue("Coordinate Y open gl geometry 3 D view control {0} {1}")]
+        CoordinateY_OpenGlGeometry3DViewControl,
+        [DefaultLocalizeValue("Coordinate Z open gl geometry 3 D view control {0} {1}")]
+        CoordinateZ_OpenGlGeometry3DViewControl,
+        [DefaultLocalizeValue("Db graphic color string {0}")]
+        DbGraphic_Color_String,
+        [DefaultLocalizeValue("Dimension X open gl geometry 3 D view control {0}")]
+        DimensionX_OpenGlGeometry3DViewControl,
+        [DefaultLocalizeValue("Dimension Y open gl geometry 3 D view control {0}")]
+        DimensionY_OpenGlGeometry3DViewControl,
+        [DefaultLocalizeValue("Dimension Z open gl geometry 3 D view control {0}")]
+        DimensionZ_OpenGlGeometry3DViewControl,
+        [DefaultLocalizeValue("File not NFC compatible")]
+        FileNotNFCCompatible,
+        [DefaultLocalizeValue("File not STP compatible")]
+        FileNotSTPCompatible,
+        [DefaultLocalizeValue("Message 02")]
+        Message02,
+        [DefaultLocalizeValue("Message 03")]
+        Message03,
+        [DefaultLocalizeValue("Size X {0}")]
+        SizeX,
+        [DefaultLocalizeValue("Size Y {0}")]
+        SizeY,
+        [DefaultLocalizeValue("Size Z {0}")]
+        SizeZ,
     }
 }

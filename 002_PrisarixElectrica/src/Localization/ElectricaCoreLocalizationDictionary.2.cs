@@ -1991,6 +1991,26 @@ namespace Prisarix.Electrica.Localization
         ///     Зима
         /// </summary>
         [DefaultLocalizeValue( "Зима" )]
-        Winter
+        Winter,
+        [DefaultLocalizeValue( "Aggregate same cabel supports" )]
+        AggregateSameCabelSupports,
+        [DefaultLocalizeValue( "Show cable supports" )]
+        ShowCableSupports,
+        [DefaultLocalizeValue( "Show cable supports description" )]
+        ShowCableSupportsDescription,
+        [DefaultLocalizeValue( "Show cables with group" )]
+        ShowCablesWithGroup,
+        [DefaultLocalizeValue( "Show control cables" )]
+        ShowControlCables,
+        [DefaultLocalizeValue( "Show supply power cables" )]
+        ShowSupplyPowerCables,
+        [DefaultLocalizeValue( "Показыватькабелигрупповыхсетейрозеточных" )]
+        Показыватькабелигрупповыхсетейрозеточных,
+        [DefaultLocalizeValue( "Показыватькабелисилового и контрольного питания" )]
+        Показыватькабелисилового_и_контрольного_питания,
+        [DefaultLocalizeValue( "Показыватькабелиуправления" )]
+        Показыватькабелиуправления,
+        [DefaultLocalizeValue( "У сборки шин {0} тип здания не установлен" )]
+        УСборкиШин__0__ТипЗдания_НеУстановлен,
     }
 }

@@ -166,6 +166,154 @@ namespace Prisarix.CAE.Model.Localization {
     /// Takes three arguments: the object, the size name and the size in mm.
     /// </summary>
     [DefaultLocalizeValue("Линейный объект БД {0}: размер сечения {1} = {2} мм, а должен быть больше нуля")]
-    ЛинейныйОбъектБд_0__РазмерСечения_1_____2__Мм_АДолженБытьБольшеНуля
+    ЛинейныйОбъектБд_0__РазмерСечения_1_____2__Мм_АДолженБытьБольшеНуля,
+    [DefaultLocalizeValue("Absent")]
+    Absent,
+    [DefaultLocalizeValue("Big type element")]
+    BigTypeElement,
+    [DefaultLocalizeValue("Board automatic preset")]
+    BoardAutomaticPreset,
+    [DefaultLocalizeValue("Building")]
+    Building,
+    [DefaultLocalizeValue("Cable application")]
+    CableApplication,
+    [DefaultLocalizeValue("Cable channel application")]
+    CableChannelApplication,
+    [DefaultLocalizeValue("Category specification")]
+    CategorySpecification,
+    [DefaultLocalizeValue("Circle opening")]
+    CircleOpening,
+    [DefaultLocalizeValue("Common spec cat name")]
+    CommonSpecCatName,
+    [DefaultLocalizeValue("Db dwg files format {0}")]
+    DbDwgFilesFormat,
+    [DefaultLocalizeValue("Dwg files for specification C")]
+    DwgFilesForSpecificationC,
+    [DefaultLocalizeValue("Dwg S")]
+    DwgS,
+    [DefaultLocalizeValue("Family constructor")]
+    FamilyConstructor,
+    [DefaultLocalizeValue("Gx set equips on plan")]
+    Gx_SetEquipsOnPlan,
+    [DefaultLocalizeValue("Hvac application")]
+    HvacApplication,
+    [DefaultLocalizeValue("Large")]
+    Large,
+    [DefaultLocalizeValue("Light curve")]
+    LightCurve,
+    [DefaultLocalizeValue("Opening")]
+    Opening,
+    [DefaultLocalizeValue("Opening element C")]
+    OpeningElementC,
+    [DefaultLocalizeValue("Opening element kind")]
+    OpeningElementKind,
+    [DefaultLocalizeValue("Opening form C")]
+    OpeningFormC,
+    [DefaultLocalizeValue("Opening kind")]
+    OpeningKind,
+    [DefaultLocalizeValue("Opening kit overall")]
+    OpeningKitOverall,
+    [DefaultLocalizeValue("Opening set C")]
+    OpeningSetC,
+    [DefaultLocalizeValue("Openings folder S")]
+    OpeningsFolderS,
+    [DefaultLocalizeValue("Other")]
+    Other,
+    [DefaultLocalizeValue("Perforation form C")]
+    PerforationFormC,
+    [DefaultLocalizeValue("Pipe application")]
+    PipeApplication,
+    [DefaultLocalizeValue("Presentation category catalog")]
+    PresentationCategoryCatalog,
+    [DefaultLocalizeValue("Presentation category default catalog")]
+    PresentationCategoryDefaultCatalog,
+    [DefaultLocalizeValue("Rectang opening")]
+    RectangOpening,
+    [DefaultLocalizeValue("Restore defaults")]
+    RestoreDefaults,
+    [DefaultLocalizeValue("Set on plan automatically")]
+    SetOnPlanAutomatically,
+    [DefaultLocalizeValue("Shaft application")]
+    ShaftApplication,
+    [DefaultLocalizeValue("Shell classifier and part code")]
+    ShellClassifierAndPartCode,
+    [DefaultLocalizeValue("Small")]
+    Small,
+    [DefaultLocalizeValue("Small type element")]
+    SmallTypeElement,
+    [DefaultLocalizeValue("Specification count C")]
+    SpecificationCountC,
+    [DefaultLocalizeValue("Table")]
+    Table,
+    [DefaultLocalizeValue("Table description")]
+    TableDescription,
+    [DefaultLocalizeValue("Table editor caption")]
+    TableEditorCaption,
+    [DefaultLocalizeValue("Table name")]
+    TableName,
+    [DefaultLocalizeValue("Tables")]
+    Tables,
+    [DefaultLocalizeValue("Term category space")]
+    Term_Category_Space,
+    [DefaultLocalizeValue("Term db space")]
+    Term_DbSpace,
+    [DefaultLocalizeValue("Term db spec description or db name")]
+    Term_DbSpecDescriptionOrDbName,
+    [DefaultLocalizeValue("Territory")]
+    Territory,
+    [DefaultLocalizeValue("Total on floor")]
+    TotalOnFloor,
+    [DefaultLocalizeValue("Utility set")]
+    UtilitySet,
+    [DefaultLocalizeValue("Zone")]
+    Zone,
+    [DefaultLocalizeValue("L db id")]
+    l_DbId,
+    [DefaultLocalizeValue("L db utility unit")]
+    l_DbUtilityUnit,
+    [DefaultLocalizeValue("L db utility title mask {0} {1}")]
+    l_DbUtility_TitleMask,
+    [DefaultLocalizeValue("L field db name 01")]
+    l_Field_DbName01,
+    [DefaultLocalizeValue("L field tool default 02")]
+    l_Field_ToolDefault02,
+    [DefaultLocalizeValue("L field user category")]
+    l_Field_UserCategory,
+    [DefaultLocalizeValue("L new template wizard format question {0}")]
+    l_NewTemplateWizard_FormatQuestion,
+    [DefaultLocalizeValue("L not assigned")]
+    l_NotAssigned,
+    [DefaultLocalizeValue("Введите новое значение высоты")]
+    ВведитеНовоеЗначениеВысоты,
+    [DefaultLocalizeValue("Вы вы подтверждаете удаление элемента XX {0}")]
+    ВыВыПодтверждаетеУдалениеЭлементаXX,
+    [DefaultLocalizeValue("Выделения объектов не произошло 2")]
+    ВыделенияОбъектовНеПроизошло2,
+    [DefaultLocalizeValue("Коэффициент")]
+    Коэффициент,
+    [DefaultLocalizeValue("Маркировка")]
+    Маркировка,
+    [DefaultLocalizeValue("Маркировка проемов")]
+    МаркировкаПроемов,
+    [DefaultLocalizeValue("Обозначения")]
+    Обозначения,
+    [DefaultLocalizeValue("Описание")]
+    Описание,
+    [DefaultLocalizeValue("Отсутствует")]
+    Отсутствует,
+    [DefaultLocalizeValue("Помещение")]
+    Помещение,
+    [DefaultLocalizeValue("Размер")]
+    Размер,
+    [DefaultLocalizeValue("Размещение")]
+    Размещение,
+    [DefaultLocalizeValue("Стандартный модуль")]
+    СтандартныйМодуль,
+    [DefaultLocalizeValue("Утилиты")]
+    Утилиты,
+    [DefaultLocalizeValue("Форматирование меток розеток и выключателей")]
+    Форматирование_меток_розеток_и_выключателей,
+    [DefaultLocalizeValue("Эскиз неверный размер штриховки 2 {0} {1} {2}")]
+    Эскиз_НеверныйРазмерШтриховки2,
   }
 }

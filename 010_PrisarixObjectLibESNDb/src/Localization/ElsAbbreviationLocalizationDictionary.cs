@@ -52,6 +52,50 @@ namespace Prisarix.ObjectLib.ESN.Db.Localization
 		[DefaultLocalizeValue("К")]
 		Case,
 		[DefaultLocalizeValue("Отверстие")]
-		Opening
+		Opening,
+		[DefaultLocalizeValue("FR 1")]
+		FR1,
+		[DefaultLocalizeValue("FR 2")]
+		FR2,
+		[DefaultLocalizeValue("KMT")]
+		KMT,
+		[DefaultLocalizeValue("Letter")]
+		Letter,
+		[DefaultLocalizeValue("QF")]
+		QF,
+		[DefaultLocalizeValue("Uzdp")]
+		UZDP,
+		[DefaultLocalizeValue("АВ")]
+		АВ,
+		[DefaultLocalizeValue("Блок защиты")]
+		БлокЗащиты,
+		[DefaultLocalizeValue("Вывод ШУ")]
+		ВыводШУ,
+		[DefaultLocalizeValue("Выкл А")]
+		ВыклА,
+		[DefaultLocalizeValue("Выкл Н")]
+		ВыклН,
+		[DefaultLocalizeValue("Выключатель")]
+		Выключатель,
+		[DefaultLocalizeValue("Компенсатор")]
+		Компенсатор,
+		[DefaultLocalizeValue("Об трасса")]
+		ОбТрасса,
+		[DefaultLocalizeValue("Осв пр")]
+		ОсвПр,
+		[DefaultLocalizeValue("ПК")]
+		ПК,
+		[DefaultLocalizeValue("Преобразователь частоты")]
+		ПреобразовательЧастоты,
+		[DefaultLocalizeValue("Пускатель")]
+		Пускатель,
+		[DefaultLocalizeValue("Розетка")]
+		Розетка,
+		[DefaultLocalizeValue("Трасса")]
+		Трасса,
+		[DefaultLocalizeValue("Щит")]
+		Щит,
+		[DefaultLocalizeValue("Ящик С рубильником")]
+		ЯщикСРубильником,
 	}
 }

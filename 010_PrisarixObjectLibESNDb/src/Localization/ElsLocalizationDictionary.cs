@@ -2002,5 +2002,1287 @@ namespace Prisarix.ObjectLib.ESN.Db.Localization
 		Summer,
 		[DefaultLocalizeValue("Сезонность работы")]
 		WorkSeasonality,
+		[DefaultLocalizeValue("Additional threads")]
+		ADDITIONAL_THREADS,
+		[DefaultLocalizeValue("AI fider")]
+		AI_fider,
+		[DefaultLocalizeValue("Alpha angle")]
+		ALPHA_ANGLE,
+		[DefaultLocalizeValue("Alpha angle description")]
+		ALPHA_ANGLE_DESCRIPTION,
+		[DefaultLocalizeValue("Abyh {0}")]
+		Abyh,
+		[DefaultLocalizeValue("Ac news 10125")]
+		AcNews_10125,
+		[DefaultLocalizeValue("Ac news 10126")]
+		AcNews_10126,
+		[DefaultLocalizeValue("Ac news 10128")]
+		AcNews_10128,
+		[DefaultLocalizeValue("Ac news 10129")]
+		AcNews_10129,
+		[DefaultLocalizeValue("Ac news 10130")]
+		AcNews_10130,
+		[DefaultLocalizeValue("Ac news 10131")]
+		AcNews_10131,
+		[DefaultLocalizeValue("Ac news 10134")]
+		AcNews_10134,
+		[DefaultLocalizeValue("Acad isoline complex")]
+		AcadIsolineComplex,
+		[DefaultLocalizeValue("Add block")]
+		AddBlock,
+		[DefaultLocalizeValue("Add block menu")]
+		AddBlockMenu,
+		[DefaultLocalizeValue("Add filling")]
+		AddFilling,
+		[DefaultLocalizeValue("Add filling title")]
+		AddFillingTitle,
+		[DefaultLocalizeValue("Add utility unit")]
+		AddUtilityUnit,
+		[DefaultLocalizeValue("Additional cable length")]
+		AdditionalCableLength,
+		[DefaultLocalizeValue("Additional elements")]
+		AdditionalElements,
+		[DefaultLocalizeValue("Aehhk")]
+		Aehhk,
+		[DefaultLocalizeValue("Ai fider name")]
+		AiFiderName,
+		[DefaultLocalizeValue("All output fiders")]
+		AllOutputFiders,
+		[DefaultLocalizeValue("Alvno")]
+		Alvno,
+		[DefaultLocalizeValue("Ammeter")]
+		Ammeter,
+		[DefaultLocalizeValue("Amperemeter characteristics {0}")]
+		AmperemeterCharacteristics,
+		[DefaultLocalizeValue("Ask renumber fiders")]
+		AskRenumberFiders,
+		[DefaultLocalizeValue("Assign typer")]
+		AssignTyper,
+		[DefaultLocalizeValue("Auto phase board balance")]
+		AutoPhaseBoardBalance,
+		[DefaultLocalizeValue("Auto test check horizontal symmetric kcc description")]
+		AutoTestCheckHorizontalSymmetricKccDescription,
+		[DefaultLocalizeValue("Auto test check symmetric kcc description")]
+		AutoTestCheckSymmetricKccDescription,
+		[DefaultLocalizeValue("Automat box comment")]
+		AutomatBoxComment,
+		[DefaultLocalizeValue("Automat box label")]
+		AutomatBoxLabel,
+		[DefaultLocalizeValue("Automat fider")]
+		AutomatFider,
+		[DefaultLocalizeValue("Automatic devices")]
+		AutomaticDevices,
+		[DefaultLocalizeValue("Besn")]
+		BESN,
+		[DefaultLocalizeValue("Beta angle")]
+		BETA_ANGLE,
+		[DefaultLocalizeValue("Beta angle description")]
+		BETA_ANGLE_DESCRIPTION,
+		[DefaultLocalizeValue("Bind alpha TO UGO orientation")]
+		BIND_ALPHA_TO_UGO_ORIENTATION,
+		[DefaultLocalizeValue("Block block 009185 {0} {1}")]
+		BLOCK_BLOCK_009185,
+		[DefaultLocalizeValue("Board")]
+		BOARD,
+		[DefaultLocalizeValue("Board block 009179 {0} {1}")]
+		BOARD_BLOCK_009179,
+		[DefaultLocalizeValue("Board block 015746")]
+		BOARD_BLOCK_015746,
+		[DefaultLocalizeValue("Board block 034569")]
+		BOARD_BLOCK_034569,
+		[DefaultLocalizeValue("Board name {0}")]
+		BOARD_NAME,
+		[DefaultLocalizeValue("Board text")]
+		BOARD_TEXT,
+		[DefaultLocalizeValue("Building category")]
+		BUILDING_CATEGORY,
+		[DefaultLocalizeValue("Behaviour work enum long time mode")]
+		BehaviourWorkEnumLongTimeMode,
+		[DefaultLocalizeValue("Behaviour work enum periodical time mode")]
+		BehaviourWorkEnumPeriodicalTimeMode,
+		[DefaultLocalizeValue("Behaviour work enum short time mode")]
+		BehaviourWorkEnumShortTimeMode,
+		[DefaultLocalizeValue("Board {0}")]
+		Board,
+		[DefaultLocalizeValue("Board distribution type")]
+		BoardDistributionType,
+		[DefaultLocalizeValue("Board distribution type distribution board")]
+		BoardDistributionTypeDistributionBoard,
+		[DefaultLocalizeValue("Board distribution type emergency lightning board")]
+		BoardDistributionTypeEmergencyLightningBoard,
+		[DefaultLocalizeValue("Board distribution type supply board")]
+		BoardDistributionTypeSupplyBoard,
+		[DefaultLocalizeValue("Board distribution type work lightning board")]
+		BoardDistributionTypeWorkLightningBoard,
+		[DefaultLocalizeValue("Board distribution type t")]
+		BoardDistributionType_t,
+		[DefaultLocalizeValue("Board human")]
+		BoardHuman,
+		[DefaultLocalizeValue("Board human default comment")]
+		BoardHumanDefaultComment,
+		[DefaultLocalizeValue("Board input destination")]
+		BoardInputDestination,
+		[DefaultLocalizeValue("Board input destination board")]
+		BoardInputDestinationBoard,
+		[DefaultLocalizeValue("Board input destination transformer")]
+		BoardInputDestinationTransformer,
+		[DefaultLocalizeValue("Board input type")]
+		BoardInputType,
+		[DefaultLocalizeValue("Board input type main board")]
+		BoardInputTypeMainBoard,
+		[DefaultLocalizeValue("Board input type main board transform")]
+		BoardInputTypeMainBoardTransform,
+		[DefaultLocalizeValue("Board input type slave board")]
+		BoardInputTypeSlaveBoard,
+		[DefaultLocalizeValue("Board name")]
+		BoardName,
+		[DefaultLocalizeValue("Board section")]
+		BoardSection,
+		[DefaultLocalizeValue("Board up el transformer")]
+		BoardUp_ElTransformer,
+		[DefaultLocalizeValue("Board up three phase short circuit current")]
+		BoardUp_ThreePhaseShortCircuitCurrent,
+		[DefaultLocalizeValue("Board up three phase short circuit current desc")]
+		BoardUp_ThreePhaseShortCircuitCurrentDesc,
+		[DefaultLocalizeValue("Board up voltage of hv winding")]
+		BoardUp_VoltageOfHvWinding,
+		[DefaultLocalizeValue("Board up voltage of lv winding")]
+		BoardUp_VoltageOfLvWinding,
+		[DefaultLocalizeValue("Board up wires to transformer")]
+		BoardUp_WiresToTransformer,
+		[DefaultLocalizeValue("Box")]
+		Box,
+		[DefaultLocalizeValue("Box tooltip {0}")]
+		BoxTooltip,
+		[DefaultLocalizeValue("Box ugo")]
+		BoxUgo,
+		[DefaultLocalizeValue("Building number")]
+		BuildingNumber,
+		[DefaultLocalizeValue("Bus")]
+		Bus,
+		[DefaultLocalizeValue("Bus apr board tool tip {0}")]
+		BusAprBoardToolTip,
+		[DefaultLocalizeValue("Bus board")]
+		BusBoard,
+		[DefaultLocalizeValue("Bus board tool tip {0}")]
+		BusBoardToolTip,
+		[DefaultLocalizeValue("Bus label")]
+		BusLabel,
+		[DefaultLocalizeValue("Bus shell type enum feeding")]
+		BusShellTypeEnumFeeding,
+		[DefaultLocalizeValue("Bus shell type enum trunk")]
+		BusShellTypeEnumTrunk,
+		[DefaultLocalizeValue("By installed power")]
+		ByInstalledPower,
+		[DefaultLocalizeValue("By technical equipment")]
+		ByTechnicalEquipment,
+		[DefaultLocalizeValue("Circuit breaker specification 004778 {0} {1}")]
+		CIRCUIT_BREAKER_SPECIFICATION_004778,
+		[DefaultLocalizeValue("Circular dependence")]
+		CIRCULAR_DEPENDENCE,
+		[DefaultLocalizeValue("Control device 007778")]
+		CONTROL_DEVICE_007778,
+		[DefaultLocalizeValue("Control device 023921")]
+		CONTROL_DEVICE_023921,
+		[DefaultLocalizeValue("Counter")]
+		COUNTER,
+		[DefaultLocalizeValue("Counter block block 009256 {0}")]
+		COUNTER_BLOCK_BLOCK_009256,
+		[DefaultLocalizeValue("CPO object SET")]
+		CPO_OBJECT_SET,
+		[DefaultLocalizeValue("CPO object SET note")]
+		CPO_OBJECT_SET_NOTE,
+		[DefaultLocalizeValue("CPO object SET UGO")]
+		CPO_OBJECT_SET_UGO,
+		[DefaultLocalizeValue("C switch")]
+		CSwitch,
+		[DefaultLocalizeValue("Current transformer 002016")]
+		CURRENT_TRANSFORMER_002016,
+		[DefaultLocalizeValue("Current transformer 003485 {0} {1}")]
+		CURRENT_TRANSFORMER_003485,
+		[DefaultLocalizeValue("Current transformer 011278")]
+		CURRENT_TRANSFORMER_011278,
+		[DefaultLocalizeValue("Cable lines on input")]
+		CableLinesOnInput,
+		[DefaultLocalizeValue("Calculated current phase")]
+		CalculatedCurrentPhase,
+		[DefaultLocalizeValue("Calculation data")]
+		CalculationData,
+		[DefaultLocalizeValue("Cat db parameter")]
+		CatDbParameter,
+		[DefaultLocalizeValue("Catecory electrica")]
+		CatecoryElectrica,
+		[DefaultLocalizeValue("Category boards")]
+		CategoryBoards,
+		[DefaultLocalizeValue("Category information")]
+		CategoryInformation,
+		[DefaultLocalizeValue("Centerpult comment")]
+		CenterpultComment,
+		[DefaultLocalizeValue("Char device {0}")]
+		CharDevice,
+		[DefaultLocalizeValue("Char uzo {0} {1}")]
+		CharUzo,
+		[DefaultLocalizeValue("Check horizontal symmetric kcc message XOY {0} {1} {2}")]
+		CheckHorizontalSymmetricKccMessageXOY,
+		[DefaultLocalizeValue("Check horizontal symmetric kcc message zero {0} {1} {2}")]
+		CheckHorizontalSymmetricKccMessageZero,
+		[DefaultLocalizeValue("Check symmetric kcc ARS 418 595 1 message zero O ym")]
+		CheckSymmetricKccARS418_595_1MessageZeroOYm,
+		[DefaultLocalizeValue("Check symmetric kcc message 5 x OY {0} {1} {2}")]
+		CheckSymmetricKccMessage5xOY,
+		[DefaultLocalizeValue("Check symmetric kcc message 5 x OY 2 {0} {1} {2}")]
+		CheckSymmetricKccMessage5xOY2,
+		[DefaultLocalizeValue("Check symmetric kcc message lambda {0} {1} {2}")]
+		CheckSymmetricKccMessageLambda,
+		[DefaultLocalizeValue("Check symmetric kcc message XO ym {0} {1} {2}")]
+		CheckSymmetricKccMessageXOYm,
+		[DefaultLocalizeValue("Check symmetric kcc no elements")]
+		CheckSymmetricKccNoElements,
+		[DefaultLocalizeValue("Check symmetric kcc success format of ligting {0}")]
+		CheckSymmetricKccSuccessFormatOfLigting,
+		[DefaultLocalizeValue("Children for information")]
+		ChildrenForInformation,
+		[DefaultLocalizeValue("Children for order")]
+		ChildrenForOrder,
+		[DefaultLocalizeValue("Circuit breaker")]
+		CircuitBreaker,
+		[DefaultLocalizeValue("Circuit connection")]
+		CircuitConnection,
+		[DefaultLocalizeValue("Column line")]
+		ColumnLine,
+		[DefaultLocalizeValue("Combustible")]
+		Combustible,
+		[DefaultLocalizeValue("Comp system side reactive resis")]
+		CompSystemSideReactiveResis,
+		[DefaultLocalizeValue("Compensator reactive power format {0}")]
+		CompensatorReactivePowerFormat,
+		[DefaultLocalizeValue("Compl lighting one of {0} {1}")]
+		ComplLightingOneOf,
+		[DefaultLocalizeValue("Complex")]
+		Complex,
+		[DefaultLocalizeValue("Complex consumer")]
+		ComplexConsumer,
+		[DefaultLocalizeValue("Composite")]
+		Composite,
+		[DefaultLocalizeValue("Connect all switches")]
+		Connect_all_switches,
+		[DefaultLocalizeValue("Connection simple")]
+		ConnectionSimple,
+		[DefaultLocalizeValue("Consumer name")]
+		ConsumerName,
+		[DefaultLocalizeValue("Consumer prp sel descr")]
+		ConsumerPrpSelDescr,
+		[DefaultLocalizeValue("Consumers of power")]
+		ConsumersOfPower,
+		[DefaultLocalizeValue("Copy device")]
+		CopyDevice,
+		[DefaultLocalizeValue("Cos fi")]
+		CosFi,
+		[DefaultLocalizeValue("Cos phi")]
+		CosPhi,
+		[DefaultLocalizeValue("Cos phi prop")]
+		CosPhiProp,
+		[DefaultLocalizeValue("Create schema")]
+		CreateSchema,
+		[DefaultLocalizeValue("Cs additional cable length")]
+		CsAdditionalCableLength,
+		[DefaultLocalizeValue("Cs define optic axe lighting")]
+		CsDefineOpticAxeLighting,
+		[DefaultLocalizeValue("Cs define optic axe lighting 1")]
+		CsDefineOpticAxeLighting1,
+		[DefaultLocalizeValue("Cs group")]
+		CsGroup,
+		[DefaultLocalizeValue("Cs grouping")]
+		CsGrouping,
+		[DefaultLocalizeValue("Cs tequip")]
+		CsTequip,
+		[DefaultLocalizeValue("Current type enum alternating")]
+		CurrentTypeEnumAlternating,
+		[DefaultLocalizeValue("Current type enum direct")]
+		CurrentTypeEnumDirect,
+		[DefaultLocalizeValue("Description device model")]
+		DESCRIPTION_DEVICE_MODEL,
+		[DefaultLocalizeValue("Description work mode")]
+		DESCRIPTION_WORK_MODE,
+		[DefaultLocalizeValue("Distribution board main group")]
+		DISTRIBUTION_BOARD_MAIN_GROUP,
+		[DefaultLocalizeValue("Db name 112")]
+		DbName112,
+		[DefaultLocalizeValue("Db name 155")]
+		DbName155,
+		[DefaultLocalizeValue("Db properties")]
+		DbProperties,
+		[DefaultLocalizeValue("Default label")]
+		DefaultLabel,
+		[DefaultLocalizeValue("Delta U additional")]
+		DeltaUAdditional,
+		[DefaultLocalizeValue("Delta U up calculated prp")]
+		DeltaUUpCalculatedPrp,
+		[DefaultLocalizeValue("Delta U up prp")]
+		DeltaUUpPrp,
+		[DefaultLocalizeValue("Description uzo")]
+		DescriptionUzo,
+		[DefaultLocalizeValue("Dev outputs power")]
+		DevOutputsPower,
+		[DefaultLocalizeValue("Diogonal labels")]
+		DiogonalLabels,
+		[DefaultLocalizeValue("Direct reactance")]
+		DirectReactance,
+		[DefaultLocalizeValue("Direct reactance desc")]
+		DirectReactanceDesc,
+		[DefaultLocalizeValue("Direct sequence active resistance")]
+		DirectSequenceActiveResistance,
+		[DefaultLocalizeValue("Direct sequence active resistance desc")]
+		DirectSequenceActiveResistanceDesc,
+		[DefaultLocalizeValue("Displayed reserve")]
+		DisplayedReserve,
+		[DefaultLocalizeValue("Documentations")]
+		Documentations,
+		[DefaultLocalizeValue("Dot field type")]
+		DotFieldType,
+		[DefaultLocalizeValue("Dyn safe resistance")]
+		DynSafeResistance,
+		[DefaultLocalizeValue("Electrical panels")]
+		ELECTRICAL_PANELS,
+		[DefaultLocalizeValue("Electric block board")]
+		ELECTRIC_BLOCK_BOARD,
+		[DefaultLocalizeValue("Electric board")]
+		ELECTRIC_BOARD,
+		[DefaultLocalizeValue("Electro category")]
+		ELECTRO_CATEGORY,
+		[DefaultLocalizeValue("Electro consumers")]
+		ELECTRO_CONSUMERS,
+		[DefaultLocalizeValue("Electro lighting")]
+		ELECTRO_LIGHTING,
+		[DefaultLocalizeValue("ELR {0}")]
+		ELR,
+		[DefaultLocalizeValue("Enclosure")]
+		ENCLOSURE,
+		[DefaultLocalizeValue("ESN")]
+		ESN,
+		[DefaultLocalizeValue("El 3030")]
+		El3030,
+		[DefaultLocalizeValue("El amperemeter")]
+		ElAmperemeter,
+		[DefaultLocalizeValue("El base board")]
+		ElBaseBoard,
+		[DefaultLocalizeValue("El block purpose distr block")]
+		ElBlockPurposeDistrBlock,
+		[DefaultLocalizeValue("El block purpose input block")]
+		ElBlockPurposeInputBlock,
+		[DefaultLocalizeValue("El block purpose output block")]
+		ElBlockPurposeOutputBlock,
+		[DefaultLocalizeValue("El board utility type enum cokol")]
+		ElBoardUtilityTypeEnumCokol,
+		[DefaultLocalizeValue("El board utility type enum condition")]
+		ElBoardUtilityTypeEnumCondition,
+		[DefaultLocalizeValue("El board utility type enum door")]
+		ElBoardUtilityTypeEnumDoor,
+		[DefaultLocalizeValue("El board utility type enum inner door")]
+		ElBoardUtilityTypeEnumInnerDoor,
+		[DefaultLocalizeValue("El board utility type enum rail")]
+		ElBoardUtilityTypeEnumRail,
+		[DefaultLocalizeValue("El board utility type enum roof")]
+		ElBoardUtilityTypeEnumRoof,
+		[DefaultLocalizeValue("El board utility type enum shassi")]
+		ElBoardUtilityTypeEnumShassi,
+		[DefaultLocalizeValue("El board utility type enum slab")]
+		ElBoardUtilityTypeEnumSlab,
+		[DefaultLocalizeValue("El board utility type enum stable")]
+		ElBoardUtilityTypeEnumStable,
+		[DefaultLocalizeValue("El box")]
+		ElBox,
+		[DefaultLocalizeValue("El C switch")]
+		ElCSwitch,
+		[DefaultLocalizeValue("El cable cord constr monolithic wire")]
+		ElCableCordConstrMonolithicWire,
+		[DefaultLocalizeValue("El cable cord constr stranded wire")]
+		ElCableCordConstrStrandedWire,
+		[DefaultLocalizeValue("El central control station")]
+		ElCentralControlStation,
+		[DefaultLocalizeValue("El compensator reactive power")]
+		ElCompensatorReactivePower,
+		[DefaultLocalizeValue("El complex consumer")]
+		ElComplexConsumer,
+		[DefaultLocalizeValue("El current mag")]
+		ElCurrentMag,
+		[DefaultLocalizeValue("El dd consumer")]
+		ElDdConsumer,
+		[DefaultLocalizeValue("El dot field")]
+		ElDotField,
+		[DefaultLocalizeValue("El engine")]
+		ElEngine,
+		[DefaultLocalizeValue("El ex consumer category apartment")]
+		ElExConsumerCategoryApartment,
+		[DefaultLocalizeValue("El ex consumer category lighting consumer")]
+		ElExConsumerCategoryLightingConsumer,
+		[DefaultLocalizeValue("El ex consumer category power consumer")]
+		ElExConsumerCategoryPowerConsumer,
+		[DefaultLocalizeValue("El fider utility")]
+		ElFiderUtility,
+		[DefaultLocalizeValue("El fider utility set")]
+		ElFiderUtilitySet,
+		[DefaultLocalizeValue("El frequence transformer")]
+		ElFrequenceTransformer,
+		[DefaultLocalizeValue("El frequence transformer box")]
+		ElFrequenceTransformerBox,
+		[DefaultLocalizeValue("El gadget layer")]
+		ElGadgetLayer,
+		[DefaultLocalizeValue("El heater")]
+		ElHeater,
+		[DefaultLocalizeValue("El high load current mag")]
+		ElHighLoadCurrentMag,
+		[DefaultLocalizeValue("El knife switch")]
+		ElKnifeSwitch,
+		[DefaultLocalizeValue("El light utility set")]
+		ElLightUtilitySet,
+		[DefaultLocalizeValue("El load current mag")]
+		ElLoadCurrentMag,
+		[DefaultLocalizeValue("El local control station")]
+		ElLocalControlStation,
+		[DefaultLocalizeValue("El lt work mode backup mode")]
+		ElLtWorkModeBackupMode,
+		[DefaultLocalizeValue("El lt work mode emergency mode")]
+		ElLtWorkModeEmergencyMode,
+		[DefaultLocalizeValue("El lt work mode repair mode")]
+		ElLtWorkModeRepairMode,
+		[DefaultLocalizeValue("El over voltage")]
+		ElOverVoltage,
+		[DefaultLocalizeValue("El panel")]
+		ElPanel,
+		[DefaultLocalizeValue("El panel input fider name {0} {1} {2}")]
+		ElPanelInputFiderName,
+		[DefaultLocalizeValue("El panel title templ {0}")]
+		ElPanelTitleTempl,
+		[DefaultLocalizeValue("El push button station")]
+		ElPushButtonStation,
+		[DefaultLocalizeValue("El push button station block L")]
+		ElPushButtonStationBlockL,
+		[DefaultLocalizeValue("El push button station comment")]
+		ElPushButtonStationComment,
+		[DefaultLocalizeValue("El push button station ugo")]
+		ElPushButtonStationUgo,
+		[DefaultLocalizeValue("El refire switch")]
+		ElRefireSwitch,
+		[DefaultLocalizeValue("El resist reactor")]
+		ElResistReactor,
+		[DefaultLocalizeValue("El rtm complex")]
+		ElRtmComplex,
+		[DefaultLocalizeValue("El scs trace")]
+		ElScsTrace,
+		[DefaultLocalizeValue("El shielding unit")]
+		ElShieldingUnit,
+		[DefaultLocalizeValue("El shielding unit basic")]
+		ElShieldingUnitBasic,
+		[DefaultLocalizeValue("El single box")]
+		ElSingleBox,
+		[DefaultLocalizeValue("El socket")]
+		ElSocket,
+		[DefaultLocalizeValue("El socket section master name")]
+		ElSocketSectionMasterName,
+		[DefaultLocalizeValue("El socket section text")]
+		ElSocketSectionText,
+		[DefaultLocalizeValue("El socket utility set text")]
+		ElSocketUtilitySetText,
+		[DefaultLocalizeValue("El socket utility text")]
+		ElSocketUtilityText,
+		[DefaultLocalizeValue("El switch")]
+		ElSwitch,
+		[DefaultLocalizeValue("El switch name template {0}")]
+		ElSwitchNameTemplate,
+		[DefaultLocalizeValue("El transformer")]
+		ElTransformer,
+		[DefaultLocalizeValue("Electric power plan contour columns and beams force lines")]
+		ElectricPowerPlanContourColumnsAndBeamsForceLines,
+		[DefaultLocalizeValue("Electrical board utility name")]
+		ElectricalBoardUtilityName,
+		[DefaultLocalizeValue("Electrical cabinet")]
+		ElectricalCabinet,
+		[DefaultLocalizeValue("Electrical panel name with par {0}")]
+		ElectricalPanelNameWithPar,
+		[DefaultLocalizeValue("Electrical switch")]
+		ElectricalSwitch,
+		[DefaultLocalizeValue("Electricity")]
+		Electricity,
+		[DefaultLocalizeValue("Electrics")]
+		Electrics,
+		[DefaultLocalizeValue("Els board")]
+		ElsBoard,
+		[DefaultLocalizeValue("Els cable wire")]
+		ElsCableWire,
+		[DefaultLocalizeValue("Els count")]
+		ElsCount,
+		[DefaultLocalizeValue("Els length")]
+		ElsLength,
+		[DefaultLocalizeValue("Els panel")]
+		ElsPanel,
+		[DefaultLocalizeValue("Els rail")]
+		ElsRail,
+		[DefaultLocalizeValue("Els recursion")]
+		ElsRecursion,
+		[DefaultLocalizeValue("Els room extension")]
+		ElsRoomExtension,
+		[DefaultLocalizeValue("Emergy stop")]
+		EmergyStop,
+		[DefaultLocalizeValue("Empty board non manual")]
+		EmptyBoardNonManual,
+		[DefaultLocalizeValue("Entrance from building")]
+		EntranceFromBuilding,
+		[DefaultLocalizeValue("Entrance from floor")]
+		EntranceFromFloor,
+		[DefaultLocalizeValue("Env light look category")]
+		EnvLightLookCategory,
+		[DefaultLocalizeValue("Env lum ll")]
+		EnvLumLl,
+		[DefaultLocalizeValue("Env tooltip descr temperature {0}")]
+		EnvTooltipDescrTemperature,
+		[DefaultLocalizeValue("Environment light look category {0}")]
+		EnvironmentLightLookCategory,
+		[DefaultLocalizeValue("Facility mounting height {0}")]
+		FACILITY_MOUNTING_HEIGHT,
+		[DefaultLocalizeValue("FR 1 P 1 {0}")]
+		FR1_P1,
+		[DefaultLocalizeValue("FR 3 P 1 {0}")]
+		FR3_P1,
+		[DefaultLocalizeValue("Fider")]
+		Fider,
+		[DefaultLocalizeValue("Fider board mark")]
+		FiderBoardMark,
+		[DefaultLocalizeValue("Fider delta up de")]
+		FiderDeltaUpDe,
+		[DefaultLocalizeValue("Fider filling inst current")]
+		FiderFilling_InstCurrent,
+		[DefaultLocalizeValue("Fider full type")]
+		FiderFullType,
+		[DefaultLocalizeValue("Fider full type NCU")]
+		FiderFullTypeNCU,
+		[DefaultLocalizeValue("Fider out num")]
+		FiderOutNum,
+		[DefaultLocalizeValue("Fider type")]
+		FiderType,
+		[DefaultLocalizeValue("Fider type NCU")]
+		FiderTypeNCU,
+		[DefaultLocalizeValue("Frequence transformer")]
+		FrequenceTransformer,
+		[DefaultLocalizeValue("Frequency count str")]
+		FrequencyCountStr,
+		[DefaultLocalizeValue("Full specific resistance")]
+		FullSpecificResistance,
+		[DefaultLocalizeValue("Fuse description")]
+		FuseDescription,
+		[DefaultLocalizeValue("Gamma angle")]
+		GAMMA_ANGLE,
+		[DefaultLocalizeValue("Gamma angle description")]
+		GAMMA_ANGLE_DESCRIPTION,
+		[DefaultLocalizeValue("Geche")]
+		Geche,
+		[DefaultLocalizeValue("General P")]
+		GeneralP,
+		[DefaultLocalizeValue("Group in spec")]
+		GroupInSpec,
+		[DefaultLocalizeValue("Group property main")]
+		GroupPropertyMain,
+		[DefaultLocalizeValue("Group property marks")]
+		GroupPropertyMarks,
+		[DefaultLocalizeValue("Group property raschet")]
+		GroupPropertyRaschet,
+		[DefaultLocalizeValue("Group property specification")]
+		GroupPropertySpecification,
+		[DefaultLocalizeValue("Gx kind")]
+		GxKind,
+		[DefaultLocalizeValue("Gx L")]
+		GxL,
+		[DefaultLocalizeValue("Gx prop")]
+		GxProp,
+		[DefaultLocalizeValue("Height PRP M")]
+		HEIGHT_PRP_M,
+		[DefaultLocalizeValue("Has current release scale")]
+		HasCurrentReleaseScale,
+		[DefaultLocalizeValue("Has heat safe element")]
+		HasHeatSafeElement,
+		[DefaultLocalizeValue("Has openning lock")]
+		HasOpenningLock,
+		[DefaultLocalizeValue("Has safe element")]
+		HasSafeElement,
+		[DefaultLocalizeValue("Has uzo element")]
+		HasUzoElement,
+		[DefaultLocalizeValue("Have central control")]
+		HaveCentralControl,
+		[DefaultLocalizeValue("Have local board")]
+		HaveLocalBoard,
+		[DefaultLocalizeValue("Have local control")]
+		HaveLocalControl,
+		[DefaultLocalizeValue("Have switchgear")]
+		HaveSwitchgear,
+		[DefaultLocalizeValue("Heater")]
+		Heater,
+		[DefaultLocalizeValue("IN fider")]
+		IN_fider,
+		[DefaultLocalizeValue("Ics kz")]
+		Ics___Kz_,
+		[DefaultLocalizeValue("Illumination legend layer")]
+		IlluminationLegendLayer,
+		[DefaultLocalizeValue("In fider name")]
+		InFiderName,
+		[DefaultLocalizeValue("Incombustible")]
+		Incombustible,
+		[DefaultLocalizeValue("Info {0}")]
+		Info,
+		[DefaultLocalizeValue("Info rail {0}")]
+		InfoRail,
+		[DefaultLocalizeValue("Info standart {0}")]
+		InfoStandart,
+		[DefaultLocalizeValue("Input")]
+		Input,
+		[DefaultLocalizeValue("Input fider calc")]
+		InputFiderCalc,
+		[DefaultLocalizeValue("Inputs apr fider board")]
+		InputsAprFiderBoard,
+		[DefaultLocalizeValue("Inputs bus board")]
+		InputsBusBoard,
+		[DefaultLocalizeValue("Inst cur {0}")]
+		InstCur,
+		[DefaultLocalizeValue("Is deleted")]
+		IsDeleted,
+		[DefaultLocalizeValue("Is flat real mode")]
+		IsFlatRealMode,
+		[DefaultLocalizeValue("Is release breaker")]
+		IsReleaseBreaker,
+		[DefaultLocalizeValue("Is rtm")]
+		IsRtm,
+		[DefaultLocalizeValue("Isoline complex layer")]
+		IsolineComplexLayer,
+		[DefaultLocalizeValue("Isoline emergency complex layer")]
+		IsolineEmergencyComplexLayer,
+		[DefaultLocalizeValue("Iкз {0}")]
+		Iкз,
+		[DefaultLocalizeValue("Iр А")]
+		Iр_А,
+		[DefaultLocalizeValue("K itest")]
+		KItest,
+		[DefaultLocalizeValue("KPD")]
+		KPD,
+		[DefaultLocalizeValue("K start")]
+		KStart,
+		[DefaultLocalizeValue("Ki")]
+		Ki,
+		[DefaultLocalizeValue("Ki prop")]
+		KiProp,
+		[DefaultLocalizeValue("Kind of light local")]
+		KindOfLightLocal,
+		[DefaultLocalizeValue("Kst prp")]
+		KstPrp,
+		[DefaultLocalizeValue("Kz result KF")]
+		KzResult_KF,
+		[DefaultLocalizeValue("Kz result KF 1")]
+		KzResult_KF1,
+		[DefaultLocalizeValue("Lighting count IN room")]
+		LIGHTING_COUNT_IN_ROOM,
+		[DefaultLocalizeValue("Lighting instance object note standard {0}")]
+		LIGHTING_INSTANCE_OBJECT_NOTE_STANDARD,
+		[DefaultLocalizeValue("LR {0}")]
+		LR,
+		[DefaultLocalizeValue("Label prop")]
+		LabelProp,
+		[DefaultLocalizeValue("Lc prop work mode")]
+		LcPropWorkMode,
+		[DefaultLocalizeValue("Lc prop work mode description")]
+		LcPropWorkModeDescription,
+		[DefaultLocalizeValue("Light look")]
+		LightLook,
+		[DefaultLocalizeValue("Lighting area contour layer")]
+		LightingAreaContourLayer,
+		[DefaultLocalizeValue("Lighting installation")]
+		LightingInstallation,
+		[DefaultLocalizeValue("Lighting level")]
+		LightingLevel,
+		[DefaultLocalizeValue("Lighting params")]
+		LightingParams,
+		[DefaultLocalizeValue("Line")]
+		Line,
+		[DefaultLocalizeValue("List switch sections")]
+		ListSwitchSections,
+		[DefaultLocalizeValue("Ll additional cable length")]
+		LlAdditionalCableLength,
+		[DefaultLocalizeValue("Ll frequence transformer")]
+		LlFrequenceTransformer,
+		[DefaultLocalizeValue("Ll frequence transformer box")]
+		LlFrequenceTransformerBox,
+		[DefaultLocalizeValue("Ll knife box")]
+		LlKnifeBox,
+		[DefaultLocalizeValue("Ll knife switch")]
+		LlKnifeSwitch,
+		[DefaultLocalizeValue("Ll safe device")]
+		LlSafeDevice,
+		[DefaultLocalizeValue("Ll safe device box")]
+		LlSafeDeviceBox,
+		[DefaultLocalizeValue("Load category")]
+		LoadCategory,
+		[DefaultLocalizeValue("Load category is board")]
+		LoadCategoryIsBoard,
+		[DefaultLocalizeValue("Loading category board")]
+		LoadingCategoryBoard,
+		[DefaultLocalizeValue("Loading category complex")]
+		LoadingCategoryComplex,
+		[DefaultLocalizeValue("Loading category engine")]
+		LoadingCategoryEngine,
+		[DefaultLocalizeValue("Loading category heating")]
+		LoadingCategoryHeating,
+		[DefaultLocalizeValue("Lowe delata up de")]
+		LoweDelataUpDe,
+		[DefaultLocalizeValue("Lpm grid complex")]
+		LpmGridComplex,
+		[DefaultLocalizeValue("Lum room work surface height mm")]
+		LumRoomWorkSurfaceHeightMm,
+		[DefaultLocalizeValue("Lux")]
+		Lux,
+		[DefaultLocalizeValue("Management category")]
+		MANAGEMENT_CATEGORY,
+		[DefaultLocalizeValue("Marking switches")]
+		MARKING_SWITCHES,
+		[DefaultLocalizeValue("Marking switches note")]
+		MARKING_SWITCHES_NOTE,
+		[DefaultLocalizeValue("Mount place")]
+		MOUNT_PLACE,
+		[DefaultLocalizeValue("Mark type")]
+		MarkType,
+		[DefaultLocalizeValue("Master BP help tip header {0}")]
+		MasterBPHelpTipHeader,
+		[DefaultLocalizeValue("Measure and accoun device object")]
+		MeasureAndAccounDeviceObject,
+		[DefaultLocalizeValue("Min lum lights discharge prsb")]
+		MinLumLightsDischargePrsb,
+		[DefaultLocalizeValue("Min time of emergency lighting")]
+		MinTimeOfEmergencyLighting,
+		[DefaultLocalizeValue("Min unlink current")]
+		MinUnlinkCurrent,
+		[DefaultLocalizeValue("Module board")]
+		ModuleBoard,
+		[DefaultLocalizeValue("Mount place")]
+		MountPlace,
+		[DefaultLocalizeValue("Mounting board")]
+		MountingBoard,
+		[DefaultLocalizeValue("Mounting board tool tip {0}")]
+		MountingBoardToolTip,
+		[DefaultLocalizeValue("Mounting heigh localization string {0}")]
+		MountingHeighLocalizationString,
+		[DefaultLocalizeValue("Mounting height {0}")]
+		MountingHeight,
+		[DefaultLocalizeValue("Mst dev comment")]
+		MstDevComment,
+		[DefaultLocalizeValue("Mst dev label")]
+		MstDevLabel,
+		[DefaultLocalizeValue("My consumers count")]
+		MyConsumersCount,
+		[DefaultLocalizeValue("N phase prop")]
+		NPhaseProp,
+		[DefaultLocalizeValue("NTP KC text")]
+		NTP_KC_TEXT,
+		[DefaultLocalizeValue("Name")]
+		Name,
+		[DefaultLocalizeValue("Name 10037")]
+		Name10037,
+		[DefaultLocalizeValue("Name 10040")]
+		Name10040,
+		[DefaultLocalizeValue("Name 10046")]
+		Name10046,
+		[DefaultLocalizeValue("Name 10054")]
+		Name10054,
+		[DefaultLocalizeValue("Name 10055")]
+		Name10055,
+		[DefaultLocalizeValue("Name 10056")]
+		Name10056,
+		[DefaultLocalizeValue("Name 10057")]
+		Name10057,
+		[DefaultLocalizeValue("Name 10059")]
+		Name10059,
+		[DefaultLocalizeValue("Name 10080")]
+		Name10080,
+		[DefaultLocalizeValue("Name 10155 {0}")]
+		Name10155,
+		[DefaultLocalizeValue("Name 10156 {0}")]
+		Name10156,
+		[DefaultLocalizeValue("Name 10157 {0}")]
+		Name10157,
+		[DefaultLocalizeValue("Name 10347")]
+		Name10347,
+		[DefaultLocalizeValue("Name 12250")]
+		Name12250,
+		[DefaultLocalizeValue("Name 12251 {0}")]
+		Name12251,
+		[DefaultLocalizeValue("Name 12252 {0}")]
+		Name12252,
+		[DefaultLocalizeValue("Name 12253 {0}")]
+		Name12253,
+		[DefaultLocalizeValue("Name 12259")]
+		Name12259,
+		[DefaultLocalizeValue("Name 5024")]
+		Name5024,
+		[DefaultLocalizeValue("Name electrical panel")]
+		NameElectricalPanel,
+		[DefaultLocalizeValue("Name spec category 1073")]
+		NameSpecCategory1073,
+		[DefaultLocalizeValue("Needed lux PM")]
+		NeededLuxPM,
+		[DefaultLocalizeValue("New file")]
+		NewFile,
+		[DefaultLocalizeValue("No objects selected message")]
+		NoObjectsSelectedMessage,
+		[DefaultLocalizeValue("Note")]
+		Note,
+		[DefaultLocalizeValue("Ntp")]
+		Ntp,
+		[DefaultLocalizeValue("Ntp kc")]
+		NtpKc,
+		[DefaultLocalizeValue("Ntp kc descr")]
+		NtpKcDescr,
+		[DefaultLocalizeValue("Null sequence active resistance")]
+		NullSequenceActiveResistance,
+		[DefaultLocalizeValue("Null sequence active resistance desc")]
+		NullSequenceActiveResistanceDesc,
+		[DefaultLocalizeValue("Null sequence reactance")]
+		NullSequenceReactance,
+		[DefaultLocalizeValue("Null sequence reactance desc")]
+		NullSequenceReactanceDesc,
+		[DefaultLocalizeValue("OBJ elec engine")]
+		OBJ_ELEC_ENGINE,
+		[DefaultLocalizeValue("OBJ elec heater")]
+		OBJ_ELEC_HEATER,
+		[DefaultLocalizeValue("Other consumer category")]
+		OtherConsumerCategory,
+		[DefaultLocalizeValue("Out fider name")]
+		OutFiderName,
+		[DefaultLocalizeValue("Out fiders")]
+		OutFiders,
+		[DefaultLocalizeValue("Out fiders t")]
+		OutFiders_t,
+		[DefaultLocalizeValue("Phases")]
+		PHASES,
+		[DefaultLocalizeValue("Povering mode category")]
+		POVERING_MODE_CATEGORY,
+		[DefaultLocalizeValue("Primary inom")]
+		PRIMARY_INOM,
+		[DefaultLocalizeValue("Product name")]
+		PRODUCT_NAME,
+		[DefaultLocalizeValue("Product name 22")]
+		PRODUCT_NAME22,
+		[DefaultLocalizeValue("P 7 5 1")]
+		P_7_5_1,
+		[DefaultLocalizeValue("P 7 5 2")]
+		P_7_5_2,
+		[DefaultLocalizeValue("P 7 5 3")]
+		P_7_5_3,
+		[DefaultLocalizeValue("Path position title regular expression pattern cord")]
+		PathPositionTitleRegularExpressionPatternCord,
+		[DefaultLocalizeValue("Pdbhn")]
+		Pdbhn,
+		[DefaultLocalizeValue("Phase")]
+		Phase,
+		[DefaultLocalizeValue("Phase 1")]
+		Phase1,
+		[DefaultLocalizeValue("Phase 2")]
+		Phase2,
+		[DefaultLocalizeValue("Phase t {0}")]
+		Phase_t,
+		[DefaultLocalizeValue("Plat selector table cwt caption")]
+		PlatSelectorTableCwtCaption,
+		[DefaultLocalizeValue("Pnom")]
+		Pnom,
+		[DefaultLocalizeValue("Pnom board")]
+		PnomBoard,
+		[DefaultLocalizeValue("Poles")]
+		Poles,
+		[DefaultLocalizeValue("Power")]
+		Power,
+		[DefaultLocalizeValue("Power calc result")]
+		PowerCalcResult,
+		[DefaultLocalizeValue("Power result emergency mode")]
+		PowerResultEmergencyMode,
+		[DefaultLocalizeValue("Power result normal mode")]
+		PowerResultNormalMode,
+		[DefaultLocalizeValue("Prop location use cos phi")]
+		PropLocationUseCosPhi,
+		[DefaultLocalizeValue("Prop location use kc")]
+		PropLocationUseKc,
+		[DefaultLocalizeValue("Prop location use on input to building")]
+		PropLocationUseOnInputToBuilding,
+		[DefaultLocalizeValue("Prop location use on input to building tooltip")]
+		PropLocationUseOnInputToBuildingTooltip,
+		[DefaultLocalizeValue("Prop nominal current")]
+		PropNominalCurrent,
+		[DefaultLocalizeValue("Prop row number")]
+		PropRowNumber,
+		[DefaultLocalizeValue("Prop use add cable")]
+		PropUseAddCable,
+		[DefaultLocalizeValue("Prop Z")]
+		PropZ,
+		[DefaultLocalizeValue("Property board expand in spec")]
+		PropertyBoardExpandInSpec,
+		[DefaultLocalizeValue("Protection device")]
+		ProtectionDevice,
+		[DefaultLocalizeValue("Protection device uzo")]
+		ProtectionDeviceUzo,
+		[DefaultLocalizeValue("Purpose emergency")]
+		PurposeEmergency,
+		[DefaultLocalizeValue("Purpose expand FOR INFORMATION")]
+		PurposeExpandFOR_INFORMATION,
+		[DefaultLocalizeValue("Purpose expand FOR ORDER")]
+		PurposeExpandFOR_ORDER,
+		[DefaultLocalizeValue("Purpose expand in spec")]
+		PurposeExpandInSpec,
+		[DefaultLocalizeValue("Purpose reserve")]
+		PurposeReserve,
+		[DefaultLocalizeValue("Purpose work")]
+		PurposeWork,
+		[DefaultLocalizeValue("Purpose work only normal")]
+		PurposeWorkOnlyNormal,
+		[DefaultLocalizeValue("Q calc var 1")]
+		QCalcVar1,
+		[DefaultLocalizeValue("Qclnb")]
+		Qclnb,
+		[DefaultLocalizeValue("Qhbma")]
+		Qhbma,
+		[DefaultLocalizeValue("Rect property grid title {0} {1}")]
+		RectPropertyGridTitle,
+		[DefaultLocalizeValue("Release current")]
+		ReleaseCurrent,
+		[DefaultLocalizeValue("Rep board")]
+		RepBoard,
+		[DefaultLocalizeValue("Rep cable inom")]
+		RepCableInom,
+		[DefaultLocalizeValue("Rep cable mark")]
+		RepCableMark,
+		[DefaultLocalizeValue("Rep cable section")]
+		RepCableSection,
+		[DefaultLocalizeValue("Rep cable th")]
+		RepCableTh,
+		[DefaultLocalizeValue("Rep cable tkz max")]
+		RepCableTkzMax,
+		[DefaultLocalizeValue("Rep designation")]
+		RepDesignation,
+		[DefaultLocalizeValue("Resist reactor header {0}")]
+		ResistReactorHeader,
+		[DefaultLocalizeValue("Rknka")]
+		Rknka,
+		[DefaultLocalizeValue("SCSMV line tooltip {0}")]
+		SCSMVLineTooltip,
+		[DefaultLocalizeValue("S calc va 1")]
+		SCalcVa1,
+		[DefaultLocalizeValue("Secondary inom")]
+		SECONDARY_INOM,
+		[DefaultLocalizeValue("SEC fider")]
+		SEC_fider,
+		[DefaultLocalizeValue("SHELL NAME t {0}")]
+		SHELL_NAME_t,
+		[DefaultLocalizeValue("Show optic AXE")]
+		SHOW_OPTIC_AXE,
+		[DefaultLocalizeValue("SP 31 110")]
+		SP_31_110,
+		[DefaultLocalizeValue("System PRP onto buss OF TP text")]
+		SYSTEM_PRP_ONTO_BUSS_OF_TP_TEXT,
+		[DefaultLocalizeValue("Safe automat")]
+		SafeAutomat,
+		[DefaultLocalizeValue("Safe device")]
+		SafeDevice,
+		[DefaultLocalizeValue("Safe el max commutation")]
+		SafeElMaxCommutation,
+		[DefaultLocalizeValue("Schema specification standart board title")]
+		SchemaSpecificationStandartBoardTitle,
+		[DefaultLocalizeValue("Sec fider name")]
+		SecFiderName,
+		[DefaultLocalizeValue("Segment")]
+		Segment,
+		[DefaultLocalizeValue("Segment of bus line")]
+		SegmentOfBusLine,
+		[DefaultLocalizeValue("Select illuminated")]
+		SelectIlluminated,
+		[DefaultLocalizeValue("Self start time")]
+		SelfStartTime,
+		[DefaultLocalizeValue("Shell")]
+		Shell,
+		[DefaultLocalizeValue("Sheme element")]
+		ShemeElement,
+		[DefaultLocalizeValue("Shielding unit")]
+		ShieldingUnit,
+		[DefaultLocalizeValue("Soc upper measure bound {0}")]
+		SocUpperMeasureBound,
+		[DefaultLocalizeValue("Socket {0}")]
+		Socket,
+		[DefaultLocalizeValue("Sp building T 11")]
+		SpBuildingT11,
+		[DefaultLocalizeValue("Sp calculation")]
+		SpCalculation,
+		[DefaultLocalizeValue("Spec category board utility")]
+		SpecCategoryBoardUtility,
+		[DefaultLocalizeValue("Spec inst cur {0}")]
+		SpecInstCur,
+		[DefaultLocalizeValue("Spec name board utility")]
+		SpecNameBoardUtility,
+		[DefaultLocalizeValue("Spec rated cur {0}")]
+		SpecRatedCur,
+		[DefaultLocalizeValue("Spec release range {0} {1}")]
+		SpecReleaseRange,
+		[DefaultLocalizeValue("Spec tables")]
+		SpecTables,
+		[DefaultLocalizeValue("Spec main")]
+		Spec_Main,
+		[DefaultLocalizeValue("Specification string")]
+		SpecificationString,
+		[DefaultLocalizeValue("Specification type")]
+		SpecificationType,
+		[DefaultLocalizeValue("Start current and nominal current ratio")]
+		StartCurrentAndNominalCurrentRatio,
+		[DefaultLocalizeValue("Start current and nominal current ratio prop")]
+		StartCurrentAndNominalCurrentRatioProp,
+		[DefaultLocalizeValue("Start time")]
+		StartTime,
+		[DefaultLocalizeValue("Starter automatic switch")]
+		StarterAutomaticSwitch,
+		[DefaultLocalizeValue("Starter description")]
+		StarterDescription,
+		[DefaultLocalizeValue("Station tree element {0}")]
+		StationTreeElement,
+		[DefaultLocalizeValue("Supply serve category")]
+		SupplyServeCategory,
+		[DefaultLocalizeValue("Supply serve category first exp")]
+		SupplyServeCategoryFirstExp,
+		[DefaultLocalizeValue("Svg objects missed header")]
+		SvgObjectsMissedHeader,
+		[DefaultLocalizeValue("Switch")]
+		Switch,
+		[DefaultLocalizeValue("Switch category")]
+		SwitchCategory,
+		[DefaultLocalizeValue("Switch sections abbr note field")]
+		SwitchSectionsAbbrNoteField,
+		[DefaultLocalizeValue("Switch sections list")]
+		SwitchSectionsList,
+		[DefaultLocalizeValue("Switch unit")]
+		SwitchUnit,
+		[DefaultLocalizeValue("T 11")]
+		T11,
+		[DefaultLocalizeValue("TA phase")]
+		TA_PHASE,
+		[DefaultLocalizeValue("TA phase note")]
+		TA_PHASE_NOTE,
+		[DefaultLocalizeValue("Table name")]
+		TableName,
+		[DefaultLocalizeValue("Table type 3102")]
+		TableType_3102,
+		[DefaultLocalizeValue("Te add prop 2 equip list to boards")]
+		TeAddProp2_EquipListToBoards,
+		[DefaultLocalizeValue("Te add prop eempty label te")]
+		TeAddProp_EemptyLabelTe,
+		[DefaultLocalizeValue("Te add prop empty cos phi")]
+		TeAddProp_EmptyCosPhi,
+		[DefaultLocalizeValue("Te add prop empty gxl group")]
+		TeAddProp_EmptyGxlGroup,
+		[DefaultLocalizeValue("Te add prop empty ki")]
+		TeAddProp_EmptyKi,
+		[DefaultLocalizeValue("Te add prop first nec property")]
+		TeAddProp_FirstNecProperty,
+		[DefaultLocalizeValue("Te add prop get ki params from base")]
+		TeAddProp_GetKiParamsFromBase,
+		[DefaultLocalizeValue("Te add prop get reciever params from base")]
+		TeAddProp_GetRecieverParamsFromBase,
+		[DefaultLocalizeValue("Te folder negative translation")]
+		TeFolder_NegativeTranslation,
+		[DefaultLocalizeValue("Te position loop")]
+		TePositionLoop,
+		[DefaultLocalizeValue("Tech equip")]
+		TechEquip,
+		[DefaultLocalizeValue("Tech equip location")]
+		TechEquipLocation,
+		[DefaultLocalizeValue("Technical consumers list form")]
+		TechnicalConsumersListForm,
+		[DefaultLocalizeValue("Technological")]
+		Technological,
+		[DefaultLocalizeValue("Tep category")]
+		TepCategory,
+		[DefaultLocalizeValue("Test box path")]
+		TestBoxPath,
+		[DefaultLocalizeValue("Time allow errpr sec")]
+		TimeAllowErrprSec,
+		[DefaultLocalizeValue("Title status")]
+		TitleStatus,
+		[DefaultLocalizeValue("Title board none")]
+		Title_BoardNone,
+		[DefaultLocalizeValue("Tooltip slave master {0}")]
+		TooltipSlaveMaster,
+		[DefaultLocalizeValue("Total result message {0} {1}")]
+		TotalResultMessage,
+		[DefaultLocalizeValue("Total result message suffix")]
+		TotalResultMessageSuffix,
+		[DefaultLocalizeValue("Tr winding hv voltage")]
+		Tr_WindingHv_Voltage,
+		[DefaultLocalizeValue("Tr winding lv short circuit current")]
+		Tr_WindingLv_ShortCircuitCurrent,
+		[DefaultLocalizeValue("Tr winding lv short circuit current ds")]
+		Tr_WindingLv_ShortCircuitCurrent_Ds,
+		[DefaultLocalizeValue("Tr winding lv voltage")]
+		Tr_WindingLv_Voltage,
+		[DefaultLocalizeValue("Transformer")]
+		Transformer,
+		[DefaultLocalizeValue("Transformer unit")]
+		TransformerUnit,
+		[DefaultLocalizeValue("Transformer cat identification")]
+		Transformer_CatIdentification,
+		[DefaultLocalizeValue("Transformer name")]
+		Transformer_Name,
+		[DefaultLocalizeValue("Transformer prop comment")]
+		Transformer_Prop_Comment,
+		[DefaultLocalizeValue("Transformer tooltip {0}")]
+		Transformer_Tooltip,
+		[DefaultLocalizeValue("Transformer ugo name")]
+		Transformer_UgoName,
+		[DefaultLocalizeValue("Ts tool tip el equip {0} {1} {2} {3}")]
+		TsToolTipElEquip,
+		[DefaultLocalizeValue("Type el power consumer")]
+		TypeElPowerConsumer,
+		[DefaultLocalizeValue("User optic AXE")]
+		USER_OPTIC_AXE,
+		[DefaultLocalizeValue("Ugo category hardware")]
+		UgoCategoryHardware,
+		[DefaultLocalizeValue("Unlink current")]
+		UnlinkCurrent,
+		[DefaultLocalizeValue("Upper measure bound")]
+		UpperMeasureBound,
+		[DefaultLocalizeValue("Using casing")]
+		UsingCasing,
+		[DefaultLocalizeValue("Using casing tooltip {0}")]
+		UsingCasingTooltip,
+		[DefaultLocalizeValue("Utility")]
+		Utility,
+		[DefaultLocalizeValue("Uzdp desc table")]
+		UzdpDescTable,
+		[DefaultLocalizeValue("Uzo description")]
+		UzoDescription,
+		[DefaultLocalizeValue("Uзамыкания {0}")]
+		Uзамыкания,
+		[DefaultLocalizeValue("Uкз {0}")]
+		Uкз,
+		[DefaultLocalizeValue("Viewing device")]
+		ViewingDevice,
+		[DefaultLocalizeValue("Vkiwc")]
+		Vkiwc,
+		[DefaultLocalizeValue("Voltmeter desc")]
+		VoltmeterDesc,
+		[DefaultLocalizeValue("Work mode")]
+		WORK_MODE,
+		[DefaultLocalizeValue("Wattmeter {0}")]
+		Wattmeter,
+		[DefaultLocalizeValue("Work mode")]
+		WorkMode,
+		[DefaultLocalizeValue("Work surface height mm")]
+		WorkSurfaceHeightMm,
+		[DefaultLocalizeValue("Working height")]
+		WorkingHeight,
+		[DefaultLocalizeValue("Wrmck")]
+		Wrmck,
+		[DefaultLocalizeValue("Xdmpf {0}")]
+		Xdmpf,
+		[DefaultLocalizeValue("Xiams")]
+		Xiams,
+		[DefaultLocalizeValue("Connected to the network Y with phase")]
+		connectedToTheNetworkYWithPhase,
+		[DefaultLocalizeValue("Lbl light look")]
+		lblLightLook,
+		[DefaultLocalizeValue("Lbl lum ll")]
+		lblLumLl,
+		[DefaultLocalizeValue("Sys mount height")]
+		sysMountHeight,
+		[DefaultLocalizeValue("Аварийные светильники")]
+		АварийныеСветильники___,
+		[DefaultLocalizeValue("Выбранный норматив yatl")]
+		ВыбранныйНормативYatl,
+		[DefaultLocalizeValue("Группа расчёта осветительной сети")]
+		ГруппаРасчётаОсветительнойСети,
+		[DefaultLocalizeValue("Группа расчёта силовой сети")]
+		ГруппаРасчётаСиловойСети,
+		[DefaultLocalizeValue("Индивидуальные параметры продукта")]
+		ИндивидуальныеПараметрыПродукта,
+		[DefaultLocalizeValue("Ки о е")]
+		Ки_о_е_,
+		[DefaultLocalizeValue("Коэф спроса")]
+		КоэфСпроса,
+		[DefaultLocalizeValue("Коэффициент срабатывания электромагнитного расцепителя")]
+		КоэффициентСрабатыванияЭлектромагнитногоРасцепителя,
+		[DefaultLocalizeValue("Марка выключателя для выключателя нагрузки")]
+		МаркаВыключателя_для_выключателя_нагрузки,
+		[DefaultLocalizeValue("Марка размера для АВ")]
+		МаркаРазмера_для_АВ,
+		[DefaultLocalizeValue("Марка размера для блока защиты")]
+		МаркаРазмера_для_блока_защиты,
+		[DefaultLocalizeValue("Марка размера для компенсатора")]
+		МаркаРазмера_для_компенсатора,
+		[DefaultLocalizeValue("Марка размера для поста управления")]
+		МаркаРазмера_для_поста_управления,
+		[DefaultLocalizeValue("Марка размера для преобразователя частоты")]
+		МаркаРазмера_для_преобразователя_частоты,
+		[DefaultLocalizeValue("Марка размера для пускателя")]
+		МаркаРазмера_для_пускателя,
+		[DefaultLocalizeValue("Марка размера для щита")]
+		МаркаРазмера_для_щита,
+		[DefaultLocalizeValue("Марка размера для ящика с рубильником")]
+		МаркаРазмера_для_ящика_с_рубильником,
+		[DefaultLocalizeValue("Маркировка")]
+		Маркировка,
+		[DefaultLocalizeValue("Маркировка вывода ШУ")]
+		МаркировкаВыводаШУ,
+		[DefaultLocalizeValue("Маркировка выключателя")]
+		МаркировкаВыключателя,
+		[DefaultLocalizeValue("Маркировка выключателя автоматический")]
+		МаркировкаВыключателяАвтоматический,
+		[DefaultLocalizeValue("Маркировка розеток")]
+		МаркировкаРозеток,
+		[DefaultLocalizeValue("Маркировка секций выключателей")]
+		МаркировкаСекцийВыключателей,
+		[DefaultLocalizeValue("Маркировка трассы кабеля")]
+		МаркировкаТрассыКабеля,
+		[DefaultLocalizeValue("Маркировка трассы сопрягаемых групп")]
+		МаркировкаТрассыСопрягаемыхГрупп,
+		[DefaultLocalizeValue("Маркировка трассы электроснабжения")]
+		МаркировкаТрассыЭлектроснабжения,
+		[DefaultLocalizeValue("Оборудование квартирного освещения")]
+		Оборудование_квартирного_освещения,
+		[DefaultLocalizeValue("Осветительное оборудование")]
+		Осветительное_оборудование,
+		[DefaultLocalizeValue("Освещение ОБЩ")]
+		ОсвещениеОБЩ,
+		[DefaultLocalizeValue("Освещение рабочее")]
+		ОсвещениеРабочее,
+		[DefaultLocalizeValue("Освещенность комнаты лк")]
+		ОсвещенностьКомнаты_Лк,
+		[DefaultLocalizeValue("Освещенность комнаты фактическая лк")]
+		ОсвещенностьКомнатыФактическаяЛк,
+		[DefaultLocalizeValue("Особенности работы")]
+		ОсобенностиРаботы,
+		[DefaultLocalizeValue("П 7 5 1")]
+		П7_5_1_,
+		[DefaultLocalizeValue("П 7 5 2")]
+		П7_5_2__,
+		[DefaultLocalizeValue("Правила электробезопасности")]
+		ПравилаЭлектробезопасности,
+		[DefaultLocalizeValue("Рассчитанное количество светильников")]
+		РассчитанноеКоличествоСветильников,
+		[DefaultLocalizeValue("Расчёт")]
+		Расчёт,
+		[DefaultLocalizeValue("Результат")]
+		Результат,
+		[DefaultLocalizeValue("Техническое задание")]
+		ТехническоеЗадание,
+		[DefaultLocalizeValue("Тип начинки")]
+		ТипНачинки,
+		[DefaultLocalizeValue("Тип установки")]
+		ТипУстановки,
+		[DefaultLocalizeValue("Ток нагрузки A")]
+		ТокНагрузки_A,
+		[DefaultLocalizeValue("Ток нагрузки потребляемый ЭЛ установок ток")]
+		ТокНагрузки_ПотребляемыйЭЛУстановокТок,
+		[DefaultLocalizeValue("Фактическое количество светильников")]
+		ФактическоеКоличествоСветильников,
+		[DefaultLocalizeValue("Шаг регулировки")]
+		ШагРегулировки,
+		[DefaultLocalizeValue("ЭСН 10 001 90")]
+		ЭСН_10_001_90,
 	}
 }

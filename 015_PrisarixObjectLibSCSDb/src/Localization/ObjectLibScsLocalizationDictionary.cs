@@ -927,5 +927,421 @@ public enum ObjectLibScsLocalizationDictionary
     АксессуарыРозеток,
 
     [DefaultLocalizeValue("Модули телекоммуникационные")]
-    МодулиТелекоммуникационные
+    МодулиТелекоммуникационные,
+    [DefaultLocalizeValue("Active module name")]
+    ActiveModuleName,
+    [DefaultLocalizeValue("Actual srd count prop name")]
+    ActualSrdCount_PropName,
+    [DefaultLocalizeValue("Add cabel length")]
+    AddCabelLength,
+    [DefaultLocalizeValue("Add length")]
+    AddLength,
+    [DefaultLocalizeValue("Attach all")]
+    AttachAll,
+    [DefaultLocalizeValue("Attach selectable")]
+    AttachSelectable,
+    [DefaultLocalizeValue("Begins first in the group")]
+    BeginsFirstInTheGroup,
+    [DefaultLocalizeValue("Buck hodv ni")]
+    Buck_Hodv_ni,
+    [DefaultLocalizeValue("Building index from")]
+    BuildingIndexFrom,
+    [DefaultLocalizeValue("Building number to")]
+    BuildingNumberTo,
+    [DefaultLocalizeValue("Category advanced")]
+    CATEGORY_ADVANCED,
+    [DefaultLocalizeValue("Commutation panel")]
+    COMMUTATION_PANEL,
+    [DefaultLocalizeValue("Commutation panel order")]
+    COMMUTATION_PANEL_ORDER,
+    [DefaultLocalizeValue("Connector BOX {0}")]
+    CONNECTOR_BOX,
+    [DefaultLocalizeValue("Connector BOX unuse SET")]
+    CONNECTOR_BOX_UNUSE_SET,
+    [DefaultLocalizeValue("Connector BOX USE SET")]
+    CONNECTOR_BOX_USE_SET,
+    [DefaultLocalizeValue("Cabel lenght")]
+    CabelLenght,
+    [DefaultLocalizeValue("Cabel length in meters")]
+    CabelLengthInMeters,
+    [DefaultLocalizeValue("Cabinet")]
+    Cabinet,
+    [DefaultLocalizeValue("Calculated SRD count prop name")]
+    CalculatedSRDCount_PropName,
+    [DefaultLocalizeValue("Calculated srd count category")]
+    CalculatedSrdCount_Category,
+    [DefaultLocalizeValue("Commutication cabinet commutication panel socket switch")]
+    CommuticationCabinetCommuticationPanelSocketSwitch,
+    [DefaultLocalizeValue("Commutication cabinet commutication panel utp switch dc")]
+    CommuticationCabinetCommuticationPanelUtpSwitchDc,
+    [DefaultLocalizeValue("Commutication cabinet commutication panel utp switch hc")]
+    CommuticationCabinetCommuticationPanelUtpSwitchHc,
+    [DefaultLocalizeValue("Commutication cabinet commutication panel utp switch ic")]
+    CommuticationCabinetCommuticationPanelUtpSwitchIc,
+    [DefaultLocalizeValue("Commutication cabinet commutication panel utp switch mc")]
+    CommuticationCabinetCommuticationPanelUtpSwitchMc,
+    [DefaultLocalizeValue("Commutication cabinet commutication panel utp switch tc")]
+    CommuticationCabinetCommuticationPanelUtpSwitchTc,
+    [DefaultLocalizeValue("Cord mark full")]
+    CordMarkFull,
+    [DefaultLocalizeValue("Couple")]
+    Couple,
+    [DefaultLocalizeValue("Couple count")]
+    CoupleCount,
+    [DefaultLocalizeValue("Cross cabinet tooltip string template {0} {1}")]
+    CrossCabinetTooltipStringTemplate,
+    [DefaultLocalizeValue("Distribute by level")]
+    DistributeByLevel,
+    [DefaultLocalizeValue("Doc category service")]
+    DocCategoryService,
+    [DefaultLocalizeValue("Ends first in the group")]
+    EndsFirstInTheGroup,
+    [DefaultLocalizeValue("Generate panel")]
+    GENERATE_PANEL,
+    [DefaultLocalizeValue("HAS commutation")]
+    HAS_COMMUTATION,
+    [DefaultLocalizeValue("HAS phone cross")]
+    HAS_PHONE_CROSS,
+    [DefaultLocalizeValue("HAS second view")]
+    HAS_SECOND_VIEW,
+    [DefaultLocalizeValue("LV")]
+    LV,
+    [DefaultLocalizeValue("Layer name {0}")]
+    LayerName,
+    [DefaultLocalizeValue("Marking abbreviation")]
+    MARKING_ABBREVIATION,
+    [DefaultLocalizeValue("Model panle")]
+    MODEL_PANLE,
+    [DefaultLocalizeValue("Mask")]
+    Mask,
+    [DefaultLocalizeValue("Master name")]
+    MasterName,
+    [DefaultLocalizeValue("Master panel")]
+    MasterPanel,
+    [DefaultLocalizeValue("Master panel id")]
+    MasterPanelId,
+    [DefaultLocalizeValue("Master panel name")]
+    MasterPanelName,
+    [DefaultLocalizeValue("Master port")]
+    MasterPort,
+    [DefaultLocalizeValue("Master port mark")]
+    MasterPortMark,
+    [DefaultLocalizeValue("Master shell")]
+    MasterShell,
+    [DefaultLocalizeValue("Master shell id")]
+    MasterShellId,
+    [DefaultLocalizeValue("Master shell name")]
+    MasterShellName,
+    [DefaultLocalizeValue("Master shell number")]
+    MasterShellNumber,
+    [DefaultLocalizeValue("Mat 5109")]
+    Mat_5109,
+    [DefaultLocalizeValue("Mat 5111")]
+    Mat_5111,
+    [DefaultLocalizeValue("Middle in the group")]
+    MiddleInTheGroup,
+    [DefaultLocalizeValue("Modules localize")]
+    ModulesLocalize,
+    [DefaultLocalizeValue("Multi letter code")]
+    MultiLetterCode,
+    [DefaultLocalizeValue("Name plint")]
+    NamePlint,
+    [DefaultLocalizeValue("No data about wp")]
+    NoDataAboutWp,
+    [DefaultLocalizeValue("Not belonging to any panel")]
+    NotBelongingToAnyPanel,
+    [DefaultLocalizeValue("Num of plint module in use")]
+    NumOfPlintModuleInUse,
+    [DefaultLocalizeValue("Num plint")]
+    NumPlint,
+    [DefaultLocalizeValue("Num type index")]
+    NumTypeIndex,
+    [DefaultLocalizeValue("Num type room index")]
+    NumTypeRoomIndex,
+    [DefaultLocalizeValue("OPT")]
+    OPT,
+    [DefaultLocalizeValue("Over port")]
+    OVER_PORT,
+    [DefaultLocalizeValue("Object lib namespace category tag")]
+    ObjectLibNamespaceCategoryTag,
+    [DefaultLocalizeValue("Object lib namespace scs phone profile plural forms")]
+    ObjectLibNamespaceScsPhoneProfilePluralForms,
+    [DefaultLocalizeValue("Object property master object category")]
+    ObjectPropertyMasterObjectCategory,
+    [DefaultLocalizeValue("Outlet")]
+    Outlet,
+    [DefaultLocalizeValue("Panel model title")]
+    PANEL_MODEL_TITLE,
+    [DefaultLocalizeValue("Panel ports order")]
+    PANEL_PORTS_ORDER,
+    [DefaultLocalizeValue("Patch panel")]
+    PATCH_PANEL,
+    [DefaultLocalizeValue("Phone panel")]
+    PHONE_PANEL,
+    [DefaultLocalizeValue("Phone panel order")]
+    PHONE_PANEL_ORDER,
+    [DefaultLocalizeValue("Port")]
+    PORT,
+    [DefaultLocalizeValue("Port mark")]
+    PORT_MARK,
+    [DefaultLocalizeValue("Port number")]
+    PORT_NUMBER,
+    [DefaultLocalizeValue("Port stamp")]
+    PORT_STAMP,
+    [DefaultLocalizeValue("Panel index from")]
+    PanelIndexFrom,
+    [DefaultLocalizeValue("Panel index to")]
+    PanelIndexTo,
+    [DefaultLocalizeValue("Panel name from")]
+    PanelNameFrom,
+    [DefaultLocalizeValue("Panel name to")]
+    PanelNameTo,
+    [DefaultLocalizeValue("Parent cable type")]
+    ParentCableType,
+    [DefaultLocalizeValue("Parent port type")]
+    ParentPortType,
+    [DefaultLocalizeValue("Phone cross util unit text")]
+    PhoneCrossUtilUnitText,
+    [DefaultLocalizeValue("Placework place in room title")]
+    PlaceworkPlaceInRoom_Title,
+    [DefaultLocalizeValue("Plint description")]
+    PlintDescription,
+    [DefaultLocalizeValue("Plint module description")]
+    PlintModuleDescription,
+    [DefaultLocalizeValue("Por port type not equal port type in slot")]
+    PorPortTypeNotEqualPortTypeInSlot,
+    [DefaultLocalizeValue("Port")]
+    Port,
+    [DefaultLocalizeValue("Port mark")]
+    PortMark,
+    [DefaultLocalizeValue("Port marking")]
+    PortMarking,
+    [DefaultLocalizeValue("Port name")]
+    PortName,
+    [DefaultLocalizeValue("Port pourpose")]
+    PortPourpose,
+    [DefaultLocalizeValue("Port type")]
+    PortType,
+    [DefaultLocalizeValue("Port using")]
+    PortUsing,
+    [DefaultLocalizeValue("Pra port purpose")]
+    PraPortPurpose,
+    [DefaultLocalizeValue("Property name num floor index")]
+    PropertyNameNumFloorIndex,
+    [DefaultLocalizeValue("Property name num room index")]
+    PropertyNameNumRoomIndex,
+    [DefaultLocalizeValue("Real cabel length")]
+    RealCabelLength,
+    [DefaultLocalizeValue("Rectangle distributing algorithm")]
+    RectangleDistributingAlgorithm,
+    [DefaultLocalizeValue("Room number from")]
+    RoomNumberFrom,
+    [DefaultLocalizeValue("SCS lines type")]
+    SCSLinesType,
+    [DefaultLocalizeValue("Second view panel")]
+    SECOND_VIEW_PANEL,
+    [DefaultLocalizeValue("Second view panel order")]
+    SECOND_VIEW_PANEL_ORDER,
+    [DefaultLocalizeValue("Shell name")]
+    SHELL_NAME,
+    [DefaultLocalizeValue("Shell number")]
+    SHELL_NUMBER,
+    [DefaultLocalizeValue("Simple panel")]
+    SIMPLE_PANEL,
+    [DefaultLocalizeValue("Safe cabel length")]
+    SafeCabelLength,
+    [DefaultLocalizeValue("Scheme format category device")]
+    SchemeFormatCategoryDevice,
+    [DefaultLocalizeValue("Scs cabel record object name")]
+    ScsCabelRecordObjectName,
+    [DefaultLocalizeValue("Scs cross description")]
+    ScsCrossDescription,
+    [DefaultLocalizeValue("Scs device")]
+    ScsDevice,
+    [DefaultLocalizeValue("Scs hatch")]
+    ScsHatch,
+    [DefaultLocalizeValue("Scs hatch format {0}")]
+    ScsHatchFormat,
+    [DefaultLocalizeValue("Scs hatch ugo")]
+    ScsHatchUgo,
+    [DefaultLocalizeValue("Scs phone cross wp description")]
+    ScsPhoneCrossWpDescription,
+    [DefaultLocalizeValue("Scs phone profile category")]
+    ScsPhoneProfileCategory,
+    [DefaultLocalizeValue("Scs phone profile max modules text")]
+    ScsPhoneProfileMaxModulesText,
+    [DefaultLocalizeValue("Scs port type")]
+    ScsPortType,
+    [DefaultLocalizeValue("Scs profile name {0}")]
+    ScsProfileName,
+    [DefaultLocalizeValue("Scs profile variant")]
+    ScsProfileVariant,
+    [DefaultLocalizeValue("Scs service column")]
+    ScsServiceColumn,
+    [DefaultLocalizeValue("Scs service column format {0}")]
+    ScsServiceColumnFormat,
+    [DefaultLocalizeValue("Scs service column spec")]
+    ScsServiceColumnSpec,
+    [DefaultLocalizeValue("Scs utp socket")]
+    ScsUtpSocket,
+    [DefaultLocalizeValue("Scs utp socket accessory")]
+    ScsUtpSocketAccessory,
+    [DefaultLocalizeValue("Scs utp socket module")]
+    ScsUtpSocketModule,
+    [DefaultLocalizeValue("Scs utp socket module category")]
+    ScsUtpSocketModuleCategory,
+    [DefaultLocalizeValue("Scs utp socket preassembled")]
+    ScsUtpSocketPreassembled,
+    [DefaultLocalizeValue("Select port name")]
+    SelectPortName,
+    [DefaultLocalizeValue("Select workplace to define parameters")]
+    Select_workplace_to_define_parameters,
+    [DefaultLocalizeValue("Set assignments")]
+    SetAssignments,
+    [DefaultLocalizeValue("Shell name from")]
+    ShellNameFrom,
+    [DefaultLocalizeValue("Shell name to")]
+    ShellNameTo,
+    [DefaultLocalizeValue("Shell number from")]
+    ShellNumberFrom,
+    [DefaultLocalizeValue("Shell number to")]
+    ShellNumberTo,
+    [DefaultLocalizeValue("Shells room number")]
+    ShellsRoomNumber,
+    [DefaultLocalizeValue("Slot number")]
+    SlotNumber,
+    [DefaultLocalizeValue("Socket")]
+    Socket,
+    [DefaultLocalizeValue("Socket port type")]
+    SocketPortType,
+    [DefaultLocalizeValue("Sorting by hand")]
+    SortingByHand,
+    [DefaultLocalizeValue("Sorting by panel")]
+    SortingByPanel,
+    [DefaultLocalizeValue("Sorting by panel multiple")]
+    SortingByPanelMultiple,
+    [DefaultLocalizeValue("Table wiring")]
+    TableWiring,
+    [DefaultLocalizeValue("Term dir port mark")]
+    TermDirPortMark,
+    [DefaultLocalizeValue("Term label note")]
+    TermLabelNote,
+    [DefaultLocalizeValue("Term mark name")]
+    TermMarkName,
+    [DefaultLocalizeValue("Term mount height")]
+    TermMountHeight,
+    [DefaultLocalizeValue("Term port mark name")]
+    TermPortMarkName,
+    [DefaultLocalizeValue("UTP")]
+    UTP,
+    [DefaultLocalizeValue("UTP 5 E socket RJ 45")]
+    UTP5E_Socket_RJ45,
+    [DefaultLocalizeValue("Ugo {0}")]
+    Ugo,
+    [DefaultLocalizeValue("Ugo head name atc")]
+    UgoHeadNameAtc,
+    [DefaultLocalizeValue("Ugo name atc")]
+    UgoNameAtc,
+    [DefaultLocalizeValue("Ugo name scs port object")]
+    UgoNameScsPortObject,
+    [DefaultLocalizeValue("Ugo type name scheme element {0}")]
+    UgoTypeNameSchemeElement,
+    [DefaultLocalizeValue("Unknown")]
+    Unknown,
+    [DefaultLocalizeValue("Using by wire {0}")]
+    UsingByWire,
+    [DefaultLocalizeValue("Using contacts")]
+    UsingContacts,
+    [DefaultLocalizeValue("Using pairs")]
+    UsingPairs,
+    [DefaultLocalizeValue("Using wires text {0}")]
+    UsingWiresText,
+    [DefaultLocalizeValue("Utl hatch mount")]
+    UtlHatchMount,
+    [DefaultLocalizeValue("Utl hatch mount group")]
+    UtlHatchMountGroup,
+    [DefaultLocalizeValue("Utl phone cross mount")]
+    UtlPhoneCrossMount,
+    [DefaultLocalizeValue("Utl service column mount")]
+    UtlServiceColumnMount,
+    [DefaultLocalizeValue("Utl service column mount group")]
+    UtlServiceColumnMountGroup,
+    [DefaultLocalizeValue("Work place floor")]
+    WORK_PLACE_FLOOR,
+    [DefaultLocalizeValue("Work place mark")]
+    WORK_PLACE_MARK,
+    [DefaultLocalizeValue("Work place room")]
+    WORK_PLACE_ROOM,
+    [DefaultLocalizeValue("Wp distance from wall prop name")]
+    WpDistanceFromWall_PropName,
+    [DefaultLocalizeValue("Wp mark")]
+    WpMark,
+    [DefaultLocalizeValue("Wp marking")]
+    WpMarking,
+    [DefaultLocalizeValue("Wp num floor")]
+    WpNumFloor,
+    [DefaultLocalizeValue("Wp num room index")]
+    WpNumRoomIndex,
+    [DefaultLocalizeValue("Master device")]
+    masterDevice,
+    [DefaultLocalizeValue("Айха")]
+    Айха,
+    [DefaultLocalizeValue("Видеокоммуникации")]
+    Видеокоммуникации,
+    [DefaultLocalizeValue("Имя группы для сортировки")]
+    Имя_группы_для_сортировки,
+    [DefaultLocalizeValue("Категория рабочие местал проперти")]
+    КатегорияРабочиеМесталПроперти,
+    [DefaultLocalizeValue("Количество гнезд")]
+    Количество_гнезд,
+    [DefaultLocalizeValue("Метод группы подключений В")]
+    МетодГруппыПодключенийВ,
+    [DefaultLocalizeValue("Обозначение расширения помещения для раб мест")]
+    ОбозначениеРасширенияПомещенияДляРабМест,
+    [DefaultLocalizeValue("Ошибка время для сортировки только дист плат сервер ошибка {0} {1}")]
+    ОшибкаВремяДляСортировкиТолькоДистПлатСерверОшибка,
+    [DefaultLocalizeValue("Панель ГГЯ")]
+    ПанельГГЯ,
+    [DefaultLocalizeValue("Панель для коммуникаций")]
+    ПанельДляКоммуникаций,
+    [DefaultLocalizeValue("Панель для телефонных розеток")]
+    ПанельДляТелефонныхРозеток,
+    [DefaultLocalizeValue("Панель ЛИНИЯ")]
+    ПанельЛИНИЯ,
+    [DefaultLocalizeValue("Панель подключения телекоммуникационных розеток")]
+    ПанельПодключенияТелекоммуникационныхРозеток,
+    [DefaultLocalizeValue("Панель ХОВОВЫ")]
+    ПанельХОВОВЫ,
+    [DefaultLocalizeValue("Параметры группировки панели")]
+    Параметры_группировки_панели,
+    [DefaultLocalizeValue("Подключать С второго вида")]
+    ПодключатьСВторогоВида,
+    [DefaultLocalizeValue("Подключать С коммутацией")]
+    ПодключатьСКоммутацией,
+    [DefaultLocalizeValue("Подключать телефонные розетки")]
+    ПодключатьТелефонныеРозетки,
+    [DefaultLocalizeValue("Получить конфигурацию из плана")]
+    ПолучитьКонфигурациюИзПлана,
+    [DefaultLocalizeValue("Порядок подключения второго вида")]
+    ПорядокПодключенияВторогоВида,
+    [DefaultLocalizeValue("Порядок подключения литера торасимвол")]
+    ПорядокПодключенияЛитераТорасимвол,
+    [DefaultLocalizeValue("Порядок подключения литераторасимвол")]
+    ПорядокПодключенияЛитераторасимвол,
+    [DefaultLocalizeValue("Порядок подключения панели")]
+    ПорядокПодключенияПанели,
+    [DefaultLocalizeValue("Распределять группы подключений по этажам")]
+    РаспределятьГруппыПодключенийПоЭтажам,
+    [DefaultLocalizeValue("Структура разделки кабеля")]
+    Структура_разделки_кабеля,
+    [DefaultLocalizeValue("Телефонныё панель ТИШИНА")]
+    ТелефонныёПанельТИШИНА,
+    [DefaultLocalizeValue("Тип рабочего места проперти")]
+    ТипРабочегоМестаПроперти,
+    [DefaultLocalizeValue("Тип рабочие места загл")]
+    ТипРабочиеМестаЗагл,
+    [DefaultLocalizeValue("Типы гнезд")]
+    Типы_гнезд,
+    [DefaultLocalizeValue("Шлюз ЛВС")]
+    Шлюз_ЛВС,
 }

@@ -279,6 +279,34 @@ namespace Prisarix.Acad.Localization
 		[DefaultLocalizeValue("Применить")]
 		Apply,
 		[DefaultLocalizeValue("Отмена")]
-		Cancel
+		Cancel,
+		[DefaultLocalizeValue("Axies X")]
+		AxiesX,
+		[DefaultLocalizeValue("Axies Y")]
+		AxiesY,
+		[DefaultLocalizeValue("Axies Z")]
+		AxiesZ,
+		[DefaultLocalizeValue("Building")]
+		Building,
+		[DefaultLocalizeValue("Cad lib grid")]
+		CadLibGrid,
+		[DefaultLocalizeValue("Catalog")]
+		Catalog,
+		[DefaultLocalizeValue("Clear prev data")]
+		ClearPrevData,
+		[DefaultLocalizeValue("Connectors installation")]
+		ConnectorsInstallation,
+		[DefaultLocalizeValue("Cwkabel")]
+		Cwkabel,
+		[DefaultLocalizeValue("Export params")]
+		ExportParams,
+		[DefaultLocalizeValue("Origin")]
+		Origin,
+		[DefaultLocalizeValue("Selecr category name")]
+		SelecrCategoryName,
+		[DefaultLocalizeValue("System")]
+		System,
+		[DefaultLocalizeValue("Высота установки мм")]
+		ВысотаУстановкиМм,
 	}
 }

@@ -218,6 +218,8 @@ namespace Prisarix.SCS.Localization
 		[DefaultLocalizeValue("Автоориентация РМ (при установке)")]
 		АвтоориентацияРМ,
 		[DefaultLocalizeValue("Автоматический подсчет патч-кордов")]
-		АвтоматическийПодсчетПатчКордов
+		АвтоматическийПодсчетПатчКордов,
+		[DefaultLocalizeValue("Гориз")]
+		Гориз_,
 	}
 }

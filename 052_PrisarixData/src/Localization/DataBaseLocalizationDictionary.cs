@@ -1066,6 +1066,104 @@ namespace Prisarix.Data.Localization
         /// (FailedToOpenDefaultGraphicDatabase_) - Не удалось открыть базу графики по умолчанию.
         /// </summary>
         [DefaultLocalizeValue("Не удалось открыть базу графики по умолчанию.")]
-        FailedToOpenDefaultGraphicDatabase_
+        FailedToOpenDefaultGraphicDatabase_,
+        [DefaultLocalizeValue("Amount unit")]
+        AMOUNT_UNIT,
+        [DefaultLocalizeValue("DB type work")]
+        DB_TYPE_WORK,
+        [DefaultLocalizeValue("Data base")]
+        DataBase,
+        [DefaultLocalizeValue("Description url")]
+        Description_Url,
+        [DefaultLocalizeValue("EVOS отрезок кабеле системы")]
+        EVOS_ОтрезокКабелеСистемы,
+        [DefaultLocalizeValue("Els spec table title")]
+        ElsSpecTableTitle,
+        [DefaultLocalizeValue("Evos sht pack partererednyas rulon")]
+        EvosShtPackPartererednyasRulon,
+        [DefaultLocalizeValue("File not found {0}")]
+        FileNotFound,
+        [DefaultLocalizeValue("Full")]
+        Full,
+        [DefaultLocalizeValue("Gauge")]
+        Gauge,
+        [DefaultLocalizeValue("Import db graphics strategy description")]
+        ImportDbGraphicsStrategyDescription,
+        [DefaultLocalizeValue("Import db graphics strategy name")]
+        ImportDbGraphicsStrategyName,
+        [DefaultLocalizeValue("Length measure M")]
+        LengthMeasureM,
+        [DefaultLocalizeValue("Meter")]
+        Meter,
+        [DefaultLocalizeValue("Name protected category")]
+        Name_protected_Category,
+        [DefaultLocalizeValue("Project")]
+        PROJECT,
+        [DefaultLocalizeValue("Sht pack partererednyas rulon")]
+        ShtPackPartererednyasRulon,
+        [DefaultLocalizeValue("Source not found")]
+        SourceNotFound,
+        [DefaultLocalizeValue("Term category condition")]
+        Term_Category_Condition,
+        [DefaultLocalizeValue("Term category general")]
+        Term_Category_General,
+        [DefaultLocalizeValue("Term category sizes")]
+        Term_Category_Sizes,
+        [DefaultLocalizeValue("Term db spec count")]
+        Term_DbSpecCount,
+        [DefaultLocalizeValue("Term image")]
+        Term_Image,
+        [DefaultLocalizeValue("Term url")]
+        Term_Url,
+        [DefaultLocalizeValue("Term view 3 d")]
+        Term_View3d,
+        [DefaultLocalizeValue("Term protected db id")]
+        Term_protected_DbId,
+        [DefaultLocalizeValue("Term protected mass")]
+        Term_protected_Mass,
+        [DefaultLocalizeValue("Term protected name")]
+        Term_protected_Name,
+        [DefaultLocalizeValue("Wire meters cable")]
+        WireMetersCable,
+        [DefaultLocalizeValue("Базы данных")]
+        Базы_Данных,
+        [DefaultLocalizeValue("Базы данных")]
+        Базы_данных,
+        [DefaultLocalizeValue("Данные справочника")]
+        ДанныеСправочника,
+        [DefaultLocalizeValue("МУ изм квадратные метры")]
+        МУИзмКвадратныеМетры,
+        [DefaultLocalizeValue("МУ изм килограммы")]
+        МУИзмКилограммы,
+        [DefaultLocalizeValue("МУ изм кубические метры")]
+        МУИзмКубическиеМетры,
+        [DefaultLocalizeValue("МУ изм метры")]
+        МУИзмМетры,
+        [DefaultLocalizeValue("МУ изм пог метры")]
+        МУИзмПогМетры,
+        [DefaultLocalizeValue("МУ изм тонны")]
+        МУИзмТонны,
+        [DefaultLocalizeValue("Настроить шаблоны")]
+        НастроитьШаблоны,
+        [DefaultLocalizeValue("Не удалось загрузить user choice file")]
+        Не_удалось_загрузить_UserChoiceFile,
+        [DefaultLocalizeValue("Отстойник С бункером")]
+        ОтстойникСБункером,
+        [DefaultLocalizeValue("Погонные метры")]
+        ПогонныеМетры,
+        [DefaultLocalizeValue("Подтверждение операции")]
+        ПодтверждениеОперации,
+        [DefaultLocalizeValue("Приямок")]
+        Приямок,
+        [DefaultLocalizeValue("Проекты и документы")]
+        Проекты_и_документы,
+        [DefaultLocalizeValue("Самотечный гидравлический затвор")]
+        Самотечный_гидравлический_затвор,
+        [DefaultLocalizeValue("Тур ед изм шты")]
+        ТурЕдИзмШты,
+        [DefaultLocalizeValue("Хранилище данных")]
+        ХранилищеДанных,
+        [DefaultLocalizeValue("ШТ")]
+        ШТ,
     }
 }

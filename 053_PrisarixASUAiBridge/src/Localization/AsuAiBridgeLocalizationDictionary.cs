@@ -236,4 +236,30 @@ public enum AsuAiBridgeLocalizationDictionary
     /// <summary>Подпись кнопки выбора кабеля.</summary>
     [DefaultLocalizeValue("Выбрать кабель")]
     ВыбратьКабель,
+    [DefaultLocalizeValue("52")]
+    _52,
+    [DefaultLocalizeValue("53 {0}")]
+    _53,
+    [DefaultLocalizeValue("Изменить запись В базе")]
+    ИзменитьЗаписьВБазе,
+    [DefaultLocalizeValue("Изменить уровень или помещение")]
+    ИзменитьУровеньИлиПомещение,
+    [DefaultLocalizeValue("Копировать уровень")]
+    КопироватьУровень,
+    [DefaultLocalizeValue("Копировать элемент")]
+    КопироватьЭлемент,
+    [DefaultLocalizeValue("Обновить модель")]
+    ОбновитьМодель,
+    [DefaultLocalizeValue("Перенести В другой элемент")]
+    ПеренестиВДругойЭлемент,
+    [DefaultLocalizeValue("Подключение не подготовлено")]
+    ПодключениеНеПодготовлено,
+    [DefaultLocalizeValue("Подключение подготовлено частично {0}")]
+    ПодключениеПодготовленоЧастично,
+    [DefaultLocalizeValue("Построить схему")]
+    ПостроитьСхему,
+    [DefaultLocalizeValue("Прочитать сигналы")]
+    ПрочитатьСигналы,
+    [DefaultLocalizeValue("Удалить запись из базы")]
+    УдалитьЗаписьИзБазы,
 }

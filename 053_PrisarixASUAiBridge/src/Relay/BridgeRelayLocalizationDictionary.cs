@@ -40,4 +40,16 @@ public enum BridgeRelayLocalizationDictionary
     /// <summary>Подсказка после копирования адреса в буфер обмена.</summary>
     [DefaultLocalizeValue("Скопировано")]
     Скопировано,
+    [DefaultLocalizeValue("Http")]
+    Http,
+    [DefaultLocalizeValue("Sse")]
+    Sse,
+    [DefaultLocalizeValue("Stdio")]
+    Stdio,
+    [DefaultLocalizeValue("URL")]
+    URL,
+    [DefaultLocalizeValue("URL sse")]
+    URLSse,
+    [DefaultLocalizeValue("Запустить cmd")]
+    ЗапуститьCmd,
 }

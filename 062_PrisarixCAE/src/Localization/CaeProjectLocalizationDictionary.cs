@@ -2972,4 +2972,850 @@ public enum CaeProjectLocalizationDictionary
     /// <summary>Копии контура по-разному расположены относительно родителя: {0}. Использована первая подходящая привязка.</summary>
     [DefaultLocalizeValue("Копии контура по-разному расположены относительно родителя: {0}. Использована первая подходящая привязка.")]
     КопииКонтураПо_разномуРасположеныОтносительноРодителя__0__,
+    [DefaultLocalizeValue("ADD")]
+    ADD,
+    [DefaultLocalizeValue("Addin kind report automatically")]
+    AddinKindReportAutomatically,
+    [DefaultLocalizeValue("All")]
+    All,
+    [DefaultLocalizeValue("Area")]
+    Area,
+    [DefaultLocalizeValue("Arrange devices")]
+    ArrangeDevices,
+    [DefaultLocalizeValue("Attach objects to feeder")]
+    AttachObjectsToFeeder,
+    [DefaultLocalizeValue("Automatic fire suppression system")]
+    AutomaticFireSuppressionSystem,
+    [DefaultLocalizeValue("Building")]
+    BUILDING,
+    [DefaultLocalizeValue("Board utility type enum other")]
+    BoardUtilityTypeEnumOther,
+    [DefaultLocalizeValue("Bom count safe coef")]
+    BomCountSafeCoef,
+    [DefaultLocalizeValue("Bottom")]
+    Bottom,
+    [DefaultLocalizeValue("Building")]
+    Building,
+    [DefaultLocalizeValue("Building construction method")]
+    BuildingConstructionMethod,
+    [DefaultLocalizeValue("Building description")]
+    BuildingDescription,
+    [DefaultLocalizeValue("Building explication")]
+    BuildingExplication,
+    [DefaultLocalizeValue("Building fire protection")]
+    BuildingFireProtection,
+    [DefaultLocalizeValue("Building generating")]
+    BuildingGenerating,
+    [DefaultLocalizeValue("Building index")]
+    BuildingIndex,
+    [DefaultLocalizeValue("Building index format {0}")]
+    BuildingIndexFormat,
+    [DefaultLocalizeValue("Building mark")]
+    BuildingMark,
+    [DefaultLocalizeValue("Building name")]
+    BuildingName,
+    [DefaultLocalizeValue("Bus box serve mask")]
+    BusBoxServeMask,
+    [DefaultLocalizeValue("CONFORMITY t")]
+    CONFORMITY_t,
+    [DefaultLocalizeValue("Cabel description")]
+    CabelDescription,
+    [DefaultLocalizeValue("Cable converting error msg")]
+    CableConvertingErrorMsg,
+    [DefaultLocalizeValue("Cable groove settings")]
+    CableGrooveSettings,
+    [DefaultLocalizeValue("Cad path description")]
+    CadPathDescription,
+    [DefaultLocalizeValue("Cae project 00035")]
+    CaeProject00035,
+    [DefaultLocalizeValue("Cae territory {0}")]
+    CaeTerritory,
+    [DefaultLocalizeValue("Cae zone {0}")]
+    CaeZone,
+    [DefaultLocalizeValue("Calc result")]
+    CalcResult,
+    [DefaultLocalizeValue("Calculate")]
+    Calculate,
+    [DefaultLocalizeValue("Calculation values")]
+    CalculationValues,
+    [DefaultLocalizeValue("Case name")]
+    CaseName,
+    [DefaultLocalizeValue("Ceil")]
+    Ceil,
+    [DefaultLocalizeValue("Clear previous data header")]
+    ClearPreviousDataHeader,
+    [DefaultLocalizeValue("Comfort classification")]
+    ComfortClassification,
+    [DefaultLocalizeValue("Common")]
+    Common,
+    [DefaultLocalizeValue("Complex section")]
+    ComplexSection,
+    [DefaultLocalizeValue("Connector ops element")]
+    ConnectorOpsElement,
+    [DefaultLocalizeValue("Contour")]
+    Contour,
+    [DefaultLocalizeValue("Delete")]
+    DELETE,
+    [DefaultLocalizeValue("Default floor height")]
+    DefaultFloorHeight,
+    [DefaultLocalizeValue("Dep manager")]
+    DepManager,
+    [DefaultLocalizeValue("Description")]
+    Description,
+    [DefaultLocalizeValue("Description illumination calculation")]
+    DescriptionIlluminationCalculation,
+    [DefaultLocalizeValue("Detach menu")]
+    DetachMenu,
+    [DefaultLocalizeValue("Devices shells category")]
+    DevicesShellsCategory,
+    [DefaultLocalizeValue("Doc code")]
+    DocCode,
+    [DefaultLocalizeValue("ET project settings")]
+    ET_ProjectSettings,
+    [DefaultLocalizeValue("ET user settings")]
+    ET_UserSettings,
+    [DefaultLocalizeValue("Editing only in project is enabled")]
+    EditingOnlyInProjectIsEnabled,
+    [DefaultLocalizeValue("El main group")]
+    ElMainGroup,
+    [DefaultLocalizeValue("Electrica")]
+    Electrica,
+    [DefaultLocalizeValue("End of route")]
+    EndOfRoute,
+    [DefaultLocalizeValue("Env room and env fire category")]
+    EnvRoomAndEnvFireCategory,
+    [DefaultLocalizeValue("Env room category")]
+    EnvRoomCategory,
+    [DefaultLocalizeValue("Equipment")]
+    Equipment,
+    [DefaultLocalizeValue("Equipment selection table")]
+    EquipmentSelectionTable,
+    [DefaultLocalizeValue("Error header default text")]
+    ErrorHeaderDefaultText,
+    [DefaultLocalizeValue("Evos collaboration server settings")]
+    EvosCollaborationServerSettings,
+    [DefaultLocalizeValue("Evos collaboration server settings evos collaboration server address")]
+    EvosCollaborationServerSettingsEvosCollaborationServerAddress,
+    [DefaultLocalizeValue("Evos collaboration server settings evos collaboration server branch")]
+    EvosCollaborationServerSettingsEvosCollaborationServerBranch,
+    [DefaultLocalizeValue("Evos collaboration server settings project")]
+    EvosCollaborationServerSettingsProject,
+    [DefaultLocalizeValue("Floor")]
+    FLOOR,
+    [DefaultLocalizeValue("Fider filling")]
+    FiderFilling,
+    [DefaultLocalizeValue("Fire")]
+    Fire,
+    [DefaultLocalizeValue("Fire interception")]
+    FireInterception,
+    [DefaultLocalizeValue("Fire protection")]
+    FireProtection,
+    [DefaultLocalizeValue("Fire protection ceil")]
+    FireProtectionCeil,
+    [DefaultLocalizeValue("Fire protection floor")]
+    FireProtectionFloor,
+    [DefaultLocalizeValue("Fire protection zone")]
+    FireProtectionZone,
+    [DefaultLocalizeValue("Fire protection zones")]
+    FireProtectionZones,
+    [DefaultLocalizeValue("Fire zone")]
+    FireZone,
+    [DefaultLocalizeValue("Fire zone room numbers")]
+    FireZoneRoomNumbers,
+    [DefaultLocalizeValue("Fire zone type")]
+    FireZoneType,
+    [DefaultLocalizeValue("Floor")]
+    Floor,
+    [DefaultLocalizeValue("Floor above ground")]
+    FloorAboveGround,
+    [DefaultLocalizeValue("Floor absolut height")]
+    FloorAbsolutHeight,
+    [DefaultLocalizeValue("Floor boards count {0}")]
+    FloorBoardsCount,
+    [DefaultLocalizeValue("Floor characteristics")]
+    FloorCharacteristics,
+    [DefaultLocalizeValue("Floor description")]
+    FloorDescription,
+    [DefaultLocalizeValue("Floor entrance level")]
+    FloorEntranceLevel,
+    [DefaultLocalizeValue("Floor height measured in millimetrs")]
+    FloorHeightMeasuredInMillimetrs,
+    [DefaultLocalizeValue("Floor index format {0}")]
+    FloorIndexFormat,
+    [DefaultLocalizeValue("Floor mark")]
+    FloorMark,
+    [DefaultLocalizeValue("Floor name")]
+    FloorName,
+    [DefaultLocalizeValue("Floor number")]
+    FloorNumber,
+    [DefaultLocalizeValue("Floor tip to grid view {0} {1} {2}")]
+    FloorTipToGridView,
+    [DefaultLocalizeValue("Group adaptor")]
+    GroupAdaptor,
+    [DefaultLocalizeValue("Highlight IN CAD")]
+    HIGHLIGHT_IN_CAD,
+    [DefaultLocalizeValue("ID объекта")]
+    ID_ОБЪЕКТА,
+    [DefaultLocalizeValue("ID организации")]
+    ID_ОРГАНИЗАЦИИ,
+    [DefaultLocalizeValue("Index")]
+    Index,
+    [DefaultLocalizeValue("Is auto set stand height")]
+    IsAutoSetStandHeight,
+    [DefaultLocalizeValue("K safety for compensators load")]
+    KSafetyForCompensatorsLoad,
+    [DefaultLocalizeValue("Lighting iluminance")]
+    LightingIluminance,
+    [DefaultLocalizeValue("Mask slot socket")]
+    MaskSlotSocket,
+    [DefaultLocalizeValue("Max wall distance for wall auto rotation mm")]
+    MaxWallDistanceForWallAutoRotationMm,
+    [DefaultLocalizeValue("Max wall distance for wall auto rotation mm description")]
+    MaxWallDistanceForWallAutoRotationMmDescription,
+    [DefaultLocalizeValue("Men check")]
+    MenCheck,
+    [DefaultLocalizeValue("Men port detach")]
+    MenPortDetach,
+    [DefaultLocalizeValue("No building name")]
+    NoBuildingName,
+    [DefaultLocalizeValue("No cadlib building database connection")]
+    NoCadlibBuildingDatabaseConnection,
+    [DefaultLocalizeValue("No data")]
+    NoData,
+    [DefaultLocalizeValue("None")]
+    None,
+    [DefaultLocalizeValue("Nothing changed")]
+    NothingChanged,
+    [DefaultLocalizeValue("Number in floor")]
+    NumberInFloor,
+    [DefaultLocalizeValue("Number in project")]
+    NumberInProject,
+    [DefaultLocalizeValue("OK")]
+    OK,
+    [DefaultLocalizeValue("OPS fire protection zone")]
+    OPS_FIRE_PROTECTION_ZONE,
+    [DefaultLocalizeValue("Object document type")]
+    ObjectDocumentType,
+    [DefaultLocalizeValue("Ok text")]
+    OkText,
+    [DefaultLocalizeValue("Opening kit")]
+    OpeningKit,
+    [DefaultLocalizeValue("Opening size limit of abbreviated")]
+    OpeningSizeLimitOfAbbreviated,
+    [DefaultLocalizeValue("Opening size limit of abbreviated description")]
+    OpeningSizeLimitOfAbbreviatedDescription,
+    [DefaultLocalizeValue("Operation completed")]
+    OperationCompleted,
+    [DefaultLocalizeValue("Opt document")]
+    OptDocument,
+    [DefaultLocalizeValue("P TXT fire protection zone")]
+    P_TXT_FIRE_PROTECTION_ZONE,
+    [DefaultLocalizeValue("P TXT fire protection zone type")]
+    P_TXT_FIRE_PROTECTION_ZONE_TYPE,
+    [DefaultLocalizeValue("Pa room name")]
+    PaRoomName,
+    [DefaultLocalizeValue("Path description")]
+    PathDescription,
+    [DefaultLocalizeValue("Penetration")]
+    Penetration,
+    [DefaultLocalizeValue("Plate")]
+    Plate,
+    [DefaultLocalizeValue("Ports mask")]
+    PortsMask,
+    [DefaultLocalizeValue("Possible to see temporarily rack or trays")]
+    PossibleToSeeTemporarilyRackOrTrays,
+    [DefaultLocalizeValue("Power calculation")]
+    PowerCalculation,
+    [DefaultLocalizeValue("Prefix")]
+    Prefix,
+    [DefaultLocalizeValue("Project marming")]
+    ProjectMarming,
+    [DefaultLocalizeValue("Project room room height mm prop description")]
+    ProjectRoom_RoomHeightMm_Prop_Description,
+    [DefaultLocalizeValue("Project settings category name")]
+    ProjectSettingsCategoryName,
+    [DefaultLocalizeValue("Projecting")]
+    Projecting,
+    [DefaultLocalizeValue("Prop room area")]
+    Prop_Room_Area,
+    [DefaultLocalizeValue("Prop room building")]
+    Prop_Room_Building,
+    [DefaultLocalizeValue("Prop room floor")]
+    Prop_Room_Floor,
+    [DefaultLocalizeValue("Prop room height")]
+    Prop_Room_Height,
+    [DefaultLocalizeValue("Prop room name")]
+    Prop_Room_Name,
+    [DefaultLocalizeValue("Question")]
+    Question,
+    [DefaultLocalizeValue("Radiation device")]
+    RadiationDevice,
+    [DefaultLocalizeValue("Radiation device mount")]
+    RadiationDeviceMount,
+    [DefaultLocalizeValue("Raytracing picking direction message")]
+    RaytracingPickingDirectionMessage,
+    [DefaultLocalizeValue("Room")]
+    Room,
+    [DefaultLocalizeValue("Room area")]
+    RoomArea,
+    [DefaultLocalizeValue("Room contour")]
+    RoomContour,
+    [DefaultLocalizeValue("Room extension room contour")]
+    RoomExtensionRoomContour,
+    [DefaultLocalizeValue("Room floor")]
+    RoomFloor,
+    [DefaultLocalizeValue("Room floor height measured in millimetrs")]
+    RoomFloorHeightMeasuredInMillimetrs,
+    [DefaultLocalizeValue("Room height")]
+    RoomHeight,
+    [DefaultLocalizeValue("Room height description")]
+    RoomHeightDescription,
+    [DefaultLocalizeValue("Room height mm")]
+    RoomHeightMm,
+    [DefaultLocalizeValue("Room mark")]
+    RoomMark,
+    [DefaultLocalizeValue("Room sound")]
+    RoomSound,
+    [DefaultLocalizeValue("Safe coef")]
+    SAFE_COEF,
+    [DefaultLocalizeValue("Safe coeff")]
+    SAFE_COEFF,
+    [DefaultLocalizeValue("Select supporting point OF begin")]
+    SELECT_SUPPORTING_POINT_OF_BEGIN,
+    [DefaultLocalizeValue("Scs line section")]
+    ScsLineSection,
+    [DefaultLocalizeValue("Scs project prop room description")]
+    ScsProjectPropRoomDescription,
+    [DefaultLocalizeValue("Scs room contour")]
+    ScsRoomContour,
+    [DefaultLocalizeValue("Scs room contour room description")]
+    ScsRoomContour_RoomDescription,
+    [DefaultLocalizeValue("Scs room contour room height")]
+    ScsRoomContour_RoomHeight,
+    [DefaultLocalizeValue("Scs room contour room height mm")]
+    ScsRoomContour_RoomHeightMm,
+    [DefaultLocalizeValue("Scs room contour room index")]
+    ScsRoomContour_RoomIndex,
+    [DefaultLocalizeValue("Section code")]
+    SectionCode,
+    [DefaultLocalizeValue("Select object")]
+    SelectObject,
+    [DefaultLocalizeValue("Select part or spec")]
+    SelectPartOrSpec,
+    [DefaultLocalizeValue("Selection was empty")]
+    SelectionWasEmpty,
+    [DefaultLocalizeValue("Shell all")]
+    ShellAll,
+    [DefaultLocalizeValue("Show on plan")]
+    ShowOnPlan,
+    [DefaultLocalizeValue("Slot scocket mask")]
+    SlotScocketMask,
+    [DefaultLocalizeValue("Slot sockets mask")]
+    SlotSocketsMask,
+    [DefaultLocalizeValue("Slot sockets mask property name")]
+    SlotSocketsMaskPropertyName,
+    [DefaultLocalizeValue("Slots mask")]
+    SlotsMask,
+    [DefaultLocalizeValue("Socket number property")]
+    SocketNumberProperty,
+    [DefaultLocalizeValue("Specification helper")]
+    SpecificationHelper,
+    [DefaultLocalizeValue("Sprinkler protection")]
+    SprinklerProtection,
+    [DefaultLocalizeValue("Stage code")]
+    StageCode,
+    [DefaultLocalizeValue("Standalone node no building item text")]
+    StandaloneNodeNoBuildingItemText,
+    [DefaultLocalizeValue("System code")]
+    SystemCode,
+    [DefaultLocalizeValue("TCP legend setting")]
+    TCP_LegendSetting,
+    [DefaultLocalizeValue("TCP user settings height setting")]
+    TCP_UserSettings_HeightSetting,
+    [DefaultLocalizeValue("TID select specified objects")]
+    TID_SELECT_SPECIFIED_OBJECTS,
+    [DefaultLocalizeValue("TID select specified objects without OLD")]
+    TID_SELECT_SPECIFIED_OBJECTS_WITHOUT_OLD,
+    [DefaultLocalizeValue("Typeelement")]
+    TYPEELEMENT,
+    [DefaultLocalizeValue("Term work places")]
+    TermWorkPlaces,
+    [DefaultLocalizeValue("Thread")]
+    Thread,
+    [DefaultLocalizeValue("Top")]
+    Top,
+    [DefaultLocalizeValue("Transverse of construction not found")]
+    TransverseOfConstructionNotFound,
+    [DefaultLocalizeValue("Type element")]
+    TypeElement,
+    [DefaultLocalizeValue("UGO SCS fitting")]
+    UGO_SCS_FITTING,
+    [DefaultLocalizeValue("Ugo арматуры")]
+    Ugo_арматуры,
+    [DefaultLocalizeValue("Undefined building index")]
+    UndefinedBuildingIndex,
+    [DefaultLocalizeValue("Unp")]
+    Unp,
+    [DefaultLocalizeValue("Utility unit")]
+    UtilityUnit,
+    [DefaultLocalizeValue("Vertical zone position")]
+    VerticalZonePosition,
+    [DefaultLocalizeValue("Wall concrete coef title")]
+    WallConcreteCoefTitle,
+    [DefaultLocalizeValue("Warning")]
+    Warning,
+    [DefaultLocalizeValue("Warning result")]
+    WarningResult,
+    [DefaultLocalizeValue("Window already opened caption")]
+    WindowAlreadyOpenedCaption,
+    [DefaultLocalizeValue("Wire old converting error msg")]
+    WireOldConvertingErrorMsg,
+    [DefaultLocalizeValue("Without building")]
+    WithoutBuilding,
+    [DefaultLocalizeValue("Cos phi")]
+    cosPhi,
+    [DefaultLocalizeValue("General")]
+    general,
+    [DefaultLocalizeValue("Lbl room area")]
+    lblRoomArea,
+    [DefaultLocalizeValue("Lbl room category")]
+    lblRoomCategory,
+    [DefaultLocalizeValue("Lbl room description")]
+    lblRoomDescription,
+    [DefaultLocalizeValue("Lbl room height")]
+    lblRoomHeight,
+    [DefaultLocalizeValue("Lbl room name")]
+    lblRoomName,
+    [DefaultLocalizeValue("Tip room height")]
+    tipRoomHeight,
+    [DefaultLocalizeValue("Абсолютная высота мм")]
+    Абсолютная_высота__мм_,
+    [DefaultLocalizeValue("Автоматически определять высоту")]
+    Автоматически_определять_высоту,
+    [DefaultLocalizeValue("Автоповорот элементов автоматика")]
+    Автоповорот_элементов_Автоматика,
+    [DefaultLocalizeValue("Авторазворот аксуссуаров")]
+    АвторазворотАксуссуаров,
+    [DefaultLocalizeValue("Адрес")]
+    Адрес,
+    [DefaultLocalizeValue("Адрес сервера")]
+    Адрес_сервера,
+    [DefaultLocalizeValue("Адрес сервера проектов")]
+    АдресСервераПроектов,
+    [DefaultLocalizeValue("Ведомость документации заголовок")]
+    Ведомость_документации_Заголовок,
+    [DefaultLocalizeValue("Ведомость документации содержание")]
+    Ведомость_документации_Содержание,
+    [DefaultLocalizeValue("Ведомость комплекта чертежей заголовок")]
+    Ведомость_комплекта_чертежей_Заголовок,
+    [DefaultLocalizeValue("Ведомость комплекта чертежей содержание")]
+    Ведомость_комплекта_чертежей_Содержание,
+    [DefaultLocalizeValue("Ведущий инженер")]
+    ВедущийИнженер,
+    [DefaultLocalizeValue("Водо подготовка")]
+    ВодоПодготовка,
+    [DefaultLocalizeValue("Выберите выноску")]
+    ВыберитеВыноску,
+    [DefaultLocalizeValue("Выберите на плане по которому необходимо провести подключение К вертикаливрежиме 1 шт эт замена штур на distr")]
+    ВыберитеНаПланеПоКоторомуНеобходимоПровестиПодключениеКВертикаливрежиме1ШтЭт_ЗаменаШтурНаDistr,
+    [DefaultLocalizeValue("Выберите узел")]
+    ВыберитеУзел,
+    [DefaultLocalizeValue("Выборено контуров")]
+    ВыбореноКонтуров,
+    [DefaultLocalizeValue("Выбран все")]
+    ВыбранВсе,
+    [DefaultLocalizeValue("Выводится В надписи на чертеже И документации И заданиях на проектирование")]
+    ВыводитсяВНадписиНаЧертежеИДокументацииИЗаданияхНаПроектирование,
+    [DefaultLocalizeValue("Выполните подбор")]
+    ВыполнитеПодбор,
+    [DefaultLocalizeValue("Высота")]
+    Высота,
+    [DefaultLocalizeValue("Высота потолка мм")]
+    Высота_потолка__мм_,
+    [DefaultLocalizeValue("Высота этажа мм")]
+    Высота_этажа__мм_,
+    [DefaultLocalizeValue("Высота помещения")]
+    ВысотаПомещения,
+    [DefaultLocalizeValue("Высота помещения мм")]
+    ВысотаПомещенияМм,
+    [DefaultLocalizeValue("Гидравлический расчет")]
+    Гидравлический_расчет,
+    [DefaultLocalizeValue("Группам розеток и выключателей с размером проема больше этой ширины применяется классическое форматирование сдвоенных и строенных розеток")]
+    Группам_розеток_и_выключателей_с_размером_проема_больше_этой_ширины_применяется_классическое_форматирование_сдвоенных_и_строенных_розеток,
+    [DefaultLocalizeValue("Групповой щит")]
+    ГрупповойЩит,
+    [DefaultLocalizeValue("Десигнация объекта строительства")]
+    ДЕСИГНАЦИЯ_ОБЪЕКТА_СТРОИТЕЛЬСТВА,
+    [DefaultLocalizeValue("Десигнация подсистемы")]
+    ДЕСИГНАЦИЯ_ПОДСИСТЕМЫ,
+    [DefaultLocalizeValue("Десигнация системы")]
+    ДЕСИГНАЦИЯ_СИСТЕМЫ,
+    [DefaultLocalizeValue("Данные объекта")]
+    ДанныеОбъекта,
+    [DefaultLocalizeValue("Для элементов с возможностью автоповорота их поворот возможен до ближайшей стены только при расстояние до стены не превышает этого значения")]
+    Для_элементов_с_возможностью_автоповорота_их_поворот_возможен_до_ближайшей_стены_только_при_расстояние_до_стены_не_превышает_этого_значения,
+    [DefaultLocalizeValue("Добавить помещение С плана")]
+    ДобавитьПомещениеСПлана,
+    [DefaultLocalizeValue("Документы")]
+    Документы,
+    [DefaultLocalizeValue("Дополнительно")]
+    Дополнительно,
+    [DefaultLocalizeValue("Заголовок таблицы документов")]
+    ЗаголовокТаблицыДокументов,
+    [DefaultLocalizeValue("Заголовок таблицы статей")]
+    ЗаголовокТаблицыСтатей,
+    [DefaultLocalizeValue("Заголовок таблицы чертежей")]
+    ЗаголовокТаблицыЧертежей,
+    [DefaultLocalizeValue("Задать")]
+    Задать,
+    [DefaultLocalizeValue("Здание N {0}")]
+    ЗданиеN,
+    [DefaultLocalizeValue("Здание номер")]
+    Здание_Номер,
+    [DefaultLocalizeValue("Здания")]
+    Здания,
+    [DefaultLocalizeValue("Имя проекта")]
+    Имя_проекта,
+    [DefaultLocalizeValue("Имя прямоугольной зоны расстановщика")]
+    Имя_прямоугольной_зоны_расстановщика,
+    [DefaultLocalizeValue("Имя проекта")]
+    ИмяПроекта,
+    [DefaultLocalizeValue("Индекс здания")]
+    ИндексЗдания,
+    [DefaultLocalizeValue("Индекс здания В результатах расчёта")]
+    ИндексЗданияВРезультатахРасчёта,
+    [DefaultLocalizeValue("Индекс корпуса")]
+    ИндексКорпуса,
+    [DefaultLocalizeValue("Итого на вводе подстанции")]
+    ИтогоНаВводеПодстанции,
+    [DefaultLocalizeValue("Кабельный журнал")]
+    Кабельный_журнал,
+    [DefaultLocalizeValue("Кабельный журнал интерфейсных шлейфов")]
+    Кабельный_журнал_интерфейсных_шлейфов,
+    [DefaultLocalizeValue("Кабельный журнал электропитания")]
+    Кабельный_журнал_электропитания,
+    [DefaultLocalizeValue("Класс конструкции здания")]
+    Класс_конструкции_здания,
+    [DefaultLocalizeValue("Классы пожарной опасности")]
+    КлассыПожарнойОпасности,
+    [DefaultLocalizeValue("Количество секций в корпусе")]
+    Количество_секций_в_корпусе,
+    [DefaultLocalizeValue("Коллаборация")]
+    Коллаборация,
+    [DefaultLocalizeValue("Корпус")]
+    Корпус,
+    [DefaultLocalizeValue("Коэффициент запаса по дополнительной мощности")]
+    КоэффициентЗапасаПоДополнительнойМощности,
+    [DefaultLocalizeValue("Круг")]
+    Круг,
+    [DefaultLocalizeValue("Логический узел здания {0}")]
+    ЛогическийУзелЗдания_0_,
+    [DefaultLocalizeValue("Логический узел зоны {0}")]
+    ЛогическийУзелЗоны_0_,
+    [DefaultLocalizeValue("Логический узел территории {0}")]
+    ЛогическийУзелТерритории_0_,
+    [DefaultLocalizeValue("Логический узел этажа {0} здание {1}")]
+    ЛогическийУзелЭтажа_0__Здание_1_,
+    [DefaultLocalizeValue("Макс расст до стены при автоповороте элементов автоматики мм")]
+    Макс_Расст_до_Стены_при_автоповороте_элементов_Автоматики_мм,
+    [DefaultLocalizeValue("Марки")]
+    Марки,
+    [DefaultLocalizeValue("Маркировка")]
+    Маркировка,
+    [DefaultLocalizeValue("Маркировка пересекающихся проемов предельные диаметры отверстий для сокращенной маркировки")]
+    МаркировкаПересекающихсяПроемов_ПредельныеДиаметрыОтверстийДляСокращеннойМаркировки,
+    [DefaultLocalizeValue("Методы устройства ве ТИ")]
+    МетодыУстройстваВеТИ,
+    [DefaultLocalizeValue("Минимальная ширина")]
+    МинимальнаяШирина,
+    [DefaultLocalizeValue("Монтажная ведомость оборудования")]
+    МонтажнаяВедомостьОборудования,
+    [DefaultLocalizeValue("Название помещения")]
+    НазваниеПомещения,
+    [DefaultLocalizeValue("Названиеучастниккоторыйуведомит заказчика опроизводведенны")]
+    НазваниеучастниккоторыйуведомитЗаказчикаОпроизводведенны,
+    [DefaultLocalizeValue("Назначение")]
+    Назначение,
+    [DefaultLocalizeValue("Назначение помещения")]
+    Назначение_помещения,
+    [DefaultLocalizeValue("Наименование 0")]
+    Наименование__0_,
+    [DefaultLocalizeValue("Наименование ЗКСПС")]
+    Наименование_ЗКСПС,
+    [DefaultLocalizeValue("Наименование помещения")]
+    НаименованиеПомещения,
+    [DefaultLocalizeValue("Наличие входа в этаж шт")]
+    Наличие_входа_в_этаж__шт,
+    [DefaultLocalizeValue("Наличие выхода из этажа шт")]
+    Наличие_выхода_из_этажа__шт_,
+    [DefaultLocalizeValue("Нанести маркировку")]
+    НанестиМаркировку,
+    [DefaultLocalizeValue("Наружные сети")]
+    НаружныеСети,
+    [DefaultLocalizeValue("Настройки")]
+    Настройки,
+    [DefaultLocalizeValue("Настройки выработки решений")]
+    НастройкиВыработкиРешений,
+    [DefaultLocalizeValue("Не выбрано")]
+    НеВыбрано,
+    [DefaultLocalizeValue("Неизвестный тип")]
+    НеизвестныйТип,
+    [DefaultLocalizeValue("Неопределенный объект")]
+    НеопределенныйОбъект,
+    [DefaultLocalizeValue("Номер 0")]
+    Номер__0_,
+    [DefaultLocalizeValue("Номер корпуса")]
+    Номер_корпуса,
+    [DefaultLocalizeValue("Номер этажа")]
+    Номер_этажа,
+    [DefaultLocalizeValue("Номер В здании")]
+    НомерВЗдании,
+    [DefaultLocalizeValue("Номер В помещении")]
+    НомерВПомещении,
+    [DefaultLocalizeValue("Номер В проекте")]
+    НомерВПроекте,
+    [DefaultLocalizeValue("Номер В этаже")]
+    НомерВЭтаже,
+    [DefaultLocalizeValue("Номер зоны ВОПС")]
+    НомерЗоныВОПС,
+    [DefaultLocalizeValue("Номер комнаты или помещения")]
+    НомерКомнатыИлиПомещения,
+    [DefaultLocalizeValue("Номер на этаже")]
+    НомерНаЭтаже,
+    [DefaultLocalizeValue("Номер нового изменения")]
+    НомерНовогоИзменения,
+    [DefaultLocalizeValue("Номер помещений")]
+    НомерПомещений,
+    [DefaultLocalizeValue("Номер помещения")]
+    НомерПомещения,
+    [DefaultLocalizeValue("Номер проектуе")]
+    НомерПроектуе,
+    [DefaultLocalizeValue("Номер элемента В здании")]
+    НомерЭлементаВЗдании,
+    [DefaultLocalizeValue("Номер элемента В общей нумерации")]
+    НомерЭлементаВОбщейНумерации,
+    [DefaultLocalizeValue("Номер элемента В помещении")]
+    НомерЭлементаВПомещении,
+    [DefaultLocalizeValue("Номер элемента на комнате")]
+    НомерЭлементаНаКомнате,
+    [DefaultLocalizeValue("Номера здания или корпуса")]
+    НомераЗданияИлиКорпуса,
+    [DefaultLocalizeValue("Обозначение двери В аксонометрии")]
+    ОбозначениеДвериВАксонометрии,
+    [DefaultLocalizeValue("Оборудование заголовок")]
+    Оборудование_Заголовок,
+    [DefaultLocalizeValue("Оборудование содержание")]
+    Оборудование_Содержание,
+    [DefaultLocalizeValue("Обработка")]
+    Обработка,
+    [DefaultLocalizeValue("Обработка системой автоматического пожаротушения")]
+    Обработка_системой_АвтоматическогоПожаротушения,
+    [DefaultLocalizeValue("Обработка спринклерным отупления или ТАОУО")]
+    Обработка_спринклерным_отупления_или_ТАОУО,
+    [DefaultLocalizeValue("Общие настройки")]
+    ОбщиеНастройки,
+    [DefaultLocalizeValue("Общие настройки проекта устройства")]
+    ОбщиеНастройкиПроектаУстройства,
+    [DefaultLocalizeValue("Общий стиль")]
+    ОбщийСтиль,
+    [DefaultLocalizeValue("Объект сеть")]
+    ОбъектСеть,
+    [DefaultLocalizeValue("Объекты")]
+    Объекты,
+    [DefaultLocalizeValue("Окружность для номера")]
+    ОкружностьДляНомера,
+    [DefaultLocalizeValue("Описание")]
+    Описание,
+    [DefaultLocalizeValue("Описание название проверки")]
+    Описание_НазваниеПроверки,
+    [DefaultLocalizeValue("Описание этажа")]
+    Описание_этажа,
+    [DefaultLocalizeValue("Описание помещения")]
+    ОписаниеПомещения,
+    [DefaultLocalizeValue("Описание порог расстояния авторазворота")]
+    ОписаниеПорогРасстоянияАвторазворота,
+    [DefaultLocalizeValue("Описание порог сокращенного обозначения по размеру проема")]
+    ОписаниеПорогСокращенногоОбозначенияПоРазмеруПроема,
+    [DefaultLocalizeValue("Определяемые параметры")]
+    Определяемые_параметры,
+    [DefaultLocalizeValue("Основной кабель")]
+    Основной_кабель,
+    [DefaultLocalizeValue("Основные факторы")]
+    Основные_факторы,
+    [DefaultLocalizeValue("Отвод")]
+    Отвод,
+    [DefaultLocalizeValue("Отдельный корпус {0}")]
+    ОтдельныйКорпус,
+    [DefaultLocalizeValue("Отоброзить на изображении")]
+    Отоброзить_на_изображении,
+    [DefaultLocalizeValue("Отопление")]
+    Отопление,
+    [DefaultLocalizeValue("Отступ от стен")]
+    ОтступОтСтен,
+    [DefaultLocalizeValue("Отсутствуют")]
+    Отсутствуют,
+    [DefaultLocalizeValue("Отчёт озвучивания")]
+    ОтчётОзвучивания,
+    [DefaultLocalizeValue("Ошибка конвертирования объектов прокладки по маршрутам")]
+    ОшибкаКонвертированияОбъектовПрокладкиПоМаршрутам,
+    [DefaultLocalizeValue("Ошибки сигналов адрес")]
+    ОшибкиСигналовАдрес,
+    [DefaultLocalizeValue("Папка ссылок на проект")]
+    ПапкаСсылокНаПроект,
+    [DefaultLocalizeValue("Параметр оформления заголовка")]
+    ПараметрОформленияЗаголовка,
+    [DefaultLocalizeValue("Параметр оформления строк")]
+    ПараметрОформленияСтрок,
+    [DefaultLocalizeValue("Параметр текста оформления новое изменение")]
+    ПараметрТекстаОформленияНовоеИзменение,
+    [DefaultLocalizeValue("Параметр текста элемента оформления")]
+    ПараметрТекстаЭлементаОформления,
+    [DefaultLocalizeValue("Параметры проекта")]
+    Параметры_проекта,
+    [DefaultLocalizeValue("Параметры проекта")]
+    ПараметрыПроекта,
+    [DefaultLocalizeValue("Площадь комнаты")]
+    Площадь_комнаты,
+    [DefaultLocalizeValue("Площадь помещения")]
+    ПлощадьПомещения,
+    [DefaultLocalizeValue("По спо 3")]
+    ПоСпо3,
+    [DefaultLocalizeValue("По спо И шрифт содержания")]
+    ПоСпоИШрифтСодержания,
+    [DefaultLocalizeValue("По спо И шрифт содержания докуметаци")]
+    ПоСпоИШрифтСодержанияДокуметаци,
+    [DefaultLocalizeValue("Помещение scc")]
+    ПомещениеScc,
+    [DefaultLocalizeValue("Порог расстояния авторазворота")]
+    ПорогРасстоянияАвторазворота,
+    [DefaultLocalizeValue("Порог сокращенного обозначения по размеру проема")]
+    ПорогСокращенногоОбозначенияПоРазмеруПроема,
+    [DefaultLocalizeValue("Предельные диаметры отверстий для сокращенной маркировки")]
+    ПредельныеДиаметрыОтверстийДляСокращеннойМаркировки,
+    [DefaultLocalizeValue("Примечание")]
+    Примечание,
+    [DefaultLocalizeValue("Проект сервера")]
+    ПроектСервера,
+    [DefaultLocalizeValue("Проем ниша уголок")]
+    ПроемНишаУголок,
+    [DefaultLocalizeValue("Противопожарная защита")]
+    ПротивопожарнаяЗащита,
+    [DefaultLocalizeValue("Размер открыти двери вметрах")]
+    РазмерОткрытиДвериВметрах,
+    [DefaultLocalizeValue("Расчет токов РИП")]
+    Расчет_токов_РИП,
+    [DefaultLocalizeValue("Расширить таблицы классификации или массива классификации групп и наборов свойств при создании хранилища")]
+    Расширить_таблицы_классификации_или_массива_классификации_групп_и_наборов_свойств_при_создании_хранилища,
+    [DefaultLocalizeValue("Результаты расчета")]
+    РезультатыРасчета,
+    [DefaultLocalizeValue("Сокращенное наименование организации")]
+    СОКРАЩЕННОЕ_НАИМЕНОВАНИЕ_ОРГАНИЗАЦИИ,
+    [DefaultLocalizeValue("Суказатьточкувставки")]
+    СУКАЗАТЬТОЧКУВСТАВКИ,
+    [DefaultLocalizeValue("Секции или блоки")]
+    СекцииИлиБлоки,
+    [DefaultLocalizeValue("Секций вдоме")]
+    СекцийВдоме,
+    [DefaultLocalizeValue("Сервер совместной работы ЭВОС")]
+    Сервер_совместной_работы_ЭВОС,
+    [DefaultLocalizeValue("Сервер согласования")]
+    СерверСогласования,
+    [DefaultLocalizeValue("Система tb")]
+    СистемаTb,
+    [DefaultLocalizeValue("Склад")]
+    Склад,
+    [DefaultLocalizeValue("Словарь лвс")]
+    Словарь_лвс,
+    [DefaultLocalizeValue("Сообщение клиненту обошибке при чтении проекта")]
+    СообщениеКлинентуОбошибкеПриЧтенииПроекта,
+    [DefaultLocalizeValue("Сообщение С иконкой другие настройки")]
+    СообщениеСИконкойДругиеНастройки,
+    [DefaultLocalizeValue("Способ прокладки коммуникаций")]
+    Способ_прокладки_коммуникаций,
+    [DefaultLocalizeValue("Стадии проекта")]
+    СтадииПроекта,
+    [DefaultLocalizeValue("Стиль заголовка ведомости")]
+    Стиль_заголовка_ведомости,
+    [DefaultLocalizeValue("Стиль заголовка спецификации")]
+    Стиль_заголовка_спецификации,
+    [DefaultLocalizeValue("Стиль заголовка титульного листа")]
+    Стиль_заголовка_титульного_листа,
+    [DefaultLocalizeValue("Стиль основного текста")]
+    Стиль_основного_текста,
+    [DefaultLocalizeValue("Стиль строк ведомости")]
+    Стиль_строк_ведомости,
+    [DefaultLocalizeValue("Стиль строк спецификации")]
+    Стиль_строк_спецификации,
+    [DefaultLocalizeValue("Стиль текста контуров")]
+    Стиль_текста_контуров,
+    [DefaultLocalizeValue("Стиль текста элементов")]
+    Стиль_текста_элементов,
+    [DefaultLocalizeValue("Стиль титульного листа")]
+    Стиль_титульного_листа,
+    [DefaultLocalizeValue("Схемы")]
+    Схемы,
+    [DefaultLocalizeValue("Схемы shells")]
+    Схемы_Shells,
+    [DefaultLocalizeValue("Таблица документов")]
+    ТаблицаДокументов,
+    [DefaultLocalizeValue("Таблица интерфейсов категория")]
+    ТаблицаИнтерфейсовКатегория,
+    [DefaultLocalizeValue("Таблица поэтажного плана помещений")]
+    ТаблицаПоэтажногоПланаПомещений,
+    [DefaultLocalizeValue("Таблица статей")]
+    ТаблицаСтатей,
+    [DefaultLocalizeValue("Таблица чертежей")]
+    ТаблицаЧертежей,
+    [DefaultLocalizeValue("Текст")]
+    Текст,
+    [DefaultLocalizeValue("Текстовый объект")]
+    Текстовый_объект,
+    [DefaultLocalizeValue("Телефонный кабель")]
+    Телефонный_кабель,
+    [DefaultLocalizeValue("Технический")]
+    Технический,
+    [DefaultLocalizeValue("Требуется пройти нумерацию")]
+    ТребуетсяПройтиНумерацию,
+    [DefaultLocalizeValue("Труба не выбрана")]
+    ТрубаНеВыбрана,
+    [DefaultLocalizeValue("Трубопроводы владельца")]
+    ТрубопроводыВладельца,
+    [DefaultLocalizeValue("Уровень комфортности")]
+    Уровень_комфортности,
+    [DefaultLocalizeValue("Устанавливать фитинги")]
+    УстанавливатьФитинги,
+    [DefaultLocalizeValue("Устройство")]
+    Устройство,
+    [DefaultLocalizeValue("Участок")]
+    Участок,
+    [DefaultLocalizeValue("Файл {0} указанный в параметрах документа на первую страницу таблицы не найден")]
+    Файл_0_указанный_в_параметрах_документа_на_первую_страницу_таблицы_не_найден,
+    [DefaultLocalizeValue("Файл чертежа являющийся шаблоном отсутствует {0}")]
+    ФайлЧертежаЯвляющийсяШаблономОтсутствует,
+    [DefaultLocalizeValue("Функциональный пожарной опасности")]
+    Функциональный_пожарной_опасности,
+    [DefaultLocalizeValue("Частота")]
+    Частота,
+    [DefaultLocalizeValue("Шаблон расчета ТКЗ")]
+    ШаблонРасчетаТКЗ,
+    [DefaultLocalizeValue("Ширина проема для сокращенной маркировки мм")]
+    Ширина_проема_для_сокращенной_маркировки_мм,
+    [DefaultLocalizeValue("Шрифт обозначении стояков")]
+    ШрифтОбозначенииСтояков,
+    [DefaultLocalizeValue("Шрифт обозначений")]
+    ШрифтОбозначений,
+    [DefaultLocalizeValue("Шрифт оболовки")]
+    ШрифтОболовки,
+    [DefaultLocalizeValue("Шрифт оглавления")]
+    ШрифтОглавления,
+    [DefaultLocalizeValue("Шрифт пояснительных надписей")]
+    ШрифтПояснительныхНадписей,
+    [DefaultLocalizeValue("Шрифт содержания оболовки")]
+    ШрифтСодержанияОболовки,
+    [DefaultLocalizeValue("Элемент фитинга")]
+    ЭлементФитинга,
+    [DefaultLocalizeValue("Этаж ЭО {0} высота {1} 3 {2}")]
+    Этаж_ЭО__0______высота_1_3,
+    [DefaultLocalizeValue("Этажная отметка")]
+    Этажная_отметка,
 }

@@ -47,4 +47,6 @@ public enum AiChatLocalizationDictionary
     /// </summary>
     [DefaultLocalizeValue("Claude Desktop, Cursor и другие программы с MCP. Права выше действуют и для них")]
     КакиеПрограммыПодключаются,
+    [DefaultLocalizeValue("Не сохранено {0}")]
+    НеСохранено,
 }

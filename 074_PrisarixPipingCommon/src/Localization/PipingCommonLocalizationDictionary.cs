@@ -840,5 +840,123 @@ namespace Prisarix.Piping.Common.Localization
 
         [DefaultLocalizeValue("{0} Труба")]
         _0_Труба,
+        [DefaultLocalizeValue("Auto allocation")]
+        AutoAllocation,
+        [DefaultLocalizeValue("Auto allocation all pipeline vertical sounding description")]
+        AutoAllocationAllPipelineVerticalSoundingDescription,
+        [DefaultLocalizeValue("Balancing clamp is balancing ring property label")]
+        BalancingClamp_IsBalancingRingPropertyLabel,
+        [DefaultLocalizeValue("Building designations heating device UGO full name")]
+        Building_Designations_HeatingDevice_UGO_Full_Name,
+        [DefaultLocalizeValue("Calculated kv")]
+        CalculatedKv,
+        [DefaultLocalizeValue("Context menu building model heating device")]
+        ContextMenu_BuildingModel_HeatingDevice,
+        [DefaultLocalizeValue("Ht pipe integrity check")]
+        HtPipeIntegrityCheck,
+        [DefaultLocalizeValue("Ht trunks integrity check")]
+        HtTrunksIntegrityCheck,
+        [DefaultLocalizeValue("Kv расч")]
+        KvРасч,
+        [DefaultLocalizeValue("Kvфакт")]
+        Kvфакт,
+        [DefaultLocalizeValue("Real kv")]
+        RealKv,
+        [DefaultLocalizeValue("Real pressure loss")]
+        RealPressureLoss,
+        [DefaultLocalizeValue("Three way tap scheme ugo name")]
+        ThreeWayTapSchemeUgoName,
+        [DefaultLocalizeValue("000019")]
+        _000019,
+        [DefaultLocalizeValue("000027 л")]
+        _000027л,
+        [DefaultLocalizeValue("000039")]
+        _000039,
+        [DefaultLocalizeValue("00003 A")]
+        _00003A,
+        [DefaultLocalizeValue("0000 DB")]
+        _0000DB,
+        [DefaultLocalizeValue("0000 DC")]
+        _0000DC,
+        [DefaultLocalizeValue("0000 DE")]
+        _0000DE,
+        [DefaultLocalizeValue("0000 FF")]
+        _0000FF,
+        [DefaultLocalizeValue("Автоматический выбор")]
+        АвтоматическийВыбор,
+        [DefaultLocalizeValue("Автоматический подбор")]
+        АвтоматическийПодбор,
+        [DefaultLocalizeValue("Балансировочный клапан")]
+        БалансировочныйКлапан,
+        [DefaultLocalizeValue("Изменить трассы отображенияна схеме")]
+        ИзменитьТрассыОтображениянаСхеме,
+        [DefaultLocalizeValue("КМС")]
+        КМС,
+        [DefaultLocalizeValue("Комментарии")]
+        Комментарии,
+        [DefaultLocalizeValue("Котел")]
+        Котел,
+        [DefaultLocalizeValue("Коэффициенты местных сопротивлений")]
+        КоэффициентыМестныхСопротивлений,
+        [DefaultLocalizeValue("Не задан коэффициент сопротивления")]
+        НеЗаданКоэффициентСопротивления,
+        [DefaultLocalizeValue("Не задан максимальный коэффициент регулирования расхода 0")]
+        НеЗаданМаксимальныйКоэффициентРегулированияРасхода__0__,
+        [DefaultLocalizeValue("Не задан расход при указанном перепаде давления 0")]
+        НеЗаданРасходПриУказанномПерепадеДавления__0__,
+        [DefaultLocalizeValue("Несколько измерений диаметра образует несколько измерений модели")]
+        НесколькоИзмеренийДиаметраОбразуетНесколькоИзмеренийМодели,
+        [DefaultLocalizeValue("ОС обратка")]
+        ОС_Обратка,
+        [DefaultLocalizeValue("ОС подача")]
+        ОС_Подача,
+        [DefaultLocalizeValue("Обратный")]
+        Обратный,
+        [DefaultLocalizeValue("Отопление обратка")]
+        ОтоплениеОбратка,
+        [DefaultLocalizeValue("Отопление подача")]
+        ОтоплениеПодача,
+        [DefaultLocalizeValue("Подающий")]
+        Подающий,
+        [DefaultLocalizeValue("Подбирать диаметры подключений")]
+        ПодбиратьДиаметрыПодключений,
+        [DefaultLocalizeValue("Подбирать диаметры труб на этом участке при расчете сети отопления")]
+        ПодбиратьДиаметрыТрубНаЭтомУчасткеПриРасчетеСетиОтопления,
+        [DefaultLocalizeValue("Потери давления на регуляторе")]
+        ПотериДавленияНаРегуляторе,
+        [DefaultLocalizeValue("Проверка коэффициентов местных сопротивлений")]
+        ПроверкаКоэффициентовМестныхСопротивлений,
+        [DefaultLocalizeValue("Р рег расчетное")]
+        РРегРасчетное,
+        [DefaultLocalizeValue("Р рег реальное")]
+        РРегРеальное,
+        [DefaultLocalizeValue("Расчетный диаметр прохода мм")]
+        РасчетныйДиаметрПроходаМм,
+        [DefaultLocalizeValue("Регистр без КМС")]
+        РегистрБезКМС,
+        [DefaultLocalizeValue("Сalculated diameter")]
+        СalculatedDiameter,
+        [DefaultLocalizeValue("Сalculated pressure loss")]
+        СalculatedPressureLoss,
+        [DefaultLocalizeValue("Свойства")]
+        Свойства,
+        [DefaultLocalizeValue("Система")]
+        Система,
+        [DefaultLocalizeValue("Стояк")]
+        Стояк,
+        [DefaultLocalizeValue("Тип трубопроводной арматуры шифр {0} {1}")]
+        ТипТрубопроводнойАрматурыШифр,
+        [DefaultLocalizeValue("Трубопроводная арматура {0}")]
+        ТрубопроводнаяАрматура,
+        [DefaultLocalizeValue("Трубопроводы отопления")]
+        ТрубопроводыОтопления,
+        [DefaultLocalizeValue("УГО крана")]
+        УГО_крана,
+        [DefaultLocalizeValue("Целостность магистралей отопления")]
+        Целостность_магистралей_отопления,
+        [DefaultLocalizeValue("Целостность сети отопления")]
+        Целостность_сети_отопления,
+        [DefaultLocalizeValue("М")]
+        м,
     }
 }

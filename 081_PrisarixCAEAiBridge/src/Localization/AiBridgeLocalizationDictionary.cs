@@ -20,4 +20,8 @@ public enum AiBridgeLocalizationDictionary
 
     [DefaultLocalizeValue("Мост для ИИ включён, но адрес MCP для ИИ-клиентов не открылся: {0}")]
     АдресДляИИНеОткрылсяИзЗа_0,
+    [DefaultLocalizeValue("Программа запущена")]
+    ПрограммаЗапущена,
+    [DefaultLocalizeValue("Программа не запустилась {0}")]
+    ПрограммаНеЗапустилась,
 }

@@ -37,4 +37,8 @@ public enum BridgeRelayLocalizationDictionary
 
     [DefaultLocalizeValue("Скопировано")]
     Скопировано,
+    [DefaultLocalizeValue("Адрес http")]
+    АдресHttp,
+    [DefaultLocalizeValue("Команда stdio")]
+    КомандаStdio,
 }

@@ -637,4 +637,368 @@ public enum CadToolwareLocalizationDictionary
     СветПроходитСквозьТакойКонтурБезФормированияПрепятствияИОбрезкиРасчётаОсвещённости,
     [DefaultLocalizeValue("Вертикальный участок")]
     ВертикальныйУчасток,
+    [DefaultLocalizeValue("Abs отметка")]
+    Abs_отметка,
+    [DefaultLocalizeValue("Acad independent")]
+    Acad_Independent,
+    [DefaultLocalizeValue("Acad label none")]
+    Acad_LabelNone,
+    [DefaultLocalizeValue("Acad mounting height note")]
+    Acad_MountingHeightNote,
+    [DefaultLocalizeValue("Acad utilities")]
+    Acad_Utilities,
+    [DefaultLocalizeValue("Adjustment")]
+    Adjustment,
+    [DefaultLocalizeValue("Angle")]
+    Angle,
+    [DefaultLocalizeValue("Bound box width or height equal zero")]
+    BoundBoxWidthOrHeightEqualZero,
+    [DefaultLocalizeValue("Building node item text {0}")]
+    BuildingNodeItemText,
+    [DefaultLocalizeValue("Command view network on the plan")]
+    CommandViewNetworkOnThePlan,
+    [DefaultLocalizeValue("Common")]
+    Common,
+    [DefaultLocalizeValue("Component count")]
+    ComponentCount,
+    [DefaultLocalizeValue("Connecting")]
+    Connecting,
+    [DefaultLocalizeValue("Create grid field error message")]
+    CreateGridFieldErrorMessage,
+    [DefaultLocalizeValue("Desc snap dims")]
+    DescSnapDims,
+    [DefaultLocalizeValue("Diameter")]
+    Diameter,
+    [DefaultLocalizeValue("Ds tm showonplan")]
+    Ds_tm_showonplan,
+    [DefaultLocalizeValue("ET mark collection")]
+    ET_MarkCollection,
+    [DefaultLocalizeValue("Ed cable to board obj params board")]
+    EdCableToBoard_ObjParamsBoard,
+    [DefaultLocalizeValue("Equipment on plan setting")]
+    EquipmentOnPlanSetting,
+    [DefaultLocalizeValue("Fire proof systems")]
+    FireProofSystems,
+    [DefaultLocalizeValue("Floor")]
+    Floor,
+    [DefaultLocalizeValue("Geometry")]
+    Geometry,
+    [DefaultLocalizeValue("Graph not broken")]
+    GraphNotBroken,
+    [DefaultLocalizeValue("Graph was broken message")]
+    GraphWasBrokenMessage,
+    [DefaultLocalizeValue("Graphic editor")]
+    GraphicEditor,
+    [DefaultLocalizeValue("Group place")]
+    GroupPlace,
+    [DefaultLocalizeValue("Height")]
+    Height,
+    [DefaultLocalizeValue("Height M")]
+    HeightM,
+    [DefaultLocalizeValue("Height mm")]
+    HeightMm,
+    [DefaultLocalizeValue("Independent object t")]
+    IndependentObject_t,
+    [DefaultLocalizeValue("Inscription")]
+    Inscription,
+    [DefaultLocalizeValue("Installing in plate")]
+    InstallingInPlate,
+    [DefaultLocalizeValue("Invert orientation")]
+    InvertOrientation,
+    [DefaultLocalizeValue("Is auto oriented")]
+    IsAutoOriented,
+    [DefaultLocalizeValue("Is rect on plan")]
+    IsRectOnPlan,
+    [DefaultLocalizeValue("Is rect on plan category")]
+    IsRectOnPlan_Category,
+    [DefaultLocalizeValue("Level")]
+    Level,
+    [DefaultLocalizeValue("Lines")]
+    Lines,
+    [DefaultLocalizeValue("Loty format {0}")]
+    LotyFormat,
+    [DefaultLocalizeValue("Ls object mount plane")]
+    LsObjectMountPlane,
+    [DefaultLocalizeValue("Lspga")]
+    Lspga,
+    [DefaultLocalizeValue("Model 3 D")]
+    MODEL3D,
+    [DefaultLocalizeValue("Model 3 ddescription")]
+    MODEL3DDESCRIPTION,
+    [DefaultLocalizeValue("Main axe rotation")]
+    MainAxeRotation,
+    [DefaultLocalizeValue("Men show on plan")]
+    MenShowOnPlan,
+    [DefaultLocalizeValue("Mount height text")]
+    MountHeightText,
+    [DefaultLocalizeValue("Mounting height")]
+    MountingHeight,
+    [DefaultLocalizeValue("Mounting height mm")]
+    MountingHeightMm,
+    [DefaultLocalizeValue("NEW plan")]
+    NEW_PLAN,
+    [DefaultLocalizeValue("Name")]
+    Name,
+    [DefaultLocalizeValue("Note")]
+    Note,
+    [DefaultLocalizeValue("Note level field t")]
+    NoteLevelField_t,
+    [DefaultLocalizeValue("Object label")]
+    ObjectLabel,
+    [DefaultLocalizeValue("Object mount")]
+    ObjectMount,
+    [DefaultLocalizeValue("Output")]
+    Output,
+    [DefaultLocalizeValue("Param D")]
+    PARAM_D,
+    [DefaultLocalizeValue("Prop slope degree")]
+    PROP_SLOPE_DEGREE,
+    [DefaultLocalizeValue("Plane mount type")]
+    PlaneMountType,
+    [DefaultLocalizeValue("Please select object from tree")]
+    PleaseSelectObjectFromTree,
+    [DefaultLocalizeValue("Plint")]
+    Plint,
+    [DefaultLocalizeValue("Prop absolut level")]
+    PropAbsolutLevel,
+    [DefaultLocalizeValue("Property category geometry")]
+    PropertyCategoryGeometry,
+    [DefaultLocalizeValue("Property grid dialog control name property grid column header")]
+    PropertyGridDialogControlNamePropertyGridColumnHeader,
+    [DefaultLocalizeValue("Remove ALL traces")]
+    REMOVE_ALL_TRACES,
+    [DefaultLocalizeValue("Rect on plan")]
+    RectOnPlan,
+    [DefaultLocalizeValue("Room floor")]
+    RoomFloor,
+    [DefaultLocalizeValue("Rotate by X")]
+    Rotate_by_X,
+    [DefaultLocalizeValue("Rotate by Y")]
+    Rotate_by_Y,
+    [DefaultLocalizeValue("Selected items")]
+    SelectedItems,
+    [DefaultLocalizeValue("Show object on plan")]
+    ShowObjectOnPlan,
+    [DefaultLocalizeValue("Show on plan")]
+    ShowOnPlan,
+    [DefaultLocalizeValue("Show on plan menu")]
+    ShowOnPlanMenu,
+    [DefaultLocalizeValue("Sorting")]
+    Sorting,
+    [DefaultLocalizeValue("Storey format {0} {1}")]
+    StoreyFormat,
+    [DefaultLocalizeValue("Text")]
+    Text,
+    [DefaultLocalizeValue("Text height {0}")]
+    Text_Height,
+    [DefaultLocalizeValue("Title")]
+    Title,
+    [DefaultLocalizeValue("Transverse header default text")]
+    TransverseHeaderDefaultText,
+    [DefaultLocalizeValue("Ugo type name")]
+    UgoTypeName,
+    [DefaultLocalizeValue("Ugos")]
+    Ugos,
+    [DefaultLocalizeValue("Uxrfs")]
+    Uxrfs,
+    [DefaultLocalizeValue("Vertical str segment {0}")]
+    VerticalStrSegment,
+    [DefaultLocalizeValue("0000 C 5")]
+    _0000C5,
+    [DefaultLocalizeValue("0000 C 6")]
+    _0000C6,
+    [DefaultLocalizeValue("0000 C 8")]
+    _0000C8,
+    [DefaultLocalizeValue("Dwg type display name")]
+    dwgTypeDisplayName,
+    [DefaultLocalizeValue("Element fields")]
+    element_fields,
+    [DefaultLocalizeValue("Автоориентация группа")]
+    АвтоориентацияГруппа,
+    [DefaultLocalizeValue("Автоориентация объекта")]
+    АвтоориентацияОбъекта,
+    [DefaultLocalizeValue("Автоориентированная")]
+    Автоориентированная,
+    [DefaultLocalizeValue("Адресный")]
+    Адресный,
+    [DefaultLocalizeValue("Атрибутированный")]
+    Атрибутированный,
+    [DefaultLocalizeValue("Вертикальныйучастоктрубопровода")]
+    Вертикальныйучастоктрубопровода,
+    [DefaultLocalizeValue("Визуализация на схеме")]
+    ВизуализацияНаСхеме,
+    [DefaultLocalizeValue("Внешний вид")]
+    ВнешнийВид,
+    [DefaultLocalizeValue("Внешний контур")]
+    ВнешнийКонтур,
+    [DefaultLocalizeValue("Вним ание 2 {0}")]
+    ВнимАние2,
+    [DefaultLocalizeValue("Внимание")]
+    Внимание,
+    [DefaultLocalizeValue("Внимание сообщения")]
+    ВниманиеСообщения,
+    [DefaultLocalizeValue("Вопрос")]
+    Вопрос,
+    [DefaultLocalizeValue("Выделите узел")]
+    ВыделитеУзел,
+    [DefaultLocalizeValue("Выносная линейка")]
+    ВыноснаяЛинейка,
+    [DefaultLocalizeValue("Выносная линия")]
+    ВыноснаяЛиния,
+    [DefaultLocalizeValue("Высота окончания сдвига")]
+    ВысотаОкончанияСдвига,
+    [DefaultLocalizeValue("Высота первой точки")]
+    ВысотаПервойТочки,
+    [DefaultLocalizeValue("Высота стояка")]
+    ВысотаСтояка,
+    [DefaultLocalizeValue("Высота установки крана М")]
+    ВысотаУстановкиКрана_М,
+    [DefaultLocalizeValue("Геометрические параметры")]
+    Геометрические_параметры,
+    [DefaultLocalizeValue("Дополнительно")]
+    ДОПОЛНИТЕЛЬНО,
+    [DefaultLocalizeValue("Дерево проекта")]
+    ДеревоПроекта,
+    [DefaultLocalizeValue("Длина 0")]
+    Длина0,
+    [DefaultLocalizeValue("Длина мм")]
+    Длина_мм_,
+    [DefaultLocalizeValue("Длина В мм")]
+    ДлинаВ_мм,
+    [DefaultLocalizeValue("Закрашенная область")]
+    ЗакрашеннаяОбласть,
+    [DefaultLocalizeValue("Зд экспл")]
+    Зд_Экспл,
+    [DefaultLocalizeValue("Здание {0}")]
+    Здание_0,
+    [DefaultLocalizeValue("Идентификатор")]
+    ИДЕНТИФИКАТОР,
+    [DefaultLocalizeValue("Имя")]
+    Имя,
+    [DefaultLocalizeValue("Инвертировать ориентацию")]
+    ИнвертироватьОриентацию,
+    [DefaultLocalizeValue("Использовать противопожариректа нд испестации для")]
+    ИспользоватьПротивопожариректаНдИспестацииДля,
+    [DefaultLocalizeValue("Использовать фильтры базы данных")]
+    ИспользоватьФильтрыБазыДанных,
+    [DefaultLocalizeValue("Каркас")]
+    Каркас,
+    [DefaultLocalizeValue("Квадрат меню свойства")]
+    КвадратМеню_Свойства,
+    [DefaultLocalizeValue("Количество букв")]
+    КоличествоБукв,
+    [DefaultLocalizeValue("Конструктор")]
+    Конструктор,
+    [DefaultLocalizeValue("Маркеры фильтрации")]
+    МаркерыФильтрации,
+    [DefaultLocalizeValue("Маркировки")]
+    Маркировки,
+    [DefaultLocalizeValue("Метки")]
+    Метки,
+    [DefaultLocalizeValue("Многострочная блок")]
+    МногострочнаяБлок,
+    [DefaultLocalizeValue("Название И зданию")]
+    НазваниеИЗданию,
+    [DefaultLocalizeValue("Направление уклона tb")]
+    НаправлениеУклонаTb,
+    [DefaultLocalizeValue("Номер здания X {0}")]
+    НомерЗданияX,
+    [DefaultLocalizeValue("Общие")]
+    ОБЩИЕ,
+    [DefaultLocalizeValue("Обозначение стояка")]
+    ОбозначениеСтояка,
+    [DefaultLocalizeValue("Округлять числовые значения В противопожарных спецификациях до")]
+    ОкруглятьЧисловыеЗначенияВПротивопожарныхСпецификацияхДо,
+    [DefaultLocalizeValue("Округлять числовые значения проектных сведений В противопожарной спецификации до")]
+    ОкруглятьЧисловыеЗначенияПроектныхСведенийВПротивопожарнойСпецификацииДо,
+    [DefaultLocalizeValue("Осевой угол")]
+    ОсевойУгол,
+    [DefaultLocalizeValue("Основные")]
+    Основные,
+    [DefaultLocalizeValue("Отметка")]
+    Отметка,
+    [DefaultLocalizeValue("Отображаемые маркеры В спецификации")]
+    ОтображаемыеМаркерыВСпецификации,
+    [DefaultLocalizeValue("Отображать прямоугольники размещения идентификационных узлов")]
+    ОтображатьПрямоугольникиРазмещенияИдентификационныхУзлов,
+    [DefaultLocalizeValue("Отразить по X")]
+    Отразить_по_X,
+    [DefaultLocalizeValue("Отразить по Y")]
+    Отразить_по_Y,
+    [DefaultLocalizeValue("Ошибка")]
+    Ошибка,
+    [DefaultLocalizeValue("Перемещение")]
+    Перемещение,
+    [DefaultLocalizeValue("Перпендикулярный угол")]
+    ПерпендикулярныйУгол,
+    [DefaultLocalizeValue("Положение надписи")]
+    ПоложениеНадписи,
+    [DefaultLocalizeValue("Положение наполки")]
+    ПоложениеНаполки,
+    [DefaultLocalizeValue("Порядок сортировки")]
+    ПорядокСортировки,
+    [DefaultLocalizeValue("После коллектора отображать систему В 3 d")]
+    ПослеКоллектораОтображатьСистемуВ3d,
+    [DefaultLocalizeValue("Правило размещения В слое маркере")]
+    ПравилоРазмещенияВСлоеМаркере,
+    [DefaultLocalizeValue("Правило размещения В слое маркере discription")]
+    ПравилоРазмещенияВСлоеМаркере_Discription,
+    [DefaultLocalizeValue("Приборная оснастка")]
+    ПриборнаяОснастка,
+    [DefaultLocalizeValue("Примечания")]
+    Примечания,
+    [DefaultLocalizeValue("Проектная длина")]
+    ПроектнаяДлина,
+    [DefaultLocalizeValue("Прозрачна для звука")]
+    ПрозрачнаДляЗвука,
+    [DefaultLocalizeValue("Прозрачна для звука")]
+    ПрозрачнаДляЗвука__,
+    [DefaultLocalizeValue("Прозрачна для света")]
+    ПрозрачнаДляСвета,
+    [DefaultLocalizeValue("Прозрачна для света")]
+    ПрозрачнаДляСвета__,
+    [DefaultLocalizeValue("Прозрачна для телевидения")]
+    ПрозрачнаДляТелевидения,
+    [DefaultLocalizeValue("Прозрачна для телевидения")]
+    ПрозрачнаДляТелевидения__,
+    [DefaultLocalizeValue("Прочее")]
+    Прочее,
+    [DefaultLocalizeValue("Прямоугольник на плане")]
+    ПрямоугольникНаПлане,
+    [DefaultLocalizeValue("Прямоугольник С планом")]
+    ПрямоугольникСПланом,
+    [DefaultLocalizeValue("Развернуть")]
+    Развернуть,
+    [DefaultLocalizeValue("Размер идентификационного узла")]
+    РазмерИдентификационногоУзла,
+    [DefaultLocalizeValue("Расстояние между подающим стояком И обратным на схеме")]
+    РасстояниеМеждуПодающимСтоякомИОбратнымНаСхеме,
+    [DefaultLocalizeValue("Сдвиг текста над полкой")]
+    СдвигТекстаНадПолкой,
+    [DefaultLocalizeValue("Смена рамки")]
+    СменаРамки,
+    [DefaultLocalizeValue("Спецификация")]
+    Спецификация,
+    [DefaultLocalizeValue("Способ расположения возвышения")]
+    Способ_расположения_возвышения,
+    [DefaultLocalizeValue("Стиль шрифта")]
+    СтильШрифта,
+    [DefaultLocalizeValue("Текстовый блок")]
+    ТекстовыйБлок,
+    [DefaultLocalizeValue("Тип сортировки")]
+    ТипСортировки,
+    [DefaultLocalizeValue("Укажите один итолько один объект который нужно отобразить")]
+    УкажитеОдинИтолькоОдинОбъектКоторыйНужноОтобразить,
+    [DefaultLocalizeValue("Уникальный идентификатор")]
+    УникальныйИдентификатор,
+    [DefaultLocalizeValue("Уровень")]
+    Уровень,
+    [DefaultLocalizeValue("Условное обозначение труб")]
+    Условное_обозначение_труб,
+    [DefaultLocalizeValue("Формат")]
+    Формат,
+    [DefaultLocalizeValue("Штамп чертежа")]
+    ШтампЧертежа,
+    [DefaultLocalizeValue("Элемет картограммы или диаграммы")]
+    ЭлеметКартограммыИлиДиаграммы,
 }

@@ -2174,4 +2174,38 @@ public enum AsuProjectEditorLocalizationDictionary
     [DefaultLocalizeValue("Убрать устройство")]
     УбратьУстройство,
     #endregion
+    [DefaultLocalizeValue("No checks switched on")]
+    NoChecksSwitchedOn,
+    [DefaultLocalizeValue("No faults found")]
+    NoFaultsFound,
+    [DefaultLocalizeValue("Выберите подсистему")]
+    ВыберитеПодсистему,
+    [DefaultLocalizeValue("Добавить помещение")]
+    ДобавитьПомещение,
+    [DefaultLocalizeValue("И ещё {0}")]
+    ИЕщё_0,
+    [DefaultLocalizeValue("Настоящий шифр")]
+    НастоящийШифр,
+    [DefaultLocalizeValue("Не удалось отменить")]
+    НеУдалосьОтменить,
+    [DefaultLocalizeValue("Переместить узел 0 В")]
+    ПереместитьУзел_0В,
+    [DefaultLocalizeValue("Переместить узлы 0 В")]
+    ПереместитьУзлы_0В,
+    [DefaultLocalizeValue("Повторяющиеся теги")]
+    ПовторяющиесяТеги,
+    [DefaultLocalizeValue("Строка без узлов")]
+    СтрокаБезУзлов,
+    [DefaultLocalizeValue("Строка выбрана имеет узлы")]
+    СтрокаВыбранаИмеетУзлы,
+    [DefaultLocalizeValue("Строка не содержит устройства")]
+    СтрокаНеСодержитУстройства,
+    [DefaultLocalizeValue("Удалить систему")]
+    УдалитьСистему,
+    [DefaultLocalizeValue("Удалить систему содержимым")]
+    УдалитьСистемуСодержимым,
+    [DefaultLocalizeValue("Шкаф будет удален")]
+    ШкафБудетУдален,
+    [DefaultLocalizeValue("Шкаф будет удален стоящие В нем приборы останутся")]
+    ШкафБудетУдаленСтоящиеВНемПриборыОстанутся,
 }

@@ -217,4 +217,12 @@ public enum EditorShellLocalizationDictionary
     /// </summary>
     [DefaultLocalizeValue("Щелкните по вкладке, чтобы увидеть ее подсказки. Щелчок в другом месте или Esc закроет их")]
     КакЗакрытьПодсказки,
+    [DefaultLocalizeValue("Заданных проверок нет")]
+    ЗаданныхПроверокНет,
+    [DefaultLocalizeValue("Ничего не найдено")]
+    НичегоНеНайдено,
+    [DefaultLocalizeValue("Удалить записи")]
+    УдалитьЗаписи,
+    [DefaultLocalizeValue("Удалить позиции")]
+    УдалитьПозиции,
 }

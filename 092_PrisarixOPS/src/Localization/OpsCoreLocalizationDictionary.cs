@@ -1163,4 +1163,30 @@ public enum OpsCoreLocalizationDictionary
     [DefaultLocalizeValue(
         "{0} \"{1}\" (способ оповещения — {2}): оповещатель \"{3}\" не соответствует способу оповещения")]
     NotifierNotificationMethodCheckError = 343,
+    [DefaultLocalizeValue("Line name text")]
+    LINE_NAME_TEXT = 344,
+    [DefaultLocalizeValue("Lin table has not calc params {0} {1}")]
+    LinTableHasNotCalcParams = 345,
+    [DefaultLocalizeValue("Lin table is empty missing calc params {0}")]
+    LinTableIsEmptyMissingCalcParams = 346,
+    [DefaultLocalizeValue("Ops slot socket {0}")]
+    OpsSlotSocket = 347,
+    [DefaultLocalizeValue("String select point")]
+    StringSelectPoint = 348,
+    [DefaultLocalizeValue("232 NOT found ANY security camera")]
+    _232_NOT_FOUND_ANY_SECURITY_CAMERA = 349,
+    [DefaultLocalizeValue("233 NOT found ANY notifiers")]
+    _233_NOT_FOUND_ANY_NOTIFIERS = 350,
+    [DefaultLocalizeValue("Отчеты")]
+    Отчеты = 351,
+    [DefaultLocalizeValue("Охранный оповещатель")]
+    ОхранныйОповещатель = 352,
+    [DefaultLocalizeValue("В ведиранной категории извеков коас хладона вогнетушителя не подключены К оборудованию алс К исключаем данный тип из возможных типов")]
+    вВедираннойКатегорииИзвековКоасХладонаВогнетушителяНеПодключеныКОборудованиюАлсКИсключаемДанныйТипИзВозможныхТипов = 353,
+    [DefaultLocalizeValue("Введите категорию района тушения пожара")]
+    введитеКатегориюРайонаТушенияПожара = 354,
+    [DefaultLocalizeValue("Введите наименование района")]
+    введитеНаименованиеРайона = 355,
+    [DefaultLocalizeValue("Enter frequency")]
+    EnterFrequency = 356,
 }

@@ -395,6 +395,140 @@ namespace Prisarix.Studio.Core.Localization
 		MainMenu_Вид__,
 
 		[DefaultLocalizeValue(@"MainMenu\Вид\Сбросить расположение панелей")]
-		MainMenu_Вид_СброситьРасположениеПанелей
+		MainMenu_Вид_СброситьРасположениеПанелей,
+		[DefaultLocalizeValue("Access denied")]
+		AccessDenied,
+		[DefaultLocalizeValue("Add new file caption")]
+		AddNewFileCaption,
+		[DefaultLocalizeValue("Add to workspace")]
+		AddToWorkspace,
+		[DefaultLocalizeValue("Browse")]
+		Browse,
+		[DefaultLocalizeValue("Can t find document type {0}")]
+		Can_t_find_document_type___0_,
+		[DefaultLocalizeValue("Cannot create file")]
+		CannotCreateFile,
+		[DefaultLocalizeValue("Common")]
+		Common,
+		[DefaultLocalizeValue("Create new workspace")]
+		CreateNewWorkspace,
+		[DefaultLocalizeValue("Create project preview")]
+		CreateProjectPreview,
+		[DefaultLocalizeValue("Create workspace directory")]
+		CreateWorkspaceDirectory,
+		[DefaultLocalizeValue("Data base file not found")]
+		DataBaseFileNotFound,
+		[DefaultLocalizeValue("Data base path")]
+		DataBasePath,
+		[DefaultLocalizeValue("Directory not found message")]
+		DirectoryNotFoundMessage,
+		[DefaultLocalizeValue("Empty file name error")]
+		EmptyFileNameError,
+		[DefaultLocalizeValue("Empty path")]
+		EmptyPath,
+		[DefaultLocalizeValue("Error")]
+		Error,
+		[DefaultLocalizeValue("Error caption")]
+		ErrorCaption,
+		[DefaultLocalizeValue("Error open project failed to copy project")]
+		ErrorOpenProjectFailedToCopyProject,
+		[DefaultLocalizeValue("Error with open project cause")]
+		ErrorWithOpenProjectCause,
+		[DefaultLocalizeValue("File name label")]
+		FileNameLabel,
+		[DefaultLocalizeValue("File not found {0}")]
+		File_not_found___0_,
+		[DefaultLocalizeValue("Impossible to open document with such extension")]
+		ImpossibleToOpenDocumentWithSuchExtension,
+		[DefaultLocalizeValue("Input file name")]
+		InputFileName,
+		[DefaultLocalizeValue("Make project file {0}")]
+		Make_project_file___0_,
+		[DefaultLocalizeValue("New project")]
+		NewProject,
+		[DefaultLocalizeValue("New version notification message {0} {1}")]
+		NewVersionNotificationMessage,
+		[DefaultLocalizeValue("Please select A folder to put A copy")]
+		PleaseSelectAFolderToPutACopy,
+		[DefaultLocalizeValue("Project includes file caption")]
+		ProjectIncludesFileCaption,
+		[DefaultLocalizeValue("Project includes file message")]
+		ProjectIncludesFileMessage,
+		[DefaultLocalizeValue("Project location")]
+		ProjectLocation,
+		[DefaultLocalizeValue("Project name")]
+		ProjectName,
+		[DefaultLocalizeValue("Read project file {0}")]
+		Read_project_file___0_,
+		[DefaultLocalizeValue("Recently bar caption")]
+		RecentlyBarCaption,
+		[DefaultLocalizeValue("Saving")]
+		Saving,
+		[DefaultLocalizeValue("Select file type")]
+		SelectFileType,
+		[DefaultLocalizeValue("Solution is active message")]
+		SolutionIsActiveMessage,
+		[DefaultLocalizeValue("Solution opening {0}")]
+		SolutionOpening,
+		[DefaultLocalizeValue("Solution saving {0}")]
+		SolutionSaving,
+		[DefaultLocalizeValue("Studio core default view")]
+		StudioCoreDefaultView,
+		[DefaultLocalizeValue("The following error occurred")]
+		TheFollowingErrorOccurred,
+		[DefaultLocalizeValue("UI create new workspace")]
+		UICreateNewWorkspace,
+		[DefaultLocalizeValue("UI path too long {0}")]
+		UIPathTooLong,
+		[DefaultLocalizeValue("UI workspace {0} {1}")]
+		UIWorkspace,
+		[DefaultLocalizeValue("Unable to open")]
+		UnableToOpen,
+		[DefaultLocalizeValue("Unable to save")]
+		UnableToSave,
+		[DefaultLocalizeValue("Unique file name")]
+		UniqueFileName,
+		[DefaultLocalizeValue("Unique file name on disk")]
+		UniqueFileNameOnDisk,
+		[DefaultLocalizeValue("Use default data base")]
+		UseDefaultDataBase,
+		[DefaultLocalizeValue("Workspace")]
+		Workspace,
+		[DefaultLocalizeValue("Xml file is not valid")]
+		XmlFileIsNotValid,
+		[DefaultLocalizeValue("К Ц")]
+		_К_Ц,
+		[DefaultLocalizeValue("Бекап")]
+		Бекап,
+		[DefaultLocalizeValue("Действие при запуске")]
+		ДействиеПриЗапуске,
+		[DefaultLocalizeValue("Количество версий В резервной копии")]
+		КоличествоВерсийВРезервнойКопии,
+		[DefaultLocalizeValue("Открывается окно списка последних проектов или создается новый проект")]
+		ОткрываетсяОкноСпискаПоследнихПроектовИлиСоздаетсяНовыйПроект,
+		[DefaultLocalizeValue("Отчет")]
+		Отчет,
+		[DefaultLocalizeValue("Отчеты")]
+		Отчеты,
+		[DefaultLocalizeValue("Очищать папку резервной копии")]
+		ОчищатьПапкуРезервнойКопии,
+		[DefaultLocalizeValue("Очищать папку резервной копии перед открытием проекта")]
+		ОчищатьПапкуРезервнойКопииПередОткрытиемПроекта,
+		[DefaultLocalizeValue("По спору 3")]
+		ПоСпору3,
+		[DefaultLocalizeValue("Проектные документы")]
+		ПроектныеДокументы,
+		[DefaultLocalizeValue("Прочее")]
+		Прочее,
+		[DefaultLocalizeValue("Тип документа")]
+		ТипДокумента,
+		[DefaultLocalizeValue("File")]
+		File,
+		[DefaultLocalizeValue("Folder not found")]
+		FolderNotFound,
+		[DefaultLocalizeValue("Image")]
+		Image,
+		[DefaultLocalizeValue("Question save")]
+		QuestionSave,
 	}
 }

@@ -1350,5 +1350,107 @@ namespace Prisarix.Electrica.Calc.Localization
         /// </summary>
         [DefaultLocalizeValue("Расчет (ТЭП)")]
         Расчет_ТЭП_,
+        [DefaultLocalizeValue("Attention gx")]
+        AttentionGx,
+        [DefaultLocalizeValue("Current state check")]
+        CurrentStateCheck,
+        [DefaultLocalizeValue("Delta U")]
+        DeltaU,
+        [DefaultLocalizeValue("Din ust")]
+        DinUst,
+        [DefaultLocalizeValue("Dyn resist check")]
+        DynResistCheck,
+        [DefaultLocalizeValue("El ob gar")]
+        ElObGar,
+        [DefaultLocalizeValue("El release check")]
+        ElReleaseCheck,
+        [DefaultLocalizeValue("Freq converter state check")]
+        FreqConverterStateCheck,
+        [DefaultLocalizeValue("Heat mode check")]
+        HeatModeCheck,
+        [DefaultLocalizeValue("Heat release check")]
+        HeatReleaseCheck,
+        [DefaultLocalizeValue("I max")]
+        IMax,
+        [DefaultLocalizeValue("Ics")]
+        Ics,
+        [DefaultLocalizeValue("Imax")]
+        Imax,
+        [DefaultLocalizeValue("Imin")]
+        Imin,
+        [DefaultLocalizeValue("Inst curr check")]
+        InstCurrCheck,
+        [DefaultLocalizeValue("Iotkl im selekt po im eq im inst")]
+        Iotkl_Im_SelektPo_ImEqImInst,
+        [DefaultLocalizeValue("Iotkl iproptnom otkl")]
+        Iotkl_Iproptnom_Otkl,
+        [DefaultLocalizeValue("Kи pрном к вт")]
+        KиPрном_кВт,
+        [DefaultLocalizeValue("Kи pрномtg к вт 300")]
+        KиPрномtg_кВт300,
+        [DefaultLocalizeValue("Long time current check")]
+        LongTimeCurrentCheck,
+        [DefaultLocalizeValue("Na prosrochen pasp")]
+        NaProsrochenPasp,
+        [DefaultLocalizeValue("Naprishe dinam soprot")]
+        NaprisheDinamSoprot,
+        [DefaultLocalizeValue("Otkl so zaz fib")]
+        OtklSoZazFib,
+        [DefaultLocalizeValue("Otkl so zaz fibr")]
+        OtklSoZazFibr,
+        [DefaultLocalizeValue("Otkl so zaz tip zaz")]
+        OtklSoZazTipZaz,
+        [DefaultLocalizeValue("Otkl so zaz type")]
+        OtklSoZazType,
+        [DefaultLocalizeValue("Provodnog rasch")]
+        ProvodnogRasch,
+        [DefaultLocalizeValue("Reactiv moch")]
+        ReactivMoch,
+        [DefaultLocalizeValue("Removing gx {0}")]
+        RemovingGx,
+        [DefaultLocalizeValue("Rth rthm rthm")]
+        Rth_Rthm_Rthm,
+        [DefaultLocalizeValue("I 07 l max imin rasch dost chuvstv")]
+        _I07lMax_IminRasch_DostChuvstv,
+        [DefaultLocalizeValue("In rasch I otkl in rasch I 07 l in rasch I")]
+        _In_RaschIOtkl_In_RaschI07l_In_RaschI,
+        [DefaultLocalizeValue("Время КЗ не попадает в интервал")]
+        Время_КЗ_не_попадает_в_интервал,
+        [DefaultLocalizeValue("Выполнение проверки по номинальному току электроустановочных изделий")]
+        Выполнение_проверки_по_номинальному_току_электроустановочных_изделий,
+        [DefaultLocalizeValue("Доп ток кабеля меньше току вл")]
+        Доп_ток_кабеля_меньше_току_вл,
+        [DefaultLocalizeValue("Итоговая таблица расчетов ТУ")]
+        ИтоговаяТаблицаРасчетовТУ,
+        [DefaultLocalizeValue("Неравномерность нагрузки")]
+        Неравномерность_нагрузки,
+        [DefaultLocalizeValue("Отсутствуют или введены некорректные данные о кабелях")]
+        Отсутствуют_или_введены_некорректные_данные_о_кабелях_,
+        [DefaultLocalizeValue("Отчет итоговая таблица расчетов ТУ")]
+        ОтчетИтоговаяТаблицаРасчетовТУ,
+        [DefaultLocalizeValue("Падение напряжения по кабелю составляет")]
+        Падение_напряжения_по_кабелю_составляет,
+        [DefaultLocalizeValue("Питающая линия {0} {1}")]
+        ПитающаяЛиния,
+        [DefaultLocalizeValue("Превышен ток вл кабеля")]
+        Превышен_ток_вл_кабеля,
+        [DefaultLocalizeValue("Превышено время КЗ")]
+        Превышено_время_КЗ,
+        [DefaultLocalizeValue("Превышено доп ток кабеля")]
+        Превышено_доп_ток_кабеля,
+        [DefaultLocalizeValue("Превышены потери напряжения по кабелю")]
+        Превышены_потери_напряжения_по_кабелю,
+        [DefaultLocalizeValue("Проверка кабелей проведена не во всех узлах с кабелями")]
+        Проверка_кабелей_проведена_не_во_всех_узлах_с_кабелями,
+        [DefaultLocalizeValue("Расчет")]
+        Расчет,
+        [DefaultLocalizeValue("Рном к вт")]
+        Рном_кВт,
+        [DefaultLocalizeValue("Ток вл больше расч тока кабеля")]
+        Ток_вл_больше_расч_тока_кабеля,
+        [DefaultLocalizeValue("Форма Ф 636 92")]
+        ФормаФ636_92_,
+        [DefaultLocalizeValue("Выбор фаз наружности")]
+        ВыборФазНаружности,
     }
 }

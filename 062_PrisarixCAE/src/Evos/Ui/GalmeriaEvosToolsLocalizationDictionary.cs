@@ -262,5 +262,10 @@ public enum GalmeriaEvosToolsLocalizationDictionary
     /// </summary>
     [DefaultLocalizeValue("Отсутствуют изменения для экспорта.")]
     ExportCompletedWithoutChanges = 72,
-
+    [DefaultLocalizeValue("Anonymous")]
+    Anonymous = 73,
+    [DefaultLocalizeValue("Компонент идентифицируемый по model id не может содержать ключевых свойств")]
+    КомпонентИдентифицируемыйПоModelIdНеМожетСодержатьКлючевыхСвойств = 74,
+    [DefaultLocalizeValue("С одинаковым model id")]
+    СОдинаковымModelId = 75,
 }

@@ -208,4 +208,80 @@ public enum StudioKitLocalizationDictionary
     РуководствоПользователя_Офлайн_,
     [DefaultLocalizeValue("Руководство пользователя (Онлайн)")]
     РуководствоПользователя_Онлайн_,
+    [DefaultLocalizeValue("Annotations")]
+    Annotations,
+    [DefaultLocalizeValue("Calc result")]
+    CalcResult,
+    [DefaultLocalizeValue("Case common")]
+    CaseCommon,
+    [DefaultLocalizeValue("Case default")]
+    CaseDefault,
+    [DefaultLocalizeValue("Case delete")]
+    CaseDelete,
+    [DefaultLocalizeValue("Case name")]
+    CaseName,
+    [DefaultLocalizeValue("Category")]
+    Category,
+    [DefaultLocalizeValue("Command type")]
+    Command_Type,
+    [DefaultLocalizeValue("Common")]
+    Common,
+    [DefaultLocalizeValue("Create new")]
+    CreateNew,
+    [DefaultLocalizeValue("For documents")]
+    ForDocuments,
+    [DefaultLocalizeValue("Note result")]
+    Note_Result,
+    [DefaultLocalizeValue("Object")]
+    Object,
+    [DefaultLocalizeValue("Open menu text")]
+    OpenMenuText,
+    [DefaultLocalizeValue("Report")]
+    Report,
+    [DefaultLocalizeValue("Studio KIT field canal type")]
+    STUDIO_KIT_FIELD_CANAL_TYPE,
+    [DefaultLocalizeValue("Save solution title")]
+    SaveSolutionTitle,
+    [DefaultLocalizeValue("Settings")]
+    Settings,
+    [DefaultLocalizeValue("Str connection as list")]
+    StrConnectionAsList,
+    [DefaultLocalizeValue("Total power")]
+    TotalPower,
+    [DefaultLocalizeValue("L deleting")]
+    l_deleting,
+    [DefaultLocalizeValue("Больше не показывать")]
+    БольшеНеПоказывать,
+    [DefaultLocalizeValue("Если шаблон документа пуст")]
+    ЕслиШаблонДокументаПуст,
+    [DefaultLocalizeValue("Имя")]
+    Имя,
+    [DefaultLocalizeValue("Невозможно создать резервную копию базы номер файла уже существует имя текущего файла {0}")]
+    НевозможноСоздатьРезервнуюКопиюБазыНомерФайлаУжеСуществует_имяТекущегоФайла,
+    [DefaultLocalizeValue("Общие")]
+    Общие,
+    [DefaultLocalizeValue("Ошибка")]
+    Ошибка,
+    [DefaultLocalizeValue("Ошибка восстановления БД")]
+    ОшибкаВосстановленияБД,
+    [DefaultLocalizeValue("Предупреждение")]
+    Предупреждение,
+    [DefaultLocalizeValue("Путь К файлу таблицы не определен")]
+    ПутьКФайлуТаблицыНеОпределен,
+    [DefaultLocalizeValue("Слишком длинный путь до папки базы данных расположите базы данных ближе К корню диска")]
+    СлишкомДлинныйПутьДоПапкиБазыДанных_РасположитеБазыДанныхБлижеККорнюДиска,
+    [DefaultLocalizeValue("Слишком длинный путь до расположения базы данных")]
+    СлишкомДлинныйПутьДоРасположенияБазыДанных,
+    [DefaultLocalizeValue("Студия не может скопировать базу данных")]
+    СтудияНеМожетСкопироватьБазуДанных,
+    [DefaultLocalizeValue("Схема")]
+    Схема,
+    [DefaultLocalizeValue("Удаление объектов")]
+    Удаление_Объектов,
+    [DefaultLocalizeValue("Удалить")]
+    Удалить,
+    [DefaultLocalizeValue("Удалить объект")]
+    УдалитьОбъект,
+    [DefaultLocalizeValue("Укажите шаблон документа WORD")]
+    УкажитеШаблонДокументаWORD,
 } 

@@ -197,5 +197,85 @@ namespace Prisarix.Kit.Localization
         /// Format string; {0} is the checked type and {1} the expected type.
         /// </summary>
         [DefaultLocalizeValue("Тип {0} не является {1}")] Тип_0_НеЯвляется_1,
+        [DefaultLocalizeValue("Accounting device")]
+        ACCOUNTING_DEVICE,
+        [DefaultLocalizeValue("Category creating")]
+        CategoryCreating,
+        [DefaultLocalizeValue("Category mark")]
+        CategoryMark,
+        [DefaultLocalizeValue("Common column triple")]
+        CommonColumnTriple,
+        [DefaultLocalizeValue("Filter control invalid type {0} {1}")]
+        FilterControlInvalidType,
+        [DefaultLocalizeValue("General")]
+        GENERAL,
+        [DefaultLocalizeValue("No")]
+        No,
+        [DefaultLocalizeValue("Notes")]
+        Notes,
+        [DefaultLocalizeValue("Object сonstruction properties")]
+        ObjectСonstructionProperties,
+        [DefaultLocalizeValue("Save or load model")]
+        SaveOrLoadModel,
+        [DefaultLocalizeValue("Use default")]
+        UseDefault,
+        [DefaultLocalizeValue("1600 выберите нотацию")]
+        _1600_ВыберитеНотацию,
+        [DefaultLocalizeValue("Object annotation postfix")]
+        objectAnnotationPostfix,
+        [DefaultLocalizeValue("Вверх на один элемент")]
+        ВверхНаОдинЭлемент,
+        [DefaultLocalizeValue("Вверх пункт")]
+        ВверхПункт,
+        [DefaultLocalizeValue("Видимость")]
+        Видимость,
+        [DefaultLocalizeValue("Вниз на один элемент")]
+        ВнизНаОдинЭлемент,
+        [DefaultLocalizeValue("Вниз пункт")]
+        ВнизПункт,
+        [DefaultLocalizeValue("Выгрузить В региональную базу данных")]
+        ВыгрузитьВРегиональнуюБазуДанных,
+        [DefaultLocalizeValue("Гаджет")]
+        Гаджет,
+        [DefaultLocalizeValue("Добавить")]
+        Добавить,
+        [DefaultLocalizeValue("Дополнительные свойства")]
+        ДополнительныеСвойства,
+        [DefaultLocalizeValue("Доступные ячейки")]
+        ДоступныеЯчейки,
+        [DefaultLocalizeValue("Имя файла")]
+        ИмяФайла,
+        [DefaultLocalizeValue("Категории свойств")]
+        КатегорииСвойств,
+        [DefaultLocalizeValue("Кнопка обзор LTTT обзор Т обзор обзор")]
+        Кнопка___Обзор_LTTT___Обзор_ТОбзор___Обзор_,
+        [DefaultLocalizeValue("Отчеты")]
+        Отчеты,
+        [DefaultLocalizeValue("Пояснение")]
+        Пояснение,
+        [DefaultLocalizeValue("Путь К папке")]
+        ПутьКПапке,
+        [DefaultLocalizeValue("Расчетные документы")]
+        РасчетныеДокументы,
+        [DefaultLocalizeValue("Сбросить на публикуемое")]
+        СброситьНаПубликуемое,
+        [DefaultLocalizeValue("Серии ифц")]
+        СерииИфц,
+        [DefaultLocalizeValue("Символ с")]
+        Символ__с__,
+        [DefaultLocalizeValue("Синоним")]
+        Синоним,
+        [DefaultLocalizeValue("Текстовые оформительские надписи")]
+        ТекстовыеОформительскиеНадписи,
+        [DefaultLocalizeValue("Тип данных")]
+        ТипДанных,
+        [DefaultLocalizeValue("Удалить столбец")]
+        УдалитьСтолбец,
+        [DefaultLocalizeValue("Упорядочить")]
+        Упорядочить,
+        [DefaultLocalizeValue("Функции команд")]
+        ФункцииКоманд,
+        [DefaultLocalizeValue("Document")]
+        Document,
   }
 }

@@ -238,5 +238,17 @@ public enum PlatformUILocalizationDictionary
   
   [DefaultLocalizeValue("Показать содержимое отчета об ошибке")]
   ПоказатьСодержимоеОтчетаОбОшибке=
-    0x32
+    0x32,
+    [DefaultLocalizeValue("Caption information")]
+    Caption_Information = 0x33,
+    [DefaultLocalizeValue("Error")]
+    Error = 0x34,
+    [DefaultLocalizeValue("Not enough memory")]
+    NotEnoughMemory = 0x35,
+    [DefaultLocalizeValue("_________")]
+    _________ = 0x36,
+    [DefaultLocalizeValue("Вы контактировали")]
+    ВыКонтактировали = 0x37,
+    [DefaultLocalizeValue("Поделитесь своей истороной")]
+    ПоделитесьСвоейИстороной = 0x38,
 }

@@ -634,6 +634,39 @@ namespace Prisarix.ObjectLib.SP130.Localization
         /// </summary>
         [DefaultLocalizeValue("Способ задания Кс")]
         СпособЗаданияКс,
-
+        [DefaultLocalizeValue("Prop user kc table")]
+        PropUserKcTable,
+        [DefaultLocalizeValue("Prop user kc type")]
+        PropUserKcType,
+        [DefaultLocalizeValue("S")]
+        S,
+        [DefaultLocalizeValue("S reserve")]
+        S_RESERVE,
+        [DefaultLocalizeValue("Work mode normal mode")]
+        WorkModeNormalMode,
+        [DefaultLocalizeValue("Nэ")]
+        nэ,
+        [DefaultLocalizeValue("Аварийное освещение")]
+        Аварийное_освещение,
+        [DefaultLocalizeValue("Аварийное противопожарное освещение")]
+        Аварийное_противопожарное_освещение,
+        [DefaultLocalizeValue("Ожидания подключения")]
+        ОжиданияПодключения,
+        [DefaultLocalizeValue("Освещение")]
+        Освещение,
+        [DefaultLocalizeValue("Розетки раб")]
+        РозеткиРаб,
+        [DefaultLocalizeValue("Розеточные сети")]
+        РозеточныеСети,
+        [DefaultLocalizeValue("Силовая нагрузка")]
+        СиловаяНагрузка,
+        [DefaultLocalizeValue("Т 6 9 П 1")]
+        Т6_9П_1,
+        [DefaultLocalizeValue("Т 6 9 П 2")]
+        Т6_9П_2,
+        [DefaultLocalizeValue("Учебно производственных мастерских профессионально технических училищ общеобразовательных школ специальных учебных заведений")]
+        Учебно_производственныхМастерскихПрофессионально_техническихУчилищ_ОбщеобразовательныхШкол_СпециальныхУчебныхЗаведений,
+        [DefaultLocalizeValue("Электрооборудование встраиваемое")]
+        Электрооборудование_встраиваемое,
     }
 }

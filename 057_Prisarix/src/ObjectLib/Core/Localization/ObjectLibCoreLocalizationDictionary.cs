@@ -91,5 +91,13 @@ public enum ObjectLibCoreLocalizationDictionary
     УгоПерепадаВысот__0_,
 
     [DefaultLocalizeValue("Устанавливать фитинг: {0}")]
-    УстанавливатьФитинг__0_
+    УстанавливатьФитинг__0_,
+    [DefaultLocalizeValue("Etaj {0}")]
+    Etaj_0,
+    [DefaultLocalizeValue("Level {0}")]
+    Level_,
+    [DefaultLocalizeValue("Уровень {0}")]
+    Уровень_0,
+    [DefaultLocalizeValue("Этаж {0}")]
+    Этаж_0,
 }

@@ -190,6 +190,106 @@ namespace Prisarix.Controls.UI.Localization
         ДобавитьТочку,
 
         [DefaultLocalizeValueAttribute("Удалить точку")]
-        УдалитьТочку
+        УдалитьТочку,
+        [DefaultLocalizeValueAttribute("Bottom hint key")]
+        BottomHintKey,
+        [DefaultLocalizeValueAttribute("Caption size grid property")]
+        CaptionSizeGridProperty,
+        [DefaultLocalizeValueAttribute("Category axis properties")]
+        CategoryAxisProperties,
+        [DefaultLocalizeValueAttribute("Category point")]
+        CategoryPoint,
+        [DefaultLocalizeValueAttribute("Category table properties")]
+        CategoryTableProperties,
+        [DefaultLocalizeValueAttribute("Color point text")]
+        ColorPointText,
+        [DefaultLocalizeValueAttribute("Color X property")]
+        ColorXProperty,
+        [DefaultLocalizeValueAttribute("Color Y property")]
+        ColorYProperty,
+        [DefaultLocalizeValueAttribute("Graph color")]
+        GraphColor,
+        [DefaultLocalizeValueAttribute("Graph line thickness")]
+        GraphLineThickness,
+        [DefaultLocalizeValueAttribute("Grid color property")]
+        GridColorProperty,
+        [DefaultLocalizeValueAttribute("Is interpolate property")]
+        IsInterpolateProperty,
+        [DefaultLocalizeValueAttribute("Max X")]
+        MaxX,
+        [DefaultLocalizeValueAttribute("Max Y")]
+        MaxY,
+        [DefaultLocalizeValueAttribute("Min X")]
+        MinX,
+        [DefaultLocalizeValueAttribute("Min Y")]
+        MinY,
+        [DefaultLocalizeValueAttribute("Point thickness text")]
+        PointThicknessText,
+        [DefaultLocalizeValueAttribute("Scale type X property")]
+        ScaleTypeXProperty,
+        [DefaultLocalizeValueAttribute("Scale type Y property")]
+        ScaleTypeYProperty,
+        [DefaultLocalizeValueAttribute("Step X property")]
+        StepXProperty,
+        [DefaultLocalizeValueAttribute("Step Y property")]
+        StepYProperty,
+        [DefaultLocalizeValueAttribute("Text property")]
+        TextProperty,
+        [DefaultLocalizeValueAttribute("Text size axis property")]
+        TextSizeAxisProperty,
+        [DefaultLocalizeValueAttribute("Text size name property")]
+        TextSizeNameProperty,
+        [DefaultLocalizeValueAttribute("Text size X property")]
+        TextSizeXProperty,
+        [DefaultLocalizeValueAttribute("Text size Y property")]
+        TextSizeYProperty,
+        [DefaultLocalizeValueAttribute("Text Y property")]
+        TextYProperty,
+        [DefaultLocalizeValueAttribute("Thickness grid property")]
+        ThicknessGridProperty,
+        [DefaultLocalizeValueAttribute("Thickness X property")]
+        ThicknessXProperty,
+        [DefaultLocalizeValueAttribute("Thickness Y property")]
+        ThicknessYProperty,
+        [DefaultLocalizeValueAttribute("Top hint key")]
+        TopHintKey,
+        [DefaultLocalizeValueAttribute("X begin value")]
+        XBeginValue,
+        [DefaultLocalizeValueAttribute("X in zerro")]
+        XInZerro,
+        [DefaultLocalizeValueAttribute("Y begin value")]
+        YBeginValue,
+        [DefaultLocalizeValueAttribute("Y in zerro")]
+        YInZerro,
+        [DefaultLocalizeValueAttribute("Без масштаба")]
+        БезМасштаба,
+        [DefaultLocalizeValueAttribute("Вверх")]
+        Вверх,
+        [DefaultLocalizeValueAttribute("Вверх studio")]
+        ВверхStudio,
+        [DefaultLocalizeValueAttribute("Вверх на один элемент")]
+        ВверхНаОдинЭлемент,
+        [DefaultLocalizeValueAttribute("Вверх по списку")]
+        ВверхПоСписку,
+        [DefaultLocalizeValueAttribute("Вниз")]
+        Вниз,
+        [DefaultLocalizeValueAttribute("Вниз studio")]
+        ВнизStudio,
+        [DefaultLocalizeValueAttribute("Вниз на один элемент")]
+        ВнизНаОдинЭлемент,
+        [DefaultLocalizeValueAttribute("Вниз по списку")]
+        ВнизПоСписку,
+        [DefaultLocalizeValueAttribute("Вставить")]
+        Вставить,
+        [DefaultLocalizeValueAttribute("Вставить из буфера обмена")]
+        ВставитьИзБуфераОбмена,
+        [DefaultLocalizeValueAttribute("Копировать")]
+        Копировать,
+        [DefaultLocalizeValueAttribute("Копировать В буфер обмена")]
+        КопироватьВБуферОбмена,
+        [DefaultLocalizeValueAttribute("Логорифмический масштаб")]
+        ЛогорифмическийМасштаб,
+        [DefaultLocalizeValueAttribute("Удалить")]
+        Удалить,
     }
 }
