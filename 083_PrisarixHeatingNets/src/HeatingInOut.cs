@@ -45,6 +45,7 @@ using Prisarix.Platform.Platform;
 using Prisarix.Platform.Reflection.Attributes;
 using Prisarix.Studio.Localization;
 using Prisarix.Common.Arms.Attributes;
+using Prisarix.Piping.Common.Localization;
 
 namespace Prisarix.Heating.Nets;
 

@@ -30,7 +30,7 @@ using Prisarix.Studio.Kit.Export;
 using Prisarix.Utils;
 using PhaseCountEnum = Prisarix.ObjectLib.WireCommon.Db.DbFider.PhaseCountEnum;
 using ElsLocalizationDictionary = Prisarix.ObjectLib.ESN.Db.Localization.ElsLocalizationDictionary;
-using PlatformLocalizationDictionary = Prisarix.Platform.Localization.PlatformLocalizationDictionary;
+using PlatformLocalizationDictionary = Prisarix.PlatformLocalizationDictionary;
 using WireCommonLocalizationDictionary = Prisarix.ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary;
 
 

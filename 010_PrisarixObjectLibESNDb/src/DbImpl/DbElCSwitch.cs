@@ -386,7 +386,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 		/// Ширина, м
 		/// </summary>
 		[PropertyOrder(401)]
-		[DataFieldPrimitive(Text = PlatformLocalizationDictionary.DbSizeW, Category = Prisarix.Platform.Localization.PlatformLocalizationDictionary.Размеры)]
+		[DataFieldPrimitive(Text = PlatformLocalizationDictionary.DbSizeW, Category = Prisarix.PlatformLocalizationDictionary.Размеры)]
 		[EvosProperty(typeof(EvosDimensionsWidthPropertySetter), false)]
 		public double DbWidth
 		{
@@ -397,7 +397,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 		/// Длина(глубина), м
 		/// </summary>
 		[PropertyOrder(402)]
-		[DataFieldPrimitive(Text = Prisarix.Platform.Localization.PlatformLocalizationDictionary.DbSizeD, Category = Prisarix.Platform.Localization.PlatformLocalizationDictionary.Размеры)]
+		[DataFieldPrimitive(Text = Prisarix.PlatformLocalizationDictionary.DbSizeD, Category = Prisarix.PlatformLocalizationDictionary.Размеры)]
 		[EvosProperty(typeof(EvosDimensionsLengthOrDepthPropertySetter), false)]
 		public double DbDepth
 		{

@@ -29,7 +29,7 @@ using Prisarix.Utils;
 using Prisarix.Wpf.PropertyGrid.Editors;
 using System;
 using System.ComponentModel;
-using static Prisarix.Platform.Localization.PlatformLocalizationDictionary;
+using static Prisarix.PlatformLocalizationDictionary;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 {

@@ -46,7 +46,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// Напряжение первичной обмотки
         /// </summary>
         [PropertyOrder(200)]
-        [DataFieldPrimitive(Text = WireCommon.Db.Localization.WireCommonLocalizationDictionary.DbVoltageV, Name = "DbVoltage", Category = Prisarix.Platform.Localization.PlatformLocalizationDictionary.DataBase)]
+        [DataFieldPrimitive(Text = WireCommon.Db.Localization.WireCommonLocalizationDictionary.DbVoltageV, Name = "DbVoltage", Category = Prisarix.PlatformLocalizationDictionary.DataBase)]
         public double DbVoltage { get; set; } = 220f;
 
         /// <summary>
@@ -55,7 +55,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         [PropertyOrder(202)]
         [DataFieldPrimitive(Text = ElsLocalizationDictionary.НоминальныйТокПервичнойОбмоткиТТ_А,
             Name     = "DbPrimaryInom",
-            Category = Prisarix.Platform.Localization.PlatformLocalizationDictionary.DataBase)]
+            Category = Prisarix.PlatformLocalizationDictionary.DataBase)]
         public double DbPrimaryInom
         {
             get;
@@ -68,7 +68,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         [PropertyOrder(203)]
         [DataFieldPrimitive(Text = ElsLocalizationDictionary.НоминальныйТокВторичнойОбмоткиТТ_А,
             Name     = "DbSecondaryInom",
-            Category = Prisarix.Platform.Localization.PlatformLocalizationDictionary.DataBase)]
+            Category = Prisarix.PlatformLocalizationDictionary.DataBase)]
         public double DbInom
         {
             get;

@@ -16,6 +16,7 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Reflection;
 using Prisarix.Utils;
 using System.ComponentModel;
+using Prisarix.Kit.Localization;
 using static Prisarix.ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl

@@ -19,6 +19,7 @@ using static Prisarix.ObjectLib.ESN.Db.Localization.ElsLocalizationDictionary;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.AcElectricalEquipment;
 using static Prisarix.ObjectLib.WireCommon.Db.Localization.DrawableLocalizationDictionary;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog;
+using Prisarix.Kit.Localization;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 {

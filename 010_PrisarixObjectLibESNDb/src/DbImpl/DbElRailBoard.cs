@@ -51,12 +51,12 @@ public sealed class DbElRailBoard : DbObject, IPropertyGridImageProvider, IUrlPr
 
     #region General
 
-    [DataFieldPrimitive(Name = "Name", Text = Platform.Localization.PlatformLocalizationDictionary.Name, Main = true,
+    [DataFieldPrimitive(Name = "Name", Text = Prisarix.PlatformLocalizationDictionary.Name, Main = true,
         Category = PlatformLocalizationDictionary.General)]
     [PropertyOrder(100)]
     public override string DbName { get; set; } = string.Empty;
 
-    [DataFieldPrimitive(Name = "Series", Text = Platform.Localization.PlatformLocalizationDictionary.Series,
+    [DataFieldPrimitive(Name = "Series", Text = Prisarix.PlatformLocalizationDictionary.Series,
         Category = PlatformLocalizationDictionary.General)]
     [PropertyOrder(101)]
     public string DbSeries
@@ -68,42 +68,42 @@ public sealed class DbElRailBoard : DbObject, IPropertyGridImageProvider, IUrlPr
     }
     private string _dbSeries = string.Empty;
 
-    [DataFieldPrimitive(Name = "Description", Text = Platform.Localization.PlatformLocalizationDictionary.Description,
+    [DataFieldPrimitive(Name = "Description", Text = Prisarix.PlatformLocalizationDictionary.Description,
         Category = PlatformLocalizationDictionary.General,
         EditorType = typeof(Wpf.PropertyGrid.Editors.MultilineEditor), MaxLength = 4096)]
     [PropertyOrder(102)]
     public string DbDescription { get; set; } = string.Empty;
 
-    [DataFieldPrimitive(Name = "SpecDescription", Text = Platform.Localization.PlatformLocalizationDictionary.SpecDescription,
+    [DataFieldPrimitive(Name = "SpecDescription", Text = Prisarix.PlatformLocalizationDictionary.SpecDescription,
         Category = PlatformLocalizationDictionary.General)]
     [PropertyOrder(103)]
     public string DbSpecDescription { get; set; } = string.Empty;
 
-    [SpecField(Text = Platform.Localization.PlatformLocalizationDictionary.SpecDescription)]
+    [SpecField(Text = Prisarix.PlatformLocalizationDictionary.SpecDescription)]
     public string DbSpecDescriptionOrDbName => String.IsNullOrEmpty(DbSpecDescription) ? DbName : DbSpecDescription;
 
     [DataFieldPrimitive(
-        Text = Platform.Localization.PlatformLocalizationDictionary.УказательПоКлассификации,
+        Text = Prisarix.PlatformLocalizationDictionary.УказательПоКлассификации,
         Category = PlatformLocalizationDictionary.Classification)]
     [PropertyOrder(500)]
     public string DbClassificatorCode { get; set; } = string.Empty;
 
-    [DataFieldPrimitive(Name = "DbDocument", Text = Platform.Localization.PlatformLocalizationDictionary.Document,
+    [DataFieldPrimitive(Name = "DbDocument", Text = Prisarix.PlatformLocalizationDictionary.Document,
         Category = PlatformLocalizationDictionary.General)]
     [PropertyOrder(104)]
     public string DbDocument { get; set; } = string.Empty;
 
-    [DataFieldPrimitive(Name = "Code", Text = Platform.Localization.PlatformLocalizationDictionary.Code,
+    [DataFieldPrimitive(Name = "Code", Text = Prisarix.PlatformLocalizationDictionary.Code,
         Category = PlatformLocalizationDictionary.General)]
     [PropertyOrder(105)]
     public string DbCode { get; set; }
 
-    [DataFieldPrimitive(Name = "Manufacturer", Text = Platform.Localization.PlatformLocalizationDictionary.Manufacturer,
+    [DataFieldPrimitive(Name = "Manufacturer", Text = Prisarix.PlatformLocalizationDictionary.Manufacturer,
         Category = PlatformLocalizationDictionary.General)]
     [PropertyOrder(106)]
     public string Manufacturer { get; set; }
 
-    [DataFieldPrimitive(Name = "Url", Text = Platform.Localization.PlatformLocalizationDictionary.Url,
+    [DataFieldPrimitive(Name = "Url", Text = Prisarix.PlatformLocalizationDictionary.Url,
         Category = PlatformLocalizationDictionary.General, Description = PlatformLocalizationDictionary.Link,
         EditorType = typeof(Controls.UI.PropertyPage.Editors.UrlEditor))]
     [PropertyOrder(107)]

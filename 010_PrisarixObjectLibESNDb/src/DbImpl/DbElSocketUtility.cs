@@ -17,7 +17,7 @@ using System;
 using System.Collections.Generic;
 using Prisarix.CAE.Db.DbUnits;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
-using PlatformLocalizationDictionary = Prisarix.Platform.Localization.PlatformLocalizationDictionary;
+using PlatformLocalizationDictionary = Prisarix.PlatformLocalizationDictionary;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 {

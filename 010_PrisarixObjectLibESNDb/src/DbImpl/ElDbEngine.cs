@@ -23,7 +23,7 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.CAE.Db.Evos.Services.DbObjectExporters;
 using static Prisarix.ObjectLib.ESN.Db.Localization.ElsLocalizationDictionary;
 using static Prisarix.ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary;
-using PltLoc = Prisarix.Platform.Localization.PlatformLocalizationDictionary;
+using PltLoc = Prisarix.PlatformLocalizationDictionary;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment;
 using Prisarix.Graphic.Db;
 using Prisarix.Graphic.Interfaces;

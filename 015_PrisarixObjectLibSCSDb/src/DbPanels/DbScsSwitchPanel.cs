@@ -4,6 +4,7 @@ using Prisarix.ObjectLib.SCS.Db.DbPanels.PropertyVisible;
 using Prisarix.ObjectLib.SCS.Db.DbPorts;
 using Prisarix.ObjectLib.WireCommon.Db.DbWires;
 using Prisarix.Studio.Reflection;
+using Prisarix.ObjectLib.SCS.Db.Localization;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPanels;
 

@@ -1,5 +1,6 @@
 using Prisarix.Data.UI;
 using Prisarix.Studio.Reflection;
+using Prisarix.ObjectLib.SCS.Db.Localization;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPanels;
 

@@ -6,6 +6,7 @@ using Prisarix.ObjectLib.SCS.Db.Enums;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Reflection;
+using Prisarix.ObjectLib.SCS.Db.Localization;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPanels;
 

@@ -1,5 +1,6 @@
 using Prisarix.Data;
 using Prisarix.ObjectLib.SCS.Db.DbScsDevice;
+using Prisarix.ObjectLib.SCS.Db.Localization;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPhone
 {

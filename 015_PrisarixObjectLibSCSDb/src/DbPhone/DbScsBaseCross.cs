@@ -2,6 +2,7 @@ using Prisarix.Data;
 using Prisarix.Data.Forms.CustomControlServices;
 using Prisarix.ObjectLib.WireCommon.Db.DbScs.Boards;
 using Prisarix.Reflection;
+using Prisarix.ObjectLib.SCS.Db.Localization;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPhone
 {

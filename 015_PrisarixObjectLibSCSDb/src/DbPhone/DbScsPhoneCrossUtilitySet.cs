@@ -6,6 +6,7 @@ using Prisarix.Data.Forms.CustomControlServices;
 using Prisarix.Studio.Reflection;
 using System;
 using System.Collections.Generic;
+using Prisarix.ObjectLib.SCS.Db.Localization;
 using static Prisarix.Platform.Localization.LocalizationManagerExtension;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPhone

@@ -20,6 +20,7 @@ using static Prisarix.Platform.Localization.LocalizationManagerExtension;
 using Prisarix.Wpf.PropertyGrid;
 using Prisarix.Wpf.PropertyGrid.Editors;
 using Microsoft.VisualBasic;
+using Prisarix.ObjectLib.SCS.Db.Localization;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPorts
 {

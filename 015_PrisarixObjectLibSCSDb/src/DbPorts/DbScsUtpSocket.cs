@@ -5,6 +5,7 @@ using Prisarix.Kit.PropertyPage.Editors;
 using Prisarix.Kit.Reflection;
 using Prisarix.Reflection;
 using Prisarix.Wpf.PropertyGrid.Editors;
+using Prisarix.ObjectLib.SCS.Db.Localization;
 using static Prisarix.Platform.Localization.LocalizationManagerExtension;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPorts

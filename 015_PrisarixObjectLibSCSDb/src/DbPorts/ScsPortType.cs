@@ -2,6 +2,7 @@ using Prisarix.Data;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using System;
+using Prisarix.ObjectLib.SCS.Db.Localization;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPorts
 {

@@ -1,3 +1,4 @@
+using Prisarix.ObjectLib.SCS.Db.Localization;
 namespace Prisarix.SCS;
 
 [Serializable]

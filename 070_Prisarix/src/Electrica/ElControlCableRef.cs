@@ -13,6 +13,7 @@ using Prisarix.ObjectLib.WireCommon.Db.DbWires;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
+using Prisarix.CAE.Localization;
 using Point3d = Prisarix.Utils.Point3d.Point3d;
 
 namespace Prisarix.Electrica

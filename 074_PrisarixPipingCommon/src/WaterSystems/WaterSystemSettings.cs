@@ -87,7 +87,7 @@ namespace Prisarix.Piping.Common.WaterSystems
         ///     Настройки слоя
         /// </summary>
         [PropertyOrder(3)]
-        [Property(Text = Platform.Localization.PlatformLocalizationDictionary.Слой, TypeConverter = typeof(LayersConverter))]
+        [Property(Text = Prisarix.PlatformLocalizationDictionary.Слой, TypeConverter = typeof(LayersConverter))]
         [ColumnInfo(Name = "Layer")]
         public string Layer
         {
@@ -109,7 +109,7 @@ namespace Prisarix.Piping.Common.WaterSystems
         public CwColor LayerColor { get; set; }
 
         [PropertyOrder(5)]
-        [Property(Text = Platform.Localization.PlatformLocalizationDictionary.ШиринаЛинии)]
+        [Property(Text = Prisarix.PlatformLocalizationDictionary.ШиринаЛинии)]
         [ColumnInfo(Name = "LineWeigh")]
         public LineWeigh LineWeigh { get; set; }
 

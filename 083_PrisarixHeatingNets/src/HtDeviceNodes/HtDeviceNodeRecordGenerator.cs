@@ -5,7 +5,7 @@ using Prisarix.Kit.Reflection;
 using Prisarix.Platform.UI.ImageContainer;
 using static Prisarix.Heating.DB.Localization.HtDbLocalizationDictionary;
 using static Prisarix.Heating.Nets.Localization.HtNetsLocalizationDictionary;
-using static Prisarix.Platform.PlatformLocalizationDictionary;
+using static Prisarix.PlatformLocalizationDictionary;
 
 namespace Prisarix.Heating.Nets.HtDeviceNodes
 {

@@ -13,7 +13,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Platform.UI.ImageContainer;
 using Prisarix.Heating.Nets.Radiators;
 using static Prisarix.Heating.Nets.Localization.HtNetsLocalizationDictionary;
-using static Prisarix.Platform.PlatformLocalizationDictionary;
+using static Prisarix.PlatformLocalizationDictionary;
 using ImageSource = System.Windows.Media.ImageSource;
 
 namespace Prisarix.Heating.Nets.HtDeviceNodes

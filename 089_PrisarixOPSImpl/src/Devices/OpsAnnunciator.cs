@@ -1,5 +1,6 @@
 using Prisarix.OPS.Db.DbTables.DbAnnunciators;
 using System.Text;
+using Prisarix.OPS.Localization;
 
 namespace Prisarix.OPS.Impl.Devices;
 

@@ -1,6 +1,7 @@
 using Prisarix.Data;
 using Prisarix.OPS.Attributes;
 using Prisarix.OPS.Db.DbTables.DbObjects;
+using Prisarix.OPS.Localization;
 
 namespace Prisarix.OPS.Impl.Devices;
 

@@ -9,6 +9,7 @@ using Prisarix.OPS.Localization;
 using Prisarix.OPS.Module.SoundMap;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils;
+using OpsLocalization = Prisarix.OPS.Localization.OpsCoreLocalizationDictionary;
 
 namespace Prisarix.OPS.Impl.SoundField
 {

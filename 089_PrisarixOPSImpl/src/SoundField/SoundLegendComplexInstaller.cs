@@ -8,6 +8,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Studio.NoteCore;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
+using OpsLocalization = Prisarix.OPS.Localization.ObjectLibOpsLocalizationDictionary;
 
 namespace Prisarix.OPS.Impl.SoundField
 {

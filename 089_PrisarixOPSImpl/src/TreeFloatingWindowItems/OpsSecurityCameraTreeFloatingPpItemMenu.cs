@@ -14,6 +14,7 @@ using Prisarix.Studio.Forms;
 using Prisarix.Studio.Kit.DataBase;
 using Prisarix.Studio.WPF.PropertyGrid;
 using Prisarix.Utils;
+using OpsLocalization = Prisarix.OPS.Localization.ObjectLibOpsLocalizationDictionary;
 
 namespace Prisarix.OPS.Impl.TreeFloatingWindowItems
 {

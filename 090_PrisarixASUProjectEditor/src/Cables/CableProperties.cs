@@ -7,7 +7,7 @@ using Prisarix.ObjectLib.WireCommon.Db.DbWires;
 using Prisarix.Reflection;
 using static Prisarix.ObjectLib.ASU.Db.Localization.AsuDbLocalizationDictionary;
 using static Prisarix.ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary;
-using static Prisarix.Platform.PlatformLocalizationDictionary;
+using static Prisarix.PlatformLocalizationDictionary;
 
 namespace Prisarix.ASU.ProjectEditor.Cables;
 

@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Globalization;
 using Prisarix.Platform.Localization;
-using static Prisarix.Platform.Localization.PlatformLocalizationDictionary;
+using static Prisarix.PlatformLocalizationDictionary;
 
 namespace Prisarix.ASU.ProjectEditor.Location;
 

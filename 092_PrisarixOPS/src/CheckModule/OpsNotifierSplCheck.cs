@@ -4,6 +4,7 @@ using Prisarix.OPS.Enums;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.OpsContours;
 using Prisarix.OPS.SoundService.Rules;
+using Prisarix.OPS.Localization;
 
 namespace Prisarix.OPS.CheckModule
 {

@@ -11,7 +11,7 @@ using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Utils;
 using Prisarix.Utils.BugsService;
 using Cursors = Prisarix.Utils.Cursors;
-using PlatformLocalizationDictionary = Prisarix.Utils.Localization.PlatformLocalizationDictionary;
+using PlatformLocalizationDictionary = Prisarix.PlatformLocalizationDictionary;
 namespace Prisarix.Studio.Utils
 {
     public static class ExceptionLogger

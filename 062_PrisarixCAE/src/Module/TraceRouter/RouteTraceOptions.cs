@@ -5,6 +5,7 @@ using Prisarix.Kit.Reflection;
 using Prisarix.Platform;
 using Prisarix.Reflection;
 using System;
+using PlatformLocalization = Prisarix.PlatformLocalizationDictionary;
 
 namespace Prisarix.CAE.Module.TraceRouter
 {

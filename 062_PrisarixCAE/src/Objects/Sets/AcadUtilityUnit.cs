@@ -29,6 +29,7 @@ using Prisarix.Studio.Core.Project;
 using Prisarix.Studio.Model.Images;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
+using Prisarix.CAE.Localization;
 
 using Images = Prisarix.Acad.Images;
 

@@ -2,7 +2,7 @@
 using Prisarix.OPS.Interfaces.OpsSubjectArea;
 using Prisarix.Reflection;
 using Prisarix.OPS.Localization;
-using PlatformLocalizationDictionary = Prisarix.Platform.Localization.PlatformLocalizationDictionary;
+using PlatformLocalizationDictionary = Prisarix.PlatformLocalizationDictionary;
 using ObjectLibOpsLocalizationDictionary = Prisarix.OPS.Localization.ObjectLibOpsLocalizationDictionary;
 using Prisarix.CAE.Adapters;
 using Prisarix.Acad;

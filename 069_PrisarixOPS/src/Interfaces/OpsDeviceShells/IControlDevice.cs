@@ -11,7 +11,7 @@ using Prisarix.ObjectLib.WireCommon.Mark.TrainAddress;
 using Prisarix.ObjectLib.WireCommon.Mark;
 using Prisarix.Acad.Databases;
 using ObjectLibOpsLocalizationDictionary = Prisarix.OPS.Localization.ObjectLibOpsLocalizationDictionary;
-using Platform = Prisarix.Platform.Localization.PlatformLocalizationDictionary;
+using Platform = Prisarix.PlatformLocalizationDictionary;
 using Prisarix.ObjectLib.WireCommon.Mark.Location.Markers;
 using Prisarix.Reflection;
 using Prisarix.Acad.Objects.TagsGenerating;

@@ -11,7 +11,7 @@ using Prisarix.OPS.Interfaces.OpsDeviceShells.BusMsType;
 using Prisarix.Reflection;
 using Prisarix.Studio.Tree;
 using ObjectLibOpsLocalizationDictionary = Prisarix.OPS.Localization.ObjectLibOpsLocalizationDictionary;
-using Platform = Prisarix.Platform.Localization.PlatformLocalizationDictionary;
+using Platform = Prisarix.PlatformLocalizationDictionary;
 using Prisarix.CAE.Module.MarkableService;
 using Prisarix.CAE.Model.Markable;
 using Prisarix.Acad.Objects.TagsGenerating;

@@ -14,7 +14,7 @@ using Prisarix.Acad;
 using ObjectLibOpsLocalizationDictionary = Prisarix.OPS.Localization.ObjectLibOpsLocalizationDictionary;
 using CaeProjectLocalizationDictionary = Prisarix.CAE.Localization.CaeProjectLocalizationDictionary;
 using CaeKitLocalizationDictionary = Prisarix.CAE.Localization.CaeProjectLocalizationDictionary;
-using Platform = Prisarix.Platform.Localization.PlatformLocalizationDictionary;
+using Platform = Prisarix.PlatformLocalizationDictionary;
 
 namespace Prisarix.OPS.Interfaces.OpsDeviceShells;
 /// <summary>

@@ -17,7 +17,7 @@ using CaeProjectLocalizationDictionary = Prisarix.CAE.Localization.CaeProjectLoc
 using CaeKitLocalizationDictionary = Prisarix.CAE.Localization.CaeProjectLocalizationDictionary;
 using Prisarix.Studio.DataBase.Model.Enums;
 using Prisarix.Studio.DataBase.Model.DbTables;
-using Platform = Prisarix.Platform.Localization.PlatformLocalizationDictionary;
+using Platform = Prisarix.PlatformLocalizationDictionary;
 
 namespace Prisarix.OPS.Interfaces.OpsDeviceShells;
 /// <summary>

@@ -5,7 +5,7 @@ using Prisarix.Studio.DocCore;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.Markable;
 using ObjectLibOpsLocalizationDictionary = Prisarix.OPS.Localization.ObjectLibOpsLocalizationDictionary;
-using Platform = Prisarix.Platform.Localization.PlatformLocalizationDictionary;
+using Platform = Prisarix.PlatformLocalizationDictionary;
 
 namespace Prisarix.OPS.Interfaces.OpsDeviceShells;
 /// <summary>

@@ -26,7 +26,7 @@ using Prisarix.Studio.Tree.Commands.MenuTag;
 using Prisarix.Utils.Exceptions;
 using Prisarix.WS.DbObjects;
 using static Prisarix.Piping.Common.Localization.PipingCommonLocalizationDictionary;
-using static Prisarix.Platform.PlatformLocalizationDictionary;
+using static Prisarix.PlatformLocalizationDictionary;
 
 namespace Prisarix.Piping.Common.JointTools.ConfigModel
 {

@@ -3,7 +3,7 @@ using Prisarix.Acad;
 using Prisarix.Acad.CadContextMenu;
 using Prisarix.Heating.Nets.Radiators;
 using static Prisarix.Heating.Nets.Localization.HtNetsLocalizationDictionary;
-using static Prisarix.Platform.Localization.PlatformLocalizationDictionary;
+using static Prisarix.PlatformLocalizationDictionary;
 using static Prisarix.Platform.Localization.LocalizationManagerExtension;
 using Prisarix.Guard;
 

@@ -4,7 +4,7 @@ using Prisarix.Acad.CadContextMenu;
 using Prisarix.Heating.Nets.Radiators;
 using Prisarix.Piping.Common.Pipes;
 using static Prisarix.Piping.Common.Localization.PipingCommonLocalizationDictionary;
-using static Prisarix.Platform.Localization.PlatformLocalizationDictionary;
+using static Prisarix.PlatformLocalizationDictionary;
 using static Prisarix.Platform.Localization.LocalizationManagerExtension;
 using Prisarix.Guard;
 

@@ -4,7 +4,7 @@ using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.CadContextMenu;
 using Prisarix.Extensions;
 using static Prisarix.Heating.Nets.Localization.HtNetsLocalizationDictionary;
-using static Prisarix.Platform.Localization.PlatformLocalizationDictionary;
+using static Prisarix.PlatformLocalizationDictionary;
 using static Prisarix.Platform.Localization.LocalizationManagerExtension;
 using Prisarix.Guard;
 

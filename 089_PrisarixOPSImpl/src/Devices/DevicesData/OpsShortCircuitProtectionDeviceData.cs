@@ -20,6 +20,9 @@ using Prisarix.SCS;
 using Prisarix.Utils;
 using System.ComponentModel;
 using IContainer = Prisarix.Platform.Platform.IContainer;
+using CaeProjectLocalization = Prisarix.CAE.Localization.CaeProjectLocalizationDictionary;
+using ObjectLibOpsLocalization = Prisarix.OPS.Localization.ObjectLibOpsLocalizationDictionary;
+using PlatformLocalization = Prisarix.PlatformLocalizationDictionary;
 
 namespace Prisarix.OPS.Impl.Devices.DevicesData
 {

@@ -26,6 +26,8 @@ using Prisarix.Utils;
 using System.ComponentModel;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 using Images = Prisarix.Platform.Images;
+using ObjectLibOpsLocalization = Prisarix.OPS.Localization.ObjectLibOpsLocalizationDictionary;
+using PlatformLocalization = Prisarix.PlatformLocalizationDictionary;
 
 namespace Prisarix.OPS.Impl.Devices.DevicesData
 {

@@ -10,6 +10,8 @@ using Prisarix.OPS.Interfaces.OpsSubjectArea;
 using Prisarix.OPS.Localization;
 using Prisarix.Reflection;
 using Prisarix.SCS;
+using ObjectLibOpsLocalization = Prisarix.OPS.Localization.ObjectLibOpsLocalizationDictionary;
+using PlatformLocalization = Prisarix.PlatformLocalizationDictionary;
 
 namespace Prisarix.OPS.Impl.Devices.DevicesData
 {

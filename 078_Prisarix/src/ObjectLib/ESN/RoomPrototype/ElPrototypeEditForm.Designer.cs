@@ -181,7 +181,7 @@ namespace Prisarix.ObjectLib.ESN.RoomPrototype
             this._closeBtn.Name = "_closeBtn";
             this._closeBtn.Size = new System.Drawing.Size(75, 23);
             this._closeBtn.TabIndex = 2;
-            this._closeBtn.Text = global::Prisarix.Platform.Localization.LocalizationManager.Localize(Prisarix.Platform.Localization.PlatformLocalizationDictionary.Close);
+            this._closeBtn.Text = global::Prisarix.Platform.Localization.LocalizationManager.Localize(Prisarix.PlatformLocalizationDictionary.Close);
             this._closeBtn.UseVisualStyleBackColor = true;
             this._closeBtn.Click += new System.EventHandler(this._closeBtn_Click);
             // 
@@ -193,7 +193,7 @@ namespace Prisarix.ObjectLib.ESN.RoomPrototype
             this._chooseButton.Name = "_chooseButton";
             this._chooseButton.Size = new System.Drawing.Size(75, 23);
             this._chooseButton.TabIndex = 3;
-            this._chooseButton.Text = global::Prisarix.Platform.Localization.LocalizationManager.Localize(Prisarix.Platform.Localization.PlatformLocalizationDictionary.Select);
+            this._chooseButton.Text = global::Prisarix.Platform.Localization.LocalizationManager.Localize(Prisarix.PlatformLocalizationDictionary.Select);
             this._chooseButton.UseVisualStyleBackColor = true;
             this._chooseButton.Visible = false;
             this._chooseButton.Click += new System.EventHandler(this._chooseButton_Click);
