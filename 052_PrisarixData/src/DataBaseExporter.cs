@@ -20,7 +20,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Prisarix.Data.Localization;
-using Prisarix.Data.UI.Localization;
 using Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.UI.ProgressBar;

@@ -5,7 +5,6 @@ using Prisarix.CAE.GUI;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Model.Localization;
 using Prisarix.Kit.Localization;
-using Prisarix.Localization.WinForms;
 using Prisarix.OPS.BusBuilder;
 using Prisarix.OPS.Db.DbTables.DbDevices;
 using Prisarix.OPS.Localization;

@@ -1,4 +1,3 @@
-using Prisarix.Cad.Localization;
 using Prisarix.CAE.Localization;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;

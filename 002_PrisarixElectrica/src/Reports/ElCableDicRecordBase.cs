@@ -15,7 +15,6 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform;
 using Prisarix.ReportGenerator;
 using Prisarix.Studio.Model;
-using Prisarix.Studio.Model.Localization;
 
 namespace Prisarix.Electrica.Reports
 {

@@ -1,6 +1,6 @@
 using Prisarix.Data;
 
-using Localization = Prisarix.ObjectLib.SCS.Db.Localization.ObjectLibScsLocalizationDictionary;
+using Prisarix.ObjectLib.SCS.Db.Localization;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbWpHolder;
 
@@ -8,7 +8,7 @@ namespace Prisarix.ObjectLib.SCS.Db.DbWpHolder;
 /// База данных "Лючек"
 /// </summary>
 [DataTypeOldName("Лючок")]
-[DataType(Name = "ScsHatch", Text = Localization.Лючки, Category = Localization.Устройства_Приборы, Icon = Images.connector)]
+[DataType(Name = "ScsHatch", Text = ObjectLibScsLocalizationDictionary.Лючки, Category = ObjectLibScsLocalizationDictionary.Устройства_Приборы, Icon = Images.connector)]
 public sealed class DbScsHatch : DbScsDevice.DbScsDevice
 {
     #region Methods

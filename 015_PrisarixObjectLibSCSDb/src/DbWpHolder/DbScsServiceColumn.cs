@@ -1,6 +1,6 @@
 using Prisarix.Data;
 
-using Localization = Prisarix.ObjectLib.SCS.Db.Localization.ObjectLibScsLocalizationDictionary;
+using Prisarix.ObjectLib.SCS.Db.Localization;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbWpHolder;
 
@@ -8,7 +8,7 @@ namespace Prisarix.ObjectLib.SCS.Db.DbWpHolder;
 /// База данных "Сервисная колонна"
 /// </summary>
 [DataTypeOldName("Сервисная колонна (СКС)")]
-[DataType(Name = "ScsServiceColumn", Text = Localization.СервисныеКолонны, Category = Localization.Устройства_Приборы, Icon = Images.connector)]
+[DataType(Name = "ScsServiceColumn", Text = ObjectLibScsLocalizationDictionary.СервисныеКолонны, Category = ObjectLibScsLocalizationDictionary.Устройства_Приборы, Icon = Images.connector)]
 public sealed class DbScsServiceColumn : DbScsDevice.DbScsDevice
 {
     #region Methods

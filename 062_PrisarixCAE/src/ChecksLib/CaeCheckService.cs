@@ -10,7 +10,7 @@ using Prisarix.CAE.Localization;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
-using Prisarix.PlatformLocalizationDictionary;
+using static Prisarix.PlatformLocalizationDictionary;
 using Prisarix.Settings;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;

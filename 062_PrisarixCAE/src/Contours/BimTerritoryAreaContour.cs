@@ -14,7 +14,7 @@ using Prisarix.GenericBuildings.Model.ObjectsWithPropertyCollection.ClassPropert
 using Prisarix.Kit.Reflection;
 using Prisarix.ModelsRepository.BasicData;
 using Prisarix.Platform.Localization;
-using Prisarix.PlatformLocalizationDictionary;
+using static Prisarix.PlatformLocalizationDictionary;
 using Prisarix.Reflection;
 using Prisarix.Utils.Point3d;
 

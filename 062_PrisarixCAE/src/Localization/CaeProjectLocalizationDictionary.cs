@@ -3818,4 +3818,6 @@ public enum CaeProjectLocalizationDictionary
     Этаж_ЭО__0______высота_1_3,
     [DefaultLocalizeValue("Этажная отметка")]
     Этажная_отметка,
+    [DefaultLocalizeValue("Cable length multiplyer")]
+    CableLengthMultiplyer,
 }

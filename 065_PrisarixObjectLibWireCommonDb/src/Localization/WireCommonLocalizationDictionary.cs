@@ -1894,6 +1894,8 @@ namespace Prisarix.ObjectLib.WireCommon.Db.Localization
         PointNumExists,
         [DefaultLocalizeValue("Point segment cable separator type")]
         PointSegmentCableSeparatorType,
+        [DefaultLocalizeValue("Port detach")]
+        PortDetach,
         [DefaultLocalizeValue("Port names")]
         PortNames,
         [DefaultLocalizeValue("Position in network diagram")]

@@ -16,7 +16,6 @@ using Prisarix.Data;
 using Prisarix.Et;
 using Prisarix.Kit.Reflection;
 using Prisarix.Kit.Type;
-using Prisarix.ObjectLib.Localization.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Calculation.Power;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
 using Prisarix.ObjectLib.WireCommon.CaeFider.NetTools.GroupNet.PropertyReadOnly.PropertyReadOnly;

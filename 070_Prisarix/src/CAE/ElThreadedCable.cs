@@ -19,6 +19,8 @@ using Prisarix.Studio;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using Math = System.Math;
+using CwCaeProjectLocalization = Prisarix.CAE.Localization.CaeProjectLocalizationDictionary;
+using CwPlatformLocalization = Prisarix.PlatformLocalizationDictionary;
 
 namespace Prisarix.CAE
 {

@@ -18,14 +18,14 @@ using Prisarix.Utils;
 
 namespace Prisarix.SCS
 {
-    [NoteTable(Visible = false, Text = Localization.WireCommonLocalizationDictionary.CableTable)]
+    [NoteTable(Visible = false, Text = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.CableTable)]
     public class GroomingCableItem : ItemComposite, IGroomingCableItem, IGroomingItemIdProvider
     {
         #region Поля
 
         private readonly ScsCableVolumeAttachment _volumeAttachment;
         private readonly IGroomingItemProvider _groomingItem;
-        public static readonly string NotAttached = Localization.WireCommonLocalizationDictionary.VolumeLabelValuesConverterNotAttached.GetLocalizedString();
+        public static readonly string NotAttached = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.VolumeLabelValuesConverterNotAttached.GetLocalizedString();
 
         #endregion
 
@@ -44,7 +44,7 @@ namespace Prisarix.SCS
         #region Свойства
 
         [PropertyOrder(100)]
-        [Property(Text = Localization.WireCommonLocalizationDictionary.VolumeLabelText)]
+        [Property(Text = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.VolumeLabelText)]
         [TypeConverter(typeof(VolumeLabelValuesConverter))]
         public string VolumeLabel
         {
@@ -84,24 +84,24 @@ namespace Prisarix.SCS
         public string DbCableName => Cable.Db.DbName;
 
         [PropertyOrder(103)]
-        [Property(Text = Localization.WireCommonLocalizationDictionary.DbDiameter, ReadOnly = true)]
+        [Property(Text = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.DbDiameter, ReadOnly = true)]
         public double DbDiameter => Cable.Db.Diameter;
 
         [PropertyOrder(105)]
-        [Property(Text = Localization.WireCommonLocalizationDictionary.LabelPrp, ReadOnly = true)]
+        [Property(Text = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.LabelPrp, ReadOnly = true)]
         public string Label => Cable.Label;
 
         [PropertyOrder(106)]
-        [Property(Text = Localization.WireCommonLocalizationDictionary.MasterNamePrp, ReadOnly = true)]
+        [Property(Text = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.MasterNamePrp, ReadOnly = true)]
         public string MasterName => Cable.MasterName;
 
         [PropertyOrder(107)]
-        [Property(Text = Localization.WireCommonLocalizationDictionary.CableConnectedToSection, ReadOnly = true)]
+        [Property(Text = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.CableConnectedToSection, ReadOnly = true)]
         public int SectionNumber => Cable.MasterPortShell?.PortList.OfType<ShellBusSection>().FirstOrDefault(s => s.Ports.Contains(Cable.MasterPort))?.SecNum ?? 1;
 
         #endregion
 
-        [NoteField(Text = Localization.WireCommonLocalizationDictionary.AcadDescriptionCable)]
+        [NoteField(Text = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.AcadDescriptionCable)]
         public ScsSegmentCable Cable { get; }
         #endregion
         /// <summary>
@@ -115,7 +115,7 @@ namespace Prisarix.SCS
                 // The thread suffix is added only when the segment holds more than one cable, so
                 // single cables show their plain label.
                 string cableLabel = Cable.CableCount > 1 ? Cable.Label + ScsSegmentCableThreadLabelGenerator.GetThreadLabel(Id, Cable.CableCount) : Cable.Label;
-                return string.Format(Localization.WireCommonLocalizationDictionary.GrooimgCableItemTextCable.GetLocalizedString(), cableLabel, Extensions.DoubleExtensions.ToInvariantString(Cable.Db.Diameter));
+                return string.Format(ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.GrooimgCableItemTextCable.GetLocalizedString(), cableLabel, Extensions.DoubleExtensions.ToInvariantString(Cable.Db.Diameter));
             }
         }
 
@@ -145,7 +145,7 @@ namespace Prisarix.SCS
                 catStr += "\\" + shell.TitleName;
                 if (shell.PortList.OfType<ShellBusSection>().Count() > 1)
                 {
-                    catStr += $", {string.Format(Localization.WireCommonLocalizationDictionary.GroomingCableItemCategorySection.GetLocalizedString(), SectionNumber)}";
+                    catStr += $", {string.Format(ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.GroomingCableItemCategorySection.GetLocalizedString(), SectionNumber)}";
                 }
                 return catStr;
             }

@@ -14,12 +14,12 @@ using Prisarix.Utils;
 
 namespace Prisarix.SCS
 {
-    [NoteTable(Text = Localization.WireCommonLocalizationDictionary.CableTable, Visible = false)]
+    [NoteTable(Text = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.CableTable, Visible = false)]
     public sealed class GroomingCableUnionItem : ItemComposite, IGroomingCableItem
     {
         #region Поля
 
-        private static readonly string NotAttached = Localization.WireCommonLocalizationDictionary.VolumeLabelValuesConverterNotAttached.GetLocalizedString();
+        private static readonly string NotAttached = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.VolumeLabelValuesConverterNotAttached.GetLocalizedString();
 
         private List<int> _cableIds;
         
@@ -37,7 +37,7 @@ namespace Prisarix.SCS
         #endregion
 
         #region Свойства
-        [NoteField(Text = Localization.WireCommonLocalizationDictionary.AcadDescriptionCable)]
+        [NoteField(Text = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.AcadDescriptionCable)]
         public ScsSegmentCable Cable { get; }
 
         /// <summary>
@@ -45,7 +45,7 @@ namespace Prisarix.SCS
         /// </summary>
         public List<int> CableIds => _cableIds ?? (_cableIds = new List<int>());
 
-        [NoteField(Text = Localization.WireCommonLocalizationDictionary.CableEtmLabelMultilineText)]
+        [NoteField(Text = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.CableEtmLabelMultilineText)]
         public List<string> MultilineCablesLabel
         {
             get
@@ -73,7 +73,7 @@ namespace Prisarix.SCS
         #region PropertyGridSetting
 
         [PropertyOrder(100)]
-        [Property(Text = Localization.WireCommonLocalizationDictionary.VolumeLabelText, ReadOnly = true)]
+        [Property(Text = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.VolumeLabelText, ReadOnly = true)]
         public string VolumeLabel
         {
             get
@@ -99,33 +99,33 @@ namespace Prisarix.SCS
         public string DbCableName => Cable.Db.DbName;
 
         [PropertyOrder(103)]
-        [Property(Text = Localization.WireCommonLocalizationDictionary.DbDiameter, ReadOnly = true)]
+        [Property(Text = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.DbDiameter, ReadOnly = true)]
         public double DbDiameter => Cable.Db.Diameter;
 
 
         [PropertyOrder(104)] 
         [NoteField(Text = PlatformLocalizationDictionary.Count)]
-        [Property(Text = Localization.WireCommonLocalizationDictionary.CountPrp, ReadOnly = true)]
+        [Property(Text = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.CountPrp, ReadOnly = true)]
         public int CableCount
         {
             get;
             set;
         }
         [PropertyOrder(105)]
-        [Property(Text = Localization.WireCommonLocalizationDictionary.IsReturnCable, ReadOnly = true,  Application = new[] {ApplicationTypeEnum.Electro})]
+        [Property(Text = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.IsReturnCable, ReadOnly = true,  Application = new[] {ApplicationTypeEnum.Electro})]
         public bool IsReturnCable => Cable.IsReturnCable;
 
         [PropertyOrder(105)]
-        [Property(Text = Localization.WireCommonLocalizationDictionary.LabelPrp, ReadOnly = true)]
+        [Property(Text = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.LabelPrp, ReadOnly = true)]
         public string Label => Cable.Label;
 
         [PropertyOrder(106)]
-        [Property(Text = Localization.WireCommonLocalizationDictionary.MasterNamePrp, ReadOnly = true)]
+        [Property(Text = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.MasterNamePrp, ReadOnly = true)]
         public string MasterName => Cable.MasterName;
 
         #endregion
 
-        [NoteField(Text = Localization.WireCommonLocalizationDictionary.NoteTableCabelCountN)]
+        [NoteField(Text = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.NoteTableCabelCountN)]
         public string CableCountNStr
         {
             get
@@ -163,8 +163,8 @@ namespace Prisarix.SCS
                 else
                 {
                     text = CableCount > 1
-                        ? string.Format(Localization.WireCommonLocalizationDictionary.GrooimgCableItemTextCableN.GetLocalizedString(), Cable.Label, CableCount, Cable.Db.Diameter)
-                        : string.Format(Localization.WireCommonLocalizationDictionary.GrooimgCableItemTextCable.GetLocalizedString(), Cable.Label, Extensions.DoubleExtensions.ToInvariantString(Cable.Db.Diameter));
+                        ? string.Format(ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.GrooimgCableItemTextCableN.GetLocalizedString(), Cable.Label, CableCount, Cable.Db.Diameter)
+                        : string.Format(ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.GrooimgCableItemTextCable.GetLocalizedString(), Cable.Label, Extensions.DoubleExtensions.ToInvariantString(Cable.Db.Diameter));
                     //Вывод мастер порта в скобках
                     text += " : (" + Cable.MasterName + ")";
                 }

@@ -30,7 +30,7 @@ namespace Prisarix.SCS
         private string _spaceName;
 
         [PropertyOrder(102)]
-        [Property(Text = Localization.WireCommonLocalizationDictionary.IsHavePartitions, Category = PlatformLocalizationDictionary.General)]
+        [Property(Text = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.IsHavePartitions, Category = PlatformLocalizationDictionary.General)]
         public bool IsHavePartitions { get; set; } = true;
 
         public string SpaceLabel { get; set; } = string.Empty;
@@ -42,8 +42,8 @@ namespace Prisarix.SCS
             if (spaceType == GroomingSpaceTypeEnum.EMPTY)
             {
                 TextColor = CwColors.Red;
-                Text = Localization.WireCommonLocalizationDictionary.CantGroomingLabel.GetLocalizedString();
-                SpaceLabel = Localization.WireCommonLocalizationDictionary.CantGroomingLabel.GetLocalizedString();
+                Text = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.CantGroomingLabel.GetLocalizedString();
+                SpaceLabel = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.CantGroomingLabel.GetLocalizedString();
             }
             MaxSpace = maxSpace;
             SpaceType = spaceType;
@@ -140,19 +140,19 @@ namespace Prisarix.SCS
 
         [PropertyOrder(101)]
         [DynamicPropertyFilter(typeof(SpaceTypeCircleLinearRect))]
-        [Property(Text = Localization.WireCommonLocalizationDictionary.GrooimgSpaceItemTextSpace, ReadOnly = true, Category = Localization.WireCommonLocalizationDictionary.GrumingDataCategory)]
+        [Property(Text = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.GrooimgSpaceItemTextSpace, ReadOnly = true, Category = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.GrumingDataCategory)]
         public double SpaceSPrp => Math.Round(SpaceS, 2);
 
         public double UsedSpace => Volumes.Sum(v => v.UsedSpace);
 
         [PropertyOrder(102)]
-        [Property(Text = Localization.WireCommonLocalizationDictionary.UsedSpace, ReadOnly = true,Category = Localization.WireCommonLocalizationDictionary.GrumingDataCategory)]
+        [Property(Text = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.UsedSpace, ReadOnly = true,Category = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.GrumingDataCategory)]
         public double UsedSpacePrp => Math.Round(UsedSpace, 2);
 
         #region Prp
 
         [PropertyOrder(103)]
-        [Property(Text = Localization.WireCommonLocalizationDictionary.FillCoef, ReadOnly = true, Category = Localization.WireCommonLocalizationDictionary.GrumingDataCategory)]
+        [Property(Text = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.FillCoef, ReadOnly = true, Category = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.GrumingDataCategory)]
         public double FillCoef
         {
             get

@@ -10,7 +10,6 @@ using Prisarix.CAE;
 using Prisarix.CAE.AcadGroupNet;
 using Prisarix.CAE.Consumers.CaeConsumersData;
 using Prisarix.CAE.Db.DbMaterialSet;
-using Prisarix.CAE.Db.Localization;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Markable;
 using Prisarix.CAE.MarkService;

@@ -9,7 +9,6 @@ namespace Prisarix.Electrica
     using Prisarix.Platform;
     using Prisarix.Platform.Localization;
     using Prisarix.Utils;
-    using Prisarix.Localize;
     using Prisarix.Utils.Point3d;
 
     /// <summary>

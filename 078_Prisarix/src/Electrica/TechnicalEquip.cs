@@ -29,7 +29,6 @@ using Prisarix.Graphic.Db;
 using Prisarix.Graphic.Interfaces;
 using Prisarix.Kit.Editors;
 using Prisarix.Kit.Reflection;
-using Prisarix.Localization.Impl;
 using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;
 using Prisarix.ObjectLib.ESN.Db.Localization;

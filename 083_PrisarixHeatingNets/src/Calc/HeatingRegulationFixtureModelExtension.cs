@@ -12,7 +12,6 @@ using Prisarix.Heating.Nets.Localization;
 using Prisarix.Kit.Reflection;
 using Prisarix.Platform.Localization;
 using Prisarix.Piping.BuildingModel;
-using Prisarix.Piping.Common.Calculation.Localization;
 using Prisarix.Piping.Common.Localization;
 using Prisarix.PipingDB.Localization;
 using Prisarix.Reflection;

@@ -42,7 +42,6 @@ using Prisarix.Piping.Common.Localization;
 using Prisarix.Piping.Common.Model;
 using Prisarix.Piping.Common.Module;
 using Prisarix.Piping.Common.PipingUgo;
-using Prisarix.Platform.Localisation;
 using Prisarix.Platform.Platform;
 using Prisarix.Platform.UI;
 using Prisarix.Reflection;

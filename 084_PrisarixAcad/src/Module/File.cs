@@ -24,8 +24,6 @@ using Prisarix.Platform;
 using Prisarix.Platform.UI;
 using Prisarix.Common.Collections;
 using Prisarix.Platform.UIComponents.Menu;
-using Prisarix.Acad.Impl.Localization;
-using Prisarix.Acad.Impl.Localization.Dictionaries;
 using Prisarix.Kit.Collections;
 using Prisarix.Kit.Reflection;
 using Prisarix.Reflection;

@@ -1,7 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.CAE.ChecksLib;
-using Prisarix.OPS.Db.Localization;
 using Prisarix.OPS.Extensions;
 using Prisarix.OPS.Localization;
 using Prisarix.Platform.Localization;

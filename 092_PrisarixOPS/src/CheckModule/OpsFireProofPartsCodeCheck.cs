@@ -13,7 +13,6 @@ using Prisarix.OPS.BusBuilder;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.BoxStuff;
 using Prisarix.OPS.Localization;
 using Prisarix.Platform.Localization;
-using Prisarix.Platform.Localization.Extensions;
 using Prisarix.SCS;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using Prisarix.OPS.Localization;
 using Prisarix.OPS.SoundService.ModelNotification;
 using Prisarix.OPS.SoundService.Notification;
 using Prisarix.Platform.Localization;
-using Prisarix.Platform.Localization.Extensions;
 using System.Collections.Immutable;
 
 namespace Prisarix.OPS.CheckModule;

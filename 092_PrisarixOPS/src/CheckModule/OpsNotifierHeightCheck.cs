@@ -8,7 +8,6 @@ using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Localization;
 using Prisarix.OPS.OpsContours;
 using Prisarix.Platform.Localization;
-using Prisarix.Platform.Localization.Extensions;
 using System.Collections.Generic;
 
 namespace Prisarix.OPS.CheckModule;

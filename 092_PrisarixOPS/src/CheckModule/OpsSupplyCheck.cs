@@ -2,7 +2,6 @@ using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.CAE.ChecksLib;
-using Prisarix.Localization.Interfaces;
 using Prisarix.Extensions;
 using Prisarix.Localization;
 using Prisarix.Platform.Localization;

@@ -2,7 +2,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Extensions;
 using Prisarix.Localization;
-using Prisarix.Localization.Interfaces;
 using Prisarix.Platform.Localization;
 using Prisarix.OPS.Db.DbTables.DbDevices;
 using Prisarix.OPS.Db.Enums;

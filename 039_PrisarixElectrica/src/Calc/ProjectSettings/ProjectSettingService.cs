@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.Electrica.Calc.Localization;
-using Prisarix.Localizable;
 using Prisarix.Extensions;
 using Prisarix.ModuleBase;
 using Prisarix.Platform.Localization;
@@ -21,7 +20,6 @@ using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using Prisarix.Electrica.Calc.Enums;
 using Prisarix.Studio.Lib;
-using Prisarix.Electrica.Calc.Localization.GroupNames;
 using Prisarix.OS;
 
 using Guard;

@@ -1,7 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.Acad.Net;
 using Prisarix.CAE;
-using Prisarix.ObjectLib.SCS.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS.Localization;
 

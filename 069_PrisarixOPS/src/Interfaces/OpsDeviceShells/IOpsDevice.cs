@@ -4,8 +4,6 @@ using Prisarix.CAE.Model.Markable;
 using Prisarix.Kit.Doc_Core.NoreCore;
 using Prisarix.Kit.Helpers;
 using Prisarix.Kit.Reflection;
-using Prisarix.Localization.DictionaryInterfaces;
-using Prisarix.Localization.DictionaryInterfaces.Project.Platform;
 using Prisarix.OPS.Attributes.Reports;
 using Prisarix.OPS.Db;
 using Prisarix.OPS.Db.DbTables.BaseItems;

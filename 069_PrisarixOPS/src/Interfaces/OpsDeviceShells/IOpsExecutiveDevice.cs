@@ -3,7 +3,6 @@ using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.Markable;
 using Prisarix.Kit.Doc_Core.NoreCore;
 using Prisarix.Kit.Helpers;
-using Prisarix.Localization.DictionaryInterfaces.Project.Platform;
 using Prisarix.OPS.Db;
 using Prisarix.OPS.Db.DbTables.DbDevices;
 using Prisarix.OPS.Interfaces.OpsSubjectArea;

@@ -7,7 +7,6 @@ using Prisarix.Electrica;
 using Prisarix.Kit.Doc_Core.NoreCore;
 using Prisarix.Kit.Helpers;
 using Prisarix.Kit.Reflection;
-using Prisarix.Localization.DictionaryInterfaces.Project.Platform;
 using Prisarix.OPS.Db;
 using Prisarix.OPS.Db.DbTables.DbDevices;
 using Prisarix.OPS.Enums;

@@ -1,5 +1,4 @@
 using Prisarix.CAE.Model.BoM.Spec;
-using Prisarix.Localization.DictionaryInterfaces.Project.Platform;
 using Prisarix.OPS.Db.DbTables.DbDevices;
 
 namespace Prisarix.OPS.Interfaces.OpsDeviceShells

@@ -6,7 +6,6 @@ using Prisarix.Data;
 using Prisarix.Data.Localization;
 using Prisarix.Extensions;
 using Prisarix.Kit.PropertyPage.Attributes;
-using Prisarix.Localization.Extensions;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbSegment;
 using Prisarix.ObjectLib.WireCommon.Db.Graphics;

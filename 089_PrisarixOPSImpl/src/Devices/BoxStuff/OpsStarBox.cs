@@ -25,7 +25,6 @@ using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.BoxStuff;
 using Prisarix.OPS.Localization;
 using Prisarix.Platform;
-using Prisarix.Platform.Localization.Extensions;
 using Prisarix.Reflection;
 using Prisarix.SCS;
 using Prisarix.Studio.Tree;

@@ -28,6 +28,7 @@ using IContainer = Prisarix.Platform.Platform.IContainer;
 using Images = Prisarix.Platform.Images;
 using ObjectLibOpsLocalization = Prisarix.OPS.Localization.ObjectLibOpsLocalizationDictionary;
 using PlatformLocalization = Prisarix.PlatformLocalizationDictionary;
+using WireCommonLocalization = Prisarix.ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary;
 
 namespace Prisarix.OPS.Impl.Devices.DevicesData
 {

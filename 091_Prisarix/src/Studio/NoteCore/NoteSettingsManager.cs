@@ -4,7 +4,6 @@ using Prisarix.Kit;
 using Prisarix.Kit.Doc_Core;
 using Prisarix.Kit.Reflection;
 using Prisarix.Studio.Reflection;
-using Prisarix.Studio.Services.LocalizationService;
 using Prisarix.Utils;
 
 namespace Prisarix.Studio.NoteCore

@@ -1,12 +1,10 @@
 using System.ComponentModel.Design;
 using Prisarix.Electrica.Calc.Localization;
 using Prisarix.Kit.Reflection;
-using Prisarix.Localizable;
 using Prisarix.Converters;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Lib;
 using Prisarix.Studio.Tree;
-using Prisarix.Electrica.Calc.Localization.GroupNames;
 using Guard;
 
 namespace Prisarix.Electrica.Calc.ProjectSettings.PropertyVisible

@@ -7,7 +7,6 @@ using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.ObjectLib.WireCommon.BuildingModel;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
-using Prisarix.SCS.Db.Localization;
 
 namespace Prisarix.ObjectLib.SCS.Quad
 {

@@ -7,7 +7,6 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.EmbedObjects;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS;
-using Prisarix.SCS.Db.Localization;
 
 namespace Prisarix.ObjectLib.SCS.Quad
 {

@@ -11,7 +11,6 @@ using Prisarix.Data.Database_kits;
 using Prisarix.Data.Forms.Design;
 using Prisarix.Data.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbAccessories;
-using MaterialLocalizationDictionary = Prisarix.CAE.Db.DbMaterialSets.Localization.MaterialLocalizationDictionary;
 using Prisarix.Kit;
 using Prisarix.Kit.Reflection;
 using Prisarix.Platform.Localization;

@@ -18,7 +18,6 @@ using Prisarix.Wpf.PropertyGrid.Editors;
 using Prisarix.Data.SpecExtraEquipmentEditor;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
-using MaterialLocalizationDictionary = Prisarix.CAE.Db.DbMaterialSets.Localization.MaterialLocalizationDictionary;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbKnot
 {

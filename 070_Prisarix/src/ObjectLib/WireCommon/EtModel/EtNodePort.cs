@@ -163,7 +163,7 @@ internal sealed class EtNodePort : EtNode, IExpandableByParent
     {
         var items = base.BuildContextMenu();
         var detachAllMenuItem = new ContextMenuCommandItem("_detachAllMenuItem",
-            Prisarix.ObjectLib.WireCommon.Db.Localization.WireCommonLocalization.PortDetach);
+            Prisarix.ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.PortDetach);
         detachAllMenuItem.ClickDelegate = OnDetachAllMenuItemClick;
         items.Add(detachAllMenuItem);
         return items;

@@ -12,7 +12,6 @@ using System.Windows.Forms;
 using Prisarix.CAE.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using System.IO;
-using Prisarix.ModuleBase.Localization;
 using Prisarix.Studio.Localization;
 using Prisarix.Studio.Reflection;
 using DialogResult = System.Windows.Forms.DialogResult;

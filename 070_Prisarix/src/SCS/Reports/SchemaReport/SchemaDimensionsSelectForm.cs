@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Forms;
-using Prisarix.ModuleBase.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 
 namespace Prisarix.SCS.Reports.SchemaReport

@@ -12,7 +12,6 @@ using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.OPS.AddIn.Localization;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.VideoSurveillance;
 using Prisarix.OPS.Module.VideoObservation;
-using Prisarix.OPS.Module.VideoObservation.Localization;
 using Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;

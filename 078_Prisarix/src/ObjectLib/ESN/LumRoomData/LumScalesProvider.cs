@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Prisarix.Acad.DocLangGridView.DocLocalization.Modules;
 using Prisarix.ObjectLib.WireCommon;
 using Prisarix.SCS;
 using Prisarix.Studio;

@@ -27,7 +27,6 @@ namespace Prisarix.ObjectLib.ESN.Equipment.Consumer
     using Prisarix.Studio.Tree;
     using Prisarix.Studio.UI.Toolware.Bundling;
     using Prisarix.Utils;
-    using Prisarix.Localize;
     using Prisarix.Extensions;
     using Prisarix.Utils.Point3d;
 

@@ -8,7 +8,6 @@ using Prisarix.Studio.VersionControl;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 using Prisarix.SCS;
 using Prisarix.Acad;
-using Prisarix.Platform.Localization.Interfaces;
 
 namespace Prisarix.ObjectLib.WireCommon.Canals.Canal.PropertyVisible
 {

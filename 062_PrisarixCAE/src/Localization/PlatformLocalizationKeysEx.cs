@@ -1,0 +1,18 @@
+using Prisarix.Platform.Localization;
+
+namespace Prisarix.CAE.Localization
+{
+    /// <summary>
+    /// Display texts looked up through LocalizationManager: each member is a key, and its
+    /// DefaultLocalizeValue is the text shown until a loaded translation for the dictionary named
+    /// in LocalizationEnum replaces it. Members have no explicit values, so each number follows its
+    /// position; texts ending in {n} placeholders are format strings whose callers pass that many
+    /// arguments.
+    /// </summary>
+    [LocalizationEnum("PlatformLocalizationKeysEx")]
+    public enum PlatformLocalizationKeysEx
+    {
+        [DefaultLocalizeValue("Value")]
+        Value,
+    }
+}
