@@ -1,5 +1,4 @@
 using Prisarix.Et;
-using Prisarix.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;

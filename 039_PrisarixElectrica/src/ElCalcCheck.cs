@@ -2,7 +2,6 @@ using Prisarix.CAE;
 using Prisarix.CAE.Localization;
 using Prisarix.Electrica.Calc.Localization;
 using Prisarix.Et;
-using Prisarix.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio.Tree;

@@ -1,7 +1,6 @@
 using Prisarix.CAE;
 using Prisarix.CAE.Localization;
 using Prisarix.Et;
-using Prisarix.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;

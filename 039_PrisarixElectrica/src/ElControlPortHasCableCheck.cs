@@ -2,7 +2,6 @@ using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.CAE.ChecksLib;
 using Prisarix.Electrica.Calc.Localization;
-using Prisarix.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS;
 

@@ -4,7 +4,6 @@ using Prisarix.Electrica.Calc.Localization;
 using Prisarix.Extensions;
 using Prisarix.Kit.Common;
 using Prisarix.Kit.Reflection;
-using Prisarix.Localization;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;

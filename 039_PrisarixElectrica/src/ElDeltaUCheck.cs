@@ -2,7 +2,6 @@ using Prisarix.Controls.Platform.Dialogs;
 using Prisarix.Electrica.Calc.Localization;
 using Prisarix.Kit.Common;
 using Prisarix.Kit.Platform.Services;
-using Prisarix.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;

@@ -1,7 +1,6 @@
 using Prisarix.Electrica.Calc.Localization;
 using Prisarix.Extensions;
 using Prisarix.Kit.Common;
-using Prisarix.Localization;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;

@@ -13,7 +13,6 @@ using Prisarix.Kit;
 using Prisarix.Kit.Doc_Core;
 using Prisarix.Kit.Localization;
 
-using Prisarix.Localization;
 using Prisarix.OS;
 using Prisarix.Reflection;
 using Prisarix.Studio;

@@ -17,7 +17,6 @@ using Prisarix.Acad.VerticalStructures.Upgrade.Versions;
 using Prisarix.Controls;
 using Prisarix.Extensions;
 using Prisarix.Graphic;
-using Prisarix.Localization;
 using Prisarix.Log;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;

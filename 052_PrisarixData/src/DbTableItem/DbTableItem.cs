@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using JetBrains.Annotations;
-using Prisarix.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;

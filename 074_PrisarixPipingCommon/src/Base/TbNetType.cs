@@ -1,5 +1,4 @@
 using Prisarix.CAE.Localization;
-using Prisarix.Localization;
 using Prisarix.Piping.Common.Localization;
 using Prisarix.Reflection;
 

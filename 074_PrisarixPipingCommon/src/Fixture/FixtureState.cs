@@ -1,4 +1,3 @@
-using Prisarix.Localization;
 using Prisarix.Piping.Common.Localization;
 using Prisarix.Reflection;
 

@@ -1,7 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.Graphic.DrawStyles;
-using Prisarix.Localization;
 using Prisarix.Piping.Common.Base;
 using Prisarix.Piping.Common.Localization;
 using Prisarix.Studio.Serialization;

@@ -7,7 +7,6 @@ using Prisarix.Acad.Tube;
 using Prisarix.Acad.Wrappers;
 using Prisarix.CAE.SettingsAddIns;
 using Prisarix.Data;
-using Prisarix.Localization;
 using Prisarix.Piping.Common.Base;
 using Prisarix.PipingDB;
 using Prisarix.Utils.Point3d;

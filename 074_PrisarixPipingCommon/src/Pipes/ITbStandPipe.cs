@@ -5,7 +5,6 @@ using Prisarix.Acad.VerticalStructures.Faces;
 using Prisarix.Acad.VerticalStructures.IFaces;
 using Prisarix.Acad.Wrappers;
 using Prisarix.Data;
-using Prisarix.Localization;
 using Prisarix.Piping.Common.Base;
 using Prisarix.Piping.Common.Module;
 using Prisarix.Piping.Common.Modules.Schemes;

@@ -5,7 +5,6 @@ using Prisarix.Acad.Interop.Com;
 using Prisarix.Acad.SlopeTraceKit;
 using Prisarix.Acad.SpecAcsoNet;
 using Prisarix.Acad.Wrappers;
-using Prisarix.Localization;
 using Prisarix.Piping.Common.Modules.Schemes;
 using Prisarix.Piping.Common.WaterSystems;
 using Prisarix.PipingDB;

@@ -4,7 +4,6 @@ using Prisarix.Acad.Copying.Cloning;
 using Prisarix.Acad.Interop.Com;
 using Prisarix.Acad.Wrappers;
 using Prisarix.CAE.Module;
-using Prisarix.Localization;
 using Prisarix.Piping.Common.Base;
 using Prisarix.Piping.Common.Pipes.TraceStyles;
 using Prisarix.PipingDB.Valves;

@@ -4,7 +4,6 @@ using Prisarix.Acad;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.Data;
 using Prisarix.Extensions;
-using Prisarix.Localization;
 using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;

@@ -11,7 +11,6 @@ using Prisarix.Data;
 using Prisarix.Data.Localization;
 using Prisarix.Data.UI;
 using Prisarix.Extensions;
-using Prisarix.Localization;
 using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;
 using Prisarix.ObjectLib.ESN.Db.Localization;

@@ -45,7 +45,6 @@ using Prisarix.Data;
 using Prisarix.Data.UI;
 using Prisarix.Electrica.ElAppAddIn.GxSettings;
 using Prisarix.Kit.Editors;
-using Prisarix.Localization;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using JetBrains.Annotations;

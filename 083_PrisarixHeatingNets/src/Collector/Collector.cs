@@ -26,7 +26,6 @@ using Prisarix.Heating.Nets.Localization;
 using Prisarix.Heating.Nets.Utils;
 using Prisarix.Kit.Reflection;
 using Prisarix.Kit.Reflection.Attributes;
-using Prisarix.Localization;
 using Prisarix.Piping.BuildingModel;
 using Prisarix.Piping.Common.BuildingModel;
 using Prisarix.Piping.Common.Ifaces;

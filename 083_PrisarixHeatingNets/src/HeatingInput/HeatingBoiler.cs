@@ -35,7 +35,6 @@ using Prisarix.Heating.Nets.Localization;
 using Prisarix.Heating.Nets.ReverseMethodConfigurator;
 using Prisarix.Kit.Properties.BaseTypes;
 using Prisarix.Kit.Reflection;
-using Prisarix.Localization;
 using Prisarix.Piping.Common.Base;
 using Prisarix.Piping.Common.Ifaces;
 using Prisarix.Piping.Common.Localization;

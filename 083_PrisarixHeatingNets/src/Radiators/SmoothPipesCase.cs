@@ -55,7 +55,6 @@ using Prisarix.Studio.DocCore.NoteTable.Model.Attributes;
 using Evos.BIM.Models.Enums;
 using Prisarix.EBimTools.Shared.Evos;
 using Prisarix.Heating.Nets.Help;
-using Prisarix.Localization;
 using Prisarix.Studio.DocCore.TableRoot.Attributes;
 using Prisarix.Studio.DocCore.TableRoot.Base;
 using Prisarix.Studio.DocCore.TableRoot.BaseBlock;

@@ -33,7 +33,6 @@ using Prisarix.Kit;
 using Prisarix.Kit.Attributes.Markers;
 using Prisarix.Kit.Reflection;
 using Prisarix.Kit.UI;
-using Prisarix.Localization;
 using Prisarix.OPS.Attributes;
 using Prisarix.OPS.Db;
 using Prisarix.OPS.Db.DbTables.BaseItems;

@@ -3,7 +3,6 @@ using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.CAE.ChecksLib;
 using Prisarix.Extensions;
-using Prisarix.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.OPS.Db.DbTables.DbDevices;
 using Prisarix.OPS.Db.DbTables.DbLinks;

@@ -1,7 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Extensions;
-using Prisarix.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.OPS.Db.DbTables.DbDevices;
 using Prisarix.OPS.Db.Enums;

@@ -3,7 +3,6 @@ using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.CAE;
 using Prisarix.CAE.ChecksLib;
 using Prisarix.Extensions;
-using Prisarix.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.OPS.Localization;
 using Prisarix.OPS.Module.FireProtectionZone;

@@ -51,7 +51,6 @@ using Prisarix.CAE.Module.BuildingModel.TerritoryServices.ViewModels;
 using Prisarix.CAE.Services.Acad;
 using Prisarix.Extensions;
 using Prisarix.Kit.ContextMenu;
-using Prisarix.Localization;
 using Prisarix.Piping.Common.BuildingModel;
 using Prisarix.Piping.Common.Module;
 using Prisarix.Settings;

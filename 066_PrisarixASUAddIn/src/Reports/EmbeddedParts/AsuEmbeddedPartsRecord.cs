@@ -1,7 +1,6 @@
 using Prisarix.Common.Guard;
 using Prisarix.Platform;
 using Prisarix.ASU.AddIn.Localization;
-using Prisarix.Localization;
 
 namespace Prisarix.ASU.AddIn.Reports.EmbeddedParts;
 

@@ -1,6 +1,4 @@
 using Prisarix.Common;
-using Prisarix.Common.Reflection;
-using Prisarix.Localization;
 using Prisarix.Platform.Localization;
 using System.Diagnostics.CodeAnalysis;
 using Prisarix.Reflection;

@@ -2,7 +2,6 @@ using Prisarix.Common.Extensions;
 using Prisarix.Kit.Doc_Core;
 using Prisarix.Kit.Doc_Core.Doc_Settings;
 using Prisarix.Kit.Doc_Core.IFaces;
-using Prisarix.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using System.Windows.Forms;

@@ -3,7 +3,6 @@ using System.Linq;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.Extensions;
-using Prisarix.Localization;
 using Prisarix.OPS.Localization;
 using Prisarix.OPS.OpsContours;
 using Prisarix.Reflection;
