@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Prisarix.ObjectLib.SCS.Db.Localization;
 
 namespace Prisarix.SCS;
 

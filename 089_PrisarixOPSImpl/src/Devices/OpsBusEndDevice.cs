@@ -2,6 +2,7 @@ using System;
 using Prisarix.Data;
 using Prisarix.OPS.Attributes;
 using Prisarix.OPS.Db.DbTables.DbObjects;
+using Prisarix.OPS.Localization;
 
 namespace Prisarix.OPS.Impl.Devices;
 

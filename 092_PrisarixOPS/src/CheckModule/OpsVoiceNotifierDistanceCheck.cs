@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Extensions;
-using Prisarix.Localization;
-using Prisarix.Localization.Interfaces;
 using Prisarix.Platform.Localization;
 using Prisarix.OPS.Db.DbTables.DbDevices;
 using Prisarix.OPS.Db.Enums;
