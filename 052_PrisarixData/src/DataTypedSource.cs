@@ -29,7 +29,6 @@ using Prisarix.Studio.Model;
 using Prisarix.Utils;
 using Prisarix.Data.Localization;
 using Prisarix.Data.ExcelImpoter;
-using Guard = Prisarix.Common.Guard.Guard;
 using Image = Prisarix.Graphic.Image;
 using DialogResult = Prisarix.Platform.PlatformIfaces.DialogResult;
 using Prisarix.Studio;

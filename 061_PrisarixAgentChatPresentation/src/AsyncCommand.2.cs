@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using static Prisarix.Guard;
+using Prisarix.Guard;
 
 namespace Prisarix.AgentChat.Presentation
 {

@@ -11,7 +11,7 @@ using Prisarix.AgentChat.Presentation.Settings;
 using Prisarix.AgentChat.Products;
 using Prisarix.AgentChat.Sessions;
 using Prisarix.AgentChat.Settings;
-using static Prisarix.Guard;
+using Prisarix.Guard;
 
 namespace Prisarix.AgentChat.Presentation
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using Prisarix.Scaffolding;
-using static Prisarix.Guard;
+using Prisarix.Guard;
 
 namespace Prisarix.AgentChat.Presentation
 {

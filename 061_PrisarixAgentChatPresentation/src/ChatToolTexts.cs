@@ -1,6 +1,6 @@
 using System;
 using Prisarix.Collections.WriteProtected.Constant.Dictionary;
-using static Prisarix.Guard;
+using Prisarix.Guard;
 
 namespace Prisarix.AgentChat.Presentation
 {

@@ -25,7 +25,6 @@ using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
-using Guard = Prisarix.Common.Guard.Guard;
 
 namespace Prisarix.Acad
 {

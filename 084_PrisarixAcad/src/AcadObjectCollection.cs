@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Guard = Prisarix.Common.Guard.Guard;
 
 namespace Prisarix.Acad
 {

@@ -16,7 +16,6 @@ using Prisarix.Studio.Utils;
 using Prisarix.Studio.WPF.Theme;
 using Prisarix.Utils;
 using Prisarix.Utils.Api;
-using Prisarix.Utils.Guard;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
-using Prisarix.Utils.Guard;
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.ESN.Db.PropertyVisible.PropertyVisible;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Extensions;
-using Guard = Prisarix.Common.Guard.Guard;
 
 namespace Prisarix.ObjectLib.ESN.Db.PM;
 

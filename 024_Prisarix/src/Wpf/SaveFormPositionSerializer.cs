@@ -14,7 +14,6 @@ using Prisarix.Studio.WPF.SaveFormPosition;
 using Prisarix.Ui.Guards;
 using Prisarix.Utils;
 using Prisarix.Studio.Core;
-using Guard = Prisarix.Common.Guard.Guard;
 
 namespace Prisarix.Wpf
 {

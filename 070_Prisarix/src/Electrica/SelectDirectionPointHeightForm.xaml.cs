@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Prisarix.Extensions;
 using Prisarix.Platform;
-using Guard = Prisarix.Common.Guard.Guard;
 
 namespace Prisarix.Electrica
 {

@@ -9,7 +9,6 @@ using Prisarix.Piping.Common.Pipes;
 using Prisarix.Utils;
 using Prisarix.Acad;
 using Prisarix.Acad.PluginKit;
-using Guard = Prisarix.Common.Guard.Guard;
 
 namespace Prisarix.Piping.Common.PipeSettings;
 

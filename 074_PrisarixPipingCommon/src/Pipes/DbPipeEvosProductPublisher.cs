@@ -7,7 +7,6 @@ using Prisarix.CAE.Evos.Ui;
 using Prisarix.Graphic.EntityGraphics;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils;
-using Guard = Prisarix.Common.Guard.Guard;
 
 namespace Prisarix.Piping.Common.Pipes;
 

@@ -54,7 +54,6 @@ using Prisarix.SCS;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
-using Prisarix.Utils.Guard;
 using Prisarix.Utils.Point3d;
 using Element = Prisarix.Acad.Objects.Element;
 using IPort = Prisarix.CAE.IPort;

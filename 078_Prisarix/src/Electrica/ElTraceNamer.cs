@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Acad;
-using Prisarix.Base.Guard;
 using Prisarix.CAE;
 using Prisarix.Common.Nets;
 using Prisarix.Data;

@@ -56,7 +56,6 @@ using Prisarix.Studio.Utils;
 using Prisarix.TEP;
 using Prisarix.Utils;
 using Prisarix.Utils.StringParsers;
-using Guard = Prisarix.Common.Guard.Guard;
 using CaeImages = Prisarix.CAE.Images;
 using WireCommonImages = Prisarix.ObjectLib.WireCommon.Db.Images;
 

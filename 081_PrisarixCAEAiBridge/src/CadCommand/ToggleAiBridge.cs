@@ -3,7 +3,7 @@ using Prisarix.Acad.CadCommand;
 using Prisarix.CAE.AiBridge.Localization;
 using Prisarix.CAE.AiBridge.Relay;
 using Prisarix.Guard;
-using Prisarix.Guard.ThrowIf;
+using static Prisarix.Guard.ThrowIf;
 using Prisarix.Platform.Localization;
 
 namespace Prisarix.CAE.AiBridge.CadCommand;

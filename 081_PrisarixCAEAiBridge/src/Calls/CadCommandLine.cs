@@ -1,7 +1,7 @@
 using Prisarix.CAE.AiBridge.Contract;
 using Prisarix.Utils;
 using Prisarix.Guard;
-using Prisarix.Guard.ThrowIf;
+using static Prisarix.Guard.ThrowIf;
 using Prisarix.Acad.Interop.NativeComponent;
 
 namespace Prisarix.CAE.AiBridge.Calls;

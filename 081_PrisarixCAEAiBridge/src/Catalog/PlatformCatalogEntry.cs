@@ -1,7 +1,7 @@
 using Prisarix.CAE.AiBridge.Contract;
 using Prisarix.Data;
 using Prisarix.Guard;
-using Prisarix.Guard.ThrowIf;
+using static Prisarix.Guard.ThrowIf;
 using System;
 
 namespace Prisarix.CAE.AiBridge.Catalog;

@@ -1,6 +1,6 @@
 using Prisarix.Data;
 using Prisarix.Guard;
-using Prisarix.Guard.ThrowIf;
+using static Prisarix.Guard.ThrowIf;
 using System;
 
 namespace Prisarix.CAE.AiBridge.Catalog;

@@ -1,6 +1,6 @@
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Utils;
-using Prisarix.Guard.ThrowIf;
+using static Prisarix.Guard.ThrowIf;
 using System;
 using System.Runtime.InteropServices;
 

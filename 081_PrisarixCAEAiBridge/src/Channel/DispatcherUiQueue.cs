@@ -1,5 +1,5 @@
 using Prisarix.Utils;
-using Prisarix.Guard.ThrowIf;
+using static Prisarix.Guard.ThrowIf;
 using System;
 using System.Threading.Tasks;
 using System.Windows.Threading;

@@ -1,7 +1,7 @@
 using Prisarix.CAE.AiBridge.Contract;
 using Prisarix.Scaffolding;
 using Prisarix.Guard;
-using Prisarix.Guard.ThrowIf;
+using static Prisarix.Guard.ThrowIf;
 using System;
 using System.Collections.Immutable;
 using System.IO;

@@ -1,5 +1,5 @@
 using Prisarix.Guard;
-using Prisarix.Guard.ThrowIf;
+using static Prisarix.Guard.ThrowIf;
 using Prisarix.Utils;
 
 namespace Prisarix.CAE.AiBridge.Channel;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Prisarix.Common.Guard.ThrowIf;
+using static Prisarix.Common.Guard.ThrowIf;
 using Prisarix.Extensions;
 using Prisarix.Utils;
 

@@ -1,5 +1,5 @@
 using Prisarix.Acad.Ifaces.Contours;
-using Prisarix.Common.Guard.ThrowIf;
+using static Prisarix.Common.Guard.ThrowIf;
 using Prisarix.Acad.Localization;
 using Prisarix.Platform.Localization;
 

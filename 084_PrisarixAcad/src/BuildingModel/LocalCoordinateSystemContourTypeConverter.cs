@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Globalization;
 using Prisarix.Reflection;
 using Prisarix.Acad.Ifaces.Contours;
-using Prisarix.Common.Guard.ThrowIf;
+using static Prisarix.Common.Guard.ThrowIf;
 
 namespace Prisarix.Acad.BuildingModel
 {

@@ -1,5 +1,4 @@
 using Prisarix.Acad.Dataflow;
-using Prisarix.Common.Guard.Variables;
 using System;
 using System.Linq.Expressions;
 using System.Reflection;

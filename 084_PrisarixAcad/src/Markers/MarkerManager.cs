@@ -4,7 +4,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using Prisarix.Acad.Localization;
 using Prisarix.CAE.Model.Markers;
-using Prisarix.Exceptions.Guard;
 using Prisarix.Extensions;
 using Prisarix.OS;
 using Prisarix.Platform.Localization;

@@ -21,7 +21,7 @@ using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 using static System.String;
 using static Prisarix.Common.CollectionExtensions.CollectionExtensions;
-using static Prisarix.Common.Guard;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.Electrica.Module.CaseInstaller
 {

@@ -20,7 +20,7 @@ using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using static Prisarix.Utils.Cursors;
 using static Prisarix.Common.CollectionExtensions.CollectionExtensions;
-using static Prisarix.Common.Guard;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.Electrica.Module.CaseInstaller
 {

@@ -3,7 +3,7 @@ using Prisarix.ObjectLib.WireCommon.Canals.Grooming.Model;
 using Prisarix.Platform;
 using Prisarix.SCS;
 using Prisarix.Utils;
-using static Prisarix.Common.Guard;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.Electrica.Module.Grooming1
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Guard.ThrowIf;
+using static Guard.ThrowIf;
 using Prisarix.EBimSerializer.Serialize;
 using Prisarix.EBimSerializer.Serialize.Shapes;
 using Prisarix.Geometry.Objects;

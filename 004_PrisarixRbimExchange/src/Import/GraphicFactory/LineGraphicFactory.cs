@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Guard.ThrowIf;
+using static Guard.ThrowIf;
 using Prisarix.EBimSerializer.Serialize.Shapes;
 using Prisarix.RBim.RPlatform.General;
 using Prisarix.RBim.RPlatform.Geometry;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Guard.ThrowIf;
+using static Guard.ThrowIf;
 using Prisarix.EBimSerializer.Serialize.Shapes;
 using Prisarix.Geometry.Objects;
 using Prisarix.RBim.RPlatform.General;

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using Guard.ThrowIf;
+using static Guard.ThrowIf;
 
 namespace Prisarix.RbimExchange.Import.ProgressWindow
 {

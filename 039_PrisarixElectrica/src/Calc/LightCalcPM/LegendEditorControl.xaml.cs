@@ -11,7 +11,6 @@ using Prisarix.Studio.Forms;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.WPF.TreeControl;
 using Prisarix.Utils;
-using Guard = Prisarix.Common.Guard.Guard;
 
 namespace Prisarix.Electrica.Calc.LightCalcPM
 {

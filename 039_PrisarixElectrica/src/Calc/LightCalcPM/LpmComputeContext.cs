@@ -1,7 +1,6 @@
 using Prisarix.Acad.RayTracing;
 using Prisarix.CAE.DotFields;
 using System.Collections.Generic;
-using Guard = Prisarix.Common.Guard.Guard;
 
 namespace Prisarix.Electrica.Calc.LightCalcPM
 {

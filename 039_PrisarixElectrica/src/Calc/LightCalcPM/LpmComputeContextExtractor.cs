@@ -6,7 +6,6 @@ using Prisarix.Utils;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using Guard = Prisarix.Common.Guard.Guard;
 
 namespace Prisarix.Electrica.Calc.LightCalcPM
 {

@@ -20,7 +20,6 @@ using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Server.Protocol.Response;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Solution.DocCore;
-using Guard = Prisarix.Common.Guard.Guard;
 
 namespace Prisarix.Electrica.Reports.ShellReport
 {

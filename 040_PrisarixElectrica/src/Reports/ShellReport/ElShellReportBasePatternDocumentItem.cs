@@ -10,7 +10,6 @@ using Prisarix.Reflection;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Reflection;
 using Prisarix.Utils;
-using Guard = Prisarix.Common.Guard.Guard;
 
 namespace Prisarix.Electrica.Reports.ShellReport
 {

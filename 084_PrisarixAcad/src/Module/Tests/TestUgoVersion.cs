@@ -3,7 +3,6 @@ using System.IO;
 using System.Reflection;
 using System.Text;
 using Prisarix.Acad.Localization;
-using Prisarix.Exceptions.Guard;
 using Prisarix.Extensions;
 using Prisarix.OS;
 using Prisarix.Platform.AutoTest;

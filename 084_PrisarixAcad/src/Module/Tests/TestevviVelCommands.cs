@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using Prisarix.Acad.CadCommand;
-using Prisarix.Exceptions.Guard;
 using Prisarix.OS;
 using Prisarix.Platform.AutoTest;
 using Prisarix.Studio.AutoTest;

@@ -1,5 +1,4 @@
 using Prisarix.Acad.Objects.DefaultDataSetter;
-using Prisarix.Common.Guard.Attributes;
 using Prisarix.OPS.Db.Enums;
 using Prisarix.Utils;
 

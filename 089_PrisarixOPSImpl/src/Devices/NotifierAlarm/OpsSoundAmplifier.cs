@@ -27,7 +27,6 @@ using Prisarix.ObjectLib.WireCommon.ScsPanel.Panel;
 using Prisarix.Platform.ControlExtensions.UgoPropertyEditor;
 using Prisarix.Reflection;
 using Prisarix.Utils;
-using Prisarix.Common.Guard.Attributes;
 
 
 #nullable disable

@@ -15,7 +15,6 @@ using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
-using Guard = Prisarix.Utils.Guard;
 
 namespace Prisarix.Kit.Doc_Core
 {

@@ -2,7 +2,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.Ifaces;
 using Prisarix.Acad.TraceManagerReactor;
-using Guard = Prisarix.Common.Guard.Guard;
 
 namespace Prisarix.ObjectLib.Core.CadCommand
 {

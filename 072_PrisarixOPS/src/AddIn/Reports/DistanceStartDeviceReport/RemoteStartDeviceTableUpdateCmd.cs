@@ -23,7 +23,6 @@ using Prisarix.Studio.Tree;
 using Prisarix.Studio.UI;
 using Prisarix.Utils;
 using Studio.Kit.FormsToWpf;
-using Guard = Prisarix.Common.Guard.Guard;
 
 #endregion
 

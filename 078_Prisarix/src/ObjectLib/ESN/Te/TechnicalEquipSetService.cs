@@ -17,7 +17,6 @@ using Prisarix.ObjectLib.WireCommon.BuildingModel;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Utils;
-using Guard = Prisarix.Utils.Guard;
 
 namespace Prisarix.ObjectLib.ESN.Te
 {

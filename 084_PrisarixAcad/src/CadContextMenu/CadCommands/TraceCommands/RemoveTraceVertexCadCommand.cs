@@ -3,7 +3,7 @@ using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.CadContextMenu.Commands.TraceCommands;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.ObjectService;
-using Prisarix.Common.Guard.ThrowIf;
+using static Prisarix.Common.Guard.ThrowIf;
 using System;
 using System.Collections.Generic;
 using IAcadObject = Prisarix.Acad.IAcadObject;

@@ -5,7 +5,7 @@ using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Localization;
-using Prisarix.Common.Guard.ThrowIf;
+using static Prisarix.Common.Guard.ThrowIf;
 using Prisarix.Platform.Localization;
 
 

@@ -1,6 +1,6 @@
 using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.ObjectService;
-using Prisarix.Common.Guard.ThrowIf;
+using static Prisarix.Common.Guard.ThrowIf;
 
 
 namespace Prisarix.Acad.CadContextMenu.Commands.ChangeUgo

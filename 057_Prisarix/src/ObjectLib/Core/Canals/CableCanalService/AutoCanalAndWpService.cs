@@ -28,7 +28,6 @@ using Prisarix.Utils.Point3d;
 using static Prisarix.Acad.ErrCode;
 using static Prisarix.Utils.MathUtils;
 using AcadTrace = Prisarix.Acad.AcadTrace;
-using Guard = Prisarix.Common.Guard.Guard;
 
 namespace Prisarix.ObjectLib.Core.Canals.CableCanalService
 {

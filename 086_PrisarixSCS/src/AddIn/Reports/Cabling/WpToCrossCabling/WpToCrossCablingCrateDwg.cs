@@ -5,7 +5,6 @@ using Prisarix.Platform.Licensing;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.SCS.Reports.Cabling;
 using static Prisarix.CAE.CadDwgDataGenerator;
-using Guard = Prisarix.Common.Guard.Guard;
 
 namespace Prisarix.SCS.AddIn.Reports.Cabling.WpToCrossCabling
 {

@@ -14,7 +14,6 @@ using Prisarix.Platform.PlatformIfaces;
 using Prisarix.SCS.AddIn.Reports.CableDictionary.WpToShellReport;
 using Prisarix.SCS.Reports.Cabling;
 using Prisarix.Studio.DocCore;
-using Guard = Prisarix.Common.Guard.Guard;
 
 namespace Prisarix.SCS.AddIn.Reports.Cabling.WpToShellCabling
 {

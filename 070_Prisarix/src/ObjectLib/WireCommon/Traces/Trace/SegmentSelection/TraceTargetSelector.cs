@@ -8,7 +8,6 @@ using Prisarix.Extensions;
 using Prisarix.ObjectLib.WireCommon.Traces.Wire.CableSegment;
 using Prisarix.SCS;
 using Prisarix.Utils;
-using Guard = Prisarix.Common.Guard.Guard;
 
 namespace Prisarix.ObjectLib.WireCommon.Traces.Trace.SegmentSelection;
 

@@ -12,7 +12,6 @@ using Prisarix.Utils;
 using static Prisarix.ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS;
-using Guard = Prisarix.Common.Guard.Guard;
 
 namespace Prisarix.ObjectLib.WireCommon.Traces.Trace.SegmentSelection;
 

@@ -9,7 +9,6 @@ using Prisarix.Studio.Forms;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.WPF.PropertyGrid;
 using Prisarix.Studio.WPF.TreeControl;
-using Guard = Prisarix.Common.Guard.Guard;
 
 namespace Prisarix.ObjectLib.WireCommon.Traces.Trace.View;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using Prisarix.Collections.WriteProtected.Constant.List;
-using Guard = Prisarix.Common.Guard.Guard;
 
 namespace Prisarix.ObjectLib.WireCommon.Traces.Trace.ViewModel;
 

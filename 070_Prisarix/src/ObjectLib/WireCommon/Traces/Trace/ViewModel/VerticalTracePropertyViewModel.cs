@@ -11,7 +11,6 @@ using Prisarix.CAE;
 using Prisarix.CAE.GUI.StructureCompose;
 using static Prisarix.CAE.Module.PropertyGrid;
 using Prisarix.Extensions;
-using Guard = Prisarix.Common.Guard.Guard;
 
 namespace Prisarix.ObjectLib.WireCommon.Traces.Trace.ViewModel;
 
