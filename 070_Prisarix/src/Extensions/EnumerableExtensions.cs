@@ -1,0 +1,85 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Prisarix.Extensions
+{
+    /// <summary>
+    /// Operations on sequences and collections.
+    /// </summary>
+    public static class EnumerableExtensions
+    {
+        /// <summary>
+        /// Runs <paramref name="action"/> on each item in order.
+        /// </summary>
+        public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
+        {
+            if (items == null)
+                throw new ArgumentNullException(nameof(items));
+            if (action == null)
+                throw new ArgumentNullException(nameof(action));
+            foreach (var item in items)
+                action(item);
+        }
+
+        /// <summary>
+        /// The items that are not null.
+        /// </summary>
+        public static IEnumerable<T> WhereNotNull<T>(this IEnumerable<T> items)
+            where T : class
+        {
+            if (items == null)
+                throw new ArgumentNullException(nameof(items));
+            return items.Where(item => item != null);
+        }
+
+        /// <summary>
+        /// The results of <paramref name="selector"/> on the items, less the null ones.
+        /// </summary>
+        public static IEnumerable<TResult> SelectNotNull<TSource, TResult>(this IEnumerable<TSource> items, Func<TSource, TResult> selector)
+            where TResult : class
+        {
+            if (items == null)
+                throw new ArgumentNullException(nameof(items));
+            if (selector == null)
+                throw new ArgumentNullException(nameof(selector));
+            return items.Select(selector).Where(result => result != null);
+        }
+
+        /// <summary>
+        /// Whether the collection has no items.
+        /// </summary>
+        public static bool IsEmpty<T>(this IReadOnlyCollection<T> items)
+        {
+            if (items == null)
+                throw new ArgumentNullException(nameof(items));
+            return items.Count == 0;
+        }
+
+        /// <summary>
+        /// Adds the items to the collection in order.
+        /// </summary>
+        public static void AddRange<T>(this ICollection<T> collection, IEnumerable<T> items)
+        {
+            if (collection == null)
+                throw new ArgumentNullException(nameof(collection));
+            if (items == null)
+                throw new ArgumentNullException(nameof(items));
+            foreach (var item in items)
+                collection.Add(item);
+        }
+
+        /// <summary>
+        /// Whether the sequences hold equal items in the same order; two nulls are equal.
+        /// </summary>
+        public static bool EqualsCollection(this IEnumerable items, IEnumerable other)
+        {
+            if (ReferenceEquals(items, other))
+                return true;
+            if (items == null || other == null)
+                return false;
+            return items.Cast<object>().SequenceEqual(other.Cast<object>());
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Diagnostics;
+using System.Runtime.CompilerServices;
+
+namespace Prisarix.Extensions
+{
+    /// <summary>
+    /// Null checks written after the value, and the logging of exceptions.
+    /// </summary>
+    public static class ObjectExtensions
+    {
+        /// <summary>
+        /// Throws when the value is null.
+        /// </summary>
+        /// <returns>The value.</returns>
+        /// <exception cref="ArgumentNullException">The value is null.</exception>
+        public static T NotNull<T>(this T value, [CallerArgumentExpression(nameof(value))] string name = null)
+            where T : class
+        {
+            return value ?? throw new ArgumentNullException(name);
+        }
+
+        /// <summary>
+        /// Throws when the value is null.
+        /// </summary>
+        /// <returns>The value.</returns>
+        /// <exception cref="ArgumentNullException">The value is null.</exception>
+        public static T EnsureIsNotNull<T>(this T value, [CallerArgumentExpression(nameof(value))] string name = null)
+            where T : class
+        {
+            return value ?? throw new ArgumentNullException(name);
+        }
+
+        /// <summary>
+        /// Writes the exception, with its stack and inner exceptions, to the trace listeners as an error.
+        /// </summary>
+        public static void Log(this Exception exception)
+        {
+            if (exception == null)
+                throw new ArgumentNullException(nameof(exception));
+            Trace.TraceError(exception.ToString());
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+
+namespace Prisarix.Extensions
+{
+    /// <summary>
+    /// Checks of strings.
+    /// </summary>
+    public static class StringExtensions
+    {
+        /// <summary>
+        /// Whether the strings are equal when case is ignored; two nulls are equal.
+        /// </summary>
+        public static bool IsEqualNoCase(this string value, string other) =>
+            string.Equals(value, other, StringComparison.OrdinalIgnoreCase);
+
+        /// <summary>
+        /// Whether the string is null or has no characters.
+        /// </summary>
+        public static bool IsEmpty(this string value) => string.IsNullOrEmpty(value);
+    }
+}
