@@ -74,6 +74,19 @@ namespace Prisarix.Extensions
             value >= minimum - epsilon && value <= maximum + epsilon;
 
         /// <summary>
+        /// The value at <paramref name="value"/> of the line through (<paramref name="x0"/>, <paramref name="y0"/>)
+        /// and (<paramref name="x1"/>, <paramref name="y1"/>); outside [x0, x1] the line is extended.
+        /// For example 15.Interpolate(10, 20, 100, 200) is 150.
+        /// </summary>
+        /// <exception cref="ArgumentException"><paramref name="x0"/> equals <paramref name="x1"/>.</exception>
+        public static double Interpolate(this double value, double x0, double x1, double y0, double y1)
+        {
+            if (x0.EqualsWithEpsilon(x1, 0))
+                throw new ArgumentException("The two abscissas are equal.", nameof(x1));
+            return y0 + (value - x0) * (y1 - y0) / (x1 - x0);
+        }
+
+        /// <summary>
         /// The angle in radians of an angle given in degrees.
         /// </summary>
         public static double ToRadians(this double degrees) => degrees * Math.PI / 180.0;

@@ -71,6 +71,47 @@ namespace Prisarix.Extensions
         }
 
         /// <summary>
+        /// The items ordered so that each comes after the items it depends on; among items that do not depend on
+        /// each other the order of <paramref name="items"/> is kept as far as possible.
+        /// </summary>
+        /// <param name="items">The items to order.</param>
+        /// <param name="dependencies">The items that an item depends on.</param>
+        /// <param name="throwOnCycle">Whether a cycle of dependencies throws; when not, the items of a cycle
+        /// still come out, in the order the search meets them.</param>
+        /// <exception cref="InvalidOperationException">The dependencies form a cycle and <paramref name="throwOnCycle"/> is true.</exception>
+        public static IEnumerable<T> TopologicalSort<T>(this IEnumerable<T> items, Func<T, IEnumerable<T>> dependencies, bool throwOnCycle = true)
+        {
+            if (items == null)
+                throw new ArgumentNullException(nameof(items));
+            if (dependencies == null)
+                throw new ArgumentNullException(nameof(dependencies));
+
+            var sorted = new List<T>();
+            // false while an item's dependencies are being visited, true once it is placed.
+            var states = new Dictionary<T, bool>();
+
+            void Visit(T item)
+            {
+                if (states.TryGetValue(item, out var placed))
+                {
+                    if (!placed && throwOnCycle)
+                        throw new InvalidOperationException($"The dependencies form a cycle through '{item}'.");
+                    return;
+                }
+
+                states.Add(item, false);
+                foreach (var dependency in dependencies(item) ?? Enumerable.Empty<T>())
+                    Visit(dependency);
+                states[item] = true;
+                sorted.Add(item);
+            }
+
+            foreach (var item in items)
+                Visit(item);
+            return sorted;
+        }
+
+        /// <summary>
         /// Whether the sequences hold equal items in the same order; two nulls are equal.
         /// </summary>
         public static bool EqualsCollection(this IEnumerable items, IEnumerable other)

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Prisarix.Utils;
 
 namespace Prisarix.Extensions
 {
@@ -17,5 +19,11 @@ namespace Prisarix.Extensions
         /// Whether the string is null or has no characters.
         /// </summary>
         public static bool IsEmpty(this string value) => string.IsNullOrEmpty(value);
+
+        /// <summary>
+        /// The strings that are not empty, joined by <paramref name="separator"/>.
+        /// </summary>
+        public static string CombineStringsWithSeparator(this IEnumerable<string> strings, string separator) =>
+            StringUtils.CombineStringsWithSeparator(strings, separator);
     }
 }
