@@ -19,6 +19,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using Prisarix.Common.Guard;
 using EBimConnector = Prisarix.EBimSerializer.Serialize.Connector;
 
 namespace Prisarix.EBimTools

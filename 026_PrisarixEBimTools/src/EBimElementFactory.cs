@@ -17,6 +17,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using Prisarix.Common.Guard;
 using EBimElement = Prisarix.EBimSerializer.Serialize.Element;
 
 namespace Prisarix.EBimTools

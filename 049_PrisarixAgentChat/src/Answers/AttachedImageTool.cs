@@ -5,6 +5,7 @@ using Prisarix.AgentChat.Attachments;
 using Prisarix.AgentChat.Conversations;
 using Prisarix.AgentChat.Hosting;
 using Prisarix.AgentChat.Products;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.AgentChat.Answers;
 

@@ -1,3 +1,5 @@
+using Prisarix.Common.Guard;
+
 namespace Prisarix.AgentChat.Answers;
 
 /// <summary>

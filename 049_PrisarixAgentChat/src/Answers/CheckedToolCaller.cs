@@ -3,6 +3,7 @@ using Prisarix.AgentChat.Hosting;
 using Prisarix.AgentChat.Json;
 using Prisarix.AgentChat.Products;
 using Prisarix.AgentChat.Sessions;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.AgentChat.Answers;
 

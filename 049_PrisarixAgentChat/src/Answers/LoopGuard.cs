@@ -2,6 +2,7 @@ using System.Globalization;
 using Prisarix.AgentChat.Conversations;
 using Prisarix.AgentChat.Json;
 using Prisarix.AgentChat.Products;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.AgentChat.Answers;
 

@@ -1,6 +1,7 @@
 using System.Globalization;
 using Prisarix.AgentChat.Conversations;
 using Prisarix.AgentChat.Memory;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.AgentChat.Answers;
 

@@ -1,4 +1,5 @@
 using Prisarix.AgentChat.Products;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.AgentChat.Answers;
 

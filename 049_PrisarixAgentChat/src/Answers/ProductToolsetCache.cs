@@ -2,6 +2,7 @@ using Prisarix.AgentChat.Hosting;
 using Prisarix.AgentChat.Products;
 using Prisarix.AgentChat.Sessions;
 using Prisarix.Scaffolding;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.AgentChat.Answers;
 

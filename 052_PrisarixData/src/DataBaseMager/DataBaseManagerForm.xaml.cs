@@ -11,6 +11,7 @@ using Prisarix.Platform.WindowCommandsCallback;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
 using Prisarix.Studio.WPF.PropertyGrid;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.Data.DataBaseMager;
 

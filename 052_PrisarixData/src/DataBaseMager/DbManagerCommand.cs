@@ -1,4 +1,5 @@
 using Prisarix.Studio.Core;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.Data.DataBaseMager;
 

@@ -1,6 +1,7 @@
 using Prisarix.Common.Extensions;
 using Prisarix.Kit.ContextMenu;
 using Prisarix.Studio.Tree;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.Data.DataBaseMager;
 

@@ -12,6 +12,7 @@ using Prisarix.Studio.Solution;
 using Prisarix.OS;
 using Prisarix.Studio.NoteCore;
 using Prisarix.Platform.Localization;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.CAE.AutoTests
 {

@@ -12,6 +12,7 @@ using System.Text;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils;
 using Prisarix.Extensions;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.CAE.AutoTests
 {

@@ -3,6 +3,7 @@ using Cad.Impl.DataContainers;
 using Prisarix.OS;
 using Prisarix.Platform.AutoTest;
 using Prisarix.Studio.AutoTest;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.CAE.AutoTests
 {

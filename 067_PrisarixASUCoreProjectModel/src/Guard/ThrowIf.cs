@@ -250,6 +250,16 @@ public abstract class ThrowIf
             if (!condition)
                 throw new InvalidOperationException($"Precondition failed: {message?.Invoke()}");
         }
+
+        /// <summary>
+        /// Throws when <paramref name="condition"/> does not hold, with the message <paramref name="format"/> filled with <paramref name="args"/>.
+        /// </summary>
+        /// <exception cref="InvalidOperationException">The condition is false.</exception>
+        public static void Failed(bool condition, string format, params object[] args)
+        {
+            if (!condition)
+                throw new InvalidOperationException("Precondition failed: " + string.Format(format, args));
+        }
     }
 
     /// <summary>

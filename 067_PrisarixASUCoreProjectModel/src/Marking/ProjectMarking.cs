@@ -2,6 +2,7 @@ using System.Collections.Immutable;
 using Prisarix.ASU.Core.ProjectModel.Store;
 using Prisarix.ASU.Core.ProjectModel.Tables;
 using Prisarix.Data;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.ASU.Core.ProjectModel.Marking;
 

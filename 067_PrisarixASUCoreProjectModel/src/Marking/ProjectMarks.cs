@@ -6,6 +6,7 @@ using Prisarix.ObjectLib.ASU.Db.Catalog.Templates;
 using Prisarix.ObjectLib.ASU.Db.Kinds;
 using Prisarix.ObjectLib.ASU.Db.Marking;
 using Prisarix.ObjectLib.ASU.Db.Project;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.ASU.Core.ProjectModel.Marking;
 

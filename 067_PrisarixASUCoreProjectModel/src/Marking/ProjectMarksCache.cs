@@ -1,5 +1,6 @@
 using Prisarix.ASU.Core.ProjectModel.Tables;
 using Prisarix.ObjectLib.ASU.Db.Marking;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.ASU.Core.ProjectModel.Marking;
 

@@ -1,6 +1,7 @@
 using System.Collections.Immutable;
 using Prisarix.ObjectLib.ASU.Db.Marking;
 using Prisarix.ObjectLib.ASU.Db.Project;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.ASU.Core.ProjectModel.Marking;
 

@@ -12,6 +12,7 @@ using Prisarix.CAE.Db.Services.DbObjectExporters;
 using Prisarix.Utils;
 using System.Collections.Generic;
 using Prisarix.Utils.Geometry;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.Heating.Nets.Radiators
 {

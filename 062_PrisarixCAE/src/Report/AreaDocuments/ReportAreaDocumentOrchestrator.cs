@@ -1,3 +1,5 @@
+using Prisarix.Common.Guard;
+
 namespace Prisarix.CAE.Report.AreaDocuments;
 
 public static class ReportAreaDocumentOrchestrator

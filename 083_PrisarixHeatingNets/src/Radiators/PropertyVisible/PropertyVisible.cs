@@ -1,6 +1,7 @@
 using Prisarix.Acad;
 using Prisarix.Kit.Reflection;
 using Prisarix.WS.DbObjects;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.Heating.Nets.Radiators.PropertyVisible;
 

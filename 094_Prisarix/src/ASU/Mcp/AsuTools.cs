@@ -8,6 +8,7 @@ using ModelContextProtocol.Server;
 
 using Prisarix.ASU.Bridge.Contract;
 using Prisarix.ASU.Bridge.Contract.Tools;
+using Prisarix.Common.Guard;
 
 using static Prisarix.ASU.Bridge.Contract.ToolNames;
 

@@ -3,6 +3,7 @@ using System.Text;
 using System.Text.Json;
 using ModelContextProtocol.Protocol;
 using Prisarix.ASU.Bridge.Contract;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.ASU.Mcp;
 

@@ -8,6 +8,7 @@ using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 using ModelContextProtocol.AspNetCore;
 using Prisarix.ASU.Bridge.Contract;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.ASU.Mcp;
 

@@ -1,4 +1,5 @@
 using Prisarix.ASU.Bridge.Contract;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.ASU.Mcp;
 

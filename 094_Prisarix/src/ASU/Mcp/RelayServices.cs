@@ -1,5 +1,6 @@
 using Microsoft.Extensions.DependencyInjection;
 using ModelContextProtocol.Server;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.ASU.Mcp;
 

@@ -7,6 +7,7 @@ using Prisarix.CAE.Module.BuildingModel.IFaces;
 using Prisarix.Platform.Localization;
 using Prisarix.Settings;
 using Prisarix.Studio.Tree;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.CAE.Module.BuildingModel.BuildingModelWizardPlugins;
 

@@ -4,6 +4,7 @@ using Prisarix.Acad.Net;
 using Prisarix.CAE.Module.BuildingModel.IFaces;
 using Prisarix.Settings;
 using Prisarix.Studio.Tree;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.CAE.Module.BuildingModel.BuildingModelWizardPlugins;
 

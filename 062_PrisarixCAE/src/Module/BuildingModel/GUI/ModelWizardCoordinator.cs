@@ -3,6 +3,7 @@ using Prisarix.CAE.Module.BuildingModel.BuildingModelWizardPlugins;
 using Prisarix.Extensions;
 using Prisarix.Studio;
 using Prisarix.Studio.Tree;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.CAE.Module.BuildingModel.GUI;
 

@@ -3,6 +3,7 @@ using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Selection.Coordinates;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Utils;
 using Prisarix.Utils;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Selection;
 

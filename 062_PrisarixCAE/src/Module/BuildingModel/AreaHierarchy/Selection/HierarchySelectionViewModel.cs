@@ -9,6 +9,7 @@ using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Selection.Coordinates;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Selection;
 

@@ -1,5 +1,6 @@
 using Prisarix.Reflection;
 using Prisarix.Studio.Reflection;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Selection.Coordinates;
 

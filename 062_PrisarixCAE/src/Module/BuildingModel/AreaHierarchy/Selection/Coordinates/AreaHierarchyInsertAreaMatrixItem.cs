@@ -2,6 +2,7 @@ using Prisarix.Platform;
 using Prisarix.Reflection;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Selection.Coordinates;
 

@@ -1,6 +1,7 @@
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Models;
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.TreeProjection.ViewModels;
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Rules;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.TreeProjection.Handlers;
 

@@ -1,3 +1,5 @@
+using Prisarix.Common.Guard;
+
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.TreeProjection.ViewModels;
 
 internal sealed class AreaHierarchyContourViewModel : ItemComposite, IFaces.IBuildingPropertyViewItem,

@@ -1,4 +1,5 @@
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Models;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.TreeProjection.ViewModels;
 

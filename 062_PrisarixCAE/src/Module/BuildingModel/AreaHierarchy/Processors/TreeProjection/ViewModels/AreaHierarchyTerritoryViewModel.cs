@@ -1,4 +1,5 @@
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Rules;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.TreeProjection.ViewModels;
 
