@@ -1,6 +1,7 @@
 using Prisarix.CAE.Db.Evos.Interface;
 using Prisarix.CAE.Evos.Ui;
 using Prisarix.CAE.Http.Interfaces;
+using Prisarix.Common.Extensions;
 using Prisarix.Platform.Localization;
 using System.Diagnostics;
 using System.IO;

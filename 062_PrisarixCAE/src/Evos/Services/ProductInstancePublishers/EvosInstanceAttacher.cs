@@ -4,6 +4,7 @@ using Prisarix.Acad;
 using Prisarix.CAE.Db.Evos.Interface;
 using Prisarix.CAE.Evos.Interfaces;
 using Prisarix.CAE.Evos.Models;
+using Prisarix.Common.Extensions;
 using Prisarix.Common.ValueObjects.Common;
 
 namespace Prisarix.CAE.Evos.Services.ProductInstancePublishers;

@@ -1,6 +1,7 @@
 using Evos.Api.Model;
 using Prisarix.Acad;
 using Prisarix.CAE.Db.Evos.Interface;
+using Prisarix.Common.Extensions;
 using Prisarix.Common.ValueObjects.Common;
 
 namespace Prisarix.CAE.Evos.Services.ProductInstancePublishers;
