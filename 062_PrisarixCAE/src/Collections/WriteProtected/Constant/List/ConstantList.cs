@@ -26,6 +26,11 @@ namespace Prisarix.Collections.WriteProtected.Constant.List
         public static ConstantList<T> Empty { get; } = new ConstantList<T>(ImmutableArray<T>.Empty);
 
         /// <summary>
+        /// Makes the constant list of a list's items as they are now; the list's later changes do not show.
+        /// </summary>
+        public static implicit operator ConstantList<T>(List<T> list) => list == null ? null : list.ToConstantList();
+
+        /// <summary>
         /// Gives the items as an immutable array.
         /// </summary>
         public ImmutableArray<T> AsImmutableArray() => _items;

@@ -40,7 +40,7 @@ namespace Prisarix.Collections.WriteProtected.ReadOnly.List
         /// <summary>
         /// Shows the items of a list read-only; the list's later changes show through.
         /// </summary>
-        public static explicit operator ReadOnlyList<T>(List<T> list) => new ReadOnlyList<T>(list);
+        public static implicit operator ReadOnlyList<T>(List<T> list) => list == null ? null : new ReadOnlyList<T>(list);
 
         /// <summary>
         /// Gives this list as a read-only list (a constant list seen only as read-only).
