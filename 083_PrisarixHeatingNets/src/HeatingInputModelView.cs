@@ -5,7 +5,6 @@ using Prisarix.Acad.DrawModelStore;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.Common.Nets;
 using Prisarix.Data;
-using Prisarix.Extensions.CollectionExtensions;
 using Prisarix.Heating.Nets.Localization;
 using Prisarix.Kit.Reflection;
 using Prisarix.Platform.Localization;

@@ -8,8 +8,6 @@ using Prisarix.Common.Nets.Call;
 using Prisarix.Acad.Objects;
 using Prisarix.Data;
 using Prisarix.Extensions;
-using Prisarix.Extensions.CollectionExtensions;
-using Prisarix.Extensions.NumericExtensions;
 using Prisarix.Heating.Nets.Calc.IFaces;
 using Prisarix.Heating.Nets.Localization;
 using Prisarix.Kit.Reflection;

@@ -3,7 +3,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Graph;
 using Prisarix.CAE.Module.BuildingModel.IFaces;
-using Prisarix.Collections.Generic;
 using Prisarix.Heating.Nets.Calc.IFaces;
 using Prisarix.Heating.Nets.Radiators;
 using Prisarix.Heating.Nets.Tube;

@@ -1,5 +1,4 @@
 using Prisarix.CAE.Project;
-using Prisarix.Collections.Generic;
 using Prisarix.SCS.AddIn.Reports.Schema.Generator;
 using Prisarix.Utils;
 using System.Collections.Generic;

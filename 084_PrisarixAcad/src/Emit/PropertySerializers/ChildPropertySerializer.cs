@@ -7,7 +7,6 @@ using Prisarix.Acad.Net;
 
 using Prisarix.Acad.Platform.DbSyncronization;
 using Prisarix.Utils;
-using Prisarix.Collections.WriteProtected.Interfaces;
 using Prisarix.Platform.DbSyncronization;
 
 namespace Prisarix.Acad.Emit.PropertySerializers

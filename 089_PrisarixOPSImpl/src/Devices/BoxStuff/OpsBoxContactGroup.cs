@@ -15,7 +15,6 @@ using Prisarix.CAE.Localization;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.Data;
 using Prisarix.Extensions;
-using Prisarix.Extensions.Collections;
 using Prisarix.Kit.Editors;
 using Prisarix.Kit.ImageContainer;
 using Prisarix.Kit.PropertyPage;
