@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using Prisarix.AgentChat.Conversations;
 using Prisarix.AgentChat.Memory;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.AgentChat.Answers;
 

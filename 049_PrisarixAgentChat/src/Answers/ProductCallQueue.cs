@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Prisarix.AgentChat.Products;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.AgentChat.Answers;
 

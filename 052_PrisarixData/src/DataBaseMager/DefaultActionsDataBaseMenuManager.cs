@@ -3,6 +3,7 @@ using System.Linq;
 using Prisarix.Common.Extensions;
 using Prisarix.Kit.ContextMenu;
 using Prisarix.Studio.Tree;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.Data.DataBaseMager;
 

@@ -4,6 +4,7 @@ using System.Collections.Immutable;
 using System.Linq;
 using Prisarix.ObjectLib.ASU.Db.Marking;
 using Prisarix.ObjectLib.ASU.Db.Project;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.ASU.Core.ProjectModel.Marking;
 

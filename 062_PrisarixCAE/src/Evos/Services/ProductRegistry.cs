@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Evos.Api.Model;
 using Evos.Api.Model.Identifiers;
 using Prisarix.CAE.Db.Evos.Interface;
+using Prisarix.Common.Extensions;
 using Prisarix.Common.ValueObjects.Common;
 
 namespace Prisarix.CAE.Evos.Services;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.CAE.Report.AreaDocuments;
 

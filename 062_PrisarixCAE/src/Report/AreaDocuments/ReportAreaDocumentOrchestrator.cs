@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.CAE.Report.AreaDocuments;
 

@@ -6,6 +6,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using ModelContextProtocol.Protocol;
 using Prisarix.ASU.Bridge.Contract;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.ASU.Mcp;
 

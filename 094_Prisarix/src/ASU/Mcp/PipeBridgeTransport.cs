@@ -1,6 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
 using Prisarix.ASU.Bridge.Contract;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.ASU.Mcp;
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Evos.Api.Model;
 using Prisarix.Acad;
 using Prisarix.CAE.Db.Evos.Interface;
+using Prisarix.Common.Extensions;
 using Prisarix.Common.ValueObjects.Common;
 
 namespace Prisarix.CAE.Evos.Services.ProductInstancePublishers;

@@ -27,7 +27,6 @@ using Prisarix.Studio.Tree;
 using Prisarix.Studio.UI;
 using Prisarix.Utils;
 using Studio.Kit.FormsToWpf;
-using Guard = Prisarix.Common.Guard.Guard;
 
 #endregion
 

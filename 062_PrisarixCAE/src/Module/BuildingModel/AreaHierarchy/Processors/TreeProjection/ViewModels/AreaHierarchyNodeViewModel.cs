@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Models;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.TreeProjection.ViewModels;
 
