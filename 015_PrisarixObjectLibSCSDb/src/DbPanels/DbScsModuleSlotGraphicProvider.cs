@@ -1,3 +1,5 @@
+using Prisarix.Utils.Point3d;
+
 namespace Prisarix.ObjectLib.SCS.Db.DbPanels;
 
 /// <see cref="T:Prisarix.Graphic.Interfaces.IDbGraphicProvider" />

@@ -1,3 +1,5 @@
+using Prisarix.Utils.Point3d;
+
 namespace Prisarix.ObjectLib.SCS.Db.DbPanels;
 
 internal static class ModuleSlotsCreator

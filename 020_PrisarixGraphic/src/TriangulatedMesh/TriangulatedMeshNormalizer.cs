@@ -1,4 +1,5 @@
 using Prisarix.Graphic.EntityGraphics;
+using Prisarix.Utils.Point3d;
 
 namespace Prisarix.Graphic.TriangulatedMesh;
 

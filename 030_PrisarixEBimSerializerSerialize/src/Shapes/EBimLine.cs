@@ -2,6 +2,7 @@ using Prisarix.EBimSerializer.Serialize.Extensions;
 using Prisarix.Geometry.Objects;
 using Prisarix.Utils;
 using Newtonsoft.Json;
+using Point3d = Prisarix.Utils.Point3d;
 
 // ReSharper disable once CheckNamespace
 namespace Prisarix.EBimSerializer.Serialize.Shapes

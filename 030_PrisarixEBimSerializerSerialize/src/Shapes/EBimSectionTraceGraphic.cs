@@ -3,6 +3,7 @@ using Prisarix.EBimSerializer.Serialize.Profiles;
 using Prisarix.Geometry.Objects;
 using Prisarix.Utils;
 using Newtonsoft.Json;
+using Point3d = Prisarix.Utils.Point3d;
 
 namespace Prisarix.EBimSerializer.Serialize.Shapes;
 

@@ -4,6 +4,7 @@ using Prisarix.Utils;
 using Prisarix.ValueObjects.Common;
 using Prisarix.ValueObjects.Common.Extensions;
 using Newtonsoft.Json;
+using Point3d = Prisarix.Utils.Point3d;
 
 namespace Prisarix.EBimSerializer.Serialize.Shapes;
 

@@ -1,5 +1,6 @@
 using System;
 using Prisarix.Acad.Ifaces.Contours;
+using Prisarix.Utils.Point3d;
 
 namespace Prisarix.CAE.Module;
 

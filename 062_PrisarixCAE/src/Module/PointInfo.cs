@@ -1,5 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.Utils;
+using Prisarix.Utils.Point3d;
 
 namespace Prisarix.CAE.Module;
 

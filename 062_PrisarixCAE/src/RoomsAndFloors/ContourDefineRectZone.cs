@@ -14,6 +14,7 @@ namespace Prisarix.CAE.RoomsAndFloors
     using Prisarix.RectangularAreaCalculator;
     using Prisarix.Utils;
     using Prisarix.Utils.Point3d;
+    using Point3d = Prisarix.Utils.Point3d.Point3d;
 
     [Component]
     public sealed class ContourDefineRectZone : IContourDefineRectZone

@@ -8,6 +8,7 @@ namespace Prisarix.CAE.RoomsAndFloors
 	using Prisarix.RectangularAreaCalculator;
 	using Prisarix.Utils.Point3d;
 	using Prisarix.ValueObjects.Common;
+	using Point3d = Prisarix.Utils.Point3d.Point3d;
 
 	public static class ContourRectangleBuilder
 	{

@@ -3,6 +3,7 @@ using System.Collections.Immutable;
 namespace Prisarix.ObjectLib.Spatial.Cad.LineModel;
 
 using Prisarix.ObjectLib.Spatial.Model;
+using Prisarix.Utils.Point3d;
 
 /// <summary>
 /// One body piece with its offset from the placed item's centre and the view parts drawn for it.

@@ -6,6 +6,7 @@ using Prisarix.ObjectLib.Spatial.Cad.Objects;
 using Prisarix.ObjectLib.Spatial.Db;
 using Prisarix.ObjectLib.Spatial.Model;
 using Prisarix.ObjectLib.Spatial.Product;
+using Prisarix.Utils.Point3d;
 
 [Component]
 public sealed class PlanModelObjects : IPlanModelObjects

@@ -3,6 +3,7 @@ namespace Prisarix.ObjectLib.Spatial.Cad.LineModel;
 using Prisarix.Acad.ViewParts;
 using Prisarix.Graphic.EntityGraphics;
 using Prisarix.ObjectLib.Spatial.Model;
+using Prisarix.Utils.Point3d;
 
 public static class RoomGlass
 {

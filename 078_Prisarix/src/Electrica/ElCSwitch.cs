@@ -45,6 +45,7 @@ using Prisarix.SCS;
 using Prisarix.Settings;
 using Prisarix.Studio.DocCore;
 using Prisarix.Utils;
+using Point3d = Prisarix.Utils.Point3d;
 
 namespace Prisarix.Electrica
 {

@@ -30,6 +30,7 @@ using Studio;
 using Studio.PipingDb;
 using Utils.Geometry;
 using Valves;
+using Prisarix.Utils.Point3d;
 
 [HtDeviceNode]
 [EBimTitleNameAttribute]

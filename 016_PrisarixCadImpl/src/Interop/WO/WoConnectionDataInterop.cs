@@ -6,6 +6,7 @@ using Prisarix.Cad.DataContainers;
 using Prisarix.Cad.Impl.Interop.ARRT;
 using Prisarix.Cad.Impl.Interop.String;
 using Prisarix.Utils;
+using Point3d = Prisarix.Utils.Point3d;
 
 namespace Prisarix.Cad.Impl.Interop.WO
 {

@@ -1,3 +1,5 @@
+using Prisarix.Utils.Point3d;
+
 namespace Prisarix.Acad.Interop.Dto;
 
 /// <summary>
