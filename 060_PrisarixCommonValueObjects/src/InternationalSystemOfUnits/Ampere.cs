@@ -113,6 +113,13 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static bool operator >=(in Ampere left, in Ampere right) => left.Value >= right.Value;
 
+        /// <summary>
+        /// Scaling by a non-negative ratio keeps the unit.
+        /// </summary>
+        public static Ampere operator *(in Ampere value, in NonNegativeScalar ratio) => new Ampere(value.Value * ratio.Value);
+
+        public static Ampere operator *(in NonNegativeScalar ratio, in Ampere value) => new Ampere(ratio.Value * value.Value);
+
         public static Watt operator *(in Ampere left, in Volt right) => new Watt(left.Value * right.Value);
 
         public static Volt operator *(in Ampere left, in Ohm right) => new Volt(left.Value * right.Value);

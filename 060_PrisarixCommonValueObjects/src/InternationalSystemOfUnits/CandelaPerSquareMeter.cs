@@ -113,6 +113,13 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static bool operator >=(in CandelaPerSquareMeter left, in CandelaPerSquareMeter right) => left.Value >= right.Value;
 
+        /// <summary>
+        /// Scaling by a non-negative ratio keeps the unit.
+        /// </summary>
+        public static CandelaPerSquareMeter operator *(in CandelaPerSquareMeter value, in NonNegativeScalar ratio) => new CandelaPerSquareMeter(value.Value * ratio.Value);
+
+        public static CandelaPerSquareMeter operator *(in NonNegativeScalar ratio, in CandelaPerSquareMeter value) => new CandelaPerSquareMeter(ratio.Value * value.Value);
+
         public static Lumen operator *(in CandelaPerSquareMeter left, in SquareMeter right) => new Lumen(left.Value * right.Value);
     }
 }

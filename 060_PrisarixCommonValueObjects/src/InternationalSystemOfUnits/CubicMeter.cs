@@ -113,6 +113,13 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static bool operator >=(in CubicMeter left, in CubicMeter right) => left.Value >= right.Value;
 
+        /// <summary>
+        /// Scaling by a non-negative ratio keeps the unit.
+        /// </summary>
+        public static CubicMeter operator *(in CubicMeter value, in NonNegativeScalar ratio) => new CubicMeter(value.Value * ratio.Value);
+
+        public static CubicMeter operator *(in NonNegativeScalar ratio, in CubicMeter value) => new CubicMeter(ratio.Value * value.Value);
+
         public static SquareMeter operator /(in CubicMeter left, in Meter right) => new SquareMeter(left.Value / right.Value);
 
         public static Meter operator /(in CubicMeter left, in SquareMeter right) => new Meter(left.Value / right.Value);

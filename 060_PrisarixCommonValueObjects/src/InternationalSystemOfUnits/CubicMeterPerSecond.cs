@@ -113,6 +113,13 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static bool operator >=(in CubicMeterPerSecond left, in CubicMeterPerSecond right) => left.Value >= right.Value;
 
+        /// <summary>
+        /// Scaling by a non-negative ratio keeps the unit.
+        /// </summary>
+        public static CubicMeterPerSecond operator *(in CubicMeterPerSecond value, in NonNegativeScalar ratio) => new CubicMeterPerSecond(value.Value * ratio.Value);
+
+        public static CubicMeterPerSecond operator *(in NonNegativeScalar ratio, in CubicMeterPerSecond value) => new CubicMeterPerSecond(ratio.Value * value.Value);
+
         public static CubicMeter operator *(in CubicMeterPerSecond left, in Second right) => new CubicMeter(left.Value * right.Value);
 
         public static MeterPerSecond operator /(in CubicMeterPerSecond left, in SquareMeter right) => new MeterPerSecond(left.Value / right.Value);

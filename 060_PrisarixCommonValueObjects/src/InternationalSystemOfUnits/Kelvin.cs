@@ -112,5 +112,12 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         public static bool operator <=(in Kelvin left, in Kelvin right) => left.Value <= right.Value;
 
         public static bool operator >=(in Kelvin left, in Kelvin right) => left.Value >= right.Value;
+
+        /// <summary>
+        /// Scaling by a non-negative ratio keeps the unit.
+        /// </summary>
+        public static Kelvin operator *(in Kelvin value, in NonNegativeScalar ratio) => new Kelvin(value.Value * ratio.Value);
+
+        public static Kelvin operator *(in NonNegativeScalar ratio, in Kelvin value) => new Kelvin(ratio.Value * value.Value);
     }
 }

@@ -113,8 +113,17 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static bool operator >=(in Kilogram left, in Kilogram right) => left.Value >= right.Value;
 
+        /// <summary>
+        /// Scaling by a non-negative ratio keeps the unit.
+        /// </summary>
+        public static Kilogram operator *(in Kilogram value, in NonNegativeScalar ratio) => new Kilogram(value.Value * ratio.Value);
+
+        public static Kilogram operator *(in NonNegativeScalar ratio, in Kilogram value) => new Kilogram(ratio.Value * value.Value);
+
         public static KilogramPerMeter operator /(in Kilogram left, in Meter right) => new KilogramPerMeter(left.Value / right.Value);
 
         public static KilogramPerCubicMeter operator /(in Kilogram left, in CubicMeter right) => new KilogramPerCubicMeter(left.Value / right.Value);
+
+        public static Meter operator /(in Kilogram left, in KilogramPerMeter right) => new Meter(left.Value / right.Value);
     }
 }

@@ -113,6 +113,13 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static bool operator >=(in KilogramPerCubicMeter left, in KilogramPerCubicMeter right) => left.Value >= right.Value;
 
+        /// <summary>
+        /// Scaling by a non-negative ratio keeps the unit.
+        /// </summary>
+        public static KilogramPerCubicMeter operator *(in KilogramPerCubicMeter value, in NonNegativeScalar ratio) => new KilogramPerCubicMeter(value.Value * ratio.Value);
+
+        public static KilogramPerCubicMeter operator *(in NonNegativeScalar ratio, in KilogramPerCubicMeter value) => new KilogramPerCubicMeter(ratio.Value * value.Value);
+
         public static Kilogram operator *(in KilogramPerCubicMeter left, in CubicMeter right) => new Kilogram(left.Value * right.Value);
 
         public static KilogramPerMeter operator *(in KilogramPerCubicMeter left, in SquareMeter right) => new KilogramPerMeter(left.Value * right.Value);

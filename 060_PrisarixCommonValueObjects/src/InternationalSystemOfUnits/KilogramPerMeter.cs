@@ -113,6 +113,13 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static bool operator >=(in KilogramPerMeter left, in KilogramPerMeter right) => left.Value >= right.Value;
 
+        /// <summary>
+        /// Scaling by a non-negative ratio keeps the unit.
+        /// </summary>
+        public static KilogramPerMeter operator *(in KilogramPerMeter value, in NonNegativeScalar ratio) => new KilogramPerMeter(value.Value * ratio.Value);
+
+        public static KilogramPerMeter operator *(in NonNegativeScalar ratio, in KilogramPerMeter value) => new KilogramPerMeter(ratio.Value * value.Value);
+
         public static Kilogram operator *(in KilogramPerMeter left, in Meter right) => new Kilogram(left.Value * right.Value);
     }
 }

@@ -112,5 +112,12 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         public static bool operator <=(in Lumen left, in Lumen right) => left.Value <= right.Value;
 
         public static bool operator >=(in Lumen left, in Lumen right) => left.Value >= right.Value;
+
+        /// <summary>
+        /// Scaling by a non-negative ratio keeps the unit.
+        /// </summary>
+        public static Lumen operator *(in Lumen value, in NonNegativeScalar ratio) => new Lumen(value.Value * ratio.Value);
+
+        public static Lumen operator *(in NonNegativeScalar ratio, in Lumen value) => new Lumen(ratio.Value * value.Value);
     }
 }

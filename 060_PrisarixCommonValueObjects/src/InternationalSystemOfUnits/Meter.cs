@@ -113,6 +113,13 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static bool operator >=(in Meter left, in Meter right) => left.Value >= right.Value;
 
+        /// <summary>
+        /// Scaling by a non-negative ratio keeps the unit.
+        /// </summary>
+        public static Meter operator *(in Meter value, in NonNegativeScalar ratio) => new Meter(value.Value * ratio.Value);
+
+        public static Meter operator *(in NonNegativeScalar ratio, in Meter value) => new Meter(ratio.Value * value.Value);
+
         public static SquareMeter operator *(in Meter left, in Meter right) => new SquareMeter(left.Value * right.Value);
 
         public static CubicMeter operator *(in Meter left, in SquareMeter right) => new CubicMeter(left.Value * right.Value);

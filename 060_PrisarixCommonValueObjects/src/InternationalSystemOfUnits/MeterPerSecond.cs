@@ -113,6 +113,13 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static bool operator >=(in MeterPerSecond left, in MeterPerSecond right) => left.Value >= right.Value;
 
+        /// <summary>
+        /// Scaling by a non-negative ratio keeps the unit.
+        /// </summary>
+        public static MeterPerSecond operator *(in MeterPerSecond value, in NonNegativeScalar ratio) => new MeterPerSecond(value.Value * ratio.Value);
+
+        public static MeterPerSecond operator *(in NonNegativeScalar ratio, in MeterPerSecond value) => new MeterPerSecond(ratio.Value * value.Value);
+
         public static Meter operator *(in MeterPerSecond left, in Second right) => new Meter(left.Value * right.Value);
 
         public static CubicMeterPerSecond operator *(in MeterPerSecond left, in SquareMeter right) => new CubicMeterPerSecond(left.Value * right.Value);

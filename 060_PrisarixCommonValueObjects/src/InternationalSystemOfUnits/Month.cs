@@ -112,5 +112,23 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         public static bool operator <=(in Month left, in Month right) => left.Value <= right.Value;
 
         public static bool operator >=(in Month left, in Month right) => left.Value >= right.Value;
+
+        /// <summary>
+        /// Scaling by a non-negative ratio keeps the unit.
+        /// </summary>
+        public static Month operator *(in Month value, in NonNegativeScalar ratio) => new Month(value.Value * ratio.Value);
+
+        public static Month operator *(in NonNegativeScalar ratio, in Month value) => new Month(ratio.Value * value.Value);
+
+        /// <summary>
+        /// Calendar arithmetic: the date moves by the number of months rounded to a whole month.
+        /// </summary>
+        public static DateTime operator +(DateTime dateTime, in Month month) => dateTime.AddMonths(WholeMonths(month));
+
+        public static DateTime operator +(in Month month, DateTime dateTime) => dateTime.AddMonths(WholeMonths(month));
+
+        public static DateTime operator -(DateTime dateTime, in Month month) => dateTime.AddMonths(-WholeMonths(month));
+
+        private static int WholeMonths(in Month month) => checked((int)Math.Round(month.Value, MidpointRounding.AwayFromZero));
     }
 }

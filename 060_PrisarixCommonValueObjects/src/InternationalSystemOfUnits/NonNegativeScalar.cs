@@ -26,7 +26,7 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         /// </summary>
         internal static bool IsValid(double value) => value >= 0;
 
-        internal static NonNegativeScalar CreateOrThrow(double value)
+        public static NonNegativeScalar CreateOrThrow(double value)
         {
             if (!IsValid(value))
             {
@@ -36,7 +36,7 @@ namespace Prisarix.Common.InternationalSystemOfUnits
             return new NonNegativeScalar(value);
         }
 
-        internal static bool TryCreate(double value, out NonNegativeScalar scalar)
+        public static bool TryCreate(double value, out NonNegativeScalar scalar)
         {
             if (!IsValid(value))
             {

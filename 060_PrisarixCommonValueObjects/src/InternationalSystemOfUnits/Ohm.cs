@@ -113,8 +113,17 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static bool operator >=(in Ohm left, in Ohm right) => left.Value >= right.Value;
 
+        /// <summary>
+        /// Scaling by a non-negative ratio keeps the unit.
+        /// </summary>
+        public static Ohm operator *(in Ohm value, in NonNegativeScalar ratio) => new Ohm(value.Value * ratio.Value);
+
+        public static Ohm operator *(in NonNegativeScalar ratio, in Ohm value) => new Ohm(ratio.Value * value.Value);
+
         public static Volt operator *(in Ohm left, in Ampere right) => new Volt(left.Value * right.Value);
 
         public static OhmPerMeter operator /(in Ohm left, in Meter right) => new OhmPerMeter(left.Value / right.Value);
+
+        public static Meter operator /(in Ohm left, in OhmPerMeter right) => new Meter(left.Value / right.Value);
     }
 }

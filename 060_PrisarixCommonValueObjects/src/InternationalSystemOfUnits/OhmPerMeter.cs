@@ -113,6 +113,13 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static bool operator >=(in OhmPerMeter left, in OhmPerMeter right) => left.Value >= right.Value;
 
+        /// <summary>
+        /// Scaling by a non-negative ratio keeps the unit.
+        /// </summary>
+        public static OhmPerMeter operator *(in OhmPerMeter value, in NonNegativeScalar ratio) => new OhmPerMeter(value.Value * ratio.Value);
+
+        public static OhmPerMeter operator *(in NonNegativeScalar ratio, in OhmPerMeter value) => new OhmPerMeter(ratio.Value * value.Value);
+
         public static Ohm operator *(in OhmPerMeter left, in Meter right) => new Ohm(left.Value * right.Value);
     }
 }

@@ -113,6 +113,13 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static bool operator >=(in Pascal left, in Pascal right) => left.Value >= right.Value;
 
+        /// <summary>
+        /// Scaling by a non-negative ratio keeps the unit.
+        /// </summary>
+        public static Pascal operator *(in Pascal value, in NonNegativeScalar ratio) => new Pascal(value.Value * ratio.Value);
+
+        public static Pascal operator *(in NonNegativeScalar ratio, in Pascal value) => new Pascal(ratio.Value * value.Value);
+
         public static PascalPerMeter operator /(in Pascal left, in Meter right) => new PascalPerMeter(left.Value / right.Value);
 
         public static PascalSecond operator *(in Pascal left, in Second right) => new PascalSecond(left.Value * right.Value);

@@ -113,6 +113,13 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static bool operator >=(in PascalPerMeter left, in PascalPerMeter right) => left.Value >= right.Value;
 
+        /// <summary>
+        /// Scaling by a non-negative ratio keeps the unit.
+        /// </summary>
+        public static PascalPerMeter operator *(in PascalPerMeter value, in NonNegativeScalar ratio) => new PascalPerMeter(value.Value * ratio.Value);
+
+        public static PascalPerMeter operator *(in NonNegativeScalar ratio, in PascalPerMeter value) => new PascalPerMeter(ratio.Value * value.Value);
+
         public static Pascal operator *(in PascalPerMeter left, in Meter right) => new Pascal(left.Value * right.Value);
     }
 }

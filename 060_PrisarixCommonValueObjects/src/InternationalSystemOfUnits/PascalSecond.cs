@@ -113,6 +113,13 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static bool operator >=(in PascalSecond left, in PascalSecond right) => left.Value >= right.Value;
 
+        /// <summary>
+        /// Scaling by a non-negative ratio keeps the unit.
+        /// </summary>
+        public static PascalSecond operator *(in PascalSecond value, in NonNegativeScalar ratio) => new PascalSecond(value.Value * ratio.Value);
+
+        public static PascalSecond operator *(in NonNegativeScalar ratio, in PascalSecond value) => new PascalSecond(ratio.Value * value.Value);
+
         public static SquareMeterPerSecond operator /(in PascalSecond left, in KilogramPerCubicMeter right) => new SquareMeterPerSecond(left.Value / right.Value);
 
         public static KilogramPerCubicMeter operator /(in PascalSecond left, in SquareMeterPerSecond right) => new KilogramPerCubicMeter(left.Value / right.Value);

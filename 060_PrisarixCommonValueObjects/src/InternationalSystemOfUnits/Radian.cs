@@ -136,5 +136,12 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         public static Radian Atan(double value) => new Radian(Math.Atan(value));
 
         public static Radian Atan2(double y, double x) => new Radian(Math.Atan2(y, x));
+
+        /// <summary>
+        /// Scaling by a non-negative ratio keeps the unit.
+        /// </summary>
+        public static Radian operator *(in Radian value, in NonNegativeScalar ratio) => new Radian(value.Value * ratio.Value);
+
+        public static Radian operator *(in NonNegativeScalar ratio, in Radian value) => new Radian(ratio.Value * value.Value);
     }
 }

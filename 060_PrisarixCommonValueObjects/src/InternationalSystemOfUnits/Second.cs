@@ -113,6 +113,19 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static bool operator >=(in Second left, in Second right) => left.Value >= right.Value;
 
+        /// <summary>
+        /// Scaling by a non-negative ratio keeps the unit.
+        /// </summary>
+        public static Second operator *(in Second value, in NonNegativeScalar ratio) => new Second(value.Value * ratio.Value);
+
+        public static Second operator *(in NonNegativeScalar ratio, in Second value) => new Second(ratio.Value * value.Value);
+
+        public static DateTime operator +(DateTime dateTime, in Second time) => dateTime.AddSeconds(time.Value);
+
+        public static DateTime operator +(in Second time, DateTime dateTime) => dateTime.AddSeconds(time.Value);
+
+        public static DateTime operator -(DateTime dateTime, in Second time) => dateTime.AddSeconds(-time.Value);
+
         public static Meter operator *(in Second left, in MeterPerSecond right) => new Meter(left.Value * right.Value);
 
         public static CubicMeter operator *(in Second left, in CubicMeterPerSecond right) => new CubicMeter(left.Value * right.Value);

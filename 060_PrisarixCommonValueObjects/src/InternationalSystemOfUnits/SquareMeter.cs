@@ -118,6 +118,13 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         /// </summary>
         public static Meter Sqrt(in SquareMeter area) => new Meter(Math.Sqrt(area.Value));
 
+        /// <summary>
+        /// Scaling by a non-negative ratio keeps the unit.
+        /// </summary>
+        public static SquareMeter operator *(in SquareMeter value, in NonNegativeScalar ratio) => new SquareMeter(value.Value * ratio.Value);
+
+        public static SquareMeter operator *(in NonNegativeScalar ratio, in SquareMeter value) => new SquareMeter(ratio.Value * value.Value);
+
         public static Meter operator /(in SquareMeter left, in Meter right) => new Meter(left.Value / right.Value);
 
         public static CubicMeter operator *(in SquareMeter left, in Meter right) => new CubicMeter(left.Value * right.Value);

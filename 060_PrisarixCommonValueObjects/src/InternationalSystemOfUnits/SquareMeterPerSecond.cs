@@ -113,6 +113,13 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static bool operator >=(in SquareMeterPerSecond left, in SquareMeterPerSecond right) => left.Value >= right.Value;
 
+        /// <summary>
+        /// Scaling by a non-negative ratio keeps the unit.
+        /// </summary>
+        public static SquareMeterPerSecond operator *(in SquareMeterPerSecond value, in NonNegativeScalar ratio) => new SquareMeterPerSecond(value.Value * ratio.Value);
+
+        public static SquareMeterPerSecond operator *(in NonNegativeScalar ratio, in SquareMeterPerSecond value) => new SquareMeterPerSecond(ratio.Value * value.Value);
+
         public static PascalSecond operator *(in SquareMeterPerSecond left, in KilogramPerCubicMeter right) => new PascalSecond(left.Value * right.Value);
 
         public static MeterPerSecond operator /(in SquareMeterPerSecond left, in Meter right) => new MeterPerSecond(left.Value / right.Value);

@@ -113,6 +113,13 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static bool operator >=(in Volt left, in Volt right) => left.Value >= right.Value;
 
+        /// <summary>
+        /// Scaling by a non-negative ratio keeps the unit.
+        /// </summary>
+        public static Volt operator *(in Volt value, in NonNegativeScalar ratio) => new Volt(value.Value * ratio.Value);
+
+        public static Volt operator *(in NonNegativeScalar ratio, in Volt value) => new Volt(ratio.Value * value.Value);
+
         public static Watt operator *(in Volt left, in Ampere right) => new Watt(left.Value * right.Value);
 
         public static Ohm operator /(in Volt left, in Ampere right) => new Ohm(left.Value / right.Value);

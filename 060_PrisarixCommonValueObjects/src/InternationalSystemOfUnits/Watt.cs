@@ -113,6 +113,13 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static bool operator >=(in Watt left, in Watt right) => left.Value >= right.Value;
 
+        /// <summary>
+        /// Scaling by a non-negative ratio keeps the unit.
+        /// </summary>
+        public static Watt operator *(in Watt value, in NonNegativeScalar ratio) => new Watt(value.Value * ratio.Value);
+
+        public static Watt operator *(in NonNegativeScalar ratio, in Watt value) => new Watt(ratio.Value * value.Value);
+
         public static Ampere operator /(in Watt left, in Volt right) => new Ampere(left.Value / right.Value);
 
         public static Volt operator /(in Watt left, in Ampere right) => new Volt(left.Value / right.Value);

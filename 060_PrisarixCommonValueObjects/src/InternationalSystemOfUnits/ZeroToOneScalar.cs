@@ -26,7 +26,7 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         /// </summary>
         internal static bool IsValid(double value) => value >= 0 && value <= 1;
 
-        internal static ZeroToOneScalar CreateOrThrow(double value)
+        public static ZeroToOneScalar CreateOrThrow(double value)
         {
             if (!IsValid(value))
             {
@@ -36,7 +36,7 @@ namespace Prisarix.Common.InternationalSystemOfUnits
             return new ZeroToOneScalar(value);
         }
 
-        internal static bool TryCreate(double value, out ZeroToOneScalar scalar)
+        public static bool TryCreate(double value, out ZeroToOneScalar scalar)
         {
             if (!IsValid(value))
             {

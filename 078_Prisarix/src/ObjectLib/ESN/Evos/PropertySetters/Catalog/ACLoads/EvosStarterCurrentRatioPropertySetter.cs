@@ -6,6 +6,7 @@ using Prisarix.Common.InternationalSystemOfUnits;
 using Prisarix.Electrica;
 
 using static Prisarix.Common.InternationalSystemOfUnits.Access.ValueObjectsAccess;
+using NonNegativeScalar = Prisarix.Common.InternationalSystemOfUnits.NonNegativeScalar;
 
 namespace Prisarix.ObjectLib.ESN.Evos.PropertySetters.Catalog.ACLoads;
 
