@@ -1,5 +1,6 @@
 using Prisarix.Graphic.Geometry;
 using Prisarix.Graphic.TriangulatedMesh;
+using Prisarix.Utils.Geometry3d;
 
 namespace Prisarix.Graphic.TriangulatedMeshToolkit;
 

@@ -1,3 +1,5 @@
+using Prisarix.Utils.Geometry3d;
+
 namespace Prisarix.Graphic.TriangulatedMeshToolkit;
 
 internal sealed class TopologyMeshPolyline

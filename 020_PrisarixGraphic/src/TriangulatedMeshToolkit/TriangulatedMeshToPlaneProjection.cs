@@ -1,6 +1,7 @@
 using Prisarix.Graphic.Geometry;
 using Prisarix.Graphic.Geometry.PolygonClipper;
 using Prisarix.Graphic.TriangulatedMesh;
+using Prisarix.Utils.Geometry3d;
 
 namespace Prisarix.Graphic.TriangulatedMeshToolkit;
 
