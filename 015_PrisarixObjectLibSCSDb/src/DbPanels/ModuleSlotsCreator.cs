@@ -1,4 +1,5 @@
 using Prisarix.Utils.Point3d;
+using Prisarix.CAE.Db.Space;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPanels;
 

@@ -1,3 +1,5 @@
+using Prisarix.CAE.Db.Space;
+
 namespace Prisarix.ObjectLib.SCS.Db.DbPanels;
 
 internal static class ModuleSlotsSerializer
