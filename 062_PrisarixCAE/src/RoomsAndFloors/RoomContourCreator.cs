@@ -14,6 +14,7 @@ using static Prisarix.Studio.CollectionUtills;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 using ContourSegment = Prisarix.Acad.Interop.Dto.ContourSegment;
+using ContourSegmentElement = Prisarix.Acad.ContourSegmentElement;
 
 namespace Prisarix.CAE.RoomsAndFloors
 {
