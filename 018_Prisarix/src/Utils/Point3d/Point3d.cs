@@ -136,6 +136,21 @@ namespace Prisarix.Utils.Point3d
 		}
 
 		/// <summary>
+		/// The cosine of the angle between the two vectors, from -1 to 1; 1 (an angle of 0) when
+		/// either vector is zero length.
+		/// </summary>
+		public double AngleToCos(Point3d other)
+		{
+			if (IsZeroLength || other.IsZeroLength)
+			{
+				return 1.0;
+			}
+
+			var result = DotProduct(other) / (Length() * other.Length());
+			return Math.Max(-1.0, Math.Min(1.0, result));
+		}
+
+		/// <summary>
 		/// The point turned by angle (radians, counter-clockwise when looking against axis) about
 		/// the axis through the origin.
 		/// </summary>
