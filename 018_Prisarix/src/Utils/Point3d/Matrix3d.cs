@@ -26,17 +26,6 @@ namespace Prisarix.Utils.Point3d
 			SetToCoordinateSystem(origin, axisX, axisY, axisZ);
 		}
 
-		public Matrix3d(Matrix3d other)
-		{
-			SetFromMatrix(other);
-		}
-
-		public double this[int row, int column]
-		{
-			get => _m[row, column];
-			set => _m[row, column] = value;
-		}
-
 		/// <summary>
 		/// The origin of the coordinate system (the translation part).
 		/// </summary>
@@ -57,27 +46,6 @@ namespace Prisarix.Utils.Point3d
 
 		public Point3d AxisZ => GetColumn(2);
 
-		public bool IsIdentity
-		{
-			get
-			{
-				for (var row = 0; row < 4; row++)
-				{
-					for (var column = 0; column < 4; column++)
-					{
-						if (Math.Abs(_m[row, column] - (row == column ? 1 : 0)) > 1e-12)
-						{
-							return false;
-						}
-					}
-				}
-
-				return true;
-			}
-		}
-
-		public static Matrix3d Identity => new Matrix3d();
-
 		public static Matrix3d CreateTranslation(Point3d offset)
 		{
 			var result = new Matrix3d();
@@ -97,34 +65,15 @@ namespace Prisarix.Utils.Point3d
 		}
 
 		/// <summary>
-		/// Rotation by angle about the axis through center.
+		/// The transform from world coordinates into the coordinate system of the plane through the
+		/// origin with this normal (axes as in <see cref="SetToPlaneToWorld"/>): the local Z of a
+		/// point is its distance from the plane.
 		/// </summary>
-		public static Matrix3d CreateRotation(double angle, Point3d axis, Point3d center)
+		public static Matrix3d CreateWorldToLocal(Point3d normal)
 		{
-			var result = new Matrix3d();
-			result.SetToRotation(angle, axis, center);
-			return result;
-		}
-
-		public static Matrix3d CreateScaling(double scale, Point3d center)
-		{
-			var result = new Matrix3d();
-			for (var i = 0; i < 3; i++)
-			{
-				result._m[i, i] = scale;
-			}
-
-			result.Translation = center - center * scale;
-			return result;
-		}
-
-		/// <summary>
-		/// The transform from world coordinates into the coordinate system with this origin and
-		/// these axes: the inverse of new Matrix3d(origin, axisX, axisY, axisZ).
-		/// </summary>
-		public static Matrix3d CreateWorldToLocal(Point3d origin, Point3d axisX, Point3d axisY, Point3d axisZ)
-		{
-			return new Matrix3d(origin, axisX, axisY, axisZ).Inverse();
+			var planeToWorld = new Matrix3d();
+			planeToWorld.SetToPlaneToWorld(normal);
+			return planeToWorld.Inverse();
 		}
 
 		public void SetToIdentity()
@@ -196,12 +145,6 @@ namespace Prisarix.Utils.Point3d
 			Translation = center - TransformVector(center);
 		}
 
-		public void SetToTranslation(Point3d offset)
-		{
-			SetToIdentity();
-			Translation = offset;
-		}
-
 		/// <summary>
 		/// The transform from the plane with this normal through the origin to the world: the X and
 		/// Y axes of the plane follow the arbitrary axis rule (X is world Y or world Z crossed with
@@ -246,18 +189,12 @@ namespace Prisarix.Utils.Point3d
 		/// <summary>
 		/// The vector transformed without the translation.
 		/// </summary>
-		public Point3d TransformVector(Point3d vector)
+		private Point3d TransformVector(Point3d vector)
 		{
 			return new Point3d(
 				_m[0, 0] * vector.X + _m[0, 1] * vector.Y + _m[0, 2] * vector.Z,
 				_m[1, 0] * vector.X + _m[1, 1] * vector.Y + _m[1, 2] * vector.Z,
 				_m[2, 0] * vector.X + _m[2, 1] * vector.Y + _m[2, 2] * vector.Z);
-		}
-
-		public double Determinant()
-		{
-			var inverse = new double[4, 4];
-			return Invert(_m, inverse);
 		}
 
 		/// <summary>
@@ -266,7 +203,7 @@ namespace Prisarix.Utils.Point3d
 		public Matrix3d Inverse()
 		{
 			var result = new Matrix3d();
-			if (Invert(_m, result._m) == 0)
+			if (InvertInto(_m, result._m) == 0)
 			{
 				throw new InvalidOperationException("The matrix is singular and has no inverse.");
 			}
@@ -274,9 +211,13 @@ namespace Prisarix.Utils.Point3d
 			return result;
 		}
 
-		public Matrix3d Multiply(Matrix3d other)
+		/// <summary>
+		/// Replaces the matrix with its inverse. Throws InvalidOperationException when the matrix is
+		/// singular, leaving it unchanged.
+		/// </summary>
+		public void Invert()
 		{
-			return this * other;
+			SetFromMatrix(Inverse());
 		}
 
 		/// <summary>
@@ -322,11 +263,6 @@ namespace Prisarix.Utils.Point3d
 			return matrix.Transform(point);
 		}
 
-		public static Point3d operator *(Matrix3d matrix, Point3d point)
-		{
-			return point * matrix;
-		}
-
 		public override string ToString()
 		{
 			return $"[{GetRow(0)} {GetRow(1)} {GetRow(2)} {GetRow(3)}]";
@@ -353,7 +289,7 @@ namespace Prisarix.Utils.Point3d
 		/// Gauss-Jordan inversion with partial pivoting; returns the determinant (0 when singular,
 		/// and then result is left undefined).
 		/// </summary>
-		private static double Invert(double[,] source, double[,] result)
+		private static double InvertInto(double[,] source, double[,] result)
 		{
 			var a = (double[,])source.Clone();
 			for (var row = 0; row < 4; row++)

@@ -159,11 +159,6 @@ namespace Prisarix.Utils.Point3d
 			return Matrix3d.CreateRotation(angle, axis).Transform(this);
 		}
 
-		public Point3d TransformBy(Matrix3d matrix)
-		{
-			return matrix.Transform(this);
-		}
-
 		/// <summary>
 		/// Same as <see cref="GetRotated"/> with the arguments in the other order.
 		/// </summary>
@@ -220,11 +215,6 @@ namespace Prisarix.Utils.Point3d
 			}
 
 			return angle;
-		}
-
-		public bool IsEqualTo(Point3d other, double tolerance)
-		{
-			return (this - other).Length() <= tolerance;
 		}
 
 		public bool Equals(Point3d other)
