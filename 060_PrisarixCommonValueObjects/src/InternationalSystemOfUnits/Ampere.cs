@@ -19,8 +19,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static readonly Ampere MaxValue = new Ampere(double.MaxValue);
 
-        public static readonly Ampere MinValue = new Ampere(double.MinValue);
-
         internal readonly double Value;
 
         internal Ampere(double value)
@@ -75,14 +73,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         }
 
         public override string ToString() => Value.ToString(CultureInfo.InvariantCulture) + " A";
-
-        public static Ampere Min(in Ampere left, in Ampere right) => left.Value <= right.Value ? left : right;
-
-        public static Ampere Max(in Ampere left, in Ampere right) => left.Value >= right.Value ? left : right;
-
-        public static Ampere Abs(in Ampere value) => new Ampere(Math.Abs(value.Value));
-
-        public static Ampere Clamp(in Ampere value, in Ampere min, in Ampere max) => Max(min, Min(value, max));
 
         public static Ampere operator +(in Ampere left, in Ampere right) => new Ampere(left.Value + right.Value);
 

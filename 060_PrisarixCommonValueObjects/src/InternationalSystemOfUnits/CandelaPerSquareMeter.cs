@@ -4,8 +4,8 @@ using System.Globalization;
 namespace Prisarix.Common.InternationalSystemOfUnits
 {
     /// <summary>
-    /// A luminance in candelas per square metre. The value is kept in the SI unit (cd/m²); create and read it through
-    /// <see cref="Access.ValueObjectsAccess.CandelaPerSquareMeter"/>. Comparisons take an explicit tolerance.
+    /// A luminance in candelas per square metre. The value is kept in the SI unit (cd/m²); values come from arithmetic on
+    /// other units. Comparisons take an explicit tolerance.
     /// </summary>
     [Serializable]
     public readonly struct CandelaPerSquareMeter : IEquatable<CandelaPerSquareMeter>, IComparable<CandelaPerSquareMeter>, IComparable
@@ -18,8 +18,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         public static readonly CandelaPerSquareMeter Epsilon = new CandelaPerSquareMeter(1e-9);
 
         public static readonly CandelaPerSquareMeter MaxValue = new CandelaPerSquareMeter(double.MaxValue);
-
-        public static readonly CandelaPerSquareMeter MinValue = new CandelaPerSquareMeter(double.MinValue);
 
         internal readonly double Value;
 
@@ -75,14 +73,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         }
 
         public override string ToString() => Value.ToString(CultureInfo.InvariantCulture) + " cd/m²";
-
-        public static CandelaPerSquareMeter Min(in CandelaPerSquareMeter left, in CandelaPerSquareMeter right) => left.Value <= right.Value ? left : right;
-
-        public static CandelaPerSquareMeter Max(in CandelaPerSquareMeter left, in CandelaPerSquareMeter right) => left.Value >= right.Value ? left : right;
-
-        public static CandelaPerSquareMeter Abs(in CandelaPerSquareMeter value) => new CandelaPerSquareMeter(Math.Abs(value.Value));
-
-        public static CandelaPerSquareMeter Clamp(in CandelaPerSquareMeter value, in CandelaPerSquareMeter min, in CandelaPerSquareMeter max) => Max(min, Min(value, max));
 
         public static CandelaPerSquareMeter operator +(in CandelaPerSquareMeter left, in CandelaPerSquareMeter right) => new CandelaPerSquareMeter(left.Value + right.Value);
 

@@ -4,8 +4,8 @@ using System.Globalization;
 namespace Prisarix.Common.InternationalSystemOfUnits
 {
     /// <summary>
-    /// A volume in cubic metres. The value is kept in the SI unit (m³); create and read it through
-    /// <see cref="Access.ValueObjectsAccess.CubicMeter"/>. Comparisons take an explicit tolerance.
+    /// A volume in cubic metres. The value is kept in the SI unit (m³); values come from arithmetic on
+    /// other units. Comparisons take an explicit tolerance.
     /// </summary>
     [Serializable]
     public readonly struct CubicMeter : IEquatable<CubicMeter>, IComparable<CubicMeter>, IComparable
@@ -18,8 +18,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         public static readonly CubicMeter Epsilon = new CubicMeter(1e-9);
 
         public static readonly CubicMeter MaxValue = new CubicMeter(double.MaxValue);
-
-        public static readonly CubicMeter MinValue = new CubicMeter(double.MinValue);
 
         internal readonly double Value;
 
@@ -75,14 +73,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         }
 
         public override string ToString() => Value.ToString(CultureInfo.InvariantCulture) + " m³";
-
-        public static CubicMeter Min(in CubicMeter left, in CubicMeter right) => left.Value <= right.Value ? left : right;
-
-        public static CubicMeter Max(in CubicMeter left, in CubicMeter right) => left.Value >= right.Value ? left : right;
-
-        public static CubicMeter Abs(in CubicMeter value) => new CubicMeter(Math.Abs(value.Value));
-
-        public static CubicMeter Clamp(in CubicMeter value, in CubicMeter min, in CubicMeter max) => Max(min, Min(value, max));
 
         public static CubicMeter operator +(in CubicMeter left, in CubicMeter right) => new CubicMeter(left.Value + right.Value);
 

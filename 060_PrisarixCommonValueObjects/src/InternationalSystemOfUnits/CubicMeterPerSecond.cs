@@ -4,8 +4,8 @@ using System.Globalization;
 namespace Prisarix.Common.InternationalSystemOfUnits
 {
     /// <summary>
-    /// A volumetric flow in cubic metres per second. The value is kept in the SI unit (m³/s); create and read it through
-    /// <see cref="Access.ValueObjectsAccess.CubicMeterPerSecond"/>. Comparisons take an explicit tolerance.
+    /// A volumetric flow in cubic metres per second. The value is kept in the SI unit (m³/s); values come from arithmetic on
+    /// other units. Comparisons take an explicit tolerance.
     /// </summary>
     [Serializable]
     public readonly struct CubicMeterPerSecond : IEquatable<CubicMeterPerSecond>, IComparable<CubicMeterPerSecond>, IComparable
@@ -18,8 +18,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         public static readonly CubicMeterPerSecond Epsilon = new CubicMeterPerSecond(1e-9);
 
         public static readonly CubicMeterPerSecond MaxValue = new CubicMeterPerSecond(double.MaxValue);
-
-        public static readonly CubicMeterPerSecond MinValue = new CubicMeterPerSecond(double.MinValue);
 
         internal readonly double Value;
 
@@ -75,14 +73,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         }
 
         public override string ToString() => Value.ToString(CultureInfo.InvariantCulture) + " m³/s";
-
-        public static CubicMeterPerSecond Min(in CubicMeterPerSecond left, in CubicMeterPerSecond right) => left.Value <= right.Value ? left : right;
-
-        public static CubicMeterPerSecond Max(in CubicMeterPerSecond left, in CubicMeterPerSecond right) => left.Value >= right.Value ? left : right;
-
-        public static CubicMeterPerSecond Abs(in CubicMeterPerSecond value) => new CubicMeterPerSecond(Math.Abs(value.Value));
-
-        public static CubicMeterPerSecond Clamp(in CubicMeterPerSecond value, in CubicMeterPerSecond min, in CubicMeterPerSecond max) => Max(min, Min(value, max));
 
         public static CubicMeterPerSecond operator +(in CubicMeterPerSecond left, in CubicMeterPerSecond right) => new CubicMeterPerSecond(left.Value + right.Value);
 

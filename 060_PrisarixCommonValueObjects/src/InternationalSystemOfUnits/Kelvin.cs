@@ -4,8 +4,8 @@ using System.Globalization;
 namespace Prisarix.Common.InternationalSystemOfUnits
 {
     /// <summary>
-    /// A thermodynamic temperature in kelvins. The value is kept in the SI unit (K); create and read it through
-    /// <see cref="Access.ValueObjectsAccess.Kelvin"/>. Comparisons take an explicit tolerance.
+    /// A thermodynamic temperature in kelvins. The value is kept in the SI unit (K); values come from arithmetic on
+    /// other units. Comparisons take an explicit tolerance.
     /// </summary>
     [Serializable]
     public readonly struct Kelvin : IEquatable<Kelvin>, IComparable<Kelvin>, IComparable
@@ -18,8 +18,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         public static readonly Kelvin Epsilon = new Kelvin(1e-9);
 
         public static readonly Kelvin MaxValue = new Kelvin(double.MaxValue);
-
-        public static readonly Kelvin MinValue = new Kelvin(double.MinValue);
 
         internal readonly double Value;
 
@@ -75,14 +73,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         }
 
         public override string ToString() => Value.ToString(CultureInfo.InvariantCulture) + " K";
-
-        public static Kelvin Min(in Kelvin left, in Kelvin right) => left.Value <= right.Value ? left : right;
-
-        public static Kelvin Max(in Kelvin left, in Kelvin right) => left.Value >= right.Value ? left : right;
-
-        public static Kelvin Abs(in Kelvin value) => new Kelvin(Math.Abs(value.Value));
-
-        public static Kelvin Clamp(in Kelvin value, in Kelvin min, in Kelvin max) => Max(min, Min(value, max));
 
         public static Kelvin operator +(in Kelvin left, in Kelvin right) => new Kelvin(left.Value + right.Value);
 

@@ -19,8 +19,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static readonly Kilogram MaxValue = new Kilogram(double.MaxValue);
 
-        public static readonly Kilogram MinValue = new Kilogram(double.MinValue);
-
         internal readonly double Value;
 
         internal Kilogram(double value)
@@ -75,14 +73,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         }
 
         public override string ToString() => Value.ToString(CultureInfo.InvariantCulture) + " kg";
-
-        public static Kilogram Min(in Kilogram left, in Kilogram right) => left.Value <= right.Value ? left : right;
-
-        public static Kilogram Max(in Kilogram left, in Kilogram right) => left.Value >= right.Value ? left : right;
-
-        public static Kilogram Abs(in Kilogram value) => new Kilogram(Math.Abs(value.Value));
-
-        public static Kilogram Clamp(in Kilogram value, in Kilogram min, in Kilogram max) => Max(min, Min(value, max));
 
         public static Kilogram operator +(in Kilogram left, in Kilogram right) => new Kilogram(left.Value + right.Value);
 

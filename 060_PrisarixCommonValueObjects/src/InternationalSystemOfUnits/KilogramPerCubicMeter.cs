@@ -19,8 +19,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static readonly KilogramPerCubicMeter MaxValue = new KilogramPerCubicMeter(double.MaxValue);
 
-        public static readonly KilogramPerCubicMeter MinValue = new KilogramPerCubicMeter(double.MinValue);
-
         internal readonly double Value;
 
         internal KilogramPerCubicMeter(double value)
@@ -75,14 +73,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         }
 
         public override string ToString() => Value.ToString(CultureInfo.InvariantCulture) + " kg/m³";
-
-        public static KilogramPerCubicMeter Min(in KilogramPerCubicMeter left, in KilogramPerCubicMeter right) => left.Value <= right.Value ? left : right;
-
-        public static KilogramPerCubicMeter Max(in KilogramPerCubicMeter left, in KilogramPerCubicMeter right) => left.Value >= right.Value ? left : right;
-
-        public static KilogramPerCubicMeter Abs(in KilogramPerCubicMeter value) => new KilogramPerCubicMeter(Math.Abs(value.Value));
-
-        public static KilogramPerCubicMeter Clamp(in KilogramPerCubicMeter value, in KilogramPerCubicMeter min, in KilogramPerCubicMeter max) => Max(min, Min(value, max));
 
         public static KilogramPerCubicMeter operator +(in KilogramPerCubicMeter left, in KilogramPerCubicMeter right) => new KilogramPerCubicMeter(left.Value + right.Value);
 

@@ -19,8 +19,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static readonly KilogramPerMeter MaxValue = new KilogramPerMeter(double.MaxValue);
 
-        public static readonly KilogramPerMeter MinValue = new KilogramPerMeter(double.MinValue);
-
         internal readonly double Value;
 
         internal KilogramPerMeter(double value)
@@ -75,14 +73,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         }
 
         public override string ToString() => Value.ToString(CultureInfo.InvariantCulture) + " kg/m";
-
-        public static KilogramPerMeter Min(in KilogramPerMeter left, in KilogramPerMeter right) => left.Value <= right.Value ? left : right;
-
-        public static KilogramPerMeter Max(in KilogramPerMeter left, in KilogramPerMeter right) => left.Value >= right.Value ? left : right;
-
-        public static KilogramPerMeter Abs(in KilogramPerMeter value) => new KilogramPerMeter(Math.Abs(value.Value));
-
-        public static KilogramPerMeter Clamp(in KilogramPerMeter value, in KilogramPerMeter min, in KilogramPerMeter max) => Max(min, Min(value, max));
 
         public static KilogramPerMeter operator +(in KilogramPerMeter left, in KilogramPerMeter right) => new KilogramPerMeter(left.Value + right.Value);
 

@@ -19,8 +19,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static readonly Lumen MaxValue = new Lumen(double.MaxValue);
 
-        public static readonly Lumen MinValue = new Lumen(double.MinValue);
-
         internal readonly double Value;
 
         internal Lumen(double value)
@@ -75,14 +73,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         }
 
         public override string ToString() => Value.ToString(CultureInfo.InvariantCulture) + " lm";
-
-        public static Lumen Min(in Lumen left, in Lumen right) => left.Value <= right.Value ? left : right;
-
-        public static Lumen Max(in Lumen left, in Lumen right) => left.Value >= right.Value ? left : right;
-
-        public static Lumen Abs(in Lumen value) => new Lumen(Math.Abs(value.Value));
-
-        public static Lumen Clamp(in Lumen value, in Lumen min, in Lumen max) => Max(min, Min(value, max));
 
         public static Lumen operator +(in Lumen left, in Lumen right) => new Lumen(left.Value + right.Value);
 

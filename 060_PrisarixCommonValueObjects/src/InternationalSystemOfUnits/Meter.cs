@@ -82,8 +82,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static Meter Abs(in Meter value) => new Meter(Math.Abs(value.Value));
 
-        public static Meter Clamp(in Meter value, in Meter min, in Meter max) => Max(min, Min(value, max));
-
         public static Meter operator +(in Meter left, in Meter right) => new Meter(left.Value + right.Value);
 
         public static Meter operator -(in Meter left, in Meter right) => new Meter(left.Value - right.Value);

@@ -4,8 +4,8 @@ using System.Globalization;
 namespace Prisarix.Common.InternationalSystemOfUnits
 {
     /// <summary>
-    /// A speed in metres per second. The value is kept in the SI unit (m/s); create and read it through
-    /// <see cref="Access.ValueObjectsAccess.MeterPerSecond"/>. Comparisons take an explicit tolerance.
+    /// A speed in metres per second. The value is kept in the SI unit (m/s); values come from arithmetic on
+    /// other units. Comparisons take an explicit tolerance.
     /// </summary>
     [Serializable]
     public readonly struct MeterPerSecond : IEquatable<MeterPerSecond>, IComparable<MeterPerSecond>, IComparable
@@ -18,8 +18,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         public static readonly MeterPerSecond Epsilon = new MeterPerSecond(1e-9);
 
         public static readonly MeterPerSecond MaxValue = new MeterPerSecond(double.MaxValue);
-
-        public static readonly MeterPerSecond MinValue = new MeterPerSecond(double.MinValue);
 
         internal readonly double Value;
 
@@ -75,14 +73,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         }
 
         public override string ToString() => Value.ToString(CultureInfo.InvariantCulture) + " m/s";
-
-        public static MeterPerSecond Min(in MeterPerSecond left, in MeterPerSecond right) => left.Value <= right.Value ? left : right;
-
-        public static MeterPerSecond Max(in MeterPerSecond left, in MeterPerSecond right) => left.Value >= right.Value ? left : right;
-
-        public static MeterPerSecond Abs(in MeterPerSecond value) => new MeterPerSecond(Math.Abs(value.Value));
-
-        public static MeterPerSecond Clamp(in MeterPerSecond value, in MeterPerSecond min, in MeterPerSecond max) => Max(min, Min(value, max));
 
         public static MeterPerSecond operator +(in MeterPerSecond left, in MeterPerSecond right) => new MeterPerSecond(left.Value + right.Value);
 

@@ -19,8 +19,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static readonly Month MaxValue = new Month(double.MaxValue);
 
-        public static readonly Month MinValue = new Month(double.MinValue);
-
         internal readonly double Value;
 
         internal Month(double value)
@@ -79,10 +77,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         public static Month Min(in Month left, in Month right) => left.Value <= right.Value ? left : right;
 
         public static Month Max(in Month left, in Month right) => left.Value >= right.Value ? left : right;
-
-        public static Month Abs(in Month value) => new Month(Math.Abs(value.Value));
-
-        public static Month Clamp(in Month value, in Month min, in Month max) => Max(min, Min(value, max));
 
         public static Month operator +(in Month left, in Month right) => new Month(left.Value + right.Value);
 

@@ -4,8 +4,8 @@ using System.Globalization;
 namespace Prisarix.Common.InternationalSystemOfUnits
 {
     /// <summary>
-    /// An electric resistance in ohms. The value is kept in the SI unit (Ω); create and read it through
-    /// <see cref="Access.ValueObjectsAccess.Ohm"/>. Comparisons take an explicit tolerance.
+    /// An electric resistance in ohms. The value is kept in the SI unit (Ω); values come from arithmetic on
+    /// other units. Comparisons take an explicit tolerance.
     /// </summary>
     [Serializable]
     public readonly struct Ohm : IEquatable<Ohm>, IComparable<Ohm>, IComparable
@@ -18,8 +18,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         public static readonly Ohm Epsilon = new Ohm(1e-9);
 
         public static readonly Ohm MaxValue = new Ohm(double.MaxValue);
-
-        public static readonly Ohm MinValue = new Ohm(double.MinValue);
 
         internal readonly double Value;
 
@@ -75,14 +73,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         }
 
         public override string ToString() => Value.ToString(CultureInfo.InvariantCulture) + " Ω";
-
-        public static Ohm Min(in Ohm left, in Ohm right) => left.Value <= right.Value ? left : right;
-
-        public static Ohm Max(in Ohm left, in Ohm right) => left.Value >= right.Value ? left : right;
-
-        public static Ohm Abs(in Ohm value) => new Ohm(Math.Abs(value.Value));
-
-        public static Ohm Clamp(in Ohm value, in Ohm min, in Ohm max) => Max(min, Min(value, max));
 
         public static Ohm operator +(in Ohm left, in Ohm right) => new Ohm(left.Value + right.Value);
 

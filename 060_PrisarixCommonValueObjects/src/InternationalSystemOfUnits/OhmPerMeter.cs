@@ -4,8 +4,8 @@ using System.Globalization;
 namespace Prisarix.Common.InternationalSystemOfUnits
 {
     /// <summary>
-    /// A resistance per length in ohms per metre. The value is kept in the SI unit (Ω/m); create and read it through
-    /// <see cref="Access.ValueObjectsAccess.OhmPerMeter"/>. Comparisons take an explicit tolerance.
+    /// A resistance per length in ohms per metre. The value is kept in the SI unit (Ω/m); values come from arithmetic on
+    /// other units. Comparisons take an explicit tolerance.
     /// </summary>
     [Serializable]
     public readonly struct OhmPerMeter : IEquatable<OhmPerMeter>, IComparable<OhmPerMeter>, IComparable
@@ -18,8 +18,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         public static readonly OhmPerMeter Epsilon = new OhmPerMeter(1e-9);
 
         public static readonly OhmPerMeter MaxValue = new OhmPerMeter(double.MaxValue);
-
-        public static readonly OhmPerMeter MinValue = new OhmPerMeter(double.MinValue);
 
         internal readonly double Value;
 
@@ -75,14 +73,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         }
 
         public override string ToString() => Value.ToString(CultureInfo.InvariantCulture) + " Ω/m";
-
-        public static OhmPerMeter Min(in OhmPerMeter left, in OhmPerMeter right) => left.Value <= right.Value ? left : right;
-
-        public static OhmPerMeter Max(in OhmPerMeter left, in OhmPerMeter right) => left.Value >= right.Value ? left : right;
-
-        public static OhmPerMeter Abs(in OhmPerMeter value) => new OhmPerMeter(Math.Abs(value.Value));
-
-        public static OhmPerMeter Clamp(in OhmPerMeter value, in OhmPerMeter min, in OhmPerMeter max) => Max(min, Min(value, max));
 
         public static OhmPerMeter operator +(in OhmPerMeter left, in OhmPerMeter right) => new OhmPerMeter(left.Value + right.Value);
 

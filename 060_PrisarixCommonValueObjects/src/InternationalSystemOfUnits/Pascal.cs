@@ -4,8 +4,8 @@ using System.Globalization;
 namespace Prisarix.Common.InternationalSystemOfUnits
 {
     /// <summary>
-    /// A pressure in pascals. The value is kept in the SI unit (Pa); create and read it through
-    /// <see cref="Access.ValueObjectsAccess.Pascal"/>. Comparisons take an explicit tolerance.
+    /// A pressure in pascals. The value is kept in the SI unit (Pa); values come from arithmetic on
+    /// other units. Comparisons take an explicit tolerance.
     /// </summary>
     [Serializable]
     public readonly struct Pascal : IEquatable<Pascal>, IComparable<Pascal>, IComparable
@@ -18,8 +18,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         public static readonly Pascal Epsilon = new Pascal(1e-9);
 
         public static readonly Pascal MaxValue = new Pascal(double.MaxValue);
-
-        public static readonly Pascal MinValue = new Pascal(double.MinValue);
 
         internal readonly double Value;
 
@@ -75,14 +73,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         }
 
         public override string ToString() => Value.ToString(CultureInfo.InvariantCulture) + " Pa";
-
-        public static Pascal Min(in Pascal left, in Pascal right) => left.Value <= right.Value ? left : right;
-
-        public static Pascal Max(in Pascal left, in Pascal right) => left.Value >= right.Value ? left : right;
-
-        public static Pascal Abs(in Pascal value) => new Pascal(Math.Abs(value.Value));
-
-        public static Pascal Clamp(in Pascal value, in Pascal min, in Pascal max) => Max(min, Min(value, max));
 
         public static Pascal operator +(in Pascal left, in Pascal right) => new Pascal(left.Value + right.Value);
 

@@ -4,8 +4,8 @@ using System.Globalization;
 namespace Prisarix.Common.InternationalSystemOfUnits
 {
     /// <summary>
-    /// A pressure drop per length in pascals per metre. The value is kept in the SI unit (Pa/m); create and read it through
-    /// <see cref="Access.ValueObjectsAccess.PascalPerMeter"/>. Comparisons take an explicit tolerance.
+    /// A pressure drop per length in pascals per metre. The value is kept in the SI unit (Pa/m); values come from arithmetic on
+    /// other units. Comparisons take an explicit tolerance.
     /// </summary>
     [Serializable]
     public readonly struct PascalPerMeter : IEquatable<PascalPerMeter>, IComparable<PascalPerMeter>, IComparable
@@ -18,8 +18,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         public static readonly PascalPerMeter Epsilon = new PascalPerMeter(1e-9);
 
         public static readonly PascalPerMeter MaxValue = new PascalPerMeter(double.MaxValue);
-
-        public static readonly PascalPerMeter MinValue = new PascalPerMeter(double.MinValue);
 
         internal readonly double Value;
 
@@ -75,14 +73,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         }
 
         public override string ToString() => Value.ToString(CultureInfo.InvariantCulture) + " Pa/m";
-
-        public static PascalPerMeter Min(in PascalPerMeter left, in PascalPerMeter right) => left.Value <= right.Value ? left : right;
-
-        public static PascalPerMeter Max(in PascalPerMeter left, in PascalPerMeter right) => left.Value >= right.Value ? left : right;
-
-        public static PascalPerMeter Abs(in PascalPerMeter value) => new PascalPerMeter(Math.Abs(value.Value));
-
-        public static PascalPerMeter Clamp(in PascalPerMeter value, in PascalPerMeter min, in PascalPerMeter max) => Max(min, Min(value, max));
 
         public static PascalPerMeter operator +(in PascalPerMeter left, in PascalPerMeter right) => new PascalPerMeter(left.Value + right.Value);
 

@@ -4,8 +4,8 @@ using System.Globalization;
 namespace Prisarix.Common.InternationalSystemOfUnits
 {
     /// <summary>
-    /// A dynamic viscosity in pascal seconds. The value is kept in the SI unit (Pa·s); create and read it through
-    /// <see cref="Access.ValueObjectsAccess.PascalSecond"/>. Comparisons take an explicit tolerance.
+    /// A dynamic viscosity in pascal seconds. The value is kept in the SI unit (Pa·s); values come from arithmetic on
+    /// other units. Comparisons take an explicit tolerance.
     /// </summary>
     [Serializable]
     public readonly struct PascalSecond : IEquatable<PascalSecond>, IComparable<PascalSecond>, IComparable
@@ -18,8 +18,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         public static readonly PascalSecond Epsilon = new PascalSecond(1e-9);
 
         public static readonly PascalSecond MaxValue = new PascalSecond(double.MaxValue);
-
-        public static readonly PascalSecond MinValue = new PascalSecond(double.MinValue);
 
         internal readonly double Value;
 
@@ -75,14 +73,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         }
 
         public override string ToString() => Value.ToString(CultureInfo.InvariantCulture) + " Pa·s";
-
-        public static PascalSecond Min(in PascalSecond left, in PascalSecond right) => left.Value <= right.Value ? left : right;
-
-        public static PascalSecond Max(in PascalSecond left, in PascalSecond right) => left.Value >= right.Value ? left : right;
-
-        public static PascalSecond Abs(in PascalSecond value) => new PascalSecond(Math.Abs(value.Value));
-
-        public static PascalSecond Clamp(in PascalSecond value, in PascalSecond min, in PascalSecond max) => Max(min, Min(value, max));
 
         public static PascalSecond operator +(in PascalSecond left, in PascalSecond right) => new PascalSecond(left.Value + right.Value);
 

@@ -86,14 +86,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public override string ToString() => Value.ToString(CultureInfo.InvariantCulture) + " rad";
 
-        public static Radian Min(in Radian left, in Radian right) => left.Value <= right.Value ? left : right;
-
-        public static Radian Max(in Radian left, in Radian right) => left.Value >= right.Value ? left : right;
-
-        public static Radian Abs(in Radian value) => new Radian(Math.Abs(value.Value));
-
-        public static Radian Clamp(in Radian value, in Radian min, in Radian max) => Max(min, Min(value, max));
-
         public static Radian operator +(in Radian left, in Radian right) => new Radian(left.Value + right.Value);
 
         public static Radian operator -(in Radian left, in Radian right) => new Radian(left.Value - right.Value);

@@ -19,8 +19,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static readonly Second MaxValue = new Second(double.MaxValue);
 
-        public static readonly Second MinValue = new Second(double.MinValue);
-
         internal readonly double Value;
 
         internal Second(double value)
@@ -75,14 +73,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         }
 
         public override string ToString() => Value.ToString(CultureInfo.InvariantCulture) + " s";
-
-        public static Second Min(in Second left, in Second right) => left.Value <= right.Value ? left : right;
-
-        public static Second Max(in Second left, in Second right) => left.Value >= right.Value ? left : right;
-
-        public static Second Abs(in Second value) => new Second(Math.Abs(value.Value));
-
-        public static Second Clamp(in Second value, in Second min, in Second max) => Max(min, Min(value, max));
 
         public static Second operator +(in Second left, in Second right) => new Second(left.Value + right.Value);
 

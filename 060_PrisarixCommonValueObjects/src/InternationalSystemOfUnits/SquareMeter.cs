@@ -19,8 +19,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static readonly SquareMeter MaxValue = new SquareMeter(double.MaxValue);
 
-        public static readonly SquareMeter MinValue = new SquareMeter(double.MinValue);
-
         internal readonly double Value;
 
         internal SquareMeter(double value)
@@ -75,14 +73,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         }
 
         public override string ToString() => Value.ToString(CultureInfo.InvariantCulture) + " m²";
-
-        public static SquareMeter Min(in SquareMeter left, in SquareMeter right) => left.Value <= right.Value ? left : right;
-
-        public static SquareMeter Max(in SquareMeter left, in SquareMeter right) => left.Value >= right.Value ? left : right;
-
-        public static SquareMeter Abs(in SquareMeter value) => new SquareMeter(Math.Abs(value.Value));
-
-        public static SquareMeter Clamp(in SquareMeter value, in SquareMeter min, in SquareMeter max) => Max(min, Min(value, max));
 
         public static SquareMeter operator +(in SquareMeter left, in SquareMeter right) => new SquareMeter(left.Value + right.Value);
 

@@ -4,8 +4,8 @@ using System.Globalization;
 namespace Prisarix.Common.InternationalSystemOfUnits
 {
     /// <summary>
-    /// A kinematic viscosity in square metres per second. The value is kept in the SI unit (m²/s); create and read it through
-    /// <see cref="Access.ValueObjectsAccess.SquareMeterPerSecond"/>. Comparisons take an explicit tolerance.
+    /// A kinematic viscosity in square metres per second. The value is kept in the SI unit (m²/s); values come from arithmetic on
+    /// other units. Comparisons take an explicit tolerance.
     /// </summary>
     [Serializable]
     public readonly struct SquareMeterPerSecond : IEquatable<SquareMeterPerSecond>, IComparable<SquareMeterPerSecond>, IComparable
@@ -18,8 +18,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         public static readonly SquareMeterPerSecond Epsilon = new SquareMeterPerSecond(1e-9);
 
         public static readonly SquareMeterPerSecond MaxValue = new SquareMeterPerSecond(double.MaxValue);
-
-        public static readonly SquareMeterPerSecond MinValue = new SquareMeterPerSecond(double.MinValue);
 
         internal readonly double Value;
 
@@ -75,14 +73,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         }
 
         public override string ToString() => Value.ToString(CultureInfo.InvariantCulture) + " m²/s";
-
-        public static SquareMeterPerSecond Min(in SquareMeterPerSecond left, in SquareMeterPerSecond right) => left.Value <= right.Value ? left : right;
-
-        public static SquareMeterPerSecond Max(in SquareMeterPerSecond left, in SquareMeterPerSecond right) => left.Value >= right.Value ? left : right;
-
-        public static SquareMeterPerSecond Abs(in SquareMeterPerSecond value) => new SquareMeterPerSecond(Math.Abs(value.Value));
-
-        public static SquareMeterPerSecond Clamp(in SquareMeterPerSecond value, in SquareMeterPerSecond min, in SquareMeterPerSecond max) => Max(min, Min(value, max));
 
         public static SquareMeterPerSecond operator +(in SquareMeterPerSecond left, in SquareMeterPerSecond right) => new SquareMeterPerSecond(left.Value + right.Value);
 

@@ -19,8 +19,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static readonly Volt MaxValue = new Volt(double.MaxValue);
 
-        public static readonly Volt MinValue = new Volt(double.MinValue);
-
         internal readonly double Value;
 
         internal Volt(double value)
@@ -75,14 +73,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         }
 
         public override string ToString() => Value.ToString(CultureInfo.InvariantCulture) + " V";
-
-        public static Volt Min(in Volt left, in Volt right) => left.Value <= right.Value ? left : right;
-
-        public static Volt Max(in Volt left, in Volt right) => left.Value >= right.Value ? left : right;
-
-        public static Volt Abs(in Volt value) => new Volt(Math.Abs(value.Value));
-
-        public static Volt Clamp(in Volt value, in Volt min, in Volt max) => Max(min, Min(value, max));
 
         public static Volt operator +(in Volt left, in Volt right) => new Volt(left.Value + right.Value);
 

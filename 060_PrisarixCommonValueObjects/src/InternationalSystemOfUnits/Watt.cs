@@ -19,8 +19,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
 
         public static readonly Watt MaxValue = new Watt(double.MaxValue);
 
-        public static readonly Watt MinValue = new Watt(double.MinValue);
-
         internal readonly double Value;
 
         internal Watt(double value)
@@ -75,14 +73,6 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         }
 
         public override string ToString() => Value.ToString(CultureInfo.InvariantCulture) + " W";
-
-        public static Watt Min(in Watt left, in Watt right) => left.Value <= right.Value ? left : right;
-
-        public static Watt Max(in Watt left, in Watt right) => left.Value >= right.Value ? left : right;
-
-        public static Watt Abs(in Watt value) => new Watt(Math.Abs(value.Value));
-
-        public static Watt Clamp(in Watt value, in Watt min, in Watt max) => Max(min, Min(value, max));
 
         public static Watt operator +(in Watt left, in Watt right) => new Watt(left.Value + right.Value);
 
