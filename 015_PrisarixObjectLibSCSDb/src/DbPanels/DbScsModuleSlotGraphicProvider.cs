@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Prisarix.Utils.Point3d;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPanels;
 

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using Prisarix.Utils.Point3d;
+using Prisarix.CAE.Db.Space;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPanels;
 

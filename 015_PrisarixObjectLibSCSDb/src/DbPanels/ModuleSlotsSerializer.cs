@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using Prisarix.CAE.Db.Space;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPanels;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Graphic.EntityGraphics;
+using Prisarix.Utils.Point3d;
 
 namespace Prisarix.Graphic.TriangulatedMesh;
 

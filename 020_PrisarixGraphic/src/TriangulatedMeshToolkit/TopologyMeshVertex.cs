@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Prisarix.Utils.Point3d;
 
 namespace Prisarix.Graphic.TriangulatedMeshToolkit;
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Prisarix.Graphic.Geometry;
 using Prisarix.Graphic.Geometry.PolygonClipper;
 using Prisarix.Graphic.TriangulatedMesh;
+using Prisarix.Utils.Geometry3d;
 
 namespace Prisarix.Graphic.TriangulatedMeshToolkit;
 

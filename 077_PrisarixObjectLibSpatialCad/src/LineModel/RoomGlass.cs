@@ -5,6 +5,7 @@ using System.Linq;
 using Prisarix.Acad.ViewParts;
 using Prisarix.Graphic.EntityGraphics;
 using Prisarix.ObjectLib.Spatial.Model;
+using Prisarix.Utils.Point3d;
 
 public static class RoomGlass
 {

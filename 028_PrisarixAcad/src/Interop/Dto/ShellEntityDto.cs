@@ -1,5 +1,6 @@
 using Prisarix.NativeWrappersGenerator;
 using Prisarix.NativeWrappersGenerator.MarshalAsPrisarixAttribute;
+using Prisarix.Utils.Point3d;
 
 namespace Prisarix.Acad.Interop.Dto;
 
