@@ -1,3 +1,4 @@
+using Prisarix.Data;
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl;
 
 using System;

@@ -1,3 +1,4 @@
+using Prisarix.Data;
 using Prisarix.Data.UI;
 using Prisarix.Studio.Reflection;
 

@@ -1,3 +1,4 @@
+using Prisarix.Data;
 using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;

@@ -1,3 +1,4 @@
+using Prisarix.Data;
 using Prisarix.OPS.Db.DbTables.DbAnnunciators;
 using System.Text;
 

@@ -1,3 +1,4 @@
+using Prisarix.Data;
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWires.FireProofLines;
 
 /// <summary>
