@@ -1,5 +1,5 @@
-using Prisarix.Data;
 namespace Prisarix.SCS;
+using Prisarix.Data;
 
 [Serializable]
 [UgoType(2012, Text = ObjectLibScsLocalizationDictionary.Шлюз_ЛВС, Version = ScsSwitchUtpPanel.Version)]
