@@ -1,6 +1,6 @@
-using Prisarix.Data;
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl;
 
+using Prisarix.Data;
 using System;
 using System.Collections.Generic;
 using Prisarix.CAE.Model.BoM.Spec;

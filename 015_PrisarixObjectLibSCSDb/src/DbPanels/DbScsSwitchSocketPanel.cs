@@ -1,5 +1,5 @@
-using Prisarix.Data;
 using Prisarix.Data.UI;
+using Prisarix.Data;
 using Prisarix.Studio.Reflection;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPanels;

@@ -1,5 +1,5 @@
-using Prisarix.Data;
 using Prisarix.Data.UI;
+using Prisarix.Data;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.SCS.Db.DbPanels.PropertyVisible;
 using Prisarix.ObjectLib.SCS.Db.DbPorts;

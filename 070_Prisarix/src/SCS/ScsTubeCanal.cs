@@ -1,8 +1,8 @@
-using Prisarix.Data;
 using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.CAE.Model.BoM.Spec;
+using Prisarix.Data;
 using Prisarix.Extensions;
 using Prisarix.IfcTools.TypesConfiguration;
 using Prisarix.ObjectLib.WireCommon.Db;

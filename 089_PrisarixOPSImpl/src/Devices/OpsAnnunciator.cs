@@ -1,5 +1,5 @@
-using Prisarix.Data;
 using Prisarix.OPS.Db.DbTables.DbAnnunciators;
+using Prisarix.Data;
 using System.Text;
 
 namespace Prisarix.OPS.Impl.Devices;

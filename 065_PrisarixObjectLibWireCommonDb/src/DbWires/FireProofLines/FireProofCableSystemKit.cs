@@ -1,5 +1,5 @@
-using Prisarix.Data;
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWires.FireProofLines;
+using Prisarix.Data;
 
 /// <summary>
 /// Описывает одну запись про кабель в разделе огнестойкие кабели
