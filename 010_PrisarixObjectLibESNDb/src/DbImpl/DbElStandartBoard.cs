@@ -1,5 +1,6 @@
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl;
 
+using Prisarix.Data;
 using System;
 using System.Collections.Generic;
 using Prisarix.CAE.Model.BoM.Spec;

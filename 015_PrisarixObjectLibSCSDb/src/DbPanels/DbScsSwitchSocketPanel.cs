@@ -1,4 +1,5 @@
 using Prisarix.Data.UI;
+using Prisarix.Data;
 using Prisarix.Studio.Reflection;
 using Prisarix.ObjectLib.SCS.Db.Localization;
 

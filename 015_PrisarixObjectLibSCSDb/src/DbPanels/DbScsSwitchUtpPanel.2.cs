@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Prisarix.Data.UI;
+using Prisarix.Data;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.SCS.Db.DbPanels.PropertyVisible;
 using Prisarix.ObjectLib.SCS.Db.DbPorts;

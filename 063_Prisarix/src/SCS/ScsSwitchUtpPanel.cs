@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Prisarix.ObjectLib.SCS.Db.Localization;
 
 namespace Prisarix.SCS;
+using Prisarix.Data;
 
 [Serializable]
 [UgoType(2012, Text = ObjectLibScsLocalizationDictionary.Шлюз_ЛВС, Version = ScsSwitchUtpPanel.Version)]

@@ -1,4 +1,5 @@
 using Prisarix.OPS.Db.DbTables.DbAnnunciators;
+using Prisarix.Data;
 using System.Text;
 using Prisarix.OPS.Localization;
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWires.FireProofLines;
+using Prisarix.Data;
 
 /// <summary>
 /// Описывает одну запись про кабель в разделе огнестойкие кабели
