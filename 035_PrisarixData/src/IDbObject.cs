@@ -21,6 +21,11 @@ public interface IDbObject : IDbIdProvider
     bool IsDbSerialization { get; set; }
 
     /// <summary>
+    /// Объект данных, из которого загружен объект; null, если объект не из базы.
+    /// </summary>
+    IDataObject DataObject { get; set; }
+
+    /// <summary>
     /// Задаёт пустой объект своего типа, обозначающий отсутствие ссылки.
     /// </summary>
     void SetEmptyObject(IDbObject emptyObject);
