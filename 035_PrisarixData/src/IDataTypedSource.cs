@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using Prisarix.Studio.Tree;
 
 namespace Prisarix.Data;
@@ -38,16 +37,6 @@ public interface IDataTypedSource : IItemComposite, ICategoryProvider, IDataSour
     /// Загружает объект из записи с заданным идентификатором.
     /// </summary>
     void LoadObject(object objectToLoad, int id, bool isDbCash);
-
-    /// <summary>
-    /// Загружает все объекты источника в коллекцию.
-    /// </summary>
-    void LoadTypedSource(IList collectionToLoad);
-
-    /// <summary>
-    /// Загружает все объекты источника.
-    /// </summary>
-    object[] LoadTypedSource();
 
     /// <summary>
     /// Фиксирует изменения таблицы.
