@@ -1,3 +1,4 @@
+using System.Linq;
 namespace Prisarix.CAE {
     using Prisarix.Acad;
     using Prisarix.Electrica;

@@ -1,3 +1,4 @@
+using Prisarix.CAE;
 using System;
 using Prisarix.Reflection;
 using JetBrains.Annotations;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.CAE;

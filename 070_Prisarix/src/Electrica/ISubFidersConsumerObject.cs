@@ -1,3 +1,4 @@
+using Prisarix.Acad;
     namespace Prisarix.Electrica;
 
     using Acad;

@@ -1,3 +1,4 @@
+using Prisarix.ObjectLib.WireCommon.Db.Localization;
 namespace Prisarix.Electrica;
 
 using Prisarix.Reflection;

@@ -1,3 +1,4 @@
+using Prisarix.CAE;
 using System.Linq;
 using System.Collections.Generic;
 using Prisarix.CAE.Db.DatabaseProxyComponent;

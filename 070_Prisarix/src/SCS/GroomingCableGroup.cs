@@ -1,3 +1,4 @@
+using Prisarix.Studio;
 using System;
 using System.Collections.Generic;
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.Electrica;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.CAE.Localization;
 using Prisarix.ModuleBase;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 namespace Prisarix.SCS
 {
     /// <summary>

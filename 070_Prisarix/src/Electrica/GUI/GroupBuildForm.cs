@@ -1,3 +1,4 @@
+using System.Linq;
 #nullable disable annotations
 
 using System;

@@ -1,3 +1,4 @@
+using Prisarix.Acad;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using Prisarix.Platform.Localization;
 using System;
 using System.Collections.ObjectModel;
 using JetBrains.Annotations;

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System;
 
 namespace Prisarix.ObjectLib.WireCommon.CabelSupply;

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 namespace Prisarix.ObjectLib.WireCommon.CabelSupply;
 
 /// <summary>

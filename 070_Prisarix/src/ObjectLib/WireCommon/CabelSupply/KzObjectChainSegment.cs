@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using Prisarix.CAE;
 using Prisarix.Et;
 

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using Prisarix.Data.Localization;
 using Prisarix.Extensions;
 using Prisarix.ObjectLib.WireCommon.Db;

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Acad.ObjectService;
 using Prisarix.Acad.CadCommand;
 using Prisarix.ObjectLib.WireCommon.Canals.Canal;

@@ -1,3 +1,9 @@
+using Prisarix.Acad;
+using Prisarix.CAE;
+using Prisarix.ObjectLib.WireCommon.Db.Localization;
+using Prisarix.Platform.Localization;
+using Prisarix.Studio.Tree;
+using Prisarix.Utils;
 using System;
 using System.Collections.Generic;
 

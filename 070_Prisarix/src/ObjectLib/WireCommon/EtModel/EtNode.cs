@@ -1,3 +1,7 @@
+using Prisarix.Acad;
+using Prisarix.Acad.Localization;
+using Prisarix.Platform.Localization;
+using Prisarix.Studio.Tree;
 using System;
 using System.Collections.Generic;
 

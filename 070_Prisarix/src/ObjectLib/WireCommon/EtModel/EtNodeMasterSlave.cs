@@ -1,3 +1,7 @@
+using Prisarix.Acad;
+using Prisarix.CAE;
+using Prisarix.Platform.Localization;
+using Prisarix.Studio.Tree;
 using System;
 using System.Collections.Generic;
 using System.Reflection;

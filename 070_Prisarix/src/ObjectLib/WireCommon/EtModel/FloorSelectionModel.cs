@@ -1,3 +1,4 @@
+using Prisarix.SCS;
 using System.Collections.Generic;
 using Prisarix.CAE;
 using Prisarix.CAE.Localization;

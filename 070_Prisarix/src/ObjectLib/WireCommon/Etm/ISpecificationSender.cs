@@ -1,3 +1,4 @@
+using Prisarix.CAE;
 using Prisarix.Studio.DocCore;
 
 namespace Prisarix.ObjectLib.WireCommon.Etm;

@@ -1,3 +1,4 @@
+using Prisarix.Acad;
 using Prisarix.Acad.Model;
 using Prisarix.CAE;
 using Prisarix.CAE.Report;

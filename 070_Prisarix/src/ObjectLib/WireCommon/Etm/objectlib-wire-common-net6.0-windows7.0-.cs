@@ -1,3 +1,4 @@
+using Prisarix.CAE;
 using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Internal.InternalSharedTools;

@@ -1,3 +1,4 @@
+using Prisarix.Platform.Localization;
 namespace Prisarix.ObjectLib.WireCommon.CaeFider.ViewModel {
 	sealed partial class EtModelConnectionPanel {
 		/// <summary>

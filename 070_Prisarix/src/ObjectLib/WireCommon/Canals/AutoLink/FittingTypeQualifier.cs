@@ -1,3 +1,4 @@
+using System.Linq;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 using Prisarix.SCS;
 using Prisarix.Utils;

@@ -1,3 +1,7 @@
+using Prisarix.Acad;
+using Prisarix.Platform.Localization;
+using Prisarix.Studio.Tree;
+using Prisarix.SCS;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,4 @@
+using Prisarix.SCS;
 using System;
 
 namespace Prisarix.ObjectLib.WireCommon.Canals.Canal

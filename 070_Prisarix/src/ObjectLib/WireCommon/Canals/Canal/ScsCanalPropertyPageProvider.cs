@@ -1,3 +1,7 @@
+using Prisarix.Acad;
+using Prisarix.ObjectLib.WireCommon.Db.Localization;
+using Prisarix.Platform.Localization;
+using Prisarix.SCS;
 using System.Collections.Generic;
 using System.Linq;
 

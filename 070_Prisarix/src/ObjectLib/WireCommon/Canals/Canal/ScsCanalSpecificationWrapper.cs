@@ -1,3 +1,5 @@
+using Prisarix.Acad;
+using Prisarix.SCS;
 using System.Collections.Generic;
 
 namespace Prisarix.ObjectLib.WireCommon.Canals.Canal

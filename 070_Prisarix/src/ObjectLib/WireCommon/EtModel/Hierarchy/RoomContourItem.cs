@@ -1,3 +1,5 @@
+using Prisarix.CAE.RoomsAndFloors;
+using Prisarix.SCS;
 using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.Acad.Localization;

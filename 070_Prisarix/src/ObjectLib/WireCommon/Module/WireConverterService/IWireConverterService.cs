@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Acad;
 using Prisarix.Studio.Solution;
 

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Reflection;
 

@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Acad.Net.VerticalObjects;
 
 namespace Prisarix.ObjectLib.WireCommon.Traces.Trace;

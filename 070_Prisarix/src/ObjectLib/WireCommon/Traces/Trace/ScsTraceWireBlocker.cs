@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.Controls.UI.PropertyPage.Editors;

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using JetBrains.Annotations;
 using Prisarix.Kit.Reflection;
 using Prisarix.SCS;

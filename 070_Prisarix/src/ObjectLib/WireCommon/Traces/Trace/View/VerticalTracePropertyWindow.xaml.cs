@@ -1,3 +1,4 @@
+using Prisarix.SCS;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;

@@ -1,3 +1,4 @@
+using System;
 namespace Prisarix.ObjectLib.WireCommon.Traces.Wire.CableSegment;
 
 public interface IUserCableConverter

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.CAE.CaservObjects;
