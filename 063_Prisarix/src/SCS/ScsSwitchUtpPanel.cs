@@ -1,3 +1,7 @@
+using Prisarix.Acad;
+using Prisarix.CAE;
+using Prisarix.CAE.RoomsAndFloors;
+using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using System;
 using System.Collections.Generic;
 using Prisarix.ObjectLib.SCS.Db.Localization;

@@ -1,3 +1,6 @@
+using Prisarix.ObjectLib.WireCommon.Db.Localization;
+using Prisarix.Studio;
+using Prisarix.Studio.Tree;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,3 +1,4 @@
+using Prisarix.Studio;
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWires.PropertyBuilder;
 
 public class DescriptionBuilder

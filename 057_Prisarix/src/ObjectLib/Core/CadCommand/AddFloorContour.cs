@@ -1,3 +1,4 @@
+using Prisarix.CAE;
 namespace Prisarix.ObjectLib.Core.CadCommand;
 
 using CAE;

@@ -1,3 +1,4 @@
+using Prisarix.SCS;
 using System;
 using Prisarix.Data;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
