@@ -1,3 +1,4 @@
+using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using System;
 using System.Collections.Generic;
 using Prisarix.CAE.Db.DbObjects;

@@ -1,0 +1,15 @@
+using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbCover;
+
+namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbOldTables
+{
+    /// <summary>
+    /// A tray supplement of the old tables as the property filters see it: whether it is a cover or
+    /// a partition, and for a cover the tray element it is made for.
+    /// </summary>
+    public interface IDbScsGutterSupplement
+    {
+        ScsCanalSupplementEnum CanalSupplement { get; }
+
+        ScsGcCoverType CoverType { get; }
+    }
+}
