@@ -4,6 +4,7 @@ using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using Prisarix.ObjectLib.SCS.Db.Localization;
 
 namespace Prisarix.SCS;

@@ -4,6 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Windows.Forms;
 using JetBrains.Annotations;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 using Prisarix.Acad;
 using Prisarix.Acad.Ifaces;
 using Prisarix.Acad.Interop.NativeComponent;
