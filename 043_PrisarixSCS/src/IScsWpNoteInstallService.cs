@@ -1,4 +1,3 @@
-using Prisarix.CAE.Model.Database;
 
 using Prisarix.ObjectLib.SCS;
 using Prisarix.ObjectLib.WireCommon;

@@ -1,4 +1,3 @@
-using Prisarix.CAE.Project.CaeAddin.Studio;
 using Prisarix.Reflection;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Reflection;

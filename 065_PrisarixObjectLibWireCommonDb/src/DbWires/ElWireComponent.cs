@@ -1,12 +1,8 @@
 using Prisarix.Data;
-using Prisarix.ObjectLib.WireCommon.Db.App;
 using Prisarix.ObjectLib.WireCommon.Db.DbWires.AutoValueSetter;
-using Prisarix.ObjectLib.WireCommon.Db.DbWires.Verification;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Prisarix.Studio.DocCore;
-using Prisarix.Studio.DocCore.Helper;
 using Prisarix.Studio.Drawing;
 
 

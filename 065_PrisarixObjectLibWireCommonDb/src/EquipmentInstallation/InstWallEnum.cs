@@ -3,7 +3,6 @@ using Prisarix.Data;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Prisarix.Studio.TreeView;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.EquipmentInstallation
 {

@@ -1,12 +1,8 @@
 using Prisarix.Data;
 using Prisarix.Reflection;
-using Prisarix.Reflection.Limitation;
-using Prisarix.Studio.TreeView;
 using System.Windows.Controls;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbMountSystem;
-using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbTubes;
-using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbFittings;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbMountSystem;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbFittings;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using JetBrains.Annotations;
 using Prisarix.Utils;
 using System;
-using Prisarix.Acad.Nets.Find;
 using Prisarix.Data;
 using Prisarix.ObjectLib.WireCommon.Db.DbWires;
 

@@ -5,7 +5,6 @@ using Prisarix.Platform.Localization;
 using Prisarix.SCS;
 using Prisarix.Extensions;
 using Prisarix.Studio;
-using Prisarix.Studio.Kit.Drawing2D;
 using Prisarix.Et;
 using Math = System.Math;
 

@@ -5,8 +5,6 @@ using Prisarix.ObjectLib.WireCommon.Db.DbWires;
 using Prisarix.Electrica;
 using Prisarix.Extensions;
 using Prisarix.SCS;
-using Prisarix.Out2d;
-using Prisarix.Out2d.Core;
 using Prisarix.Et;
 using Math=System.Math;
 

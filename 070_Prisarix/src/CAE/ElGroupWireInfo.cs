@@ -1,7 +1,6 @@
 using System;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.DbWires;
-using Prisarix.Kit.Services;
 using Prisarix.SCS;
 
 namespace Prisarix.CAE

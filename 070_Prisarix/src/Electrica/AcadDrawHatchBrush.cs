@@ -1,11 +1,8 @@
 using System.Drawing.Drawing2D;
 using Prisarix.Acad;
-using Prisarix.Acad.Rasters;
-using Prisarix.Acad.Rasters.Implementations;
 using Prisarix.Extensions;
 using Prisarix.Studio.Drawing;
 using Prisarix.Utils;
-using Prisarix.Utils.Exceptions;
 using Point3d = Prisarix.Utils.Point3d.Point3d;
 
 namespace Prisarix.Electrica

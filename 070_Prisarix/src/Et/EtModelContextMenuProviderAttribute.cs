@@ -1,5 +1,4 @@
 using System;
-using Prisarix.Studio.Util;
 
 namespace Prisarix.Et
 {

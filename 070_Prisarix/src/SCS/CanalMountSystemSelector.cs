@@ -1,4 +1,3 @@
-using Prisarix.CAE.Db.DatabaseProxyComponent;
 using Prisarix.Kit.Editors;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 using Prisarix.Utils;

@@ -1,4 +1,3 @@
-using Prisarix.ObjectLib.WireCommon.Canals.ShellsGenerator.ShellRect;
 using Prisarix.ObjectLib.WireCommon.ScsPanel.Shell;
 
 namespace Prisarix.SCS;

@@ -1,6 +1,5 @@
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.SCS.Db.DbWp;
-using Prisarix.Wpf.PropertyGrid;
 using System;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPorts.PropertyVisible

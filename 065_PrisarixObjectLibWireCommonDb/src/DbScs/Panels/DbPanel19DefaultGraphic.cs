@@ -1,7 +1,6 @@
 using Prisarix.CAE.Db.Space;
 using Prisarix.Graphic.EntityGraphics;
 using Prisarix.Graphic.Interfaces;
-using Prisarix.Kit.EntityGraphics;
 using Prisarix.ObjectLib.WireCommon.Db.DbScs.Boards;
 using Prisarix.Utils.Point3d;
 

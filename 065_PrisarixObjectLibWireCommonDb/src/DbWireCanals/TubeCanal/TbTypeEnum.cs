@@ -1,9 +1,7 @@
 using Prisarix.Data;
-using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbTubes;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Drawing;
 using Prisarix.Studio.Tree;
 using System;

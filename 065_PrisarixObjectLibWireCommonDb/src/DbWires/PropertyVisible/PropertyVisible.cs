@@ -1,4 +1,3 @@
-using Prisarix.Data.SpecExtraEquipmentEditor;
 using Prisarix.Kit.Reflection;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWires.PropertyVisible

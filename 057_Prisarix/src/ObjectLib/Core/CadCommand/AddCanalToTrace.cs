@@ -1,7 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.Ifaces;
-using Prisarix.Acad.TraceManagerReactor;
 
 namespace Prisarix.ObjectLib.Core.CadCommand
 {

@@ -1,4 +1,3 @@
-using Prisarix.CAE.Db.DbMaterialSets;
 using Prisarix.Data.Forms.Design;
 using Prisarix.Graphic;
 using Prisarix.Platform.UI;

@@ -2,13 +2,10 @@ using Prisarix.Data;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Prisarix.Reflection.Reference;
 using Prisarix.Studio.Tree;
 using System;
 using Prisarix.CAE.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbOldTables.PropertyVisible;
-using Prisarix.Reflection.Limitation;
-using Prisarix.Studio.TreeView;
 using System.Windows.Controls;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbOldTables

@@ -14,7 +14,6 @@ using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbSegment;
 using Prisarix.SCS;
 using Prisarix.Studio;
 using Prisarix.Studio.Drawing;
-using Prisarix.Studio.Model;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 

@@ -4,7 +4,6 @@ using Prisarix.Platform.Localization;
 using Prisarix.CAE.Model.Localization;
 using Prisarix.Studio.Tree;
 using Prisarix.Reflection;
-using Prisarix.DbItems.CommonValueObjects;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbFittings
 {

@@ -1,15 +1,9 @@
 namespace Prisarix.ObjectLib.WireCommon.Canals {
     using Prisarix.Acad;
-    using Prisarix.Acad.Cad.Model.AcadObjects;
     using Prisarix.SCS;
     using Prisarix.Kit.Reflection;
-    using Prisarix.CAE.Model.Markable;
-    using Prisarix.Platform.Csv.Settings;
     using Prisarix.CAE;
     using Prisarix.Acad.Ifaces;
-    using Prisarix.Studio.Kit;
-    using Prisarix.ETM.Common;
-    using Prisarix.CAE.Module.BuildingModel.Ifaces;
     using Prisarix.ObjectLib.WireCommon.Db.Localization;
 
     /// <summary>

@@ -1,5 +1,4 @@
 using Prisarix.Acad.Objects;
-using Prisarix.Acad.Objects.Wires;
 using Prisarix.ObjectLib.SCS.Db.DbPorts;
 using Prisarix.ObjectLib.WireCommon.Db.DbWires;
 using Prisarix.WireCommon.Reports;

@@ -1,10 +1,6 @@
 using System.Collections.Generic;
 using System.Reflection;
 using Prisarix.Acad.Net;
-using Prisarix.CAE.Db.DbDevice.Opening;
-using Prisarix.CAE.Objects.Opening;
-using Prisarix.CAE.Report.Specification.BuildingModel;
-using Prisarix.ObjectLib.SCS.Db.Canals.Exportable.DbScsSystemCanalPorts;
 
 namespace Prisarix.SCS.AddIn.Reports.Specification
 {

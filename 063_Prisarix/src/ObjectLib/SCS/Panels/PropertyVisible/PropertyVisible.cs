@@ -1,4 +1,3 @@
-using Prisarix.Cad.Toolware.ScsSwitchPanels.ScsPort;
 using Prisarix.Common.Guard;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.SCS.Db.DbPanels.SwitchPanelKit;

@@ -7,10 +7,7 @@ namespace Prisarix.ObjectLib.WireCommon.Traces.Wire {
     using Prisarix.ObjectLib.WireCommon.Db;
     using Prisarix.Platform;
     using Prisarix.Kit.Localization;
-    using Prisarix.IfcTools.IfcModel;
     using Prisarix.Kit.Reflection;
-    using Prisarix.Db;
-    using Prisarix.Common.Reflection;
 
     /// <summary>
     /// A cable union with automatic marking and a shared length.

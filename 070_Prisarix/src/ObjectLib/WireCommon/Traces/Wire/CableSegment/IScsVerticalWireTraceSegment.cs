@@ -1,12 +1,8 @@
 namespace Prisarix.ObjectLib.WireCommon.Traces.Wire.CableSegment {
     using System;
     using Prisarix.Acad;
-    using Prisarix.Acad.Cad.Model.AcadObjects;
     using Prisarix.SCS;
-    using Prisarix.Mathematics;
-    using Prisarix.Db;
     using Prisarix.ObjectLib.WireCommon.Db;
-    using Prisarix.ETM.Common;
     using Prisarix.ObjectLib.WireCommon.Traces.Trace;
     using System.Windows.Forms;
     using Prisarix.Platform;
@@ -14,7 +10,6 @@ namespace Prisarix.ObjectLib.WireCommon.Traces.Wire.CableSegment {
     using Prisarix.Kit.Reflection;
     using Prisarix.CAE;
     using Prisarix.ObjectLib.WireCommon.Db.Localization;
-    using Prisarix.ObjectLib.WireCommon.Canals.Grooming.Identity.Provider;
     using Prisarix.ObjectLib.WireCommon.Canals.Grooming.Model;
 
     /// <summary>

@@ -1,9 +1,7 @@
 using System.ComponentModel;
 using Prisarix.Acad;
 using Prisarix.CAE;
-using Prisarix.CAE.CaservObjects;
 using Prisarix.Kit.Reflection;
-using Prisarix.ObjectLib.WireCommon.Db.DbCables;
 using Prisarix.ObjectLib.WireCommon.EtModel;
 using Prisarix.SCS;
 
