@@ -1,7 +1,7 @@
 using System;
 using Prisarix.CAE.Model.PartsRelationsManager.Devices.ActiveDevice.Interfaces;
 using Prisarix.Data;
-using Prisarix.ObjectLib.SCS.Db.DbPanels.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.SCS.Db.DbPanels.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.SCS.Db.DbPorts;
 using Prisarix.ObjectLib.SCS.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.DbScs.Panels;

@@ -27,7 +27,7 @@ using Prisarix.Platform;
 using Prisarix.Reflection;
 using Prisarix.SCS.Db;
 using Prisarix.SCS.Localization;
-using Prisarix.SCS.Module.PropertyVisible.PropertyVisible;
+using static Prisarix.SCS.Module.PropertyVisible.PropertyVisible;
 using Prisarix.SCS.TraceModule;
 using Prisarix.Studio.Attributes;
 using Prisarix.Utils;

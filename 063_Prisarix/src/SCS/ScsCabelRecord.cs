@@ -7,7 +7,7 @@ using Prisarix.CAE;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.SCS.Db;
 using Prisarix.ObjectLib.SCS.Db.Localization;
-using Prisarix.ObjectLib.SCS.Ports.PropertyReadOnly;
+using static Prisarix.ObjectLib.SCS.Ports.PropertyReadOnly;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;

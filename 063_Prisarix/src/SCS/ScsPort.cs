@@ -24,7 +24,7 @@ using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.SCS.Db;
 using Prisarix.ObjectLib.SCS.Db.DbBasis;
 using Prisarix.ObjectLib.SCS.Db.DbPorts;
-using Prisarix.ObjectLib.SCS.Db.DbPorts.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.SCS.Db.DbPorts.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.SCS.Db.DbWp;
 using Prisarix.ObjectLib.SCS.Db.Localization;
 using Prisarix.ObjectLib.WireCommon;

@@ -29,7 +29,7 @@ using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Dimensions;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment.Evos.PropertySetters;
-using Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible.PropertyVisible;
 using EvosAttribute=Prisarix.CAE.Db.Evos.Attributes;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbFider

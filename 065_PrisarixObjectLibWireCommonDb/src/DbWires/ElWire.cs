@@ -12,8 +12,8 @@ using Prisarix.Kit.ImageContainer;
 using Prisarix.Kit.PropertyPage;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.WireCommon.Db.DbWires.AutoValueSetter;
-using Prisarix.ObjectLib.WireCommon.Db.DbWires.PropertyBuilder.DescriptionBuilder;
-using Prisarix.ObjectLib.WireCommon.Db.DbWires.PropertyBuilder.TextBuilder;
+using static Prisarix.ObjectLib.WireCommon.Db.DbWires.PropertyBuilder.DescriptionBuilder;
+using static Prisarix.ObjectLib.WireCommon.Db.DbWires.PropertyBuilder.TextBuilder;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
@@ -26,7 +26,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows;
-using Prisarix.ObjectLib.WireCommon.Db.DbWires.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.WireCommon.Db.DbWires.PropertyVisible.PropertyVisible;
 using EvosPropertySetters = Prisarix.CAE.Db.Evos.EvosPropertySetters;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWires

@@ -18,7 +18,7 @@ using Prisarix.Kit.Reflection;
 using Prisarix.Kit.Type;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Calculation.Power;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
-using Prisarix.ObjectLib.WireCommon.CaeFider.NetTools.GroupNet.PropertyReadOnly.PropertyReadOnly;
+using static Prisarix.ObjectLib.WireCommon.CaeFider.NetTools.GroupNet.PropertyReadOnly.PropertyReadOnly;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Design;

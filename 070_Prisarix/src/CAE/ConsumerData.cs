@@ -1,5 +1,5 @@
 using Prisarix.Acad;
-using Prisarix.ObjectLib.WireCommon.CaeFider.Consumer.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.WireCommon.CaeFider.Consumer.PropertyVisible.PropertyVisible;
 using Prisarix.Electrica;
 using Prisarix.Et;
 using Prisarix.Extensions;

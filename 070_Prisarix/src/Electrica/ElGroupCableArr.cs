@@ -12,7 +12,7 @@ using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.DbWires;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
-using Prisarix.ObjectLib.WireCommon.CaeFider.NetTools.GroupNet.PropertyReadOnly.PropertyReadOnly;
+using static Prisarix.ObjectLib.WireCommon.CaeFider.NetTools.GroupNet.PropertyReadOnly.PropertyReadOnly;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;

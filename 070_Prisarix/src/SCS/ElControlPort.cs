@@ -15,7 +15,7 @@ using Prisarix.Data.UI;
 using Prisarix.Electrica;
 using Prisarix.Extensions;
 using Prisarix.Kit.Reflection;
-using Prisarix.ObjectLib.WireCommon.CaeFider.NetTools.GroupNet.PropertyReadOnly.PropertyReadOnly;
+using static Prisarix.ObjectLib.WireCommon.CaeFider.NetTools.GroupNet.PropertyReadOnly.PropertyReadOnly;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.DbWires;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;

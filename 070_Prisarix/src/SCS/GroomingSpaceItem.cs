@@ -11,7 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using Prisarix.ObjectLib.WireCommon.Canals.Grooming.Model.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.WireCommon.Canals.Grooming.Model.PropertyVisible.PropertyVisible;
 using Prisarix.Acad.Localization;
 using Prisarix.ObjectLib.WireCommon.Canals.Grooming.Model.Identity;
 using Prisarix.ObjectLib.WireCommon.Db.Utils.Extensions;

@@ -18,7 +18,7 @@ using Prisarix.Common.Math;
 using Prisarix.ObjectLib.WireCommon.Hem;
 using Prisarix.Common.Guard;
 using Prisarix.ObjectLib.WireCommon.Utils.Helpers;
-using Prisarix.ObjectLib.WireCommon.CabelSupply.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.WireCommon.CabelSupply.PropertyVisible.PropertyVisible;
 using Prisarix.Utils;
 
 namespace Prisarix.SCS

@@ -28,7 +28,7 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.IFaces;
 using Prisarix.ObjectLib.WireCommon.ScsPanel.Panel;
 using Prisarix.ObjectLib.WireCommon.ScsPanel.Shell;
-using Prisarix.ObjectLib.WireCommon._Common.PropertyVisible;
+using static Prisarix.ObjectLib.WireCommon._Common.PropertyVisible;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.Platform;
 using Prisarix.Reflection;

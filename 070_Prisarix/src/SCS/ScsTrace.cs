@@ -23,7 +23,7 @@ using Prisarix.ObjectLib.WireCommon.Canals.Grooming.Model;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Traces.Canal.CanalObject;
-using Prisarix.ObjectLib.WireCommon.Traces.Trace.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.WireCommon.Traces.Trace.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Traces.Wire.CableSegment;
 using Prisarix.Reflection;
 using Prisarix.SCS;

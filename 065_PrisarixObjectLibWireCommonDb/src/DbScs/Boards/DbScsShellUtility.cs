@@ -4,7 +4,7 @@ using Prisarix.CAE.Model.Localization;
 using Prisarix.Data;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
-using Prisarix.ObjectLib.WireCommon.Db.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.WireCommon.Db.PropertyVisible.PropertyVisible;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio;

@@ -4,7 +4,7 @@ using Prisarix.CAE.Db.DbUnits;
 using Prisarix.Data;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
-using Prisarix.ObjectLib.WireCommon.Canals.CableCanal.JointUnits.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.WireCommon.Canals.CableCanal.JointUnits.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbSegment;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;

@@ -7,7 +7,7 @@ using Prisarix.Data.Forms.Design;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.AutoFit;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbBoltingUnits;
-using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGcSystem.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGcSystem.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbKnot;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;

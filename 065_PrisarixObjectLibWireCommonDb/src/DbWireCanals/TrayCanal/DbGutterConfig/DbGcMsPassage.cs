@@ -3,7 +3,7 @@
 using System;
 using System.Collections.Generic;
 using Prisarix.Data;
-using Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.GutterConfig.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.GutterConfig.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbCover;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbJointUnits;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;

@@ -21,7 +21,7 @@ using Prisarix.Studio.Kit;
 using Prisarix.Studio.Model;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbAccessories;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
-using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbJointUnits.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbJointUnits.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal;
 using Prisarix.ObjectLib.WireCommon.Model.Units.CanalUnits.Tray.AccessoryUnits;
 using Prisarix.Common.Guard;

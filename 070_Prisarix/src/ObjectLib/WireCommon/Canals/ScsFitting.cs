@@ -10,7 +10,7 @@ using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.Data;
 using Prisarix.Kit.Reflection;
-using Prisarix.ObjectLib.WireCommon.Canals.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.WireCommon.Canals.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbJointUnits;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;

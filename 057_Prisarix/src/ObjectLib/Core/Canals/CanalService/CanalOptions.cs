@@ -18,7 +18,7 @@ using Prisarix.Graphic.DrawStyles;
 using Prisarix.Kit;
 using Prisarix.Kit.Localization;
 using Prisarix.Kit.Reflection;
-using Prisarix.ObjectLib.Core.Canals.CanalService.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.Core.Canals.CanalService.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.Core.Localization;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;

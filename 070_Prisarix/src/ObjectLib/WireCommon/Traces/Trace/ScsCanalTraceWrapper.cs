@@ -10,7 +10,7 @@ using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.WireCommon.Canals.Grooming.Model;
 using Prisarix.ObjectLib.WireCommon.Canals.Grooming.Model.Identity;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
-using Prisarix.ObjectLib.WireCommon.Traces.Trace.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.WireCommon.Traces.Trace.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Traces.Wire.CableSegment;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Reflection;
