@@ -1,3 +1,4 @@
+using Prisarix.ObjectLib.WireCommon.Db.DbScs.Panels;
 using Prisarix.Data.UI;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.SCS.Db.DbPanels.PropertyVisible;

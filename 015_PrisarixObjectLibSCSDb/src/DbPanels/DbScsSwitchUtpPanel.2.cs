@@ -1,3 +1,4 @@
+using Prisarix.ObjectLib.WireCommon.Db.DbWires;
 using System.Collections.Generic;
 using Prisarix.Data.UI;
 using Prisarix.Data;

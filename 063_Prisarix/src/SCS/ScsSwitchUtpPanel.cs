@@ -1,3 +1,9 @@
+using Prisarix.ObjectLib.SCS.Db.DbPanels;
+using Prisarix.ObjectLib.SCS.Db.DbPanels.SwitchPanelKit;
+using Prisarix.ObjectLib.SCS.Db.DbPorts;
+using Prisarix.ObjectLib.SCS.Db.Enums;
+using Prisarix.ObjectLib.SCS.Panels;
+using Prisarix.ObjectLib.SCS.Panels.PropertyVisible;
 using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.CAE.RoomsAndFloors;

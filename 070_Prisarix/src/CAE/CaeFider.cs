@@ -1,3 +1,4 @@
+using Prisarix.ObjectLib.WireCommon.Db.DbFider;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,3 +1,4 @@
+using Prisarix.ObjectLib.SCS.Db.DbPorts;
 using System;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPanels.SwitchPanelKit;

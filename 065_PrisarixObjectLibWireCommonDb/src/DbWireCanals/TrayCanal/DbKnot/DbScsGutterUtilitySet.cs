@@ -1,3 +1,4 @@
+using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbBoltingUnits;
 using System;
 using System.Collections.Generic;
 using Prisarix.Data;

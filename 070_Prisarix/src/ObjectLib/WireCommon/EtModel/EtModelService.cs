@@ -1,3 +1,4 @@
+using Prisarix.Et;
 using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;

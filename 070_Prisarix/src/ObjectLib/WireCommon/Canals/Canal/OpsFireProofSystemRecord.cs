@@ -1,3 +1,6 @@
+using Prisarix.ObjectLib.WireCommon.Canals.CableCanal;
+using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
+using Prisarix.ObjectLib.WireCommon.Db.DbWires.FireProofLines;
 using System.Collections.Generic;
 
 namespace Prisarix.ObjectLib.WireCommon.Canals.Canal
