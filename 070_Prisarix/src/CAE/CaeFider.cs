@@ -1,3 +1,4 @@
+using Prisarix.ObjectLib.WireCommon.Db.DbFider;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -18,7 +19,7 @@ using Prisarix.Kit.Reflection;
 using Prisarix.Kit.Type;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Calculation.Power;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
-using Prisarix.ObjectLib.WireCommon.CaeFider.NetTools.GroupNet.PropertyReadOnly.PropertyReadOnly;
+using static Prisarix.ObjectLib.WireCommon.CaeFider.NetTools.GroupNet.PropertyReadOnly.PropertyReadOnly;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Design;

@@ -1,3 +1,7 @@
+using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
+using Prisarix.ObjectLib.WireCommon.Db.Localization;
+using Prisarix.Studio;
+using Prisarix.Studio.Tree;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
