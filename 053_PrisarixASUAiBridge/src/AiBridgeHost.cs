@@ -4,6 +4,7 @@ using Prisarix.ASU.AiBridge.Channel;
 using Prisarix.ASU.Bridge.Contract;
 using Prisarix.Scaffolding;
 using Prisarix.Utils;
+using Prisarix.CAE.AiBridge;
 
 namespace Prisarix.ASU.AiBridge;
 

@@ -7,6 +7,7 @@ using Prisarix.ASU.Bridge.Contract;
 using Prisarix.ASU.Bridge.Contract.Tools;
 using Prisarix.Data;
 using Prisarix.Utils;
+using Prisarix.CAE.AiBridge.Contract;
 
 namespace Prisarix.ASU.AiBridge;
 

@@ -4,6 +4,7 @@ using System.Text;
 using Prisarix.ASU.Bridge.Contract;
 using Prisarix.Utils;
 using Guard;
+using Prisarix.CAE.AiBridge.Contract;
 namespace Prisarix.ASU.AiBridge
 {
     [Component]

@@ -5,6 +5,7 @@ using Prisarix.ASU.Assistant;
 using Prisarix.ASU.Bridge.Contract;
 using Prisarix.Collections.WriteProtected.Constant.Dictionary;
 using Guard;
+using Prisarix.CAE.AiBridge.Contract;
 namespace Prisarix.ASU.AiBridge
 {
     public sealed partial class BridgeRequestHandler

@@ -14,6 +14,7 @@ using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.IO;
 using System.Linq;
+using Prisarix.CAE.AiBridge.Contract;
 
 namespace Prisarix.ASU.AiBridge;
 

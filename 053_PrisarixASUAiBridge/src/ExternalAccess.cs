@@ -7,6 +7,7 @@ using Prisarix.Utils;
 using System;
 using System.Globalization;
 using System.Threading.Tasks;
+using Prisarix.CAE.AiBridge;
 
 namespace Prisarix.ASU.AiBridge;
 

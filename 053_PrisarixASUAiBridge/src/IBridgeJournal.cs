@@ -1,4 +1,5 @@
 using Prisarix.ASU.Bridge.Contract;
+using Prisarix.CAE.AiBridge.Contract;
 namespace Prisarix.ASU.AiBridge
 {
     /// <summary>

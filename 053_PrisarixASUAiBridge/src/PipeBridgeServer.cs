@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using Prisarix.ASU.Bridge.Contract;
 using Prisarix.Scaffolding;
 using Guard;
+using Prisarix.CAE.AiBridge.Contract;
 namespace Prisarix.ASU.AiBridge
 {
     public sealed class PipeBridgeServer : Disposable

@@ -10,6 +10,7 @@ using Prisarix.ASU.Bridge.Contract;
 using Prisarix.ASU.AiChat.Localization;
 using Prisarix.Utils;
 using Prisarix.Platform.Localization;
+using Prisarix.CAE.AiBridge.Contract;
 
 namespace Prisarix.ASU.AiChat;
 

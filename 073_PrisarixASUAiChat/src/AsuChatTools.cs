@@ -7,6 +7,7 @@ using Prisarix.Utils;
 using System.Collections.Immutable;
 using System.Text.Json;
 using System.Threading.Tasks;
+using Prisarix.CAE.AiBridge.Contract;
 
 namespace Prisarix.ASU.AiChat;
 

@@ -1,4 +1,3 @@
-using Prisarix.CAE.AiBridge.Contract.Tools;
 using System.Collections.Immutable;
 
 namespace Prisarix.ASU.Bridge.Contract.Tools;

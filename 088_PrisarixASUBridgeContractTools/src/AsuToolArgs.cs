@@ -1,5 +1,3 @@
-using Prisarix.CAE.AiBridge.Contract.Tools;
-
 namespace Prisarix.ASU.Bridge.Contract.Tools;
 
 /// <summary>

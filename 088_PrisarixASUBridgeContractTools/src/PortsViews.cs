@@ -2,9 +2,6 @@ using System.Collections.Immutable;
 
 namespace Prisarix.ASU.Bridge.Contract.Tools;
 
-/// <summary>Потребность в портах для signal-routing.</summary>
-public sealed record PortNeedView(string PortType, int Count);
-
 /// <summary>Порт оборудования; SignalTypes — совместимые ТКО (даже для пассивных).</summary>
 public sealed record PortView(int Number, string Name, string Type, ImmutableArray<string> SignalTypes);
 

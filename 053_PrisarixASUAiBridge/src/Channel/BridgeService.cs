@@ -2,6 +2,7 @@ using System;
 using System.Text.Json;
 using Prisarix.ASU.Bridge.Contract;
 using Prisarix.Collections.WriteProtected.Constant.Dictionary;
+using Prisarix.CAE.AiBridge.Contract;
 
 namespace Prisarix.ASU.AiBridge.Channel;
 

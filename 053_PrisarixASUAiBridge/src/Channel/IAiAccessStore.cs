@@ -1,5 +1,6 @@
 using Prisarix.ASU.Bridge.Contract;
 using System;
+using Prisarix.CAE.AiBridge.Contract;
 
 namespace Prisarix.ASU.AiBridge.Channel;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Immutable;
 using Prisarix.ASU.Bridge.Contract;
 using Prisarix.Platform.Localization;
+using Prisarix.CAE.AiBridge.Contract;
 
 namespace Prisarix.ASU.AiBridge.Relay;
 

@@ -2,6 +2,7 @@ using System.Collections.Immutable;
 using System.Windows;
 using Prisarix.ASU.Bridge.Contract;
 using Prisarix.Platform.FormExtension;
+using Prisarix.CAE.AiBridge.Contract;
 
 namespace Prisarix.ASU.AiBridge.Relay;
 

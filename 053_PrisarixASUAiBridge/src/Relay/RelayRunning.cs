@@ -1,5 +1,6 @@
 using Prisarix.ASU.Bridge.Contract;
 using Prisarix.Platform.Localization;
+using Prisarix.CAE.AiBridge.Contract;
 
 namespace Prisarix.ASU.AiBridge.Relay;
 

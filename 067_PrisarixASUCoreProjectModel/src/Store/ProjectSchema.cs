@@ -53,6 +53,12 @@ public sealed class ProjectSchema
 
 	public ImmutableArray<IProjectTable> Tables { get; }
 
+	public IProjectTable this[Type table] =>
+		_tables.TryGetValue(table, out var found) ? found : throw Unregistered(table);
+
+	public ImmutableArray<RowField> FieldsOf(Type table) =>
+		_fields.TryGetValue(table, out var fields) ? fields : throw Unregistered(table);
+
 	private static ArgumentException Unregistered(Type table)
 	{
 		return new ArgumentException($"{table.Name} is no table of the project", nameof(table));

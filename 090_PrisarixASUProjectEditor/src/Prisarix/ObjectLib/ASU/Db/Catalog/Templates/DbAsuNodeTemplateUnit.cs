@@ -1,0 +1,26 @@
+using System.Globalization;
+using Prisarix.Data;
+
+namespace Prisarix.ObjectLib.ASU.Db.Catalog.Templates;
+
+/// <summary>
+/// A unit of a node template: an item of the template's kit that one device of the node stands for.
+/// </summary>
+public abstract class DbAsuNodeTemplateUnit : DbKitItem
+{
+    /// <summary>The unit's id within its template.</summary>
+    public int UnitId { get; set; }
+
+    /// <summary>The device's position within the node ("место"); empty when not given.</summary>
+    public string Position { get; set; } = string.Empty;
+
+    /// <summary>The catalog device of the unit, or null.</summary>
+    public IDbObject? CatalogDevice { get; set; }
+
+    /// <summary>
+    /// The unit's position, or, when none is given, its place in the node counted from 1 (<paramref name="index"/> is
+    /// the unit's index among the node's units).
+    /// </summary>
+    public string PositionOrPlace(int index) =>
+        string.IsNullOrWhiteSpace(Position) ? (index + 1).ToString(CultureInfo.CurrentCulture) : Position;
+}
