@@ -5,6 +5,7 @@ using Prisarix.ASU.Bridge.Contract;
 using Prisarix.Data;
 using Prisarix.ASU.Assistant.Calls;
 using Prisarix.ASU.Bridge.Contract.Tools;
+using Prisarix.CAE.AiBridge.Contract;
 
 namespace Prisarix.ASU.Assistant.Catalog;
 

@@ -1,6 +1,5 @@
 using System.Collections.Immutable;
 using System.Linq;
-using Prisarix.ASU.Bridge.Contract.Results;
 using Prisarix.ASU.Bridge.Contract.Tools;
 using Prisarix.ASU.Core.ProjectModel;
 using Prisarix.ASU.Core.ProjectModel.Links;

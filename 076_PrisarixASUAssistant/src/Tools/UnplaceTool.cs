@@ -1,5 +1,4 @@
 using System.Collections.Immutable;
-using Prisarix.ASU.Bridge.Contract.Results;
 using Prisarix.ASU.Bridge.Contract.Tools;
 using Prisarix.ASU.Core.ProjectModel;
 using Prisarix.ASU.Core.ProjectModel.Spatial;
