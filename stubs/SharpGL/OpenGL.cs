@@ -33,9 +33,15 @@ namespace SharpGL
         private int _vertexCount;
         private uint _nextList = 1;
         private int _matrixDepth;
+        private float[] _matrix = { 1f, 0f, 0f, 0f, 0f, 1f, 0f, 0f, 0f, 0f, 1f, 0f, 0f, 0f, 0f, 1f };
+        private readonly Stack<float[]> _matrices = new Stack<float[]>();
         private int _primitive = -1;
 
-        public void PushMatrix() => Do(gl => gl._matrixDepth++);
+        public void PushMatrix() => Do(gl =>
+        {
+            gl._matrices.Push((float[])gl._matrix.Clone());
+            gl._matrixDepth++;
+        });
 
         public void PopMatrix() => Do(gl =>
         {
@@ -43,8 +49,36 @@ namespace SharpGL
             {
                 throw new InvalidOperationException("The matrix stack is empty.");
             }
+            gl._matrix = gl._matrices.Pop();
             gl._matrixDepth--;
         });
+
+        /// <summary>Multiplies the current matrix by <paramref name="matrix"/> (16 values, column by column).</summary>
+        public void MultMatrix(float[] matrix)
+        {
+            if (matrix == null || matrix.Length != 16)
+            {
+                throw new ArgumentException("A matrix of 16 values is expected.", nameof(matrix));
+            }
+            var m = (float[])matrix.Clone();
+            Do(gl =>
+            {
+                var product = new float[16];
+                for (int column = 0; column < 4; column++)
+                {
+                    for (int row = 0; row < 4; row++)
+                    {
+                        float sum = 0f;
+                        for (int k = 0; k < 4; k++)
+                        {
+                            sum += gl._matrix[k * 4 + row] * m[column * 4 + k];
+                        }
+                        product[column * 4 + row] = sum;
+                    }
+                }
+                gl._matrix = product;
+            });
+        }
 
         /// <summary>Saves the state groups the mask names; <see cref="PopAttrib"/> puts them back.</summary>
         public void PushAttrib(uint mask) => Do(gl => gl._attributes.Push(gl.Snapshot(mask)));
