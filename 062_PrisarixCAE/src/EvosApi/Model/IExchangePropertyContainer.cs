@@ -1,0 +1,17 @@
+namespace Evos.Api.Model;
+
+/// <summary>
+/// An exchange object whose properties an exporter writes.
+/// </summary>
+public interface IExchangePropertyContainer : IReadOnlyExchangePropertyContainer
+{
+    /// <summary>
+    /// The properties that describe the object.
+    /// </summary>
+    new IExchangePropertyValues Properties { get; }
+
+    /// <summary>
+    /// The properties that identify the object.
+    /// </summary>
+    new IExchangePropertyValues KeyProperties { get; }
+}
