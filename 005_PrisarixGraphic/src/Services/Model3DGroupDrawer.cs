@@ -4,7 +4,6 @@ using Prisarix.Graphic.EntityGraphics;
 using Prisarix.Graphic.Interfaces;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
-using Prisarix.Utils.Runtime;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Windows.Media;

@@ -4,7 +4,6 @@ using JetBrains.Annotations;
 using Prisarix.Graphic.EntityGraphics;
 using Prisarix.Graphic.Interfaces;
 using Prisarix.Utils;
-using Prisarix.Utils.Runtime;
 using System.Windows.Media.Media3D;
 
 namespace Prisarix.Graphic.Services
