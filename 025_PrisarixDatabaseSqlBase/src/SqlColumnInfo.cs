@@ -8,7 +8,7 @@ namespace Prisarix.Database.SqlBase;
 /// </summary>
 public sealed class SqlColumnInfo
 {
-	public SqlColumnInfo(string name, string type, object defValue, bool? isNullable)
+	public SqlColumnInfo(string name, string type, object defValue = null, bool? isNullable = null)
 	{
 		Guard.ThrowIf.Argument.IsNull<string>(type);
 		Guard.ThrowIf.Argument.IsNull<string>(name);
