@@ -1,6 +1,7 @@
 using Prisarix.OS;
 using Prisarix.Studio.Core;
 using Prisarix.Utils;
+using Prisarix.Platform.Platform;
 
 namespace Prisarix.Data.DataBaseMager
 {

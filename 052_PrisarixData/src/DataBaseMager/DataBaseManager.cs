@@ -30,6 +30,7 @@ using DialogResult = Prisarix.Platform.PlatformIfaces.DialogResult;
 using FileInfo = System.IO.FileInfo;
 using Prisarix.Kit.TrueGrid.Editors;
 using Prisarix.Platform.UI;
+using Prisarix.Platform.Platform;
 
 namespace Prisarix.Data.DataBaseMager
 {

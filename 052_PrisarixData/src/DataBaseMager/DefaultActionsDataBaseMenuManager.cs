@@ -4,6 +4,7 @@ using Prisarix.Common.Extensions;
 using Prisarix.Kit.ContextMenu;
 using Prisarix.Studio.Tree;
 using Prisarix.Common.Guard;
+using Prisarix.Platform.Platform;
 
 namespace Prisarix.Data.DataBaseMager;
 

@@ -1,3 +1,4 @@
+using Prisarix.Platform.Platform;
 namespace Prisarix.Data.DataBaseMager
 {
     using System;

@@ -16,6 +16,7 @@ using Prisarix.Studio.Reflection.ItemSerializer;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
+using Prisarix.Platform.Platform;
 
 namespace Prisarix.Data.ExportModel;
 

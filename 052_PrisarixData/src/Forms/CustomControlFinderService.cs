@@ -1,4 +1,5 @@
 using Prisarix.Reflection;
+using Prisarix.Platform.Platform;
 
 namespace Prisarix.Data.Forms;
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Reflection;
+using Prisarix.Platform.Platform;
 
 namespace Prisarix.Data.Forms;
 

@@ -7,6 +7,7 @@ using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Utils;
+using Prisarix.Platform.Platform;
 
 namespace Prisarix.ReportGenerator.Data;
 

@@ -4,6 +4,7 @@ using System.IO;
 using Prisarix.ReportGenerator.Data;
 using Prisarix.Utils;
 using Row = Prisarix.Utils.Row;
+using Prisarix.Platform.Platform;
 
 namespace Prisarix.ReportGenerator.Documents
 {

@@ -3,7 +3,7 @@ using ClosedXML.Excel.Drawings;
 
 using Prisarix.Studio;
 using Prisarix.Utils;
-using Prisarix.Utils.Excel.CellsKit;
+using static Prisarix.Utils.Excel.CellsKit;
 
 using System;
 using System.Collections.Generic;

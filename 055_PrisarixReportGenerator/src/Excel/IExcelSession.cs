@@ -1,5 +1,5 @@
 using Prisarix.Studio;
-using Prisarix.Utils.Excel.CellsKit;
+using static Prisarix.Utils.Excel.CellsKit;
 
 using System;
 using System.Collections.Generic;

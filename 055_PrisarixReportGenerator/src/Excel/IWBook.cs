@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Prisarix.Studio;
-using Prisarix.Utils.Excel.CellsKit;
+using static Prisarix.Utils.Excel.CellsKit;
 
 namespace Prisarix.ReportGenerator.Excel
 {

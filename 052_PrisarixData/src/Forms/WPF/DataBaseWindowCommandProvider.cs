@@ -1,6 +1,7 @@
 using Prisarix.Platform.WindowCommandsCallback;
 using Prisarix.Utils;
 using System.Collections.Generic;
+using Prisarix.Platform.Platform;
 
 namespace Prisarix.Data.Forms.WPF;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Prisarix.Platform.WindowCommandsCallback;
 using Prisarix.Utils;
+using Prisarix.Platform.Platform;
 
 namespace Prisarix.Data.Forms.WPF
 {

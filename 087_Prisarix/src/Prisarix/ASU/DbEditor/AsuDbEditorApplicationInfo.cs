@@ -4,6 +4,7 @@ using Prisarix.Studio;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using static Prisarix.Common.Guard.ThrowIf;
+using Prisarix.Platform.Platform;
 // ReSharper disable UnassignedGetOnlyAutoProperty
 
 namespace Prisarix.ASU.DbEditor

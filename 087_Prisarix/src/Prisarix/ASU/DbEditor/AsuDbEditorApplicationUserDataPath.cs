@@ -1,6 +1,7 @@
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using static Prisarix.Common.Guard.ThrowIf;
+using Prisarix.Platform.Platform;
 
 namespace Prisarix.ASU.DbEditor
 {

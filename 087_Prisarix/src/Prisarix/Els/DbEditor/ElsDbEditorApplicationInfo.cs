@@ -8,6 +8,7 @@ using Prisarix.Utils;
 using Prisarix.Platform.IO;
 using System.IO;
 using System.Windows.Forms;
+using Prisarix.Platform.Platform;
 
 /// <summary>
 /// Информация о приложении редактора БД.

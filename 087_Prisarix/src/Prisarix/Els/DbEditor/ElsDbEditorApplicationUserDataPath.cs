@@ -2,6 +2,7 @@ namespace Prisarix.Els.DbEditor;
 
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
+using Prisarix.Platform.Platform;
 
 /// <summary>
 /// Путь к данным пользователя приложения
