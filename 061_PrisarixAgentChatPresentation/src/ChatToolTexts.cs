@@ -22,6 +22,15 @@ namespace Prisarix.AgentChat.Presentation
                 ("open_conversation",    () => Strings.OpenConversationToolTitle)
             }.ToConstantDictionary(tool => tool.Item1, tool => tool.Item2);
 
+        // The display title of one of the chat's own tools, or null for a tool of the product,
+        // which is shown by its own name.
+        public static string? FindTitle(string name)
+        {
+            ThrowIf.Argument.IsNull(name, nameof(name));
+
+            return Titles.TryGetValue(name, out Func<string> title) ? title() : null;
+        }
+
         // The sentence under the title, or null for a tool that
         // needs no condition and is stated by its title alone.
         public static string? FindCondition(string name)

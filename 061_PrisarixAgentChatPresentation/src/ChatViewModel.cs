@@ -107,9 +107,9 @@ internal sealed class ChatViewModel: ViewModel
         // Confirmation also depends on the busy state, so a clear started before an answer began
         // cannot be confirmed until that answer is over.
         _confirmClearCommand = new(ConfirmClear, () => IsClearPending && !IsBusy, OnCommandFailed);
-        CancelClearCommand = new(() => IsClearPending = false, () => true, OnCommandFailed);
-        OpenSettingsCommand = new(settingsWindow.OpenModels, () => true, OnCommandFailed);
-        OpenSetupSettingsCommand = new(OpenSetupSettings, () => true, OnCommandFailed);
+        CancelClearCommand = new RelayCommand(() => IsClearPending = false, () => true, OnCommandFailed);
+        OpenSettingsCommand = new RelayCommand(settingsWindow.OpenModels, () => true, OnCommandFailed);
+        OpenSetupSettingsCommand = new RelayCommand(OpenSetupSettings, () => true, OnCommandFailed);
         // The setup and the warning are stored before the feed exists, and the fields are set
         // directly rather than through a property, as nothing is bound yet.
         UpdateSetup();
@@ -581,7 +581,7 @@ internal sealed class ChatViewModel: ViewModel
     /// </summary>
     private void OnWaitingChanged(object? _, System.ComponentModel.PropertyChangedEventArgs __)
     {
-        if (__.PropertyName == nameof(WaitingQuestions.CanTakeLast)) _recallCommand.RaiseCanExecuteChanged();
+        if (__.PropertyName == nameof(WaitingMessagesViewModel.CanTakeLast)) _recallCommand.RaiseCanExecuteChanged();
     }
 
     /// <summary>

@@ -47,7 +47,7 @@ internal abstract class ViewModel : Disposable, INotifyPropertyChanged
     /// Raises the <see cref="PropertyChanged"/> event.
     /// </summary>
     /// <param name="propertyName">The name of the changed property.</param>
-    protected void OnPropertyChanged(string propertyName)
+    protected void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
     {
         Guard.ThrowIf.Argument.IsNull(propertyName);
 

@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.Collections.Immutable;
 using System.Linq;
 using Prisarix.AgentChat.Conversations;
+using Prisarix.AgentChat.Presentation.Feed;
 
 
 namespace Prisarix.AgentChat.Presentation;

@@ -209,7 +209,7 @@ internal sealed record ModelTexts
 	/// <summary>The text, once it is confirmed non-blank.</summary>
 	/// <param name="text">The string to confirm.</param>
 	/// <param name="parameterName">The parameter name, for an exception.</param>
-	internal static string NotBlank(string text, string parameterName)
+	internal static string NotBlank(string text, [System.Runtime.CompilerServices.CallerArgumentExpression(nameof(text))] string parameterName = null)
 	{
 		// The null checks come first so that a null argument raises ArgumentNullException rather
 		// than the blank-text ArgumentException below.

@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Text.Json;
+using System.Threading;
 using System.Threading.Tasks;
 using Prisarix.AgentChat.Answers;
 using Prisarix.AgentChat.Conversations;
@@ -77,6 +79,40 @@ internal sealed class MemoryTools : IToolSource
         Guard.ThrowIf.Argument.IsNull(name);
         // Only the two names from Describe resolve; any other name yields null.
         return Task.FromResult(Tools.FirstOrDefault(tool => string.Equals(tool.Name, name, StringComparison.Ordinal)));
+    }
+
+    /// <summary>Runs a remember or forget call on the part its scope names.</summary>
+    public Task<ToolResult> CallAsync(ToolCall call, CancellationToken stop)
+    {
+        Guard.ThrowIf.Argument.IsNull(call);
+        stop.ThrowIfCancellationRequested();
+
+        string? scope;
+        string? text;
+        try
+        {
+            using var document = JsonDocument.Parse(call.Arguments);
+            scope = document.RootElement.ValueKind == JsonValueKind.Object ? ReadString(document.RootElement, "scope") : null;
+            text = document.RootElement.ValueKind == JsonValueKind.Object ? ReadString(document.RootElement, "text") : null;
+        }
+        catch (JsonException)
+        {
+            scope = text = null;
+        }
+
+        // An unknown scope or a blank text is the model's mistake, answered so it can call again.
+        if (scope is null || !_parts.TryGetValue(scope, out var part) || string.IsNullOrWhiteSpace(text))
+            return Task.FromResult(ToolResult.Error(_texts.BadArguments));
+
+        try
+        {
+            return Task.FromResult(Change(call.Name, part, text!));
+        }
+        catch (Exception exception) when (exception is InstructionsUnreadableException or IOException or UnauthorizedAccessException)
+        {
+            _log.Write($"The {scope} memory could not be changed by '{call.Name}': {exception.Message}");
+            return Task.FromResult(ToolResult.Error(_texts.Unavailable));
+        }
     }
 
     /// <summary>The string value of a named member - null when the model sent something else or nothing.</summary>

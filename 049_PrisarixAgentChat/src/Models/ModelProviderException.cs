@@ -3,6 +3,7 @@ using System.Collections.Immutable;
 using System.Linq;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using Prisarix.AgentChat.Conversations;
 
 namespace Prisarix.AgentChat.Models;
 

@@ -20,7 +20,7 @@ namespace Prisarix.AgentChat.Sessions;
 /// The chat with the language models for one product, together with all the machinery that belongs to it: the model
 /// clients, the conversation store, the attachments, the tools and the compaction.
 /// </summary>
-public sealed class ChatSession : Disposable
+internal sealed class ChatSession : Disposable
 {
     /// <summary>
     /// Never replaced after construction: the event handler is removed from this same instance in

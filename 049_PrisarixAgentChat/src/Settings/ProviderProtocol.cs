@@ -4,6 +4,7 @@ using System.Linq;
 using Prisarix.AgentChat.Models.Claude;
 using Prisarix.AgentChat.Models.GigaChat;
 using Prisarix.AgentChat.Models.OpenAi;
+using Prisarix.AgentChat.Models;
 
 namespace Prisarix.AgentChat.Settings;
 

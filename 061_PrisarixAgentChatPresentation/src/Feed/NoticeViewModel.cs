@@ -28,8 +28,8 @@ internal sealed class NoticeViewModel : FeedItemViewModel {
         // Every kind needs a title; a new NoticeKind without one throws here instead of showing an
         // empty row.
         string title = entry.Kind switch {
-            NoticeKind.Stopped => Strings.NoticeAnswerStopped,
-            NoticeKind.Failed => Strings.NoticeAnswerFailed,
+            NoticeKind.AnswerStopped => Strings.NoticeAnswerStopped,
+            NoticeKind.AnswerFailed => Strings.NoticeAnswerFailed,
             NoticeKind.Refused => Strings.NoticeRefused,
             NoticeKind.OutputLimitReached => Strings.NoticeOutputLimitReached,
             NoticeKind.ContextWindowExceeded => Strings.NoticeContextWindowExceeded,
@@ -42,7 +42,7 @@ internal sealed class NoticeViewModel : FeedItemViewModel {
 
         // Stopped and InstructionsChanged come from the user, so only they are not shown as
         // problems.
-        bool isProblem = entry.Kind is not (NoticeKind.Stopped or NoticeKind.InstructionsChanged);
+        bool isProblem = entry.Kind is not (NoticeKind.AnswerStopped or NoticeKind.InstructionsChanged);
 
         // Detail is passed unchanged and may be empty.
         return new NoticeViewModel(title, detail: entry.Detail, isProblem);

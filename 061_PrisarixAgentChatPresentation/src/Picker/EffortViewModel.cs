@@ -2,7 +2,6 @@ using System;
 using System.Collections.Immutable;
 using System.Linq;
 using Prisarix.AgentChat.Conversations;
-using Prisarix.AgentChat.Presentation.Resources;
 
 namespace Prisarix.AgentChat.Presentation.Picker;
 

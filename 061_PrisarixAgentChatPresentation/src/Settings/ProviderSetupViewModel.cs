@@ -81,7 +81,7 @@ internal sealed class ProviderSetupViewModel
           ProviderSettings? provider = Fields.IsEmpty ? null : settings.FindProvider(ProviderId);
           // Each field the prefix names: the typed value, else the stored one, else nothing.
           string? prefix = provider?.ExpandModelPrefix(
-            field => InputOf(field) ?? settings.FindFieldValue(ProviderId, field) ?? "");
+            @field => InputOf(@field) ?? settings.FindFieldValue(ProviderId, @field) ?? "");
           return prefix is null
             ? null
             : string.Format(CultureInfo.CurrentCulture, Strings.ModelAddress, prefix + _model.Model);

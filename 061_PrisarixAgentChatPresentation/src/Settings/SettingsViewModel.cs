@@ -7,7 +7,6 @@ using System.Linq;
 using System.Windows.Input;
 using Prisarix.AgentChat.Conversations;
 using Prisarix.AgentChat.Hosting;
-using Prisarix.AgentChat.Providers;
 using Prisarix.AgentChat.Sessions;
 using Prisarix.AgentChat.Settings;
 using Prisarix.Scaffolding;

@@ -9,7 +9,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Prisarix.AgentChat.Answers;
-using Prisarix.AgentChat.Presentation.Resources;
 using Prisarix.AgentChat.Products;
 using Prisarix.AgentChat.Sessions;
 

@@ -197,7 +197,7 @@ internal sealed class GigaChatSignIn
         // A 4xx other than 429 means this scope will not take the key; 429 and 5xx say nothing
         // about the scope and end the attempt.
         return status is >= (HttpStatusCode)400 and < (HttpStatusCode)500
-            and not HttpStatusCode.TooManyRequests;
+            and not (HttpStatusCode)429;
     }
 
     /// <summary>
@@ -273,7 +273,7 @@ internal sealed class GigaChatSignIn
 
             // With retries set to 2 a busy server is asked up to three times, with a pause after
             // each of the first two 429 answers.
-            if (response.StatusCode != HttpStatusCode.TooManyRequests || retry == _retries)
+            if (response.StatusCode != (HttpStatusCode)429 || retry == _retries)
                 return response;
 
             response.Dispose();

@@ -24,20 +24,18 @@ internal sealed class GigaChatTrust : Disposable
     private const string RootResource = "Prisarix.AgentChat.Models.GigaChat.russian-trusted-root-ca.pem";
 
     private readonly X509Certificate2 _root;
-    private readonly SocketsHttpHandler _handler;
+    private readonly HttpClientHandler _handler;
 
     public GigaChatTrust(X509Certificate2 root)
     {
         Guard.ThrowIf.Argument.IsNull(root);
 
         _root = root;
-        _handler = new SocketsHttpHandler
+        // net48 has no SocketsHttpHandler; HttpClientHandler takes the same check of the server's chain.
+        _handler = new HttpClientHandler
         {
-            SslOptions =
-            {
-                RemoteCertificateValidationCallback = (_, certificate, chain, errors) =>
-                    Validate(certificate, chain, errors)
-            }
+            ServerCertificateCustomValidationCallback = (_, certificate, chain, errors) =>
+                Validate(certificate, chain, errors)
         };
     }
 
@@ -56,7 +54,14 @@ internal sealed class GigaChatTrust : Disposable
                 $"Resource '{RootResource}' is missing.");
 
         using StreamReader reader = new(stream, Encoding.ASCII);
-        return X509Certificate2.CreateFromPem(reader.ReadToEnd());
+        // net48 has no X509Certificate2.CreateFromPem: the Base64 body between the PEM lines is the DER certificate.
+        string pem = reader.ReadToEnd();
+        int begin = pem.IndexOf("-----BEGIN CERTIFICATE-----", StringComparison.Ordinal);
+        int end = pem.IndexOf("-----END CERTIFICATE-----", StringComparison.Ordinal);
+        if (begin < 0 || end < begin)
+            throw new InvalidOperationException($"Resource '{RootResource}' holds no PEM certificate.");
+        begin += "-----BEGIN CERTIFICATE-----".Length;
+        return new X509Certificate2(Convert.FromBase64String(pem.Substring(begin, end - begin)));
     }
 
     /// <summary>
