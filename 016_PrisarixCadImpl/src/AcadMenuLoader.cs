@@ -1,7 +1,7 @@
 using System.Runtime.InteropServices;
 using Prisarix.Acad;
 using Prisarix.ModuleBase;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Application;
 using Prisarix.Platform.Platform;
 using Prisarix.Utils;

@@ -1,6 +1,5 @@
 using Prisarix.Acad;
 using Prisarix.Acad.Interop.NativeComponent;
-using Prisarix.Acad.Interop.NativeComponent.Exceptions;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 using System;

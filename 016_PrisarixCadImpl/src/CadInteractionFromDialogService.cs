@@ -2,6 +2,7 @@ using Prisarix.Acad;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Platform.FormExtension;
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace Prisarix.Cad.Impl;
@@ -47,6 +48,56 @@ public sealed class CadInteractionFromDialogService : ICadInteractionFromDialogS
 
 	[DllImport("user32.dll")]
 	private static extern bool SetForegroundWindow(IntPtr hWnd);
+
+	/// <summary>
+	/// Hides the open dialogs and enables the CAD window while the action runs, then shows the
+	/// dialogs again, restores the window's enabled state and brings the current dialog back to the front.
+	/// </summary>
+	public void RunWithCadAccess(Action action)
+	{
+		Guard.ThrowIf.Argument.IsNull(action, nameof(action));
+
+		var mainWindow = _dialogStack.GetMainFormApp();
+		var mainWasEnabled = mainWindow == IntPtr.Zero || IsWindowEnabled(mainWindow);
+		var hidden = new List<IntPtr>();
+		try
+		{
+			foreach (var dialog in _dialogStack.GetOrderedWindows())
+			{
+				if (dialog != IntPtr.Zero && dialog != mainWindow && IsWindowVisible(dialog))
+				{
+					ShowWindow(dialog, SwHide);
+					hidden.Add(dialog);
+				}
+			}
+
+			if (mainWindow != IntPtr.Zero)
+			{
+				EnableWindow(mainWindow, true);
+				SetForegroundWindow(mainWindow);
+			}
+
+			action();
+		}
+		finally
+		{
+			if (mainWindow != IntPtr.Zero && !mainWasEnabled)
+			{
+				EnableWindow(mainWindow, false);
+			}
+
+			for (var i = hidden.Count - 1; i >= 0; i--)
+			{
+				ShowWindow(hidden[i], SwShowNoActivate);
+			}
+
+			var current = _dialogStack.GetCurrent();
+			if (current != IntPtr.Zero)
+			{
+				SetForegroundWindow(current);
+			}
+		}
+	}
 
 	/// <summary>
 	/// The CAD window counts as reachable only if the engine returns a current drawing with a

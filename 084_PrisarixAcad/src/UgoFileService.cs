@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using Prisarix.Acad.Localization;
 using Prisarix.Acad.UgoBase;
 using Prisarix.Acad.UgoBase.UgoFileService;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;

@@ -6,7 +6,7 @@ using System.Xml;
 using Prisarix.CAE.Db.DatabaseProxyComponent;
 using Prisarix.Data;
 using Prisarix.Studio.Core;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
 using JetBrains.Annotations;

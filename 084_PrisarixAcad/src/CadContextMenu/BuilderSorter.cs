@@ -1,4 +1,4 @@
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio.Utils;
 
 namespace Prisarix.Acad.CadContextMenu;

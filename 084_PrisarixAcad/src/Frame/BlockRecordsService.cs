@@ -1,5 +1,5 @@
 using Prisarix.ModuleBase;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio;
 using Prisarix.Studio.Core;
 using Prisarix.Studio.Utils;

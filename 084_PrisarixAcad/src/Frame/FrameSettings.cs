@@ -1,7 +1,7 @@
 using JetBrains.Annotations;
 using Prisarix.Acad.Localization;
 using Prisarix.Acad.SettingsUgo.Attributes;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Core;
 using Prisarix.Utils;

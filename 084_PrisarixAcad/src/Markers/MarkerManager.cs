@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 using Prisarix.Acad.Localization;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.Extensions;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Core;
 using Prisarix.Utils;

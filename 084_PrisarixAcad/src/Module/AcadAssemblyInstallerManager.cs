@@ -3,7 +3,7 @@ using System.IO;
 using System.Reflection;
 using System.Reflection.Emit;
 using Prisarix.Acad.Net;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Utils;
 
 namespace Prisarix.Acad.Module;

@@ -6,7 +6,7 @@ using System.Reflection;
 using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.Net;
 using Prisarix.ModuleBase;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Utils;
 
 namespace Prisarix.Acad.Quad_commands

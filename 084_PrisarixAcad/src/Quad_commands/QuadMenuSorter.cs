@@ -1,5 +1,5 @@
 using Prisarix.Acad.CadContextMenu;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Utils;
 
 namespace Prisarix.Acad.Quad_commands

@@ -5,7 +5,7 @@ using Prisarix.Acad.Net;
 using Prisarix.CAE.Db.DatabaseProxyComponent;
 using Prisarix.Data;
 using Prisarix.ModuleBase;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;

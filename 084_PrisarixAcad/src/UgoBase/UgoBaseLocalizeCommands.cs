@@ -1,6 +1,6 @@
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.ModuleBase;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils;
 using System.IO;

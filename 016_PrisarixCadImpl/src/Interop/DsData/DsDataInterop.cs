@@ -1,7 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.Cad.DataContainers;
 using Prisarix.Cad.Impl.Interop.ARRT;
-using Prisarix.Cad.Services;
 using Prisarix.Utils;
 using System;
 using System.Runtime.InteropServices;

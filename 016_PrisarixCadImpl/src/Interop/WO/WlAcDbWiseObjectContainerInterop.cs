@@ -1,7 +1,6 @@
 using System.Runtime.InteropServices;
 using Prisarix.Acad;
 using Prisarix.Cad.DataContainers;
-using Prisarix.Common.Utils;
 using Prisarix.Utils;
 
 namespace Prisarix.Cad.Impl.Interop.WO;

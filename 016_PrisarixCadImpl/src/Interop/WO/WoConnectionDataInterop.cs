@@ -75,7 +75,7 @@ namespace Prisarix.Cad.Impl.Interop.WO
 			/// </summary>
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl, CharSet = CharSet.Unicode)]
 			 [return: MarshalAs(UnmanagedType.LPWStr)]
-			internal delegate String GetThreadIdDelegate(IntPtr addr, int ind);
+			internal delegate string GetThreadIdDelegate(IntPtr addr, int ind);
 
 			[UnmanagedFunctionPointer(CallingConvention.Cdecl, CharSet = CharSet.Unicode)]
 			internal delegate void SetThreadIdDelegate(IntPtr addr, int ind, InteropString threadId);
@@ -388,7 +388,7 @@ namespace Prisarix.Cad.Impl.Interop.WO
 		/// The returned managed string is marshalled back to native code as a wide string by the
 		/// delegate's return attribute.
 		/// </summary>
-		private String GetThreadId(IntPtr addr, int ind)
+		private string GetThreadId(IntPtr addr, int ind)
 		{
 			return GetT(addr).GetThreadId(ind);
 		}

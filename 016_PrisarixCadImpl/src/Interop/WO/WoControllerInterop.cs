@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using Prisarix.Acad;
-using Prisarix.Cad.Platform;
 using Prisarix.Cad.DataContainers;
 using JetBrains.Annotations;
 using Prisarix.Utils;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 
-using Prisarix.Acad.Cad.Impl;
 
 using Prisarix.Extensions;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
 
-using Prisarix.Acad.Cad.Impl;
 
 using Prisarix.Utils;
 

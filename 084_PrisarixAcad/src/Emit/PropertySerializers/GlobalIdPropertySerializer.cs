@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using Prisarix.Acad.Cad.Impl;
 
 namespace Prisarix.Acad.Emit.PropertySerializers
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 
-using Prisarix.Acad.Cad.Impl;
 
 using Prisarix.Acad.DbDwgObjects;
 

@@ -4,7 +4,7 @@ using System.Reflection;
 using System.Text;
 using Prisarix.Acad.Localization;
 using Prisarix.Extensions;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.AutoTest;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Application;

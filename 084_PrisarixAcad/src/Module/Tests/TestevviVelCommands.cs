@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Prisarix.Acad.CadCommand;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.AutoTest;
 using Prisarix.Studio.AutoTest;
 using Prisarix.Utils;

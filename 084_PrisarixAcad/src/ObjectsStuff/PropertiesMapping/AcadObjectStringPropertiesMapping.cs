@@ -1,6 +1,6 @@
 using System.IO;
 using Prisarix.Acad.ObjectsStuff;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio;
 using Prisarix.Studio.Utils;

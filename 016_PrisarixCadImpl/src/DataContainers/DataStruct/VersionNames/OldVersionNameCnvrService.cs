@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Guard;
 using JetBrains.Annotations;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Utils;
 
 namespace Prisarix.Cad.Impl.DataContainers.DataStruct.VersionNames
