@@ -1,3 +1,4 @@
+using Prisarix.ObjectLib.SCS;
 using Prisarix.Acad;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.SCS;

@@ -1,3 +1,4 @@
+using Prisarix.ObjectLib.SCS;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing.Design;
