@@ -1,4 +1,3 @@
-using System;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Reflection;
 

@@ -1,4 +1,3 @@
-using System;
 using Prisarix.Acad.ObjectService;
 using Prisarix.Acad.CadCommand;
 using Prisarix.ObjectLib.WireCommon.Canals.Canal;

@@ -1,4 +1,3 @@
-using System;
 using Prisarix.Acad;
 using Prisarix.Studio.Solution;
 

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Prisarix.Acad.Net;
 using Prisarix.ObjectLib.WireCommon.Db.DbWiresControl;

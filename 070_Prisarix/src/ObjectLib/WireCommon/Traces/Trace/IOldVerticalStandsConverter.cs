@@ -1,4 +1,3 @@
-using System;
 using Prisarix.Acad.Net.VerticalObjects;
 
 namespace Prisarix.ObjectLib.WireCommon.Traces.Trace;

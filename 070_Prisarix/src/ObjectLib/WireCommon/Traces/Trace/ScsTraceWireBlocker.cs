@@ -1,4 +1,3 @@
-using System;
 using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.Controls.UI.PropertyPage.Editors;

@@ -1,4 +1,3 @@
-using System;
 namespace Prisarix.ObjectLib.WireCommon.Traces.Wire.CableSegment;
 
 public interface IUserCableConverter
