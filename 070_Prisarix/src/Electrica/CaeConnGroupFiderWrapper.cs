@@ -1,4 +1,3 @@
-using Prisarix.CAE;
 using System;
 using Prisarix.Reflection;
 using JetBrains.Annotations;

@@ -1,4 +1,3 @@
-using Prisarix.CAE;
 namespace Prisarix.Electrica
 {
    /// <summary>

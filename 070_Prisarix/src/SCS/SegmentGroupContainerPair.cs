@@ -1,4 +1,3 @@
-using Prisarix.Acad;
 namespace Prisarix.SCS
 {
     /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.ComponentModel;
 using Prisarix.Platform.Localization;
 using System;
 using System.Collections.ObjectModel;

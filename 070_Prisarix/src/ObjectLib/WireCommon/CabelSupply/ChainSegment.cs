@@ -1,4 +1,3 @@
-using System.ComponentModel;
 using System;
 
 namespace Prisarix.ObjectLib.WireCommon.CabelSupply;

@@ -1,4 +1,3 @@
-using System.ComponentModel;
 namespace Prisarix.ObjectLib.WireCommon.CabelSupply;
 
 /// <summary>

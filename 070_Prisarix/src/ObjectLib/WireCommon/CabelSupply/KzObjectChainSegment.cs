@@ -1,4 +1,3 @@
-using System.ComponentModel;
 using Prisarix.CAE;
 using Prisarix.Et;
 

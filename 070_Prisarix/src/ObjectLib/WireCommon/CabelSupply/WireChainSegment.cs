@@ -1,4 +1,3 @@
-using System.ComponentModel;
 using Prisarix.Data.Localization;
 using Prisarix.Extensions;
 using Prisarix.ObjectLib.WireCommon.Db;

@@ -1,4 +1,3 @@
-using Prisarix.SCS;
 using System.Collections.Generic;
 using Prisarix.CAE;
 using Prisarix.CAE.Localization;

@@ -1,4 +1,3 @@
-using Prisarix.CAE;
 using Prisarix.Studio.DocCore;
 
 namespace Prisarix.ObjectLib.WireCommon.Etm;

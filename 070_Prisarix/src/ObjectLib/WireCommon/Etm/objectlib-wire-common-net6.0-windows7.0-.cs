@@ -1,4 +1,3 @@
-using Prisarix.CAE;
 using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Internal.InternalSharedTools;

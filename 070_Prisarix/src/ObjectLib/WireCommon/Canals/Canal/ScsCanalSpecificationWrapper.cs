@@ -1,4 +1,3 @@
-using Prisarix.Acad;
 using Prisarix.SCS;
 using System.Collections.Generic;
 

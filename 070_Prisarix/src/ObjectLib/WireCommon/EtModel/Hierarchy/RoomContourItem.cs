@@ -1,5 +1,3 @@
-using Prisarix.CAE.RoomsAndFloors;
-using Prisarix.SCS;
 using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.Acad.Localization;

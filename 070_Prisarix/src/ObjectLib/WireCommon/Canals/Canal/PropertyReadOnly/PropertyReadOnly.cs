@@ -1,4 +1,3 @@
-using System.ComponentModel;
 using JetBrains.Annotations;
 using Prisarix.Kit.Reflection;
 using Prisarix.SCS;

@@ -1,4 +1,3 @@
-using System.ComponentModel;
 using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.Kit.Reflection;
