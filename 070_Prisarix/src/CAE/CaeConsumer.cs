@@ -1,4 +1,3 @@
-using System.Linq;
 namespace Prisarix.CAE {
     using Prisarix.Acad;
     using Prisarix.Electrica;

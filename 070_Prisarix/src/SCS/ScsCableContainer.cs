@@ -1,4 +1,3 @@
-using System.Linq;
 using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.Electrica;

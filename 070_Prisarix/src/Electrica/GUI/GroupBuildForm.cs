@@ -1,4 +1,3 @@
-using System.Linq;
 #nullable disable annotations
 
 using System;

@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.CAE;

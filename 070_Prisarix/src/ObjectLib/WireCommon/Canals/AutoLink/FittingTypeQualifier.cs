@@ -1,4 +1,3 @@
-using System.Linq;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 using Prisarix.SCS;
 using Prisarix.Utils;
