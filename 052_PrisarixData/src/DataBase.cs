@@ -2,7 +2,7 @@ using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.Wrapper;
 using Prisarix.Platform.FormExtension;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Studio.Core;

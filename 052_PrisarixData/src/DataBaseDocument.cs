@@ -7,7 +7,7 @@ using System.Reflection;
 using System.Resources;
 using Prisarix.Data.DbSourceFile;
 using Prisarix.Data.Localization;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Tree;

@@ -22,7 +22,7 @@ using Prisarix.Data.DbWpfForm.Filter;
 using Prisarix.Data.Forms.WPF;
 using Prisarix.Data.Localization;
 using Prisarix.Database.SqlBase;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.WindowCommandsCallback;
 using Prisarix.Platform;
 using Prisarix.Platform.FormExtension;

@@ -60,7 +60,7 @@ namespace Prisarix.Data.DbSourceFile
             {
                 // Explicit and inherited rules are both read as SIDs, so they can be compared with
                 // the user and group SIDs.
-                var accessRules = System.IO.FileSystemAclExtensions.GetAccessControl(new System.IO.FileInfo(GetPath)).GetAccessRules(true, true, typeof(SecurityIdentifier));
+                var accessRules = new System.IO.FileInfo(GetPath).GetAccessControl().GetAccessRules(true, true, typeof(SecurityIdentifier));
                 foreach (FileSystemAccessRule accseccRule in accessRules)
                 {
                     // Rules given to the user directly are applied first; group rules then add to

@@ -1,4 +1,4 @@
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio.Core;
 using Prisarix.Utils;
 using Prisarix.Platform.Platform;

@@ -13,7 +13,7 @@ using Prisarix.Data.Forms.WPF;
 using Prisarix.Data.Localization;
 using Prisarix.Graphic;
 using Prisarix.Kit;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;

@@ -14,7 +14,7 @@ namespace Prisarix.Data.DataBaseMager
     using Prisarix.Data.Localization;
     using Prisarix.Data.Sinchronize;
     using Prisarix.Extensions;
-    using Prisarix.OS;
+    using static Prisarix.OS;
     using Prisarix.Platform;
     using Prisarix.Platform.Localization;
     using Prisarix.Platform.PlatformIfaces;

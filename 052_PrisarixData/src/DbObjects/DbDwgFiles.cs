@@ -13,7 +13,7 @@ using Prisarix.Data.ExcelImpoter.ImportStrategies.Common;
 using Prisarix.Data.Forms.Design;
 using Prisarix.Data.LazyLoad;
 using Prisarix.Data.Localization;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio.Tree;

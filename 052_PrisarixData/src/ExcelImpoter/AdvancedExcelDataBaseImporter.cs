@@ -6,7 +6,7 @@ using System.Linq;
 using Prisarix.Common.Guard;
 using Prisarix.Data.ExcelImpoter.ImportedObjectEditing;
 using Prisarix.Data.Localization;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.UI.ProgressBar;

@@ -3,7 +3,7 @@
 using System;
 using System.Collections.Generic;
 using JetBrains.Annotations;
-using Prisarix.Data.DataModel.ExportModel.PropertyVisible.PropertyVisible;
+using static Prisarix.Data.DataModel.ExportModel.PropertyVisible.PropertyVisible;
 using Prisarix.Data.Localization;
 using Prisarix.Kit.Localization;
 using Prisarix.Kit.Reflection;

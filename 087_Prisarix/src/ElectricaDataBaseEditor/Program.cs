@@ -23,7 +23,7 @@ using Prisarix.ObjectLib.ESN.Db.DbImpl;
 using Prisarix.CAE.GraphEditor;
 using Prisarix.Kit.CategoryOrderService;
 using Prisarix.CAE.Model.Localization;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.DocumentReport;
 using Prisarix.ObjectLib.ESN.Db.DbConverters.DbLightConverter;
 using Prisarix.ObjectLib.ESN.Db.DbConverters.DbElAutomatConverter;

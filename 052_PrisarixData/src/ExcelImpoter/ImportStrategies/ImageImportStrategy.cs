@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Prisarix.Data.ExcelImpoter.ImportStrategies.Common;
 using Prisarix.Data.Localization;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 
 namespace Prisarix.Data.ExcelImpoter.ImportStrategies

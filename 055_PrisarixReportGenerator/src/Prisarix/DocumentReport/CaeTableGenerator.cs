@@ -4,7 +4,7 @@ using Prisarix.Reflection;
 using Prisarix.ReportGenerator.Data;
 using Prisarix.ReportGenerator.Documents;
 using Prisarix.Studio;
-using Prisarix.Studio.DataGridReport;
+using static Prisarix.Studio.DataGridReport;
 using Prisarix.Utils;
 using Prisarix.Utils.Excel;
 

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using Prisarix.Platform.Application;
 using Prisarix.Platform.IO;
 using Prisarix.Platform.Platform.Pipe;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio.Config;
 using Prisarix.Platform.Platform.Pipe.Server;
 using Prisarix.Utils;
