@@ -3,7 +3,6 @@ using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Wordprocessing;
 using Prisarix.Common.Guard;
 using Prisarix.Extensions;
-using Prisarix.ReportGenerator.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -112,7 +111,7 @@ public sealed class CustomPropertyReplacer
         var runs = new List<Run>();
         OpenXmlElement? next = fieldSeparate;
 
-        while (next is not null and not FieldChar { FieldCharType.Value: FieldCharValues.End })
+        while (next is not null && !(next is FieldChar { FieldCharType: not null } endChar && endChar.FieldCharType.Value == FieldCharValues.End))
         {
             next = next.NextSibling();
             if (next is Run run)
@@ -166,7 +165,7 @@ public sealed class CustomPropertyReplacer
         foreach (var text in texts)
         {
             Guard.ThrowIf.Variable.IsNull(text, nameof(text));
-            text.Text = text.Text.Replace(name, value, StringComparison.Ordinal);
+            text.Text = text.Text.Replace(name, value);
         }
     }
 
@@ -199,7 +198,7 @@ public sealed class CustomPropertyReplacer
             return;
         }
 
-        var updatedText = combinedText.Replace(name, value, StringComparison.Ordinal);
+        var updatedText = combinedText.Replace(name, value);
 
         // The properties are cloned before the runs are removed, because the original node goes
         // away together with its run.
