@@ -562,7 +562,7 @@ internal static class TextTemplate
         Guard.ThrowIf.Argument.IsNull(value);
         // Replaces every occurrence of the placeholder, ordinal and case-sensitive; other
         // placeholders stay as they are.
-        return template.Replace("{" + name + "}", value, StringComparison.Ordinal);
+        return template.Replace("{" + name + "}", value);
     }
 
     /// <summary>

@@ -28,7 +28,7 @@ internal sealed record MemoryText
         Guard.ThrowIf.Argument.IsNull(text);
         // Converts CRLF first and then lone CR, so "a\r\nb\rc" becomes "a\nb\nc" and never yields
         // a doubled break.
-        _text = text.Replace("\r\n", "\n", StringComparison.Ordinal).Replace('\r', '\n');
+        _text = text.Replace("\r\n", "\n").Replace('\r', '\n');
     }
 
     /// <summary>The text of the memory file, with every line break changed into a line feed alone.</summary>

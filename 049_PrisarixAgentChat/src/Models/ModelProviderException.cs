@@ -172,7 +172,7 @@ internal sealed class ModelProviderException : Exception
 
         // The inner exception is carried over untouched, so its own message is not searched for
         // the secret.
-        return new ModelProviderException(Message.Replace(secret, placeholder, StringComparison.Ordinal), InnerException, IsTransient, RetryAfter);
+        return new ModelProviderException(Message.Replace(secret, placeholder), InnerException, IsTransient, RetryAfter);
     }
 
     /// <summary>

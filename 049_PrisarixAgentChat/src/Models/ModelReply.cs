@@ -55,7 +55,7 @@ internal sealed record ModelReply : ModelEvent
     /// <summary>
     /// Gets a value indicating whether the assistant wishes tools to be run before it continues.
     /// </summary>
-    internal bool RequestsTools => !this.Turn.ToolUses.IsEmpty && this.StopReason is not (StopReason.EndTurn or StopReason.StopSequence);
+    internal bool RequestsTools => !this.Turn.ToolUses.IsEmpty && this.StopReason is not StopReason.EndTurn;
 
     /// <summary>
     /// Gets a value indicating whether nothing the response carries calls for an answer.

@@ -61,7 +61,7 @@ namespace Prisarix.AgentChat.Search
             Guard.ThrowIf.Argument.IsNull(number, nameof(number));
 
             // For example "1a2b-3c4d-99" becomes "1a2b3c4d99" and then "1a2b3c4d".
-            var wanted = number.Trim().Replace("-", "", StringComparison.Ordinal);
+            var wanted = number.Trim().Replace("-", "");
 
             wanted = wanted.Length > NumberLength ? wanted[..NumberLength] : wanted;
 
