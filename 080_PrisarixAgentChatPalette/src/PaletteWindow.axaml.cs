@@ -1,4 +1,5 @@
 namespace Prisarix.AgentChat.Palette;
+using Avalonia.Controls;
 
 /// <summary>Plugin's main window</summary>
 internal sealed partial class PaletteWindow
