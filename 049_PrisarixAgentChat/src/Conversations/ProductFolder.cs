@@ -53,11 +53,11 @@ internal sealed class ProductFolder
 			string file = ProjectFolder.JournalFileIn(projectPath);
 			if (System.IO.File.Exists(file))
 			{
-				locations.Add(new JournalLocation(file, Archived: false));
+				locations.Add(new JournalLocation(file, isArchived: false));
 			}
 
 			// Archived journals are collected even when the project has no active journal file.
-			locations.AddRange(FindArchived(projectPath).Select(archived => new JournalLocation(archived, Archived: true)));
+			locations.AddRange(FindArchived(projectPath).Select(archived => new JournalLocation(archived, isArchived: true)));
 		}
 
 		return locations.ToImmutable();

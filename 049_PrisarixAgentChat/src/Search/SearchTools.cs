@@ -74,10 +74,10 @@ internal sealed class SearchTools : IToolSource
 		// Both tools only read saved conversations, so they share one annotation marked read-only,
 		// idempotent and closed-world.
 		ToolAnnotations read = new(
-			readOnlyHint: true,
-			destructiveHint: false,
-			idempotentHint: true,
-			openWorldHint: false);
+			ReadOnlyHint: true,
+			DestructiveHint: false,
+			IdempotentHint: true,
+			OpenWorldHint: false);
 
 		// Both names use only lowercase letters and underscores, so they pass the 1–64 name rule
 		// in ProductToolset.
