@@ -1,3 +1,4 @@
+using System.Linq;
 using Prisarix.NativeWrappersGenerator;
 using Prisarix.NativeWrappersGenerator.MarshalAsPrisarixAttribute;
 using Prisarix.Utils.Point3d;

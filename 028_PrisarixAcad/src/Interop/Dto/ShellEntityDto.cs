@@ -1,5 +1,8 @@
+using System.Linq;
 using Prisarix.NativeWrappersGenerator;
 using Prisarix.NativeWrappersGenerator.MarshalAsPrisarixAttribute;
+using Prisarix.Extensions;
+using Prisarix.Graphic.EntityGraphics;
 using Prisarix.Utils.Point3d;
 
 namespace Prisarix.Acad.Interop.Dto;

@@ -1,4 +1,3 @@
-using Prisarix.Platform.Core.Dictionary;
 using Prisarix.Reflection;
 
 namespace Prisarix.Acad.Interop.Enum

@@ -1,5 +1,4 @@
 using Prisarix.NativeWrappersGenerator;
-using Prisarix.Platform.Core.Dictionary;
 using Prisarix.Reflection;
 
 namespace Prisarix.Acad.Interop.Enum

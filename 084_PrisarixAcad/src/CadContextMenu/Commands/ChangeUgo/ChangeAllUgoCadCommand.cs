@@ -1,3 +1,4 @@
+using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.Net;
 
 namespace Prisarix.Acad.CadContextMenu.Commands.ChangeUgo;

@@ -1,3 +1,4 @@
+using Prisarix.Acad.CadCommand;
 namespace Prisarix.Acad.CadContextMenu.Commands.MoveAcadNodeToWall;
 
 /// <summary>

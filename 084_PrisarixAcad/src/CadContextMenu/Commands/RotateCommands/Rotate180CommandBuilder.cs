@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Prisarix.Acad;
-using Prisarix.Acad.CadContextMenu.CadCommands.RotateCommands;
 using Prisarix.Common.Guard;
 using Prisarix.Platform.Localization;
 using Prisarix;

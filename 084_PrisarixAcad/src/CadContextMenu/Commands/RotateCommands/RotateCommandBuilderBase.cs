@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Prisarix.Acad;
 using Prisarix.Acad.CadCommand;
-using Prisarix.Acad.CadContextMenu.CadCommands.RotateCommands;
 using Prisarix.Common.Guard;
 using Prisarix.Platform.Localization;
 using Prisarix;

@@ -1,5 +1,4 @@
 using Prisarix.Acad;
-using Prisarix.Acad.CadContextMenu.CadCommands.RotateCommands;
 using Prisarix.Common.Guard;
 
 namespace Prisarix.Acad.CadContextMenu.Commands.RotateCommands
