@@ -6,30 +6,22 @@ using System;
 using System.Collections.Generic;
 using Prisarix.Acad.ObjectsStuff;
 using Prisarix.Graphic.Geometry;
-using Prisarix.PDM.Data;
-using Prisarix.PDM.DataBase;
 using System.Windows.Controls;
 using Prisarix.Graphic;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 using Prisarix.Common.Nets;
-using Prisarix.Utils.Graphic;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio;
 using Prisarix;
 using System.Reflection;
 using Prisarix.Kit;
-using Prisarix.Studio.Model.UI;
 using Prisarix.Platform;
 using Prisarix.Platform.UI;
-using Prisarix.Common.Collections;
-using Prisarix.Platform.UIComponents.Menu;
-using Prisarix.Kit.Collections;
 using Prisarix.Kit.Reflection;
 using Prisarix.Reflection;
 using Prisarix.Common;
 using System.ComponentModel;
-using Prisarix.Common.Validation;
 using Prisarix.Acad.Events;
 
 /// <summary>
@@ -167,7 +159,6 @@ public interface ICustomUgoCreator
 }
 namespace Prisarix.Acad.Module.Tests
 {
-using Prisarix.Acad.Impl.ReferenceDb;
 using System;
 using System.Collections.Generic;
 using System.Windows.Controls;
@@ -192,23 +183,14 @@ using Prisarix.Acad.Objects;
 using Prisarix.Graphic;
 using Prisarix.Graphic.Geometry;
 using Prisarix.Utils;
-using Prisarix.Utils.Graphic;
 using Prisarix.Utils.Point3d;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using Prisarix.Acad.Ifaces.Contours;
-using Prisarix.Acad.Impl.ReferenceDb;
 using Prisarix.Acad.Quad_commands;
 using Prisarix.Common.Nets;
-using Prisarix.PDM.Data;
-using Prisarix.Studio.Kit.DbEvents;
-using Prisarix.Acad.ProjectStuff;
-using Prisarix.Common.Collections;
-using Prisarix.PDM.DataBase;
 using Prisarix.Acad.Events;
-using Prisarix.Common.Validation;
-using Prisarix.Kit.DbEvents;
 using Prisarix.Acad.VerticalStructures;
     /// <summary>
     /// Factory for CAD nets.
@@ -614,40 +596,20 @@ using Prisarix.Reflection;
 }
 namespace Prisarix.Acad.NetBuilder
 {
-using Prisarix.Acad.Impl.Commands;
-using Prisarix.Acad.Impl.ReferenceDb;
 using Prisarix.Acad.Net;
-using Prisarix.Acad.ProjectStuff;
 using Prisarix.Common.Nets;
-using Prisarix.Common.Nets.Delegates;
 using Prisarix.Graphic;
-using Prisarix.PDM.Data;
-using Prisarix.PDM.DataBase;
-using Prisarix.Studio.Kit.View;
-using Prisarix.Studio.Kit.Views;
-using Prisarix.Studio.Kit.Views.Implementation;
 using Prisarix.Studio.Tree;
-using Prisarix.Studio.View;
 using Prisarix.Utils;
-using Prisarix.Utils.Graphic;
 using Prisarix.Utils.Point3d;
 using System;
 using System.Collections.Generic;
-using Prisarix.Studio.Kit.Views.Implementations;
 using Prisarix.Kit;
-using Prisarix.Acad.Impl.ReferenceDb.Internals;
 using Prisarix.Acad.VerticalStructures;
 using Prisarix.Common;
-using Prisarix.Acad.Impl.ProjectSchema;
-using Prisarix.Kit.DbEvents;
 using Prisarix.Data;
-using Prisarix.Studio.Kit;
-using Prisarix.Common.Collections;
 using Prisarix.Acad.Ifaces.Contours;
-using Prisarix.Kit.Collections;
 using Prisarix.Studio;
-using Prisarix.Studio.DataBase;
-using Prisarix.Platform.ComponentModel;
 /// <summary>
 /// Builds the net.
 /// </summary>
@@ -905,33 +867,24 @@ internal interface INetBuilder
 }
 namespace Prisarix.Acad.NetBuilder.VerticalStructObject
 {
-using Prisarix.Acad.ObjectsStuff.BuildingModel;
-using Prisarix.Acad.Parameters;
 using Prisarix.Kit.Reflection;
 using Prisarix.Common;
 using Prisarix.Utils.Point3d;
 using Prisarix.Utils;
 using Prisarix.Studio;
 using System.Transactions;
-using Prisarix.Acad.Impl.Commands;
 using Prisarix.Kit;
 using System;
 using Prisarix.Platform;
 using Prisarix.Reflection;
 using Prisarix.Acad.Net;
-using Prisarix.Acad.NetBuilder.BimStairs;
 using Prisarix.Acad.Net.VerticalObjects;
 using System.Collections.Generic;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Objects;
-using Prisarix.Acad.Impl.ReferenceDb;
-using Prisarix.Acad.Impl.ProjectSchema;
 using Prisarix.Acad.Interop.Enum;
 using Prisarix.Acad.ObjectsStuff;
 using Prisarix.Acad.Module;
-using Prisarix.Utils.Graphic;
-using Prisarix.Acad.Impl.ReferenceDb.Internals;
-using Prisarix.Acad.Objects.Levels;
 using Prisarix.Acad.ObjectService;
     /// <summary>
     /// Provides remaining segments.
@@ -958,9 +911,7 @@ using Prisarix.Acad.ObjectService;
 }
 namespace Prisarix.Acad.ObjectService
 {
-using Prisarix.Acad.Cad.CoreTools;
 using System.Collections.Generic;
-using Prisarix.Acad.Base.Tools;
 
     /// <summary>
     /// Service for opening selected objects.
@@ -1011,9 +962,6 @@ using Prisarix.Acad.Base.Tools;
 }
 namespace Prisarix.Acad.ObjectService
 {
-using Prisarix.Acad.Cad.CoreTools.Server;
-using Prisarix.Common.Validation;
-using Prisarix.Kit.Collections;
 using System;
 using System.Collections.Generic;
 
@@ -1062,7 +1010,6 @@ namespace Prisarix.Acad.Objects
 {
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.ObjectService;
-using Prisarix.Acad.Parameters;
 using Prisarix.Acad.Impl.WoGraphicContext;
 using Prisarix.Data;
 
@@ -1194,16 +1141,13 @@ public interface IObjectDefaultLayerSetter
 namespace Prisarix.Acad.ObjectsStuff
 {
 using Prisarix.Acad.BuildingModel;
-using Prisarix.Acad.Newobject;
 using Prisarix.Graphic.Geometry;
 using Prisarix.Utils;
 using Prisarix.Utils.Geometry;
-using Prisarix.Utils.Graphic;
 using Prisarix.Utils.Point3d;
 using System;
 using System.Collections.Generic;
 using Prisarix.Acad.Net.VerticalObjects;
-using Prisarix.Acad.Parameters;
     /// <summary>
     /// Provides colours and layers for model objects.
     /// </summary>
@@ -1272,15 +1216,10 @@ using Prisarix.Acad.Parameters;
 }
 namespace Prisarix.Acad.ObjectsStuff.PropertiesGenerator
 {
-using Prisarix.Acad.Editors;
 using System;
 using System.Collections.Generic;
 using Prisarix.Utils;
-using Prisarix.Graphic.Objects;
-using Prisarix.Utils.Types;
-using Prisarix.Acad.Impl.Editors;
 using Prisarix.Extensions;
-using Prisarix.Platform.ComponentModel;
 using Prisarix.Common;
 using Prisarix.Reflection;
     /// <summary>
@@ -1301,9 +1240,7 @@ using Prisarix.Reflection;
 }
 namespace Prisarix.Acad.ObjectsStuff.PropertiesMapping
 {
-using Prisarix.Acad.Editors;
 using System.Collections.Generic;
-using Prisarix.Utils.Types;
     /// <summary>
     /// Интерфейс сервиса отображения объектов
     /// </summary>
@@ -1322,9 +1259,7 @@ using Prisarix.Utils.Types;
 }
 namespace Prisarix.Acad.ObjectsStuff.PropertiesMapping
 {
-using Prisarix.Acad.Editors;
 using System.Collections.Generic;
-using Prisarix.Utils.Types;
 
 /// <summary>
 /// Applies user maps to generated properties.
@@ -1749,20 +1684,12 @@ public interface IFillLocalizeDictionaryCommand
 namespace Prisarix.Acad.VerticalStructures
 {
 using Prisarix.Acad.VerticalStructures.GUI;
-using Prisarix.Acad.VerticalStructures.Model;
-using Prisarix.PDM.Data;
-using Prisarix.PDM.DataBase;
 using System.Collections.Generic;
 using System.Windows;
 using Prisarix.Acad.Ifaces.Contours;
-using Prisarix.Acad.Impl.ReferenceDb;
 using System;
 using Prisarix.Graphic.Geometry;
 using Prisarix.Acad.ObjectService;
-using Prisarix.Acad.Ifaces.VerticalStructures;
-using Prisarix.Studio.Kit;
-using Prisarix.Kit.DbEvents;
-using Prisarix.Acad.Editors;
 using Prisarix.Acad.Events;
 using Prisarix.Acad.Module;
 using Prisarix.Graphic;
@@ -1834,7 +1761,6 @@ namespace Prisarix.Acad.VerticalStructures.IFaces
 {
 using System;
 using Prisarix.Acad.Net.VerticalObjects;
-using Prisarix.Acad.Objects.ColumnWords;
 using Prisarix.Kit;
 using Prisarix.Kit.Reflection;
 using Prisarix.Platform;
@@ -1842,7 +1768,6 @@ using Prisarix.Platform;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Graphic.Geometry;
 using Prisarix.Reflection;
-using Prisarix.Acad.ProjectStuff;
 using Prisarix.Utils;
 using Prisarix.Common.Nets;
 using Prisarix.Common;
@@ -1912,7 +1837,6 @@ namespace Prisarix.CAE
     using System;
     using System.Collections.Generic;
     using Prisarix.Kit;
-    using Prisarix.PDM.Data;
 
     /// <summary>
     /// Shows property grids.
