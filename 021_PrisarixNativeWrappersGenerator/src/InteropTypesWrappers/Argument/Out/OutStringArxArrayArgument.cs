@@ -1,6 +1,5 @@
 using Prisarix.NativeWrappersGenerator.Generators;
 using Prisarix.NativeWrappersGenerator.InteropTypesWrappers.NativeTypesWrappers;
-using Prisarix.NativeWrappersGenerator.Model.NativeType;
 using Prisarix.NativeWrappersGenerator.TypesInfo;
 using Prisarix.NativeWrappersGenerator.Utils;
 using System;

@@ -1,5 +1,4 @@
 using Prisarix.NativeWrappersGenerator.Generators;
-using Prisarix.NativeWrappersGenerator.Model.NativeType;
 using Prisarix.NativeWrappersGenerator.TypesInfo;
 using System.Reflection;
 using System.Reflection.Emit;

@@ -1,5 +1,4 @@
 using Prisarix.NativeWrappersGenerator.Generators;
-using Prisarix.NativeWrappersGenerator.Model.NativeType;
 using System.Reflection;
 using System.Reflection.Emit;
 using OpCodes = System.Reflection.Emit.OpCodes;

@@ -1,5 +1,4 @@
 using Prisarix.NativeWrappersGenerator.InteropTypesWrappers.NativeTypesWrappers;
-using Prisarix.NativeWrappersGenerator.Model.NativeType;
 using Prisarix.NativeWrappersGenerator.TypesInfo;
 using Prisarix.NativeWrappersGenerator.Utils;
 using System.Reflection;

@@ -4,6 +4,7 @@ using Prisarix.NativeWrappersGenerator.Generators;
 using NativeTypesWrappers;
 using TypesInfo;
 using Utils;
+using JetBrains.Annotations;
 using System;
 using System.Reflection;
 using System.Reflection.Emit;
