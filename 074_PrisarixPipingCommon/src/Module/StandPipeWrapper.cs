@@ -47,11 +47,11 @@ namespace Prisarix.Piping.Common.Module
 	/// </summary>
 	internal sealed class TbStandPipeModelWrapper
 	{
-		private readonly VericalStructuresModelObject _modelObject;
+		private readonly VerticalStructuresModelObject _modelObject;
 
 		private readonly IVerticalStructureNamesCache _verticalStructureNamesCache;
 
-		public TbStandPipeModelWrapper(VericalStructuresModelObject modelObject)
+		public TbStandPipeModelWrapper(VerticalStructuresModelObject modelObject)
 		{
 			Guard.ThrowIf.Argument.IsNull(modelObject, nameof(modelObject));
 
@@ -196,7 +196,7 @@ namespace Prisarix.Piping.Common.Module
 
 	public sealed class TbStandPipeModelViewWrapperFactory : IVerticalStructureModelObjectViewFactory
 	{
-		public object GenerateViewWrapper(VericalStructuresModelObject verticalStructure)
+		public object GenerateViewWrapper(VerticalStructuresModelObject verticalStructure)
 		{
 			Guard.ThrowIf.Argument.IsNull(verticalStructure, nameof(verticalStructure));
 

@@ -16,7 +16,7 @@ namespace Prisarix.Acad.VerticalStructures
     /// <summary>
     /// Tree item grouping the parts of one riser, ordered with multi-part groups first.
     /// </summary>
-    public sealed class VericalStructuresModelObject : Item, IComparable
+    public sealed class VerticalStructuresModelObject : Item, IComparable
     {
         /// <summary>
         /// A null or foreign object compares as equal. With the same part status, texts are
@@ -25,7 +25,7 @@ namespace Prisarix.Acad.VerticalStructures
         /// </summary>
         public int CompareTo(object obj)
         {
-            var valueToCompare = obj as VericalStructuresModelObject;
+            var valueToCompare = obj as VerticalStructuresModelObject;
             if (valueToCompare is null)
             {
                 return 0;

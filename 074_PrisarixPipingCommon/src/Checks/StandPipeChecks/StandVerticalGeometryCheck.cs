@@ -32,12 +32,12 @@ namespace Prisarix.Piping.Common.Checks.StandPipeChecks
             {
                 // Segments are compared in the order of Parts, which is assumed to run from top to
                 // bottom, since each upper end is matched against the previous lower end.
-                foreach (VericalStructuresModelObject verticalStructure in building.Children.OfType<VericalStructuresModelObject>())
+                foreach (VerticalStructuresModelObject verticalStructure in building.Children.OfType<VerticalStructuresModelObject>())
                     CheckStand(verticalStructure);
             }
         }
 
-        private void CheckStand(VericalStructuresModelObject verticalStructure)
+        private void CheckStand(VerticalStructuresModelObject verticalStructure)
         {
             double? previousAbsoluteLevel = null;
             bool hasError = false;
