@@ -7,7 +7,6 @@ using System.Text;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Cad.CadObjects;
 using Prisarix.Acad.Design;
-using Prisarix.Acad.Design.Library;
 using Prisarix.Acad.Impl.WoGraphicContext;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Acad.Module;

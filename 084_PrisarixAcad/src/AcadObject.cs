@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Prisarix.Acad.Cad.CadObjects;
-using Prisarix.Acad.Interfaces;
 using Prisarix.Acad.Localization;
 using Prisarix.Acad.Net;
 using Prisarix.Acad.Objects;

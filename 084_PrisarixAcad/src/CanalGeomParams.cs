@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Prisarix.Acad.Ifaces.Connector;
 using Prisarix.Common.Guard;
 using Prisarix.Extensions;
 using Prisarix.Utils.Point3d;

@@ -1,5 +1,4 @@
 using Prisarix.Acad.Objects;
-using Prisarix.Acad.Objects.AcadComplex;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.Common.Nets;
 using Prisarix.Data;

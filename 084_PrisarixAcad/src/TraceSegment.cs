@@ -4,7 +4,6 @@ using JetBrains.Annotations;
 using Prisarix.Acad.Emit;
 using Prisarix.Acad.Ifaces;
 using Prisarix.Acad.Ifaces.Contours;
-using Prisarix.Acad.Literal;
 using Prisarix.Acad.NetBuilder;
 using Prisarix.Extensions;
 using Prisarix.Studio.Model;

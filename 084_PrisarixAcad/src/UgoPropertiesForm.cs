@@ -1,7 +1,6 @@
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Localization;
 using Prisarix.Acad.UgoBase;
-using Prisarix.Acad.UgoBase.UgoBaseComponent;
 using Prisarix.Platform.Localization;
 
 namespace Prisarix.Acad

@@ -6,7 +6,6 @@ using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Localization;
 using Prisarix.Acad.Net;
 using Prisarix.Acad.UgoBase;
-using Prisarix.Acad.UgoBase.UgoBaseComponent;
 using Prisarix.Data;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;

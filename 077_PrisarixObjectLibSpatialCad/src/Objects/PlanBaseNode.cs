@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
-using Prisarix.Acad.Cad.ComplexSystem;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.ObjectLib.Spatial.Model;
 using Prisarix.ObjectLib.Spatial.Cad.Localization;

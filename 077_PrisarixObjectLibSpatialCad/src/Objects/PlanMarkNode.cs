@@ -1,6 +1,5 @@
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
-using Prisarix.Acad.Cad.ComplexSystem;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Graphic;
 using Prisarix.ObjectLib.Spatial.Model;

@@ -1,5 +1,4 @@
 using Prisarix.Acad;
-using Prisarix.Acad.Cad.ComplexSystem;
 using Prisarix.ObjectLib.Spatial.Model;
 using Prisarix.ObjectLib.Spatial.Cad.Localization;
 

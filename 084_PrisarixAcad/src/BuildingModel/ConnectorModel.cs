@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Acad.BuildingModel.ModelObjects;
-using Prisarix.Acad.Ifaces.Model;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 using static Prisarix.Acad.ObjectsStuff.Point3DExtension;

@@ -1,5 +1,4 @@
 using Prisarix.Acad.BuildingModel.ModelObjects;
-using Prisarix.Acad.Ifaces.Model;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils.Point3d;
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Acad.BuildingModel.ModelObjects;
-using Prisarix.Acad.Guards;
-using Prisarix.Acad.Ifaces.Model;
 using Prisarix.Activation;
 using Prisarix.Activation.Annotation;
 using Prisarix.CAE.Db.Space;

@@ -4,8 +4,6 @@ using System.Linq;
 using JetBrains.Annotations;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Acad.Localization;
-using Prisarix.Acad.Schemas.PlaceSchemas.ConstructiveElements;
-using Prisarix.Cad.Model;
 using Prisarix.Common.Guard;
 using Prisarix.Extensions;
 using Prisarix.Studio;

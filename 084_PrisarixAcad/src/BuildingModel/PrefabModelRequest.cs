@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Prisarix.Acad.Ifaces.Model;
 using Prisarix.CAE.Db.Space;
 using Prisarix.Utils.Point3d;
 

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Text;
 using Prisarix.Acad.BuildingModel;
-using Prisarix.Acad.Guards;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Acad.Localization;
 using Prisarix.Activation.Annotation;

@@ -1,6 +1,5 @@
 using System;
 
-using Prisarix.Cad.Model;
 using Prisarix.Graphic.EntityGraphics;
 using Prisarix.Acad.ViewParts;
 using Prisarix.Acad.Cad.CadObjects;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Prisarix.Acad.Cad.Impl;
 using Prisarix.Acad.Cad.CadObjects;
 using Prisarix.Acad.Localization;
 using Prisarix.Graphic.Interfaces;

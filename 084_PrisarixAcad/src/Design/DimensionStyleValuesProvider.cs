@@ -3,7 +3,6 @@ using System.Linq;
 
 using Prisarix.Acad.Interop.NativeComponent;
 
-using Prisarix.Cad.Model.CadItem;
 using Prisarix.Studio;
 using Prisarix.Utils;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using Prisarix.Cad.Model.CadItem;
 using Prisarix.Studio;
 using Prisarix.Utils;
 

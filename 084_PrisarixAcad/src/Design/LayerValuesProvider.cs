@@ -1,4 +1,3 @@
-using Prisarix.Cad.Model.CadItem;
 
 namespace Prisarix.Acad.Design
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 
-using Prisarix.Acad.Cad.Impl;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Cad.Impl;
 

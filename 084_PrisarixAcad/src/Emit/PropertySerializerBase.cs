@@ -1,4 +1,3 @@
-using Prisarix.Acad.Dataflow;
 using System;
 using System.Linq.Expressions;
 using System.Reflection;

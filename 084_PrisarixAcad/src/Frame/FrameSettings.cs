@@ -1,6 +1,5 @@
 using JetBrains.Annotations;
 using Prisarix.Acad.Localization;
-using Prisarix.Acad.SettingsUgo.Attributes;
 using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Core;

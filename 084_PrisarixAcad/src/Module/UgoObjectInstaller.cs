@@ -5,7 +5,6 @@ using Prisarix.Acad.Events;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Objects;
 using Prisarix.Acad.Objects.DefaultDataSetter;
-using Prisarix.Acad.WorkSpace;
 using Prisarix.CAE.Db.DatabaseProxyComponent;
 using Prisarix.Common.Guard;
 using Prisarix.Data;

@@ -1,10 +1,8 @@
 using JetBrains.Annotations;
 using Prisarix.Acad.Events;
 using Prisarix.Acad.Interop.NativeComponent;
-using Prisarix.Acad.Module.DbAdapters;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Acad.Objects.DefaultDataSetter;
-using Prisarix.Cad.Model;
 using Prisarix.CAE;
 using Prisarix.CAE.Db.DatabaseProxyComponent;
 using Prisarix.Collections.WriteProtected;
@@ -20,7 +18,6 @@ using Prisarix.Utils.Point3d;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Prisarix.Acad.Ifaces.Formulator;
 using Prisarix.Acad.Objects;
 
 namespace Prisarix.Acad.Module

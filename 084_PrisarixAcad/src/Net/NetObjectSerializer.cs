@@ -1,10 +1,7 @@
 using Prisarix.Acad.Cad.CadObjects;
-using Prisarix.Acad.Cad.Net;
 using Prisarix.Acad.Emit;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Objects;
-using Prisarix.Acad.Objects.Link;
-using Prisarix.Acad.Objects.Text;
 using Prisarix.Cad.DataContainers;
 using Prisarix.Platform;
 using Prisarix.Platform.DbSyncronization;

@@ -1,4 +1,3 @@
-using Prisarix.Acad.Ifaces.CimDictionary;
 
 namespace Prisarix.Acad.NetBuilder;
 

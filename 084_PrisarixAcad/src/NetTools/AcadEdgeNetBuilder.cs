@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Prisarix.Acad.Km;
 using Prisarix.Acad.Objects;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Common.Nets;

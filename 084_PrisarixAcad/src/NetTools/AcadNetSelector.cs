@@ -4,7 +4,6 @@ using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Localization;
 using Prisarix.Acad.NetBuilder;
 using Prisarix.Acad.Objects;
-using Prisarix.Acad.SelectionService;
 using Prisarix.Acad.Services;
 using Prisarix.Common.Guard;
 using Prisarix.Platform.Localization;

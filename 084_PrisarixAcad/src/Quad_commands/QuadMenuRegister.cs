@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Prisarix.Acad.CadContextMenu;
-using Prisarix.Acad.KitAccessor.Cad.Selection;
 using Prisarix.ModuleBase;
 using Prisarix.Utils;
 

@@ -1,5 +1,3 @@
-using Prisarix.Cad.Model;
-using Prisarix.Cad.Model.Entities;
 using System.Runtime.InteropServices;
 
 namespace Prisarix.Cad.Impl.Interop.CadObject;

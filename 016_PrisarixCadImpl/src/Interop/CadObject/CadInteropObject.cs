@@ -1,7 +1,5 @@
 using Prisarix.Acad;
 using Prisarix.Cad.Impl.Interop.String;
-using Prisarix.Cad.Model;
-using Prisarix.Cad.Model.Entities;
 using System.Runtime.InteropServices;
 
 namespace Prisarix.Cad.Impl.Interop.CadObject;

@@ -1,4 +1,3 @@
-using Prisarix.Acad.Interop.NativeService;
 using Prisarix.NativeWrappersGenerator;
 using Prisarix.NativeWrappersGenerator.MarshalAsPrisarixAttribute;
 

@@ -1,5 +1,4 @@
 using Prisarix.Acad.BuildingModel;
-using Prisarix.Acad.Ifaces.Model;
 
 namespace Prisarix.Acad.BuildingModel.ModelObjects
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using JetBrains.Annotations;
-using Prisarix.Acad.BuildingModel.ModelObjects.ViewParts;
 using Prisarix.Acad.BuildingModel.ModelObjectsViews;
 using Prisarix.Utils;
 using CwPlatform = Prisarix.Utils.CwPlatform;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Prisarix.Acad.Interfaces.EquipmentKit;
 using Prisarix.CAE.Db.DbDevice;
 using Prisarix.CAE.Db.Space;
 using Prisarix.Common.Guard;

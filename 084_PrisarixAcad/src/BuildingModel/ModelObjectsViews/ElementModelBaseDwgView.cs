@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Prisarix.Acad.BuildingModel.ModelObjects.ViewParts;
 using Prisarix.Acad.Cad.CadObjects;
 using Prisarix.Extensions;
 using Prisarix.Kit.Reflection;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Prisarix.Acad.BuildingModel.ModelObjects.ViewParts;
 using Prisarix.Acad.Cad.CadObjects;
 using Prisarix.Acad.Localization;
 using Prisarix.Utils;

@@ -4,7 +4,6 @@ using System.Reflection;
 using Prisarix.Cad.DataContainers;
 using Prisarix.Acad.Net;
 
-using Prisarix.Acad.Platform.DbSyncronization;
 using Prisarix.Utils;
 using Prisarix.Platform.DbSyncronization;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 
-using Prisarix.Acad.Interaction;
 
 namespace Prisarix.Acad.Emit.PropertySerializers
 {

@@ -1,4 +1,3 @@
-using Prisarix.Acad.Module.DbValidations;
 using Prisarix.Studio.Dict;
 using Prisarix.Studio.Tree;
 

@@ -1,7 +1,6 @@
 using System.CodeDom.Compiler;
 using System.Windows;
 using Prisarix.Acad.Interop.NativeComponent;
-using Prisarix.Cad.Impl.NativeComponentsImpl;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 

@@ -1,5 +1,4 @@
 using Prisarix.Acad.Interop.NativeComponent;
-using Prisarix.Cad.Impl.NativeComponentsImpl;
 using Prisarix.Platform.AutoTest;
 using Prisarix.Studio.AutoTest;
 

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using Prisarix.Acad.Net;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.UI;
-using Prisarix.Acad.DataBase;
 using Prisarix.Acad.Localization;
 using Prisarix.Studio.WPF.TreeControl;
 using Prisarix.Platform.FormExtension;

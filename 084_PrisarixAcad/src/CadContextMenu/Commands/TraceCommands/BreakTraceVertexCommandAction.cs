@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Prisarix.Acad.Cad.Model;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Utils;
 

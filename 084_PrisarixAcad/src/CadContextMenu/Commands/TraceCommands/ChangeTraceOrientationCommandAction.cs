@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Prisarix.Cad.Model;
 
 namespace Prisarix.Acad.CadContextMenu.Commands.TraceCommands
 {

@@ -1,5 +1,4 @@
 using Prisarix.Acad.BuildingModel;
-using Prisarix.Acad.Net.AcadGeomCommands;
 using Prisarix.Acad.VerticalStructures.IFaces;
 
 namespace Prisarix.Acad.Net.VerticalObjects.PropertyReadOnly
