@@ -1,124 +1,198 @@
 using System;
 using System.Collections.Generic;
-using Prisarix.Acad.Cad.CadObjects;
+using System.ComponentModel;
+using Prisarix.Common.Nets;
+using Prisarix.CAE.Model.Markers;
 using Prisarix.Data;
+using Prisarix.Kit.Reflection;
+using Prisarix.Studio.DocCore;
+using Prisarix.Studio.Tree;
+using Prisarix.Acad.Localization;
+using Prisarix.Acad.Cad.CadObjects;
+using Prisarix.Acad.Objects;
 
-namespace Prisarix.Acad
+namespace Prisarix.Acad;
+
+/// <summary>
+/// Base contract for every object in the plugin hierarchy: children, parent and owner lookup,
+/// storage and change notification.
+/// </summary>
+public interface
+    IAcadObject : INode, IRefToDb, IItemContainerOwner, INotifyPropertyChanged, I3DObjectView, IComparable, IMarkableObject,
+    IExtensionableObject, ISaveObject, INetObject
 {
+    #region Properties
     /// <summary>
-    /// An object of the design model that lives in the drawing (see <see cref="AcadObject"/>): its
-    /// id, its place in the tree of objects (parent, children, owners), its title, its data in the
-    /// drawing, and the change events it raises.
+    /// The selection mark index defaults to 0, so callers with no mark get the tooltip for the
+    /// first mark.
     /// </summary>
-    public interface IAcadObject
-    {
-        /// <summary> Идентификатор объекта </summary>
-        GlobalId AcId { get; set; }
+    string GetObjectTooltip(int selectionMarkIndex = 0);
 
-        /// <summary> Заголовок объекта </summary>
-        string TitleName { get; set; }
+    /// <summary>
+    /// Overload that filters children by a runtime type as well as by the generic type parameter.
+    /// </summary>
+    List<T> GetChildren<T>(Type objType) where T : class;
 
-        /// <summary>
-        /// The titles of this object and its parents, joined by the separator.
-        /// </summary>
-        string GetFullTitleName(string separator);
+    /// <summary>
+    /// Get children of specified type
+    /// </summary>
+    /// <typeparam name="T">Child type</typeparam>
+    List<T> GetChildren<T>() where T : class;
 
-        /// <summary>
-        /// Access to the object's data in the drawing.
-        /// </summary>
-        IObjectData GetDataAccess();
+    /// <summary>
+    /// Get children of specified type recursively
+    /// </summary>
+    /// <typeparam name="T">Child type</typeparam>
+    /// <returns>List of children</returns>
+    List<T> GetChildrenRecursively<T>() where T : class;
 
-        /// <summary>
-        /// Tooltip text of the object; the mark index picks the part of the object under the cursor.
-        /// </summary>
-        string GetObjectTooltip(int selectionMarkIndex = 0);
+    /// <summary>
+    /// Get first child of specified type
+    /// </summary>
+    /// <typeparam name="T">Child type</typeparam>
+    /// <returns>Found child</returns>
+    T GetChild<T>() where T : class;
 
-        /// <summary>
-        /// True while the object is being written or read.
-        /// </summary>
-        bool SerializationInProgress { get; set; }
+    IObjectData GetDataAccess();
 
-        void NotifyPropertyChanged(string name);
+    /// <summary>
+    /// Title name of object
+    /// </summary>
+    [UgoProperty]
+    [NoteField(Text = Prisarix.Acad.Localization.CadToolwareLocalizationDictionary.ТитульноеИмя_Обозначение__Выноска_)]
+    string TitleName { get; set; }
 
-        /// <summary> Дочерние объекты </summary>
-        ObservableCollectionAcadObject ContentList { get; }
+    /// <summary>
+    /// Ugo Image Index
+    /// </summary>
+    Enum Image { get; }
 
-        void BeginUpdateChildren();
+    /// <summary>
+    /// Id object in Autocad Space
+    /// </summary>
+    GlobalId AcId { get; set; }
 
-        void EndUpdateChildren();
+    /// <summary>
+    /// List of child objects
+    /// </summary>
+    [UgoProperty(PrpType = PropertyType.Container)]
+    ObservableCollectionAcadObject ContentList { get; }
 
-        void AddChild(IAcadObject child);
+    /// <summary>
+    /// Parent object.
+    /// </summary>
+    IAcadObject ParentObject { get; }
 
-        void RemoveChild(IAcadObject child);
+    /// <summary>
+    /// Returns the base object contract rather than T, so callers still cast the result.
+    /// </summary>
+    IAcadObject GetParent<T>();
 
-        void RemoveAllChildren();
+    /// <summary>
+    /// Associated Core.
+    /// </summary>
+    [NoteField(Text = Prisarix.Acad.Localization.CadToolwareLocalizationDictionary.ГлавныйОбъект)]
+    IAcadNode MainAcadNodeOwner { get; }
 
-        void MoveChildrenToOtherObject(IAcadObject otherObj);
+    /// <summary>
+    /// Owner (Complex, Complex structure)
+    /// </summary>
+    IAcadObject MainOwner { get; }
 
-        void UpChild(IAcadObject child);
+    /// <summary>
+    /// Unlike GetParent, the result here is already typed as T.
+    /// </summary>
+    T OwnerWithType<T>() where T : class, IAcadObject;
 
-        void DownChild(IAcadObject child);
+    /// <summary>
+    /// Set while the object is being serialized, so code running during that phase can tell it
+    /// apart from ordinary edits.
+    /// </summary>
+    bool SerializationInProgress { get; set; }
+    #endregion
 
-        List<T> GetChildren<T>() where T : class;
+    #region Methods
+    /// <summary>
+    /// Save this object
+    /// </summary>
+    void SaveMe();
 
-        List<T> GetChildren<T>(Type objType) where T : class;
+    /// <summary>
+    /// Add child object.
+    /// </summary>
+    /// <param name="child"></param>
+    void AddChild(IAcadObject child);
 
-        List<T> GetChildrenRecursively<T>() where T : class;
+    /// <summary>
+    /// Modify and Delete act on the object in the drawing; IsObjectAlive reports whether it still
+    /// exists in the workspace.
+    /// </summary>
+    void Modify();
+    void Delete();
 
-        T GetChild<T>() where T : class;
+    /// <summary>
+    /// Get full title name.
+    /// It's concatenation of title name of this object and all its owners.
+    /// </summary>
+    /// <param name="separator">Separator for concatenation.</param>
+    string GetFullTitleName(string separator);
 
-        List<T> GetExtensions<T>();
+    /// <summary>
+    /// Raised after children are added, removed or reordered, as opposed to OnObjectChanged for
+    /// changes to the object itself.
+    /// </summary>
+    void OnObjectStructChanged();
 
-        /// <summary>
-        /// Takes the id and reads the object's data from the drawing.
-        /// </summary>
-        void Attach(GlobalId id);
+    /// <summary>
+    /// try to get parent of type cad object an return it 
+    /// </summary>
+    IAcadObject GetParentOfType(Type type);
 
-        void Load();
+    void Load();
+    void OnObjectChanged();
+    /// <summary>
+    /// UpChild and DownChild move a child one place within ContentList, so the order of children is
+    /// meaningful.
+    /// </summary>
+    void RemoveChild(IAcadObject child);
+    void UpChild(IAcadObject child);
+    void DownChild(IAcadObject child);
+    #endregion
+        
+    /// <summary>
+    /// The object is not deleted from the WorkSpace
+    /// </summary>
+    bool IsObjectAlive { get; }
 
-        void Save();
+    /// <summary>
+    /// For interface compatibility.
+    /// </summary>
+    IDbObject DbRef { get; }
 
-        void Modify();
+    /// <summary>
+    /// Поиск и возвращение всех расширений объекта указанного типа.
+    /// </summary>
+    /// <typeparam name="T">Тип.</typeparam>
+    /// <returns>Список с расширениями или пустой список, если расширения не найдены.</returns>
+    List<T> GetExtensions<T>();
 
-        void Delete();
+    /// <summary>
+    /// BeginUpdateChildren and EndUpdateChildren should be called as a pair around a batch of child
+    /// changes.
+    /// </summary>
+    void BeginUpdateChildren();
+    void EndUpdateChildren();
 
-        /// <summary>
-        /// Whether the object still exists in the drawing.
-        /// </summary>
-        bool IsObjectAlive { get; }
+    void NotifyPropertyChanged(string name);
 
-        /// <summary> Запись БД, связанная с объектом </summary>
-        IDbObject Db { get; }
+    event EventHandler ObjectChanged;
+    event EventHandler ObjectStructChanged;
 
-        /// <summary> Главный владелец: верхний объект дерева </summary>
-        IAcadObject MainOwner { get; }
+    /// <summary> Delete all children serage objects</summary>
+    void RemoveAllChildren();
 
-        /// <summary> Ближайший владелец - узел сети </summary>
-        IAcadNode MainAcadNodeOwner { get; }
-
-        T OwnerWithType<T>() where T : class, IAcadObject;
-
-        GlobalId ParentObjectId { get; set; }
-
-        IAcadObject ParentObject { get; }
-
-        IAcadObject GetParentOfType(Type type);
-
-        IAcadObject GetParent<T>();
-
-        void RenameContent();
-
-        event EventHandler ObjectChanged;
-
-        void OnObjectChanged();
-
-        event EventHandler ObjectStructChanged;
-
-        void OnObjectStructChanged();
-
-        /// <summary>
-        /// Raises the change events that were held back while updates were deferred.
-        /// </summary>
-        void SendCashedEvents();
-    }
+    /// <summary>
+    /// Binds this object to an existing drawing entity by id.
+    /// </summary>
+    void Attach(GlobalId id);
 }
