@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Platform;
+using Prisarix.Utils;
 
 namespace Prisarix.Cad.Impl;
 

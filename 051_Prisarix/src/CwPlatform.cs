@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Threading;
 using Prisarix.Platform;
 using Prisarix.Platform.Platform;
+using Prisarix.Utils;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 
 namespace Prisarix

@@ -1,3 +1,5 @@
+using Prisarix.Utils;
+
 namespace Prisarix
 {
     /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using Prisarix.Utils;
 
 namespace Prisarix
 {

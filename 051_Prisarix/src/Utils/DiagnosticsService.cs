@@ -8,6 +8,7 @@ using System.Text;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.UserExperience;
 using Prisarix.Studio.Utils;
+using Prisarix.Utils.OperationSystem;
 
 namespace Prisarix.Utils
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio.Core;
 
 namespace Prisarix.Utils

@@ -1,4 +1,3 @@
-#if NET5_0_OR_GREATER
 using System;
 using System.Runtime.InteropServices;
 
@@ -98,4 +97,3 @@ internal unsafe struct NativeArray<T> : IDisposable
         }
     }
 }
-#endif

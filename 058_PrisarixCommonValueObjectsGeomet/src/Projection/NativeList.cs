@@ -1,4 +1,3 @@
-#if NET5_0_OR_GREATER
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
@@ -115,4 +114,3 @@ internal unsafe struct NativeList<T> : IDisposable
         _capacity = newCapacity;
     }
 }
-#endif

@@ -7,6 +7,7 @@ using Prisarix.Platform.Wrapper;
 using Prisarix.Studio.Core;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
+using Prisarix.Utils.OperationSystem;
 
 namespace Prisarix.Platform.BugsAndFeedback
 {

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Xml;
+using JetBrains.Annotations;
 using Prisarix.Platform.Localization.Serializers;
 using Prisarix.Studio.Utils;
 

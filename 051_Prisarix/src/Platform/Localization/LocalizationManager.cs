@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using JetBrains.Annotations;
 using Prisarix.Extensions;
 
 namespace Prisarix.Platform.Localization;

@@ -1,6 +1,7 @@
 using System;
+using Prisarix.Platform.Platform;
 
-namespace Prisarix.Platform.Platform
+namespace Prisarix.Utils
 {
     /// <summary>
     /// Атрибут для регистрации компонента в контейнере

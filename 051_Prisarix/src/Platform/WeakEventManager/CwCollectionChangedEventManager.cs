@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Specialized;
-using Prisarix.Platform.Utils;
 
 namespace Prisarix.Platform.WeakEventManager
 {

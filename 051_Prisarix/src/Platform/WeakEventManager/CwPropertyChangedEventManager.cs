@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Prisarix.Extensions;
-using Prisarix.Platform.Utils;
 using Prisarix.Utils;
 
 namespace Prisarix.Platform.WeakEventManager

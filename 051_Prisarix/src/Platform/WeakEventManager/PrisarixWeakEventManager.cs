@@ -1,6 +1,5 @@
 using System;
 using Prisarix.Extensions;
-using Prisarix.Platform.Utils;
 using Prisarix.Utils;
 
 namespace Prisarix.Platform.WeakEventManager

@@ -4,7 +4,6 @@ using System.Linq;
 using JetBrains.Annotations;
 using Prisarix.Extensions;
 using Prisarix.Platform.FormExtension;
-using Prisarix.Platform.Utils;
 using Prisarix.Utils;
 
 namespace Prisarix.Platform.WindowCommandsCallback

@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Navigation;
 using Prisarix.Platform.Licensing;
 using Prisarix.Studio.Utils;
+using Prisarix.Utils.OperationSystem;
 
 namespace Prisarix.Platform.UI.AboutApplicationWindow;
 

@@ -6,6 +6,7 @@ using System.IO;
 using System.Reflection;
 using Prisarix.Extensions;
 using Prisarix.Utils;
+using Prisarix.Utils.OperationSystem;
 
 [Component]
 public sealed class RegWizardStarterService : IRegWizardStarterService

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using TextFieldParserStandard;
+using Microsoft.VisualBasic.FileIO;
 
 namespace Prisarix.Platform.Localization.Serializers;
 
