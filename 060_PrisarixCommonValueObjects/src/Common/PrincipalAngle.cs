@@ -1,5 +1,4 @@
 using System;
-using Prisarix.Common.Collections.WriteProtected;
 using Prisarix.Common.InternationalSystemOfUnits;
 using Prisarix.Extensions;
 using JetBrains.Annotations;

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using JetBrains.Annotations;
-using Prisarix.Common.Collections.WriteProtected;
 using Prisarix.Common.Guard;
 using Prisarix.Common.InternationalSystemOfUnits;
 using Prisarix.Common.InternationalSystemOfUnits.Access;

@@ -68,6 +68,13 @@ namespace Prisarix.Extensions
         public static bool PositiveOrZero(this double value, double epsilon = DefaultEpsilon) => value >= -epsilon;
 
         /// <summary>
+        /// Whether <paramref name="value"/> is a finite number greater than <paramref name="epsilon"/>, as a length,
+        /// mass or factor must be.
+        /// </summary>
+        public static bool IsValidPositiveMeasure(this double value, double epsilon = DefaultEpsilon) =>
+            !double.IsNaN(value) && !double.IsInfinity(value) && value > epsilon;
+
+        /// <summary>
         /// Whether <paramref name="value"/> lies in [<paramref name="minimum"/>, <paramref name="maximum"/>], each bound widened by <paramref name="epsilon"/>.
         /// </summary>
         public static bool InInterval(this double value, double minimum, double maximum, double epsilon = DefaultEpsilon) =>

@@ -4,6 +4,7 @@ using System.Linq.Expressions;
 using System.Reflection;
 using Autofac;
 using Autofac.Builder;
+using RegistrationExtensions = Autofac.RegistrationExtensions;
 
 namespace Prisarix.Platform.Platform
 {

@@ -5,6 +5,7 @@ using System.Reflection;
 using Autofac;
 using Autofac.Builder;
 using Guard;
+using Prisarix.Platform.Utils;
 using Prisarix.Utils;
 
 namespace Prisarix.Platform.Platform

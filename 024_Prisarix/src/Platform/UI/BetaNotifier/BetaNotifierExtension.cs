@@ -4,6 +4,7 @@ using System.Windows.Interop;
 using Prisarix.ModuleBase;
 using Prisarix.Platform.Application;
 using Prisarix.Platform.FormExtension;
+using Prisarix.Platform.Platform;
 using Prisarix.Utils;
 
 namespace Prisarix.Platform.UI.BetaNotifier;
