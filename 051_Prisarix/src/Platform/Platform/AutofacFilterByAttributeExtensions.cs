@@ -5,7 +5,6 @@ using System.Reflection;
 using Autofac;
 using Autofac.Builder;
 using Guard;
-using Prisarix.Platform.Utils;
 using Prisarix.Utils;
 
 namespace Prisarix.Platform.Platform

@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 
-namespace Prisarix.Platform.Utils
+namespace Prisarix.Platform.Platform
 {
     /// <summary>
     /// Type checks the container's registration code makes.
     /// </summary>
-    internal static class TypeExtensions
+    internal static class AutofacTypeExtensions
     {
         /// <summary>
         /// True for the generic collection interfaces through which a constructor asks for all implementations of
