@@ -1,3 +1,5 @@
+using Prisarix.Extensions;
+
 namespace Prisarix.Common.ValueObjects.Common {
 	using System;
 	using System.Collections.Generic;
