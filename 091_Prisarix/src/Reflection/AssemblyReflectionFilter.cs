@@ -1,7 +1,6 @@
 using System.Reflection;
 
 using Prisarix.Studio.Tree;
-using Prisarix.Studio.Xml;
 
 namespace Prisarix.Reflection
 {

@@ -1,5 +1,4 @@
 using Prisarix.Studio.Tree;
-using Prisarix.Studio.Xml;
 
 namespace Prisarix.Reflection
 {

@@ -2,7 +2,6 @@ using System;
 
 using Prisarix.Reflection;
 using Prisarix.Studio.Tree;
-using Prisarix.Studio.Resources;
 
 namespace Prisarix.Reflection
 {

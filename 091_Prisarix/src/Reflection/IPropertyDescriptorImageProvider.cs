@@ -1,4 +1,3 @@
-using Prisarix.Studio.Resources;
 using Prisarix.Studio.Forms;
 using System.Drawing;
 

@@ -1,6 +1,5 @@
 using Prisarix.Reflection;
 using Prisarix.Studio.Forms;
-using Prisarix.Studio.Resources;
 
 namespace Prisarix.Reflection
 {

@@ -1,7 +1,6 @@
 using System;
 
 using Prisarix.Studio.Tree;
-using Prisarix.Studio.Xml;
 
 namespace Prisarix.Reflection
 {

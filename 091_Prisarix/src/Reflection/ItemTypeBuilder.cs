@@ -2,8 +2,6 @@ using System;
  
 
 using Prisarix.Kit.Editors;
-using Prisarix.Kit.TreeResources;
-using Prisarix.Studio.TreeResources;
 using Prisarix.Studio;
 
 namespace Prisarix.Reflection

@@ -5,6 +5,7 @@ using Prisarix.Kit.Doc_Core;
 using Prisarix.Kit.Reflection;
 using Prisarix.Studio.Reflection;
 using Prisarix.Utils;
+using Prisarix.Platform.Platform;
 
 namespace Prisarix.Studio.NoteCore
 {

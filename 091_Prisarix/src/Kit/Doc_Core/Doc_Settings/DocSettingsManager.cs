@@ -1,6 +1,7 @@
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Reflection;
 using Prisarix.Utils;
+using Prisarix.Platform.Platform;
 
 namespace Prisarix.Kit.Doc_Core.Doc_Settings
 {

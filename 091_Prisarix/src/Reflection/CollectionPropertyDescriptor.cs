@@ -1,0 +1,65 @@
+using System.Collections;
+
+namespace Prisarix.Reflection
+{
+    /// <summary>
+    /// Descriptor of a collection property. The grid sees the value as an
+    /// <see cref="ICollectionTypeDescriptor"/>: the list of element wrappers and the item type of the
+    /// elements, which the collection editors and converters read.
+    /// </summary>
+    public class CollectionPropertyDescriptor : CustomPropertyDescriptor
+    {
+        /// <summary>
+        /// Конструктор <see cref="CollectionPropertyDescriptor"/>
+        /// </summary>
+        /// <param name="itemProperty">Свойство-коллекция, для которого создается дескриптор.</param>
+        /// <param name="ownerProperty">Дескриптор свойства-владельца.</param>
+        /// <param name="isReadOnly">Признак запрета редактирования.</param>
+        public CollectionPropertyDescriptor(IItemProperty itemProperty, CustomPropertyDescriptor ownerProperty, bool isReadOnly)
+            : base(itemProperty, ownerProperty, isReadOnly)
+        {
+        }
+
+        /// <summary>
+        /// The collection of the object that the owning type descriptor shows, or null when the
+        /// value is not a list.
+        /// </summary>
+        public ICollectionTypeDescriptor Collection => GetValue(Owner?.ItemObject) as ICollectionTypeDescriptor;
+
+        /// <summary>
+        /// A list value is wrapped together with the element item type; any other value is
+        /// returned as the base descriptor gives it.
+        /// </summary>
+        public override object GetValue(object component)
+        {
+            var value = base.GetValue(component);
+            return value is IList list
+                ? new CollectionTypeDescriptor(list, (ItemProperty as IItemPropertyCollection)?.ReferenceType)
+                : value;
+        }
+
+        /// <summary>
+        /// A wrapped collection is stored as its list.
+        /// </summary>
+        public override void SetValue(object component, object value)
+        {
+            base.SetValue(component, value is ICollectionTypeDescriptor collection ? collection.Collection : value);
+        }
+
+        /// <summary>
+        /// A list with the item type of its elements.
+        /// </summary>
+        private sealed class CollectionTypeDescriptor : ICollectionTypeDescriptor
+        {
+            public CollectionTypeDescriptor(IList collection, IItemType itemType)
+            {
+                Collection = collection;
+                ItemType = itemType;
+            }
+
+            public IList Collection { get; }
+
+            public IItemType ItemType { get; set; }
+        }
+    }
+}
