@@ -1,6 +1,7 @@
 using Prisarix.Common.Guard;
 using Prisarix.Studio.Core;
 using Prisarix.Utils;
+using Prisarix.Platform.Platform;
 
 
 namespace Prisarix.Studio;

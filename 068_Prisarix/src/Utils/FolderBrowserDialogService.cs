@@ -1,5 +1,6 @@
 using Prisarix.Platform.FormExtension;
 using System.Windows.Forms;
+using Prisarix.Platform.Platform;
 
 namespace Prisarix.Utils
 {

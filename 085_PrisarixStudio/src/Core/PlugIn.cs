@@ -7,6 +7,7 @@ using Prisarix.Studio.Solution;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
+using Prisarix.Platform.Platform;
 
 namespace Prisarix.Studio.Core
 {

@@ -13,6 +13,7 @@ using Prisarix.Studio.Core.Solution.Views;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.UI;
 using Prisarix.Utils;
+using Prisarix.Platform.Platform;
 
 namespace Prisarix.Studio.Solution
 {

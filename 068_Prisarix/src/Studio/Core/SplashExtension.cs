@@ -5,6 +5,7 @@ using Prisarix.Platform.FormExtension;
 using Prisarix.Studio.UI.Forms;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
+using Prisarix.Platform.Platform;
 
 namespace Prisarix.Studio.Core
 {

@@ -1,4 +1,5 @@
 using Prisarix.Utils;
+using Prisarix.Platform.Platform;
 
 namespace Prisarix.Studio.Doc_Core
 {

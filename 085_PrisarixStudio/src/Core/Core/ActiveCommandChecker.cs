@@ -1,5 +1,6 @@
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Utils;
+using Prisarix.Platform.Platform;
 
 namespace Prisarix.Studio.Core.Core;
 

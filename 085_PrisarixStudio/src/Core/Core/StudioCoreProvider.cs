@@ -1,5 +1,6 @@
 using System;
 using Prisarix.Utils;
+using Prisarix.Platform.Platform;
 
 namespace Prisarix.Studio.Core.Core;
 

@@ -1,3 +1,4 @@
+using Prisarix.Platform.Platform;
 namespace Prisarix.Studio.Core.Events;
 
 /// <summary>

@@ -4,6 +4,7 @@ using Prisarix.Studio.UI;
 using Prisarix.Studio.UI.Bars.Menu;
 using Prisarix.Studio.UI.Forms;
 using Prisarix.Utils;
+using Prisarix.Platform.Platform;
 
 namespace Prisarix.Studio.Core.UI;
 

@@ -8,6 +8,7 @@ using Prisarix.Studio.UI;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using System;
+using Prisarix.Platform.Platform;
 
 namespace Prisarix.Studio.Core.UI;
 

@@ -1,5 +1,6 @@
 using Prisarix.Studio.Core.Events;
 using Prisarix.Utils;
+using Prisarix.Platform.Platform;
 
 namespace Prisarix.Studio.Core.Solution.Projects
 {

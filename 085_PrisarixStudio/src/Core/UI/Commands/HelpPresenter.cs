@@ -7,6 +7,7 @@ using Prisarix.Studio.HelpPresenter;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using System.Diagnostics;
+using Prisarix.Platform.Platform;
 
 namespace Prisarix.Studio.Core.UI.Commands;
 

@@ -1,6 +1,7 @@
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.UI;
 using Prisarix.Utils;
+using Prisarix.Platform.Platform;
 
 namespace Prisarix.Studio.Core.UI.Commands;
 

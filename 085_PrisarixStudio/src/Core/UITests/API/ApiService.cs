@@ -1,4 +1,5 @@
 using Prisarix.Studio.UITests.API;
+using Prisarix.Platform.Platform;
 
 namespace Prisarix.Studio.Core.UITests.API;
 
