@@ -18,7 +18,7 @@ using Prisarix.Electrica.Localization;
 using Prisarix.CAE.Project;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Extensions;
 
 namespace Prisarix.Electrica

@@ -17,7 +17,7 @@ using Prisarix.Electrica.Localization;
 using Prisarix.Electrica.Module;
 using Prisarix.Electrica.Module.SpViewReport;
 using Prisarix.ModuleBase;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;

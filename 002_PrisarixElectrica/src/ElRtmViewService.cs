@@ -13,7 +13,7 @@ using Prisarix.ObjectLib.SP130.Localization;
 using Prisarix.ObjectLib.WireCommon;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Calculation.Power;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
 using Prisarix.ReportGenerator.Data;

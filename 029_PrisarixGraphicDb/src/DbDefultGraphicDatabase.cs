@@ -1,5 +1,5 @@
 using Prisarix.Data;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio.Core;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;

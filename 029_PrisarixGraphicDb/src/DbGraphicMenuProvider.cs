@@ -13,7 +13,7 @@ using Prisarix.Graphic.Simplifier;
 using Prisarix.Graphic.TriangulatedMesh;
 using Prisarix.Graphic.TriangulatedMeshToolkit;
 using Prisarix.Kit.ImageContainer;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;

@@ -5,7 +5,7 @@ using Prisarix.Data.ExcelImpoter.ImportStrategies;
 using Prisarix.Data.ExcelImpoter.ImportStrategies.Common;
 using Prisarix.Data.Localization;
 using Prisarix.Graphic.Interfaces;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils;
 

@@ -10,7 +10,7 @@ using System.Reflection;
 using System.Xml;
 using Prisarix.Common.Guard;
 using Prisarix.Extensions;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.Wrapper;
 using Prisarix.Reflection;

@@ -4,7 +4,7 @@ using JetBrains.Annotations;
 using Prisarix.Extensions;
 using Prisarix.ObjectLib.ESN.LumRoomData;
 using Prisarix.ObjectLib.ESN.LumRoomData.Illumination;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Reflection;
 using Prisarix.Studio.Core;
 using Prisarix.Studio.Extensions;

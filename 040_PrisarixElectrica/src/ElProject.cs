@@ -1,7 +1,7 @@
 using Prisarix.CAE;
 using Prisarix.CAE.Project;
 using Prisarix.Electrica.AddIn.Localization;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Reflection;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.Reflection;

@@ -3,7 +3,7 @@ using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.Common.Presentation;
 using Prisarix.ModuleBase;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Utils;
 
 namespace Prisarix.Electrica

@@ -4,7 +4,7 @@ using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.NativeShells;
 using Prisarix.CAE.Module.BuildingModel.RoomServices;
 using Prisarix.Electrica.AddIn.Localization;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
 using Prisarix.ModuleBase;

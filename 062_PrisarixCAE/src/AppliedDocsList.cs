@@ -4,7 +4,7 @@ using Prisarix.CAE.Localization;
 using Prisarix.CAE.Report;
 using Prisarix.CAE.Report.AppliedDocsList;
 using Prisarix.CAE.Report._Common;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio;
 using Prisarix.Studio.Attributes;
 using DocCore = Prisarix.Studio.DocCore;

@@ -1,7 +1,7 @@
 using Prisarix.Acad;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.CAE.Localization;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.ReportGenerator.Documents;

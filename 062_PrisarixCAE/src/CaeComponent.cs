@@ -3,7 +3,7 @@ using Prisarix.Data;
 using Prisarix.Data.DataBaseMager;
 using Prisarix.DocumentReport;
 using Prisarix.ModuleBase;
-using Prisarix.OS;
+using static Prisarix.OS;
 
 namespace Prisarix.CAE
 {

@@ -1,6 +1,6 @@
 using System;
 using Microsoft.Extensions.Logging;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils;

@@ -10,7 +10,7 @@ using Prisarix.CAE.Project;
 using Prisarix.CAE.Project._3DModel;
 using Prisarix.CAE.Settings;
 using Prisarix.Data;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio;
 using Prisarix.Studio.Collection;

@@ -5,7 +5,7 @@ using System.Linq;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.SettingsAddIns;
 using Prisarix.ModuleBase;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Reflection;

@@ -12,7 +12,7 @@ using Prisarix.CAE.Report._Common.PropertyVisible.PropertyVisible;
 using Prisarix.Kit.Doc_Core.Doc_Settings;
 using Prisarix.Kit.Reflection;
 using Prisarix.Kit.Tree_Core.Tree;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Reflection;
 using Prisarix.Studio.DocCore;

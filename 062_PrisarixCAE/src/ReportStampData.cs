@@ -1,7 +1,7 @@
 using Microsoft.Extensions.Logging;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Project;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Reflection;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Tree;

@@ -2,7 +2,7 @@
 
 using System.IO;
 using Prisarix.CAE.Report;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio.Reflection;
 
 #endregion

@@ -24,7 +24,7 @@ using Prisarix.Kit;
 using Prisarix.Kit.CheckableItem;
 using Prisarix.Kit.Doc_Core;
 using Prisarix.Kit.Reflection;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Studio.Attributes;

@@ -16,7 +16,7 @@ using Prisarix.Kit;
 using Prisarix.Kit.Doc_Core;
 using Prisarix.Kit.Localization;
 
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Studio.Attributes;

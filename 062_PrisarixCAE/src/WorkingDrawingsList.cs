@@ -18,7 +18,7 @@ using Prisarix.Utils;
 using Prisarix.CAE.Report.WorkingDrawingList;
 using Prisarix.Studio.Tree;
 using Prisarix.CAE.Project.CaeAddin.Studio;
-using Prisarix.OS;
+using static Prisarix.OS;
 
 namespace Prisarix.CAE
 {

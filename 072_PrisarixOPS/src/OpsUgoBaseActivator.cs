@@ -1,6 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.ModuleBase;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Utils;
 
 namespace Prisarix.OPS;

@@ -1,6 +1,6 @@
 using Prisarix.Common.Guard;
 using Prisarix.Acad;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.ModuleBase;
 
 namespace Prisarix.Heating

@@ -3,7 +3,7 @@ using Prisarix.CAE;
 using Prisarix.Cad.Model.Local;
 using Prisarix.ModuleBase;
 using Prisarix.OPS.Localization;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;

@@ -13,7 +13,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Electrica.Localization;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio.Core;
 using Prisarix.Studio.Impl.Service;
 

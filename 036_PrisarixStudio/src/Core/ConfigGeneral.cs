@@ -1,7 +1,7 @@
 using System;
 using Prisarix.Kit.Reflection;
 using Prisarix.Platform.Localization;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Reflection;
 using Prisarix.Studio.Core.Core.PropertyVisible.PropertyVisible;
 using Prisarix.Studio.Core.Localization;

@@ -43,7 +43,7 @@ using Prisarix.Utils;
 using System;
 using System.IO;
 using Prisarix.Electrica.Module.Grooming1;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.WireCommon.Reports;
 using DataAddIn = Prisarix.Data.AddIn;
 

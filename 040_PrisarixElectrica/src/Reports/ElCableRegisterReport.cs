@@ -16,7 +16,7 @@ using Prisarix.Electrica.AddIn.Reports.LightReport;
 using Prisarix.Electrica.Localization;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.WireCommon.Db;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform;
 using Prisarix.Platform.Logging;
 using Prisarix.Reflection;

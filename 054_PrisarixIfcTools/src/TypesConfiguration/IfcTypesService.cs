@@ -8,7 +8,7 @@ using Prisarix.CAE.Project.Ifc;
 using Prisarix.Common.Guard;
 using Prisarix.ModuleBase;
 using Prisarix.Extensions;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio;
 using Prisarix.Utils;
 

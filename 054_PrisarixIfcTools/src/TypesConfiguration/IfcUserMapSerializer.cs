@@ -5,7 +5,7 @@ using Prisarix.Acad;
 using Prisarix.CAE.Project.Ifc;
 using Prisarix.CAE.Project.Ifc.Interfaces;
 using Prisarix.Kit.Interface;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;

@@ -9,7 +9,7 @@ using Prisarix.AutoTest;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Project;
 using Prisarix.Extensions;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.AutoTest;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;

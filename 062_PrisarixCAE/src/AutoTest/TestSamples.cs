@@ -8,7 +8,7 @@ using Prisarix.Acad.Net;
 using Prisarix.AutoTest;
 using Prisarix.CAE.Project;
 using Prisarix.Extensions;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio.AutoTest;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Tree;

@@ -9,7 +9,7 @@ using Prisarix.Studio;
 using Prisarix.Studio.AutoTest;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Solution;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio.NoteCore;
 using Prisarix.Platform.Localization;
 using Prisarix.Common.Guard;

@@ -1,6 +1,6 @@
 using System;
 using Cad.Impl.DataContainers;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.AutoTest;
 using Prisarix.Studio.AutoTest;
 using Prisarix.Common.Guard;

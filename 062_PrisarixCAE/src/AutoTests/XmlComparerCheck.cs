@@ -1,6 +1,6 @@
 using Prisarix.AutoTest;
 using Prisarix.CAE.AutoTest;
-using Prisarix.OS;
+using static Prisarix.OS;
 using System.IO;
 using System.Xml;
 using Prisarix.Platform.AutoTest;

@@ -3,7 +3,7 @@ using System.IO;
 using System.Security;
 using System.Security.AccessControl;
 using Prisarix.CAE.Localization;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.Core;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 using Prisarix.CAE.Project;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Wrapper;
 
 namespace Prisarix.CAE.ChecksLib;

@@ -8,7 +8,7 @@ using Prisarix.Acad.Objects;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Model.Markable;
 using Prisarix.CAE.Module.MarkableService;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Core;
 using Prisarix.Studio.Utils;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using Prisarix.ModuleBase;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Project;
 using Prisarix.Utils;
 

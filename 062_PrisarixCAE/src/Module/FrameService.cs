@@ -13,7 +13,7 @@ using Prisarix.CAE.Frame;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Project;
 using Prisarix.Extensions;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.PlatformIfaces;

@@ -11,7 +11,7 @@ using Prisarix.CAE.Model.Markers;
 using Prisarix.CAE.Module;
 using Prisarix.Data;
 using Prisarix.Data.DbSourceFile;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform;
 using Prisarix.Platform.AutoTest;
 using Prisarix.Platform.Cache;

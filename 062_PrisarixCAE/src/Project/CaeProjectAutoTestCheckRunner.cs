@@ -2,7 +2,7 @@ using System.IO;
 using Prisarix.CAE.ChecksLib;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Report._Common;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Solution;
 using Prisarix.Utils;

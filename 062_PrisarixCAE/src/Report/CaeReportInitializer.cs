@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using JetBrains.Annotations;
 using Prisarix.Acad;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Utils;
 
 namespace Prisarix.CAE.Report;

@@ -1,7 +1,7 @@
 using System.IO;
 using System.Xml.Serialization;
 using Prisarix.CAE.Report;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio.Reflection;
 
 namespace Prisarix.OPS.Reports;

@@ -6,7 +6,7 @@ using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.CAE.Project;
 using Prisarix.OPS.Attributes.Reports;
 using Prisarix.Studio.DocCore;
-using Prisarix.OS;
+using static Prisarix.OS;
 
 namespace Prisarix.OPS.Reports;
 

@@ -3,7 +3,7 @@ using System.Reflection;
 using Prisarix.CAE;
 using Prisarix.CAE.Project;
 using Prisarix.CAE.Report._Common;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio.DocCore;
 
 namespace Prisarix.OPS.Reports

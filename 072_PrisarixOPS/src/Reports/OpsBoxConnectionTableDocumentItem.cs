@@ -1,6 +1,6 @@
 using System.IO;
 using Prisarix.CAE.Report;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio.Reflection;
 
 namespace Prisarix.OPS.Reports

@@ -1,6 +1,6 @@
 using Prisarix.CAE.Report;
 using Prisarix.CAE.Report._Common;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio.Reflection;
 
 namespace Prisarix.OPS.Reports

@@ -1,7 +1,7 @@
 using Prisarix.CAE.Report;
 using System.IO;
 using Prisarix.Studio.Reflection;
-using Prisarix.OS;
+using static Prisarix.OS;
 
 namespace Prisarix.OPS.Reports
 {

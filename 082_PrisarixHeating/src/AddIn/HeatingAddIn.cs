@@ -47,7 +47,7 @@ using Prisarix.Kit.Kit33.DataAdapters.Ifaces;
 using Prisarix.Kit.Kit33.Schems;
 using Prisarix.Kit.Kit33.Windows;
 using Prisarix.Kit.PartType;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.PipingDB.BandagingTable;
 using Prisarix.Platform.Licensing;
 using Prisarix.ProjectDocuments;

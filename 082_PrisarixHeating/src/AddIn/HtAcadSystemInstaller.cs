@@ -46,7 +46,7 @@ using Prisarix.WS;
 using Prisarix.WS.DbObjects;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.Data.Localization;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Utils;
 using Prisarix.Studio.Utils;
 using Prisarix.Heating.AddIn;

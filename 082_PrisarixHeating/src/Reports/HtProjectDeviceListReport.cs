@@ -24,7 +24,7 @@ using Prisarix.Heating.Nets.Radiators;
 using Prisarix.Kit;
 using Prisarix.Kit.Common;
 using Prisarix.Kit.Interaction.Attributes;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.AddIn;

@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Prisarix.Common.Extensions;
 using Prisarix.Kit.Localization;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform;
 using Prisarix.Platform.Environment;
 using Prisarix.Platform.Localization;

@@ -8,7 +8,7 @@ using Prisarix.Studio.Forms;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils.IO;
-using Prisarix.OS;
+using static Prisarix.OS;
 using System.Collections.Generic;
 using Prisarix.Studio.Core.Solution.Commands;
 using Prisarix.Studio.Core.Localization;

@@ -1,4 +1,4 @@
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.WeakEventManager;
 using Prisarix.Platform.Wrapper;

@@ -8,7 +8,7 @@ using System.Xml;
 using System.Xml.Serialization;
 using Prisarix.Common.Guard;
 using Prisarix.Extensions;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;

@@ -30,7 +30,7 @@ using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.CAE.StampInfo;
 using Prisarix.ObjectLib.WireCommon.ScsPanel;
 using Prisarix.ObjectLib.WireCommon.ScsPanel.Panel;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.ReportGenerator.Documents;
 using Prisarix.SCS.Reports;

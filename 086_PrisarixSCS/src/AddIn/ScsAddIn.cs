@@ -24,7 +24,7 @@ using Prisarix.ObjectLib.SCS.DbConverters;
 using Prisarix.ObjectLib.SCS.ScsContours;
 using Prisarix.ObjectLib.SCS.WorkPlaces;
 using Prisarix.ObjectLib.WireCommon.Module.WireConverterService;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Licensing;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS.AddIn.Localization;

@@ -4,7 +4,7 @@ using Prisarix.CAE.Report._Common;
 using Prisarix.Studio.DocCore;
 using System.Collections.Generic;
 using System.Reflection;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.SCS.AddIn.Reports.CableDictionary.MainLineReport;
 using Prisarix.CAE.Report.Cmds;
 

@@ -3,7 +3,7 @@ using Prisarix.CAE.Project.CaeAddin.Studio;
 using Prisarix.CAE.Report._Common;
 using Prisarix.CAE.Report.Cmds;
 using Prisarix.Cad.Model;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.SCS.AddIn.Reports.CableDictionary.WpToCrossReport;
 using Prisarix.Studio.DocCore;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using Prisarix.Studio.Reflection;
 using Prisarix.CAE.Report;
-using Prisarix.OS;
+using static Prisarix.OS;
 using System.IO;
 
 namespace Prisarix.SCS.Reports

@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Text;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.RBim.RPlatform.Application;
 
 namespace Prisarix.Dropship.Resources;

@@ -5,7 +5,7 @@ using Prisarix.Electrica.Localization;
 using Prisarix.Electrica.RtmBase;
 using Prisarix.Extensions;
 using Prisarix.ModuleBase;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;

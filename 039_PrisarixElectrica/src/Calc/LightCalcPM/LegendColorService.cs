@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using Prisarix.ObjectLib.ESN.LumRoomData;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio;
 using Prisarix.Studio.Core;
 using Prisarix.Studio.Reflection;

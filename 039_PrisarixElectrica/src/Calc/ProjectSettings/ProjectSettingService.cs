@@ -20,7 +20,7 @@ using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using Prisarix.Electrica.Calc.Enums;
 using Prisarix.Studio.Lib;
-using Prisarix.OS;
+using static Prisarix.OS;
 
 using Guard;
 

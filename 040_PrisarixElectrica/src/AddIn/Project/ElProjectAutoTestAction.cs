@@ -3,7 +3,7 @@ using System.IO;
 using Prisarix.CAE.Project;
 using Prisarix.Et;
 using Prisarix.Guard;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.SCS;
 using Prisarix.Studio.Reflection.ItemSerializer;
 using Prisarix.Utils;

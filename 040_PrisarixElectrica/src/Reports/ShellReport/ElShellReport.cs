@@ -9,7 +9,7 @@ using Prisarix.Common.Base;
 using Prisarix.Data;
 using Prisarix.Electrica.AddIn.Reports.ShellReport;
 using Prisarix.Electrica.Plan.Elec;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Reflection;
 using Prisarix.Reflection.Model;
 using Prisarix.Studio.Attributes;

@@ -5,7 +5,7 @@ using Prisarix.CAE.Localization;
 using Prisarix.CAE.Report._Common;
 using Prisarix.Electrica.AddIn.Localization;
 using Prisarix.Kit.Editors;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Reflection;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Reflection;

@@ -11,7 +11,7 @@ using Prisarix.Electrica.AddIn.Localization;
 using Prisarix.Electrica.AddIn.Reports.ShellReport;
 using Prisarix.Electrica.Localization;
 using Prisarix.Electrica.Plan.Elec;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Reflection;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.DocCore;

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Prisarix.CAE.Module.BuildingModel.IFaces;
 using Prisarix.CAE.Project;
 using Prisarix.Extensions;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Reflection;

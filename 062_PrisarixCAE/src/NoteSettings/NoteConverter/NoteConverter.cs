@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.Acad.Ifaces;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio.NoteCore;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Tree;

@@ -31,7 +31,7 @@ using Prisarix.Data.DbObjects;
 using Prisarix.Data.UI;
 using Prisarix.Extensions;
 using Prisarix.Kit.Reflection;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Piping.Common.Pipes;
 using Prisarix.Reflection;
 using Prisarix.Studio.DocCore;

@@ -2,7 +2,7 @@ using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Controls.UI.AutoTest;
 using Prisarix.Core;
 using Prisarix.ModuleBase;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.AutoTest;
 using Prisarix.Platform.UserExperience;
 using Prisarix.Reflection;

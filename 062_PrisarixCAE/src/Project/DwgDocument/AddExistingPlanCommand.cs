@@ -1,7 +1,7 @@
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Project;
 using Prisarix.Extensions;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;

@@ -1,6 +1,6 @@
 using Prisarix.CAE.Report._Common;
 using Prisarix.CAE.Report.ModelSpaceTables;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.PlatformIfaces;
 
 namespace Prisarix.CAE.Report.AppliedDocsList

@@ -9,7 +9,7 @@ using Prisarix.CAE.Report._Common;
 using Prisarix.CAE.Report.Penetration.Attributes;
 using Prisarix.CAE.Types;
 using Prisarix.Data;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.Core.Localization;
 using Prisarix.Studio.DocCore;

@@ -1,5 +1,5 @@
 using System.IO;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio.Reflection;
 
 namespace Prisarix.CAE.Report.RoomExplication

@@ -19,7 +19,7 @@ using Prisarix.CAE.Project.CaeAddin;
 using Prisarix.CAE.Project.CaeAddin.Config;
 using Prisarix.CAE.Project.CaeAddin.Transactions;
 using Prisarix.CAE.Utils;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio.DocCore.FieldAttributes;
 using Prisarix.Kit.Utils;
 using Prisarix.Studio.Utils;

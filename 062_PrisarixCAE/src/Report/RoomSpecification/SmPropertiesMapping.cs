@@ -1,6 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.CAE.Report.RoomSpecification.PropertiesMap;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;

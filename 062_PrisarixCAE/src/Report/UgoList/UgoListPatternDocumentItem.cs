@@ -1,7 +1,7 @@
 using System.IO;
 
 using Prisarix.Multiplatform;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio.Reflection;
 
 namespace Prisarix.CAE.Report.UgoList

@@ -2,7 +2,7 @@ using System.IO;
 
 using Prisarix.CAE.Report.WorkingDrawingList;
 using Prisarix.Multiplatform;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio.Reflection;
 
 namespace Prisarix.CAE.Report.WorkingDrawingList

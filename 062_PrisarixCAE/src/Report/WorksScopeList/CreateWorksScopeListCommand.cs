@@ -2,7 +2,7 @@ using Prisarix.Acad;
 using Prisarix.Acad.Model;
 using Prisarix.CAE.AcadAddin;
 using Prisarix.CAE.Report._Common;
-using Prisarix.OS;
+using static Prisarix.OS;
 
 using CaeProject = Prisarix.CAE.Project.CaeAddin.CaeProject;
 

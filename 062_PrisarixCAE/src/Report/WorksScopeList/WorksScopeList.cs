@@ -5,7 +5,7 @@ using System.Reflection;
 using Prisarix.CAE.Project.CaeAddin;
 using Prisarix.CAE.Report._Common;
 using Prisarix.Multiplatform;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.PatternApp;
 using Prisarix.Studio;
 using Prisarix.Studio.Attributes;

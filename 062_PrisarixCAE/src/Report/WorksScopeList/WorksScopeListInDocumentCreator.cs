@@ -1,7 +1,7 @@
 using Prisarix.Acad.Model;
 using Prisarix.CAE.Report._Common;
 using Prisarix.CAE.Report.ModelSpaceTables;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.PlatformIfaces;
 
 namespace Prisarix.CAE.Report.WorksScopeList;

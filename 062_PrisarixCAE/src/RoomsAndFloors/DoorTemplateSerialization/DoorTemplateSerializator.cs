@@ -4,7 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio.Core;
 using Prisarix.Utils;
 using static Prisarix.Guard.ThrowIf;

@@ -1,6 +1,6 @@
 using System.Threading;
 using System.Windows.Forms;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Studio.UI.Forms;
 using Prisarix.Studio.Utils;

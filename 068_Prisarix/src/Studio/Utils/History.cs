@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
-using Prisarix.OS;
+using static Prisarix.OS;
 
 namespace Prisarix.Studio.Utils
 {

@@ -17,7 +17,7 @@ using Prisarix.Common.Guard;
 using Prisarix.Data.DataBaseMager;
 using Prisarix.Kit;
 using Prisarix.ModuleBase;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.ReportGenerator.Documents;

@@ -49,7 +49,7 @@ using Prisarix.Acad.Net;
 using Prisarix.Studio.Tree;
 using Prisarix.Electrica;
 using Prisarix.OPS.AddIn.Properties;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Utils;
 using S3Model.Canals;
 using Canal3DGeometryObject = Prisarix.CAE.UI.Canal3DProp.Internal.Canal3DGeometryObject;

@@ -2,7 +2,7 @@ using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.Data;
 using Prisarix.Data.ExcelImpoter;
 using Prisarix.Heating.AddIn.Localization;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Reflection;
 using Prisarix.Studio.Core;
 using Prisarix.Studio.Tree;

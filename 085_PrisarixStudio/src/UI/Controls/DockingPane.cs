@@ -6,7 +6,7 @@ using System.IO;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Drawing;
-using Prisarix.OS;
+using static Prisarix.OS;
 
 namespace Prisarix.Studio.UI.Controls;
 

@@ -3,7 +3,7 @@ using Prisarix.CAE;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Project.CaeAddin;
 using Prisarix.Data;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Reflection;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Reflection;

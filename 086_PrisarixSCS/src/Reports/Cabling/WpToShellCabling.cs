@@ -6,7 +6,7 @@ using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Project;
 using Prisarix.CAE.Report._Common;
 using Prisarix.Data;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Reflection;
 

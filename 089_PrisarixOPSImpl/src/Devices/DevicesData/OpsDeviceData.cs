@@ -43,7 +43,7 @@ using Prisarix.OPS.Interfaces;
 using Prisarix.OPS.Interfaces.OpsSubjectArea;
 using Prisarix.OPS.Extensions;
 using Prisarix.OPS.Impl.PropertyVisible;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.Platform;

@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using Prisarix.Kit.Doc_Core;
 using Prisarix.Kit.Localization;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;

@@ -9,7 +9,7 @@ using Prisarix.Utils;
 using Prisarix.Kit.Localization;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.PlatformIfaces;
 
 namespace Prisarix.Studio.DocCore

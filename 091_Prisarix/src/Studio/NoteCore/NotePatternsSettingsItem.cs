@@ -1,6 +1,6 @@
 using Prisarix.Kit.Doc_Core;
 using Prisarix.Kit.Localization;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;

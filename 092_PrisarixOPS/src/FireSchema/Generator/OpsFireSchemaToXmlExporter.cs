@@ -1,7 +1,7 @@
 using Prisarix.Extensions;
 using Prisarix.OPS.FireSchema.BolidJsonSchema;
 using Prisarix.OPS.FireSchema.Model;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Utils;
 

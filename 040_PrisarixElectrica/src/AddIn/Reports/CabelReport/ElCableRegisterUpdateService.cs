@@ -5,7 +5,7 @@ using Prisarix.CAE.Report._Common;
 using Prisarix.Electrica.Reports;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.WireCommon.Db;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.Solution;

@@ -1,7 +1,7 @@
 using System.IO;
 
 using Prisarix.CAE.Report;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio.Reflection;
 
 namespace Prisarix.Electrica.AddIn.Reports.CabelSupplyReport;

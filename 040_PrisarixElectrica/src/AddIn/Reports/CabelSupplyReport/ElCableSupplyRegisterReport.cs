@@ -11,7 +11,7 @@ using Prisarix.Data;
 using Prisarix.Electrica.Localization;
 using Prisarix.Electrica.Reports;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Reflection;
 using Prisarix.Studio.DocCore;
 

@@ -7,7 +7,7 @@ using Prisarix.Controls.CollectionUi;
 using Prisarix.Electrica.AddIn.Localization;
 using Prisarix.Electrica.Reports.ShellReport;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.CollectionUtills;

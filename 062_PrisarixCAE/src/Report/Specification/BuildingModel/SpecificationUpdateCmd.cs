@@ -10,7 +10,7 @@ using Prisarix.CAE.Report._Common;
 using Prisarix.CAE.Report.Specification.BuildingModel;
 using Prisarix.Collections.WriteProtected.Constant.Dictionary;
 using Prisarix.Data;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.DocCore;

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio.Core;
 using System.IO;
 using Prisarix.Studio.Reflection;

@@ -6,7 +6,7 @@ using Prisarix.CAE.Report._Common;
 using Prisarix.CAE.Report.CadTable.Interfaces;
 using Prisarix.Acad.Localization;
 using Prisarix.Data;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.OPS.AddIn.Localization;
 using Prisarix.OPS.AddIn.Reports.FireZoneReport;
 using Prisarix.Reflection;

@@ -6,7 +6,7 @@ using Prisarix.CAE.Localization;
 using Prisarix.CAE.Report;
 using Prisarix.CAE.Report.CadTable;
 using Prisarix.CAE.Report.CadTable.Interfaces;
-using Prisarix.OS;
+using static Prisarix.OS;
 
 namespace Prisarix.OPS.AddIn.Reports.DistanceStartDeviceReport
 {

@@ -16,7 +16,7 @@ using Prisarix.Extensions;
 using Prisarix.OPS.Impl.Devices.FireAlarm;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.FireAlarm;
 using Prisarix.OPS.Module.FireProtectionZone;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.Core;

@@ -5,7 +5,7 @@ using Prisarix.CAE.Report;
 using Prisarix.CAE.Report._Common;
 using Prisarix.OPS.FireSchema.Generator;
 using Prisarix.Platform.PlatformIfaces;
-using Prisarix.OS;
+using static Prisarix.OS;
 
 namespace Prisarix.OPS.AddIn.Reports.FireZoneReport
 {

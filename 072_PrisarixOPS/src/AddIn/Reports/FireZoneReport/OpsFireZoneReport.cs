@@ -8,7 +8,7 @@ using Prisarix.CAE.Project;
 using Prisarix.CAE.Report;
 using Prisarix.CAE.Report._Common;
 using Prisarix.Data;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.OPS.AddIn.Localization;
 using Prisarix.OPS.Attributes.Reports;
 using Prisarix.OPS.Localization;

@@ -1,7 +1,7 @@
 using Prisarix.Acad.Localization;
 using Prisarix.CAE;
 using Prisarix.CAE.Project;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Reflection;
 
 namespace Prisarix.OPS.AddIn.Reports.FireZoneReport

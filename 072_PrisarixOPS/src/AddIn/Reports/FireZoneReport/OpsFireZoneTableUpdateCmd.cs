@@ -16,7 +16,7 @@ using Prisarix.OPS.GostTable;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.FireAlarm;
 using Prisarix.OPS.Module;
 using Prisarix.OPS.Module.PointSensorZones.ZoneBuilder;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.DocCore;

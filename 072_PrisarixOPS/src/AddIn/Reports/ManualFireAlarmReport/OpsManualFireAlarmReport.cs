@@ -13,7 +13,7 @@ using Prisarix.OPS.Attributes.Reports;
 using Prisarix.Reflection;
 using Prisarix.Studio.DocCore;
 using Prisarix.OPS.AddIn.Reports.FireZoneReport;
-using Prisarix.OS;
+using static Prisarix.OS;
 
 
 namespace Prisarix.OPS.AddIn.Reports.ManualFireAlarmReport;

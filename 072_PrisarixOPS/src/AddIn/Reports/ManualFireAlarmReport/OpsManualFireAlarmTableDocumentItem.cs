@@ -7,7 +7,7 @@ using Prisarix.CAE.SystemProvider;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Reflection;
 using Prisarix.ReportGenerator.Word2003;
-using Prisarix.OS;
+using static Prisarix.OS;
 
 namespace Prisarix.OPS.AddIn.Reports.ManualFireAlarmReport;
 

@@ -13,7 +13,7 @@ using Prisarix.OPS.Db.DbTables.DbAnnunciators;
 using Prisarix.OPS.Db.Enums;
 using Prisarix.OPS.Impl.Devices.FireAlarm;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.FireAlarm;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils;
 using Prisarix.Studio.DocCore;

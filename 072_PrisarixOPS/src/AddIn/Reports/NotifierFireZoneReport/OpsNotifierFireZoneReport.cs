@@ -5,7 +5,7 @@ using Prisarix.Studio.DocCore;
 using System.Collections.Generic;
 using System.Reflection;
 using Prisarix.Guard;
-using Prisarix.OS;
+using static Prisarix.OS;
 using PropertyOrderAttribute = Prisarix.Reflection.PropertyOrderAttribute;
 using PropertyAttribute = Prisarix.Reflection.PropertyAttribute;
 

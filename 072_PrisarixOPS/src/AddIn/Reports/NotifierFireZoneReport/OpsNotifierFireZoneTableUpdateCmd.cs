@@ -16,7 +16,7 @@ using Prisarix.OPS.Db.DbTables.BaseItems;
 using Prisarix.OPS.Impl.Devices;
 using Prisarix.OPS.Module.FireProtectionZone;
 using Prisarix.OPS.OpsContours;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;

@@ -17,7 +17,7 @@ using Prisarix.OPS.AddIn.Localization;
 using Prisarix.OPS.AddIn.Modul;
 using Prisarix.OPS.AddIn.Reports.SchemaReport.SchemaCreator;
 using Prisarix.OPS.Reports.SchemaReport;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.Licensing;

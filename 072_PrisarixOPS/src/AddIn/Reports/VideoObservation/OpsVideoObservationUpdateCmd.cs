@@ -12,7 +12,7 @@ using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.OPS.AddIn.Localization;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.VideoSurveillance;
 using Prisarix.OPS.Module.VideoObservation;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.DocCore;

@@ -8,7 +8,7 @@ using Prisarix.CAE.Project;
 using Prisarix.Acad.Net;
 using Prisarix.Data;
 using Prisarix.OPS.AddIn.Reports.Notification;
-using Prisarix.OS;
+using static Prisarix.OS;
 
 namespace Prisarix.OPS.AddIn.Reports.VoiceNotificationReport
 {

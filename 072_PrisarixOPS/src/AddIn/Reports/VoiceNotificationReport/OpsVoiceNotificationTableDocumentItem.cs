@@ -1,7 +1,7 @@
 using System.IO;
 using Prisarix.CAE.Report;
 using Prisarix.Studio.Reflection;
-using Prisarix.OS;
+using static Prisarix.OS;
 
 namespace Prisarix.OPS.AddIn.Reports.VoiceNotificationReport
 {

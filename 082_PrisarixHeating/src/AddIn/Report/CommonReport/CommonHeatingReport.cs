@@ -10,7 +10,7 @@ using Prisarix.Heating.AddIn.Report.Hydralic.RingHydralicParams;
 using Prisarix.Heating.Nets;
 using Prisarix.Heating.Nets.Calc;
 using Prisarix.Heating.Nets.Calc.HeatingCalculatorRealizations;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.PipingDB;
 using Prisarix.Platform;
 using Prisarix.Platform.Data.Db;

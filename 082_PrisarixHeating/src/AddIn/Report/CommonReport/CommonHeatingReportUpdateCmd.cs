@@ -9,7 +9,7 @@ using Prisarix.Heating.AddIn.Report.Hydralic.RingHydralicParams;
 using Prisarix.Heating.Nets.Calc;
 using Prisarix.Heating.Nets.Calc.HeatingCalculatorRealizations;
 using Prisarix.Heating.Nets.Calc.Services;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform;
 using Prisarix.Platform.Data.Db;
 using Prisarix.Platform.Localization;

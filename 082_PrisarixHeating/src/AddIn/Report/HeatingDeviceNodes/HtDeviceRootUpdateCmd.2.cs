@@ -12,7 +12,7 @@ using Prisarix.Heating.AddIn.Localization;
 using Prisarix.Heating.Nets.HtDeviceNodes;
 using Prisarix.Heating.Nets.Module;
 using Prisarix.Heating.Reports;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.DocCore;

@@ -8,7 +8,7 @@ using Prisarix.Extensions;
 using Prisarix.Heating.Nets.HtDeviceNodes;
 using Prisarix.Heating.Reports;
 using Prisarix.Kit.Reflection;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio;
 using Prisarix.Studio.Framework;

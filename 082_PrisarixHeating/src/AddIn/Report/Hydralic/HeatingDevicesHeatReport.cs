@@ -5,7 +5,7 @@ using Prisarix.CAE.Report;
 using Prisarix.CAE.Report._Common;
 using Prisarix.Data;
 using Prisarix.Heating.AddIn.Localization;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.DocCore;

@@ -1,5 +1,5 @@
 using Prisarix.CAE.Report;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio.Reflection;
 using System.IO;
 

@@ -6,7 +6,7 @@ using Prisarix.CAE.Model.Documents;
 using Prisarix.CAE.Report;
 using Prisarix.Data;
 using Prisarix.Heating.AddIn.Localization;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.DocCore;

@@ -1,7 +1,7 @@
 using Prisarix.CAE.Project.DwgDocument.AddNewPlan.Interfaces;
 using Prisarix.CAE.SettingsAddIns;
 using Prisarix.Extensions;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio.Solution;
 using Prisarix.Utils;
 using System.IO;

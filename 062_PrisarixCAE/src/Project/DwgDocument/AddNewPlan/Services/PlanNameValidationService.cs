@@ -1,7 +1,7 @@
 using Prisarix.Platform.Application;
 using Prisarix.CAE.Project.DwgDocument.AddNewPlan.Enums;
 using Prisarix.CAE.Project.DwgDocument.AddNewPlan.Interfaces;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Utils;
 using System.IO;
 using System.Linq;

@@ -21,7 +21,7 @@ using Prisarix.Kit;
 using Prisarix.OPS.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.OPS.AddIn.Reports.SchemaReport.SchemaCreator.PropertyVisible;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.SCS.Reports.SchemaReport;
 using Prisarix.Studio;
 using Prisarix.Studio.Localization;

@@ -5,7 +5,7 @@ using Prisarix.Heating.AddIn.Report.Hydralic.RingHydralicParams;
 using Prisarix.Heating.Nets.Calc;
 using Prisarix.Heating.Nets.Calc.IFaces;
 using Prisarix.Heating.Nets.Calc.HeatingCalculatorRealizations;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio;

@@ -5,7 +5,7 @@ using Prisarix.CAE;
 using Prisarix.CAE.Report;
 using Prisarix.CAE.Project;
 using Prisarix.Heating.AddIn.Localization;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.Core;
 using Prisarix.Studio.Documents;

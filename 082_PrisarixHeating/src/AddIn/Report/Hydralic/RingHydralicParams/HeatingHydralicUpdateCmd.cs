@@ -6,7 +6,7 @@ using Prisarix.CAE.Report.DocReport;
 using Prisarix.Heating.AddIn.Localization;
 using Prisarix.Heating.Nets.Calc;
 using Prisarix.Heating.Nets.Calc.HeatingCalculatorRealizations;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;

@@ -6,7 +6,7 @@ using Prisarix.CAE;
 using Prisarix.Heating.Nets.Calc;
 using Prisarix.Heating.Nets.Calc.HeatingCalculatorRealizations;
 using Prisarix.CAE.Report._Common;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio;

@@ -11,7 +11,7 @@ using Prisarix.Studio.DocCore;
 using Prisarix.CAE.Report._Common;
 using Prisarix.Data;
 using Prisarix.Heating.AddIn.Localization;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Studio.DataSource;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Tree;

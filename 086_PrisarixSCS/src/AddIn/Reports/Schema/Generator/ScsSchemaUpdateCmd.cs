@@ -8,7 +8,7 @@ using Prisarix.ObjectLib.WireCommon.BuildingModel;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.Common.Guard;
-using Prisarix.OS;
+using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS.Reports.SchemaReport;
 using Prisarix.Studio.DocCore;
