@@ -9,5 +9,30 @@ namespace Prisarix.Utils
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ComponentAttribute : TypeRegistrarAttribute
     {
+        public ComponentAttribute()
+        {
+        }
+
+        /// <summary>
+        /// Registers the class, naming the service interface it is meant for.
+        /// </summary>
+        public ComponentAttribute(Type serviceType)
+        {
+            ServiceType = serviceType;
+        }
+
+        /// <summary>
+        /// Registers the class as a singleton, or as a new instance per resolve when false.
+        /// </summary>
+        // ReSharper disable once InconsistentNaming
+        public ComponentAttribute(bool Singleton)
+        {
+            Singletone = Singleton;
+        }
+
+        /// <summary>
+        /// The service interface named at the class, or null when the class is registered under all its interfaces.
+        /// </summary>
+        public Type ServiceType { get; }
     }
 }
