@@ -4,6 +4,7 @@ using Prisarix.Platform.FormExtension;
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using Prisarix.Utils;
 
 namespace Prisarix.Cad.Impl;
 

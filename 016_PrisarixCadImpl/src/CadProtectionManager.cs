@@ -4,6 +4,7 @@ using Prisarix.Studio.Utils;
 using System.Diagnostics;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using Prisarix.Utils;
 using CallingConvention = System.Runtime.InteropServices.CallingConvention;
 
 namespace Prisarix.Cad.Impl;

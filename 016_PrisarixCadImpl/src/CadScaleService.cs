@@ -1,5 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.Utils.Point3d;
+using Prisarix.Utils;
 
 namespace Prisarix.Cad.Impl;
 

@@ -1,5 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.Acad.Interop.NativeComponent;
+using Prisarix.Utils;
 
 namespace Prisarix.Cad.Impl;
 

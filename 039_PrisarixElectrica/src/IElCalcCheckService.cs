@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.Electrica.Calc.CalcChecks;
 using Prisarix.Utils;
+using JetBrains.Annotations;
 
 namespace Prisarix.Electrica
 {

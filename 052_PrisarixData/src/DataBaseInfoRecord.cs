@@ -11,7 +11,6 @@ using Prisarix.Kit.Utils;
 using Prisarix.Platform;
 using Prisarix.Platform.UI;
 using Prisarix.Studio.Localization;
-using Prisarix.Studio.Model;
 using Prisarix.Studio.Serialization;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;

@@ -25,7 +25,6 @@ using Prisarix.Reflection;
 using Prisarix.Studio.Data;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
-using Prisarix.Studio.Model;
 using Prisarix.Utils;
 using Prisarix.Data.Localization;
 using Prisarix.Data.ExcelImpoter;

@@ -1,6 +1,7 @@
 using Prisarix.ASU.AiBridge.Access;
 using Prisarix.ASU.AiBridge.Localization;
 using Prisarix.Collections.WriteProtected.Constant.Dictionary;
+using Prisarix.Utils;
 
 namespace Prisarix.ASU.AiBridge;
 

@@ -6,7 +6,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio;
-using Prisarix.Studio.Model;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 

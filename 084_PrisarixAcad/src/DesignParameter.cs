@@ -9,7 +9,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Ifaces;
 using Prisarix.Kit.Reflection;
-using Prisarix.Studio.Model;
 using System;
 
 namespace Prisarix.Acad

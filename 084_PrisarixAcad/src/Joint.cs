@@ -2,7 +2,6 @@ using JetBrains.Annotations;
 using Prisarix.Acad.Emit;
 using Prisarix.Acad.NetBuilder;
 using Prisarix.Studio.DocCore;
-using Prisarix.Studio.Model;
 
 namespace Prisarix.Acad
 {

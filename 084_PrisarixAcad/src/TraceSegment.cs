@@ -6,7 +6,6 @@ using Prisarix.Acad.Ifaces;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Acad.NetBuilder;
 using Prisarix.Extensions;
-using Prisarix.Studio.Model;
 
 namespace Prisarix.Acad
 {

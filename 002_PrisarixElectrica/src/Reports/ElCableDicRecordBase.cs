@@ -14,7 +14,6 @@ using Prisarix.ObjectLib.ESN.Equipment.Fiders;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform;
 using Prisarix.ReportGenerator;
-using Prisarix.Studio.Model;
 
 namespace Prisarix.Electrica.Reports
 {

@@ -25,7 +25,6 @@ using Prisarix.ObjectLib.WireCommon.Db.DbFider;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Prisarix.Studio.Kit;
 using Prisarix.Studio.Kit.Export;
 using Prisarix.Utils;
 using PhaseCountEnum = Prisarix.ObjectLib.WireCommon.Db.DbFider.PhaseCountEnum;

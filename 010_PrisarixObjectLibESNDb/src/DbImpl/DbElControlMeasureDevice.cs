@@ -42,7 +42,6 @@ using Prisarix.Platform.ObjectProperties.ValueObject;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Reflection;
 using Prisarix.Studio;
-using Prisarix.Studio.Kit;
 using Prisarix.Studio.Kit.Cae;
 using Prisarix.Studio.Reflection;
 using Prisarix.Utils;

@@ -37,7 +37,6 @@ using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment;
 using Prisarix.ObjectLib.WireCommon.Db.PowerShield;
 using Prisarix.Reflection.Interfaces;
 using Prisarix.Controls.UI.PropertyPage.Editors;
-using Prisarix.Studio.Kit;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl;
 

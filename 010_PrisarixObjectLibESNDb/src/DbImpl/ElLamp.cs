@@ -20,7 +20,6 @@ using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Reflection;
 using Prisarix.Studio;
-using Prisarix.Studio.Kit;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using Prisarix.Wpf.PropertyGrid.Editors;

@@ -15,7 +15,6 @@ using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Platform.WeakEventManager;
-using Prisarix.Studio.Kit;
 using Prisarix.Studio.Localization;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Tree;

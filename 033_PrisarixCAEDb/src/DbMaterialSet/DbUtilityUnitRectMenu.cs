@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Prisarix.Kit.RectPropertyControl;
 using Prisarix.Platform;
-using Prisarix.Studio.Kit;
 
 namespace Prisarix.CAE.Db.DbMaterialSet
 {

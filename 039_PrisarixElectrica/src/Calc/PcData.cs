@@ -16,6 +16,7 @@ using Prisarix.ObjectLib.WireCommon.TaskPipes.Buildings;
 using Prisarix.SP130;
 using Prisarix.Studio.Tree;
 using Prisarix.TEP;
+using JetBrains.Annotations;
 
 namespace Prisarix.Electrica.Calc
 {

@@ -22,7 +22,6 @@ using Prisarix.ObjectLib.SP130;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS;
-using Prisarix.Studio.Model;
 using Prisarix.Studio.Utils;
 
 using ElNote = Prisarix.ObjectLib.ESN.ElNote;

@@ -23,7 +23,6 @@ using Prisarix.Reflection;
 using Prisarix.Reflection.Model;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.DocCore;
-using Prisarix.Studio.Kit;
 using Prisarix.Studio.Model.Forms;
 using Prisarix.Studio.PropGrid;
 using Prisarix.Studio.Reflection;

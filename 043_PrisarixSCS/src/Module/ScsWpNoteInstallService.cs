@@ -2,6 +2,7 @@ using Prisarix.Acad;
 using Prisarix.Acad.Ifaces;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Net;
+using Prisarix.Utils;
 
 namespace Prisarix.SCS.Module
 {

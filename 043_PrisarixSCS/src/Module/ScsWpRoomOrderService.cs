@@ -5,6 +5,7 @@ using Prisarix.Acad.Net;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS.Localization;
+using Prisarix.Utils;
 
 namespace Prisarix.SCS.Module
 {

@@ -5,6 +5,7 @@ using Prisarix.Kit.ContextMenu;
 using Prisarix.Studio.Tree;
 using Prisarix.Common.Guard;
 using Prisarix.Platform.Platform;
+using Prisarix.Utils;
 
 namespace Prisarix.Data.DataBaseMager;
 

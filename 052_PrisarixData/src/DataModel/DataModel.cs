@@ -11,7 +11,6 @@ using Prisarix.Data.DataModel.SqlServer2005Model.DbTypes;
 using Prisarix.Reflection;
 using Prisarix.Studio.Core.Model;
 using Prisarix.Studio.Database.Model;
-using Prisarix.Studio.Kit;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Forms;
 using Prisarix.Kit.Validator;

@@ -1,5 +1,6 @@
 using Prisarix.Reflection;
 using Prisarix.Platform.Platform;
+using Prisarix.Utils;
 
 namespace Prisarix.Data.Forms;
 

@@ -6,6 +6,7 @@ using System.Reflection;
 using Prisarix.Data.Forms.CustomControlServices;
 using Prisarix.Data.Forms.WPF;
 using Prisarix.Platform.Platform;
+using Prisarix.Utils;
 
 namespace Prisarix.Data.Forms;
 

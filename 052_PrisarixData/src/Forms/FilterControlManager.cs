@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Reflection;
 using Prisarix.Platform.Platform;
+using Prisarix.Utils;
 
 namespace Prisarix.Data.Forms;
 

@@ -4,6 +4,7 @@ using System.IO;
 using System.Threading;
 using Prisarix.ASU.Bridge.Contract;
 using Prisarix.CAE.AiBridge.Contract;
+using Prisarix.Utils;
 
 namespace Prisarix.ASU.AiBridge.Relay;
 

@@ -3,6 +3,7 @@ using System.Windows;
 using Prisarix.ASU.Bridge.Contract;
 using Prisarix.Platform.FormExtension;
 using Prisarix.CAE.AiBridge.Contract;
+using Prisarix.Utils;
 
 namespace Prisarix.ASU.AiBridge.Relay;
 

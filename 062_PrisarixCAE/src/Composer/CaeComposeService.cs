@@ -6,6 +6,7 @@ using Prisarix.Acad;
 using Prisarix.Acad.StructureCompose;
 using Prisarix.Extensions;
 using Prisarix.ModuleBase;
+using Prisarix.Utils;
 
 namespace Prisarix.CAE.Composer;
 

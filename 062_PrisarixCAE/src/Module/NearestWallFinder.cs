@@ -1,6 +1,7 @@
 using System;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Utils.Point3d;
+using Prisarix.Utils;
 
 namespace Prisarix.CAE.Module;
 

@@ -4,6 +4,7 @@ using Prisarix.Acad;
 using Prisarix.Acad.Interop.Enum;
 using Prisarix.Acad.Settings;
 using Prisarix.CAE.NoteSettings;
+using Prisarix.Utils;
 
 namespace Prisarix.CAE.Module;
 

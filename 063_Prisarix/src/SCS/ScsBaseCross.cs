@@ -32,7 +32,6 @@ using Prisarix.SCS.Utility;
 using Prisarix.Studio.DataBase;
 using Prisarix.Studio.Dialog;
 using Prisarix.Studio.DocCore;
-using Prisarix.Studio.Kit;
 using Prisarix.Studio.Kit.IService;
 using Prisarix.Studio.Kit.UI;
 using Prisarix.Studio.SystemOptions;

@@ -7,7 +7,6 @@ using Prisarix.ObjectLib.WireCommon.Db.DbWires.PropertyVisible;
 using Prisarix.Data.SpecExtraEquipmentEditor;
 using Prisarix.Kit.Reflection;
 using Prisarix.Studio;
-using Prisarix.Studio.Model;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
 using Prisarix.Wpf.PropertyGrid.Editors;

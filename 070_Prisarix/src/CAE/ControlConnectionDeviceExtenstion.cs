@@ -12,8 +12,6 @@ using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Prisarix.Studio.Kit;
-using Prisarix.Studio.Model;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 
 namespace Prisarix.CAE

@@ -18,7 +18,6 @@ using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS;
-using Prisarix.Studio.Model;
 using Prisarix.Utils;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 #endregion

@@ -9,7 +9,6 @@ using Prisarix.ObjectLib.WireCommon.CabelSupply;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS;
-using Prisarix.Studio.Model;
 using Prisarix.Utils;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 

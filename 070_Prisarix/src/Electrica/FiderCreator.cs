@@ -9,7 +9,6 @@ using Prisarix.CAE.Model.BoM;
 using Prisarix.Cad.Model;
 using Prisarix.ModuleBase;
 using Prisarix.SCS;
-using Prisarix.Studio.Model;
 using Prisarix.Utils;
 
 #endregion

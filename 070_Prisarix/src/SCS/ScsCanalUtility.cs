@@ -9,7 +9,6 @@ using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbSegment;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbOldTables;
 using Prisarix.ObjectLib.WireCommon.DbUnitedAssetCommon;
 using Prisarix.Platform.Localization;
-using Prisarix.Studio.Model;
 using Prisarix.Utils;
 using Prisarix.Reflection;
 using System;

@@ -35,7 +35,6 @@ using Prisarix.Studio;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.DocCore.NoteCompile.Markup;
 using Prisarix.Studio.Map;
-using Prisarix.Studio.Model;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;

@@ -1,6 +1,7 @@
 using Prisarix.Data.AddIn;
 using Prisarix.ModuleBase;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment;
+using Prisarix.Utils;
 
 namespace Prisarix.SCS
 {

@@ -3,6 +3,7 @@ using Prisarix.Acad.Events;
 using Prisarix.ModuleBase;
 using Prisarix.Electrica;
 using System.Linq;
+using Prisarix.Utils;
 
 namespace Prisarix.SCS
 {

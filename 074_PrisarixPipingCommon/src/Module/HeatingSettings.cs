@@ -32,7 +32,6 @@ using Prisarix.Reflection;
 using Prisarix.Resources.Platform;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.Core;
-using Prisarix.Studio.Model;
 using Prisarix.Studio.Presentation.Ribbon;
 using Prisarix.Studio.Presentation.ViewModel;
 using Prisarix.Studio.ViewModel;

@@ -2,6 +2,7 @@ namespace Prisarix.ObjectLib.Spatial.Cad.Floors;
 
 using Prisarix.ObjectLib.Spatial.Plans;
 using Prisarix.ObjectLib.Spatial.Product;
+using Prisarix.Utils;
 
 [Component]
 public sealed class PlanFloors : IPlanFloors

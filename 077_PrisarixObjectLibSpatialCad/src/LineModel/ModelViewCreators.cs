@@ -1,6 +1,7 @@
 namespace Prisarix.ObjectLib.Spatial.Cad.LineModel;
 
 using Prisarix.Acad.BuildingModel;
+using Prisarix.Utils;
 
 /// <summary>
 /// Hands out a new view creator on every call; nothing is cached.

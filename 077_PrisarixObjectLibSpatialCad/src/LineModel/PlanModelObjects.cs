@@ -10,6 +10,7 @@ using Prisarix.ObjectLib.Spatial.Db;
 using Prisarix.ObjectLib.Spatial.Model;
 using Prisarix.ObjectLib.Spatial.Product;
 using Prisarix.Utils.Point3d;
+using Prisarix.Utils;
 
 [Component]
 public sealed class PlanModelObjects : IPlanModelObjects

@@ -42,7 +42,6 @@ using Prisarix.SafeDegree.Ip;
 using Prisarix.Studio;
 using Prisarix.Studio.DataBase;
 using Prisarix.Studio.DocCore;
-using Prisarix.Studio.Kit;
 using Prisarix.Studio.Kit.Forms.Helpers;
 using Prisarix.Studio.Tree.MenuBuilder;
 using Prisarix.Utils;

@@ -17,7 +17,6 @@ using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Prisarix.Studio.Model;
 using Prisarix.Studio.Utils;
 
 namespace Prisarix.Electrica

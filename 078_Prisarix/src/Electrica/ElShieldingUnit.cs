@@ -34,7 +34,6 @@ using Prisarix.Reflection;
 using Prisarix.SCS;
 using Prisarix.SP130;
 using Prisarix.Studio.DocCore;
-using Prisarix.Studio.Model;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;

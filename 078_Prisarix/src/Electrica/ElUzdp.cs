@@ -10,7 +10,6 @@ using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Prisarix.Studio.Model;
 using Prisarix.Studio.Utils;
 
 namespace Prisarix.Electrica

@@ -21,7 +21,6 @@ using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio;
-using Prisarix.Studio.Model;
 using Prisarix.Studio.Utils;
 
 namespace Prisarix.Electrica

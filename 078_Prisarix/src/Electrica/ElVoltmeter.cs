@@ -12,7 +12,6 @@ using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Prisarix.Studio.Model;
 
 namespace Prisarix.Electrica
 {

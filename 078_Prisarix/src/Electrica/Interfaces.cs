@@ -22,7 +22,6 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.SP130;
-using Prisarix.Studio.Kit;
 using Prisarix.Studio.Tree;
 using JetBrains.Annotations;
 

@@ -14,7 +14,6 @@ using Prisarix.Kit;
 using Prisarix.Kit.Ifaces;
 using Prisarix.Piping.Common.Module;
 using Prisarix.Studio.Core;
-using Prisarix.Studio.Model;
 using Prisarix.Utils;
 using Prisarix.WS;
 using Prisarix.WS.Ifaces;

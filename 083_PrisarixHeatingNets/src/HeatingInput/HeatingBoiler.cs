@@ -85,7 +85,6 @@ using Prisarix.WS.DbObjects;
 using Prisarix.WS.DTO;
 using Prisarix.WS;
 using Prisarix.CAE.Init;
-using Prisarix.Studio.Model;
 using static Prisarix.PipingDB.Localization.PipingDBLocalizationDictionary;
 using static Prisarix.Piping.Common.Localization.PipingCommonLocalizationDictionary;
 

@@ -1,5 +1,6 @@
 using static Prisarix.OS;
 using Prisarix.Studio.Utils;
+using Prisarix.Utils;
 
 namespace Prisarix.Acad.CadContextMenu;
 

@@ -1,5 +1,6 @@
 using Prisarix.Acad.Interop.Interface;
 using Prisarix.Acad.Interop.NativeComponent;
+using Prisarix.Utils;
 
 namespace Prisarix.Acad.CadContextMenu;
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Extensions;
+using Prisarix.Utils;
 
 namespace Prisarix.Acad.CadContextMenu;
 

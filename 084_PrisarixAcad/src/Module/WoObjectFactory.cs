@@ -11,7 +11,6 @@ using Prisarix.Collections.WriteProtected.ReadOnly.List;
 using Prisarix.Common.Extensions;
 using Prisarix.Extensions;
 using Prisarix.Studio.Controls.Prompter;
-using Prisarix.Studio.Model;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;

@@ -1,6 +1,5 @@
 using System;
 using Prisarix.Acad.VerticalStructures;
-using Prisarix.Studio.Kit;
 
 namespace Prisarix.Acad.NetBuilder;
 

@@ -5,7 +5,6 @@ using Prisarix.Acad.Objects;
 using Prisarix.Acad.StructureCompose;
 using Prisarix.Kit.Reflection;
 using Prisarix.Platform;
-using Prisarix.Studio.Model;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 using Prisarix.Studio.DocCore;

@@ -15,8 +15,6 @@ using Prisarix.Studio.Core.OptionsPages;
 using Prisarix.Studio.Core.Solution.Commands;
 using Prisarix.Studio.Core.UI;
 using Prisarix.Studio.Core.UI.Commands;
-using Prisarix.Studio.Kit;
-using Prisarix.Studio.Model;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.UI;

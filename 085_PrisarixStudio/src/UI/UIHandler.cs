@@ -8,7 +8,6 @@ using Prisarix.Kit.Utils;
 using Prisarix.Platform.Contexts;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.Core;
-using Prisarix.Studio.Model;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.UI.Docking;
 using Prisarix.Studio.UI.OfflineUsage;

@@ -2,6 +2,7 @@ using Prisarix.OPS.Db.DbTables.DbAnnunciators;
 using Prisarix.Data;
 using System.Text;
 using Prisarix.OPS.Localization;
+using JetBrains.Annotations;
 
 namespace Prisarix.OPS.Impl.Devices;
 

@@ -3,6 +3,7 @@ using Prisarix.Data;
 using Prisarix.OPS.Attributes;
 using Prisarix.OPS.Db.DbTables.DbObjects;
 using Prisarix.OPS.Localization;
+using JetBrains.Annotations;
 
 namespace Prisarix.OPS.Impl.Devices;
 

@@ -32,7 +32,6 @@ using Prisarix.Platform.Settings;
 using Prisarix.Platform.UI.Parameters;
 using Prisarix.Reflection;
 using Prisarix.SCS;
-using Prisarix.Studio.Kit;
 using Prisarix.Studio.Model.UstGost;
 using Prisarix.Utils;
 using Prisarix.Acad;

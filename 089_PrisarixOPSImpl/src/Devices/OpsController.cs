@@ -26,7 +26,6 @@ using Prisarix.OPS.Impl.Sln.Slot;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.SCS;
-using Prisarix.Studio.Model;
 using Prisarix.Studio.Tree;
 using Prisarix.Text;
 using Prisarix.ObjectLib.WireCommon.Db.DbScs.Links;

@@ -58,7 +58,6 @@ using Prisarix.CAE.Db.DbDevice;
 using Prisarix.Platform.DbSyncronization;
 using JetBrains.Annotations;
 using Prisarix.Cad.Model;
-using Prisarix.Studio.Model;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 
 

@@ -28,7 +28,6 @@ using System.ComponentModel;
 using Prisarix.OPS.Impl.Devices.Extensions;
 using Prisarix.Graphic;
 using Prisarix.Common.Nets;
-using Prisarix.Studio.Model;
 using Prisarix.Electrica.Wiring;
 using Prisarix.CAE.Module.BuildingModel.RoomServices;
 using Prisarix.ObjectLib.WireCommon.IFaces;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using JetBrains.Annotations;
 
 namespace Prisarix.OPS.Impl.OpsLinkSystem;
 

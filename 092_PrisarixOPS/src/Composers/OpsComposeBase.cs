@@ -11,6 +11,7 @@ using Prisarix.CAE.Toolware;
 using Prisarix.Common.Guard;
 using Prisarix.OPS.Interfaces;
 using Prisarix.CAD.Model;
+using JetBrains.Annotations;
 
 
 

@@ -5,6 +5,7 @@ using Prisarix.Common.Guard;
 using Prisarix.OPS.Db;
 using Prisarix.OPS.Db.DbTables.DbOpsBoxes;
 using Prisarix.Platform.ApplicationContext;
+using Prisarix.Utils;
 
 namespace Prisarix.OPS.Module;
 

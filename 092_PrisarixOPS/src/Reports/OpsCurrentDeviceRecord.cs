@@ -1,5 +1,6 @@
 using Prisarix.OPS.Localization;
 using Platform.JetBrains.Annotations;
+using JetBrains.Annotations;
 
 namespace Prisarix.OPS.Reports
 {

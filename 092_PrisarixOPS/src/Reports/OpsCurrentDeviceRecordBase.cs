@@ -3,6 +3,7 @@ using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Localization;
 using Prisarix.Platform;
 using Platform.JetBrains.Annotations;
+using JetBrains.Annotations;
 
 namespace Prisarix.OPS.Reports
 {

@@ -1,4 +1,5 @@
 using Platform.JetBrains.Annotations;
+using JetBrains.Annotations;
 
 namespace Prisarix.OPS.Reports
 {

@@ -19,6 +19,7 @@ using Prisarix.Reflection;
 using Platform.JetBrains.Annotations;
 using System.ComponentModel;
 using System.Windows.Media;
+using JetBrains.Annotations;
 
 namespace Prisarix.OPS.Reports
 {

@@ -6,6 +6,7 @@ using Prisarix.OPS.Localization;
 using Prisarix.Platform;
 using Prisarix.Studio.DocCore;
 using Platform.JetBrains.Annotations;
+using JetBrains.Annotations;
 
 namespace Prisarix.OPS.Reports
 {

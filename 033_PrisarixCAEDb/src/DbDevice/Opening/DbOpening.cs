@@ -20,7 +20,6 @@ using Prisarix.Graphic.EntityGraphics;
 using Prisarix.Graphic.Interfaces;
 using Prisarix.Kit.Reflection;
 using Prisarix.Reflection;
-using Prisarix.Studio.Kit;
 using Prisarix.Wpf.PropertyGrid.Editors;
 using Prisarix.Wpf.PropertyGrid.Editors.References;
 

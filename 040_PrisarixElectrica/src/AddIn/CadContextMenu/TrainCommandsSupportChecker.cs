@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Utils;
+using JetBrains.Annotations;
 
 #endregion
 

@@ -7,6 +7,7 @@ using Prisarix.ObjectLib.WireCommon.Module.Checks;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Utils;
 using Prisarix.ObjectLib.WireCommon.Traces;
+using JetBrains.Annotations;
 using Trace = Prisarix.ObjectLib.WireCommon.Traces.Trace;
 
 namespace Prisarix.Electrica.AddIn.Project

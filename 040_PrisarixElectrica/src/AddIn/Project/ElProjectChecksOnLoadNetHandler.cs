@@ -1,6 +1,7 @@
 using Prisarix.CAE;
 using Prisarix.CAE.ChecksLib;
 using Prisarix.Utils;
+using JetBrains.Annotations;
 
 namespace Prisarix.Electrica.AddIn.Project
 {

@@ -24,7 +24,6 @@ using Prisarix.Reflection.Model;
 using Prisarix.Studio;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.DocCore;
-using Prisarix.Studio.Kit;
 using Prisarix.Studio.Model.Forms;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Server.Protocol.Response;

@@ -15,7 +15,6 @@ using static Prisarix.OS;
 using Prisarix.Reflection;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.DocCore;
-using Prisarix.Studio.Kit;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Solution.DocCore;

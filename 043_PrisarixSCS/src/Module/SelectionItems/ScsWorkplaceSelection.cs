@@ -13,6 +13,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.SCS.Localization;
 using Prisarix.SCS.Selection;
 using Prisarix.Studio.Tree;
+using Prisarix.Utils;
 
 namespace Prisarix.SCS.Module.SelectionItems
 {

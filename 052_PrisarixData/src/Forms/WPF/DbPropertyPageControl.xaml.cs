@@ -5,7 +5,6 @@ using Prisarix.Platform.WeakEventManager;
 using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Studio.Main.MultiInstances;
-using Prisarix.Studio.Model;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.WPF.PropertyGrid;
 using Prisarix.Studio.WPF.SaveFormPosition;

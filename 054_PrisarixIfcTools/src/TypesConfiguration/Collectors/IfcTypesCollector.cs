@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using Prisarix.CAE.Project.Ifc;
 using Prisarix.Collections.WriteProtected.Constant.List;
+using Prisarix.Utils;
     [Component]
     internal sealed class IfcTypesCollector
 {

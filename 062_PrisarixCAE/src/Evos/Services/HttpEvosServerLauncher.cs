@@ -10,6 +10,7 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using Prisarix.Utils;
 using CE = Prisarix.CAE.Evos.Ui.GalmeriaEvosToolsLocalizationDictionary;
 
 namespace Prisarix.CAE.Evos.Services;

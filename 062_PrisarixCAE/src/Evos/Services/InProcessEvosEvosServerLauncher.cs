@@ -1,6 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
 using Prisarix.CAE.Db.Evos.Interface;
+using Prisarix.Utils;
 
 namespace Prisarix.CAE.Evos.Services;
 

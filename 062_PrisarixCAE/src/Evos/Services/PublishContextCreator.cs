@@ -13,6 +13,7 @@ using CE = Prisarix.CAE.Evos.Ui.GalmeriaEvosToolsLocalizationDictionary;
 using EvosColor = Evos.CommonValueObjects.Color;
 using Prisarix.Platform.Localization;
 using Prisarix.CAE.Project;
+using Prisarix.Utils;
 
 namespace Prisarix.CAE.Evos.Services
 {

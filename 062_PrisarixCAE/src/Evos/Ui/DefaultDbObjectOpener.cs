@@ -5,6 +5,7 @@ namespace Prisarix.CAE.Evos.Ui
     using Graphic.Interfaces;
     using Interfaces;
     using Utils;
+using Prisarix.Utils;
 
     /// <summary>
     /// Opens an object in the database view when it carries a database id.

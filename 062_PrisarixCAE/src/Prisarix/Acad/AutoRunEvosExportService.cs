@@ -11,7 +11,6 @@ using Prisarix.ModuleBase;
 using Prisarix.Platform.UserExperience;
 using Prisarix.Studio;
 using Prisarix.Studio.Core;
-using Prisarix.Studio.Model;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;

@@ -5,7 +5,6 @@ using Prisarix.Kit.Reflection;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio.Forms;
-using Prisarix.Studio.Kit;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 

@@ -4,6 +4,7 @@ using Prisarix.Acad.BuildingModel;
 using RoomImportCommon.Interfaces;
 using Guard;
 using Interfaces;
+using Prisarix.Utils;
 
 [Component]
 public sealed class EvosBindingLevelIdUpdater : IEvosBindingLevelIdUpdater

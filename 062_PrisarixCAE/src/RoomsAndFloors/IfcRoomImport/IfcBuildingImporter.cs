@@ -15,6 +15,7 @@ using Platform.Localization;
 using Platform.FormExtension;
 using Extensions;
 using IfcRoomImport;
+using Prisarix.Utils;
 using Model = RoomImportCommon.Data.Model;
 
 [Component]

@@ -6,6 +6,7 @@ using Acad;
 using Acad.BuildingModel.IFaces;
 using Guard;
 using Interfaces;
+using Prisarix.Utils;
 
 /// <summary>
 /// Uses the IFC building importer and filter; the rest of the pipeline is the shared base.

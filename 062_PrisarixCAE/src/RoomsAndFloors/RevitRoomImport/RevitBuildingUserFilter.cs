@@ -5,6 +5,7 @@ using RoomImportCommon.Interfaces;
 using Guard;
 using Platform.FormExtension;
 using Ui;
+using Prisarix.Utils;
 using IRevitBuildingUserFilter = RevitRoomImport.Interfaces.IRevitBuildingUserFilter;
 
 [Component]

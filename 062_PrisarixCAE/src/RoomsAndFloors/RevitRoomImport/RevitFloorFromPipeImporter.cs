@@ -7,6 +7,7 @@ using Acad;
 using Acad.BuildingModel.IFaces;
 using Guard;
 using Interfaces;
+using Prisarix.Utils;
 using IRevitFloorFromPipeImporter = Interfaces.IRevitFloorFromPipeImporter;
 
 /// <summary>

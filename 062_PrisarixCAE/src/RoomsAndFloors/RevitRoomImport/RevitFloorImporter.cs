@@ -7,6 +7,7 @@ using Acad;
 using Acad.BuildingModel.IFaces;
 using Guard;
 using Interfaces;
+using Prisarix.Utils;
 
 /// <summary>
 /// Reads the building model from a file; the factory call in the constructor picks the file

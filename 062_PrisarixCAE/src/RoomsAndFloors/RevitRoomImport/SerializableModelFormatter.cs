@@ -7,6 +7,7 @@ using RbimSerializer;
 using RbimSerializer.Serializable;
 using Guard;
 using Interfaces;
+using Prisarix.Utils;
 
 [Component]
 public sealed class SerializableModelFormatter : ISerializableModelFormatter

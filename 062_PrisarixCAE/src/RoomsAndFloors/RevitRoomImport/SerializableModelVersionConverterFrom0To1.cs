@@ -6,6 +6,7 @@ using RbimSerializer;
 using RbimSerializer.Serializable;
 using Guard;
 using Interfaces;
+using Prisarix.Utils;
 
 [Obsolete]
 [Component]

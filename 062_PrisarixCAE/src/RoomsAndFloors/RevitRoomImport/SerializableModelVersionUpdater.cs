@@ -5,6 +5,7 @@ using RBimExchangerCommon;
 using RbimSerializer.Serializable;
 using Guard;
 using Interfaces;
+using Prisarix.Utils;
 
 [Component]
 public sealed class SerializableModelVersionUpdater : ModelVersionUpdater<SerializableModel>, ISerializableModelVersionUpdater

@@ -1,7 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.Common.Guard;
 using Prisarix.Studio.DocCore;
-using Prisarix.Studio.Kit;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 

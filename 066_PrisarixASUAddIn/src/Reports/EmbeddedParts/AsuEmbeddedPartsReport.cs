@@ -7,7 +7,6 @@ using Prisarix.CAE.Report;
 using Prisarix.Kit.Localization;
 using Prisarix.Platform;
 using Prisarix.Studio;
-using Prisarix.Studio.Kit;
 using Prisarix.CAE;
 using Prisarix.CAE.AiBridge.Core;
 using Prisarix.Graphic;

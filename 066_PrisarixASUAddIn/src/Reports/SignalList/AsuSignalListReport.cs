@@ -9,7 +9,6 @@ using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.DocCore;
-using Prisarix.Studio.Kit;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;

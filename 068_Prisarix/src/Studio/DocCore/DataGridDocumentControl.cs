@@ -10,7 +10,6 @@ using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.Forms;
 using Prisarix.Studio.Localization;
-using Prisarix.Studio.Model;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
 using Prisarix.Controls.UI;

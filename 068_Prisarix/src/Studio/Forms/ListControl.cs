@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Prisarix.Platform;
-using Prisarix.Studio.Model;
 using Prisarix.Studio.Localization;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Prisarix.Studio.Model;
 using Prisarix.Studio.Tree;
 
 namespace Prisarix.Studio.PropertyGrid;

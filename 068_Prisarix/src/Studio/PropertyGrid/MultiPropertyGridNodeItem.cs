@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Prisarix.Studio.Model;
 using Prisarix.Studio.Tree;
 
 namespace Prisarix.Studio.PropertyGrid;

@@ -9,7 +9,6 @@ using Prisarix.OPS.Interfaces.OpsSubjectArea;
 using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Studio.DataBase.Model;
-using Prisarix.Studio.Model;
 using Prisarix.Data;
 
 namespace Prisarix.OPS.Interfaces.OpsDeviceShells;

@@ -3,6 +3,7 @@ using JetBrains.Annotations;
 using Prisarix.Common.Guard;
 
 using System;
+using Prisarix.Utils;
 
 namespace Prisarix.Acad.NetBuilder.VerticalStructObject
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Prisarix.Platform;
-using Prisarix.Studio.Model;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 

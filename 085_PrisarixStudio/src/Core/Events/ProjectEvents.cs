@@ -1,4 +1,5 @@
 using Prisarix.Platform.Platform;
+using Prisarix.Utils;
 namespace Prisarix.Studio.Core.Events;
 
 /// <summary>

@@ -4,7 +4,6 @@ using Prisarix.OPS.Interfaces.CableUnion;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.Platform.Localization;
 using Prisarix.OPS.Localization;
-using Prisarix.Studio.Kit;
 using Prisarix.Studio.Tree;
 using Prisarix.Extensions;
 using System.Collections.Generic;

@@ -7,6 +7,7 @@ using Prisarix.OPS.BuildingModels.FireAlarmControlZone.ViewModels;
 using Prisarix.OPS.BuildingModels.SharedViewModels;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
+using JetBrains.Annotations;
 
 namespace Prisarix.OPS.BuildingModels.FireAlarmControlZone;
 

@@ -16,6 +16,7 @@ using Prisarix.OPS.Module.FireProtectionZone;
 using Prisarix.Settings;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
+using JetBrains.Annotations;
 
 namespace Prisarix.OPS.BuildingModels.FireProtectionZone;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Prisarix.Utils;
 
 namespace Prisarix.OPS.Module.FireProtectionZone;
 

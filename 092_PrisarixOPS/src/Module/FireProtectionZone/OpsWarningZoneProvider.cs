@@ -1,5 +1,6 @@
 using Prisarix.OPS.OpsContours;
 using System.Diagnostics.CodeAnalysis;
+using Prisarix.Utils;
 
 namespace Prisarix.OPS.Module.FireProtectionZone;
 

@@ -10,6 +10,7 @@ using Prisarix.OPS.Interfaces.SoundMap;
 using Prisarix.OPS.Module.SoundMap.Colors;
 using Prisarix.OPS.OpsContours;
 using Prisarix.OPS.OpsModule;
+using Prisarix.Utils;
 
 namespace Prisarix.OPS.Module.SoundMap;
 

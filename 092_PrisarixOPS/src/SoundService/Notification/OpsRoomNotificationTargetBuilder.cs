@@ -7,6 +7,7 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.OPS.Module.FireProtectionZone;
 using Prisarix.OPS.OpsContours;
 using Prisarix.Platform.Localization;
+using Prisarix.Utils;
 
 namespace Prisarix.OPS.SoundService.Notification;
 

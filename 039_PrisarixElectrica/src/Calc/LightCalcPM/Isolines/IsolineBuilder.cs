@@ -3,6 +3,7 @@ using Prisarix.ObjectLib.ESN.LumRoomData.Illumination;
 using Prisarix.Studio.Annotations;
 using Prisarix.Utils;
 using System.Collections.Generic;
+using JetBrains.Annotations;
 
 namespace Prisarix.Electrica.Calc.LightCalcPM.Isolines
 {

@@ -15,6 +15,7 @@ using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 using System;
 using System.Collections.Generic;
+using JetBrains.Annotations;
 
 namespace Prisarix.Electrica.Calc.LightCalcPM.Isolines
 {

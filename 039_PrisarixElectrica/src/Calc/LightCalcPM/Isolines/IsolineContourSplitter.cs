@@ -2,6 +2,7 @@ using Prisarix.Studio.Annotations;
 using Prisarix.Utils.Point3d;
 using System;
 using System.Collections.Generic;
+using JetBrains.Annotations;
 
 namespace Prisarix.Electrica.Calc.LightCalcPM.Isolines
 {

@@ -2,6 +2,7 @@ using Prisarix.CAE.Isolines;
 using Prisarix.Studio.Annotations;
 using Prisarix.Utils;
 using System.Windows;
+using JetBrains.Annotations;
 
 namespace Prisarix.Electrica.Calc.LightCalcPM.Isolines
 {

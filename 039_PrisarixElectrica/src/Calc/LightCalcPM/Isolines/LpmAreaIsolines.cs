@@ -8,6 +8,7 @@ using Prisarix.Utils.Point3d;
 using System;
 using System.Collections.Generic;
 using System.Windows;
+using JetBrains.Annotations;
 
 namespace Prisarix.Electrica.Calc.LightCalcPM.Isolines
 {

@@ -1,5 +1,6 @@
 using Prisarix.Acad.CadCommand;
 using Prisarix.Utils;
+using JetBrains.Annotations;
 
 namespace Prisarix.Electrica.AddIn.CadContextMenu.CreateTrain
 {

@@ -1,6 +1,7 @@
 using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.ObjectService;
 using Prisarix.Utils;
+using JetBrains.Annotations;
 
 namespace Prisarix.Electrica.AddIn.CadContextMenu.RouteWire
 {

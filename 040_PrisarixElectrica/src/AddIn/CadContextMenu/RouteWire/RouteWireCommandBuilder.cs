@@ -7,6 +7,7 @@ using Prisarix.Utils;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using static Prisarix.PlatformLocalizationDictionary;
+using JetBrains.Annotations;
 
 namespace Prisarix.Electrica.AddIn.CadContextMenu.RouteWire
 {

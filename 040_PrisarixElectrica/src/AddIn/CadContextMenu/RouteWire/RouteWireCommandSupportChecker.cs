@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Utils;
+using JetBrains.Annotations;
 
 namespace Prisarix.Electrica.AddIn.CadContextMenu.RouteWire
 {

@@ -3,6 +3,7 @@ using Prisarix.Acad.ObjectService;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS;
 using Prisarix.Utils;
+using JetBrains.Annotations;
 
 namespace Prisarix.Electrica.AddIn.CadContextMenu.ShowControlMaster
 {

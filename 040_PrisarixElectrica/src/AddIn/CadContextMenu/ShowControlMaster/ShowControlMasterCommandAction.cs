@@ -3,6 +3,7 @@ using System.Linq;
 using Prisarix.Acad;
 using Prisarix.SCS;
 using Prisarix.Utils;
+using JetBrains.Annotations;
 
 namespace Prisarix.Electrica.AddIn.CadContextMenu.ShowControlMaster
 {

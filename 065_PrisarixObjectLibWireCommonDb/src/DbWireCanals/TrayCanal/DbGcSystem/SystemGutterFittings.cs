@@ -8,7 +8,6 @@ using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbJointUnits;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbCover;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbSegment;
 using Prisarix.CAE.Db.DbMaterialSet;
-using Prisarix.Studio.Kit;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGcSystem
 {

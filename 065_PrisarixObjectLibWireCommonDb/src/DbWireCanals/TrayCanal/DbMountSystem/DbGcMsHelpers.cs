@@ -6,7 +6,6 @@ using Prisarix.Studio.Drawing;
 using Prisarix.Studio.Tree;
 using Prisarix.Wpf.PropertyGrid.Editors;
 using System;
-using Prisarix.Studio.Model;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGcSystem;
 using Transformer = Prisarix.Studio.Drawing.Transformations.Transformer;
 

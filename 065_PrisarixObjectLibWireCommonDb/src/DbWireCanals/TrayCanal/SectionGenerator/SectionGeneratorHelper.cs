@@ -10,7 +10,6 @@ using Prisarix.Kit.ImageContainer;
 using Prisarix.Studio.Drawing;
 using Prisarix.Studio.Drawing.Drawers;
 using Prisarix.Studio.Drawing.Transformations;
-using Prisarix.Studio.Model;
 using Prisarix.Studio.Base.Strings;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Studio.Model.Drawing;

@@ -8,7 +8,6 @@ using Prisarix.Common.Extensions;
 using Prisarix.Et;
 using Prisarix.Kit.ItemComposite;
 using Prisarix.Kit.Reflection;
-using Prisarix.Studio.Kit;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Tree.Icons;

@@ -20,7 +20,6 @@ using Prisarix.PipingDB.Valves;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Prisarix.Studio.Kit;
 using Prisarix.Utils;
 
 namespace Prisarix.Heating.Nets.Calc.SelectEquipmentModeling.SelectEquipmentItems

@@ -3,7 +3,6 @@ using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.Core.UI.Commands;
 using Prisarix.Studio.Localization;
-using Prisarix.Studio.Model;
 using Prisarix.Studio.Solution;
 
 // ReSharper disable once CheckNamespace

@@ -1,5 +1,6 @@
 using Prisarix.Studio.UITests.API;
 using Prisarix.Platform.Platform;
+using Prisarix.Utils;
 
 namespace Prisarix.Studio.Core.UITests.API;
 

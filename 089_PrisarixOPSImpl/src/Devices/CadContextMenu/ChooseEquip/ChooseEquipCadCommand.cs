@@ -1,6 +1,5 @@
 using Prisarix.Acad;
 using Prisarix.Acad.CadCommand;
-using Prisarix.Studio.Kit;
 using JetBrains.Annotations;
 using System.Linq;
 using Prisarix.Acad.ObjectService;

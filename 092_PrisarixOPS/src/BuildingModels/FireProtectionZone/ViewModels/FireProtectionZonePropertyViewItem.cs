@@ -10,6 +10,7 @@ using Prisarix.OPS.Localization;
 using Prisarix.OPS.Module.FireProtectionZone;
 using Prisarix.OPS.OpsContours;
 using Prisarix.Reflection;
+using JetBrains.Annotations;
 
 namespace Prisarix.OPS.BuildingModels.FireProtectionZone.ViewModels;
 

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using CAE;
 using Studio.Tree;
+using JetBrains.Annotations;
 
 /// <summary>
 /// Grouping node for one zone type. Its caption is the type string exactly as given, and that

@@ -5,6 +5,7 @@ using Prisarix.CAE;
 using Prisarix.CAE.Module.BuildingModel.GUI;
 using Prisarix.CAE.Module.BuildingModel.IFaces;
 using Prisarix.Studio.Tree;
+using JetBrains.Annotations;
 
 namespace Prisarix.OPS.BuildingModels.FireProtectionZone.ViewModels;
 

@@ -33,7 +33,6 @@ using Prisarix.Platform.Localization;
 using Prisarix.Platform.UI;
 using Prisarix.Reflection;
 using Prisarix.SCS;
-using Prisarix.Studio.Model;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Ui.Controls;
 using Prisarix.Utils;

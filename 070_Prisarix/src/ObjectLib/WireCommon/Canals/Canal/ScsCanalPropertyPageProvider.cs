@@ -4,6 +4,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.SCS;
 using System.Collections.Generic;
 using System.Linq;
+using Prisarix.Utils;
 
 namespace Prisarix.ObjectLib.WireCommon.Canals.Canal
 {

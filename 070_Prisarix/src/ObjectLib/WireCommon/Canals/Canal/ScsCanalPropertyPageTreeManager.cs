@@ -3,6 +3,7 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS;
 using System;
+using Prisarix.Utils;
 
 namespace Prisarix.ObjectLib.WireCommon.Canals.Canal
 {

@@ -10,7 +10,6 @@ using Prisarix.Reflection;
 using Prisarix.SCS;
 using Prisarix.Studio;
 using Prisarix.Studio.DocCore;
-using Prisarix.Studio.Model;
 using Prisarix.Utils;
 using System;
 using System.Collections.Generic;

@@ -23,7 +23,6 @@ namespace Prisarix.ObjectLib.ESN.Equipment.Consumer
     using Prisarix.Platform.WeakEventManager;
     using Prisarix.Reflection;
     using Prisarix.SP130;
-    using Prisarix.Studio.Kit;
     using Prisarix.Studio.Tree;
     using Prisarix.Studio.UI.Toolware.Bundling;
     using Prisarix.Utils;

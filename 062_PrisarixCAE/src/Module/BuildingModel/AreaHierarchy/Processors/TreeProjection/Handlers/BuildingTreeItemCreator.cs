@@ -3,6 +3,7 @@ using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Models;
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.TreeProjection.ViewModels;
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Rules;
 using Prisarix.Common.Guard;
+using Prisarix.Utils;
 
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.TreeProjection.Handlers;
 

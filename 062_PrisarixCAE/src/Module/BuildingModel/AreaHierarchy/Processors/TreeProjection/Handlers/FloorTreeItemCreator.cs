@@ -1,5 +1,6 @@
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Models;
 using Prisarix.Common.Guard;
+using Prisarix.Utils;
 
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.TreeProjection.Handlers;
 

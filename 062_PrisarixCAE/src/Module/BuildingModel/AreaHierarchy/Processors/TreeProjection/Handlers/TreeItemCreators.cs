@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Prisarix.Utils;
 
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.TreeProjection.Handlers;
 
