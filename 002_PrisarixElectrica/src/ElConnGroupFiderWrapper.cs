@@ -26,6 +26,7 @@ using Prisarix.Electrica.Calc.Localization;
 using Prisarix.Electrica.ElAppAddIn.PropertyVisible.PropertyVisible;
 using Prisarix.Electrica.Localization;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;
+using Prisarix.Electrica.ElAppAddIn.PropertyVisible;
 
 namespace Prisarix.Electrica
 {

@@ -23,6 +23,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using Prisarix.ModuleBase;
 
 namespace Prisarix.Electrica
 {

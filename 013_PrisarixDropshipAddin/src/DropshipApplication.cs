@@ -5,6 +5,7 @@ using Prisarix.DropshipAddin.Commands;
 using Prisarix.Dropship.Resources;
 using Prisarix.Extensions;
 using OS;
+using Prisarix;
 
 namespace Prisarix.DropshipAddin
 {

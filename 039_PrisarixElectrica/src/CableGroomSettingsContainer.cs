@@ -6,6 +6,7 @@ using Prisarix.SCS;
 using Prisarix.Electrica.Calc.Localization;
 using Prisarix.Electrica.Calc.ProjectSettings.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
+using Prisarix.Electrica.Calc.ProjectSettings.PropertyVisible;
 
 namespace Prisarix.Electrica
 {

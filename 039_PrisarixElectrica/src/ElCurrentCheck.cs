@@ -8,6 +8,7 @@ using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using System;
+using Prisarix.Electrica.Calc.CalcChecks.Checks.PropertyVisible;
 
 namespace Prisarix.Electrica;
 

@@ -8,6 +8,7 @@ using Prisarix.Electrica.Calc.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
+using Prisarix.Electrica.Calc.CalcChecks.Checks.PropertyVisible;
 using WireCommonLocalizationDictionary = Prisarix.ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary;
 
 namespace Prisarix.Electrica

@@ -3,6 +3,7 @@ using Prisarix.Acad;
 using Prisarix.Electrica.Calc.CalcChecks;
 using Prisarix.Utils;
 using JetBrains.Annotations;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.Electrica
 {

@@ -20,6 +20,7 @@ using Prisarix.Acad;
 using Prisarix.Acad.Settings;
 using Prisarix.Kit.Localization;
 using Prisarix.Kit.Reflection;
+using Prisarix.Electrica.Calc.CalcChecks.Checks.PropertyVisible;
 
 namespace Prisarix.Electrica
 {

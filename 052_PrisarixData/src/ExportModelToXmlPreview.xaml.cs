@@ -10,6 +10,7 @@ namespace Prisarix.Data
     using Prisarix.Studio.WPF.PropertyGrid;
     using Prisarix.Studio.WPF.TreeControl;
     using Utils;
+using Prisarix.Studio.Forms;
 
     /// <summary>
     /// Логика взаимодействия для ExportModelToXmlPreview.xaml

@@ -17,6 +17,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Utils;
 using Xbim.Common;
 using Xbim.Ifc4;
+using Prisarix.Geometry.Objects;
 #endregion
 
 namespace Prisarix.IfcTools {

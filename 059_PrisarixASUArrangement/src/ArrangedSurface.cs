@@ -2,6 +2,7 @@ using System.Collections.Immutable;
 using System.Linq;
 using static System.Math;
 using static Prisarix.ASU.Arrangement.ArrangementRules;
+using Prisarix.ObjectLib.ASU.Db.Project;
 
 namespace Prisarix.ASU.Arrangement
 {

@@ -32,6 +32,8 @@ using Prisarix.Studio.Core.Localization;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Solution;
 using Prisarix.Utils;
+using Prisarix.CAE.Report.Specification.PropertyVisible;
+using Prisarix.CAE.Report._Common.PropertyVisible;
 
 #endregion
 

@@ -27,6 +27,8 @@ using Prisarix.Studio.Core;
 using Prisarix.Studio.Core.Localization;
 using Prisarix.Studio.Forms;
 using Prisarix.Studio.Utils;
+using Prisarix.CAE.Project.PropertyVisible;
+using Prisarix.Studio.Core.Core.PropertyVisible;
 
 using EvosMessageBoxImage = Prisarix.Platform.PlatformIfaces.MessageBoxImage;
 using EvosMessageBoxButton = Prisarix.Platform.PlatformIfaces.MessageBoxButton;

@@ -3,6 +3,7 @@ using System.Linq;
 using Prisarix.ASU.Core.ProjectModel.Signals;
 using Prisarix.ASU.Core.ProjectModel.Store;
 using Prisarix.ObjectLib.ASU.Db.Project;
+using Prisarix.ASU.Core.ProjectModel.Tables;
 
 namespace Prisarix.ASU.Core.ProjectModel;
 

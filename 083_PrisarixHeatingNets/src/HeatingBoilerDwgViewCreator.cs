@@ -1,6 +1,8 @@
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Platform.Platform;
+using Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators;
+using Prisarix.Acad.BuildingModel.ModelObjectsViews;
 
 namespace Prisarix.Heating.Nets;
 

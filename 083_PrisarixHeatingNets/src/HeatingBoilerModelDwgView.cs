@@ -13,6 +13,7 @@ using Prisarix.Studio.Tree;
 using Prisarix.Studio;
 using Prisarix.Data;
 using Prisarix.Common.Arms.Attributes;
+using Prisarix.Acad.BuildingModel.ModelObjectsViews;
 
 namespace Prisarix.Heating.Nets;
 

@@ -12,6 +12,8 @@ using Prisarix.Reflection;
 using Prisarix.Studio.Tree;
 using System;
 using System.ComponentModel;
+using Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators;
+using Prisarix.Acad.BuildingModel.ModelObjectsViews;
 
 namespace Prisarix.Heating.Nets;
 

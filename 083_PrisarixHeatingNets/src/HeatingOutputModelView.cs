@@ -5,6 +5,8 @@ using Prisarix.Heating.Nets.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using System;
+using Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators;
+using Prisarix.Acad.BuildingModel.ModelObjectsViews;
 
 namespace Prisarix.Heating.Nets;
 

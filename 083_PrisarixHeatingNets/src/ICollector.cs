@@ -9,6 +9,7 @@ using Prisarix.CAE.Model.Markers;
 using Data;
 using Kit.Reflection;
 using Studio.Tree;
+using Prisarix.Studio.Tree;
 
 /// <summary>
 /// Описывает коллектор в тепловой сети. 

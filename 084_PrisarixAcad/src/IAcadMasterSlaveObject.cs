@@ -6,6 +6,7 @@ using Prisarix.Common.Nets;
 using Prisarix.Data;
 using Prisarix.Kit.Reflection;
 using Prisarix.Studio.Tree;
+using Prisarix.Acad.Module;
 
 namespace Prisarix.Acad;
 

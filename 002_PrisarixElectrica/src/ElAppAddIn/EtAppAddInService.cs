@@ -31,6 +31,7 @@ using GxSettingsPanel = Prisarix.Electrica.ElAppAddIn.GxSettings.GxSettingsPanel
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.CAE.SettingsAddIns;
 using Prisarix.ObjectLib.ESN;
+using Prisarix.Studio.Settings;
 
 namespace Prisarix.Electrica.ElAppAddIn
 {

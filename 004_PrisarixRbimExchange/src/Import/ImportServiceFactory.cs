@@ -3,6 +3,7 @@ using Prisarix.RbimExchange.Import.CategoriesTools;
 using Prisarix.RbimExchange.Import.FamilyFactory;
 using Prisarix.RbimExchange.Import.GraphicFactory;
 using OS;
+using Prisarix;
 
 namespace Prisarix.RbimExchange.Import
 {

@@ -4,6 +4,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.Utils;
 using OS;
+using Prisarix;
 
 namespace Prisarix.CAE.Model.TableService {
   /// <summary>  Сервис таблиц, необходимых для работы приложения

@@ -1,4 +1,5 @@
 using Prisarix.Geometry.Objects;
+using Prisarix.Acad.Interop.Interface;
 
 namespace Prisarix.RBim.RPlatform.Geometry
 {

@@ -16,6 +16,7 @@ using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Utils;
 using OS;
+using Prisarix;
 using Cursors = Prisarix.Utils.Cursors;
 
 namespace Prisarix.ObjectLib.ESN.Db.AutoDbValueSetter;

@@ -10,6 +10,7 @@ using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;
 using Prisarix.Reflection;
 using Prisarix.Platform.Localization;
+using Prisarix.ObjectLib.ESN.Db.PropertyVisible;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 {

@@ -27,6 +27,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio.Kit.Export;
 using Prisarix.Utils;
+using Prisarix.ObjectLib.ESN.Db.PropertyVisible;
 using PhaseCountEnum = Prisarix.ObjectLib.WireCommon.Db.DbFider.PhaseCountEnum;
 using ElsLocalizationDictionary = Prisarix.ObjectLib.ESN.Db.Localization.ElsLocalizationDictionary;
 using PlatformLocalizationDictionary = Prisarix.PlatformLocalizationDictionary;

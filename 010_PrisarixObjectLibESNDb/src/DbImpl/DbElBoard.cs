@@ -46,6 +46,8 @@ using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment.Evos.PropertySetters;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Data.Model;
+using Prisarix.ObjectLib.ESN.Db.PropertyVisible;
+using Prisarix.Studio.Reflection;
 using WireCommonPropertyVisible = Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible.PropertyVisible;
 using WireCommonImages = Prisarix.ObjectLib.WireCommon.Db.Images;
 

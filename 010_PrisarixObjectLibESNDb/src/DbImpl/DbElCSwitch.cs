@@ -34,6 +34,7 @@ using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Utils;
 using Prisarix.Wpf.PropertyGrid.Editors;
+using Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 {

@@ -18,6 +18,7 @@ using Prisarix.Utils;
 using System.ComponentModel;
 using Prisarix.Kit.Localization;
 using static Prisarix.ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary;
+using Prisarix.ObjectLib.ESN.Db.PropertyVisible;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 {

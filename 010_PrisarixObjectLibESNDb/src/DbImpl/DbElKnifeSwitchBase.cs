@@ -23,6 +23,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Reflection.Extensions;
 using Prisarix.Studio.DataBase;
+using Prisarix.ObjectLib.ESN.Db.PropertyVisible;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 {

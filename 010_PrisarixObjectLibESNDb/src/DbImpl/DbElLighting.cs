@@ -53,6 +53,8 @@ using Prisarix.Controls.UI.PropertyPage.Editors;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Dimensions;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible.PropertyVisible;
 using Prisarix.Data.Attributes;
+using Prisarix.ObjectLib.ESN.Db.PropertyVisible;
+using Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl;
 

@@ -8,6 +8,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Studio.Forms;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
+using Prisarix.ObjectLib.ESN.Db.Panel;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 {

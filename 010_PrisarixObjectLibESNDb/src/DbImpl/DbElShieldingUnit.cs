@@ -35,6 +35,7 @@ using Prisarix.Studio.Reflection;
 using Prisarix.Utils;
 using System;
 using System.Collections.Generic;
+using Prisarix.Kit.ImageContainer;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 {

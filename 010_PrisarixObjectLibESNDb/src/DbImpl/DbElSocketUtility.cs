@@ -17,6 +17,7 @@ using System;
 using System.Collections.Generic;
 using Prisarix.CAE.Db.DbUnits;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
+using Prisarix.ObjectLib.ESN.Db.PropertyVisible;
 using PlatformLocalizationDictionary = Prisarix.PlatformLocalizationDictionary;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl

@@ -15,6 +15,9 @@ using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.Reflection;
+using Prisarix.Kit.Reflection;
+using Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible;
+using Prisarix.Reflection;
 
 /// <summary>
 /// Стандартный дистрибутивный шкаф. Устаревший объект. Не используется.

@@ -2,6 +2,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl;
 
 using System;
 using Prisarix.ObjectLib.ESN.Db.Model;
+using Prisarix.Data;
 
 /// <summary>
 /// Перенос Фидеров со старого объекта в новый

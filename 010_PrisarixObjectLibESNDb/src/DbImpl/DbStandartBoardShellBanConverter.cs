@@ -7,6 +7,7 @@ using Prisarix.ObjectLib.ESN.Db.ElsEnums;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Forms;
 using Prisarix.Utils;
+using Prisarix.Data;
 using ElsLocalizationDictionary = Prisarix.ObjectLib.ESN.Db.Localization.ElsLocalizationDictionary;
 
 /// <summary>

@@ -12,6 +12,7 @@ using Prisarix.ObjectLib.ESN.Db.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using System;
 using System.Collections.Generic;
+using Prisarix.ObjectLib.ESN.Db.PropertyVisible;
 
 namespace Prisarix.ObjectLib.ESN.Db.LightingsFromIes
 {

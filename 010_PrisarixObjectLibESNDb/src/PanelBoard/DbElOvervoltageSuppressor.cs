@@ -16,6 +16,7 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Utils;
+using Prisarix.ObjectLib.ESN.Db.DbImpl;
 
 namespace Prisarix.ObjectLib.ESN.Db.PanelBoard;
 

@@ -1,4 +1,6 @@
 using Prisarix.CAE.Db.Space;
+using Prisarix.CAE.Db;
+using Prisarix.Graphic.Interfaces;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPanels;
 

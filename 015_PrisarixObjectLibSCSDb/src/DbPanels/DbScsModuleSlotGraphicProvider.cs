@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using Prisarix.Utils.Point3d;
+using Prisarix.CAE.Db.Space;
+using Prisarix.Graphic.Interfaces;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPanels;
 

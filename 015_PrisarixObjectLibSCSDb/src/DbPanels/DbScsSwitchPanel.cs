@@ -6,6 +6,8 @@ using Prisarix.ObjectLib.SCS.Db.DbPorts;
 using Prisarix.ObjectLib.WireCommon.Db.DbWires;
 using Prisarix.Studio.Reflection;
 using Prisarix.ObjectLib.SCS.Db.Localization;
+using Prisarix.Data;
+using Prisarix.Reflection;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPanels;
 

@@ -10,6 +10,7 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Reflection;
 using Prisarix.ObjectLib.SCS.Db.Localization;
+using Prisarix.Reflection;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPanels;
 

@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using Prisarix.ObjectLib.SCS.Db.Localization;
 using static Prisarix.Platform.Localization.LocalizationManagerExtension;
+using Prisarix.Reflection;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPhone
 {

@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Prisarix.Common.ValueObjects.Geometry.Projection;
 
 namespace Prisarix.Graphic.Services
 {

@@ -4,6 +4,7 @@ using Prisarix.Utils.TaskRunner;
 using OS;
 using System.Collections.Generic;
 using System.Threading;
+using Prisarix;
 
 namespace Prisarix.Graphic.Services
 {

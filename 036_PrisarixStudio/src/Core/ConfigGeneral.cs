@@ -7,6 +7,7 @@ using Prisarix.Studio.Core.Core.PropertyVisible.PropertyVisible;
 using Prisarix.Studio.Core.Localization;
 using Prisarix.Utils;
 using static Prisarix.Studio.Core.ConfigGeneral;
+using Prisarix.Studio.Core.Core.PropertyVisible;
 
 namespace Prisarix.Studio.Core;
 

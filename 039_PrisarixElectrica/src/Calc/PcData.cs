@@ -17,6 +17,7 @@ using Prisarix.SP130;
 using Prisarix.Studio.Tree;
 using Prisarix.TEP;
 using JetBrains.Annotations;
+using Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica.Calc
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Prisarix.Electrica.Calc.Localization;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform.Localization;
+using Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica.Calc
 {

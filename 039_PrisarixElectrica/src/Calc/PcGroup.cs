@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Et;
 using Prisarix.ObjectLib.WireCommon.Db;
+using Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica.Calc
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform.Localization;
+using Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica.Calc
 {

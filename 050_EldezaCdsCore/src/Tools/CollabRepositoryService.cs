@@ -14,6 +14,7 @@ using Eldeza.ModelsRepository.Locking;
 using Eldeza.RepositoryCommands.VCS;
 using Microsoft.Extensions.Logging;
 using Prisarix.Common.Guard;
+using Evos.Api.Model.Output;
 
 namespace Eldeza.Cds.Core.Tools;
 

@@ -11,6 +11,7 @@ using Prisarix.Extensions;
 using Prisarix.Platform.UI;
 using Prisarix.Studio.WPF.PropertyGrid;
 using Prisarix.Studio.WPF.TreeControl;
+using Prisarix.Studio.Forms;
 
 namespace Prisarix.CAE.ChecksLib;
 

@@ -6,6 +6,7 @@ using Prisarix.Platform.Model.SystemSettings;
 using Prisarix.Studio.DataBase;
 using System.Net.Http.Headers;
 using Prisarix.Utils;
+using Prisarix.CAE.Http.InProcessClient;
 
 namespace Prisarix.CAE.Http
 {

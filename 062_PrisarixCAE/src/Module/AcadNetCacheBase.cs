@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Cad.Impl;
+using Prisarix.Acad.Module;
 
 namespace Prisarix.CAE.Module
 {

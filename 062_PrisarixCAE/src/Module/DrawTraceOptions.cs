@@ -4,6 +4,7 @@ using Prisarix.CAE.Localization;
 using Prisarix.CAE.Module.PropertyVisible.PropertyVisible;
 using Prisarix.Kit.Reflection;
 using Prisarix.Reflection;
+using Prisarix.CAE.Module.PropertyVisible;
 
 namespace Prisarix.CAE.Module;
 

@@ -2,6 +2,7 @@ using Prisarix.Acad.Objects.DefaultDataSetter;
 using Prisarix.CAE.Module;
 using Prisarix.CAE.Module.NoteSettings;
 using Prisarix.Utils;
+using Prisarix.Acad;
 
 namespace Prisarix.CAE.NoteSettings
 {

@@ -10,6 +10,7 @@ namespace Prisarix.CAE.RoomsAndFloors
     using Prisarix.Reflection;
     using Prisarix.Studio;
     using Prisarix.Studio.DocCore;
+using Prisarix.Kit.Reflection;
 
     [ObjectExtension(
           typeof(RoomContour),

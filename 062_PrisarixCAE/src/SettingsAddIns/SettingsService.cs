@@ -16,6 +16,7 @@ namespace Prisarix.CAE.SettingsAddIns
     using Prisarix.Utils.Disposable;
     using Prisarix.CAE.Localization;
     using Prisarix.Acad.Interop.NativeComponent;
+using Prisarix.Studio.Settings;
 
     /// <summary>
     /// Settings dialog host; it registers itself as the first add-in, so its own tabs come before

@@ -13,6 +13,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.SCS.Utility;
 using Prisarix.Utils;
 using System.Diagnostics.CodeAnalysis;
+using Prisarix.CAE.Model.BoM.Spec;
 
 namespace Prisarix.SCS
 {

@@ -33,6 +33,7 @@ namespace Prisarix.SCS {
 	using Prisarix.ObjectLib.WireCommon.Db.DbResources;
 	using Prisarix.Studio.Acad.ScsStyles;
 	using Prisarix.CAE.Evos.AcadEvosIntegration;
+using Prisarix.CAE.Model.Markers;
 
 	/// <summary>
 	///  Базовый класс для всех панелей построенных на коммутаторах

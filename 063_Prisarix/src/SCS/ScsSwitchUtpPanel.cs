@@ -15,6 +15,15 @@ using Prisarix.ObjectLib.SCS.Db.Localization;
 
 namespace Prisarix.SCS;
 using Prisarix.Data;
+using Prisarix.Acad.BuildingModel;
+using Prisarix.CAE.Db.Evos.Attributes;
+using Prisarix.CAE.Model.BoM;
+using Prisarix.CAE.Model.BoM.Spec;
+using Prisarix.CAE.Model.Markable;
+using Prisarix.CAE.Model.Markers;
+using Prisarix.Data.UI;
+using Prisarix.Kit.Reflection;
+using Prisarix.Reflection;
 
 [Serializable]
 [UgoType(2012, Text = ObjectLibScsLocalizationDictionary.Шлюз_ЛВС, Version = ScsSwitchUtpPanel.Version)]

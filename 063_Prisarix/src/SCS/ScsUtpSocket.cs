@@ -11,6 +11,7 @@ using Prisarix.Platform;
 using Prisarix.Platform.Platform;
 using Prisarix.Utils;
 using Prisarix.Utils.Point2d;
+using Prisarix.CAE.Model.BoM.Spec;
 
 namespace Prisarix.SCS
 {

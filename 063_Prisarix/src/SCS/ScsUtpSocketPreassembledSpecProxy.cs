@@ -1,4 +1,5 @@
 using Prisarix.ObjectLib.SCS.Db.Localization;
+using Prisarix.CAE.Model.BoM.Spec;
 
 namespace Prisarix.SCS
 {

@@ -3,6 +3,7 @@ using Prisarix.CAE.Project;
 using Prisarix.Data;
 using Prisarix.Studio.Solution;
 using OS;
+using Prisarix;
 
 namespace Prisarix.ASU.AddIn.ProjectFiles;
 

@@ -7,6 +7,7 @@ using Prisarix.ModuleBase;
 using Prisarix.Settings;
 using Prisarix.Studio.Forms;
 using Prisarix.Utils;
+using Prisarix.Studio.Settings;
 
 namespace Prisarix.ASU.AddIn.Settings;
 

@@ -1,4 +1,5 @@
 using Prisarix.Common.Guard;
+using Prisarix.ASU.Core.ProjectModel.Tables;
 
 namespace Prisarix.ASU.Core.ProjectModel.Store;
 

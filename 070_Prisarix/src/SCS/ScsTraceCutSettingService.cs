@@ -5,6 +5,7 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Settings;
 using Prisarix.Utils;
+using Prisarix.Studio.Settings;
 
 namespace Prisarix.SCS
 {

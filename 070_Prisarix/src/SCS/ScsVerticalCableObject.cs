@@ -38,6 +38,7 @@ using Prisarix.Studio.Map;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
+using Prisarix.CAE.Model.BoM;
 using Point3d = Prisarix.Utils.Point3d.Point3d;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 

@@ -23,6 +23,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows.Controls;
 using System.Windows.Forms;
+using Prisarix.Studio.Settings;
 
 namespace Prisarix.OPS.AddIn;
 

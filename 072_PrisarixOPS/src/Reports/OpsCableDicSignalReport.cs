@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using Prisarix.OPS.Attributes.Reports;
+using Prisarix.CAE;
 
 namespace Prisarix.OPS.Reports
 {

@@ -8,6 +8,7 @@ using Prisarix.Studio.DocCore;
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using Prisarix.CAE;
 
 namespace Prisarix.OPS.Reports
 {

@@ -14,6 +14,7 @@ using System.IO;
 using System.Reflection;
 using Prisarix.ObjectLib.WireCommon;
 using Prisarix.OPS.Model;
+using Prisarix.CAE;
 
 namespace Prisarix.OPS.Reports
 {

@@ -3,6 +3,7 @@ using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Utils;
 using Prisarix.Piping.Common.Module.BuildingModel.ModelObjectsDwgVeiwsCreators;
+using Prisarix.Acad.BuildingModel.ModelObjectsViews;
 
 namespace Prisarix.Piping.Common.BuildingModel
 {

@@ -12,6 +12,7 @@ using Prisarix.Piping.Common.Ifaces;
 using Prisarix.Piping.Common.Localization;
 using Prisarix.PipingDB;
 using Prisarix.PipingDB.Localization;
+using Prisarix.Acad.BuildingModel.ModelObjectsViews;
 
 namespace Prisarix.Piping.Common.BuildingModel
 {

@@ -29,6 +29,7 @@ using Prisarix.Utils.Geometry;
 using Prisarix.Utils.Point3d;
 using static Prisarix.Piping.Common.Fitting.TbFittingConnectionDataExtension;
 using static Prisarix.Utils.Point3d.Point3d;
+using Prisarix.Piping.Common.Fitting.PropertyVisible;
 
 namespace Prisarix.Piping.Common.Fitting;
 

@@ -16,6 +16,7 @@ using Prisarix.Studio;
 using Prisarix.PipingDB.Localization;
 using Prisarix.WS;
 using Prisarix.WS.DbObjects;
+using Prisarix.Piping.Common.Equipment.PropertyReadOnly;
 
 namespace Prisarix.Piping.Common.Fixture;
 

@@ -16,6 +16,7 @@ using Prisarix.Studio.Utils;
 using Prisarix.UUT.Model.Ugo;
 using Prisarix.Utils;
 using Prisarix.WS.Equipment;
+using Prisarix.Studio.Settings;
 
 namespace Prisarix.Piping.Common.Module
 {

@@ -1,4 +1,5 @@
 using Prisarix.CAE.Report.Ugo;
+using Prisarix.Acad;
 
 namespace Prisarix.Piping.Common.Pipes
 {

@@ -6,6 +6,7 @@ using Prisarix.Kit.Reflection;
 using Prisarix.Piping.Common.Base.PropertyVisible.PropertyVisible;
 using Prisarix.Piping.Common.Localization;
 using Prisarix.Piping.Common.SelectEquipment.ViewModel;
+using Prisarix.Piping.Common.Base.PropertyVisible;
 
 namespace Prisarix.Piping.Common.SelectEquipment
 {

@@ -13,6 +13,7 @@ using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Utils;
 using Prisarix.Utils.Reflection;
+using Prisarix.Piping.Common.WaterSystems.PropertyReadOnly;
 
 namespace Prisarix.Piping.Common.WaterSystems
 {

@@ -11,6 +11,7 @@ using Prisarix.ObjectLib.Spatial.Model;
 using Prisarix.ObjectLib.Spatial.Product;
 using Prisarix.Utils.Point3d;
 using Prisarix.Utils;
+using Prisarix.Acad;
 
 [Component]
 public sealed class PlanModelObjects : IPlanModelObjects

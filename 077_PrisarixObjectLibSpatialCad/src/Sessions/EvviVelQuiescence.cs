@@ -8,6 +8,7 @@ using JetBrains.Annotations;
 
 using Teigha.DatabaseServices;
 using HostMgd.ApplicationServices;
+using Prisarix.Studio.Attributes;
 using Application = HostMgd.ApplicationServices.Application;
 
 namespace Prisarix.ObjectLib.Spatial.Cad.Sessions

@@ -29,6 +29,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Studio.Utils;
+using Prisarix.ObjectLib.ESN.Db.PropertyVisible;
 
 namespace Prisarix.Electrica;
 

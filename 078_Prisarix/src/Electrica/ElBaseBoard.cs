@@ -60,6 +60,7 @@ using Prisarix.Studio.DocCore.CommonInfo.FilterProviders;
 using Prisarix.Studio.DocCore.Components.CalcKit;
 using Prisarix.Studio.Localization;
 using Prisarix.Utils;
+using Prisarix.ObjectLib.ESN.Equipment.Boards.PropertyVisible;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 
 #endregion

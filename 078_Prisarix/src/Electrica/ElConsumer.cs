@@ -34,6 +34,10 @@ using Evos.CommonValueObjects.Enums.IfcObjects;
 using Prisarix.ObjectLib.Application.Equipment.Consumer;
 using Prisarix.ObjectLib.ESN.Equipment;
 using Prisarix.ObjectLib.ESN.Equipment.Consumer;
+using Prisarix.ObjectLib.ESN.Equipment.Consumer.PropertyVisible;
+using Prisarix.ObjectLib.ESN.Equipment.Fiders.PropertyVisible;
+using Prisarix.ObjectLib.WireCommon.Db.DbFider;
+using Prisarix.Platform.Platform;
 
 namespace Prisarix.Electrica
 {

@@ -21,6 +21,8 @@ using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.SP130;
 using Prisarix.Utils;
+using Prisarix.ObjectLib.ESN.Equipment.Consumer.PropertyVisible;
+using Prisarix.ObjectLib.ESN.Equipment.Fiders.PropertyVisible;
 
 namespace Prisarix.Electrica;
 

@@ -10,6 +10,7 @@ using Prisarix.ObjectLib.ESN.Equipment.Fiders;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Platform;
+using Prisarix.ObjectLib.ESN.Equipment.Consumer;
 
 namespace Prisarix.Electrica;
 /// <summary>

@@ -14,6 +14,7 @@ using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Studio.DataBase;
 using Prisarix.Utils;
+using Prisarix.ObjectLib.ESN.Equipment.Consumer;
 
 namespace Prisarix.Electrica
 {

@@ -31,6 +31,7 @@ using Prisarix.Reflection;
 using Prisarix.Studio.Kit.DataBase.ReportObjects;
 using Prisarix.Studio.Tree;
 using Prisarix.CAE.Model.BoM;
+using Prisarix.ObjectLib.ESN.Db.Panel;
 
 namespace Prisarix.Electrica
 {

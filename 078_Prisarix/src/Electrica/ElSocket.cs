@@ -48,6 +48,8 @@ using Prisarix.Kit.Editors;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using JetBrains.Annotations;
+using Prisarix.ObjectLib.ESN.Equipment.Consumer.PropertyVisible;
+using Prisarix.ObjectLib.ESN.Equipment.Fiders.PropertyVisible;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 
 namespace Prisarix.Electrica

@@ -16,6 +16,7 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
+using Prisarix.ObjectLib.ESN.Equipment.Fiders.PropertyVisible;
 
 namespace Prisarix.Electrica
 {

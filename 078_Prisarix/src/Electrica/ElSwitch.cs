@@ -41,6 +41,8 @@ using Prisarix.SCS;
 using Prisarix.Studio.DocCore;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
+using Prisarix.Kit.Reflection;
+using Prisarix.Studio.Tree;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 using IDataConnectionEnumerator = Prisarix.Acad.IDataConnectionEnumerator;
 

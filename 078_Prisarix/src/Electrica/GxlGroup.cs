@@ -22,6 +22,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.SP130;
 using Prisarix.Studio.Forms;
 using Prisarix.Utils;
+using Prisarix.ObjectLib.ESN.Gx.PropertyVisible;
 
 namespace Prisarix.Electrica
 {

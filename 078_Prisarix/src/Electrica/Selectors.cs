@@ -3,6 +3,7 @@ using Prisarix.Data;
 using Prisarix.Data.UI;
 using Prisarix.Kit.Editors;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;
+using Prisarix.ObjectLib.ESN.Equipment.Consumer;
 
 namespace Prisarix.Electrica
 {

@@ -26,6 +26,7 @@ using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Manager;
 using Evos.Api.Common.Families;
+using Prisarix.ObjectLib.ESN.Te.PropertyVisible;
 
 namespace Prisarix.Electrica
 {

@@ -15,6 +15,8 @@ using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.WS.DbObjects;
+using Prisarix.Acad.BuildingModel.ModelObjectsViews;
+using Prisarix.Heating.Nets.Calc.Extensions.PropertyVisible;
 
 namespace Prisarix.Heating.Nets.Calc
 {

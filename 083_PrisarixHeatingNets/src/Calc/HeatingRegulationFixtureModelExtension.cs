@@ -16,6 +16,7 @@ using Prisarix.Piping.Common.Localization;
 using Prisarix.PipingDB.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio;
+using Prisarix.Heating.Nets.Calc.Extensions.PropertyVisible;
 
 namespace Prisarix.Heating.Nets.Calc
 {

@@ -14,6 +14,7 @@ using Prisarix.Heating.Nets.Calc.IFaces;
 using Prisarix.Heating.Nets.Radiators;
 using Prisarix.Kit.Interop.Primitives;
 using Prisarix.PipingDB;
+using Prisarix.Heating.Nets.Devices;
 
 namespace Prisarix.Heating.Nets.Calc
 {

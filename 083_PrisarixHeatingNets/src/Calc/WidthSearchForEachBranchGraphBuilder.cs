@@ -6,6 +6,7 @@ using Prisarix.Acad.BuildingModel.ModelObjects;
 using Prisarix.CAE.Module.BuildingModel.IFaces;
 using Prisarix.Heating.Nets.Calc.IFaces;
 using Prisarix.Utils.Collections;
+using Prisarix.Collections.Heap;
 
 
 namespace Prisarix.Heating.Nets.Calc

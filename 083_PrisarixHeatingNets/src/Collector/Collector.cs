@@ -39,6 +39,8 @@ using Prisarix.Settings;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 using Prisarix.WS;
+using Prisarix.Acad.BuildingModel.ModelObjectsViews;
+using Prisarix.Heating.Nets.Calc.Dwg.PropertyVisible;
 
 namespace Prisarix.Heating.Nets.Collector;
 

@@ -1,6 +1,7 @@
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Piping.Common.Ifaces;
+using Prisarix.Heating.Nets.Radiators;
 
 namespace Prisarix.Heating.Nets.Devices
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Prisarix.Studio.Forms;
 
 namespace Prisarix.Heating.Nets.GUI;
 public partial class HtDeviceNodeListControl

@@ -3,6 +3,8 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using Prisarix.Heating.Nets.Module.Ifaces;
+using Prisarix.Heating.Nets.Radiators;
 
 namespace Prisarix.Heating.Nets.GUI;
 

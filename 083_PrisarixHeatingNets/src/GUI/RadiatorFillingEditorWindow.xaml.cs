@@ -7,6 +7,9 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
+using Prisarix.Heating.Nets.Module.Ifaces;
+using Prisarix.Heating.Nets.Radiators;
+using Prisarix.Studio.Forms;
 
 namespace Prisarix.Heating.Nets.GUI;
 

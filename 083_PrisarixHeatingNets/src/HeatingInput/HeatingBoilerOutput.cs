@@ -1,6 +1,12 @@
 using System.Collections.Generic;
 using Prisarix.Platform.Localization;
 using Prisarix.PipingDB.Localization;
+using Prisarix.Acad;
+using Prisarix.Acad.BuildingModel;
+using Prisarix.Heating.Nets.Calc.IFaces;
+using Prisarix.Kit.Reflection;
+using Prisarix.Reflection;
+using Prisarix.Studio.DocCore;
 
 namespace Prisarix.Heating.Nets.HeatingInput
 {

@@ -14,6 +14,7 @@ using Prisarix.Platform.UI.ImageContainer;
 using Prisarix.Heating.Nets.Radiators;
 using static Prisarix.Heating.Nets.Localization.HtNetsLocalizationDictionary;
 using static Prisarix.PlatformLocalizationDictionary;
+using Prisarix.Heating.Nets.HtDeviceNodes.PropertyVisible;
 using ImageSource = System.Windows.Media.ImageSource;
 
 namespace Prisarix.Heating.Nets.HtDeviceNodes

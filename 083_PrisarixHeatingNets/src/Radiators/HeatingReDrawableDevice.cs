@@ -46,6 +46,7 @@ using Prisarix.Settings;
 using Prisarix.Studio.DocCore;
 using Prisarix.Utils;
 using Prisarix.WS.DbObjects;
+using Prisarix.Heating.Nets;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 
 namespace Prisarix.Heating.Nets.Radiators;

@@ -33,6 +33,17 @@ using Studio.PipingDb;
 using Utils.Geometry;
 using Valves;
 using Prisarix.Utils.Point3d;
+using Prisarix.Acad;
+using Prisarix.Acad.BuildingModel;
+using Prisarix.CAE.Module.BuildingModel;
+using Prisarix.Data;
+using Prisarix.EBimTools.Attributes;
+using Prisarix.Kit.Editors;
+using Prisarix.Kit.Reflection;
+using Prisarix.Piping.Common.Design;
+using Prisarix.Piping.Common.Fixture;
+using Prisarix.Piping.Common.Module;
+using Prisarix.Piping.Common.Module.BuildingModel.ModelObjects;
 
 [HtDeviceNode]
 [EBimTitleNameAttribute]

@@ -72,6 +72,9 @@ using Prisarix.Utils.Geometry3d;
 using Prisarix.Utils.Point3d;
 using Prisarix.WS;
 using Prisarix.WS.DbObjects;
+using Prisarix.Acad.BuildingModel.ModelObjectsViews;
+using Prisarix.Heating.Nets;
+using Prisarix.Heating.Nets.Radiators.PropertyVisible;
 
 namespace Prisarix.Heating.Nets.Radiators
 {

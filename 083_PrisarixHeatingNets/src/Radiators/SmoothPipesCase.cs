@@ -59,6 +59,8 @@ using Prisarix.Studio.DocCore.TableRoot.Attributes;
 using Prisarix.Studio.DocCore.TableRoot.Base;
 using Prisarix.Studio.DocCore.TableRoot.BaseBlock;
 using Prisarix.Studio.Model.Model;
+using Prisarix.Acad.BuildingModel.ModelObjectsViews;
+using Prisarix.Heating.Nets.Devices;
 using TypeConverterAttribute = System.ComponentModel.TypeConverterAttribute;
 
 namespace Prisarix.Heating.Nets.Radiators

@@ -7,6 +7,7 @@ using Prisarix.Toolware;
 using Prisarix.Utils;
 using JetBrains.Annotations;
 using System;
+using Prisarix.Acad;
 
 namespace Prisarix.Acad.Module;
 

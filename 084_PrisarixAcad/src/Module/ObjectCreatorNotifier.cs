@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Prisarix.Acad.Events;
 using Prisarix.Utils;
 using JetBrains.Annotations;
+using Prisarix.Acad;
 
 namespace Prisarix.Acad.Module;
 

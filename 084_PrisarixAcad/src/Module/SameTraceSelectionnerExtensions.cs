@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Prisarix.Extensions;
 using Prisarix.Utils;
+using Prisarix.Acad;
 
 namespace Prisarix.Acad.Module;
 

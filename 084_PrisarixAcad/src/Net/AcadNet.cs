@@ -8,6 +8,7 @@ using Prisarix.CAE.Model;
 using Prisarix.Common.Nets;
 using Prisarix.Studio.Core.Solution.Projects;
 using Prisarix.Utils;
+using Prisarix.CAE.Db.DatabaseProxyComponent;
 
 namespace Prisarix.Acad.Net
 {

@@ -3,6 +3,7 @@ using JetBrains.Annotations;
 using Prisarix.Acad.Module;
 using Prisarix.Acad.Objects.DefaultDataSetter;
 using Prisarix.Utils;
+using Prisarix.Acad;
 
 namespace Prisarix.Acad.Net;
 

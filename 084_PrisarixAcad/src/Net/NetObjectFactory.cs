@@ -1,6 +1,7 @@
 using System;
 using JetBrains.Annotations;
 using Prisarix.Utils;
+using Prisarix.Acad;
 
 namespace Prisarix.Acad.Net;
 

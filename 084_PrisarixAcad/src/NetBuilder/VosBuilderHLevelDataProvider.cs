@@ -7,6 +7,7 @@ using Prisarix.Acad.NetBuilder.VerticalStructObject;
 using Prisarix.Acad.Objects;
 using Prisarix.Common.Nets;
 using Prisarix.Utils;
+using Prisarix.Acad;
 
 namespace Prisarix.Acad.NetBuilder;
 

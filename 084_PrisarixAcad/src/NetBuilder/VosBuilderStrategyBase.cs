@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Acad.NetBuilder.VerticalStructObject;
 using Prisarix.Extensions;
+using Prisarix.Acad;
 
 namespace Prisarix.Acad.NetBuilder
 {

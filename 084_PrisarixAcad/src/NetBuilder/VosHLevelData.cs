@@ -2,6 +2,7 @@ using JetBrains.Annotations;
 using Prisarix.Utils.Point3d;
 using System.Collections.Generic;
 using System.Linq;
+using Prisarix.Acad;
 
 namespace Prisarix.Acad.NetBuilder
 {

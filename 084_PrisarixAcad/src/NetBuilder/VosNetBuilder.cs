@@ -8,6 +8,7 @@ using Prisarix.Common.Nets;
 using Prisarix.Platform.EmptyCollections;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
+using Prisarix.Acad;
 
 using ISlopeTrace = Prisarix.Acad.SlopeTraceKit.ISlopeTrace;
 

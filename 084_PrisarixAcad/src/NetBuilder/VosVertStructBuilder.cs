@@ -7,6 +7,7 @@ using Prisarix.Common.Nets;
 using Prisarix.Utils.Point3d;
 using Prisarix.Studio;
 using Prisarix.Extensions;
+using Prisarix.Acad;
 
 namespace Prisarix.Acad.NetBuilder
 {

@@ -9,6 +9,7 @@ using Prisarix.Utils.Point3d;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Prisarix.Acad;
 
 namespace Prisarix.Acad.NetBuilder
 {

@@ -8,6 +8,7 @@ using Prisarix.Acad.Services;
 using Prisarix.Common.Guard;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils;
+using Prisarix.Acad.Module;
 
 namespace Prisarix.Acad.NetTools;
 

@@ -1,6 +1,7 @@
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.Tree;
 using System;
+using Prisarix.Reflection;
 
 namespace Prisarix.Studio.Solution;
 

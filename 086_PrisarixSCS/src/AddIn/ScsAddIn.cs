@@ -40,6 +40,7 @@ using Prisarix.Utils;
 using System;
 using System.Drawing;
 using System.IO;
+using Prisarix.SCS;
 
 namespace Prisarix.SCS.AddIn {
     /// <summary>

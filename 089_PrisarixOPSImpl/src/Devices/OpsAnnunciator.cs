@@ -3,6 +3,11 @@ using Prisarix.Data;
 using System.Text;
 using Prisarix.OPS.Localization;
 using JetBrains.Annotations;
+using Prisarix.Acad;
+using Prisarix.CAE;
+using Prisarix.Common.Guard;
+using Prisarix.OPS.Interfaces.OpsDeviceShells;
+using Prisarix.SCS;
 
 namespace Prisarix.OPS.Impl.Devices;
 

@@ -4,6 +4,10 @@ using Prisarix.OPS.Attributes;
 using Prisarix.OPS.Db.DbTables.DbObjects;
 using Prisarix.OPS.Localization;
 using JetBrains.Annotations;
+using Prisarix.Acad;
+using Prisarix.Common.Guard;
+using Prisarix.OPS.Interfaces.OpsDeviceShells;
+using Prisarix.SCS;
 
 namespace Prisarix.OPS.Impl.Devices;
 

@@ -54,6 +54,7 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Electrica;
 using Prisarix.Common.Extensions;
 using Prisarix.OPS.Static.Sl;
+using Prisarix.OPS.Impl.PropertyVisible;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 
 namespace Prisarix.OPS.Impl.Devices

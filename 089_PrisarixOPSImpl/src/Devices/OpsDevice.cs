@@ -58,6 +58,7 @@ using Prisarix.CAE.Db.DbDevice;
 using Prisarix.Platform.DbSyncronization;
 using JetBrains.Annotations;
 using Prisarix.Cad.Model;
+using Prisarix.ObjectLib.WireCommon._Common;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 
 

@@ -69,6 +69,7 @@ using Prisarix.Studio.Planner.Objects;
 using Prisarix.Utils;
 using Prisarix.Utils.Countable;
 using Prisarix.Utils.Point3d;
+using Prisarix.OPS.Impl.PropertyVisible;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 
 namespace Prisarix.OPS.Impl.Devices

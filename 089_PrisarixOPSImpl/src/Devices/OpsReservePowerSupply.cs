@@ -56,6 +56,9 @@ using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Reflection.TreeViewHelper;
 using Prisarix.Studio.Tree;
+using Prisarix.OPS.Impl.Devices.DevicesData.PropertyReadOnly;
+using Prisarix.OPS.Impl.PropertyVisible;
+using Prisarix.OPS.Interfaces;
 
 namespace Prisarix.OPS.Impl.Devices
 {

@@ -30,6 +30,7 @@ using Prisarix.Utils;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.OPS;
 using Prisarix.Platform.Localization;
+using Prisarix.OPS.Impl.PropertyVisible;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 
 #endregion

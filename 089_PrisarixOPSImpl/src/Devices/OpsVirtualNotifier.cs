@@ -33,6 +33,7 @@ using JetBrains.Annotations;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Studio.Forms;
 using Prisarix.Studio.WPF.PropertyGrid;
+using Prisarix.OPS.Impl.PropertyVisible;
 using Quick = Prisarix.CAE.GUI.StructureCompose.StructureComposeBaseWindow;
 using Window = System.Windows.Window;
 

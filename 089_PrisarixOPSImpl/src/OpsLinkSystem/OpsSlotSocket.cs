@@ -53,6 +53,8 @@ using Prisarix.SCS;
 using Prisarix.Studio;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
+using Prisarix.OPS.Impl.OpsLinkSystem.PropertyReadOnly;
+using Prisarix.OPS.Impl.PropertyVisible;
 
 
 namespace Prisarix.OPS.Impl.OpsLinkSystem;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Prisarix.OPS.Interfaces.OpsDeviceShells;
 
 namespace Prisarix.OPS.Impl.OpsLinkSystem;
 

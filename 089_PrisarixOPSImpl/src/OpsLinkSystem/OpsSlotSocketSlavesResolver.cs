@@ -1,5 +1,8 @@
 using System.Collections.Generic;
 using JetBrains.Annotations;
+using Prisarix.Acad;
+using Prisarix.Common.Guard;
+using Prisarix.OPS.Interfaces.OpsDeviceShells;
 
 namespace Prisarix.OPS.Impl.OpsLinkSystem;
 

@@ -1,4 +1,5 @@
 using System;
+using Prisarix.Data.UI;
 
 namespace Prisarix.OPS.Impl.OpsLinkSystem;
 

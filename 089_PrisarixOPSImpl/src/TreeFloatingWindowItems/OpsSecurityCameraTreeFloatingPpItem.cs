@@ -15,6 +15,7 @@ using Prisarix.OPS.Localization;
 using Prisarix.OPS.OpsImages;
 using Prisarix.Reflection;
 using Prisarix.Studio.Forms;
+using Prisarix.OPS.Impl.PropertyVisible;
 using OpsLocalization = Prisarix.OPS.Localization.ObjectLibOpsLocalizationDictionary;
 
 namespace Prisarix.OPS.Impl.TreeFloatingWindowItems

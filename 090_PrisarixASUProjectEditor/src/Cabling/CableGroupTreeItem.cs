@@ -6,6 +6,8 @@ using Prisarix.ASU.ProjectEditor.Cabinets;
 using Prisarix.ASU.ProjectEditor.Localization;
 using Prisarix.ASU.ProjectEditor.Nodes;
 using Prisarix.ASU.ProjectEditor.Shell;
+using Prisarix.Reflection;
+using Prisarix.Studio.Tree;
 
 namespace Prisarix.ASU.ProjectEditor.Cabling;
 

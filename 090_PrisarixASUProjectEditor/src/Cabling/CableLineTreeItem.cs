@@ -7,6 +7,8 @@ using Prisarix.ASU.ProjectEditor.Cables;
 using Prisarix.ASU.ProjectEditor.Localization;
 using Prisarix.ASU.ProjectEditor.Roles;
 using Prisarix.ASU.ProjectEditor.Shell;
+using Prisarix.Reflection;
+using Prisarix.Studio.Tree;
 
 namespace Prisarix.ASU.ProjectEditor.Cabling;
 

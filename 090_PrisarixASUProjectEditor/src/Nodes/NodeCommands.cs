@@ -9,6 +9,7 @@ using Prisarix.ASU.ProjectEditor.Shell;
 using Prisarix.ObjectLib.ASU.Db.Catalog.Templates;
 using Prisarix.ObjectLib.ASU.Db.Project;
 using Prisarix.Studio.Tree;
+using Prisarix.ASU.Core.ProjectModel;
 
 namespace Prisarix.ASU.ProjectEditor.Nodes;
 

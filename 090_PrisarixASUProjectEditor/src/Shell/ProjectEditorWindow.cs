@@ -13,6 +13,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media;
+using Prisarix.Studio.Forms;
 
 namespace Prisarix.ASU.ProjectEditor.Shell;
 

@@ -6,6 +6,8 @@ using Prisarix.OPS.OpsContours;
 using Prisarix.OPS.SoundService.Notification;
 using Prisarix.OPS.SoundService.Rules;
 using Prisarix.Reflection;
+using Prisarix.Acad;
+using Prisarix.CAE.ChecksLib;
 
 namespace Prisarix.OPS.CheckModule
 {

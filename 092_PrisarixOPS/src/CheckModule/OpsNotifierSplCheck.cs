@@ -6,6 +6,8 @@ using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.OpsContours;
 using Prisarix.OPS.SoundService.Rules;
 using Prisarix.OPS.Localization;
+using Prisarix.Acad;
+using Prisarix.CAE.ChecksLib;
 
 namespace Prisarix.OPS.CheckModule
 {

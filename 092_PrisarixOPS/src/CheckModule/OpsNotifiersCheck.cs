@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
+using Prisarix.Acad;
+using Prisarix.CAE.ChecksLib;
 
 namespace Prisarix.OPS.CheckModule
 {

@@ -1,5 +1,7 @@
 using Prisarix.ObjectLib.WireCommon.PathEstimation;
 using Prisarix.OPS.BusBuilder;
+using Prisarix.Acad;
+using Prisarix.CAE.ChecksLib.Checks;
 
 namespace Prisarix.OPS.CheckModule
 {

@@ -1,4 +1,7 @@
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
+using Prisarix.Acad;
+using Prisarix.CAE;
+using Prisarix.CAE.ChecksLib;
 
 namespace Prisarix.OPS.CheckModule
 {

@@ -3,6 +3,8 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Module.Checks;
 using Prisarix.ObjectLib.WireCommon.Traces.Trace;
 using Prisarix.OPS.Interfaces.OpsSubjectArea;
+using Prisarix.Acad;
+using Prisarix.CAE.ChecksLib;
 
 namespace Prisarix.OPS.CheckModule;
 

@@ -1,5 +1,7 @@
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Interfaces.OpsSubjectArea;
+using Prisarix.Acad;
+using Prisarix.CAE.ChecksLib;
 
 namespace Prisarix.OPS.CheckModule;
 

@@ -1,4 +1,6 @@
 using Prisarix.OPS.Localization;
+using Prisarix.Acad;
+using Prisarix.CAE.ChecksLib;
 
 namespace Prisarix.OPS.CheckModule
 {

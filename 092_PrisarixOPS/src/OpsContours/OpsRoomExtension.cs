@@ -39,6 +39,8 @@ using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.SCS;
+using Prisarix.Kit.Doc_Core.NoreCore;
+using Prisarix.Studio.DocCore;
 using GeneratedGostOpsTableColumn = Prisarix.OPS.GostTable.GeneratedGostOpsTableColumn;
 
 // ReSharper disable ConvertTypeCheckPatternToNullCheck

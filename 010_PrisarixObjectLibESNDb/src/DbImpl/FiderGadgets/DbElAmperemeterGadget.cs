@@ -6,6 +6,7 @@ using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.DbFider;
 using Prisarix.Reflection;
 using Prisarix.Studio.Reflection;
+using Prisarix.Data;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets;
 

@@ -19,6 +19,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Text;
 using Prisarix.ObjectLib.ESN.Db.PropertyVisible.PropertyVisible;
+using Prisarix.ObjectLib.ESN.Db.PropertyVisible;
 
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets {

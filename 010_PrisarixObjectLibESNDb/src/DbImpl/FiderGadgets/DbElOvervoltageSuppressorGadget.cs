@@ -10,6 +10,7 @@ using Prisarix.Kit.RectPropertyControl;
 using Prisarix.Studio.Reflection;
 using Prisarix.Reflection;
 using Prisarix.Platform.Localization;
+using Prisarix.ObjectLib.ESN.Db.PanelBoard;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets;
 

@@ -5,6 +5,7 @@ using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Utils;
 using JetBrains.Annotations;
+using Prisarix.Common.Guard;
 
 #endregion
 

@@ -8,6 +8,7 @@ using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Utils;
 using Prisarix.ObjectLib.WireCommon.Traces;
 using JetBrains.Annotations;
+using Prisarix.Common.Guard;
 using Trace = Prisarix.ObjectLib.WireCommon.Traces.Trace;
 
 namespace Prisarix.Electrica.AddIn.Project

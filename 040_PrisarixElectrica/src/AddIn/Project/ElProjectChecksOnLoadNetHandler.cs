@@ -2,6 +2,7 @@ using Prisarix.CAE;
 using Prisarix.CAE.ChecksLib;
 using Prisarix.Utils;
 using JetBrains.Annotations;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.Electrica.AddIn.Project
 {

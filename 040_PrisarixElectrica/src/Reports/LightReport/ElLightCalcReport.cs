@@ -28,6 +28,7 @@ using Prisarix.Studio.Model.Forms;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Server.Protocol.Response;
 using Prisarix.Studio.Solution.DocCore;
+using Prisarix.CAE.Report._Common.PropertyVisible;
 
 namespace Prisarix.Electrica.Reports.LightReport
 {

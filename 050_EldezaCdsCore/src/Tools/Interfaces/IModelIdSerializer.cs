@@ -1,4 +1,5 @@
 using Evos.ModelsRepository.DataProvider;
+using Prisarix.AgentChat.Conversations;
 
 namespace Eldeza.Cds.Core.Tools.Interfaces
 {

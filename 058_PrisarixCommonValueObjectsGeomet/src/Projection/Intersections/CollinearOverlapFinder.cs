@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 
 using Prisarix.Common.ValueObjects.Geometry.Projection.Silhouette;
+using Prisarix.Common.ValueObjects.Geometry.Projection;
 
 namespace Prisarix.Common.ValueObjects.Geometry.Projection.Intersections;
 

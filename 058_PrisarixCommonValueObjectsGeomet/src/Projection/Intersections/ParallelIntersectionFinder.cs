@@ -8,6 +8,7 @@ namespace Prisarix.Common.ValueObjects.Geometry.Projection.Intersections;
 
 using Concurrent;
 using Silhouette;
+using Prisarix.Common.ValueObjects.Geometry.Projection;
 
 /// <summary>
 /// Параллельный поиск пересечений кривых

@@ -5,6 +5,7 @@ using System.Collections.Concurrent;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
+using Prisarix.Common.ValueObjects.Geometry.Projection;
 
 /// <summary>
 /// One-shot builder + bulk storage for every silhouette edge's splitting params.

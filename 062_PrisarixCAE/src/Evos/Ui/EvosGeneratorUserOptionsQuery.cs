@@ -2,6 +2,7 @@ namespace Prisarix.CAE.Evos.Ui
 {
     using System.IO;
     using Utils;
+using Prisarix.Utils;
 
     /// <summary>
     /// Asks for the export file path and makes sure no older file is left there.

@@ -15,6 +15,7 @@ using Prisarix.Studio;
 using Prisarix.Studio.Localization;
 using Prisarix.Studio.Tree;
 using Prisarix.Controls.UI.Localization;
+using Prisarix.AgentChat.Presentation;
 
 namespace Prisarix.CAE.GUI.TreeWithToolBar
 {

@@ -7,6 +7,7 @@ using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Forms;
 using Prisarix.Studio.Localization;
+using Prisarix.Studio.Settings;
 
 namespace Prisarix.Settings
 {

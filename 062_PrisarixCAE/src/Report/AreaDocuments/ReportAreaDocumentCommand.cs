@@ -2,6 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Prisarix.Common.Guard;
+using Prisarix.Acad;
+using Prisarix.Acad.Module;
+using Prisarix.CAE.Report._Common;
+using Prisarix.Platform.PlatformIfaces;
 
 namespace Prisarix.CAE.Report.AreaDocuments;
 

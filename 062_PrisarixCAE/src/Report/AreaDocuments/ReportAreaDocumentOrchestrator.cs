@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using Prisarix.Common.Guard;
+using Prisarix.Studio.Solution;
 
 namespace Prisarix.CAE.Report.AreaDocuments;
 

@@ -11,6 +11,10 @@ using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.Forms;
 using Prisarix.Utils;
 using Studio.Kit.FormsToWpf;
+using Prisarix.Acad;
+using Prisarix.Acad.BuildingModel;
+using Prisarix.CAE.Model.BoM;
+using Prisarix.WireCommon.Reports;
 
 namespace Prisarix.CAE.Report.RoomSpecification;
 

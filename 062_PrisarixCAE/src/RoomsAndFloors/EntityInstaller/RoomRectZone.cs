@@ -4,6 +4,7 @@ using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 using System;
 using System.Collections.Generic;
+using Prisarix.Acad;
 
 namespace Prisarix.CAE.RoomsAndFloors.EntityInstaller;
 

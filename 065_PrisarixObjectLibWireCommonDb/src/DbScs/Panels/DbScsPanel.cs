@@ -40,6 +40,7 @@ using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Manufacturer;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Dimensions;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Product;
+using Prisarix;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbScs.Panels
 {

@@ -11,6 +11,7 @@ using OS;
 using Path = System.IO.Path;
 using IDataObject = Prisarix.Data.IDataObject;
 using Prisarix.Data.Localization;
+using Prisarix;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbScs.Panels
 {

@@ -8,6 +8,9 @@ using System.ComponentModel;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWires.FireProofLines;
 using Prisarix.Data;
+using Prisarix.Reflection;
+using Prisarix.Studio.Reflection;
+using Prisarix.Wpf.PropertyGrid.Editors;
 
 /// <summary>
 /// Описывает одну запись про кабель в разделе огнестойкие кабели

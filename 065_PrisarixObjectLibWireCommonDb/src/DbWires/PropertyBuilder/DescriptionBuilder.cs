@@ -1,4 +1,5 @@
 using Prisarix.Studio;
+using Prisarix.Kit.Reflection;
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWires.PropertyBuilder;
 
 public class DescriptionBuilder

@@ -1,3 +1,4 @@
+using Prisarix.Reflection;
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWires.PropertyBuilder;
 
 public class TextBuilder

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Input;
+using Prisarix.Studio.Forms;
 
 namespace Prisarix.Studio.Doc_Core;
 

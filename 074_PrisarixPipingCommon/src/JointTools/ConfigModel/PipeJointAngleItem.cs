@@ -16,6 +16,8 @@ using Prisarix.Piping.Common.JointTools.ReadOnlyProperty.PropertyVisible;
 using Prisarix.Piping.Common.Localization;
 using Prisarix.PipingDB.Fittings.Joints;
 using Prisarix.Platform.Localization;
+using Prisarix.Piping.Common.Base.PropertyVisible;
+using Prisarix.Piping.Common.JointTools.ReadOnlyProperty;
 
 namespace Prisarix.Piping.Common.JointTools.ConfigModel;
 

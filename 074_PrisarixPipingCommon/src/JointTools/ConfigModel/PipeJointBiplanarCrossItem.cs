@@ -27,6 +27,7 @@ using Prisarix.Utils.Exceptions;
 using Prisarix.WS.DbObjects;
 using static Prisarix.Piping.Common.Localization.PipingCommonLocalizationDictionary;
 using static Prisarix.PlatformLocalizationDictionary;
+using Prisarix.Piping.Common.JointTools.ReadOnlyProperty;
 
 namespace Prisarix.Piping.Common.JointTools.ConfigModel
 {

@@ -24,6 +24,7 @@ using Prisarix.Studio.Tree.Commands.MenuTag;
 using Prisarix.Utils.Exceptions;
 using Prisarix.WS.DbObjects;
 using static Prisarix.Piping.Common.Localization.PipingCommonLocalizationDictionary;
+using Prisarix.Piping.Common.JointTools.ReadOnlyProperty;
 
 namespace Prisarix.Piping.Common.JointTools.ConfigModel
 {

@@ -45,6 +45,7 @@ using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using Prisarix.WS.DbObjects;
 using Prisarix.WS.DbObjects.ServiceParams;
+using Prisarix.Data.UI;
 using AcadUtils = Prisarix.Graphic.AcadUtils;
 using FontStyle = Prisarix.Studio.Graphics.FontStyle;
 using Layer = Prisarix.Acad.Model.Layer;

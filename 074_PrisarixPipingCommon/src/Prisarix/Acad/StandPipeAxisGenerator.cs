@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Prisarix.Utils.Point3d;
+using Prisarix.Piping.Common.Pipes;
 
 namespace Prisarix.Acad
 {

@@ -7,6 +7,7 @@ using Prisarix.Piping.Common.Base;
 using Prisarix.Piping.Common.Pipes;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils;
+using Prisarix.Acad.CadContextMenu.Commands.RotateCommands;
 using Point3d = Prisarix.Utils.Point3d;
 
 namespace Prisarix.Piping.Common.Quad.RotateCommands

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Utils;
 using Prisarix.Utils.Collections;
+using Prisarix.Collections.Heap;
 
 namespace Prisarix.Heating.Nets.Calc.CalcHelpers {
     [Component]

@@ -12,6 +12,7 @@ using Prisarix.Acad.Module;
 using Prisarix.CAE.Db;
 using Prisarix.Piping.Common.NoteTables;
 using Prisarix.Studio.DocCore;
+using Prisarix.Kit.Reflection;
 
 namespace Prisarix.Heating.Nets.Calc.Extensions
 {

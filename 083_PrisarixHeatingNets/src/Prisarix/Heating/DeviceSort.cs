@@ -3,6 +3,7 @@ using Prisarix.CAE.Localization;
 using Prisarix.Data.Attributes;
 using Prisarix.Platform.Reflection.Attributes;
 using Prisarix.Studio;
+using Prisarix.Data;
 
 namespace Prisarix.Heating;
 

@@ -4,6 +4,7 @@ using System.Linq;
 using Prisarix.Common.Guard;
 using Prisarix.Common.Nets;
 using Prisarix.Extensions;
+using Prisarix.Acad;
 
 namespace Prisarix.Acad.NetBuilder.VerticalStructObject;
 

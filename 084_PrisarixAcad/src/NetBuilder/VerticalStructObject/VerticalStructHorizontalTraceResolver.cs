@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using JetBrains.Annotations;
 using Prisarix.Common.Guard;
+using Prisarix.Acad;
 
 namespace Prisarix.Acad.NetBuilder.VerticalStructObject;
 

@@ -4,6 +4,7 @@ using Prisarix.Acad.Emit;
 using Prisarix.Acad.Net;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.Utils;
+using Prisarix.Acad;
 
 namespace Prisarix.Toolware
 {

@@ -9,6 +9,7 @@ using Prisarix.Acad.Localization;
 using Prisarix.Studio.WPF.TreeControl;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Utils;
+using Prisarix.Studio.Forms;
 
 namespace Prisarix.Acad.VerticalStructures.GUI
 {

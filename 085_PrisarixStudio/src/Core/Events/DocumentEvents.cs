@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using Prisarix.Studio.Solution;
 
 namespace Prisarix.Studio.Core.Events;
 

@@ -1,5 +1,6 @@
 using Prisarix.Platform.Platform;
 using Prisarix.Utils;
+using Prisarix.Studio.Solution;
 namespace Prisarix.Studio.Core.Events;
 
 /// <summary>

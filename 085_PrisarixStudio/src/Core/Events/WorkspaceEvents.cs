@@ -1,3 +1,4 @@
+using Prisarix.Studio.Solution;
 namespace Prisarix.Studio.Core.Events;
 
 public class WorkspaceEvents : IWorkspaceEvents

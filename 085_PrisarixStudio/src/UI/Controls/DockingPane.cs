@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Drawing;
 using static Prisarix.OS;
+using Prisarix.ASU.AddIn.Reports.AutomationScheme;
 
 namespace Prisarix.Studio.UI.Controls;
 

@@ -7,6 +7,7 @@ using Prisarix.Data;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS.Reports.SchemaGenerator;
 using static Prisarix.Utils.CwPlatform;
+using Prisarix.SCS;
 
 namespace Prisarix.SCS.Reports.SchemaReport
 {

@@ -36,6 +36,7 @@ using Prisarix.Studio;
 using Prisarix.Utils;
 using Prisarix.Cad.Toolware.UgoState;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
+using Prisarix.OPS.Impl.Devices.BoxStuff.PropertyVisible;
 
 namespace Prisarix.OPS.Impl.Devices.BoxStuff
 {

@@ -27,6 +27,7 @@ using System.ComponentModel;
 using System.Linq;
 using Prisarix.Kit.Reflection;
 using Prisarix.SCS;
+using Prisarix.OPS.Impl.Devices.BoxStuff.PropertyVisible;
 
 namespace Prisarix.OPS.Impl.Devices.BoxStuff
 {

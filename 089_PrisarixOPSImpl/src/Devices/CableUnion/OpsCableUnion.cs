@@ -29,6 +29,7 @@ using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Localization;
 using Prisarix.OPS.OpsImages;
 using Prisarix.OPS.Impl.PropertyVisible.PropertyVisible;
+using Prisarix.OPS.Impl.PropertyVisible;
 
 namespace Prisarix.OPS.Impl.Devices.CableUnion
 {

@@ -66,6 +66,7 @@ using Prisarix.CAE.Module.MarkableService;
 using Prisarix.Kit.Editors;
 using Prisarix.ObjectLib.WireCommon.IFaces;
 using Prisarix.Platform.Localization;
+using Prisarix.OPS.Impl.PropertyVisible;
 
 namespace Prisarix.OPS.Impl.Devices.DevicesData
 {

@@ -61,6 +61,7 @@ using Prisarix.OPS.Impl.ObjLib.CablePanel;
 using Prisarix.Reflection;
 using Prisarix.Studio.Kit.Editors;
 using Prisarix.Utils;
+using Prisarix.OPS.Impl.PropertyVisible;
 
 namespace Prisarix.OPS.Impl.Devices.DevicesData
 {

@@ -21,6 +21,8 @@ using Prisarix.Kit.Editors;
 using Prisarix.Kit.Reflection;
 using Prisarix.SCS;
 using Prisarix.Utils;
+using Prisarix.OPS.Impl.Devices.DevicesData.PropertyReadOnly;
+using Prisarix.OPS.Impl.PropertyVisible;
 
 namespace Prisarix.OPS.Impl.Devices.DevicesData
 {

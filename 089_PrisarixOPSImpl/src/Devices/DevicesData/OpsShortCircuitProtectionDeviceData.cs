@@ -19,6 +19,7 @@ using Prisarix.Reflection;
 using Prisarix.SCS;
 using Prisarix.Utils;
 using System.ComponentModel;
+using Prisarix.OPS.Impl.PropertyVisible;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 using CaeProjectLocalization = Prisarix.CAE.Localization.CaeProjectLocalizationDictionary;
 using ObjectLibOpsLocalization = Prisarix.OPS.Localization.ObjectLibOpsLocalizationDictionary;

@@ -36,6 +36,8 @@ using Prisarix.Studio.Forms;
 using Prisarix.Utils;
 using Prisarix.Utils.Geometry3d;
 using Prisarix.Utils.Point3d;
+using Prisarix.OPS.Impl.Devices.VideoSurveillance.PropertyBuilder;
+using Prisarix.OPS.Impl.PropertyVisible;
 
 namespace Prisarix.OPS.Impl.Devices.VideoSurveillance
 {    /// <summary>

@@ -1,4 +1,5 @@
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
+using Prisarix.Kit.Reflection;
 
 namespace Prisarix.OPS.Impl.OpsLinkSystem.PropertyReadOnly;
 

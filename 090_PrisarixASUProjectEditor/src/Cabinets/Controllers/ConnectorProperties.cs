@@ -1,5 +1,6 @@
 using System;
 using Prisarix.ObjectLib.ASU.Db.Wiring.Modules;
+using Prisarix.EBimSerializer.Serialize;
 
 namespace Prisarix.ASU.ProjectEditor.Cabinets.Controllers;
 

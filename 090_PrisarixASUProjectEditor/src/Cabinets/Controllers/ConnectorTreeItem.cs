@@ -7,6 +7,7 @@ using Prisarix.ASU.ProjectEditor.Shell;
 using Prisarix.ObjectLib.ASU.Db.Wiring.Modules;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
+using Prisarix.EBimSerializer.Serialize;
 
 namespace Prisarix.ASU.ProjectEditor.Cabinets.Controllers;
 

@@ -17,6 +17,7 @@ using Prisarix.ObjectLib.ASU.Db.Wiring.Drop;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
+using Prisarix.ASU.Core.ProjectModel;
 
 namespace Prisarix.ASU.ProjectEditor.Cabinets.Controllers;
 

@@ -9,6 +9,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Tree;
+using Prisarix.Studio.DocCore;
 
 // ReSharper disable SuggestBaseTypeForParameter
 

@@ -8,6 +8,7 @@ using Prisarix.OPS.BuildingModels.SharedViewModels;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using JetBrains.Annotations;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.OPS.BuildingModels.FireAlarmControlZone;
 

@@ -17,6 +17,7 @@ using Prisarix.Settings;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using JetBrains.Annotations;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.OPS.BuildingModels.FireProtectionZone;
 

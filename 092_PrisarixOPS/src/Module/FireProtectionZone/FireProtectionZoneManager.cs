@@ -1,5 +1,6 @@
 using System.Linq;
 using Prisarix.OPS.OpsContours;
+using Prisarix.Acad;
 
 namespace Prisarix.OPS.Module.FireProtectionZone;
 

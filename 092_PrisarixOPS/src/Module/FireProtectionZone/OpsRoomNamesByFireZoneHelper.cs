@@ -4,6 +4,7 @@ using System.Linq;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.OPS.OpsContours;
 using Prisarix.Extensions;
+using Prisarix.Acad;
 
 namespace Prisarix.OPS.Module.FireProtectionZone;
 

@@ -1,6 +1,7 @@
 using Prisarix.OPS.OpsContours;
 using System.Diagnostics.CodeAnalysis;
 using Prisarix.Utils;
+using Prisarix.Kit.Reflection;
 
 namespace Prisarix.OPS.Module.FireProtectionZone;
 

@@ -4,6 +4,7 @@ using Prisarix.Acad.Module;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.OPS.Enums;
 using Prisarix.Studio;
+using Prisarix.Kit.Reflection;
 
 namespace Prisarix.OPS.OpsContours.Extensions;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
+using Prisarix.Settings;
 
 namespace Prisarix.Studio.Settings
 {

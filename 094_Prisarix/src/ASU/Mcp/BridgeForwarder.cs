@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using ModelContextProtocol.Protocol;
 using Prisarix.ASU.Bridge.Contract;
 using Prisarix.Common.Guard;
+using Prisarix.CAE.AiBridge.Contract;
 
 namespace Prisarix.ASU.Mcp;
 

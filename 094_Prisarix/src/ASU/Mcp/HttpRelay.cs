@@ -12,6 +12,7 @@ using Microsoft.Extensions.Logging;
 using ModelContextProtocol.AspNetCore;
 using Prisarix.ASU.Bridge.Contract;
 using Prisarix.Common.Guard;
+using Prisarix.CAE.AiBridge.Contract;
 
 namespace Prisarix.ASU.Mcp;
 

@@ -1,6 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
 using Prisarix.ASU.Bridge.Contract;
+using Prisarix.CAE.AiBridge.Contract;
 
 namespace Prisarix.ASU.Mcp;
 

@@ -2,6 +2,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Prisarix.ASU.Bridge.Contract;
 using Prisarix.Common.Guard;
+using Prisarix.CAE.AiBridge.Contract;
 
 namespace Prisarix.ASU.Mcp;
 

@@ -4,6 +4,7 @@ using Prisarix.Studio.Annotations;
 using Prisarix.Utils;
 using System.Collections.Generic;
 using JetBrains.Annotations;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.Electrica.Calc.LightCalcPM.Isolines
 {

@@ -16,6 +16,7 @@ using Prisarix.Utils.Point3d;
 using System;
 using System.Collections.Generic;
 using JetBrains.Annotations;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.Electrica.Calc.LightCalcPM.Isolines
 {

@@ -3,6 +3,7 @@ using Prisarix.Studio.Annotations;
 using Prisarix.Utils;
 using System.Windows;
 using JetBrains.Annotations;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.Electrica.Calc.LightCalcPM.Isolines
 {

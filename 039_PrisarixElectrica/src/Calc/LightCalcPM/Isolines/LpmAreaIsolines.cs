@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using JetBrains.Annotations;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.Electrica.Calc.LightCalcPM.Isolines
 {

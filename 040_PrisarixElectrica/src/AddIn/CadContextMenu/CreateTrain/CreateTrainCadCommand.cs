@@ -1,6 +1,7 @@
 using Prisarix.Acad.CadCommand;
 using Prisarix.Utils;
 using JetBrains.Annotations;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.Electrica.AddIn.CadContextMenu.CreateTrain
 {

@@ -2,6 +2,7 @@ using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.ObjectService;
 using Prisarix.Utils;
 using JetBrains.Annotations;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.Electrica.AddIn.CadContextMenu.RouteWire
 {

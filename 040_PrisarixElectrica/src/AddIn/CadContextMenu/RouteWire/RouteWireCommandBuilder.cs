@@ -8,6 +8,7 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using static Prisarix.PlatformLocalizationDictionary;
 using JetBrains.Annotations;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.Electrica.AddIn.CadContextMenu.RouteWire
 {

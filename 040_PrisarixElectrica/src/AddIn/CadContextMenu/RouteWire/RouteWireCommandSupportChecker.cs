@@ -3,6 +3,7 @@ using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Utils;
 using JetBrains.Annotations;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.Electrica.AddIn.CadContextMenu.RouteWire
 {

@@ -4,6 +4,7 @@ using Prisarix.Acad;
 using Prisarix.SCS;
 using Prisarix.Utils;
 using JetBrains.Annotations;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.Electrica.AddIn.CadContextMenu.ShowControlMaster
 {

@@ -6,6 +6,7 @@ using Prisarix.CAE.Report.AreaDocuments;
 using Prisarix.Electrica.AddIn.Localization;
 using Prisarix.Electrica.Reports.LightReport;
 using Prisarix.Platform.PlatformIfaces;
+using Prisarix.Acad;
 
 namespace Prisarix.Electrica.AddIn.Reports.LightReport
 {

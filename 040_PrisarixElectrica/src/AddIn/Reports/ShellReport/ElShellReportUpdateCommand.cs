@@ -15,6 +15,7 @@ using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Kit.ItemTree;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Tree;
+using Prisarix.Acad;
 
 namespace Prisarix.Electrica.AddIn.Reports.ShellReport
 {

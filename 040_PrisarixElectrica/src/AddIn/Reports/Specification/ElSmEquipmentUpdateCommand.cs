@@ -14,6 +14,7 @@ using Prisarix.Data;
 using Prisarix.Data.AccessModel;
 using Prisarix.Electrica.AddIn.Properties;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;
+using Prisarix.Acad;
 
 namespace Prisarix.Electrica.AddIn.Reports.Specification
 {

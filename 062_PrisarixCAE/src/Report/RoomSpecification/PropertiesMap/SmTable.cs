@@ -4,6 +4,7 @@ using JetBrains.Annotations;
 using Prisarix.Kit.Doc_Core;
 using Prisarix.Reflection;
 using Prisarix.Studio.Utils;
+using Prisarix.Studio.DocCore;
 
 namespace Prisarix.CAE.Report.RoomSpecification.PropertiesMap
 {

@@ -16,6 +16,7 @@ using Prisarix.Reflection;
 using Prisarix.SCS;
 using Prisarix.Studio;
 using Prisarix.Studio.DocCore;
+using Prisarix.Kit.Reflection;
 
 
 namespace Prisarix.ObjectLib.SCS.ScsContours

@@ -11,6 +11,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio.Reflection;
 using static Prisarix.ObjectLib.WireCommon.Db.Images;
+using Prisarix.Kit.Reflection;
 
 #endregion
 

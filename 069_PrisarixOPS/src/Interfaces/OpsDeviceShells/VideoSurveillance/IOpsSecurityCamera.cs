@@ -9,6 +9,7 @@ using Prisarix.OPS.Localization;
 using Prisarix.SCS;
 using Prisarix.Studio.DocCore;
 using System.ComponentModel;
+using Prisarix.Reflection;
 
 namespace Prisarix.OPS.Interfaces.OpsDeviceShells.VideoSurveillance;
 

@@ -7,6 +7,7 @@ using Prisarix.ObjectLib.WireCommon.LayCableCanal;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS;
 using Prisarix.Utils;
+using Prisarix.ObjectLib.SCS;
 
 namespace Prisarix.ObjectLib.SCS.Quad
 {

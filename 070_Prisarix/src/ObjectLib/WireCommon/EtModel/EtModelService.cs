@@ -7,6 +7,9 @@ using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using System;
 using System.Collections.Generic;
+using Prisarix.Acad.Module;
+using Prisarix.CAE.ChecksLib;
+using Prisarix.Platform.FormExtension;
 
 namespace Prisarix.ObjectLib.WireCommon.EtModel;
 

@@ -5,6 +5,8 @@ using Prisarix.Studio.Tree;
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using Prisarix.Kit.ItemComposite;
+using Prisarix.Studio.Reflection;
 
 namespace Prisarix.ObjectLib.WireCommon.EtModel;
 

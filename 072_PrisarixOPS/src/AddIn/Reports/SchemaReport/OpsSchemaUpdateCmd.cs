@@ -5,6 +5,7 @@ using Prisarix.CAE.Report._Common;
 using Prisarix.Common.Guard;
 using Prisarix.OPS.AddIn.Modul;
 using Prisarix.Platform.PlatformIfaces;
+using Prisarix.OPS.Reports.SchemaReport;
 
 namespace Prisarix.OPS.AddIn.Reports.SchemaReport
 {

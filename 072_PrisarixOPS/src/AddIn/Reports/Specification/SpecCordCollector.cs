@@ -4,6 +4,7 @@ using Prisarix.Acad;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.SCS;
+using Prisarix.CAE;
 
 namespace Prisarix.OPS.AddIn.Reports.Specification;
 

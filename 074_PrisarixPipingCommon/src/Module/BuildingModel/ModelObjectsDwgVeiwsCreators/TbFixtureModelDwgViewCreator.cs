@@ -5,6 +5,7 @@ namespace Prisarix.Piping.Common.Module.BuildingModel.ModelObjectsDwgVeiwsCreato
     using Prisarix.Acad.WoObjects;
     using Prisarix.Piping.BuildingModel;
     using Prisarix.Piping.Common.Module.BuildingModel.ModelObjects;
+using Prisarix.Acad.BuildingModel.ModelObjectsViews;
 
     /// <summary>
     ///     Создатель примитивного объекта сантехнического элемента.

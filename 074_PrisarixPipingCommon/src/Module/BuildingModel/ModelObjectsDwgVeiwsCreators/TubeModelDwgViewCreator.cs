@@ -9,6 +9,8 @@ namespace Prisarix.Piping.Common.Module.BuildingModel.ModelObjectsDwgVeiwsCreato
     using Prisarix.Piping.Common.BuildingModel;
     using Prisarix.WS.DbObjects;
     using Utils;
+using Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators;
+using Prisarix.Acad.BuildingModel.ModelObjectsViews;
 
     /// <summary>
     ///     Создатель примитивного объекта сантехнической трубы.

@@ -11,6 +11,8 @@ using Prisarix.Reflection;
 using Prisarix.Kit.Doc_Core.NoreCore;
 using Prisarix.Studio.DocCore;
 using Prisarix.Kit;
+using Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators;
+using Prisarix.Acad.BuildingModel.ModelObjectsViews;
 
 namespace Prisarix.Piping.BuildingModel
 {

@@ -2,6 +2,7 @@ using Prisarix.Acad;
 using Prisarix.Electrica;
 using Prisarix.Kit.Editors;
 using Prisarix.Utils;
+using Prisarix.ObjectLib.ESN.Equipment.Consumer;
 
 namespace Prisarix.ObjectLib.ESN.Te
 {

@@ -1,5 +1,6 @@
 using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.Net;
+using Prisarix.Acad.Module;
 
 namespace Prisarix.Acad.CadContextMenu.Commands.ChangeUgo;
 

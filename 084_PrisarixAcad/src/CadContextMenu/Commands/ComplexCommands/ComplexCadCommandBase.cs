@@ -1,4 +1,5 @@
 using Prisarix.Acad.CadCommand;
+using Prisarix.Acad.Module;
 namespace Prisarix.Acad.CadContextMenu.Commands.ComplexCommands;
 
 /// <summary>

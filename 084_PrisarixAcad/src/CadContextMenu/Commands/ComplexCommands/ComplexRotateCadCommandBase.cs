@@ -1,6 +1,7 @@
 using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Utils.Point3d;
+using Prisarix.Acad.Module;
 
 namespace Prisarix.Acad.CadContextMenu.Commands.ComplexCommands;
 

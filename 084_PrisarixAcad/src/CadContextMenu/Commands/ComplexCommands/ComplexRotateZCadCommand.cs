@@ -1,5 +1,6 @@
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Utils.Point3d;
+using Prisarix.Acad.Module;
 
 namespace Prisarix.Acad.CadContextMenu.Commands.ComplexCommands;
 

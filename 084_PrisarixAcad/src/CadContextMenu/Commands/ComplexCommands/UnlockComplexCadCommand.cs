@@ -1,3 +1,4 @@
+using Prisarix.Acad.Module;
 namespace Prisarix.Acad.CadContextMenu.Commands.ComplexCommands;
 
 [CadCommand]

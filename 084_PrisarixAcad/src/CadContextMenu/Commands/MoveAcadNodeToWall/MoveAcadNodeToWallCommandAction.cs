@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Prisarix.Acad.Module;
 
 namespace Prisarix.Acad.CadContextMenu.Commands.MoveAcadNodeToWall;
 

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
+using Prisarix.Reflection;
 
 namespace Prisarix.Studio.Core.Solution.Commands
 {

@@ -1,6 +1,7 @@
 using System;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.Solution;
+using Prisarix.Reflection;
 
 namespace Prisarix.Studio.Core.Solution.Views
 {

@@ -9,6 +9,7 @@ using Prisarix.Reflection;
 using Prisarix.Studio.Reflection;
 using System;
 using System.Windows.Forms;
+using Prisarix.Studio.DocCore;
 
 namespace Prisarix.Kit.Doc_Core.NoreCore
 {

@@ -15,6 +15,7 @@ using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
+using Prisarix.Studio.DocCore;
 
 namespace Prisarix.Kit.Doc_Core.NoreCore
 {

@@ -11,6 +11,7 @@ using Prisarix.OPS.Module.FireProtectionZone;
 using Prisarix.OPS.OpsContours;
 using Prisarix.Reflection;
 using JetBrains.Annotations;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.OPS.BuildingModels.FireProtectionZone.ViewModels;
 

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using CAE;
 using Studio.Tree;
 using JetBrains.Annotations;
+using Prisarix.Common.Guard;
 
 /// <summary>
 /// Grouping node for one zone type. Its caption is the type string exactly as given, and that

@@ -6,6 +6,7 @@ using Prisarix.CAE.Module.BuildingModel.GUI;
 using Prisarix.CAE.Module.BuildingModel.IFaces;
 using Prisarix.Studio.Tree;
 using JetBrains.Annotations;
+using Prisarix.Common.Guard;
 
 namespace Prisarix.OPS.BuildingModels.FireProtectionZone.ViewModels;
 

@@ -6,6 +6,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Prisarix.CAE.AiBridge.Contract;
 using ModelContextProtocol.Protocol;
+using Prisarix.CAE.Mcp.Relay;
 
 namespace Prisarix.ASU.Mcp.Relay;
 

@@ -2,6 +2,9 @@ using System.Collections.Generic;
 using Galmeria.EBimSerializer.Serialize;
 using Galmeria.EBimSerializer.Serialize.Shapes;
 using Galmeria.RBim.RPlatform.General;
+using Prisarix.EBimSerializer.Serialize;
+using Prisarix.EBimSerializer.Serialize.Shapes;
+using Prisarix.RBim.RPlatform.General;
 
 namespace Galmeria.RbimExchange.Import.FamilyFactory
 {

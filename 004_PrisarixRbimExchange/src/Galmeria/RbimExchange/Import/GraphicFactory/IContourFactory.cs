@@ -1,5 +1,7 @@
 using Galmeria.EBimSerializer.Serialize.Profiles;
 using Galmeria.RBim.RPlatform.General;
+using Prisarix.EBimSerializer.Serialize.Profiles;
+using Prisarix.RBim.RPlatform.General;
 
 namespace Galmeria.RbimExchange.Import.GraphicFactory
 {

@@ -5,6 +5,10 @@ using Prisarix.SCS;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Prisarix.Data;
+using Prisarix.Kit.ContextMenu;
+using Prisarix.Studio.PropertyGrid;
+using System.Diagnostics.CodeAnalysis;
 
 namespace Prisarix.ObjectLib.WireCommon.Canals.Canal
 {

@@ -1,5 +1,6 @@
 using Prisarix.SCS;
 using System;
+using Prisarix.Data.UI;
 
 namespace Prisarix.ObjectLib.WireCommon.Canals.Canal
 {

@@ -5,6 +5,8 @@ using Prisarix.SCS;
 using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Utils;
+using Prisarix.Acad.Module;
+using Prisarix.Platform.FormExtension;
 
 namespace Prisarix.ObjectLib.WireCommon.Canals.Canal
 {

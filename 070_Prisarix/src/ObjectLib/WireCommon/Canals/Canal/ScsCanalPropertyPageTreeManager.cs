@@ -4,6 +4,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.SCS;
 using System;
 using Prisarix.Utils;
+using Prisarix.Studio.PropertyGrid;
 
 namespace Prisarix.ObjectLib.WireCommon.Canals.Canal
 {

@@ -1,5 +1,8 @@
 using Prisarix.SCS;
 using System.Collections.Generic;
+using Prisarix.CAE.Model.BoM;
+using Prisarix.CAE.Model.Markers;
+using Prisarix.Data;
 
 namespace Prisarix.ObjectLib.WireCommon.Canals.Canal
 {

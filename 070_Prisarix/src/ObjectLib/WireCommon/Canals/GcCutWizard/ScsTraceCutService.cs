@@ -21,6 +21,7 @@ using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 using OS;
 using ScsCutWizard;
+using Prisarix;
 using Point3d = Prisarix.Utils.Point3d.Point3d;
 
 namespace Prisarix.ObjectLib.WireCommon.Canals.GcCutWizard

@@ -18,6 +18,7 @@ using Prisarix.SCS.Enumerations;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 using OS;
+using Prisarix;
 
 namespace Prisarix.ObjectLib.WireCommon.ScsPanel.Generator;
 

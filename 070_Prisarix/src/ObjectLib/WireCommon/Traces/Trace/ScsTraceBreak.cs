@@ -21,6 +21,7 @@ using Prisarix.Kit.Reflection;
 using Prisarix.OtherExtensions;
 using Prisarix.Acad.Objects;
 using Prisarix.Extensions;
+using Prisarix.CAE.TraceBreak;
 
 namespace Prisarix.ObjectLib.WireCommon.Traces.Trace
 {

@@ -28,6 +28,7 @@ namespace Prisarix.ObjectLib.ESN.Equipment.Consumer
     using Prisarix.Utils;
     using Prisarix.Extensions;
     using Prisarix.Utils.Point3d;
+using Prisarix.Electrica;
 
     /// <summary>
     /// Любое нагрузочное оборудование.

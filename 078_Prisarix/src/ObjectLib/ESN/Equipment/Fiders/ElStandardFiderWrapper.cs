@@ -13,6 +13,7 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Design;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
+using Prisarix.ObjectLib.ESN.Db.ElsEnums;
 
 namespace Prisarix.ObjectLib.ESN.Equipment.Fiders;
 

@@ -12,6 +12,7 @@ using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio;
 using Prisarix.Studio.DocCore;
 using Prisarix.Heating.AddIn.Localization;
+using Prisarix.Studio.Solution;
 
 namespace Prisarix.Heating.AddIn.Report.Hydralic.RingHydralicParams
 {

@@ -2,6 +2,8 @@ using System;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.Utils;
 using Prisarix.Studio.Core.UI.Bars.Menu;
+using Prisarix.Studio.UI;
+using Prisarix.Studio.UI.Bars;
 
 namespace Prisarix.Studio.Core.UI.Bars.Dock;
 

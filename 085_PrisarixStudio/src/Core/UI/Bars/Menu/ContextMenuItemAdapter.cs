@@ -1,5 +1,7 @@
 using System;
 using Prisarix.Studio.Attributes;
+using Prisarix.Studio.UI;
+using Prisarix.Studio.UI.Bars;
 
 namespace Prisarix.Studio.Core.UI.Bars.Menu;
 

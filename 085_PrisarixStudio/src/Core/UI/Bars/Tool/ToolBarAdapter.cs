@@ -1,4 +1,6 @@
 using System.Collections.Immutable;
+using Prisarix.Studio.UI;
+using Prisarix.Studio.UI.Bars;
 
 namespace Prisarix.Studio.Core.UI.Bars.Tool;
 

@@ -1,3 +1,5 @@
+using Prisarix.Studio.UI;
+using Prisarix.Studio.UI.Bars;
 namespace Prisarix.Studio.Core.UI.Bars.Tool;
 
 /// <summary>

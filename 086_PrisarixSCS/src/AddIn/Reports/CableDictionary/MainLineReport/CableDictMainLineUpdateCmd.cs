@@ -23,6 +23,7 @@ using Prisarix.Studio.Solution;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils.IO;
+using Prisarix.SCS;
 
 namespace Prisarix.SCS.AddIn.Reports.CableDictionary.MainLineReport
 {

@@ -14,6 +14,7 @@ using Prisarix.Studio.Core;
 using Prisarix.Studio.Core.Commands;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Utils;
+using Prisarix.SCS;
 
 namespace Prisarix.SCS.AddIn.Reports.CableDictionary.WpToCrossReport
 {

@@ -12,6 +12,8 @@ using Prisarix.ObjectLib.WireCommon.ScsPanel.Shell;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.SCS.Reports.Cabling;
 using Prisarix.Studio.DocCore;
+using Prisarix.SCS;
+using Prisarix.SCS.AddIn.Reports.Cabling;
 
 namespace Prisarix.SCS.AddIn.Reports.Cabling.MainLineCabling;
 

@@ -9,6 +9,8 @@ using Prisarix.ObjectLib.WireCommon.BuildingModel;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.SCS.Reports.Cabling;
 using Prisarix.Studio.DocCore;
+using Prisarix.SCS;
+using Prisarix.SCS.AddIn.Reports.Cabling;
 
 namespace Prisarix.SCS.AddIn.Reports.Cabling.WpToCrossCabling;
 

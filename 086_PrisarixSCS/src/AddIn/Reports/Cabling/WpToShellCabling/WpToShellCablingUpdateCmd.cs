@@ -14,6 +14,7 @@ using Prisarix.Platform.PlatformIfaces;
 using Prisarix.SCS.AddIn.Reports.CableDictionary.WpToShellReport;
 using Prisarix.SCS.Reports.Cabling;
 using Prisarix.Studio.DocCore;
+using Prisarix.SCS.AddIn.Reports.Cabling;
 
 namespace Prisarix.SCS.AddIn.Reports.Cabling.WpToShellCabling
 {

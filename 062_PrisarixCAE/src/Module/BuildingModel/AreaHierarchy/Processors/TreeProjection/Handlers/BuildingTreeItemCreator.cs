@@ -4,6 +4,7 @@ using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.TreeProjection.
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Rules;
 using Prisarix.Common.Guard;
 using Prisarix.Utils;
+using Prisarix.Studio.Tree;
 
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.TreeProjection.Handlers;
 

@@ -1,6 +1,7 @@
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Models;
 using Prisarix.Common.Guard;
 using Prisarix.Utils;
+using Prisarix.Studio.Tree;
 
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.TreeProjection.Handlers;
 

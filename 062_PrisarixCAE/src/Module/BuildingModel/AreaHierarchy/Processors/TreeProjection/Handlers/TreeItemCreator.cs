@@ -4,6 +4,9 @@ using System.Linq;
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Models;
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.TreeProjection.ViewModels;
 using Prisarix.Common.Guard;
+using Prisarix.Acad.Ifaces.Contours;
+using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Handlers;
+using Prisarix.Studio.Tree;
 
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.TreeProjection.Handlers;
 

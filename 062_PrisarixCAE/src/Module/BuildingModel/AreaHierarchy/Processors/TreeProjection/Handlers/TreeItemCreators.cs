@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Prisarix.Utils;
+using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Handlers;
 
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.TreeProjection.Handlers;
 

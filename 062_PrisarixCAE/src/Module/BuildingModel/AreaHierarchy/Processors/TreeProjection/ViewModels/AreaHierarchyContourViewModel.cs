@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Prisarix.Common.Guard;
+using Prisarix.Acad.Ifaces.Contours;
+using Prisarix.Studio.Tree;
 
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.TreeProjection.ViewModels;
 

@@ -1,3 +1,4 @@
+using Prisarix.Reflection;
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.TreeProjection.ViewModels;
 
 /// <summary>

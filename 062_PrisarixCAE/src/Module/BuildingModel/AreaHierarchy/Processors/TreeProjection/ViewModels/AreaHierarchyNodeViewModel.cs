@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Models;
 using Prisarix.Common.Guard;
+using Prisarix.Studio.Tree;
 
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.TreeProjection.ViewModels;
 
