@@ -1,0 +1,66 @@
+// Stand-in for WPF's PresentationCore at run time under Mono, which has no WPF: the types that loading the
+// library's types and their signatures needs (kind and base type), without members. No rendering.
+
+namespace System.Windows
+{
+    public struct DpiScale { }
+    public class RoutedEventArgs : global::System.EventArgs { }
+    public delegate void RoutedEventHandler(global::System.Object sender, global::System.Windows.RoutedEventArgs e);
+    public class UIElement : global::System.Windows.Media.Visual { }
+}
+
+namespace System.Windows.Input
+{
+    public class Cursor { }
+    public class InputEventArgs : global::System.Windows.RoutedEventArgs { }
+    public class KeyboardEventArgs : global::System.Windows.Input.InputEventArgs { }
+    public class KeyEventArgs : global::System.Windows.Input.KeyboardEventArgs { }
+    public class MouseButtonEventArgs : global::System.Windows.Input.MouseEventArgs { }
+    public delegate void MouseButtonEventHandler(global::System.Object sender, global::System.Windows.Input.MouseButtonEventArgs e);
+    public class MouseEventArgs : global::System.Windows.Input.InputEventArgs { }
+    public class MouseWheelEventArgs : global::System.Windows.Input.MouseEventArgs { }
+}
+
+namespace System.Windows.Media.Animation
+{
+    public class Animatable : global::System.Windows.Freezable { protected override global::System.Windows.Freezable CreateInstanceCore() => null; }
+}
+
+namespace System.Windows.Media
+{
+    public class Brush : global::System.Windows.Media.Animation.Animatable { }
+    public struct Color { }
+    public class DoubleCollection : global::System.Windows.Freezable { protected override global::System.Windows.Freezable CreateInstanceCore() => null; }
+    public class DrawingContext : global::System.Windows.Threading.DispatcherObject { }
+    public class FormattedText { }
+    public class GeneralTransform : global::System.Windows.Media.Animation.Animatable { }
+    public class Geometry : global::System.Windows.Media.Animation.Animatable { }
+    public class ImageSource : global::System.Windows.Media.Animation.Animatable { }
+    public class LineGeometry : global::System.Windows.Media.Geometry { }
+    public class MatrixTransform : global::System.Windows.Media.Transform { }
+    public class PathFigure : global::System.Windows.Media.Animation.Animatable { }
+    public class PathSegment : global::System.Windows.Media.Animation.Animatable { }
+    public class Pen : global::System.Windows.Media.Animation.Animatable { }
+    public class PointCollection : global::System.Windows.Freezable { protected override global::System.Windows.Freezable CreateInstanceCore() => null; }
+    public class PolyLineSegment : global::System.Windows.Media.PathSegment { }
+    public class SolidColorBrush : global::System.Windows.Media.Brush { }
+    public class Transform : global::System.Windows.Media.GeneralTransform { }
+    public class Typeface { }
+    public class Visual : global::System.Windows.DependencyObject { }
+}
+
+namespace System.Windows.Media.Imaging
+{
+    public class BitmapSource : global::System.Windows.Media.ImageSource { }
+}
+
+namespace System.Windows.Media.Media3D
+{
+    public class Geometry3D : global::System.Windows.Media.Animation.Animatable { }
+    public class MeshGeometry3D : global::System.Windows.Media.Media3D.Geometry3D { }
+    public class Model3D : global::System.Windows.Media.Animation.Animatable { }
+    public class Model3DGroup : global::System.Windows.Media.Media3D.Model3D { }
+    public struct Point3D { }
+    public struct Rect3D { }
+    public struct Vector3D { }
+}

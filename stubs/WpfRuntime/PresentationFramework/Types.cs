@@ -1,0 +1,64 @@
+// Stand-in for WPF's PresentationFramework at run time under Mono, which has no WPF: the types that loading the
+// library's types and their signatures needs (kind and base type), without members. No control behaves.
+
+namespace System.Windows.Controls
+{
+    public class Button : global::System.Windows.Controls.Primitives.ButtonBase { }
+    public class ComboBox : global::System.Windows.Controls.Primitives.Selector { }
+    public class ContentControl : global::System.Windows.Controls.Control { }
+    public class Control : global::System.Windows.FrameworkElement { }
+    public class DataTemplateSelector { }
+    public class Grid : global::System.Windows.Controls.Panel { }
+    public class HeaderedItemsControl : global::System.Windows.Controls.ItemsControl { }
+    public class Image : global::System.Windows.FrameworkElement { }
+    public class ItemsControl : global::System.Windows.Controls.Control { }
+    public class ListBox : global::System.Windows.Controls.Primitives.Selector { }
+    public class Menu : global::System.Windows.Controls.Primitives.MenuBase { }
+    public class Panel : global::System.Windows.FrameworkElement { }
+    public class ProgressBar : global::System.Windows.Controls.Primitives.RangeBase { }
+    public class ScrollViewer : global::System.Windows.Controls.ContentControl { }
+    public class StackPanel : global::System.Windows.Controls.Panel { }
+    public class TextBlock : global::System.Windows.FrameworkElement { }
+    public class ToolBar : global::System.Windows.Controls.HeaderedItemsControl { }
+    public class ToolBarTray : global::System.Windows.FrameworkElement { }
+    public class TreeView : global::System.Windows.Controls.ItemsControl { }
+    public class TreeViewItem : global::System.Windows.Controls.HeaderedItemsControl { }
+    public class UserControl : global::System.Windows.Controls.ContentControl { }
+    public class ValidationResult { }
+    public class ValidationRule { }
+}
+
+namespace System.Windows.Controls.Primitives
+{
+    public class ButtonBase : global::System.Windows.Controls.ContentControl { }
+    public class MenuBase : global::System.Windows.Controls.ItemsControl { }
+    public class RangeBase : global::System.Windows.Controls.Control { }
+    public class Selector : global::System.Windows.Controls.ItemsControl { }
+}
+
+namespace System.Windows.Data
+{
+    public interface IValueConverter { }
+    [global::System.AttributeUsage(global::System.AttributeTargets.Class, AllowMultiple = true)]
+    public class ValueConversionAttribute : global::System.Attribute { public ValueConversionAttribute(global::System.Type sourceType, global::System.Type targetType) { } }
+}
+
+namespace System.Windows
+{
+    public class DataTemplate : global::System.Windows.FrameworkTemplate { }
+    public class FrameworkElement : global::System.Windows.UIElement { }
+    public class FrameworkTemplate : global::System.Windows.Threading.DispatcherObject { }
+    public enum MessageBoxButton { }
+    public enum MessageBoxImage { }
+    public enum MessageBoxResult { }
+    public class ResourceDictionary { }
+    public class SizeChangedEventArgs : global::System.Windows.RoutedEventArgs { }
+    public delegate void SizeChangedEventHandler(global::System.Object sender, global::System.Windows.SizeChangedEventArgs e);
+    public struct Thickness { }
+    public class Window : global::System.Windows.Controls.ContentControl { }
+}
+
+namespace System.Windows.Navigation
+{
+    public class RequestNavigateEventArgs : global::System.Windows.RoutedEventArgs { }
+}
