@@ -24,7 +24,7 @@ internal static class ExchangeModelStructureReader
         var locations = new List<EvosLevelLocation>();
         foreach (var product in document.Products.Where(p => p != null))
         {
-            var containerId = new EvosModelId { SerializedValue = product.Id };
+            var containerId = string.IsNullOrEmpty(product.Id) ? null : new EvosModelId(product.Id);
             var rootName = string.IsNullOrEmpty(product.Name) ? UnknownRootName : product.Name;
             FindLevels(product.Instances, rootName, containerId, locations);
         }
@@ -92,7 +92,7 @@ internal static class ExchangeModelStructureReader
 
             if (IsKind(instance, "Building"))
             {
-                var newBuilding = new EvosBuildingDto { BuildingName = instance.Name };
+                var newBuilding = new EvosBuildingDto { BuildingName = instance.Name ?? string.Empty };
                 structure.Buildings.Add(newBuilding);
                 Collect(instance.Instances, structure, newBuilding, null);
             }
@@ -101,7 +101,7 @@ internal static class ExchangeModelStructureReader
                 var newLevel = new EvosLevelDto
                 {
                     LevelInstanceId = InstanceRef(instance),
-                    LevelName = LevelName(instance),
+                    LevelName = LevelName(instance) ?? string.Empty,
                     TransformationMatrix = Matrix(instance),
                 };
                 (building?.Levels ?? structure.LevelsWithoutBuilding).Add(newLevel);
@@ -112,8 +112,8 @@ internal static class ExchangeModelStructureReader
                 var room = new EvosRoomDto
                 {
                     RoomInstanceId = InstanceRef(instance),
-                    Number = instance.Number,
-                    Name = instance.Name,
+                    Number = instance.Number ?? string.Empty,
+                    Name = instance.Name ?? string.Empty,
                     Height = instance.Height,
                     TransformationMatrix = Matrix(instance),
                     ReferencePoints = (instance.ReferencePoints ?? new List<ExchangeModelDocument.ExchangePoint>())
@@ -141,7 +141,7 @@ internal static class ExchangeModelStructureReader
         string.IsNullOrEmpty(instance.LevelName) ? instance.Name : instance.LevelName;
 
     private static EvosInstanceRef InstanceRef(ExchangeModelDocument.ExchangeInstance instance) =>
-        instance.Id == null ? null : new EvosInstanceRef { SerializedValue = instance.Id };
+        string.IsNullOrEmpty(instance.Id) ? null : new EvosInstanceRef(instance.Id);
 
     private static DtoTransformationMatrix Matrix(ExchangeModelDocument.ExchangeInstance instance) =>
         instance.TransformationMatrix == null ? null : new DtoTransformationMatrix { MatrixValues = instance.TransformationMatrix };

@@ -40,7 +40,7 @@ internal sealed class HttpCollaborationRepository : ICollaborationRepository
             }
 
             var levels = ExchangeModelStructureReader.FindLevels(document);
-            _logger.Log(CollaborationLogLevel.Info, "Found {Count} levels in {Location}", levels.Count, location.ToString());
+            _logger.Log(CollaborationLogLevel.Information, "Found {Count} levels in {Location}", levels.Count, location.ToString());
             return levels;
         });
     }
@@ -76,14 +76,15 @@ internal sealed class HttpCollaborationRepository : ICollaborationRepository
             if (head?.Model != null && JsonNode.DeepEquals(head.Model, modelNode))
             {
                 log.Report($"Модель не изменилась, ревизия {head.Revision} в {location} остаётся текущей.", OutputLevel.Information);
-                _logger.Log(CollaborationLogLevel.Info, "No changes to publish to {Location}", location.ToString());
-                return new PublishResult { State = PublishState.NoChanges, Revision = head.Revision };
+                _logger.Log(CollaborationLogLevel.Information, "No changes to publish to {Location}", location.ToString());
+                return new PublishResult { State = PublishState.NoChanges, ChangeCount = 0 };
             }
 
+            var changeCount = ExchangeModelChanges.Count(head?.Model, modelNode);
             var revision = _server.PutModel(location, modelNode);
-            log.Report($"Модель опубликована в {location}, ревизия {revision}.", OutputLevel.Information);
-            _logger.Log(CollaborationLogLevel.Info, "Published revision {Revision} to {Location}", revision, location.ToString());
-            return new PublishResult { State = PublishState.Published, Revision = revision };
+            log.Report($"Модель опубликована в {location}, ревизия {revision}, изменений: {changeCount}.", OutputLevel.Information);
+            _logger.Log(CollaborationLogLevel.Information, "Published revision {Revision} with {ChangeCount} changes to {Location}", revision, changeCount, location.ToString());
+            return new PublishResult { State = PublishState.Published, ChangeCount = changeCount };
         });
     }
 

@@ -3,37 +3,42 @@ using System;
 namespace Evos.Api.CollaborationRepository;
 
 /// <summary>
-/// Where a model lives: the collaboration server's address, the project on it and the branch.
+/// Where a repository lives: the collaboration server, the project on it and the branch.
 /// </summary>
-public sealed class RepositoryLocation
+public sealed class RepositoryLocation : IEquatable<RepositoryLocation>
 {
-    /// <param name="serverUrl">The collaboration server, e.g. "http://127.0.0.1:5100".</param>
-    /// <param name="project">The project on the server.</param>
-    /// <param name="branch">The branch of the project.</param>
-    /// <exception cref="ArgumentException">A value is null, empty or blank.</exception>
+    /// <summary>
+    /// The branch <paramref name="branch"/> of <paramref name="project"/> on <paramref name="serverUrl"/>.
+    /// </summary>
     public RepositoryLocation(string serverUrl, string project, string branch)
     {
-        ServerUrl = Require(serverUrl, nameof(serverUrl));
-        Project = Require(project, nameof(project));
-        Branch = Require(branch, nameof(branch));
+        ServerUrl = string.IsNullOrEmpty(serverUrl) ? throw new ArgumentException("The server must be given.", nameof(serverUrl)) : serverUrl;
+        Project = string.IsNullOrEmpty(project) ? throw new ArgumentException("The project must be given.", nameof(project)) : project;
+        Branch = string.IsNullOrEmpty(branch) ? throw new ArgumentException("The branch must be given.", nameof(branch)) : branch;
     }
 
+    /// <summary> The address of the collaboration server. </summary>
     public string ServerUrl { get; }
 
+    /// <summary> The project on the server. </summary>
     public string Project { get; }
 
+    /// <summary> The branch of the project. </summary>
     public string Branch { get; }
 
     /// <inheritdoc/>
-    public override string ToString() => $"{ServerUrl} / {Project} / {Branch}";
+    public bool Equals(RepositoryLocation? other) =>
+        other is not null
+        && string.Equals(ServerUrl.TrimEnd('/'), other.ServerUrl.TrimEnd('/'), StringComparison.OrdinalIgnoreCase)
+        && Project == other.Project
+        && Branch == other.Branch;
 
-    private static string Require(string value, string name)
-    {
-        if (string.IsNullOrWhiteSpace(value))
-        {
-            throw new ArgumentException("The value must not be empty.", name);
-        }
+    /// <inheritdoc/>
+    public override bool Equals(object? obj) => Equals(obj as RepositoryLocation);
 
-        return value;
-    }
+    /// <inheritdoc/>
+    public override int GetHashCode() => HashCode.Combine(ServerUrl.TrimEnd('/').ToUpperInvariant(), Project, Branch);
+
+    /// <inheritdoc/>
+    public override string ToString() => $"{ServerUrl.TrimEnd('/')}/{Project}@{Branch}";
 }

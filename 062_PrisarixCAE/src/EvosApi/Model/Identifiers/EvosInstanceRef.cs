@@ -3,25 +3,34 @@ using System;
 namespace Evos.Api.Model.Identifiers;
 
 /// <summary>
-/// A reference to an instance (a level, a room ...) inside a product of the collaboration repository,
-/// in its serialized form. Two references are equal when their serialized values are equal.
+/// A reference to a product instance stored in the model repository, in its serialized form.
 /// </summary>
 public sealed class EvosInstanceRef : IEquatable<EvosInstanceRef>
 {
     /// <summary>
-    /// The serialized value of the reference, as the repository writes it.
+    /// A reference of serialized form <paramref name="serializedValue"/>.
     /// </summary>
-    public string SerializedValue { get; init; }
+    public EvosInstanceRef(string serializedValue)
+    {
+        if (string.IsNullOrEmpty(serializedValue))
+        {
+            throw new ArgumentException("The reference must not be empty.", nameof(serializedValue));
+        }
+        SerializedValue = serializedValue;
+    }
+
+    /// <summary> The serialized form of the reference. </summary>
+    public string SerializedValue { get; }
 
     /// <inheritdoc/>
-    public bool Equals(EvosInstanceRef other) => other is not null && string.Equals(SerializedValue, other.SerializedValue, StringComparison.Ordinal);
+    public bool Equals(EvosInstanceRef? other) => other is not null && string.Equals(SerializedValue, other.SerializedValue, StringComparison.Ordinal);
 
     /// <inheritdoc/>
-    public override bool Equals(object obj) => Equals(obj as EvosInstanceRef);
+    public override bool Equals(object? obj) => Equals(obj as EvosInstanceRef);
 
     /// <inheritdoc/>
-    public override int GetHashCode() => SerializedValue == null ? 0 : StringComparer.Ordinal.GetHashCode(SerializedValue);
+    public override int GetHashCode() => StringComparer.Ordinal.GetHashCode(SerializedValue);
 
     /// <inheritdoc/>
-    public override string ToString() => SerializedValue ?? string.Empty;
+    public override string ToString() => SerializedValue;
 }

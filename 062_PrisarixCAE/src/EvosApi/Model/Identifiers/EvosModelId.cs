@@ -3,25 +3,34 @@ using System;
 namespace Evos.Api.Model.Identifiers;
 
 /// <summary>
-/// The id of a model object (a product) of the collaboration repository, in its serialized form.
-/// Two ids are equal when their serialized values are equal, so an id can key a dictionary.
+/// The identifier of an object (a product) stored in the model repository, in its serialized form.
 /// </summary>
 public sealed class EvosModelId : IEquatable<EvosModelId>
 {
     /// <summary>
-    /// The serialized value of the id, as the repository writes it.
+    /// An identifier of serialized form <paramref name="serializedValue"/>.
     /// </summary>
-    public string SerializedValue { get; init; }
+    public EvosModelId(string serializedValue)
+    {
+        if (string.IsNullOrEmpty(serializedValue))
+        {
+            throw new ArgumentException("The identifier must not be empty.", nameof(serializedValue));
+        }
+        SerializedValue = serializedValue;
+    }
+
+    /// <summary> The serialized form of the identifier. </summary>
+    public string SerializedValue { get; }
 
     /// <inheritdoc/>
-    public bool Equals(EvosModelId other) => other is not null && string.Equals(SerializedValue, other.SerializedValue, StringComparison.Ordinal);
+    public bool Equals(EvosModelId? other) => other is not null && string.Equals(SerializedValue, other.SerializedValue, StringComparison.Ordinal);
 
     /// <inheritdoc/>
-    public override bool Equals(object obj) => Equals(obj as EvosModelId);
+    public override bool Equals(object? obj) => Equals(obj as EvosModelId);
 
     /// <inheritdoc/>
-    public override int GetHashCode() => SerializedValue == null ? 0 : StringComparer.Ordinal.GetHashCode(SerializedValue);
+    public override int GetHashCode() => StringComparer.Ordinal.GetHashCode(SerializedValue);
 
     /// <inheritdoc/>
-    public override string ToString() => SerializedValue ?? string.Empty;
+    public override string ToString() => SerializedValue;
 }

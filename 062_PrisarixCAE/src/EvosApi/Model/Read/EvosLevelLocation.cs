@@ -3,32 +3,23 @@ using Evos.Api.Model.Identifiers;
 namespace Evos.Api.Model.Read;
 
 /// <summary>
-/// A level found in the collaboration repository: where it sits in the product tree and which
-/// product contains it.
+/// A level (storey) of a product of the collaboration repository, found by walking the product's
+/// instances: where it is and how it is placed.
 /// </summary>
 public sealed class EvosLevelLocation
 {
-    /// <summary>
-    /// The names from the root product down to the level joined by " - ", with the level's name in
-    /// parentheses, e.g. "House - Block A - Floor 1 (L1)".
-    /// </summary>
-    public string Path { get; set; }
+    /// <summary> The path of names down to the level, such as "Site - Building (Level 1)". </summary>
+    public string Path { get; set; } = string.Empty;
 
-    /// <summary>
-    /// The root product that contains the level.
-    /// </summary>
-    public EvosModelId ContainerId { get; set; }
+    /// <summary> The product that holds the level instance. </summary>
+    public EvosModelId? ContainerId { get; set; }
 
-    /// <summary>
-    /// The level instance.
-    /// </summary>
-    public EvosInstanceRef LevelInstanceId { get; set; }
+    /// <summary> The level instance. </summary>
+    public EvosInstanceRef? LevelInstanceId { get; set; }
 
-    /// <summary>
-    /// The level's placement, or null when it has none.
-    /// </summary>
-    public DtoTransformationMatrix TransformationMatrix { get; set; }
+    /// <summary> The placement of the level in its container, or null. </summary>
+    public DtoTransformationMatrix? TransformationMatrix { get; set; }
 
     /// <inheritdoc/>
-    public override string ToString() => Path ?? string.Empty;
+    public override string ToString() => Path;
 }
