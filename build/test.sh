@@ -5,6 +5,9 @@ set -eo pipefail
 cd "$(dirname "$0")/.."
 export MONO_IOMAP=all
 dotnet build tests/Prisarix.Tests/Prisarix.Tests.csproj -v q -clp:NoSummary -nologo
+# the CDS HTTP server and the collaboration server stand-in, which the server tests start on loopback
+dotnet build build/Eldeza.Cds.Server.Http/Eldeza.Cds.Server.Http.csproj -v q -clp:NoSummary -nologo
+dotnet build stubs/CollaborationServer/CollaborationServer.csproj -v q -clp:NoSummary -nologo
 runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 out=tests/Prisarix.Tests/bin/Debug/net48
 set +e

@@ -7,7 +7,6 @@ using Prisarix.Platform.Project;
 using Prisarix.ReportGenerator.Localization;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
-using Prisarix.Utils.Diagnostics.Logging;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using ClosedXML.Excel;
 
 namespace Prisarix.ReportGenerator.Excel

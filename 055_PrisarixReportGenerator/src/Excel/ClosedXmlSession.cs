@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using ClosedXML.Excel;
 using Prisarix.Studio;
 using Prisarix.Utils;
@@ -75,6 +76,8 @@ namespace Prisarix.ReportGenerator.Excel
         {
             _worksheet.Name = dataSheetSheetName;
         }
+
+        public void Dispose() => Quit();
 
         public void Quit()
         {
@@ -258,11 +261,11 @@ namespace Prisarix.ReportGenerator.Excel
         {
             switch (align)
             {
-                case AcadTableAligment.Center:
+                case AcadTableAligment.CENTER_ALIGMENT:
                     return XLAlignmentHorizontalValues.Center;
-                case AcadTableAligment.Left:
+                case AcadTableAligment.LEFT_ALIGMENT:
                     return XLAlignmentHorizontalValues.Left;
-                case AcadTableAligment.Right:
+                case AcadTableAligment.RIGHT_ALIGMENT:
                     return XLAlignmentHorizontalValues.Right;
 
                 default: 
@@ -285,7 +288,7 @@ namespace Prisarix.ReportGenerator.Excel
             return new ClosedXmlRange(range!);
         }
 
-        public object GetCellData(int sheetIndex, int cellIndex)
+        public string GetCellData(int sheetIndex, int cellIndex)
         {
             var worksheets = _workbook.Worksheets;
             Guard.ThrowIf.Variable.IsNull(worksheets, nameof(worksheets));

@@ -88,6 +88,8 @@ public sealed class ExcelSession : IExcelSession
         _worksheet.Name = dataSheetSheetName;
     }
 
+    public void Quit() => Dispose();
+
     public void Dispose()
     {
         _workbook.Dispose();
@@ -273,9 +275,9 @@ public sealed class ExcelSession : IExcelSession
     {
         return align switch
         {
-            AcadTableAligment.Left => XLAlignmentHorizontalValues.Left,
-            AcadTableAligment.Center => XLAlignmentHorizontalValues.Center,
-            AcadTableAligment.Right => XLAlignmentHorizontalValues.Right,
+            AcadTableAligment.LEFT_ALIGMENT => XLAlignmentHorizontalValues.Left,
+            AcadTableAligment.CENTER_ALIGMENT => XLAlignmentHorizontalValues.Center,
+            AcadTableAligment.RIGHT_ALIGMENT => XLAlignmentHorizontalValues.Right,
             _ => XLAlignmentHorizontalValues.Left,
         };
     }

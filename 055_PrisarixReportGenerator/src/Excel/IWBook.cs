@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Prisarix.Studio;
 using static Prisarix.Utils.Excel.CellsKit;
@@ -7,7 +8,7 @@ namespace Prisarix.ReportGenerator.Excel
 	/// <summary>
 	/// Session that writes table data to an Excel workbook sheet by sheet.
 	/// </summary>
-	public interface IExcelSession
+	public interface IExcelSession : IDisposable
 	{
 		string? ResultFileName { get; }
 		void AddSheet();
@@ -34,7 +35,7 @@ namespace Prisarix.ReportGenerator.Excel
 		/// Sheet indexes are passed through to the implementation as they are.
 		/// </summary>
 		IRange GetWorksheetRange(int sheetIndex);
-		object? GetCellData(int sheetIndex, int cellIndex);
+		string GetCellData(int sheetIndex, int cellIndex);
 		void FinishGenerate();
 	}
 
