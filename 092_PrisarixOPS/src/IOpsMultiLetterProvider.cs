@@ -1,4 +1,3 @@
-using Prisarix.ObjectLib.WireCommon.Db.DbRecords;
 using Prisarix.ObjectLib.WireCommon.IFaces;
 
 namespace Prisarix.OPS;

@@ -2,7 +2,6 @@ using Prisarix.Acad;
 using Prisarix.Extensions;
 using Prisarix.OPS.Db.Enums;
 using Prisarix.OPS.Extensions;
-using Prisarix.OPS.Interfaces.OpsCables;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Interfaces.OpsSubjectArea;
 using Prisarix.Utils;

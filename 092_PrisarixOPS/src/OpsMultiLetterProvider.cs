@@ -7,7 +7,6 @@ using Prisarix.OPS.Interfaces.OpsDeviceShells.BoxStuff;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.FireAlarm;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.GuardAlarm;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.VideoSurveillance;
-using Prisarix.OPS.Interfaces.Providers;
 using Prisarix.Utils;
 
 namespace Prisarix.OPS

@@ -1,8 +1,6 @@
 using Prisarix.Acad.Ifaces;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Net;
-using Prisarix.Acad.UniqueId;
-using Prisarix.OPS.Ifaces;
 using Prisarix.Utils;
 
 namespace Prisarix.OPS;

@@ -10,7 +10,6 @@ using Prisarix.ObjectLib.WireCommon.IFaces;
 using Prisarix.OPS.Db.Enums;
 using Prisarix.OPS.Db.Interfaces;
 using Prisarix.OPS.Extensions;
-using Prisarix.OPS.Ifaces;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.BoxStuff;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.FireAlarm;

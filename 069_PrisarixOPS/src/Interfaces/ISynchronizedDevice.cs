@@ -5,7 +5,6 @@ using Prisarix.CAE.Model.Markers;
 using Prisarix.Common.Nets;
 using Prisarix.Data;
 using Prisarix.ObjectLib.WireCommon.Db.DbScs.Links;
-using Prisarix.OPS.Db.DbTables.DbDevices.Slots;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.Studio.Tree;
 

@@ -1,8 +1,6 @@
 using Prisarix.CAE.Project;
 using Prisarix.CAE.Report._Common;
-using Prisarix.CAE.Source._Common;
 using Prisarix.OPS.Attributes.Reports;
-using Prisarix.OPS.ObjectLib.ExtendedCableDic;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.DocCore;
 using System;

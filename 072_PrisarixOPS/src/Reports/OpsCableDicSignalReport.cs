@@ -1,6 +1,5 @@
 using Prisarix.CAE.Project;
 using Prisarix.CAE.Report._Common;
-using Prisarix.CAE.Source._Common;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.DocCore;
 using System;

@@ -1,8 +1,6 @@
 using Prisarix.CAE.Project;
 using Prisarix.CAE.Report;
 using Prisarix.CAE.Report._Common;
-using Prisarix.CAE.Source;
-using Prisarix.CAE.Source._Common;
 using Prisarix.OPS.Attributes.Reports;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.DocCore;
@@ -13,7 +11,6 @@ using System.ComponentModel;
 using System.IO;
 using System.Reflection;
 using Prisarix.ObjectLib.WireCommon;
-using Prisarix.OPS.Model;
 using Prisarix.CAE;
 
 namespace Prisarix.OPS.Reports

@@ -1,7 +1,6 @@
 using Prisarix.CAE.Project;
 using Prisarix.CAE.Report._Common;
 using Prisarix.CAE.RoomsAndFloors;
-using Prisarix.CAE.Source._Common;
 using Prisarix.OPS.Attributes.Reports;
 using Prisarix.OPS.Reports.GuardAnnuciatorReport;
 using Prisarix.Studio.Attributes;

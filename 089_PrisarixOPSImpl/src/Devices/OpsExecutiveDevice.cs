@@ -7,7 +7,6 @@ using System.Text;
 
 using Prisarix.Acad;
 
-using Prisarix.Acad.ExtensionModel;
 
 using Prisarix.CAE.Model;
 
@@ -29,33 +28,24 @@ using Prisarix.ObjectLib.WireCommon.IFaces;
 
 using Prisarix.OPS.Attributes;
 
-using Prisarix.OPS.Db.BaseData.Relays.Parameters;
 
-using Prisarix.OPS.Db.BaseData.Relays.ParameterValues;
 
-using Prisarix.OPS.Db.BaseData.Relays.Settings;
 
 using Prisarix.OPS.Db.DbTables.DbDevices;
 
-using Prisarix.OPS.Db.DbTables.DbDevices.Detectors.OpsExecutableAlgorithms;
 
-using Prisarix.OPS.Db.DbTables.OpsItemGroup;
 
-using Prisarix.OPS.Impl.OpsSpecifications;
 
 using Prisarix.OPS.Interfaces;
 
-using Prisarix.OPS.Interfaces.Items;
 
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 
 using Prisarix.OPS.Interfaces.OpsSubjectArea;
 
-using Prisarix.OPS.Interfaces.Relays;
 
 using Prisarix.OPS.Localization;
 
-using Prisarix.OPS.Model;
 
 using Prisarix.OPS.Static;
 

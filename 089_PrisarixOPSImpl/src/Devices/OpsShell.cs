@@ -19,7 +19,6 @@ using Prisarix.OPS.Attributes;
 using Prisarix.OPS.Db.DbTables.DbDevices;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Localization;
-using Prisarix.OPS.Model.Sockets;
 using Prisarix.Platform.Platform;
 using Prisarix.Reflection;
 using Prisarix.SCS;

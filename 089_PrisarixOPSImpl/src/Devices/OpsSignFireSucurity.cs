@@ -2,7 +2,6 @@ using System;
 using Prisarix.Acad;
 using Prisarix.Data;
 using Prisarix.OPS.Db.DbTables.DbDevices;
-using Prisarix.OPS.Db.DbTables.DbDevices.DeviceData;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Localization;
 using Prisarix.Reflection;

@@ -5,13 +5,8 @@ using System;
 using Prisarix.Acad;
 using Prisarix.Reflection;
 using Prisarix.Common.Extensions;
-using Prisarix.OPS.Impl.Common;
 using JetBrains.Annotations;
-using Prisarix.OPS.Impl.BoM;
 using Prisarix.OPS.Impl.Devices.StructureSync;
-using Prisarix.Studio.Platform.Extensions.Models;
-using Prisarix.Studio.Tree.Visitors;
-using Prisarix.Studio.Visitors.Parser;
 
 namespace Prisarix.OPS.Impl.Devices
 {

@@ -9,7 +9,6 @@ using Prisarix.OPS.Interfaces.OpsSubjectArea;
 using Prisarix.Extensions;
 using Prisarix.OPS.Db.Interfaces;
 using Prisarix.OPS.Db.Enums;
-using Prisarix.OPS.Enums.SoundNotifier;
 
 namespace Prisarix.OPS.Impl.PropertyVisible
 {

@@ -6,7 +6,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.Impl;
 using Prisarix.CAE.DotFields;
 using Prisarix.Common.Guard;
-using Prisarix.Data.Metadata;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.FireAlarm;
 using Prisarix.OPS.Localization;
 using Prisarix.OPS.Module.SoundMap.Colors;

@@ -3,8 +3,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.CAE.TreeFloatingPropertyPage;
 using Prisarix.Data;
-using Prisarix.Data.DbTables;
-using Prisarix.Kit.Data.DbLib;
 using Prisarix.OPS.Db.DbTables.VideoSurveillance;
 using Prisarix.OPS.Impl.Devices.VideoSurveillance;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.VideoSurveillance;

@@ -4,8 +4,6 @@ using Prisarix.OPS.Enums;
 using Prisarix.OPS.Interfaces.BusNet;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.BoxStuff;
-using Prisarix.RN;
-using Prisarix.SCS2;
 using Prisarix.Studio;
 using System;
 using System.Collections.Generic;

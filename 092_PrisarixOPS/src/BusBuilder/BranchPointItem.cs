@@ -3,7 +3,6 @@ using Prisarix.Acad;
 using Prisarix.OPS.Interfaces.BusNet;
 using Prisarix.OPS.Localization;
 using Prisarix.Platform.Localization;
-using Prisarix.RN;
 using Prisarix.Studio.Tree;
 
 namespace Prisarix.OPS.BusBuilder

@@ -3,7 +3,6 @@ using Prisarix.ObjectLib.WireCommon.PathEstimation;
 using Prisarix.OPS.Interfaces.BusNet;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.BoxStuff;
-using Prisarix.RN;
 using Prisarix.Studio.Tree;
 using System;
 using System.Collections.Generic;

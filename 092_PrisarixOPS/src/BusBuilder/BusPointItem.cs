@@ -1,7 +1,6 @@
 using Prisarix.OPS.Interfaces.BusNet;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.BoxStuff;
-using Prisarix.RN;
 using Prisarix.SCS;
 using System;
 using System.Collections.Generic;

@@ -8,7 +8,6 @@ using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbMountSystem;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGcSystem;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbMountSystem;
 using Prisarix.ObjectLib.WireCommon.Db.DbWires.FireProofLines;
-using Prisarix.ObjectLib.WireCommon.Records;
 using Prisarix.OPS.BusBuilder;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.BoxStuff;
 using Prisarix.OPS.Localization;

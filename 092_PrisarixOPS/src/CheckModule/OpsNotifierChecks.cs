@@ -1,7 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.CAE.ChecksLib;
 using Prisarix.OPS.Localization;
-using Prisarix.OPS.SoundService.ModelNotification;
 using Prisarix.OPS.SoundService.Notification;
 using Prisarix.Platform.Localization;
 using System.Collections.Immutable;

@@ -6,7 +6,6 @@ using Prisarix.CAE.ChecksLib;
 using Prisarix.Extensions;
 using Prisarix.Platform.Localization;
 using Prisarix.OPS.Db.DbTables.DbDevices;
-using Prisarix.OPS.Db.DbTables.DbLinks;
 using Prisarix.OPS.Db.Enums;
 using Prisarix.OPS.Extensions;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;

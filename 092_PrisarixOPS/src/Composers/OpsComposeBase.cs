@@ -1,16 +1,9 @@
-using Prisarix.CAE.Interfaces;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
-using Platform.JetBrains.Annotations;
 using Prisarix.Acad;
 
-using Prisarix.CAD.Toolware;
-using Prisarix.CAE.Commands;
 using Prisarix.CAE.Composer;
-using Prisarix.CAE.NetManagement.Interfaces;
-using Prisarix.CAE.Toolware;
 using Prisarix.Common.Guard;
 using Prisarix.OPS.Interfaces;
-using Prisarix.CAD.Model;
 using JetBrains.Annotations;
 
 

@@ -1,6 +1,5 @@
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.Platform.Localization;
-using Prisarix.OPS.Labels;
 using Prisarix.OPS.Localization;
 using Prisarix.OPS.Module;
 using Prisarix.CAE;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.Acad.Net;
-using Prisarix.Acad.Net.NetLoadingService;
 using Prisarix.ModuleBase;
 using Prisarix.ObjectLib.WireCommon.Traces.Wire.CableSegment;
 using Prisarix.SCS;

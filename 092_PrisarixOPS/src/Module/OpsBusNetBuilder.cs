@@ -10,7 +10,6 @@ using Prisarix.OPS.Extensions;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.FireAlarm;
 using Prisarix.OPS.Interfaces.Services;
 using Prisarix.OPS.Localization;
-using Prisarix.OPS.Module.BusBuilder;
 using Prisarix.SCS;
 
 namespace Prisarix.OPS.Module

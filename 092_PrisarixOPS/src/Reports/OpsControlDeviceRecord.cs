@@ -2,7 +2,6 @@ using Prisarix.Acad;
 using Prisarix.OPS.Localization;
 using Prisarix.Platform;
 using Prisarix.Studio.DocCore;
-using Platform.JetBrains.Annotations;
 using JetBrains.Annotations;
 
 namespace Prisarix.OPS.Reports

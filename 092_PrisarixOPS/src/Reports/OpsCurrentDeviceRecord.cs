@@ -1,5 +1,4 @@
 using Prisarix.OPS.Localization;
-using Platform.JetBrains.Annotations;
 using JetBrains.Annotations;
 
 namespace Prisarix.OPS.Reports

@@ -2,7 +2,6 @@ using Prisarix.Extensions;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Localization;
 using Prisarix.Platform;
-using Platform.JetBrains.Annotations;
 using JetBrains.Annotations;
 
 namespace Prisarix.OPS.Reports

@@ -1,6 +1,5 @@
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Reflection;
-using Platform.JetBrains.Annotations;
 using JetBrains.Annotations;
 
 namespace Prisarix.OPS.Reports

@@ -1,4 +1,3 @@
-using Platform.JetBrains.Annotations;
 using JetBrains.Annotations;
 
 namespace Prisarix.OPS.Reports

@@ -1,6 +1,5 @@
 using Prisarix.OPS.Localization;
 using Prisarix.Platform;
-using Platform.JetBrains.Annotations;
 using JetBrains.Annotations;
 
 namespace Prisarix.OPS.Reports

@@ -16,7 +16,6 @@ using Prisarix.OPS.SoundService.Rules;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Platform.JetBrains.Annotations;
 using System.ComponentModel;
 using System.Windows.Media;
 using JetBrains.Annotations;

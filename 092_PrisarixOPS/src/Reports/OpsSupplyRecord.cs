@@ -5,7 +5,6 @@ using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Localization;
 using Prisarix.Platform;
 using Prisarix.Studio.DocCore;
-using Platform.JetBrains.Annotations;
 using JetBrains.Annotations;
 
 namespace Prisarix.OPS.Reports

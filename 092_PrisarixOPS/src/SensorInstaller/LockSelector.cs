@@ -1,10 +1,7 @@
 using Prisarix.Acad;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.Common.StructLinq;
-using Prisarix.Objects;
-using Prisarix.OPS.Common;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
-using Prisarix.OPS.ObjectModel;
 
 namespace Prisarix.OPS.SensorInstaller;
 

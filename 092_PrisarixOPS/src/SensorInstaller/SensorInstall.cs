@@ -5,7 +5,6 @@ using Prisarix.Reflection;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.FireAlarm;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.GuardAlarm;
-using Prisarix.OPS.Labels;
 using Prisarix.OPS.Localization;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;

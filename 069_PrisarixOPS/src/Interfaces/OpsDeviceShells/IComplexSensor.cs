@@ -1,7 +1,5 @@
 using Prisarix.Acad;
 using Prisarix.Acad.Objects;
-using Prisarix.CAE.Adapters;
-using Prisarix.OPS.Adapter;
 using Prisarix.OPS.Enums;
 using Prisarix.OPS.Localization;
 using Prisarix.Reflection;

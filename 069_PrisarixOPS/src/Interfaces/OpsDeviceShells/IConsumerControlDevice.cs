@@ -4,7 +4,6 @@ using Prisarix.Reflection;
 using Prisarix.OPS.Localization;
 using PlatformLocalizationDictionary = Prisarix.PlatformLocalizationDictionary;
 using ObjectLibOpsLocalizationDictionary = Prisarix.OPS.Localization.ObjectLibOpsLocalizationDictionary;
-using Prisarix.CAE.Adapters;
 using Prisarix.Acad;
 
 namespace Prisarix.OPS.Interfaces.OpsDeviceShells;

@@ -1,23 +1,16 @@
-using Prisarix.Kit.Doc_Core.NoteTableText_Mtr;
-using Prisarix.Kit.Doc_Core.NoteTableText_Mtr.Options;
 using Prisarix.Kit.Doc_Core.NoreCore;
 using Prisarix.Studio.DocCore;
 using Prisarix.Electrica;
 using Prisarix.CAE;
 using Prisarix.Electrica.Services.SubFiders;
-using Prisarix.ObjectLib.WireCommon.Objects.Slot;
 using Prisarix.OPS.Db.DbTables.DbAnnunciators;
-using Prisarix.OPS.Interfaces.OpsDeviceShells.BusMsType;
 using Prisarix.Reflection;
 using Prisarix.Studio.Tree;
 using ObjectLibOpsLocalizationDictionary = Prisarix.OPS.Localization.ObjectLibOpsLocalizationDictionary;
 using Platform = Prisarix.PlatformLocalizationDictionary;
 using Prisarix.CAE.Module.MarkableService;
 using Prisarix.CAE.Model.Markable;
-using Prisarix.Acad.Objects.TagsGenerating;
 using Prisarix.OPS.Attributes.Reports;
-using Prisarix.CAE.Markers.TagGenerating;
-using Prisarix.CAE.Applications.Markers;
 using Prisarix.Acad;
 
 namespace Prisarix.OPS.Interfaces.OpsDeviceShells;

@@ -1,15 +1,10 @@
 using Prisarix.Electrica.Services.SubFiders;
-using Prisarix.ObjectLib.WireCommon.Objects.Slot;
 using Prisarix.OPS.Db.DbTables.DbObjects;
-using Prisarix.OPS.Interfaces.OpsDeviceShells.BusMsType;
 using Prisarix.Reflection;
 using Prisarix.Studio.Tree;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.Markable;
 using Prisarix.CAE.Module.MarkableService;
-using Prisarix.Acad.Objects.TagsGenerating;
-using Prisarix.CAE.Markers.TagGenerating;
-using Prisarix.CAE.Applications.Markers;
 using Prisarix.Acad;
 using ObjectLibOpsLocalizationDictionary = Prisarix.OPS.Localization.ObjectLibOpsLocalizationDictionary;
 using CaeProjectLocalizationDictionary = Prisarix.CAE.Localization.CaeProjectLocalizationDictionary;

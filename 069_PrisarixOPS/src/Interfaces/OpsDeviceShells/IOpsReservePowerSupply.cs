@@ -2,6 +2,7 @@ using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.Markable;
 using Prisarix.OPS.Db.DbTables.DbDevices;
 using Prisarix.OPS.Enums;
+using static Prisarix.OPS.Localization.OpsDeviceSpecLocalizationDictionary;
 using Prisarix.OPS.Extensions;
 using Prisarix.OPS.Interfaces.OpsSubjectArea;
 using Prisarix.Reflection;

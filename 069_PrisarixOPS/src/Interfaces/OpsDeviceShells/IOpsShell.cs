@@ -5,6 +5,7 @@ using Prisarix.Electrica;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.OPS.Db.DbTables.DbDevices;
 using Prisarix.OPS.Enums;
+using static Prisarix.OPS.Localization.OpsDeviceSpecLocalizationDictionary;
 using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Studio.DocCore;

@@ -14,8 +14,6 @@ using Prisarix.SCS;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using Prisarix.CAE.Model.Module.MarkableService;
-using Prisarix.CAE.Model.Module.Cable;
 using Prisarix.Studio.Tree;
 using Prisarix.CAE.Model.Enums;
 using Prisarix.Acad.Objects;

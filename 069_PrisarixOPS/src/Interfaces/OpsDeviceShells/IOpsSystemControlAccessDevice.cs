@@ -4,7 +4,6 @@ using Prisarix.CAE.Model.Markable;
 using Prisarix.OPS.Interfaces.OpsSubjectArea;
 using Prisarix.OPS.Localization;
 using Prisarix.OPS.Db.DbTables.DbDevices;
-using Prisarix.CAE.Model.BoM.ScsBoM.Spec;
 using Prisarix.SCS;
 
 namespace Prisarix.OPS.Interfaces.OpsDeviceShells

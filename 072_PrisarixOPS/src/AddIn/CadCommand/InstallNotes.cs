@@ -1,6 +1,5 @@
 using Prisarix.Acad.CadCommand;
 using Prisarix.Common.Guard;
-using Prisarix.OPS.SCS;
 
 namespace Prisarix.OPS.AddIn.CadCommand
 {

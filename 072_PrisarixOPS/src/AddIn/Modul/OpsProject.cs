@@ -6,7 +6,6 @@ using Prisarix.ObjectLib.Core.Canals;
 using Prisarix.OPS.AddIn.Localization;
 using Prisarix.OPS.Db.DbTables.BaseItems;
 using Prisarix.OPS.Module;
-using Prisarix.OPS.AddIn.Properties;
 using Prisarix.Studio.Attributes;
 using Prisarix.Utils;
 

@@ -7,7 +7,6 @@ using Prisarix.OPS.Db.DbTables.DbOpsLinks;
 using Prisarix.OPS.Db.Enums;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.GuardAlarm;
-using Prisarix.OPS.Interfaces.OpsLineShells;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio.Reflection;

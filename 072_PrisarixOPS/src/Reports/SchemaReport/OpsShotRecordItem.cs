@@ -1,4 +1,3 @@
-using Prisarix.OPS.ObjectLib.IndicatorControl;
 using Prisarix.SCS;
 
 namespace Prisarix.OPS.Reports.SchemaReport

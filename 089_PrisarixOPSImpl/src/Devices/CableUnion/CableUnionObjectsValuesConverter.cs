@@ -1,7 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
-using Prisarix.OPS.Interfaces.OpsDeviceShells.Data;
 using Prisarix.Studio;
 using System.Collections.Generic;
 using System.Linq;

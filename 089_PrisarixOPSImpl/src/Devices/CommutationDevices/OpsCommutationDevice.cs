@@ -1,6 +1,5 @@
 using Prisarix.Acad;
 using Prisarix.Acad.Objects;
-using Prisarix.Acad.Objects.Data;
 using Prisarix.OPS.Attributes;
 using Prisarix.OPS.Db.DbTables.DbObjects;
 using Prisarix.OPS.Enums;
@@ -18,7 +17,6 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Text;
-using Prisarix.OPS.Interfaces.OpsDeviceShells.Data;
 using Prisarix.OPS.Interfaces;
 using Prisarix.CAE;
 using Prisarix.CAE.Model.Markers;

@@ -7,7 +7,6 @@ using Prisarix.Kit;
 using Prisarix.OPS.Db.DbTables.DbObjects;
 using Prisarix.OPS.Impl.Devices.BoxStuff;
 using Prisarix.OPS.Interfaces;
-using Prisarix.OPS.Models.Devices.BoxStuff;
 using Prisarix.OPS.OpsImages;
 using Prisarix.OPS.Static;
 using Prisarix.SCS;
@@ -18,18 +17,13 @@ using Prisarix.Kit.ImageContainer;
 using Prisarix.Kit.Editors;
 using Prisarix.Kit.PropertyPage;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
-using Prisarix.OPS.Interfaces.OpsDocShells;
 using Prisarix.OPS.Localization;
-using Prisarix.OPS.OpsDoc;
-using Prisarix.CAE.CaeDoc;
 using Prisarix.CAE.Localization;
-using Prisarix.OPS.Static.Creators;
 using Prisarix.CAE;
 using Prisarix.Platform;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Prisarix.SCS.Models;
 
 namespace Prisarix.OPS.Impl.Devices.DevicesData;
 

@@ -11,7 +11,6 @@ using Prisarix.OPS.Static;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS;
 using Prisarix.SCS.Db;
-using Prisarix.SCS.Models;
 
 namespace Prisarix.OPS.Impl.Devices.DevicesData;
 

@@ -8,13 +8,11 @@ using Prisarix.OPS.Db.DbTables.BaseItems;
 using Prisarix.OPS.Db.DbTables.DbAnnunciators;
 using Prisarix.OPS.Db.DbTables.DbDevices;
 using Prisarix.OPS.Impl.Devices.GuardAlarm;
-using Prisarix.OPS.Impl.Properties;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.GuardAlarm;
 using Prisarix.OPS.Interfaces.OpsSubjectArea;
 using Prisarix.OPS.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Prisarix.Reflection.PropertyMetadata;
 using Prisarix.SCS;
 using System.ComponentModel;
 

@@ -24,7 +24,6 @@ using Prisarix.OPS.Db.Enums;
 using Prisarix.OPS.Enums;
 using Prisarix.OPS.Extensions;
 using Prisarix.OPS.GostTable;
-using Prisarix.OPS.Impl.PropertySets;
 using Prisarix.OPS.Impl.PropertyVisible;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Interfaces.OpsSubjectArea;

@@ -5,7 +5,6 @@ using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.CAE.Db;
-using Prisarix.CAE.Interfaces;
 using Prisarix.Data;
 using Prisarix.Data.Forms.Design;
 using Prisarix.ObjectLib.WireCommon.Db;

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using Prisarix.Acad;
 using Prisarix.CAE;
-using Prisarix.CAE.Attributes;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Model.Markers;

@@ -12,7 +12,6 @@ using Prisarix.OPS.Enums;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.FireAlarm;
 using Prisarix.OPS.Localization;
-using Prisarix.OPS.Static.SpecHelper;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Utils;

@@ -10,8 +10,6 @@ using Prisarix.CAE.Module.MarkableService;
 using Prisarix.Data;
 using Prisarix.Data.UI;
 using Prisarix.Electrica;
-using Prisarix.Electrica.WireInstall;
-using Prisarix.Electrica.WireInstall.Common;
 using Prisarix.OPS.Attributes;
 using Prisarix.OPS.Db.DbTables.BaseItems;
 using Prisarix.OPS.Db.DbTables.DbAnnunciators;

@@ -1,7 +1,6 @@
 using System;
 using Prisarix.Acad;
 using Prisarix.Acad.Objects;
-using Prisarix.Acad.Win32;
 using Prisarix.CAE;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.Data;

@@ -11,7 +11,6 @@ using Prisarix.Common.Nets;
 using Prisarix.Data;
 using Prisarix.Data.UI;
 using Prisarix.Electrica;
-using Prisarix.Electrica.WireInstall;
 using Prisarix.OPS.Attributes;
 using Prisarix.OPS.Db;
 using Prisarix.OPS.Db.DbTables.DbDevices;
@@ -24,7 +23,6 @@ using Prisarix.OPS.Localization;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.ScsPanel.Panel;
-using Prisarix.Platform.ControlExtensions.UgoPropertyEditor;
 using Prisarix.Reflection;
 using Prisarix.Utils;
 

@@ -11,9 +11,7 @@ using Prisarix.OPS.Interfaces.OpsDeviceShells.VideoSurveillance;
 using Prisarix.OPS.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS;
-using Prisarix.studio.bi.bom;
 using Prisarix.CAE.Model.Markers;
-using Prisarix.CAE.Model.Markers.Spec;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 
 namespace Prisarix.OPS.Impl.Devices.VideoSurveillance

@@ -1,14 +1,12 @@
 using Prisarix.Acad;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Model.Markers;
-using Prisarix.CAE.Model.Markers.Spec;
 using Prisarix.Data;
 using Prisarix.Db;
 using Prisarix.OPS.Attributes;
 using Prisarix.OPS.Db.DbTables.VideoSurveillance;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.VideoSurveillance;
 using Prisarix.OPS.Localization;
-using Prisarix.studio.bi.bom;
 using System;
 using System.Collections.Generic;
 

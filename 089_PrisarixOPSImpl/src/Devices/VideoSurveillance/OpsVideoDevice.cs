@@ -14,7 +14,6 @@ using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.VideoSurveillance;
 using Prisarix.OPS.Localization;
 using Prisarix.OPS.OpsImages;
-using Prisarix.OPS.Utils;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS;
 

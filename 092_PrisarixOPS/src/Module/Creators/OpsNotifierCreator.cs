@@ -1,7 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.CAE.RoomsAndFloors;
-using Prisarix.Elem.ScsMaterialObj;
 using Prisarix.OPS.Db.Enums;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.OpsContours;

@@ -78,7 +78,7 @@ public sealed class FireProtectionZoneManager
         FireProtectionZoneContext context,
         IExistingFireProtectionZoneProvider existingFireProtectionZoneProvider)
     {
-        var newFireZone = new Model.FireProtectionZone
+        var newFireZone = new FireProtectionZone
         {
             ZoneType = context.FireZoneCategory,
             ZoneName = context.FireZoneNumber

@@ -1,14 +1,11 @@
 using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.Acad.Objects;
-using Prisarix.Acad.Objects.Components;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.CAE.RoomsAndFloors.EntityInstaller;
-using Prisarix.Common.Exceptions;
 using Prisarix.OPS.Db.Enums;
 using Prisarix.OPS.Module;
 using Prisarix.OPS.OpsContours;
-using Prisarix.OPS.Project.Acad;
 using Prisarix.Studio.Reflection;
 
 namespace Prisarix.OPS.Module.FireProtectionZone;

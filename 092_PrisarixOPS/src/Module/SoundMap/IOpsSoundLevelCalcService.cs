@@ -3,13 +3,8 @@ using Prisarix.Acad.Objects;
 using Prisarix.Collections.WriteProtected.Constant.Dictionary;
 using Prisarix.Collections.WriteProtected.Constant.List;
 using Prisarix.OPS.Db.Enums;
-using Prisarix.OPS.DevicesForms;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
-using Prisarix.OPS.IO.PipeStorage;
-using Prisarix.OPS.IO.PipeStorage.NamedPipesIO;
 using Prisarix.OPS.OpsContours;
-using Prisarix.OPS.Project;
-using Prisarix.OPS.SoundLevel;
 using OpsSoundLevelData = Prisarix.OPS.Module.SoundMap.SoundMapData;
 
 namespace Prisarix.OPS.Module.SoundMap;

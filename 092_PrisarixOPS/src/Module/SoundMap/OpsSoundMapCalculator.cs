@@ -13,7 +13,6 @@ using Prisarix.OPS.GostTable;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.OpsContours;
 using Prisarix.OPS.OpsModule;
-using Prisarix.OPS.Quality;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 

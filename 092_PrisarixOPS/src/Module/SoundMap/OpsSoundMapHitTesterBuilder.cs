@@ -5,13 +5,11 @@ using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Ifaces.Contours;
-using Prisarix.Acad.IfacesLib.Interfaces.GoodTypes;
 using Prisarix.Acad.RayTracing;
 using Prisarix.ObjectLib.WireCommon.BuildingModel;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.Utils;
 using Prisarix.Utils.ContourTools;
-using Prisarix.Utils.ObjectTools;
 using Prisarix.Utils.Point3d;
 
 namespace Prisarix.OPS.Module.SoundMap;

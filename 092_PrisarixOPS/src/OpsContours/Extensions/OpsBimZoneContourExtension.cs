@@ -10,18 +10,14 @@ using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.Data;
 using Prisarix.Extensions;
 using Prisarix.Kit.Reflection;
-using Prisarix.Kit.PropertyPage.CommonMaskProviders;
-using Prisarix.Objects;
 using Prisarix.OPS.Enums;
 using Prisarix.OPS.GostTable;
 using Prisarix.OPS.Localization;
 using Prisarix.OPS.Module.FireProtectionZone;
-using Prisarix.OPS.Service;
 using Prisarix.OPS.SoundService.Rules;
 using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Studio.DocCore;
-using Prisarix.Studio.Panels;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 
 namespace Prisarix.OPS.OpsContours.Extensions

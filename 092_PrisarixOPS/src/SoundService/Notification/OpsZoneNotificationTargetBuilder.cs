@@ -1,6 +1,5 @@
 using Prisarix.Acad;
 using Prisarix.Acad.Ifaces.Contours;
-using Prisarix.Acad.Ifaces.Contours.Collections;
 using Prisarix.Kit.Reflection;
 using Prisarix.OPS.Localization;
 using Prisarix.OPS.Module.FireProtectionZone;

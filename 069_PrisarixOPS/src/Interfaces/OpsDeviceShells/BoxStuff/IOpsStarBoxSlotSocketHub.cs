@@ -5,7 +5,6 @@ using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.Markable;
 using Prisarix.CAE.Module.BuildingModel.RoomServices;
 using Prisarix.OPS.Localization;
-using Prisarix.OPS.Recovery.DwgSchemaItems;
 using Prisarix.SCS;
 
 namespace Prisarix.OPS.Interfaces.OpsDeviceShells.BoxStuff

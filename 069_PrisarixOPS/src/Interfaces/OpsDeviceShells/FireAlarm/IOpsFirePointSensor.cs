@@ -1,13 +1,11 @@
 using System.Collections.Generic;
 using Prisarix.CAE;
 using Prisarix.CAE.Localization;
-using Prisarix.CAE.Markers;
 using Prisarix.CAE.Model.Markable;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.OPS.Db.DbTables.DbAnnunciators;
 using Prisarix.OPS.Localization;
 using Prisarix.OPS.Interfaces.OpsSubjectArea;
-using Prisarix.OPS.Interfaces.OpsModelsDatabase;
 using Prisarix.Utils.Point3d;
 using Prisarix.OPS.Enums;
 

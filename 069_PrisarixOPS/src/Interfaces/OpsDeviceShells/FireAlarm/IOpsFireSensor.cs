@@ -1,4 +1,3 @@
-using Prisarix.CAE.Markers;
 using Prisarix.CAE.Model.Markable;
 using Prisarix.CAE.Model;
 using Prisarix.CAE.Model.BoM.Spec;
@@ -6,7 +5,6 @@ using Prisarix.OPS.Db.DbTables.DbAnnunciators;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.OPS.Localization;
 using Prisarix.OPS.Interfaces.OpsSubjectArea;
-using Prisarix.OPS.Interfaces.OpsModelsDatabase;
 using Prisarix.Reflection;
 using Prisarix.Studio.DocCore;
 

@@ -1,7 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.Acad.Localization;
 using Prisarix.CAE;
-using Prisarix.CAE.Markers;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.Markable;
 using Prisarix.CAE.Module.BuildingModel.RoomServices;

@@ -1,10 +1,8 @@
-using Prisarix.CAE.Markers;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.OPS.Db.DbTables.DbAnnunciators;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.OPS.Localization;
 using Prisarix.OPS.Interfaces.OpsSubjectArea;
-using Prisarix.OPS.Interfaces.OpsModelsDatabase;
 
 namespace Prisarix.OPS.Interfaces.OpsDeviceShells.GuardAlarm
 {

@@ -1,6 +1,5 @@
 using Prisarix.Acad;
 using Prisarix.CAE;
-using Prisarix.CAE.Markers;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.Reflection;
 

@@ -3,7 +3,6 @@ using Prisarix.CAE;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.Markable;
-using Prisarix.CAE.Markers;
 using Prisarix.Electrica;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.OPS.Db.DbTables.DbDevices;

@@ -3,7 +3,6 @@ using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.CAE.Report;
 using Prisarix.CAE.Report._Common;
-using Prisarix.OPS.Model;
 using Prisarix.OPS.Reports;
 using Prisarix.Platform.Licensing;
 using Prisarix.Platform.PlatformIfaces;

@@ -22,7 +22,6 @@ using Prisarix.OPS.Interfaces.BusNet;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.BoxStuff;
 using Prisarix.OPS.Interfaces.Services;
-using Prisarix.OPS.Model;
 using Prisarix.OPS.Reports;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;

@@ -6,7 +6,6 @@ using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.Extensions;
 using Prisarix.ObjectLib.WireCommon.PathEstimation;
-using Prisarix.ObjectLib.WireCommon.PathEstimation.BusNets;
 using Prisarix.ObjectLib.WireCommon.Traces.Wire;
 using Prisarix.OPS.Extensions;
 using Prisarix.OPS.Interfaces.BusNet;

@@ -5,7 +5,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.Net;
 using Prisarix.CAE;
 using Prisarix.CAE.Report._Common;
-using Prisarix.CAE.UI.EntitiesVisitors;
 using Prisarix.Common.Guard;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Reports;

@@ -1,6 +1,3 @@
-using Prisarix.CAE.Model.Object;
-using Prisarix.CAE.Report.CadTable;
-using Prisarix.CAE.Report.CadTable.Interfaces;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Localization;
 using Prisarix.Studio.Reflection;

@@ -1,9 +1,7 @@
 using Prisarix.CAE;
 using Prisarix.CAE.Model.BoM.Spec;
-using Prisarix.CAE.Model.Object;
 using Prisarix.CAE.Project;
 using Prisarix.CAE.Report._Common;
-using Prisarix.CAE.Report.CadTable.Interfaces;
 using Prisarix.Acad.Localization;
 using Prisarix.Data;
 using static Prisarix.OS;

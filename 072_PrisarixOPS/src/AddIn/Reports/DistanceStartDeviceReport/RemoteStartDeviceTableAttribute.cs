@@ -1,7 +1,5 @@
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Reflection;
-using Prisarix.CAE.Model.Object;
-using Prisarix.CAE.Report.CadTable.Interfaces;
 
 namespace Prisarix.OPS.AddIn.Reports.DistanceStartDeviceReport
 {

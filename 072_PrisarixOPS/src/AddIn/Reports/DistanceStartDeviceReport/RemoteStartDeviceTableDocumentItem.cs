@@ -4,8 +4,6 @@ using Prisarix.Studio.Reflection;
 using System.IO;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Report;
-using Prisarix.CAE.Report.CadTable;
-using Prisarix.CAE.Report.CadTable.Interfaces;
 using static Prisarix.OS;
 
 namespace Prisarix.OPS.AddIn.Reports.DistanceStartDeviceReport

@@ -10,8 +10,6 @@ using Prisarix.CAE.Localization;
 using Prisarix.CAE.Module.BuildingModel.RoomServices;
 using Prisarix.CAE.Project;
 using Prisarix.CAE.Report._Common;
-using Prisarix.CAE.Report.CadTable;
-using Prisarix.CAE.Report.CadTable.Interfaces;
 using Prisarix.OPS.GostTable;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.FireAlarm;
 using Prisarix.OPS.Module;

@@ -7,7 +7,6 @@ using Prisarix.Acad.Localization;
 using Prisarix.CAE;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Project;
-using Prisarix.CAE.Project.Enums;
 using Prisarix.CAE.Report._Common;
 using Prisarix.OPS.Attributes.Reports;
 using Prisarix.Reflection;

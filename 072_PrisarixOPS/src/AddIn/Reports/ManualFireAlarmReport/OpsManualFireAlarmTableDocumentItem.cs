@@ -2,11 +2,8 @@ using System.IO;
 using Prisarix.CAE.Kit;
 using Prisarix.CAE.Project;
 using Prisarix.CAE.Report;
-using Prisarix.CAE.Report.Helpers;
-using Prisarix.CAE.SystemProvider;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Reflection;
-using Prisarix.ReportGenerator.Word2003;
 using static Prisarix.OS;
 
 namespace Prisarix.OPS.AddIn.Reports.ManualFireAlarmReport;

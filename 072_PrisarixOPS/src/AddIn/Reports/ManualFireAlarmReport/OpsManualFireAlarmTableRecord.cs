@@ -1,6 +1,5 @@
 using Prisarix.OPS.Attributes.Reports;
 using Prisarix.OPS.AddIn.Localization;
-using Prisarix.OPS.Kit;
 using Prisarix.OPS.Localization;
 using Prisarix.CAE.Localization;
 

@@ -1,4 +1,3 @@
-using Platform.IfDef;
 using Prisarix.Acad;
 using Prisarix.ObjectLib.WireCommon.Canals.CableCanal;
 using Prisarix.ObjectLib.WireCommon.Canals.Specification;

@@ -1,4 +1,3 @@
-using Platform.IfDef;
 using System;
 using System.Collections.Generic;
 using System.Linq;

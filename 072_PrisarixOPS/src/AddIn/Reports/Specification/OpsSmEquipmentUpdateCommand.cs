@@ -1,7 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.Acad.Net;
 using Prisarix.CAE;
-using Prisarix.CAE.Report.RoomSpecification.SpecBuilder;
 using Prisarix.CAE.Report.RoomSpecification;
 using Prisarix.WireCommon.Reports;
 using Prisarix.CAE.Report._Common;

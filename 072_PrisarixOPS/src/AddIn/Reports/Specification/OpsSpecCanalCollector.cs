@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Model.Markers;
-using Prisarix.ObjectLib.WireCommon.Canals.CableCanal.Specification;
 using Prisarix.ObjectLib.WireCommon.Canals.Specification;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbMountSystem;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGcSystem;

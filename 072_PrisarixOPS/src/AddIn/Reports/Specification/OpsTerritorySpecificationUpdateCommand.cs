@@ -6,7 +6,6 @@ using Prisarix.CAE.Db.DatabaseProxyComponent;
 using Prisarix.CAE.Report;
 using Prisarix.CAE.Report._Common;
 using Prisarix.CAE.Report.TerritorySpecification;
-using Prisarix.CAE.Specification.ObjectExtractor;
 using Prisarix.Platform.PlatformIfaces;
 
 namespace Prisarix.OPS.AddIn.Reports.Specification;

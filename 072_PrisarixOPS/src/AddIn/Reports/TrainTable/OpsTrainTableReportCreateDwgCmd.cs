@@ -10,7 +10,6 @@ using Prisarix.CAE.Report._Common;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.Common.Nets;
 using Prisarix.Data;
-using Prisarix.NominalValues;
 using Prisarix.OPS.AddIn.Localization;
 using Prisarix.OPS.Db.Enums;
 using Prisarix.OPS.Extensions;

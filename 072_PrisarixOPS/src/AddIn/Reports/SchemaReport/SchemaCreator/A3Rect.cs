@@ -5,7 +5,6 @@ using System.Text;
 using Prisarix.Acad;
 using Prisarix.Extensions;
 using Prisarix.ObjectLib.WireCommon.Db.DbWires;
-using Prisarix.OPS.Common.Utils;
 using Prisarix.OPS.Reports.SchemaReport;
 using Prisarix.SCS;
 using Prisarix.Studio;

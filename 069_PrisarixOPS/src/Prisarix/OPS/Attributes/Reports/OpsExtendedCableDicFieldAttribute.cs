@@ -1,0 +1,12 @@
+using System;
+using Prisarix.Reflection;
+
+namespace Prisarix.OPS.Attributes.Reports;
+
+/// <summary>
+/// Marks the fields of a record that the extended cable dictionary of the alarm system lists as columns; Text is the column caption.
+/// </summary>
+[AttributeUsage(AttributeTargets.Property | AttributeTargets.Field, AllowMultiple = false, Inherited = true)]
+public sealed class OpsExtendedCableDicFieldAttribute : ItemAttribute
+{
+}

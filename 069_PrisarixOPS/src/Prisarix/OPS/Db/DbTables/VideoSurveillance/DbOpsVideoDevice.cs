@@ -1,0 +1,32 @@
+using Prisarix.Data;
+using Prisarix.OPS.Db.DbTables.BaseItems;
+using Prisarix.OPS.Db.Enums;
+using Prisarix.OPS.Localization;
+using Prisarix.Platform.Localization;
+using Prisarix.Reflection;
+using Prisarix.Studio.Reflection;
+using System.Collections.Generic;
+
+namespace Prisarix.OPS.Db.DbTables.VideoSurveillance;
+
+/// <summary>
+/// Catalogue record of a video surveillance device (recorder, encoder, monitor and so on).
+/// </summary>
+[DataType(Name = "DbOpsVideoDevice", Text = ObjectLibOpsLocalizationDictionary.VideoDevice)]
+[ItemSerializable]
+public class DbOpsVideoDevice : DbOpsDevice
+{
+    /// <summary>
+    /// The empty record of this table, shared by every instance; DbEmptyObjectManager sets it.
+    /// </summary>
+    public static IDbObject EmptyObjRef { get; private set; }
+
+    public override void SetEmptyObject(IDbObject emptyObject) => EmptyObjRef = emptyObject;
+
+    /// <summary>
+    /// Kind of video device.
+    /// </summary>
+    [DataFieldPrimitive(Name = "VideoDeviceType", Category = PlatformLocalizationDictionary.General)]
+    [PropertyOrder(200)]
+    public OpsVideoDeviceTypeEnum VideoDeviceType { get; set; }
+}

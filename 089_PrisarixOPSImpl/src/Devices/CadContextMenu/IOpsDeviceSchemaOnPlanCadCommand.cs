@@ -1,0 +1,10 @@
+using Prisarix.Acad.CadCommand;
+
+namespace Prisarix.OPS.Impl.Devices.CadContextMenu;
+
+/// <summary>
+/// Context menu command that draws the schema of the selected device on the plan.
+/// </summary>
+public interface IOpsDeviceSchemaOnPlanCadCommand : ICadCommand
+{
+}
