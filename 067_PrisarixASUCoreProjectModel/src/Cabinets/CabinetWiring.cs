@@ -145,9 +145,9 @@ public sealed class CabinetWiring
 
     private static SignalTransfer TransferOf(DropPlan<DeviceConnection , DbAsuCabinetDevice> plan)
         => new(
-            Connected: plan.Moves.Length,
-            Overflow: plan.Overflow,
-            Unfit: plan.Unfit);
+            plan.Moves.Length,
+            plan.Overflow,
+            plan.Unfit);
 
     private ImmutableArray<DbAsuSignalLink> LinksToReturn(
         ProjectTree tree,

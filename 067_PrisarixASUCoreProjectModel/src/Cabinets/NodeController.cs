@@ -9,7 +9,6 @@ using Prisarix.ObjectLib.ASU.Db.Wiring.Layout;
 using Prisarix.ObjectLib.ASU.Db.Wiring.Modules;
 using Prisarix.ASU.Core.ProjectModel.Marking;
 using Prisarix.ASU.Core.ProjectModel.Signals;
-using Prisarix.EBimSerializer.Serialize;
 
 /// <summary>
 /// A controller unit of a node, together with the modules attached to it.

@@ -9,7 +9,6 @@ using Prisarix.OPS.Db.DbTables.BaseItems;
 using Prisarix.OPS.Db.DbTables.TrainDevices;
 using Prisarix.ASU.Core.ProjectModel.Marking;
 using Prisarix.ASU.Core.ProjectModel.Signals;
-using Prisarix.EBimSerializer.Serialize;
 
 /// <summary>
 /// A module of a node's controller unit.

@@ -11,7 +11,6 @@ using Prisarix.ObjectLib.ASU.Db.Wiring.Layout;
 using Prisarix.ObjectLib.ASU.Db.Wiring.Modules;
 using Prisarix.ObjectLib.ASU.Db.Wiring.Ports;
 using Prisarix.OPS.Db.DbTables.TrainDevices;
-using Prisarix.EBimSerializer.Serialize;
 
 namespace Prisarix.ASU.Core.ProjectModel.Cabinets;
 

@@ -7,7 +7,6 @@ using Prisarix.ObjectLib.ASU.Db.Kinds;
 using Prisarix.ObjectLib.ASU.Db.Project;
 using Prisarix.ObjectLib.ASU.Db.Wiring.Links;
 using Prisarix.ObjectLib.ASU.Db.Wiring.Modules;
-using Prisarix.EBimSerializer.Serialize;
 
 namespace Prisarix.ASU.Core.ProjectModel.Links;
 

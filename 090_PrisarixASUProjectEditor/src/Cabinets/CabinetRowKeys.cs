@@ -9,7 +9,6 @@ using Prisarix.ObjectLib.ASU.Db.Wiring.Modules;
 using Prisarix.OPS.Db.DbTables.DbDevices;
 using System.Collections.Immutable;
 using System.Linq;
-using Prisarix.EBimSerializer.Serialize;
 
 namespace Prisarix.ASU.ProjectEditor.Cabinets;
 

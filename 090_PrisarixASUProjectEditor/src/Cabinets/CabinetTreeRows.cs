@@ -18,7 +18,6 @@ using Prisarix.Studio.Tree;
 using Prisarix.ASU.ProjectEditor.Roles;
 using Prisarix.ASU.ProjectEditor.Shell;
 using Prisarix.ASU.ProjectEditor.Signals;
-using Prisarix.EBimSerializer.Serialize;
 
 namespace Prisarix.ASU.ProjectEditor.Cabinets;
 

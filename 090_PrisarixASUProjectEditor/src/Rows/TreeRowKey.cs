@@ -7,7 +7,6 @@ using Prisarix.ObjectLib.ASU.Db.Catalog.Templates;
 using Prisarix.ObjectLib.ASU.Db.Project;
 using Prisarix.ObjectLib.ASU.Db.Wiring.Modules;
 using Prisarix.ObjectLib.ASU.Db.Wiring.Ports;
-using Prisarix.EBimSerializer.Serialize;
 
 namespace Prisarix.ASU.ProjectEditor.Rows;
 

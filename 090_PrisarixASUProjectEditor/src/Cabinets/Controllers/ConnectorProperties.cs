@@ -1,6 +1,5 @@
 using System;
 using Prisarix.ObjectLib.ASU.Db.Wiring.Modules;
-using Prisarix.EBimSerializer.Serialize;
 
 namespace Prisarix.ASU.ProjectEditor.Cabinets.Controllers;
 

@@ -7,7 +7,6 @@ using Prisarix.ASU.ProjectEditor.Shell;
 using Prisarix.ObjectLib.ASU.Db.Wiring.Modules;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
-using Prisarix.EBimSerializer.Serialize;
 
 namespace Prisarix.ASU.ProjectEditor.Cabinets.Controllers;
 

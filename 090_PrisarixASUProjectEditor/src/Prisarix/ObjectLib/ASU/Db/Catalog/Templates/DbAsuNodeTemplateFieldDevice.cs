@@ -27,4 +27,12 @@ public class DbAsuNodeTemplateFieldDevice : DbAsuNodeTemplateUnit
         FieldDevicePartKind.Mounting => MountingPart,
         _ => null,
     };
+
+    /// <inheritdoc />
+    public override string InstanceTag => Installation switch
+    {
+        AsuDeviceInstallation.Sensing => "sensing",
+        AsuDeviceInstallation.MountedInCabinet or AsuDeviceInstallation.InCabinet or AsuDeviceInstallation.Cabinet => "cabinet",
+        _ => "field",
+    };
 }

@@ -1,5 +1,6 @@
 using System.Globalization;
 using Prisarix.Data;
+using Prisarix.ObjectLib.ASU.Db.Kinds;
 
 namespace Prisarix.ObjectLib.ASU.Db.Catalog.Templates;
 
@@ -23,4 +24,25 @@ public abstract class DbAsuNodeTemplateUnit : DbKitItem
     /// </summary>
     public string PositionOrPlace(int index) =>
         string.IsNullOrWhiteSpace(Position) ? (index + 1).ToString(CultureInfo.CurrentCulture) : Position;
+
+    /// <summary>
+    /// Where the unit's device is installed, as a tag of the unit: "field", "cabinet" or "sensing" for a field device;
+    /// empty for a unit of a cabinet.
+    /// </summary>
+    public virtual string InstanceTag => string.Empty;
+
+    /// <summary>
+    /// A new unit for the catalog device <paramref name="device"/>: a controller, a module, or else a field device.
+    /// </summary>
+    public static DbAsuNodeTemplateUnit For(IDbObject? device)
+    {
+        DbAsuNodeTemplateUnit unit = CabinetDeviceKind.For(device) switch
+        {
+            ControllerKind => new DbAsuNodeTemplateController(),
+            ModuleKind or IoModuleKind => new DbAsuNodeTemplateModule(),
+            _ => new DbAsuNodeTemplateFieldDevice(),
+        };
+        unit.CatalogDevice = device;
+        return unit;
+    }
 }

@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Immutable;
+using System.Linq;
+using Prisarix.Data;
+
+namespace Prisarix.ObjectLib.ASU.Db.Kinds;
+
+/// <summary>
+/// The kind of a device that stands in a cabinet, told by the catalog table of its record: a controller, a module,
+/// an input-output module or a power supply. Each kind is one object, so kinds compare by reference.
+/// </summary>
+public abstract class CabinetDeviceKind
+{
+    /// <summary>
+    /// The kinds that own a catalog table. The order matters: a record is of the first kind whose table it is of, so a
+    /// derived table comes before its base.
+    /// </summary>
+    private static readonly ImmutableArray<CabinetDeviceKind> Kinds = ImmutableArray.Create<CabinetDeviceKind>(
+        IoModuleKind.Instance,
+        ModuleKind.Instance,
+        ControllerKind.Instance,
+        PowerSupplyKind.Instance);
+
+    /// <summary>The catalog table of the kind's records; null for a kind that owns no table.</summary>
+    public abstract Type? CatalogTable { get; }
+
+    /// <summary>The catalog tables of the kinds that hang on a device of this kind.</summary>
+    public ImmutableArray<Type> ChildTables =>
+        Kinds.Where(Takes).Select(kind => kind.CatalogTable).OfType<Type>().ToImmutableArray();
+
+    /// <summary>Whether a device of the kind <paramref name="child"/> hangs on a device of this kind.</summary>
+    public virtual bool Takes(CabinetDeviceKind child) => false;
+
+    /// <summary>
+    /// Whether a device of this kind may be linked with a device of the kind <paramref name="other"/> in the network
+    /// of cabinet devices; a kind without a table links with nothing.
+    /// </summary>
+    public virtual bool LinksWith(CabinetDeviceKind other)
+    {
+        Guard.ThrowIf.Argument.IsNull(other);
+        return CatalogTable is not null && other.CatalogTable is not null;
+    }
+
+    /// <summary>The kind of the catalog record <paramref name="device"/>; null when no cabinet kind owns its table.</summary>
+    public static CabinetDeviceKind? For(IDbObject? device) =>
+        device is null ? null : Kinds.FirstOrDefault(kind => kind.CatalogTable!.IsInstanceOfType(device));
+
+    /// <summary>
+    /// The kind of a cabinet device row whose catalog record is <paramref name="device"/>: the record's kind, or
+    /// <see cref="OtherDeviceKind.Instance"/> when the row has no record or no cabinet kind owns its table.
+    /// </summary>
+    public static CabinetDeviceKind OfRow(IDbObject? device) => For(device) ?? OtherDeviceKind.Instance;
+
+    /// <summary>
+    /// Hands the record <paramref name="device"/> to the visitor's method of its kind; null when no cabinet kind owns
+    /// its table.
+    /// </summary>
+    public static T? Accept<T>(IDbObject device, ICabinetDeviceVisitor<T> visitor) where T : class
+    {
+        Guard.ThrowIf.Argument.IsNull(device);
+        Guard.ThrowIf.Argument.IsNull(visitor);
+        return For(device)?.AcceptOwn(device, visitor);
+    }
+
+    /// <summary>Hands the record of this kind to the visitor's method of the kind.</summary>
+    protected abstract T? AcceptOwn<T>(IDbObject device, ICabinetDeviceVisitor<T> visitor) where T : class;
+}
