@@ -1,4 +1,5 @@
 using Prisarix.ASU.AiBridge.Localization;
+using Prisarix.Platform.Localization;
 using Prisarix.ASU.Bridge.Contract.Tools;
 using Prisarix.CAE.AiBridge.Access;
 using Prisarix.CAE.AiBridge.Contract;
@@ -73,5 +74,14 @@ public sealed class ToolLabels : IToolLabels, IToolTitles
 
 		// The kind comes from ToolKinds alone.
 		return ToolKinds.Of(tool);
+	}
+
+	/// <summary>
+	/// The localized title of the tool; a tool with no title comes back as its own name.
+	/// </summary>
+	public string Of(string tool)
+	{
+		Guard.ThrowIf.Argument.IsNull(tool, "tool");
+		return Titles.TryGetValue(tool, out var title) ? title.GetLocalizedString() : tool;
 	}
 }

@@ -1,5 +1,6 @@
 using Prisarix.ASU.AiBridge.Access;
 using Prisarix.ASU.AiBridge.Localization;
+using Prisarix.Platform.Localization;
 using Prisarix.Collections.WriteProtected.Constant.Dictionary;
 using Prisarix.Utils;
 
@@ -60,4 +61,13 @@ public sealed class ToolTitles : IToolTitles
 		("get_cables", AsuAiBridgeLocalizationDictionary.ПрочитатьКабели),
 		("set_cable",  AsuAiBridgeLocalizationDictionary.ВыбратьКабель),
 	}.ToConstantDictionary(pair => pair.Item1, pair => pair.Item2);
+
+	/// <summary>
+	/// The localized title of the tool; a tool with no title comes back as its own name.
+	/// </summary>
+	public string Of(string tool)
+	{
+		Guard.ThrowIf.Argument.IsNull(tool, "tool");
+		return Titles.TryGetValue(tool, out var title) ? title.GetLocalizedString() : tool;
+	}
 }

@@ -2,7 +2,6 @@ using System.Collections.Immutable;
 
 using Prisarix.ASU.Assistant.Catalog;
 using Prisarix.ASU.Bridge.Contract.Tools;
-using Prisarix.CAE.AiBridge.Catalog;
 using Prisarix.Data;
 
 namespace Prisarix.ASU.Assistant;

@@ -1,7 +1,6 @@
 using System.Collections.Immutable;
 
 using Prisarix.ASU.Assistant.Catalog;
-using Prisarix.CAE.AiBridge.Catalog;
 using Prisarix.CAE.AiBridge.Contract;
 using Prisarix.Data;
 

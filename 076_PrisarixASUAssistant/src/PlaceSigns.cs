@@ -4,7 +4,6 @@ using System.Collections.Immutable;
 using System.Linq;
 using Prisarix.ASU.Core.ProjectModel;
 using Prisarix.ASU.Core.ProjectModel.Spatial;
-using Prisarix.CAE.AiBridge.Catalog;
 using Prisarix.CAE.AiBridge.Contract;
 
 namespace Prisarix.ASU.Assistant;

@@ -5,7 +5,6 @@ using System.Linq;
 using Prisarix.ASU.Assistant.Catalog;
 using Prisarix.ASU.Core.ProjectModel;
 using Prisarix.ASU.Core.ProjectModel.Catalog;
-using Prisarix.CAE.AiBridge.Catalog;
 using Prisarix.Data;
 using Prisarix.ObjectLib.ASU.Db.Catalog.Devices;
 

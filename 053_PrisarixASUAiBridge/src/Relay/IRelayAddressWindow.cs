@@ -5,5 +5,5 @@ public interface IRelayAddressWindow
 {
     /// <summary>Показывает адреса из состояния связующего процесса.</summary>
     /// <param name="state">Состояние связующего процесса.</param>
-    void Show(Bridge.Contract.HttpRelayState state);
+    void Show(CAE.AiBridge.Contract.HttpRelayState state);
 }

@@ -266,7 +266,7 @@ public sealed class CabinetLayout
   /// <summary>Привязки сигнальных линий к портам по идентификатору устройства шкафа — каждая линия не больше одного раза.</summary>
   private static Dictionary<int, ImmutableArray<PortLink<DeviceConnection>>> LinksByDevice(
     ImmutableArray<DeviceConnection> signals,
-    IReadOnlySet<SignalKey>          taken,
+    ISet<SignalKey>                  taken,
     ImmutableArray<CabinetRows>      cabinets,
     ImmutableArray<DbAsuSignalLink>  links)
   {

@@ -6,7 +6,6 @@ using Prisarix.ASU.Assistant.Catalog;
 using Prisarix.ASU.Bridge.Contract.Tools;
 using Prisarix.ASU.Core.ProjectModel.Kinds;
 using Prisarix.CAE.AiBridge.Calls;
-using Prisarix.CAE.AiBridge.Catalog;
 using Prisarix.CAE.AiBridge.Contract;
 using Prisarix.Common.Guard;
 using Prisarix.ObjectLib.ASU.Db;

@@ -3,7 +3,6 @@ using System.Collections.Immutable;
 using Prisarix.Data;
 using Prisarix.ASU.Bridge.Contract.Tools;
 using Prisarix.CAE.AiBridge.Calls;
-using Prisarix.CAE.AiBridge.Catalog;
 using Prisarix.CAE.AiBridge.Contract;
 using Prisarix.ASU.Assistant.Catalog;
 using Prisarix.OPS.Db.DbTables.BaseItems;

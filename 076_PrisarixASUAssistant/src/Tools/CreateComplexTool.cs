@@ -5,7 +5,6 @@ using System.Linq;
 using Prisarix.ASU.Assistant.Catalog;
 using Prisarix.ASU.Assistant.Complexes;
 using Prisarix.ASU.Bridge.Contract.Tools;
-using Prisarix.CAE.AiBridge.Catalog;
 using Prisarix.CAE.AiBridge.Calls;
 using Prisarix.CAE.AiBridge.Contract;
 using Prisarix.ObjectLib.ASU.Db.Catalog;

@@ -4,7 +4,6 @@ using System.Linq;
 using Prisarix.ASU.Assistant.Catalog;
 using Prisarix.ASU.Bridge.Contract.Tools;
 using Prisarix.CAE.AiBridge.Calls;
-using Prisarix.CAE.AiBridge.Catalog;
 using Prisarix.CAE.AiBridge.Contract;
 using Prisarix.Data;
 using Prisarix.ObjectLib.ASU.Db.Catalog.Devices;

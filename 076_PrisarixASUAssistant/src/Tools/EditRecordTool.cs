@@ -1,7 +1,6 @@
 using Prisarix.ASU.Assistant.Catalog;
 using Prisarix.ASU.Bridge.Contract.Tools;
 using Prisarix.CAE.AiBridge.Calls;
-using Prisarix.CAE.AiBridge.Catalog;
 using Prisarix.CAE.AiBridge.Contract;
 
 namespace Prisarix.ASU.Assistant.Tools;

@@ -2,7 +2,6 @@ using System.Collections.Immutable;
 using System.Linq;
 using Prisarix.ASU.Bridge.Contract.Tools;
 using Prisarix.CAE.AiBridge.Calls;
-using Prisarix.CAE.AiBridge.Catalog;
 using Prisarix.CAE.AiBridge.Contract;
 
 namespace Prisarix.ASU.Assistant.Tools;

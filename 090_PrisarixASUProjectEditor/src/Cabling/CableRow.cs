@@ -1,6 +1,5 @@
 using Prisarix.ASU.ProjectEditor.Cables;
 using Prisarix.ASU.ProjectEditor.Localization;
-using Prisarix.ASU.ProjectEditor.Properties;
 using Prisarix.ASU.ProjectEditor.Shell;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Reflection;

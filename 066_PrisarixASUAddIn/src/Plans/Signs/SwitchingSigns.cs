@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Prisarix.Acad;
 using Prisarix.ASU.AddIn.Localization;
-using Prisarix.ASU.AddIn.Properties;
 using Prisarix.ASU.Core.Sign;
 using Prisarix.ObjectLib.ASU.Db.Localization;
 

@@ -7,7 +7,7 @@ namespace Prisarix.ObjectLib.ASU.Db.Catalog.Templates;
 /// A field device of a node template: a sensor, a switching device, an actuator... with where it is installed and
 /// the parts it goes with.
 /// </summary>
-public class DbAsuNodeTemplateFieldDevice : DbAsuNodeTemplateUnit
+public class DbAsuNodeTemplateFieldDevice : DbAsuNodeTemplateUnit, IInstalledFieldDevice
 {
     /// <summary>Where the device is installed.</summary>
     public AsuDeviceInstallation Installation { get; set; }
