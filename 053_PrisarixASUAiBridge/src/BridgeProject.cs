@@ -16,7 +16,6 @@ using Prisarix.Data.DataBaseMager;
 using Prisarix.ObjectLib.ASU.Db.Project;
 using Prisarix.Studio.Solution;
 using Prisarix.Utils;
-using Prisarix.CAE.AiBridge.Catalog;
 
 namespace Prisarix.ASU.AiBridge;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Immutable;
 using Prisarix.Data;
 using Prisarix.Guard;
-using Prisarix.ObjectLib.ASU.Db.ProjectAsu;
 using Prisarix.ObjectLib.WireCommon.Db.DbScs.Boards;
 using Prisarix.ObjectLib.WireCommon.Db.DbScs.Panels;
 

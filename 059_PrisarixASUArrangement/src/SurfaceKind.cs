@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Linq;
-using Prisarix.ASU.Planner;
 using Prisarix.Data;
 using Prisarix.Graphic.EntityGraphics;
 using Prisarix.Guard;

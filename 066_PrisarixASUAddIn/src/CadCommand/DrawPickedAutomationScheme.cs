@@ -2,7 +2,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.CadCommand;
 using Prisarix.ASU.AddIn.Localization;
 using Prisarix.ASU.AddIn.Reports.AutomationScheme;
-using Prisarix.ASU.ProjectEditor.Selection;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Utils;

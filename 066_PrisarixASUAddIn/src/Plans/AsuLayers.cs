@@ -1,9 +1,9 @@
 using System;
 using Prisarix.ASU.AddIn.Localization;
 using Prisarix.ASU.AddIn.Plans.Signs;
-using Prisarix.ASU.AddIn.Plans.Signs.ActuatorSigns;
-using Prisarix.ASU.AddIn.Plans.Signs.SensorSigns;
-using Prisarix.ASU.AddIn.Plans.Signs.SwitchingSigns;
+using static Prisarix.ASU.AddIn.Plans.Signs.ActuatorSigns;
+using static Prisarix.ASU.AddIn.Plans.Signs.SensorSigns;
+using static Prisarix.ASU.AddIn.Plans.Signs.SwitchingSigns;
 using Prisarix.ASU.AddIn.Reports.AutomationScheme;
 using Prisarix.ObjectLib.ASU.Db.Localization;
 using Prisarix.ObjectLib.Spatial.Cad;

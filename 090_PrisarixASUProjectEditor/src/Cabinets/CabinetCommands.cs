@@ -1,5 +1,4 @@
 using Prisarix.ASU.Core.ProjectModel.Cabinets;
-using Prisarix.ASU.Core.ProjectModel.Infrastructure;
 using Prisarix.ASU.Core.ProjectModel.Kinds;
 using Prisarix.ASU.Core.ProjectModel.Signals;
 using Prisarix.ASU.Core.ProjectModel.Tables;

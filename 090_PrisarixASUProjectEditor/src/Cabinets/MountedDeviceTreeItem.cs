@@ -1,7 +1,6 @@
 using Prisarix.ASU.Arrangement;
 using Prisarix.ASU.Core.ProjectModel.Cabinets;
 using Prisarix.ASU.Core.ProjectModel.Signals;
-using Prisarix.ASU.Core.ProjectModel.Tags;
 using Prisarix.ASU.ProjectEditor.Localization;
 using Prisarix.ASU.ProjectEditor.Nodes;
 using Prisarix.ASU.ProjectEditor.Roles;

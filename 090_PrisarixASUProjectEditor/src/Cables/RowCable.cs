@@ -3,15 +3,8 @@ using Prisarix.ASU.Core.ProjectModel.Cables;
 namespace Prisarix.ASU.ProjectEditor.Cables;
 
 /// <summary>
-/// Either key may be null; a row with no span key shows only line fields.
+/// What a row of a table reads its cable fields from: the cable line, and the span of a line.
 /// </summary>
-public readonly record struct RowCable(CableLineKey? Line, CableSpanKey? Span)
-{
-    /// <summary>
-    /// Creates a line-only row with no span.
-    /// </summary>
-    public static RowCable OfLine(CableLineKey line)
-    {
-        return new(line, null);
-    }
-}
+/// <param name="Line">The key of the cable line; null for a row with no line of its own.</param>
+/// <param name="Span">The key of the span; null for a row of a line alone.</param>
+public readonly record struct RowCable(CableLineKey? Line, CableSpanKey? Span);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Linq;
-using Prisarix.ASU.Core.ProjectModel.Devices;
 using Prisarix.ASU.Core.ProjectModel.Marking;
 using Prisarix.ASU.Core.ProjectModel.Signals;
 using Prisarix.ASU.Core.ProjectModel.Tables;

@@ -2,7 +2,6 @@ using System.Collections.Immutable;
 using System.Linq;
 using System.Windows.Input;
 using Prisarix.ASU.Core.ProjectModel;
-using Prisarix.ASU.Core.ProjectModel.Plans;
 using Prisarix.ASU.Core.ProjectModel.Systems;
 using Prisarix.ASU.ProjectEditor.Localization;
 using Prisarix.ASU.ProjectEditor.Roles;

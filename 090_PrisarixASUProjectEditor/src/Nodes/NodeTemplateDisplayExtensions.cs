@@ -1,4 +1,3 @@
-using Prisarix.ASU.Core.ProjectModel.Equipment;
 using Prisarix.ObjectLib.ASU.Db.Catalog.Devices;
 using Prisarix.ObjectLib.ASU.Db.Catalog.Templates;
 

@@ -1,6 +1,5 @@
 using Prisarix.ASU.Core.ProjectModel;
 using Prisarix.ASU.ProjectEditor.Shell;
-using Prisarix.ASU.ProjectEditor.Shell.ProjectRows;
 
 namespace Prisarix.ASU.ProjectEditor.Roles
 {

@@ -1,7 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.ASU.AddIn.Localization;
 using Prisarix.Common.Guard;
-using Prisarix.Device.ASU.Template.UgoSign;
 
 namespace Prisarix.ASU.AddIn.Plans.Signs;
 

@@ -1,7 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.ASU.AddIn.Localization;
 using Prisarix.ASU.AddIn.Reports.Sheets;
-using Prisarix.ASU.AddIn.Reports.WireMap;
 using Prisarix.ASU.Core.ProjectModel;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils;

@@ -7,7 +7,6 @@ using Prisarix.ASU.AddIn.Localization;
 using Prisarix.ASU.Core.ProjectModel;
 using Prisarix.ASU.Core.ProjectModel.Cables;
 using Prisarix.ASU.Core.ProjectModel.Cabinets;
-using Prisarix.ASU.Core.ProjectModel.Catalog.Templates;
 using Prisarix.ASU.Core.ProjectModel.Links;
 using Prisarix.ASU.Core.ProjectModel.Signals;
 using Prisarix.ASU.ProjectEditor.Cabinets;

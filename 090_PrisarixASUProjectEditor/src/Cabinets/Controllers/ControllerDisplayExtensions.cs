@@ -5,7 +5,6 @@ using Prisarix.ASU.Core.ProjectModel.Links;
 using Prisarix.ASU.ProjectEditor.Localization;
 using Prisarix.ASU.ProjectEditor.Signals;
 using Prisarix.Data;
-using Prisarix.ObjectLib.ASU.Db.Catalog.DevicePorts;
 using Prisarix.ObjectLib.ASU.Db.Project;
 using Prisarix.ObjectLib.ASU.Db.Wiring.Ports;
 using Prisarix.Platform.Localization;
