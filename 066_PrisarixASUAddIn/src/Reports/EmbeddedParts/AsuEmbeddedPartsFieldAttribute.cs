@@ -8,4 +8,4 @@ namespace Prisarix.ASU.AddIn.Reports.EmbeddedParts;
 /// <summary>
 /// Marks properties that become columns of the embedded parts table.
 /// </summary>
-public sealed class AsuEmbeddedPartsFieldAttribute : ItemAttribute;
+public sealed class AsuEmbeddedPartsFieldAttribute : Prisarix.Reflection.ItemAttribute;
