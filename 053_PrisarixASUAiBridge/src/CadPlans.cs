@@ -4,6 +4,7 @@ using Prisarix.ASU.ProjectEditor.Location;
 using Prisarix.ObjectLib.Spatial.Cad.Drawing;
 using Prisarix.ObjectLib.Spatial.Cad.Objects;
 using Prisarix.Utils;
+using PlanSheet = Prisarix.ASU.Assistant.PlanSheet;
 
 namespace Prisarix.ASU.AiBridge;
 

@@ -7,7 +7,6 @@ using Prisarix.ASU.Core.ProjectModel.Marking;
 using Prisarix.ASU.Core.ProjectModel.Signals;
 using Prisarix.ASU.ProjectEditor.Checks;
 using Prisarix.ASU.ProjectEditor.Nodes;
-using Prisarix.ASU.ProjectEditor.Shell.Checks;
 using Prisarix.Platform.Localization;
 
 namespace Prisarix.ASU.AddIn.Reconciliation;
