@@ -64,6 +64,9 @@ public sealed class ControllerLayout<S, H> where S : IUnitSignal
     /// <summary>The controller's connectors.</summary>
     public ImmutableArray<Connector> Connectors { get; }
 
+    /// <summary>Whether signals go on the controller: it or one of its modules has a signal port.</summary>
+    public bool TakesSignals => Fills.Any(fill => SignalPorts(fill).Any());
+
     /// <summary>The channels the signal ports of the controller and of its modules provide in all.</summary>
     public int TotalCapacity => Fills.Sum(fill => SignalPorts(fill).Sum(port => port.TakesMany ? port.AddressCapacity!.Value : 1));
 

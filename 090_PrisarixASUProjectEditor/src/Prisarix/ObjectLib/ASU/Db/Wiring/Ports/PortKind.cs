@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Immutable;
 using Prisarix.OPS.Db.DbTables.DbOpsLinks;
 
 namespace Prisarix.ObjectLib.ASU.Db.Wiring.Ports;
@@ -26,6 +27,10 @@ public sealed class PortKind : IEquatable<PortKind>
 
     /// <summary>The text of the signal type shown at a signal of the kind.</summary>
     public string SignalTypeText => Title;
+
+    /// <summary>The types of the signals a port of the kind takes: the signal type of its connection type.</summary>
+    public ImmutableArray<string> SignalTypes =>
+        SignalTypeText.Length == 0 ? ImmutableArray<string>.Empty : ImmutableArray.Create(SignalTypeText);
 
     /// <summary>The kind of the ports that the connection type <paramref name="type"/> provides.</summary>
     public static PortKind Of(DbOpsLink type)
