@@ -2,7 +2,7 @@ using System.IO;
 using Prisarix.CAE.Project;
 using Prisarix.Data;
 using Prisarix.Studio.Solution;
-using OS;
+using static Prisarix.OS;
 using Prisarix;
 
 namespace Prisarix.ASU.AddIn.ProjectFiles;

@@ -97,12 +97,49 @@ public sealed class ControllerLayout<S, H> where S : IUnitSignal
         Guard.ThrowIf.Argument.IsNull(device);
         if (CabinetDeviceKind.For(device) is not { } kind || !Kind.Takes(kind))
             return ImmutableArray<DbOpsTrainKitItem>.Empty;
-        var taken = Modules.Where(other => !_units.Equals(other.Unit, module) && other.HostPort is not null)
+        return FreeModuleSlots(module, true);
+    }
+
+    /// <summary>The slots for modules that no module but <paramref name="module"/> (when <paramref name="known"/>) takes.</summary>
+    private ImmutableArray<DbOpsTrainKitItem> FreeModuleSlots(H module, bool known)
+    {
+        var taken = Modules.Where(other => !(known && _units.Equals(other.Unit, module)) && other.HostPort is not null)
             .Select(other => other.HostPort!.TrainId)
             .ToImmutableHashSet();
         return Fill.Ports.Select(port => port.Slot)
             .Where(slot => PortSlots.IsModuleSlot(slot) && !taken.Contains(slot.TrainId))
             .ToImmutableArray();
+    }
+
+    /// <summary>
+    /// The catalog tables of the modules that hang on the controller: those of the kinds its kind takes, when it has
+    /// slots for modules; empty otherwise.
+    /// </summary>
+    public ImmutableArray<Type> ModuleTables =>
+        Fill.Ports.Any(port => PortSlots.IsModuleSlot(port.Slot)) ? Kind.ChildTables : ImmutableArray<Type>.Empty;
+
+    /// <summary>Whether the unit <paramref name="unit"/> is the controller or one of the modules hung on it.</summary>
+    public bool Holds(H unit) =>
+        _units.Equals(Unit, unit) || Modules.Any(module => _units.Equals(module.Unit, unit));
+
+    /// <summary>
+    /// Whether a new module of the catalog device <paramref name="module"/> hangs on the controller: the controller's
+    /// kind takes the module's kind and a slot for modules is free.
+    /// </summary>
+    public bool Fits(IDbObject module)
+    {
+        Guard.ThrowIf.Argument.IsNull(module);
+        return CabinetDeviceKind.For(module) is { } kind && Kind.Takes(kind) && !FreeModuleSlots(default, false).IsEmpty;
+    }
+
+    /// <summary>
+    /// Readies the catalog device <paramref name="module"/> to hang on the controller. A module of the catalog needs no
+    /// change for it: whether it fits follows from its kind and the controller's free slots alone, so the record is
+    /// left as it is.
+    /// </summary>
+    public void Prepare(IDbObject module)
+    {
+        Guard.ThrowIf.Argument.IsNull(module);
     }
 
     /// <summary>
