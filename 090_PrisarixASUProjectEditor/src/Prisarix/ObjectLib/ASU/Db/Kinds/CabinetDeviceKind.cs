@@ -2,6 +2,7 @@ using System;
 using System.Collections.Immutable;
 using System.Linq;
 using Prisarix.Data;
+using Prisarix.ObjectLib.ASU.Db.Marking;
 
 namespace Prisarix.ObjectLib.ASU.Db.Kinds;
 
@@ -39,6 +40,16 @@ public abstract class CabinetDeviceKind
     {
         Guard.ThrowIf.Argument.IsNull(other);
         return CatalogTable is not null && other.CatalogTable is not null;
+    }
+
+    /// <summary>
+    /// The letter code that the marks of the devices of the kind carry: the code of a device standing in a cabinet,
+    /// which the codes give all the devices of a cabinet alike.
+    /// </summary>
+    public virtual string LetterCodeIn(AsuLetterCodes codes)
+    {
+        Guard.ThrowIf.Argument.IsNull(codes);
+        return codes.CabinetDevice;
     }
 
     /// <summary>The kind of the catalog record <paramref name="device"/>; null when no cabinet kind owns its table.</summary>
