@@ -13,7 +13,7 @@ namespace Prisarix.ObjectLib.ASU.Db.Project;
 [DataType(Name = "AsuNodeInstance", Text = AsuDbLocalizationDictionary.Node)]
 public sealed class DbAsuNodeInstance : DbObject, ICatalogReference, IMarkedRow, ISpecificationRow
 {
-    private DbAsuNodeTemplateFieldDevice? _ownUnit;
+    private OwnFieldDevice? _ownUnit;
 
     /// <summary>The instance's name.</summary>
     [DataFieldPrimitive(Name = "InstanceName")]
@@ -67,7 +67,8 @@ public sealed class DbAsuNodeInstance : DbObject, ICatalogReference, IMarkedRow,
 
     /// <summary>
     /// The single unit of a standalone device: the field device 0, made by the node's catalog record and installed as
-    /// the node is; null for an instance of a template. The same unit object is handed out on every read.
+    /// the node is; null for an instance of a template. The same unit object is handed out on every read, and its
+    /// installation is the node's own: setting it sets the node's.
     /// </summary>
     public DbAsuNodeTemplateFieldDevice? OwnUnit
     {
@@ -75,11 +76,10 @@ public sealed class DbAsuNodeInstance : DbObject, ICatalogReference, IMarkedRow,
         {
             if (!IsStandalone)
                 return null;
-            _ownUnit ??= new DbAsuNodeTemplateFieldDevice();
+            _ownUnit ??= new OwnFieldDevice(this);
             _ownUnit.UnitId = 0;
             _ownUnit.Position = string.Empty;
             _ownUnit.CatalogDevice = CatalogObject;
-            _ownUnit.Installation = Installation;
             return _ownUnit;
         }
     }
@@ -96,5 +96,23 @@ public sealed class DbAsuNodeInstance : DbObject, ICatalogReference, IMarkedRow,
     {
         get => InstanceName;
         set => InstanceName = value ?? string.Empty;
+    }
+
+    /// <summary>The field device of a standalone node, installed where its node is.</summary>
+    private sealed class OwnFieldDevice : DbAsuNodeTemplateFieldDevice
+    {
+        private readonly DbAsuNodeInstance _node;
+
+        public OwnFieldDevice(DbAsuNodeInstance node)
+        {
+            _node = node;
+        }
+
+        /// <inheritdoc />
+        public override AsuDeviceInstallation Installation
+        {
+            get => _node.Installation;
+            set => _node.Installation = value;
+        }
     }
 }

@@ -10,7 +10,7 @@ namespace Prisarix.ObjectLib.ASU.Db.Catalog.Templates;
 public class DbAsuNodeTemplateFieldDevice : DbAsuNodeTemplateUnit, IInstalledFieldDevice
 {
     /// <summary>Where the device is installed.</summary>
-    public AsuDeviceInstallation Installation { get; set; }
+    public virtual AsuDeviceInstallation Installation { get; set; }
 
     /// <summary>The part embedded into the pipe or the duct, or null.</summary>
     public IDbObject? EmbeddedPart { get; set; }

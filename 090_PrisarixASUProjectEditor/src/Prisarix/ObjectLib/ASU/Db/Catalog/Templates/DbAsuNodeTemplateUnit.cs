@@ -31,6 +31,13 @@ public abstract class DbAsuNodeTemplateUnit : DbKitItem
     /// </summary>
     public virtual string InstanceTag => string.Empty;
 
+    /// <summary>Whether a unit of the catalog device <paramref name="device"/> is a module (<see cref="For"/>).</summary>
+    public static bool IsModule(IDbObject? device) => CabinetDeviceKind.For(device) is ModuleKind or IoModuleKind;
+
+    /// <summary>Whether a unit of the catalog device <paramref name="device"/> is a field device (<see cref="For"/>).</summary>
+    public static bool IsFieldDevice(IDbObject? device) =>
+        CabinetDeviceKind.For(device) is not (ControllerKind or ModuleKind or IoModuleKind);
+
     /// <summary>
     /// A new unit for the catalog device <paramref name="device"/>: a controller, a module, or else a field device.
     /// </summary>
