@@ -3,6 +3,7 @@ using System.Windows;
 using Prisarix.ASU.ProjectEditor.Shell;
 using Prisarix.Data;
 using Prisarix.ObjectLib.WireCommon.Db;
+using DbWires = Prisarix.ObjectLib.WireCommon.Db.DbWires;
 
 namespace Prisarix.ASU.ProjectEditor.Cables;
 

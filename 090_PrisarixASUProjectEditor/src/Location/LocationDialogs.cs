@@ -41,7 +41,7 @@ internal sealed class LocationDialogs : EditorDialogs, ILocationDialogs
     }
 
     /// <inheritdoc />
-    public int? ChoosePlan(ImmutableArray<(int PaperId, string Caption)> plans)
+    public int? ChoosePlan(ImmutableArray<(int PlanId, string Name)> plans)
     {
         var question = new PlanQuestion(plans);
         var dialog = new PlanChoiceDialog { Owner = Owner, DataContext = question };
