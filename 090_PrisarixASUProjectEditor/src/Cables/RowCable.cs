@@ -3,8 +3,15 @@ using Prisarix.ASU.Core.ProjectModel.Cables;
 namespace Prisarix.ASU.ProjectEditor.Cables;
 
 /// <summary>
-/// What a row of a table reads its cable fields from: the cable line, and the span of a line.
+/// Either key may be null; a row with no span key shows only line fields.
 /// </summary>
-/// <param name="Line">The key of the cable line; null for a row with no line of its own.</param>
-/// <param name="Span">The key of the span; null for a row of a line alone.</param>
-public readonly record struct RowCable(CableLineKey? Line, CableSpanKey? Span);
+public readonly record struct RowCable(CableLineKey? Line, CableSpanKey? Span)
+{
+    /// <summary>
+    /// Creates a line-only row with no span.
+    /// </summary>
+    public static RowCable OfLine(CableLineKey line)
+    {
+        return new(line, null);
+    }
+}
