@@ -7,10 +7,10 @@ namespace Prisarix.ObjectLib.ASU.Db.Catalog.Templates;
 /// A field device of a node template: a sensor, a switching device, an actuator... with where it is installed and
 /// the parts it goes with.
 /// </summary>
-public class DbAsuNodeTemplateFieldDevice : DbAsuNodeTemplateUnit
+public class DbAsuNodeTemplateFieldDevice : DbAsuNodeTemplateUnit, IInstalledFieldDevice
 {
     /// <summary>Where the device is installed.</summary>
-    public AsuDeviceInstallation Installation { get; set; }
+    public virtual AsuDeviceInstallation Installation { get; set; }
 
     /// <summary>The part embedded into the pipe or the duct, or null.</summary>
     public IDbObject? EmbeddedPart { get; set; }
@@ -26,5 +26,13 @@ public class DbAsuNodeTemplateFieldDevice : DbAsuNodeTemplateUnit
         FieldDevicePartKind.Embedded => EmbeddedPart,
         FieldDevicePartKind.Mounting => MountingPart,
         _ => null,
+    };
+
+    /// <inheritdoc />
+    public override string InstanceTag => Installation switch
+    {
+        AsuDeviceInstallation.Sensing => "sensing",
+        AsuDeviceInstallation.MountedInCabinet or AsuDeviceInstallation.InCabinet or AsuDeviceInstallation.Cabinet => "cabinet",
+        _ => "field",
     };
 }
