@@ -1,5 +1,4 @@
 using System;
-using Prisarix.Common.Geometry;
 using Prisarix.ObjectLib.Spatial.Db;
 
 namespace Prisarix.ObjectLib.Spatial.Model;

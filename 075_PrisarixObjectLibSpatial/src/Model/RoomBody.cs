@@ -1,5 +1,3 @@
-using Prisarix.Common.RectangularAreaCalculator;
-
 namespace Prisarix.ObjectLib.Spatial.Model;
 
 /// <summary>

@@ -11,7 +11,6 @@ using Prisarix.ObjectLib.Spatial.Capture;
 using Prisarix.ObjectLib.Spatial.Model;
 using Prisarix.ObjectLib.Spatial.Plans;
 using Prisarix.Utils;
-using Prisarix.Utils.Ext;
 using Prisarix.Utils.Point3d;
 
 namespace Prisarix.ObjectLib.Spatial.Cad.Drawing {
@@ -328,8 +327,6 @@ namespace Prisarix.ObjectLib.Spatial.Cad.Drawing {
 
     private void OnDocToBeDestroyed(nint e, nint database) => _documentClosing?.Invoke(database);
   }
-
-  public readonly record struct LooseEnd(GlobalId Trace, int Cp, Point3d Position);
 
   public sealed class PlanBodyParts : IPlaceBodyVisitor<ImmutableArray<IViewPart>> {
     private readonly double _elevation;

@@ -13,7 +13,6 @@ using Prisarix.CAE.Model.Markers;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.Spatial.Capture;
 using Prisarix.ObjectLib.Spatial.Cad.Localization;
-using Prisarix.ObjectLib.Spatial.Cad.Nets;
 using Prisarix.ObjectLib.Spatial.Model;
 using Prisarix.ObjectLib.Spatial.Plans;
 using Prisarix.Platform.Platform;

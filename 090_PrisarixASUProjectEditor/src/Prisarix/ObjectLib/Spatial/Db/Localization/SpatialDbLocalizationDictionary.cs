@@ -36,6 +36,8 @@ namespace Prisarix.ObjectLib.Spatial.Db.Localization
         Объект,
         [DefaultLocalizeValue("План")]
         План,
+        [DefaultLocalizeValue("Помещение")]
+        Помещение,
         [DefaultLocalizeValue("Территория")]
         Территория,
         [DefaultLocalizeValue("Угол поворота")]

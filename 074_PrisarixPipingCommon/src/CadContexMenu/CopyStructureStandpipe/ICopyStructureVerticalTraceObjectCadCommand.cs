@@ -1,0 +1,10 @@
+using Prisarix.Acad.CadCommand;
+
+namespace Prisarix.Piping.Common.CadContexMenu.CopyStructureStandpipe;
+
+/// <summary>
+/// Marker interface through which the builder receives <see cref="CopyStructureVerticalTraceObjectCadCommand"/>.
+/// </summary>
+public interface ICopyStructureVerticalTraceObjectCadCommand : ICadCommand
+{
+}

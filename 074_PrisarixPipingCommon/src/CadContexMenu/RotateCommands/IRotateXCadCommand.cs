@@ -1,0 +1,10 @@
+using Prisarix.Acad.CadCommand;
+
+namespace Prisarix.Piping.Common.CadContexMenu.RotateCommands;
+
+/// <summary>
+/// Marker interface through which the builder receives <see cref="RotateXCadCommand"/>.
+/// </summary>
+public interface IRotateXCadCommand : ICadCommand
+{
+}
