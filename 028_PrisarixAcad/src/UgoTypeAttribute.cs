@@ -25,7 +25,16 @@ public sealed class UgoTypeAttribute : Attribute
     /// <summary>
     /// Numeric id of the type; zero or less when the type is found by name only.
     /// </summary>
-    public int Id { get; }
+    public int Id { get; private set; }
+
+    /// <summary>
+    /// The id under the name some callers set it by: <c>[UgoType(Code = 6510)]</c> is <c>[UgoType(6510)]</c>.
+    /// </summary>
+    public int Code
+    {
+        get => Id;
+        set => Id = value;
+    }
 
     /// <summary>
     /// Name under which the type is registered; the installer sets the class name when empty.

@@ -1,0 +1,22 @@
+using Prisarix.Data;
+using Prisarix.PipingDB.Localization;
+using Prisarix.PipingDB.Valves;
+
+namespace Prisarix.WS.DbObjects
+{
+    /// <summary>
+    /// A sump (gravity hydraulic seal) of the catalogue.
+    /// </summary>
+    [DataType(Name = "Sump", Text = PipingDBLocalizationDictionary.Воронка)]
+    public sealed class DbSump : DbFixture
+    {
+        /// <summary>The empty record that stands for a reference that could not be read.</summary>
+        public static IDbObject EmptyObjRef { get; private set; }
+
+        /// <inheritdoc />
+        public override void SetEmptyObject(IDbObject emptyObject)
+        {
+            EmptyObjRef = emptyObject;
+        }
+    }
+}
