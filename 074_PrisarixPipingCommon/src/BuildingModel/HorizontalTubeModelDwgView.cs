@@ -3,7 +3,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.Localization;
 using Prisarix.Kit.Doc_Core.NoreCore;
 using Prisarix.Piping.Common.Localization;
-using Prisarix.Pipes;
 using Prisarix.Studio.DocCore;
 
 namespace Prisarix.Piping.Common.BuildingModel

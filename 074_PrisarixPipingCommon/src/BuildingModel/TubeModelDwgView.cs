@@ -5,7 +5,6 @@ using Prisarix.Acad.Localization;
 using Prisarix.CAE;
 using Prisarix.CAE.Localization;
 using Prisarix.Kit.Doc_Core.NoreCore;
-using Prisarix.Pipes;
 using Prisarix.Studio.DocCore;
 using Prisarix.Utils;
 using Prisarix.Piping.Common.Ifaces;

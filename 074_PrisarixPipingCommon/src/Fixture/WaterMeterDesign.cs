@@ -1,6 +1,5 @@
 using Prisarix.Acad;
 using Prisarix.Extensions;
-using Prisarix.Piping.Common.WaterMeters;
 using Prisarix.PipingDB.Localization;
 using Prisarix.Reflection;
 using static Prisarix.PipingDB.Localization.PipingDBLocalizationDictionary;

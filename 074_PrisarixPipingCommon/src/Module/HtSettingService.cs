@@ -4,7 +4,6 @@ using Prisarix.CAE.SettingsAddIns;
 using Prisarix.Platform;
 using Prisarix.Studio.Core;
 using Prisarix.Utils;
-using Prisarix.Piping.Common.Settings;
 
 namespace Prisarix.Piping.Common.Module;
 

@@ -1,5 +1,4 @@
 using Prisarix.Common.Guard;
-using Prisarix.Piping.Common.Trace;
 using Prisarix.Platform.Platform;
 using Prisarix.Utils;
 

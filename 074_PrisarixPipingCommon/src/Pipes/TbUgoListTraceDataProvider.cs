@@ -3,7 +3,6 @@ using System.Linq;
 using Prisarix.Acad;
 using Prisarix.CAE.Report.UgoList;
 using Prisarix.Piping.Common.Base;
-using Prisarix.Piping.Common.Extensions;
 using Prisarix.Piping.Common.Ifaces;
 using Prisarix.Piping.Common.Localization;
 using Prisarix.Piping.Common.WaterSystems;

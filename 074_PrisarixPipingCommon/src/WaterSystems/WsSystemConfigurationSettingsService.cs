@@ -6,7 +6,6 @@ using Prisarix.Acad.Net;
 using Prisarix.Common.Guard;
 using Prisarix.Extensions;
 using Prisarix.Piping.Common.Ifaces;
-using Prisarix.Piping.Common.Materials;
 using Prisarix.Piping.Common.Pipes;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;

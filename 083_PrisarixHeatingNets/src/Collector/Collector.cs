@@ -19,7 +19,7 @@ using Prisarix.EBimTools.Attributes;
 using Prisarix.Extensions;
 using Prisarix.Heating.DB.Localization;
 using Prisarix.Heating.DB.Module;
-using Prisarix.Heating.Nets.Calc.Dwg.PropertyVisible.PropertyVisible;
+using static Prisarix.Heating.Nets.Calc.Dwg.PropertyVisible.PropertyVisible;
 using Prisarix.Heating.Nets.Collector.Evos;
 using Prisarix.Heating.Nets.Collector.PropertyReadOnly;
 using Prisarix.Heating.Nets.Localization;

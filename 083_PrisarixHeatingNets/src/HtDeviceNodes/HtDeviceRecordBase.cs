@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using Prisarix.Extensions;
-using Prisarix.Heating.Nets.HtDeviceNodes.PropertyVisible.PropertyVisible;
+using static Prisarix.Heating.Nets.HtDeviceNodes.PropertyVisible.PropertyVisible;
 using Prisarix.Kit.Reflection;
 using Prisarix.Reflection;
 using Prisarix.Heating.Nets.Localization;

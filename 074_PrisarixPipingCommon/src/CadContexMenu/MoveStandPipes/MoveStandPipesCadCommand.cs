@@ -2,7 +2,6 @@ using System;
 using Prisarix.Acad;
 using Prisarix.Acad.ObjectService;
 using Prisarix.Piping.Common.Module;
-using Prisarix.Piping.Common.Pipes.Acad;
 using Prisarix.Acad.CadCommand;
 
 namespace Prisarix.Piping.Common.CadContexMenu.MoveStandPipes;

@@ -2,7 +2,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.CadContextMenu;
 using System.Collections.Generic;
 using Prisarix.Acad.CadContextMenu.Commands.RotateCommands;
-using Prisarix.Piping.Common.Pipes.Acad;
 using Prisarix.Platform.Localization;
 
 namespace Prisarix.Piping.Common.CadContexMenu.RotateCommands;

@@ -1,5 +1,4 @@
 using Prisarix.Kit.Reflection;
-using Prisarix.Piping.Common.Pipes.PropertySetter;
 using Prisarix.Utils;
 
 namespace Prisarix.Piping.Common.Pipes.PropertyVisible

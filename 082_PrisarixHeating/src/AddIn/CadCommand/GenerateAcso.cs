@@ -1,6 +1,5 @@
 using Prisarix.Acad.CadCommand;
 using Prisarix.CAE.CadCommand;
-using Prisarix.Heating.Nets.Module.Acso;
 using Prisarix.Piping.Common;
 using Prisarix.Piping.Common.Module;
 using Prisarix.Piping.Common.Module.Acso;

@@ -4,7 +4,6 @@ using Prisarix.Utils;
 using Prisarix.WS.DbObjects;
 using Prisarix.Heating.Nets.Radiators;
 using Prisarix.Piping.Common.Calc;
-using Prisarix.PipingDB.CalcData;
 using Prisarix.Heating.Nets.Calc.CalcHelpers;
 
 namespace Prisarix.Heating.Nets.Calc.CalcHelpers {

@@ -3,7 +3,6 @@ using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Common.Nets;
 using Prisarix.Heating.Nets.Calc.HeatingCalculatorRealizations;
-using Prisarix.Heating.Nets.Tube;
 using Prisarix.Heating.Nets.Radiators;
 using JetBrains.Annotations;
 namespace Prisarix.Heating.Nets.Calc.IFaces;

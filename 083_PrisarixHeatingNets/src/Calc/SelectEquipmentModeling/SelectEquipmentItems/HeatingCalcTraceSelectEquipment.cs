@@ -8,7 +8,6 @@ using Prisarix.Data;
 using Prisarix.Heating.Nets.Calc.IFaces;
 using Prisarix.Heating.Nets.Calc.SelectEquipmentModeling.Groups;
 using Prisarix.Heating.Nets.Localization;
-using Prisarix.Heating.Pipes;
 using Prisarix.Piping.Common.Localization;
 using Prisarix.Piping.Common.SelectEquipment;
 using Prisarix.Piping.Common.SelectEquipment.ViewModel;

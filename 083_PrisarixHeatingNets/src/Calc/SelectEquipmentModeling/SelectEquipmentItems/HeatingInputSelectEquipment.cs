@@ -16,7 +16,6 @@ using Prisarix.Heating.Nets.Radiators;
 using Prisarix.Kit.Reflection;
 using Prisarix.Piping.Common.Ifaces;
 using Prisarix.Piping.Common.Localization;
-using Prisarix.Piping.Common.PropertyProvider;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.PipingDB;
