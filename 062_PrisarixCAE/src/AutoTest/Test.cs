@@ -17,7 +17,6 @@ using Prisarix.Studio.AutoTest;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
-using StudioApp = Prisarix.CAE.Project.CaeAddin.Studio;
 
 namespace Prisarix.CAE.AutoTest {
     [Component]
@@ -128,9 +127,9 @@ namespace Prisarix.CAE.AutoTest {
             Stopwatch stopWatch = new Stopwatch();
             stopWatch.Start();
             try {
-                StudioApp.StopBackup();
+                Prisarix.CAE.Project.CaeAddin.Studio.StopBackup();
                 testResult.Log(new TestMessage("Solution " + slnPath + ":", TestMessageType.Info));
-                StudioApp.Workspace.Open(slnPath, false);
+                Prisarix.CAE.Project.CaeAddin.Studio.Workspace.Open(slnPath, false);
 
                 // Holds the highest result seen across projects. Since testResult.Result only
                 // grows, this tracks the accumulated result after each project.
@@ -138,13 +137,13 @@ namespace Prisarix.CAE.AutoTest {
 
                 // A solution that fails to open counts as Exception and skips saving and closing,
                 // but the finally block still runs.
-                if (!StudioApp.Workspace.IsOpened) {
+                if (!Prisarix.CAE.Project.CaeAddin.Studio.Workspace.IsOpened) {
                     testResult.AddResult(ProjectTestResults.Exception);
                     testResult.Log(new TestMessage("Solution opened: Fail", TestMessageType.Error));
                     return;
                 }
                 testResult.Log(new TestMessage("Solution opened: OK", TestMessageType.Info));
-                foreach (IProject project in StudioApp.Workspace.Projects) {
+                foreach (IProject project in Prisarix.CAE.Project.CaeAddin.Studio.Workspace.Projects) {
                     testProject(project, testResult);
                     if (maxResult < testResult.Result)
                         maxResult = testResult.Result;
@@ -152,9 +151,9 @@ namespace Prisarix.CAE.AutoTest {
                 if (testResult.Result < maxResult)
                     testResult.AddResult(maxResult);
                 testResult.Log(new TestMessage("Solution tested: OK", TestMessageType.Info));
-                StudioApp.Workspace.SaveAll();
+                Prisarix.CAE.Project.CaeAddin.Studio.Workspace.SaveAll();
                 testResult.Log(new TestMessage("Solution saved: OK", TestMessageType.Info));
-                StudioApp.Workspace.Close();
+                Prisarix.CAE.Project.CaeAddin.Studio.Workspace.Close();
                 testResult.Log(new TestMessage("Solution closed: OK", TestMessageType.Info));
 
                 // Only Equal counts as success; any other known value, including Unknown when
@@ -178,7 +177,7 @@ namespace Prisarix.CAE.AutoTest {
                 stopWatch.Stop();
                 testResult?.Log(new TestMessage($"Time elapsed: {stopWatch.ElapsedMilliseconds} Solution: {slnPath}",
                                                 TestMessageType.Info));
-                StudioApp.RestoreBackup();
+                Prisarix.CAE.Project.CaeAddin.Studio.RestoreBackup();
             }
         }
 

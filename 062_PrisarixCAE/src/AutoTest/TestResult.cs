@@ -4,7 +4,6 @@ using System.Diagnostics;
 using Prisarix.AutoTest;
 using Prisarix.Studio.AutoTest;
 using Prisarix.Studio.Utils;
-using StudioApp = Prisarix.CAE.Project.CaeAddin.Studio;
 
 namespace Prisarix.CAE.AutoTest {
     public sealed class TestResult {
@@ -39,7 +38,7 @@ namespace Prisarix.CAE.AutoTest {
         /// </summary>
         public void Log(TestMessage msg) {
             Messages?.Add(msg);
-            StudioApp.MainForm.Output.WriteLine(msg.ToString());
+            Prisarix.CAE.Project.CaeAddin.Studio.MainForm.Output.WriteLine(msg.ToString());
         }
 
         public void LogCurrentMemory() {

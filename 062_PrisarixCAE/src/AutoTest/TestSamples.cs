@@ -13,7 +13,6 @@ using Prisarix.Studio.AutoTest;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
-using StudioApp = Prisarix.CAE.Project.CaeAddin.Studio;
 
 namespace Prisarix.CAE.AutoTest {
     [Component]
@@ -81,7 +80,7 @@ namespace Prisarix.CAE.AutoTest {
                 _caeProjectAutoTestRunner.RunProjectCheck(caeProject);
                 // This saves the first project of the workspace, not necessarily the one being
                 // tested.
-                StudioApp.Workspace.Projects[0].Save();
+                Prisarix.CAE.Project.CaeAddin.Studio.Workspace.Projects[0].Save();
                 _test.SaveReports(testResult, true, recordList);
                 testResult.AddResult(_test.CompareReports(testResult, recordList));
             }

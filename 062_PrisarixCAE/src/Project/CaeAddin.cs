@@ -1,10 +1,7 @@
-using Evos.API.Model.Localization;
-using Evos.Plm.Data.Localization;
 using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Objects;
-using Prisarix.CAE.Common;
 using Prisarix.CAE.Db;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Model.Markers;
@@ -14,7 +11,6 @@ using Prisarix.Data.DbSourceFile;
 using static Prisarix.OS;
 using Prisarix.Platform;
 using Prisarix.Platform.AutoTest;
-using Prisarix.Platform.Cache;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.Platform;
 using Prisarix.Platform.Project;
@@ -24,11 +20,8 @@ using Prisarix.Studio.Core.Events;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
-using Prisarix.Studio.SRepo.Client;
 using Prisarix.Utils;
 using Evos.ModelsRepository;
-using Evos.ModelsRepository.DataProvider.UserExperience;
-using Evos.Plm.Data;
 using Prisarix.Studio.UITests.API;
 using Evos.ModelsRepository.DataProvider;
 using System;
@@ -36,7 +29,6 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
-using Prisarix.CAE.Common.Enums;
 
 namespace Prisarix.CAE.Project
 {

@@ -1,23 +1,18 @@
-using Evos.Plm.Data.Localization;
 using Prisarix.Acad;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Model.Markers;
-using Prisarix.Common.Interfaces;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.Platform;
 using Prisarix.Platform.Project;
 using Prisarix.Studio;
 using Prisarix.Studio.Core;
-using Prisarix.Studio.QuickAccess;
 using Prisarix.Studio.Utils;
 using Prisarix.Studio.Solution;
 using Prisarix.Utils;
 using System.Windows;
 using System.Xml;
-using Prisarix.CAE.DataAccess;
 using System;
-using Prisarix.Studio.KitControls;
 
 namespace Prisarix.CAE.Project
 {

@@ -1,3 +1,6 @@
+using System.ComponentModel;
+using ModelContextProtocol.Protocol;
+using ModelContextProtocol.Server;
 using System.Threading;
 using System.Threading.Tasks;
 using Prisarix.CAE.Mcp.Relay;

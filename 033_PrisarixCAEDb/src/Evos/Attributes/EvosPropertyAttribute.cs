@@ -19,7 +19,16 @@ public sealed class EvosPropertyAttribute : Attribute
     /// <exception cref="ArgumentException">
     /// <para type="description">Тип <paramref name="propertySetter"/> не является <see cref="IEvosPropertySetter"/></para>
     /// </exception>
-    public EvosPropertyAttribute(Type propertySetter, bool keyValue)
+    public EvosPropertyAttribute(
+        Type propertySetter,
+        bool keyValue = false,
+        bool isAttributeOfVendor = false,
+        bool previewProperty = false,
+        bool noClearValue = false,
+        bool isRequired = false,
+        bool setEmpty = false,
+        bool isPromarkValueHolder = false,
+        bool external = false)
     {
         // Only the interface is checked here. The cache builder also requires the type to derive
         // from EvosPropertySetter of the exact property type.
@@ -34,6 +43,13 @@ public sealed class EvosPropertyAttribute : Attribute
         // Marks the property as one of the values that identify the product; only Code and
         // Manufacturer set it to true in this base class.
         KeyValue = keyValue;
+        IsAttributeOfVendor = isAttributeOfVendor;
+        PreviewProperty = previewProperty;
+        NoClearValue = noClearValue;
+        IsRequired = isRequired;
+        SetEmpty = setEmpty;
+        IsPromarkValueHolder = isPromarkValueHolder;
+        External = external;
     }
 
     /// <summary>
@@ -47,4 +63,39 @@ public sealed class EvosPropertyAttribute : Attribute
     /// </para>
     /// </summary>
     public bool KeyValue { get; }
+
+    /// <summary>
+    /// The value is an attribute of the vendor's catalog item rather than of the project object.
+    /// </summary>
+    public bool IsAttributeOfVendor { get; }
+
+    /// <summary>
+    /// The value is shown in the preview of the exported properties.
+    /// </summary>
+    public bool PreviewProperty { get; }
+
+    /// <summary>
+    /// An empty value does not clear the value exported before.
+    /// </summary>
+    public bool NoClearValue { get; }
+
+    /// <summary>
+    /// The value must be set for the export to be complete.
+    /// </summary>
+    public bool IsRequired { get; }
+
+    /// <summary>
+    /// An empty value is exported as empty instead of being left out.
+    /// </summary>
+    public bool SetEmpty { get; }
+
+    /// <summary>
+    /// The property holds the value of the marking.
+    /// </summary>
+    public bool IsPromarkValueHolder { get; }
+
+    /// <summary>
+    /// The value comes from outside the object (another object or a service).
+    /// </summary>
+    public bool External { get; }
 }

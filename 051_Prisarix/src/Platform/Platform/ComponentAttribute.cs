@@ -33,6 +33,24 @@ namespace Prisarix.Utils
         /// <summary>
         /// The service interface named at the class, or null when the class is registered under all its interfaces.
         /// </summary>
-        public Type ServiceType { get; }
+        public Type ServiceType { get; private set; }
+
+        /// <summary>
+        /// The service interface named at the class (the same as <see cref="ServiceType"/>).
+        /// </summary>
+        public Type Interface
+        {
+            get => ServiceType;
+            set => ServiceType = value;
+        }
+
+        /// <summary>
+        /// How long a resolved instance lives; the same switch as <see cref="TypeRegistrarAttribute.Singletone"/>.
+        /// </summary>
+        public LifeTime Lifetime
+        {
+            get => Singletone ? LifeTime.Singleton : LifeTime.PerCall;
+            set => Singletone = value == LifeTime.Singleton;
+        }
     }
 }

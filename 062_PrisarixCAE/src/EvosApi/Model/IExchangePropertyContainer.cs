@@ -14,4 +14,9 @@ public interface IExchangePropertyContainer : IReadOnlyExchangePropertyContainer
     /// The properties that identify the object.
     /// </summary>
     new IExchangePropertyValues KeyProperties { get; }
+
+    /// <summary>
+    /// The read-only view of the container: the same object the built model lists.
+    /// </summary>
+    IReadOnlyExchangePropertyContainer AsReadOnly();
 }

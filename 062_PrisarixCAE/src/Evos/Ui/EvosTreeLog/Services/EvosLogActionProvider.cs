@@ -3,7 +3,6 @@ using Prisarix.Acad.Module;
 using Prisarix.CAE.Db.Evos.Interface;
 using Prisarix.CAE.Evos.Ui.EvosTreeLog.Interfaces;
 using Prisarix.CAE.Evos.Ui.TreeLog.ViewModels;
-using CwTools.Localizations;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Platform.UI.Commands;

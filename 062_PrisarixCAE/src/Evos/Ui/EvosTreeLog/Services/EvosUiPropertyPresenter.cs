@@ -7,7 +7,6 @@ using Prisarix.CAE.Evos.Models;
 using Prisarix.CAE.Evos.Ui.EvosTreeLog.Interfaces;
 using Prisarix.CAE.Evos.Utils;
 using Prisarix.CAE.Evos.Ui.EvosTreeLog.ViewModels;
-using CwTools.Localizations;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Utils;

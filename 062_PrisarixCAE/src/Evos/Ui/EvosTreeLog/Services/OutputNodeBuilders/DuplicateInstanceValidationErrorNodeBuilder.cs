@@ -2,7 +2,6 @@ using JetBrains.Annotations;
 using Prisarix.CAE.Db.Evos.Interface;
 using Prisarix.CAE.Evos.Ui.EvosTreeLog.Interfaces;
 using Prisarix.CAE.Evos.Ui.TreeLog.ViewModels;
-using CwTools.Localizations;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils;
 using Evos.Api.Model;

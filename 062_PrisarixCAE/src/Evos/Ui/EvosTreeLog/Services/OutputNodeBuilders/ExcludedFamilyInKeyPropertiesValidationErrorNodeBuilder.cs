@@ -3,7 +3,6 @@ using Prisarix.CAE.Db.Evos.Interface;
 using Prisarix.CAE.Evos.Ui.EvosTreeLog.Interfaces;
 using Prisarix.CAE.Evos.Ui.TreeLog.ViewModels;
 using Prisarix.Platform.Localization;
-using CwTools.Localizations;
 using Prisarix.Utils;
 using Evos.Api.Model;
 using Evos.Api.Model.Output;
