@@ -9,7 +9,6 @@ using Prisarix.EBimSerializer.Serialize.Shapes;
 using Prisarix.EBimTools.Attributes;
 using Prisarix.EBimTools.CombinedElements;
 using Prisarix.EBimTools.Extensions;
-using Prisarix.EBimTools.Interfaces;
 using Prisarix.EBimTools.ProfileFactories.CachedFactories;
 using Prisarix.Extensions;
 using Prisarix.Geometry.Objects;

@@ -8,7 +8,6 @@ using Prisarix.EBimSerializer.Serialize.Shapes;
 using Prisarix.EBimTools.Attributes;
 using Prisarix.EBimTools.CombinedElements;
 using Prisarix.EBimTools.Extensions;
-using Prisarix.EBimTools.Interfaces;
 using Prisarix.EBimTools.ShapeFactories.CachedFactories;
 using Prisarix.Extensions;
 using Prisarix.Geometry.Objects;

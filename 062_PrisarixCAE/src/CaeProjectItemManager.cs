@@ -8,7 +8,6 @@ using JetBrains.Annotations;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Project;
 using Prisarix.CAE.Project._3DModel;
-using Prisarix.CAE.Settings;
 using Prisarix.Data;
 using static Prisarix.OS;
 using Prisarix.Platform.Localization;

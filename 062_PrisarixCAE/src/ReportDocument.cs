@@ -8,7 +8,7 @@ using Microsoft.Extensions.Logging;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Project;
 using Prisarix.CAE.Report._Common;
-using Prisarix.CAE.Report._Common.PropertyVisible.PropertyVisible;
+using static Prisarix.CAE.Report._Common.PropertyVisible.PropertyVisible;
 using Prisarix.Kit.Doc_Core.Doc_Settings;
 using Prisarix.Kit.Reflection;
 using Prisarix.Kit.Tree_Core.Tree;

@@ -1,10 +1,7 @@
 #region using
 
 using Prisarix.Acad;
-using Prisarix.CAE.Db.Collaboration.DbKit.Person;
 using Prisarix.CAE.Model.BoM;
-using Prisarix.CAE.Model.EquipCable;
-using Prisarix.CAE.Model.Location;
 using Prisarix.CAE.Objects.Sets;
 using Prisarix.Studio.DocCore;
 

@@ -3,7 +3,7 @@ using Prisarix.CAE.Model.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.Utils;
-using OS;
+using static Prisarix.OS;
 using Prisarix;
 
 namespace Prisarix.CAE.Model.TableService {

@@ -1,4 +1,3 @@
-using Prisarix.CAE.Db.Interface;
 using Prisarix.Data.Forms.CustomControlServices;
 
 #nullable enable

@@ -1,7 +1,6 @@
 using Prisarix.Platform.AutoTest;
 
 using Prisarix.Studio.AutoTest;
-using Prisarix.CAE.Assemblies.DynamicFiltersConstructor;
 using Prisarix.CAE.Localization;
 using Prisarix.Kit.Reflection;
 using System;

@@ -1,5 +1,4 @@
 using Prisarix.Utils;
-using Prisarix.CAE.Assemblies.DynamicFiltersConstructor;
 using Prisarix.Kit.Reflection;
 using System;
 using System.Collections.Generic;

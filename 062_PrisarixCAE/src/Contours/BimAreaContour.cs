@@ -12,8 +12,6 @@ using Prisarix.Acad.Serializable.UgoIO;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Module;
 using Prisarix.CAE.Module.BuildingModel;
-using Prisarix.CAE.Module.Models;
-using Prisarix.CAE.Module.SpaceObjects;
 using Prisarix.Extensions;
 using Prisarix.Kit.Localization;
 using Prisarix.Reflection;

@@ -7,7 +7,6 @@ using Prisarix.Platform.Localization;
 using Prisarix.Studio;
 using Prisarix.Studio.PropertyGrid;
 using Prisarix.Utils;
-using Evos.ModelShared.Core.Object;
 
 namespace Prisarix.CAE.Module;
 

@@ -1,6 +1,5 @@
 using Prisarix.Acad.Objects.DefaultDataSetter;
 using Prisarix.CAE.Module;
-using Prisarix.CAE.Module.NoteSettings;
 using Prisarix.Utils;
 using Prisarix.Acad;
 

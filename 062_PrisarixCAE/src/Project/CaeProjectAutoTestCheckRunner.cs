@@ -10,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using JetBrains.Annotations;
-using Prisarix.CAE.DB;
 
 namespace Prisarix.CAE.Project 
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Prisarix.Acad.ObjectsStuff;
-using Prisarix.CAE.DB;
 using Prisarix.CAE.Db.Evos.Attributes;
 using Prisarix.CAE.Localization;
 using Prisarix.Data;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 
-using Prisarix.CAE.StampInfos;
 using Prisarix.Extensions;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;

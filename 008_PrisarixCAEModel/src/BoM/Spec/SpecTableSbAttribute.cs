@@ -1,5 +1,4 @@
 using Prisarix.Studio.Reflection;
-using Prisarix.DataBase.Interfaces;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.DocCore;
 

@@ -1,4 +1,3 @@
-using Prisarix.CAE.Model.DataBase.Local.Linear;
 
 namespace Prisarix.CAE.Db.Evos.Models;
 

@@ -9,6 +9,7 @@ namespace Evos.Api.Model;
 internal sealed class ExchangePropertyValues : IExchangePropertyValues
 {
     private readonly Dictionary<IExchangePropertyDescription, IExchangePropertyValue> _values = new();
+    private readonly HashSet<string> _excludedFamilies = new(StringComparer.Ordinal);
 
     /// <inheritdoc/>
     public IReadOnlyDictionary<IExchangePropertyDescription, IExchangePropertyValue> Values => _values;
@@ -38,7 +39,25 @@ internal sealed class ExchangePropertyValues : IExchangePropertyValues
     public void SetValue<T>(IExchangePropertyDescription<T> description, T value)
     {
         if (description == null) throw new ArgumentNullException(nameof(description));
+        if (_excludedFamilies.Contains(description.FamilyDescription.Name))
+        {
+            return;
+        }
         _values[description] = new PropertyValue(value);
+    }
+
+    /// <inheritdoc/>
+    public void ExcludeFamilyDescription(IExchangeFamilyDescription familyDescription)
+    {
+        if (familyDescription == null) throw new ArgumentNullException(nameof(familyDescription));
+        _excludedFamilies.Add(familyDescription.Name);
+        foreach (IExchangePropertyDescription description in new List<IExchangePropertyDescription>(_values.Keys))
+        {
+            if (description.FamilyDescription.Name == familyDescription.Name)
+            {
+                _values.Remove(description);
+            }
+        }
     }
 
     /// <inheritdoc/>

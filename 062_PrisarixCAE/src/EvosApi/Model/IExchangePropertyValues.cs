@@ -9,4 +9,10 @@ public interface IExchangePropertyValues : IReadOnlyExchangePropertyValues
     /// Sets the value of the property of <paramref name="description"/>, replacing a value set before.
     /// </summary>
     void SetValue<T>(IExchangePropertyDescription<T> description, T value);
+
+    /// <summary>
+    /// Leaves the family <paramref name="familyDescription"/> out of the object: its values are removed and
+    /// are not set again.
+    /// </summary>
+    void ExcludeFamilyDescription(IExchangeFamilyDescription familyDescription);
 }

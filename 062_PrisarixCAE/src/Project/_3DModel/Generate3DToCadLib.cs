@@ -5,7 +5,6 @@ using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Project.CadLib;
-using Prisarix.CAE.Studio;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.Core;
 using Prisarix.Utils;

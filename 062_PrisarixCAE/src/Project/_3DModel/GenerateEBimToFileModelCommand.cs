@@ -1,5 +1,4 @@
 using Prisarix.CAE.Project.EBim;
-using Prisarix.CAE.Studio;
 using Prisarix.Platform.Licensing;
 using Prisarix.Studio;
 using Prisarix.Studio.Core;

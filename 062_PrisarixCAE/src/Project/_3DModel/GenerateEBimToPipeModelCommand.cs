@@ -1,6 +1,5 @@
 using System;
 using Prisarix.CAE.Project.EBim;
-using Prisarix.CAE.Studio;
 using Prisarix.Platform.Licensing;
 using Prisarix.Studio;
 using Prisarix.Studio.Core;

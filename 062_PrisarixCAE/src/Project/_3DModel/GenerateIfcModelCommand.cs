@@ -1,5 +1,4 @@
 using Prisarix.CAE.Project.Ifc.Interfaces;
-using Prisarix.CAE.Studio;
 using Prisarix.SelreLio;
 using Prisarix.SelreLio.CommandAuth;
 using Prisarix.SelreLio.Models;

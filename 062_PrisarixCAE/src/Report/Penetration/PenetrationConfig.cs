@@ -1,5 +1,3 @@
-using Prisarix.CAE.Kit.Common.Resources;
-using Prisarix.CAE.Project.PathConfiguration;
 using Prisarix.Studio;
 
 #pragma warning disable CS1591

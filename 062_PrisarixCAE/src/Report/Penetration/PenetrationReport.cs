@@ -1,13 +1,9 @@
 using System.Collections.Generic;
 using System.Reflection;
-using Prisarix.CAE.Kit.Common.Resources;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Project;
-using Prisarix.CAE.Project.Docs;
-using Prisarix.CAE.Project.Docs.V1._2;
 using Prisarix.CAE.Report._Common;
 using Prisarix.CAE.Report.Penetration.Attributes;
-using Prisarix.CAE.Types;
 using Prisarix.Data;
 using static Prisarix.OS;
 using Prisarix.Studio.Attributes;

@@ -15,7 +15,7 @@ using Prisarix.Studio.Solution;
 using Prisarix.Utils;
 using System.Xml.Serialization;
 using Prisarix.CAE.Localization;
-using Prisarix.CAE.Project.CaeAddin;
+using static Prisarix.CAE.Project.CaeAddin;
 using Prisarix.CAE.Project.CaeAddin.Config;
 using Prisarix.CAE.Project.CaeAddin.Transactions;
 using Prisarix.CAE.Utils;

@@ -2,16 +2,13 @@ using System.Collections.Generic;
 using System.Linq;
 using JetBrains.Annotations;
 using Prisarix.Acad.BuildingModel;
-using Prisarix.CAE.Acad.CaeMarkers.Common;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.CAE.Report.RoomSpecification.PropertiesMap;
 using Prisarix.CAE.Report.Specification.BuildingModel;
-using Prisarix.CAE.Report.Specification.BuildingModel.FloorSpecItems;
 using Prisarix.Platform.Wrapper;
 using Prisarix.Studio.DocCore;
 using Prisarix.WireCommon.Reports;
-using Prisarix.CAE.Acad.CaeMarkers.RoomExtensions;
 
 namespace Prisarix.CAE.Report.RoomSpecification
 {

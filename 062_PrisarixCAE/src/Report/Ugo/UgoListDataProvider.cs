@@ -9,7 +9,6 @@ namespace Prisarix.CAE.Report.Ugo
 	using Prisarix.CAE.MarkService;
 	using Prisarix.CAE.Model.BoM;
 	using Prisarix.CAE.Report.UgoList;
-	using Prisarix.CAE.Report.UgoList.Column;
 	using Prisarix.Data;
 	using Prisarix.Platform.Localization;
 	using Prisarix.Studio.Tree;

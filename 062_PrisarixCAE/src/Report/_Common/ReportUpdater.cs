@@ -1,7 +1,7 @@
 using System;
 using System.Reflection;
 
-using Prisarix.CAE.Project.CaeAddin;
+using static Prisarix.CAE.Project.CaeAddin;
 using Prisarix.Platform;
 using Prisarix.Platform.AutoTest;
 using Prisarix.Studio;

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using Prisarix.CAE.RoomsAndFloors.RevitRoomImport;
 using Prisarix.CAE.RoomsAndFloors.RoomImportCommon.Data;
 using Prisarix.CAE.RoomsAndFloors.RoomImportCommon.Interfaces;
-using Prisarix.CAE.RoomsAndFloors.VpCommands.Client.Interfaces;
-using Prisarix.CAE.RoomsAndFloors.VpCommands.VpContracts;
 using Prisarix.Geometry.Objects.Mesh;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;

@@ -4,9 +4,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.CAE.RoomsAndFloors.RoomImportCommon.Interfaces;
-using Prisarix.CAE.RoomsAndFloors.VpCommands;
-using Prisarix.CAE.RoomsAndFloors.VpCommands.Client.Interfaces;
-using Prisarix.CAE.RoomsAndFloors.VpCommands.VpContracts;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 

@@ -1,6 +1,5 @@
 using System.Linq;
 using Prisarix.Acad.Interop.NativeComponent;
-using Prisarix.CAE.Modules.RibbonElementsProviders;
 using Prisarix.Studio;
 using Prisarix.Studio.Solution.Solution;
 using Prisarix.Utils;

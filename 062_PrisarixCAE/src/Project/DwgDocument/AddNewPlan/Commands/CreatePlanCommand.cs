@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using Prisarix.CAE.Project.DwgDocument.AddNewPlan.Interfaces;
-using Prisarix.CAE.Studio;
 using Prisarix.Utils;
 
 namespace Prisarix.CAE.Project.DwgDocument.AddNewPlan.Commands

@@ -1,0 +1,11 @@
+using Prisarix.Acad.CadContextMenu;
+
+namespace Prisarix.CAE.CadContextMenu.ImportRoomsCommand
+{
+	/// <summary>
+	/// The context menu entry of a floor contour that imports its rooms from a Revit export file.
+	/// </summary>
+	public interface IImportRoomsFromRevitContextMenuCommand : ICommandBuilder
+	{
+	}
+}
