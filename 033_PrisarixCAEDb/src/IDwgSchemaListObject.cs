@@ -8,11 +8,6 @@ namespace Prisarix.CAE.Db;
 public interface IDwgSchemaListObject
 {
     /// <summary>
-    /// Имя dwg-файла, по которому строится фитинг
-    /// </summary>
-    public const string DwgSchemaFileName = "tempDwgSchemaFile.dwg";
-
-    /// <summary>
     /// DB-объект, являющийся элементом спецификации
     /// </summary>
     IDbDwgSchemaListObject DbDwgSchemaObject { get; }
@@ -28,4 +23,15 @@ public interface IDwgSchemaListObject
     /// Путь к временному dwg-файлу, по которому зостраивается спецификация
     /// </summary>
     string DwgSchemaFilePath { get; }
+}
+
+/// <summary>
+/// The constants of <see cref="IDwgSchemaListObject"/> (an interface of this runtime cannot hold them).
+/// </summary>
+public static class DwgSchemaListObject
+{
+    /// <summary>
+    /// Имя dwg-файла, по которому строится фитинг
+    /// </summary>
+    public const string DwgSchemaFileName = "tempDwgSchemaFile.dwg";
 }

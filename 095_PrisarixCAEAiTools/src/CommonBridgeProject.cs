@@ -1,5 +1,5 @@
 using System.IO;
-using Prisarix.CAE.Aibridge.Channel;
+using Prisarix.CAE.AiBridge.Channel;
 using Prisarix.CAE.AiBridge.Catalog;
 using Prisarix.CAE.Db.DatabaseProxyComponent;
 using Prisarix.Common.Guard;

@@ -137,6 +137,11 @@ public abstract class DbSpaceWrapperItem<T>
     public virtual bool Moveable => true;
 
     /// <summary>
+    /// A wrapper has no element number of its own.
+    /// </summary>
+    public virtual int ElementId => 0;
+
+    /// <summary>
     /// Reports the wrapped type, which DbSpace compares against to find nested opening kits.
     /// </summary>
     public Type DbIdType => typeof(T);

@@ -1,14 +1,14 @@
 namespace Prisarix.CAE.Db.Space;
 
 /// <summary>
-/// Default members give ElementId 0 and Moveable true to any implementer that does not override
-/// them.
+/// An element of a space item. Implementers without an element number give ElementId 0, and
+/// those that do not restrict moving give Moveable true.
 /// </summary>
 public interface IDbSpaceElementItem : IDbSpaceItem, ISpaceItemMatrix3d
 {
-	public int ElementId => 0;
+	int ElementId { get; }
 
-	public bool Moveable => true;
+	bool Moveable { get; }
 
 	Prisarix.Graphic.Interfaces.IDbGraphicProvider GraphicProvider { get; }
 

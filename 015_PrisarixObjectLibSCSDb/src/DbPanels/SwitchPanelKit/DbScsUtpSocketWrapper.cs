@@ -63,6 +63,8 @@ public sealed class DbScsUtpSocketWrapper : DbLinkedKitItem<DbScsUtpSocket>, IDb
 
     public bool Moveable => false;
 
+    public int ElementId => 0;
+
     /// <summary>
     /// Both parts fall back to empty text when no socket is linked, leaving only the slot label,
     /// e.g. " [Slot: 3]".

@@ -28,4 +28,18 @@ public sealed class DelegateReportFactory<TRecord> : IReportAreaDocumentFactory<
         Guard.ThrowIf.Variable.IsNull(report, nameof(report));
         return report;
     }
+
+    /// <summary>
+    /// The top-level report is built the same way as any other.
+    /// </summary>
+    public DocReport BuildRootReport(IReadOnlyList<TRecord> records)
+    {
+        Guard.ThrowIf.Argument.IsNull(records, nameof(records));
+        return BuildReport(records);
+    }
+
+    /// <summary>
+    /// Records are visited depth first.
+    /// </summary>
+    public ReportAreaRecordOrder RecordOrder => ReportAreaRecordOrder.DepthFirst;
 }

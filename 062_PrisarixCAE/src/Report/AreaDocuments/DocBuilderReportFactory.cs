@@ -39,4 +39,18 @@ public sealed class DocBuilderReportFactory<TRecord> : IReportAreaDocumentFactor
                 string.Format(CaeProjectLocalizationDictionary.НеНайденШаблон___0__.GetLocalizedString(), _patternPath));
         return docReport;
     }
+
+    /// <summary>
+    /// The top-level report is built the same way as any other.
+    /// </summary>
+    public DocReport BuildRootReport(IReadOnlyList<TRecord> records)
+    {
+        Guard.ThrowIf.Argument.IsNull(records, nameof(records));
+        return BuildReport(records);
+    }
+
+    /// <summary>
+    /// Records are visited depth first.
+    /// </summary>
+    public ReportAreaRecordOrder RecordOrder => ReportAreaRecordOrder.DepthFirst;
 }

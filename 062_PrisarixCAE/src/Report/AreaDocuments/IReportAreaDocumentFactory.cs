@@ -21,16 +21,11 @@ namespace Prisarix.CAE.Report.AreaDocuments;
 		/// </summary>
 		/// <param name="records">Записи</param>
 		/// <returns>Отчёт</returns>
-		DocReport BuildRootReport(IReadOnlyList<TRecord> records)
-		{
-			// By default the top-level report is built the same way as any other.
-			Guard.ThrowIf.Argument.IsNull(records, nameof(records));
-			return BuildReport(records);
-		}
+		DocReport BuildRootReport(IReadOnlyList<TRecord> records);
 		
 		/// <summary>
 		/// Порядок обхода записей области, в котором фабрика создаёт отчёты.
 		/// По умолчанию — <see cref="ReportAreaRecordOrder.DepthFirst"/>.
 		/// </summary>
-		ReportAreaRecordOrder RecordOrder => ReportAreaRecordOrder.DepthFirst;
+		ReportAreaRecordOrder RecordOrder { get; }
 }
