@@ -4,7 +4,7 @@ namespace Evos.Api.Model.Read;
 /// A point as the exchange server sends it, in metres. Only the values: the conversion to the CAD
 /// geometry lives beside the geometry.
 /// </summary>
-public sealed class DtoPoint3d
+public sealed partial class DtoPoint3d
 {
     /// <summary> The X coordinate. </summary>
     public double X { get; set; }

@@ -6,7 +6,7 @@ namespace Evos.Api.Model.Read;
 /// live beside the geometry, so that this class compiles where that geometry does not (the CDS
 /// HTTP server).
 /// </summary>
-public sealed class DtoTransformationMatrix
+public sealed partial class DtoTransformationMatrix
 {
     /// <summary> The number of values of a matrix. </summary>
     public const int ValueCount = 12;
