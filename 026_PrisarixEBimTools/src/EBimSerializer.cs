@@ -9,7 +9,6 @@ using Prisarix.EBimSerializer.Serialize;
 using Prisarix.EBimSerializer.Serialize.SerializableObjects;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
-using Prisarix.Studio.DataBase.Model;
 using Prisarix.Utils;
 using MessageBox = System.Windows.MessageBox;
 using Prisarix.Interfaces;

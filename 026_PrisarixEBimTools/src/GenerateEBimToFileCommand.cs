@@ -1,8 +1,6 @@
 using Prisarix.CAE;
 using Prisarix.CAE.Project.EBim;
-using Prisarix.Studio.Forms.ProgressShower;
 using Prisarix.Utils;
-using Prisarix.Studio.DataBase.Model;
 using Prisarix.Studio.Tree;
 
 namespace Prisarix.EBimTools;

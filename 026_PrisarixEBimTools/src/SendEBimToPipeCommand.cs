@@ -10,7 +10,6 @@ using Prisarix.Guard;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils;
-using Prisarix.Controls.UI.ProgressBar;
 
 namespace Prisarix.EBimTools
 {

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Threading.Tasks;
 using System.Windows;
-using Prisarix.Controls.UI.ProgressBar;
 using Prisarix.Graphic.Interfaces;
 using Prisarix.Graphic.Services;
 using Prisarix.OpenCascade.Interop;

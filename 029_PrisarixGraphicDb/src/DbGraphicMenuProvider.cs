@@ -18,7 +18,6 @@ using Prisarix.Platform;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
-using Prisarix.Platform.UI.ImageContainer;
 using Prisarix.Platform.UI.ProgressBar;
 using Prisarix.Studio.Forms;
 using Prisarix.Utils;

@@ -1,8 +1,7 @@
 using Prisarix.CAE.Localization;
-using Prisarix.Electrica.Calc.CalcChecks.Checks.PropertyVisible.PropertyVisible;
+using static Prisarix.Electrica.Calc.CalcChecks.Checks.PropertyVisible.PropertyVisible;
 using Prisarix.Electrica.Calc.Localization;
 using Prisarix.Extensions;
-using Prisarix.Kit.Common;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.Platform.Localization;

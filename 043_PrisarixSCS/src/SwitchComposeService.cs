@@ -12,7 +12,6 @@ using Prisarix.ObjectLib.SCS.Db.DbPhone;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS.Localization;
 using Prisarix.Studio;
-using Prisarix.Studio.Model.Manager;
 using Prisarix.Utils;
 using static Prisarix.SCS.Localization.ScsCoreLocalizationDictionary;
 

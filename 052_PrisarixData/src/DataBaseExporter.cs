@@ -24,7 +24,6 @@ using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.UI.ProgressBar;
 using Prisarix.Reflection;
-using Prisarix.Studio.DataBaseBase;
 using Prisarix.Utils;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.Forms;

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows;
 using Prisarix.Design;
 using Prisarix.Platform.FormExtension;
-using Prisarix.Platform.UI.Dialog;
 using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Studio.Forms;

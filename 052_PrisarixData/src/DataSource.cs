@@ -18,7 +18,6 @@ using Prisarix.Data.DataBaseMager;
 using Prisarix.Data.DataModel;
 using Prisarix.Data.DbConnection;
 using Prisarix.Data.DbSourceFile;
-using Prisarix.Data.DbWpfForm.Filter;
 using Prisarix.Data.Forms.WPF;
 using Prisarix.Data.Localization;
 using Prisarix.Database.SqlBase;
@@ -28,7 +27,6 @@ using Prisarix.Platform;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
-using Prisarix.Platform.UI.Forms.WPF;
 using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Studio.Localization;
@@ -2868,6 +2866,29 @@ namespace Prisarix.Data
 			int dbId = -1)
 		{
 			return UserSelect(predicate, TreeState.Loaded, newFiltredObjectDelegate, dbId);
+		}
+
+		public IDataObject UserSelect(UserSelectPredicate predicate, UserSelectOptions options,
+			NewFiltredObjectDelegate newFiltredObjectDelegate, int dbId = -1)
+		{
+			// As the generic overload: the options give the filter's caption and check box, and
+			// items that are not data objects always pass.
+			NewFiltredObject = newFiltredObjectDelegate;
+			using (DataBaseWindow dlg = CreateUserSelectDlg(new Type[] { }, TreeState.Loaded,
+				!(options?.DefaultCheckBoxState ?? false)))
+			{
+				if (dlg == null)
+					return null;
+				if (predicate != null)
+				{
+					dlg.DataFilter = new PredicateFilter<IItem>(options?.CanSelectFiltredItem ?? false, item =>
+					{
+						var dataObjectItem = item as IDataObject;
+						return dataObjectItem == null || predicate(dataObjectItem.Object);
+					}, options != null ? options.FilterText : string.Empty);
+				}
+				return UserSelect(dlg, dbId);
+			}
 		}
 
 		public IDataObject UserSelect(UserSelectPredicate predicate, TreeState state,

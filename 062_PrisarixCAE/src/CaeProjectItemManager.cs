@@ -13,7 +13,6 @@ using Prisarix.Data;
 using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio;
-using Prisarix.Studio.Collection;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;

@@ -1,4 +1,3 @@
-using Prisarix.Studio.Model.Utils;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Utils;
 using System.Linq;

@@ -11,7 +11,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Studio;
 using Prisarix.Utils;
 using Prisarix.Studio.Forms;
-using Prisarix.Studio.Report;
+using static Prisarix.Studio.Report;
 using Prisarix.Studio.Tree;
 using System;
 using System.Collections;

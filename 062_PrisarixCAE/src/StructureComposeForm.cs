@@ -12,7 +12,7 @@ using Prisarix.Db.Applications.Cae.Model;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio;
 using Prisarix.Studio.Forms;
-using Prisarix.Studio.Report;
+using static Prisarix.Studio.Report;
 using Prisarix.Studio.Tree;
 using System;
 using System.ComponentModel;

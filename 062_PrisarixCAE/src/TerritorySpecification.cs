@@ -2,7 +2,6 @@
 
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Project;
-using Prisarix.Controls.UI.Dialogs;
 using Prisarix.Studio;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.Core.Localization;

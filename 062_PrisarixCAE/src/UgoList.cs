@@ -11,7 +11,6 @@ using Prisarix.CAE.Report;
 using Prisarix.CAE.Report._Common;
 using Prisarix.CAE.Report.Ugo;
 using Prisarix.CAE.Report.UgoList;
-using Prisarix.Controls.UI.Dialogs;
 using Prisarix.Kit;
 using Prisarix.Kit.Doc_Core;
 using Prisarix.Kit.Localization;

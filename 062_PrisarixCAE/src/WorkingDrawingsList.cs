@@ -9,8 +9,6 @@ using Prisarix.ReportGenerator.Documents;
 using Prisarix.Studio;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.Core.Localization;
-using Prisarix.Studio.DataBase;
-using Prisarix.Studio.DataBase.Model;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Utils;

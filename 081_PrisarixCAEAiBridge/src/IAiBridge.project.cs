@@ -1,7 +1,6 @@
 using Prisarix.CAE.AiBridge.Channel;
 using Prisarix.CAE.AiBridge.Contract;
 using Prisarix.Cad.Model;
-using Prisarix.Studio.DataBase.Model;
 
 namespace Prisarix.CAE.AiBridge;
 

@@ -2,7 +2,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Piping.Common.BuildingModel;
 using Prisarix.Platform.Platform;
-using Prisarix.Platform.Reflection.Attributes;
 
 namespace Prisarix.Heating.Nets;
 

@@ -1,7 +1,6 @@
 using Prisarix.Acad.Objects.DefaultDataSetter;
 using Prisarix.CAE.Localization;
 using Prisarix.Common.Guard;
-using Prisarix.Platform.Reflection.Attributes;
 using Prisarix.Platform.Platform;
 
 namespace Prisarix.Heating.Nets;

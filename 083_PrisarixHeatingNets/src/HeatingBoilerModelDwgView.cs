@@ -8,7 +8,6 @@ using Prisarix.CAE.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Heating.Nets.Localization;
 using Prisarix.Piping.Common.Localization;
-using Prisarix.Platform.Reflection.Attributes;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio;
 using Prisarix.Data;

@@ -1,7 +1,6 @@
 using System.Drawing.Imaging;
 using System.Windows.Media;
 using Prisarix.Kit.ImageContainer;
-using Prisarix.Platform.UI.ImageContainer;
 using Prisarix.Studio;
 
 namespace Prisarix.Acad

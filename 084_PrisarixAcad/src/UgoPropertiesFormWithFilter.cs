@@ -10,7 +10,6 @@ using Prisarix.Data;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio.Forms;
-using Prisarix.Studio.Services;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 

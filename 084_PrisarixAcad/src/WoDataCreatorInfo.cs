@@ -1,4 +1,3 @@
-using Prisarix.Studio.DataBase.Model;
 
 namespace Prisarix.Acad
 {

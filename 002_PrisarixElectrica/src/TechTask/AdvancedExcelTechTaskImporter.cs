@@ -1,12 +1,10 @@
 using JetBrains.Annotations;
-using Prisarix.Controls.Impl.UI;
 using Prisarix.Data;
 using Prisarix.Data.ExcelImpoter;
 using Prisarix.Extensions;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Prisarix.Studio.Extensibility;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using System;
@@ -15,7 +13,6 @@ using System.Linq;
 using Prisarix.Electrica.Localization;
 using static Prisarix.OS;
 using Prisarix.Studio.Core;
-using Prisarix.Studio.Impl.Service;
 
 namespace Prisarix.Electrica.TechTask
 {

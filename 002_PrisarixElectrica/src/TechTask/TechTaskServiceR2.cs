@@ -25,7 +25,6 @@ using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
 using Prisarix.Settings;
 using Prisarix.Studio.Forms;
-using Prisarix.Studio.Model.Attributes;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;

@@ -1,5 +1,4 @@
 using Prisarix.Data;
-using Prisarix.Data.DbProvider;
 using Prisarix.Graphic.Interfaces;
 using Prisarix.Graphic.Protectors;
 using Prisarix.ObjectLib.ESN.Db.Localization;

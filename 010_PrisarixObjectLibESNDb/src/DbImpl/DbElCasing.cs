@@ -5,7 +5,6 @@ using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.ESN.Db.Model;
 
 using Prisarix.Platform;
-using Prisarix.Platform.Anys.Access.Anys.ValueList;
 using Prisarix.Platform.Localization;
 
 using Prisarix.Data;

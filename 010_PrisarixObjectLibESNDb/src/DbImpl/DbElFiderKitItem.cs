@@ -6,7 +6,6 @@ using Prisarix.CAE.Db;
 using Prisarix.CAE.Db.DbMaterialSets;
 using Prisarix.Data;
 using Prisarix.Studio;
-using Prisarix.Studio.DataBase;
 using Prisarix.Kit;
 using Prisarix.Kit.ImageContainer;
 using Prisarix.Kit.RectPropertyControl;

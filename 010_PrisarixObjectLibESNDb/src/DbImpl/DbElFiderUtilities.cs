@@ -10,7 +10,7 @@ using Prisarix.ObjectLib.ESN.Db.ElsEnums;
 using Prisarix.ObjectLib.ESN.Db.Evos.PropertySetters;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.ESN.Db.Model;
-using Prisarix.ObjectLib.ESN.Db.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.ESN.Db.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Reflection;

@@ -13,7 +13,7 @@ using Prisarix.ObjectLib.ESN.Db.ElsEnums;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.ESN.Db.Model;
 using Prisarix.ObjectLib.ESN.Db.Model.FiderGadgets;
-using Prisarix.ObjectLib.ESN.Db.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.ESN.Db.PropertyVisible.PropertyVisible;
 using Prisarix.Reflection;
 using Prisarix.Utils;
 using Prisarix.Kit.ImageContainer;
@@ -22,7 +22,6 @@ using Prisarix.ObjectLib.WireCommon.Db.DbFider;
 using Prisarix.Platform.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Reflection.Extensions;
-using Prisarix.Studio.DataBase;
 using Prisarix.ObjectLib.ESN.Db.PropertyVisible;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl

@@ -23,9 +23,6 @@ using Prisarix.ObjectLib.WireCommon.Db.DbFider;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Prisarix.Studio.BoM.Model.Specs.Dossiers;
-using Prisarix.Studio.CAE.Model.BoM.Spec;
-using Prisarix.Studio.ItemComparer;
 using Prisarix.Utils;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl

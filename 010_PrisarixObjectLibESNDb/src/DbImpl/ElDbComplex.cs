@@ -21,7 +21,6 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
     using Prisarix.Graphic.Db;
     using Prisarix.Graphic.Interfaces;
     using Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible;
-    using Prisarix.Studio.DataBase;
     using Prisarix.Kit;
     using Prisarix.Platform;
     using Prisarix.Platform.PlatformIfaces;

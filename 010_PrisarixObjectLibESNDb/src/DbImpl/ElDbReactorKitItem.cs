@@ -6,7 +6,6 @@ using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.Messages;
 using Prisarix.Platform.Localization;
-using Prisarix.Platform.Logging;
 using Prisarix.Platform.UI;
 using Prisarix.Reflection;
 using Prisarix.Studio.Reflection;

@@ -13,7 +13,6 @@ using Prisarix.Studio.Forms;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
-using Prisarix.Studio.WPF.Theme;
 using Prisarix.Utils;
 using Prisarix.Utils.Api;
 using Microsoft.Win32;

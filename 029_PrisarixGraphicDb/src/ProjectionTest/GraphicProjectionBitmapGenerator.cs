@@ -8,7 +8,6 @@ using Prisarix.Graphic.TriangulatedMesh;
 using Prisarix.Graphic.TriangulatedMeshToolkit;
 using Prisarix.Kit.ImageContainer;
 using Prisarix.Studio.Drawing;
-using Prisarix.Studio.Kit.ImageContainer;
 using Prisarix.Utils;
 using Prisarix.Utils.Geometry3d;
 using Prisarix.Utils.Point3d;

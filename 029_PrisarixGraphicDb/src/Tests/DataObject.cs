@@ -4,7 +4,6 @@ using Prisarix.Kit.ImageContainer;
 using Prisarix.Kit.PropertyPage;
 using Prisarix.Reflection;
 using Prisarix.Studio;
-using Prisarix.Studio.Kit.ImageContainer;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using System;

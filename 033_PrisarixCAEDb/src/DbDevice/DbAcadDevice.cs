@@ -10,7 +10,6 @@ using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Product;
 using Prisarix.CAE.Db.Evos.Services.DbObjectExporters;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.Common;
-using Prisarix.Controls.UI.PropertyPage.TypeConverters;
 using Prisarix.Kit.ImageContainer;
 using Prisarix.Kit.PropertyPage;
 using Prisarix.Platform.Localization;

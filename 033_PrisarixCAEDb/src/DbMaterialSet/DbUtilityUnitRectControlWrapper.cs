@@ -4,7 +4,6 @@ using System.Drawing.Design;
 using System.Linq;
 using Prisarix.Common;
 using Prisarix.Controls.UI.PropertyPage.Editors;
-using Prisarix.Controls.UI.PropertyPage.TypeConverters;
 using Prisarix.Data;
 using Prisarix.Data.Localization;
 using Prisarix.Data.UI;

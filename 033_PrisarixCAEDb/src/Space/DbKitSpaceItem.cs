@@ -1,6 +1,5 @@
 using Prisarix.Common.Guard;
 using Prisarix.Graphic.Interfaces;
-using Prisarix.Studio.DataBase.Model;
 using DbPrefabModelKit = Prisarix.CAE.Db.DbDevice.DbPrefabModelKit;
 
 #nullable enable

@@ -3,7 +3,7 @@ using Prisarix.Kit.Reflection;
 using Prisarix.Platform.Localization;
 using static Prisarix.OS;
 using Prisarix.Reflection;
-using Prisarix.Studio.Core.Core.PropertyVisible.PropertyVisible;
+using static Prisarix.Studio.Core.Core.PropertyVisible.PropertyVisible;
 using Prisarix.Studio.Core.Localization;
 using Prisarix.Utils;
 using static Prisarix.Studio.Core.ConfigGeneral;

@@ -31,7 +31,7 @@ public interface IStudio
     /// <summary>
     /// ActiveItem can be set; ActiveDocument and ActiveProject are read-only.
     /// </summary>
-    IItemObject ActiveItem { get; set; }
+    Prisarix.Studio.Solution.IItemObject ActiveItem { get; set; }
     IDocument ActiveDocument { get; }
     IProject ActiveProject { get; }
     IControl ActiveWindow { get; }

@@ -18,16 +18,11 @@ using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.WireCommon.Db;
 using static Prisarix.OS;
 using Prisarix.Platform;
-using Prisarix.Platform.Logging;
 using Prisarix.Reflection;
 using Prisarix.Reflection.Model;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.DocCore;
-using Prisarix.Studio.Model.Forms;
-using Prisarix.Studio.PropGrid;
 using Prisarix.Studio.Reflection;
-using Prisarix.Studio.Server.Protocol.Response;
-using Prisarix.Studio.Solution.DocCore;
 
 namespace Prisarix.Electrica.Reports
 {

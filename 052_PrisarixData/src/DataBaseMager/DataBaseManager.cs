@@ -28,7 +28,6 @@ using Prisarix.Utils.IO;
 using CommonDialog = System.Windows.Forms.CommonDialog;
 using DialogResult = Prisarix.Platform.PlatformIfaces.DialogResult;
 using FileInfo = System.IO.FileInfo;
-using Prisarix.Kit.TrueGrid.Editors;
 using Prisarix.Platform.UI;
 using Prisarix.Platform.Platform;
 

@@ -12,7 +12,6 @@ namespace Prisarix.Data.DataBaseMager
     using Prisarix.Common.Guard;
     using Prisarix.Data.DbSourceFile;
     using Prisarix.Data.Localization;
-    using Prisarix.Data.Sinchronize;
     using Prisarix.Extensions;
     using static Prisarix.OS;
     using Prisarix.Platform;

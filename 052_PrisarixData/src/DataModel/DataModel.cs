@@ -4,22 +4,11 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using Prisarix.Data;
 using Prisarix.Data.DataModel.ExportModel;
-using Prisarix.Data.DataModel.Import;
-using Prisarix.Data.DataModel.OldFieldNameAttribute;
-using Prisarix.Data.DataModel.SqlServer2005Model;
-using Prisarix.Data.DataModel.SqlServer2005Model.DbTypes;
 using Prisarix.Reflection;
-using Prisarix.Studio.Core.Model;
-using Prisarix.Studio.Database.Model;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Forms;
-using Prisarix.Kit.Validator;
 using Guard;
-using Prisarix.Studio.Setting;
 using Prisarix.Platform;
-using Prisarix.Studio.Kit.Connecting;
-using Prisarix.Studio.MssqlMetadataProvider;
-using Prisarix.Studio.ReaderWriter;
 using Prisarix.Utils;
 
 namespace Prisarix.Data.DataModel

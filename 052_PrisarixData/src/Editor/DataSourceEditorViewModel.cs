@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Prisarix.Reflection;
-using Prisarix.Studio.Kit.Helpers;
 using Prisarix.Studio.WPF.PropertyGrid;
 using Prisarix.Utils;
 

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
-using Prisarix.Studio.WPF.Extensions;
 using Prisarix.Studio.WPF.PropertyGrid;
 
 namespace Prisarix.Data.Editor

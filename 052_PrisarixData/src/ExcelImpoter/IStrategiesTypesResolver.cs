@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 
-using Prisarix.Data.ExcelImpoter.Contracts;
 
 namespace Prisarix.Data.ExcelImpoter
 {

@@ -1,9 +1,6 @@
 using System.Linq;
 using Prisarix.Data.Localization;
-using Prisarix.Graphic.Images;
 using Prisarix.Reflection;
-using Prisarix.Studio.DataBase.Images;
-using Prisarix.Studio.Kit.ImageBrush;
 using Prisarix.Studio.Tree;
 
 namespace Prisarix.Data.ExcelImpoter

@@ -3,8 +3,6 @@ using System.Linq;
 using Prisarix.Data.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
-using Prisarix.Studio.DataBase.Images;
-using Prisarix.Studio.Kit.ImageBrush;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using JetBrains.Annotations;
-using Prisarix.Data.Forms.ExportEntitys;
 using Prisarix.Data.Localization;
 using Prisarix.Platform;
 using Prisarix.Reflection;

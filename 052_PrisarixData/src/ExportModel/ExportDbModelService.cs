@@ -5,7 +5,6 @@ using Guard;
 using JetBrains.Annotations;
 using Prisarix.Data.DataBaseMager;
 using Prisarix.Data.DataModel;
-using Prisarix.Data.Forms.ExportEntitys;
 using Prisarix.Data.Localization;
 using Prisarix.ModuleBase;
 using static Prisarix.OS;

@@ -1,6 +1,5 @@
 using Prisarix.Reflection;
 using Prisarix.Studio.Forms;
-using Prisarix.Studio.Forms.WPF;
 
 namespace Prisarix.Data.Forms
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using JetBrains.Annotations;
-using Prisarix.Studio.DataBase.Model;
 using Prisarix.Studio.Tree;
 
 namespace Prisarix.Data.LazyLoad;

@@ -4,7 +4,6 @@ using System.IO;
 using Prisarix.Acad;
 using Prisarix.CAE.Project.Ifc;
 using Prisarix.CAE.Project.Ifc.Interfaces;
-using Prisarix.Kit.Interface;
 using static Prisarix.OS;
 using Prisarix.Studio;
 using Prisarix.Studio.Utils;

@@ -15,7 +15,6 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Traces.Trace;
 using Prisarix.Platform.WeakEventManager;
 using Prisarix.Reflection;
-using Prisarix.Studio.Dynamic;
 using System;
 using System.ComponentModel;
 

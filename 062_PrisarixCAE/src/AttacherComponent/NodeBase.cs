@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using Prisarix.Acad;
 using Prisarix.Studio.Tree;
-using Prisarix.Studio.Tree.Images;
 using Prisarix.Utils;
 
 namespace Prisarix.CAE.AttacherComponent;

@@ -5,7 +5,7 @@ using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Acad.Attributes;
 using Prisarix.Acad.Net;
-using Prisarix.CAE.Images;
+using static Prisarix.CAE.Images;
 using Prisarix.CAE.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;

@@ -9,9 +9,6 @@ using Prisarix.Acad.Net;
 using Prisarix.Acad.Serializable;
 using Prisarix.CAE.Localization;
 using Prisarix.Extensions;
-using Prisarix.Studio.Model.Content.Core;
-using Prisarix.Studio.Model.Content.Providers.History;
-using Prisarix.Studio.Toolware.Forms;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 

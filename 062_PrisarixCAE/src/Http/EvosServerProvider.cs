@@ -2,8 +2,6 @@ using Evos.Api.Model.Input;
 using Prisarix.CAE.Db.Evos.Interface;
 using Prisarix.CAE.Http.Interfaces;
 using Prisarix.CAE.Model.SnapModeling;
-using Prisarix.Platform.Model.SystemSettings;
-using Prisarix.Studio.DataBase;
 using System.Net.Http.Headers;
 using Prisarix.Utils;
 using Prisarix.CAE.Http.InProcessClient;

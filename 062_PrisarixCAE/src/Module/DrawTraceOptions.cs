@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using Prisarix.CAE.Localization;
-using Prisarix.CAE.Module.PropertyVisible.PropertyVisible;
+using static Prisarix.CAE.Module.PropertyVisible.PropertyVisible;
 using Prisarix.Kit.Reflection;
 using Prisarix.Reflection;
 using Prisarix.CAE.Module.PropertyVisible;

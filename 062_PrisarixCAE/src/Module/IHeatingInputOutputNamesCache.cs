@@ -4,7 +4,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.ModuleBase.UserInterface;
 using Prisarix.Net.PathId;
-using Prisarix.Platform.ValueCachePlugin.Collections;
 using Prisarix.Uni.Extensions;
 using Prisarix.CAE.Project.NameProviders;
 

@@ -8,7 +8,7 @@ using Prisarix.Acad.ObjectService;
 using Prisarix.Acad.Objects;
 using Prisarix.Acad.Settings;
 using Prisarix.ModuleBase;
-using Prisarix.Kit.Reflection.TypeExtensionUtils;
+using static Prisarix.Kit.Reflection.TypeExtensionUtils;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;

@@ -13,8 +13,6 @@ using Prisarix.Data;
 using Prisarix.Data.UI;
 using Prisarix.Reflection;
 using Prisarix.Studio.DocCore;
-using Prisarix.Studio.DocCore.Ifaces;
-using Prisarix.Studio.Forms.PropPage;
 
 #nullable enable
 

@@ -9,7 +9,6 @@ using Prisarix.Platform.Platform;
 using Prisarix.Platform.Project;
 using Prisarix.Studio;
 using Prisarix.Studio.Core;
-using Prisarix.Studio.QuickAccess;
 using Prisarix.Studio.Utils;
 using Prisarix.Studio.Solution;
 using Prisarix.Utils;
@@ -17,7 +16,6 @@ using System.Windows;
 using System.Xml;
 using Prisarix.CAE.DataAccess;
 using System;
-using Prisarix.Studio.KitControls;
 
 namespace Prisarix.CAE.Project
 {

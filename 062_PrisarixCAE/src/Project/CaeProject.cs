@@ -10,8 +10,6 @@ using Prisarix.Kit;
 using Prisarix.Kit.Reflection;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Prisarix.Studio.DataBase;
-using Prisarix.Studio.DataBase.Model;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Tree;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Prisarix.Studio.Solution;
 // ReSharper disable All
 
 namespace Prisarix.CAE.Project

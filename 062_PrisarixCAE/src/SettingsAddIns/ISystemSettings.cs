@@ -1,5 +1,5 @@
 using Prisarix.CAE.Project.Ifc;
-using Prisarix.Studio.Core.ConfigGeneral;
+using static Prisarix.Studio.Core.ConfigGeneral;
 using Prisarix.Studio.Core;
 
 namespace Prisarix.CAE.SettingsAddIns

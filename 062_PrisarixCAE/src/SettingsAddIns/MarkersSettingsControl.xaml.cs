@@ -5,7 +5,6 @@ using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Studio.Tree;
-using Prisarix.Studio.WPF.Markers;
 using Prisarix.Studio.WPF.TreeControl;
 using Prisarix.Utils;
 using System;

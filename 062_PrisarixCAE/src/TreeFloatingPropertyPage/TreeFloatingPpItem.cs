@@ -9,10 +9,8 @@ using Prisarix.Acad.Localization;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.Extensions;
 using Prisarix.Studio.Forms;
-using Prisarix.Studio.Main;
 using Prisarix.Studio.Properties;
 using Prisarix.Studio.Tree;
-using Prisarix.Studio.UserInteraction;
 using Prisarix.Studio.WPF.PropertyGrid;
 using Prisarix.Utils;
 

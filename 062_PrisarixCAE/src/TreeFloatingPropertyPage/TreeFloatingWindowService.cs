@@ -6,7 +6,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Localization;
 using Prisarix.Extensions;
-using Prisarix.Studio.UserInteraction;
 using Prisarix.Utils;
 
 namespace Prisarix.CAE.TreeFloatingPropertyPage

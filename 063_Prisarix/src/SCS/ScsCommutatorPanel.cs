@@ -12,8 +12,6 @@ using Prisarix.ObjectLib.WireCommon.ScsPanel.Panel;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.OPS.Db.DbTables.DbDevices;
 using Prisarix.Platform.Platform;
-using Prisarix.Platform.Reflection;
-using Prisarix.Platform.Tables;
 using Prisarix.Reflection;
 using Prisarix.Utils;
 using JetBrains.Annotations;

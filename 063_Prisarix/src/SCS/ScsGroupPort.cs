@@ -13,7 +13,6 @@ using Prisarix.ObjectLib.SCS.Db.Localization;
 using Prisarix.ObjectLib.SCS.Ports;
 using static Prisarix.ObjectLib.SCS.Ports.PropertyBuilder.PropertyBuilder;
 using static Prisarix.ObjectLib.SCS.Ports.PropertyVisible.PropertyVisible;
-using Prisarix.Studio.Automation;
 using Prisarix.Utils;
 using Prisarix.CAE.MarkService;
 using Prisarix.CAE.Model.Markable;

@@ -14,7 +14,6 @@ using Prisarix.Utils;
 using System.Linq;
 using Prisarix.Reflection;
 using JetBrains.Annotations;
-using Prisarix.Studio.SystemOptions;
 
 namespace Prisarix.SCS
 {

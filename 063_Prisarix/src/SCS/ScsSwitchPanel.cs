@@ -31,7 +31,6 @@ namespace Prisarix.SCS {
 	using Prisarix.Platform.Platform;
 	using Prisarix.ObjectLib.Db.Enums;
 	using Prisarix.ObjectLib.WireCommon.Db.DbResources;
-	using Prisarix.Studio.Acad.ScsStyles;
 	using Prisarix.CAE.Evos.AcadEvosIntegration;
 using Prisarix.CAE.Model.Markers;
 

@@ -1,6 +1,5 @@
 using Prisarix.Data;
 using Prisarix.Data.SpecExtraEquipmentEditor;
-using Prisarix.Data.Attributes;
 using Prisarix.Studio;
 using Prisarix.Reflection;
 using System;

@@ -9,7 +9,6 @@ using Prisarix.Extensions;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio;
-using Prisarix.Studio.Utills;
 using Prisarix.Wpf.PropertyGrid.Editors;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbEnvironment;

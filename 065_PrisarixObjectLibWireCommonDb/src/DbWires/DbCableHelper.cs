@@ -5,8 +5,6 @@ using Prisarix.Reflection;
 using Prisarix.Reflection.Limitation;
 using Prisarix.Reflection.Reference;
 using Prisarix.Studio.DocCore;
-using Prisarix.Studio.DrawingAlgorithm.View;
-using Prisarix.Studio.CommonValueObjects;
 using Prisarix.Studio.Drawing;
 using PlaneType = Prisarix.Studio.Drawing.PlaneType;
 using Prisarix.ObjectLib.WireCommon.DbWires.Verification;

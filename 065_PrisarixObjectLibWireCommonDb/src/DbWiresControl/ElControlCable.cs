@@ -19,7 +19,6 @@ using Prisarix.Studio.Tree;
 using Prisarix.Platform.Localization;
 using ComponentModel = System.ComponentModel;
 using Prisarix.Data;
-using Prisarix.Data.ObjectData;
 using Prisarix.ObjectLib.WireCommon.Db.DbWires;
 using Prisarix.Controls.UI;
 using Prisarix.Wpf.PropertyGrid.Editors;

@@ -2,8 +2,6 @@ using System.Windows.Media;
 using Prisarix.Data;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection.Reference;
-using Prisarix.Studio.Drawing.Transformations;
-using Prisarix.Studio.TreeView;
 using Prisarix.Data.Database_kits;
 using Prisarix.Reflection;
 using Prisarix.Studio.DocCore;

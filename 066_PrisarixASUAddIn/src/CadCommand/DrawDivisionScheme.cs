@@ -4,7 +4,6 @@ using Prisarix.ASU.AddIn.Localization;
 using Prisarix.ASU.AddIn.Reports.DivisionScheme;
 using Prisarix.Graphic;
 using Prisarix.ObjectLib.ASU.Db;
-using Prisarix.Platform.ApplicationDecorator.TemplateOptions;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.Core;

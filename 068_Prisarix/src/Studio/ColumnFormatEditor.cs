@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using Prisarix.Kit.PropertyPage;
 using Prisarix.Platform.FormExtension;
-using Prisarix.Platform.UI.Models;
 using Prisarix.Reflection;
 using Prisarix.Utils;
 using System.Windows.Forms;

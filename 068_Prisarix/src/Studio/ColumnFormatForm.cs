@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Forms;
 using Prisarix.Studio.Tree;
+using ListControl = Prisarix.Studio.Forms.ListControl;
 
 namespace Prisarix.Studio
 {

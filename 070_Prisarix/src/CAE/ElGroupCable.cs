@@ -3,7 +3,6 @@ using Prisarix.Reflection;
 using Prisarix.SCS;
 using Prisarix.Acad.Nets;
 using Prisarix.Studio;
-using Prisarix.Studio.Db;
 using Prisarix.Data;
 using System;
 using Prisarix.Kit.Editors;

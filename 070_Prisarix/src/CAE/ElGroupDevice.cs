@@ -10,7 +10,6 @@ using Prisarix.SCS;
 using Prisarix.Config;
 using Prisarix.Platform.WeakEventManager;
 using Prisarix.Studio;
-using Prisarix.Studio.Kit.Drawing2D;
 using Prisarix.Et;
 
 namespace Prisarix.CAE

@@ -12,7 +12,6 @@ using Prisarix.Cad.Model;
 using Prisarix.Data;
 using Prisarix.ETM.Common.Markers;
 using Prisarix.Kit.Reflection;
-using Prisarix.Kit.Xml.Serialization;
 using Prisarix.ObjectLib.WireCommon.CabelSupply;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
 using Prisarix.ObjectLib.WireCommon.Db;

@@ -2,7 +2,6 @@ using Prisarix.Driver;
 using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.CAE.Model.Markable;
-using Prisarix.Controls.Tools;
 using Prisarix.CsPlot;
 using Prisarix.EBase;
 using Prisarix.EBase.Drivers;

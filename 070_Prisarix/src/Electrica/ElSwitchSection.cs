@@ -7,11 +7,10 @@ using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.BoM.Article;
 using Prisarix.CAE.Model.Markable;
 using Prisarix.CAE.Module.BuildingModel.RoomServices;
-using Prisarix.CAE.Module.PropertyGrid;
+using static Prisarix.CAE.Module.PropertyGrid;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.CAE.Visio;
 using Prisarix.Common.Nets;
-using Prisarix.Controls.Tools;
 using Prisarix.CsPlot;
 using Prisarix.EBase;
 using Prisarix.EBase.Drivers;
@@ -32,7 +31,6 @@ using System.Windows.Forms;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.UI;
-using Prisarix.Studio.ControlProperties;
 
 namespace Prisarix.Electrica
 {

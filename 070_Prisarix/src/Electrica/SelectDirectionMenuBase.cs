@@ -6,7 +6,6 @@ using Prisarix.CAE;
 using Prisarix.CAE.GUI.StructureCompose;
 using Prisarix.CAE.Localization;
 using Prisarix.Platform.FormExtension;
-using Prisarix.Platform.FormExtension.Extension;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Forms;
 using Prisarix.Studio.WPF.PropertyGrid;

@@ -20,9 +20,7 @@ using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.DbWires;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
-using Prisarix.Platform.UI.CommonProperty.FileCatalogs.FileCatalogBrowser;
 using Prisarix.Reflection;
-using Prisarix.Studio.DataTable;
 using Prisarix.Utils;
 
 namespace Prisarix.SCS;

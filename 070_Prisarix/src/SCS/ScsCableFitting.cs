@@ -11,7 +11,6 @@ using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.Localization;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.Data;
-using Prisarix.Data.Collections;
 using Prisarix.Data.UI;
 using Prisarix.Guard;
 using Prisarix.ObjectLib.WireCommon.Db;

@@ -10,7 +10,6 @@ using Prisarix.Electrica.Reports.ShellReport;
 using Prisarix.Et;
 using Prisarix.Extensions;
 using Prisarix.Kit.Reflection;
-using Prisarix.Platform.Logging;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Acad.ExtendedWindow;

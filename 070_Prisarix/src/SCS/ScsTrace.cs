@@ -28,7 +28,6 @@ using Prisarix.ObjectLib.WireCommon.Traces.Wire.CableSegment;
 using Prisarix.Reflection;
 using Prisarix.SCS;
 using Prisarix.Studio;
-using Prisarix.Studio.DataBase;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils.Point3d;

@@ -7,7 +7,6 @@ using Prisarix.CAE.Model.Project;
 using Prisarix.CAE.Project.ProjectModel;
 using Prisarix.Data;
 using Prisarix.Extensions;
-using Prisarix.Studio.Model.DataBase;
 using System.Collections.Generic;
 using Prisarix.Cad.Model.Interfaces;
 using Prisarix.ObjectLib.WireCommon.Db;

@@ -10,7 +10,7 @@ using Prisarix.Cad.Toolware;
 using Prisarix.Common.Guard;
 using Prisarix.Common.Nets;
 using Prisarix.Data;
-using Prisarix.Data.DataBase;
+using static Prisarix.Data.DataBase;
 using Prisarix.Data.UI;
 using Prisarix.Extensions;
 using Prisarix.Kit.Reflection;

@@ -1,7 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.Acad.Objects;
 using Prisarix.CAE.Model.Markers;
-using Prisarix.Controls.Xaml.Common;
 using Prisarix.Data;
 using Prisarix.Data.UI;
 using Prisarix.Piping.Common.Fixture;

@@ -14,7 +14,7 @@ using Prisarix.Common.Guard;
 using Prisarix.Data;
 using Prisarix.Extensions;
 using Prisarix.Kit.Reflection;
-using Prisarix.Piping.Common.Fitting.PropertyVisible.PropertyVisible;
+using static Prisarix.Piping.Common.Fitting.PropertyVisible.PropertyVisible;
 using Prisarix.Piping.Common.Ifaces;
 using Prisarix.Piping.Common.Localization;
 using Prisarix.PipingDB;

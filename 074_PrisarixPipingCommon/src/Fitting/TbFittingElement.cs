@@ -38,7 +38,6 @@ using System.Drawing.Design;
 using System.Text;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Report.Specification;
-using Prisarix.Data.NetSource.Db;
 using Prisarix.WS.DbObjects;
 
 namespace Prisarix.Piping.Common.Fitting

@@ -40,7 +40,6 @@ using Prisarix.PipingDB.Valves;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio.DocCore;
-using Prisarix.Studio.Kit.CAD.Extensions;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using Prisarix.Utils.Geometry;

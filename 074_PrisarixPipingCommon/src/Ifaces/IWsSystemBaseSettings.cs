@@ -3,10 +3,7 @@ using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.Graphic.DrawStyles;
 using Prisarix.Piping.Common.Base;
 using Prisarix.Piping.Common.Localization;
-using Prisarix.Studio.Serialization;
-using Prisarix.Platform.Attributes;
 using Prisarix.Reflection;
-using Prisarix.Studio.Tree.Attributes;
 using Prisarix.Utils;
 using System;
 

@@ -2,7 +2,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.SpecAcsoNet;
 using Prisarix.Acad.Wrappers;
-using Prisarix.Controls.Service;
 using Prisarix.PipingDB;
 using Prisarix.Piping.Common.Base;
 using Prisarix.Piping.Common.Ifaces;

@@ -3,7 +3,6 @@ using Prisarix.Acad.AcadDlg;
 using Prisarix.Acad.AcadTool;
 using Prisarix.Cad.Model;
 using Prisarix.Kit;
-using Prisarix.Kit.DataBase.Model;
 using Prisarix.ModuleBase;
 using Prisarix.Piping.Common.Pipes;
 using Prisarix.Utils;

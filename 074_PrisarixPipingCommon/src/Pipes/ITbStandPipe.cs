@@ -1,5 +1,5 @@
 using Prisarix.Acad;
-using Prisarix.Acad.AcadObjectExtensions;
+using static Prisarix.Acad.AcadObjectExtensions;
 using Prisarix.Acad.Interop.Com;
 using Prisarix.Acad.VerticalStructures.Faces;
 using Prisarix.Acad.VerticalStructures.IFaces;

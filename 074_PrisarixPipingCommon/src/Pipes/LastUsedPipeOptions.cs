@@ -10,7 +10,6 @@ using Prisarix.Acad.FloatingPropertyPage;
 using Prisarix.Piping.Common.Ifaces;
 using Prisarix.Piping.Common.WaterSystems;
 using Prisarix.Platform;
-using Prisarix.Platform.Configuration;
 using Prisarix.Platform.Localization;
 
 public sealed class LastUsedPipeOptions : LastUsedOptions<LastUsedPipeOptionsItem>

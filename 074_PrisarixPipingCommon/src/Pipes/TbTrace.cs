@@ -32,7 +32,6 @@ using Prisarix.Platform.Platform;
 using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Studio.DocCore;
-using Prisarix.Studio.Reporting;
 using Prisarix.Studio.Utils;
 using Prisarix.Templates.BuildingModel.FloorsControl;
 using Prisarix.Templates.FieldExpression;

@@ -8,7 +8,6 @@ using Prisarix.CAE;
 using Prisarix.Piping.Common.Ifaces;
 using Prisarix.PipingDB;
 using Prisarix.Platform;
-using Prisarix.Studio.Kit.Data;
 using Prisarix.Utils;
 
 namespace Prisarix.Piping.Common.Pipes;

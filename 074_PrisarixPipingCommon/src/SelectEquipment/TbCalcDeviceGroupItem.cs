@@ -3,7 +3,7 @@ using Prisarix.Piping.Common.Ifaces;
 using Prisarix.Platform;
 using Prisarix.Reflection;
 using Prisarix.Kit.Reflection;
-using Prisarix.Piping.Common.Base.PropertyVisible.PropertyVisible;
+using static Prisarix.Piping.Common.Base.PropertyVisible.PropertyVisible;
 using Prisarix.Piping.Common.Localization;
 using Prisarix.Piping.Common.SelectEquipment.ViewModel;
 using Prisarix.Piping.Common.Base.PropertyVisible;

@@ -2,7 +2,7 @@ using Prisarix.PipingDB;
 using Prisarix.PipingDB.Localization;
 using Prisarix.Piping.Common.Localization;
 using Prisarix.Piping.Common.Ifaces;
-using Prisarix.Piping.Common.Base.PropertyVisible.PropertyVisible;
+using static Prisarix.Piping.Common.Base.PropertyVisible.PropertyVisible;
 using Prisarix.Reflection;
 using Prisarix.Kit.Reflection;
 using Prisarix.Platform;

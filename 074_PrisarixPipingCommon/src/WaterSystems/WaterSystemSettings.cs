@@ -8,7 +8,7 @@ using Prisarix.Kit.Reflection;
 using Prisarix.Piping.Common.Base;
 using Prisarix.Piping.Common.Ifaces;
 using Prisarix.Piping.Common.Localization;
-using Prisarix.Piping.Common.WaterSystems.PropertyReadOnly.PropertyReadOnly;
+using static Prisarix.Piping.Common.WaterSystems.PropertyReadOnly.PropertyReadOnly;
 using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Utils;

@@ -19,7 +19,7 @@ using Prisarix.ObjectLib.ESN.Db.ElectricaSubjectAreas;
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.ESN.Db.Model;
-using Prisarix.ObjectLib.ESN.Db.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.ESN.Db.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.ESN.DbObjects;
 using Prisarix.ObjectLib.ESN.Equipment.Feeders;
 using Prisarix.ObjectLib.ESN.Equipment.Fiders;

@@ -1,6 +1,5 @@
 using Prisarix.Acad;
 using Prisarix.ObjectLib.WireCommon.Db;
-using Prisarix.Studio.DataBase.Model;
 using System;
 using System.Linq;
 using Prisarix.Acad.Objects.DefaultDataSetter;

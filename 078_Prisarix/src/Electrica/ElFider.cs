@@ -17,7 +17,6 @@ using Prisarix.CAE.Model.Markable;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.CAE.Objects.Sets;
 using Prisarix.CAE.Utils;
-using Prisarix.Controls.UI.RectPropertyControl;
 using Prisarix.DataBase.Provider;
 using Prisarix.Studio.DocCore;
 using Prisarix.Electrica.CaeUpdater;

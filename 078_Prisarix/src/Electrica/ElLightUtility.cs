@@ -6,7 +6,6 @@ using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Objects.Sets;
 using Prisarix.Data;
-using Prisarix.Data.Db.DbObject;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.ESN.Db.PubProdCatalog.PartCatalog.PartTypes.Elss;

@@ -26,7 +26,6 @@ using Prisarix.Reflection;
 using Prisarix.SP130;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Forms;
-using Prisarix.Studio.Forms.PropertyGridMenuProviders;
 using Prisarix.Toolware;
 using Prisarix.Utils;
 

@@ -7,8 +7,6 @@ namespace Prisarix.Electrica
     using Prisarix.Data.UI;
     using Prisarix.ObjectLib.ESN.Db;
     using Prisarix.ObjectLib.ESN.Db.DbImpl;
-    using Prisarix.Studio.AL.Entities;
-    using Prisarix.Studio.Kit.Comparers;
 
     /// <summary>
     /// Селектор видов светильников.

@@ -28,7 +28,6 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.Reflection;
-using Prisarix.Studio.Kit.DataBase.ReportObjects;
 using Prisarix.Studio.Tree;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.ObjectLib.ESN.Db.Panel;

@@ -18,8 +18,6 @@ using Evos.Api.Common.Families;
 using Prisarix.Common.Extensions;
 using Prisarix.Common.InternationalSystemOfUnits;
 using Prisarix.Common.InternationalSystemOfUnits.Access;
-using Prisarix.Studio.Kit.DataBase.ReportObjects;
-using Prisarix.Studio.Kit.Extensions;
 using Prisarix.Studio.Tree;
 using Prisarix.ObjectLib.SP130;
 using System;

@@ -12,7 +12,6 @@ using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.Data;
 using Prisarix.Data.UI;
 using Prisarix.Kit.Reflection;
-using Prisarix.Kit.Tools.DocCore;
 using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;
 using Prisarix.ObjectLib.ESN.Db.Localization;
@@ -26,7 +25,6 @@ using Prisarix.PDM.ReferenceService;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Prisarix.Studio.DataBase;
 using Prisarix.Studio.DocCore;
 using Prisarix.Utils;
 

@@ -10,7 +10,7 @@ using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;
 using Prisarix.ObjectLib.ESN.Db.Localization;
-using Prisarix.ObjectLib.ESN.Equipment.Fiders.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.ESN.Equipment.Fiders.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform;

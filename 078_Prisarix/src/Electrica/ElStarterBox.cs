@@ -9,7 +9,6 @@ using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.Reflection;
-using Prisarix.Studio.DataBase.Model;
 using System.ComponentModel;
 using SystemUI = System.Drawing.Design;
 

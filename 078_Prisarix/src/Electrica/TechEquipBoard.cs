@@ -10,7 +10,7 @@ using Prisarix.Legacy.Db.ObjectGeom;
 using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.ESN.Te;
-using Prisarix.ObjectLib.ESN.Te.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.ESN.Te.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using static Prisarix.OS;
 using Prisarix.Reflection;
@@ -24,7 +24,6 @@ using Prisarix.CAE.Model.Localization;
 using Prisarix.Extensions;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform.Localization;
-using Prisarix.Studio.Manager;
 using Evos.Api.Common.Families;
 using Prisarix.ObjectLib.ESN.Te.PropertyVisible;
 

@@ -37,7 +37,7 @@ using Prisarix.ObjectLib.ESN.Evos.PropertySetters.Catalog.ACLoads;
 using Prisarix.ObjectLib.ESN.Evos.PropertySetters.Catalog.Engine;
 using Prisarix.ObjectLib.ESN.Te;
 using Prisarix.ObjectLib.ESN.Te.PropertyVisible;
-using Prisarix.ObjectLib.ESN.Te.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.ESN.Te.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.ESN;
 using Prisarix.ObjectLib.SP130;
 using Prisarix.ObjectLib.WireCommon;

@@ -13,8 +13,6 @@ using Prisarix.Reflection;
 using Prisarix.Studio.Forms;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Tree;
-using Prisarix.Studio.UI.Extensions;
-using Prisarix.Studio.UI.Tree;
 using Prisarix.Utils;
 using System;
 using System.Collections.Generic;

@@ -20,8 +20,6 @@ using Prisarix.Common.InternationalSystemOfUnits;
 using Prisarix.Common.InternationalSystemOfUnits.Access;
 using Prisarix.Studio.Tree;
 using Prisarix.ObjectLib.SP130;
-using Prisarix.Studio.Kit.DataBase.ReportObjects;
-using Prisarix.Studio.Kit.Extensions;
 
 namespace Prisarix.Electrica
 {

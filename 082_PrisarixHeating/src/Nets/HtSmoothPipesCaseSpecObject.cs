@@ -1,7 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.WS.Equipment;
 using Prisarix.Platform;
-using Prisarix.Platform.Model;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.CAE.Db.Query;
 using Prisarix.Data;

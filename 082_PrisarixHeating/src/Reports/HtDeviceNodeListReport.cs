@@ -12,7 +12,7 @@ namespace Prisarix.Heating.Reports
     using Prisarix.CAE.Report._Common;
     using Prisarix.Data;
     using Prisarix.Heating.AddIn.Localization;
-    using Prisarix.OS;
+    using static Prisarix.OS;
     using Prisarix.Studio.Attributes;
     using Prisarix.Studio.Core.Localization;
     using Prisarix.Studio.DocCore;

@@ -4,7 +4,7 @@ namespace Prisarix.Heating.Reports
     using Prisarix.CAE.Project;
     using Prisarix.CAE.Report;
     using Prisarix.CAE.Report._Common;
-    using Prisarix.OS;
+    using static Prisarix.OS;
     using Prisarix.Studio.DocCore;
 
     public class HtDeviceRootReport: ReportDocument, IReportUpdater

@@ -11,7 +11,6 @@ using Prisarix.Heating.DB.DbObjects;
 using Prisarix.Heating.Nets.HtDeviceNodes;
 using Prisarix.Heating.Nets.Module;
 using Prisarix.Kit;
-using Prisarix.Kit.Ifaces;
 using Prisarix.Piping.Common.Module;
 using Prisarix.Studio.Core;
 using Prisarix.Utils;

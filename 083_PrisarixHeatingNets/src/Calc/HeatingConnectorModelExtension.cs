@@ -7,7 +7,7 @@ using Prisarix.Acad.Module;
 using Prisarix.CAE.Db;
 using Prisarix.Extensions;
 using Prisarix.Heating.Nets.Calc.Extensions;
-using Prisarix.Heating.Nets.Calc.Extensions.PropertyVisible.PropertyVisible;
+using static Prisarix.Heating.Nets.Calc.Extensions.PropertyVisible.PropertyVisible;
 using Prisarix.Heating.Nets.Calc.IFaces;
 using Prisarix.Heating.Nets.Localization;
 using Prisarix.Kit.Reflection;

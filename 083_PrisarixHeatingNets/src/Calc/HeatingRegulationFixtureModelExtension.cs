@@ -6,7 +6,7 @@ using Prisarix.Acad.Module;
 using Prisarix.CAE.Db;
 using Prisarix.Cad.Model;
 using Prisarix.Heating.Nets.Calc.Extensions;
-using Prisarix.Heating.Nets.Calc.Extensions.PropertyVisible.PropertyVisible;
+using static Prisarix.Heating.Nets.Calc.Extensions.PropertyVisible.PropertyVisible;
 using Prisarix.Heating.Nets.Calc.IFaces;
 using Prisarix.Heating.Nets.Localization;
 using Prisarix.Kit.Reflection;

@@ -9,7 +9,6 @@ using Prisarix.Heating.Nets.Calc.CalcHelpers;
 using Prisarix.Heating.Nets.Calc.Extensions;
 using Prisarix.Heating.Nets.Calc.IFaces;
 using Prisarix.Heating.Nets.Radiators;
-using Prisarix.Kit.Interop.Primitives;
 using System;
 using System.Linq;
 

@@ -12,7 +12,6 @@ using Prisarix.Heating.Nets.Calc.CalcHelpers;
 using Prisarix.Heating.Nets.Calc.Extensions;
 using Prisarix.Heating.Nets.Calc.IFaces;
 using Prisarix.Heating.Nets.Radiators;
-using Prisarix.Kit.Interop.Primitives;
 using Prisarix.PipingDB;
 using Prisarix.Heating.Nets.Devices;
 

@@ -11,7 +11,7 @@ using Prisarix.Data;
 using Prisarix.EBimTools.Attributes;
 using Prisarix.Piping.Common.Ifaces;
 using Prisarix.Piping.Common.Pipes;
-using Prisarix.PipingDB.PipeProjectDatabase;
+using static Prisarix.PipingDB.PipeProjectDatabase;
 using Prisarix.Utils;
 using Prisarix.WS;
 using Prisarix.Utils.Point3d;

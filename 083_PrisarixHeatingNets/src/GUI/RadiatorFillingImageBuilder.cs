@@ -5,7 +5,6 @@ namespace Prisarix.Heating.Nets.GUI
     using Prisarix.Heating.DB.DbObjects;
     using Prisarix.Heating.Nets.Radiators;
     using Prisarix.Kit.ImageContainer;
-    using Prisarix.Platform.UI.ImageContainer;
     using System;
     using System.Linq;
     using System.Windows;

@@ -1,7 +1,6 @@
 namespace Prisarix.Heating.Nets.GUI
 {
     using Prisarix.Heating.Nets.Radiators;
-    using Prisarix.Platform.UI.ImageContainer;
     using System;
     using System.Diagnostics.CodeAnalysis;
     using System.Globalization;

@@ -13,7 +13,7 @@ using Prisarix.Data.UI;
 using Prisarix.Extensions;
 using Prisarix.Heating.Nets.Calc;
 using Prisarix.Heating.Nets.Calc.IFaces;
-using Prisarix.Heating.Nets.HeatingInput.PropertyVisible.PropertyVisible;
+using static Prisarix.Heating.Nets.HeatingInput.PropertyVisible.PropertyVisible;
 using Prisarix.Heating.Nets.Localization;
 using Prisarix.Kit.Reflection;
 using Prisarix.Piping.Common.Localization;

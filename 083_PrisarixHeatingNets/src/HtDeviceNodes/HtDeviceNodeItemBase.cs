@@ -8,7 +8,6 @@ using Prisarix.Heating.Nets.Localization;
 using Prisarix.Heating.Nets.Radiators;
 using Prisarix.Kit.ImageContainer;
 using Prisarix.Platform.Localization;
-using Prisarix.Platform.UI.ImageContainer;
 
 namespace Prisarix.Heating.Nets.HtDeviceNodes
 {

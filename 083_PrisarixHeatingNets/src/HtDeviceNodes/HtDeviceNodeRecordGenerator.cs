@@ -1,8 +1,7 @@
 using System.Linq;
 using Prisarix.Extensions;
-using Prisarix.Heating.Nets.HtDeviceNodes.PropertyVisible.PropertyVisible;
+using static Prisarix.Heating.Nets.HtDeviceNodes.PropertyVisible.PropertyVisible;
 using Prisarix.Kit.Reflection;
-using Prisarix.Platform.UI.ImageContainer;
 using static Prisarix.Heating.DB.Localization.HtDbLocalizationDictionary;
 using static Prisarix.Heating.Nets.Localization.HtNetsLocalizationDictionary;
 using static Prisarix.PlatformLocalizationDictionary;

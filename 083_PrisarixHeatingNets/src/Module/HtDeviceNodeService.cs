@@ -3,7 +3,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.Net;
 using Prisarix.Common.Guard;
 using Prisarix.Data;
-using Prisarix.Data.Reflection;
 using Prisarix.Heating.DB.DbObjects;
 using Prisarix.Heating.Nets.Radiators;
 using Prisarix.ModuleBase;

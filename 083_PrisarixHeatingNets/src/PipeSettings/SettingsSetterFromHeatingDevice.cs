@@ -1,5 +1,4 @@
 using Prisarix.Kit.ImageContainer;
-using Prisarix.Platform.UI.ImageContainer;
 using JetBrains.Annotations;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Piping.Common.Ifaces;

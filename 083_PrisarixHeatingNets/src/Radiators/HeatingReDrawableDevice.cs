@@ -32,7 +32,7 @@ using Prisarix.Heating.DB.Model;
 using Prisarix.Heating.DB.Model.DbObjects;
 using Prisarix.Heating.Nets.Localization;
 using Prisarix.Heating.Nets.Module;
-using Prisarix.Heating.Nets.PropertyReadOnly;
+using static Prisarix.Heating.Nets.PropertyReadOnly;
 using Prisarix.Heating.Nets.Radiators.PropertyVisible;
 using Prisarix.Kit.ImageContainer;
 using Prisarix.Kit.PropertyPage;

@@ -7,7 +7,6 @@ using Prisarix.Acad.Localization;
 using Prisarix.Common.Guard;
 using Prisarix.Extensions;
 using Prisarix.Studio;
-using Prisarix.Studio.DataBase;
 using Prisarix.Utils;
 
 namespace Prisarix.Acad.BuildingModel

@@ -5,13 +5,8 @@ using Prisarix.Acad.Net;
 using Prisarix.ModuleBase;
 using Prisarix.Platform.Licensing;
 using Prisarix.Platform.Licensing.DemonstrationCheck;
-using Prisarix.Platform.Log;
 using Prisarix.Platform.Project;
-using Prisarix.Platform.Update.Service;
-using Prisarix.Studio.Kit.Licensing.ReadController;
-using Prisarix.Studio.Kit.Services;
 using Prisarix.Utils;
-using Prisarix.Studio.Utils.Licensing.License.Validator;
 
 namespace Prisarix.Acad.Module;
 #pragma warning disable CS0436

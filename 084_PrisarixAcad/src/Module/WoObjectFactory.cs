@@ -10,7 +10,6 @@ using Prisarix.Collections.WriteProtected.Constant.List;
 using Prisarix.Collections.WriteProtected.ReadOnly.List;
 using Prisarix.Common.Extensions;
 using Prisarix.Extensions;
-using Prisarix.Studio.Controls.Prompter;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;

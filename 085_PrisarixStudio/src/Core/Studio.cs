@@ -8,10 +8,8 @@ using System.Windows.Forms;
 using System.Windows.Input;
 using Prisarix.Cad.Model;
 using Prisarix.Platform.Project;
-using Prisarix.Platform.Studio;
 using Prisarix.Reflection;
 using Prisarix.Studio.Core.Core;
-using Prisarix.Studio.Core.OptionsPages;
 using Prisarix.Studio.Core.Solution.Commands;
 using Prisarix.Studio.Core.UI;
 using Prisarix.Studio.Core.UI.Commands;
@@ -44,7 +42,7 @@ namespace Prisarix.Studio.Core
             Config.BackupAction = _saveBackup;
         }
 
-        private IItemObject _activeItem;
+        private Prisarix.Studio.Solution.IItemObject _activeItem;
 
         private object _sel;
 
@@ -82,7 +80,7 @@ namespace Prisarix.Studio.Core
 
         Platform.FormExtension.IControl IStudio.ActiveWindow { get; }
 
-        IItemObject IStudio.ActiveItem
+        Prisarix.Studio.Solution.IItemObject IStudio.ActiveItem
         {
             get => ActiveItem;
             set { ActiveItem = value; }
@@ -163,7 +161,7 @@ namespace Prisarix.Studio.Core
 
         public MainWindow MainForm => UIExtension.Form as MainWindow;
 
-        public IItemObject ActiveItem
+        public Prisarix.Studio.Solution.IItemObject ActiveItem
         {
             get => _activeItem;
             set

@@ -8,7 +8,6 @@ using Prisarix.Common.Extensions;
 using Prisarix.Kit.Localization;
 using static Prisarix.OS;
 using Prisarix.Platform;
-using Prisarix.Platform.Environment;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.Core;

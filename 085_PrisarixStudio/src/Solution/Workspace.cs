@@ -19,7 +19,6 @@ using Prisarix.Studio.Core.Localization;
 using Prisarix.Studio.Core.Solution.Commands;
 using Prisarix.Studio.Core.Solution.ViewModels;
 using Prisarix.Studio.Core.Solution.Views;
-using Prisarix.Studio.Extensions;
 using Prisarix.Studio.Localization;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.UI;

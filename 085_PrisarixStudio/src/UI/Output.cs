@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.UI.Forms;
 using Prisarix.Studio.Core.Localization;
-using Prisarix.Studio.Palette;
 using Prisarix.Studio.Solution;
 using Prisarix.Platform.Localization;
 

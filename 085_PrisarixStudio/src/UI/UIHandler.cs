@@ -1,16 +1,8 @@
 using System.Windows.Forms;
 using Prisarix.Controls;
-using Prisarix.Kit.Default.UI.Forms;
-using Prisarix.Kit.Offline;
-using Prisarix.Kit.UI;
-using Prisarix.Kit.UI.Controls;
-using Prisarix.Kit.Utils;
-using Prisarix.Platform.Contexts;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.Core;
 using Prisarix.Studio.Reflection;
-using Prisarix.Studio.UI.Docking;
-using Prisarix.Studio.UI.OfflineUsage;
 
 // ReSharper disable once CheckNamespace
 namespace Prisarix.Studio.UI;

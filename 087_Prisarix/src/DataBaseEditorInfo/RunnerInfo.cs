@@ -1,11 +1,9 @@
-using Prisarix.Studio.DataBase;
 using Prisarix.Platform.Platform;
 using Prisarix.Utils;
 using Prisarix.Data.DataBaseMager;
 using Prisarix.Data;
 using Prisarix.ObjectLib.SCS.Db.DbWp;
 using Prisarix.SelfLoader;
-using Prisarix.Studio.Config;
 using Prisarix.Studio.Core;
 using Prisarix.ModuleBase;
 

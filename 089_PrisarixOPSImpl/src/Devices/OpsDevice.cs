@@ -37,7 +37,7 @@ using Prisarix.Electrica;
 using Prisarix.Graphic;
 using Prisarix.Kit.Reflection;
 using Prisarix.Data.UI;
-using Prisarix.ObjectLib.WireCommon._Common.PropertyVisible;
+using static Prisarix.ObjectLib.WireCommon._Common.PropertyVisible;
 using Prisarix.OPS.Db.DbTables.BaseItems;
 using Prisarix.OPS.Db.Enums;
 using Prisarix.OPS.Localization;

@@ -67,9 +67,7 @@ using Prisarix.Reflection;
 
 using Prisarix.SCS;
 
-using Prisarix.Studio.DataBase;
 
-using Prisarix.Studio.DataBase.Model;
 
 using Prisarix.Utils;
 

@@ -18,7 +18,7 @@ using Prisarix.Kit.Reflection;
 using Prisarix.OPS.Attributes;
 using Prisarix.OPS.Db.DbTables.DbDevices;
 using Prisarix.OPS.Impl.Devices.DevicesData;
-using Prisarix.OPS.Impl.PropertyVisible.PropertyVisible;
+using static Prisarix.OPS.Impl.PropertyVisible.PropertyVisible;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Interfaces.OpsSubjectArea;
 using Prisarix.OPS.Localization;

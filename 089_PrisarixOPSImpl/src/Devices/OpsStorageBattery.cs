@@ -4,7 +4,6 @@ using Prisarix.CAE.Model.BoM;
 using Prisarix.Cad.Toolware.LibAcad.BaseClasses;
 using Prisarix.Common.Guard;
 using Prisarix.Data;
-using Prisarix.Data.Extensions;
 using Prisarix.Data.UI;
 using Prisarix.OPS.Attributes;
 using Prisarix.OPS.Db.DbTables.DbDevices;

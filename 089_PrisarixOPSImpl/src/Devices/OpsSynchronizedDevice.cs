@@ -9,9 +9,6 @@ using Prisarix.OPS.Impl.Common;
 using JetBrains.Annotations;
 using Prisarix.OPS.Impl.BoM;
 using Prisarix.OPS.Impl.Devices.StructureSync;
-using Prisarix.Studio.Platform.Extensions.Models;
-using Prisarix.Studio.Tree.Visitors;
-using Prisarix.Studio.Visitors.Parser;
 
 namespace Prisarix.OPS.Impl.Devices
 {

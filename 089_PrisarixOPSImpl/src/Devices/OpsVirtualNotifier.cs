@@ -10,7 +10,7 @@ using Prisarix.OPS.Attributes;
 using Prisarix.OPS.Db.Enums;
 using Prisarix.OPS.Enums;
 using Prisarix.OPS.Extensions;
-using Prisarix.OPS.Impl.PropertyVisible.PropertyVisible;
+using static Prisarix.OPS.Impl.PropertyVisible.PropertyVisible;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Interfaces.OpsSystemShells;
 using Prisarix.OPS.Localization;

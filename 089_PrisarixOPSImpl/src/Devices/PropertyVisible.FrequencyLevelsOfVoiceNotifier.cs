@@ -3,7 +3,7 @@ using Prisarix.OPS.Db.Enums;
 using Prisarix.OPS.Enums;
 using Prisarix.OPS.Extensions;
 using Prisarix.OPS.GostTable;
-using Prisarix.OPS.Impl.PropertyVisible.PropertyVisible;
+using static Prisarix.OPS.Impl.PropertyVisible.PropertyVisible;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Localization;
 using Prisarix.Reflection;

@@ -6,13 +6,11 @@ using Prisarix.Acad;
 using Prisarix.Acad.Impl;
 using Prisarix.CAE.DotFields;
 using Prisarix.Common.Guard;
-using Prisarix.Data.Metadata;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.FireAlarm;
 using Prisarix.OPS.Localization;
 using Prisarix.OPS.Module.SoundMap.Colors;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
-using Prisarix.Studio.DataBase.Loader;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 

@@ -8,7 +8,7 @@ using Prisarix.Data.UI;
 using Prisarix.Kit.Reflection;
 using Prisarix.OPS.Db.DbTables.VideoSurveillance;
 using Prisarix.OPS.Impl.Devices.VideoSurveillance;
-using Prisarix.OPS.Impl.PropertyVisible.PropertyVisible;
+using static Prisarix.OPS.Impl.PropertyVisible.PropertyVisible;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.VideoSurveillance;
 using Prisarix.OPS.Localization;

@@ -14,7 +14,6 @@ using Prisarix.ObjectLib.Spatial;
 using Prisarix.ObjectLib.Spatial.Db;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Tree;
-using Prisarix.Studio.Tree.Parents;
 
 namespace Prisarix.ASU.ProjectEditor.Cabinets
 {

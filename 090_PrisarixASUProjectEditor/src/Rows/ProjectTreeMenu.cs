@@ -9,7 +9,6 @@ using Prisarix.ObjectLib.ASU.Db.Localization;
 using Prisarix.ObjectLib.ASU.Db.Project;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Tree;
-using Prisarix.Studio.Tree.ObjectModel;
 
 namespace Prisarix.ASU.ProjectEditor.Rows;
 

@@ -3,7 +3,6 @@ using System.Collections.Immutable;
 using System.Linq;
 using System.Windows;
 using Prisarix.Data;
-using Prisarix.Data.Factories;
 using Prisarix.Utils;
 
 namespace Prisarix.ASU.ProjectEditor.Shell;

@@ -1,4 +1,7 @@
+using System;
 using System.Collections;
+using System.ComponentModel;
+using System.Globalization;
 
 namespace Prisarix.Reflection
 {
@@ -44,6 +47,32 @@ namespace Prisarix.Reflection
         public override void SetValue(object component, object value)
         {
             base.SetValue(component, value is ICollectionTypeDescriptor collection ? collection.Collection : value);
+        }
+
+        /// <summary>
+        /// Converter of a collection value in the grid: the collection is edited by its editor,
+        /// not expanded, and shown as the number of its elements in brackets.
+        /// </summary>
+        public class CustomArrayConverter : CollectionConverter
+        {
+            public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
+            {
+                if (destinationType == typeof(string))
+                {
+                    var list = value is ICollectionTypeDescriptor collection ? collection.Collection : value as ICollection;
+                    if (list != null)
+                    {
+                        return string.Format(CultureInfo.CurrentCulture, "({0})", list.Count);
+                    }
+                }
+
+                return base.ConvertTo(context, culture, value, destinationType);
+            }
+
+            public override bool GetPropertiesSupported(ITypeDescriptorContext context)
+            {
+                return false;
+            }
         }
 
         /// <summary>

@@ -12,6 +12,15 @@ namespace Prisarix.Reflection
     public static class ItemTypeBuilder
     {
         /// <summary>
+        /// По заданному типу получает описание типа <see cref="IItemType"/>; значения подсвойств не запрашиваются.
+        /// </summary>
+        /// <param name="type">Тип, описания которого строятся</param>
+        public static IItemType GetItemType(Type type)
+        {
+            return GetItemType(type, null);
+        }
+
+        /// <summary>
         /// По заданному типу, включая дополнительные свойства, получает описание типа <see cref="IItemType"/> <br/>
         /// и передает делегат для получения значения для подсвойств
         /// </summary>

@@ -10,7 +10,7 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.Logic.Ports;
 using Prisarix.OPS.Db;
 using Prisarix.OPS.Db.Logic.Devices;
-using Prisarix.OPS.Interfaces.Gui.GuiGate;
+using static Prisarix.OPS.Interfaces.Gui.GuiGate;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.BoxStuff;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.FireAlarm;

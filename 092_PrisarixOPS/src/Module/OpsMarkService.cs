@@ -18,7 +18,6 @@ using Prisarix.OPS.Interfaces.OpsDeviceShells.GuardAlarm;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.VideoSurveillance;
 using Prisarix.OPS.Module.PointSensorZones;
 using Prisarix.SCS;
-using Prisarix.Platform.ApplicationContext;
 using Prisarix.Studio.NoteCore;
 using Prisarix.Utils;
 using System;

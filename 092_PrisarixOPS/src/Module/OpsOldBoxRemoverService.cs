@@ -4,7 +4,6 @@ using Prisarix.Acad.Objects;
 using Prisarix.Common.Guard;
 using Prisarix.OPS.Db;
 using Prisarix.OPS.Db.DbTables.DbOpsBoxes;
-using Prisarix.Platform.ApplicationContext;
 using Prisarix.Utils;
 
 namespace Prisarix.OPS.Module;

@@ -12,7 +12,6 @@ using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Er;
 using Prisarix.ObjectLib.WireCommon.Er.User;
-using Prisarix.Studio.Core.PropertyGrid.Categories;
 using Prisarix.Electrica.Calc.Localization;
 using Prisarix.Platform;
 using Prisarix.Studio.Localization;

@@ -21,7 +21,6 @@ using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.SCS;
-using Prisarix.Studio.Kit.Resources;
 using Prisarix.Utils;
 
 namespace Prisarix.Electrica.Module.ShowShellStructureService;

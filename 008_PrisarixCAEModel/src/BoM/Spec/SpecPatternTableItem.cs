@@ -1,4 +1,3 @@
-using Prisarix.Studio.DataBase.Model;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Reflection;
 

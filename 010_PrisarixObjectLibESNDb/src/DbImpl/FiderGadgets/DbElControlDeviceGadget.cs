@@ -11,7 +11,6 @@ using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Reflection.Design.Extensions;
 using Prisarix.Studio;
-using Prisarix.Studio.DataBase;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Utils;
 using System;

@@ -12,8 +12,7 @@ using Prisarix.Studio.Utils;
 using System;
 using System.ComponentModel;
 using Prisarix.ObjectLib.ESN.Db.Model.FiderGadgets;
-using Prisarix.Studio.DataBase;
-using Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets.PropertyVisible;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets {

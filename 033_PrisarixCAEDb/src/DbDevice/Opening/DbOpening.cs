@@ -15,13 +15,11 @@ using Prisarix.CAE.Model.Katalog.CodeServices;
 using Prisarix.CAE.Model.Localization;
 using Prisarix.Common.Services.InternalFamilyIdNumber;
 using Prisarix.Data;
-using Prisarix.Data.ExcelExport;
 using Prisarix.Graphic.EntityGraphics;
 using Prisarix.Graphic.Interfaces;
 using Prisarix.Kit.Reflection;
 using Prisarix.Reflection;
 using Prisarix.Wpf.PropertyGrid.Editors;
-using Prisarix.Wpf.PropertyGrid.Editors.References;
 
 namespace Prisarix.CAE.Db.DbDevice.Opening;
 

@@ -19,7 +19,6 @@ using Prisarix.CAE.Model.Query;
 using Prisarix.Common.Services.InternalFamilyIdNumber;
 using Prisarix.Data;
 using Prisarix.Data.DbObjects;
-using Prisarix.Data.ExcelExport;
 using Prisarix.Data.ExcelImpoter;
 using Prisarix.Data.Forms.CustomControlServices;
 using Prisarix.Graphic.Interfaces;

@@ -18,12 +18,10 @@ using Prisarix.ObjectLib.ESN;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;
 using Prisarix.ObjectLib.ESN.ElContours;
 using Prisarix.Platform.FormExtension;
-using Prisarix.Platform.KitExtension;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Reflection;
 using Prisarix.SCS;
-using Prisarix.Studio.DataBase.Model;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 

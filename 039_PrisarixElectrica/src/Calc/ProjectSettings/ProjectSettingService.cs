@@ -14,12 +14,10 @@ using Prisarix.CAE;
 using Prisarix.Electrica.Calc.ProjectUtils;
 using Prisarix.Powercats;
 using Prisarix.PropertyProvider;
-using Prisarix.Studio.Core.Platform.UI.UserSettings;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using Prisarix.Electrica.Calc.Enums;
-using Prisarix.Studio.Lib;
 using static Prisarix.OS;
 
 using Guard;

@@ -9,7 +9,7 @@ using Prisarix.CAE.Model.RoomsAndFloors;
 using Prisarix.CAE.Plan.Elec;
 using Prisarix.CAE.Project;
 using Prisarix.CAE.Report._Common;
-using Prisarix.CAE.Report._Common.PropertyVisible.PropertyVisible;
+using static Prisarix.CAE.Report._Common.PropertyVisible.PropertyVisible;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.Common.Base;
 using Prisarix.Common.Guard;
@@ -24,10 +24,7 @@ using Prisarix.Reflection.Model;
 using Prisarix.Studio;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.DocCore;
-using Prisarix.Studio.Model.Forms;
 using Prisarix.Studio.Reflection;
-using Prisarix.Studio.Server.Protocol.Response;
-using Prisarix.Studio.Solution.DocCore;
 using Prisarix.CAE.Report._Common.PropertyVisible;
 
 namespace Prisarix.Electrica.Reports.LightReport

@@ -14,11 +14,8 @@ using Prisarix.Reflection;
 using Prisarix.Reflection.Model;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.DocCore;
-using Prisarix.Studio.Model.Forms;
 using Prisarix.Studio.Reflection;
-using Prisarix.Studio.Server.Protocol.Response;
 using Prisarix.Studio.Solution;
-using Prisarix.Studio.Solution.DocCore;
 
 namespace Prisarix.Electrica.Reports.ShellReport
 {

@@ -17,7 +17,6 @@ using Prisarix.Studio.Attributes;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Solution;
-using Prisarix.Studio.Solution.DocCore;
 
 namespace Prisarix.Electrica.Reports.ShellReport
 {

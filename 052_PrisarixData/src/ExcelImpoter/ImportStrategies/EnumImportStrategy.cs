@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
 using System.Windows.Controls;
-using Prisarix.Controls.UI.Design;
 using Prisarix.Controls.UI.PropertyPage.Editors;
 using Prisarix.Data.ExcelImpoter.ImportStrategies.Common;
 using Prisarix.Data.Localization;

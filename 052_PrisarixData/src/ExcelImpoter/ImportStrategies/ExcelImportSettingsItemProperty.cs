@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using Prisarix.Controls.UI.Design;
 using Prisarix.Controls.UI.PropertyPage.Editors;
 using Prisarix.Data.Localization;
 using Prisarix.Kit.Reflection;

@@ -1,5 +1,4 @@
 using JetBrains.Annotations;
-using Prisarix.Data.Logic;
 using Prisarix.Extensions;
 using Prisarix.Kit;
 using Prisarix.Kit.PropertyPage;

@@ -1,4 +1,3 @@
-using Prisarix.Data.Logic;
 using Prisarix.Reflection;
 
 using System.ComponentModel;

@@ -1,10 +1,8 @@
 using JetBrains.Annotations;
-using Prisarix.Data.Forms.Properties;
 using Prisarix.Graphic.Interfaces;
 using Prisarix.Platform.WeakEventManager;
 using Prisarix.Reflection;
 using Prisarix.Studio;
-using Prisarix.Studio.Main.MultiInstances;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.WPF.PropertyGrid;
 using Prisarix.Studio.WPF.SaveFormPosition;
@@ -14,9 +12,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using Prisarix.Platform;
-using Prisarix.Studio.Content;
 using Prisarix.Studio.Forms;
-using Prisarix.Studio.Main;
 
 namespace Prisarix.Data.Forms.WPF
 {

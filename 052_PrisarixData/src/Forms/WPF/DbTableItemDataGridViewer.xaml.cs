@@ -1,7 +1,6 @@
 using Prisarix.Data.DbTableItem;
 using Prisarix.Studio;
 using Prisarix.Studio.Forms;
-using Prisarix.Studio.Main.MultiInstances;
 using System;
 using System.Windows;
 using System.Windows.Controls;

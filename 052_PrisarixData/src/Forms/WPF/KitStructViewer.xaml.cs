@@ -2,7 +2,6 @@ using JetBrains.Annotations;
 using Prisarix.Controls.UI;
 using Prisarix.Data.DbObjects;
 using Prisarix.Platform.FormExtension;
-using Prisarix.Platform.UI.ImageContainer;
 using Prisarix.Platform.WeakEventManager;
 using Prisarix.Reflection;
 using Prisarix.Studio;

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Prisarix.Extensions;
 using Prisarix.Graphic.EntityGraphics;
-using Prisarix.Studio.Model.CwEntities;
 using Xbim.Ifc4.Interfaces;
 
 namespace Prisarix.IfcTools.Graphics.ViewPartFactories

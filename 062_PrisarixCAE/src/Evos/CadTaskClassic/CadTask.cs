@@ -1,6 +1,5 @@
 using System.Runtime.ExceptionServices;
 using System.Runtime.CompilerServices;
-using Prisarix.Kit.Mapping.ValueObjects;
 
 namespace Prisarix.CAE.Evos.CadTaskClassic;
 

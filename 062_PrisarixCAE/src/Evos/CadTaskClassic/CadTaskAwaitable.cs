@@ -2,7 +2,6 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Threading;
-using Prisarix.Kit.Mapping.ValueObjects;
 
 namespace Prisarix.CAE.Evos.CadTaskClassic;
 

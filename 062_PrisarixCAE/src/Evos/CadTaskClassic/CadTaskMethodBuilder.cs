@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Security;
 using System.Threading;
 using System.Runtime.CompilerServices;
-using Prisarix.Kit.Mapping.ValueObjects;
 
 namespace Prisarix.CAE.Evos.CadTaskClassic;
 

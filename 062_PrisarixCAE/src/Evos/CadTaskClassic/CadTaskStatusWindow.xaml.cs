@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Input;
 using System.Threading;
-using Prisarix.Kit.Mapping.ValueObjects;
 using Prisarix.Platform.Localization;
 
 namespace Prisarix.CAE.Evos.CadTaskClassic;

@@ -5,7 +5,6 @@ using Evos.Api.Model;
 using Evos.Api.Model.Identifiers;
 using Prisarix.CAE.Db.Evos.Interface;
 using Prisarix.CAE.Db.Evos.Models;
-using Prisarix.Kit.Mapping.ValueObjects;
 using Prisarix.Platform.Localization;
 
 namespace Prisarix.CAE.Evos.Models;

@@ -8,7 +8,6 @@ namespace Prisarix.CAE.GUI.StructureCompose
     using Objects.Sets;
     using Studio.Forms;
     using Studio.Tree;
-    using Studio.WPF.ColumnTreeControl;
     using Studio.WPF.TreeControl;
 
     /// <summary>

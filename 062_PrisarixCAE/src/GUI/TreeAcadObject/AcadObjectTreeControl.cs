@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Studio.Kit.FormsToWpf;
-using Prisarix.Kit.Reflection.TypeExtensionUtils;
+using static Prisarix.Kit.Reflection.TypeExtensionUtils;
 using Prisarix.Studio.Forms;
 using Prisarix.Studio.Tree;
 using Prisarix.Acad;

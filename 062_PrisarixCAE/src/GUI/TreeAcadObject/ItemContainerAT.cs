@@ -5,9 +5,7 @@ namespace Prisarix.CAE.GUI.TreeAcadObject
     using System.ComponentModel;
     using Platform.WeakEventManager;
     using Studio.Tree;
-    using Studio.Tree.Images;
     using Acad;
-    using Wpf.WeekEventManagers;
 
     /// <summary>
     /// Tree node that mirrors one drawing object and rebuilds its children whenever the object's

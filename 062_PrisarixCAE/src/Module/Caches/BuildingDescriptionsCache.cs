@@ -4,7 +4,6 @@ using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Net;
 using Prisarix.Common.Collections.WriteProtected;
 using Prisarix.Utils;
-using Prisarix.Controls.CollectionView;
 
 namespace Prisarix.CAE.Module.Caches;
 

@@ -5,7 +5,6 @@ using Prisarix.Extensions;
 using Prisarix.Utils;
 using System.Linq;
 using Prisarix.Acad.Objects;
-using Prisarix.Controls.CollectionView;
 
 #nullable disable
 namespace Prisarix.CAE.Module.Caches;

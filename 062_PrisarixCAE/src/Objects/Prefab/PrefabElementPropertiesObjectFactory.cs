@@ -2,7 +2,6 @@ using Prisarix.Acad.BuildingModel;
 using Prisarix.CAE.Db;
 using Prisarix.CAE.Project.Services;
 using Prisarix.Data;
-using Prisarix.Studio.Core.Project;
 using Prisarix.Utils;
 
 namespace Prisarix.CAE.Objects.Prefab

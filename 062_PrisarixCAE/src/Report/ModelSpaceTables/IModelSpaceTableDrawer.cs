@@ -2,8 +2,6 @@ using Prisarix.Acad;
 using Prisarix.Arch;
 using Prisarix.CAE.Report.ModelSpaceTables.AutocadTable;
 using Prisarix.Data;
-using Prisarix.Data.SchemaData;
-using Prisarix.Studio.Resources;
 using Prisarix.Utils.Point3d;
 using Prisarix.Utils.TableDrawOptions;
 using static Prisarix.CAE.Localization.CaeProjectLocalizationDictionary;

@@ -1,11 +1,9 @@
 using Prisarix.Acad;
 using Prisarix.CAE.Report.ModelSpaceTables.AutocadTable;
 using Prisarix.Data;
-using Prisarix.Data.SchemaData;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils.Point3d;
 using Prisarix.Platform.UI.Localization;
-using Prisarix.Studio.Core.Logging;
 using Prisarix.Utils;
 using Prisarix.Utils.TableDrawOptions;
 using static Prisarix.CAE.Localization.CaeProjectLocalizationDictionary.SpecificationHelper;

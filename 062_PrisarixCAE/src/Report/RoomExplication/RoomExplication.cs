@@ -9,19 +9,16 @@ using Prisarix.Studio.Attributes;
 using Prisarix.Kit.Doc_Core;
 using Prisarix.Kit.Localization;
 using Prisarix.Studio;
-using Prisarix.Studio.Controls;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Solution;
 using Prisarix.Utils;
 using System.Xml.Serialization;
 using Prisarix.CAE.Localization;
-using Prisarix.CAE.Project.CaeAddin;
+using static Prisarix.CAE.Project.CaeAddin;
 using Prisarix.CAE.Project.CaeAddin.Config;
 using Prisarix.CAE.Project.CaeAddin.Transactions;
 using Prisarix.CAE.Utils;
 using static Prisarix.OS;
-using Prisarix.Studio.DocCore.FieldAttributes;
-using Prisarix.Kit.Utils;
 using Prisarix.Studio.Utils;
 
 namespace Prisarix.CAE.Report.RoomExplication

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 
-using Prisarix.CAE.Project.CaeAddin;
+using static Prisarix.CAE.Project.CaeAddin;
 using Prisarix.CAE.Report._Common;
 using Prisarix.Multiplatform;
 using static Prisarix.OS;

@@ -1,13 +1,11 @@
 using System;
 using System.Reflection;
 
-using Prisarix.CAE.Project.CaeAddin;
+using static Prisarix.CAE.Project.CaeAddin;
 using Prisarix.Platform;
 using Prisarix.Platform.AutoTest;
 using Prisarix.Studio;
-using Prisarix.Studio.AcadConnection;
 using Prisarix.Studio.AutoTest;
-using Prisarix.Studio.Config;
 using Prisarix.Studio.Core;
 using Prisarix.Studio.DocCore;
 using Prisarix.Utils;

@@ -1,4 +1,4 @@
-using Prisarix.Acad.AcadContour;
+using static Prisarix.Acad.AcadContour;
 using Prisarix.Extensions;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;

@@ -10,7 +10,6 @@ using RoomImportCommon.Data;
 using RoomImportCommon.Interfaces;
 using Guard;
 using Interfaces;
-using Prisarix.Controls.UI.ProgressBar;
 using Platform.Localization;
 using Platform.FormExtension;
 using Extensions;

@@ -6,7 +6,7 @@ using Prisarix.Graphic.Interfaces;
 using Prisarix.Utils.TaskRunner;
 using System.Threading;
 using Extensions;
-using OS;
+using static OS;
 
 public sealed class IfcSpaceExternalProcess: TaskRunnerInExternProcess
 {

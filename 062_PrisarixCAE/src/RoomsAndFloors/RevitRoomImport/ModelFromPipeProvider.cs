@@ -1,7 +1,6 @@
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.RoomsAndFloors.RevitRoomImport.Interfaces;
 using Prisarix.Controls.UI;
-using Prisarix.Controls.UI.ProgressBar;
 using Prisarix.Platform;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;

@@ -2,7 +2,6 @@ using System.Linq;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.CAE.Modules.RibbonElementsProviders;
 using Prisarix.Studio;
-using Prisarix.Studio.Solution.Solution;
 using Prisarix.Utils;
 
 namespace Prisarix.CAE.UITests.API

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.Data;
 using Prisarix.CAE.Objects.Sets;
-using Prisarix.Data.Trees;
 using Prisarix.ObjectLib.SCS.Db.Localization;
 using Prisarix.ObjectLib.SCS.Db.DbWpHolder;
 using Prisarix.ObjectLib.WireCommon.Db;

@@ -1,5 +1,4 @@
 using Prisarix.Reflection;
-using Prisarix.Studio.DocCore.Generics;
 namespace Prisarix.ASU.AddIn.Reports.SignalList;
 
 /// <summary>

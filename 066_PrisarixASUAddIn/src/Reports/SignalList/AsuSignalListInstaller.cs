@@ -3,7 +3,6 @@ using Prisarix.CAE.Report;
 using Prisarix.ObjectLib.WireCommon.Db.Service;
 using Prisarix.OPS.Common;
 using Prisarix.Studio.DocCore;
-using Prisarix.Studio.Template;
 using Prisarix.Utils;
 using System.Reflection;
 using static Prisarix.Studio.Utils.TrueFalseExpressions.BooleanFunctions;

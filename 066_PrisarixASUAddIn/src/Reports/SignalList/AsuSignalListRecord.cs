@@ -3,7 +3,6 @@ using Prisarix.ASU.Core.ProjectModel.Signals;
 using Prisarix.ASU.ProjectEditor.Localization;
 using Prisarix.ObjectLib.ASU.Db.Localization;
 using Prisarix.OPS.Localization;
-using Prisarix.Platform.InteropServices;
 using Prisarix.Utils;
 using System.Globalization;
 namespace Prisarix.ASU.AddIn.Reports.SignalList;

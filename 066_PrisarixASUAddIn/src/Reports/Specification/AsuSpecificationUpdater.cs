@@ -8,7 +8,6 @@ using Prisarix.ObjectLib.ManufacturingIndustry.Db.Catalog.Devices;
 using Prisarix.ObjectLib.ManufacturingIndustry.Db.Catalog.Typical;
 using Prisarix.ObjectLib.WireCommon.Db.Catalog;
 using Prisarix.OPS.Common;
-using Prisarix.Studio.DataBase.Model;
 using Prisarix.Utils;
 namespace Prisarix.ASU.AddIn.Reports.Specification;
 

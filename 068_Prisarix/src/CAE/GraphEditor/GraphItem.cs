@@ -8,7 +8,6 @@ using Prisarix.Controls.UI.Localization;
 using Prisarix.Extensions;
 using Prisarix.Reflection;
 using Prisarix.Studio;
-using Prisarix.Studio.IO;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using Prisarix.Studio.WPF.PropertyGrid;
-using Prisarix.Studio.Dialogs;
 using Prisarix.Studio.Localization;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;

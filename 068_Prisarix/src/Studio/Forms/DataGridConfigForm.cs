@@ -6,7 +6,7 @@ using Prisarix.Platform;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Reflection;
-using Prisarix.Studio.DataGridReport;
+using static Prisarix.Studio.DataGridReport;
 using Prisarix.Studio.Localization;
 using Prisarix.Studio.Properties;
 using Prisarix.Studio.Tree;

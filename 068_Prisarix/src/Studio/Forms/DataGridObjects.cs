@@ -18,7 +18,7 @@ using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Reflection;
-using Prisarix.Studio.DataGridReport;
+using static Prisarix.Studio.DataGridReport;
 using Prisarix.Studio.Localization;
 using Prisarix.Studio.Properties;
 using Prisarix.Studio.Tree;

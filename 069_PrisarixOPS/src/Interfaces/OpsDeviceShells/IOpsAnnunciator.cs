@@ -1,5 +1,3 @@
-using Prisarix.Kit.Doc_Core.NoteTableText_Mtr;
-using Prisarix.Kit.Doc_Core.NoteTableText_Mtr.Options;
 using Prisarix.Kit.Doc_Core.NoreCore;
 using Prisarix.Studio.DocCore;
 using Prisarix.Electrica;

@@ -15,8 +15,6 @@ using Prisarix.Acad;
 using ObjectLibOpsLocalizationDictionary = Prisarix.OPS.Localization.ObjectLibOpsLocalizationDictionary;
 using CaeProjectLocalizationDictionary = Prisarix.CAE.Localization.CaeProjectLocalizationDictionary;
 using CaeKitLocalizationDictionary = Prisarix.CAE.Localization.CaeProjectLocalizationDictionary;
-using Prisarix.Studio.DataBase.Model.Enums;
-using Prisarix.Studio.DataBase.Model.DbTables;
 using Platform = Prisarix.PlatformLocalizationDictionary;
 
 namespace Prisarix.OPS.Interfaces.OpsDeviceShells;

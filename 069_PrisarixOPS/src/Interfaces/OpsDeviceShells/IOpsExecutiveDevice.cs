@@ -2,7 +2,6 @@ using Prisarix.Acad.Localization;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.Markable;
 using Prisarix.Kit.Doc_Core.NoreCore;
-using Prisarix.Kit.Helpers;
 using Prisarix.OPS.Db;
 using Prisarix.OPS.Db.DbTables.DbDevices;
 using Prisarix.OPS.Interfaces.OpsSubjectArea;

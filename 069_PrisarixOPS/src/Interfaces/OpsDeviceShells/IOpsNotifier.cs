@@ -5,7 +5,6 @@ using Prisarix.CAE.Module.BuildingModel.RoomServices;
 using Prisarix.CAE.Module.MarkableService;
 using Prisarix.Electrica;
 using Prisarix.Kit.Doc_Core.NoreCore;
-using Prisarix.Kit.Helpers;
 using Prisarix.Kit.Reflection;
 using Prisarix.OPS.Db;
 using Prisarix.OPS.Db.DbTables.DbDevices;

@@ -5,7 +5,6 @@ using Prisarix.OPS.Enums;
 using Prisarix.OPS.Extensions;
 using Prisarix.OPS.Interfaces.OpsSubjectArea;
 using Prisarix.Reflection;
-using Prisarix.Studio.DataBase.Model;
 using Prisarix.Data;
 
 namespace Prisarix.OPS.Interfaces.OpsDeviceShells;

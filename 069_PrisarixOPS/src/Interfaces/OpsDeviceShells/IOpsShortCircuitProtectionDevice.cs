@@ -8,7 +8,6 @@ using Prisarix.OPS.Interfaces.OpsDevices;
 using Prisarix.OPS.Interfaces.OpsSubjectArea;
 using Prisarix.Reflection;
 using Prisarix.Studio;
-using Prisarix.Studio.DataBase.Model;
 using Prisarix.Data;
 
 namespace Prisarix.OPS.Interfaces.OpsDeviceShells;

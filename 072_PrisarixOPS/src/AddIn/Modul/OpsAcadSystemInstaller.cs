@@ -5,7 +5,7 @@ using Prisarix.Acad;
 using Prisarix.Acad.Ifaces;
 using Prisarix.Acad.Localization;
 using Prisarix.Acad.Net;
-using Prisarix.Acad.UgoBase.UgoBaseComponent;
+using static Prisarix.Acad.UgoBase.UgoBaseComponent;
 using Prisarix.CAE;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Model.Localization;

@@ -8,7 +8,6 @@ using Prisarix.Piping.Common.Base;
 using Prisarix.Piping.Common.Localization;
 using Prisarix.Piping.Common.Pipes;
 using Prisarix.Platform;
-using Prisarix.Platform.AssemblyEnumeration;
 using Prisarix.Platform.Localization;
 
 namespace Prisarix.Piping.Common.CadContexMenu.CopyStructureStandpipe;

@@ -7,7 +7,6 @@ using Prisarix.Acad.CadContextMenu;
 using Prisarix.Piping.Common.Localization;
 using Prisarix.Piping.Common.Pipes;
 using Prisarix.Platform;
-using Prisarix.Platform.AssemblyEnumeration;
 using Prisarix.Platform.Localization;
 
 namespace Prisarix.Piping.Common.CadContexMenu.CutDownStandPipe;

@@ -12,7 +12,6 @@ using Prisarix.Common.Guard;
 using Prisarix.PipingDB;
 using Prisarix.Piping.Common.Localization;
 using Prisarix.Kit.Reflection;
-using Prisarix.Kit.DataBase;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 

@@ -1,11 +1,7 @@
 using Prisarix.Acad.Objects;
 using Prisarix.PipingDB;
 using Prisarix.PipingDB.Fittings;
-using Prisarix.Platform.Model;
-using Prisarix.Platform.Presentation.Dialogs;
 using Prisarix.Studio.Tree;
-using Prisarix.Studio.Tree.Commands;
-using Prisarix.Studio.Tree.Commands.MenuTag;
 using Prisarix.Utils.Exceptions;
 using System;
 using System.Collections.Generic;

@@ -7,9 +7,8 @@ using Prisarix.Platform.Localization;
 using Prisarix.PipingDB.Localization;
 using Prisarix.Reflection;
 using Prisarix.Piping.Common.Localization;
-using Prisarix.Kit.Parts.UserInteractions.SelectObjetcsInteractive;
 using Prisarix.Piping.Common.Base.PropertyVisible;
-using Prisarix.Piping.Common.JointTools.ReadOnlyProperty.PropertyVisible;
+using static Prisarix.Piping.Common.JointTools.ReadOnlyProperty.PropertyVisible;
 using Prisarix.WS.DbObjects;
 
 namespace Prisarix.Piping.Common.JointTools.ConfigModel;

@@ -6,7 +6,7 @@ using Prisarix.Acad.Controls.Linear;
 using Prisarix.Acad.Ugo;
 using Prisarix.CAE.Localization;
 using Prisarix.Data;
-using Prisarix.Data.AddIn;
+using static Prisarix.Data.AddIn;
 using Prisarix.Piping.Common.Fitting;
 using Prisarix.Piping.Common.Fixture;
 using Prisarix.PipingDB;

@@ -9,7 +9,7 @@ using Prisarix.CAE.Module.BuildingModel.RoomServices;
 using Prisarix.CAE.Utils;
 using Prisarix.Cad.Model.Graphics;
 using Prisarix.Data;
-using Prisarix.Data.AddIn;
+using static Prisarix.Data.AddIn;
 using Prisarix.Studio.DocCore;
 using Prisarix.Kit;
 using Prisarix.PipingDB;

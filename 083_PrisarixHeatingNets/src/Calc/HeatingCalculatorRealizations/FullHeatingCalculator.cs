@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Heating.Nets.Calc.CalcHelpers;
 using Prisarix.Heating.Nets.Calc.SelectEquipmentModeling.SelectEquipmentItems;
-using Prisarix.Kit.Extensions;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Heating.Nets.Localization;
 using Prisarix.Piping.Common.Localization;

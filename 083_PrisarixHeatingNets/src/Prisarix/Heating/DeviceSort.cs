@@ -1,7 +1,5 @@
 using System;
 using Prisarix.CAE.Localization;
-using Prisarix.Data.Attributes;
-using Prisarix.Platform.Reflection.Attributes;
 using Prisarix.Studio;
 using Prisarix.Data;
 

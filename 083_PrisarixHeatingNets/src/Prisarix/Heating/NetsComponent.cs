@@ -3,7 +3,6 @@ using Prisarix.Graphic.DrawStyles;
 using Prisarix.Heating;
 using Prisarix.ModuleBase;
 using Prisarix.Settings;
-using Prisarix.Studio.Module;
 using Prisarix.Utils;
 
 namespace Prisarix.Heating;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Prisarix.CAE.Db.Space;
 using Prisarix.CAE.Objects.Opening;
-using Prisarix.Studio.DataBase.Model;
 using Prisarix.Utils.Point3d;
 
 namespace Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators

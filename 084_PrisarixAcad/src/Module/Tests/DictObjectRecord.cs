@@ -1,4 +1,3 @@
-using Prisarix.Studio.Dict;
 using Prisarix.Studio.Tree;
 
 namespace Prisarix.Acad.Module.Tests

@@ -7,7 +7,6 @@ using Prisarix.Extensions;
 using static Prisarix.OS;
 using Prisarix.Platform.AutoTest;
 using Prisarix.Platform.Localization;
-using Prisarix.Studio.Application;
 using Prisarix.Studio.AutoTest;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;

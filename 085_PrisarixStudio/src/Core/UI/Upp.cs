@@ -4,7 +4,7 @@ using System.Windows.Threading;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.Core.UI.Bars.Dock;
 using Prisarix.Studio.Forms;
-using Prisarix.Studio.Images;
+using static Prisarix.Studio.Images;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.UI;
 using Prisarix.Studio.Utils;

@@ -2,7 +2,7 @@ using Prisarix.Studio.Attributes;
 using Prisarix.Studio.Core.UI.Bars.Dock;
 using Prisarix.Studio.Core.UI.Bars.Menu;
 using Prisarix.Studio.Core.UI.Bars.Tool;
-using Prisarix.Studio.Images;
+using static Prisarix.Studio.Images;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.UI;
 using Prisarix.Studio.Utils;

@@ -72,7 +72,7 @@ namespace Prisarix.Studio.UI.Bars
         /// <summary>
         /// Returns or sets the command.
         /// </summary>
-        public virtual Studio.Core.ICommand Command
+        public virtual Prisarix.Studio.Core.ICommand Command
         {
             get { return _Command; }
             set { _Command = value; }

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using static Prisarix.OS;
 using Prisarix.ASU.AddIn.Reports.AutomationScheme;
+using AvalonDock;
 
 namespace Prisarix.Studio.UI.Controls;
 

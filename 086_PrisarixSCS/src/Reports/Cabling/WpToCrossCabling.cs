@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Prisarix.CAE;
 using Prisarix.CAE.Model.BoM.Spec;
-using Prisarix.CAE.Project.CaeAddin;
+using static Prisarix.CAE.Project.CaeAddin;
 using Prisarix.Data;
 using static Prisarix.OS;
 using Prisarix.Reflection;
@@ -10,7 +10,6 @@ using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Solution;
 using Prisarix.CAE.Report;
 using Prisarix.CAE.Report._Common;
-using Prisarix.Data.Collections;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 

@@ -1,7 +1,6 @@
 using Prisarix.Acad.CadCommand;
 using Prisarix.OPS.Impl.TreeFloatingPpServices;
 using Prisarix.OPS.Interfaces.Services;
-using Prisarix.Platform.EndpointLifecycleManager;
 
 namespace Prisarix.OPS.Impl.CadContexMenu.OpsNotifiers;
 

@@ -6,7 +6,6 @@ using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Localization;
 using Prisarix.OPS.Impl.TreeFloatingPpServices;
 using Prisarix.Platform;
-using Prisarix.Platform.EndpointLifecycleManager;
 using Prisarix.Platform.Localization;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -8,7 +8,6 @@ using Prisarix.Platform.Localization;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Prisarix.Platform.EndpointLifecycleManager;
 using Prisarix.Platform;
 using Prisarix.Extensions;
 

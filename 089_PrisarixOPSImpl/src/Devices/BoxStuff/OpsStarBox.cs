@@ -3,8 +3,6 @@ using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.Controls.UI;
-using Prisarix.Controls.UI.Data.Forms.Design;
-using Prisarix.Controls.UI.Reflection;
 using Prisarix.Data;
 using Prisarix.Data.Forms.Design;
 using Prisarix.Graphic;

@@ -13,7 +13,7 @@ using Prisarix.Data;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.OPS.Attributes;
 using Prisarix.OPS.Enums;
-using Prisarix.OPS.Impl.Devices.BoxStuff.PropertyVisible.PropertyVisible;
+using static Prisarix.OPS.Impl.Devices.BoxStuff.PropertyVisible.PropertyVisible;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.BoxStuff;
 using Prisarix.OPS.Localization;

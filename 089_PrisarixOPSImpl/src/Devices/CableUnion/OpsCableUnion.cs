@@ -20,7 +20,6 @@ using Prisarix.Cad.Model.Enum;
 using Prisarix.Data;
 using Prisarix.Kit.CheckableItem;
 using Prisarix.Kit.Reflection;
-using Prisarix.Kit.TypeConverter;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.SCS;
@@ -28,7 +27,7 @@ using Prisarix.OPS.Interfaces.CableUnion;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Localization;
 using Prisarix.OPS.OpsImages;
-using Prisarix.OPS.Impl.PropertyVisible.PropertyVisible;
+using static Prisarix.OPS.Impl.PropertyVisible.PropertyVisible;
 using Prisarix.OPS.Impl.PropertyVisible;
 
 namespace Prisarix.OPS.Impl.Devices.CableUnion

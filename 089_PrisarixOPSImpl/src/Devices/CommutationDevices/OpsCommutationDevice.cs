@@ -11,7 +11,6 @@ using Prisarix.Kit.Reflection;
 using Prisarix.OPS.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Prisarix.Studio.Kit.Utils;
 using Prisarix.SCS;
 using System.Collections.Generic;
 using System;

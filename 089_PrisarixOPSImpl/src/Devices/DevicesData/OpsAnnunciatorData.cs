@@ -6,8 +6,6 @@ using Prisarix.CAE;
 using Prisarix.Common.Guard;
 using Prisarix.Common.Nets;
 using Prisarix.Data;
-using Prisarix.Data.Model;
-using Prisarix.Data.Table;
 using Prisarix.OPS.Core.ProjectServices.PortArchitectureService;
 using Prisarix.OPS.Db.DbTables.DbAnnunciators;
 using Prisarix.OPS.Impl.Devices.DevicesData.DevicesBro.Messages;

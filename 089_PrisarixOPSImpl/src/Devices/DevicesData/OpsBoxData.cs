@@ -13,7 +13,6 @@ using Prisarix.OPS.Static;
 using Prisarix.SCS;
 using Prisarix.Utils;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.BoxStuff;
-using Prisarix.Data.Model;
 using Prisarix.Kit.ImageContainer;
 using Prisarix.Kit.Editors;
 using Prisarix.Kit.PropertyPage;

@@ -11,7 +11,7 @@ using Prisarix.OPS.Db.DbTables.DbDevices;
 using Prisarix.OPS.Db.Enums;
 using Prisarix.OPS.Enums;
 using Prisarix.OPS.Impl.Devices.FireAlarm;
-using Prisarix.OPS.Impl.PropertyVisible.PropertyVisible;
+using static Prisarix.OPS.Impl.PropertyVisible.PropertyVisible;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.FireAlarm;
 using Prisarix.OPS.Localization;
 using Prisarix.OPS.Static;

@@ -10,7 +10,7 @@ using Prisarix.Kit.Editors;
 using Prisarix.Kit.Reflection;
 using Prisarix.OPS.Db.DbTables;
 using Prisarix.OPS.Db.DbTables.DbDevices;
-using Prisarix.OPS.Impl.PropertyVisible.PropertyVisible;
+using static Prisarix.OPS.Impl.PropertyVisible.PropertyVisible;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Interfaces.OpsSubjectArea;
 using Prisarix.OPS.Localization;

@@ -1,7 +1,6 @@
 using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.Data;
-using Prisarix.Kit.Design;
 using Prisarix.OPS.Db.Enums;
 using Prisarix.OPS.Db.DbTables.VideoSurveillance;
 using Prisarix.OPS.Impl.Devices.VideoSurveillance;

@@ -26,7 +26,6 @@ using Prisarix.OPS.Module.PointSensorZones;
 using Prisarix.OPS.OpsImages;
 using Prisarix.Reflection;
 using Prisarix.SCS;
-using Prisarix.Studio.Model.Item;
 using Prisarix.Utils.Point3d;
 
 namespace Prisarix.OPS.Impl.Devices.FireAlarm;

@@ -15,9 +15,7 @@ using Prisarix.OPS.Interfaces;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.FireAlarm;
 using Prisarix.OPS.Localization;
-using Prisarix.Platform.Extensions;
 using Prisarix.Platform.Localization;
-using Prisarix.Platform.Reflection;
 using Prisarix.Reflection;
 using Prisarix.SCS;
 

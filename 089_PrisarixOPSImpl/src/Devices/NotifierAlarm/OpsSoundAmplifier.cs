@@ -24,7 +24,6 @@ using Prisarix.OPS.Localization;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.ScsPanel.Panel;
-using Prisarix.Platform.ControlExtensions.UgoPropertyEditor;
 using Prisarix.Reflection;
 using Prisarix.Utils;
 

@@ -12,7 +12,6 @@ using Prisarix.Reflection;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.DocCore;
-using Prisarix.Studio.DocCore.PatternCommands;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;

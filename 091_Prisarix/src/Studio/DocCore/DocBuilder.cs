@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Kit;
 using Prisarix.Kit.Doc_Core;
-using Prisarix.Studio.Nodes;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
 

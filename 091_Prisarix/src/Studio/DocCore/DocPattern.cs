@@ -10,7 +10,7 @@ using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio.Reflection;
-using Prisarix.Studio.Reflection.ItemSerializer;
+using static Prisarix.Studio.Reflection.ItemSerializer;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
 using PatternGroupItem = Prisarix.Kit.Doc_Core.PatternGroupItem;

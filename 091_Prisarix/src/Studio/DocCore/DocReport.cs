@@ -28,7 +28,7 @@ namespace Prisarix.Studio.DocCore
     {
       Children.Add(pattern);
     }
-    [Studio.Reflection.ItemPropertySerializable]
+    [Prisarix.Studio.Reflection.ItemPropertySerializable]
     public string Type { get; set; }
     public DocPattern Pattern
     {
@@ -93,14 +93,14 @@ namespace Prisarix.Studio.DocCore
     public void SaveDocument(string docFileName)
     {
       SaveFieldsItems();
-      Studio.Reflection.ItemSerializer.Serializer.Save(docFileName, this);
+      Prisarix.Studio.Reflection.ItemSerializer.Serializer.Save(docFileName, this);
     }
     /// <summary>
     /// Returns null when the file does not deserialize to a DocReport.
     /// </summary>
     public static DocReport LoadDocument(string docFileName)
     {
-      var report = Studio.Reflection.ItemSerializer.Serializer.Load(docFileName) as DocReport;
+      var report = Prisarix.Studio.Reflection.ItemSerializer.Serializer.Load(docFileName) as DocReport;
       if (report == null)
         return null;
       report.LoadFieldsItems();

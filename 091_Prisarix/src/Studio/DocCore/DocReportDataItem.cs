@@ -2,8 +2,8 @@ using Prisarix.Kit.Localization;
 
 namespace Prisarix.Studio.DocCore
 {
-  [Studio.Reflection.ItemSerializable]
-  public class DocReportDataItem : Studio.Tree.ItemComposite
+  [Prisarix.Studio.Reflection.ItemSerializable]
+  public class DocReportDataItem : Prisarix.Studio.Tree.ItemComposite
   {
     /// <summary>
     /// Only sets the localized display text; it holds the DocRecordItem children of a report.

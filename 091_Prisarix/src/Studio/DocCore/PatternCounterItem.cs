@@ -9,17 +9,17 @@ namespace Prisarix.Studio.DocCore
   /// A numbering counter placed in a pattern. Its runtime state lives in the lazily created
   /// Counter.
   /// </summary>
-  [Studio.Reflection.ItemSerializable]
-  public class PatternCounterItem : Studio.Tree.Item
+  [Prisarix.Studio.Reflection.ItemSerializable]
+  public class PatternCounterItem : Prisarix.Studio.Tree.Item
   {
     private CounterItem _counter;
 
     /// <summary>
     /// Holds the running count. It has two mask fields: the current value, and the increment.
     /// </summary>
-    public sealed class CounterItem : Studio.Tree.ItemComposite
+    public sealed class CounterItem : Prisarix.Studio.Tree.ItemComposite
     {
-      public class CounterValueItem : Studio.Tree.Item, IMaskField
+      public class CounterValueItem : Prisarix.Studio.Tree.Item, IMaskField
       {
         public override IEnumerable<Enum> Images
         {
@@ -165,7 +165,7 @@ namespace Prisarix.Studio.DocCore
     }
     [Prisarix.Reflection.PropertyOrder(1)]
     [Prisarix.Reflection.Property(Text = Prisarix.PlatformLocalizationDictionary.Описание)]
-    [Studio.Reflection.ItemPropertySerializable]
+    [Prisarix.Studio.Reflection.ItemPropertySerializable]
     public override string Description
     {
       get => base.Description;
@@ -177,7 +177,7 @@ namespace Prisarix.Studio.DocCore
     }
 
     [Prisarix.Reflection.PropertyOrder(2)]
-    [Studio.Reflection.ItemPropertySerializable]
+    [Prisarix.Studio.Reflection.ItemPropertySerializable]
     [Prisarix.Reflection.Property(Text = KitLocalizationDictionary.ОбозначениеСчетчика, EditorType = typeof(RenameEditor))]
     public override string Name
     {
@@ -206,19 +206,19 @@ namespace Prisarix.Studio.DocCore
       RenameNameRecursive(parentItem, oldValue, newValue);
     }
 
-    private void RenameNameRecursive(Studio.Tree.IItemComposite composite, string oldValue, string newValue)
+    private void RenameNameRecursive(Prisarix.Studio.Tree.IItemComposite composite, string oldValue, string newValue)
     {
       foreach (var item in composite.Children)
       {
         var tableColParent = item as PatternTableColumnItem;
         tableColParent?.PutTogetherDocumentOutputMaskFromParts();
-        var compositeItem = item as Studio.Tree.IItemComposite;
+        var compositeItem = item as Prisarix.Studio.Tree.IItemComposite;
         if (compositeItem != null)
           RenameNameRecursive(compositeItem, oldValue, newValue);
       }
     }
 
-    [Studio.Reflection.ItemPropertySerializable]
+    [Prisarix.Studio.Reflection.ItemPropertySerializable]
     public int Start { get; set; }
     /// <summary>
     /// The shown value is one above the stored Start; for example, entering 1 stores 0. Setting it
@@ -250,14 +250,14 @@ namespace Prisarix.Studio.DocCore
       get { return Platform.Localization.LocalizationManagerExtension.GetLocalizedString(KitLocalizationDictionary.Счетчики); }
     }
 
-    public override List<Studio.Tree.ContextMenuCommandItem> GetMenuItems(bool isReadOnly)
+    public override List<Prisarix.Studio.Tree.ContextMenuCommandItem> GetMenuItems(bool isReadOnly)
     {
-      var result = new List<Studio.Tree.ContextMenuCommandItem>();
-      var itemRmColumn = new Studio.Tree.ContextMenuCommandItem("removeCounter", Platform.Localization.LocalizationManagerExtension.GetLocalizedString(KitLocalizationDictionary.УдалитьСчетчик))
+      var result = new List<Prisarix.Studio.Tree.ContextMenuCommandItem>();
+      var itemRmColumn = new Prisarix.Studio.Tree.ContextMenuCommandItem("removeCounter", Platform.Localization.LocalizationManagerExtension.GetLocalizedString(KitLocalizationDictionary.УдалитьСчетчик))
       {
         Image = Platform.Images.DeleteButton,
         ClickDelegate = RemoveCounterClick,
-        DisplayStyle = Studio.Tree.ItemDisplayStyle.Image,
+        DisplayStyle = Prisarix.Studio.Tree.ItemDisplayStyle.Image,
       };
       result.Add(itemRmColumn);
       return result;
@@ -266,7 +266,7 @@ namespace Prisarix.Studio.DocCore
     /// <summary>
     /// Removes this counter from its parent; it does nothing when the counter has no parent.
     /// </summary>
-    private void RemoveCounterClick(Studio.Tree.MenuItemClickEventArgs eventArgs)
+    private void RemoveCounterClick(Prisarix.Studio.Tree.MenuItemClickEventArgs eventArgs)
     {
       var parent = this.Parent;
       parent?.Children.Remove(this);

@@ -6,7 +6,6 @@ using Prisarix.Kit.Localization;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Prisarix.Studio.Nodes;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Tree;
 

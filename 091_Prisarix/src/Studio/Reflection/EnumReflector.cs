@@ -12,7 +12,7 @@ public static class EnumReflector
 {
     public static void Build(IReflector reflector)
     {
-        IReflection reflection = reflector.AddAssemblyReflection().AddTypeReflection();
+        ITypeReflection reflection = reflector.AddAssemblyReflection().AddTypeReflection();
         IFieldReflection fieldReflection = reflection.AddFieldReflection();
         fieldReflection.AttributeType = typeof(EnumValueAttribute);
         fieldReflection.ReflectAction += FieldReflectAction;

@@ -4,11 +4,11 @@ namespace Prisarix.Studio.Tree
 	/// An item that stands for an object: a document, a type, a property.
 	/// </summary>
 	/// <typeparam name="T">Type of the object.</typeparam>
-	public interface IObjectProvider<out T>
+	public interface IObjectProvider<T>
 	{
 		/// <summary>
-		/// The object the item stands for.
+		/// The object the item stands for; the reflection that makes the item sets it.
 		/// </summary>
-		T Object { get; }
+		T Object { get; set; }
 	}
 }

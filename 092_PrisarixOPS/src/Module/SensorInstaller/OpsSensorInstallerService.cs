@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using JetBrains.Annotations;
 using Prisarix.Acad;
-using Prisarix.Acad.AcadContour;
+using static Prisarix.Acad.AcadContour;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Net;

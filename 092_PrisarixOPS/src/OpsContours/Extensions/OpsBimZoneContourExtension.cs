@@ -10,7 +10,6 @@ using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.Data;
 using Prisarix.Extensions;
 using Prisarix.Kit.Reflection;
-using Prisarix.Kit.PropertyPage.CommonMaskProviders;
 using Prisarix.Objects;
 using Prisarix.OPS.Enums;
 using Prisarix.OPS.GostTable;
@@ -21,7 +20,6 @@ using Prisarix.OPS.SoundService.Rules;
 using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Studio.DocCore;
-using Prisarix.Studio.Panels;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 
 namespace Prisarix.OPS.OpsContours.Extensions

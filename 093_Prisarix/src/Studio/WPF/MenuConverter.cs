@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using Prisarix.Kit.ImageContainer;
-using Prisarix.Platform.UI.ImageContainer;
 using Prisarix.Studio.Forms;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;

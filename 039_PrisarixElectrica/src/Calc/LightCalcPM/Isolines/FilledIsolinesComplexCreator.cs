@@ -6,7 +6,6 @@ using Prisarix.Electrica.Calc.Properties;
 using Prisarix.Extensions;
 using Prisarix.ObjectLib.ESN.Equipment.Consumer;
 using Prisarix.Settings;
-using Prisarix.Studio.Annotations;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;

@@ -9,7 +9,6 @@ using Prisarix.ObjectLib.ESN.Equipment.Consumer;
 using Prisarix.ObjectLib.WireCommon.ModelObject.Terrain.Polygon;
 using Prisarix.Settings;
 using Prisarix.Settings.Layer;
-using Prisarix.Studio.Annotations;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;

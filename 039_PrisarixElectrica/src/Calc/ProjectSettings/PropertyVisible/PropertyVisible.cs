@@ -3,7 +3,6 @@ using Prisarix.Electrica.Calc.Localization;
 using Prisarix.Kit.Reflection;
 using Prisarix.Converters;
 using Prisarix.Platform.Localization;
-using Prisarix.Studio.Lib;
 using Prisarix.Studio.Tree;
 using Guard;
 

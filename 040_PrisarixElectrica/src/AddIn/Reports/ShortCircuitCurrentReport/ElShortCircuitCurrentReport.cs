@@ -13,7 +13,6 @@ using Prisarix.Platform.Licensing;
 using Prisarix.SCS;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.DocCore;
-using Prisarix.Studio.Kit.Application;
 using Prisarix.Studio.Localization;
 using Prisarix.Utils.IO;
 

@@ -1,5 +1,4 @@
 using Prisarix.Kit.Reflection;
-using Prisarix.Studio.DataBase;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Tree;
 

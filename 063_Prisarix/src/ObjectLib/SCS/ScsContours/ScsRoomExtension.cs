@@ -8,7 +8,6 @@ using Prisarix.Data;
 using Prisarix.Et;
 using Prisarix.Extensions;
 using Prisarix.Kit.Doc_Core.NoreCore;
-using Prisarix.Kit.Json;
 using Prisarix.ObjectLib.SCS.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;

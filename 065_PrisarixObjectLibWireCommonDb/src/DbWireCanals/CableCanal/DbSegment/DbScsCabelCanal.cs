@@ -5,16 +5,12 @@ using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.Data;
 using Prisarix.Data.DbObjects;
 using Prisarix.Data.Localization;
-using Prisarix.Data.Providers;
-using Prisarix.Kit.Attributes;
 using Prisarix.ObjectLib.WireCommon.Canals.PropertyBuilder;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.MeasureUnit;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio;
-using Prisarix.Studio.BoM.Specification.Excel.Model.Category;
-using Prisarix.Studio.DataBase.Model;
 using System;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbSegment

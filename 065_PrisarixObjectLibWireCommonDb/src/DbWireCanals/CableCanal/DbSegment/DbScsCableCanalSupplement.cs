@@ -3,15 +3,11 @@ using Prisarix.Data;
 using Prisarix.Data.SpecExtraEquipmentEditor;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbOldTables;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
-using Prisarix.Data.Providers;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Prisarix.Studio.BoM.Specification.Excel.Model.Category;
-using Prisarix.Studio.DataBase.Model;
 using System;
 using Prisarix.ObjectLib.WireCommon.Db.MeasureUnit;
 using Prisarix.ObjectLib.WireCommon.Canals.PropertyBuilder;
-using Prisarix.Kit.Attributes;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbSegment
 {

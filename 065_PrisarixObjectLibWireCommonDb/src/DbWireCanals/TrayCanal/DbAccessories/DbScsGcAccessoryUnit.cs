@@ -5,7 +5,6 @@ using Prisarix.CAE.Db.DbUnits;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform;
-using Prisarix.Studio.Kit.Themes;
 using Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.PropertyBuilder;
 using static Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.PropertyBuilder.PropertyBuilder;
 using Prisarix.Reflection;

@@ -16,7 +16,6 @@ using System;
 using Prisarix.ObjectLib.WireCommon.Model.Components.Visitors;
 using Prisarix.ObjectLib.WireCommon.Model.Units.CanalUnits.Tray;
 using Prisarix.Studio;
-using Prisarix.Studio.DataBase;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbAccessories;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using static Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbJointUnits.PropertyVisible.PropertyVisible;

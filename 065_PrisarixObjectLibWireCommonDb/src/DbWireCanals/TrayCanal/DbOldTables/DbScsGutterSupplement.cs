@@ -28,7 +28,6 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio;
-using Prisarix.Data.GraphicModel;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.Accessory.Clamp;
 using Prisarix.Data.DbObjects;
 using Prisarix.Data.SpecExtraEquipmentEditor;

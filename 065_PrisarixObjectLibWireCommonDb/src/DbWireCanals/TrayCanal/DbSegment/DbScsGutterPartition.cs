@@ -24,7 +24,6 @@ using Prisarix.ObjectLib.WireCommon.Db.SegPload;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio;
-using Prisarix.Data.GraphicModel;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.Accessory.Clamp;
 using Prisarix.Data.DbObjects;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Prisarix.Data;
-using Prisarix.Kit.ObjectsLib;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbMountSystem;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.AutoFit;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbFittings;

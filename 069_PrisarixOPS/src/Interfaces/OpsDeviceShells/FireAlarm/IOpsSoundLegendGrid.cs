@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.Studio.DocCore;
-using Prisarix.Studio.Tree.ExtendedTree;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.OPS.Localization;
 

@@ -10,7 +10,6 @@ using Prisarix.Kit.ItemComposite;
 using Prisarix.Kit.Reflection;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Tree;
-using Prisarix.Studio.Tree.Icons;
 using Prisarix.Utils;
 using Prisarix.Utils.Extensions;
 

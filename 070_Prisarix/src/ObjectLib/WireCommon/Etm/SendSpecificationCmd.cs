@@ -6,7 +6,6 @@ using Prisarix.CAE.Report._Common;
 using Prisarix.CAE.Report.Specification.BuildingModel;
 using Prisarix.IO;
 using Prisarix.ObjectLib.WireCommon.BuildingModel;
-using Prisarix.Platform.Application.Variables;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.Core;

@@ -9,7 +9,7 @@ using Prisarix.ObjectLib.WireCommon.PathEstimation;
 using Prisarix.OPS.Extensions;
 using Prisarix.OPS.Interfaces.BusNet;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
-using Prisarix.OPS.Module.OpsCableReportService;
+using static Prisarix.OPS.Module.OpsCableReportService;
 using Prisarix.SCS;
 using Prisarix.Studio;
 

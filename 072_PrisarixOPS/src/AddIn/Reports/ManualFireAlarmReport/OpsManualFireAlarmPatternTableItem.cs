@@ -1,5 +1,4 @@
 using Prisarix.Studio.DocCore;
-using Prisarix.Studio.DocCore.Loader;
 using Prisarix.Studio.Reflection;
 
 namespace Prisarix.OPS.AddIn.Reports.ManualFireAlarmReport;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Reflection;
 using Prisarix.CAE.Model.BoM.Spec;
-using Prisarix.CAE.Project.CaeAddin;
+using static Prisarix.CAE.Project.CaeAddin;
 using Prisarix.CAE.Report;
 using Prisarix.Data;
 using Prisarix.OPS.Module.VideoObservation;

@@ -5,7 +5,6 @@ using Prisarix.CAE.Db.DatabaseProxyComponent;
 using Prisarix.Data;
 using Prisarix.Piping.Common.Ifaces;
 using Prisarix.Piping.Common.Pipes;
-using Prisarix.Platform.Extensions;
 using Prisarix.PipingDB.Valves;
 using Prisarix.Reflection;
 using Prisarix.Utils;

@@ -13,7 +13,6 @@ using Prisarix.Heating.Nets.Calc.HeatingCalculatorRealizations;
 using static Prisarix.OS;
 using Prisarix.PipingDB;
 using Prisarix.Platform;
-using Prisarix.Platform.Data.Db;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.ReportGenerator;
 using Prisarix.Studio;

@@ -11,7 +11,6 @@ using Prisarix.Heating.Nets.Calc.HeatingCalculatorRealizations;
 using Prisarix.Heating.Nets.Calc.Services;
 using static Prisarix.OS;
 using Prisarix.Platform;
-using Prisarix.Platform.Data.Db;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.DocCore;

@@ -8,7 +8,6 @@ using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 
 using Prisarix.Studio.Attributes;
-using Prisarix.Studio.Core.Workspace;
 using Prisarix.Studio.Solution;
 
 namespace Prisarix.Heating.AddIn.Report.CommonReport

@@ -8,7 +8,6 @@ using Prisarix.CAE.Project;
 using Prisarix.CAE.Report;
 using Prisarix.CAE.Report._Common;
 using Prisarix.Studio.Reflection;
-using Prisarix.Studio.DocParams;
 using Prisarix.Studio.DocCore;
 
 namespace Prisarix.Heating.AddIn.Report.HeatingDeviceNodes

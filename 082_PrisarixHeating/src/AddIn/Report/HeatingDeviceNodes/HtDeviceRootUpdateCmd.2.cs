@@ -16,7 +16,6 @@ using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.DocCore;
-using Prisarix.Studio.Framework;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Tree;
 

@@ -11,7 +11,6 @@ using Prisarix.Kit.Reflection;
 using static Prisarix.OS;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio;
-using Prisarix.Studio.Framework;
 using Prisarix.Studio.Tree;
 
 namespace Prisarix.Heating.AddIn.Report.HeatingDeviceNodes

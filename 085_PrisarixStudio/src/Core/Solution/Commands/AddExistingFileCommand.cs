@@ -1,7 +1,6 @@
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.Core.Localization;
-using Prisarix.Studio.Core.MainForms;
 using Prisarix.Studio.Core.UI.Commands;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Solution;

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Prisarix.Kit.UI.Controls;
 
 namespace Prisarix.Studio.Core.Solution.ViewModels;
 

@@ -1,4 +1,3 @@
-using Prisarix.Studio.UITests.API;
 using Prisarix.Platform.Platform;
 using Prisarix.Utils;
 

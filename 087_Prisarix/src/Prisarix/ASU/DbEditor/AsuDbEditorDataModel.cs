@@ -3,7 +3,6 @@ using System.Reflection;
 using Prisarix.CAE.GraphEditor;
 using Prisarix.CAE.Model.Localization;
 using Prisarix.Data;
-using Prisarix.Data.DataBaseManager;
 using Prisarix.Graphic.Db;
 using Prisarix.Kit.CategoryOrderService;
 using Prisarix.ObjectLib.ASU.Db;

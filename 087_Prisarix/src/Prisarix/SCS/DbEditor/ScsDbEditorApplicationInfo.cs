@@ -1,15 +1,10 @@
 using System;
-using Prisarix.Platform.Platform.Proxy;
 using Prisarix.Platform.Platform;
 using System.Windows.Forms;
 using Prisarix.Platform.Application;
 using Prisarix.Platform.IO;
-using Prisarix.Platform.Platform.Pipe;
 using static Prisarix.OS;
-using Prisarix.Studio.Config;
-using Prisarix.Platform.Platform.Pipe.Server;
 using Prisarix.Utils;
-using Prisarix.Platform.Exceptions;
 using Prisarix.Studio.Utils;
 
 namespace Prisarix.SCS.DbEditor

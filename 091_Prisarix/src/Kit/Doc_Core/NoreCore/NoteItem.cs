@@ -19,7 +19,7 @@ namespace Prisarix.Kit.Doc_Core.NoreCore
     /// Base node of the note tree; tracks whether its pattern matches the document schema and
     /// pushes validity changes up to the parent.
     /// </summary>
-    public class NoteItem : ItemComposite, INoteItem
+    public class NoteItem : Prisarix.Studio.Tree.ItemComposite, INoteItem
     {
         private bool _isPatternValid;
         private DocSchema _docSchema;

@@ -9,7 +9,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Threading;
-using Prisarix.Kit.Reflection.TypeExtensionUtils;
+using static Prisarix.Kit.Reflection.TypeExtensionUtils;
 using Prisarix.Reflection;
 using Prisarix.Studio.Utils;
 using Prisarix.Studio.WPF.SaveFormPosition;

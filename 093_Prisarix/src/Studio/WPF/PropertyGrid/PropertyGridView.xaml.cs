@@ -15,7 +15,6 @@ using JetBrains.Annotations;
 using Prisarix.Controls.UI.PropertyPage;
 using Prisarix.Kit.ImageContainer;
 using Prisarix.Kit.PropertyPage;
-using Prisarix.Platform.UI.ImageContainer;
 using Prisarix.Platform.WeakEventManager;
 using Prisarix.Reflection;
 using Prisarix.Studio.Forms;

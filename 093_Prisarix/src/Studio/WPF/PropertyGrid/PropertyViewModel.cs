@@ -15,14 +15,12 @@ using Prisarix.Kit.Reflection;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Platform.UI;
-using Prisarix.Platform.UI.ImageContainer;
 using Prisarix.Platform.WeakEventManager;
 using Prisarix.Reflection;
 using Prisarix.Studio.PropertyGrid.Merge;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using System.Collections.ObjectModel;
-using Prisarix.Wpf.WeekEventManagers;
 
 namespace Prisarix.Studio.WPF.PropertyGrid
 {

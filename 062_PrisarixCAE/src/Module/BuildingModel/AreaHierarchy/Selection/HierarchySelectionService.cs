@@ -1,7 +1,6 @@
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Models;
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Selection.Coordinates;
 using Prisarix.Platform.FormExtension;
-using Prisarix.Platform.Utils;
 using Prisarix.Utils;
 using Prisarix.Common.Guard;
 

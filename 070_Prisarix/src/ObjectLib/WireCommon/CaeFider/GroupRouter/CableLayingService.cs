@@ -5,7 +5,6 @@ using Prisarix.CAE.CaservObjects;
 using Prisarix.ModuleBase;
 using Prisarix.ModuleBase.Image;
 using Prisarix.ObjectLib.WireCommon.CaeFider.GroupRouter.AllowCableCheckers;
-using Prisarix.Platform.PlugIns.Kit.Image;
 using Prisarix.SCS;
 using Prisarix.Utils;
 

@@ -24,7 +24,6 @@ namespace Prisarix.ObjectLib.ESN.Equipment.Consumer
     using Prisarix.Reflection;
     using Prisarix.SP130;
     using Prisarix.Studio.Tree;
-    using Prisarix.Studio.UI.Toolware.Bundling;
     using Prisarix.Utils;
     using Prisarix.Extensions;
     using Prisarix.Utils.Point3d;

@@ -8,9 +8,7 @@ using Prisarix.Heating.AddIn.Localization;
 using static Prisarix.OS;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.Core;
-using Prisarix.Studio.Documents;
 using Prisarix.Studio.DocCore;
-using Prisarix.Studio.Framework;
 using Prisarix.Studio.Reflection;
 
 namespace Prisarix.Heating.AddIn.Report.Hydralic.BalancingReport

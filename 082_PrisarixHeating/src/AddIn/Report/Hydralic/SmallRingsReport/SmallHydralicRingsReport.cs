@@ -12,7 +12,6 @@ using Prisarix.CAE.Report._Common;
 using Prisarix.Data;
 using Prisarix.Heating.AddIn.Localization;
 using static Prisarix.OS;
-using Prisarix.Studio.DataSource;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Tree;
 using documentAttr = Prisarix.Studio.Attributes.DocumentAttribute;

@@ -1,6 +1,9 @@
 using System;
 using Prisarix.Studio.UI;
 using Prisarix.Studio.UI.Bars;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
 
 namespace Prisarix.Studio.Core.UI.Bars.Menu;
 

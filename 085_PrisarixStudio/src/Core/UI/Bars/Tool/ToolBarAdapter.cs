@@ -1,6 +1,9 @@
 using System.Collections.Immutable;
 using Prisarix.Studio.UI;
 using Prisarix.Studio.UI.Bars;
+using System.Drawing;
+using System.Windows.Controls;
+using Image = System.Drawing.Image;
 
 namespace Prisarix.Studio.Core.UI.Bars.Tool;
 

@@ -1,5 +1,6 @@
 using Prisarix.Studio.UI;
 using Prisarix.Studio.UI.Bars;
+using Image = System.Drawing.Image;
 namespace Prisarix.Studio.Core.UI.Bars.Tool;
 
 /// <summary>

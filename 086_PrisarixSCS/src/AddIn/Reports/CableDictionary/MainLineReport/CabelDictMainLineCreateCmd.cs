@@ -6,7 +6,6 @@ using Prisarix.Platform.Licensing;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.SCS.Reports;
 using Prisarix.Studio.Core;
-using Prisarix.Studio.Core.Commands;
 
 namespace Prisarix.SCS.AddIn.Reports.CableDictionary.MainLineReport
 {

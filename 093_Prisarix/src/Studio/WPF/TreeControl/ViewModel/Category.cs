@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 using Prisarix.Platform;
-using Prisarix.Platform.UI.ImageContainer;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 

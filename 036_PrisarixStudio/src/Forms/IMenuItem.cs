@@ -1,0 +1,9 @@
+namespace Prisarix.Studio.Forms
+{
+    /// <summary>
+    /// An item of a menu.
+    /// </summary>
+    public interface IMenuItem : IControl
+    {
+    }
+}
