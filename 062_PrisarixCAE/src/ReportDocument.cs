@@ -11,7 +11,6 @@ using Prisarix.CAE.Report._Common;
 using static Prisarix.CAE.Report._Common.PropertyVisible.PropertyVisible;
 using Prisarix.Kit.Doc_Core.Doc_Settings;
 using Prisarix.Kit.Reflection;
-using Prisarix.Kit.Tree_Core.Tree;
 using static Prisarix.OS;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Reflection;

@@ -23,6 +23,8 @@ using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using Evos.ModelsRepository;
 using Prisarix.Studio.UITests.API;
+using Evos.ModelsRepository.DataProvider.UserExperience;
+using Evos.Plm.Data;
 using Evos.ModelsRepository.DataProvider;
 using System;
 using System.ComponentModel;

@@ -13,7 +13,6 @@ using Prisarix.ObjectLib.Spatial.Cad.Objects;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.OPS.Localization;
 using Prisarix.Platform.Localization;
-using Prisarix.Platform.UI.Resources;
 using Prisarix.SCS;
 using Prisarix.Settings;
 using Prisarix.Utils;

@@ -2,7 +2,6 @@ using System.Linq;
 using Prisarix.Extensions;
 using static Prisarix.Heating.Nets.HtDeviceNodes.PropertyVisible.PropertyVisible;
 using Prisarix.Kit.Reflection;
-using Prisarix.Platform.UI.ImageContainer;
 using static Prisarix.Heating.DB.Localization.HtDbLocalizationDictionary;
 using static Prisarix.Heating.Nets.Localization.HtNetsLocalizationDictionary;
 using static Prisarix.PlatformLocalizationDictionary;

@@ -10,7 +10,6 @@ using Prisarix.Heating.DB.Localization;
 using Prisarix.Kit.ImageContainer;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
-using Prisarix.Platform.UI.ImageContainer;
 using Prisarix.Heating.Nets.Radiators;
 using static Prisarix.Heating.Nets.Localization.HtNetsLocalizationDictionary;
 using static Prisarix.PlatformLocalizationDictionary;

@@ -57,9 +57,7 @@ using Prisarix.Reflection;
 
 using Prisarix.SCS;
 
-using Prisarix.Studio.DataBase;
 
-using Prisarix.Studio.DataBase.Model;
 
 using Prisarix.Utils;
 

@@ -43,7 +43,6 @@ using Prisarix.OPS.Localization;
 using Prisarix.OPS.Module;
 using Prisarix.OPS.OpsImages;
 using Prisarix.Platform;
-using Prisarix.Platform.Extensions;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Reflection;

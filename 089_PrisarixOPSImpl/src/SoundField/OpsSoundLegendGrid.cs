@@ -11,7 +11,6 @@ using Prisarix.OPS.Localization;
 using Prisarix.OPS.Module.SoundMap.Colors;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
-using Prisarix.Studio.DataBase.Loader;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 

@@ -9,7 +9,6 @@ using Prisarix.OPS.Interfaces.OpsDeviceShells.VideoSurveillance;
 using Prisarix.OPS.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Forms;
-using Prisarix.Studio.Kit.DataBase;
 using Prisarix.Studio.WPF.PropertyGrid;
 using Prisarix.Utils;
 using OpsLocalization = Prisarix.OPS.Localization.ObjectLibOpsLocalizationDictionary;

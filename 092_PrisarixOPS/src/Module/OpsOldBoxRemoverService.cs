@@ -3,6 +3,7 @@ using Prisarix.Acad.Net;
 using Prisarix.Acad.Objects;
 using Prisarix.Common.Guard;
 using Prisarix.OPS.Db;
+using Prisarix.OPS.Db.DbTables.DbOpsBoxes;
 using Prisarix.Utils;
 
 namespace Prisarix.OPS.Module;

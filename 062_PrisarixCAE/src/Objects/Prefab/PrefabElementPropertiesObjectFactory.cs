@@ -1,7 +1,6 @@
 using Prisarix.Acad.BuildingModel;
 using Prisarix.CAE.Db;
 using Prisarix.Data;
-using Prisarix.Studio.Core.Project;
 using Prisarix.Utils;
 
 namespace Prisarix.CAE.Objects.Prefab

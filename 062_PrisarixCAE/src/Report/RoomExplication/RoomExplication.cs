@@ -9,7 +9,6 @@ using Prisarix.Studio.Attributes;
 using Prisarix.Kit.Doc_Core;
 using Prisarix.Kit.Localization;
 using Prisarix.Studio;
-using Prisarix.Studio.Controls;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Solution;
 using Prisarix.Utils;
@@ -20,8 +19,6 @@ using Prisarix.CAE.Project.CaeAddin.Config;
 using Prisarix.CAE.Project.CaeAddin.Transactions;
 using Prisarix.CAE.Utils;
 using static Prisarix.OS;
-using Prisarix.Studio.DocCore.FieldAttributes;
-using Prisarix.Kit.Utils;
 using Prisarix.Studio.Utils;
 
 namespace Prisarix.CAE.Report.RoomExplication

@@ -7,6 +7,7 @@ using Prisarix.Utils.TaskRunner;
 using System.Threading;
 using Extensions;
 using static Prisarix.OS;
+using static OS;
 
 public sealed class IfcSpaceExternalProcess: TaskRunnerInExternProcess
 {

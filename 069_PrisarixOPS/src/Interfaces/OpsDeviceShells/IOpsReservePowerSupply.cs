@@ -6,7 +6,6 @@ using static Prisarix.OPS.Localization.OpsDeviceSpecLocalizationDictionary;
 using Prisarix.OPS.Extensions;
 using Prisarix.OPS.Interfaces.OpsSubjectArea;
 using Prisarix.Reflection;
-using Prisarix.Studio.DataBase.Model;
 using Prisarix.Data;
 
 namespace Prisarix.OPS.Interfaces.OpsDeviceShells;

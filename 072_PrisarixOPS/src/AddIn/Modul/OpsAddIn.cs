@@ -28,7 +28,6 @@ using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.VerticalStructures;
 using Prisarix.OPS.OpsContours;
 using Prisarix.SCS;
-using Prisarix.Studio.PropGrid;
 using System.Drawing;
 using Prisarix.Acad.FloatingPropertyPage;
 using Prisarix.ObjectLib.Core.Canals;
@@ -50,6 +49,7 @@ using Prisarix.Utils;
 using S3Model.Canals;
 using Canal3DGeometryObject = Prisarix.CAE.UI.Canal3DProp.Internal.Canal3DGeometryObject;
 using Canal3DGeometry = Prisarix.CAE.UI.Canal3DProp.Internal.Canal3DGeometry;
+using Prisarix.CAE.Db.DbTables.BaseItems;
 using System.Windows.Forms;
 using Prisarix.OPS.AddIn.Modul;
 

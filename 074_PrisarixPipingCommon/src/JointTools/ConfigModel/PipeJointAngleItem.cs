@@ -7,7 +7,6 @@ using Prisarix.Data;
 using Prisarix.Kit.Editors;
 using Prisarix.Kit.Reflection;
 using Prisarix.Extensions;
-using Prisarix.Kit.DataBase;
 using Prisarix.WS.DbObjects;
 using Prisarix.PipingDB.Localization;
 using Prisarix.Reflection;

@@ -7,7 +7,6 @@ using Prisarix.Platform.Localization;
 using Prisarix.PipingDB.Localization;
 using Prisarix.Reflection;
 using Prisarix.Piping.Common.Localization;
-using Prisarix.Kit.Parts.UserInteractions.SelectObjetcsInteractive;
 using Prisarix.Piping.Common.Base.PropertyVisible;
 using static Prisarix.Piping.Common.JointTools.ReadOnlyProperty.PropertyVisible;
 using Prisarix.WS.DbObjects;

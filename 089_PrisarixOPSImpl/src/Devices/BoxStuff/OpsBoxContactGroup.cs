@@ -21,6 +21,7 @@ using Prisarix.Kit.PropertyPage;
 using Prisarix.Kit.Reflection;
 using Prisarix.OPS.Enums;
 using static Prisarix.OPS.Impl.Devices.BoxStuff.PropertyVisible.PropertyVisible;
+using Prisarix.OPS.Interfaces.Model;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.BoxStuff;
 using Prisarix.OPS.Localization;

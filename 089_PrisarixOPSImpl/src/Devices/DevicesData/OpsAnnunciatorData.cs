@@ -7,6 +7,7 @@ using Prisarix.Common.Guard;
 using Prisarix.Common.Nets;
 using Prisarix.Data;
 using Prisarix.Data.Model;
+using Prisarix.OPS.Core.ProjectServices.PortArchitectureService;
 using Prisarix.OPS.Db.DbTables.DbAnnunciators;
 using Prisarix.OPS.Interfaces;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;

@@ -7,7 +7,6 @@ using Prisarix.Acad.Objects;
 using Prisarix.CAE.Model.Markable;
 using Prisarix.Common;
 using Prisarix.Data;
-using Prisarix.Data.Extensions;
 using Prisarix.Data.UI;
 using Prisarix.Kit.Editors;
 using Prisarix.Kit.Reflection;
@@ -45,7 +44,6 @@ using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.ScsPanel.Panel;
 using Prisarix.Reflection;
-using Prisarix.Studio.Kit.Editors;
 using Prisarix.Utils;
 using Prisarix.OPS.Impl.PropertyVisible;
 

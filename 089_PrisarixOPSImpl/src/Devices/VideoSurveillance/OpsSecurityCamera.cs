@@ -12,7 +12,6 @@ using Prisarix.Data;
 using Prisarix.Data.UI;
 using Prisarix.Drawing;
 using Prisarix.Extensions;
-using Prisarix.Kit.Extensions;
 using Prisarix.Kit.Reflection;
 using Prisarix.OPS.Attributes;
 using Prisarix.OPS.Db.DbTables.BaseItems;

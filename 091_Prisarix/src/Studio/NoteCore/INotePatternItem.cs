@@ -1,33 +1,38 @@
-using System;
 using System.Collections.Generic;
+using Prisarix.Kit.Doc_Core.NoreCore;
+using Prisarix.Studio.Tree;
 
 namespace Prisarix.Studio.NoteCore
 {
     /// <summary>
-    /// One note (callout) layout of a note pattern: it is bound to the schema table of an object type
-    /// and turns an object into the lines of its note.
+    /// One note pattern of a pattern file: for objects of its schema table it makes the lines of
+    /// the note.
     /// </summary>
-    public interface INotePatternItem
+    public interface INotePatternItem : IItemComposite, INoteItem
     {
-        /// <summary> The name of the layout, unique within its object type. </summary>
-        string Name { get; }
+        /// <summary>
+        /// Name of the object type the pattern is made for.
+        /// </summary>
+        string TypeName { get; set; }
 
-        /// <summary> The text shown for the layout in lists and trees. </summary>
-        string Text { get; }
+        /// <summary>
+        /// Kind of area the pattern makes notes for.
+        /// </summary>
+        string PatternType { get; set; }
 
-        /// <summary> The images shown next to the layout. </summary>
-        IEnumerable<Enum> Images { get; }
+        /// <summary>
+        /// Whether the pattern and all its parts are valid for its schema.
+        /// </summary>
+        bool IsPatternValid { get; set; }
 
-        /// <summary> The name of the schema table (object type) the layout belongs to. </summary>
-        string TypeName { get; }
-
-        /// <summary> False when the layout has errors and must not be used for notes. </summary>
-        bool IsPatternValid { get; }
-
-        /// <summary> The lines of the note of <paramref name="obj"/>. </summary>
+        /// <summary>
+        /// Lines of the note for <paramref name="obj"/>.
+        /// </summary>
         IEnumerable<string> Process(object obj);
 
-        /// <summary> True when <paramref name="noteObj"/> is of the type of the layout's schema table. </summary>
+        /// <summary>
+        /// Whether <paramref name="noteObj"/> is of the type of the pattern's schema table.
+        /// </summary>
         bool IsValidForObject(object noteObj);
     }
 }

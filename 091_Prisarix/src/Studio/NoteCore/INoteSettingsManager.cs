@@ -4,27 +4,39 @@ using System.Collections.Generic;
 namespace Prisarix.Studio.NoteCore
 {
     /// <summary>
-    /// The note pattern settings: which pattern file is active for a settings file, and the note
-    /// layouts it offers for an object type.
+    /// Settings of the note patterns of a document: which pattern file is active and which
+    /// patterns it offers.
     /// </summary>
     public interface INoteSettingsManager
     {
-        /// <summary> Shows the note settings of the schema <paramref name="schemaName"/> kept in <paramref name="fileName"/>. </summary>
+        /// <summary>
+        /// Shows the settings stored in <paramref name="fileName"/> for the schema <paramref name="schemaName"/> and saves them.
+        /// </summary>
         void ShowSettings(string schemaName, string fileName);
 
-        /// <summary> The settings item of the note patterns of <paramref name="schemaName"/> kept in <paramref name="fileName"/>. </summary>
+        /// <summary>
+        /// The settings stored in <paramref name="fileName"/>, or new settings for the schema when the file has none.
+        /// </summary>
         NotePatternsSettingsItem GetSettingsItemSettingsItem(string schemaName, string fileName);
 
-        /// <summary> The path of the active pattern file of <paramref name="fileName"/>. </summary>
+        /// <summary>
+        /// Path of the active pattern file of the settings in <paramref name="fileName"/>.
+        /// </summary>
         string GetActivePatternPath(string fileName);
 
-        /// <summary> The active pattern of <paramref name="fileName"/>. </summary>
+        /// <summary>
+        /// The active pattern file of the settings in <paramref name="fileName"/>.
+        /// </summary>
         NotePattern GetActivePattern(string fileName);
 
-        /// <summary> Every note layout for objects of <paramref name="type"/>. </summary>
+        /// <summary>
+        /// All patterns of the active pattern file that fit objects of <paramref name="type"/>.
+        /// </summary>
         List<INotePatternItem> GetAllPatternItems(Type type, string fileName);
 
-        /// <summary> Lets the user pick one of the layouts for <paramref name="type"/>; null when cancelled. </summary>
+        /// <summary>
+        /// Lets the user choose one of the patterns that fit objects of <paramref name="type"/>.
+        /// </summary>
         INotePatternItem UserSelectNotePattern(Type type, string fileName);
     }
 }

@@ -10,6 +10,7 @@ using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.Data;
 using Prisarix.Extensions;
 using Prisarix.Kit.Reflection;
+using Prisarix.Objects;
 using Prisarix.OPS.Enums;
 using Prisarix.OPS.GostTable;
 using Prisarix.OPS.Localization;
