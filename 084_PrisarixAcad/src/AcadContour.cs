@@ -6,7 +6,6 @@ using Prisarix.Acad.Cad.CadObjects;
 using Prisarix.Acad.Design;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Acad.Localization;
-using Prisarix.Kit.DependencyInjection;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio.Utils;

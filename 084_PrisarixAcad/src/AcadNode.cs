@@ -21,9 +21,8 @@ using Prisarix.Studio;
 using Prisarix.Utils;
 using Prisarix.Utils.Geometry3d;
 using Prisarix.Utils.Point3d;
-using ErrorMessageData = Prisarix.Cad.ErrorMessageData;
 using IObjectData = Prisarix.Acad.Cad.CadObjects.IObjectData;
-using IWoWorker = Prisarix.Acad.Cad.CadObjects.IWoWorker;
+using IWoWorker = Prisarix.Acad.IWoWorker;
 
 namespace Prisarix.Acad
 {
@@ -221,6 +220,15 @@ namespace Prisarix.Acad
 		{
 			using var wo = GetDataAccess();
 			return wo.WoLinks.GetConnPointList(ConnectionType.Normal);
+		}
+
+		/// <summary>
+		/// Positions of the normal connection points, in the order of their ids.
+		/// </summary>
+		public List<Point3d> GetConnectionPoints()
+		{
+			using var wo = GetDataAccess();
+			return wo.WoLinks.GetConnPointList(ConnectionType.Normal).Select(cpId => wo.WoLinks.GetCpPosition(cpId)).ToList();
 		}
 
 		public void SetCadHeight(double val)

@@ -14,7 +14,6 @@ using Prisarix.Extensions;
 using Prisarix.Graphic.EntityGraphics;
 using Prisarix.Graphic.Geometry;
 using Prisarix.Graphic.Interfaces;
-using Prisarix.Graphic.View;
 using Prisarix.Kit.Reflection;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;

@@ -6,7 +6,6 @@ using Prisarix.Acad.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils;
 
-using ObjectType = Prisarix.Acad.Interop.Enum.ObjectType;
 
 namespace Prisarix.Acad;
 

@@ -14,7 +14,6 @@ using Prisarix.Acad.VerticalStructures.IFaces;
 using Prisarix.Controls;
 using Prisarix.Extensions;
 using Prisarix.Graphic;
-using Prisarix.Log;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;

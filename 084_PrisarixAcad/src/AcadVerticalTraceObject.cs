@@ -7,6 +7,8 @@ using Prisarix.Acad.Localization;
 using Prisarix.Acad.Objects;
 using Prisarix.Graphic.Interfaces;
 using Prisarix.Reflection;
+using Prisarix.Literal;
+using Prisarix.Studio;
 using Prisarix.Studio.DocCore;
 
 namespace Prisarix.Acad

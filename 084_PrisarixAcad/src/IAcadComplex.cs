@@ -2,10 +2,10 @@ using Prisarix.Acad.Objects;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.Common.Nets;
 using Prisarix.Data;
-using Prisarix.Kit.Factories;
 using Prisarix.Kit.Reflection;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils.Point3d;
+using ComplexGripMode = Prisarix.Acad.Objects.AcadComplex.ComplexGripMode;
 
 namespace Prisarix.Acad;
 

@@ -7,6 +7,7 @@ using Prisarix.Data;
 using Prisarix.Kit.Reflection;
 using Prisarix.Studio.Tree;
 using Prisarix.Acad.Module;
+using Prisarix.Acad.Objects;
 
 namespace Prisarix.Acad;
 

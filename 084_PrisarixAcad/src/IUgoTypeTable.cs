@@ -1,4 +1,3 @@
-using Prisarix.KnowledgeBase.TypeInfo;
 
 namespace Prisarix.Acad;
 

@@ -2,6 +2,7 @@ using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Localization;
 using Prisarix.Acad.UgoBase;
 using Prisarix.Platform.Localization;
+using static Prisarix.Acad.UgoBase.UgoBaseComponent;
 
 namespace Prisarix.Acad
 {

@@ -13,6 +13,7 @@ using Prisarix.Studio.Forms;
 using Prisarix.Studio.Services;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
+using static Prisarix.Acad.UgoBase.UgoBaseComponent;
 
 namespace Prisarix.Acad;
 

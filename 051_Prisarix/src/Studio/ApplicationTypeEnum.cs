@@ -31,4 +31,16 @@ public enum ApplicationTypeEnum
 
 	[EnumValue(PlatformLocalizationDictionary.ASU)]
 	ASU = 6,
+
+	/// <summary>
+	/// The document management system (server side) and its client; AcadObject hides its markers there.
+	/// </summary>
+	PdmSystem = 7,
+
+	PdmClient = 8,
+
+	/// <summary>
+	/// A second CAD process run in batch mode; some properties are hidden there.
+	/// </summary>
+	AcadBatchSecond = 9,
 }

@@ -85,21 +85,36 @@ namespace Prisarix.Acad.BuildingModel
 		{
 			// Throws when Points is empty.
 			get => Points.First();
+			// Moves every point by the same offset, so the first point lands on the new center.
+			set
+			{
+				var offset = value - Points.First();
+				for (int i = 0; i < Points.Count; i++)
+				{
+					Points[i] += offset;
+				}
+			}
 		}
+
+		private Point3d _axisZ = Point3d.AxeZ;
 
 		public Point3d AxisZ
 		{
-			get => Point3d.AxeZ;
+			get => _axisZ;
+			set => _axisZ = value;
 		}
 
 		public Point3d AxisX
 		{
 			get => Point3DExtension.GetXAxisForThis(AxisZ).RotateBy(Angle, AxisZ);
+			// Stored as the angle from the base X axis of AxisZ, measured about AxisZ.
+			set => Angle = MathUtils.AngleBetweenVectors(Point3DExtension.GetXAxisForThis(AxisZ), value, AxisZ);
 		}
 
 		public Point3d AxisY
 		{
 			get => AxisX.GetRotated(AxisZ, Math.PI / 2);
+			set => AxisX = value.GetRotated(AxisZ, -Math.PI / 2);
 		}
 
 		public void Rotate(Point3d rotation)

@@ -2,15 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Acad.BuildingModel.ModelObjects;
-using Prisarix.Activation;
-using Prisarix.Activation.Annotation;
 using Prisarix.CAE.Db.Space;
 using Prisarix.CAE.Kit.BuildingModel.Transformation.Basic;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 using static Prisarix.Acad.ObjectsStuff.Point3DExtension;
-using AcadPlatformGuard = Prisarix.Acad.Guards.AcadPlatformGuard;
 
 namespace Prisarix.Acad.BuildingModel
 {

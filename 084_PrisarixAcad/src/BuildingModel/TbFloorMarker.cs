@@ -4,7 +4,6 @@ using System.Text;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Acad.Localization;
-using Prisarix.Activation.Annotation;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.Extensions;
 using Prisarix.Platform;
@@ -13,7 +12,7 @@ using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Reflection;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
-using Guard = Prisarix.Activation.Annotation.Guard;
+using Guard = Prisarix.Common.Guard.Guard;
 
 namespace Prisarix.Acad.BuildingModel
 {

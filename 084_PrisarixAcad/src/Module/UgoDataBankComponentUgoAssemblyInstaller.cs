@@ -8,7 +8,6 @@ using JetBrains.Annotations;
 using Prisarix.Acad.Net;
 using Prisarix.Utils;
 using Prisarix.Common.Guard;
-using Prisarix.Common.Collections.WriteProtected;
 using Prisarix.Kit.Reflection;
 
 namespace Prisarix.Acad.Module;

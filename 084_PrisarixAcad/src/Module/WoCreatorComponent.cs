@@ -12,7 +12,7 @@ using static Prisarix.Common.Guard.Guard;
 
 namespace Prisarix.Acad.Module;
 
-using PrisarixWoWorker = Interop.NativeComponent.IWoWorker;
+using PrisarixWoWorker = Prisarix.Acad.IWoWorker;
 
 	/// <summary>
 	/// The wo creator component.

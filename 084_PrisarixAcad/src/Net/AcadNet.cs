@@ -34,7 +34,7 @@ namespace Prisarix.Acad.Net
 		internal AcadNet(INetObjectSerializer objSerializer, IAcadObjectFactory objFactory, INetBuilder netBuilder,
 			IObjectDataAccessComponent objectDataAccess, IWoHLGraphIterator woHLWoHlGraphIterator,
 			IAcadWoLinker objecLinker, INetObjectInstanceFactory instanceFactory,
-			IAcadNetAreaContourAttacher netAreaContourAttacher, DatabaseProxyComponent.IDatabaseProxyComponent databaseProxyComponent, IProjectStateService projectStateService)
+			IAcadNetAreaContourAttacher netAreaContourAttacher, IDatabaseProxyComponent databaseProxyComponent, IProjectStateService projectStateService)
 		{
 			Guard.ThrowIf.Argument.IsNull(projectStateService, nameof(projectStateService));
 			Guard.ThrowIf.Argument.IsNull(instanceFactory, nameof(instanceFactory));

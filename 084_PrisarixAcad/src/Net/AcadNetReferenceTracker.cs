@@ -1,5 +1,4 @@
 #if DEBUG
-using Prisarix.Common.Utility;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Utils;
 

@@ -9,6 +9,7 @@ using Prisarix.Common.Guard;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils;
 using Prisarix.Acad.Module;
+using Prisarix.Acad.Net;
 
 namespace Prisarix.Acad.NetTools;
 

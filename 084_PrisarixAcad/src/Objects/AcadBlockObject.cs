@@ -4,9 +4,7 @@ using Prisarix.Acad.Cad.CadObjects;
 using Prisarix.Acad.Frame;
 using Prisarix.Acad.Localization;
 using Prisarix.Platform.Localization;
-using Prisarix.Properties;
 using Prisarix.Utils;
-using Prisarix.Utils.JetBrains;
 using Prisarix.Utils.Point3d;
 
 namespace Prisarix.Acad.Objects

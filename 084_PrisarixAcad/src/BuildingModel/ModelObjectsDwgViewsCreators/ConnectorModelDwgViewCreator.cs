@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using JetBrains.Annotations;
 using Prisarix.Acad.BuildingModel.ModelObjectsViews;
 using Prisarix.Utils;
-using CwPlatform = Prisarix.Utils.CwPlatform;
+using CwPlatform = Prisarix.CwPlatform;
 
 namespace Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators
 {

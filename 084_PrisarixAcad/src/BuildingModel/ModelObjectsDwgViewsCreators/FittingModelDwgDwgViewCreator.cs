@@ -18,7 +18,7 @@ namespace Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators
         {
         }
 
-        protected override IBuildingModelObjectDwgView CreateView(Interop.Common.IAcadNet net, IBuildingModelObject modelObject)
+        protected override IBuildingModelObjectDwgView CreateView(IAcadNet net, IBuildingModelObject modelObject)
         {
             Guard.ThrowIf.Argument.IsNull(modelObject, nameof(modelObject));
             Guard.ThrowIf.Argument.IsNull(net, nameof(net));

@@ -5,7 +5,6 @@ using Prisarix.CAE.Db.Space;
 using Prisarix.Common.Guard;
 using Prisarix.Data;
 using Prisarix.Extensions;
-using Prisarix.Graphic.EntityGraphics.EntityGraphicViews;
 using Prisarix.Graphic.Interfaces;
 using Prisarix.Utils;
 using Prisarix.Utils.Geometry;

@@ -2,7 +2,7 @@ using JetBrains.Annotations;
 using Prisarix.Acad.BuildingModel.ModelObjects;
 using Prisarix.Acad.BuildingModel.ModelObjectsViews;
 using Prisarix.Utils;
-using CwPlatform = Prisarix.Utils.CwPlatform;
+using CwPlatform = Prisarix.CwPlatform;
 
 namespace Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators
 {

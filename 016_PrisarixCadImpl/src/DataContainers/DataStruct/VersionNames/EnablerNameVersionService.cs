@@ -3,6 +3,7 @@ using System.IO;
 using Cad.Impl.DataContainers;
 using Guard;
 using JetBrains.Annotations;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 using Prisarix.Extensions;
 using Prisarix.Utils;
 

@@ -4,6 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Xml;
 using JetBrains.Annotations;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 using Prisarix.Utils;
 
 namespace Prisarix.Cad.Impl.DataContainers.DataStruct.VersionNames

@@ -1,6 +1,7 @@
 using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.Net;
 using Prisarix.Acad.Module;
+using Prisarix.Acad.ObjectService;
 
 namespace Prisarix.Acad.CadContextMenu.Commands.ChangeUgo;
 

@@ -1,5 +1,6 @@
 using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.Module;
+using Prisarix.Acad.ObjectService;
 namespace Prisarix.Acad.CadContextMenu.Commands.ComplexCommands;
 
 /// <summary>

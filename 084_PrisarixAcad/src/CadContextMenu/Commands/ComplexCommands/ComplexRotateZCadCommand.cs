@@ -1,6 +1,7 @@
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Utils.Point3d;
 using Prisarix.Acad.Module;
+using Prisarix.Acad.ObjectService;
 
 namespace Prisarix.Acad.CadContextMenu.Commands.ComplexCommands;
 

@@ -1,4 +1,5 @@
 using Prisarix.Acad.Module;
+using Prisarix.Acad.ObjectService;
 namespace Prisarix.Acad.CadContextMenu.Commands.ComplexCommands;
 
 [CadCommand]

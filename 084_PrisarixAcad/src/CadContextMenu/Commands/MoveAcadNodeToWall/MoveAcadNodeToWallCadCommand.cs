@@ -1,5 +1,7 @@
 using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.Module;
+using Prisarix.Acad.ObjectService;
+using Prisarix.Acad.ObjectsStuff;
 namespace Prisarix.Acad.CadContextMenu.Commands.MoveAcadNodeToWall;
 
 /// <summary>

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Acad.Module;
+using Prisarix.Acad.ObjectsStuff;
 
 namespace Prisarix.Acad.CadContextMenu.Commands.MoveAcadNodeToWall;
 

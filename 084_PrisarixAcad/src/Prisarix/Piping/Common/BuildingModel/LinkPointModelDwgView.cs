@@ -7,7 +7,7 @@ namespace Prisarix.Piping.Common.BuildingModel
     /// <summary>
     /// Модель точки соединения
     /// </summary>
-    [UgoType(typeId: 6511,
+    [UgoType(id: 6511,
              Text = CadToolwareLocalizationDictionary.ТочкаСоединения,
              Version = Version,
              IsVisibleInUgoEditor = false)]

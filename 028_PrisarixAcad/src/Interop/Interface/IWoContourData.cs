@@ -1,0 +1,12 @@
+using Prisarix.NativeWrappersGenerator;
+
+namespace Prisarix.Acad.Interop.Interface
+{
+    /// <summary>
+    /// Full data view of a contour; it extends the simplified data view, as the generated wrapper of the native object implements both.
+    /// </summary>
+    [NativeAPI]
+    public interface IWoContourData : IWoContourDataSimplified
+    {
+    }
+}
