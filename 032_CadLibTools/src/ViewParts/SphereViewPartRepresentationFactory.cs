@@ -1,4 +1,3 @@
-using CadLibTools.ViewParts.Infrastructure;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Graphic.EntityGraphics;

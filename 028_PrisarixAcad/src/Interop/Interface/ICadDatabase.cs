@@ -1,7 +1,6 @@
 using Prisarix.Acad.Interop.Enum;
 using Prisarix.NativeWrappersGenerator;
 using Prisarix.NativeWrappersGenerator.MarshalAsPrisarixAttribute;
-using THandle = Prisarix.Acad.HandleId;
 
 namespace Prisarix.Acad.Interop.Interface
 {

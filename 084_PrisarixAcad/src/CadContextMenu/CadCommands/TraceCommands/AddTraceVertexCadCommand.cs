@@ -14,7 +14,7 @@ namespace Prisarix.Acad.CadContextMenu.CadCommands.TraceCommands
     /// <summary>
     /// Команда добавления точки изгиба к трассе
     /// </summary>
-    [CadCommand]
+    [CadCommand.CadCommand]
     public sealed class AddTraceVertexCadCommand : IAddTraceVertexCadCommand
     {
         /// <summary>

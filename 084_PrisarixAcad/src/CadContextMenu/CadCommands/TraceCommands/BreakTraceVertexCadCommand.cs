@@ -14,7 +14,7 @@ namespace Prisarix.Acad.CadContextMenu.CadCommands.TraceCommands
     /// <summary>
     /// Команда разрыва трассы в точках изгиба (включая крайние)
     /// </summary>
-    [CadCommand]
+    [CadCommand.CadCommand]
     public sealed class BreakTraceVertexCadCommand : IBreakTraceVertexCadCommand
     {
         /// <summary>

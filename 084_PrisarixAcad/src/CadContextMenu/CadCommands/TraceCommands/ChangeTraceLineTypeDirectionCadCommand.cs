@@ -14,7 +14,7 @@ namespace Prisarix.Acad.CadContextMenu.CadCommands.TraceCommands
     /// Команда изменения положения верха/низа трассы на противоположное
     /// (единственное, что вообще можно сделать с положением)
     /// </summary>
-    [CadCommand]
+    [CadCommand.CadCommand]
     public sealed class ChangeTraceLineTypeDirectionCadCommand : IChangeTraceLineTypeDirectionCadCommand
     {
         /// <summary>

@@ -13,7 +13,7 @@ namespace Prisarix.Acad.CadContextMenu.CadCommands.TraceCommands
     /// <summary>
     /// Команда изменения ориентации трассы/барреты на противоположную ("левая-правая", "выход-вход", и т.п.)
     /// </summary>
-    [CadCommand]
+    [CadCommand.CadCommand]
     public sealed class ChangeTraceOrientationCadCommand : IChangeTraceOrientationCadCommand
     {
         /// <summary>

@@ -14,7 +14,7 @@ namespace Prisarix.Acad.CadContextMenu.CadCommands.TraceCommands
     /// <summary>
     /// Команда удаления точки изгиба у трассы
     /// </summary>
-    [CadCommand]
+    [CadCommand.CadCommand]
     public sealed class RemoveTraceVertexCadCommand : IRemoveTraceVertexCadCommand
     {
         /// <summary>

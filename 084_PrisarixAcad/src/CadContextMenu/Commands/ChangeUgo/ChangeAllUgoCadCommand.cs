@@ -5,7 +5,7 @@ using Prisarix.Acad.ObjectService;
 
 namespace Prisarix.Acad.CadContextMenu.Commands.ChangeUgo;
 
-[CadCommand]
+[CadCommand.CadCommand]
 public sealed class ChangeAllUgoCadCommand : IChangeAllUgoCadCommand
 {
     #region Fields

@@ -9,7 +9,7 @@ namespace Prisarix.Acad.CadContextMenu.Commands.ChangeUgo
     /// Context-menu command that opens the symbol base for the selected elements and applies the
     /// chosen symbol to all of them.
     /// </summary>
-    [CadCommand]
+    [CadCommand.CadCommand]
     public sealed class ChangeUgoCadCommand : IChangeUgoCadCommand
     {
         private readonly ICadOpenService _openService;

@@ -5,7 +5,7 @@ using Prisarix.Acad.ObjectService;
 
 namespace Prisarix.Acad.CadContextMenu.Commands.ComplexCommands;
 
-[CadCommand]
+[CadCommand.CadCommand]
 public sealed class ComplexRotateZCadCommand : ComplexRotateCadCommandBase, IComplexRotateZCadCommand
 {
     public ComplexRotateZCadCommand(

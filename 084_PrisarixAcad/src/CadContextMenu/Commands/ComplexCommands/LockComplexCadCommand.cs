@@ -2,7 +2,7 @@ using Prisarix.Acad.Module;
 using Prisarix.Acad.ObjectService;
 namespace Prisarix.Acad.CadContextMenu.Commands.ComplexCommands;
 
-[CadCommand]
+[CadCommand.CadCommand]
 public sealed class LockComplexCadCommand : ComplexCadCommandBase, ILockComplexCadCommand
 {
     public LockComplexCadCommand(ICadOpenService openService) : base(openService) { }

@@ -3,7 +3,7 @@ using Prisarix.Acad.Module;
 using Prisarix.Acad.ObjectService;
 namespace Prisarix.Acad.CadContextMenu.Commands.GoToManufacturerSite;
 
-[CadCommand]
+[CadCommand.CadCommand]
 public sealed class GoToManufacturerSiteCadCommand : IGoToManufacturerSiteCadCommand
 {
     #region Fields

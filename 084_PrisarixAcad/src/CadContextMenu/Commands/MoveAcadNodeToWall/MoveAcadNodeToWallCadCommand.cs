@@ -8,7 +8,7 @@ namespace Prisarix.Acad.CadContextMenu.Commands.MoveAcadNodeToWall;
 /// Context-menu command that moves the selected objects onto walls; the work is delegated to a
 /// fresh action built around the wall router.
 /// </summary>
-[CadCommand]
+[CadCommand.CadCommand]
 public sealed class MoveAcadNodeToWallCadCommand : IMoveAcadNodeToWallCadCommand
 {
     #region Fields

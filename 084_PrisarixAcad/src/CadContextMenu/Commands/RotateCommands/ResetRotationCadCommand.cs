@@ -10,7 +10,7 @@ namespace Prisarix.Acad.CadContextMenu.Commands.RotateCommands
 	/// <summary>
 	/// Команда сброса поворота объекта cad
 	/// </summary>
-	[CadCommand]
+	[CadCommand.CadCommand]
 	public sealed class ResetRotationCadCommand : IResetRotationCadCommand
 	{
 		/// <summary>

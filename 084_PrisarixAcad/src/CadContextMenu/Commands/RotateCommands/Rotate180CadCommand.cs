@@ -9,7 +9,7 @@ namespace Prisarix.Acad.CadContextMenu.Commands.RotateCommands
 	/// <summary>
 	/// Команда поворота объекта cad на 180 градусов
 	/// </summary>
-	[CadCommand]
+	[CadCommand.CadCommand]
 	public sealed class Rotate180CadCommand : RotateCadCommandBase, IRotate180CadCommand
 	{
 		/// <summary>

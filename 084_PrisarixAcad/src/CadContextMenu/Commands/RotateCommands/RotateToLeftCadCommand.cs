@@ -7,7 +7,7 @@ namespace Prisarix.Acad.CadContextMenu.Commands.RotateCommands
 	/// <summary>
 	/// Команда поворота объекта на 90 градусов влево
 	/// </summary>
-	[CadCommand]
+	[CadCommand.CadCommand]
 	public sealed class RotateToLeftCadCommand : RotateCadCommandBase, IRotateToLeftCadCommand
 	{
 		public RotateToLeftCadCommand(ICadOpenService openService) : base(openService)

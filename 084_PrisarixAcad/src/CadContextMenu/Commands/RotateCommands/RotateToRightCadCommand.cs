@@ -7,7 +7,7 @@ namespace Prisarix.Acad.CadContextMenu.Commands.RotateCommands
 	/// <summary>
 	/// Команда поворота объекта на 90 градусов вправо
 	/// </summary>
-	[CadCommand]
+	[CadCommand.CadCommand]
 	public sealed class RotateToRightCadCommand : RotateCadCommandBase, IRotateToRightCadCommand
 	{
 		public RotateToRightCadCommand(ICadOpenService openService) : base(openService)

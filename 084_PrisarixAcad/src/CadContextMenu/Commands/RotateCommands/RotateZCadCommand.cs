@@ -10,7 +10,7 @@ namespace Prisarix.Acad.CadContextMenu.Commands.RotateCommands
 	/// <summary>
 	/// Команда поворота объекта cad на угол, введенный в диалоговом окне 
 	/// </summary>
-	[CadCommand]
+	[CadCommand.CadCommand]
 	public sealed class RotateZCadCommand : RotateWithCustomAngleCommandBase, IRotateZCadCommand
 	{
 		/// <summary>

@@ -1,0 +1,9 @@
+namespace Prisarix.Acad;
+
+/// <summary>
+/// A fitting: a joining element of a route (a bend, tee, reducer and the like). Routing treats it
+/// as part of the route it joins, and fitting creators are looked up by the types that implement it.
+/// </summary>
+public interface IFitting
+{
+}
