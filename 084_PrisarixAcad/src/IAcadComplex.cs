@@ -5,6 +5,7 @@ using Prisarix.Data;
 using Prisarix.Kit.Reflection;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils.Point3d;
+using ComplexGripMode = Prisarix.Acad.Objects.AcadComplex.ComplexGripMode;
 
 namespace Prisarix.Acad;
 

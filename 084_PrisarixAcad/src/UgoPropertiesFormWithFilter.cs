@@ -12,6 +12,7 @@ using Prisarix.Reflection;
 using Prisarix.Studio.Forms;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
+using static Prisarix.Acad.UgoBase.UgoBaseComponent;
 
 namespace Prisarix.Acad;
 

@@ -1,10 +1,11 @@
 using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.Net;
 using Prisarix.Acad.Module;
+using Prisarix.Acad.ObjectService;
 
 namespace Prisarix.Acad.CadContextMenu.Commands.ChangeUgo;
 
-[CadCommand]
+[CadCommand.CadCommand]
 public sealed class ChangeAllUgoCadCommand : IChangeAllUgoCadCommand
 {
     #region Fields

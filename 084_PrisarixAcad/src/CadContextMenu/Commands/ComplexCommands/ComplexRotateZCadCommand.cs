@@ -1,10 +1,11 @@
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Utils.Point3d;
 using Prisarix.Acad.Module;
+using Prisarix.Acad.ObjectService;
 
 namespace Prisarix.Acad.CadContextMenu.Commands.ComplexCommands;
 
-[CadCommand]
+[CadCommand.CadCommand]
 public sealed class ComplexRotateZCadCommand : ComplexRotateCadCommandBase, IComplexRotateZCadCommand
 {
     public ComplexRotateZCadCommand(

@@ -1,8 +1,9 @@
 using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.Module;
+using Prisarix.Acad.ObjectService;
 namespace Prisarix.Acad.CadContextMenu.Commands.GoToManufacturerSite;
 
-[CadCommand]
+[CadCommand.CadCommand]
 public sealed class GoToManufacturerSiteCadCommand : IGoToManufacturerSiteCadCommand
 {
     #region Fields

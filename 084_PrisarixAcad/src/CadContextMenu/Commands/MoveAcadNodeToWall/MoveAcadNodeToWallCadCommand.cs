@@ -1,12 +1,14 @@
 using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.Module;
+using Prisarix.Acad.ObjectService;
+using Prisarix.Acad.ObjectsStuff;
 namespace Prisarix.Acad.CadContextMenu.Commands.MoveAcadNodeToWall;
 
 /// <summary>
 /// Context-menu command that moves the selected objects onto walls; the work is delegated to a
 /// fresh action built around the wall router.
 /// </summary>
-[CadCommand]
+[CadCommand.CadCommand]
 public sealed class MoveAcadNodeToWallCadCommand : IMoveAcadNodeToWallCadCommand
 {
     #region Fields
