@@ -23,7 +23,7 @@ using Prisarix.Reflection;
 using Prisarix.Studio;
 using JetBrains.Annotations;
 using Prisarix.Electrica.Calc.Localization;
-using Prisarix.Electrica.ElAppAddIn.PropertyVisible.PropertyVisible;
+using static Prisarix.Electrica.ElAppAddIn.PropertyVisible.PropertyVisible;
 using Prisarix.Electrica.Localization;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;
 using Prisarix.Electrica.ElAppAddIn.PropertyVisible;

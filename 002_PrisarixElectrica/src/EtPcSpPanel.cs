@@ -11,7 +11,6 @@ using Prisarix.CAE.Project;
 using Prisarix.Et;
 using Prisarix.ObjectLib.WireCommon;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Calculation.Power;
-using Prisarix.ObjectLib.WireCommon.DrawOnPlan.Cmd.Et;
 using Prisarix.ObjectLib.WireCommon.EtModel;
 using Prisarix.SCS;
 using Prisarix.Studio.Forms;

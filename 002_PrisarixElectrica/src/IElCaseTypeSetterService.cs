@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Prisarix.Acad;
-using Prisarix.Electrica.Model.GroupsCases;
 
 namespace Prisarix.Electrica;
 

@@ -1,6 +1,5 @@
 using Prisarix.Electrica.Calc.Localization;
 using Prisarix.Extensions;
-using Prisarix.Electrica.Calc.Rtm.Info;
 using Prisarix.Reflection;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 

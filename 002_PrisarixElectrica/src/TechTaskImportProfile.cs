@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Data;
 using Prisarix.Data.ExcelImpoter;
-using Prisarix.Electrica.Db;
 using Prisarix.Reflection;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;

@@ -4,7 +4,7 @@ using Prisarix.Reflection;
 using Prisarix.Kit.Reflection;
 using Prisarix.SCS;
 using Prisarix.Electrica.Calc.Localization;
-using Prisarix.Electrica.Calc.ProjectSettings.PropertyVisible.PropertyVisible;
+using static Prisarix.Electrica.Calc.ProjectSettings.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Electrica.Calc.ProjectSettings.PropertyVisible;
 

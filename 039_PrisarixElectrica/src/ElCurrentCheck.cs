@@ -1,5 +1,5 @@
 using Prisarix.CAE.Localization;
-using Prisarix.Electrica.Calc.CalcChecks.Checks.PropertyVisible.PropertyVisible;
+using static Prisarix.Electrica.Calc.CalcChecks.Checks.PropertyVisible.PropertyVisible;
 using Prisarix.Electrica.Calc.Localization;
 using Prisarix.Extensions;
 using Prisarix.Kit.Common;

@@ -3,7 +3,7 @@ using System.Text;
 using Prisarix.CAE.Localization;
 using Prisarix.Extensions;
 using Prisarix.Kit.Reflection;
-using Prisarix.Electrica.Calc.CalcChecks.Checks.PropertyVisible.PropertyVisible;
+using static Prisarix.Electrica.Calc.CalcChecks.Checks.PropertyVisible.PropertyVisible;
 using Prisarix.Electrica.Calc.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;

@@ -2,6 +2,7 @@ using Prisarix.Electrica.Calc.Localization;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Tree;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica;
 

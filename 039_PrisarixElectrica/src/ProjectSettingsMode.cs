@@ -8,7 +8,7 @@ using Prisarix.CAE;
 using Prisarix.CAE.GUI;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Model.Localization;
-using Prisarix.Electrica.Calc.CalcChecks.Checks.PropertyVisible.PropertyVisible;
+using static Prisarix.Electrica.Calc.CalcChecks.Checks.PropertyVisible.PropertyVisible;
 using Prisarix.Electrica.Calc.Enums;
 using Prisarix.Extensions;
 using Prisarix.ObjectLib.ESN.Db.Localization;

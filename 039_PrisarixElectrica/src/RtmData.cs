@@ -13,6 +13,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.RTM;
 using Prisarix.SP130;
 using Prisarix.Utils;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica;
 

@@ -8,6 +8,7 @@ using Prisarix.Utils;
 using Prisarix.CAE.RoomsAndFloors;
 using static Prisarix.Platform.Localization.LocalizationManagerExtension;
 using Prisarix.SCS.Localization;
+using DbWires = Prisarix.ObjectLib.WireCommon.Db.DbWires;
 
 namespace Prisarix.SCS;
 

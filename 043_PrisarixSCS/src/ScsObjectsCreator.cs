@@ -6,7 +6,6 @@ using Prisarix.CAE.Land;
 using Prisarix.Data;
 using Prisarix.Guard;
 using Prisarix.ModuleBase;
-using Prisarix.ObjectLib.SCS.Model;
 using Prisarix.Studio;
 using Prisarix.SCS.Localization;
 using Prisarix.Extensions;

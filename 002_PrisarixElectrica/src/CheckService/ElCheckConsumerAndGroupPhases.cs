@@ -2,7 +2,6 @@ using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.CAE.ChecksLib;
-using Prisarix.Electrica.Db.Enums;
 using Prisarix.Electrica.Localization;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform.Localization;

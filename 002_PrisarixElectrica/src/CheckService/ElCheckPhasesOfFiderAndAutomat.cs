@@ -7,6 +7,7 @@ using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform.Localization;
 using System;
 using Lib = Prisarix.Electrica.Localization.ElectricaCoreLocalizationDictionary;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica.CheckService;
 

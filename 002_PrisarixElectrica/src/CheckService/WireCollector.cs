@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Acad;
-using Prisarix.Electrica.Services.BoardCreateService.Impl;
 using Prisarix.ObjectLib.WireCommon.Db.DbWires;
 
 namespace Prisarix.Electrica.CheckService;

@@ -1,13 +1,8 @@
 using Prisarix.CAE;
 using Prisarix.CAE.ChecksLib;
-using Prisarix.Electrica.Calc.Data;
-using Prisarix.Electrica.Calc.Model;
 using Prisarix.ObjectLib.WireCommon.CaeFider;
 using Prisarix.ObjectLib.ESN.Equipment.Fiders;
-using Prisarix.Electrica.Model.Equipment.Fiders;
-using Prisarix.Electrica.Model.ElConnGroupFider.Data;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
-using Prisarix.Electrica.Calc.Adapters;
 
 namespace Prisarix.Electrica.ElAppAddIn;
 

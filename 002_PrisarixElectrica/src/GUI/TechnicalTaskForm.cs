@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.Data;
-using Prisarix.Data.AddIn;
+using static Prisarix.Data.AddIn;
 using Prisarix.Data.Localization;
 using Prisarix.Electrica.Calc;
 using Prisarix.Electrica.Localization;

@@ -8,6 +8,7 @@ using Prisarix.Et;
 using Prisarix.ObjectLib.ESN;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Utils;
+using DbWireCanals = Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 
 namespace Prisarix.Electrica.Module;
 

@@ -164,7 +164,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// </summary>
         [PropertyOrder(303)]
         [DataFieldParent(Text = WireCommonLocalizationDictionary.DegreeOfSecurity, Category = PlatformLocalizationDictionary.Execution, HasResetMenuItem = true)]
-        [DynamicPropertyFilter(typeof(PropertyVisible.IsExplosionSafe))]
+        [DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible.PropertyVisible.IsExplosionSafe))]
         public ExplodeSafeLevel ExplodeLevel { get; set; }
 
         /// <summary>

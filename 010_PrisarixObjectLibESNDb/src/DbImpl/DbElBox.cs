@@ -312,7 +312,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 		/// Уровень взрывозащиты
 		/// </summary>
 		[PropertyOrder(304)]
-		[DynamicPropertyFilter(typeof(PropertyVisible.IsExplosionSafe))]
+		[DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible.PropertyVisible.IsExplosionSafe))]
 		[DataFieldParent(Text = WireCommon.Db.Localization.WireCommonLocalizationDictionary.ExplosionSafeLevel,
 			Category = PlatformLocalizationDictionary.Environment, HasResetMenuItem = true)]
 		[EvosProperty(typeof(EvosExplodeSafeLevelPropertySetter))]

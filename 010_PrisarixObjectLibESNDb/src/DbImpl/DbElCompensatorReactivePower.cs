@@ -242,7 +242,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// value depends on IsExplosionSafe.
         /// </summary>
         [PropertyOrder(302)]
-        [DynamicPropertyFilter(typeof(PropertyVisible.IsExplosionSafe))]
+        [DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible.PropertyVisible.IsExplosionSafe))]
         [DataFieldParent(Text = WireCommonLocalizationDictionary.УровеньВзрывозащиты,
                     Category = Безопасность,
                     HasResetMenuItem = true)]

@@ -1,3 +1,4 @@
+using Prisarix.ObjectLib.ESN.Db.Attributes;
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl;
 
 using System;

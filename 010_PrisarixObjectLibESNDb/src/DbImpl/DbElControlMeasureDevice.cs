@@ -22,16 +22,12 @@ using Prisarix.Kit;
 using Prisarix.Kit.PropertyPage;
 using Prisarix.Kit.Reflection;
 using Prisarix.Licensing;
-using Prisarix.ObjectLib.ESN.Db.Attributes;
-using Prisarix.ObjectLib.ESN.Db.DbImpl.HdKernelFunctions;
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;
 using Prisarix.ObjectLib.ESN.Db.Evos.PropertySetters;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.ESN.Db.Model;
 using Prisarix.ObjectLib.ESN.Db.Model.FiderGadgets;
 using Prisarix.ObjectLib.ESN.Db.PropertyVisible;
-using Prisarix.ObjectLib.WireCommon.Api.CaeFiderHdServices;
-using Prisarix.ObjectLib.WireCommon.Api.Converters;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment;
@@ -50,6 +46,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Forms;
 using static Prisarix.ObjectLib.ESN.Db.PropertyVisible.PropertyVisible;
+using Prisarix.ObjectLib.ESN.Db.Attributes;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 {

@@ -3,7 +3,7 @@ using Prisarix.Data;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.ESN.Db.Model;
-using Prisarix.ObjectLib.ESN.Db.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.ESN.Db.PropertyVisible.PropertyVisible;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.ObjectLib.ESN.Db.PropertyVisible;

@@ -25,6 +25,7 @@ using Prisarix.Utils;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets;
 using Guard;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 {

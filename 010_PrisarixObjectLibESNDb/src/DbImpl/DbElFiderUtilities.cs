@@ -5,12 +5,11 @@ using Prisarix.Controls.UI.PropertyPage.Editors;
 using Prisarix.Data;
 using Prisarix.Kit.PropertyPage;
 using Prisarix.Kit.Reflection;
-using Prisarix.ObjectLib.ESN.Db.Attributes;
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;
 using Prisarix.ObjectLib.ESN.Db.Evos.PropertySetters;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.ESN.Db.Model;
-using Prisarix.ObjectLib.ESN.Db.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.ESN.Db.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Reflection;
@@ -19,6 +18,7 @@ using System.ComponentModel;
 using Prisarix.Kit.Localization;
 using static Prisarix.ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary;
 using Prisarix.ObjectLib.ESN.Db.PropertyVisible;
+using Prisarix.ObjectLib.ESN.Db.Attributes;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 {

@@ -13,7 +13,7 @@ using Prisarix.ObjectLib.ESN.Db.ElsEnums;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.ESN.Db.Model;
 using Prisarix.ObjectLib.ESN.Db.Model.FiderGadgets;
-using Prisarix.ObjectLib.ESN.Db.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.ESN.Db.PropertyVisible.PropertyVisible;
 using Prisarix.Reflection;
 using Prisarix.Utils;
 using Prisarix.Kit.ImageContainer;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using Prisarix.Data;
-using Prisarix.Data.AddIn;
+using static Prisarix.Data.AddIn;
 using Prisarix.ObjectLib.ESN.Db.LightingsFromIes;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.Platform.FormExtension;

@@ -158,7 +158,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 
         // Взрывозащита - если взрывобезопасный - то уровень
         [PropertyOrder(303)]
-        [DynamicPropertyFilter(typeof(PropertyVisible.IsExplosionSafe))]
+        [DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible.PropertyVisible.IsExplosionSafe))]
         [DataFieldParent(Text = WireCommonLocalizationDictionary.Уровень_взрывозащиты, Category = PlatformLocalizationDictionary.Сетевая_среда, HasResetMenuItem = true)]
         public ExplodeSafeLevel ExplodeLevel { get; set; }
 

@@ -136,7 +136,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// hidden for records whose explosion-safe flag does not call for it.
         /// </summary>
         [PropertyOrder(302)]
-        [Kit.Reflection.DynamicPropertyFilterAttribute(typeof(PropertyVisible.IsExplosionSafe))]
+        [Kit.Reflection.DynamicPropertyFilterAttribute(typeof(Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible.PropertyVisible.IsExplosionSafe))]
         [DataFieldParent(Text = WireCommonLocalizationDictionary.DbExplodeSaveLevel, Category = PlatformLocalizationDictionary.ОсобыеУсловияПримениения, HasResetMenuItem = true)]
         [EvosProperty(typeof(EvosExplodeSafeLevelPropertySetter), false)]
         public ExplodeSafeLevel ExplodeLevel { get; set; }

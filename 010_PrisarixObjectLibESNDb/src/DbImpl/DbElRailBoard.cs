@@ -12,7 +12,6 @@ using Prisarix.ObjectLib.ESN.Db.DbConverters;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment;
-using Prisarix.ObjectLib.WireCommon.Db.DbServices.Filters.DbFilter;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
@@ -165,7 +164,7 @@ public sealed class DbElRailBoard : DbObject, IPropertyGridImageProvider, IUrlPr
     /// <summary>
     /// Shown in the grid only as decided by the explosion-safety visibility filter.
     /// </summary>
-    [DynamicPropertyFilter(typeof(PropertyVisible.IsExplosionSafe))]
+    [DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible.PropertyVisible.IsExplosionSafe))]
     [DataFieldParent(Text = WireCommonLocalizationDictionary.ExplosionSafety,
         Category = PlatformLocalizationDictionary.Environment, HasResetMenuItem = true)]
     [PropertyOrder(303)]

@@ -19,14 +19,11 @@ using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.ESN.Db.Model;
-using Prisarix.ObjectLib.WireCommon.CaeFider.Cases.Electromagnetic;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment.Evos.PropertySetters;
 using Prisarix.ObjectLib.WireCommon.Db.DbFider;
-using Prisarix.ObjectLib.WireCommon.Db.DbKitFiderQuantities;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
-using Prisarix.ObjectLib.WireCommon.Services.IoPort;
 using Prisarix.Platform;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Reflection;
@@ -207,7 +204,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// visibility depends on IsExplosionSafe.
         /// </summary>
         [PropertyOrder(304)]
-        [DynamicPropertyFilter(typeof(PropertyVisible.IsExplosionSafe))]
+        [DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible.PropertyVisible.IsExplosionSafe))]
         [DataFieldParent(Text = WireCommonLocalizationDictionary.ExplodeSafeLevel, Category = PlatformLocalizationDictionary.InstallationCat, HasResetMenuItem = true)]
         [EvosProperty(typeof(EvosExplodeSafeLevelPropertySetter))]
         public ExplodeSafeLevel ExplodeLevel { get; set; }

@@ -7,7 +7,7 @@ using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.ESN.Db.Model;
-using Prisarix.ObjectLib.ESN.Db.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.ESN.Db.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment;
 using Prisarix.ObjectLib.WireCommon.Db.EquipmentInstallation;
 using Prisarix.Platform.Localization;

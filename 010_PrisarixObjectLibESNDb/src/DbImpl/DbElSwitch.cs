@@ -34,9 +34,9 @@ using Prisarix.CAE.Db.Evos.Attributes;
 using Prisarix.CAE.Db.Evos.Services.DbObjectExporters;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment.Evos.PropertySetters;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment;
-using Prisarix.ObjectLib.WireCommon.Db.PowerShield;
 using Prisarix.Reflection.Interfaces;
 using Prisarix.Controls.UI.PropertyPage.Editors;
+using EquipmentInstallation = Prisarix.ObjectLib.WireCommon.Db.EquipmentInstallation;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl;
 
@@ -361,7 +361,7 @@ public sealed class DbElSwitch :
     ///     Взрывозащищенное исполнение
     /// </summary>
     [PropertyOrder(303)]
-    [DynamicPropertyFilter(typeof(PropertyVisible.IsExplosionSafe))]
+    [DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible.PropertyVisible.IsExplosionSafe))]
     [DataFieldParent(Text = Prisarix.ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.ExplodeLevel, Category = PlatformLocalizationDictionary.Environment, HasResetMenuItem = true)]
     [EvosProperty(typeof(EvosExplodeSafeLevelPropertySetter), false)]
     public ExplodeSafeLevel ExplodeLevel { get; set; }

@@ -11,7 +11,6 @@ using Prisarix.Platform.UI.Behavior;
 using Prisarix.Platform.WeakEventManager;
 using Prisarix.Kit.ImageContainer;
 using Prisarix.Kit.PropertyPage;
-using Prisarix.ObjectLib.ESN.Db.FiderGadgets;
 using Prisarix.Reflection;
 using Prisarix.Studio.Kit.UI.DnD;
 using Prisarix.Studio.Tree;

@@ -18,7 +18,6 @@ using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment.Evos.PropertySetters;
 using Prisarix.Controls.UI.PropertyPage.Editors;
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;
-using Prisarix.ObjectLib.ESN.Db.Attributes;
 using System;
 using Prisarix.Data;
 using Prisarix.Graphic.Db;
@@ -26,6 +25,7 @@ using Prisarix.Graphic.Interfaces;
 using Prisarix.Platform;
 using Prisarix.Platform.PlatformIfaces;
 using System.ComponentModel;
+using Prisarix.ObjectLib.ESN.Db.Attributes;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl;
 

@@ -28,6 +28,7 @@ using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment;
 using Prisarix.Graphic.Db;
 using Prisarix.Graphic.Interfaces;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment.Evos.PropertySetters;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 {

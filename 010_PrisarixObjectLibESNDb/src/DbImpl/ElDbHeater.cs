@@ -28,6 +28,7 @@ using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using Prisarix.Wpf.PropertyGrid.Editors;
 using ImageListUI = Prisarix.Kit.ImageContainer.IImageSource;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 {

@@ -4,7 +4,6 @@ using Prisarix;
 using Prisarix.Data;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
-using Prisarix.ObjectLib.WireCommon.Db.Messages;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.Logging;
 using Prisarix.Platform.UI;

@@ -1,5 +1,5 @@
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment;
-using Prisarix.Data.AddIn;
+using static Prisarix.Data.AddIn;
 using Prisarix.Utils;
 
 namespace Prisarix.ObjectLib.ESN.Db.ExcelExportService

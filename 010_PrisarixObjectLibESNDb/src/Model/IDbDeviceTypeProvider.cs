@@ -1,5 +1,4 @@
 using Prisarix.Data;
-using Prisarix.ObjectLib.WireCommon.Db.Device;
 using Prisarix.Studio.Tree;
 using System.ComponentModel;
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;

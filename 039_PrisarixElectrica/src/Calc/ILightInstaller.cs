@@ -4,7 +4,7 @@ using Prisarix.ObjectLib.ESN.Db.DbImpl;
 using Prisarix.ObjectLib.ESN.LumRoomData;
 using Prisarix.SCS;
 using Prisarix.Acad;
-using Prisarix.Acad.AcadContour;
+using static Prisarix.Acad.AcadContour;
 
 namespace Prisarix.Electrica.Calc
 {

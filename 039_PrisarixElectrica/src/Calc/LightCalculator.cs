@@ -6,7 +6,6 @@ using Prisarix.Data;
 using Prisarix.Electrica.Calc.Localization;
 using Prisarix.Extensions;
 using Prisarix.ObjectLib.ESN.CalcObject;
-using Prisarix.ObjectLib.ESN.Db.Lighting;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.SCS;

@@ -12,6 +12,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.SP130;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica.Calc
 {

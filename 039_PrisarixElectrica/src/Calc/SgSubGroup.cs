@@ -6,6 +6,7 @@ using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.SP130;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica.Calc
 {

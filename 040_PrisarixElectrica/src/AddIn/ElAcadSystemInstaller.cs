@@ -14,10 +14,8 @@ using Prisarix.CAE.Module.BuildingModel.RoomServices;
 using Prisarix.CAE.NoteSettings.NoteConverter;
 using Prisarix.CAE.Objects.Opening;
 using Prisarix.Data.DataBaseMager;
-using Prisarix.ObjectLib.ControlATS;
 using Prisarix.ObjectLib.ESN;
 using Prisarix.ObjectLib.ESN.Db.Localization;
-using Prisarix.ObjectLib.ESN.gui;
 using Prisarix.ObjectLib.SP130;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform.Localization;
@@ -35,11 +33,9 @@ namespace Prisarix.Electrica.AddIn
     using Prisarix.Electrica.AddIn.Reports.RoomExplication;
     using Prisarix.Electrica.AddIn.Reports.ShortCircuitCurrentReport;
     using Prisarix.Electrica.Calc;
-    using Prisarix.Electrica.Interfaces;
     using Prisarix.Electrica.Reports.LightReport;
     using Prisarix.Electrica.Reports.ShellReport;
     using Prisarix.ObjectLib.ESN.Db.DbImpl;
-    using Prisarix.ObjectLib.ESN.DeviceInterfaces;
     using Prisarix.ObjectLib.WireCommon.Db.Localization;
 
     /// <summary>Класс Установщика модуля Электро</summary>

@@ -17,7 +17,6 @@ using Prisarix.Data;
 using Prisarix.Data.DataBaseMager;
 using Prisarix.ObjectLib.Core.Canals;
 using Prisarix.ObjectLib.ESN;
-using Prisarix.ObjectLib.ESN.Db.Attributes;
 using Prisarix.ObjectLib.ESN.Db.DbConverters;
 using Prisarix.ObjectLib.ESN.Db.DbConverters.DbElAutomatConverter;
 using Prisarix.ObjectLib.ESN.Db.DbConverters.DbLightConverter;
@@ -46,6 +45,7 @@ using Prisarix.Electrica.Module.Grooming1;
 using static Prisarix.OS;
 using Prisarix.WireCommon.Reports;
 using DataAddIn = Prisarix.Data.AddIn;
+using Prisarix.ObjectLib.ESN.Db.Attributes;
 
 namespace Prisarix.Electrica.AddIn
 {

@@ -2,7 +2,7 @@ using Prisarix.Acad.Rtm;
 using Prisarix.CAE.Reports;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Reflection;
-using Prisarix.SCS.CanalImpact.Config;
+using DbWireCanals = Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 
 namespace Prisarix.Electrica.Reports
 {

@@ -28,6 +28,7 @@ using Prisarix.Studio.PropGrid;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Server.Protocol.Response;
 using Prisarix.Studio.Solution.DocCore;
+using DbWireCanals = Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 
 namespace Prisarix.Electrica.Reports
 {

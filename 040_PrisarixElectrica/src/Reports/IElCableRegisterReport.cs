@@ -1,4 +1,5 @@
 using Prisarix.ObjectLib.WireCommon.Db;
+using DbWireCanals = Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 
 namespace Prisarix.Electrica.Reports;
 

@@ -25,7 +25,6 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.PathEstimation;
 using Prisarix.Platform;
 using Prisarix.Reflection;
-using Prisarix.SCS.Db;
 using Prisarix.SCS.Localization;
 using static Prisarix.SCS.Module.PropertyVisible.PropertyVisible;
 using Prisarix.SCS.TraceModule;

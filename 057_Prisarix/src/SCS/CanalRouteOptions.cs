@@ -7,8 +7,6 @@ using Prisarix.CAE.Module.TraceRouter;
 using Prisarix.Extensions;
 using Prisarix.ObjectLib.Core;
 using Prisarix.ObjectLib.Core.Canals.CanalService;
-using Prisarix.ObjectLib.Core.Canals.Dialog;
-using Prisarix.ObjectLib.Core.Save;
 using Prisarix.ObjectLib.WireCommon;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;

@@ -4,7 +4,6 @@ using Prisarix.CAE.Module;
 using Prisarix.CAE.Module.TraceRouter;
 using Prisarix.ObjectLib.Core;
 using Prisarix.ObjectLib.Core.Canals.CanalService;
-using Prisarix.ObjectLib.Core.Canals.Dialog;
 using Prisarix.ObjectLib.Core.Localization;
 using Prisarix.ObjectLib.WireCommon;
 using Prisarix.ObjectLib.WireCommon.Db;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Prisarix.CAE.Db.DatabaseProxyComponent;
 using Prisarix.Data;
-using Prisarix.Data.AddIn;
+using static Prisarix.Data.AddIn;
 using Prisarix.Data.DataBaseMager;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;

@@ -2,7 +2,6 @@ using Prisarix.Acad;
 using Prisarix.CAE.Logging;
 using Prisarix.Common.Guard;
 using Prisarix.ObjectLib.SCS.Db.DbPorts;
-using Prisarix.ObjectLib.SCS.Db.DbSwitches;
 using Prisarix.Extensions;
 using Prisarix.ObjectLib.WireCommon.ScsPanel.Panel;
 

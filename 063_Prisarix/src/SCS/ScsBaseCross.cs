@@ -22,7 +22,6 @@ using Prisarix.ObjectLib.SCS.Db.Localization;
 using Prisarix.ObjectLib.SCS.Module;
 using Prisarix.ObjectLib.WireCommon;
 using Prisarix.ObjectLib.WireCommon.Db;
-using Prisarix.ObjectLib.WireCommon.Db.DbScs.BasePanels;
 using Prisarix.ObjectLib.WireCommon.Db.DbScs.Boards;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;

@@ -7,7 +7,6 @@ using Prisarix.Platform.Platform;
 using Prisarix.Studio.Tree;
 using Prisarix.Acad;
 using Prisarix.Studio.Dialog;
-using Prisarix.ObjectLib.WireCommon.Dialog;
 using System.ComponentModel.Design;
 using Prisarix.Acad.Objects.DefaultDataSetter;
 using Prisarix.Utils;

@@ -17,7 +17,6 @@ using Prisarix.Platform.Tables;
 using Prisarix.Reflection;
 using Prisarix.Utils;
 using JetBrains.Annotations;
-using Prisarix.ObjectLib.WireCommon.ScsPanel.Port;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 
 namespace Prisarix.SCS

@@ -5,7 +5,6 @@ using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.Data;
 using Prisarix.ObjectLib.SCS.Db;
 using Prisarix.ObjectLib.SCS.Db.DbCord;
-using Prisarix.ObjectLib.SCS.Db.DbSys;
 using Prisarix.ObjectLib.SCS.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using static Prisarix.ObjectLib.SCS.Db.Localization.ObjectLibScsLocalizationDictionary;

@@ -16,7 +16,6 @@ using Prisarix.Data.UI;
 using Prisarix.ObjectLib.SCS.Db;
 using Prisarix.ObjectLib.SCS.Db.DbPhone;
 using Prisarix.ObjectLib.SCS.Db.Localization;
-using Prisarix.ObjectLib.WireCommon.CwPlacesRas2;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using PlatformLocalizationDictionary = Prisarix.PlatformLocalizationDictionary;

@@ -22,7 +22,6 @@ using Prisarix.CAE.StampInfo;
 using Prisarix.Data;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.SCS.Db;
-using Prisarix.ObjectLib.SCS.Db.DbBasis;
 using Prisarix.ObjectLib.SCS.Db.DbPorts;
 using static Prisarix.ObjectLib.SCS.Db.DbPorts.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.SCS.Db.DbWp;

@@ -6,7 +6,6 @@ using Prisarix.ObjectLib.SCS.Db;
 using Prisarix.ObjectLib.SCS.Db.DbPorts;
 using Prisarix.ObjectLib.SCS.Db.Localization;
 using Prisarix.ObjectLib.SCS.Panels.PanelManager;
-using Prisarix.ObjectLib.SCS.Panels.Port;
 using Prisarix.ObjectLib.WireCommon.Db.DbWires;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.ScsPanel.Panel;

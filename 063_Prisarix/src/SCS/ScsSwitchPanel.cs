@@ -17,7 +17,6 @@ namespace Prisarix.SCS {
 	using Prisarix.ObjectLib.SCS.Db.DbPorts;
 	using Prisarix.ObjectLib.WireCommon;
 	using Prisarix.ObjectLib.WireCommon.Db;
-	using Prisarix.ObjectLib.WireCommon.Db.Visitors;
 	using Prisarix.ObjectLib.WireCommon.ScsPanel.Panel;
 	using Prisarix.Reflection;
 	using Prisarix.Utils;
@@ -29,8 +28,6 @@ namespace Prisarix.SCS {
 	using Prisarix.Common.Graphic.WireView;
 	using Prisarix.Et;
 	using Prisarix.Platform.Platform;
-	using Prisarix.ObjectLib.Db.Enums;
-	using Prisarix.ObjectLib.WireCommon.Db.DbResources;
 	using Prisarix.Studio.Acad.ScsStyles;
 	using Prisarix.CAE.Evos.AcadEvosIntegration;
 using Prisarix.CAE.Model.Markers;

@@ -9,7 +9,6 @@ using Prisarix.Studio.DrawingAlgorithm.View;
 using Prisarix.Studio.CommonValueObjects;
 using Prisarix.Studio.Drawing;
 using PlaneType = Prisarix.Studio.Drawing.PlaneType;
-using Prisarix.ObjectLib.WireCommon.DbWires.Verification;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
 {

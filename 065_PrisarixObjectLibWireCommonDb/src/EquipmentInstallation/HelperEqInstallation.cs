@@ -11,7 +11,6 @@ using Prisarix.Studio.Drawing;
 using Transformer = Prisarix.Studio.Drawing.Transformations.Transformer;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbMountSystem;
-using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbFittings;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.EquipmentInstallation
 {

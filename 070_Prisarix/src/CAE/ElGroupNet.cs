@@ -11,7 +11,6 @@ using Prisarix.Common.Extensions;
 using Prisarix.Common.Guard;
 using Prisarix.Common.Nets;
 using Prisarix.Electrica;
-using Prisarix.Electrica.Net;
 using Prisarix.Et;
 using Prisarix.Extensions;
 using Prisarix.ObjectLib.WireCommon.CaeFider.NetTools;

@@ -15,8 +15,6 @@ using Prisarix.CAE.WireThreading.FiderKeys;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.DbFider;
-using Prisarix.ObjectLib.WireCommon.Db.Nanotech;
-using Prisarix.ObjectLib.WireCommon.Db.Schneider;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.SCS;

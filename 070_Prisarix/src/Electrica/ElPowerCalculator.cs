@@ -13,7 +13,6 @@ using Prisarix.Extensions;
 using Prisarix.ModuleBase;
 using Prisarix.ObjectLib.WireCommon.CaeFider;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Calculation.Power;
-using Prisarix.ObjectLib.WireCommon.CaeFider.Equipments;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
@@ -21,6 +20,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.SCS;
 using Prisarix.Utils;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 
 namespace Prisarix.Electrica

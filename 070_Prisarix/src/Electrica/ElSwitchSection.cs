@@ -7,7 +7,7 @@ using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.BoM.Article;
 using Prisarix.CAE.Model.Markable;
 using Prisarix.CAE.Module.BuildingModel.RoomServices;
-using Prisarix.CAE.Module.PropertyGrid;
+using static Prisarix.CAE.Module.PropertyGrid;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.CAE.Visio;
 using Prisarix.Common.Nets;

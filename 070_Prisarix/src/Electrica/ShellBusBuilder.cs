@@ -5,7 +5,6 @@ using System.Linq;
 using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.ObjectLib.WireCommon.CabelSupply;
-using Prisarix.ObjectLib.WireCommon.CacSupply;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform.Localization;

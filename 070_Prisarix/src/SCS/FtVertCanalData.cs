@@ -6,7 +6,6 @@ using Prisarix.Acad.Ifaces;
 using Prisarix.Acad.Model;
 using Prisarix.Acad.SlopeTraceKit;
 using Prisarix.Extensions;
-using Prisarix.ObjectLib.WireCommon.Db.DbScsInput;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 using Prisarix.Platform;
 using Prisarix.Studio;

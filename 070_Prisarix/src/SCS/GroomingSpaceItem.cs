@@ -14,7 +14,6 @@ using System.Linq;
 using static Prisarix.ObjectLib.WireCommon.Canals.Grooming.Model.PropertyVisible.PropertyVisible;
 using Prisarix.Acad.Localization;
 using Prisarix.ObjectLib.WireCommon.Canals.Grooming.Model.Identity;
-using Prisarix.ObjectLib.WireCommon.Db.Utils.Extensions;
 using Prisarix.Studio.Utils;
 using Prisarix.ObjectLib.WireCommon.Db;
 

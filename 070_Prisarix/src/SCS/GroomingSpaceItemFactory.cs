@@ -7,6 +7,8 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio;
 using Prisarix.Studio.Utils;
+using TubeCanal = Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal;
+using CableCanal = Prisarix.ObjectLib.WireCommon.Canals.CableCanal;
 
 namespace Prisarix.SCS;
 

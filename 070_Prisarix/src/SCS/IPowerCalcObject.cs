@@ -5,7 +5,7 @@ using Prisarix.CAE.Model.Markers;
 using Prisarix.Common.Nets;
 using Prisarix.Data;
 using Prisarix.Electrica;
-using Prisarix.Electrica.ElPowerCalculator;
+using static Prisarix.Electrica.ElPowerCalculator;
 using Prisarix.Et;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Calculation.Power;

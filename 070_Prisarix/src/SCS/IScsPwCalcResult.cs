@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using JetBrains.Annotations;
 using Prisarix.Acad;
-using Prisarix.Electrica.Project;
 using Prisarix.Electrica.Reports.ShellReport;
 using Prisarix.Kit;
 using Prisarix.Kit.Reflection;

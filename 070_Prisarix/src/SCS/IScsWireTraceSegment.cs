@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.Acad.Objects;
-using Prisarix.ObjectLib.WireCommon.Canals.Grooming.CableGroups;
 using Prisarix.ObjectLib.WireCommon.Canals.Grooming.Model;
-using Prisarix.ObjectLib.WireCommon.Canals.Grooming.ViaRails.ViaRail;
 using Prisarix.Studio;
 
 namespace Prisarix.SCS;

@@ -1,7 +1,6 @@
 using Prisarix.Acad.Ifaces;
 using Prisarix.Kit.Editors;
 using Prisarix.Studio.Tree;
-using Prisarix.ObjectLib.WireCommon.Canals.Note.Patterns.PlainGrommedCable;
 
 namespace Prisarix.SCS
 {

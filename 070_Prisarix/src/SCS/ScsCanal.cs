@@ -15,7 +15,6 @@ using Prisarix.Device.Models;
 using Prisarix.Device.Models.Reflection;
 using Prisarix.Extensions;
 using Prisarix.Kit.Reflection;
-using Prisarix.ObjectLib.WireCommon.Acad.Objects;
 using Prisarix.ObjectLib.WireCommon.Canals;
 using Prisarix.ObjectLib.WireCommon.Canals.Canal.PropertyReadOnly;
 using Prisarix.ObjectLib.WireCommon.Canals.Canal.PropertyVisible;
@@ -24,7 +23,6 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.SCS;
-using Prisarix.SCS.Modeling;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Localization;
 using Prisarix.Utils;
@@ -34,6 +32,8 @@ using Prisarix.Studio.Tree;
 
 #if !evvivel
 using Prisarix.Acad.SlopeTraceKit;
+using DbWireCanals = Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
+using Canal = Prisarix.ObjectLib.WireCommon.Canals.Canal;
 #endif
 
 namespace Prisarix.SCS

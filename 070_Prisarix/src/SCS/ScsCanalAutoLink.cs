@@ -11,9 +11,7 @@ using Prisarix.ModuleBase;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig;
-using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbShell;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbFittings;
-using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbScsDraw;
 using Prisarix.Platform;
 using Prisarix.Utils.Point3d;
 

@@ -6,7 +6,6 @@ using Prisarix.Platform.Localization;
 using System;
 using System.Collections.Generic;
 using System.Drawing.Design;
-using Prisarix.ObjectLib.WireCommon.DbUnitedAssetCommon;
 using Prisarix.Reflection;
 
 namespace Prisarix.SCS

@@ -7,7 +7,6 @@ using Prisarix.Data.UI;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbSegment;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbOldTables;
-using Prisarix.ObjectLib.WireCommon.DbUnitedAssetCommon;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils;
 using Prisarix.Reflection;

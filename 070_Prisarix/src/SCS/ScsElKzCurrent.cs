@@ -3,7 +3,6 @@ using System.Ext.BinaryExtension;
 using Prisarix.Acad;
 using Prisarix.ETM.Common;
 using Prisarix.ObjectLib.WireCommon.CabelSupply;
-using Prisarix.ObjectLib.WireCommon.CabelSupply.ChainLine;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Common.Extensions;
 using Prisarix.Electrica.Reports.ShellReport;
@@ -15,9 +14,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Acad.ExtendedWindow;
 using Prisarix.Common.Math;
-using Prisarix.ObjectLib.WireCommon.Hem;
 using Prisarix.Common.Guard;
-using Prisarix.ObjectLib.WireCommon.Utils.Helpers;
 using static Prisarix.ObjectLib.WireCommon.CabelSupply.PropertyVisible.PropertyVisible;
 using Prisarix.Utils;
 

@@ -15,7 +15,6 @@ using Prisarix.Reflection;
 using Prisarix.Utils;
 using System;
 using System.Collections.Generic;
-using Prisarix.ObjectLib.WireCommon.Db.DbScs.Boards.DistributionBoard;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 
 namespace Prisarix.SCS

@@ -8,7 +8,6 @@ using Prisarix.Kit.Reflection;
 using static Prisarix.ObjectLib.WireCommon.CabelSupply.PropertyBuilder.PropertyBuilder;
 using static Prisarix.ObjectLib.WireCommon.CabelSupply.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
-using Prisarix.ObjectLib.WireCommon.Reports;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Utils.Point3d;

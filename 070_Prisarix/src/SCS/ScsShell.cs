@@ -13,7 +13,6 @@ using Prisarix.Data.UI;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.DbScs.Boards;
-using Prisarix.ObjectLib.WireCommon.Db.DbScs.Boards.DistributionBoard;
 using Prisarix.Platform.Platform;
 using Prisarix.Reflection;
 using Prisarix.Studio.DocCore;

@@ -22,7 +22,6 @@ using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.WireCommon.Canals.Grooming.Model;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
-using Prisarix.ObjectLib.WireCommon.Traces.Canal.CanalObject;
 using static Prisarix.ObjectLib.WireCommon.Traces.Trace.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Traces.Wire.CableSegment;
 using Prisarix.Reflection;

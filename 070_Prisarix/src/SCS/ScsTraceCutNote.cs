@@ -11,7 +11,6 @@ using Prisarix.Kit.ImageContainer;
 using Prisarix.Kit.PropertyPage;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Prisarix.SCS.Utils;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;

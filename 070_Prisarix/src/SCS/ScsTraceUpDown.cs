@@ -10,7 +10,6 @@ using Prisarix.CAE.Desing;
 using Prisarix.CAE.Module;
 using Prisarix.KitInvoke;
 using Prisarix.ObjectLib.WireCommon;
-using Prisarix.ObjectLib.WireCommon.CableLook;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Traces.Trace;

@@ -1,4 +1,4 @@
-using Prisarix.Data.AddIn;
+using static Prisarix.Data.AddIn;
 using Prisarix.ModuleBase;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment;
 using Prisarix.Utils;

@@ -6,7 +6,7 @@ using Prisarix.Common.Extensions;
 using Prisarix.CompilerServices;
 using Prisarix.CompilerServices.Extensions;
 using Prisarix.Data;
-using Prisarix.Data.Images;
+using static Prisarix.Data.Images;
 using Prisarix.Data.UI;
 using Prisarix.Extensions;
 using Prisarix.Graphic.Interfaces;

@@ -36,7 +36,7 @@ using Prisarix.ObjectLib.ESN.Db.DbImpl;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.ESN.Equipment;
 using Prisarix.ObjectLib.ESN.Equipment.Boards;
-using Prisarix.ObjectLib.ESN.Equipment.Boards.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.ESN.Equipment.Boards.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.ESN.Equipment.Consumer;
 using Prisarix.ObjectLib.WireCommon;
 using Prisarix.ObjectLib.WireCommon.CabelSupply;

@@ -15,7 +15,6 @@ using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.ESN.Equipment.Boards;
-using Prisarix.ObjectLib.ESN.Markers;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;

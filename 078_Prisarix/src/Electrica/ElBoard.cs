@@ -25,7 +25,6 @@ using Prisarix.Data.UI;
 using Prisarix.DataBase.Access;
 using Prisarix.DataBase.Access.Dao;
 using Prisarix.Electrica.Localization;
-using Prisarix.Electrica.ValueObjects;
 using Prisarix.Extensions;
 using Prisarix.Formula;
 using Prisarix.Graphic;

@@ -5,7 +5,6 @@ using Prisarix.Acad.Objects.DefaultDataSetter;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.ESN.Db.Localization;
-using Prisarix.ObjectLib.ESN.Db.PubProdCatalog.PartCatalog.PartTypes.Elss.PrivateDevices;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;

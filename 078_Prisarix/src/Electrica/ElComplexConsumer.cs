@@ -13,7 +13,6 @@ using Prisarix.Data;
 using Prisarix.Data.UI;
 using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;
-using Prisarix.ObjectLib.ESN.Db.DbImpl.DbAnyEntities;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
 using Prisarix.ObjectLib.WireCommon.Db.DbFider;

@@ -5,7 +5,6 @@ using System;
 using System.Linq;
 using Prisarix.Acad.Objects.DefaultDataSetter;
 using Prisarix.ObjectLib.ESN.Db.Localization;
-using Prisarix.ObjectLib.WireCommon.Studio;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils;
 using Prisarix.Common.Guard;

@@ -15,6 +15,7 @@ using Prisarix.Studio;
 using Prisarix.Studio.DataBase;
 using Prisarix.Utils;
 using Prisarix.ObjectLib.ESN.Equipment.Consumer;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica
 {

@@ -22,6 +22,7 @@ using Prisarix.ObjectLib.ESN.Db.Model.FiderGadgets;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Reflection;
+using BoM = Prisarix.CAE.Model.BoM;
 
 namespace Prisarix.Electrica
 {

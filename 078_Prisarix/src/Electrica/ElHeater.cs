@@ -12,6 +12,7 @@ using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Studio.DataBase;
 using Prisarix.ObjectLib.ESN.Equipment.Consumer;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica
 {

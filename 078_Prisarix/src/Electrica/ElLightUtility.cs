@@ -9,7 +9,6 @@ using Prisarix.Data;
 using Prisarix.Data.Db.DbObject;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;
 using Prisarix.ObjectLib.ESN.Db.Localization;
-using Prisarix.ObjectLib.ESN.Db.PubProdCatalog.PartCatalog.PartTypes.Elss;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS;
 

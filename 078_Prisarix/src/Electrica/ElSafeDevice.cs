@@ -18,6 +18,7 @@ using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio.Utils;
+using ElsEnums = Prisarix.ObjectLib.ESN.Db.ElsEnums;
 
 namespace Prisarix.Electrica
 {

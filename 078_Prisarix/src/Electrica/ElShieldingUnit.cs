@@ -18,18 +18,12 @@ using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;
 using Prisarix.ObjectLib.ESN.Db.Localization;
-using Prisarix.ObjectLib.ESN.Db.PartDataArchieve.Found;
-using Prisarix.ObjectLib.ESN.Db.PartDataArchieve.MaterialCatalog;
-using Prisarix.ObjectLib.ESN.Db.PartDataArchieve.SRMIntegration.Class.SubType;
-using Prisarix.ObjectLib.ESN.Db.PubProdCatalog.PartCatalog.PartTypes.Elss;
 using Prisarix.ObjectLib.ESN.Equipment.Boards;
-using Prisarix.ObjectLib.ESN.Equipment.Consumers;
 using Prisarix.ObjectLib.SP130;
 using Prisarix.ObjectLib.WireCommon;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
-using Prisarix.ObjectLib.WireCommon.Db.ShellContainer;
 using Prisarix.Reflection;
 using Prisarix.SCS;
 using Prisarix.SP130;
@@ -44,6 +38,7 @@ using Prisarix.Kit;
 using Evos.Api.Common.Families;
 using Evos.Api.Model;
 using System.Linq;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica
 {

@@ -10,13 +10,14 @@ using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;
 using Prisarix.ObjectLib.ESN.Db.Localization;
-using Prisarix.ObjectLib.ESN.Equipment.Fiders.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.ESN.Equipment.Fiders.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.ObjectLib.ESN.Equipment.Fiders.PropertyVisible;
+using ElsEnums = Prisarix.ObjectLib.ESN.Db.ElsEnums;
 
 namespace Prisarix.Electrica
 {

@@ -10,6 +10,7 @@ using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS;
+using DbWireCanals = Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 
 namespace Prisarix.Electrica;
 

@@ -11,7 +11,7 @@ using Prisarix.Kit.Localization;
 using Prisarix.Kit.Serialization;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.ESN.Gx;
-using Prisarix.ObjectLib.ESN.Gx.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.ESN.Gx.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.SP130;
 using Prisarix.ObjectLib.SP130.Enums;
 using Prisarix.ObjectLib.SP130.Localization;

@@ -24,6 +24,7 @@ using Prisarix.Reflection;
 using Prisarix.SP130;
 using Prisarix.Studio.Tree;
 using JetBrains.Annotations;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica;
 

@@ -3,7 +3,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.Objects;
 using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.ESN.Db.Localization;
-using Prisarix.ObjectLib.ESN.Db.PubProdCatalog.PartCatalog.PartTypes.Elss.SwitchgearBoards;
 using Prisarix.Platform.Engine;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using JetBrains.Annotations;
 using Prisarix.Acad;
-using Prisarix.ObjectLib.ESN.Gx.Utils.Object;
 using Prisarix.Utils;
 
 namespace Prisarix.Electrica

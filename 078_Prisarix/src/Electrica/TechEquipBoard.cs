@@ -10,7 +10,7 @@ using Prisarix.Legacy.Db.ObjectGeom;
 using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.ESN.Te;
-using Prisarix.ObjectLib.ESN.Te.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.ESN.Te.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using static Prisarix.OS;
 using Prisarix.Reflection;

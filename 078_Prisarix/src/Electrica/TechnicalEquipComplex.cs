@@ -1,7 +1,6 @@
 using Prisarix.Common.Guard;
 using Prisarix.CAE;
 using Prisarix.Data;
-using Prisarix.Electrica.TE.CodeCalculation;
 using Prisarix.Kit.Editors;
 using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;

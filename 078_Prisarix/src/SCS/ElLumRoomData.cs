@@ -16,6 +16,7 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Utils;
+using DbEnvironment = Prisarix.ObjectLib.WireCommon.Db.DbEnvironment;
 
 namespace Prisarix.SCS
 {

@@ -2,7 +2,6 @@ using System;
 using JetBrains.Annotations;
 using Prisarix.ObjectLib.WireCommon.BuildingModel;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
-using Prisarix.SCS.Environment;
 
 namespace Prisarix.SCS
 {

@@ -35,7 +35,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.ReportGenerator.Documents;
 using Prisarix.SCS.Reports;
 using Prisarix.SCS.Reports.Cabling;
-using Prisarix.Studio.DocCore.DataGridDocumentControl;
+using static Prisarix.Studio.DocCore.DataGridDocumentControl;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 

@@ -1,17 +1,12 @@
 using System;
 using Prisarix.Electrica.Calc;
-using Prisarix.Electrica.ElSchemeLib.Electrica.AppAddin.ElTree;
 using Prisarix.Kit.Reflection;
 using Prisarix.Utils;
 using Prisarix.ObjectLib.ESN;
 using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;
-using Prisarix.ObjectLib.ESN.Er;
-using Prisarix.ObjectLib.ESN.Er.User;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
 using Prisarix.ObjectLib.WireCommon.Db;
-using Prisarix.ObjectLib.WireCommon.Er;
-using Prisarix.ObjectLib.WireCommon.Er.User;
 using Prisarix.Studio.Core.PropertyGrid.Categories;
 using Prisarix.Electrica.Calc.Localization;
 using Prisarix.Platform;

@@ -1,8 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.Acad.Net;
 using Prisarix.CAE;
-using Prisarix.Electrica.Module.Calculation;
-using Prisarix.Electrica.Module.Calculation.SCS;
 using Prisarix.Electrica.Reports;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.SCS;
@@ -14,6 +12,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using WireIntf = Prisarix.ObjectLib.ESN;
+using DbWireCanals = Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 
 namespace Prisarix.Electrica.Module.CabelRegister
 {

@@ -13,7 +13,7 @@ using System;
 using System.ComponentModel;
 using Prisarix.ObjectLib.ESN.Db.Model.FiderGadgets;
 using Prisarix.Studio.DataBase;
-using Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets.PropertyVisible.PropertyVisible;
+using static Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets.PropertyVisible;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets {

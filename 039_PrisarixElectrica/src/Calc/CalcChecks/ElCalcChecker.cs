@@ -14,6 +14,7 @@ using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS;
+using ElsEnums = Prisarix.ObjectLib.ESN.Db.ElsEnums;
 
 namespace Prisarix.Electrica.Calc.CalcChecks
 {

@@ -1,3 +1,4 @@
+using LumRoomData = Prisarix.ObjectLib.ESN.LumRoomData;
 namespace Prisarix.Electrica.Calc.LightCalc;
 
 using System;

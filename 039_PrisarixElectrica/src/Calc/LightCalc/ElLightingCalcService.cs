@@ -14,12 +14,12 @@ using Prisarix.Platform.Localization;
 using Prisarix.ObjectLib.ESN;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;
 using Prisarix.ObjectLib.ESN.ElContours;
-using Prisarix.ObjectLib.ESN.Ifaces;
 using Prisarix.ObjectLib.ESN.LumRoomData;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Collections.WriteProtected.ReadOnly.List;
 using Prisarix.Utils;
 using JetBrains.Annotations;
+using Prisarix.ObjectLib.ESN.Ifaces;
 
 namespace Prisarix.Electrica.Calc.LightCalc
 {

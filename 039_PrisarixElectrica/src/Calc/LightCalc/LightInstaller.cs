@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Acad;
 using Prisarix.CAE.RoomsAndFloors;
-using Prisarix.Electrica.Wires;
 using Prisarix.Extensions;
 using Prisarix.ObjectLib.ESN;
 using Prisarix.ObjectLib.ESN.CalcObject;

@@ -7,10 +7,8 @@ using Prisarix.Acad.Objects;
 using Prisarix.Collections.WriteProtected.Constant.List;
 using Prisarix.Collections.WriteProtected.ReadOnly.List;
 using Prisarix.Kit.Reflection;
-using Prisarix.ObjectLib.ESN.Ifaces;
 using Prisarix.ObjectLib.ESN.ElContours;
 using Prisarix.ObjectLib.ESN.LumRoomData;
-using Prisarix.ObjectLib.ESN.LumRoomData.Rows;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform;
 using Prisarix.Platform.FormExtension;
@@ -18,11 +16,8 @@ using Prisarix.Platform.Localization;
 using Prisarix.StructLinq;
 using Prisarix.Utils;
 using Prisarix.Electrica;
-using Prisarix.ObjectLib.ESN.Calc.Elements;
-using Prisarix.Electrica.Calc.Symbols;
-using Prisarix.ObjectLib.ESN.DistrBoards;
-using Prisarix.ObjectLib.ESN.LightCalcCommon;
 using Prisarix.Utils.Point3d;
+using Prisarix.ObjectLib.ESN.Ifaces;
 
 namespace Prisarix.Electrica.Calc.LightCalcPM;
 

@@ -15,7 +15,6 @@ using Prisarix.ObjectLib.ESN;
 using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;
 using Prisarix.ObjectLib.ESN.LumRoomData;
-using Prisarix.ObjectLib.ESN.LumRoomData.LpmRoomsCalc;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;

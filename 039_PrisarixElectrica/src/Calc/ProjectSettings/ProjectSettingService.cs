@@ -11,7 +11,6 @@ using Prisarix.ModuleBase;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.CAE;
-using Prisarix.Electrica.Calc.ProjectUtils;
 using Prisarix.Powercats;
 using Prisarix.PropertyProvider;
 using Prisarix.Studio.Core.Platform.UI.UserSettings;

@@ -1,5 +1,4 @@
 using Prisarix.Acad.CadCommand;
-using Prisarix.Electrica.AddIn.Services;
 
 namespace Prisarix.Electrica.AddIn.CadCommand;
 

@@ -1,5 +1,4 @@
 using Prisarix.Acad.CadCommand;
-using Prisarix.Electrica.KccCalc;
 
 namespace Prisarix.Electrica.AddIn.CadCommand;
 

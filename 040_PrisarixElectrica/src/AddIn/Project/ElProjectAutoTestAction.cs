@@ -5,7 +5,7 @@ using Prisarix.Et;
 using Prisarix.Guard;
 using static Prisarix.OS;
 using Prisarix.SCS;
-using Prisarix.Studio.Reflection.ItemSerializer;
+using static Prisarix.Studio.Reflection.ItemSerializer;
 using Prisarix.Utils;
 
 namespace Prisarix.Electrica.AddIn.Project;

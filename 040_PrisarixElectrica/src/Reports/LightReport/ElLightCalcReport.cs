@@ -9,7 +9,7 @@ using Prisarix.CAE.Model.RoomsAndFloors;
 using Prisarix.CAE.Plan.Elec;
 using Prisarix.CAE.Project;
 using Prisarix.CAE.Report._Common;
-using Prisarix.CAE.Report._Common.PropertyVisible.PropertyVisible;
+using static Prisarix.CAE.Report._Common.PropertyVisible.PropertyVisible;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.Common.Base;
 using Prisarix.Common.Guard;

@@ -5,8 +5,6 @@ using Prisarix.Electrica.AddIn.Localization;
 using Prisarix.Extensions;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.ESN.ElContours;
-using Prisarix.ObjectLib.ESN.Kgb;
-using Prisarix.ObjectLib.ESN.Model.ElObjects;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Studio.DocCore;
 using Prisarix.Utils;

@@ -8,7 +8,6 @@ using Prisarix.CAE.Report._Common;
 using Prisarix.Common.Base;
 using Prisarix.Data;
 using Prisarix.Electrica.AddIn.Reports.ShellReport;
-using Prisarix.Electrica.Plan.Elec;
 using static Prisarix.OS;
 using Prisarix.Reflection;
 using Prisarix.Reflection.Model;

@@ -10,7 +10,6 @@ using Prisarix.Data;
 using Prisarix.Electrica.AddIn.Localization;
 using Prisarix.Electrica.AddIn.Reports.ShellReport;
 using Prisarix.Electrica.Localization;
-using Prisarix.Electrica.Plan.Elec;
 using static Prisarix.OS;
 using Prisarix.Reflection;
 using Prisarix.Studio.Attributes;

@@ -8,8 +8,6 @@ using Prisarix.Extensions;
 using Prisarix.Kit.PropertyPage.Attributes;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbSegment;
-using Prisarix.ObjectLib.WireCommon.Db.Graphics;
-using Prisarix.ObjectLib.WireCommon.Db.Graphics.GutterCover;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 

@@ -10,7 +10,6 @@ using Prisarix.Extensions;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Reflection;
 using Prisarix.SCS;
-using Prisarix.SCS.Db;
 
 namespace Prisarix.ObjectLib.ESN;
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Prisarix.CAE;
 using Prisarix.CAE.Model.BoM.Spec;
-using Prisarix.CAE.Project.CaeAddin;
+using static Prisarix.CAE.Project.CaeAddin;
 using Prisarix.Data;
 using static Prisarix.OS;
 using Prisarix.Reflection;

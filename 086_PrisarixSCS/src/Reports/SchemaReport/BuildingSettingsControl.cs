@@ -1,4 +1,3 @@
-using Prisarix.SCS.AddIn.Languages.Properties;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Studio.Kit;

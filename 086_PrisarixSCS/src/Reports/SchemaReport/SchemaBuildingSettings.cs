@@ -2,7 +2,7 @@ using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.CAE;
-using Prisarix.CAE.Images;
+using static Prisarix.CAE.Images;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.ObjectLib.WireCommon.BuildingModel;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;

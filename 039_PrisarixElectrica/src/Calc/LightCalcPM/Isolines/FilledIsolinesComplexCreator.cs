@@ -1,7 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Net;
-using Prisarix.Electrica.Calc.Core;
 using Prisarix.Electrica.Calc.Properties;
 using Prisarix.Extensions;
 using Prisarix.ObjectLib.ESN.Equipment.Consumer;

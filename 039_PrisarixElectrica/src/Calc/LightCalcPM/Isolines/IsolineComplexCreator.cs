@@ -1,12 +1,9 @@
 using Prisarix.Acad;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Net;
-using Prisarix.Electrica.Calc.Core;
 using Prisarix.Electrica.Calc.Properties;
-using Prisarix.Electrica.Calc.Utility;
 using Prisarix.ObjectLib.ESN;
 using Prisarix.ObjectLib.ESN.Equipment.Consumer;
-using Prisarix.ObjectLib.WireCommon.ModelObject.Terrain.Polygon;
 using Prisarix.Settings;
 using Prisarix.Settings.Layer;
 using Prisarix.Studio.Annotations;

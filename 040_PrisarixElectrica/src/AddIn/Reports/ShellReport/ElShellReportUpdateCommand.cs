@@ -10,7 +10,7 @@ using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
 using static Prisarix.OS;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
-using Prisarix.Studio.CollectionUtills;
+using static Prisarix.Studio.CollectionUtills;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Kit.ItemTree;
 using Prisarix.Studio.Solution;

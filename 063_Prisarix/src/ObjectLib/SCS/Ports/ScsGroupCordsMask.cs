@@ -10,7 +10,6 @@ using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.ObjectLib.SCS.Db.DbPanels;
 using Prisarix.ObjectLib.SCS.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
-using Prisarix.ObjectLib.WireCommon.ScsPanel.BlocksFactory;
 using Prisarix.ObjectLib.WireCommon.ScsPanel.Panel;
 using Prisarix.SCS;
 using System.Linq;

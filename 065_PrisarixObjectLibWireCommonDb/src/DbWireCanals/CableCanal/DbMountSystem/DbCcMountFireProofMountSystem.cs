@@ -38,7 +38,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbMountSystem
             Category = WireCommonLocalizationDictionary.ОКЛ, HasResetMenuItem = true)]
         [Property(Text = WireCommonLocalizationDictionary.ОКЛ,
             Category = WireCommonLocalizationDictionary.ОКЛ, EditorType = typeof(DbEditorExistObjectNotFiltred))]
-        [DynamicPropertyFilter(typeof(PropertyVisible.IsFireProofCableSystem))]
+        [DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbMountSystem.PropertyVisible.PropertyVisible.IsFireProofCableSystem))]
         public FireProofCableSystem FireProofCableSystem { get; set; }
 
         /// <summary>

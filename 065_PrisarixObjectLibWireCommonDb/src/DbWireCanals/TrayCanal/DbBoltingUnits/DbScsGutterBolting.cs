@@ -7,7 +7,6 @@ using Prisarix.Platform.Localization;
 using Prisarix.Studio;
 using Prisarix.CAE.Db.DbUnits;
 using Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.PropertyBuilder;
-using Prisarix.ObjectLib.WireCommon.Core;
 using Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables;
 using Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.BoltingUnits.PropertyVisible;
 using static Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.BoltingUnits.PropertyVisible.PropertyVisible;

@@ -67,7 +67,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
 		[DatabaseSerializable (PropertyType = DbSerializablePropertyType.Root)]
 		[Property (Text = WireCommonLocalizationDictionary.СерияЛотка, Category = WireCommonLocalizationDictionary.СекцияХ_образнаяГоризонтальная, TypeConverter = typeof (DbSeriesValueListConverter<DbScsGcFitting, DbScsGcFittingCrossFilter>), HasResetMenuItem = true)]
 		[PropertyOrder (700)]
-		[DynamicPropertyFilter (typeof (PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
+		[DynamicPropertyFilter (typeof (Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.GutterConfig.PropertyVisible.PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
 		public string CrossSeria
 		{
 			get; set;
@@ -75,7 +75,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
 
 		[DatabaseSerializable (PropertyType = DbSerializablePropertyType.Root)]
 		[Property (Text = WireCommonLocalizationDictionary.СерияКрышки, Category = WireCommonLocalizationDictionary.СекцияХ_образнаяГоризонтальная, TypeConverter = typeof (DbSeriesValueListConverter<DbScsGcCoverUnit, CrossCoverSeriaFilter>), HasResetMenuItem = true)]
-		[DynamicPropertyFilter (typeof (PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
+		[DynamicPropertyFilter (typeof (Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.GutterConfig.PropertyVisible.PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
 		[PropertyOrder (701)]
 		public string CrossCoverSeria
 		{

@@ -37,7 +37,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
         [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Root)]
         [Property(Text = WireCommonLocalizationDictionary.Крышка_СекцияХ_образнаяГоризонтальная_,
             Category = WireCommonLocalizationDictionary.СекцияХ_образнаяГоризонтальная, TypeConverter = typeof(DbSeriesValueListConverter<DbScsGutterSupplement, CrossCoverSeriaFilter>), HasResetMenuItem = true)]
-        [DynamicPropertyFilter(typeof(PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
+        [DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.GutterConfig.PropertyVisible.PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
         [PropertyOrder(701)]
         public string CrossCoverSeria { get; set; }
 

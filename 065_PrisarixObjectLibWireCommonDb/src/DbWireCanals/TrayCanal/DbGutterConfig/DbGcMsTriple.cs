@@ -31,7 +31,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
         [Property(Text = WireCommonLocalizationDictionary.СекцияТ_образнаяГоризонтальная, Category = WireCommonLocalizationDictionary.СекцияТ_образнаяГоризонтальная, TypeConverter = typeof(DbSeriesValueListConverter<DbScsGcFitting, TripleSeriaFilter>), HasResetMenuItem = true)]
         [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Feature)]
         [PropertyOrder(600)]
-        [Prisarix.Kit.Reflection.DynamicPropertyFilter(typeof(PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
+        [Prisarix.Kit.Reflection.DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.GutterConfig.PropertyVisible.PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
         public string TripleSeria { get; set; }
 
         /// <summary>
@@ -40,7 +40,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
         [Property(Text = WireCommonLocalizationDictionary.Крышка_СекцияТ_образнаяГоризонтальная_, Category = WireCommonLocalizationDictionary.СекцияТ_образнаяГоризонтальная, TypeConverter = typeof(DbSeriesValueListConverter<DbScsGutterSupplement, TripleCoverSeriaFilter>), HasResetMenuItem = true)]
         [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Feature)]
         [PropertyOrder(601)]
-        [Prisarix.Kit.Reflection.DynamicPropertyFilter(typeof(PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
+        [Prisarix.Kit.Reflection.DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.GutterConfig.PropertyVisible.PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
         public string TripleCoverSeria { get; set; }
 
         /// <summary>

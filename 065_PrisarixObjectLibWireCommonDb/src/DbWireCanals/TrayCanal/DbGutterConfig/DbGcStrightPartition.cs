@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Prisarix.CAE.Model.Localization;
 using Prisarix.Data;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbSegment;
-using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbTableGutter;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;

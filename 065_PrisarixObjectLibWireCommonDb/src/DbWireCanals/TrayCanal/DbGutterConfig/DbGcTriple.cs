@@ -43,7 +43,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
         [Property(Text = WireCommonLocalizationDictionary.СерияЛотка, Category = WireCommonLocalizationDictionary.СекцияТ_образнаяГоризонтальная, TypeConverter = typeof(DbSeriesValueListConverter<DbScsGcFitting, TripleSeriaFilter>), HasResetMenuItem = true)]
         [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Feature)]
         [PropertyOrder(600)]
-        [Prisarix.Kit.Reflection.DynamicPropertyFilter(typeof(PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
+        [Prisarix.Kit.Reflection.DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.GutterConfig.PropertyVisible.PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
         public string TripleSeria { get; set; }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
         [Property(Text = WireCommonLocalizationDictionary.СерияКрышки, Category = WireCommonLocalizationDictionary.СекцияТ_образнаяГоризонтальная, TypeConverter = typeof(DbSeriesValueListConverter<DbScsGcCoverUnit, TripleCoverSeriaFilter>), HasResetMenuItem = true)]
         [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Feature)]
         [PropertyOrder(601)]
-        [Prisarix.Kit.Reflection.DynamicPropertyFilter(typeof(PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
+        [Prisarix.Kit.Reflection.DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.GutterConfig.PropertyVisible.PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
         public string TripleCoverSeria { get; set; }
 
         /// <summary>

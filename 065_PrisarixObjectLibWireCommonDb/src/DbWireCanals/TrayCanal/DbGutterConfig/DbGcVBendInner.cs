@@ -41,13 +41,13 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
         [Property(Text = WireCommonLocalizationDictionary.СерияУгла, Category = WireCommonLocalizationDictionary.СекцияУгловая, TypeConverter = typeof(DbSeriesValueListConverter<DbScsGcFitting, BendInnerSeriaFilter>), HasResetMenuItem = true)]
         [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Feature)]
         [PropertyOrder(300)]
-        [Prisarix.Kit.Reflection.DynamicPropertyFilter(typeof(PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
+        [Prisarix.Kit.Reflection.DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.GutterConfig.PropertyVisible.PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
         public string BendInnerSeria { get; set; }
 
         [Property(Text = WireCommonLocalizationDictionary.СерияКрышки, Category = WireCommonLocalizationDictionary.СекцияУгловая, TypeConverter = typeof(DbSeriesValueListConverter<DbScsGcCoverUnit, BendInnerCoverSeriaFilter>), HasResetMenuItem = true)]
         [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Feature)]
         [PropertyOrder(301)]
-        [Prisarix.Kit.Reflection.DynamicPropertyFilter(typeof(PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
+        [Prisarix.Kit.Reflection.DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.GutterConfig.PropertyVisible.PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
         public string BendInnerCoverSeria { get; set; }
 
         /// <summary>

@@ -51,7 +51,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
         [Property(Text = WireCommonLocalizationDictionary.СерияУгла, Category = WireCommonLocalizationDictionary.СекцияУгловая, TypeConverter = typeof(DbSeriesValueListConverter<DbScsGcFitting, BendOuterSeriaFilter>), HasResetMenuItem = true)]
         [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Feature)]
         [PropertyOrder(500)]
-        [Prisarix.Kit.Reflection.DynamicPropertyFilter(typeof(PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
+        [Prisarix.Kit.Reflection.DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.GutterConfig.PropertyVisible.PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
         public string BendOuterSeria { get; set; }
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
         [Property(Text = WireCommonLocalizationDictionary.СерияКрышки, Category = WireCommonLocalizationDictionary.СекцияУгловая, TypeConverter = typeof(DbSeriesValueListConverter<DbScsGcCoverUnit, BendOuterCoverSeriaFilter>), HasResetMenuItem = true)]
         [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Feature)]
         [PropertyOrder(501)]
-        [Prisarix.Kit.Reflection.DynamicPropertyFilter(typeof(PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
+        [Prisarix.Kit.Reflection.DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.GutterConfig.PropertyVisible.PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
         public string BendOuterCoverSeria { get; set; }
 
         /// <summary>

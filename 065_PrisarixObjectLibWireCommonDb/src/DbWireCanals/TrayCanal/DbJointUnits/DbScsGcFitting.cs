@@ -6,22 +6,15 @@ using Prisarix.Geometry;
 using Prisarix.Graphic.Db;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig;
-using Prisarix.ObjectLib.WireCommon.Model.Units.CanalUnits.Tray.JointUnits;
-using Prisarix.ObjectLib.WireCommon.Model.Units.Utils;
-using Prisarix.ObjectLib.WireCommon.Model.Units.Utils.Comparers;
-using Prisarix.ObjectLib.WireCommon.Model.Utils;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using System;
-using Prisarix.ObjectLib.WireCommon.Model.Components.Visitors;
-using Prisarix.ObjectLib.WireCommon.Model.Units.CanalUnits.Tray;
 using Prisarix.Studio;
 using Prisarix.Studio.DataBase;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbAccessories;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using static Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbJointUnits.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal;
-using Prisarix.ObjectLib.WireCommon.Model.Units.CanalUnits.Tray.AccessoryUnits;
 using Prisarix.Common.Guard;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbJointUnits

@@ -7,7 +7,6 @@ using Prisarix.Kit.ContextMenu;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbAccessories;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbBoltingUnits;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig;
-using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbKnot.NewSection;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio.Reflection;

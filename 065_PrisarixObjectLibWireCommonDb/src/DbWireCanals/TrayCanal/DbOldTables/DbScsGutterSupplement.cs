@@ -29,7 +29,6 @@ using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Data.GraphicModel;
-using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.Accessory.Clamp;
 using Prisarix.Data.DbObjects;
 using Prisarix.Data.SpecExtraEquipmentEditor;
 

@@ -19,13 +19,10 @@ using Prisarix.Graphic.Db.Model;
 using Prisarix.ObjectLib.WireCommon.Canals.PropertyBuilder;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.MeasureUnit;
-using Prisarix.ObjectLib.WireCommon.Db.Rules;
-using Prisarix.ObjectLib.WireCommon.Db.SegPload;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Data.GraphicModel;
-using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.Accessory.Clamp;
 using Prisarix.Data.DbObjects;
 
 

@@ -2,6 +2,7 @@ using Prisarix.Data.Localization;
 using Prisarix.Extensions;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform.Localization;
+using DbWires = Prisarix.ObjectLib.WireCommon.Db.DbWires;
 
 namespace Prisarix.ObjectLib.WireCommon.CabelSupply
 {

@@ -13,7 +13,6 @@ using Prisarix.ETM.Common.Model.Db;
 using Prisarix.ETM.Common.Plugin;
 using Prisarix.Edm;
 using Prisarix.ObjectLib.WireCommon.EtModel.Hierarchy;
-using Prisarix.ObjectLib.WireCommon.Model.Db;
 using Prisarix.Object.Impl;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Forms;

@@ -5,7 +5,6 @@ using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Module.BuildingModel.IFaces;
-using Prisarix.ObjectLib.WireCommon.Operator;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Tree;
 

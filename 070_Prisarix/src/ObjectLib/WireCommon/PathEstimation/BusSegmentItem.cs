@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.Extensions;
 using Prisarix.ObjectLib.WireCommon.Db;
-using Prisarix.ObjectLib.WireCommon.Db.CableJournalDef;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Traces.Wire;
 using Prisarix.Reflection;

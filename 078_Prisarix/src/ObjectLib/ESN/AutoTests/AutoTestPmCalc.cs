@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Prisarix.Data.AddIn;
+using static Prisarix.Data.AddIn;
 using Prisarix.Data.Localization;
 using Prisarix.Extensions;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;

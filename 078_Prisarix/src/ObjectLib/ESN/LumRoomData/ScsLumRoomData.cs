@@ -12,7 +12,6 @@ using Prisarix.ObjectLib.ESN.Enums;
 using Prisarix.ObjectLib.ESN.LumRoomData.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.BuildingModel.Environment;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
-using Prisarix.ObjectLib.WireCommon.Tools.Calculation;
 using Prisarix.Reflection;
 using Prisarix.Studio.Forms;
 

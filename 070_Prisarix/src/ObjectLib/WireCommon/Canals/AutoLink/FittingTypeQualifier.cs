@@ -5,7 +5,6 @@ using Prisarix.Utils.Point3d;
 using System;
 using Prisarix.Acad;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbJointUnits;
-using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbJoint;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbFittings;
 
 namespace Prisarix.ObjectLib.WireCommon.Canals.AutoLink

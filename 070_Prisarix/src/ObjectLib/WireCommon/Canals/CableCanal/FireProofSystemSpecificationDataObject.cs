@@ -10,7 +10,6 @@ using Prisarix.Data;
 using Prisarix.Extensions;
 using Prisarix.Kit.Doc_Core;
 using Prisarix.ObjectLib.WireCommon.Canals.CableCanal;
-using Prisarix.ObjectLib.WireCommon.Canals.CableCanal.CanalCordDataProvider;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 using Prisarix.ObjectLib.WireCommon.Db.DbWires.FireProofLines;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;

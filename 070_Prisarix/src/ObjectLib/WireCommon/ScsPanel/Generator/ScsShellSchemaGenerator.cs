@@ -14,7 +14,6 @@ using Prisarix.ObjectLib.WireCommon.ScsPanel.Shell;
 using Prisarix.Platform.Localization;
 using Prisarix.Primitives;
 using Prisarix.SCS;
-using Prisarix.SCS.Enumerations;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 using OS;

@@ -34,11 +34,11 @@ using Prisarix.Platform.Platform;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Reflection;
 using Prisarix.SCS;
-using Prisarix.SCS.ServicesCall;
 using Prisarix.SCS.Utility;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using ObjectFactoryExtension = Prisarix.Acad.ObjectFactoryExtension;
+using DbMaterialSet = Prisarix.CAE.Db.DbMaterialSet;
 
 namespace Prisarix.ObjectLib.WireCommon.ScsPanel.Panel
 {

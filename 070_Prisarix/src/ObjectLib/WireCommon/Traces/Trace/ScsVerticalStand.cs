@@ -27,8 +27,6 @@ using Prisarix.ObjectLib.WireCommon.Canals.Grooming;
 using Prisarix.ObjectLib.WireCommon.Canals.Grooming.Model;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
-using Prisarix.ObjectLib.WireCommon.Navigation;
-using Prisarix.ObjectLib.WireCommon.Navigation.CAD.Cable;
 using Prisarix.ObjectLib.WireCommon.Traces.Wire;
 using Prisarix.ObjectLib.WireCommon.Traces.Wire.CableSegment;
 using Prisarix.Platform.Localization;

@@ -14,7 +14,6 @@ using Prisarix.ObjectLib.WireCommon.Traces.Wire;
 using Prisarix.ObjectLib.WireCommon.Traces.Wire.CableSegment;
 using Prisarix.Reflection;
 using Prisarix.SCS;
-using Prisarix.SCS.Db;
 using Prisarix.Studio;
 using Prisarix.Studio.DocCore;
 using Prisarix.Utils;

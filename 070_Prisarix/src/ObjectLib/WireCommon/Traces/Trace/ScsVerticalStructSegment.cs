@@ -9,7 +9,6 @@ using Prisarix.Acad.Reactors;
 using Prisarix.Kit.Reflection;
 using static Prisarix.ObjectLib.WireCommon.Canals.Canal.PropertyReadOnly.PropertyReadOnly;
 using Prisarix.ObjectLib.WireCommon.Canals.Grooming.Model;
-using Prisarix.ObjectLib.WireCommon.Canals.Grooming.View;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using static Prisarix.ObjectLib.WireCommon.Traces.Trace.PropertyVisible.PropertyVisible;

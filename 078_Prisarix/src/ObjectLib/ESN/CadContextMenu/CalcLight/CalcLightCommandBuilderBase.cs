@@ -4,9 +4,9 @@ using System.Collections.ObjectModel;
 using Prisarix.Acad;
 using Prisarix.Acad.CadContextMenu;
 using Prisarix.ObjectLib.ESN.ElContours;
-using Prisarix.ObjectLib.ESN.Ifaces;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
+using Prisarix.ObjectLib.ESN.Ifaces;
 
 namespace Prisarix.ObjectLib.ESN.CadContextMenu.CalcLight;
 

@@ -1,3 +1,4 @@
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 namespace Prisarix.ObjectLib.ESN.Equipment.Consumer
 {
     using System;

@@ -8,6 +8,7 @@ using Prisarix.Platform.Localization;
 
 using static Prisarix.CAE.Model.Localization.CaeModelLocalizationDictionary;
 using static Prisarix.ObjectLib.ESN.Db.Localization.ElsLocalizationDictionary;
+using EvosPropertySetters = Prisarix.CAE.Db.Evos.EvosPropertySetters;
 
 namespace Prisarix.ObjectLib.ESN.Evos.PropertySetters;
 

@@ -3,7 +3,6 @@ using Prisarix.CAE.Db;
 using Prisarix.Common.BIM.ValueObjects.NonTerminals;
 using Prisarix.Common.BIM.ValueObjects.Terminals;
 using Prisarix.Evos.Api.Common.Families;
-using Prisarix.ObjectLib.SP130.BaseObjects;
 using Prisarix.Electrica;
 
 namespace Prisarix.ObjectLib.ESN.Evos.PropertySetters;

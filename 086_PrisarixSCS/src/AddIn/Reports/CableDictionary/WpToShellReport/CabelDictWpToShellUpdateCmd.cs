@@ -17,7 +17,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.SCS.AddIn.Localization;
 using Prisarix.SCS.Reports;
-using Prisarix.Studio.CollectionUtills;
+using static Prisarix.Studio.CollectionUtills;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Tree;

@@ -7,7 +7,6 @@ using Prisarix.CAE.Report._Common;
 using Prisarix.Common.Guard;
 using Prisarix.Common.Nets;
 using Prisarix.ObjectLib.WireCommon.BuildingModel;
-using Prisarix.ObjectLib.WireCommon.Cables;
 using Prisarix.ObjectLib.WireCommon.ScsPanel.Shell;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.SCS.Reports.Cabling;

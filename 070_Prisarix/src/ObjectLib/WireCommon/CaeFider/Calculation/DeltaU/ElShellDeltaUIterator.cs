@@ -3,7 +3,6 @@ using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.CAE.Model;
 using Prisarix.Electrica;
-using Prisarix.Electrica.CaeModel;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.ScsPanel.Shell;

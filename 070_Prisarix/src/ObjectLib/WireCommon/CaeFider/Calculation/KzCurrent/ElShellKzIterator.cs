@@ -5,7 +5,6 @@ using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.CAE.Model;
 using Prisarix.Electrica;
-using Prisarix.Electrica.CaeModel;
 using Prisarix.ObjectLib.WireCommon.CabelSupply;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
 using Prisarix.ObjectLib.WireCommon.Db;

@@ -6,7 +6,6 @@ using Prisarix.ObjectLib.WireCommon.Canals.Grooming.Model;
 using Prisarix.ObjectLib.WireCommon.Traces.Wire.CableSegment;
 using Prisarix.Studio.Tree;
 using Prisarix.SCS;
-using Prisarix.ObjectLib.WireCommon.Canals.Grooming.View.Wpf;
 using Prisarix.CAE;
 using Prisarix.CAE.GUI.StructureCompose;
 using static Prisarix.CAE.Module.PropertyGrid;

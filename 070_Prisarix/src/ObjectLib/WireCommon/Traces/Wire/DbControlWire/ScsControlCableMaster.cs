@@ -13,7 +13,7 @@ namespace Prisarix.ObjectLib.WireCommon.Traces.Wire.DbControlWire
     using Prisarix.Acad.Net;
     using Prisarix.Audit;
     using Prisarix.CAE;
-    using Prisarix.CAE.ElGroupCable;
+    using static Prisarix.CAE.ElGroupCable;
     using Prisarix.CAE.Localization;
     using Prisarix.Common.Nets;
     using Prisarix.ETM.Common.Audit;

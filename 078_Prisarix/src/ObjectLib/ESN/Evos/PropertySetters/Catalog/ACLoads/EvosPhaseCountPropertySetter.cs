@@ -5,6 +5,7 @@ using Prisarix.CAE.Db.Evos;
 using Prisarix.CAE.Db.Evos.Models;
 using Prisarix.ObjectLib.WireCommon.Db.DbFider;
 using Prisarix.Reflection;
+using EvosPropertySetters = Prisarix.CAE.Db.Evos.EvosPropertySetters;
 
 namespace Prisarix.ObjectLib.ESN.Evos.PropertySetters.Catalog.ACLoads;
 

@@ -4,6 +4,7 @@ using Evos.Api.Model;
 using Prisarix.CAE.Db.Evos;
 using Prisarix.Common.InternationalSystemOfUnits;
 using Prisarix.Electrica;
+using EvosPropertySetters = Prisarix.CAE.Db.Evos.EvosPropertySetters;
 
 namespace Prisarix.ObjectLib.ESN.Evos.PropertySetters.Catalog.ACLoads;
 

@@ -5,6 +5,7 @@ using Prisarix.CAE.Db.Evos;
 using Prisarix.Common.ValueObjects.Electricity;
 
 using static Prisarix.Common.InternationalSystemOfUnits.Access.ValueObjectsAccess;
+using EvosPropertySetters = Prisarix.CAE.Db.Evos.EvosPropertySetters;
 
 namespace Prisarix.ObjectLib.ESN.Evos.PropertySetters.Catalog.ACLoads;
 

@@ -7,6 +7,7 @@ using Prisarix.Electrica;
 
 using static Prisarix.Common.InternationalSystemOfUnits.Access.ValueObjectsAccess;
 using NonNegativeScalar = Prisarix.Common.InternationalSystemOfUnits.NonNegativeScalar;
+using EvosPropertySetters = Prisarix.CAE.Db.Evos.EvosPropertySetters;
 
 namespace Prisarix.ObjectLib.ESN.Evos.PropertySetters.Catalog.ACLoads;
 

@@ -1,0 +1,17 @@
+using Prisarix.Reflection;
+using Prisarix.ObjectLib.ESN.Db.Localization;
+
+namespace Prisarix.ObjectLib.ESN.Db.ElsEnums
+{
+    /// <summary>
+    /// Тип счётчика электроэнергии
+    /// </summary>
+    [EnumAttribute(ElCounterType.ACTIVE_ENERGY_COUNTER, ElsLocalizationDictionary.СчетчикАктивнойЭнергии)]
+    public enum ElCounterType
+    {
+        /// <summary>
+        /// Счетчик активной энергии
+        /// </summary>
+        ACTIVE_ENERGY_COUNTER
+    }
+}

@@ -1,0 +1,27 @@
+using Prisarix.Reflection;
+using Prisarix.ObjectLib.ESN.Db.Localization;
+
+namespace Prisarix.ObjectLib.ESN.Db.ElsEnums
+{
+    /// <summary>
+    /// Форма габарита светильника. Для тел вращения (цилиндр, конус, усечённый конус, сфера)
+    /// задаётся диаметр, для остальных — длина и ширина.
+    /// </summary>
+    [EnumAttribute(ElLightingDimensionType.Parallelepiped, ElsLocalizationDictionary.Параллелепипед,
+        ElLightingDimensionType.Cylindr, ElsLocalizationDictionary.Цилиндр,
+        ElLightingDimensionType.Cone, "Конус",
+        ElLightingDimensionType.TruncatedСone, "Усечённый конус",
+        ElLightingDimensionType.Sphere, ElsLocalizationDictionary.Сфера,
+        ElLightingDimensionType.Linear, "Линейный",
+        ElLightingDimensionType.Rectangle, "Прямоугольник")]
+    public enum ElLightingDimensionType
+    {
+        Parallelepiped,
+        Cylindr,
+        Cone,
+        TruncatedСone,
+        Sphere,
+        Linear,
+        Rectangle
+    }
+}

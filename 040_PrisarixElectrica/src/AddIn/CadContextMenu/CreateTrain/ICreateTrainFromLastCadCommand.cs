@@ -1,0 +1,11 @@
+using Prisarix.Acad.CadCommand;
+
+namespace Prisarix.Electrica.AddIn.CadContextMenu.CreateTrain
+{
+    /// <summary>
+    /// Marker interface through which the command builder receives this command.
+    /// </summary>
+    public interface ICreateTrainFromLastCadCommand : ICadCommand
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Prisarix.Acad.CadCommand;
+
+namespace Prisarix.ObjectLib.SCS.CadContextMenu.CreateWorkPlacesRect
+{
+    /// <summary>
+    /// Marker interface through which the command builder receives this command.
+    /// </summary>
+    public interface ICreateWorkPlacesRectCadCommand : ICadCommand
+    {
+    }
+}
