@@ -18,6 +18,7 @@ using Prisarix.Studio.Utils;
 using OS;
 using Prisarix;
 using Cursors = Prisarix.Utils.Cursors;
+using IDataObject = Prisarix.Data.IDataObject;
 
 namespace Prisarix.ObjectLib.ESN.Db.AutoDbValueSetter;
 

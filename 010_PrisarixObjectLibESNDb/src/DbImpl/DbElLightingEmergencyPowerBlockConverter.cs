@@ -10,6 +10,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio.Forms;
 using Prisarix.Wpf;
+using IDataObject = Prisarix.Data.IDataObject;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 {

@@ -20,6 +20,7 @@ using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio.Tree;
+using ACAD = Prisarix.Acad;
 
 namespace Prisarix.Electrica;
 

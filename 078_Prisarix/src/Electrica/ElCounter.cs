@@ -16,6 +16,7 @@ using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
+using ACAD = Prisarix.Acad;
 
 namespace Prisarix.Electrica;
 

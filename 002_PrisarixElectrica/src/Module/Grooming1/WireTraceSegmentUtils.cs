@@ -19,6 +19,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.SCS;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 
 namespace Prisarix.Electrica.Module.Grooming1;
 

@@ -11,6 +11,7 @@ using Prisarix.Studio.Forms;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.WPF.TreeControl;
 using Prisarix.Utils;
+using ICommand = System.Windows.Input.ICommand;
 
 namespace Prisarix.Electrica.Calc.LightCalcPM
 {

@@ -12,6 +12,7 @@ using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
+using IDataObject = Prisarix.Data.IDataObject;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWires.AutoValueSetter;
 

@@ -13,7 +13,7 @@ namespace Prisarix.ObjectLib.WireCommon.CabelSupply
 
 		public KzObjectChainSegment(EtConnNetItem kzObject)
 		{
-			var fider = kzObject.ItemObject as CaeFider;
+			var fider = kzObject.ItemObject as CAE.CaeFider;
 			// Only a feeder sets FiderItem; for any other object it stays null.
 			if (fider != null)
 			{
@@ -41,7 +41,7 @@ namespace Prisarix.ObjectLib.WireCommon.CabelSupply
 		public double X1 { get; }
 		public double ZNull { get; }
 
-		public CaeFider FiderItem { get; }
+		public CAE.CaeFider FiderItem { get; }
 
 		/// <summary>
 		/// Never merges, so a chain keeps each such object as a separate segment.

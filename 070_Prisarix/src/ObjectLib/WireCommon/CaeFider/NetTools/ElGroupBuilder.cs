@@ -155,9 +155,9 @@ namespace Prisarix.ObjectLib.WireCommon.CaeFider.NetTools
             }
         }
 
-        private IReadOnlyList<CaeFider> GetGroups(IAcadNet net)
+        private IReadOnlyList<CAE.CaeFider> GetGroups(IAcadNet net)
         {
-            return net.GetNodes<CaeFider>();
+            return net.GetNodes<CAE.CaeFider>();
         }
 
         /// <summary>

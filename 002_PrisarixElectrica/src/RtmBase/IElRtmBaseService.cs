@@ -1,6 +1,4 @@
-using Prisarix.Electrica.RtmBase;
-
-namespace Prisarix.Electrica.Module.RtmBase;
+namespace Prisarix.Electrica.RtmBase;
 
 /// <summary>
 /// База РТМ (удельных нагрузок): выбор записи пользователем и признаки, какие её коэффициенты

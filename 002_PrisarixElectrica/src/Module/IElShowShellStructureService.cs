@@ -1,4 +1,4 @@
-namespace Prisarix.Electrica.Module.ShowShellStructureService;
+namespace Prisarix.Electrica.Module;
 
 /// <summary>
 /// Показ структуры оболочки: мастер подсветки объектов оболочки на чертеже.
