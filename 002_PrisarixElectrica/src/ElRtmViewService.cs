@@ -2,7 +2,6 @@ using JetBrains.Annotations;
 using Prisarix.CAE;
 using Prisarix.CAE.Localization;
 using Prisarix.DocumentReport;
-using Prisarix.CAE.Project.CaeAddin.Studio;
 using Prisarix.Electrica.Calc.Localization;
 using Prisarix.Electrica.GUI;
 using Prisarix.Electrica.Localization;

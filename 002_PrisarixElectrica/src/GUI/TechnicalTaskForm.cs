@@ -13,8 +13,6 @@ using Prisarix.Electrica.Localization;
 using Prisarix.Electrica.Module.SpViewReport;
 using Prisarix.Electrica.Properties;
 using Prisarix.Electrica.TechTask;
-using Prisarix.Galvavex.ObjectLib.WireCommon.CaeFider.Calculation.Power;
-using Prisarix.Galvavex.ObjectLib.WireCommon.Calc.Power;
 using Prisarix.ObjectLib.ESN;
 using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.ESN.Db.Localization;
@@ -27,7 +25,6 @@ using Prisarix.Reflection;
 using Prisarix.Studio.Forms;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
-using Prisarix.WinForms;
 
 namespace Prisarix.Electrica.GUI
 {

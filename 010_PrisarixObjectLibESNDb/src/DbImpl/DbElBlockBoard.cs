@@ -156,7 +156,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// Обозначение параметр Условия работы
         /// </summary>
         [PropertyOrder(302)]
-        [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.IsExplSafe, Category = PlatformLocalizationDictionary.Execution, DefaultValue = EnvExplSafeBoolEnum.FALSE)]
+        [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.IsExplSafe, Category = PlatformLocalizationDictionary.Execution, DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
         public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }
 
         /// <summary>

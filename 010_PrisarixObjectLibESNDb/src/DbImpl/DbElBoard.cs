@@ -245,7 +245,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         public string SafeDegreeIk { get; set; }
 
         [PropertyOrder(305)]
-        [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.IsExplosAndGasSafeEquipment, Category = PlatformLocalizationDictionary.InstallationProperties, DefaultValue = EnvExplSafeBoolEnum.No)]
+        [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.IsExplosAndGasSafeEquipment, Category = PlatformLocalizationDictionary.InstallationProperties, DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
         [Property(Text = WireCommonLocalizationDictionary.IsExplosAndGasSafeEquipment, Category = PlatformLocalizationDictionary.InstallationProperties)]
         [EvosProperty(typeof(EvosIsExplodeSafeLevelPropertySetter), false)]
         public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }

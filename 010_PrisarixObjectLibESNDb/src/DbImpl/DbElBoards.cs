@@ -182,7 +182,7 @@ public class DbElInputBoard : DbObjectKitFiderListProvider, IPropertyGridImagePr
     public SafeDegree DbSafeDegree { get; set; }
 
     [PropertyOrder(302)]
-    [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.IsExplosionSafe, Category = PlatformLocalizationDictionary.ЗаголовокГруппыПараметров_Размещение, DefaultValue = EnvExplSafeBoolEnum.IS_FALSE)]
+    [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.IsExplosionSafe, Category = PlatformLocalizationDictionary.ЗаголовокГруппыПараметров_Размещение, DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
     public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }
 
     [PropertyOrder(303)]

@@ -304,7 +304,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 		/// </summary>
 		[PropertyOrder(303)]
 		[DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommon.Db.Localization.WireCommonLocalizationDictionary.ExplosionSafe,
-			Category = PlatformLocalizationDictionary.Environment, DefaultValue = EnvExplSafeBoolEnum.No)]
+			Category = PlatformLocalizationDictionary.Environment, DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
 		[EvosProperty(typeof(EvosIsExplodeSafeLevelPropertySetter))]
 		public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }
 

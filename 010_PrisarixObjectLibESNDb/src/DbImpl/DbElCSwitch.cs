@@ -326,7 +326,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 		/// Взрывозащита
 		/// </summary>
 		[PropertyOrder(302)]
-		[DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.DbIsExplosionSafe, Category = PlatformLocalizationDictionary.OSn, DefaultValue = EnvExplSafeBoolEnum.NotDefined)]
+		[DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.DbIsExplosionSafe, Category = PlatformLocalizationDictionary.OSn, DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
 		[EvosProperty(typeof(EvosIsExplodeSafeLevelPropertySetter), false)]
 		public EnvExplSafeBoolEnum IsExplosionSafe
 		{

@@ -231,7 +231,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.ВзрывозащищенноеИсполнение,
                             Category = Безопасность,
                             Name = "IsExplSafe",
-                            DefaultValue = EnvExplSafeBoolEnum.nothing)]
+                            DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
         [EvosProperty(typeof(EvosIsExplodeSafeLevelPropertySetter), isAttributeOfVendor: false)]
         public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }
 

@@ -337,7 +337,7 @@ public sealed class DbElControlDevice : DbObject,
         Name = "IsExplSafe",
         Text = WireCommonLocalizationDictionary.Исполнение_барьера,
         Category = PlatformLocalizationDictionary.Окружающая_Среда,
-        DefaultValue = EnvExplSafeBoolEnum.NonExplProof
+        DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO
     )]
     [EvosProperty(typeof(EvosIsExplodeSafeLevelPropertySetter), false)]
     public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }

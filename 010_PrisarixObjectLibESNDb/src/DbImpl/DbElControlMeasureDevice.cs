@@ -21,7 +21,6 @@ using Prisarix.Graphic.Interfaces;
 using Prisarix.Kit;
 using Prisarix.Kit.PropertyPage;
 using Prisarix.Kit.Reflection;
-using Prisarix.Licensing;
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;
 using Prisarix.ObjectLib.ESN.Db.Evos.PropertySetters;
 using Prisarix.ObjectLib.ESN.Db.Localization;
@@ -226,7 +225,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// </summary>
         [PropertyOrder(201)]
         [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.КоличествоПолюсов, Name = "PoleCount",
-            Category = ClassificationLocalizationDictionary.Классификация, DefaultValue = PhaseCountEnum.OnePhase)]
+            Category = ClassificationLocalizationDictionary.Классификация, DefaultValue = PhaseCountEnum.ONE)]
         public PhaseCountEnum PhaseCount { get; set; } = PhaseCountEnum.OnePhase;
 
         [PropertyOrder(299)]
@@ -250,7 +249,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// </summary>
         [PropertyOrder(301)]
         [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.Взрывозащищенность, Category = PlatformLocalizationDictionary.ОсобенностиРаботы,
-            DefaultValue = EnvExplSafeBoolEnum.No)]
+            DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
         [EvosProperty(typeof(EvosIsExplodeSafeLevelPropertySetter))]
         public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }
 

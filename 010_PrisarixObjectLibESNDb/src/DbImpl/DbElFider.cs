@@ -184,7 +184,7 @@ public sealed class DbElFider : DbObject, INotSpecExtraEquipment, IDbElFider
     [PropertyOrder(190)]
     [DataFieldPrimitive(Name = "PoleCount",
         Text = WireCommonLocalizationDictionary.ПолюсностьФидера, Category = ElsLocalizationDictionary.СвойстваФидера,
-        DefaultValue = DbFider.PhaseCountEnum.Three)]
+        DefaultValue = DbFider.PhaseCountEnum.THREE)]
     public DbFider.PhaseCountEnum PoleCount
     {
         get

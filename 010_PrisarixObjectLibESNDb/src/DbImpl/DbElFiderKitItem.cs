@@ -15,7 +15,6 @@ using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Reflection;
-using Prisarix.Structure.Interfaces;
 using Prisarix.Studio.Localization;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Tree;

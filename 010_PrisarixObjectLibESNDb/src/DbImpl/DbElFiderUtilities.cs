@@ -139,7 +139,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         [DataFieldPrimitive(
             Text = DbEnvironmentLocalizationDictionary.ВзрывозащищенноеОборудование,
             Category = CommonLocalizationDictionary.Окружающая_среда,
-            DefaultValue = EnvExplSafeBoolEnum.No)]
+            DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
         [PropertyOrder(301)]
         public EnvExplSafeBoolEnum IsExplSafe { get; set; }
 

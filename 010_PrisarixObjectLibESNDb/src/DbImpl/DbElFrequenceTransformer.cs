@@ -156,7 +156,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 		/// <summary>
 		/// "Число фаз". Указывает количество фаз.
 		/// </summary>
-		[DataFieldPrimitive(Name = "PhaseCount", Text = CommonLocalizationDictionary.ЧислоФаз, Category = CommonLocalizationDictionary.Электротехнические_параметры, DefaultValue = Prisarix.ObjectLib.WireCommon.Db.DbFider.PhaseCountEnum.PHASE_COUNT_3)]
+		[DataFieldPrimitive(Name = "PhaseCount", Text = CommonLocalizationDictionary.ЧислоФаз, Category = CommonLocalizationDictionary.Электротехнические_параметры, DefaultValue = Prisarix.ObjectLib.WireCommon.Db.DbFider.PhaseCountEnum.THREE)]
 		[PropertyOrder(200)]
 		[EvosProperty(typeof(EvosPoleCountFromPhaseCountEnumPropertySetter), false)]
 		public Prisarix.ObjectLib.WireCommon.Db.DbFider.PhaseCountEnum PhaseCount { get; set; } = Prisarix.ObjectLib.WireCommon.Db.DbFider.PhaseCountEnum.PHASE_COUNT_3;

@@ -10,7 +10,6 @@ using Prisarix.CAE.Db.Evos.Services.DbObjectExporters;
 using Prisarix.CAE.Model;
 using Prisarix.CAE.Model.BoM.Categorize;
 using Prisarix.CAE.Model.BoM.Spec;
-using Prisarix.ConsoleApp.EventSystem;
 using Prisarix.Data;
 using Prisarix.Data.CustomExpression;
 using Prisarix.Data.DataConvertion;
@@ -562,7 +561,7 @@ public sealed class DbElLighting : DbObject, IDbGraphicProvider, IObjectWithDime
     /// Является ли взрывозащищенным
     /// </summary>
     [PropertyOrder(301)]
-    [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.Взрывозащищенноеисполнение, Name = "IsExplSafe", Category = PlatformLocalizationDictionary.ХарактеристикиPascal, DefaultValue = EnvExplSafeBoolEnum.NO)]
+    [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.Взрывозащищенноеисполнение, Name = "IsExplSafe", Category = PlatformLocalizationDictionary.ХарактеристикиPascal, DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
     [EvosProperty(typeof(EvosIsExplodeSafeLevelPropertySetter))]
     public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }
 

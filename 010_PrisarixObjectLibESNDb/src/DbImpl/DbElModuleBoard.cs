@@ -153,7 +153,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         // Взрывозащита - взрывобезопасный?
         [PropertyOrder(302)]
         [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.Взрывозащищенность, Category = PlatformLocalizationDictionary.Сетевая_среда,
-               DefaultValue = EnvExplSafeBoolEnum.FALSE)]
+               DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
         public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }
 
         // Взрывозащита - если взрывобезопасный - то уровень

@@ -127,7 +127,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         public string SafeDegreeIk { get; set; }
 
         [PropertyOrder(301)]
-        [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.IsExplSafe, Category = PlatformLocalizationDictionary.ОсобыеУсловияПримениения, DefaultValue = EnvExplSafeBoolEnum.Default)]
+        [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.IsExplSafe, Category = PlatformLocalizationDictionary.ОсобыеУсловияПримениения, DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
         [EvosProperty(typeof(EvosIsExplodeSafeLevelPropertySetter), false)]
         public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }
         

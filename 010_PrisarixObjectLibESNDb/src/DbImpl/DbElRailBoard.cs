@@ -157,7 +157,7 @@ public sealed class DbElRailBoard : DbObject, IPropertyGridImageProvider, IUrlPr
     public SafeDegree DbSafeDegree { get; set; }
 
     [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.IsExplSafe,
-        Category = PlatformLocalizationDictionary.Environment, DefaultValue = EnvExplSafeBoolEnum.FALSE)]
+        Category = PlatformLocalizationDictionary.Environment, DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
     [PropertyOrder(302)]
     public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }
 

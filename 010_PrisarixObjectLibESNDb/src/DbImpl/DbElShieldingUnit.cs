@@ -151,7 +151,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// object and a reset field will disagree.
         /// </summary>
         [PropertyOrder(202)]
-        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.PhaseCount, DefaultValue = PhaseCountEnum.ThreePhase, Category = PlatformLocalizationDictionary.ParamCat, AllowFilter = true)]
+        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.PhaseCount, DefaultValue = PhaseCountEnum.THREE, Category = PlatformLocalizationDictionary.ParamCat, AllowFilter = true)]
         public PhaseCountEnum PhaseCount { get; set; } = PhaseCountEnum.ThreePhase;
 
         /// <summary>
@@ -195,7 +195,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         public string SafeDegreeIk { get; set; }
         
         [PropertyOrder(303)]
-        [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.IsExplosionSafe, Category = PlatformLocalizationDictionary.InstallationCat, DefaultValue = EnvExplSafeBoolEnum.No)]
+        [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.IsExplosionSafe, Category = PlatformLocalizationDictionary.InstallationCat, DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
         [EvosProperty(typeof(EvosIsExplodeSafeLevelPropertySetter))]
         public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }
         
@@ -258,7 +258,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// <summary>
         /// Returns null when no image is assigned.
         /// </summary>
-        ImageContainer.IImageSource IPropertyGridImageProvider.PropertyGridImage => DbImageRef?.Image;
+        Prisarix.Kit.ImageContainer.IImageSource IPropertyGridImageProvider.PropertyGridImage => DbImageRef?.Image;
 
         public event EventHandler PropertyGridImageChanged;
 

@@ -221,7 +221,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         public double DbInom { get; set; }
 
         [PropertyOrder(202)]
-        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.PhaseCount, DefaultValue = PhaseCountEnum.C1, Category = PlatformLocalizationDictionary.Category_KeyParams, AllowFilter = true)]
+        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.PhaseCount, DefaultValue = PhaseCountEnum.ONE, Category = PlatformLocalizationDictionary.Category_KeyParams, AllowFilter = true)]
         public PhaseCountEnum PhaseCount { get; set; } = PhaseCountEnum.C1;
 
         [PropertyOrder(203)]
@@ -280,7 +280,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 
         [PropertyOrder(302)]
         [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.IsExplosionSafe, Category = PlatformLocalizationDictionary.Category_Dimension,
-            DefaultValue = EnvExplSafeBoolEnum.Нет)]
+            DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
         [EvosPropertyAttribute(typeof(EvosIsExplodeSafeLevelPropertySetter), false)]
         public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }
 

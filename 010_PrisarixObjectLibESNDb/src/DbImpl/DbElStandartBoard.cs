@@ -256,7 +256,7 @@ public sealed class DbElStandartBoard : DbObjectKitFiderListProvider, IFiderDbBu
 		Name = "IsExplSafe",
 		Text = WireCommonLocalizationDictionary.DbIsExplSafe,
 		Category = PlatformLocalizationDictionary.Environmental,
-		DefaultValue = EnvExplSafeBoolEnum.No)]
+		DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
 	public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }
 
 	/// <summary>

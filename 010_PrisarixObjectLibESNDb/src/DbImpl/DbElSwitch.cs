@@ -353,7 +353,7 @@ public sealed class DbElSwitch :
     ///     Оболочка взрывобезопасна (Да/Нет/Непредусмотрено)
     /// </summary>
     [PropertyOrder(302)]
-    [DataFieldPrimitive(Text = Prisarix.ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.IsExplosionSafe, Name = "IsExplSafe", Category = PlatformLocalizationDictionary.Environment, DefaultValue = EnvExplSafeBoolEnum.Нет)]
+    [DataFieldPrimitive(Text = Prisarix.ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.IsExplosionSafe, Name = "IsExplSafe", Category = PlatformLocalizationDictionary.Environment, DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
     [EvosProperty(typeof(EvosIsExplodeSafeLevelPropertySetter), false)]
     public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }
 

@@ -4,7 +4,6 @@ using Prisarix.Data.UI;
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.DbFider;
-using Prisarix.Object;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Platform.UI.Behavior;

@@ -192,7 +192,7 @@ public class ElDbCommutationalDeviceBase : DbObject, IUrlProvider, IDbGraphicPro
     /// nor unsafe.
     /// </summary>
     [PropertyOrder(401)]
-    [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.MatchUps, Category = PlatformLocalizationDictionary.Environment, DefaultValue = EnvExplSafeBoolEnum.Undefined)]
+    [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.MatchUps, Category = PlatformLocalizationDictionary.Environment, DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
     [EvosProperty(typeof(EvosIsExplodeSafeLevelPropertySetter), false)]
     public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }
 

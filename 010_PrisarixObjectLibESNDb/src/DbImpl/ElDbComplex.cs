@@ -271,7 +271,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// Возвращает или задает количество фаз.
         /// </summary>
         [PropertyOrder(201)]
-        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.КоличествоФаз, DefaultValue = PhaseCountEnum.Three,
+        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.КоличествоФаз, DefaultValue = PhaseCountEnum.THREE,
                             Category = PlatformLocalizationDictionary.РасчетныеПараметры)]
         public PhaseCountEnum PhaseCount { get; set; } = PhaseCountEnum.Three;
 
@@ -345,7 +345,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// </summary>
         [PropertyOrder(301)]
         [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.Взрывозащита,
-                            DefaultValue = EnvExplSafeBoolEnum.No, Category = PlatformLocalizationDictionary.Доп)]
+                            DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO, Category = PlatformLocalizationDictionary.Доп)]
         [EvosProperty(typeof(EvosIsExplodeSafeLevelPropertySetter))]
         public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }
 

@@ -221,7 +221,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// Количество фаз.
         /// </summary>
         [PropertyOrder(201)]
-        [DataFieldPrimitive(Text = ЧислоФаз, DefaultValue = DbFider.PhaseCountEnum.Two, Category = PltLoc.TechnicalCharacteristics)]
+        [DataFieldPrimitive(Text = ЧислоФаз, DefaultValue = DbFider.PhaseCountEnum.THREE, Category = PltLoc.TechnicalCharacteristics)]
         public DbFider.PhaseCountEnum PhaseCount { get; set; } = DbFider.PhaseCountEnum.Two;
 
         /// <summary>
@@ -328,7 +328,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// Свойство типа Enum (Да | Нет), определяющее взрывозащищенный ли продукт или нет.
         /// </summary>
         [PropertyOrder(301)]
-        [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.IsExplosionSafe, Category = PltLoc.Characteristic, DefaultValue = EnvExplSafeBoolEnum.No)]
+        [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.IsExplosionSafe, Category = PltLoc.Characteristic, DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
         [EvosProperty(typeof(EvosIsExplodeSafeLevelPropertySetter))]
         public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }
 

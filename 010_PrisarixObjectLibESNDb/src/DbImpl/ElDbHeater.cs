@@ -203,7 +203,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         [PropertyOrder(201)]
         [DataFieldPrimitive(
             Text = WireCommonLocalizationDictionary.КоличествоФаз,
-            DefaultValue = DbFider.PhaseCountEnum.Two, Category = PlatformLocalizationDictionary.Электрика_)]
+            DefaultValue = DbFider.PhaseCountEnum.THREE, Category = PlatformLocalizationDictionary.Электрика_)]
         public DbFider.PhaseCountEnum PhaseCount { get; set; } = DbFider.PhaseCountEnum.Two;
 
         [PropertyOrder(202)]
@@ -244,7 +244,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
             Name = "IsExplSafe",
             Text = WireCommonLocalizationDictionary.IsExplSafe,
             Category = PlatformLocalizationDictionary.УсловияЭксплуатации,
-            DefaultValue = EnvExplSafeBoolEnum.Auto)]
+            DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
         [EvosProperty(typeof(EvosIsExplodeSafeLevelPropertySetter),false)]
         public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }
 

@@ -5,7 +5,6 @@ using JetBrains.Annotations;
 using Prisarix.CAE;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Model.RoomsAndFloors;
-using Prisarix.CAE.Plan.PerEntities;
 using Prisarix.CAE.Project;
 using Prisarix.CAE.Report._Common;
 using Prisarix.Common.Base;

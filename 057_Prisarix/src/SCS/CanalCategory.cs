@@ -4,7 +4,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Common.Extensions;
 using Prisarix.Data.DataBaseMager;
-using Prisarix.Data.DataSource.BasicDataSources;
 using Prisarix.Kit.Localization;
 using Prisarix.ObjectLib.Core.Localization;
 using Prisarix.ObjectLib.Core.Properties;

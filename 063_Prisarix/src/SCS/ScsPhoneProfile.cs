@@ -12,7 +12,6 @@ using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Model.BoM.Fields;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.Markers;
-using Prisarix.CwPlatformLib;
 using Prisarix.Data;
 using Prisarix.Data.Forms.Design;
 using Prisarix.Data.UI;

@@ -33,7 +33,6 @@ using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Model.Markable;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
-using Prisarix.ETM.Common;
 
 using Prisarix.Electrica;
 using Prisarix.Electrica.Reports.ShellReport;

@@ -7,7 +7,6 @@ using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Acad;
 using Prisarix.Extensions;
 using Prisarix.SCS;
-using Prisarix.Config;
 using Prisarix.Platform.WeakEventManager;
 using Prisarix.Studio;
 using Prisarix.Studio.Kit.Drawing2D;

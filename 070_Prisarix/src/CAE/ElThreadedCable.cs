@@ -15,7 +15,6 @@ using Prisarix.Extensions;
 using Guard;
 using Prisarix.Reflection;
 using Prisarix.SCS;
-using Prisarix.Config;
 using Prisarix.Studio;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;

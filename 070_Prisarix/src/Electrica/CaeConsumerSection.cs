@@ -10,7 +10,6 @@ using Prisarix.CAE;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.Cad.Model;
 using Prisarix.Data;
-using Prisarix.ETM.Common.Markers;
 using Prisarix.Kit.Reflection;
 using Prisarix.Kit.Xml.Serialization;
 using Prisarix.ObjectLib.WireCommon.CabelSupply;

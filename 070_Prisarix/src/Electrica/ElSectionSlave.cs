@@ -1,11 +1,7 @@
-using Prisarix.Driver;
 using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.CAE.Model.Markable;
 using Prisarix.Controls.Tools;
-using Prisarix.CsPlot;
-using Prisarix.EBase;
-using Prisarix.EBase.Drivers;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.CAE.RoomsAndFloors;

@@ -1,4 +1,3 @@
-using Prisarix.Driver;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.CAE;
@@ -12,9 +11,6 @@ using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.CAE.Visio;
 using Prisarix.Common.Nets;
 using Prisarix.Controls.Tools;
-using Prisarix.CsPlot;
-using Prisarix.EBase;
-using Prisarix.EBase.Drivers;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.WireCommon;
 using Prisarix.ObjectLib.WireCommon.BuildingModel;

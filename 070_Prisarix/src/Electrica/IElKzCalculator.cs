@@ -3,7 +3,6 @@ namespace Prisarix.Electrica;
 
 using System.Collections.Generic;
 using CAE;
-using CAE.Plan.CheckCommon;
 
 /// <summary>
 /// Short-circuit calculation over the shells and feeders.

@@ -1,7 +1,6 @@
 namespace Prisarix.Electrica;
 
 using Prisarix.Acad;
-using Prisarix.Reports.ReportFields;
 using ObjectLib.WireCommon.CaeFider.Model;
 
 /// <summary>

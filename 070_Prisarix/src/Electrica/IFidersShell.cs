@@ -3,7 +3,6 @@ namespace Prisarix.Electrica;
 using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.CAE;
-using Prisarix.Reports.ReportFields;
 using ObjectLib.WireCommon.CaeFider.Model;
 using Reports.ShellReport;
 using Studio.DocCore;

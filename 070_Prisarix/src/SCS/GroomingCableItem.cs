@@ -7,7 +7,6 @@ using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Tree;
-using Prisarix.Startup;
 using Prisarix.ObjectLib.WireCommon.Canals.Grooming.Model.Identity;
 using System;
 using System.Collections.Generic;

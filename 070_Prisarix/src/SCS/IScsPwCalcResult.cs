@@ -7,7 +7,6 @@ using Prisarix.Kit.Reflection;
 using static Prisarix.ObjectLib.WireCommon.CabelSupply.PropertyBuilder.PropertyBuilder;
 using static Prisarix.ObjectLib.WireCommon.CabelSupply.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
-using Prisarix.Publics.ETM.Errors;
 using Prisarix.Reflection;
 using Prisarix.Utils.Converters;
 using Prisarix.Utils.Converters.Impl;

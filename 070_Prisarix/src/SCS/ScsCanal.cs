@@ -11,8 +11,6 @@ using Prisarix.CAE;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.Data;
-using Prisarix.Device.Models;
-using Prisarix.Device.Models.Reflection;
 using Prisarix.Extensions;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.WireCommon.Canals;

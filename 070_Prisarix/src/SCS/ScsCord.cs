@@ -13,7 +13,6 @@ using Prisarix.ObjectLib.WireCommon.Db.DbWires;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Prisarix.UI.PropertyPage;
 
 namespace Prisarix.SCS;
 

@@ -1,7 +1,5 @@
 using System;
-using System.Ext.BinaryExtension;
 using Prisarix.Acad;
-using Prisarix.ETM.Common;
 using Prisarix.ObjectLib.WireCommon.CabelSupply;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Common.Extensions;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Ext.BinaryExtension;
 using Prisarix.Acad;
-using Prisarix.ETM.Common;
 using Prisarix.ObjectLib.WireCommon.CabelSupply;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Common.Extensions;

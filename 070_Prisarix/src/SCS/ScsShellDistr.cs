@@ -36,7 +36,6 @@ using Prisarix.SCS.Utility;
 using Prisarix.Studio;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Tree;
-using Prisarix.SystemLibrary.Scs.Panel;
 using Prisarix.Utils;
 using Prisarix.Utils.Geometry;
 using Prisarix.Utils.Point3d;

@@ -6,7 +6,6 @@ using Prisarix.ModuleBase;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.DbScs.Panels;
 using Prisarix.ObjectLib.WireCommon.ScsPanel.Panel;
-using Prisarix.UI;
 using Prisarix.Utils;
 
 namespace Prisarix.SCS;

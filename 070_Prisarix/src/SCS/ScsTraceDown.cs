@@ -7,7 +7,6 @@ using Prisarix.Acad.Net.VerticalObjects;
 using Prisarix.Acad.NetBuilder;
 using Prisarix.CAE.Desing;
 using Prisarix.CAE.Module;
-using Prisarix.KitInvoke;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Traces.Trace;

@@ -8,7 +8,6 @@ using Prisarix.Acad.NetBuilder;
 using Prisarix.CAE;
 using Prisarix.CAE.Desing;
 using Prisarix.CAE.Module;
-using Prisarix.KitInvoke;
 using Prisarix.ObjectLib.WireCommon;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;

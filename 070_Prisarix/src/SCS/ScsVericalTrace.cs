@@ -34,7 +34,6 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Traces.Trace;
 using Prisarix.ObjectLib.WireCommon.Traces.Wire.CableSegment;
 using Prisarix.Platform.Localization;
-using Prisarix.Reporter;
 using Prisarix.Studio;
 using Prisarix.Studio.DataBase;
 using Prisarix.Studio.DocCore;

@@ -3,8 +3,6 @@ using System.ComponentModel;
 using Prisarix.Acad;
 using Prisarix.Acad.Objects.ObjComponents;
 using Prisarix.Common.Extensions;
-using Prisarix.CompilerServices;
-using Prisarix.CompilerServices.Extensions;
 using Prisarix.Data;
 using static Prisarix.Data.Images;
 using Prisarix.Data.UI;

@@ -15,7 +15,6 @@ using Prisarix.CAE.Extensions;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Module;
 using Prisarix.CAE.ObjectMount;
-using Prisarix.ElShemaCs;
 using Prisarix.Extensions;
 using Prisarix.Kit.Extensions;
 using Prisarix.Kit.Reflection;

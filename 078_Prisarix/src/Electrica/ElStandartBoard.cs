@@ -22,7 +22,6 @@ using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.DbFider;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
-using Prisarix.PDM.ReferenceService;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;

@@ -7,7 +7,6 @@ using Prisarix.Acad;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.Fider;
 using Prisarix.Data;
-using Prisarix.Db;
 using Prisarix.Extensions;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.ESN.Db;

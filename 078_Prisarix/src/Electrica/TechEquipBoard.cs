@@ -6,7 +6,6 @@ using Evos.Api.Model;
 using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.Kit.Reflection;
-using Prisarix.Legacy.Db.ObjectGeom;
 using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.ESN.Te;

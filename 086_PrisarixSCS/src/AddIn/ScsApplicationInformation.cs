@@ -1,5 +1,4 @@
 using Prisarix.Acad;
-using Prisarix.Date;
 using Prisarix.Platform.Application;
 using Prisarix.Studio;
 using Prisarix.Utils;

@@ -1,5 +1,4 @@
 using Prisarix.CAE;
-using Prisarix.CAE.Project.CaeAddin.Studio;
 using Prisarix.CAE.Report._Common;
 using Prisarix.CAE.Report.Cmds;
 using Prisarix.Cad.Model;

@@ -1,5 +1,4 @@
 using Prisarix.CAE.Db.Model.FiderGadgets;
-using Prisarix.ComponentModel.Extensions.Design;
 using Prisarix.Extensions;
 using Prisarix.Kit.Reflection;
 using Prisarix.Kit.RectPropertyControl;

@@ -1,5 +1,4 @@
 using Prisarix.CAE.Db.Model.FiderGadgets;
-using Prisarix.ComponentModel.Extensions.Design;
 using Prisarix.Data;
 using Prisarix.Graphic.Db;
 using Prisarix.Kit.Reflection;

@@ -18,7 +18,6 @@ using Prisarix.Reflection;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Tree;
 using Prisarix.Wpf.PropertyGrid.Editors;
-using Prisarix.XCad.Interfaces;
 using Enum = System.Enum;
 #pragma warning disable CS8618
 

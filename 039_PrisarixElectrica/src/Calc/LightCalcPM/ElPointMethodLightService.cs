@@ -13,7 +13,6 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
-using Prisarix.StructLinq;
 using Prisarix.Utils;
 using Prisarix.Electrica;
 using Prisarix.Utils.Point3d;

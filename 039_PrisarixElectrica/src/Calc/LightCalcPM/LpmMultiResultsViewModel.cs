@@ -8,7 +8,6 @@ using Prisarix.Collections.WriteProtected.Constant.List;
 using Prisarix.Collections.WriteProtected.Extensions;
 using Prisarix.Electrica.Calc.LightCalcPM.Isolines;
 using Prisarix.Platform.UI.Commands;
-using Prisarix.StructLinq;
 using Prisarix.Utils;
 
 namespace Prisarix.Electrica.Calc.LightCalcPM;

@@ -5,7 +5,6 @@ using Prisarix.CAE.Isolines;
 using Prisarix.Collections.WriteProtected.Constant.List;
 using Prisarix.Electrica.Calc.LightCalcPM.Isolines;
 using Prisarix.Extensions;
-using Prisarix.Hosting;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.ESN.LumRoomData;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;

@@ -11,8 +11,6 @@ using Prisarix.ModuleBase;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.CAE;
-using Prisarix.Powercats;
-using Prisarix.PropertyProvider;
 using Prisarix.Studio.Core.Platform.UI.UserSettings;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Utils;

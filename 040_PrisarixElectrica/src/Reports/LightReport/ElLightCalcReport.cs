@@ -6,7 +6,6 @@ using Prisarix.CAE;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.RoomsAndFloors;
-using Prisarix.CAE.Plan.Elec;
 using Prisarix.CAE.Project;
 using Prisarix.CAE.Report._Common;
 using static Prisarix.CAE.Report._Common.PropertyVisible.PropertyVisible;

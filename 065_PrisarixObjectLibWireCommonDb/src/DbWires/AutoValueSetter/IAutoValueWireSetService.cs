@@ -4,7 +4,6 @@ using Prisarix.Platform.Localization;
 using Prisarix.Reflection.Limitation;
 using Prisarix.Studio.Model.Drawing;
 using System.Windows;
-using Prisarix.DbItems.CommonValueObjects;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio.DocCore.Helper;

@@ -1,7 +1,6 @@
 using System.ComponentModel.Design;
 using Prisarix.Electrica.Calc.Localization;
 using Prisarix.Kit.Reflection;
-using Prisarix.Converters;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Lib;
 using Prisarix.Studio.Tree;

@@ -164,7 +164,7 @@ public sealed class DbGcMountSystem : DbCanalMountSystem, IPropertyGridImageProv
     }
 
     [PropertyOrder(100)]
-    [DynamicPropertyFilter(typeof(PropertyVisible.PropertyVisible.AppTypeIsScsOrOps))]
+    [DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.Db.PropertyVisible.PropertyVisible.AppTypeIsScsOrOps))]
     [Property(Text = WireCommonLocalizationDictionary.ЧастотаУстановкиСтоек_М,
         Category = WireCommonLocalizationDictionary.ТехническиеПараметры)]
     public double PostDistancePrp { get => PostDistance; set => PostDistance = value; }

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Prisarix.Data;
 using Prisarix.Data.Database_kits;
 using Prisarix.Data.Localization;
-using Prisarix.Evos_Controls.Displays.Model;
 using Prisarix.Kit;
 using Prisarix.Kit.ImageContainer;
 using Prisarix.Kit.PropertyPage;

@@ -9,7 +9,6 @@ using Prisarix.Data.DbObjects;
 using Prisarix.Data.Localization;
 using Prisarix.Kit.Reflection;
 using Prisarix.Reflection;
-using Prisarix.User.UnitConversion;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Common.Extensions;
 using Prisarix.Common.Guard;

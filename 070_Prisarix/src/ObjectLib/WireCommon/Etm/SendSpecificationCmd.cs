@@ -4,14 +4,12 @@ using Prisarix.CAE;
 using Prisarix.CAE.Report;
 using Prisarix.CAE.Report._Common;
 using Prisarix.CAE.Report.Specification.BuildingModel;
-using Prisarix.IO;
 using Prisarix.ObjectLib.WireCommon.BuildingModel;
 using Prisarix.Platform.Application.Variables;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.Core;
 using Prisarix.Studio.Utils;
-using Prisarix.SystemServices.Mail;
 using Prisarix.Utils;
 using Prisarix.WireCommon.Reports;
 

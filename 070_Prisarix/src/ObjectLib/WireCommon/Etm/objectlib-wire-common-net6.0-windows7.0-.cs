@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Prisarix.Internal.InternalSharedTools;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;

@@ -12,7 +12,6 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.ScsPanel.Panel;
 using Prisarix.ObjectLib.WireCommon.ScsPanel.Shell;
 using Prisarix.Platform.Localization;
-using Prisarix.Primitives;
 using Prisarix.SCS;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;

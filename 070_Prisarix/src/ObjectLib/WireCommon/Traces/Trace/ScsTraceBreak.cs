@@ -18,7 +18,6 @@ using Prisarix.Utils.Point3d;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Kit.Reflection;
-using Prisarix.OtherExtensions;
 using Prisarix.Acad.Objects;
 using Prisarix.Extensions;
 using Prisarix.CAE.TraceBreak;
@@ -35,7 +34,7 @@ namespace Prisarix.ObjectLib.WireCommon.Traces.Trace
     [TraceBreaksNamesCacheAttribute]
     [NoteTableAttribute(Text = WireCommonLocalizationDictionary.Ky_ScsTrace)]
     [CategoryOrdersAttribute(PlatformLocalizationDictionary.Nd_Info, 0, WireCommonLocalizationDictionary.Ky_ScsObjects, 1)]
-    public sealed class ScsTraceBreak : TraceBreak.TraceBreak, IScsWireTraceSegment, ISaveObject, INetObject, IPortSlave, ICustomPropetyPage, ITraceObject
+    public sealed class ScsTraceBreak : Prisarix.CAE.TraceBreak.TraceBreak, IScsWireTraceSegment, ISaveObject, INetObject, IPortSlave, ICustomPropetyPage, ITraceObject
     {
         #region Fields
 

@@ -4,8 +4,6 @@ using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.Ifaces;
 using Prisarix.Acad.Net;
 using Prisarix.Collections.WriteProtected.ReadOnly.List;
-using Prisarix.LayerManager;
-using Prisarix.LayerManager.LayerManagerInitializer;
 
 namespace Prisarix.ObjectLib.WireCommon.Traces.Trace.Commands;
 

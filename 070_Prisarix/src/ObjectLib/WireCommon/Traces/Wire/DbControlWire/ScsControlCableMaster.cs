@@ -11,14 +11,10 @@ namespace Prisarix.ObjectLib.WireCommon.Traces.Wire.DbControlWire
     using Prisarix.Acad.Interop.NativeComponent.Wo;
     using Prisarix.Acad.Model;
     using Prisarix.Acad.Net;
-    using Prisarix.Audit;
     using Prisarix.CAE;
     using static Prisarix.CAE.ElGroupCable;
     using Prisarix.CAE.Localization;
     using Prisarix.Common.Nets;
-    using Prisarix.ETM.Common.Audit;
-    using Prisarix.ETM.Common.Audit.ActionInAuditArea;
-    using Prisarix.ETM.Common.Audit.ServiceAuditArea;
     using Prisarix.Et;
     using Prisarix.ModuleBase;
     using Prisarix.ObjectLib.WireCommon.BuildingModel;
