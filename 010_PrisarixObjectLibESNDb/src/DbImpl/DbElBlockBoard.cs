@@ -156,7 +156,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// Обозначение параметр Условия работы
         /// </summary>
         [PropertyOrder(302)]
-        [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.IsExplSafe, Category = PlatformLocalizationDictionary.Execution, DefaultValue = EnvExplSafeBoolEnum.FALSE)]
+        [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.IsExplSafe, Category = PlatformLocalizationDictionary.Execution, DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
         public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }
 
         /// <summary>
@@ -164,7 +164,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// </summary>
         [PropertyOrder(303)]
         [DataFieldParent(Text = WireCommonLocalizationDictionary.DegreeOfSecurity, Category = PlatformLocalizationDictionary.Execution, HasResetMenuItem = true)]
-        [DynamicPropertyFilter(typeof(PropertyVisible.IsExplosionSafe))]
+        [DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible.PropertyVisible.IsExplosionSafe))]
         public ExplodeSafeLevel ExplodeLevel { get; set; }
 
         /// <summary>

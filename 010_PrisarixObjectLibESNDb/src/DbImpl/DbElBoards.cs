@@ -9,7 +9,6 @@ using Prisarix.Kit.PropertyPage;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.ESN.Db.DbConverters;
 using Prisarix.ObjectLib.ESN.Db.DbConverters.DbBoardConverter;
-using Prisarix.ObjectLib.ESN.Db.DbTable;
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.ESN.Db.Model;
@@ -183,7 +182,7 @@ public class DbElInputBoard : DbObjectKitFiderListProvider, IPropertyGridImagePr
     public SafeDegree DbSafeDegree { get; set; }
 
     [PropertyOrder(302)]
-    [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.IsExplosionSafe, Category = PlatformLocalizationDictionary.ЗаголовокГруппыПараметров_Размещение, DefaultValue = EnvExplSafeBoolEnum.IS_FALSE)]
+    [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.IsExplosionSafe, Category = PlatformLocalizationDictionary.ЗаголовокГруппыПараметров_Размещение, DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
     public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }
 
     [PropertyOrder(303)]

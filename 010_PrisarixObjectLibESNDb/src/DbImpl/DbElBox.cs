@@ -302,7 +302,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 		/// </summary>
 		[PropertyOrder(303)]
 		[DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommon.Db.Localization.WireCommonLocalizationDictionary.ExplosionSafe,
-			Category = PlatformLocalizationDictionary.Environment, DefaultValue = EnvExplSafeBoolEnum.No)]
+			Category = PlatformLocalizationDictionary.Environment, DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
 		[EvosProperty(typeof(EvosIsExplodeSafeLevelPropertySetter))]
 		public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }
 
@@ -310,7 +310,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 		/// Уровень взрывозащиты
 		/// </summary>
 		[PropertyOrder(304)]
-		[DynamicPropertyFilter(typeof(PropertyVisible.IsExplosionSafe))]
+		[DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible.PropertyVisible.IsExplosionSafe))]
 		[DataFieldParent(Text = WireCommon.Db.Localization.WireCommonLocalizationDictionary.ExplosionSafeLevel,
 			Category = PlatformLocalizationDictionary.Environment, HasResetMenuItem = true)]
 		[EvosProperty(typeof(EvosExplodeSafeLevelPropertySetter))]

@@ -231,7 +231,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.ВзрывозащищенноеИсполнение,
                             Category = Безопасность,
                             Name = "IsExplSafe",
-                            DefaultValue = EnvExplSafeBoolEnum.nothing)]
+                            DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
         [EvosProperty(typeof(EvosIsExplodeSafeLevelPropertySetter), isAttributeOfVendor: false)]
         public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }
 
@@ -242,7 +242,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// value depends on IsExplosionSafe.
         /// </summary>
         [PropertyOrder(302)]
-        [DynamicPropertyFilter(typeof(PropertyVisible.IsExplosionSafe))]
+        [DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible.PropertyVisible.IsExplosionSafe))]
         [DataFieldParent(Text = WireCommonLocalizationDictionary.УровеньВзрывозащиты,
                     Category = Безопасность,
                     HasResetMenuItem = true)]

@@ -21,17 +21,12 @@ using Prisarix.Graphic.Interfaces;
 using Prisarix.Kit;
 using Prisarix.Kit.PropertyPage;
 using Prisarix.Kit.Reflection;
-using Prisarix.Licensing;
-using Prisarix.ObjectLib.ESN.Db.Attributes;
-using Prisarix.ObjectLib.ESN.Db.DbImpl.HdKernelFunctions;
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;
 using Prisarix.ObjectLib.ESN.Db.Evos.PropertySetters;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.ESN.Db.Model;
 using Prisarix.ObjectLib.ESN.Db.Model.FiderGadgets;
 using Prisarix.ObjectLib.ESN.Db.PropertyVisible;
-using Prisarix.ObjectLib.WireCommon.Api.CaeFiderHdServices;
-using Prisarix.ObjectLib.WireCommon.Api.Converters;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment;
@@ -48,6 +43,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Forms;
 using static Prisarix.ObjectLib.ESN.Db.PropertyVisible.PropertyVisible;
+using Prisarix.ObjectLib.ESN.Db.Attributes;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 {
@@ -227,7 +223,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// </summary>
         [PropertyOrder(201)]
         [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.КоличествоПолюсов, Name = "PoleCount",
-            Category = ClassificationLocalizationDictionary.Классификация, DefaultValue = PhaseCountEnum.OnePhase)]
+            Category = ClassificationLocalizationDictionary.Классификация, DefaultValue = PhaseCountEnum.ONE)]
         public PhaseCountEnum PhaseCount { get; set; } = PhaseCountEnum.OnePhase;
 
         [PropertyOrder(299)]
@@ -251,7 +247,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// </summary>
         [PropertyOrder(301)]
         [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.Взрывозащищенность, Category = PlatformLocalizationDictionary.ОсобенностиРаботы,
-            DefaultValue = EnvExplSafeBoolEnum.No)]
+            DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
         [EvosProperty(typeof(EvosIsExplodeSafeLevelPropertySetter))]
         public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }
 

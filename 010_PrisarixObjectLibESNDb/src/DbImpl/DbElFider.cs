@@ -13,6 +13,7 @@ using Prisarix.ObjectLib.ESN.Db.Model;
 using Prisarix.ObjectLib.ESN.Db.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl;
 
@@ -183,7 +184,7 @@ public sealed class DbElFider : DbObject, INotSpecExtraEquipment, IDbElFider
     [PropertyOrder(190)]
     [DataFieldPrimitive(Name = "PoleCount",
         Text = WireCommonLocalizationDictionary.ПолюсностьФидера, Category = ElsLocalizationDictionary.СвойстваФидера,
-        DefaultValue = DbFider.PhaseCountEnum.Three)]
+        DefaultValue = DbFider.PhaseCountEnum.THREE)]
     public DbFider.PhaseCountEnum PoleCount
     {
         get

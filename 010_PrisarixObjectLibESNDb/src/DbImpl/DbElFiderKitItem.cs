@@ -14,7 +14,6 @@ using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Reflection;
-using Prisarix.Structure.Interfaces;
 using Prisarix.Studio.Localization;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Tree;
@@ -24,6 +23,7 @@ using Prisarix.Utils;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets;
 using Guard;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 {

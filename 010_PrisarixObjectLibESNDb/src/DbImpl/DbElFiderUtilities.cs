@@ -5,7 +5,6 @@ using Prisarix.Controls.UI.PropertyPage.Editors;
 using Prisarix.Data;
 using Prisarix.Kit.PropertyPage;
 using Prisarix.Kit.Reflection;
-using Prisarix.ObjectLib.ESN.Db.Attributes;
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;
 using Prisarix.ObjectLib.ESN.Db.Evos.PropertySetters;
 using Prisarix.ObjectLib.ESN.Db.Localization;
@@ -19,6 +18,7 @@ using System.ComponentModel;
 using Prisarix.Kit.Localization;
 using static Prisarix.ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary;
 using Prisarix.ObjectLib.ESN.Db.PropertyVisible;
+using Prisarix.ObjectLib.ESN.Db.Attributes;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 {
@@ -139,7 +139,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         [DataFieldPrimitive(
             Text = DbEnvironmentLocalizationDictionary.ВзрывозащищенноеОборудование,
             Category = CommonLocalizationDictionary.Окружающая_среда,
-            DefaultValue = EnvExplSafeBoolEnum.No)]
+            DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
         [PropertyOrder(301)]
         public EnvExplSafeBoolEnum IsExplSafe { get; set; }
 

@@ -10,7 +10,6 @@ using Prisarix.CAE.Db.Evos.Services.DbObjectExporters;
 using Prisarix.CAE.Model;
 using Prisarix.CAE.Model.BoM.Categorize;
 using Prisarix.CAE.Model.BoM.Spec;
-using Prisarix.ConsoleApp.EventSystem;
 using Prisarix.Data;
 using Prisarix.Data.ExcelImpoter;
 using Prisarix.Graphic;
@@ -21,9 +20,7 @@ using Prisarix.Kit.Editors;
 using Prisarix.Kit.ImageContainer;
 using Prisarix.Kit.PropertyPage;
 using Prisarix.Kit.Reflection;
-using Prisarix.ObjectLib.ESN.Db.Attributes;
 using Prisarix.ObjectLib.ESN.Db.DbConverters;
-using Prisarix.ObjectLib.ESN.Db.DbImpl.BindingLists;
 using Prisarix.ObjectLib.ESN.Db.DbImpl.FiltrationMethods;
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;
 using Prisarix.ObjectLib.ESN.Db.Evos.PropertySetters;
@@ -35,7 +32,6 @@ using static Prisarix.ObjectLib.ESN.Db.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment.Evos.PropertySetters;
-using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment.Extensions;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
@@ -50,6 +46,7 @@ using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog;
 using Prisarix.Controls.UI.PropertyPage.Editors;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Dimensions;
 using static Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible.PropertyVisible;
+using Prisarix.Data.Attributes;
 using Prisarix.ObjectLib.ESN.Db.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible;
 
@@ -562,7 +559,7 @@ public sealed class DbElLighting : DbObject, IDbGraphicProvider, IObjectWithDime
     /// Является ли взрывозащищенным
     /// </summary>
     [PropertyOrder(301)]
-    [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.Взрывозащищенноеисполнение, Name = "IsExplSafe", Category = PlatformLocalizationDictionary.ХарактеристикиPascal, DefaultValue = EnvExplSafeBoolEnum.NO)]
+    [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.Взрывозащищенноеисполнение, Name = "IsExplSafe", Category = PlatformLocalizationDictionary.ХарактеристикиPascal, DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
     [EvosProperty(typeof(EvosIsExplodeSafeLevelPropertySetter))]
     public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }
 

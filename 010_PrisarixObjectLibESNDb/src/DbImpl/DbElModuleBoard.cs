@@ -153,12 +153,12 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         // Взрывозащита - взрывобезопасный?
         [PropertyOrder(302)]
         [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.Взрывозащищенность, Category = PlatformLocalizationDictionary.Сетевая_среда,
-               DefaultValue = EnvExplSafeBoolEnum.FALSE)]
+               DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
         public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }
 
         // Взрывозащита - если взрывобезопасный - то уровень
         [PropertyOrder(303)]
-        [DynamicPropertyFilter(typeof(PropertyVisible.IsExplosionSafe))]
+        [DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible.PropertyVisible.IsExplosionSafe))]
         [DataFieldParent(Text = WireCommonLocalizationDictionary.Уровень_взрывозащиты, Category = PlatformLocalizationDictionary.Сетевая_среда, HasResetMenuItem = true)]
         public ExplodeSafeLevel ExplodeLevel { get; set; }
 

@@ -11,7 +11,6 @@ using Prisarix.ObjectLib.ESN.Db.DbConverters;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment;
-using Prisarix.ObjectLib.WireCommon.Db.DbServices.Filters.DbFilter;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
@@ -157,14 +156,14 @@ public sealed class DbElRailBoard : DbObject, IPropertyGridImageProvider, IUrlPr
     public SafeDegree DbSafeDegree { get; set; }
 
     [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.IsExplSafe,
-        Category = PlatformLocalizationDictionary.Environment, DefaultValue = EnvExplSafeBoolEnum.FALSE)]
+        Category = PlatformLocalizationDictionary.Environment, DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
     [PropertyOrder(302)]
     public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }
 
     /// <summary>
     /// Shown in the grid only as decided by the explosion-safety visibility filter.
     /// </summary>
-    [DynamicPropertyFilter(typeof(PropertyVisible.IsExplosionSafe))]
+    [DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible.PropertyVisible.IsExplosionSafe))]
     [DataFieldParent(Text = WireCommonLocalizationDictionary.ExplosionSafety,
         Category = PlatformLocalizationDictionary.Environment, HasResetMenuItem = true)]
     [PropertyOrder(303)]

@@ -19,14 +19,11 @@ using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.ESN.Db.Model;
-using Prisarix.ObjectLib.WireCommon.CaeFider.Cases.Electromagnetic;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment.Evos.PropertySetters;
 using Prisarix.ObjectLib.WireCommon.Db.DbFider;
-using Prisarix.ObjectLib.WireCommon.Db.DbKitFiderQuantities;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
-using Prisarix.ObjectLib.WireCommon.Services.IoPort;
 using Prisarix.Platform;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Reflection;
@@ -154,7 +151,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// object and a reset field will disagree.
         /// </summary>
         [PropertyOrder(202)]
-        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.PhaseCount, DefaultValue = PhaseCountEnum.ThreePhase, Category = PlatformLocalizationDictionary.ParamCat, AllowFilter = true)]
+        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.PhaseCount, DefaultValue = PhaseCountEnum.THREE, Category = PlatformLocalizationDictionary.ParamCat, AllowFilter = true)]
         public PhaseCountEnum PhaseCount { get; set; } = PhaseCountEnum.ThreePhase;
 
         /// <summary>
@@ -198,7 +195,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         public string SafeDegreeIk { get; set; }
         
         [PropertyOrder(303)]
-        [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.IsExplosionSafe, Category = PlatformLocalizationDictionary.InstallationCat, DefaultValue = EnvExplSafeBoolEnum.No)]
+        [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.IsExplosionSafe, Category = PlatformLocalizationDictionary.InstallationCat, DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
         [EvosProperty(typeof(EvosIsExplodeSafeLevelPropertySetter))]
         public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }
         
@@ -207,7 +204,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// visibility depends on IsExplosionSafe.
         /// </summary>
         [PropertyOrder(304)]
-        [DynamicPropertyFilter(typeof(PropertyVisible.IsExplosionSafe))]
+        [DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible.PropertyVisible.IsExplosionSafe))]
         [DataFieldParent(Text = WireCommonLocalizationDictionary.ExplodeSafeLevel, Category = PlatformLocalizationDictionary.InstallationCat, HasResetMenuItem = true)]
         [EvosProperty(typeof(EvosExplodeSafeLevelPropertySetter))]
         public ExplodeSafeLevel ExplodeLevel { get; set; }
@@ -261,7 +258,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// <summary>
         /// Returns null when no image is assigned.
         /// </summary>
-        ImageContainer.IImageSource IPropertyGridImageProvider.PropertyGridImage => DbImageRef?.Image;
+        Prisarix.Kit.ImageContainer.IImageSource IPropertyGridImageProvider.PropertyGridImage => DbImageRef?.Image;
 
         public event EventHandler PropertyGridImageChanged;
 

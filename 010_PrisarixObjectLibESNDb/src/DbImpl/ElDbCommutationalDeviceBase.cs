@@ -18,7 +18,6 @@ using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment.Evos.PropertySetters;
 using Prisarix.Controls.UI.PropertyPage.Editors;
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;
-using Prisarix.ObjectLib.ESN.Db.Attributes;
 using System;
 using Prisarix.Data;
 using Prisarix.Graphic.Db;
@@ -26,6 +25,7 @@ using Prisarix.Graphic.Interfaces;
 using Prisarix.Platform;
 using Prisarix.Platform.PlatformIfaces;
 using System.ComponentModel;
+using Prisarix.ObjectLib.ESN.Db.Attributes;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl;
 
@@ -192,7 +192,7 @@ public class ElDbCommutationalDeviceBase : DbObject, IUrlProvider, IDbGraphicPro
     /// nor unsafe.
     /// </summary>
     [PropertyOrder(401)]
-    [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.MatchUps, Category = PlatformLocalizationDictionary.Environment, DefaultValue = EnvExplSafeBoolEnum.Undefined)]
+    [DataFieldPrimitive(Name = "IsExplSafe", Text = WireCommonLocalizationDictionary.MatchUps, Category = PlatformLocalizationDictionary.Environment, DefaultValue = EnvExplSafeBoolEnum.EXPL_SAFE_NO)]
     [EvosProperty(typeof(EvosIsExplodeSafeLevelPropertySetter), false)]
     public EnvExplSafeBoolEnum IsExplosionSafe { get; set; }
 

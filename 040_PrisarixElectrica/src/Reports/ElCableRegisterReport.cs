@@ -5,7 +5,6 @@ using JetBrains.Annotations;
 using Prisarix.CAE;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Model.RoomsAndFloors;
-using Prisarix.CAE.Plan.PerEntities;
 using Prisarix.CAE.Project;
 using Prisarix.CAE.Report._Common;
 using Prisarix.Common.Base;
@@ -23,6 +22,9 @@ using Prisarix.Reflection.Model;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Reflection;
+using Prisarix.Studio.Server.Protocol.Response;
+using Prisarix.Studio.Solution.DocCore;
+using DbWireCanals = Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 
 namespace Prisarix.Electrica.Reports
 {

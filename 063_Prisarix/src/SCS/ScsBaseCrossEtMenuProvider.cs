@@ -7,6 +7,7 @@ using Prisarix.Platform.Platform;
 using Prisarix.Studio.Tree;
 using Prisarix.Acad;
 using Prisarix.ObjectLib.WireCommon.Dialog;
+using Prisarix.Studio.Dialog;
 using System.ComponentModel.Design;
 using Prisarix.Acad.Objects.DefaultDataSetter;
 using Prisarix.Utils;

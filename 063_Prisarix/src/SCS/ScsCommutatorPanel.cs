@@ -15,7 +15,6 @@ using Prisarix.Platform.Platform;
 using Prisarix.Reflection;
 using Prisarix.Utils;
 using JetBrains.Annotations;
-using Prisarix.ObjectLib.WireCommon.ScsPanel.Port;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 
 namespace Prisarix.SCS

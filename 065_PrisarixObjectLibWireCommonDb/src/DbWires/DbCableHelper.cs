@@ -7,7 +7,6 @@ using Prisarix.Reflection.Reference;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Drawing;
 using PlaneType = Prisarix.Studio.Drawing.PlaneType;
-using Prisarix.ObjectLib.WireCommon.DbWires.Verification;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
 {

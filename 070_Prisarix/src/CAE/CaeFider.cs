@@ -31,7 +31,6 @@ using Prisarix.Studio;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
-using Prisarix.ETM.Common;
 
 using Prisarix.Electrica;
 using Prisarix.Electrica.Reports.ShellReport;

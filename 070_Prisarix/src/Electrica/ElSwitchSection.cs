@@ -1,4 +1,3 @@
-using Prisarix.Driver;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.CAE;
@@ -14,6 +13,7 @@ using Prisarix.Common.Nets;
 using Prisarix.CsPlot;
 using Prisarix.EBase;
 using Prisarix.EBase.Drivers;
+using Prisarix.Controls.Tools;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.WireCommon;
 using Prisarix.ObjectLib.WireCommon.BuildingModel;

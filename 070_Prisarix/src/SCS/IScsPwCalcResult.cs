@@ -1,14 +1,12 @@
 using System.ComponentModel;
 using JetBrains.Annotations;
 using Prisarix.Acad;
-using Prisarix.Electrica.Project;
 using Prisarix.Electrica.Reports.ShellReport;
 using Prisarix.Kit;
 using Prisarix.Kit.Reflection;
 using static Prisarix.ObjectLib.WireCommon.CabelSupply.PropertyBuilder.PropertyBuilder;
 using static Prisarix.ObjectLib.WireCommon.CabelSupply.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
-using Prisarix.Publics.ETM.Errors;
 using Prisarix.Reflection;
 using Prisarix.Utils.Converters;
 using Prisarix.Utils.Converters.Impl;

@@ -15,12 +15,12 @@ using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.ESN.Equipment.Boards;
-using Prisarix.ObjectLib.ESN.Markers;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio.Tree;
+using ACAD = Prisarix.Acad;
 
 namespace Prisarix.Electrica;
 

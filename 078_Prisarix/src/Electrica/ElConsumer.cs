@@ -30,7 +30,6 @@ using System.Linq;
 using System.Text;
 using Prisarix.Extensions;
 using Evos.CommonValueObjects.Enums.IfcObjects;
-using Prisarix.ObjectLib.Application.Equipment.Consumer;
 using Prisarix.ObjectLib.ESN.Equipment;
 using Prisarix.ObjectLib.ESN.Equipment.Consumer;
 using Prisarix.ObjectLib.ESN.Equipment.Consumer.PropertyVisible;

@@ -14,6 +14,7 @@ using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Utils;
 using Prisarix.ObjectLib.ESN.Equipment.Consumer;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica
 {

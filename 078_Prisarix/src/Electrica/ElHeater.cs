@@ -11,6 +11,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.ObjectLib.ESN.Equipment.Consumer;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica
 {

@@ -8,7 +8,6 @@ using Prisarix.CAE.Objects.Sets;
 using Prisarix.Data;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;
 using Prisarix.ObjectLib.ESN.Db.Localization;
-using Prisarix.ObjectLib.ESN.Db.PubProdCatalog.PartCatalog.PartTypes.Elss;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS;
 

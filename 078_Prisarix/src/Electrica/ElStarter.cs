@@ -17,6 +17,7 @@ using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.ObjectLib.ESN.Equipment.Fiders.PropertyVisible;
+using ElsEnums = Prisarix.ObjectLib.ESN.Db.ElsEnums;
 
 namespace Prisarix.Electrica
 {

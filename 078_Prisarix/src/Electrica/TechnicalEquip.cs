@@ -21,7 +21,6 @@ using Prisarix.Common.InternationalSystemOfUnits.Access;
 using Prisarix.Data;
 using Prisarix.Data.ExcelImpoter;
 using Prisarix.Data.UI;
-using Prisarix.ElectricaModel.PropertySetters.Catalog.Product;
 using Prisarix.Evos.Api.Common.Families;
 using Prisarix.Evos.Api.Converters.Catalog.Electricity;
 using Prisarix.Extensions;

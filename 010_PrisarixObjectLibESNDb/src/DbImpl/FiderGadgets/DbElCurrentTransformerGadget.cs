@@ -12,6 +12,7 @@ using Prisarix.Studio.Utils;
 using System;
 using System.ComponentModel;
 using Prisarix.ObjectLib.ESN.Db.Model.FiderGadgets;
+using Prisarix.Studio.DataBase;
 using static Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets.PropertyVisible;
 

@@ -14,6 +14,7 @@ using Prisarix.CAE;
 using Prisarix.Electrica.Calc.ProjectUtils;
 using Prisarix.Powercats;
 using Prisarix.PropertyProvider;
+using Prisarix.Studio.Core.Platform.UI.UserSettings;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;

@@ -3,7 +3,6 @@ using Prisarix.Data;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection.Limitation;
 using System.Windows;
-using Prisarix.DbItems.CommonValueObjects;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Reflection;
 

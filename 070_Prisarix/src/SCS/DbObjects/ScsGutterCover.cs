@@ -7,8 +7,6 @@ using Prisarix.Data.Localization;
 using Prisarix.Extensions;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbSegment;
-using Prisarix.ObjectLib.WireCommon.Db.Graphics;
-using Prisarix.ObjectLib.WireCommon.Db.Graphics.GutterCover;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 

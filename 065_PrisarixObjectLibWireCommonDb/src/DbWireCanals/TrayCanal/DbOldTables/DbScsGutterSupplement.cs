@@ -29,6 +29,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.Accessory.Clamp;
+using Prisarix.Data.GraphicModel;
 using Prisarix.Data.DbObjects;
 using Prisarix.Data.SpecExtraEquipmentEditor;
 
