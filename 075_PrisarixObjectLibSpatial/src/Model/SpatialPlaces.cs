@@ -189,7 +189,7 @@ public sealed class SpatialPlaces {
 		var normalized = pose;
 		// Rotation is normalised before comparing and storing, so equivalent angles compare as
 		// near and are stored in one form.
-		normalized.Rotation = PlanPose.Normalize(pose.Rotation);
+		normalized = normalized with { Rotation = PlanPose.Normalize(pose.Rotation) };
 		return normalized;
 	}
 
