@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Prisarix.CAE.Db.Evos.Exceptions;
 using Prisarix.CAE.Db.Evos.Interface;
 using Prisarix.CAE.Db.Evos.Services.AxesExtractor.Interface;
 using Prisarix.CAE.Db.Evos.Services.DbObjectExporters;
@@ -17,7 +16,6 @@ using Prisarix.Shapes.Model;
 using Prisarix.Utils;
 using Prisarix.Utils.Geometry;
 using Prisarix.Utils.Point3d;
-using Prisarix.CAE.Db.Evos.Services.ExportCache;
 using Prisarix.Acad.BuildingModel;
 using Evos.Api.Model;
 using Prisarix.Acad;

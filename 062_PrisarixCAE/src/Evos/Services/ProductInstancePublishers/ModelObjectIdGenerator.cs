@@ -1,8 +1,6 @@
 using System;
 using Prisarix.Acad;
-using Prisarix.CAE.Db.Evos.Exceptions;
 using Prisarix.CAE.Db.Evos.Interface;
-using Prisarix.CAE.Db.Evos.Services.ExportCache;
 
 namespace Prisarix.CAE.Evos.Services.ProductInstancePublishers
 {
