@@ -48,7 +48,9 @@ namespace Prisarix.OPS.Enums
         // Разветвитель шкафа
         BRANCH = 1,
         // Разветвитель шлейфа
-        TRAIN_SPLITTER = 2
+        TRAIN_SPLITTER = 2,
+        // Network switch; the default type of a new commutation device
+        Switch = 3
     }
 
     [Enum(OpsDeviceSelectionTypeEnum.PLAN, ObjectLibOpsLocalizationDictionary.PlanSelection,OpsDeviceSelectionTypeEnum.LIST,ObjectLibOpsLocalizationDictionary.ListSelection)]

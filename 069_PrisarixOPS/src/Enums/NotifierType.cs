@@ -16,5 +16,6 @@ namespace Prisarix.OPS.Enums
     {
         Sender,
         Reveicer,
+        Receiver = Reveicer,
     }
 }

@@ -8,5 +8,10 @@ namespace Prisarix.OPS.Enums
     {
         A = 0,
         B = 1,
+
+        // Other names the box code uses for the same two sides.
+        Vertical = A,
+        Horisontal = B,
+        Left = A,
     }
 }

@@ -56,6 +56,18 @@ namespace Prisarix.OPS.Impl.Devices
     [Acad.UgoType(5004, Text = ObjectLibOpsLocalizationDictionary.Notifier, Version = Version)]
     public sealed class OpsNotifier : OpsDevice, IOpsNotifier
     {
+        /// <summary>
+        /// The record typed as IOpsNotifier declares it; the Db of this class hides the inherited ones, so the
+        /// interface member is implemented explicitly.
+        /// </summary>
+        global::Prisarix.OPS.Db.DbTables.DbDevices.IDbOpsNotifier global::Prisarix.OPS.Interfaces.OpsDeviceShells.IOpsNotifier.Db => Db as global::Prisarix.OPS.Db.DbTables.DbDevices.IDbOpsNotifier;
+
+        /// <summary>
+        /// The record typed as IOpsNotifierDbProvider declares it; the Db of this class hides the inherited ones, so the
+        /// interface member is implemented explicitly.
+        /// </summary>
+        global::Prisarix.OPS.Db.DbTables.DbDevices.IDbOpsNotifier global::Prisarix.OPS.Interfaces.OpsDeviceShells.IOpsNotifierDbProvider.Db => Db as global::Prisarix.OPS.Db.DbTables.DbDevices.IDbOpsNotifier;
+
         public const int Version = 27;
         /// <summary>
         /// The container is resolved from the platform before the null check on net runs, so that

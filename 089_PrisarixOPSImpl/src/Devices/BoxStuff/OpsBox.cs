@@ -32,6 +32,12 @@ namespace Prisarix.OPS.Impl.Devices.BoxStuff;
 [UgoType(5037, Version = 20, Text = ObjectLibOpsLocalizationDictionary.Box)]
 public sealed class OpsBox : OpsDevice, IOpsBusBox, ICustomPropetyPage, IMasterDeviceNumberProvider, IPropertyGridImageProvider, IOpsSlotSocketMarkableDevice
 {
+    /// <summary>
+    /// The record typed as IOpsDevice declares it; the Db of this class hides the inherited ones, so the
+    /// interface member is implemented explicitly.
+    /// </summary>
+    global::Prisarix.OPS.Db.DbTables.BaseItems.DbOpsDevice global::Prisarix.OPS.Interfaces.OpsDeviceShells.IOpsDevice.Db => Db as global::Prisarix.OPS.Db.DbTables.BaseItems.DbOpsDevice;
+
     #region IPropertyGridImageProvider Members
     public event EventHandler PropertyGridImageChanged;
 

@@ -45,6 +45,12 @@ namespace Prisarix.OPS.Impl.Devices.BoxStuff
     #endregion
 
     {
+        /// <summary>
+        /// The record typed as IOpsDevice declares it; the Db of this class hides the inherited ones, so the
+        /// interface member is implemented explicitly.
+        /// </summary>
+        global::Prisarix.OPS.Db.DbTables.BaseItems.DbOpsDevice global::Prisarix.OPS.Interfaces.OpsDeviceShells.IOpsDevice.Db => Db as global::Prisarix.OPS.Db.DbTables.BaseItems.DbOpsDevice;
+
         #region Constants
 
         public const int Version = 20;

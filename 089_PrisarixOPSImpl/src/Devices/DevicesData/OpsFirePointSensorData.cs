@@ -31,6 +31,12 @@ namespace Prisarix.OPS.Impl.Devices.DevicesData;
 [UgoType(5055, Text = ObjectLibOpsLocalizationDictionary.FirePointSensor, Version = Version)]
 public sealed class OpsFirePointSensorData : OpsFireSensorData, IOpsFirePointSensor, ICurrentProvider, ILabeledObjectEx
 {
+    /// <summary>
+    /// The record typed as IOpsDevice declares it; the Db of this class hides the inherited ones, so the
+    /// interface member is implemented explicitly.
+    /// </summary>
+    global::Prisarix.OPS.Db.DbTables.BaseItems.DbOpsDevice global::Prisarix.OPS.Interfaces.OpsDeviceShells.IOpsDevice.Db => Db as global::Prisarix.OPS.Db.DbTables.BaseItems.DbOpsDevice;
+
     public const int Version = 6;
 
     /// <summary>

@@ -29,6 +29,12 @@ namespace Prisarix.OPS.Impl.Devices.DevicesData;
 /// </summary>
 public class OpsFireSensorData : OpsAnnunciatorData, IOpsFireSensor
 {
+    /// <summary>
+    /// The record typed as IOpsDevice declares it; the Db of this class hides the inherited ones, so the
+    /// interface member is implemented explicitly.
+    /// </summary>
+    global::Prisarix.OPS.Db.DbTables.BaseItems.DbOpsDevice global::Prisarix.OPS.Interfaces.OpsDeviceShells.IOpsDevice.Db => Db as global::Prisarix.OPS.Db.DbTables.BaseItems.DbOpsDevice;
+
     public const int Version = 4;
 
     public OpsFireSensorData(IAcadNet net) : base(net) { }

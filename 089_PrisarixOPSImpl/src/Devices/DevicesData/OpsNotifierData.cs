@@ -47,6 +47,18 @@ namespace Prisarix.OPS.Impl.Devices.DevicesData;
 public sealed class OpsNotifierData : OpsDeviceData,IOpsNotifier
 {
     /// <summary>
+    /// The record typed as IOpsNotifier declares it; the Db of this class hides the inherited ones, so the
+    /// interface member is implemented explicitly.
+    /// </summary>
+    global::Prisarix.OPS.Db.DbTables.DbDevices.IDbOpsNotifier global::Prisarix.OPS.Interfaces.OpsDeviceShells.IOpsNotifier.Db => Db as global::Prisarix.OPS.Db.DbTables.DbDevices.IDbOpsNotifier;
+
+    /// <summary>
+    /// The record typed as IOpsNotifierDbProvider declares it; the Db of this class hides the inherited ones, so the
+    /// interface member is implemented explicitly.
+    /// </summary>
+    global::Prisarix.OPS.Db.DbTables.DbDevices.IDbOpsNotifier global::Prisarix.OPS.Interfaces.OpsDeviceShells.IOpsNotifierDbProvider.Db => Db as global::Prisarix.OPS.Db.DbTables.DbDevices.IDbOpsNotifier;
+
+    /// <summary>
     /// This is the serialization version passed to the UgoType attribute.
     /// </summary>
     public const int Version = 7;

@@ -40,6 +40,12 @@ namespace Prisarix.OPS.Impl.Devices.DevicesData
     IBatteryCompartment,
     IOpsSlotSocketMarkableDevice
   {
+      /// <summary>
+      /// The record typed as IOpsDevice declares it; the Db of this class hides the inherited ones, so the
+      /// interface member is implemented explicitly.
+      /// </summary>
+      global::Prisarix.OPS.Db.DbTables.BaseItems.DbOpsDevice global::Prisarix.OPS.Interfaces.OpsDeviceShells.IOpsDevice.Db => Db as global::Prisarix.OPS.Db.DbTables.BaseItems.DbOpsDevice;
+
     private double _currentCapacity;
     /// <summary>
     /// Starts at 1, meaning no reserve margin.

@@ -36,6 +36,12 @@ namespace Prisarix.OPS.Impl.Devices.DevicesData
     [UgoType(5062, Version = Version, Text = ObjectLibOpsLocalization.BoxName)]
     public sealed class OpsStarBoxData : OpsDeviceData, IOpsStarBox
     {
+        /// <summary>
+        /// The record typed as IOpsDevice declares it; the Db of this class hides the inherited ones, so the
+        /// interface member is implemented explicitly.
+        /// </summary>
+        global::Prisarix.OPS.Db.DbTables.BaseItems.DbOpsDevice global::Prisarix.OPS.Interfaces.OpsDeviceShells.IOpsDevice.Db => Db as global::Prisarix.OPS.Db.DbTables.BaseItems.DbOpsDevice;
+
         /// <summary>Версия.</summary>
         public const int Version = 20;
 

@@ -19,6 +19,12 @@ namespace Prisarix.OPS.Impl.Devices.DevicesData
     [UgoType(5057, Version = Version, Text = PlatformLocalization.VideoCameraName)]
     public sealed class OpsVideoDeviceData : OpsSynchronizedDeviceData, IOpsVideoDevice
     {
+        /// <summary>
+        /// The record typed as IOpsDevice declares it; the Db of this class hides the inherited ones, so the
+        /// interface member is implemented explicitly.
+        /// </summary>
+        global::Prisarix.OPS.Db.DbTables.BaseItems.DbOpsDevice global::Prisarix.OPS.Interfaces.OpsDeviceShells.IOpsDevice.Db => Db as global::Prisarix.OPS.Db.DbTables.BaseItems.DbOpsDevice;
+
         /// <summary>Версия.</summary>
         public const int Version = 5;
 

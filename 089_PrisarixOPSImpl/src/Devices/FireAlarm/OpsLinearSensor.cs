@@ -39,6 +39,24 @@ namespace Prisarix.OPS.Impl.Devices.FireAlarm
     /// </summary>
     public abstract class OpsLinearSensor : OpsFireSensor, IOpsLinearSensor
     {
+        /// <summary>
+        /// The record typed as IBusDevice declares it; the Db of this class hides the inherited ones, so the
+        /// interface member is implemented explicitly.
+        /// </summary>
+        global::Prisarix.Data.IDbObject global::Prisarix.SCS.IBusDevice.Db => Db as global::Prisarix.Data.IDbObject;
+
+        /// <summary>
+        /// The record typed as IOpsDevice declares it; the Db of this class hides the inherited ones, so the
+        /// interface member is implemented explicitly.
+        /// </summary>
+        global::Prisarix.OPS.Db.DbTables.BaseItems.DbOpsDevice global::Prisarix.OPS.Interfaces.OpsDeviceShells.IOpsDevice.Db => Db as global::Prisarix.OPS.Db.DbTables.BaseItems.DbOpsDevice;
+
+        /// <summary>
+        /// The record typed as IOpsFireSensor declares it; the Db of this class hides the inherited ones, so the
+        /// interface member is implemented explicitly.
+        /// </summary>
+        global::Prisarix.OPS.Db.DbTables.DbAnnunciators.DbOpsFireSensor global::Prisarix.OPS.Interfaces.OpsDeviceShells.FireAlarm.IOpsFireSensor.Db => Db as global::Prisarix.OPS.Db.DbTables.DbAnnunciators.DbOpsFireSensor;
+
         public const int Version = 21;
 
         protected OpsLinearSensor(IAcadNet net)
