@@ -27,6 +27,7 @@ using Prisarix.Utils;
 using ItemCompositeSingleImage = Prisarix.Studio.Tree.ItemCompositeSingleImage;
 using ToolStripItemDisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle;
 using SortOrder = Prisarix.Studio.WPF.TreeControl.SortOrder;
+using TreeControl = Prisarix.Studio.Forms.TreeControl;
 
 namespace Prisarix.Electrica;
 

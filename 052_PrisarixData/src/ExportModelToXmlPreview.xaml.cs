@@ -11,6 +11,7 @@ namespace Prisarix.Data
     using Prisarix.Studio.WPF.TreeControl;
     using Utils;
 using Prisarix.Studio.Forms;
+    using TreeControl = Prisarix.Studio.WPF.TreeControl.TreeControl;
 
     /// <summary>
     /// Логика взаимодействия для ExportModelToXmlPreview.xaml

@@ -5,6 +5,7 @@ using Prisarix.Kit.PropertyPage;
 using Prisarix.Platform.WeakEventManager;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
+using Prisarix.Wpf.WeekEventManagers;
 
 namespace Prisarix.Data
 {

@@ -7,6 +7,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Platform.WeakEventManager;
 using Prisarix.Reflection;
 using Prisarix.Studio.Tree;
+using Prisarix.Wpf.WeekEventManagers;
 
 namespace Prisarix.Data;
 

@@ -5,7 +5,6 @@ using System.Timers;
 using System.Windows;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
-using Prisarix.Ui.Guards;
 using Timer = System.Timers.Timer;
 
 namespace Prisarix.Wpf

@@ -11,7 +11,6 @@ using System.Xml;
 using Prisarix.Extensions;
 using Prisarix.Platform.Wrapper;
 using Prisarix.Studio.WPF.SaveFormPosition;
-using Prisarix.Ui.Guards;
 using Prisarix.Utils;
 using Prisarix.Studio.Core;
 

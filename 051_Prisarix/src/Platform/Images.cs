@@ -90,5 +90,10 @@ public enum Images
 
 	point,
 
-	CompressGraphic
+	CompressGraphic,
+
+	/// <summary>
+	/// A closed folder, the counterpart of <see cref="FolderOpen"/>.
+	/// </summary>
+	FolderClose
 }

@@ -12,6 +12,7 @@ using Prisarix.Platform.UI;
 using Prisarix.Studio.WPF.PropertyGrid;
 using Prisarix.Studio.WPF.TreeControl;
 using Prisarix.Studio.Forms;
+using TreeControl = Prisarix.Studio.WPF.TreeControl.TreeControl;
 
 namespace Prisarix.CAE.ChecksLib;
 

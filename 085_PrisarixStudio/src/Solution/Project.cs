@@ -10,6 +10,7 @@ using Prisarix.Studio.Core.Localization;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using Prisarix.Utils.IO;
+using Prisarix.Wpf.WeekEventManagers;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -10,6 +10,7 @@ using Prisarix.Studio.Tree;
 using Prisarix.Studio.WPF.TreeControl;
 using Prisarix.Studio.Core;
 using Prisarix.Platform.Localization;
+using TreeControl = Prisarix.Studio.Forms.TreeControl;
 
 namespace Prisarix.Studio.Solution
 {

@@ -14,6 +14,7 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media;
 using Prisarix.Studio.Forms;
+using TreeControl = Prisarix.Studio.WPF.TreeControl.TreeControl;
 
 namespace Prisarix.ASU.ProjectEditor.Shell;
 

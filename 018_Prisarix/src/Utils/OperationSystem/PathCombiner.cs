@@ -47,6 +47,14 @@ namespace Prisarix.Utils.OperationSystem
             return result;
         }
 
+        /// <summary>
+        /// Каталог временных файлов пользователя, записанный с разделителем этой операционной системы.
+        /// </summary>
+        public string GetTempPath()
+        {
+            return Path.GetTempPath().Replace(_otherSeparator, _separator);
+        }
+
         private bool IsRooted(string path)
         {
             if (path[0] == _separator)

@@ -16,6 +16,7 @@ using Prisarix.Studio.Tree;
 using Prisarix.Studio.WPF.TreeControl;
 using Prisarix.Studio.WPF.TreeControl.ViewModel;
 using Prisarix.Utils;
+using TreeControl = Prisarix.Studio.WPF.TreeControl.TreeControl;
 
 namespace Prisarix.Data.Forms.WPF;
 

@@ -15,6 +15,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using TreeControl = Prisarix.Studio.WPF.TreeControl.TreeControl;
 
 namespace Prisarix.Data.Forms.WPF;
 

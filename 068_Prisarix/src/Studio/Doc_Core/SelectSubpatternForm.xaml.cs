@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Input;
 using Prisarix.Studio.Forms;
+using TreeControl = Prisarix.Studio.WPF.TreeControl.TreeControl;
 
 namespace Prisarix.Studio.Doc_Core;
 

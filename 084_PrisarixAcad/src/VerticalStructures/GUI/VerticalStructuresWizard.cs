@@ -10,6 +10,7 @@ using Prisarix.Studio.WPF.TreeControl;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Utils;
 using Prisarix.Studio.Forms;
+using TreeControl = Prisarix.Studio.WPF.TreeControl.TreeControl;
 
 namespace Prisarix.Acad.VerticalStructures.GUI
 {

@@ -21,6 +21,7 @@ using Prisarix.Studio.PropertyGrid.Merge;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using System.Collections.ObjectModel;
+using Prisarix.Wpf.WeekEventManagers;
 
 namespace Prisarix.Studio.WPF.PropertyGrid
 {

@@ -9,6 +9,7 @@ using Prisarix.Extensions;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using Prisarix.Wpf;
+using Prisarix.Wpf.WeekEventManagers;
 
 namespace Prisarix.Studio.WPF.TreeControl.ViewModel;
 
