@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Windows;
+using System.Windows.Controls;
 using Prisarix.Studio.Core;
 using Prisarix.Utils;
 using Prisarix.Wpf;
@@ -30,9 +31,9 @@ public class SaveFormPositionControl : FrameworkElement, ISettingItem
   public Target SaveTarget { get; set; } = Target.WholeForm;
 
   /// <summary>
-  /// The element whose splitters and settings are kept; by default the content of the window.
+  /// The element whose splitters and settings are kept; by default the window.
   /// </summary>
-  public FrameworkElement TargetElement { get; set; }
+  public ContentControl TargetElement { get; set; }
 
   /// <summary>
   /// The window the element is in; known once the element is loaded.
@@ -55,7 +56,7 @@ public class SaveFormPositionControl : FrameworkElement, ISettingItem
 
     _loaded = true;
     ParentWindow ??= Window.GetWindow(this);
-    TargetElement ??= ParentWindow?.Content as FrameworkElement ?? Parent as FrameworkElement;
+    TargetElement ??= (ContentControl)ParentWindow ?? FindContentControl();
     if (ParentWindow != null)
     {
       ParentWindow.Closing += ParentWindowClosing;
@@ -66,6 +67,20 @@ public class SaveFormPositionControl : FrameworkElement, ISettingItem
     {
       new SaveFormPositionSerializer().Load(new List<ISettingItem> { this }, path, GetType());
     }
+  }
+
+  /// <summary>
+  /// The nearest element above this one that holds content (a user control, a window).
+  /// </summary>
+  private ContentControl FindContentControl()
+  {
+    DependencyObject element = this;
+    while (element != null && !(element is ContentControl))
+    {
+      element = LogicalTreeHelper.GetParent(element) ?? System.Windows.Media.VisualTreeHelper.GetParent(element);
+    }
+
+    return element as ContentControl;
   }
 
   private void ParentWindowClosing(object sender, CancelEventArgs e)
