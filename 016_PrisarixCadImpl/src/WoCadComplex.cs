@@ -301,7 +301,7 @@ public sealed class WoCadComplex : IWoCadComplex
 	/// </summary>
 	public void CalcComplexBoundBox(ref Point3d minPoint, ref Point3d maxPoint)
 	{
-		_woComplex.CalcBoundBox(ref minPoint, ref maxPoint);
+		_woComplex.CalcBoundBox(out minPoint, out maxPoint);
 		var paperId = _wsWoWrapper.GetPaperId();
 
 		minPoint = _cadScaleService.GetPointScaledToModel(paperId, minPoint);
@@ -313,6 +313,6 @@ public sealed class WoCadComplex : IWoCadComplex
 	/// </summary>
 	public void GetComplexBoundBox(ref Point3d minPoint, ref Point3d maxPoint)
 	{
-		_woComplex.GetBoundBox(ref minPoint, ref maxPoint);
+		_woComplex.GetBoundBox(out minPoint, out maxPoint);
 	}
 }

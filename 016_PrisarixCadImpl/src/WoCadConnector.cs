@@ -45,7 +45,7 @@ public sealed class WoCadConnector : IWoCadConnector
 			// If the engine leaves this untouched, the default point is still converted as if it
 			// were a sheet coordinate.
 			var ret = default(Point3d);
-			_woConnector.ConnectorControllerSimplified().GetVertex(index, ref ret);
+			_woConnector.ConnectorControllerSimplified().GetVertex(index, out ret);
 			var paperId = _wsWoWrapper.GetPaperId();
 			return _cadScaleService.GetPointScaledToModel(paperId, ret);
 		}
@@ -227,7 +227,7 @@ public sealed class WoCadConnector : IWoCadConnector
 
 		// Any result other than Ok returns Point3d.Invalid, and no scaling is applied in that
 		// case.
-		if (_woConnector.ConnectorControllerSimplified().GetThreadEndPoint(threadId, cpInd, ref retVal, is3D) != ErrCode.Ok)
+		if (_woConnector.ConnectorControllerSimplified().GetThreadEndPoint(threadId, cpInd, out retVal, is3D) != ErrCode.Ok)
 			return Point3d.Invalid;
 
 		var paperId = _wsWoWrapper.GetPaperId();
@@ -255,7 +255,7 @@ public sealed class WoCadConnector : IWoCadConnector
 	/// </summary>
 	public void GetSegmentCpIdInfo(int id, ref int vertexId, ref Point3d pos)
 	{
-		_woConnector.ConnectorControllerSimplified().GetSegmentCpIdInfo(id, ref vertexId, ref pos);
+		_woConnector.ConnectorControllerSimplified().GetSegmentCpIdInfo(id, out vertexId, out pos);
 	}
 
 	/// <summary>
@@ -264,7 +264,7 @@ public sealed class WoCadConnector : IWoCadConnector
 	/// </summary>
 	public ErrCode GetCp3DPosition(int id, ref Point3d pos)
 	{
-		var err     = _woConnector.ConnectorControllerSimplified().GetCp3DPosition(id, ref pos);
+		var err     = _woConnector.ConnectorControllerSimplified().GetCp3DPosition(id, out pos);
 		var paperId = _wsWoWrapper.GetPaperId();
 		pos = _cadScaleService.GetPointScaledToModel(paperId, pos);
 		return err;
@@ -286,7 +286,7 @@ public sealed class WoCadConnector : IWoCadConnector
 		var paperId     = _wsWoWrapper.GetPaperId();
 		var pickPointCs = _cadScaleService.GetPointScaledFromModel(paperId, pickPoint);
 
-		var err = _woConnector.ConnectorControllerSimplified().GetClosestPoint(ref closestPoint, ref segId, pickPointCs, viewDir, endDistSnap);
+		var err = _woConnector.ConnectorControllerSimplified().GetClosestPoint(out closestPoint, out segId, pickPointCs, viewDir, endDistSnap);
 		// As with GetCp3DPosition, the conversion runs whatever err is.
 		closestPoint = _cadScaleService.GetPointScaledToModel(paperId, closestPoint);
 
@@ -298,7 +298,7 @@ public sealed class WoCadConnector : IWoCadConnector
 	/// </summary>
 	public ErrCode GetCpIdDirection(int cpInd, ref Point3d vec)
 	{
-		return _woConnector.ConnectorControllerSimplified().GetCpIdDirection(cpInd, ref vec);
+		return _woConnector.ConnectorControllerSimplified().GetCpIdDirection(cpInd, out vec);
 	}
 
 	public int GetSegmentByPoint(Point3d userPick)

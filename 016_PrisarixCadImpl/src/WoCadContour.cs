@@ -90,7 +90,7 @@ public sealed class WoCadContour : Prisarix.Acad.CadWoIfaces.IWoCadContour
     public void ContourRectData(int index, ref double w, ref double h)
     {
         var paperId = _wsWoWrapper.GetPaperId();
-        _woContour.ContourDataSimplified().GetRectData(index, ref w, ref h);
+        _woContour.ContourDataSimplified().GetRectData(index, out w, out h);
         w = _cadScaleService.GetSizeScaledToModel(paperId, w);
         h = _cadScaleService.GetSizeScaledToModel(paperId, h);
     }

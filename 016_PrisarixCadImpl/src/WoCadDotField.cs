@@ -111,7 +111,7 @@ public sealed class WoCadDotField : Prisarix.Acad.CadWoIfaces.IWoCadDotField
         {
             // The position starts as the default value because the engine call takes it by ref.
             Prisarix.Utils.Point3d.Point3d woPosition = default;
-            _woDotField.GetWoPosition(ref woPosition);
+            _woDotField.GetWoPosition(out woPosition);
             var paperId = _wsWoWrapper.GetPaperId();
             return _cadScaleService.GetPointScaledToModel(paperId, woPosition);
         }

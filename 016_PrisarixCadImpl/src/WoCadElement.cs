@@ -44,7 +44,7 @@ public sealed class WoCadElement : Prisarix.Acad.CadWoIfaces.IWoCadElement
     {
         min = default;
         max = default;
-        return _woElement.GetWoExtensions(ref min, ref max);
+        return _woElement.GetWoExtensions(out min, out max);
     }
 
     public Prisarix.Utils.Point3d.Point3d Center

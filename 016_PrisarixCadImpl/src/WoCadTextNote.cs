@@ -46,7 +46,7 @@ namespace Prisarix.Cad.Impl
         /// </summary>
         public void GetTextNoteBoundBox(ref Point3d minPoint, ref Point3d maxPoint)
         {
-            _woTextNote.GetBorder(ref minPoint, ref maxPoint);
+            _woTextNote.GetBorder(out minPoint, out maxPoint);
         }
 
         public void SetAttrNoteString(string str1, string str2, string str3)
@@ -60,7 +60,7 @@ namespace Prisarix.Cad.Impl
         /// </summary>
         public void GetAttrNoteString(ref string str1, ref string str2, ref string str3)
         {
-            _woTextNote.GetString(ref str1, ref str2, ref str3);
+            _woTextNote.GetString(out str1, out str2, out str3);
         }
 
         public bool AttrNoteLine
@@ -154,7 +154,7 @@ namespace Prisarix.Cad.Impl
 
         public void GetAttrNoteStringBorders(ref bool b1, ref bool b2, ref bool b3)
         {
-            _woTextNote.GetStringBorders(ref b1, ref b2, ref b3);
+            _woTextNote.GetStringBorders(out b1, out b2, out b3);
         }
 
         public bool AttrNoteAttributeBehavior

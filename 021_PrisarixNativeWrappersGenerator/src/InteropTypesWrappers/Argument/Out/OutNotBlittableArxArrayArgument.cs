@@ -9,6 +9,7 @@ using Prisarix.NativeWrappersGenerator.TypesInfo;
 using Prisarix.NativeWrappersGenerator.Utils;
 using Prisarix.NativeWrappersGenerator.InteropTypesWrappers.Argument.Out.Field;
 using Prisarix.NativeWrappersGenerator.InteropTypesWrappers.NativeTypesWrappers;
+using TypeInfo = Prisarix.NativeWrappersGenerator.TypesInfo.TypeInfo;
 
 namespace Prisarix.NativeWrappersGenerator.InteropTypesWrappers.Argument.Out;
 

@@ -12,6 +12,7 @@ using Prisarix.NativeWrappersGenerator.InteropTypesWrappers.Argument.Ref.Field;
 using Prisarix.NativeWrappersGenerator.InteropTypesWrappers.NativeTypesWrappers;
 using Prisarix.NativeWrappersGenerator.TypesInfo;
 using Prisarix.NativeWrappersGenerator.Utils;
+using TypeInfo = Prisarix.NativeWrappersGenerator.TypesInfo.TypeInfo;
 
 namespace Prisarix.NativeWrappersGenerator.InteropTypesWrappers.Argument.Ref;
 

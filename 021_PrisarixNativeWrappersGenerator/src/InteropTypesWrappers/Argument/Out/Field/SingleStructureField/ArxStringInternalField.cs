@@ -4,6 +4,7 @@ using Prisarix.NativeWrappersGenerator.Utils;
 using System.Reflection;
 using System.Reflection.Emit;
 using OpCodes = System.Reflection.Emit.OpCodes;
+using Prisarix.NativeWrappersGenerator.Generators;
 
 namespace Prisarix.NativeWrappersGenerator.InteropTypesWrappers.Argument.Out.Field.SingleStructureField;
 

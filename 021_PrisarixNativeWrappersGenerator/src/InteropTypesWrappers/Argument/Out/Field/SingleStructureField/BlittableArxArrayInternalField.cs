@@ -8,6 +8,7 @@ using JetBrains.Annotations;
 using System;
 using System.Reflection;
 using System.Reflection.Emit;
+using TypeInfo = Prisarix.NativeWrappersGenerator.TypesInfo.TypeInfo;
 
 /// <summary>
 /// Поле с типом ArxArrayInterop в обертке аргумента с типом-структурой
