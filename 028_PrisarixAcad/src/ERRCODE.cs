@@ -32,5 +32,42 @@ public enum ErrCode
     sReal,
 
     eNoImplementation,
-    sInputKeyWord
+    sInputKeyWord,
+
+    // Other names the callers give to the same codes.
+
+    /// <summary>Success: the same code as <see cref="sOK"/>.</summary>
+    Ok = sOK,
+    OK = sOK,
+    ecOk = sOK,
+    eOk = sOK,
+    E_OK = sOK,
+    exOk = sOK,
+    ERR_OK = sOK,
+    ERR_ok = sOK,
+    WU_OK = sOK,
+    AU_RETCODE_OK = sOK,
+    hostRet_Ok = sOK,
+    Code_ok = sOK,
+    AsOk = sOK,
+    BaseOkay = sOK,
+    Success = sOK,
+    SUCCESS = sOK,
+    Succ = sOK,
+    Succeeded = sOK,
+    succsess = sOK,
+    NoErr = sOK,
+    NotErr = sOK,
+    NoError = sOK,
+    True = sOK,
+
+    /// <summary>Nothing found: the same code as <see cref="eNotFound"/>.</summary>
+    NotFound = eNotFound,
+
+    /// <summary>Cancelled by the user: the same code as <see cref="eUserCancel"/>.</summary>
+    Cancel = eUserCancel,
+    CANCELED = eUserCancel,
+    E_CANCEL = eUserCancel,
+    UserBreak = eUserCancel,
+    FileCanceledByUser = eUserCancel,
 }

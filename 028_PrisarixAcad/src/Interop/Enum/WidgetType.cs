@@ -32,5 +32,13 @@ namespace Prisarix.Acad.Interop.Enum
         /// таблица D 
         /// </summary>
         TableWidget,
+
+        // The same types under the names the report model uses.
+        PAGE = PageWidget,
+        POINT = PointWidget,
+        TEXT = TextWidget,
+        LINE = LineWidget,
+        BLOCK = BlockWidget,
+        TABLE = TableWidget,
     }
 }
