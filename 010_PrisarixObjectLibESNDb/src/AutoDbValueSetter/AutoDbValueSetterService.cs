@@ -15,7 +15,7 @@ using System.Windows.Forms;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Utils;
-using OS;
+using static Prisarix.OS;
 using Prisarix;
 using Cursors = Prisarix.Utils.Cursors;
 using IDataObject = Prisarix.Data.IDataObject;

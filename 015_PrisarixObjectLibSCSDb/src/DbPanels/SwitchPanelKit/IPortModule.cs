@@ -10,7 +10,8 @@ public interface IPortModule
     int SlotNumber { get; set; }
 
     /// <summary>
-    /// By default a module occupies one slot per port.
+    /// Slots the module occupies; usually one slot per port. A body here would be a default
+    /// interface implementation, which the net48 runtime does not support.
     /// </summary>
-    int OccupiedSlotsCount => PortsCount;
+    int OccupiedSlotsCount { get; }
 }

@@ -27,7 +27,7 @@ using Prisarix.Studio.Model.SpaceTransform.Space3D;
 using Prisarix.Utils;
 using Prisarix.Wpf.PropertyGrid;
 using Prisarix.CAE.Model.BoM.Spec;
-using OS;
+using static Prisarix.OS;
 using DeviceInstallationType = Prisarix.CAE.Model.Panels.DeviceInstallationType;
 using IDataObject = Prisarix.Data.IDataObject;
 using MultilineEditor = Prisarix.Wpf.PropertyGrid.Editors.MultilineEditor;

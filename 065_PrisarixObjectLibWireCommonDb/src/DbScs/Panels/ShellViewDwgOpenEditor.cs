@@ -7,7 +7,7 @@ using Prisarix.Platform;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils;
-using OS;
+using static Prisarix.OS;
 using Path = System.IO.Path;
 using IDataObject = Prisarix.Data.IDataObject;
 using Prisarix.Data.Localization;

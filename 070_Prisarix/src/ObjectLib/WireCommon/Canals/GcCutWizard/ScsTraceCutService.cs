@@ -19,7 +19,7 @@ using Prisarix.SCS;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
-using OS;
+using static Prisarix.OS;
 using ScsCutWizard;
 using Prisarix;
 using Point3d = Prisarix.Utils.Point3d.Point3d;

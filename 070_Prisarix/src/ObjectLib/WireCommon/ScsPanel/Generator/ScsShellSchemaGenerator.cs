@@ -15,7 +15,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.SCS;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
-using OS;
+using static Prisarix.OS;
 using Prisarix;
 
 namespace Prisarix.ObjectLib.WireCommon.ScsPanel.Generator;
