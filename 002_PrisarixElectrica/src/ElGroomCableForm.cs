@@ -13,7 +13,6 @@ using Prisarix.ObjectLib.WireCommon.Traces.Wire.CableSegment;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
-using Prisarix.Platform.UI.ImageContainer;
 using Prisarix.SCS;
 using Prisarix.Studio.Forms;
 using Prisarix.Studio.Tree;

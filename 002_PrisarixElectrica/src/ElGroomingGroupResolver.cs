@@ -12,7 +12,6 @@ using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
 using Prisarix.ObjectLib.WireCommon.Traces.Wire;
 using Prisarix.Utils;
 using Prisarix.Studio;
-using Prisarix.Utils.ExceptionAsserts;
 
 namespace Prisarix.Electrica
 {

@@ -10,7 +10,6 @@ using Prisarix.Data;
 using Prisarix.Extensions;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Calculation.Power;
 using Prisarix.SP130;
-using Prisarix.Studio.DataBase.Model.Core;
 using Prisarix.Studio.Tree;
 
 namespace Prisarix.Electrica;

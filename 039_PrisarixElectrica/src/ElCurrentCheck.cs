@@ -2,7 +2,6 @@ using Prisarix.CAE.Localization;
 using static Prisarix.Electrica.Calc.CalcChecks.Checks.PropertyVisible.PropertyVisible;
 using Prisarix.Electrica.Calc.Localization;
 using Prisarix.Extensions;
-using Prisarix.Kit.Common;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.Platform.Localization;

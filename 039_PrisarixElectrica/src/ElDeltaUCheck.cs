@@ -1,8 +1,5 @@
 using System;
-using Prisarix.Controls.Platform.Dialogs;
 using Prisarix.Electrica.Calc.Localization;
-using Prisarix.Kit.Common;
-using Prisarix.Kit.Platform.Services;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;

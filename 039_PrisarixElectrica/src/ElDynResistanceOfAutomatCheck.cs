@@ -1,7 +1,6 @@
 using System;
 using Prisarix.CAE.Localization;
 using Prisarix.Electrica.Calc.Localization;
-using Prisarix.Kit.Common;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using PropertyAttribute = Prisarix.Reflection.PropertyAttribute;

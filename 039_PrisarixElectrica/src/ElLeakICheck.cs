@@ -1,6 +1,5 @@
 using System;
 using Prisarix.Electrica.Calc.Localization;
-using Prisarix.Kit.Common;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using PropertyAttribute = Prisarix.Reflection.PropertyAttribute;

@@ -1,7 +1,6 @@
 using System;
 using Prisarix.Electrica.Calc.Localization;
 using Prisarix.Extensions;
-using Prisarix.Kit.Common;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;

@@ -1,6 +1,5 @@
 using System;
 using Prisarix.Electrica.Calc.Localization;
-using Prisarix.Kit.Common;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing.Design;
 using Prisarix.CAE;
-using Prisarix.Kit.Collections;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;

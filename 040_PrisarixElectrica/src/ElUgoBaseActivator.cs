@@ -1,7 +1,6 @@
 using Guard;
 using JetBrains.Annotations;
 using Prisarix.Acad;
-using Prisarix.Common.Presentation;
 using Prisarix.ModuleBase;
 using static Prisarix.OS;
 using Prisarix.Utils;

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Prisarix.Acad;
 using Prisarix.Acad.Interop.NativeComponent;
-using Prisarix.Acad.NativeShells;
 using Prisarix.CAE.Module.BuildingModel.RoomServices;
 using Prisarix.Electrica.AddIn.Localization;
 using static Prisarix.OS;

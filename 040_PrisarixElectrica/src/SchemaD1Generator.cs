@@ -2,7 +2,6 @@ using JetBrains.Annotations;
 using Prisarix.CAE;
 using Prisarix.CAE.BuildingModel;
 using Prisarix.CAE.Module.BuildingModel.RoomServices;
-using Prisarix.CAE.Module.BuildingModel.RoomServices.EtRef;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.Common.Guard;
 using Prisarix.Data;

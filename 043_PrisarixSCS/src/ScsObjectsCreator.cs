@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Acad.Events;
-using Prisarix.CAE.Land;
 using Prisarix.Data;
 using Prisarix.Guard;
 using Prisarix.ModuleBase;

@@ -5,14 +5,12 @@ using Prisarix.Acad.Net;
 using Prisarix.Acad.StructureCompose;
 using Prisarix.CAE;
 using Prisarix.CAE.Module;
-using Prisarix.CAE.Module.StructureCompose;
 using Prisarix.ModuleBase;
 using Prisarix.ObjectLib.SCS;
 using Prisarix.ObjectLib.SCS.Db.DbPhone;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS.Localization;
 using Prisarix.Studio;
-using Prisarix.Studio.Model.Manager;
 using Prisarix.Utils;
 using static Prisarix.SCS.Localization.ScsCoreLocalizationDictionary;
 

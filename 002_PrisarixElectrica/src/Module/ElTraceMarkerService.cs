@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Acad;
-using Prisarix.Acad.ReportQueries.Groups;
 using Prisarix.CAE;
 using Prisarix.Electrica;
 using Prisarix.Electrica.Localization;

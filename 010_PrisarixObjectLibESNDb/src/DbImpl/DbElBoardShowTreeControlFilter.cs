@@ -2,7 +2,6 @@ using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.Platform;
 using Prisarix.Data;
 using Prisarix.Graphic.Interfaces;
-using Prisarix.Graphic.Extensions;
 using Prisarix.Kit;
 using Prisarix.Controls.UI;
 using Prisarix.ObjectLib.WireCommon.Db;

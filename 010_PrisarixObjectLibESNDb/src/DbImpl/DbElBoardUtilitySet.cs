@@ -1,4 +1,3 @@
-using Prisarix.CAE.Db.Core;
 using Prisarix.CAE.Db.DbMaterialSets;
 using Prisarix.Data;
 using Prisarix.ObjectLib.ESN.Db.Localization;

@@ -5,7 +5,6 @@ using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.ESN.Db.Model;
 
 using Prisarix.Platform;
-using Prisarix.Platform.Anys.Access.Anys.ValueList;
 using Prisarix.Platform.Localization;
 
 using Prisarix.Data;
@@ -15,7 +14,6 @@ using Prisarix.Kit.PropertyPage;
 using Prisarix.Kit.Reflection;
 using Prisarix.Reflection;
 using Prisarix.Utils;
-using Prisarix.Graphic.Protectors;
 using System.Drawing;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.CAE.Model.BoM.Spec;

@@ -21,8 +21,6 @@ using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.DbFider;
 using Prisarix.Platform.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
-using Prisarix.Reflection.Extensions;
-using Prisarix.Studio.DataBase;
 using Prisarix.ObjectLib.ESN.Db.PropertyVisible;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl

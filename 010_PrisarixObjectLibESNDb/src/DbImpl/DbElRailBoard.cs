@@ -7,7 +7,6 @@ using Prisarix.Data;
 using Prisarix.Kit.ImageContainer;
 using Prisarix.Kit.PropertyPage;
 using Prisarix.Kit.Reflection;
-using Prisarix.Kit.UI.IconProvider;
 using Prisarix.ObjectLib.ESN.Db.DbConverters;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible;

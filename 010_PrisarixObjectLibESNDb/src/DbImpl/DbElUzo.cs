@@ -1,10 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using Prisarix.CAE.Db.Attributes;
 using Prisarix.CAE.Db.Evos.Attributes;
-using Prisarix.CAE.Model.BoM.ChartNodes;
-using Prisarix.CAE.Model.BoM.ChartNodes.Products;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.Common;
 using Prisarix.Common.Extensions;
@@ -23,9 +20,6 @@ using Prisarix.ObjectLib.WireCommon.Db.DbFider;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Prisarix.Studio.BoM.Model.Specs.Dossiers;
-using Prisarix.Studio.CAE.Model.BoM.Spec;
-using Prisarix.Studio.ItemComparer;
 using Prisarix.Utils;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl

@@ -1,7 +1,5 @@
 using System.ComponentModel;
 using Prisarix.CAE.Db.Evos.Attributes;
-using Prisarix.CAE.Model.BoM.ChartNodes;
-using Prisarix.CAE.Model.BoM.ChartNodes.Products;
 using Prisarix.Common;
 using Prisarix.Common.Extensions;
 using Prisarix.Data;

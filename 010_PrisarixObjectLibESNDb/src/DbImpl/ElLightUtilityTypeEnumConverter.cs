@@ -1,5 +1,4 @@
 using Prisarix.CAE.Model.BoM.Spec;
-using Prisarix.CAE.Model.Common.LangDict;
 using Prisarix.Data;
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;
 using Prisarix.ObjectLib.ESN.Db.Localization;

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Prisarix.Data;
 using Prisarix.Data.ExcelImpoter;
-using Prisarix.Data.ExcelImpoter.ExcelFilters;
-using Prisarix.Data.ExcelImpoter.ExcelMappers.Common;
 using Prisarix.Data.ExcelImpoter.ImportStrategies;
 using Prisarix.Data.ExcelImpoter.ImportStrategies.Common;
 using Prisarix.Data.Forms;

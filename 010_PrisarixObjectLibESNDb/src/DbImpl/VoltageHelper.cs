@@ -1,4 +1,3 @@
-using Prisarix.CAE.Model.BoM.Tools.DataObjects;
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl;

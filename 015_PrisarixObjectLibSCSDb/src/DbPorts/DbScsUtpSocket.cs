@@ -1,7 +1,6 @@
 using Prisarix.CAE.Db.Evos.Attributes;
 using Prisarix.CAE.Db.Evos.Services.DbObjectExporters;
 using Prisarix.Data;
-using Prisarix.Kit.PropertyPage.Editors;
 using Prisarix.Kit.Reflection;
 using Prisarix.Reflection;
 using Prisarix.Wpf.PropertyGrid.Editors;

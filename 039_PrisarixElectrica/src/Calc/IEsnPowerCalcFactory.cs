@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Prisarix.Cad.Model;
 using Prisarix.Electrica;
 using Prisarix.ModuleBase;
 using Prisarix.Electrica.Calc;

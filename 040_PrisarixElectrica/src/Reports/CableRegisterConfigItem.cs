@@ -1,5 +1,3 @@
-using Prisarix.Acad.Rtm;
-using Prisarix.CAE.Reports;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Reflection;
 using DbWireCanals = Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;

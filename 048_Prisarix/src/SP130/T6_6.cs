@@ -1,5 +1,4 @@
 using Prisarix.CAE.Model;
-using Prisarix.CAE.Model.CaeRecord;
 using Prisarix.CAE.Model.TableService;
 using Prisarix.ObjectLib.SP130.Localization;
 using Prisarix.Platform.Localization;

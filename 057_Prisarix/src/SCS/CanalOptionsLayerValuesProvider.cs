@@ -1,10 +1,7 @@
 using Prisarix.Acad.Design;
 using Prisarix.Acad.Interop.NativeComponent;
-using Prisarix.Data.Design;
-using Prisarix.Data.Design.Acrh;
 using Prisarix.ObjectLib.Core.Canals.CanalService;
 using Prisarix.Reflection;
-using Prisarix.Studio.Dynamic;
 using Prisarix.Utils;
 
 namespace Prisarix.SCS;

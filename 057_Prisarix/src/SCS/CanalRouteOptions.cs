@@ -1,7 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.Acad.FloatingPropertyPage;
 using Prisarix.Acad.SlopeTraceKit;
-using Prisarix.CAE.Db.View;
 using Prisarix.CAE.Module;
 using Prisarix.CAE.Module.TraceRouter;
 using Prisarix.Extensions;
@@ -13,7 +12,6 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Traces.Trace;
 using Prisarix.Platform.WeakEventManager;
 using Prisarix.Reflection;
-using Prisarix.Studio.Dynamic;
 using System;
 using System.ComponentModel;
 

@@ -1,7 +1,6 @@
 using Prisarix.CAE.Module.TraceRouter;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
-using Prisarix.Reflection.Attributes;
 using Prisarix.Studio;
 using System;
 using System.Collections.Generic;

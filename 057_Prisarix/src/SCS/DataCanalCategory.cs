@@ -7,7 +7,6 @@ using static Prisarix.Data.AddIn;
 using Prisarix.Data.DataBaseMager;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
-using Prisarix.Platform.RibbonResources.HostAccess;
 using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Studio.Reflection;

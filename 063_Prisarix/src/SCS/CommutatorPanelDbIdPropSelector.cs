@@ -1,6 +1,5 @@
 using System;
 using Prisarix.Data.UI;
-using Prisarix.OPS.Db.DbTables.DbDevices;
 
 namespace Prisarix.SCS
 {

@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.CAE.RoomsAndFloors;
-using Prisarix.Common.Math;
 using Prisarix.Data;
 using JetBrains.Annotations;
-using Prisarix.Acad.Ifaces.WireConnect;
 
 namespace Prisarix.SCS
 {

@@ -1,5 +1,4 @@
 using Prisarix.Acad;
-using Prisarix.CAE.Logging;
 using Prisarix.Common.Guard;
 using Prisarix.ObjectLib.SCS.Db.DbPorts;
 using Prisarix.Extensions;

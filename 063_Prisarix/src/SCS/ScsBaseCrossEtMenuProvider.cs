@@ -6,7 +6,6 @@ using Prisarix.Platform.Localization;
 using Prisarix.Platform.Platform;
 using Prisarix.Studio.Tree;
 using Prisarix.Acad;
-using Prisarix.Studio.Dialog;
 using System.ComponentModel.Design;
 using Prisarix.Acad.Objects.DefaultDataSetter;
 using Prisarix.Utils;

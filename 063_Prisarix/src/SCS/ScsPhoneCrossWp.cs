@@ -4,7 +4,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.Objects.DefaultDataSetter;
 using Prisarix.CAE;
 using Prisarix.CAE.Model.BoM.Spec;
-using Prisarix.Common.BIM.ValueObjects;
 using Prisarix.ObjectLib.SCS.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
@@ -14,7 +13,6 @@ using Prisarix.Utils;
 using System.Linq;
 using Prisarix.Reflection;
 using JetBrains.Annotations;
-using Prisarix.Studio.SystemOptions;
 
 namespace Prisarix.SCS
 {

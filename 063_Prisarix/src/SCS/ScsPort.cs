@@ -16,7 +16,6 @@ using Prisarix.CAE.MarkService;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Model.Markable;
 using Prisarix.CAE.Model.Markers;
-using Prisarix.CAE.ModulePattern;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.CAE.StampInfo;
 using Prisarix.Data;

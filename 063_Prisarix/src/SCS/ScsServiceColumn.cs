@@ -3,7 +3,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.Objects.DefaultDataSetter;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.Data;
-using Prisarix.Kit.UtilitySet.PersonalUtilitySet;
 using Prisarix.ObjectLib.SCS.Db;
 using Prisarix.ObjectLib.SCS.Db.DbWpHolder;
 using Prisarix.ObjectLib.SCS.Db.DbScsDevice;

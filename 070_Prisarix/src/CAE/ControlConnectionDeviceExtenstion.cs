@@ -5,7 +5,6 @@ using Prisarix.Utils;
 using Prisarix.SCS;
 using Prisarix.Et;
 using Prisarix.Acad;
-using Prisarix.Studio.Db;
 using Prisarix.Extensions;
 using Prisarix.Kit.Editors;
 using Prisarix.Kit.Reflection;

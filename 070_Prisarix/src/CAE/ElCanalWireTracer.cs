@@ -1,6 +1,5 @@
 using Prisarix.Acad;
 using Prisarix.CAE.Model;
-using Prisarix.Common.Collections.Generic;
 using Prisarix.Common.Nets;
 using Prisarix.Database;
 using Prisarix.ModuleBase;

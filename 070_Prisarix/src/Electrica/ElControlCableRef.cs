@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Prisarix.Cad.ETM;
 using Prisarix.CAE;
 using Prisarix.CAE.Db.DbObjects;
 using Prisarix.CAE.Model.BoM;

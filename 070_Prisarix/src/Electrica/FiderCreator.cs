@@ -6,7 +6,6 @@ using Prisarix.Acad.Net;
 using Prisarix.CAE;
 using Prisarix.CAE.Composer;
 using Prisarix.CAE.Model.BoM;
-using Prisarix.Cad.Model;
 using Prisarix.ModuleBase;
 using Prisarix.SCS;
 using Prisarix.Utils;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.CAE;
 using ObjectLib.WireCommon.CaeFider.Model;
-using ObjectLib.WireCommon.CaeFider.Model.ShellBus;
 
 /// <summary>
 /// Builds the feeder and section structure of a shell bus.

@@ -1,6 +1,5 @@
 using Prisarix.Acad;
 using System.Collections.Generic;
-using Prisarix.Acad.Objects.Common;
 
 namespace Prisarix.Electrica
 {

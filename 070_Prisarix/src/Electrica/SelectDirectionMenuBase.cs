@@ -6,12 +6,10 @@ using Prisarix.CAE;
 using Prisarix.CAE.GUI.StructureCompose;
 using Prisarix.CAE.Localization;
 using Prisarix.Platform.FormExtension;
-using Prisarix.Platform.FormExtension.Extension;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Forms;
 using Prisarix.Studio.WPF.PropertyGrid;
 using Prisarix.Utils;
-using Prisarix.Utils.Exceptions;
 using Prisarix.Utils.Point3d;
 
 namespace Prisarix.Electrica

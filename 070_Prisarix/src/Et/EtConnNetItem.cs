@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Prisarix.Common.Nets;
 using Prisarix.Studio;
-using Prisarix.Studio.Tree.IconList;
 using Prisarix.Utils;
 
 namespace Prisarix.Et

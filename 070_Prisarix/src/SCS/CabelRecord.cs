@@ -6,7 +6,6 @@ using Prisarix.Acad.UgoEditor;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Prisarix.Reflection.Core;
 
 namespace Prisarix.SCS;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Acad.Net;
 using Prisarix.CAE.Model.BoM;
-using Prisarix.Cad.Toolware;
 using Prisarix.Data;
 using Prisarix.Extensions;
 using Prisarix.ObjectLib.WireCommon.Canals;

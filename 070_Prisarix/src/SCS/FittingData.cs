@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Acad;
-using Prisarix.Cad.Model;
 using Prisarix.Common.Nets;
 using Prisarix.Extensions;
 using Prisarix.ObjectLib.WireCommon.Canals;

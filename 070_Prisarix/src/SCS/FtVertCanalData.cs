@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Acad.Ifaces;
-using Prisarix.Acad.Model;
 using Prisarix.Acad.SlopeTraceKit;
 using Prisarix.Extensions;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;

@@ -8,8 +8,6 @@ using static Prisarix.ObjectLib.WireCommon.CabelSupply.PropertyBuilder.PropertyB
 using static Prisarix.ObjectLib.WireCommon.CabelSupply.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Reflection;
-using Prisarix.Utils.Converters;
-using Prisarix.Utils.Converters.Impl;
 
 namespace Prisarix.SCS;
 

@@ -12,7 +12,6 @@ using System.Text;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.Studio;
 using Prisarix.Utils;
-using Prisarix.Platform.Threding;
 
 namespace Prisarix.SCS;
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Acad;
-using Prisarix.Acad.Model;
-using Prisarix.Acad.PositionKit;
 using Prisarix.Acad.SlopeTraceKit;
 using Prisarix.Common.Nets;
 using Prisarix.Extensions;

@@ -1,6 +1,5 @@
 using Prisarix.Acad;
 using Prisarix.Acad.Net;
-using Prisarix.Acad.Nodes;
 using Prisarix.ModuleBase;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;

@@ -12,7 +12,6 @@ using Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets;
 using Prisarix.ObjectLib.WireCommon.Db.DbFider;
 using Prisarix.Reflection;
 using Prisarix.Utils;
-using Prisarix.Utils.Data;
 
 namespace Prisarix.Electrica
 {

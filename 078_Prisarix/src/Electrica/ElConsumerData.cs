@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Prisarix.CAE;
 using Prisarix.CAE.Project;
 using Prisarix.Common.Guard;
-using Prisarix.Kit.LongTaskProgressBar;
 using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.WireCommon.CaeFider;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Calculation.Power;
@@ -13,7 +12,6 @@ using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.SP130;
-using Prisarix.Studio.DataBase;
 using Prisarix.Utils;
 
 namespace Prisarix.Electrica;

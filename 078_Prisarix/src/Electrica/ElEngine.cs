@@ -12,7 +12,6 @@ using Prisarix.Platform.Localization;
 using Prisarix.Platform.Platform;
 using Prisarix.Reflection;
 using Prisarix.Studio;
-using Prisarix.Studio.DataBase;
 using Prisarix.Utils;
 using Prisarix.ObjectLib.ESN.Equipment.Consumer;
 using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;

@@ -10,7 +10,6 @@ using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio;
-using Prisarix.Studio.DataBase;
 using Prisarix.ObjectLib.ESN.Equipment.Consumer;
 using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 

@@ -1,14 +1,10 @@
 namespace Prisarix.Electrica
 {
     using System;
-    using Prisarix.Acad.Accessibility;
-    using Prisarix.Acad.Db;
     using Prisarix.Data;
     using Prisarix.Data.UI;
     using Prisarix.ObjectLib.ESN.Db;
     using Prisarix.ObjectLib.ESN.Db.DbImpl;
-    using Prisarix.Studio.AL.Entities;
-    using Prisarix.Studio.Kit.Comparers;
 
     /// <summary>
     /// Селектор видов светильников.

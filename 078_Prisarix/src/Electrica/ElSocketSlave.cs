@@ -5,7 +5,6 @@ using Prisarix.CAE;
 using Prisarix.Common.Nets;
 using Prisarix.Data;
 using Prisarix.Kit.Reflection;
-using Prisarix.Studio.Model.Common;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 

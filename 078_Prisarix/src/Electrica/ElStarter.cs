@@ -3,7 +3,6 @@ using System.Text;
 using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.CAE.Model.BoM.Spec;
-using Prisarix.CAE.Model.Fider;
 using Prisarix.Data;
 using Prisarix.Extensions;
 using Prisarix.Kit.Reflection;

@@ -8,7 +8,6 @@ using Prisarix.CAE.Model.TableService;
 using Prisarix.Data;
 using Prisarix.Extensions;
 using Prisarix.Kit.Localization;
-using Prisarix.Kit.Serialization;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.ESN.Gx;
 using static Prisarix.ObjectLib.ESN.Gx.PropertyVisible.PropertyVisible;

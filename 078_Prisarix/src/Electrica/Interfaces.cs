@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.Acad.Objects;
 using Prisarix.Cad;
-using Prisarix.Cad.Model.Ascad;
 using Prisarix.Common.Nets;
 using Prisarix.Controls.UI;
 using Prisarix.CAE;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using static Prisarix.OS;
 using Prisarix.SCS.AddIn.Reports.CableDictionary.MainLineReport;
-using Prisarix.CAE.Report.Cmds;
 
 namespace Prisarix.SCS.Reports
 {

@@ -1,6 +1,5 @@
 using Prisarix.CAE;
 using Prisarix.CAE.Report;
-using Prisarix.Cad.Model;
 
 namespace Prisarix.SCS.Reports
 {

@@ -1,7 +1,5 @@
 using Prisarix.CAE;
 using Prisarix.CAE.Report._Common;
-using Prisarix.CAE.Report.Cmds;
-using Prisarix.Cad.Model;
 using static Prisarix.OS;
 using Prisarix.SCS.AddIn.Reports.CableDictionary.WpToCrossReport;
 using Prisarix.Studio.DocCore;

@@ -7,7 +7,6 @@ using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
 using Prisarix.ObjectLib.WireCommon.Db;
-using Prisarix.Studio.Core.PropertyGrid.Categories;
 using Prisarix.Electrica.Calc.Localization;
 using Prisarix.Platform;
 using Prisarix.Studio.Localization;

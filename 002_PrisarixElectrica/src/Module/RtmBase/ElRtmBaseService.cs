@@ -10,7 +10,6 @@ using Prisarix.Platform;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
-using Prisarix.Studio.Kit.Resources;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;

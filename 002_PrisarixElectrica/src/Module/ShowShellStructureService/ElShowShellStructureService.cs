@@ -9,9 +9,6 @@ using Prisarix.Acad.Net;
 using Prisarix.Acad.Properties;
 using Prisarix.CAE;
 using Prisarix.Cad.Impl;
-using Prisarix.Cad.Toolware;
-using Prisarix.Cad.Toolware.Impl.EquipTool.TraceBuilder;
-using Prisarix.Cad.Toolware.Impl.GcdsTool.ShellStructure;
 using Prisarix.Common.Extensions;
 using Prisarix.Electrica.Localization;
 using Prisarix.ObjectLib.WireCommon.CaeFider.GroupRouter;
@@ -21,7 +18,6 @@ using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.SCS;
-using Prisarix.Studio.Kit.Resources;
 using Prisarix.Utils;
 
 namespace Prisarix.Electrica.Module.ShowShellStructureService;

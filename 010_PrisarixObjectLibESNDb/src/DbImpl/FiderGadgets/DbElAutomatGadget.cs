@@ -1,4 +1,3 @@
-using Prisarix.CAE.Db.Model.FiderGadgets;
 using Prisarix.Data;
 using Prisarix.Extensions;
 using Prisarix.Kit.Reflection;
@@ -10,7 +9,6 @@ using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio;
-using Prisarix.Studio.DataBase;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Utils;
 using System;

@@ -1,4 +1,3 @@
-using Prisarix.CAE.Db.Model.FiderGadgets;
 using Prisarix.Extensions;
 using Prisarix.Kit.Reflection;
 using Prisarix.Kit.RectPropertyControl;
@@ -8,9 +7,7 @@ using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.CAE.Db;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Prisarix.Reflection.Design.Extensions;
 using Prisarix.Studio;
-using Prisarix.Studio.DataBase;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Utils;
 using System;

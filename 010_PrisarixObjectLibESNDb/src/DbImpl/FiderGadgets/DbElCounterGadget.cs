@@ -1,4 +1,3 @@
-using Prisarix.CAE.Db.Model.FiderGadgets;
 using Prisarix.Data;
 using Prisarix.Graphic.Db;
 using Prisarix.Kit.Reflection;
@@ -7,12 +6,9 @@ using Prisarix.ObjectLib.ESN.Db.ElsEnums;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.CAE.Db;
-using Prisarix.Drawing;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Prisarix.Reflection.Design.Extensions;
 using Prisarix.Studio;
-using Prisarix.Studio.DataBase;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Utils;
 using System;

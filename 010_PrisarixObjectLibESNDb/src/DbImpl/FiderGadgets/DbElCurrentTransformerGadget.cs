@@ -1,4 +1,3 @@
-using Prisarix.CAE.Db.Model.FiderGadgets;
 using Prisarix.Data;
 using Prisarix.Kit.Reflection;
 using Prisarix.Kit.RectPropertyControl;
@@ -12,7 +11,6 @@ using Prisarix.Studio.Utils;
 using System;
 using System.ComponentModel;
 using Prisarix.ObjectLib.ESN.Db.Model.FiderGadgets;
-using Prisarix.Studio.DataBase;
 using static Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets.PropertyVisible;
 

@@ -17,7 +17,6 @@ using static Prisarix.Platform.Images;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using static Prisarix.ObjectLib.SCS.Db.Images;
-using Prisarix.Platform.Reflection;
 using Prisarix.Reflection;
 using Prisarix.Studio.Localization;
 using Prisarix.Studio.Reflection;

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using Prisarix.ObjectLib.ESN;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
-using Prisarix.Platform.Navigation;
 using Prisarix.SCS;
 using Prisarix.Studio.Forms;
 using Prisarix.Utils;

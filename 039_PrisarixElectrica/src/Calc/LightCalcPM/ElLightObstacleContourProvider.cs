@@ -7,7 +7,6 @@ using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.ObjectLib.WireCommon.BuildingModel;
 using Prisarix.Utils;
-using Prisarix.Utils.ContourTools;
 using static Guard.ThrowIf;
 
 namespace Prisarix.Electrica.Calc.LightCalcPM

@@ -18,7 +18,6 @@ using Prisarix.ObjectLib.ESN.LumRoomData;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Prisarix.Utils.Extensions;
 using Prisarix.Utils.Point3d;
 
 namespace Prisarix.Electrica.Calc.LightCalcPM

@@ -5,7 +5,6 @@ using Prisarix.Acad;
 using Prisarix.CAE.DotFields;
 using Prisarix.Collections.WriteProtected;
 using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Collections.WriteProtected.Extensions;
 using Prisarix.Electrica.Calc.LightCalcPM.Isolines;
 using Prisarix.Platform.UI.Commands;
 using Prisarix.Utils;

@@ -1,7 +1,6 @@
 using Prisarix.Electrica.Calc.ProjectSettings;
 using Prisarix.Acad;
 using Prisarix.Utils;
-using Prisarix.Utils.Com;
 using Prisarix.ObjectLib.ESN.Gx;
 
 namespace Prisarix.Electrica.Calc.Module

@@ -11,12 +11,10 @@ using Prisarix.ModuleBase;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.CAE;
-using Prisarix.Studio.Core.Platform.UI.UserSettings;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using Prisarix.Electrica.Calc.Enums;
-using Prisarix.Studio.Lib;
 using static Prisarix.OS;
 
 using Guard;

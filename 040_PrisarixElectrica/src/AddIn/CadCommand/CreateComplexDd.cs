@@ -2,7 +2,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.Ifaces;
 using Prisarix.CAE;
-using Prisarix.CAE.Voltage;
 using Prisarix.ObjectLib.ESN;
 using Prisarix.Platform.Localization;
 using System;

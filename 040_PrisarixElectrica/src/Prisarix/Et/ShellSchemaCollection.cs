@@ -1,7 +1,6 @@
 using Prisarix.Electrica;
 using Prisarix.Electrica.AddIn.Localization;
 using Prisarix.Studio.Reflection;
-using Prisarix.Studio.Xml.Serialization;
 using System.Collections.Generic;
 
 namespace Prisarix.Et

@@ -1,7 +1,6 @@
 using System.IO;
 using Prisarix.CAE.Report;
 using static Prisarix.OS;
-using Prisarix.Platform.Model.Base;
 using Prisarix.Studio.Reflection;
 
 namespace Prisarix.Electrica.Reports.LightReport

@@ -5,19 +5,14 @@ using Prisarix.CAE;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Project;
 using Prisarix.CAE.Report._Common;
-using Prisarix.Common.Base;
 using Prisarix.Data;
 using Prisarix.Electrica.AddIn.Reports.ShellReport;
 using static Prisarix.OS;
 using Prisarix.Reflection;
-using Prisarix.Reflection.Model;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.DocCore;
-using Prisarix.Studio.Model.Forms;
 using Prisarix.Studio.Reflection;
-using Prisarix.Studio.Server.Protocol.Response;
 using Prisarix.Studio.Solution;
-using Prisarix.Studio.Solution.DocCore;
 
 namespace Prisarix.Electrica.Reports.ShellReport
 {

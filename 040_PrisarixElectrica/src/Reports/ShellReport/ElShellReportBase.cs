@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using Prisarix.CAE;
 using Prisarix.CAE.Report._Common;
-using Prisarix.Common.Base;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Solution;
 

@@ -5,7 +5,6 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.ScsPanel.Panel;
 using Prisarix.ObjectLib.WireCommon.ScsPanel.Shell;
 using Prisarix.SCS.Localization;
-using Prisarix.Drawing;
 using Prisarix.Platform.Localization;
 
 namespace Prisarix.SCS.CheckModule.Checks;

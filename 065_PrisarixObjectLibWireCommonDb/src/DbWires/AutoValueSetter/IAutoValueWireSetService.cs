@@ -1,13 +1,9 @@
 using System.Collections.Generic;
 using Prisarix.Data;
 using Prisarix.Platform.Localization;
-using Prisarix.Reflection.Limitation;
-using Prisarix.Studio.Model.Drawing;
 using System.Windows;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Reflection;
-using Prisarix.Studio.DocCore.Helper;
-using Prisarix.Studio.TreeView;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWires.AutoValueSetter
 {

@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Prisarix.Acad;
 using Prisarix.Cad;
-using Prisarix.Cad.ExtendedData;
 using Prisarix.CAE.Model;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.Data;

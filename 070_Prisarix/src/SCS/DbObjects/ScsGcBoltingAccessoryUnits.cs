@@ -2,7 +2,6 @@ using System.ComponentModel;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.Data;
 using Prisarix.Extensions;
-using Prisarix.Kit.PropertyPage.Attributes;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbBoltingUnits;

@@ -5,7 +5,6 @@ using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.Data;
 using Prisarix.Data.Localization;
 using Prisarix.Extensions;
-using Prisarix.Kit.PropertyPage.Attributes;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbSegment;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;

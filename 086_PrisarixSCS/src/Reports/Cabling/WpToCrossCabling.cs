@@ -10,7 +10,6 @@ using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Solution;
 using Prisarix.CAE.Report;
 using Prisarix.CAE.Report._Common;
-using Prisarix.Data.Collections;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 

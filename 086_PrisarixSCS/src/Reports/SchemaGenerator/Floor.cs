@@ -1,7 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.Acad.Cad.CadObjects;
 using Prisarix.Acad.Objects;
-using Prisarix.Acad.Struct;
 using Prisarix.Extensions;
 using Prisarix.Studio;
 using Prisarix.Utils;

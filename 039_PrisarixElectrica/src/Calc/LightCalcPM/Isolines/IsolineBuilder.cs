@@ -1,6 +1,5 @@
 using Prisarix.CAE.Isolines;
 using Prisarix.ObjectLib.ESN.LumRoomData.Illumination;
-using Prisarix.Studio.Annotations;
 using Prisarix.Utils;
 using System.Collections.Generic;
 using JetBrains.Annotations;

@@ -1,4 +1,3 @@
-using Prisarix.Studio.Annotations;
 using Prisarix.Utils.Point3d;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using Prisarix.CAE.Isolines;
-using Prisarix.Studio.Annotations;
 using Prisarix.Utils;
 using System.Windows;
 using JetBrains.Annotations;

@@ -1,7 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.CAE.Isolines;
 using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.Studio.Annotations;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 using System;

@@ -2,7 +2,6 @@ using System.ComponentModel.Design;
 using Prisarix.Electrica.Calc.Localization;
 using Prisarix.Kit.Reflection;
 using Prisarix.Platform.Localization;
-using Prisarix.Studio.Lib;
 using Prisarix.Studio.Tree;
 using Guard;
 

@@ -1,13 +1,11 @@
 using System.Collections.Generic;
 using Prisarix.Acad;
-using Prisarix.Acad.Reports.WS;
 using Prisarix.CAE;
 using Prisarix.Electrica.AddIn.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Platform.Project;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
-using Prisarix.Utils.ObjectCombiners;
 
 namespace Prisarix.Electrica.AddIn.Reports.RTM
 {

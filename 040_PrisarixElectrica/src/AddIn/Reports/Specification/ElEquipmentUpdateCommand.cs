@@ -1,6 +1,5 @@
 using JetBrains.Annotations;
 using Prisarix.Acad;
-using Prisarix.Acad.AddIn.SpecificationObjects;
 using Prisarix.CAE;
 using Prisarix.CAE.Db.DatabaseProxyComponent;
 using Prisarix.CAE.Report._Common;

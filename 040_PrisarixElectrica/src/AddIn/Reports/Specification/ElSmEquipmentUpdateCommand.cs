@@ -11,7 +11,6 @@ using Prisarix.WireCommon.Reports;
 using Prisarix.ObjectLib.WireCommon.BuildingModel;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Data;
-using Prisarix.Data.AccessModel;
 using Prisarix.Electrica.AddIn.Properties;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;
 using Prisarix.Acad;

@@ -6,7 +6,6 @@ using Prisarix.SP130;
 using Prisarix.Reflection;
 using Prisarix.Studio.Utils;
 using System.Text;
-using Prisarix.Logging;
 
 namespace Prisarix.ObjectLib.SP130.Tables;
 

@@ -1,11 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.CAE.Model.Markable;
-using Prisarix.CAE.Project.Blocks;
-using Prisarix.CAE.Project.DbObjects;
-using Prisarix.CAE.Project.DbOrganization;
-using Prisarix.CAE.Project.Nets;
-using Prisarix.CAE.Project.scs;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.ObjectLib.SCS.Db.DbPanels;
 using Prisarix.ObjectLib.SCS.Db.Localization;

@@ -2,14 +2,12 @@ using Prisarix.CAE.Db.DbUnits;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.Data;
 using Prisarix.Data.Forms.Design;
-using Prisarix.Kit.Attributes;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.WireCommon.Canals.PropertyBuilder;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbMountSystem.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db.DbWires.FireProofLines;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Reflection;
-using Prisarix.Studio.BoM.Specification.Excel.Model.Category;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbMountSystem
 {

@@ -1,7 +1,6 @@
 using Prisarix.CAE.Db.DatabaseProxyComponent;
 using Prisarix.CAE.Db.DbMaterialSet;
 using Prisarix.CAE.Db.DbMaterialSets;
-using Prisarix.CAE.Model.MaterialsSet;
 using Prisarix.Data;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform;

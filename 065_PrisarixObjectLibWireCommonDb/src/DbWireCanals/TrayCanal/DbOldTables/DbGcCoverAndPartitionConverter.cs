@@ -1,4 +1,3 @@
-using Prisarix.CAE.Db.DataBase;
 using Prisarix.Data;
 using Prisarix.Kit.Reflection;
 using Prisarix.Data.Localization;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using Prisarix.Kit.ImageContainer;
-using Prisarix.Platform.UI.ImageContainer;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGcSystem;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbKnot;
 using Prisarix.Studio.Drawing;

@@ -18,7 +18,6 @@ using Prisarix.Studio;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
-using Prisarix.Utils.Collections;
 
 namespace Prisarix.ObjectLib.WireCommon.BuildingModel
 {

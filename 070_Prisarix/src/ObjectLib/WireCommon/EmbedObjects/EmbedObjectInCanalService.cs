@@ -13,7 +13,6 @@ using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.SCS;
 using Prisarix.Studio;
-using Prisarix.Studio.Linq;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 using System.Collections.Generic;

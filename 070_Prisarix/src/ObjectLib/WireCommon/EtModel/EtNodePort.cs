@@ -10,9 +10,7 @@ using Prisarix.Kit.ItemComposite;
 using Prisarix.Kit.Reflection;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Tree;
-using Prisarix.Studio.Tree.Icons;
 using Prisarix.Utils;
-using Prisarix.Utils.Extensions;
 
 namespace Prisarix.ObjectLib.WireCommon.EtModel;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Prisarix.Acad;
-using Prisarix.Acad.BuildingModel.Trace;
 using Prisarix.Acad.Module;
 using Prisarix.SCS;
 using Prisarix.Utils;

@@ -8,7 +8,6 @@ using Prisarix.ObjectLib.ESN.Gx;
 using Prisarix.ObjectLib.SP130.Enums;
 using Prisarix.Reflection;
 using Prisarix.SP130;
-using Prisarix.Studio.Data;
 using System.Text;
 
 namespace Prisarix.Electrica.ElAppAddIn.GxSettings;

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.Acad.Interop.NativeComponent;
-using Prisarix.Acad.Layout;
-using Prisarix.Acad.Layout.Module;
 using Prisarix.Acad.Module;
 using Prisarix.Acad.Net;
 using Prisarix.CAE;

@@ -4,7 +4,6 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
-using Prisarix.Platform.ObjectModel;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;

@@ -16,7 +16,6 @@ using Prisarix.SCS.AddIn.Localization;
 using Prisarix.SCS.Reports;
 using Prisarix.Studio;
 using Prisarix.Studio.DocCore;
-using Prisarix.Studio.DocCore._Common;
 
 namespace Prisarix.SCS.AddIn.Reports.WorkPlaceReport
 {

@@ -34,7 +34,6 @@ using Prisarix.Platform.UI;
 using Prisarix.Reflection;
 using Prisarix.SCS;
 using Prisarix.Studio.Tree;
-using Prisarix.Studio.Ui.Controls;
 using Prisarix.Utils;
 
 namespace Prisarix.ObjectLib.Core.Canals.CanalService

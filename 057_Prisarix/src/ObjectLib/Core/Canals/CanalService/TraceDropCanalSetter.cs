@@ -5,7 +5,6 @@ using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Acad.Net;
 using Prisarix.CAE.Module;
-using Prisarix.CAE.Module.ControlStrategies;
 using Prisarix.Extensions;
 using Prisarix.ObjectLib.WireCommon.Traces.Trace;
 using Prisarix.SCS;

@@ -10,7 +10,6 @@ using JetBrains.Annotations;
 using Prisarix.CAE;
 using Prisarix.Cad;
 using Prisarix.ObjectLib.WireCommon.Etm;
-using Prisarix.Studio.Specification;
 using Prisarix.Utils;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 

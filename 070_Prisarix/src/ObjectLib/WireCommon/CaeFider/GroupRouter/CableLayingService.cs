@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Acad;
-using Prisarix.CAE.CaservObjects;
 using Prisarix.ModuleBase;
-using Prisarix.ModuleBase.Image;
 using Prisarix.ObjectLib.WireCommon.CaeFider.GroupRouter.AllowCableCheckers;
-using Prisarix.Platform.PlugIns.Kit.Image;
 using Prisarix.SCS;
 using Prisarix.Utils;
 

@@ -10,7 +10,6 @@ using Prisarix.Acad.Ifaces;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Localization;
 using Prisarix.Acad.Net;
-using Prisarix.Acad.Net.Delta.Model;
 using Prisarix.Acad.Objects;
 using Prisarix.CAE;
 using Prisarix.CAE.Project;

@@ -5,7 +5,6 @@ using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Ifaces.Contours;
-using Prisarix.Acad.Ifaces.Models;
 using Prisarix.CAE.Module.BuildingModel.TerritoryServices;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.CAE.TreeFloatingPropertyPage;

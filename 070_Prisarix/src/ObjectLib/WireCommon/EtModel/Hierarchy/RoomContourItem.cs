@@ -5,7 +5,6 @@ using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Tree;
-using Prisarix.Utils.Observable;
 using System;
 using System.Collections.Generic;
 

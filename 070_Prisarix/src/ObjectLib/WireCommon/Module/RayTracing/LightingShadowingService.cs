@@ -6,7 +6,6 @@ using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Net;
 using Prisarix.Acad.RayTracing;
-using Prisarix.BuildingModel;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;

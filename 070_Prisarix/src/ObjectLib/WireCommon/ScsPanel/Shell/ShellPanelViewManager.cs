@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Prisarix.Acad;
-using Prisarix.Acad.Interop.Autocad;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.ObjectLib.WireCommon.Db.DbScs.Panels;
 

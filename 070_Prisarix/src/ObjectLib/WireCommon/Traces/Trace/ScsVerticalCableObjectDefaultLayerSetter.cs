@@ -1,7 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.Acad.Objects;
 using Prisarix.Acad.Objects.DefaultDataSetter;
-using Prisarix.Kit.Tools.Dictionary;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS;

@@ -1,11 +1,9 @@
 using System;
 using JetBrains.Annotations;
 using Prisarix.Acad;
-using Prisarix.Acad.Db;
 using Prisarix.Acad.Module;
 using Prisarix.Acad.Net.VerticalObjects;
 using Prisarix.CAE;
-using Prisarix.Common.Data;
 using Prisarix.ObjectLib.WireCommon.Canals;
 using Prisarix.ObjectLib.WireCommon.Traces.Wire;
 using Prisarix.ObjectLib.WireCommon.Traces.Wire.CableSegment;

@@ -2,7 +2,6 @@ using Prisarix.Extensions;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.CabelSupply;
 using Prisarix.Platform.Localization;
-using Prisarix.Studio.DataBase.Model;
 
 namespace Prisarix.ObjectLib.ESN.Equipment.Boards
 {

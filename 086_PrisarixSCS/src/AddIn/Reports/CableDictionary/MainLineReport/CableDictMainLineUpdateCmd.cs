@@ -16,7 +16,6 @@ using Prisarix.Platform.PlatformIfaces;
 using Prisarix.SCS.Localization;
 using Prisarix.SCS.Reports;
 using Prisarix.Studio.Core;
-using Prisarix.Studio.Core.Commands;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Properties;
 using Prisarix.Studio.Solution;

@@ -11,7 +11,6 @@ using Prisarix.Platform.PlatformIfaces;
 using Prisarix.SCS.AddIn.Localization;
 using Prisarix.SCS.Reports;
 using Prisarix.Studio.Core;
-using Prisarix.Studio.Core.Commands;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Utils;
 using Prisarix.SCS;

@@ -4,7 +4,6 @@ using System.Linq;
 using Prisarix.CAE;
 using Prisarix.Electrica;
 using Prisarix.Kit;
-using Prisarix.Kit.Ex;
 using Prisarix.Common.Extensions;
 using Prisarix.Extensions;
 using System.Diagnostics.CodeAnalysis;

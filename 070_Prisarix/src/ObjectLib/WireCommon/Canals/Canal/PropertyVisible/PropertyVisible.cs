@@ -4,7 +4,6 @@ using Prisarix.Data;
 using Prisarix.Kit.Reflection;
 using Prisarix.Studio;
 using Prisarix.Studio.Utils;
-using Prisarix.Studio.VersionControl;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 using Prisarix.SCS;
 using Prisarix.Acad;
