@@ -84,20 +84,20 @@ public sealed class ElAutomat : ElFiderGadget, IElAutomat, IElAutomatVisibilityP
             // never starts with a separator.
             switch (Db.CurrentChoice)
             {
-                case ElCurrentChoiseEnum.ByMultiplicity:
+                case ElCurrentChoiseEnum.BY_MULTIPLICITY:
                     if (!string.IsNullOrEmpty(resultStr))
                         resultStr += ", ";
                     // Reads the coefficient and release current from the feeder, not from this
                     // device's own settings.
                     resultStr += "Im = " + DoubleParser.ToString(Fider.MultiplicityAutomatCoef) + "*Ir";
                     break;
-                case ElCurrentChoiseEnum.ByCurrent:
+                case ElCurrentChoiseEnum.BY_CURRENT:
                     if (!string.IsNullOrEmpty(resultStr))
                         resultStr += ", ";
                     resultStr += string.Format(ElsLocalizationDictionary.Name12252
                         .GetLocalizedString(), DoubleParser.ToString(Fider.ReleaseCurrent));
                     break;
-                case ElCurrentChoiseEnum.ByCharacterCurve:
+                case ElCurrentChoiseEnum.BY_CURVE:
                     if (!string.IsNullOrEmpty(resultStr))
                         resultStr += ", ";
                     resultStr += string.Format(ElsLocalizationDictionary.Name12253
@@ -147,7 +147,7 @@ public sealed class ElAutomat : ElFiderGadget, IElAutomat, IElAutomatVisibilityP
         {
             if (Db == null)
                 return 0;
-            if (CurrentChoice == ElCurrentChoiseEnum.ByMultiplicity)
+            if (CurrentChoice == ElCurrentChoiseEnum.BY_MULTIPLICITY)
             {
                 return Db.IsHeatGuard
                     ? InstCurrent*MultiplicityAutomatCoef
@@ -155,7 +155,7 @@ public sealed class ElAutomat : ElFiderGadget, IElAutomat, IElAutomatVisibilityP
             }
             // For a characteristic curve the upper coefficient of the curve is used, so the result
             // is the largest tripping current of that curve.
-            if (CurrentChoice == ElCurrentChoiseEnum.ByCharacterCurve)
+            if (CurrentChoice == ElCurrentChoiseEnum.BY_CURVE)
             {
                 return Db.IsHeatGuard
                     ? InstCurrent*Db.AutomatReleaseMaxCoef
@@ -287,7 +287,7 @@ public sealed class ElAutomat : ElFiderGadget, IElAutomat, IElAutomatVisibilityP
     public bool IsKzGuard => Db is {IsKzGuard: true};
     
     [Property(Visible = false)]
-    public ElCurrentChoiseEnum CurrentChoice => Db?.CurrentChoice ?? ElCurrentChoiseEnum.ByCurrent;
+    public ElCurrentChoiseEnum CurrentChoice => Db?.CurrentChoice ?? ElCurrentChoiseEnum.BY_CURRENT;
 
     [UgoProperty]
     [DynamicPropertyFilter(typeof(IsKzGuardCurrentChoiceByCurrent))]
@@ -494,16 +494,16 @@ public sealed class ElAutomat : ElFiderGadget, IElAutomat, IElAutomatVisibilityP
                     .GetLocalizedString(), DoubleParser.ToString(InstCurrent));
             }
             // At most one short-circuit part appears, because CurrentChoice has a single value.
-            if (IsKzGuard && CurrentChoice == ElCurrentChoiseEnum.ByMultiplicity)
+            if (IsKzGuard && CurrentChoice == ElCurrentChoiseEnum.BY_MULTIPLICITY)
             {
                 s += $"Km={DoubleParser.ToString(MultiplicityAutomatCoef)}   ";
             }
-            if (IsKzGuard && CurrentChoice == ElCurrentChoiseEnum.ByCurrent)
+            if (IsKzGuard && CurrentChoice == ElCurrentChoiseEnum.BY_CURRENT)
             {
                 s += string.Format(ElsLocalizationDictionary.Name10156
                     .GetLocalizedString(),    DoubleParser.ToString(ReleaseCurrent));
             }
-            if (IsKzGuard && CurrentChoice == ElCurrentChoiseEnum.ByCharacterCurve)
+            if (IsKzGuard && CurrentChoice == ElCurrentChoiseEnum.BY_CURVE)
             {
                 s += $"Tm={AutomatCharReleaseType}   ";
             }

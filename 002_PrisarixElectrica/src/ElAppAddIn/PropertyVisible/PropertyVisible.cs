@@ -272,7 +272,7 @@ public class PropertyVisible
 
         public bool Visible =>
             (new FiderWrapperIsSafeAutomat(_fiderProvider)).Visible &&
-            _fiderProvider.EsnFider.HasCurrentReleaseScale == ElCurrentChoiseEnum.byMultiplicity;
+            _fiderProvider.EsnFider.HasCurrentReleaseScale == ElCurrentChoiseEnum.BY_MULTIPLICITY;
     }
 
 
