@@ -5,7 +5,6 @@ using Prisarix.Acad.Net;
 using Prisarix.Acad.StructureCompose;
 using Prisarix.CAE;
 using Prisarix.CAE.Module;
-using Prisarix.CAE.Module.StructureCompose;
 using Prisarix.ModuleBase;
 using Prisarix.ObjectLib.SCS;
 using Prisarix.ObjectLib.SCS.Db.DbPhone;

@@ -14,7 +14,6 @@ using Prisarix.Kit.PropertyPage;
 using Prisarix.Kit.Reflection;
 using Prisarix.Reflection;
 using Prisarix.Utils;
-using Prisarix.Graphic.Protectors;
 using System.Drawing;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.CAE.Model.BoM.Spec;

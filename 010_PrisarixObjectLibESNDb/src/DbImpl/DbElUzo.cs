@@ -1,10 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using Prisarix.CAE.Db.Attributes;
 using Prisarix.CAE.Db.Evos.Attributes;
-using Prisarix.CAE.Model.BoM.ChartNodes;
-using Prisarix.CAE.Model.BoM.ChartNodes.Products;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.Common;
 using Prisarix.Common.Extensions;

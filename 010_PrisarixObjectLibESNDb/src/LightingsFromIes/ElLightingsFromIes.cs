@@ -14,7 +14,6 @@ using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
-using Prisarix.Utils.Api;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

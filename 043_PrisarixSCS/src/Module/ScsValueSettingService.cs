@@ -7,7 +7,6 @@ using Prisarix.Acad.Localization;
 using Prisarix.Acad.Net;
 using Prisarix.Acad.Settings;
 using Prisarix.Acad.UgoEditor;
-using Prisarix.Cad.Toolware.Settings;
 using Prisarix.CAE.GUI;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Model.Localization;

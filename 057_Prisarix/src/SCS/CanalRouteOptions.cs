@@ -1,7 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.Acad.FloatingPropertyPage;
 using Prisarix.Acad.SlopeTraceKit;
-using Prisarix.CAE.Db.View;
 using Prisarix.CAE.Module;
 using Prisarix.CAE.Module.TraceRouter;
 using Prisarix.Extensions;

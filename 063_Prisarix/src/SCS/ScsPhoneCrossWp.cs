@@ -4,7 +4,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.Objects.DefaultDataSetter;
 using Prisarix.CAE;
 using Prisarix.CAE.Model.BoM.Spec;
-using Prisarix.Common.BIM.ValueObjects;
 using Prisarix.ObjectLib.SCS.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;

@@ -10,7 +10,6 @@ using Prisarix.Platform.Localization;
 using Prisarix.Studio.Forms;
 using Prisarix.Studio.WPF.PropertyGrid;
 using Prisarix.Utils;
-using Prisarix.Utils.Exceptions;
 using Prisarix.Utils.Point3d;
 
 namespace Prisarix.Electrica

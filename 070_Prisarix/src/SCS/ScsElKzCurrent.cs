@@ -9,8 +9,6 @@ using Prisarix.Extensions;
 using Prisarix.Kit.Reflection;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Prisarix.Acad.ExtendedWindow;
-using Prisarix.Common.Math;
 using Prisarix.Common.Guard;
 using static Prisarix.ObjectLib.WireCommon.CabelSupply.PropertyVisible.PropertyVisible;
 using Prisarix.Utils;

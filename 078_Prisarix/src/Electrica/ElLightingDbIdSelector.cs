@@ -1,8 +1,6 @@
 namespace Prisarix.Electrica
 {
     using System;
-    using Prisarix.Acad.Accessibility;
-    using Prisarix.Acad.Db;
     using Prisarix.Data;
     using Prisarix.Data.UI;
     using Prisarix.ObjectLib.ESN.Db;

@@ -7,9 +7,6 @@ using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
 using Prisarix.ObjectLib.WireCommon.Db;
-using Prisarix.ObjectLib.WireCommon.Er;
-using Prisarix.ObjectLib.WireCommon.Er.User;
-using Prisarix.Studio.Core.PropertyGrid.Categories;
 using Prisarix.Electrica.Calc.Localization;
 using Prisarix.Platform;
 using Prisarix.Studio.Localization;
@@ -275,7 +272,7 @@ public class PropertyVisible
 
         public bool Visible =>
             (new FiderWrapperIsSafeAutomat(_fiderProvider)).Visible &&
-            _fiderProvider.EsnFider.HasCurrentReleaseScale == ElCurrentChoiseEnum.byMultiplicity;
+            _fiderProvider.EsnFider.HasCurrentReleaseScale == ElCurrentChoiseEnum.BY_MULTIPLICITY;
     }
 
 

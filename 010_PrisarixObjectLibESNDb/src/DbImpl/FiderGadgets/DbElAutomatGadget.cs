@@ -1,4 +1,3 @@
-using Prisarix.CAE.Db.Model.FiderGadgets;
 using Prisarix.Data;
 using Prisarix.Extensions;
 using Prisarix.Kit.Reflection;

@@ -10,7 +10,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.CAE.Localization;
-using Prisarix.CAE.Model.Project;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.Data;
 using Prisarix.Electrica.Calc.Localization;

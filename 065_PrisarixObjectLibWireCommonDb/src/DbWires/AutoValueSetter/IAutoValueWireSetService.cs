@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Prisarix.Data;
 using Prisarix.Platform.Localization;
-using Prisarix.Reflection.Limitation;
 using System.Windows;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Reflection;

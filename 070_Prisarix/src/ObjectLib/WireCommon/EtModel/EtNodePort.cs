@@ -11,7 +11,6 @@ using Prisarix.Kit.Reflection;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
-using Prisarix.Utils.Extensions;
 
 namespace Prisarix.ObjectLib.WireCommon.EtModel;
 
