@@ -8,6 +8,10 @@ dotnet build tests/Prisarix.Tests/Prisarix.Tests.csproj -v q -clp:NoSummary -nol
 # the CDS HTTP server and the collaboration server stand-in, which the server tests start on loopback
 dotnet build build/Eldeza.Cds.Server.Http/Eldeza.Cds.Server.Http.csproj -v q -clp:NoSummary -nologo
 dotnet build stubs/CollaborationServer/CollaborationServer.csproj -v q -clp:NoSummary -nologo
+# the CAD host stand-in (an exe named ncad that starts the add-in and runs its commands by name), with the native
+# stand-ins of the host's core built beside it; the CAD tests start stubs/CadHost/Host/bin/Debug/net48/ncad.exe
+dotnet build stubs/CadHost/Host/Host.csproj -v q -clp:NoSummary -nologo
+bash stubs/CadHost/native/build.sh stubs/CadHost/Host/bin/Debug/net48
 runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 out=tests/Prisarix.Tests/bin/Debug/net48
 set +e

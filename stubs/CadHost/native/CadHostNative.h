@@ -20,3 +20,34 @@ inline std::u16string FromWide(const wchar16* text)
 {
     return text == nullptr ? std::u16string() : std::u16string(text);
 }
+
+// The native string the wrappers exchange (021 ArxStringInterop): an object whose one field points to its string
+// data. For an "out string" the wrapper makes an empty one that the method fills; for a "ref string" it makes one
+// around data made from the managed text.
+struct ArxStringData
+{
+    std::u16string value;
+};
+
+struct ArxString
+{
+    ArxStringData* data;
+};
+
+// The add-in's result codes (028 ERRCODE.cs), only those the stand-in returns.
+enum ErrCode : int
+{
+    sOK = 1,
+    eFAIL = 3,
+    eNOINTERFACE = 4,
+};
+
+// The base of every native component (the add-in's IWlAppModuleComponent, vtable slots 0-4 in its order).
+struct WlAppModuleComponent
+{
+    virtual void GetComponentModuleName(ArxString* name) = 0;
+    virtual void GetComponentName(ArxString* name) = 0;
+    virtual ErrCode GetComponentSupportIfaces(void* ifaceNames) = 0;
+    virtual ErrCode Initialize() = 0;
+    virtual void* GetIfaceByName(ArxString* ifaceName) = 0;
+};

@@ -1,5 +1,6 @@
 // Stand-in for the CAD host's CwCenterCore.dll (see CadHostNative.h): the module storage that holds the running
-// application's information, and the native strings the wrappers exchange.
+// application's information, the native strings the wrappers exchange, and the native components it hands out
+// by interface name (NativeComponents.cpp).
 #include "CadHostNative.h"
 
 struct ModuleStorage
@@ -27,3 +28,18 @@ CW_EXPORT void IWlModuleStorage_setApplicationVersion(ModuleStorage* storage, co
 CW_EXPORT void IWlModuleStorage_setBuildVersion(ModuleStorage* storage, const wchar16* value) { storage->buildVersion = FromWide(value); }
 CW_EXPORT void IWlModuleStorage_setApplicationIcon(ModuleStorage* storage, const wchar16* value) { storage->applicationIcon = FromWide(value); }
 CW_EXPORT void IWlModuleStorage_setCountLicProtection(ModuleStorage* storage, int count) { storage->countLicProtection = count; }
+
+// The native strings of the wrappers: an empty one for an "out string", its buffer to read it back.
+CW_EXPORT ArxString* getArxStringInstance() { return new ArxString{ new ArxStringData() }; }
+CW_EXPORT void deleteArxStringInstance(ArxString* instance) { delete instance->data; delete instance; }
+CW_EXPORT const wchar16* getArxStringBuffer(ArxString* instance) { return instance->data->value.c_str(); }
+CW_EXPORT ArxStringData* getArxStringDataInstance(const wchar16* value) { return new ArxStringData{ FromWide(value) }; }
+CW_EXPORT void deleteArxStringDataInstance(ArxStringData* data) { delete data; }
+
+// The native component that implements the interface of that name (without namespace), null for none.
+WlAppModuleComponent* FindComponent(const std::u16string& interfaceName);
+
+CW_EXPORT void* AcrxCoreService_getIface(const wchar16* interfaceName)
+{
+    return FindComponent(FromWide(interfaceName));
+}

@@ -3,6 +3,10 @@
 # DllImport gives, which Mono loads as it is named.
 set -e
 out=$1; src=$(dirname "$0")
-for lib in CwWoEngine CwWiseObject CwDocService CwCenterCore; do
-  g++ -std=c++17 -shared -fPIC -O1 -o "$out/$lib.dll" "$src/$lib.cpp"
+for lib in CwWoEngine CwWiseObject CwDocService; do
+  g++ -std=c++17 -shared -fPIC -O1 -Wl,-soname,$lib.dll -o "$out/$lib.dll" "$src/$lib.cpp"
 done
+g++ -std=c++17 -shared -fPIC -O1 -Wl,-soname,CwCenterCore.dll -o "$out/CwCenterCore.dll" "$src/CwCenterCore.cpp" "$src/NativeComponents.cpp"
+# The system functions of the host process that Mono on Linux lacks: the library loader and the message box.
+g++ -std=c++17 -shared -fPIC -O1 -o "$out/kernel32.dll" "$src/Kernel32.cpp" -ldl
+g++ -std=c++17 -shared -fPIC -O1 -o "$out/user32.dll" "$src/User32.cpp"

@@ -1,0 +1,127 @@
+// Stand-in (CAD host, not the product): the CAD program that loads the add-in. Its exe is named "ncad", so the
+// add-in takes the process for a CAD process (051 Utils/CadPlatform.cs). It does the CAD's part: starts the
+// platform the way the add-in's load does (InitializeContainer, then the module storage's RunSystem), then runs the
+// [CadCommand]s named on its command line: the add-in's command register adds each command to the host's command
+// table (ICadCommandService.AddCommand, with the function to call), and the host calls that function by name.
+//
+// Usage: mono ncad.exe [command name ...]
+// Output, one line each: "start: ok" or "start: failed <exception>", then per command "command <name>: ran",
+// "command <name>: not registered" or "command <name>: failed <errors>"; "registered: <names>" lists the
+// commands in the host's table; lines of the native stand-ins (e.g. the protection manager's) go to the error output. Exit code: 0 when the start and every command ran, 1 otherwise.
+// "mono ncad.exe --vtables" prints, for each [NativeComponent] interface, its methods in the vtable slot order in
+// which the add-in's wrappers call them (what the native stand-ins in ../native must follow).
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Runtime.InteropServices;
+using Prisarix;
+using Prisarix.ModuleBase;
+
+namespace CadHost
+{
+    internal static class Program
+    {
+        // The host's own command line in its native part (../native/NativeComponents.cpp).
+        [DllImport("CwCenterCore.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern int CadHost_getCommandCount();
+
+        [DllImport("CwCenterCore.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern IntPtr CadHost_getCommandName(int index);
+
+        [DllImport("CwCenterCore.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode)]
+        private static extern int CadHost_runCommand(string name);
+
+        private static int Main(string[] args)
+        {
+            if (args.Length == 1 && args[0] == "--vtables")
+            {
+                InteropAssembly.PrintVtables(typeof(CwPlatform).Assembly);
+                return 0;
+            }
+
+            Console.WriteLine($"host: process {Process.GetCurrentProcess().ProcessName}");
+            // The host shows no dialogs: the add-in reports errors without asking.
+            CwPlatform.Silent = true;
+            var errors = new List<string>();
+            ListenToExceptionLogger(errors);
+
+            try
+            {
+                var failed = InteropAssembly.Build(typeof(CwPlatform).Assembly, Console.WriteLine);
+                foreach (var failure in failed)
+                {
+                    Console.WriteLine($"interop failed: {failure}");
+                }
+
+                CwPlatform.InitializeContainer();
+                Console.WriteLine($"platform: {CwPlatform.CadPlatform}");
+                CwPlatform.ResolveNotNull<ICwModuleStorage>().RunSystem();
+                Console.WriteLine("start: ok");
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine($"start: failed {ex}");
+                return 1;
+            }
+
+            // The commands the add-in added to the host's command table (its command register adds each one there).
+            var names = Enumerable.Range(0, CadHost_getCommandCount()).Select(i => Marshal.PtrToStringUni(CadHost_getCommandName(i))).ToList();
+            Console.WriteLine($"registered: {string.Join(" ", names)}");
+
+            var exitCode = 0;
+            foreach (var name in args)
+            {
+                errors.Clear();
+                var found = 0;
+                try
+                {
+                    // As the CAD's command line does: the host calls the function the add-in gave for the command;
+                    // the add-in's command handler logs what a command throws.
+                    found = CadHost_runCommand(name);
+                }
+                catch (Exception ex)
+                {
+                    errors.Add(ex.ToString());
+                }
+
+                if (found == 0 && errors.Count == 0)
+                {
+                    Console.WriteLine($"command {name}: not registered");
+                    exitCode = 1;
+                }
+                else if (errors.Count == 0)
+                {
+                    Console.WriteLine($"command {name}: ran");
+                }
+                else
+                {
+                    Console.WriteLine($"command {name}: failed {string.Join(" | ", errors)}");
+                    exitCode = 1;
+                }
+            }
+
+            return exitCode;
+        }
+
+        /// <summary>
+        /// The add-in's command handler logs a command's exception through its ExceptionLogger (not in every build of
+        /// the library yet, so it is found by name): each one logged is added to the errors.
+        /// </summary>
+        private static void ListenToExceptionLogger(List<string> errors)
+        {
+            var loggerEvent = typeof(CwPlatform).Assembly.GetType("Prisarix.Studio.Utils.ExceptionLogger")?.GetEvent("ExceptionOccured");
+            if (loggerEvent == null)
+            {
+                return;
+            }
+
+            EventHandler<EventArgs> onLogged = (sender, e) =>
+            {
+                var errorInfo = e.GetType().GetProperty("ErrorInfo")?.GetValue(e);
+                errors.Add(errorInfo?.GetType().GetProperty("Description")?.GetValue(errorInfo) as string ?? "logged exception");
+            };
+            loggerEvent.AddEventHandler(null, Delegate.CreateDelegate(loggerEvent.EventHandlerType, onLogged.Target, onLogged.Method));
+        }
+    }
+}
