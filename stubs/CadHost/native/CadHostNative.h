@@ -51,3 +51,13 @@ struct WlAppModuleComponent
     virtual ErrCode Initialize() = 0;
     virtual void* GetIfaceByName(ArxString* ifaceName) = 0;
 };
+
+// The native arrays the wrappers exchange (021 ArxArrayInterop): data, size, capacity, growth step.
+template <typename T>
+struct ArxArray
+{
+    T* data;
+    int size;
+    int maxSize;
+    int growBy;
+};

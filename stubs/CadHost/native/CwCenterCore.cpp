@@ -36,6 +36,43 @@ CW_EXPORT const wchar16* getArxStringBuffer(ArxString* instance) { return instan
 CW_EXPORT ArxStringData* getArxStringDataInstance(const wchar16* value) { return new ArxStringData{ FromWide(value) }; }
 CW_EXPORT void deleteArxStringDataInstance(ArxStringData* data) { delete data; }
 
+// An object's id in the host's project: its handle in the drawing and the drawing's paper id (028 GlobalId).
+struct GlobalId
+{
+    unsigned int low;
+    unsigned int high;
+    int paperId;
+};
+
+// The native arrays of strings, integers and object ids that the wrappers make for array arguments (021 ArxArrayUtils).
+CW_EXPORT ArxArray<ArxString>* CreateCstrArray(int size)
+{
+    auto array = new ArxArray<ArxString>{ size > 0 ? new ArxString[size] : nullptr, size, size, 8 };
+    for (int i = 0; i < size; ++i)
+    {
+        array->data[i].data = new ArxStringData();
+    }
+    return array;
+}
+
+CW_EXPORT void DeleteCstrArray(ArxArray<ArxString>* array)
+{
+    for (int i = 0; i < array->size; ++i)
+    {
+        delete array->data[i].data;
+    }
+    delete[] array->data;
+    delete array;
+}
+
+CW_EXPORT ArxArray<int>* CreateIntArray(int size) { return new ArxArray<int>{ size > 0 ? new int[size]() : nullptr, size, size, 8 }; }
+
+CW_EXPORT void DeleteIntArray(ArxArray<int>* array) { delete[] array->data; delete array; }
+
+CW_EXPORT ArxArray<GlobalId>* CreateGlobalIdArray(int size) { return new ArxArray<GlobalId>{ size > 0 ? new GlobalId[size]() : nullptr, size, size, 8 }; }
+
+CW_EXPORT void DeleteGlobalIdArray(ArxArray<GlobalId>* array) { delete[] array->data; delete array; }
+
 // The native component that implements the interface of that name (without namespace), null for none.
 WlAppModuleComponent* FindComponent(const std::u16string& interfaceName);
 

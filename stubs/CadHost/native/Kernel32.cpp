@@ -1,6 +1,7 @@
 // Stand-in for the library loader of the host process's system (kernel32.dll), as Mono on Linux lacks it: the
 // add-in loads the host's libraries and finds their functions by name (051 Utils/NativeMethods.cs, used by 021's
-// ArxArrayUtils). A library is looked for among those loaded, then beside this one.
+// ArxArrayUtils). A library is looked for among those loaded, then beside this one. Built as CadHostKernel32.dll,
+// which Prisarix.dll.config names for these two functions.
 #include "CadHostNative.h"
 #include <dlfcn.h>
 

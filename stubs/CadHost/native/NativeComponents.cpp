@@ -1,7 +1,9 @@
 // Stand-in for the native components of the CAD host's core (see CadHostNative.h), which AcrxCoreService_getIface
 // hands out by the name of the add-in's [NativeComponent] interface. Each is a C++ object whose virtual methods lie
 // in the vtable order in which the add-in's wrapper generator (021 MethodGenerator) calls them: the methods of the
-// base interfaces first, then the interface's own, in declaration order. Only the methods the add-in calls do work.
+// base interfaces first, then the interface's own, overloads of one name in reverse order ("mono ncad.exe --vtables"
+// prints them). Only the methods the add-in calls are written; a slot before them that it does not call is a
+// placeholder (SLOT) that says so on the error output and answers 0.
 #include "CadHostNative.h"
 #include <cstdio>
 #include <cctype>
@@ -9,6 +11,14 @@
 
 namespace
 {
+    long NotInStandIn(const char* member)
+    {
+        std::fprintf(stderr, "%s is not in the CAD host stand-in\n", member);
+        return 0;
+    }
+
+#define SLOT(index, member) virtual long Slot##index() { return NotInStandIn(member); }
+
     std::u16string ToU16(const char* text)
     {
         std::u16string result;
@@ -75,8 +85,102 @@ namespace
         }
     };
 
+    // IEngProjectService: the host's project of drawings. The stand-in has no project open, so a command locks no
+    // project documents.
+    struct EngProjectService : WlAppModuleComponent
+    {
+        SLOT(5, "IEngProjectService.OpenProject")
+        SLOT(6, "IEngProjectService.CloseProject")
+        SLOT(7, "IEngProjectService.SaveProject")
+        virtual bool IsProjectOpened() = 0;
+        SLOT(9, "IEngProjectService.AddNewPaper")
+        SLOT(10, "IEngProjectService.AddExistingPaper")
+        SLOT(11, "IEngProjectService.RemPaper(int)")
+        SLOT(12, "IEngProjectService.RemPaper(string)")
+        SLOT(13, "IEngProjectService.GetPaperList")
+        SLOT(14, "IEngProjectService.HasPaper")
+        SLOT(15, "IEngProjectService.CheckCanOpenFile")
+        SLOT(16, "IEngProjectService.GetPaperId")
+        SLOT(17, "IEngProjectService.GetPaperName")
+        SLOT(18, "IEngProjectService.ShowPaperInner")
+        SLOT(19, "IEngProjectService.HidePaper")
+        SLOT(20, "IEngProjectService.IsPaperVisible")
+        SLOT(21, "IEngProjectService.isCurrentPageInProject")
+        SLOT(22, "IEngProjectService.IsQuiescentState")
+        SLOT(23, "IEngProjectService.IsCurPaperPrisarix")
+        SLOT(24, "IEngProjectService.IsClosePossible")
+        SLOT(25, "IEngProjectService.GetPaperData")
+        SLOT(26, "IEngProjectService.SetPaperData")
+        SLOT(27, "IEngProjectService.GetPaperFormats")
+        SLOT(28, "IEngProjectService.GetPaperFormat")
+        SLOT(29, "IEngProjectService.ActivateCadWindowInner")
+        SLOT(30, "IEngProjectService.GetCadWindowHandle")
+        virtual void LockProjectDocs() = 0;
+        virtual void UnlockProjectDocs() = 0;
+    };
+
+    struct EngProjectServiceStandIn : Component<EngProjectService>
+    {
+        int lockCount = 0;
+        EngProjectServiceStandIn() : Component("EngProjectService") {}
+        bool IsProjectOpened() override { return false; }
+        void LockProjectDocs() override { ++lockCount; }
+        void UnlockProjectDocs() override
+        {
+            if (lockCount > 0) --lockCount;
+        }
+    };
+
+    // ICwCadDocService: the host's documents. The stand-in has one drawing, which is the current one.
+    struct CwCadDocService : WlAppModuleComponent
+    {
+        SLOT(5, "ICwCadDocService.OpenAcadDrawing")
+        SLOT(6, "ICwCadDocService.CloseAcadDrawing")
+        SLOT(7, "ICwCadDocService.ActivateAcadDrawing")
+        SLOT(8, "ICwCadDocService.IsDrawningOpened(CadDatabasePtr)")
+        SLOT(9, "ICwCadDocService.IsDrawningOpened(string)")
+        SLOT(10, "ICwCadDocService.CloseCurrentDwg")
+        SLOT(11, "ICwCadDocService.SaveCurrentDwgAs")
+        virtual ErrCode GetCurrentDwg(ArxString* fileName) = 0;
+    };
+
+    struct CwCadDocServiceStandIn : Component<CwCadDocService>
+    {
+        CwCadDocServiceStandIn() : Component("CwCadDocService") {}
+        ErrCode GetCurrentDwg(ArxString* fileName) override
+        {
+            fileName->data->value = u"Drawing1.dwg";
+            return sOK;
+        }
+    };
+
+    // IAcadHighlightManager: the host's console (its command line), which the stand-in writes to the output.
+    struct AcadHighlightManager : WlAppModuleComponent
+    {
+        SLOT(5, "IAcadHighlightManager.HighlightObjects")
+        SLOT(6, "IAcadHighlightManager.HighlightObjectsWithOlds")
+        SLOT(7, "IAcadHighlightManager.UnhighlightObjects")
+        SLOT(8, "IAcadHighlightManager.WaitUserResponce")
+        virtual void AcadConsolePrint(ArxString* prompt) = 0;
+    };
+
+    struct AcadHighlightManagerStandIn : Component<AcadHighlightManager>
+    {
+        AcadHighlightManagerStandIn() : Component("AcadHighlightManager") {}
+        void AcadConsolePrint(ArxString* prompt) override
+        {
+            std::string text;
+            for (char16_t c : prompt->data->value) text.push_back(c < 128 ? static_cast<char>(c) : '?');
+            std::printf("console: %s\n", text.c_str());
+            std::fflush(stdout);
+        }
+    };
+
     CwProtectionManagerStandIn protectionManager;
     CadCommandServiceStandIn commandService;
+    EngProjectServiceStandIn projectService;
+    CwCadDocServiceStandIn docService;
+    AcadHighlightManagerStandIn highlightManager;
 
     bool SameName(const std::u16string& left, const std::u16string& right)
     {
@@ -95,6 +199,9 @@ WlAppModuleComponent* FindComponent(const std::u16string& interfaceName)
 {
     if (interfaceName == u"ICwProtectionManager") return &protectionManager;
     if (interfaceName == u"ICadCommandService") return &commandService;
+    if (interfaceName == u"IEngProjectService") return &projectService;
+    if (interfaceName == u"ICwCadDocService") return &docService;
+    if (interfaceName == u"IAcadHighlightManager") return &highlightManager;
     return nullptr;
 }
 

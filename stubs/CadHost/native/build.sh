@@ -7,6 +7,8 @@ for lib in CwWoEngine CwWiseObject CwDocService; do
   g++ -std=c++17 -shared -fPIC -O1 -Wl,-soname,$lib.dll -o "$out/$lib.dll" "$src/$lib.cpp"
 done
 g++ -std=c++17 -shared -fPIC -O1 -Wl,-soname,CwCenterCore.dll -o "$out/CwCenterCore.dll" "$src/CwCenterCore.cpp" "$src/NativeComponents.cpp"
-# The system functions of the host process that Mono on Linux lacks: the library loader and the message box.
-g++ -std=c++17 -shared -fPIC -O1 -o "$out/kernel32.dll" "$src/Kernel32.cpp" -ldl
+# The system functions of the host process that Mono on Linux lacks: the library loader (mapped for the library by
+# Prisarix.dll.config, as Mono keeps kernel32 to itself) and the message box.
+g++ -std=c++17 -shared -fPIC -O1 -o "$out/CadHostKernel32.dll" "$src/Kernel32.cpp" -ldl
+cp "$src/Prisarix.dll.config" "$out/"
 g++ -std=c++17 -shared -fPIC -O1 -o "$out/user32.dll" "$src/User32.cpp"
