@@ -5,7 +5,8 @@
 // table (ICadCommandService.AddCommand, with the function to call), and the host calls that function by name.
 //
 // Usage: mono ncad.exe [command name ...]
-// Output, one line each: "start: ok" or "start: failed <exception>", then per command "command <name>: ran",
+// Output, one line each: "start: ok" or "start: failed <innermost exception type>: <message>" (the whole exception
+// goes to the error output), then per command "command <name>: ran",
 // "command <name>: not registered" or "command <name>: failed <errors>"; "registered: <names>" lists the
 // commands in the host's table; lines of the native stand-ins (e.g. the protection manager's) go to the error output. Exit code: 0 when the start and every command ran, 1 otherwise.
 // "mono ncad.exe --vtables" prints, for each [NativeComponent] interface, its methods in the vtable slot order in
@@ -48,7 +49,7 @@ namespace CadHost
 
             try
             {
-                var failed = InteropAssembly.Build(typeof(CwPlatform).Assembly, Console.WriteLine);
+                var failed = InteropAssembly.Build(typeof(CwPlatform).Assembly, Console.Error.WriteLine);
                 foreach (var failure in failed)
                 {
                     Console.WriteLine($"interop failed: {failure}");
@@ -61,7 +62,8 @@ namespace CadHost
             }
             catch (Exception ex)
             {
-                Console.WriteLine($"start: failed {ex}");
+                Console.WriteLine($"start: failed {OneLine(Innermost(ex))}");
+                Console.Error.WriteLine(ex);
                 return 1;
             }
 
@@ -82,7 +84,8 @@ namespace CadHost
                 }
                 catch (Exception ex)
                 {
-                    errors.Add(ex.ToString());
+                    errors.Add(OneLine(Innermost(ex)));
+                    Console.Error.WriteLine(ex);
                 }
 
                 if (found == 0 && errors.Count == 0)
@@ -96,13 +99,27 @@ namespace CadHost
                 }
                 else
                 {
-                    Console.WriteLine($"command {name}: failed {string.Join(" | ", errors)}");
+                    Console.WriteLine($"command {name}: failed {OneLine(string.Join(" | ", errors))}");
                     exitCode = 1;
                 }
             }
 
             return exitCode;
         }
+
+        private static Exception Innermost(Exception exception)
+        {
+            while (exception.InnerException != null)
+            {
+                exception = exception.InnerException;
+            }
+
+            return exception;
+        }
+
+        private static string OneLine(object value) =>
+            string.Join(" ", (value is Exception ex ? $"{ex.GetType().FullName}: {ex.Message}" : value.ToString())
+                             .Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
 
         /// <summary>
         /// The add-in's command handler logs a command's exception through its ExceptionLogger (not in every build of
