@@ -2,6 +2,7 @@
 // application's information, the native strings the wrappers exchange, and the native components it hands out
 // by interface name (NativeComponents.cpp).
 #include "CadHostNative.h"
+#include <cstdio>
 
 struct ModuleStorage
 {
@@ -78,5 +79,12 @@ WlAppModuleComponent* FindComponent(const std::u16string& interfaceName);
 
 CW_EXPORT void* AcrxCoreService_getIface(const wchar16* interfaceName)
 {
-    return FindComponent(FromWide(interfaceName));
+    auto component = FindComponent(FromWide(interfaceName));
+    if (component == nullptr)
+    {
+        std::string name;
+        for (char16_t c : FromWide(interfaceName)) name.push_back(c < 128 ? static_cast<char>(c) : '?');
+        std::fprintf(stderr, "%s is not in the CAD host stand-in\n", name.c_str());
+    }
+    return component;
 }
