@@ -1,6 +1,8 @@
 // Stand-in for the CAD host's CwCenterCore.dll (see CadHostNative.h): the module storage that holds the running
-// application's information, and the native strings the wrappers exchange.
+// application's information, the native strings the wrappers exchange, and the native components it hands out
+// by interface name (NativeComponents.cpp).
 #include "CadHostNative.h"
+#include <cstdio>
 
 struct ModuleStorage
 {
@@ -27,3 +29,62 @@ CW_EXPORT void IWlModuleStorage_setApplicationVersion(ModuleStorage* storage, co
 CW_EXPORT void IWlModuleStorage_setBuildVersion(ModuleStorage* storage, const wchar16* value) { storage->buildVersion = FromWide(value); }
 CW_EXPORT void IWlModuleStorage_setApplicationIcon(ModuleStorage* storage, const wchar16* value) { storage->applicationIcon = FromWide(value); }
 CW_EXPORT void IWlModuleStorage_setCountLicProtection(ModuleStorage* storage, int count) { storage->countLicProtection = count; }
+
+// The native strings of the wrappers: an empty one for an "out string", its buffer to read it back.
+CW_EXPORT ArxString* getArxStringInstance() { return new ArxString{ new ArxStringData() }; }
+CW_EXPORT void deleteArxStringInstance(ArxString* instance) { delete instance->data; delete instance; }
+CW_EXPORT const wchar16* getArxStringBuffer(ArxString* instance) { return instance->data->value.c_str(); }
+CW_EXPORT ArxStringData* getArxStringDataInstance(const wchar16* value) { return new ArxStringData{ FromWide(value) }; }
+CW_EXPORT void deleteArxStringDataInstance(ArxStringData* data) { delete data; }
+
+// An object's id in the host's project: its handle in the drawing and the drawing's paper id (028 GlobalId).
+struct GlobalId
+{
+    unsigned int low;
+    unsigned int high;
+    int paperId;
+};
+
+// The native arrays of strings, integers and object ids that the wrappers make for array arguments (021 ArxArrayUtils).
+CW_EXPORT ArxArray<ArxString>* CreateCstrArray(int size)
+{
+    auto array = new ArxArray<ArxString>{ size > 0 ? new ArxString[size] : nullptr, size, size, 8 };
+    for (int i = 0; i < size; ++i)
+    {
+        array->data[i].data = new ArxStringData();
+    }
+    return array;
+}
+
+CW_EXPORT void DeleteCstrArray(ArxArray<ArxString>* array)
+{
+    for (int i = 0; i < array->size; ++i)
+    {
+        delete array->data[i].data;
+    }
+    delete[] array->data;
+    delete array;
+}
+
+CW_EXPORT ArxArray<int>* CreateIntArray(int size) { return new ArxArray<int>{ size > 0 ? new int[size]() : nullptr, size, size, 8 }; }
+
+CW_EXPORT void DeleteIntArray(ArxArray<int>* array) { delete[] array->data; delete array; }
+
+CW_EXPORT ArxArray<GlobalId>* CreateGlobalIdArray(int size) { return new ArxArray<GlobalId>{ size > 0 ? new GlobalId[size]() : nullptr, size, size, 8 }; }
+
+CW_EXPORT void DeleteGlobalIdArray(ArxArray<GlobalId>* array) { delete[] array->data; delete array; }
+
+// The native component that implements the interface of that name (without namespace), null for none.
+WlAppModuleComponent* FindComponent(const std::u16string& interfaceName);
+
+CW_EXPORT void* AcrxCoreService_getIface(const wchar16* interfaceName)
+{
+    auto component = FindComponent(FromWide(interfaceName));
+    if (component == nullptr)
+    {
+        std::string name;
+        for (char16_t c : FromWide(interfaceName)) name.push_back(c < 128 ? static_cast<char>(c) : '?');
+        std::fprintf(stderr, "%s is not in the CAD host stand-in\n", name.c_str());
+    }
+    return component;
+}
