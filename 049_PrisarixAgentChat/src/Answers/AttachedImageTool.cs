@@ -75,7 +75,7 @@ internal sealed class AttachedImageTool : IToolSource {
                 "",
                 texts.Tool,
                 InputSchema,
-                new ToolAnnotations(ReadOnly: true)));
+                ToolAnnotations.None with { ReadOnlyHint = true }));
     }
 
     /// <summary>
@@ -86,7 +86,7 @@ internal sealed class AttachedImageTool : IToolSource {
     /// </remarks>
     public static bool HasImages(Conversation conversation, ImmutableArray<Attachment> questionAttachments) {
         ThrowIf.Argument.IsNull(conversation, nameof(conversation));
-        ThrowIf.Argument.IsStructNotInitialized(questionAttachments, nameof(questionAttachments));
+        ThrowIf.Argument.IsStructNotInitialized(!questionAttachments.IsDefault, nameof(questionAttachments));
         // Files attached to the question are not yet entries, so they are checked separately.
         return questionAttachments.Any(HasDocumentImages) ||
             conversation.Entries.OfType<UserMessageEntry>().Any(entry => entry.Attachments.Any(HasDocumentImages));

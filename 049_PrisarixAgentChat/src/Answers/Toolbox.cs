@@ -4,6 +4,8 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using Prisarix.AgentChat.Hosting;
 using Prisarix.AgentChat.Products;
 using Prisarix.Collections.WriteProtected.Constant.Dictionary;
@@ -70,6 +72,37 @@ internal sealed class Toolbox
         Guard.ThrowIf.Argument.IsNull(name);
 
         return _tools.TryGetValue(name, out var tool) ? (tool.Description, tool.Source) : null;
+    }
+
+    /// <summary>
+    /// The description of a tool of the toolbox by its name, as it was at the start of the answer, or null when there is no such tool.
+    /// </summary>
+    /// <param name="name">The name from the model.</param>
+    public ToolDescription? Find(string name) => Ask(name)?.Description;
+
+    /// <summary>
+    /// The description of a tool as its source has it now, or null when the tool is not in the toolbox or its source
+    /// has withdrawn it.
+    /// </summary>
+    /// <param name="name">The name from the model.</param>
+    public Task<ToolDescription?> FindCurrentAsync(string name)
+    {
+        var owned = Ask(name);
+        return owned is { } tool ? tool.Source.FindCurrentAsync(name) : Task.FromResult<ToolDescription?>(null);
+    }
+
+    /// <summary>
+    /// Calls a tool through the source owning it.
+    /// </summary>
+    /// <param name="call">The call of the model.</param>
+    /// <param name="stop">Stops the call.</param>
+    /// <exception cref="InvalidOperationException">The toolbox has no tool of that name.</exception>
+    public Task<ToolResult> CallAsync(ToolCall call, CancellationToken stop)
+    {
+        Guard.ThrowIf.Argument.IsNull(call);
+
+        var owned = Ask(call.Name) ?? throw new InvalidOperationException($"The toolbox has no tool '{call.Name}'.");
+        return owned.Source.CallAsync(call, stop);
     }
 
     private sealed record OwnedTool(

@@ -214,7 +214,7 @@ internal sealed class AttachmentLoader
         // Sharing reading, writing and deletion lets a file that another program holds open still
         // be read; a lock that is refused anyway is reported as busy.
         var file = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete);
-        await using (file.ConfigureAwait(false))
+        using (file)
         {
             // The size is checked before reading, so an oversized file is never loaded into
             // memory.

@@ -52,6 +52,15 @@ internal sealed class AttachmentReaders
     /// </summary>
     public ImmutableArray<string> Extensions { get; }
 
+    /// <summary>The reader of a file by its extension, or null when no reader takes that extension.</summary>
+    /// <param name="path">The file or its name.</param>
+    public IDocumentReader? Find(string path)
+    {
+        Guard.ThrowIf.Argument.IsNull(path);
+
+        return _readers.TryGetValue(System.IO.Path.GetExtension(path).ToLowerInvariant(), out IDocumentReader? reader) ? reader : null;
+    }
+
     /// <summary>
     /// A rejected reader is logged and skipped instead of failing the whole set, so one bad product
     /// reader does not block the others.

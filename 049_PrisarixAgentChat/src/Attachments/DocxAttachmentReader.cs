@@ -344,6 +344,27 @@ internal sealed partial class DocxAttachmentReader : IDocumentReader
                 && node.Ancestors(Word + "r").First() == run && !node.Ancestors(Compatibility + "Fallback").Any()
             select Mark(RelationshipId(node))).Aggregate(new StringBuilder(), (text, mark) => text.Append(mark)).ToString();
 
+        /// <summary>
+        /// The mark of a picture by its relationship id: a picture part is read once, at most one byte past what the
+        /// budget still allows, and a picture without a part in the package is marked as one that cannot be used
+        /// </summary>
+        private string Mark(string? relationshipId)
+        {
+            _cancellationToken.ThrowIfCancellationRequested();
+            if (relationshipId is null
+                || !_pictureParts.TryGetValue(relationshipId, out string partName)
+                || _archive.GetEntry(partName) is not { } part)
+            {
+                return _images.MarkUnsupported();
+            }
+            // A part referenced again (a repeated picture) leaves no second mark.
+            if (!_markedParts.Add(partName))
+            {
+                return "";
+            }
+            return _images.Mark(ReadLimited(part, _images.RemainingBytes + 1));
+        }
+
         private readonly ZipArchive _archive;
         private readonly ConstantDictionary<string, string> _pictureParts;
         private readonly DocumentImageCollector _images;

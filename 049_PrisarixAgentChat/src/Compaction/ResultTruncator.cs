@@ -60,6 +60,6 @@ internal sealed class ResultTruncator
             "count",
             (tail - head).ToString(CultureInfo.InvariantCulture));
         // The result is longer than the maximum by the marker and its two line breaks.
-        return string.Concat(content.AsSpan(0, head), $"\n{marker}\n", content.AsSpan(tail));
+        return string.Concat(content.Substring(0, head), $"\n{marker}\n", content.Substring(tail));
     }
 }

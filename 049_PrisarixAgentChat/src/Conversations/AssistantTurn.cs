@@ -10,7 +10,7 @@ using Json;
 
 internal sealed record AssistantTurn
 {
-	public AssistantTurn(ModelId model, string text, ImmutableArray<ToolUse> toolUses, ProviderData? providerData)
+	public AssistantTurn(ModelId model, string text, ImmutableArray<ToolUse> toolUses, ProviderData? providerData = null)
 	{
 		ThrowIf.Argument.IsNull(model);
 		ThrowIf.Argument.IsNull(text);

@@ -18,7 +18,7 @@ internal sealed record NoticeEntry : JournalEntry
 	/// <param name="modelText">The words passed to the model from that point; empty when the change needs none.</param>
 	/// <param name="detail">The names of the entries a change brought in or took away; empty when none are needed.</param>
 	/// <exception cref="ArgumentNullException">One of the texts is <c>null</c>.</exception>
-	public NoticeEntry(int answer, NoticeKind kind, string modelText, string detail)
+	public NoticeEntry(int answer, NoticeKind kind, string modelText = "", string detail = "")
 	{
 		Guard.ThrowIf.Argument.IsNull(modelText);
 		Guard.ThrowIf.Argument.IsNull(detail);

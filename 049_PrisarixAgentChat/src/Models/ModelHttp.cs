@@ -191,8 +191,7 @@ internal static class ModelHttp
         // Cancelling disposes the response, which aborts a pending read on the body; the read then
         // throws and is turned into OperationCanceledException by ConnectionFailed, since the
         // token is cancelled by then.
-        await using ConfiguredAsyncDisposable releaseResponse = cancellationToken.Register(response.Dispose)
-            .ConfigureAwait(false);
+        using CancellationTokenRegistration releaseResponse = cancellationToken.Register(response.Dispose);
 
         using IdleWatch watch = new(response, idleTimeout);
 

@@ -117,7 +117,7 @@ internal sealed class ModelProviderException : Exception
     /// <param name="key">The API key, or a value containing none.</param>
     /// <param name="retryAfter">The earliest moment the provider asked for the request again.</param>
     /// <returns>The exception describing the failure.</returns>
-    internal static ModelProviderException FromErrorBody(int status, string body, string key, TimeSpan? retryAfter)
+    internal static ModelProviderException FromErrorBody(int status, string body, string key = "", TimeSpan? retryAfter = null)
     {
         Guard.ThrowIf.Argument.IsNull(body);
         var parsed = ErrorBody.Parse(body);

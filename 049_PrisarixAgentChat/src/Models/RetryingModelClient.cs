@@ -57,11 +57,11 @@ internal sealed class RetryingModelClient : IModelClient
                             yield break;
                         }
                     }
-                    catch (RetryableHttpException ex) when (!streamed && !cancellationToken.IsCancellationRequested && ModelRequestRetry.Retryable(ex, retryCount, _options))
+                    catch (ModelProviderException ex) when (!streamed && !cancellationToken.IsCancellationRequested && _options.FindPause(retryCount, ex) is { } pause)
                     {
-                        // The delay uses the count before it is incremented, so the first retry is
+                        // The pause uses the count before it is incremented, so the first retry is
                         // computed with zero.
-                        delay = ModelRequestRetry.Delay(retryCount, _options);
+                        delay = pause;
                         break;
                     }
 
@@ -76,13 +76,17 @@ internal sealed class RetryingModelClient : IModelClient
                 await events.DisposeAsync().ConfigureAwait(false);
             }
 
+            // The caller is told of the retry before the wait: the retry number, counting retries
+            // only, and the attempts left, this one included.
+            yield return new RequestRetry(retryCount + 1, _options.Retries - retryCount);
+
             // A zero or negative delay retries immediately and logs nothing.
             if (delay > TimeSpan.Zero)
             {
-                _log.WriteLine($"Request failed transiently; retrying after {(delay.TotalSeconds < 1 ? $"{delay.TotalMilliseconds:F0}ms" : $"{delay.TotalSeconds:F1}s")}");
+                _log.Write($"Request failed transiently; retrying after {(delay.TotalSeconds < 1 ? $"{delay.TotalMilliseconds:F0}ms" : $"{delay.TotalSeconds:F1}s")}");
                 // Cancellation during the wait throws out of the iterator instead of starting
                 // another attempt.
-                await _clock.Delay(delay, cancellationToken).ConfigureAwait(false);
+                await _clock.DelayAsync(delay, cancellationToken).ConfigureAwait(false);
             }
 
             // This counts retries already made. It is passed to Retryable so the options can cap

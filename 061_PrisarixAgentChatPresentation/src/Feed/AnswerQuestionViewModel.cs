@@ -26,8 +26,8 @@ internal abstract class AnswerQuestionViewModel : FeedItemViewModel
 
   private protected AnswerQuestionViewModel(string acceptedOutcome, string declinedOutcome, Action<Exception> onCommandFailed, CancellationToken cancellationToken)
   {
-    ArgumentNullException.ThrowIfNull(acceptedOutcome);
-    ArgumentNullException.ThrowIfNull(declinedOutcome);
+    ArgumentNullException.ThrowIfNull(acceptedOutcome, nameof(acceptedOutcome));
+    ArgumentNullException.ThrowIfNull(declinedOutcome, nameof(declinedOutcome));
     ArgumentNullException.ThrowIfNull(onCommandFailed);
 
     _acceptCommand = new RelayCommand(() => Resolve(true, acceptedOutcome), () => IsWaiting, onCommandFailed);

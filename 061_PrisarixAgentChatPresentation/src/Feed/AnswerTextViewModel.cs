@@ -30,7 +30,7 @@ internal sealed class AnswerTextViewModel : FeedItemViewModel
 
   internal AnswerTextViewModel(string text, int markdownNestingDepth)
   {
-    ArgumentNullException.ThrowIfNull(text);
+    ArgumentNullException.ThrowIfNull(text, nameof(text));
 
     _markdownNestingDepth = markdownNestingDepth;
 
@@ -70,7 +70,7 @@ internal sealed class AnswerTextViewModel : FeedItemViewModel
   /// <summary>Adds a finished slice of an answer that is still arriving.</summary>
   internal void Append(string text)
   {
-    ArgumentNullException.ThrowIfNull(text);
+    ArgumentNullException.ThrowIfNull(text, nameof(text));
 
     _streamed.Append(text);
 
@@ -82,7 +82,7 @@ internal sealed class AnswerTextViewModel : FeedItemViewModel
   /// <summary>Shows the answer once it is complete, in case the last slice never arrived.</summary>
   internal void Finish(string text)
   {
-    ArgumentNullException.ThrowIfNull(text);
+    ArgumentNullException.ThrowIfNull(text, nameof(text));
 
     // Finish replaces the text but leaves _streamed as it was.
     Show(text);

@@ -12,7 +12,7 @@ internal sealed class PickerProviderViewModel : ViewModel
 
   internal PickerProviderViewModel(string id, string? mark)
   {
-    ArgumentNullException.ThrowIfNull(id);
+    ArgumentNullException.ThrowIfNull(id, nameof(id));
 
     Id = id;
     Mark = mark;

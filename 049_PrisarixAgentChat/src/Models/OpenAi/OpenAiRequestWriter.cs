@@ -215,7 +215,7 @@ internal sealed class OpenAiRequestWriter
             _writer.WriteStartObject("image_url");
             // Images are embedded inline as a base64 data URL, e.g. "data:image/png;base64,...",
             // so no upload is needed.
-            _writer.WriteString("url", $"data:{image.MediaType};base64,{Convert.ToBase64String(image.Data.AsSpan())}");
+            _writer.WriteString("url", $"data:{image.MediaType};base64,{Convert.ToBase64String(image.Data.ToArray())}");
             _writer.WriteEndObject();
             _writer.WriteEndObject();
         }

@@ -99,16 +99,16 @@ internal sealed class OpenAiStreamParser : IModelStreamParser
     private static TokenUsage ReadUsage(JsonObject usage)
     {
         int input = usage["prompt_tokens"]?.GetValue<int>() ?? 0;
-        // The cached tokens are counted inside the prompt tokens; they are split out so that Input
-        // holds only the uncached part, e.g. 1200 prompt tokens with 1000 cached give Input 200
-        // and CacheRead 1000.
+        // The cached tokens are counted inside the prompt tokens; they are split out so that InputTokens
+        // holds only the uncached part, e.g. 1200 prompt tokens with 1000 cached give InputTokens 200
+        // and CacheReadTokens 1000.
         int cacheRead = usage["prompt_tokens_details"]?["cached_tokens"]?.GetValue<int>() ?? 0;
 
         return new TokenUsage(
-            Input: cacheRead > input ? input : input - cacheRead,
-            Output: usage["completion_tokens"]?.GetValue<int>() ?? 0,
-            CacheRead: cacheRead,
-            CacheCreation: 0);
+            InputTokens: cacheRead > input ? input : input - cacheRead,
+            OutputTokens: usage["completion_tokens"]?.GetValue<int>() ?? 0,
+            CacheReadTokens: cacheRead,
+            CacheWriteTokens: 0);
     }
 
     private ModelEvent? Apply(JsonObject data, string text)
