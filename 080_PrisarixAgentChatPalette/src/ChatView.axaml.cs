@@ -2,6 +2,8 @@ using System;
 using System.Collections.Immutable;
 using System.IO;
 using System.Windows.Input;
+using Avalonia.Platform.Storage;
+using Key = Avalonia.Input.Key;
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.Primitives;
@@ -64,7 +66,7 @@ internal sealed partial class ChatView: UserControl
 			{
 				var localPath = transferItem.TryGetLocalPath();
 				if (localPath is not null)
-					builder.Add(Path.TrimEndingDirectorySeparator(localPath));
+					builder.Add(localPath.Length > Path.GetPathRoot(localPath).Length ? localPath.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) : localPath);
 			}
 		chat.Composer.Attachments.AddCommand.Execute(builder.ToImmutable());
 	}

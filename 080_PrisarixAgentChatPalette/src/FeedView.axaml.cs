@@ -75,7 +75,7 @@ internal sealed partial class FeedView : UserControl
          ItemsPanel = new FuncTemplate<Panel?>(BuildWaitingItemsPanel)
       };
       waitingItems.Classes.Add("waiting");
-      waitingItems.Bind(ItemsControl.ItemsSourceProperty, new Binding("Pending.Items"));
+      waitingItems.Bind(ItemsControl.ItemsSourceProperty, new Binding("Waiting.Items"));
 
       var waitingCaption = new TextBlock
       {
@@ -89,7 +89,7 @@ internal sealed partial class FeedView : UserControl
          Margin = new Thickness(8, 0, 8, 8),
          Children = { waitingItems, waitingCaption }
       };
-      waiting.Bind(IsVisibleProperty, new Binding("Pending.IsActive"));
+      waiting.Bind(IsVisibleProperty, new Binding("Waiting.HasItems"));
 
       var scroller = new ScrollViewer
       {

@@ -129,8 +129,8 @@ internal sealed class SettingsWindowHost : Prisarix.Scaffolding.Disposable
     {
         var window = _window;
         // A window without a platform handle gets no key router; a zero handle counts as none.
-        var handle = window?.TryGetPlatformHandle()?.Handle ?? 0;
-        if (handle == 0)
+        var handle = window?.TryGetPlatformHandle()?.Handle ?? IntPtr.Zero;
+        if (handle == IntPtr.Zero)
         {
             return;
         }

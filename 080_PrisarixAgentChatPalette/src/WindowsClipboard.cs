@@ -209,6 +209,53 @@ internal sealed partial class WindowsClipboard : IClipboardReader, IClipboardWri
         }
     }
 
+    /// <summary>
+    /// Reads the text of the clipboard, which the caller has opened, and closes it: true when the text is not blank.
+    /// </summary>
+    private static bool ReadNonBlankText()
+    {
+        try
+        {
+            var memory = GetClipboardData(UnicodeTextFormat);
+            if (memory == IntPtr.Zero)
+            {
+                return false;
+            }
+
+            var text = Marshal.PtrToStringUni(Lock(memory));
+            GlobalUnlock(memory);
+            return !string.IsNullOrWhiteSpace(text);
+        }
+        finally
+        {
+            CloseClipboard();
+        }
+    }
+
+    /// <summary>The data of a format on the open clipboard; a format the clipboard does not hold throws.</summary>
+    private static IntPtr GetData(uint format)
+    {
+        var memory = GetClipboardData(format);
+        if (memory == IntPtr.Zero)
+        {
+            throw new Win32Exception(Marshal.GetLastWin32Error(), $"The clipboard holds no data of format {format}.");
+        }
+
+        return memory;
+    }
+
+    /// <summary>Locks clipboard memory for reading; the caller unlocks it with GlobalUnlock.</summary>
+    private static IntPtr Lock(IntPtr memory)
+    {
+        var pointer = GlobalLock(memory);
+        if (pointer == IntPtr.Zero)
+        {
+            throw new Win32Exception(Marshal.GetLastWin32Error(), "The clipboard data cannot be locked.");
+        }
+
+        return pointer;
+    }
+
     private static ImmutableArray<byte> ReadBytes(uint format, long maxBytes)
     {
         var memory = GetData(format);
