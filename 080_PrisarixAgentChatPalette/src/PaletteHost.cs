@@ -103,8 +103,10 @@ internal sealed class PaletteHost
     /// <param name="e">See <see cref="Av::Window.Opened"/></param>
     private void OnWindowOpened(object? e, EventArgs __)
     {
-        // Zero means the native handle is not available yet, and nothing is routed.
-        var finger = Window?.TryGetPlatformHandle()?.Handle ?? IntPtr.Zero;
+        // Zero means the native handle is not available yet, or is no Win32 window (the router hooks Win32
+        // messages), and nothing is routed.
+        var platformHandle = Window?.TryGetPlatformHandle();
+        var finger = platformHandle?.HandleDescriptor == "HWND" ? platformHandle.Handle : IntPtr.Zero;
 
         // The router is rebuilt only when the native handle differs from the one already routed,
         // so repeated opens reuse it.

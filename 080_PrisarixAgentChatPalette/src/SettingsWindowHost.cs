@@ -128,8 +128,9 @@ internal sealed class SettingsWindowHost : Prisarix.Scaffolding.Disposable
     private void OnWindowOpened(object? sender, EventArgs e)
     {
         var window = _window;
-        // A window without a platform handle gets no key router; a zero handle counts as none.
-        var handle = window?.TryGetPlatformHandle()?.Handle ?? IntPtr.Zero;
+        // A window without a Win32 handle (the router hooks Win32 messages) gets no key router; a zero handle counts as none.
+        var platformHandle = window?.TryGetPlatformHandle();
+        var handle = platformHandle?.HandleDescriptor == "HWND" ? platformHandle.Handle : IntPtr.Zero;
         if (handle == IntPtr.Zero)
         {
             return;
