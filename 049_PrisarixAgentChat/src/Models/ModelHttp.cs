@@ -164,16 +164,16 @@ internal static class ModelHttp
                 yield return modelEvent;
             }
 
-            // Some protocols end with an explicit marker; stopping here skips Complete, so the
-            // parser must already have emitted everything it owes.
+            // Some protocols end with an explicit marker; reading stops there, and Complete below
+            // builds the reply.
             if (parser.IsDone)
             {
-                yield break;
+                break;
             }
         }
 
-        // Reached only when the body ended without the parser saying it was done, giving it a
-        // chance to flush a pending event.
+        // Reached when the parser said it was done or the body ended; the parser builds the reply,
+        // or reports a stream that ended before its message was complete.
         ModelEvent? finalEvent = parser.Complete();
 
         if (finalEvent is not null)
