@@ -4,7 +4,7 @@ using Autodesk.Revit.UI;
 using Prisarix.DropshipAddin.Commands;
 using Prisarix.Dropship.Resources;
 using Prisarix.Extensions;
-using OS;
+using static Prisarix.OS;
 using Prisarix;
 
 namespace Prisarix.DropshipAddin

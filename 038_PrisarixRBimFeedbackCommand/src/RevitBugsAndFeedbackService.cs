@@ -24,9 +24,12 @@ namespace Prisarix.RBim.Feedback.Command
     {
         #region Constants
 
-        private const string Url = "http://support.example/bugz/RevitBugsAndFeedbackService.asmx";
+        private const string DefaultUrl = "http://support.example/bugz/RevitBugsAndFeedbackService.asmx";
 
-        private const string Host = "support.example";
+        // The address can be set from outside (see BugsServiceSettings); the Host header follows it.
+        private static Uri Url => Prisarix.Utils.BugsService.BugsServiceSettings.GetServiceUri(DefaultUrl);
+
+        private static string Host => Url.Authority;
 
         private const string ContentType = "text/xml; charset=utf-8";
 

@@ -2,7 +2,7 @@ using Prisarix.RBim.RPlatform.Application;
 using Prisarix.RbimExchange.Import.CategoriesTools;
 using Prisarix.RbimExchange.Import.FamilyFactory;
 using Prisarix.RbimExchange.Import.GraphicFactory;
-using OS;
+using static Prisarix.OS;
 using Prisarix;
 
 namespace Prisarix.RbimExchange.Import

@@ -16,6 +16,16 @@ namespace Prisarix.RBim.RPlatform.General {
         /// <summary>
         /// Команда была отменена пользователем
         /// </summary>
-        Canceled = 1
+        Canceled = 1,
+
+        /// <summary>
+        /// The same as <see cref="Canceled"/>, in the spelling some commands use.
+        /// </summary>
+        Cancelled = Canceled,
+
+        /// <summary>
+        /// The same as <see cref="Succeeded"/>.
+        /// </summary>
+        Ok = Succeeded
     }
 }

@@ -1,7 +1,6 @@
 using Prisarix.Geometry.Objects;
 using Prisarix.RBim.RPlatform.Geometry;
 using Prisarix.ValueObjects.Common;
-using Prisarix.Acad.Interop.Interface;
 
 namespace Prisarix.RBim.RPlatform.General
 {

@@ -3,7 +3,6 @@ using Prisarix.RBim.RPlatform.Geometry;
 using Prisarix.RBim.RPlatform.Types.Mechanical;
 using Prisarix.ValueObjects.Common;
 using System.Collections.Generic;
-using Prisarix.Acad.Interop.Interface;
 
 namespace Prisarix.RBim.RPlatform.General
 {

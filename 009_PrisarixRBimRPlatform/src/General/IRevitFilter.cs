@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Prisarix.RBim.RPlatform.Types.Mechanical;
 using Prisarix.RBim.RPlatform.Types.Architecture;
-using Prisarix.CAE.BuildingModel;
 
 namespace Prisarix.RBim.RPlatform.General
 {

@@ -1,5 +1,4 @@
 using Prisarix.Geometry.Objects;
-using Prisarix.Acad.Interop.Interface;
 
 namespace Prisarix.RBim.RPlatform.Geometry
 {

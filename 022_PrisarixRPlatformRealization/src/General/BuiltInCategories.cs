@@ -1,5 +1,4 @@
 using Autodesk.Revit.DB;
-using Prisarix.Common.Geometry.Primitives;
 using Prisarix.RBim.RPlatform.General;
 
 namespace Prisarix.RPlatform.Realization.General

@@ -9,7 +9,6 @@ using Prisarix.RBim.RPlatform.Resources;
 using Prisarix.RBim.RPlatform.Types.Mechanical;
 using Prisarix.RPlatform.Realization.Extensions;
 using Prisarix.RPlatform.Realization.Types.Mechanical;
-using Prisarix.Acad.Interop.Interface;
 
 namespace Prisarix.RPlatform.Realization.General
 {

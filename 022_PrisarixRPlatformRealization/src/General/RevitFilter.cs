@@ -8,7 +8,6 @@ using Prisarix.RBim.RPlatform.Types.Mechanical;
 using Prisarix.RPlatform.Realization.Extensions;
 using Prisarix.RPlatform.Realization.Types.Architecture;
 using Prisarix.RPlatform.Realization.Types.Mechanical;
-using Prisarix.CAE.BuildingModel;
 
 namespace Prisarix.RPlatform.Realization.General
 {

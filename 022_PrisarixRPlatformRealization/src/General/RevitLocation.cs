@@ -9,7 +9,6 @@ namespace Prisarix.RPlatform.Realization.General
 	#region Using Directives
 
 	using Autodesk.Revit.DB;
-using Prisarix.Acad.Interop.Interface;
 
 	#endregion
 

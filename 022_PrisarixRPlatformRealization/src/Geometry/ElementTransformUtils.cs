@@ -4,7 +4,6 @@ using Prisarix.RBim.RPlatform.Geometry;
 using Prisarix.RPlatform.Realization.Extensions;
 using Prisarix.RPlatform.Realization.General;
 using Prisarix.ValueObjects.Common;
-using Prisarix.Acad.Interop.Interface;
 
 namespace Prisarix.RPlatform.Realization.Geometry
 {

@@ -1,6 +1,8 @@
 using System;
 using Autodesk.Revit.DB;
+using Prisarix.RBim.RPlatform.General;
 using Prisarix.RBim.RPlatform.Geometry;
+using Prisarix.RPlatform.Realization.General;
 
 namespace Prisarix.RPlatform.Realization.Geometry
 {
@@ -16,6 +18,17 @@ namespace Prisarix.RPlatform.Realization.Geometry
         {
             Guard.ThrowIf.Argument.IsNull(revitObject, nameof(revitObject));
             RevitObject = revitObject;
+        }
+
+        /// <summary>
+        /// The category of the graphics style the object is drawn with (e.g. a light source), or
+        /// the invalid id when the object has no style in the document.
+        /// </summary>
+        public RevitElementId GetGraphicStyleCategory(IRevitDocument document)
+        {
+            Guard.ThrowIf.Argument.IsNull(document, nameof(document));
+            var style = ((RevitDocument) document).Document.GetElement(RevitObject.GraphicsStyleId) as GraphicsStyle;
+            return style?.GraphicsStyleCategory?.Id.ToPrisarixId() ?? RevitElementId.Invalid;
         }
 
         public override int GetHashCode()

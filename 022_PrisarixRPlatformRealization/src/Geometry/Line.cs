@@ -3,7 +3,6 @@ using Autodesk.Revit.DB;
 using Prisarix.Geometry.Objects;
 using Prisarix.RBim.RPlatform.Geometry;
 using Prisarix.RPlatform.Realization.Extensions;
-using Prisarix.Acad.Interop.Interface;
 
 namespace Prisarix.RPlatform.Realization.Geometry
 {

@@ -1,7 +1,6 @@
 using Prisarix.Geometry.Objects;
 using Prisarix.RBim.RPlatform.Geometry;
 using Prisarix.RPlatform.Realization.Extensions;
-using Prisarix.Acad.Interop.Interface;
 
 namespace Prisarix.RPlatform.Realization.Geometry
 {

@@ -5,7 +5,6 @@ namespace Prisarix.RPlatform.Realization.Geometry
 	using Prisarix.RBim.RPlatform.Geometry;
 	using Prisarix.RPlatform.Realization.General;
 	using Guard;
-	using RBim.RPlatform.General.Collections;
 	/// <summary>
 	/// Представляет модельную кривую Revit.
 	/// </summary>

@@ -6,7 +6,6 @@ namespace Prisarix.RPlatform.Realization.Geometry
 	using Prisarix.RPlatform.Realization.General;
 	using Guard;
 	using Autodesk.Revit.DB;
-	using RBim.RPlatform.General.Collections;
 	/// <summary>
 	/// Представляет примитив модели - эскизная плоскость.
 	/// </summary>

@@ -2,7 +2,6 @@ namespace Prisarix.RPlatform.Realization.Geometry
 {
 	using Prisarix.RBim.RPlatform.Geometry;
 	using Guard;
-	using RBim.RPlatform.General.Collections;
 	using System.Collections;
 	using System.Collections.Generic;
 	/// <summary>

@@ -73,7 +73,8 @@ namespace Autodesk.Revit.ApplicationServices
     /// <summary>The application as seen at start-up, before a document is open.</summary>
     public class ControlledApplication
     {
-        internal ControlledApplication(Application application) { Application = application; }
+        // Public in the stand-in so that a test can play the host and start an add-in.
+        public ControlledApplication(Application application) { Application = application; }
         internal Application Application { get; }
         public string VersionNumber => Application.VersionNumber;
         public string SharedParametersFilename { get => Application.SharedParametersFilename; set => Application.SharedParametersFilename = value; }

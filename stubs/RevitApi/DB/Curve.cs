@@ -16,7 +16,7 @@ namespace Autodesk.Revit.DB
         protected GeometryObject() { Id = System.Threading.Interlocked.Increment(ref _lastId); }
 
         public int Id { get; }
-        public ElementId GraphicsStyleId { get; internal set; } = ElementId.InvalidElementId;
+        public ElementId GraphicsStyleId { get; set; } = ElementId.InvalidElementId;
         public Visibility Visibility { get; internal set; } = Visibility.Visible;
         public bool IsElementGeometry => true;
     }

@@ -66,7 +66,7 @@ namespace Autodesk.Revit.DB
         DUT_CUBIC_CENTIMETERS = 24,
         DUT_CUBIC_MILLIMETERS = 25,
         DUT_LITERS = 26,
-        DUT_RADIANS = 124,
+        DUT_RADIANS = 213,
     }
 
     public enum UnitSymbolType
@@ -75,7 +75,7 @@ namespace Autodesk.Revit.DB
         UST_M = 1,
         UST_CM = 2,
         UST_MM = 3,
-        UST_DEGREE_SYMBOL = 4,
+        UST_DEGREE_SYMBOL = 22,
     }
 
     public enum RoundingMethod { Nearest = 0, Up = 1, Down = 2 }

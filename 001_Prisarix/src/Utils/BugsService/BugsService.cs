@@ -15,8 +15,10 @@ namespace Prisarix.Utils.BugsService;
 public sealed class BugsService : IBugsService
 {
 	#region Constants
-	private const string Url = @"http://bugtracker.example/bugz/BugzService.asmx";
-	private const string Host = @"bugtracker.example";
+	private const string DefaultUrl = @"http://bugtracker.example/bugz/BugzService.asmx";
+	// The address can be set from outside (see BugsServiceSettings); the Host header follows it.
+	private static Uri Url => BugsServiceSettings.GetServiceUri(DefaultUrl);
+	private static string Host => Url.Authority;
 	private const string ContentType = @"text/xml; charset=utf-8";
 	#endregion
 

@@ -34,7 +34,7 @@ namespace Prisarix.RbimExchange.Export.Services
             _modelFormatter = modelFormatter;
         }
 
-        public void ExportModel(Model model, ProgressWindow.ProgressWindow progressWindow, IProgressBar viewModel, CancellationToken token)
+        public void ExportModel(Model model, ProgressWindow progressWindow, IProgressBar viewModel, CancellationToken token)
         {
             Guard.ThrowIf.Argument.IsNull(model, "model");
             Guard.ThrowIf.Argument.IsNull(progressWindow, "progressWindow");

@@ -5,6 +5,9 @@ using System.Linq;
 
 namespace Prisarix.RbimExchange.Export.Services
 {
+    // The type, not the Prisarix.Graphic namespace that the enclosing namespace would find first.
+    using Graphic = Prisarix.RbimExchange.Export.Data.Graphic;
+
     /// <summary>
     /// Gives each distinct graphic a dense id in order of first addition, so equal graphics share
     /// one id.

@@ -9,6 +9,9 @@ using System.Linq;
 
 namespace Prisarix.RbimExchange.Export.Services
 {
+    // The type, not the Prisarix.Graphic namespace that the enclosing namespace would find first.
+    using Graphic = Prisarix.RbimExchange.Export.Data.Graphic;
+
     /// <summary>
     /// Collects the parts of the export and assembles a single model in Build.
     /// </summary>

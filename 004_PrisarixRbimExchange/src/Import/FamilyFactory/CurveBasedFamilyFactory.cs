@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using Prisarix.RbimExchange.Import.GraphicFactory;
 using Prisarix.RBim.RPlatform.General;
-using Prisarix.RPlatform.Geometry;
 using Prisarix.RBim.RPlatform.Geometry;
 using Color = Prisarix.EBimSerializer.Serialize.Color;
 

@@ -6,7 +6,6 @@ using Prisarix.RBim.RPlatform.Exceptions;
 using Prisarix.RbimExchange.Import.CategoriesTools;
 using Prisarix.RbimExchange.Import.GraphicFactory;
 using Prisarix.RBim.RPlatform.General;
-using Prisarix.RPlatform.Geometry;
 using Prisarix.RBim.RPlatform.Geometry;
 using System;
 using System.Collections.Generic;

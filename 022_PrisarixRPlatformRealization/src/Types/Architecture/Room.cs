@@ -5,7 +5,6 @@ namespace Prisarix.RPlatform.Realization.Types.Architecture
 	using Autodesk.Revit.DB.Architecture;
 	using RBim.RPlatform.Types.Architecture;
 	using ValueObjects.Common;
-using Prisarix.CAE.BuildingModel;
 	using SpatialElement = Common.SpatialElement;
 
 	#region Class Room

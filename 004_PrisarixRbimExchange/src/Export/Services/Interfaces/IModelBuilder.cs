@@ -3,6 +3,9 @@ using Prisarix.RbimExchange.Export.Data;
 
 namespace Prisarix.RbimExchange.Export.Services.Interfaces
 {
+    // The type, not the Prisarix.Graphic namespace that the enclosing namespace would find first.
+    using Graphic = Prisarix.RbimExchange.Export.Data.Graphic;
+
     public interface IModelBuilder
     {
         /// <summary>
