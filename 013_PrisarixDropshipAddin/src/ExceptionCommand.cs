@@ -18,7 +18,7 @@ namespace Prisarix.DropshipAddin
         /// is none, because the configuration leaves it null. The button is therefore usable even
         /// without an open project.
         /// </summary>
-        public ExceptionCommand() : base(new ThrowExceptionCommand(), RevitServices.Instance)
+        public ExceptionCommand() : base(new ThrowExceptionCommand(), Prisarix.Dropship.Resources.RevitServices.Instance)
         {
             Configuration = new CommandConfiguration()
             {

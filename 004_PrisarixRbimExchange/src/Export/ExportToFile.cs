@@ -4,6 +4,7 @@ using System.Threading;
 using Prisarix.EBimSerializer.Serialize;
 using Prisarix.RBim.ProjectSettings;
 using Prisarix.RbimExchange.Export.Data;
+using Model = Prisarix.RbimExchange.Export.Data.Model;
 using Prisarix.RbimExchange.Export.Services.Interfaces;
 using Prisarix.RbimExchange.Import.ProgressWindow;
 using Prisarix.RbimExchange.Resources;

@@ -11,6 +11,16 @@ namespace Prisarix.RBim.RPlatform.Application {
         /// <summary>
         /// Параметр типа
         /// </summary>
-        TypeBinding
+        TypeBinding,
+
+        /// <summary>
+        /// The same as <see cref="InstanceBinding"/>.
+        /// </summary>
+        Instance = InstanceBinding,
+
+        /// <summary>
+        /// The same as <see cref="TypeBinding"/>.
+        /// </summary>
+        Type = TypeBinding
     }
 }

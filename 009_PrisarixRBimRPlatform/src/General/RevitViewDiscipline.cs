@@ -48,6 +48,10 @@ namespace Prisarix.RBim.RPlatform.General
         /// </summary>
         Integer = 1,
         /// <summary>
+        /// The same as <see cref="Integer"/>.
+        /// </summary>
+        Int = Integer,
+        /// <summary>
         /// Revit StorageType.Double
         /// </summary>
         Double = 2,

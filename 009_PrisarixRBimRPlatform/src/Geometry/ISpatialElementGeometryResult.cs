@@ -30,6 +30,14 @@ namespace Prisarix.RBim.RPlatform.Geometry
         Wall = 1,
         Ceiling = 2,
         Floor = 3,
-        NotBounding = 4
+        NotBounding = 4,
+        /// <summary>
+        /// A roof, or a ceiling reported as the space's top.
+        /// </summary>
+        Roof = 5,
+        /// <summary>
+        /// Any other bounding element, or one that could not be found.
+        /// </summary>
+        Other = 6
     }
 }

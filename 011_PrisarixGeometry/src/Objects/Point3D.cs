@@ -152,5 +152,13 @@ namespace Prisarix.Geometry.Objects
         {
             return !first.Equals(second);
         }
+
+        /// <summary>
+        /// The vector from <paramref name="second"/> to <paramref name="first"/>.
+        /// </summary>
+        public static Vector3D operator -(Point3D first, Point3D second)
+        {
+            return new Vector3D(first.X - second.X, first.Y - second.Y, first.Z - second.Z);
+        }
     }
 }

@@ -37,7 +37,7 @@ namespace Prisarix.DropshipAddin.Commands
         /// <summary>
         /// Инициализирует экземпляр класса.
         /// </summary>
-        public ExportToFileCommand() : base(new RbimExchange.Export.ExportToFile(ModelProvider, ExportToFileService), RevitServices.Instance)
+        public ExportToFileCommand() : base(new RbimExchange.Export.ExportToFile(ModelProvider, ExportToFileService), Prisarix.Dropship.Resources.RevitServices.Instance)
         {
             // The default configuration applies. That means images plus the project checker,
             // assuming EnabledImages defaults to true, which the exception command's explicit

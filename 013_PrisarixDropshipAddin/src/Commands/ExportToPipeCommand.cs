@@ -30,7 +30,7 @@ namespace Prisarix.DropshipAddin.Commands
         /// Инициализирует экземпляр класса.
         /// </summary>
         public ExportToPipeCommand() : base(new RbimExchange.Export.ExportToPipe(ModelProvider, new ExportToPipeService(new ModelFormatter())),
-                                                      RevitServices.Instance)
+                                                      Prisarix.Dropship.Resources.RevitServices.Instance)
         {
             Configuration = new CommandConfiguration();
         }

@@ -19,8 +19,8 @@ namespace Prisarix.DropshipAddin.Commands
         public ImportFromFileCommand()
             : base(new ImportFromFile(new ImportServiceFactory(ApplicationInformation.Instance),
                                       new ProjectSettingsProvider(),
-                                      RevitServices.Instance.GetService<Prisarix.RBim.RPlatform.Application.IBugSender>()),
-                   RevitServices.Instance)
+                                      Prisarix.Dropship.Resources.RevitServices.Instance.GetService<Prisarix.RBim.RPlatform.Application.IBugSender>()),
+                   Prisarix.Dropship.Resources.RevitServices.Instance)
         {
             // The default configuration applies. The base class type shows that the command is
             // meant to manage its own transactions while importing.

@@ -19,8 +19,8 @@ namespace Prisarix.DropshipAddin.Commands
         public ImportFromPipeCommand()
             : base(new ImportFromPipe(new ImportServiceFactory(ApplicationInformation.Instance),
                                       new ProjectSettingsProvider(),
-                                      RevitServices.Instance.GetService<Prisarix.RBim.RPlatform.Application.IBugSender>()),
-                   RevitServices.Instance)
+                                      Prisarix.Dropship.Resources.RevitServices.Instance.GetService<Prisarix.RBim.RPlatform.Application.IBugSender>()),
+                   Prisarix.Dropship.Resources.RevitServices.Instance)
         {
             // The default configuration applies, the same as for the file import.
             Configuration = new CommandConfiguration();

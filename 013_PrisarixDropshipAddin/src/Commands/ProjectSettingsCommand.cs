@@ -18,7 +18,7 @@ namespace Prisarix.DropshipAddin.Commands
         /// </summary>
         public ProjectSettingsCommand()
             : base(new ShowProjectSettingsCommand(),
-                   RevitServices.Instance)
+                   Prisarix.Dropship.Resources.RevitServices.Instance)
         {
             // Under the default configuration this button is also enabled only when a project
             // document is active.

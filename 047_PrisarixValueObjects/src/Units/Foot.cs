@@ -12,5 +12,10 @@ namespace Prisarix.ValueObjects.Units
 
         [PublicAPI]
         public double Value { get; }
+
+        /// <summary>
+        /// The number of feet.
+        /// </summary>
+        public static explicit operator double(Foot foot) => foot.Value;
     }
 }

@@ -11,5 +11,10 @@ namespace Prisarix.ValueObjects.Units
         internal Radian(double value) => Value = value;
 
         public double Value { get; }
+
+        /// <summary>
+        /// The number of radians.
+        /// </summary>
+        public static explicit operator double(Radian radian) => radian.Value;
     }
 }

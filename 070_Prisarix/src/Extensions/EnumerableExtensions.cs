@@ -122,5 +122,43 @@ namespace Prisarix.Extensions
                 return false;
             return items.Cast<object>().SequenceEqual(other.Cast<object>());
         }
+
+        /// <summary>
+        /// Whether the sequence has no items.
+        /// </summary>
+        public static bool IsEmpty<T>(this IEnumerable<T> items)
+        {
+            if (items == null)
+                throw new ArgumentNullException(nameof(items));
+            return !items.Any();
+        }
+
+        /// <summary>
+        /// The item whose key is the least (the first of equal ones); throws on an empty sequence.
+        /// </summary>
+        public static T ElementWithMin<T>(this IEnumerable<T> items, Func<T, double> key)
+        {
+            if (items == null)
+                throw new ArgumentNullException(nameof(items));
+            if (key == null)
+                throw new ArgumentNullException(nameof(key));
+            using (var enumerator = items.GetEnumerator())
+            {
+                if (!enumerator.MoveNext())
+                    throw new InvalidOperationException("The sequence has no items.");
+                var least = enumerator.Current;
+                var leastKey = key(least);
+                while (enumerator.MoveNext())
+                {
+                    var itemKey = key(enumerator.Current);
+                    if (itemKey < leastKey)
+                    {
+                        least = enumerator.Current;
+                        leastKey = itemKey;
+                    }
+                }
+                return least;
+            }
+        }
     }
 }

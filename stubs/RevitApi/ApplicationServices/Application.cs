@@ -54,6 +54,20 @@ namespace Autodesk.Revit.ApplicationServices
             return document;
         }
 
+        /// <summary>
+        /// The stand-in keeps documents in memory only: a document saved (SaveAs) in this session
+        /// is opened again by its path; any other path is not found.
+        /// </summary>
+        public Document OpenDocumentFile(string filename)
+        {
+            if (filename == null)
+                throw new ArgumentNullException(nameof(filename));
+            var document = _documents.FirstOrDefault(d => string.Equals(d.PathName, filename, StringComparison.OrdinalIgnoreCase));
+            if (document == null)
+                throw new FileNotFoundException("No document of this session was saved at the path.", filename);
+            return document;
+        }
+
         public Document NewProjectDocument(string templateFileName) => NewProjectDocument(UnitSystem.Metric);
 
         public Document NewFamilyDocument(string templateFileName) => NewFamilyDocumentInternal(Path.GetFileNameWithoutExtension(templateFileName ?? "Family"));

@@ -62,7 +62,7 @@ namespace Prisarix.RbimExchange.Import.FamilyFactory
 						material.SetColor(color.Red, color.Green, color.Blue);
 						material.Transparency = color.Transparency;
 						var revitSweep = doc.FamilyItemFactory.NewSweep(doc, true, new[] { data.Contour }, new[] { referencePlane }, data.Plane);
-						IRevitParameter revitParameter1 = revitSweep.GetParameter(document.Application.BuiltInParameters.MaterialId);
+						IRevitElementParameter revitParameter1 = revitSweep.GetParameter(document.Application.BuiltInParameters.MaterialId);
 						// The material is set only when the sweep exposes the material parameter.
 						revitParameter1?.Set(material.Id);
 					}
