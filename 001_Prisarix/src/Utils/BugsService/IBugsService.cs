@@ -1,17 +1,17 @@
 namespace Prisarix.Utils.BugsService;
 
 /// <summary>
-/// The service that takes bug reports and feedback of the users to the bug tracker.
+/// Sends bug reports and feedback to the bug tracking service.
 /// </summary>
 public interface IBugsService
 {
 	/// <summary>
-	/// Sends a bug report; returns whether the tracker took it.
+	/// Files a bug; returns the service's result flag.
 	/// </summary>
 	bool AddBug(string summary, string description, string environment, string comment);
 
 	/// <summary>
-	/// Sends a feedback message; returns whether the tracker took it.
+	/// Sends a feedback message; returns the service's result flag.
 	/// </summary>
 	bool AddFeedback(string summary, string description);
 }

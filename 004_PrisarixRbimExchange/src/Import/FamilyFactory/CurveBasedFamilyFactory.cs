@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using Prisarix.RbimExchange.Import.GraphicFactory;
 using Prisarix.RBim.RPlatform.General;
-using Prisarix.RPlatform.Geometry;
 using Prisarix.RBim.RPlatform.Geometry;
 using Color = Prisarix.EBimSerializer.Serialize.Color;
 
@@ -63,7 +62,7 @@ namespace Prisarix.RbimExchange.Import.FamilyFactory
 						material.SetColor(color.Red, color.Green, color.Blue);
 						material.Transparency = color.Transparency;
 						var revitSweep = doc.FamilyItemFactory.NewSweep(doc, true, new[] { data.Contour }, new[] { referencePlane }, data.Plane);
-						IRevitParameter revitParameter1 = revitSweep.GetParameter(document.Application.BuiltInParameters.MaterialId);
+						IRevitElementParameter revitParameter1 = revitSweep.GetParameter(document.Application.BuiltInParameters.MaterialId);
 						// The material is set only when the sweep exposes the material parameter.
 						revitParameter1?.Set(material.Id);
 					}
