@@ -4,6 +4,7 @@
 namespace System.Windows
 {
     public struct DpiScale { }
+    public class DragEventArgs : global::System.Windows.RoutedEventArgs { }
     public class RoutedEventArgs : global::System.EventArgs { }
     public delegate void RoutedEventHandler(global::System.Object sender, global::System.Windows.RoutedEventArgs e);
     public class UIElement : global::System.Windows.Media.Visual { }
@@ -15,10 +16,14 @@ namespace System.Windows.Input
     public class InputEventArgs : global::System.Windows.RoutedEventArgs { }
     public class KeyboardEventArgs : global::System.Windows.Input.InputEventArgs { }
     public class KeyEventArgs : global::System.Windows.Input.KeyboardEventArgs { }
+    public delegate void KeyEventHandler(global::System.Object sender, global::System.Windows.Input.KeyEventArgs e);
+    public enum MouseButton { }
     public class MouseButtonEventArgs : global::System.Windows.Input.MouseEventArgs { }
     public delegate void MouseButtonEventHandler(global::System.Object sender, global::System.Windows.Input.MouseButtonEventArgs e);
+    public enum MouseButtonState { }
     public class MouseEventArgs : global::System.Windows.Input.InputEventArgs { }
     public class MouseWheelEventArgs : global::System.Windows.Input.MouseEventArgs { }
+    public class RoutedCommand { }
 }
 
 namespace System.Windows.Media.Animation

@@ -6,9 +6,15 @@ namespace System.Windows.Controls
     public class Button : global::System.Windows.Controls.Primitives.ButtonBase { }
     public class ComboBox : global::System.Windows.Controls.Primitives.Selector { }
     public class ContentControl : global::System.Windows.Controls.Control { }
+    public class ContextMenuEventArgs : global::System.Windows.RoutedEventArgs { }
     public class Control : global::System.Windows.FrameworkElement { }
+    public class DataGridBoundColumn : global::System.Windows.Controls.DataGridColumn { }
+    public class DataGridCell : global::System.Windows.Controls.ContentControl { }
+    public class DataGridColumn : global::System.Windows.DependencyObject { }
+    public class DataGridTextColumn : global::System.Windows.Controls.DataGridBoundColumn { }
     public class DataTemplateSelector { }
     public class Grid : global::System.Windows.Controls.Panel { }
+    public class GridSplitter : global::System.Windows.Controls.Primitives.Thumb { }
     public class HeaderedItemsControl : global::System.Windows.Controls.ItemsControl { }
     public class Image : global::System.Windows.FrameworkElement { }
     public class ItemsControl : global::System.Windows.Controls.Control { }
@@ -19,6 +25,7 @@ namespace System.Windows.Controls
     public class ScrollViewer : global::System.Windows.Controls.ContentControl { }
     public class StackPanel : global::System.Windows.Controls.Panel { }
     public class TextBlock : global::System.Windows.FrameworkElement { }
+    public class TextBox : global::System.Windows.Controls.Primitives.TextBoxBase { }
     public class ToolBar : global::System.Windows.Controls.HeaderedItemsControl { }
     public class ToolBarTray : global::System.Windows.FrameworkElement { }
     public class TreeView : global::System.Windows.Controls.ItemsControl { }
@@ -34,6 +41,8 @@ namespace System.Windows.Controls.Primitives
     public class MenuBase : global::System.Windows.Controls.ItemsControl { }
     public class RangeBase : global::System.Windows.Controls.Control { }
     public class Selector : global::System.Windows.Controls.ItemsControl { }
+    public class TextBoxBase : global::System.Windows.Controls.Control { }
+    public class Thumb : global::System.Windows.Controls.Control { }
 }
 
 namespace System.Windows.Data
@@ -52,8 +61,10 @@ namespace System.Windows
     public enum MessageBoxImage { }
     public enum MessageBoxResult { }
     public class ResourceDictionary { }
+    public class RoutedPropertyChangedEventArgs<T> : global::System.Windows.RoutedEventArgs { }
     public class SizeChangedEventArgs : global::System.Windows.RoutedEventArgs { }
     public delegate void SizeChangedEventHandler(global::System.Object sender, global::System.Windows.SizeChangedEventArgs e);
+    public class Style : global::System.Windows.Threading.DispatcherObject { }
     public struct Thickness { }
     public class Window : global::System.Windows.Controls.ContentControl { }
 }
