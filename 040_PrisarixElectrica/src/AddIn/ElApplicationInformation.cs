@@ -31,7 +31,7 @@ namespace Prisarix.Electrica.AddIn
         /// The menu, CUI and enabler file names below are fixed; the host looks up files with
         /// exactly these names.
         /// </summary>
-        public ApplicationTypeEnum ApplicationType => ApplicationTypeEnum.Complex;
+        public ApplicationTypeEnum ApplicationType => ApplicationTypeEnum.Electrica;
         public string EnablerFileName => "elsenablers.xml";
         public string Company { get; }
         public string Version { get; }

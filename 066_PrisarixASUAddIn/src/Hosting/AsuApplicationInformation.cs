@@ -31,7 +31,7 @@ namespace Prisarix.ASU.AddIn.Hosting
 			Description = string.Empty;
 		}
 
-		public ApplicationTypeEnum ApplicationType => ApplicationTypeEnum.Asu;
+		public ApplicationTypeEnum ApplicationType => ApplicationTypeEnum.ASU;
 
 		public string EnablerFileName => "asuenablers.xml";
 

@@ -28,7 +28,7 @@ namespace Prisarix.Heating.AddIn
             {
                 SupportInet = "https://support.example/support/";
             }
-            if (CwPlatform.CadPlatform == CadPlatform.BricsCAD)
+            if (CwPlatform.CadPlatform == CadPlatform.BricsCad)
             {
                 SupportInet = "http://solutions.example/Solution/Heating";
             }

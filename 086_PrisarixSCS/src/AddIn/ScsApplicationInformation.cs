@@ -17,7 +17,7 @@ namespace Prisarix.SCS.AddIn {
 
             // Only evviVel and BricsCAD get a support link. On other platforms, and for
             // SupportEmail on every platform, the value stays null.
-            if (CwPlatform.CadPlatform == CadPlatform.evviVel) {
+            if (CwPlatform.CadPlatform == CadPlatform.EvviVel) {
                 SupportInet = "https://support.example/support/";
             }
 
@@ -29,7 +29,7 @@ namespace Prisarix.SCS.AddIn {
             Description = string.Empty;
         }
 
-        public ApplicationTypeEnum ApplicationType => ApplicationTypeEnum.ScsApplication;
+        public ApplicationTypeEnum ApplicationType => ApplicationTypeEnum.SCS;
         public string EnablerFileName => "scsenablers.xml";
 
         public string Company { get; }

@@ -34,7 +34,7 @@ public sealed class OpsApplicationInformation : IPartOfApplicationInformation
         Description = string.Empty;
     }
 
-    public ApplicationTypeEnum ApplicationType { get { return ApplicationTypeEnum.Ops; } }
+    public ApplicationTypeEnum ApplicationType { get { return ApplicationTypeEnum.OPS; } }
 
     public string EnablerFileName { get { return "opsenablers.xml"; } }
 
