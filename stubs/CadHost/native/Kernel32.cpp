@@ -1,9 +1,16 @@
 // Stand-in for the library loader of the host process's system (kernel32.dll), as Mono on Linux lacks it: the
 // add-in loads the host's libraries and finds their functions by name (051 Utils/NativeMethods.cs, used by 021's
-// ArxArrayUtils). A library is looked for among those loaded, then beside this one. Built as CadHostKernel32.dll,
-// which Prisarix.dll.config names for these two functions.
+// ArxArrayUtils). A library is looked for among those loaded, then beside this one. The add-in also reads the version
+// of the process's main module from its file (084 Module/MainModuleInfo.cs, GetModuleFileName with no module): that
+// is the CAD program, the exe that Mono runs. Built as CadHostKernel32.dll, which Prisarix.dll.config names for
+// these functions.
 #include "CadHostNative.h"
+#include <climits>
+#include <cstdlib>
+#include <cstring>
 #include <dlfcn.h>
+#include <fstream>
+#include <iterator>
 
 namespace
 {
@@ -36,4 +43,59 @@ CW_EXPORT void* LoadLibrary(const wchar16* fileName)
 CW_EXPORT void* GetProcAddress(void* module, const char* procName)
 {
     return module == nullptr ? nullptr : dlsym(module, procName);
+}
+
+// The path of the process's main module (module null only): the first argument on Mono's command line that is not
+// an option, i.e. the CAD program's exe, made absolute. ANSI, as the add-in declares it; the result is cut to
+// size - 1 characters and ended with a null, and its length is returned (0 when it is not known).
+CW_EXPORT unsigned int GetModuleFileName(void* module, char* fileName, int size)
+{
+    if (module != nullptr || fileName == nullptr || size <= 0)
+    {
+        return 0;
+    }
+
+    std::ifstream cmdline("/proc/self/cmdline", std::ios::binary);
+    std::string all((std::istreambuf_iterator<char>(cmdline)), std::istreambuf_iterator<char>());
+    std::string exe;
+    bool first = true;
+    for (std::size_t start = 0; start < all.size();)
+    {
+        std::size_t end = all.find('\0', start);
+        if (end == std::string::npos)
+        {
+            end = all.size();
+        }
+
+        std::string arg = all.substr(start, end - start);
+        start = end + 1;
+        if (first)
+        {
+            first = false;
+            continue;
+        }
+
+        if (!arg.empty() && arg[0] != '-')
+        {
+            exe = arg;
+            break;
+        }
+    }
+
+    if (exe.empty())
+    {
+        fileName[0] = 0;
+        return 0;
+    }
+
+    char absolute[PATH_MAX];
+    if (realpath(exe.c_str(), absolute) != nullptr)
+    {
+        exe = absolute;
+    }
+
+    std::size_t length = exe.size() < static_cast<std::size_t>(size - 1) ? exe.size() : static_cast<std::size_t>(size - 1);
+    std::memcpy(fileName, exe.data(), length);
+    fileName[length] = 0;
+    return static_cast<unsigned int>(length);
 }
