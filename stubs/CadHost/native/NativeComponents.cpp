@@ -176,11 +176,49 @@ namespace
         }
     };
 
+    // IAcadDBSetter: constructed as the add-in starts; the stand-in has none of its methods yet, each answers that it
+    // is not in the stand-in.
+    struct AcadDBSetter : WlAppModuleComponent
+    {
+        SLOT(5, "IAcadDBSetter.CopyDataBase")
+        SLOT(6, "IAcadDBSetter.NewDataBase(String, IntPtr, Boolean)")
+        SLOT(7, "IAcadDBSetter.NewDataBase(String, String, Boolean)")
+        SLOT(8, "IAcadDBSetter.OpenDataBase")
+        SLOT(9, "IAcadDBSetter.CloseDataBase")
+        SLOT(10, "IAcadDBSetter.SaveDataBase")
+        SLOT(11, "IAcadDBSetter.SetIndexToDataBase")
+        SLOT(12, "IAcadDBSetter.GetIndexToDataBase")
+        SLOT(13, "IAcadDBSetter.SetDataBase(Int32)")
+        SLOT(14, "IAcadDBSetter.SetDataBase(String)")
+        SLOT(15, "IAcadDBSetter.RemDataBase")
+        SLOT(16, "IAcadDBSetter.IsOpenedDB(Int32)")
+        SLOT(17, "IAcadDBSetter.IsOpenedDB(String)")
+        SLOT(18, "IAcadDBSetter.IsCurrentDoc")
+        SLOT(19, "IAcadDBSetter.GetCurrentPaperName")
+        SLOT(20, "IAcadDBSetter.GetCurrentPaperId")
+        SLOT(21, "IAcadDBSetter.GetCurrentDataBaseIndex")
+        SLOT(22, "IAcadDBSetter.CheckDbStackOnEmpty")
+        SLOT(23, "IAcadDBSetter.GetDB(String)")
+        SLOT(24, "IAcadDBSetter.GetDB()")
+        SLOT(25, "IAcadDBSetter.GetDBEx")
+        SLOT(26, "IAcadDBSetter.BeginClose")
+        SLOT(27, "IAcadDBSetter.CloseExAll(IntPtr)")
+        SLOT(28, "IAcadDBSetter.CloseExAll()")
+        SLOT(29, "IAcadDBSetter.CloseEx")
+    };
+
+    struct AcadDBSetterStandIn : Component<AcadDBSetter>
+    {
+        AcadDBSetterStandIn() : Component("AcadDBSetter") {}
+    };
+
     CwProtectionManagerStandIn protectionManager;
     CadCommandServiceStandIn commandService;
     EngProjectServiceStandIn projectService;
     CwCadDocServiceStandIn docService;
     AcadHighlightManagerStandIn highlightManager;
+
+    AcadDBSetterStandIn acadDBSetter;
 
     bool SameName(const std::u16string& left, const std::u16string& right)
     {
@@ -202,6 +240,7 @@ WlAppModuleComponent* FindComponent(const std::u16string& interfaceName)
     if (interfaceName == u"IEngProjectService") return &projectService;
     if (interfaceName == u"ICwCadDocService") return &docService;
     if (interfaceName == u"IAcadHighlightManager") return &highlightManager;
+    if (interfaceName == u"IAcadDBSetter") return &acadDBSetter;
     return nullptr;
 }
 
