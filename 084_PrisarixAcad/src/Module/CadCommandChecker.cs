@@ -46,7 +46,7 @@ namespace Prisarix.Acad.Module
             StartCommandEvent?.Invoke(null, EventArgs.Empty);
 
             _isCommandStarted = true;
-            _cwCadDocService.GetCurrentDwg(ref _paperName);
+            _cwCadDocService.GetCurrentDwg(out _paperName);
         }
 
         /// <summary>
