@@ -217,7 +217,6 @@ namespace
     EngProjectServiceStandIn projectService;
     CwCadDocServiceStandIn docService;
     AcadHighlightManagerStandIn highlightManager;
-
     AcadDBSetterStandIn acadDBSetter;
 
     bool SameName(const std::u16string& left, const std::u16string& right)
