@@ -46,8 +46,9 @@ namespace Prisarix.Tests.CdsServer
                 RedirectStandardError = true,
             };
             var process = Process.Start(info);
-            process.OutputDataReceived += (s, e) => { };
+            // Both streams are drained, so a server that logs a lot never blocks on a full pipe.
             process.BeginOutputReadLine();
+            process.BeginErrorReadLine();
             return process;
         }
 
