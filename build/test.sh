@@ -8,10 +8,14 @@ dotnet build tests/Prisarix.Tests/Prisarix.Tests.csproj -v q -clp:NoSummary -nol
 # the CDS HTTP server and the collaboration server stand-in, which the server tests start on loopback
 dotnet build build/Eldeza.Cds.Server.Http/Eldeza.Cds.Server.Http.csproj -v q -clp:NoSummary -nologo
 dotnet build stubs/CollaborationServer/CollaborationServer.csproj -v q -clp:NoSummary -nologo
+# the model server stand-in, which the chat palette tests ask through the OpenAI provider
+dotnet build stubs/ModelServer/ModelServer.csproj -v q -clp:NoSummary -nologo
 # the CAD host stand-in (an exe named ncad that starts the add-in and runs its commands by name), with the native
 # stand-ins of the host's core built beside it; the CAD tests start stubs/CadHost/Host/bin/Debug/net48/ncad.exe
 dotnet build stubs/CadHost/Host/Host.csproj -v q -clp:NoSummary -nologo
 bash stubs/CadHost/native/build.sh stubs/CadHost/Host/bin/Debug/net48
+# the chat palette runs inside the CAD program too: its system functions (user32) beside the tests
+g++ -std=c++17 -shared -fPIC -O1 -o tests/Prisarix.Tests/bin/Debug/net48/user32.dll stubs/CadHost/native/User32.cpp
 runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 out=tests/Prisarix.Tests/bin/Debug/net48
 set +e

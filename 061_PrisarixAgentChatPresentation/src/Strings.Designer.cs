@@ -537,7 +537,7 @@ namespace Prisarix.AgentChat.Presentation {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to {0} tokens, last reply — {1} of {2} window ({3:0.##} %).
+        ///   Looks up a localized string similar to {0} of {1} window; compacted from {2} %.
         /// </summary>
         public static string ContextDetail {
             get {
@@ -1962,7 +1962,7 @@ namespace Prisarix.AgentChat.Presentation {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Prompt tokens: {0} (including cache writes: {1}). Output: {2}. Cached prompt tokens: {3}. Last finish: {4}.
+        ///   Looks up a localized string similar to {0}: {1} tokens in, {2} out.
         /// </summary>
         public static string Usage {
             get {

@@ -1,6 +1,6 @@
-// Stand-in for the message box of the host process's system (user32.dll), as Mono on Linux lacks it: the add-in
-// shows start errors in one (051 Platform/WinMessageBox.cs). The host has no screen: the text goes to the error
-// output and the box answers OK.
+// Stand-in for the host process's system functions of user32.dll that Mono on Linux lacks: the message box, in which
+// the add-in shows start errors (051 Platform/WinMessageBox.cs), and the clipboard. The host has no screen: the text
+// goes to the error output and the box answers OK.
 #include "CadHostNative.h"
 #include <cstdio>
 
@@ -8,4 +8,11 @@ CW_EXPORT int MessageBox(int, const char* text, const char* caption, unsigned in
 {
     std::fprintf(stderr, "message box: %s: %s\n", caption != nullptr ? caption : "", text != nullptr ? text : "");
     return 1;
+}
+
+// The clipboard of the host's system. The host has no clipboard here: registering a format fails (0), which the chat
+// palette (080 WindowsClipboard) takes as "no PNG on the clipboard".
+CW_EXPORT unsigned int RegisterClipboardFormat(const char16_t*)
+{
+    return 0;
 }

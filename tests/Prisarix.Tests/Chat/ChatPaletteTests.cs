@@ -1,0 +1,231 @@
+#nullable enable
+using System;
+using System.Collections.Immutable;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text.Json.Nodes;
+using System.Threading;
+using System.Threading.Tasks;
+using Avalonia.Threading;
+using Prisarix.AgentChat.Hosting;
+using Prisarix.AgentChat.Palette;
+using Prisarix.AgentChat.Presentation;
+using Prisarix.AgentChat.Presentation.Feed;
+using Prisarix.AgentChat.Products;
+using Prisarix.Tests.CdsServer;
+using Xunit;
+
+namespace Prisarix.Tests.Chat
+{
+    /// <summary>
+    /// The chat palette as the CAD program opens it (ChatWindows over the shipped settings), in a real Avalonia window
+    /// under Xvfb, asking the model server stand-in (stubs/ModelServer) through the OpenAI provider.
+    /// </summary>
+    public sealed class ChatPaletteTests : IDisposable
+    {
+        private readonly Process _modelServer;
+        private readonly string _modelUrl;
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "prisarix-chat-" + Guid.NewGuid().ToString("N"));
+        private readonly HttpClient _client = new HttpClient();
+
+        public ChatPaletteTests()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            _modelUrl = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            _modelServer = CdsServerFixture.Start("stubs/ModelServer/bin/Debug/net10.0/ModelServer.dll", _modelUrl);
+            for (int i = 0; i < 100 && !Pings(); i++)
+            {
+                Thread.Sleep(200);
+            }
+        }
+
+        [Fact]
+        public void A_question_sent_from_the_palette_is_answered_by_the_selected_model_into_the_feed()
+        {
+            var asked = OnUiThread(chat =>
+            {
+                chat.Composer.Input = "How many rooms are on the first floor?";
+                chat.SendCommand.Execute(null);
+                return Pump(() => !chat.IsBusy && Answers(chat).Any(), chat);
+            });
+
+            Assert.Equal("Answer to: How many rooms are on the first floor?", Answers(asked).Single());
+            var request = JsonNode.Parse(_client.GetStringAsync(_modelUrl + "/requests").Result)!.AsArray().Single()!;
+            Assert.Equal("gpt-4.1", (string?)request["model"]);
+            Assert.Contains(request["messages"]!.AsArray(), message =>
+                (string?)message!["role"] == "system" && ((string?)message["content"] ?? "").Contains("engineering design program"));
+        }
+
+        [Fact]
+        public void A_refusal_of_the_model_server_ends_the_answer_with_a_problem_notice_and_no_answer_text()
+        {
+            var asked = OnUiThread(chat =>
+            {
+                chat.Composer.Input = "#error 400";
+                chat.SendCommand.Execute(null);
+                return Pump(() => !chat.IsBusy && chat.Feed!.Items.OfType<NoticeViewModel>().Any(), chat);
+            });
+
+            Assert.Contains(asked.Feed!.Items.OfType<NoticeViewModel>(), notice => notice.IsProblem);
+            Assert.Empty(Answers(asked));
+        }
+
+        public void Dispose()
+        {
+            if (!_modelServer.HasExited)
+            {
+                _modelServer.Kill();
+                _modelServer.WaitForExit(5000);
+            }
+            try
+            {
+                Directory.Delete(_folder, true);
+            }
+            catch (IOException)
+            {
+            }
+        }
+
+        private static string[] Answers(ChatViewModel chat) =>
+            chat.Feed?.Items.OfType<AnswerTextViewModel>().Select(answer => answer.Text).ToArray() ?? new string[0];
+
+        private bool Pings()
+        {
+            try
+            {
+                return _client.GetAsync(_modelUrl + "/ping").Result.StatusCode == HttpStatusCode.OK;
+            }
+            catch (AggregateException)
+            {
+                return false;
+            }
+        }
+
+        // Opens the palette on the host's UI thread and runs the step there.
+        private ChatViewModel OnUiThread(Func<ChatViewModel, ChatViewModel> step) => UiThread.Run(() =>
+        {
+            using var windows = new ChatWindows(new Product(), Folders(), new FileChatLog(Path.Combine(_folder, "chat.log"), new SystemClock()), new SystemClock());
+            windows.ShowPalette();
+            var palette = (PaletteHost)typeof(ChatWindows).GetField("_palette", BindingFlags.Instance | BindingFlags.NonPublic)!.GetValue(windows)!;
+            Assert.True(palette.Window.IsVisible);
+            var chat = ((PaletteViewModel)palette.Window.DataContext!).Chat!;
+            return step(Pump(() => chat.HasConversation, chat));
+        });
+
+        // The shipped settings as installed beside the library, with the OpenAI provider pointed at the model server
+        // stand-in (and so needing no key) and selected.
+        private ChatFolders Folders()
+        {
+            string shipped = Path.Combine(Path.GetDirectoryName(typeof(ChatFolders).Assembly.Location)!, "Prisarix.AgentChat.json");
+            var settings = JsonNode.Parse(File.ReadAllText(shipped))!.AsObject();
+            var openAi = settings["providers"]!.AsArray().Single(provider => (string?)provider!["id"] == "openai")!.AsObject();
+            openAi["baseAddress"] = _modelUrl + "/v1";
+            openAi.Remove("keyRequired");
+            settings["selectedModel"] = new JsonObject { ["provider"] = "openai", ["model"] = "gpt-4.1" };
+            Directory.CreateDirectory(_folder);
+            string file = Path.Combine(_folder, "Prisarix.AgentChat.json");
+            File.WriteAllText(file, settings.ToJsonString());
+            return new ChatFolders(file, Path.Combine(_folder, "user"), Path.Combine(_folder, "keys"), Path.Combine(_folder, "data"),
+                Path.Combine(_folder, "AgentChat.log"), Path.Combine(_folder, "images"));
+        }
+
+        // Runs the dispatcher's work, as the host's message loop does, until the chat gets there.
+        private static ChatViewModel Pump(Func<bool> done, ChatViewModel chat)
+        {
+            var stop = DateTime.UtcNow.AddSeconds(60);
+            while (!done())
+            {
+                Assert.True(DateTime.UtcNow < stop, "the chat did not get there within a minute");
+                try
+                {
+                    Dispatcher.UIThread.RunJobs();
+                }
+                catch (InvalidOperationException)
+                {
+                    // Avalonia holds the dispatcher's processing for a moment at times; the jobs run on a later turn.
+                }
+                Thread.Sleep(20);
+            }
+            return chat;
+        }
+
+        // The CAD program's UI thread: Avalonia is started on it once, as the host does before any add-in loads (the
+        // palette API stand-in starts it), and every window of the chat lives on it.
+        private static class UiThread
+        {
+            private static readonly System.Collections.Concurrent.BlockingCollection<Action> Work = new System.Collections.Concurrent.BlockingCollection<Action>();
+
+            static UiThread()
+            {
+                var thread = new Thread(() =>
+                {
+                    System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(HostMgdAvalonia.ApplicationServices.Application).TypeHandle);
+                    foreach (var action in Work.GetConsumingEnumerable())
+                    {
+                        action();
+                    }
+                }) { IsBackground = true };
+                thread.Start();
+            }
+
+            public static T Run<T>(Func<T> work)
+            {
+                T result = default!;
+                Exception? failure = null;
+                using var done = new ManualResetEventSlim();
+                Work.Add(() =>
+                {
+                    try
+                    {
+                        result = work();
+                    }
+                    catch (Exception exception)
+                    {
+                        failure = exception;
+                    }
+                    done.Set();
+                });
+                done.Wait();
+                if (failure != null)
+                {
+                    throw new Exception("The chat failed on the UI thread", failure);
+                }
+                return result;
+            }
+        }
+
+        // A product with one project and no tools.
+        private sealed class Product : IChatProduct
+        {
+            public string Id => "tests";
+
+            public string Title => "Chat";
+
+            public ChatProject Project { get; } = new ChatProject("project-1", "Project 1");
+
+            public IProductTools Tools { get; } = new NoTools();
+
+            public event EventHandler? ProjectChanged
+            {
+                add { }
+                remove { }
+            }
+        }
+
+        private sealed class NoTools : IProductTools
+        {
+            public Task<ProductToolset> DescribeAsync(CancellationToken cancellationToken) =>
+                Task.FromResult(new ProductToolset("", ImmutableArray<ToolDescription>.Empty));
+
+            public Task<ToolResult> CallAsync(ToolCall call, CancellationToken cancellationToken) =>
+                throw new InvalidOperationException("no tools");
+        }
+    }
+}
