@@ -19,33 +19,33 @@ namespace Prisarix.RbimExchange.Import {
         }
 
         /// <summary>
-        /// Only failed reads show a dialog; Success and Null are silent, and an unexpected error is
+        /// Only failed reads show a dialog; Ok and UserCancel are silent, and an unexpected error is
         /// reported through the bug sender without showing anything to the user.
         /// </summary>
         public void ShowMessage(DeserializeVersionModelResult<SerializableModel> result) {
             switch (result.Status) {
-                case DeserializeResultStatus.InvalidFile:
+                case DeserializeResultStatus.InvalidFileFormat:
                     _application.ShowTaskDialog(Strings.Ошибка, Strings.ФайлНеСодержитНеобходимыхДанных);
                     break;
 
-                case DeserializeResultStatus.NewVersion:
+                case DeserializeResultStatus.TryOpenNewerVersion:
                     _application.ShowTaskDialog(Strings.Ошибка, Strings.НевозможноПрочитатьДанные_ДанныеСохраненыВБолееНовойВерсии);
                     break;
 
-                case DeserializeResultStatus.OldVersion:
-                    // An older-version result is shown to the user as invalid or corrupted data.
+                case DeserializeResultStatus.WrongModelData:
+                    // Model data that cannot be read is shown to the user as invalid or corrupted data.
                     _application.ShowTaskDialog(Strings.Ошибка, Strings.НевозможноПрочитатьДанные_ДанныеНеверныИлиПовреждены);
                     break;
 
-                case DeserializeResultStatus.UnexpectedError:
+                case DeserializeResultStatus.UndefinedError:
                     // An unexpected error without an exception is ignored.
                     if (result.Exception != null) {
                         _bugSender.SendBug(result.Exception, false);
                     }
                     break;
 
-                case DeserializeResultStatus.Success:
-                case DeserializeResultStatus.Null:
+                case DeserializeResultStatus.Ok:
+                case DeserializeResultStatus.UserCancel:
                     break;
 
                 default:

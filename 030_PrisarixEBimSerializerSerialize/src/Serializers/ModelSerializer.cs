@@ -84,7 +84,7 @@ public sealed class ModelSerializer
         var result = _modelFormatter.Deserialize(stringRepresentation, _modelVersionUpdater, token);
         // On any non-success status, the handler shows the result and null is returned instead of
         // throwing.
-        if (result.Status != DeserializeResultStatus.Success)
+        if (result.Status != DeserializeResultStatus.Ok)
         {
             deserializeResultMessageHandler.ShowMessage(result);
             return null;
