@@ -6,6 +6,7 @@ using Prisarix.RBimExchangerCommon.Serializer;
 using RbimSerializer;
 using RbimSerializer.Serializable;
 using Guard;
+using static Guard.ThrowIf;
 using Interfaces;
 using Prisarix.Utils;
 

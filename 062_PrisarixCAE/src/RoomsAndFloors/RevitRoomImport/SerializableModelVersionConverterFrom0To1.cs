@@ -5,6 +5,7 @@ using RBimExchangerCommon.Interfaces;
 using RbimSerializer;
 using RbimSerializer.Serializable;
 using Guard;
+using static Guard.ThrowIf;
 using Interfaces;
 using Prisarix.Utils;
 
