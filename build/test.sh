@@ -5,6 +5,8 @@ set -eo pipefail
 cd "$(dirname "$0")/.."
 export MONO_IOMAP=all
 dotnet build tests/Prisarix.Tests/Prisarix.Tests.csproj -v q -clp:NoSummary -nologo
+# the products' chats, which open the chat palette (an assembly of their own over the library and the palette)
+dotnet build build/Prisarix.AiChat/Prisarix.AiChat.csproj -v q -clp:NoSummary -nologo
 # the CDS HTTP server and the collaboration server stand-in, which the server tests start on loopback
 dotnet build build/Eldeza.Cds.Server.Http/Eldeza.Cds.Server.Http.csproj -v q -clp:NoSummary -nologo
 dotnet build stubs/CollaborationServer/CollaborationServer.csproj -v q -clp:NoSummary -nologo

@@ -15,6 +15,15 @@ namespace Prisarix.CAE.AiChat
         private readonly global::Prisarix.Acad.IAcadAppEventService _appEvents;
 
         private Disposable? _palette;
+
+        /// <summary>Создаёт чат продукта; палитра создаётся при первом запуске.</summary>
+        public AiChat(IChatProduct product, IDirectories directories, global::Prisarix.Acad.IAcadAppEventService appEvents)
+        {
+            _product = product;
+            _directories = directories;
+            _appEvents = appEvents;
+        }
+
         /// <summary>Запускает чат: палитра создаётся один раз. Повторный запуск ничего не делает.</summary>
         public void Start()
         {

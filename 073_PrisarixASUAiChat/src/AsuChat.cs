@@ -20,6 +20,16 @@ public sealed class AsuChat
     private Disposable _palette;
 
     /// <summary>
+    /// The chat of the ASU product; the palette is created on the first Start.
+    /// </summary>
+    public AsuChat(IChatProduct product, IDirectories directories, Acad.IAcadAppEventService appEvents)
+    {
+        _product = product;
+        _directories = directories;
+        _appEvents = appEvents;
+    }
+
+    /// <summary>
     /// Safe to call repeatedly; only the first call creates the palette.
     /// </summary>
     public void Start()
