@@ -300,6 +300,8 @@ namespace Prisarix.Acad.Localization
 		Cwkabel,
 		[DefaultLocalizeValue("Export params")]
 		ExportParams,
+		[DefaultLocalizeValue("Этажи")]
+		Floors,
 		[DefaultLocalizeValue("Origin")]
 		Origin,
 		[DefaultLocalizeValue("Selecr category name")]

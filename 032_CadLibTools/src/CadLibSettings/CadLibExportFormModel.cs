@@ -1,6 +1,5 @@
 using CadLibTools.BimModel;
 using System.ComponentModel;
-using static Prisarix.Studio.WPF.PropertyGrid.PropertyGridModel;
 
 namespace CadLibTools.CadLibSettings
 {

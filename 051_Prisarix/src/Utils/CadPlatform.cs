@@ -24,5 +24,16 @@ public enum CadPlatform
 	/// <summary>
 	/// 1 + 2 + 4 = 7. Addition equals bitwise OR here only because no two members share a bit.
 	/// </summary>
-	All = AutoCad + EvviVel + BricsCad
+	All = AutoCad + EvviVel + BricsCad,
+
+	/// <summary>
+	/// A platform version of its own; no process name selects it, so components bound only to it
+	/// are not loaded on the platforms above.
+	/// </summary>
+	Cad2024 = 1 << 3,
+
+	/// <summary>
+	/// A platform version of its own, as <see cref="Cad2024"/>.
+	/// </summary>
+	Cad2025II = 1 << 4
 }

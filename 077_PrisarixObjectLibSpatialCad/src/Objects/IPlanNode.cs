@@ -10,7 +10,7 @@ namespace Prisarix.ObjectLib.Spatial.Cad.Objects;
 /// A plan item drawn in the CAD document (a place, room, mark or sign): the spatial model object
 /// it stands for, the hash of the model data it was drawn from, and its pose on the sheet.
 /// </summary>
-public interface IPlanNode : IAcadComplex
+public interface IPlanNode : IAcadNode
 {
     /// <summary>
     /// Table of the model object.

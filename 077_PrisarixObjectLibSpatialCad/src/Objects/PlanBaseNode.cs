@@ -16,7 +16,7 @@ namespace Prisarix.ObjectLib.Spatial.Cad.Objects;
 [UgoType(7003, Version = Version,
     Text = SpatialCadLocalizationDictionary.БазоваяТочкаПлана,
     IsVisibleInUgoEditor = false)]
-public sealed class PlanBaseNode : PlanNode, IFloorMarker
+public sealed class PlanBaseNode : PlanNode, IFloorMarker, IBuildingModelObjectProvider
 {
     /// <summary>
     /// Sizes are in paper millimetres; Draw scales the whole cross by the paper scale afterwards,

@@ -14,9 +14,11 @@ using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using static Prisarix.Studio.CollectionUtills;
 using Prisarix.Utils;
-using Prisarix.Utils.Extensions;
-using IAcadMasterSlaveObject = Prisarix.Acad.NetObjects.IAcadMasterSlaveObject;
-using IAcadNetService = Prisarix.Acad.Net.INetService;
+using Prisarix.Extensions;
+using IAcadMasterSlaveObject = Prisarix.Acad.IAcadMasterSlaveObject;
+using IAcadNetService = Prisarix.Acad.IAcadNetService;
+using StrPropertyMap = Prisarix.Acad.Net.VerticalObjects.StrMap.PropertyMap;
+using StrCategoryProperty = Prisarix.Acad.Net.VerticalObjects.StrMap.CategoryProperty;
 
 namespace Prisarix.Acad.Net.VerticalObjects
 {
@@ -50,7 +52,7 @@ namespace Prisarix.Acad.Net.VerticalObjects
         public override bool IsDownFixed => StandType is VerticalStandType.Down or VerticalStandType.UpDown;
         public override bool IsUpFixed => StandType is VerticalStandType.UpDown or VerticalStandType.Up;
 
-        public string TraceDefaultName => StandType.GetStringValue();
+        public string TraceDefaultName => EnumManager.GetStringValue(StandType);
 
         [PropertyOrder(102)]
         [Property(Text = StrPropertyMap.StrNizSt, Category = StrCategoryProperty.StrCatVertical)]
@@ -282,7 +284,7 @@ namespace Prisarix.Acad.Net.VerticalObjects
         public override Type VerticalStructConsumerType => typeof(VerticalStructConsumer);
 
         public override IVerticalStructHorizontalTraceResolver HorizontalTraceResolver =>
-            VerticalStructObject.VerticalStructHorizontalTraceResolver.Instance;
+            NetBuilder.VerticalStructObject.VerticalStructHorizontalTraceResolver.Instance;
 
         public ITraceSegment BridgeSegment
         {
