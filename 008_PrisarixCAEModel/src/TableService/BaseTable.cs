@@ -43,5 +43,11 @@ namespace Prisarix.CAE.Model.TableService {
     }
 
     System.Collections.IList ICaeColumnInfoTable.RecordList => RecordList;
+
+    protected override string TablePath => FileName;
+
+    protected override System.Collections.IList TableRows => RecordList;
+
+    protected override System.Type TableRowType => TypeOfRecord;
   }
 }

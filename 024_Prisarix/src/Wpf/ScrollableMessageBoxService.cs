@@ -51,7 +51,7 @@ namespace Prisarix.Wpf {
     public void Show(IEnumerable<string> messages, string title)
       => Show(messages.Select(m => (MessageLevel.Trace, m)), title);
 
-    public void Show(IEnumerable<(MessageLevel emphasis, string message)> messages, string title) {
+    public void Show(IEnumerable<(MessageLevel Level, string Message)> messages, string title) {
       List<(MessageLevel emphasis, string message)> messageList = messages.ToList();
       // Keeps the newest lines: with 150000 messages the last 100000 are kept and a warning line
       // is put first, giving 100001 lines.

@@ -9,27 +9,12 @@ namespace Prisarix.Studio.UI
 	/// The main window of the studio: its panes (documents, properties, output, status line),
 	/// its menu and tool bars, and the dialogs shown over it.
 	/// </summary>
-	public interface IMainForm : IControl
+	public interface IMainForm : IFrameOld, IWin32Window
 	{
 		/// <summary>
 		/// The document area.
 		/// </summary>
 		IBrowser Browser { get; }
-
-		/// <summary>
-		/// The main menu.
-		/// </summary>
-		ICommandBar MainMenu { get; }
-
-		/// <summary>
-		/// The main tool bar.
-		/// </summary>
-		ICommandBar ToolBar { get; }
-
-		/// <summary>
-		/// The status line.
-		/// </summary>
-		IStatus Status { get; }
 
 		/// <summary>
 		/// The pane that has the focus.

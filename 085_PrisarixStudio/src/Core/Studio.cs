@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Security.Permissions;
 using System.Windows.Forms;
 using System.Windows.Input;
-using Prisarix.Cad.Model;
 using Prisarix.Platform.Project;
 using Prisarix.Reflection;
 using Prisarix.Studio.Core.Core;

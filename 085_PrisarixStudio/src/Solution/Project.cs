@@ -137,6 +137,12 @@ namespace Prisarix.Studio.Solution
 
         IDocuments IProject.Documents => Documents;
 
+        object IObjectProvider<object>.Object
+        {
+            get => Object;
+            set => Object = (T)value;
+        }
+
         /// <summary>
         /// Filters by the document type's declared object type, then casts the object; a document
         /// whose object is not a TDoc yields a null entry.

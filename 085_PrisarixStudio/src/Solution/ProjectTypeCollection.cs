@@ -24,7 +24,7 @@ class PrjType : ItemType, IPrjType
     /// <summary>Конструктор.</summary>
     /// <param name="pa">Аттрибут.</param>
     /// <param name="type">Тип редактора.</param>
-    public PrjType(ProjectAttribute pa, Type type)
+    public PrjType(ProjectAttribute pa, Type type = null)
         : base(pa, type)
     {
         // IconSmall stays null when the attribute's icon is not an Enum, and Project then falls

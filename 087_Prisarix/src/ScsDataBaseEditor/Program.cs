@@ -13,7 +13,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Reflection;
 using System.Windows.Forms;
-using Prisarix.Model.Scs.Wires;
 using Prisarix.CAE.GraphEditor;
 using Prisarix.CAE.Model.Localization;
 using Prisarix.CAE.Db.DbDevice;

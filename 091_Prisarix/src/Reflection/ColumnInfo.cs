@@ -8,7 +8,7 @@ namespace Prisarix.Reflection
     /// по <see cref="ColumnNumber"/>.
     /// </summary>
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
-    public sealed class ColumnInfo : ItemViewableAttribute, IComparable<ColumnInfo>, IComparable
+    public sealed class ColumnInfo : ItemViewableAttribute, IColumnAttribute, IComparable<ColumnInfo>, IComparable
     {
         /// <summary>
         /// Номер колонки; колонки сортируются по возрастанию номера
@@ -40,6 +40,15 @@ namespace Prisarix.Reflection
         /// Тип редактора ячеек колонки
         /// </summary>
         public Type Editor { get; set; }
+
+        /// <summary>
+        /// Заголовок колонки как текст; нетекстовый заголовок (ключ локализации) даёт null.
+        /// </summary>
+        string IColumnAttribute.Text
+        {
+            get => Text as string;
+            set => Text = value;
+        }
 
         /// <summary>
         /// Колонки равны, только если это один и тот же экземпляр: отчёт хранит колонки в словаре

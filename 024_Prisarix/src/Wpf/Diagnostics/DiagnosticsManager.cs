@@ -2,7 +2,6 @@ using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.UI.Localization;
 using Prisarix.Utils;
-using Prisarix.Utils.Diagnostics;
 
 namespace Prisarix.Wpf.Diagnostics
 {

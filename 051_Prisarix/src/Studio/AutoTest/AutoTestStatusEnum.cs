@@ -23,5 +23,20 @@ public enum AutoTestStatusEnum
 	/// <summary>
 	/// Игнорирован
 	/// </summary>
-	Ignored
+	Ignored,
+
+	/// <summary>
+	/// Выполняется
+	/// </summary>
+	Processing,
+
+	/// <summary>
+	/// Состояние неизвестно (тест не запускался); то же, что <see cref="NotRunned"/>
+	/// </summary>
+	Unknown = NotRunned,
+
+	/// <summary>
+	/// Провал; то же, что <see cref="Failed"/>
+	/// </summary>
+	Fail = Failed
 }

@@ -49,5 +49,10 @@ namespace Prisarix.Studio.Tree
 		/// Closes the item.
 		/// </summary>
 		void Close();
+	
+		/// <summary>
+		/// Возникает, когда меняется путь к файлу элемента.
+		/// </summary>
+		event System.EventHandler PathChanged;
 	}
 }

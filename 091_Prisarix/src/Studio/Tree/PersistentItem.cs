@@ -94,8 +94,20 @@ namespace Prisarix.Studio.Tree
 		/// </summary>
 		protected virtual void SetPath(string path)
 		{
-			Path = path ?? string.Empty;
+			var newPath = path ?? string.Empty;
+			if (Path == newPath)
+			{
+				return;
+			}
+
+			Path = newPath;
+			PathChanged?.Invoke(this, System.EventArgs.Empty);
 		}
+
+		/// <summary>
+		/// Возникает, когда меняется путь к файлу элемента.
+		/// </summary>
+		public event System.EventHandler PathChanged;
 
 		/// <summary>
 		/// Writes the item to <see cref="Path"/>. The base item has nothing of its own to write.

@@ -8,6 +8,8 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using Prisarix.Reflection;
+using DialogResult = System.Windows.Forms.DialogResult;
+using ItemType = Prisarix.Studio.Solution.ItemType;
 
 namespace Prisarix.Studio.Core.Solution.Commands
 {

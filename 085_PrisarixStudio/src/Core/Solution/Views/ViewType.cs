@@ -2,6 +2,9 @@ using System;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.Solution;
 using Prisarix.Reflection;
+using ItemType = Prisarix.Studio.Solution.ItemType;
+using IItemType = Prisarix.Studio.Solution.IItemType;
+using IItemObject = Prisarix.Studio.Solution.IItemObject;
 
 namespace Prisarix.Studio.Core.Solution.Views
 {

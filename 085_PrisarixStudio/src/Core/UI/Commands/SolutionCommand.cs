@@ -3,7 +3,7 @@ using Prisarix.Studio.Solution;
 
 namespace Prisarix.Studio.Core.UI.Commands;
 
-public abstract class SolutionCommand : Core.ICommand
+public abstract class SolutionCommand : Prisarix.Studio.Core.ICommand
 {
     public abstract void Do();
 

@@ -1,5 +1,6 @@
 using Prisarix.Platform.Platform;
 using Prisarix.Utils;
+using Prisarix.Studio.UITests.API;
 
 namespace Prisarix.Studio.Core.UITests.API;
 

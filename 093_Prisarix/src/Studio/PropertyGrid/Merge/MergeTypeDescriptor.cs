@@ -8,7 +8,6 @@ using Prisarix.Studio.PropertyGrid.Merge;
 
 using System.ComponentModel;
 
-using Prisarix.Reflection.ValueEditors;
 
 namespace Prisarix.Studio.PropertyGrid.Merge;
 

@@ -6,7 +6,7 @@ namespace Prisarix.Studio.WPF.PropertyGrid
     /// A category of the property grid: the rows of the properties that share a category name,
     /// shown under one header that can be collapsed.
     /// </summary>
-    internal sealed class PropertyCategory
+    public sealed class PropertyCategory
     {
         public PropertyCategory(string name)
         {
