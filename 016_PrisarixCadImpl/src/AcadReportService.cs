@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Acad.Interop.Dto;
+using Prisarix.Acad.Interop.Interface;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Cad.Impl.AcadReportModel;
 using Prisarix.Utils;
@@ -73,14 +74,14 @@ public sealed class AcadReportService : IAcadReportService
     /// <inheritdoc />
     public IRpDocument MakeDocument()
     {
-        IDocumentCashe docCashe = _acadDocumentFactory.MakeDocumentCashe();
+        ICwDocument docCashe = _acadDocumentFactory.MakeDocumentCashe();
         return new RpDocument(docCashe);
     }
 
     /// <inheritdoc />
     public IRpDocument CurDocument()
     {
-        IDocumentCashe docCashe = _acadDocumentFactory.CurDocumentCashe();
+        ICwDocument docCashe = _acadDocumentFactory.CurDocumentCashe();
         return new RpDocument(docCashe);
     }
 

@@ -240,7 +240,7 @@ public sealed class WoCadElement : Prisarix.Acad.CadWoIfaces.IWoCadElement
         xAxis = default;
         yAxis = default;
         zAxis = default;
-        _woElement.ElementDataSimplified().xformIn.GetCoordSystem(ref pos, ref xAxis, ref yAxis, ref zAxis);
+        _woElement.ElementDataSimplified().get_xformIn().GetCoordSystem(out pos, out xAxis, out yAxis, out zAxis);
     }
 
     /// <summary>

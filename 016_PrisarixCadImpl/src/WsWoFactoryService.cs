@@ -98,7 +98,7 @@ namespace Prisarix.Cad.Impl
             _stackDo.Push(doWrap);
         }
 
-        public Acad.ObjectId GetIdByHandle(Acad.HandleId handle) => _engWoFactory.GetIdByHandle(handle);
+        public Acad.ObjectId GetIdByHandle(Acad.HandleId handle) => _engWoFactory.GetIdByHandle(handle, default);
         public bool IsWiseObject(Acad.GlobalId id) => _woWrapFactory.IsWiseObject(id);
         public bool IsDataObject(Acad.GlobalId id) => _woWrapFactory.IsDataObject(id);
         public Acad.GlobalId GetGlobalIdForObjectId(Acad.ObjectId id) => _engWoFactory.GetVidByOid(id);

@@ -23,5 +23,18 @@ public enum ClassType
     ClassTablelist,
     ClassContour,
     ClassDotfield,
-    ClassBlockobject
+    ClassBlockobject,
+
+    // Other names the callers give to the same classes.
+    Unknown = 0,
+    Ugo = ClassElement,
+    wcElement = ClassElement,
+    wcConcentr = ClassConnector,
+    wcText = ClassNotetext,
+    wcComplex = ClassComplex,
+    wcCurveConcentr = ClassCurveConn,
+    TextElement = ClassTextelem,
+    wcKontour = ClassContour,
+    wcDotField = ClassDotfield,
+    wcBlocks = ClassBlockobject
 }

@@ -10,4 +10,18 @@ public enum ConnectionType
     ConnSegment = 2,   // Соединение с сегментом
     ConnVertex = 4,    // Соединение с вершиной полилинии
     ConnAttribute = 5, // Соединение с атрибутом
+    Contain = 3,       // Соединение вложенного объекта с объектом, который его содержит
+    Link = 6,          // Соединение связи между объектами
+    TraceUp = 7,       // Соединение вертикальной трассы с трассой этажа выше
+    In = 8,            // Входное соединение
+
+    // Other names the callers give to the same types.
+    Undefined = ConnNone,
+    ConnectionTypeUnknown = ConnNone,
+    ct_None = ConnNone,
+    Node = ConnNode,
+    Normal = ConnNode,
+    VisibleConnectionPoint = ConnNode,
+    Contact = ConnSegment,
+    Vertex = ConnVertex,
 }

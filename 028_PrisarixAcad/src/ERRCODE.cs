@@ -70,4 +70,12 @@ public enum ErrCode
     E_CANCEL = eUserCancel,
     UserBreak = eUserCancel,
     FileCanceledByUser = eUserCancel,
+    Null = eNone,
+    InvalidId = eInvalidIndex,
+    BadObject = eBadCast,
+    RW_NULLOBJID = eNotFound,
+    AcBadParameter = eInvalidInput,
+    DF_FAIL = eFAIL,
+    CWC_CANT_LOAD_FILE = eFAIL,
+    DATA_FIELD_NAME_DUPLICATION = eAlreadyExist,
 }

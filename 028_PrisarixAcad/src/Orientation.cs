@@ -9,5 +9,10 @@ namespace Prisarix.Acad;
 public enum Orientation
 {
     LEFT,
-    RIGHT
+    RIGHT,
+    Up,
+
+    // Other names the callers give to the same orientations.
+    Outside = LEFT,
+    Inside = RIGHT
 }

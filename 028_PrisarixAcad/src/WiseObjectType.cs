@@ -55,5 +55,25 @@ public enum WiseObjectType
     /// <summary>
     /// Поясняющая надпись
     /// </summary>
-    WoBlockobject    = 10
+    WoBlockobject    = 10,
+
+    // Other names the callers give to the same types.
+    Invalid         = WoUnknown,
+    Element         = WoElement,
+    wiseElement     = WoElement,
+    Node            = WoNode,
+    Complex         = WoComplex,
+    wiseComplex     = WoComplex,
+    AttribText      = WoAttribute,
+    wiseConcentr    = WoConnector,
+    Descr           = WoTexttable,
+    wiseContour     = WoContour,
+    wiseDot         = WoDotfield,
+    Block           = WoBlockobject,
+    wiseBlocks      = WoBlockobject,
+
+    /// <summary>
+    /// A node that keeps the connection points of the objects it extends.
+    /// </summary>
+    ExtNode         = 11
 }

@@ -51,6 +51,39 @@ public struct WoUgoData
     public IntPtr ImgPreview;
 
     /// <summary>
+    /// Text that describes the element of the UGO to the user.
+    /// </summary>
+    [MarshalAsPrisarixString(NativeStringType.Std_String2_Utf8)]
+    public string UgoElemDesc;
+
+    /// <summary>
+    /// Filter of the database records the UGO may be bound to.
+    /// </summary>
+    [MarshalAsPrisarixString(NativeStringType.Std_String2_Utf8)]
+    public string DbFilter;
+
+    /// <summary>
+    /// Name of the UGO that shows the object on schemes.
+    /// </summary>
+    [MarshalAsPrisarixString(NativeStringType.Std_String2_Utf8)]
+    public string UgoSchemeName;
+
+    /// <summary>
+    /// Whether the UGO is a modifier of another object's UGO.
+    /// </summary>
+    public bool UgoModifier;
+
+    /// <summary>
+    /// Whether the UGO is a complex of other objects.
+    /// </summary>
+    public bool UgoComplex;
+
+    /// <summary>
+    /// Whether the UGO may be stretched along its axes.
+    /// </summary>
+    public bool IsStretch;
+
+    /// <summary>
     /// True for the empty value: no type, no name and no file.
     /// </summary>
     public bool IsNull() =>

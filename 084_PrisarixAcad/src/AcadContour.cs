@@ -26,6 +26,10 @@ public class AcadContour: AcadNode, IAcadContour
 	private       bool   _isCircleNote;
 	private       bool   _isContourPlotable;
 
+	public AcadContour(IAcadNet net) : base(net)
+	{
+	}
+
 	/// <summary>
 	/// Decides winding from the leftmost vertex (lowest Y among ties), where the turn direction
 	/// matches the whole polygon's. Duplicate points are dropped first so neighbours differ. An

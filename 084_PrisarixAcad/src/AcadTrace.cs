@@ -312,7 +312,7 @@ public class AcadTrace : AcadNode, IAcadTrace
 
 				foreach (GlobalId item in items)
 				{
-					connectedIds.TryAdd(item, nid);
+					DictionaryExtensions.TryAdd(connectedIds, item, nid);
 				}
 			}
 		}
@@ -335,7 +335,7 @@ public class AcadTrace : AcadNode, IAcadTrace
 	/// </summary>
 	/// <param name="privateUpdate">Если Истина, то обновлять объект точечно, без каскадного обновления
 	/// (для оптимизации функции FieldAutoFill). В остальных случаях false </param>
-	public virtual void UpdateObjectOnThisTrace(IAcadNode obj, bool privateUpdate)
+	public virtual void UpdateObjectOnThisTrace(IAcadNode obj, bool privateUpdate = false)
 	{
 	}
 

@@ -99,7 +99,7 @@ namespace Prisarix.Acad
 		{
 			get
 			{
-				var contour = GetContour<IBuildingModelFloorContour>();
+				var contour = this.GetContour<IBuildingModelFloorContour>();
 				// Absolute level adds the floor's absolute height; with no floor contour the
 				// mounting height alone is used.
 				return HeightFormatUtils.GetFormatedAbsolutHeight(MountingHeightMm + (contour?.FloorAbsolutHeight ?? 0));

@@ -95,7 +95,7 @@ namespace Prisarix.Acad
 			// The block id is looked up by file and symbol name on every edit, then the whole
 			// record is written to it.
 			Acad.ObjectId ugoId = default;
-			_woUgoManager.GetUgoId(ref ugoId, ugoData.FileName, ugoData.UgoName);
+			_woUgoManager.GetUgoId(out ugoId, ugoData.FileName, ugoData.UgoName);
 			_woUgoManager.SetBlockUgoData(ugoId, ugoData);
 		}
 

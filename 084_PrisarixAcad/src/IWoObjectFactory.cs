@@ -25,7 +25,7 @@ namespace Prisarix.Acad
         IAcadNode CreateObject(IAcadNet net, WoUgoData ugoData, Type objType, Point3d pos, double rotAngle, Point3d rotAxeVector);
 
         /// <summary>Создает соединитель указанного типа</summary>
-        IAcadNode CreateConnector(IAcadNet net, Type objType, Action<IWsWoWrapper> woParamSetter, bool drawByUser);
+        IAcadNode CreateConnector(IAcadNet net, Type objType, Action<IWsWoWrapper> woParamSetter = null, bool drawByUser = true);
 
         /// <summary>Создает соединитель</summary>
         IAcadNode CreateConnector(IAcadNet net);

@@ -11,7 +11,7 @@ namespace Prisarix.Acad
     /// </summary>
     public sealed class SphereViewPart : IViewPart, IEquatable<SphereViewPart>, ICenterProvider
     {            
-        public SphereViewPart(Point3d center, double radius, string layerName)
+        public SphereViewPart(Point3d center, double radius, string layerName = "")
         {
             Center = center;
             LayerName = layerName;

@@ -67,6 +67,11 @@ namespace Prisarix.Graphic.DrawStyles
         /// Negative so it cannot clash with any real weight; it shows the default caption instead
         /// of a number.
         /// </summary>
-        Default = -1
+        Default = -1,
+
+        /// <summary>
+        /// The weight of the object's layer.
+        /// </summary>
+        ByLayer = -2
     }
 }

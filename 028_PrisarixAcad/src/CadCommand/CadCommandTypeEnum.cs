@@ -10,4 +10,13 @@ public enum CadCommandTypeEnum
     CmdModalPickset = 3,
     CmdSessionPickset = 4,          // modifier command
     CmdTransparent = 5,             // transparent command, start session automatically
+
+    // Other names the callers give to the same kinds.
+    Model = CmdModal,
+    ModelMarked = CmdModalPickset,  // modal command on the picked objects
+    Session = CmdSession,
+    SessionMarked = CmdSessionPickset,
+    ContextMenu = CmdModalPickset,  // a command of the context menu runs on the picked objects
+    ContextMenuCommand = CmdModalPickset,
+    ClassicPropertyEditor = CmdModalPickset,
 }

@@ -43,4 +43,30 @@ public enum ApplicationTypeEnum
 	/// A second CAD process run in batch mode; some properties are hidden there.
 	/// </summary>
 	AcadBatchSecond = 9,
+
+	/// <summary>
+	/// The server side, which runs without a drawing.
+	/// </summary>
+	Server = 10,
+
+	// Products of the suite that its CAD parts name when they choose icons and menu groups.
+	Cad = 11,
+
+	CadMini = 12,
+
+	CadReport = 13,
+
+	Hess = 14,
+
+	Systems = 15,
+
+	Mains = 16,
+
+	Vik = 17,
+
+	CadToolware = 18,
+
+	Nis = 19,
+
+	Domovoy = 20,
 }

@@ -102,7 +102,7 @@ namespace Prisarix.Acad.FloatingPropertyPage
             {
                 type = node.GetType();
 
-                _woUgoManager.GetWoUgoData(node.AcId, ref ugoData);
+                _woUgoManager.GetWoUgoData(node.AcId, out ugoData);
             }
 
             var options = GetOptions(type);

@@ -495,7 +495,7 @@ using Prisarix.Acad.VerticalStructures;
         /// <param name="wo">Объект модели, из которого создается УГО</param>
         /// <param name="woParamSetter">Конфигуратор объекта </param>
         /// <returns>Созданый объект</returns>
-        IAcadNode CreateWo(Type woType, IWsWoWrapper wo, Action<IWsWoWrapper> woParamSetter);
+        IAcadNode CreateWo(Type woType, IWsWoWrapper wo, Action<IWsWoWrapper> woParamSetter = null);
 
         void Delete(IAcadObject delObj);
     }

@@ -213,7 +213,7 @@ using PrisarixWoWorker = Prisarix.Acad.IWoWorker;
 		    var woUgoId = new ObjectId();
 		    try
 		    {
-			    this._woUgoManager.GetUgoId(ref woUgoId, ugoData.FileName, ugoData.UgoName);
+			    this._woUgoManager.GetUgoId(out woUgoId, ugoData.FileName, ugoData.UgoName);
 
 			    if (woUgoId.IsNull)
 			    {
@@ -275,7 +275,7 @@ using PrisarixWoWorker = Prisarix.Acad.IWoWorker;
 		    {
 			    // The returned code is not checked, so a symbol that cannot be resolved still
 			    // reaches Create with the id left as it was.
-			    var code = this._woUgoManager.GetUgoId(ref woUgoId, ugoData.FileName, ugoData.UgoName);
+			    var code = this._woUgoManager.GetUgoId(out woUgoId, ugoData.FileName, ugoData.UgoName);
 
 			    var result = this._acadServicesWoFactory.NewWsWoWrapper();
 
@@ -381,7 +381,7 @@ using PrisarixWoWorker = Prisarix.Acad.IWoWorker;
 		    var woUgoId = ObjectId.Null;
 		    foreach (var file in files)
 		    {
-			    var code = this._woUgoManager.GetUgoId(ref woUgoId, file, name);
+			    var code = this._woUgoManager.GetUgoId(out woUgoId, file, name);
 			    if (code == ErrCode.ecOk)
 			    {
 				    break;

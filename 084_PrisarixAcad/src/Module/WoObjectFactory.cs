@@ -241,7 +241,7 @@ namespace Prisarix.Acad.Module
         /// <param name="woParamSetter">Действия с параметрами создаваемого объекта</param>
         /// <param name="drawByUser">Создавать объект путем рисования мышкой</param>
         /// <returns>Созданный объект</returns>
-        public IAcadNode CreateConnector(IAcadNet net, Type objType, Action<IWsWoWrapper> woParamSetter, bool drawByUser)
+        public IAcadNode CreateConnector(IAcadNet net, Type objType, Action<IWsWoWrapper> woParamSetter = null, bool drawByUser = true)
         {
             // With drawByUser false the connector is created by script rather than by mouse.
             var wrapper = _woCreatorComponent.CreateConnector(objType, drawByUser);

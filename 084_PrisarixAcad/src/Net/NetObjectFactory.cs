@@ -66,7 +66,7 @@ internal sealed class NetObjectFactory : INetObjectFactory
 	/// <param name="wo"></param>
 	/// <param name="woParamSetter"></param>
 	/// <returns></returns>
-	public IAcadNode CreateWo(Type woType, IWsWoWrapper wo, Action<IWsWoWrapper> woParamSetter)
+	public IAcadNode CreateWo(Type woType, IWsWoWrapper wo, Action<IWsWoWrapper> woParamSetter = null)
 	{
 		// The created node is registered in this net, opened, defaulted and saved by the shared
 		// factory.

@@ -5,6 +5,7 @@ using Prisarix.Acad.Objects;
 using Prisarix.Cad.DataContainers;
 using Prisarix.Platform;
 using Prisarix.Platform.DbSyncronization;
+using Prisarix.Platform.Localization;
 using Prisarix.Utils;
 using System;
 using System.Diagnostics;

@@ -416,7 +416,7 @@ public sealed class UgoBaseComponent : CwComponent, IUgoBaseComponent
             ObjectId ugoId = default;
             // A name is returned only if the chosen symbol still resolves to a block id, so a
             // symbol that is listed but cannot be found yields an empty string.
-            _woUgoManager.GetUgoId(ref ugoId, ugoData.FileName, ugoData.UgoName);
+            _woUgoManager.GetUgoId(out ugoId, ugoData.FileName, ugoData.UgoName);
             if (ugoId.IsNull)
                 return string.Empty;
             return ugoData.UgoName;
@@ -526,7 +526,7 @@ public sealed class UgoBaseComponent : CwComponent, IUgoBaseComponent
         }
 
         ObjectId ugoId = default;
-        _woUgoManager.GetUgoId(ref ugoId, newData.FileName, newData.UgoName);
+        _woUgoManager.GetUgoId(out ugoId, newData.FileName, newData.UgoName);
         if (ugoId.IsNull) return;
         var refreshBlocksList = new List<GlobalId>();
         foreach (var cadNode in nodesList.Where(n => n != null))

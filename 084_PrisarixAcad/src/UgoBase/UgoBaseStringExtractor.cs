@@ -40,7 +40,7 @@ public sealed class UgoBaseStringExtractor
         ugo.UgoCatalogPath = GetLocalizeString(localizeDictionary, ugo.UgoCatalogPath);
         ugo.UgoElemDesc = GetLocalizeString(localizeDictionary, ugo.UgoElemDesc);
         ObjectId id = default;
-        _woUgoManager.GetUgoId(ref id, string.Empty, ugo.UgoName);
+        _woUgoManager.GetUgoId(out id, string.Empty, ugo.UgoName);
         if (id.IsNull) return;
         _woUgoManager.SetBlockUgoData(id, ugo);
     }

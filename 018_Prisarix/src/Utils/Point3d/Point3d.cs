@@ -136,6 +136,24 @@ namespace Prisarix.Utils.Point3d
 		}
 
 		/// <summary>
+		/// The angle from this vector to <paramref name="other"/> in radians, from 0 to 2 PI, turning
+		/// counterclockwise when seen from the tip of <paramref name="reference"/>: for example
+		/// AxeX.AngleTo(AxeY, AxeZ) is PI / 2 and AxeY.AngleTo(AxeX, AxeZ) is 3 PI / 2.
+		/// </summary>
+		public double AngleTo(Point3d other, Point3d reference)
+		{
+			var angle = AngleTo(other);
+
+			// A turn whose normal points away from the reference is measured the long way round.
+			if (CrossProduct(other).DotProduct(reference) < 0)
+			{
+				return 2 * Math.PI - angle;
+			}
+
+			return angle;
+		}
+
+		/// <summary>
 		/// The cosine of the angle between the two vectors, from -1 to 1; 1 (an angle of 0) when
 		/// either vector is zero length.
 		/// </summary>

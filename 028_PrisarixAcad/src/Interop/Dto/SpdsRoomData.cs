@@ -37,6 +37,6 @@ public struct SpdsRoomData
             Number = Number,
             TextPosition = TextPosition,
             Segments = Segments.Select(s => s.ToContourSegmentElement()).ToList(),
-            Id = new string(SpdsRoomId)
+            Id = new string(SpdsRoomId.ToCharArray())
         };
 }

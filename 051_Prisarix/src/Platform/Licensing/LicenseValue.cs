@@ -22,5 +22,17 @@ public enum LicenseValue
 	NotForResale,
 
 	[EnumValue("")]
-	Registered
+	Registered,
+
+	/// <summary>
+	/// The licence was checked and is lost (the protection refused it); the work stops until a
+	/// later check passes.
+	/// </summary>
+	[EnumValue(PlatformLocalizationDictionary.LicenseNotRegistered)]
+	AccessLost,
+
+	/// <summary>
+	/// The licence check passed: the same as <see cref="Registered"/>.
+	/// </summary>
+	Ok = Registered
 }

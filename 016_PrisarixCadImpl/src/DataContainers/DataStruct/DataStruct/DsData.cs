@@ -373,8 +373,8 @@ namespace Prisarix.Cad.Impl.DataContainers.DataStruct.DataStruct
 
                 for (var i = 0; i < refArrVal.Value.Count; i++)
                 {
-                    var refVal = refArrVal.Value[i];
-                    if (refVal.AcId.paperId == -1 && translationIds.Contains(refVal.ObjId))
+                    var refItem = refArrVal.Value[i];
+                    if (refItem.AcId.paperId == -1 && translationIds.Contains(refItem.ObjId))
                     {
                         continue;
                     }

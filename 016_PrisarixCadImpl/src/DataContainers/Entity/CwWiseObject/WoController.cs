@@ -34,7 +34,7 @@ namespace Prisarix.Cad.Impl.DataContainers.Entity.CwWiseObject
             ConnectionController.CopyFrom(woController.ConnectionController);
             WoData.CopyFrom(woController.WoData);
             if(woController.DsData.IsInitialized)
-                DsData.CopyStruct(woController.DsData);
+                DsData.CopyStruct(woController.DsData, false);
         }
 
         private void AssertRead()
