@@ -108,7 +108,7 @@ public sealed class FlexLmLicenseInformation
     /// </summary>
     private int ReadInt(nint pData)
     {
-        if (nint.Size == 8)
+        if (IntPtr.Size == 8)
         {
             return (int)Marshal.ReadInt64(pData);
         }

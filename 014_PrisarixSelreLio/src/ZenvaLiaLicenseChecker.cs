@@ -51,22 +51,22 @@ public sealed class ZenvaLiaLicenseChecker: ICSoftLicenseChecker
         {
             if (!licenseInformation.IsValid)
             {
-                return GetLocalizedString(PlatformLocalizationDictionary.NotActiveLicense);
+                return Prisarix.Platform.Localization.LocalizationManagerExtension.GetLocalizedString(PlatformLocalizationDictionary.NotActiveLicense);
             }
 
             System.Text.StringBuilder builder = new();
-            builder.AppendLine($"{GetLocalizedString(PlatformLocalizationDictionary.LicenseSerialNumber)}: {licenseInformation.SerialNumer}");
+            builder.AppendLine($"{Prisarix.Platform.Localization.LocalizationManagerExtension.GetLocalizedString(PlatformLocalizationDictionary.LicenseSerialNumber)}: {licenseInformation.SerialNumer}");
 
             if (!string.IsNullOrEmpty(licenseInformation.ServerName))
             {
-                builder.AppendLine($"{GetLocalizedString(PlatformLocalizationDictionary.LicenseServerName)}: {licenseInformation.ServerName}");
+                builder.AppendLine($"{Prisarix.Platform.Localization.LocalizationManagerExtension.GetLocalizedString(PlatformLocalizationDictionary.LicenseServerName)}: {licenseInformation.ServerName}");
             }
 
             // A vendor string containing "NFR" adds the not-for-resale line. A null vendor string
             // adds nothing.
             if (licenseInformation.VendorString?.Contains("NFR") == true)
             {
-                builder.AppendLine(GetLocalizedString(PlatformLocalizationDictionary.NFR));
+                builder.AppendLine(Prisarix.Platform.Localization.LocalizationManagerExtension.GetLocalizedString(PlatformLocalizationDictionary.NFR));
             }
 
             // An empty expiry or the value "1-jan-0" is shown as an unlimited licence.
@@ -81,11 +81,11 @@ public sealed class ZenvaLiaLicenseChecker: ICSoftLicenseChecker
                     expirationDate = expirationDateValue.ToString("dd'/'MM'/'yyyy");
                 }
 
-                builder.AppendLine($"{GetLocalizedString(PlatformLocalizationDictionary.LicenseExpirationDate)}: {expirationDate}");
+                builder.AppendLine($"{Prisarix.Platform.Localization.LocalizationManagerExtension.GetLocalizedString(PlatformLocalizationDictionary.LicenseExpirationDate)}: {expirationDate}");
             }
             else
             {
-                builder.AppendLine(GetLocalizedString(PlatformLocalizationDictionary.LicenseInfinity));
+                builder.AppendLine(Prisarix.Platform.Localization.LocalizationManagerExtension.GetLocalizedString(PlatformLocalizationDictionary.LicenseInfinity));
             }
 
             return builder.ToString();

@@ -31,7 +31,7 @@ public interface IDataObject : IItemObject, IDataSourceProvider, IExportable, IP
     /// Перезагружает данные объекта.
     /// </summary>
     /// <param name="isNewInstance">Создание нового экземпляра.</param>
-    object LoadValue(bool isNewInstance);
+    object LoadValue(bool isNewInstance = false);
 
     /// <summary>
     /// Перезагружает данные объекта.

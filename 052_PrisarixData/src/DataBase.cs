@@ -77,7 +77,7 @@ namespace Prisarix.Data
 
             var itemSaveAllDbs = new ContextMenuCommandItem(nameof(MenuItemCaption._saveAllDBs),
                 DataBaseLocalizationDictionary.СохранитьВсеБазы.GetLocalizedString(),
-            ClickDelegate: _ => SaveAllDataSources())
+            clickDelegate: _ => SaveAllDataSources())
             {
                 Image = Platform.Images.saveAll,
             };

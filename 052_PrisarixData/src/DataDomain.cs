@@ -49,7 +49,7 @@ namespace Prisarix.Data
             {
                 var itemCreateDb = new ContextMenuCommandItem(nameof(MenuItemCaption._addNewDB),
                         DataBaseLocalizationDictionary.ДобавитьНовуюБазу.GetLocalizedString(),
-                        ClickDelegate: _ => AddNewDataSource())
+                        clickDelegate: _ => AddNewDataSource())
                 {
                     Image = Platform.Images.openFolder,
                 };
@@ -58,7 +58,7 @@ namespace Prisarix.Data
 
             var itemOpenDb = new ContextMenuCommandItem(nameof(MenuItemCaption._openDB),
                 PlatformLocalizationDictionary.Открыть,
-                ClickDelegate: _ => OpenDataSource())
+                clickDelegate: _ => OpenDataSource())
             {
                 Image = Platform.Images.открытьРабочуюОбл,
             };

@@ -6,5 +6,10 @@ namespace Prisarix.Data;
 public enum FormModeEnum
 {
     APP,
-    EDITOR
+    EDITOR,
+
+    /// <summary>
+    /// The database editor mode; the same as <see cref="EDITOR"/>.
+    /// </summary>
+    Edit = EDITOR
 }

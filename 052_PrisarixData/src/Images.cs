@@ -47,6 +47,18 @@ namespace Prisarix.Data
         ConfigureProfile,
         CreateNewProfile,
         AddProfile,
-        ImportProfile
+        ImportProfile,
+
+        // Pictures the callers name; appended, so the values above keep their numbers.
+        Add3,
+        Remove,
+        ArrowUp,
+        ArrowDown,
+        Description,
+        DescriptionAndWarnings,
+        UnderCheck,
+        UpdaterNew,
+        МаркерСписка,
+        МаркерСписка_Стрелка_25
     }
 }

@@ -18,7 +18,7 @@ namespace Prisarix.Wpf
 		public UpdateControl()
 		{
 			InitializeComponent();
-			ProductName = Utils.CwPlatform.ResolveNotNull<IApplicationInformation>().ApplicationName;
+			ProductName = Prisarix.CwPlatform.ResolveNotNull<IApplicationInformation>().ApplicationName;
 		}
 
 		#region Dependency Properties

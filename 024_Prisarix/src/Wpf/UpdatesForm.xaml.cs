@@ -32,7 +32,7 @@ namespace Prisarix.Wpf
 		/// </summary>
 		public string ProductName
 		{
-			get { return string.Format(PlatformUILocalizationDictionary.ПроверкаНаличияОбновлений_0_.GetLocalizedString(), Utils.CwPlatform.ResolveNotNull<IApplicationInformation>().ApplicationName); }
+			get { return string.Format(PlatformUILocalizationDictionary.ПроверкаНаличияОбновлений_0_.GetLocalizedString(), Prisarix.CwPlatform.ResolveNotNull<IApplicationInformation>().ApplicationName); }
 		}
 
 		/// <summary>

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using Prisarix.Data.Filter;
 using Prisarix.Data.Forms;
+using Prisarix.Data.Forms.Design;
 using Prisarix.Kit;
 using Prisarix.Kit.PropertyPage;
 using Prisarix.Reflection;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using Prisarix.Reflection;
+using System.Linq;
 
 namespace Prisarix.Data.UI;
 

@@ -55,6 +55,6 @@ public sealed class LengthComparer : IEqualityComparer<Length>
 		
 		// MidpointRounding.ToZero truncates. With 5 decimals, 1.000009 and 1.000001 compare equal,
 		// while 0.999999 and 1.000001 do not. Math.Round throws if _decimals is outside 0 to 15.
-		return Math.Round(valueInMeter, _decimals, MidpointRounding.ToZero);
+		return Math.Truncate(valueInMeter * Math.Pow(10, _decimals)) / Math.Pow(10, _decimals);
 	}
 }

@@ -55,6 +55,6 @@ public sealed class LinearWeightComparer : IEqualityComparer<LinearWeight>
 		
 		// MidpointRounding.ToZero truncates, so with 5 decimals 2.000009 and 2.000001 compare
 		// equal. Math.Round throws if _decimals is outside 0 to 15.
-		return Math.Round(valueInMeter, _decimals, MidpointRounding.ToZero);
+		return Math.Truncate(valueInMeter * Math.Pow(10, _decimals)) / Math.Pow(10, _decimals);
 	}
 }

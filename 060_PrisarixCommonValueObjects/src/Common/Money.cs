@@ -3,6 +3,7 @@ namespace Prisarix.Common.ValueObjects.Common {
 	using System;
 	using System.Runtime.CompilerServices;
 	using Extensions;
+	using Prisarix.Extensions;
 	using InternationalSystemOfUnits;
 	using JetBrains.Annotations;
 

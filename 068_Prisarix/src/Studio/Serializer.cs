@@ -364,7 +364,7 @@ namespace Prisarix.Studio
 			if (valueType.IsEnum)
 				nodeValue = Enum.Parse(valueType, nodeValue.ToString());
             
-			return Studio.Utils.Converter.ToObject(nodeValue.ToString(), valueType);
+			return Prisarix.Studio.Utils.Converter.ToObject(nodeValue.ToString(), valueType);
 		}
 
 		private Type GetElementType(Type curPropType)

@@ -17,7 +17,6 @@ using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using Prisarix.Utils.IO;
-using Button=Prisarix.Studio.Forms.Button;
 using ListControl=Prisarix.Studio.Forms.ListControl;
 using ListView=Prisarix.Studio.Forms.ListView;
 

@@ -27,6 +27,7 @@ using Prisarix.Utils;
 using Prisarix.Utils.IO;
 using Trace = System.Diagnostics.Trace;
 using Window = System.Windows.Window;
+using DialogResult = System.Windows.Forms.DialogResult;
 
 namespace Prisarix.Studio.Solution
 {

@@ -31,6 +31,11 @@ namespace Prisarix.Reflection
         /// Orders category names in the grid.
         /// </summary>
         Comparison<string> CategoryComparison { get; }
+
+        /// <summary>
+        /// The described type is marked obsolete and is kept only to read old data.
+        /// </summary>
+        bool IsObsolete { get; }
     }
     
 }

@@ -44,6 +44,11 @@ namespace Prisarix.Reflection
         }
 
         /// <summary>
+        /// The type carries <see cref="ObsoleteAttribute"/>; a description without a type is not obsolete.
+        /// </summary>
+        public virtual bool IsObsolete => Type != null && Type.IsDefined(typeof(ObsoleteAttribute), false);
+
+        /// <summary>
         /// Возвращает или задает редактор типа.
         /// </summary>
         public virtual object Editor { get; set; }

@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows.Data;
 using System.Windows.Media;
-using Prisarix.Wpf.PropertyGrid.Editors;
+using Prisarix.Utils;
 
 namespace Prisarix.ValueInformation
 {

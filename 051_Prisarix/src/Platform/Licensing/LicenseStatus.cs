@@ -6,5 +6,10 @@ public enum LicenseStatus
 	/// Valid is the zero value, so an unset LicenseStatus reads as Valid.
 	/// </summary>
 	Valid,
-	Invalid
+	Invalid,
+
+	/// <summary>
+	/// The licence was checked and is valid; the same as <see cref="Valid"/>.
+	/// </summary>
+	Success = Valid
 }

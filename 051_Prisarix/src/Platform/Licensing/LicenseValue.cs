@@ -22,5 +22,10 @@ public enum LicenseValue
 	NotForResale,
 
 	[EnumValue("")]
-	Registered
+	Registered,
+
+	/// <summary>
+	/// The basic (not registered) licence; the same as <see cref="NotRegistered"/>.
+	/// </summary>
+	Basic = NotRegistered
 }

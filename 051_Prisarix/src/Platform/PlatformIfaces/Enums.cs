@@ -16,6 +16,10 @@ public enum DialogResult
 public enum MessageBoxButton
 {
 	OK = 0,
+	/// <summary>
+	/// The same as <see cref="OK"/>.
+	/// </summary>
+	Ok = OK,
 	OKCancel = 1,
 	YesNoCancel = 3,
 	YesNo = 4
@@ -37,4 +41,12 @@ public enum MessageBoxImage
 	Warning = 48,
 	Asterisk = 64,
 	Information = 64,
+	/// <summary>
+	/// The same as <see cref="Question"/>.
+	/// </summary>
+	QuestionMark = 32,
+	/// <summary>
+	/// The same as <see cref="Error"/>.
+	/// </summary>
+	DialogError = 16,
 }

@@ -22,6 +22,10 @@ public enum MessageLevel
 	/// <summary>
 	/// Info &lt; Warning &lt; Error numerically, so comparing values ranks severity.
 	/// </summary>
+	/// <summary>
+	/// Plain text, below every other level.
+	/// </summary>
+	Trace = -1,
 	Info = 0,
 	Warning = 1,
 	Error = 2

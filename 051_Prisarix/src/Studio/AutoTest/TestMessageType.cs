@@ -15,5 +15,10 @@ public enum TestMessageType
 	/// <summary>
 	/// Тест с ошибкой
 	/// </summary>
-	Error
+	Error,
+
+	/// <summary>
+	/// Предупреждение: тест прошел, но есть замечание
+	/// </summary>
+	Warning
 }

@@ -10,7 +10,7 @@ public static class DataSourceProviderHelper
   /// A property owner wrapped in an item object is unwrapped. When the owner provides no source,
   /// the active source for the type is used.
   /// </summary>
-  public static IDataSource GetDataSource(ITypeDescriptorContext context, System.Type type)
+  public static IDataSource GetDataSource(this ITypeDescriptorContext context, System.Type type)
   {
     // If Instance is not a descriptor, the owner is null and the active source is returned.
     object? propertyOwner = (context.Instance as System.ComponentModel.ICustomTypeDescriptor)?.GetPropertyOwner(context.PropertyDescriptor);
@@ -24,7 +24,7 @@ public static class DataSourceProviderHelper
     return dataSourceProvider.DataSource;
   }
 
-  public static IDataSource GetDataSource(ICustomTypeDescriptor customTypeDescriptor, PropertyDescriptor propertyDescriptor, System.Type type)
+  public static IDataSource GetDataSource(this ICustomTypeDescriptor customTypeDescriptor, PropertyDescriptor propertyDescriptor, System.Type type)
   {
     object? propertyOwner = customTypeDescriptor.GetPropertyOwner(propertyDescriptor);
 

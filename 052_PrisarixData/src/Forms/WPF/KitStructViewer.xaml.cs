@@ -16,6 +16,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using TreeControl = Prisarix.Studio.WPF.TreeControl.TreeControl;
+using Prisarix.Utils;
 
 namespace Prisarix.Data.Forms.WPF;
 

@@ -5,8 +5,10 @@ using Prisarix.ReportGenerator.Data;
 using Prisarix.ReportGenerator.Documents;
 using Prisarix.Studio;
 using static Prisarix.Studio.DataGridReport;
+using Report = Prisarix.Studio.DataGridReport.Report;
 using Prisarix.Utils;
 using Prisarix.Utils.Excel;
+using System.Linq;
 
 namespace Prisarix.DocumentReport
 {

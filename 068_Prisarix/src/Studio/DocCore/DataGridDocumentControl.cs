@@ -17,6 +17,7 @@ using Prisarix.Controls.UI.Localization;
 using Prisarix.Utils;
 using System;
 using System.Windows.Forms;
+using DialogResult = System.Windows.Forms.DialogResult;
 
 namespace Prisarix.Studio.DocCore
 {

@@ -19,7 +19,7 @@ namespace Prisarix.Studio.Forms
             // share it, and a lookup by key finds only the first.
             addButton.Name = "addButton";
             addButton.Text = PlatformLocalizationDictionary.Добавить.Localize();
-            addButton.Image = ImageCache.GetImage(Studio.Images.Add);
+            addButton.Image = ImageCache.GetImage(Prisarix.Studio.Images.Add);
             addButton.ToolTipText = PlatformLocalizationDictionary.СоздатьНовыйЭлемент_.Localize();
             // With Image display the Text is not drawn. The hover text comes from ToolTipText,
             // which every helper sets explicitly.
@@ -31,7 +31,7 @@ namespace Prisarix.Studio.Forms
         {
             copyButton.Name = "copyButton";
             copyButton.Text = PlatformLocalizationDictionary.Копировать.Localize();
-            copyButton.Image = ImageCache.GetImage(Studio.Images.Copy);
+            copyButton.Image = ImageCache.GetImage(Prisarix.Studio.Images.Copy);
             copyButton.ToolTipText = StudioKitLocalizationDictionary.ДобавитьКопиюЭлемента.GetLocalizedString();
             copyButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
             return copyButton;
@@ -40,7 +40,7 @@ namespace Prisarix.Studio.Forms
         public static ToolStripItem Erase(ToolStripItem eraseButton)
         {
             eraseButton.Text = PlatformLocalizationDictionary.Удалить.Localize();
-            eraseButton.Image = ImageCache.GetImage(Studio.Images.Erase);
+            eraseButton.Image = ImageCache.GetImage(Prisarix.Studio.Images.Erase);
             eraseButton.Name = "eraseButton";
             eraseButton.ToolTipText = StudioKitLocalizationDictionary.УдалитьЭлемент.GetLocalizedString();
             eraseButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
@@ -52,7 +52,7 @@ namespace Prisarix.Studio.Forms
             // The text and the tooltip are taken from different dictionaries under the same key
             // name.
             upButton.Text = KitLocalizationDictionary.ВверхНаОдинЭлемент.GetLocalizedString();
-            upButton.Image = ImageCache.GetImage(Studio.Images.Up);
+            upButton.Image = ImageCache.GetImage(Prisarix.Studio.Images.Up);
             upButton.Name = "upButton";
             upButton.ToolTipText = ControlsUILocalizationDictionary.ВверхНаОдинЭлемент.GetLocalizedString();
             upButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
@@ -62,7 +62,7 @@ namespace Prisarix.Studio.Forms
         public static ToolStripItem Down(ToolStripItem downButton)
         {
             downButton.Text = KitLocalizationDictionary.ВнизНаОдинЭлемент.GetLocalizedString();
-            downButton.Image = ImageCache.GetImage(Studio.Images.Down);
+            downButton.Image = ImageCache.GetImage(Prisarix.Studio.Images.Down);
             downButton.Name = "downButton";
             downButton.ToolTipText = ControlsUILocalizationDictionary.ВнизНаОдинЭлемент.GetLocalizedString();
             downButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
@@ -72,7 +72,7 @@ namespace Prisarix.Studio.Forms
         public static ToolStripItem Sort(ToolStripItem sortButton)
         {
             sortButton.Text = StudioKitLocalizationDictionary.Сортировать.GetLocalizedString();
-            sortButton.Image = ImageCache.GetImage(Studio.Images.Sort);
+            sortButton.Image = ImageCache.GetImage(Prisarix.Studio.Images.Sort);
             sortButton.Name = "sortButton";
             sortButton.ToolTipText = StudioKitLocalizationDictionary.СортироватьВАлфавитномПорядке_.GetLocalizedString();
             sortButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
@@ -82,7 +82,7 @@ namespace Prisarix.Studio.Forms
         public static ToolStripItem Categorize(ToolStripItem categorizeButton)
         {
             categorizeButton.Text = KitLocalizationDictionary.КатегорииСвойств.GetLocalizedString();
-            categorizeButton.Image = ImageCache.GetImage(Studio.Images.Categorize);
+            categorizeButton.Image = ImageCache.GetImage(Prisarix.Studio.Images.Categorize);
             categorizeButton.Name = "categorizeButton";
             categorizeButton.ToolTipText = StudioKitLocalizationDictionary.Группировать_.GetLocalizedString();
             categorizeButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
@@ -92,7 +92,7 @@ namespace Prisarix.Studio.Forms
         public static ToolStripItem Properties(ToolStripItem propertiesButton)
         {
             propertiesButton.Text = PlatformLocalizationDictionary.СвойстваЭлемента.Localize();
-            propertiesButton.Image = ImageCache.GetImage(Studio.Images.Properties);
+            propertiesButton.Image = ImageCache.GetImage(Prisarix.Studio.Images.Properties);
             propertiesButton.Name = "propertiesButton";
             propertiesButton.ToolTipText = StudioKitLocalizationDictionary.ПоказатьСвойства_.GetLocalizedString();
             propertiesButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
@@ -102,7 +102,7 @@ namespace Prisarix.Studio.Forms
         public static ToolStripItem Replace(ToolStripItem replaceButton)
         {
             replaceButton.Text = StudioKitLocalizationDictionary.Заменить.GetLocalizedString();
-            replaceButton.Image = ImageCache.GetImage(Studio.Images.Update);
+            replaceButton.Image = ImageCache.GetImage(Prisarix.Studio.Images.Update);
             replaceButton.Name = "replaceButton";
             replaceButton.ToolTipText = StudioKitLocalizationDictionary.ЗаменитьЭлемент.GetLocalizedString();
             replaceButton.DisplayStyle = ToolStripItemDisplayStyle.Image;

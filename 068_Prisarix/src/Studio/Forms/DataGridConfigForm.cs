@@ -16,6 +16,8 @@ using Prisarix.Kit.Localization;
 
 namespace Prisarix.Studio.Forms
 {
+    using Report = Prisarix.Studio.DataGridReport.Report;
+
 	public partial class DataGridConfigForm : Form
 	{
 		private DataGridObjects _dataGrid;

@@ -26,8 +26,11 @@ using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 
 using EnumManager = Prisarix.Reflection.EnumManager;
+using DialogResult = System.Windows.Forms.DialogResult;
 
 namespace Prisarix.Studio.Forms;
+
+using Report = Prisarix.Studio.DataGridReport.Report;
 
 public sealed class DataGridObjects : UserControl
 {

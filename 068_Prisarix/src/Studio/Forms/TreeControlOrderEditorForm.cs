@@ -134,7 +134,7 @@ namespace Prisarix.Studio.Forms
             this._treeControl.ShowImages = true;
             this._treeControl.ShowNodeToolTips = true;
             this._treeControl.Size = new System.Drawing.Size(439, 404);
-            this._treeControl.Sorting = Studio.WPF.TreeControl.SortOrder.None;
+            this._treeControl.Sorting = Prisarix.Studio.WPF.TreeControl.SortOrder.None;
             this._treeControl.SortTable = null;
             this._treeControl.TabIndex = 0;
             //

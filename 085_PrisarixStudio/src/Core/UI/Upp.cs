@@ -89,8 +89,8 @@ namespace Prisarix.Studio.Core.UI
                     {
                         ControlType = typeof(PropertyGridView),
                         Caption = Prisarix.PlatformLocalizationDictionary.PropertyGrid,
-                        Image = Images.Images.Properties,
-                        Assembly = typeof(Core.Studio).Assembly,
+                        Image = Prisarix.Platform.Images.Properties,
+                        Assembly = typeof(Prisarix.Studio.Core.Studio).Assembly,
                         Index = 920
                     };
                 return _uppAttribute;

@@ -5,6 +5,7 @@ using Prisarix.Studio.UI.Bars.Menu;
 using Prisarix.Studio.UI.Forms;
 using Prisarix.Utils;
 using Prisarix.Platform.Platform;
+using System.Linq;
 
 namespace Prisarix.Studio.Core.UI;
 
@@ -16,13 +17,13 @@ sealed class WindowBuilder : IWindowBuilder
 
     public void BuildMainForm()
     {
-        MainForm = new MainWindow(Core.Studio.Instance.Directories);
+        MainForm = new MainWindow(Prisarix.Studio.Core.Studio.Instance.Directories);
     }
 
     public void BuildMainMenu()
     {
         var mainMenu = new MainMenuAdapter(MainForm.MainMenuBar);
-        Core.Studio.Instance.Bars.Add(mainMenu);
+        Prisarix.Studio.Core.Studio.Instance.Bars.Add(mainMenu);
         mainMenu.Create();
         MainForm.MainMenu = mainMenu;
     }
@@ -30,7 +31,7 @@ sealed class WindowBuilder : IWindowBuilder
     public void BuildToolBar()
     {
         var toolBar = new ToolBarAdapter(MainForm.ToolBarHost);
-        Core.Studio.Instance.Bars.Add(toolBar);
+        Prisarix.Studio.Core.Studio.Instance.Bars.Add(toolBar);
         toolBar.Create();
         MainForm.ToolBar = toolBar;
         // Saved band positions can only be applied after Create has put the bands into the tray.
@@ -51,8 +52,8 @@ sealed class WindowBuilder : IWindowBuilder
             IView active = documents.ActiveView;
             if(active != null)
             {
-                Core.Studio.Instance.ActiveItem = active.Document;
-                Core.Studio.Instance.SetUndoContext(active);
+                Prisarix.Studio.Core.Studio.Instance.ActiveItem = active.Document;
+                Prisarix.Studio.Core.Studio.Instance.SetUndoContext(active);
             }
         };
 
@@ -62,7 +63,7 @@ sealed class WindowBuilder : IWindowBuilder
         // created twice.
         MainForm.Upp.Create();
 
-        foreach(ICommandBar bar in Core.Studio.Instance.Bars)
+        foreach(ICommandBar bar in Prisarix.Studio.Core.Studio.Instance.Bars)
         {
             if(bar != MainForm.Upp && bar is Bars.Dock.DockBarAdapter)
                 bar.Create();

@@ -57,7 +57,7 @@ sealed class WindowFactory : IWindowFactory
         var control = new ControlItem(ca);
         // Returns null when the parent bar is not registered, so bars must be created before their
         // controls.
-        var bar = Core.Studio.Instance.Bars[control.Parent];
+        var bar = Prisarix.Studio.Core.Studio.Instance.Bars[control.Parent];
         if(bar == null)
             return null;
         var ccommand = control.CommandType;
@@ -83,7 +83,7 @@ sealed class WindowFactory : IWindowFactory
         if(command!=null && !command.IsVisible)
             return null;
         var control = new ControlItem(ca);
-        var bar = Core.Studio.Instance.Bars[control.Parent];
+        var bar = Prisarix.Studio.Core.Studio.Instance.Bars[control.Parent];
         if(bar == null)
             return null;
         var nc=bar.CreateControl(control.Name, command);

@@ -1,6 +1,7 @@
 using Prisarix.Studio.Core;
 using System;
 using System.Drawing;
+using System.Linq;
 
 namespace Prisarix.Studio.UI.Bars
 {
@@ -72,7 +73,7 @@ namespace Prisarix.Studio.UI.Bars
 
                     // The lookup yields null when no such bar is listed, and then it is tried
                     // again on the next read.
-                    _Parent = Studio.Core.Studio.Instance.Bars[item.Parent];
+                    _Parent = Prisarix.Studio.Core.Studio.Instance.Bars[item.Parent];
                 }
 
                 return _Parent;
@@ -92,7 +93,7 @@ namespace Prisarix.Studio.UI.Bars
                 {
                     _Childs = new();
 
-                    foreach (ICommandBar barsItem in Studio.Core.Studio.Instance.Bars)
+                    foreach (ICommandBar barsItem in Prisarix.Studio.Core.Studio.Instance.Bars)
                     {
                         // Compared by reference, so only bars whose Parent is this very object
                         // count.
@@ -162,9 +163,9 @@ namespace Prisarix.Studio.UI.Bars
         {
             // The click is raised before the command runs, so handlers see it first. Unlike
             // ControlAdapter.Execute, a null command is not skipped and exceptions are not caught.
-            Studio.Core.Studio.Instance.Events.ControlEvents.RaiseClick(this, EventArgs.Empty);
+            Prisarix.Studio.Core.Studio.Instance.Events.ControlEvents.RaiseClick(this, EventArgs.Empty);
 
-            Studio.Core.Studio.Instance.ExecuteCommand(Command);
+            Prisarix.Studio.Core.Studio.Instance.ExecuteCommand(Command);
         }
 
         /// <summary>

@@ -127,9 +127,9 @@ namespace Prisarix.Studio.UI.Bars
                 }
 
                 // The click is raised before the command runs.
-                Studio.Core.Studio.Instance.Events.ControlEvents.RaiseClick(this, EventArgs.Empty);
+                Prisarix.Studio.Core.Studio.Instance.Events.ControlEvents.RaiseClick(this, EventArgs.Empty);
 
-                Studio.Core.Studio.Instance.ExecuteCommand(Command);
+                Prisarix.Studio.Core.Studio.Instance.ExecuteCommand(Command);
             }
             catch (Exception exception)
             {

@@ -61,7 +61,7 @@ internal sealed class DragOutStart
 		// Only a caption press while armed is taken. Every other message passes on with zero.
 		if (msg != WM_NCLBUTTONDOWN || wParam.ToInt64() != HTCAPTION || !_starting)
 		{
-			return nint.Zero;
+			return IntPtr.Zero;
 		}
 		// once only — a second grab would move the window to its own position
 		_starting = false;
@@ -69,10 +69,10 @@ internal sealed class DragOutStart
 		// handling.
 		if (_cursor() is not { } cursor || !GetWindowRect(hwnd, out var rect))
 		{
-			return nint.Zero;
+			return IntPtr.Zero;
 		}
 		// centre the caption under the cursor, then start the move from there
-		SetWindowPos(hwnd, nint.Zero,
+		SetWindowPos(hwnd, IntPtr.Zero,
 			cursor.X - rect.Width / 2, cursor.Y - CaptionGrip, 0, 0,
 			SWP_NOZORDER | SWP_NOACTIVATE | SWP_NOSIZE);
 		// For example, a window 400 wide with the cursor at (1000, 500) is moved to (800, 497).
@@ -80,7 +80,7 @@ internal sealed class DragOutStart
 		// high bits: 1000 + 500 × 65536 = 32769000.
 		handled = true;
 		return SendMessage(hwnd, WM_NCLBUTTONDOWN, wParam,
-			nint.Zero + (cursor.X & 0xFFFF) + (cursor.Y << 16));
+			IntPtr.Zero + (cursor.X & 0xFFFF) + (cursor.Y << 16));
 	}
 
 	private static (int X, int Y)? Cursor() => GetCursorPos(out var point) ? (point.X, point.Y) : null;

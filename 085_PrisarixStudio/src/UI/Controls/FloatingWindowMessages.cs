@@ -4,6 +4,7 @@ using System.Windows.Interop;
 using Prisarix.Studio.UI.Forms;
 using AvalonDock.Controls;
 using AvalonDock.Layout;
+using System.Linq;
 
 namespace Prisarix.Studio.UI.Controls;
 

@@ -16,7 +16,12 @@ namespace Prisarix.Kit.Doc_Core
     {
         CATEGORIZE,
         ADD,
-        NOT_CATEGORIZE
+        NOT_CATEGORIZE,
+
+        /// <summary>
+        /// A column shown as its text, neither grouped nor summed; the same as <see cref="NOT_CATEGORIZE"/>.
+        /// </summary>
+        EDIT = NOT_CATEGORIZE
     }
 
     /// <summary>

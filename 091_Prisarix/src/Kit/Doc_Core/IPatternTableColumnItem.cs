@@ -25,5 +25,9 @@ namespace Prisarix.Kit.Doc_Core
 	{
 		DIGITAL,
 		STRING,
+
+		// The callers' other names of the numeric kind.
+		Digital = DIGITAL,
+		NUMBER = DIGITAL,
 	}
 }

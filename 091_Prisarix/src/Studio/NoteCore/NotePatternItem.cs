@@ -10,6 +10,7 @@ using Prisarix.Reflection;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.DocCore;
+using System.Linq;
 
 // ReSharper disable SuggestBaseTypeForParameter
 

@@ -13,5 +13,11 @@ namespace Prisarix.Studio.Reflection
 		/// Name under which the value is stored; the property name when not set.
 		/// </summary>
 		public string Name { get; set; }
+
+		/// <summary>
+		/// The property is kept only to read old files: it is not written, and a value read into
+		/// it is reported rather than used.
+		/// </summary>
+		public bool Obsolete { get; set; }
 	}
 }

@@ -21,11 +21,6 @@ namespace Prisarix.Studio.Tree
 		bool IsDirty { get; set; }
 
 		/// <summary>
-		/// Makes a new, empty item.
-		/// </summary>
-		void Create();
-
-		/// <summary>
 		/// Makes a new, empty item kept at the given path.
 		/// </summary>
 		void Create(string path);
@@ -54,5 +49,10 @@ namespace Prisarix.Studio.Tree
 		/// Возникает, когда меняется путь к файлу элемента.
 		/// </summary>
 		event System.EventHandler PathChanged;
+
+		/// <summary>
+		/// Marks the item as changed, so that it is saved.
+		/// </summary>
+		void SetDirty();
 	}
 }

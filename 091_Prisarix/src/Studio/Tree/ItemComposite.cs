@@ -51,6 +51,22 @@ namespace Prisarix.Studio.Tree
 		}
 
 		/// <summary>
+		/// The first child of type <typeparamref name="T"/>, or null.
+		/// </summary>
+		public T GetChild<T>() where T : class
+		{
+			foreach (var child in Children)
+			{
+				if (child is T typed)
+				{
+					return typed;
+				}
+			}
+
+			return null;
+		}
+
+		/// <summary>
 		/// Непосредственные дочерние элементы типа T.
 		/// </summary>
 		public List<T> GetChildren<T>() where T : class

@@ -57,6 +57,14 @@ namespace Prisarix.Studio.Tree
 		/// <summary>
 		/// Writes the item to its file; afterwards it is clean.
 		/// </summary>
+		/// <summary>
+		/// Marks the item as changed, so that it is saved.
+		/// </summary>
+		public virtual void SetDirty()
+		{
+			IsDirty = true;
+		}
+
 		public virtual void Save()
 		{
 			Serialize();

@@ -40,7 +40,7 @@ public sealed class OpenViewCommand : ICommand
 
     public void Do()
     {
-        IMessageBox messageBox = Utils.CwPlatform.ResolveNotNull<IMessageBox>();
+        IMessageBox messageBox = Prisarix.CwPlatform.ResolveNotNull<IMessageBox>();
         IDocument document = Prisarix.Studio.Studio.Instance.ActiveItem as IDocument;
         // A corrupted document shows an error with its path and no view is opened.
         if (document.IsCorrupted)

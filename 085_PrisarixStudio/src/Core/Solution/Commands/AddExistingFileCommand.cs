@@ -9,6 +9,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using DialogResult = System.Windows.Forms.DialogResult;
 
 namespace Prisarix.Studio.Core.Solution.Commands
 {

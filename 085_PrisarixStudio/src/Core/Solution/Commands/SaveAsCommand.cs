@@ -4,6 +4,7 @@ using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.Core.UI.Commands;
 using Prisarix.Studio.Localization;
 using Prisarix.Studio.Solution;
+using DialogResult = System.Windows.Forms.DialogResult;
 
 // ReSharper disable once CheckNamespace
 namespace Prisarix.Studio.Core.Solution.Commands;

@@ -24,6 +24,6 @@ sealed class ResetLayoutCommand : ICommand
     public void Do()
     {
         // Needs the main form to exist already.
-        Core.Studio.Instance.MainForm.ResetLayout();
+        Prisarix.Studio.Core.Studio.Instance.MainForm.ResetLayout();
     }
 }

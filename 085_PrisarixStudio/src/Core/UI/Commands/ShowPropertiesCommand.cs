@@ -16,13 +16,13 @@ public sealed class ShowPropertiesCommand : StudioCommand, IControlCommand
     public override void Do()
     {
         // Does nothing when no bar named "Properties" is registered.
-        ICommandBar bar = Core.Studio.Instance.Bars[@"Properties"];
+        ICommandBar bar = Prisarix.Studio.Core.Studio.Instance.Bars[@"Properties"];
         if(bar != null)
         {
             if(!bar.Visible)
                 bar.Show();
             // The active item is selected even when the panel was already visible.
-            Core.Studio.Instance.MainForm.Upp.Select(Core.Studio.Instance.ActiveItem);
+            Prisarix.Studio.Core.Studio.Instance.MainForm.Upp.Select(Prisarix.Studio.Core.Studio.Instance.ActiveItem);
         }
     }
 }

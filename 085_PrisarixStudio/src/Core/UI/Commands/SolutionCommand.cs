@@ -18,7 +18,7 @@ public abstract class SolutionCommand : Prisarix.Studio.Core.ICommand
 
     public virtual object Target
     {
-        get { return Core.Studio.Instance.Workspace; }
+        get { return Prisarix.Studio.Core.Studio.Instance.Workspace; }
         set
         {
             // Only the current workspace may be assigned; any other value throws, including null

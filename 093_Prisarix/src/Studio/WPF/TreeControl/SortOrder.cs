@@ -7,6 +7,12 @@ namespace Prisarix.Studio.WPF.TreeControl
     {
         NONE,
         ASCENDING,
-        DESCENDING
+        DESCENDING,
+
+        // The callers' names for the same orders.
+        None = NONE,
+        Ascending = ASCENDING,
+        ASC = ASCENDING,
+        Descending = DESCENDING
     }
 }

@@ -31,6 +31,11 @@ namespace Prisarix.Collections.WriteProtected.Constant.List
         public static implicit operator ConstantList<T>(List<T> list) => list == null ? null : list.ToConstantList();
 
         /// <summary>
+        /// Whether the list holds an initialized array of items.
+        /// </summary>
+        public bool IsValid => !_items.IsDefault;
+
+        /// <summary>
         /// Gives the items as an immutable array.
         /// </summary>
         public ImmutableArray<T> AsImmutableArray() => _items;

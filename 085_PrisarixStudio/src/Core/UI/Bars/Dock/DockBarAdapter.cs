@@ -4,6 +4,7 @@ using Prisarix.Studio.Utils;
 using Prisarix.Studio.Core.UI.Bars.Menu;
 using Prisarix.Studio.UI;
 using Prisarix.Studio.UI.Bars;
+using Prisarix.Utils;
 
 namespace Prisarix.Studio.Core.UI.Bars.Dock;
 

@@ -2,6 +2,8 @@ using System;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.UI;
 using Prisarix.Studio.UI.Bars;
+using System.Windows.Controls;
+using System.Collections;
 
 namespace Prisarix.Studio.Core.UI.Bars.Menu;
 

@@ -4,6 +4,8 @@ using Prisarix.Studio.UI;
 using Prisarix.Studio.UI.Bars;
 using System.Windows.Controls;
 using Image = System.Drawing.Image;
+using Prisarix.Utils;
+using System.Windows;
 
 namespace Prisarix.Studio.Core.UI.Bars.Menu;
 

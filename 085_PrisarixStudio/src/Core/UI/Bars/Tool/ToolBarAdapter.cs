@@ -4,6 +4,7 @@ using Prisarix.Studio.UI.Bars;
 using System.Drawing;
 using System.Windows.Controls;
 using Image = System.Drawing.Image;
+using System.Linq;
 
 namespace Prisarix.Studio.Core.UI.Bars.Tool;
 

@@ -1,6 +1,9 @@
 using Prisarix.Studio.UI;
 using Prisarix.Studio.UI.Bars;
 using Image = System.Drawing.Image;
+using Prisarix.Utils;
+using System.Windows;
+using System.Windows.Controls;
 namespace Prisarix.Studio.Core.UI.Bars.Tool;
 
 /// <summary>

@@ -1,6 +1,6 @@
 using System.Windows.Media;
 
-namespace Prisarix.Wpf.PropertyGrid.Editors
+namespace Prisarix.Utils
 {
     /// <summary>
     /// Перевод цвета между <see cref="CwColor"/> и цветом WPF; канал альфа сохраняется.

@@ -3,9 +3,10 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
+using Prisarix.Studio.AutoTest;
 using Prisarix.Studio.Tree;
 
-namespace Prisarix.Studio.AutoTest
+namespace Prisarix.Controls.UI.AutoTest
 {
     /// <summary>
     /// Автотест: метод с <see cref="CwTestAttribute"/> объекта тестового класса. Перед методом

@@ -1,0 +1,14 @@
+namespace Prisarix.Studio.Expressions
+{
+    /// <summary>
+    /// Тип значения выражения.
+    /// </summary>
+    public enum ExpressionReturnValueType
+    {
+        undef,
+        @int,
+        @bool,
+        @string,
+        @double,
+    }
+}
