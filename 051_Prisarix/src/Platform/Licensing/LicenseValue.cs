@@ -34,5 +34,10 @@ public enum LicenseValue
 	/// <summary>
 	/// The licence check passed: the same as <see cref="Registered"/>.
 	/// </summary>
-	Ok = Registered
+	Ok = Registered,
+
+	/// <summary>
+	/// The basic (not registered) licence; the same as <see cref="NotRegistered"/>.
+	/// </summary>
+	Basic = NotRegistered
 }
