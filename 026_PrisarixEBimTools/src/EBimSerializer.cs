@@ -11,7 +11,6 @@ using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Utils;
 using MessageBox = System.Windows.MessageBox;
-using Prisarix.Interfaces;
 using Prisarix.RBimExchangerCommon.Interfaces;
 using Environment = System.Environment;
 

@@ -2,6 +2,7 @@ using Prisarix.EBimSerializer.Serialize;
 using Prisarix.Graphic.EntityGraphics;
 using System.Linq;
 using Prisarix.EBimTools.Extensions;
+using Mesh = Prisarix.EBimSerializer.Serialize.Mesh;
 
 namespace Prisarix.EBimTools;
 

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using Prisarix.Graphic.Interfaces;
 using Prisarix.Graphic.Services;
-using Prisarix.OpenCascade.Interop;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.UI.Localization;

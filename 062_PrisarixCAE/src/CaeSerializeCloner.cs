@@ -1,5 +1,4 @@
 using System;
-using AutoTests.Common.ValueObjects;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils.IO;
 using Prisarix.CAE.Localization;

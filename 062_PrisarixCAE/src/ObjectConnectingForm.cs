@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Prisarix.Acad;
-using Prisarix.Acad.Core;
 using Prisarix.Acad.Localization;
 using Prisarix.CAE.AttacherComponent;
 using Prisarix.CAE.Localization;

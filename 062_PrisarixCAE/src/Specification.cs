@@ -17,7 +17,6 @@ using Prisarix.CAE.Project;
 using Prisarix.CAE.Report._Common;
 using static Prisarix.CAE.Report._Common.PropertyVisible.PropertyVisible;
 using static Prisarix.CAE.Report.Specification.PropertyVisible.PropertyVisible;
-using Prisarix.Controls.UI.Dialogs;
 using Prisarix.Controls.UI.PropertyPage.Editors;
 using Prisarix.Data;
 using Prisarix.Kit;

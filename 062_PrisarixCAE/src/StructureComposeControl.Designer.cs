@@ -3,7 +3,6 @@
 
 
 using Prisarix.Acad;
-using Prisarix.Acad.Report.TemplatePath;
 using Prisarix.CAE.GUI.TreeAcadObject;
 using Prisarix.CAE.Localization;
 using Prisarix.Controls.UI;

@@ -3,12 +3,9 @@
 
 
 using Prisarix.Acad;
-using Prisarix.Acad.Report.TemplatePath;
 using Prisarix.CAE.GUI.TreeAcadObject;
 using Prisarix.CAE.Localization;
-using Prisarix.CAE.Objects.Profile;
 using Prisarix.Controls.UI;
-using Prisarix.Db.Applications.Cae.Model;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio;
 using Prisarix.Studio.Forms;

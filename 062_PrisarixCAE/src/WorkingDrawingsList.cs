@@ -15,7 +15,6 @@ using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using Prisarix.CAE.Report.WorkingDrawingList;
 using Prisarix.Studio.Tree;
-using Prisarix.CAE.Project.CaeAddin.Studio;
 using static Prisarix.OS;
 
 namespace Prisarix.CAE

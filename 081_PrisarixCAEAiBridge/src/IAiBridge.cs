@@ -2,8 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Prisarix.CAE.AiBridge.Channel;
 using Prisarix.CAE.AiBridge.Relay;
-using Prisarix.Common.Collections.WriteProtected;
-using Prisarix.Cad.Model;
 
 namespace Prisarix.CAE.AiBridge;
 

@@ -1,6 +1,5 @@
 using Prisarix.CAE.AiBridge.Channel;
 using Prisarix.CAE.AiBridge.Contract;
-using Prisarix.Cad.Model;
 
 namespace Prisarix.CAE.AiBridge;
 

@@ -3,7 +3,6 @@ using Prisarix.EBimSerializer.Serialize.Extensions;
 using Prisarix.Geometry.Objects;
 using Prisarix.Utils;
 using Prisarix.ValueObjects.Common;
-using Prisarix.ValueObjects.Common.Extensions;
 using Newtonsoft.Json;
 using Point3d = Prisarix.Utils.Point3d;
 

@@ -79,7 +79,7 @@ namespace Prisarix.CAE.Db.DbMaterialSet
         /// <summary>
         /// Children are built from the linked object by RefreshView, not loaded from storage.
         /// </summary>
-        protected override bool NeedLoadChildren => false;
+        protected internal override bool NeedLoadChildren => false;
 
         /// <summary>
         /// Mirrors the linked composite's children as ViewItem wrappers; when the object is not a

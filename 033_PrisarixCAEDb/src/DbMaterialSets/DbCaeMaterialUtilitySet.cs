@@ -9,7 +9,6 @@ using Prisarix.Data.Forms.CustomControlServices;
 using Prisarix.Data.Localization;
 using Prisarix.Graphic.Db;
 using Prisarix.Graphic.Interfaces;
-using Prisarix.Graphic.Math3d;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio.Reflection;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Prisarix.Common.Guard;
 using Prisarix.Common.InternationalSystemOfUnits;
 using Prisarix.Graphic.EntityGraphics;
-using Prisarix.Graphic.Interfaces.Shapes.Ellipses;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils.Point3d;
 

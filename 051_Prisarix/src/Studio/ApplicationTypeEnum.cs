@@ -43,4 +43,38 @@ public enum ApplicationTypeEnum
 	/// A second CAD process run in batch mode; some properties are hidden there.
 	/// </summary>
 	AcadBatchSecond = 9,
+
+	/// <summary>
+	/// Applications and targets that CAE documents and extensions name in their attributes.
+	/// </summary>
+	CAEModelEditor = 100,
+	CwCollaboration = 101,
+	CwMonolith = 102,
+	CwServer = 103,
+	CwPlatform = 104,
+	CwStudio = 105,
+	CadToolWare = 106,
+	Graphic = 107,
+	Word = 108,
+	Excel = 109,
+	Windows = 110,
+	Tablet = 111,
+	Phone = 112,
+	AcadFloor = 113,
+	Bioprotect = 114,
+	Firesafety = 115,
+	HydroGassDynamic = 116,
+	ElectricalLoads = 117,
+	Cad3D = 118,
+	Revit = 119,
+	Web3D = 120,
+	Other = 121,
+	evviVel = 122,
+	welterenCAM = 123,
+	welterenELECTRICAL = 124,
+	welterenVENT = 125,
+	welterenFLEX = 126,
+	ForWeb = 127,
+	ForSolutionExplorer = 128,
+	ForMenu = 129,
 }

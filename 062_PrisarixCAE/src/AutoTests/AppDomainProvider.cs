@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Prisarix.AutoTests.Infrastructure;
 using Prisarix.Extensions;
 using Prisarix.Platform;
 using Prisarix.Utils;

@@ -10,7 +10,7 @@ using Prisarix.CAE.RoomsAndFloors;
 
 namespace Prisarix.CAE.BuildingModel;
 
-public sealed class Building : IBuilding
+public sealed class Building : IBuilding, IComparable<IBuilding>
 {
     #region [IBuilding Implements]
 

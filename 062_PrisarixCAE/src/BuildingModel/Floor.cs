@@ -11,7 +11,7 @@ using Prisarix.CAE.RoomsAndFloors;
 
 namespace Prisarix.CAE.BuildingModel;
 
-public sealed class Floor : IFloor
+public sealed class Floor : IFloor, IComparable<IFloor>
 {
     private readonly IBuildingMarkService _buildingMarkService;
 

@@ -8,7 +8,7 @@ using Prisarix.CAE.RoomsAndFloors;
 
 namespace Prisarix.CAE.BuildingModel;
 
-public sealed class Room : IRoom
+public sealed class Room : IRoom, IComparable<IRoom>
 {
     private readonly IBuildingMarkService _buildingMarkService;
     private readonly IRoomObjectOrderService _roomObjectOrderService;

@@ -9,7 +9,7 @@ using Prisarix.CAE.RoomsAndFloors;
 
 namespace Prisarix.CAE.BuildingModel;
 
-public sealed class Territory : ITerritory
+public sealed class Territory : ITerritory, IComparable<ITerritory>
 {
     private readonly IBuildingMarkService _buildingMarkService;
     private readonly IRoomObjectOrderService _roomObjectOrderService;

@@ -1,5 +1,4 @@
 using Prisarix.Acad.CadCommand;
-using Prisarix.CommonSys.Ifaces;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Studio.UI;
 

@@ -34,7 +34,7 @@ namespace Prisarix.CAE.ChecksLib
 		public override bool IsCheckable => true;
 		public override bool IsCategoryCheckable => true;
 
-		[Property(Text = CaeProjectLocalizationDictionary.ОписаниеПроверки, Category = PlatformLocalizationDictionary.PlatformLocalizationDictionary.ОБЩИЕ, ReadOnly = true)]
+		[Property(Text = CaeProjectLocalizationDictionary.ОписаниеПроверки, Category = PlatformLocalizationDictionary.ОБЩИЕ, ReadOnly = true)]
 		public string NameOfCheck { get; set; } = CaeProjectLocalizationDictionary.БезНазвания.GetLocalizedString();
 
 		[Property(Text = CaeProjectLocalizationDictionary.Кол_воНеПрошедшихПроверкуОбъектов, Category = CaeProjectLocalizationDictionary.Результаты, ReadOnly = true)]

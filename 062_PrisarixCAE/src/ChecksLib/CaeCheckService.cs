@@ -194,7 +194,7 @@ namespace Prisarix.CAE.ChecksLib
 
 			if (ChecksStarted)
 			{
-				_messageBox.Show(CaeProjectLocalizationDictionary.НаДругомПланеУжеОткрытоОкноПроверок_.GetLocalizedString(), PlatformLocalizationDictionary.PlatformLocalizationDictionary.OK);
+				_messageBox.Show(CaeProjectLocalizationDictionary.НаДругомПланеУжеОткрытоОкноПроверок_.GetLocalizedString(), PlatformLocalizationDictionary.OK);
 				return false;
 			}
 

@@ -6,7 +6,6 @@ using Prisarix.Acad.Interop.Dto;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Localization;
 using Prisarix.Acad.Net;
-using Prisarix.Acad.Serializable;
 using Prisarix.CAE.Localization;
 using Prisarix.Extensions;
 using Prisarix.Utils;

@@ -7,8 +7,6 @@ using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Acad.Localization;
 using Prisarix.Acad.RayTracing;
-using Prisarix.Acad.Serializable;
-using Prisarix.Acad.Serializable.UgoIO;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Module;
 using Prisarix.CAE.Module.BuildingModel;

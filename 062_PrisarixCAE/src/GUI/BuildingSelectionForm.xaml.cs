@@ -6,6 +6,8 @@ using Prisarix.CAE.Module.BuildingModel.IFaces;
 
 namespace Prisarix.CAE.GUI;
 
+using BuildingModel = Prisarix.CAE.Module.BuildingModel.BuildingModel;
+
 public partial class BuildingSelectionForm
 {
 	/// <summary>

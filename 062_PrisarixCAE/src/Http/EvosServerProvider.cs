@@ -1,7 +1,6 @@
 using Evos.Api.Model.Input;
 using Prisarix.CAE.Db.Evos.Interface;
 using Prisarix.CAE.Http.Interfaces;
-using Prisarix.CAE.Model.SnapModeling;
 using System.Net.Http.Headers;
 using Prisarix.Utils;
 using Prisarix.CAE.Http.InProcessClient;

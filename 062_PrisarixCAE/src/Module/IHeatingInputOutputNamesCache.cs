@@ -2,10 +2,6 @@ using System;
 using System.ComponentModel;
 using Prisarix.Acad;
 using Prisarix.Acad.Interop.NativeComponent;
-using Prisarix.ModuleBase.UserInterface;
-using Prisarix.Net.PathId;
-using Prisarix.Uni.Extensions;
-using Prisarix.CAE.Project.NameProviders;
 
 namespace Prisarix.CAE.Module;
 

@@ -2,7 +2,6 @@ using System;
 using Prisarix.Acad;
 using Prisarix.Acad.Module;
 using Prisarix.CAE.Localization;
-using Prisarix.CAE.Main;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio;
 using Prisarix.Studio.PropertyGrid;

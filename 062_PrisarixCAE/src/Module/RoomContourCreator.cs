@@ -28,7 +28,7 @@ public sealed class RoomContourCreator : CwComponent
     /// <summary>
     /// Only room contours are handled; other created objects in the same batch are ignored.
     /// </summary>
-    private static void OnCreateDevice(object sender, Events.MultipleObjectsArgs createArg)
+    private static void OnCreateDevice(object sender, Prisarix.Acad.Events.MultipleObjectsArgs createArg)
     {
         var roomContours = createArg.ArgObjects.OfType<RoomContour>().ToList();
         roomContours.ForEach(CreateRoomContour);

@@ -84,7 +84,7 @@ namespace Prisarix.CAE.Module
             return nearestWall.Distance.LessOrEqual(_crossProductSettingsService.AutoRotateMaxWallDistanceMm);
         }
 
-        private void OnObjectsCreatedOrLinked(object sender, Events.MultipleObjectsArgs args)
+        private void OnObjectsCreatedOrLinked(object sender, Prisarix.Acad.Events.MultipleObjectsArgs args)
         {
             // Both freshly created and linked objects go through the same check; objects that do
             // not qualify are skipped inside Rotate.

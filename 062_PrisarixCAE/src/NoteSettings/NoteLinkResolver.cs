@@ -1,8 +1,6 @@
 using System.Linq;
 
 using Prisarix.Acad;
-using Prisarix.Acad.Graphs;
-using Prisarix.Acad.Util;
 using Prisarix.Extensions;
 using Prisarix.Utils;
 

@@ -6,7 +6,6 @@ using Prisarix.CAE.Model.Markers;
 using Prisarix.Common.Nets;
 using Prisarix.CAE.Contours;
 using Prisarix.Data;
-using Prisarix.Helper;
 using Prisarix.Kit.Reflection;
 using Prisarix.Studio.Tree;
 

@@ -4,7 +4,6 @@ namespace Prisarix.CAE.RoomsAndFloors
 {
     using System;
     using Prisarix.Utils;
-    using Prisarix.Common.BIM;
     using Prisarix.Acad;
     using System.Collections.Generic;
     using Prisarix.Acad.BuildingModel;

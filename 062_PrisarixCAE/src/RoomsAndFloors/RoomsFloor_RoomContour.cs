@@ -4,11 +4,9 @@ using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.CAE.Objects.Opening;
-using Prisarix.Cad.Model;
 using Prisarix.Common.Nets;
 using Prisarix.CAE.Contours;
 using Prisarix.Data;
-using Prisarix.Helper;
 using Prisarix.Kit.Reflection;
 using Prisarix.Studio.Tree;
 

@@ -1,6 +1,5 @@
 namespace Prisarix.CAE.SettingsAddIns
 {
-    using Prisarix.ComponentModel;
     using Prisarix.Platform.Localization;
     using Prisarix.Platform.PlatformIfaces;
     using Prisarix.Extensions;

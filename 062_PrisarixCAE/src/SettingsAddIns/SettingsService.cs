@@ -1,7 +1,6 @@
 namespace Prisarix.CAE.SettingsAddIns
 {
     using Prisarix.Acad;
-    using Prisarix.ComponentModel;
     using Prisarix.ModuleBase;
     using Prisarix.Platform.FormExtension;
     using Prisarix.Settings;
@@ -13,10 +12,8 @@ namespace Prisarix.CAE.SettingsAddIns
     using System.Linq;
     using System.Windows.Forms;
     using Prisarix.Platform.Localization;
-    using Prisarix.Utils.Disposable;
     using Prisarix.CAE.Localization;
     using Prisarix.Acad.Interop.NativeComponent;
-using Prisarix.Studio.Settings;
 
     /// <summary>
     /// Settings dialog host; it registers itself as the first add-in, so its own tabs come before

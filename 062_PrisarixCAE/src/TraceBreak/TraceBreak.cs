@@ -4,7 +4,6 @@ namespace Prisarix.CAE.TraceBreak
     using System.Linq;
     using System.Collections.Generic;
     using Prisarix.Acad;
-    using Prisarix.ComponentModel;
     using Prisarix.Data;
     using Prisarix.Graphic;
     using Prisarix.CAE.Module;

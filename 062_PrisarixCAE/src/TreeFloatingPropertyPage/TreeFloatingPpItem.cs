@@ -13,6 +13,7 @@ using Prisarix.Studio.Properties;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.WPF.PropertyGrid;
 using Prisarix.Utils;
+using Prisarix.Acad.Ifaces.Contours;
 
 namespace Prisarix.CAE.TreeFloatingPropertyPage
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Acad.BuildingModel.ModelObjects;
 using Prisarix.CAE.Db.Space;
-using Prisarix.CAE.Kit.BuildingModel.Transformation.Basic;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Reflection;
-using Prisarix.CAE.Db.Note;
 using Prisarix.Studio.NoteCore;
 using Prisarix.Utils.Point3d;
 

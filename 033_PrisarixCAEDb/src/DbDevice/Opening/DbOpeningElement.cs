@@ -3,7 +3,6 @@ using Prisarix.CAE.Db.DbObjects;
 using Prisarix.CAE.Db.Evos.Attributes;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Dimensions;
 using Prisarix.CAE.Model.BoM;
-using Prisarix.CAE.Model.BoM.Material;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.Localization;
 using Prisarix.CAE.Model.Markers;

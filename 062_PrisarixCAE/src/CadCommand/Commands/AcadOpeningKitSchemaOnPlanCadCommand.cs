@@ -1,16 +1,10 @@
 using Prisarix.Acad;
-using Prisarix.Acad.Actions.SchemaOnPlan;
-using Prisarix.Acad.Attribute.Accessor;
 using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.CadContextMenu.Commands.SchemaOnPlan;
-using Prisarix.Acad.ct.Request.SchemaOnPlan;
 using Prisarix.Acad.Ifaces;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.ObjectService;
-using Prisarix.Acad.Readers;
-using Prisarix.Acad.Report;
 using Prisarix.CAE.Objects.Opening;
-using Prisarix.CAE.OpeningAndFurniture;
 using Prisarix.Platform.PlatformIfaces;
 
 namespace Prisarix.CAE.CadCommand.Commands;

@@ -2,8 +2,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.CadContextMenu;
 using Prisarix.Acad.CadContextMenu.Commands.SchemaOnPlan;
 using Prisarix.Acad.ObjectService;
-using Prisarix.Acad.Readers;
-using Prisarix.CAE.CadContextMenu.Commands.SchemaOnPlan;
 
 namespace Prisarix.CAE.CadCommand.Commands;
 

@@ -1,5 +1,4 @@
 using Prisarix.Acad;
-using Prisarix.Acad.Attribute.Accessor;
 using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Net;

@@ -1,6 +1,5 @@
 using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.Interop.NativeComponent;
-using Prisarix.Acad.NativeCads;
 using Prisarix.CAE.Module.DwgExploder;
 using Prisarix.Platform.PlatformIfaces;
 

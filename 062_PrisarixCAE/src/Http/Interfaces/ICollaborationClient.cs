@@ -4,10 +4,8 @@ using System.Threading.Tasks;
 using Evos.Api.Model.Read;
 using Evos.Api.CollaborationRepository;
 using Evos.Api.Model;
-using Evos.Api.Model.Read.Interfaces;
 using Evos.Api.Model.Output;
 using Evos.Api.Model.Serialization.Interfaces;
-using Evos.ModelsRepository.DataProvider.EvosComponents;
 using System.Threading;
 
 namespace Prisarix.CAE.Http.Interfaces;

@@ -5,7 +5,6 @@ using System.Linq;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Collections.WriteProtected.Constant.List;
-using Prisarix.StructLinq;
 using Prisarix.Utils;
 namespace Prisarix.CAE.Module.BuildingModel
 {

@@ -2,7 +2,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Net;
-using Prisarix.Common.Collections.WriteProtected;
 using Prisarix.Utils;
 
 namespace Prisarix.CAE.Module.Caches;

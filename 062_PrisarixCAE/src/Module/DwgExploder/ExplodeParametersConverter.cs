@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Data;
-using Prisarix.Acad.ConsoleEngine.Resources;
 using System.Windows;
 using Prisarix.CAE.Localization;
 using Prisarix.Platform.Localization;

@@ -7,7 +7,6 @@ using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Acad.Net;
 using Prisarix.Acad.ObjectsStuff;
 using Prisarix.Acad.SlopeTraceKit;
-using Prisarix.Cad.Impl.Net;
 using Prisarix.CAE.IFaces;
 using Prisarix.CAE.Module.TraceRouter;
 using Prisarix.CAE.RoomsAndFloors;

@@ -6,7 +6,6 @@ using Prisarix.Acad.FloatingPropertyPage;
 using Prisarix.Acad.Ifaces;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Module;
-using Prisarix.Acad.Module.TraceRouting;
 using Prisarix.Acad.Net;
 using Prisarix.Acad.ObjectsStuff;
 using Prisarix.Acad.SlopeTraceKit;

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Windows;
 using JetBrains.Annotations;
 using Prisarix.Acad;
-using Prisarix.Acad.AcadObjectFactory;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators;
 using Prisarix.Acad.Ifaces;
@@ -791,7 +790,7 @@ namespace Prisarix.CAE.Objects.Opening
         /// <summary>
         /// A vertical kit swaps X and Z of both corners to match its 90 degree rotation; Y is kept.
         /// </summary>
-        protected override BoundBox3d GetBoundBox()
+        protected internal override BoundBox3d GetBoundBox()
         {
             var boundBox = base.GetBoundBox();
             if (Orientation == ObjectOrientation.Horizontal)

@@ -6,7 +6,6 @@ using Prisarix.Acad.BuildingModel;
 using Prisarix.CAE.Db.Evos.Interface;
 using Prisarix.CAE.Evos.Models;
 using Prisarix.CAE.Evos.Services.ProductInstancePublishers;
-using Prisarix.CAE.ModelPublisher;
 
 namespace Prisarix.CAE.Objects.Opening;
 public sealed class AcadOpeningKitProductInstancePublisher : SimpleDbProductInstancePublisher

@@ -13,7 +13,6 @@ using Prisarix.Data;
 using Prisarix.Extensions;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils;
-using Prisarix.Utils.Mathematics;
 using Prisarix.Utils.Point3d;
 
 namespace Prisarix.CAE.Objects.Opening;

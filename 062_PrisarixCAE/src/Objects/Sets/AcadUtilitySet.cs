@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Acad;
-using Prisarix.Acad.IObj;
 using Prisarix.Acad.Localization;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Model.Localization;

@@ -11,7 +11,6 @@ using Prisarix.CAE.Db.DbMaterialSet;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Model.Localization;
 using Prisarix.CAE.Model.Markers;
-using Prisarix.CAE.Objects.Markers;
 using Prisarix.CAE.Project.Localization;
 using Prisarix.Data;
 using Prisarix.Data.DbObjects;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Prisarix.Studio.Settings;
 
 namespace Prisarix.Settings
 {

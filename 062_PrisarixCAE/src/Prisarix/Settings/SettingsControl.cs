@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Prisarix.Platform.Localization;
-using Prisarix.Studio.Settings;
 
 namespace Prisarix.Settings
 {

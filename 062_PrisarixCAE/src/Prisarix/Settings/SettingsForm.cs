@@ -7,7 +7,6 @@ using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Forms;
 using Prisarix.Studio.Localization;
-using Prisarix.Studio.Settings;
 
 namespace Prisarix.Settings
 {

@@ -4,7 +4,6 @@ using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Localization;
 using Prisarix.CAE.Objects;
 using Prisarix.CAE.Project.DwgDocument;
-using Prisarix.CAE.Studio;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio;
 using Prisarix.Studio.Attributes;

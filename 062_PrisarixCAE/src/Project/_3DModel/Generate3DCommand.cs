@@ -1,5 +1,4 @@
 using Prisarix.Piping.Common.Module;
-using Prisarix.CAE.Studio;
 using Prisarix.Studio.Core;
 
 namespace Prisarix.CAE.Project._3DModel

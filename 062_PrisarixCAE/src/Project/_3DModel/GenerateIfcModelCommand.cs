@@ -1,7 +1,5 @@
 using Prisarix.CAE.Project.Ifc.Interfaces;
 using Prisarix.SelreLio;
-using Prisarix.SelreLio.CommandAuth;
-using Prisarix.SelreLio.Models;
 using Prisarix.Platform.Licensing;
 using Prisarix.Studio;
 using Prisarix.Studio.Core;

@@ -1,5 +1,4 @@
 using Prisarix.CAE.Project.Ifc.Interfaces;
-using Prisarix.CAE.Studio;
 using Prisarix.IfcTools.JaldeMexConnector;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.PlatformIfaces;

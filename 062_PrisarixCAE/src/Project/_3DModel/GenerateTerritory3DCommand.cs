@@ -1,6 +1,5 @@
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy;
 using Prisarix.CAE.Objects;
-using Prisarix.CAE.Studio;
 using Prisarix.Studio;
 using Prisarix.Studio.Core;
 using Prisarix.Utils;

@@ -5,7 +5,6 @@ using System.Windows;
 using Prisarix.CAE.Project.Ifc.Interfaces;
 using Prisarix.Data;
 using Prisarix.IfcTools;
-using Prisarix.IfcTools.JaldeMex;
 using Prisarix.IfcTools.JaldeMexConnector;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Reflection;

@@ -1,11 +1,7 @@
 using Prisarix.Acad;
-using Prisarix.Arch;
-using Prisarix.CAE.Report.ModelSpaceTables.AutocadTable;
 using Prisarix.Data;
 using Prisarix.Utils.Point3d;
-using Prisarix.Utils.TableDrawOptions;
 using static Prisarix.CAE.Localization.CaeProjectLocalizationDictionary;
-using static Prisarix.CAE.Localization.CaeProjectLocalizationDictionary.SpecificationHelper;
 
 namespace Prisarix.CAE.Report.ModelSpaceTables;
 

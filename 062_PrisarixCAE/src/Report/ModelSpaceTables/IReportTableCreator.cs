@@ -1,12 +1,9 @@
 using Prisarix.Acad;
-using Prisarix.CAE.Report.ModelSpaceTables.AutocadTable;
 using Prisarix.Data;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils.Point3d;
 using Prisarix.Platform.UI.Localization;
 using Prisarix.Utils;
-using Prisarix.Utils.TableDrawOptions;
-using static Prisarix.CAE.Localization.CaeProjectLocalizationDictionary.SpecificationHelper;
 
 namespace Prisarix.CAE.Report.ModelSpaceTables;
 

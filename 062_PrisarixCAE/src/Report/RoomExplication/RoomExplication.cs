@@ -15,9 +15,6 @@ using Prisarix.Utils;
 using System.Xml.Serialization;
 using Prisarix.CAE.Localization;
 using static Prisarix.CAE.Project.CaeAddin;
-using Prisarix.CAE.Project.CaeAddin.Config;
-using Prisarix.CAE.Project.CaeAddin.Transactions;
-using Prisarix.CAE.Utils;
 using static Prisarix.OS;
 using Prisarix.Studio.Utils;
 
@@ -44,7 +41,7 @@ namespace Prisarix.CAE.Report.RoomExplication
             DefaultDocumentApplications = new[] { ApplicationTypeEnum.evviVel, ApplicationTypeEnum.welterenCAM, ApplicationTypeEnum.welterenELECTRICAL, ApplicationTypeEnum.welterenVENT, ApplicationTypeEnum.welterenFLEX},
             DefaultOrder = 500
             )]
-    public class RoomExplication : _Common.ReportDocument, _Common.IReportUpdater
+    public class RoomExplication : ReportDocument, _Common.IReportUpdater
     {
         // GetSchemaName and CreateSchema both use this name, which keeps the document and its
         // schema in step.

@@ -1,8 +1,5 @@
 using System.Windows;
-using Prisarix.Common.RectangularAreaCalculator;
 using Prisarix.Studio.DataBase;
-using Prisarix.Studio.DataBase.Model;
-using Prisarix.CAE.Db.Model;
 
 namespace Prisarix.CAE.Report.TerritorySpecification;
 

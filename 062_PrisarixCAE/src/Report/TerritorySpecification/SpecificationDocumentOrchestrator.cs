@@ -12,6 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Prisarix.Acad.Ifaces.Contours;
 
 namespace Prisarix.CAE.Report.TerritorySpecification
 {

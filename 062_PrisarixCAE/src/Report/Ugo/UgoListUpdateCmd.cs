@@ -12,6 +12,8 @@ using Prisarix.Studio.Tree;
 
 namespace Prisarix.CAE.Report.Ugo
 {
+    using UgoList = Prisarix.CAE.UgoList;
+
     /// <summary>
     /// Regenerates the per-sheet child documents of a root symbol list: existing children are
     /// closed and removed, then one child is created and saved next to the root for every sheet

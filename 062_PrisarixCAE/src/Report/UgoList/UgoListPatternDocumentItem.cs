@@ -1,6 +1,5 @@
 using System.IO;
 
-using Prisarix.Multiplatform;
 using static Prisarix.OS;
 using Prisarix.Studio.Reflection;
 

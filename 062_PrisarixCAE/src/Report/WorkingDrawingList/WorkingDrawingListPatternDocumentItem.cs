@@ -1,7 +1,6 @@
 using System.IO;
 
 using Prisarix.CAE.Report.WorkingDrawingList;
-using Prisarix.Multiplatform;
 using static Prisarix.OS;
 using Prisarix.Studio.Reflection;
 

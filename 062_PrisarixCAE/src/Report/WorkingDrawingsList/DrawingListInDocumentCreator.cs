@@ -1,7 +1,6 @@
 using Prisarix.Acad.Model;
 using Prisarix.CAE.Report._Common;
 using Prisarix.CAE.Report.ModelSpaceTables;
-using Prisarix.Multiplatform;
 using static Prisarix.OS;
 using Prisarix.Platform.PlatformIfaces;
 

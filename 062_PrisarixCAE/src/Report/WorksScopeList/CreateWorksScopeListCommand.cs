@@ -1,10 +1,9 @@
 using Prisarix.Acad;
 using Prisarix.Acad.Model;
-using Prisarix.CAE.AcadAddin;
 using Prisarix.CAE.Report._Common;
 using static Prisarix.OS;
 
-using CaeProject = Prisarix.CAE.Project.CaeAddin.CaeProject;
+using CaeProject = Prisarix.CAE.Project.CaeProject;
 
 namespace Prisarix.CAE.Report.WorksScopeList;
 

@@ -4,9 +4,7 @@ using System.Reflection;
 
 using static Prisarix.CAE.Project.CaeAddin;
 using Prisarix.CAE.Report._Common;
-using Prisarix.Multiplatform;
 using static Prisarix.OS;
-using Prisarix.PatternApp;
 using Prisarix.Studio;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.Core.Localization;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Forms;
 
-using Prisarix.Acad.Model.Loader;
 using Prisarix.CAE.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Forms;

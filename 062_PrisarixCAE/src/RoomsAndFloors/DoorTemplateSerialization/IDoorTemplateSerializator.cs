@@ -1,4 +1,3 @@
-using Prisarix.Midas.Shared.Io;
 using System.Collections.Generic;
 
 namespace Prisarix.CAE.RoomsAndFloors.DoorTemplateSerialization;
@@ -8,6 +7,6 @@ public interface IDoorTemplateSerializator
 	/// <summary>
 	/// Writes door templates and reads them back as a list.
 	/// </summary>
-	void Serialize(List<DoorTemplate> templates);
-	List<DoorTemplate> Deserialize();
+	void Serialize(List<RoomsAndFloors.DoorTemplate> templates);
+	List<RoomsAndFloors.DoorTemplate> Deserialize();
 }

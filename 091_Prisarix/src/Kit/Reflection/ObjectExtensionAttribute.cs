@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using Prisarix.Studio;
 
 namespace Prisarix.Kit.Reflection
@@ -16,6 +16,16 @@ namespace Prisarix.Kit.Reflection
         {
             OriginalType = originalType;
             Application = application;
+            Applications = new[] { application };
+        }
+
+        /// <param name="originalType">Тип дополняемых объектов.</param>
+        /// <param name="applications">Приложения, в которых действует дополнение; первое из них — <see cref="Application"/>.</param>
+        public ObjectExtensionAttribute(Type originalType, params ApplicationTypeEnum[] applications)
+        {
+            OriginalType = originalType;
+            Applications = applications ?? new ApplicationTypeEnum[0];
+            Application = Applications.Length > 0 ? Applications[0] : default;
         }
 
         /// <summary>
@@ -27,5 +37,10 @@ namespace Prisarix.Kit.Reflection
         /// Приложение, в котором действует дополнение.
         /// </summary>
         public ApplicationTypeEnum Application { get; }
+
+        /// <summary>
+        /// Все приложения, в которых действует дополнение.
+        /// </summary>
+        public ApplicationTypeEnum[] Applications { get; }
     }
 }

@@ -7,7 +7,7 @@ namespace Prisarix.Studio.Tree
 	/// Элемент дерева с дочерними элементами, отображаемый одним изображением.
 	/// </summary>
 	[Serializable]
-	public class ItemCompositeSingleImage : ItemComposite
+	public class ItemCompositeSingleImage : ItemComposite, IItemCompositeSingleImage
 	{
 		private Enum _image;
 

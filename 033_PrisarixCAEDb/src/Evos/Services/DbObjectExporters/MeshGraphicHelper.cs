@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Evos.Api.Model.Graphic;
 using Prisarix.CAE.Db.Evos.Models;
-using Prisarix.CAE.Model.DataBase.Local.Linear;
 using Prisarix.Collections.WriteProtected.ReadOnly.List;
 using Prisarix.Common.InternationalSystemOfUnits.Access;
 using Prisarix.Common.ValueObjects.Common;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Prisarix.CAE.Db.Evos.Interface;
-using Prisarix.CAE.Db.Evos.Services.AxesExtractor.Interface;
 using Prisarix.CAE.Db.Evos.Services.DbObjectExporters;
 using Prisarix.CAE.Evos.Interfaces;
 using Prisarix.CAE.Evos.Models;
@@ -10,9 +9,7 @@ using Prisarix.Common.InternationalSystemOfUnits.Access;
 using Prisarix.Common.ValueObjects.Common;
 using Prisarix.Data;
 using Prisarix.Extensions;
-using Prisarix.Geometric;
 using Prisarix.Graphic.Interfaces;
-using Prisarix.Shapes.Model;
 using Prisarix.Utils;
 using Prisarix.Utils.Geometry;
 using Prisarix.Utils.Point3d;

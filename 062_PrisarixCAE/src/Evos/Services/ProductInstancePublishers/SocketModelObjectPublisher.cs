@@ -5,7 +5,6 @@ using Prisarix.Acad.BuildingModel;
 using Prisarix.CAE.Db.Evos.Interface;
 using Prisarix.CAE.Evos.Models;
 using Prisarix.CAE.ObjectMount;
-using Prisarix.Geometric;
 using Prisarix.Graphic.Interfaces;
 using Prisarix.Utils.Geometry;
 using Prisarix.Utils.Point3d;

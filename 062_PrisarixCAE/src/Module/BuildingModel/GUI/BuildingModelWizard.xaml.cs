@@ -17,6 +17,8 @@ using System.Windows.Input;
 
 namespace Prisarix.CAE.Module.BuildingModel.GUI
 {
+    using TreeControl = Prisarix.Studio.WPF.TreeControl;
+
     /// <summary>
     /// Логика взаимодействия для BuildingModelWizard.xaml
     /// </summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Prisarix.Acad.Creators;
 using Prisarix.Acad.Ifaces.Contours;
 
 namespace Prisarix.CAE.Module.BuildingModel.TerritoryServices;

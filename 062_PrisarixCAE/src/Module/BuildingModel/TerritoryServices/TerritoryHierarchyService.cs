@@ -4,6 +4,7 @@ using Prisarix.CAE.Module.BuildingModel.TerritoryServices.ViewModels;
 using Prisarix.Studio.Tree;
 using System.Collections.Generic;
 using Prisarix.Utils;
+using Prisarix.Acad.Ifaces.Contours;
 
 namespace Prisarix.CAE.Module.BuildingModel.TerritoryServices
 {

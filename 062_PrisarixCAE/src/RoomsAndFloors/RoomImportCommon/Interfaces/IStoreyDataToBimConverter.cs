@@ -1,7 +1,6 @@
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.CAE.RoomsAndFloors.RoomImportCommon.Data;
-using Prisarix.Common.BIM.ValueObjects.RectZone;
 using Prisarix.Utils.Point3d;
 using System.Collections.Generic;
 

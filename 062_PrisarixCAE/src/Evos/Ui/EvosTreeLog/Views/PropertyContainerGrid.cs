@@ -13,6 +13,8 @@ using static Prisarix.CAE.Evos.Ui.EvosTreeLog.Views.GridStaticResources;
 
 namespace Prisarix.CAE.Evos.Ui.EvosTreeLog.Views
 {
+    using Geometry = System.Windows.Media.Geometry;
+
     /// <summary>
     /// Сетка отображения свойств объекта Evos.
     /// </summary>

@@ -36,7 +36,10 @@ public abstract class AreaHierarchyNode<TId, TContour> : AreaHierarchyNode
     /// <summary>
     /// Физические контуры данного узла.
     /// </summary>
-    public override IReadOnlyList<TContour> PhysicalContours => _physicalContours;
+    public new IReadOnlyList<TContour> PhysicalContours => _physicalContours;
+
+    /// <inheritdoc />
+    protected override IReadOnlyList<ILocalCoordinateSystemContour> GetPhysicalContours() => _physicalContours;
 
     /// <summary>
     /// Возвращает первый контур данного типизированного узла.

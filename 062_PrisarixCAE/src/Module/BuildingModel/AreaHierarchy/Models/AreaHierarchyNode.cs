@@ -19,7 +19,13 @@ public abstract class AreaHierarchyNode
     /// <summary>
     /// Физические контуры данного узла.
     /// </summary>
-    public abstract IReadOnlyList<ILocalCoordinateSystemContour> PhysicalContours { get; }
+    public IReadOnlyList<ILocalCoordinateSystemContour> PhysicalContours => GetPhysicalContours();
+
+    /// <summary>
+    /// Физические контуры данного узла (net48 has no covariant return types, so typed nodes
+    /// override this and hide <see cref="PhysicalContours"/> with their own typed list).
+    /// </summary>
+    protected abstract IReadOnlyList<ILocalCoordinateSystemContour> GetPhysicalContours();
 
     /// <summary>
     /// Дочерние узлы данного узла.

@@ -8,6 +8,7 @@ using Prisarix.CAE.Module.BuildingModel.IFaces;
 using Prisarix.Reflection;
 using Prisarix.Studio.Tree;
 using Prisarix.Platform.Localization;
+using Prisarix.Acad.Ifaces.Contours;
 
 namespace Prisarix.CAE.Module.BuildingModel.TerritoryServices.ViewModels
 {

@@ -8,6 +8,7 @@ using Prisarix.Reflection;
 using Prisarix.Studio.Tree;
 using System;
 using System.Collections.Generic;
+using Prisarix.Acad.Ifaces.Contours;
 
 namespace Prisarix.CAE.Module.BuildingModel.TerritoryServices.ViewModels
 {

@@ -1,7 +1,5 @@
 using Prisarix.CAE;
 using Prisarix.CAE.Module.BuildingModel.BuildingModelWizardPlugins;
-using Prisarix.CAE.Module.BuildingModel.Modifier;
-using Prisarix.Piping.Common.Module.Properties;
 using Prisarix.CAE.Module.BuildingModel.IFaces;
 using Prisarix.Studio.Forms;
 using Prisarix.Studio.Tree;

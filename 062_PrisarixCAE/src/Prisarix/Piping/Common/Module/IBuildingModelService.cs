@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
+using Prisarix.Acad;
 using Prisarix.Acad.Net;
-using BuildingModel = Prisarix.CAE.Module.BuildingModel.BuildingModel;
+using CaeBuildingModel = Prisarix.CAE.Module.BuildingModel.BuildingModel;
 using BuildingModelService = Prisarix.CAE.Module.BuildingModel.BuildingModelService;
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Models;
 using Prisarix.CAE.Module.BuildingModel.IFaces;
@@ -41,12 +42,12 @@ public interface IBuildingModelService
     /// <summary>
     /// Lets the user pick one of <paramref name="buildings"/>; null when cancelled.
     /// </summary>
-    IBuildingModelBuilding? SelectBuilding(List<BuildingModel> buildings);
+    IBuildingModelBuilding? SelectBuilding(List<CaeBuildingModel> buildings);
 
     /// <summary>
     /// Lets the user pick a building and its floors; with <paramref name="isSilent"/> the only choice is taken without asking.
     /// </summary>
-    BuildingModelService.BuildingAndFloorsSelection? SelectBuildingAndFloors(ICollection<BuildingModel> buildings, bool isSilent = false);
+    BuildingModelService.BuildingAndFloorsSelection? SelectBuildingAndFloors(ICollection<CaeBuildingModel> buildings, bool isSilent = false);
 
     /// <summary>
     /// Shows the building model wizard.
@@ -56,7 +57,7 @@ public interface IBuildingModelService
     /// <summary>
     /// Makes the buildings of the net <paramref name="net"/> from its contours.
     /// </summary>
-    List<BuildingModel> CreateBuildings(IAcadNet net);
+    List<CaeBuildingModel> CreateBuildings(IAcadNet net);
 
     /// <summary>
     /// False (after telling the user) when a floor of <paramref name="building"/> has no floor marker.

@@ -2,6 +2,7 @@ using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.CAE.ChecksLib.Checks;
 using Prisarix.CAE.Module.BuildingModel;
+using CaeBuildingModel = Prisarix.CAE.Module.BuildingModel.BuildingModel;
 using Prisarix.CAE.Module.BuildingModel.IFaces;
 using Prisarix.Studio.Forms;
 using Prisarix.Utils;
@@ -40,7 +41,7 @@ namespace Prisarix.Piping.Common.Module
         /// selection is returned, or when the check of floors without markers fails; otherwise
         /// returns the selected building after its model has been generated.
         /// </summary>
-        public IBuildingModelBuilding GenerateModelForNet(IAcadNet net, List<BuildingModel> buildings, BuildingModelContext context, bool isSilent = false)
+        public IBuildingModelBuilding GenerateModelForNet(IAcadNet net, List<CaeBuildingModel> buildings, BuildingModelContext context, bool isSilent = false)
         {
             Guard.ThrowIf.Argument.IsNull(net, nameof(net));
             Guard.ThrowIf.Argument.IsNull(buildings, nameof(buildings));

@@ -2,7 +2,7 @@ namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.Builder;
 
 using Diagnostics;
 
-using Evos.Api.Model.Output;
+using global::Evos.Api.Model.Output;
 
 using Models;
 

@@ -9,7 +9,6 @@ using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.Builder.Handler
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.Builder.Handlers.ExplicitParents;
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.ContourTransforms;
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Rules;
-using Prisarix.CAE.Module.Diagnostics;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils;
 
@@ -41,7 +40,7 @@ internal sealed class AreaHierarchyBuilder : IAreaHierarchyBuilder
         _markerResolver = markerResolver;
     }
 
-    public AreaHierarchyModel Build(IAcadNet net, List<Evos.Api.Model.Output.OperationOutputEntry> diagnostics)
+    public AreaHierarchyModel Build(IAcadNet net, List<global::Evos.Api.Model.Output.OperationOutputEntry> diagnostics)
     {
         Guard.ThrowIf.Argument.IsNull(net, nameof(net));
         Guard.ThrowIf.Argument.IsNull(diagnostics, nameof(diagnostics));

@@ -1,7 +1,7 @@
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.ContourTransforms;
 
 using System.Collections.Generic;
-using Evos.Api.Model.Output;
+using global::Evos.Api.Model.Output;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Ifaces.Contours;

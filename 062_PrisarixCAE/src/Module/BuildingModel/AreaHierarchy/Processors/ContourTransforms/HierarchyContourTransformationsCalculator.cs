@@ -3,7 +3,7 @@ namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.ContourTran
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Evos.Api.Model.Output;
+using global::Evos.Api.Model.Output;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Ifaces.Contours;

@@ -56,7 +56,7 @@ internal sealed class HierarchyObjectsMapper : IHierarchyObjectsMapper
     private static ObjectsToContourMap MapObjectsToContours(
         IReadOnlyDictionary<IAcadObject, List<ILocalCoordinateSystemContour>> containingContoursByPlanObject,
         IReadOnlyDictionary<ILocalCoordinateSystemContour, HashSet<ILocalCoordinateSystemContour>> nestedContourSetsByContour,
-        IReadOnlySet<ILocalCoordinateSystemContour> selectedContours,
+        ISet<ILocalCoordinateSystemContour> selectedContours,
         ISet<ILocalCoordinateSystemContour> ambiguousContours)
     {
         var map = new Dictionary<IAcadObject, ILocalCoordinateSystemContour>();

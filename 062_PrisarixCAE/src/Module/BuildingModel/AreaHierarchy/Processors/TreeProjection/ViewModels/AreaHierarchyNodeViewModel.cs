@@ -4,6 +4,7 @@ using System.Linq;
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Models;
 using Prisarix.Common.Guard;
 using Prisarix.Studio.Tree;
+using Prisarix.Acad.Ifaces.Contours;
 
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.TreeProjection.ViewModels;
 
