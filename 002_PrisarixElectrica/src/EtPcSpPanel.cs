@@ -16,6 +16,7 @@ using Prisarix.SCS;
 using Prisarix.Studio.Forms;
 using Prisarix.Studio.Tree;
 using Prisarix.Platform.Localization;
+using EtNode = Prisarix.ObjectLib.WireCommon.EtModel.EtNode;
 
 namespace Prisarix.Electrica
 {

@@ -7,6 +7,28 @@ namespace Prisarix.Electrica
     {
         RtmCalc,
         Check,
-        list
+        list,
+
+        // Icons of the property page buttons and menu items of the Electrica objects
+        BusShinkaDelete,
+        Button16_ChangeItem,
+        ButtonDots,
+        CAE_IMAGE_REPLACE,
+        ChecklistDbIcon,
+        DataBaseView,
+        DataForm16x16,
+        Db,
+        DbSelect,
+        Dictionary,
+        EDIT_PNG,
+        Edit,
+        Find,
+        ObjectSelector32,
+        Properties_BusType,
+        SelectRefItem,
+        SenseAllFlangeButtonIcon,
+        connector,
+        iconBrowseSmall,
+        nslbl_default
     }
 }

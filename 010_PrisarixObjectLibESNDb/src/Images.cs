@@ -36,6 +36,18 @@ namespace Prisarix.ObjectLib.ESN.Db
         /// <summary>
         /// Изолинии
         /// </summary>
-        Isolines
+        Isolines,
+        /// <summary>
+        /// Серый квадрат редактора БД
+        /// </summary>
+        DbEditorSquareGrayImage,
+        /// <summary>
+        /// Идентификатор
+        /// </summary>
+        Identifier,
+        /// <summary>
+        /// Настройки
+        /// </summary>
+        Settings
     }
 }

@@ -9,6 +9,7 @@ using System.Linq;
 using System.Windows;
 using Prisarix.ObjectLib.ESN.LumRoomData.Illumination;
 using PropertyAttribute = Prisarix.Reflection.PropertyAttribute;
+using Resources = Prisarix.Electrica.Calc.Localization.ElectricaCalcLocalizationDictionary;
 
 namespace Prisarix.Electrica
 {

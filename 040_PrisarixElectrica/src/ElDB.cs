@@ -1,5 +1,4 @@
 using JetBrains.Annotations;
-using Prisarix.Common.Presentation;
 using Prisarix.Data;
 using Prisarix.Electrica.AddIn.Localization;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;
@@ -12,7 +11,7 @@ namespace Prisarix.Electrica
     /// <summary>
     /// Документ - База данных электрики.
     /// </summary>
-    [Document(Name = "Электрика", Text = Platform.Localization.Constants.Platform, Category = Data.Localization.Constants.БазыДанных, Icon = AddIn.Images.db, 
+    [Document(Name = "Электрика", Text = PlatformLocalizationDictionary.Electrica, Category = Data.Localization.DataBaseLocalizationDictionary.Базы_Данных, Icon = AddIn.Images.db, 
         FileExt = new[] {"xml"}, Description = ElectricaAddInLocalizationDictionary.БазаДанных_Электрика_, Serializer = typeof(ElDbSerializer), 
         Creator = typeof(ElDbCreator), User = false, Visible = false)]
     public class ElDbDocument : DataBaseDocument

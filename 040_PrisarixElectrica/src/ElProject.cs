@@ -16,7 +16,7 @@ namespace Prisarix.Electrica
     /// Проект проводок.
     /// </summary>
 #pragma warning disable CA2007
-    [Project(Name = "Электрика", Text = Platform.Localization.Constants.Platform, Category = Platform.Localization.Constants.Platform, Description = ElectricaAddInLocalizationDictionary.ПроектПоЭлектрике,
+    [Project(Name = "Электрика", Text = PlatformLocalizationDictionary.Electrica, Category = PlatformLocalizationDictionary.Electrica, Description = ElectricaAddInLocalizationDictionary.ПроектПоЭлектрике,
         Creator = typeof(ElProjectCreator), Icon = AddIn.Images.wsprj, IconSmall = AddIn.Images.wsprj16)]
     public sealed class ElProject : CaeProject
     {

@@ -3858,6 +3858,34 @@ namespace Prisarix
     Этажный_лист,
     [DefaultLocalizeValueAttribute("Текст")]
     текст,
+    [DefaultLocalizeValueAttribute("Catalog code")]
+    CatalogCode,
+    [DefaultLocalizeValueAttribute("Common parameters")]
+    CommonParameters_Category,
+    [DefaultLocalizeValueAttribute("Electrical")]
+    Electrical_Category,
+    [DefaultLocalizeValueAttribute("3D view")]
+    Graphic3dView,
+    [DefaultLocalizeValueAttribute("Height")]
+    HeightGabaritProp,
+    [DefaultLocalizeValueAttribute("Information")]
+    InformationTab,
+    [DefaultLocalizeValueAttribute("Manufacturer site")]
+    ManufacturerSite,
+    [DefaultLocalizeValueAttribute("Manufacturer web site")]
+    ManufacturerSiteDescription,
+    [DefaultLocalizeValueAttribute("Width")]
+    WidthGabaritProp,
+    [DefaultLocalizeValueAttribute("Безопасность")]
+    Безопасность,
+    [DefaultLocalizeValueAttribute("Additional information")]
+    AdditionalInformation,
+    [DefaultLocalizeValueAttribute("Specification attributes")]
+    SpecAttribute,
+    [DefaultLocalizeValueAttribute("Use in specification")]
+    SpecUse,
+    [DefaultLocalizeValueAttribute("User comment")]
+    UserComment,
     [DefaultLocalizeValueAttribute("Display")]
     Display,
     [DefaultLocalizeValueAttribute("Video camera name")]

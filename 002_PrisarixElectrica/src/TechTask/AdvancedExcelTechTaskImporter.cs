@@ -238,7 +238,7 @@ namespace Prisarix.Electrica.TechTask
             }
         }
 
-        protected override void RemoveConflictedFields(IEnumerable<IItem> objects, string conflictedField)
+        protected internal override void RemoveConflictedFields(IEnumerable<IItem> objects, string conflictedField)
         {
             foreach (var item in objects)
             {
@@ -246,7 +246,7 @@ namespace Prisarix.Electrica.TechTask
             }
         }
 
-        protected override void SaveCurrentFieldsValues(IEnumerable<ImportedObject> importedDataObjects, string fieldName)
+        protected internal override void SaveCurrentFieldsValues(IEnumerable<ImportedObject> importedDataObjects, string fieldName)
         {
             foreach (var importedDataObject in importedDataObjects)
             {
@@ -273,7 +273,7 @@ namespace Prisarix.Electrica.TechTask
             }
         }
         
-        protected override void ResolveConflictedFieldForMultipleObject(IEnumerable<IItemObject> objList, System.ComponentModel.PropertyDescriptor property, bool useNewValue)
+        protected internal override void ResolveConflictedFieldForMultipleObject(IEnumerable<IItemObject> objList, System.ComponentModel.PropertyDescriptor property, bool useNewValue)
         {
             var itemProp = ItemType.ItemPropertes.FirstOrDefault(p => p.Name == property.Name);
 
@@ -283,7 +283,7 @@ namespace Prisarix.Electrica.TechTask
             }
         }
 
-        protected override void RemoveConflictedField(IItemObject itemObject, string conflictedField)
+        protected internal override void RemoveConflictedField(IItemObject itemObject, string conflictedField)
         {
             RemoveConflictedFieldForRealObj(itemObject.Object, conflictedField);
         }
@@ -319,7 +319,7 @@ namespace Prisarix.Electrica.TechTask
             return conflictedFieldToRemove;
         }
 
-        protected override void ResolveConflictedField(IItemObject obj, IItemProperty itemProp, bool useNewValue)
+        protected internal override void ResolveConflictedField(IItemObject obj, IItemProperty itemProp, bool useNewValue)
         {
             // The object must have a conflict for this field; otherwise conflictedField is null.
             var conflictedField = ConflictedFieldsCache[obj.Object].FirstOrDefault(cf => cf.DbFieldName == itemProp.Name);

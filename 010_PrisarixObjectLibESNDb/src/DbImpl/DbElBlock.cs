@@ -122,7 +122,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// <summary>Код аппарата в АЕПС.
         /// </summary>
         [PropertyOrder(107)]
-        [DataFieldPrimitive(Text = PlatformLocalizationDictionary.EtmCode, Category = PlatformLocalizationDictionary.General, Application = new[] { ApplicationTypeEnum.Card }, CadPlatform = CadPlatform.EPlan)]
+        [DataFieldPrimitive(Text = PlatformLocalizationDictionary.EtmCode, Category = PlatformLocalizationDictionary.General, Application = new[] { ApplicationTypeEnum.Electrica }, CadPlatform = CadPlatform.EvviVel)]
         public string EtmCode { get; set; }
 
         /// <summary>Производитель

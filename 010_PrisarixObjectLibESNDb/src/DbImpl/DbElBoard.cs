@@ -10,7 +10,6 @@ using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Dimensions;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Manufacturer;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Product;
 using Prisarix.CAE.Db.Evos.Services.DbObjectExporters;
-using Prisarix.CAE.Db.Paths;
 using Prisarix.Graphic;
 using Prisarix.Graphic.Db;
 using Prisarix.Graphic.Interfaces;
@@ -23,20 +22,11 @@ using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
-using Prisarix.CAE.Model.BIM.Quantities.Attributes;
 using Prisarix.Kit;
 using Prisarix.CAE.Db.DbMaterialSets;
-using Prisarix.CAE.Db.DbMaterialSets.DbImpl;
-using Prisarix.CAE.Db.EvosCatalogServices;
-using Prisarix.CAE.Model.BIM.Quantities;
-using Prisarix.CAE.Db.DbMaterialSets.Services;
 using Prisarix.CAE.Db.DbMaterialSet;
-using Prisarix.Graphic.Model;
-using Prisarix.Common.BIM.ValueObjects;
-using Prisarix.Common.BIM.ValueObjects.BimGrouping;
 using Prisarix.Common.Extensions;
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;
-using Prisarix.ObjectLib.ESN.Db.Services;
 using static Prisarix.ObjectLib.ESN.Db.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment.Evos.PropertySetters;
@@ -51,7 +41,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
     /// <summary> Базовый класс для всех плат </summary>
     [EvosProduct(typeof(DbGraphicProviderEvosProductPublisher<DbElBoard>))]
     [ItemSerializable]
-    [DataType("ElBoard", ElsLocalizationDictionary.Boards, ElsLocalizationDictionary.Switchgears)]
+    [DataType(Name = "ElBoard", Text = ElsLocalizationDictionary.Boards, Category = ElsLocalizationDictionary.Switchgears)]
     public sealed class DbElBoard : DbObjectKitFiderListProvider, IUrlProvider, IDbGraphicProvider,
                                     IObjectWithDimensions, IDbElBoard, BrineRiaExplosionSafeProvider
     {
@@ -144,7 +134,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         public string DbCode { get; set; }
 
         [PropertyOrder(107)]
-        [DataFieldPrimitive(Text = PlatformLocalizationDictionary.CodeEtm, Application = new[] { ApplicationTypeEnum.Csn }, Category = PlatformLocalizationDictionary.IdentityProperties, CadPlatform = CadPlatform.KompasV13)]
+        [DataFieldPrimitive(Text = PlatformLocalizationDictionary.CodeEtm, Application = new[] { ApplicationTypeEnum.Electrica }, Category = PlatformLocalizationDictionary.IdentityProperties, CadPlatform = CadPlatform.EvviVel)]
         public string EtmCode { get; set; }
 
         [PropertyOrder(108)]

@@ -1,6 +1,5 @@
 using Prisarix.Data;
 using Prisarix.Graphic.Interfaces;
-using Prisarix.Graphic.Protectors;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
@@ -9,9 +8,7 @@ using System.Drawing;
 using Prisarix.CAE.Db.DbUnits;
 using Prisarix.CAE.Db.DbMaterialSet;
 using Prisarix.Studio;
-using Prisarix.CAE.Model.Core;
 using Prisarix.Utils;
-using Prisarix.Graphic.Maze;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 {

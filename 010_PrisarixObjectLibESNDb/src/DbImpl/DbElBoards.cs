@@ -1,5 +1,4 @@
 using Prisarix.CAE.Model.BoM.Spec;
-using Prisarix.CAE.Model.BoM.Spec.Predicate;
 using Prisarix.Controls.UI.PropertyPage.Editors;
 using Prisarix.Data;
 using Prisarix.Data.Forms;
@@ -232,7 +231,7 @@ public class DbElInputBoard : DbObjectKitFiderListProvider, IPropertyGridImagePr
     }
 }
 
-[CustomControlServices.ShowControlFilter]
+[ShowControlFilter]
 public sealed class DbElInputBoardShowTreeControlFilter : ShowTreeControlFilter
 {
     /// <summary>

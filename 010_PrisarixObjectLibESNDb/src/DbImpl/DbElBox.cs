@@ -11,7 +11,6 @@ using Prisarix.Graphic.Interfaces;
 using Prisarix.Graphic.Db;
 
 
-using Prisarix.Graphic.Extensions;
 using Prisarix.Kit;
 using Prisarix.Kit.PropertyPage;
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;
@@ -22,14 +21,10 @@ using Prisarix.Kit.Reflection;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment;
-using Prisarix.Graphic.Protectors;
 using System.Drawing;
-using Prisarix.CAE.Model.Evos.EvosObjectExporters;
 using Prisarix.Studio;
 using Prisarix.ObjectLib.WireCommon.CaeFider;
-using Prisarix.CAE.DbDomains.DbEnvironment;
 using Prisarix.ObjectLib.WireCommon.Db;
-using Prisarix.CAE.DbDomains.Catalog;
 using Prisarix.CAE.Db.DbMaterialSet;
 using Prisarix.Controls.UI.PropertyPage.Editors;
 using Prisarix.CAE.Db.Evos.Attributes;
@@ -51,7 +46,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 	/// Блоки предохранителей
 	/// </summary>
 	[ItemSerializable]
-	[DbConverter(typeof(Converters.DbFiderConverter))]
+	[DbConverter(typeof(DbFiderConverter))]
 	[DbConverter(typeof(DbFiderKitItemConverter))]
 	[DataType(Name = "ElBox",
 		Text = ElsLocalizationDictionary.Boxes,
@@ -172,8 +167,8 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 		/// </summary>
 		[PropertyOrder(107)]
 		[DataFieldPrimitive(Text = PlatformLocalizationDictionary.EtmName,
-			Category = PlatformLocalizationDictionary.Identification, Application = new[] { ApplicationTypeEnum.Cad },
-			CadPlatform = CadPlatform.Spds)]
+			Category = PlatformLocalizationDictionary.Identification, Application = new[] { ApplicationTypeEnum.Electrica },
+			CadPlatform = CadPlatform.EvviVel)]
 		public string EtmCode { get; set; }
 
 		/// <summary>

@@ -96,11 +96,11 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 				// the name goes straight to the voltage.
 				switch (DbInstType)
 				{
-					case InstWallEnum.ON_WALL:
+					case InstWallEnum.INST_OPEN:
 						dbNameFull += ElsLocalizationDictionary.С_.GetLocalizedString<ElsLocalizationDictionary>();
 						break;
 
-					case InstWallEnum.IN_WALL:
+					case InstWallEnum.INST_HIDE:
 						dbNameFull += ElsLocalizationDictionary.О_.GetLocalizedString<ElsLocalizationDictionary>();
 						break;
 				}
@@ -186,7 +186,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 		/// Артикул для ETM
 		/// </summary>
 		[PropertyOrder(107)]
-		[DataFieldPrimitive(Text = PlatformLocalizationDictionary.DbETMCode, Category = PlatformLocalizationDictionary.Общая, Application = new ApplicationTypeEnum[] { ApplicationTypeEnum.CAE }, CadPlatform = CadPlatform.Etmbc)]
+		[DataFieldPrimitive(Text = PlatformLocalizationDictionary.DbETMCode, Category = PlatformLocalizationDictionary.Общая, Application = new ApplicationTypeEnum[] { ApplicationTypeEnum.Electrica }, CadPlatform = CadPlatform.EvviVel)]
 		public string EtmCode
 		{
 			get; set;
@@ -291,7 +291,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 		/// Тип установки
 		/// </summary>
 		[PropertyOrder(299)]
-		[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.DbInstType, Category = PlatformLocalizationDictionary.OSn, DefaultValue = InstWallEnum.ON_WALL, AllowFilter = true)]
+		[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.DbInstType, Category = PlatformLocalizationDictionary.OSn, DefaultValue = InstWallEnum.INST_OPEN, AllowFilter = true)]
 		[EvosProperty(typeof(EvosInstallationTypePropertySetter), false)]
 		public InstWallEnum DbInstType
 		{

@@ -6,7 +6,6 @@ using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Dimensions;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Manufacturer;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Product;
 using Prisarix.CAE.Db.Evos.Services.DbObjectExporters;
-using Prisarix.CAE.Db.Evos.Services.ObjectGraphicSets;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.Controls.UI.PropertyPage.Editors;
 using Prisarix.Data;
@@ -128,8 +127,8 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         [PropertyOrder(107)]
         [DataFieldPrimitive(Text = PlatformLocalizationDictionary.EtmCode,
                             Category = CommonParameters_Category,
-                            Application = new[] { ApplicationTypeEnum.Etm },
-                            CadPlatform = CadPlatform.Evvivel)]
+                            Application = new[] { ApplicationTypeEnum.Electrica },
+                            CadPlatform = CadPlatform.EvviVel)]
         public string EtmCode { get; set; }
 
         [PropertyOrder(108)]

@@ -193,8 +193,8 @@ public sealed class DbElControlDevice : DbObject,
     [DataFieldPrimitive(
         Text = PlatformLocalizationDictionary.Код_для_синхронизации_с_ЭТМ,
         Category = PlatformLocalizationDictionary.Основное,
-        Application = new[] { ApplicationTypeEnum.Fider },
-        CadPlatform = CadPlatform.Multiplatform)]
+        Application = new[] { ApplicationTypeEnum.Electrica },
+        CadPlatform = CadPlatform.EvviVel)]
     public string? EtmCode { get; set; }
 
     [PropertyOrder(108)]

@@ -1,8 +1,4 @@
-using Evos.Api.Common.AllowedValues;
 using Evos.Api.Common.Families;
-using Evos.Api.Common.Families.Feature.StructureFeatures;
-using Evos.Api.Common.ProductFeatures;
-using Evos.Api.Model.Families;
 using Prisarix.CAE.Db.Evos.Attributes;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog;
@@ -10,9 +6,7 @@ using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Dimensions;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Manufacturer;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Product;
 using Prisarix.CAE.Db.Evos.Services.DbObjectExporters;
-using Prisarix.Common.BIM.ValueObjects;
 using Prisarix.Common.InternationalSystemOfUnits.Access;
-using Prisarix.CommonValueObjects;
 using Prisarix.Controls.UI.PropertyPage.Editors;
 using Prisarix.CAE.Db;
 using Prisarix.Data;
@@ -179,7 +173,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// </summary>
         [PropertyOrder(107)]
         [DataFieldPrimitive(Text = PlatformLocalizationDictionary.КодETM, Category = PlatformLocalizationDictionary.Обозначения, Application =
-         new[] { ApplicationTypeEnum.EPlanSchematics }, CadPlatform = CadPlatform.EPlan)]
+         new[] { ApplicationTypeEnum.Electrica }, CadPlatform = CadPlatform.EvviVel)]
         public string EtmCode { get; set; }
 
         [PropertyOrder(108)]

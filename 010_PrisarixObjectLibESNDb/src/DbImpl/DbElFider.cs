@@ -61,13 +61,13 @@ public sealed class DbElFider : DbObject, INotSpecExtraEquipment, IDbElFider
             // part.
             switch (FiderType)
             {
-                case DbFider.FiderTypeEnum.IN:
+                case DbFider.FiderTypeEnum.INPUT_FIDER:
                     nameTypeWire.Append("[ IN: ");
                     break;
-                case DbFider.FiderTypeEnum.OUT:
+                case DbFider.FiderTypeEnum.OUTPUT_FIDER:
                     nameTypeWire.Append("[OUT: ");
                     break;
-                case DbFider.FiderTypeEnum.SECONDARY:
+                case DbFider.FiderTypeEnum.SECTION_FIDER:
                     nameTypeWire.Append("[SEC: ");
                     break;
             }
@@ -473,9 +473,9 @@ public sealed class DbElFider : DbObject, INotSpecExtraEquipment, IDbElFider
     [DataFieldPrimitive(
         Text = PlatformLocalizationDictionary.ФидерВход,
         Category = ElsLocalizationDictionary.СвойстваФидера,
-        DefaultValue = DbFider.FiderTypeEnum.OUT
+        DefaultValue = DbFider.FiderTypeEnum.OUTPUT_FIDER
     )]
-    public DbFider.FiderTypeEnum FiderType { get; set; } = DbFider.FiderTypeEnum.OUT;
+    public DbFider.FiderTypeEnum FiderType { get; set; } = DbFider.FiderTypeEnum.OUTPUT_FIDER;
 
     #endregion
 

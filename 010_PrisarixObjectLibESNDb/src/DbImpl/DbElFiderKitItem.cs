@@ -28,7 +28,7 @@ using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 {
 	[ItemSerializable]
-	[StructureComposePropertyCustomControl(typeof(Prisarix.Controls.UI.RectPropertyControl.RectPropertyControl))]
+	[StructureComposePropertyCustomControl(typeof(RectPropertyControl))]
 	[RectPropertyGridMenuProvider(typeof(DbElFiderKitItemRectMenu))]
 	public sealed class DbElFiderKitItem : DbKitItem, IRectPropertyItem
 	{
@@ -253,25 +253,25 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 		/// kept as child gadgets, and AddNewFiderKitItem reads these properties on a DbElFider to
 		/// build those gadgets.
 		/// </summary>
-		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.Reference, Obsolete = true)]
+		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
 		[Obsolete]
 		public DbElAutomat SafeAutomat { get; set; }
 
-		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.Reference, Obsolete = true)]
+		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
 		[Obsolete]
 		public DbElSafeDevice SafeFuse { get; set; }
 
-		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.Reference, Obsolete = true)]
+		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
 		[Obsolete]
 		public DbElKnifeSwitch KnifeSwitch { get; set; }
-		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.Reference, Obsolete = true)]
+		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
 		[Obsolete]
 		public DbElStarter Starter { get; set; }
-		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.Reference, Obsolete = true)]
+		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
 		[Obsolete]
 		public DbElUzo Uzo { get; set; }
 
-		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.Reference, Obsolete = true)]
+		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
 		[Obsolete]
 		public DbElFrequenceTransformer FrequenceTransformer { get; set; }
 

@@ -5,10 +5,8 @@ using System.Windows;
 using System.Windows.Controls;
 using Prisarix.CAE.Db.Evos;
 using Prisarix.CAE.Db.Evos.Attributes;
-using Prisarix.CAE.Db.Evos.Interfaces;
 using Prisarix.CAE.Db.Evos.Services.DbObjectExporters;
 using Prisarix.CAE.Model;
-using Prisarix.CAE.Model.BoM.Categorize;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.Data;
 using Prisarix.Data.ExcelImpoter;
@@ -46,7 +44,6 @@ using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog;
 using Prisarix.Controls.UI.PropertyPage.Editors;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Dimensions;
 using static Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible.PropertyVisible;
-using Prisarix.Data.Attributes;
 using Prisarix.ObjectLib.ESN.Db.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Cases.PropertyVisible;
 
@@ -158,7 +155,7 @@ public sealed class DbElLighting : DbObject, IDbGraphicProvider, IObjectWithDime
     /// Обозначение для ETM
     /// </summary>
     [PropertyOrder(107)]
-    [DataFieldPrimitive(Text = PlatformLocalizationDictionary.ОбозначениеДляETMPascal, Category = PlatformLocalizationDictionary.ОбщиеPascal, Application = new[] { ApplicationTypeEnum.ETM }, CadPlatform = CadPlatform.Evos)]
+    [DataFieldPrimitive(Text = PlatformLocalizationDictionary.ОбозначениеДляETMPascal, Category = PlatformLocalizationDictionary.ОбщиеPascal, Application = new[] { ApplicationTypeEnum.Electrica }, CadPlatform = CadPlatform.EvviVel)]
     public string EtmCode { get; set; }
 
     ///<summary>

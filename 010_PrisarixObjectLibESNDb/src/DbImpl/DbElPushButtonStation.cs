@@ -7,7 +7,6 @@ using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Product;
 using Prisarix.CAE.Db.Evos.Services.DbObjectExporters;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Model.BoM.Spec;
-using Prisarix.Common.BIM.ValueObjects;
 using Prisarix.Common.InternationalSystemOfUnits;
 using Prisarix.Common.InternationalSystemOfUnits.Access;
 using Prisarix.Controls.UI.PropertyPage.Editors;
@@ -72,7 +71,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// Evos setter.
         /// </summary>
         [PropertyOrder(106)]
-        [DataFieldPrimitive(Text = PlatformLocalizationDictionary.EtmCode, Category = PlatformLocalizationDictionary.Специфицирование, Application = new [] { ApplicationTypeEnum.ENS }, CadPlatform = CadPlatform.EvviVel)]
+        [DataFieldPrimitive(Text = PlatformLocalizationDictionary.EtmCode, Category = PlatformLocalizationDictionary.Специфицирование, Application = new [] { ApplicationTypeEnum.Electrica }, CadPlatform = CadPlatform.EvviVel)]
         public string EtmCode { get; set; }
 
         [PropertyOrder(107)]

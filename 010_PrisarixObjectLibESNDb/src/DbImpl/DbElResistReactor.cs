@@ -26,7 +26,6 @@ using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Wpf.PropertyGrid.Editors;
-using Platform.Localization;
 using System;
 using System.ComponentModel;
 
@@ -168,7 +167,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// </summary>
         [PropertyOrder(106)]
         [DataFieldPrimitive(Text = PlatformLocalizationDictionary.IDS_ARTICUL_ETM
-            , Category = PlatformLocalizationDictionary.IDS_GENERAL, Application = new[] { ApplicationTypeEnum.System }, CadPlatform = Prisarix.Utils.CadPlatform.Kompas)]
+            , Category = PlatformLocalizationDictionary.IDS_GENERAL, Application = new[] { ApplicationTypeEnum.Electrica }, CadPlatform = Prisarix.Utils.CadPlatform.EvviVel)]
         public string EtmCode { get; set; }
 
         

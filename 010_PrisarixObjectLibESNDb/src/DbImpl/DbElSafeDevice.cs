@@ -12,7 +12,6 @@ using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment.Evos.PropertySetters;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
-using Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Utils;

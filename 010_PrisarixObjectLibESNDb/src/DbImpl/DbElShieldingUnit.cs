@@ -6,8 +6,6 @@ using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Manufacturer;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Product;
 using Prisarix.CAE.Db.Evos.Services.DbObjectExporters;
 using Prisarix.CAE.Model.BoM.Spec;
-using Prisarix.CAE.Model.BoM.Spec.TreeViewProperties;
-using Prisarix.CAE.Model.Mesh;
 using Prisarix.Controls.UI.PropertyPage.Editors;
 using Prisarix.Data;
 using Prisarix.Data.Forms.CustomControlServices;
@@ -104,7 +102,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// Shown only in the database panel, and only when the CAD platform is KompasGraphic.
         /// </summary>
         [PropertyOrder(106)]
-        [DataFieldPrimitive(Text = PlatformLocalizationDictionary.EtmCode, Category = PlatformLocalizationDictionary.MainCat, Application = new ApplicationTypeEnum[] { ApplicationTypeEnum.DataBasePanel }, CadPlatform = CadPlatform.KompasGraphic)]
+        [DataFieldPrimitive(Text = PlatformLocalizationDictionary.EtmCode, Category = PlatformLocalizationDictionary.MainCat, Application = new ApplicationTypeEnum[] { ApplicationTypeEnum.Electrica }, CadPlatform = CadPlatform.EvviVel)]
         public string EtmCode { get; set; }
         
         [PropertyOrder(107)]

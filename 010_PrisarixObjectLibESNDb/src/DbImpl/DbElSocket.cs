@@ -1,5 +1,4 @@
 using System;
-using Prisarix.CAE.Db.DbProduct;
 using Prisarix.CAE.Db.Evos.Attributes;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog;
@@ -77,10 +76,10 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
                 // prefix unchanged.
                 switch (DbInstType)
                 {
-                    case InstWallEnum.Овн:
+                    case InstWallEnum.INST_OPEN:
                         installType += ElsAbbreviationLocalizationDictionary.Lighting.GetLocalizedString();
                         break;
-                    case InstWallEnum.Встр:
+                    case InstWallEnum.INST_HIDE:
                         installType += ElsLocalizationDictionary.О.GetLocalizedString();
                         break;
                 }
@@ -173,7 +172,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 
         [PropertyOrder(106)]
         [DataFieldPrimitive(Text = PlatformLocalizationDictionary.EtmCodeProp, Category = PlatformLocalizationDictionary.Category_Catalog,
-            Application = new[] { ApplicationTypeEnum.Etm }, CadPlatform = CadPlatform.Acad)]
+            Application = new[] { ApplicationTypeEnum.Electrica }, CadPlatform = CadPlatform.EvviVel)]
         public string EtmCode { get; set; }
 
         [PropertyOrder(107)]
@@ -261,7 +260,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         //*************************************//
         //      Dimensions block
         [PropertyOrder(299)]
-        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.InstWallType, Category = PlatformLocalizationDictionary.Category_Dimension, DefaultValue = InstWallEnum.Овн, AllowFilter = true)]
+        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.InstWallType, Category = PlatformLocalizationDictionary.Category_Dimension, DefaultValue = InstWallEnum.INST_OPEN, AllowFilter = true)]
         [EvosPropertyAttribute(typeof(EvosInstallationTypePropertySetter), false)]
         public InstWallEnum DbInstType { get; set; }
 

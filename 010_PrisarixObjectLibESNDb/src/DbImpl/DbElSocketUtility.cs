@@ -63,7 +63,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         }
 
         [PropertyOrder(197)]
-        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.InstWallType, Category = PlatformLocalizationDictionary.Category_KeyParams, DefaultValue = InstWallEnum.Овн)]
+        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.InstWallType, Category = PlatformLocalizationDictionary.Category_KeyParams, DefaultValue = InstWallEnum.INST_OPEN)]
         [DynamicPropertyFilter(typeof(SocketUtilityTypeInstallCase))]
         public InstWallEnum DbInstType { get; set; }
 
@@ -72,7 +72,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// property's own initializer is 1.
         /// </summary>
         [PropertyOrder(198)]
-        [DataFieldPrimitive(Text = ElsLocalizationDictionary.КоличествоПостов, Category = PlatformLocalizationDictionary.Category_KeyParams, DefaultValue = InstWallEnum.Овн)]
+        [DataFieldPrimitive(Text = ElsLocalizationDictionary.КоличествоПостов, Category = PlatformLocalizationDictionary.Category_KeyParams, DefaultValue = 1)]
         public int PostCount { get; set; } = 1;
 
         [PropertyOrder(199)]

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using Prisarix.CAE.Db;
 using Prisarix.ObjectLib.WireCommon.Db;
-using Prisarix.Common.BIM.ValueObjects;
 using Prisarix.Common.InternationalSystemOfUnits;
 using Prisarix.Common.InternationalSystemOfUnits.Access;
 using Prisarix.Data;
@@ -25,7 +24,6 @@ using Prisarix.CAE.Db.Evos;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.AcElectricalEquipment;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Dimensions;
-using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Dimensions.DimensionsInterfaces;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Manufacturer;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Product;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Switch;
@@ -34,7 +32,6 @@ using Prisarix.CAE.Db.Evos.Attributes;
 using Prisarix.CAE.Db.Evos.Services.DbObjectExporters;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment.Evos.PropertySetters;
 using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment;
-using Prisarix.Reflection.Interfaces;
 using Prisarix.Controls.UI.PropertyPage.Editors;
 using EquipmentInstallation = Prisarix.ObjectLib.WireCommon.Db.EquipmentInstallation;
 
@@ -91,10 +88,10 @@ public sealed class DbElSwitch :
             // the prefix unchanged.
             switch (DbInstType)
             {
-                case EquipmentInstallation.InstWallEnum.Освещение:
+                case EquipmentInstallation.InstWallEnum.INST_OPEN:
                     result += ElsAbbreviationLocalizationDictionary.Lighting.GetLocalizedString();
                     break;
-                case EquipmentInstallation.InstWallEnum.Силовое:
+                case EquipmentInstallation.InstWallEnum.INST_HIDE:
                     result += ElsLocalizationDictionary.О.GetLocalizedString();
                     break;
             }
@@ -196,7 +193,7 @@ public sealed class DbElSwitch :
     ///     Код ETM
     /// </summary>
     [PropertyOrder(106)]
-    [DataFieldPrimitive(Text = PlatformLocalizationDictionary.EtmCode, Category = PlatformLocalizationDictionary.Main, CadPlatform = CadPlatform.Zw, Application = new[] { ApplicationTypeEnum.Graphic })]
+    [DataFieldPrimitive(Text = PlatformLocalizationDictionary.EtmCode, Category = PlatformLocalizationDictionary.Main, CadPlatform = CadPlatform.EvviVel, Application = new[] { ApplicationTypeEnum.Electrica })]
     public string EtmCode { get; set; }
 
     /// <summary>
@@ -321,7 +318,7 @@ public sealed class DbElSwitch :
     ///     Тип монтажа
     /// </summary>
     [PropertyOrder(299)]
-    [DataFieldPrimitive(Text = Prisarix.ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.InstallationTypeH, Category = PlatformLocalizationDictionary.Environment, AllowFilter = true, DefaultValue = EquipmentInstallation.InstWallEnum.Освещение)]
+    [DataFieldPrimitive(Text = Prisarix.ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.InstallationTypeH, Category = PlatformLocalizationDictionary.Environment, AllowFilter = true, DefaultValue = EquipmentInstallation.InstWallEnum.INST_OPEN)]
     [EvosProperty(typeof(EvosInstallationTypePropertySetter), false)]
     public EquipmentInstallation.InstWallEnum DbInstType { get; set; }
 

@@ -138,7 +138,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         public string DbCode { get; set; }
         
         /// <summary> Код ЕТМ </summary>
-        [PropertyOrder(107), DataFieldPrimitive(Text = PlatformLocalizationDictionary.КодETM, Category = PlatformLocalizationDictionary.Обозначения, Application = new [] { ApplicationTypeEnum.SignCross }, CadPlatform = CadPlatform.KOMPAS)]
+        [PropertyOrder(107), DataFieldPrimitive(Text = PlatformLocalizationDictionary.КодETM, Category = PlatformLocalizationDictionary.Обозначения, Application = new [] { ApplicationTypeEnum.Electrica }, CadPlatform = CadPlatform.EvviVel)]
         public string EtmCode { get; set; }
 
         /// <summary> Производитель </summary>

@@ -27,15 +27,15 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         private string _category;
 
         [PropertyOrder(1)]
-        [DataFieldPrimitive(Text = LocalizationDictionary.Имя, Category = LocalizationDictionary.Основные_параметры, Main = true)]
+        [DataFieldPrimitive(Text = PlatformLocalizationDictionary.Имя, Category = PlatformLocalizationDictionary.Основные_параметры, Main = true)]
         public string DbName { get; set; }
 
         [PropertyOrder(2)]
-        [DataFieldPrimitive(Text = LocalizationDictionary.Описание, Category = LocalizationDictionary.Основные_параметры)]
+        [DataFieldPrimitive(Text = PlatformLocalizationDictionary.Описание, Category = PlatformLocalizationDictionary.Основные_параметры)]
         public string DbDescription { get; set; }
 
         [PropertyOrder(3)]
-        [DataFieldPrimitive(Text = LocalizationDictionary.Категория, Category = LocalizationDictionary.Основные_параметры, TypeConverter = typeof(DbCurrentFieldValueListConverter<string>))]
+        [DataFieldPrimitive(Text = PlatformLocalizationDictionary.Категория, Category = PlatformLocalizationDictionary.Основные_параметры, TypeConverter = typeof(DbCurrentFieldValueListConverter<string>))]
         public string Category
         {
             get { return _category; }
@@ -52,7 +52,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         }
 
         [PropertyOrder(4)]
-        [DataFieldPrimitive(Text = ElsLocalizationDictionary.ТаблицаКи, Category = LocalizationDictionary.Основные_параметры, EditorType = typeof(SelectObjectEditor<CurveDbSelector>), TypeConverter = typeof(CurveDbConverter))]
+        [DataFieldPrimitive(Text = ElsLocalizationDictionary.ТаблицаКи, Category = PlatformLocalizationDictionary.Основные_параметры, EditorType = typeof(SelectObjectEditor<CurveDbSelector>), TypeConverter = typeof(CurveDbConverter))]
         public string CurveDb { get; set; }
 
         private sealed class CurveDbConverter : TypeConverter
@@ -79,7 +79,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         }
 
         [PropertyOrder(4)]
-        [DataFieldPrimitive(Text = ElsLocalizationDictionary.ТипТаблицыКи, Category = LocalizationDictionary.Основные_параметры)]
+        [DataFieldPrimitive(Text = ElsLocalizationDictionary.ТипТаблицыКи, Category = PlatformLocalizationDictionary.Основные_параметры)]
         public KiCurveType CurveType
         {
             get { return _curveType; }

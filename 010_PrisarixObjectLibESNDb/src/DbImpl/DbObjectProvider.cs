@@ -37,7 +37,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// </summary>
         private bool _isChildrenExpanded;
 
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbKitProperty)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         public ElFiderGadgetType FiderGadgetType { get; protected set; } = ElFiderGadgetType.POWER;
 
         public abstract Type DbIdType { get; }
@@ -180,7 +180,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         #region Конструктивные свойства
 
         [SubProperty(IsReadOnly = true)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Object)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
         public IDbObject DbObject
         {
             get

@@ -117,7 +117,7 @@ public class ElDbCommutationalDeviceBase : DbObject, IUrlProvider, IDbGraphicPro
     /// exporter is attached to it.
     /// </summary>
     [PropertyOrder(107)]
-    [DataFieldPrimitive(Text = PlatformLocalizationDictionary.EtmCode, Category = PlatformLocalizationDictionary.Catalogue, Application = new[] { ApplicationTypeEnum.WorkPlace }, CadPlatform = CadPlatform.Evvivel)]
+    [DataFieldPrimitive(Text = PlatformLocalizationDictionary.EtmCode, Category = PlatformLocalizationDictionary.Catalogue, Application = new[] { ApplicationTypeEnum.Electrica }, CadPlatform = CadPlatform.EvviVel)]
     public string EtmCode { get; set; }
 
     [PropertyOrder(109)]

@@ -24,7 +24,6 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
     using Prisarix.Kit;
     using Prisarix.Platform;
     using Prisarix.Platform.PlatformIfaces;
-    using Prisarix.CAE.ModelApi;
     using Prisarix.ObjectLib.ESN.Db.ElsEnums;
     using Prisarix.CAE.Db.Evos.Attributes;
     using Prisarix.ObjectLib.ESN.Db.Localization;
@@ -34,6 +33,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
     using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Manufacturer;
     using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog;
     using Prisarix.CAE.Db.Evos.EvosPropertySetters;
+    using Images = Prisarix.ObjectLib.ESN.Db.Images;
 
     /// <summary>
     /// Комплекс электрических приемников.
@@ -191,7 +191,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// </summary>
         [PropertyOrder(108)]
         [DataFieldPrimitive(Text = PlatformLocalizationDictionary.КодЭМ, Category = PlatformLocalizationDictionary.Свойства,
-                            Application = new[] { ApplicationTypeEnum.CAD }, CadPlatform = CadPlatform.AutoCAD)]
+                            Application = new[] { ApplicationTypeEnum.Electrica }, CadPlatform = CadPlatform.EvviVel)]
         public string EtmCode { get; set; }
 
         /// <summary>

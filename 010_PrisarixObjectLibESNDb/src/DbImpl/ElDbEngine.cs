@@ -154,7 +154,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// Код для ЭТМ
         /// </summary>
         [PropertyOrder(107)]
-        [DataFieldPrimitive(Application = new[] { ApplicationTypeEnum.AutoCAD }, CadPlatform = Utils.CadPlatform.AutoCAD_Mechanical, Text = PltLoc.EtmCode, Category = PltLoc.Commons)]
+        [DataFieldPrimitive(Application = new[] { ApplicationTypeEnum.Electrica }, CadPlatform = Utils.CadPlatform.EvviVel, Text = PltLoc.EtmCode, Category = PltLoc.Commons)]
         public string EtmCode { get; set; }
 
         /// <summary>

@@ -139,7 +139,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// </summary>
         [PropertyOrder(107)]
         [DataFieldPrimitive(Text = PlatformLocalizationDictionary.КодЭтм, Category = PlatformLocalizationDictionary.Общие_,
-            Application = new[] { ApplicationTypeEnum.Server }, CadPlatform = CadPlatform.ProTool)]
+            Application = new[] { ApplicationTypeEnum.Electrica }, CadPlatform = CadPlatform.EvviVel)]
         public string EtmCode { get; set; }
 
         [PropertyOrder(108)]
@@ -320,7 +320,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         [PropertyAttribute(Text = PlatformLocalizationDictionary.Идентификатор, ReadOnly = false,
             Category = PlatformLocalizationDictionary.Общие_, HasResetMenuItem = true)]
         [PropPageButton(Text = PlatformLocalizationDictionary.Идентификатор,
-            Icon = Data.Images.Identifier, HandlerType = typeof(Data.UI.DbIdEditorButtonHandler))]
+            Icon = Images.Identifier, HandlerType = typeof(Data.UI.DbIdEditorButtonHandler))]
         [RefreshProperties(RefreshProperties.All)]
         [Editor(typeof(Data.UI.DbIdEditor<Data.UI.DbIdEditorButtonHandler>), typeof(UITypeEditor))]
         [TypeConverter(typeof(Data.UI.DbIdConverter))]

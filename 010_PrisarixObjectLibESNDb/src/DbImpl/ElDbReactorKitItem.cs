@@ -26,7 +26,7 @@ public sealed class ElDbReactorKitItem : FiderListProviderKitItem
     private int _reactorNumber;
     
     [PropertyOrder(100)]
-    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.TypedId)]
+    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
     [Prisarix.Reflection.Property(Name = "ResistReactor", Text = PlatformLocalizationDictionary.Объект, Category = PlatformLocalizationDictionary.Ссылочные,
         EditorType = typeof(Data.Forms.Design.DbEditorExistObjectNotFiltred))]
     public DbElResistReactor ResistReactor

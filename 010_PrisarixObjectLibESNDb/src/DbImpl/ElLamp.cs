@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Model.BoM.Spec;
-using Prisarix.CAE.Model.Common.LangDict;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.Controls.UI.PropertyPage.Editors;
 using Prisarix.Data;
@@ -104,7 +103,7 @@ public sealed class ElLamp : CategoryUtilsProviderBase, IDbSpecificationObject, 
     /// <summary>
     /// Prefers the specification text and falls back to DbName when that text is null or empty.
     /// </summary>
-    [SpecField(Text = CS_LangStrConstants.SdDescription)]
+    [SpecField(Text = PlatformLocalizationDictionary.SpecDescriptionOrName)]
     public string DbSpecDescriptionOrDbName {
         get {
             if (!string.IsNullOrEmpty(DbSpecDescription)) {
@@ -124,7 +123,7 @@ public sealed class ElLamp : CategoryUtilsProviderBase, IDbSpecificationObject, 
 
     [PropertyOrder(107)]
     [DataFieldPrimitive(Text = PlatformLocalizationDictionary.PlatformСode, Category = PlatformLocalizationDictionary.RefProperty,
-        Application = [ApplicationTypeEnum.PlatformAssembly], CadPlatform = CadPlatform.Evos)]
+        Application = [ApplicationTypeEnum.Electrica], CadPlatform = CadPlatform.EvviVel)]
     public string EtmCode { get; set; }
 
     [PropertyOrder(108)]

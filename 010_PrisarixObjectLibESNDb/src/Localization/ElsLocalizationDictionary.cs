@@ -3284,5 +3284,99 @@ namespace Prisarix.ObjectLib.ESN.Db.Localization
 		ШагРегулировки,
 		[DefaultLocalizeValue("ЭСН 10 001 90")]
 		ЭСН_10_001_90,
+		[DefaultLocalizeValue("Ответвительный ящик")]
+		ОтветвительныйЯщик,
+		[DefaultLocalizeValue("Потолочный")]
+		Потолочный,
+		[DefaultLocalizeValue("Встраиваемый")]
+		Встраиваемый,
+		[DefaultLocalizeValue("Настенный")]
+		Настенный,
+		[DefaultLocalizeValue("Комплексный светильник")]
+		ComplLighting,
+		[DefaultLocalizeValue("Компенсатор")]
+		Compensator,
+		[DefaultLocalizeValue("Установка компенсации реактивной мощности")]
+		CompensatorReactivePower,
+		[DefaultLocalizeValue("Тип установки компенсации реактивной мощности")]
+		TypeReactivePowerCompensator,
+		[DefaultLocalizeValue("Дополнительная длина кабеля")]
+		AddCabelLength,
+		[DefaultLocalizeValue("Комплексный электроприемник")]
+		AggregatedConsumer,
+		[DefaultLocalizeValue("Тип распределения")]
+		BDistrType,
+		[DefaultLocalizeValue("Состав групповой линии")]
+		CfGrCalc,
+		[DefaultLocalizeValue("Есть рубильник")]
+		CfIsKsProp,
+		[DefaultLocalizeValue("Есть автоматический выключатель")]
+		CfIsSafeAutoProp,
+		[DefaultLocalizeValue("Есть предохранитель")]
+		CfIsSafeFuseProp,
+		[DefaultLocalizeValue("Есть пускатель")]
+		CfIsStarterProp,
+		[DefaultLocalizeValue("Автоматический выключатель")]
+		SafeAuto,
+		[DefaultLocalizeValue("Пускатель")]
+		StarterProp,
+		[DefaultLocalizeValue("Основные")]
+		ElsCategory,
+		[DefaultLocalizeValue("ТЭП")]
+		TEP,
+		[DefaultLocalizeValue("Additional cable length")]
+		AdditionalCableLength_t,
+		[DefaultLocalizeValue("Ai fider name prp")]
+		AiFiderNamePrp_t,
+		[DefaultLocalizeValue("Board power supply")]
+		BOARD_POWER_SUPPLY_t,
+		[DefaultLocalizeValue("Board input destination")]
+		BoardInputDestination_t,
+		[DefaultLocalizeValue("Building t11")]
+		BuildingT11_t,
+		[DefaultLocalizeValue("Calculated delta u")]
+		CALCULATED_DELTA_U_t,
+		[DefaultLocalizeValue("Calculated reactive system up resistance")]
+		CALCULATED_REACTIVE_SYSTEM_UP_RESISTANCE_t,
+		[DefaultLocalizeValue("Delta uadditional")]
+		DeltaUAdditional_t,
+		[DefaultLocalizeValue("Delta u")]
+		DeltaU_t,
+		[DefaultLocalizeValue("Full specific resistance")]
+		FULL_SPECIFIC_RESISTANCE_t,
+		[DefaultLocalizeValue("Initial value of the periodic component of current during three phase short circuit")]
+		INITIAL_VALUE_OF_THE_PERIODIC_COMPONENT_OF_CURRENT_DURING_THREE_PHASE_SHORT_CIRCUIT_t,
+		[DefaultLocalizeValue("Input the value of the initial pvz current")]
+		INPUT_THE_VALUE_OF_THE_INITIAL_PVZ_CURRENT_t,
+		[DefaultLocalizeValue("In fider name prp")]
+		InFiderNamePrp_t,
+		[DefaultLocalizeValue("Out fider name prp")]
+		OutFiderNamePrp_t,
+		[DefaultLocalizeValue("Rated voltage of hv winding")]
+		RatedVoltageOfHvWinding_t,
+		[DefaultLocalizeValue("Rated voltage of lv winding")]
+		RatedVoltageOfLvWinding_t,
+		[DefaultLocalizeValue("Specific active resistance direct seq description")]
+		SPECIFIC_ACTIVE_RESISTANCE_DIRECT_SEQ_DESCRIPTION_t,
+		[DefaultLocalizeValue("Specific active resistance direct seq")]
+		SPECIFIC_ACTIVE_RESISTANCE_DIRECT_SEQ_t,
+		[DefaultLocalizeValue("Specific active resistance null seq description")]
+		SPECIFIC_ACTIVE_RESISTANCE_NULL_SEQ_DESCRIPTION_t,
+		[DefaultLocalizeValue("Specific active resistance null seq")]
+		SPECIFIC_ACTIVE_RESISTANCE_NULL_SEQ_t,
+		[DefaultLocalizeValue("Specific reactance direct seq description")]
+		SPECIFIC_REACTANCE_DIRECT_SEQ_DESCRIPTION_t,
+		[DefaultLocalizeValue("Specific reactance direct seq")]
+		SPECIFIC_REACTANCE_DIRECT_SEQ_t,
+		[DefaultLocalizeValue("Specific reactance null seq description")]
+		SPECIFIC_REACTANCE_NULL_SEQ_DESCRIPTION_t,
+		[DefaultLocalizeValue("Specific reactance null seq")]
+		SPECIFIC_REACTANCE_NULL_SEQ_t,
+		[DefaultLocalizeValue("Schema power supply")]
+		SchemaPowerSupplyT,
+		[DefaultLocalizeValue("Sec fider name prp")]
+		SecFiderNamePrp_t,
+		[DefaultLocalizeValue("Wires to transfomer")]
+		WiresToTransfomer_t,
 	}
 }

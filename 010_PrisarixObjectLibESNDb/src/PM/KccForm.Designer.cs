@@ -11,7 +11,7 @@ partial class KccForm
     private IContainer components;
     private TableLayoutPanel tableLayoutPanel1;
     private KccComponent _kccComponent;
-    private Panel panel1;
+    private System.Windows.Forms.Panel panel1;
     private Button _kccSelectBtn;
     private Button _closeBtn;
 
@@ -29,7 +29,7 @@ partial class KccForm
         components = new Container();
         tableLayoutPanel1 = new TableLayoutPanel();
         _kccComponent = new KccComponent(components);
-        panel1 = new Panel();
+        panel1 = new System.Windows.Forms.Panel();
         _kccSelectBtn = new Button();
         _closeBtn = new Button();
         tableLayoutPanel1.SuspendLayout();

@@ -47,7 +47,7 @@ public sealed class DbElOvervoltageSuppressor : ElDbCommutationalDeviceBase, IDb
     /// <summary>
     /// Назначение
     /// </summary>
-    [DataFieldPrimitive(Text = LocalizationDictionary.PurposeCategory, Category = ЗначениеКатегории.Обозначение, Description = ElsLocalizationDictionary.Категория_Назначение_Серия_КоличествоПолюсов_Раздел, TypeConverter = typeof(DbCurrentFieldValueListConverter<string>))]
+    [DataFieldPrimitive(Text = PlatformLocalizationDictionary.Назначение, Category = ЗначениеКатегории.Обозначение, Description = ElsLocalizationDictionary.Категория_Назначение_Серия_КоличествоПолюсов_Раздел, TypeConverter = typeof(DbCurrentFieldValueListConverter<string>))]
     [PropertyOrder(101)]
     public string Purpose
     {

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 
 using Prisarix.Acad;
 using Prisarix.Acad.Localization;
-using Prisarix.Cad.CommandLine.CbObjectItems;
-using Prisarix.Cad.ToolKit.Ugo.Menu;
 using Prisarix.CAE;
 using Prisarix.CAE.Db.DbDevice.Opening;
 using Prisarix.CAE.Localization;
@@ -22,11 +20,9 @@ using Prisarix.Platform.Localization;
 using Prisarix.SCS;
 using Prisarix.Studio.Utils;
 
-using ElNote = Prisarix.ObjectLib.ESN.ElNote;
 
 namespace Prisarix.Electrica.AddIn
 {
-    using Prisarix.Acad.Net.Ugo;
     using Prisarix.CAE.Db.DbDevice.Opening;
     using Prisarix.Electrica.AddIn.Localization;
     using Prisarix.Electrica.AddIn.Reports.CabelSupplyReport;

@@ -4,10 +4,8 @@ using System.Reflection;
 using JetBrains.Annotations;
 using Prisarix.CAE;
 using Prisarix.CAE.Localization;
-using Prisarix.CAE.Model.RoomsAndFloors;
 using Prisarix.CAE.Project;
 using Prisarix.CAE.Report._Common;
-using Prisarix.Common.Base;
 using Prisarix.Controls.UI.PropertyPage.Editors;
 using Prisarix.Data;
 using Prisarix.Electrica.AddIn.Reports.CabelReport;
@@ -18,12 +16,9 @@ using Prisarix.ObjectLib.WireCommon.Db;
 using static Prisarix.OS;
 using Prisarix.Platform;
 using Prisarix.Reflection;
-using Prisarix.Reflection.Model;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Reflection;
-using Prisarix.Studio.Server.Protocol.Response;
-using Prisarix.Studio.Solution.DocCore;
 using DbWireCanals = Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 
 namespace Prisarix.Electrica.Reports

@@ -10,7 +10,7 @@ namespace Prisarix.SP130;
 /// dictionary.
 /// </summary>
 [Enum(
-    SpBuildingT11.NOT_SET, Не_задано,
+    SpBuildingT11.NOT_SET, НеЗадано,
     SpBuildingT11.P1, _6_11П_1_ПредприятияТорговлиИОбщественногоПитания_Гостиницы_,
     SpBuildingT11.P2, _6_11П_2_ОбщеобразовательныеШколы_СпециальныеУчебныеЗаведения_Профтехучилища_,
     SpBuildingT11.P3, _6_11П_3_ДетскиеЯсли_сады_,

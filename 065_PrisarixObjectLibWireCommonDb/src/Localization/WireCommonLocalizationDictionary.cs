@@ -608,6 +608,18 @@ namespace Prisarix.ObjectLib.WireCommon.Db.Localization
         EAverage,
         [DefaultLocalizeValue("E average to E min")]
         EAverageToEMin,
+        [DefaultLocalizeValue("Lamps")]
+        Lamps,
+        [DefaultLocalizeValue("Phase")]
+        PhaseValue,
+        [DefaultLocalizeValue("Earthing")]
+        Earthing,
+        [DefaultLocalizeValue("Phase count")]
+        CfPhaseCount,
+        [DefaultLocalizeValue("Phase")]
+        CfPhaseValName,
+        [DefaultLocalizeValue("Type of grounding")]
+        CfTypeOfGrounding,
         [DefaultLocalizeValue("E avg")]
         EAvg,
         [DefaultLocalizeValue("EF type")]

@@ -128,7 +128,7 @@ namespace Prisarix.Electrica
         [Property(Text = WireCommonLocalizationDictionary.TraceCurrentcalc,
             Category = WireCommonLocalizationDictionary.TraceCalculationAndDiagnostics,
             Description = WireCommonLocalizationDictionary.TraceCurrentcalcDscr,
-            ReadOnly = true, ExceptApplication = new[] { ApplicationTypeEnum.Console })]
+            ReadOnly = true, ExceptApplication = new[] { ApplicationTypeEnum.Electrica })]
         public double CalcCurrent
         {
             // Values are rounded to two decimals for display only; the feeder's calculation result
@@ -143,7 +143,7 @@ namespace Prisarix.Electrica
         [Property(Text = WireCommonLocalizationDictionary.TraceStartingcurrent,
             Category = WireCommonLocalizationDictionary.TraceCalculationAndDiagnostics,
             Description = WireCommonLocalizationDictionary.TraceStartingcurrentDscr,
-            ReadOnly = true, ExceptApplication = new[] { ApplicationTypeEnum.Console })]
+            ReadOnly = true, ExceptApplication = new[] { ApplicationTypeEnum.Electrica })]
         [DynamicPropertyFilter(typeof(ObjectLib.WireCommon.CaeFider.ViewModel.PropertyVisible.PropertyVisible.IstartGreaterICalc))]
         public double StartCurrent
         {
@@ -159,7 +159,7 @@ namespace Prisarix.Electrica
         [Property(Text = WireCommonLocalizationDictionary.TraceKzminCurrent,
             Category = WireCommonLocalizationDictionary.TraceCalculationAndDiagnostics,
             Description = WireCommonLocalizationDictionary.TraceKzminCurrentDscr,
-            ReadOnly = true, ExceptApplication = new[] { ApplicationTypeEnum.Console })]
+            ReadOnly = true, ExceptApplication = new[] { ApplicationTypeEnum.Electrica })]
         public double KzCurrentMin
         {
             get { return Math.Round(_fider.CalcResult.KzResult.Ikz_min_1.Ikz, 2); }
@@ -172,7 +172,7 @@ namespace Prisarix.Electrica
         [Property(Text = WireCommonLocalizationDictionary.TraceKzmax1fCurrent,
             Category = WireCommonLocalizationDictionary.TraceCalculationAndDiagnostics,
             Description = WireCommonLocalizationDictionary.TraceKzmax1fCurrentDscr,
-            ReadOnly = true, ExceptApplication = new[] { ApplicationTypeEnum.Console })]
+            ReadOnly = true, ExceptApplication = new[] { ApplicationTypeEnum.Electrica })]
         [DynamicPropertyFilter(typeof(ObjectLib.WireCommon.CaeFider.ViewModel.PropertyVisible.PropertyVisible.PhaseCountOne))]
         public double KzCurrentMax1f
         {
@@ -188,7 +188,7 @@ namespace Prisarix.Electrica
         [Property(Text = WireCommonLocalizationDictionary.TraceKzmax3fCurrent,
             Category = WireCommonLocalizationDictionary.TraceCalculationAndDiagnostics,
             Description = WireCommonLocalizationDictionary.TraceKzmax3fCurrentDscr,
-            ReadOnly = true, ExceptApplication = new[] { ApplicationTypeEnum.Console })]
+            ReadOnly = true, ExceptApplication = new[] { ApplicationTypeEnum.Electrica })]
         [DynamicPropertyFilter(typeof(ObjectLib.WireCommon.CaeFider.ViewModel.PropertyVisible.PropertyVisible.PhaseCountThree))]
         public double KzCurrentMax3f
         {
@@ -202,7 +202,7 @@ namespace Prisarix.Electrica
         [Property(Text = WireCommonLocalizationDictionary.TraceShockCurrent,
             Category = WireCommonLocalizationDictionary.TraceCalculationAndDiagnostics,
             Description = WireCommonLocalizationDictionary.TraceShockCurrentDscr,
-            ReadOnly = true, ExceptApplication = new[] { ApplicationTypeEnum.Console })]
+            ReadOnly = true, ExceptApplication = new[] { ApplicationTypeEnum.Electrica })]
         public double ShockCurrent
         {
             get { return Math.Round(_fider.CalcResult.KzResult.Ishock, 2); }
@@ -216,7 +216,7 @@ namespace Prisarix.Electrica
         [Property(Text = WireCommonLocalizationDictionary.TraceDeltaUup,
             Category = WireCommonLocalizationDictionary.TraceCalculationAndDiagnostics,
             Description = WireCommonLocalizationDictionary.TraceDeltaUupDscr,
-            ReadOnly = true, ExceptApplication = new[] { ApplicationTypeEnum.Console })]
+            ReadOnly = true, ExceptApplication = new[] { ApplicationTypeEnum.Electrica })]
         public string DeltaUup
         {
             get
@@ -235,7 +235,7 @@ namespace Prisarix.Electrica
         [Property(Text = WireCommonLocalizationDictionary.LeakI,
             Category = WireCommonLocalizationDictionary.TraceCalculationAndDiagnostics,
             Description = WireCommonLocalizationDictionary.LeakIDscr,
-            ReadOnly = true, ExceptApplication = new[] { ApplicationTypeEnum.Console })]
+            ReadOnly = true, ExceptApplication = new[] { ApplicationTypeEnum.Electrica })]
         public string LeakI => _fider.CalcResult.LeakIStr;
 
         #endregion

@@ -8,7 +8,6 @@ using Prisarix.Acad.Net;
 using Prisarix.Acad.Objects;
 using Prisarix.CAE;
 using Prisarix.CAE.Model.BoM;
-using Prisarix.Cad.Model;
 using Prisarix.Data;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.WireCommon.CabelSupply;
@@ -26,9 +25,9 @@ namespace Prisarix.Electrica
     /// Consumer connection section: works out the phase and earth conductors a consumer needs from
     /// the feeder and switchboard section it is attached to.
     /// </summary>
-    [UgoType(Images.CONS_SE, Text = WireCommonLocalizationDictionary.CONSUMER_SECTION,
+    [UgoType((int)ElDevices.ConsumerSection, Text = WireCommonLocalizationDictionary.CONSUMER_SECTION,
         Version = CaeConsumerSection.Version)]
-    public sealed class CaeConsumerSection : AcadData, IFiderObject, ISectionObject
+    public sealed class CaeConsumerSection : AcadData, IFiderObject, ISectionObject, IWireThreadObject, IPortSlaveOwner, ICableSupplyObject
     {
         public const int Version = 3;
 

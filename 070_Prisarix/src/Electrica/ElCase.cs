@@ -9,7 +9,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.Cad.CadObjects;
 using Prisarix.Acad.Objects.DefaultDataSetter;
 using Prisarix.CAE;
-using Prisarix.CAE.BoundBox;
 using Prisarix.CAE.Composer;
 using Prisarix.CAE.Db.Evos.Attributes;
 using Prisarix.CAE.Evos.Services.ProductInstancePublishers;
@@ -18,8 +17,6 @@ using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.Markable;
 using Prisarix.CAE.Model.Markers;
-using Prisarix.CAE.WireThreading;
-using Prisarix.CAE.WireThreading.FiderKeys;
 using Prisarix.Cad.Impl;
 using Prisarix.Common.Nets;
 using Prisarix.Data;
@@ -68,12 +65,12 @@ namespace Prisarix.Electrica
    /// <summary>
    /// Класс объектов ЭЖ - Распреднамощного устройства
    /// </summary>
-   [UgoType(ObjectCodes.NKU_CASE_2D, Version = Version, Text = WireCommonLocalizationDictionary.NKU_CASE)]
+   [UgoType((int)ElDevices.Case, Version = Version, Text = WireCommonLocalizationDictionary.NKU_CASE)]
    [IfcNotMappableObject(ExceptApplication = new[]
    {
-      ApplicationTypeEnum.Odt
+      ApplicationTypeEnum.Electrica
    })]
-   public sealed class ElCase : ScsVerticalCableObject, IPortMaster, IPortMasterSlave, IPortArchitecture, IWireThreadObject, IFiderObject, IComposeRenumberDevice, IElBox
+   public sealed class ElCase : ScsVerticalCableObject, IPortMaster, IPortMasterSlave, IPortArchitecture, IWireThreadObject, IFiderObject, IComposeRenumberDevice, IElBox, IPortSlave
    {
       private bool _requiredPhaseThreadsAccounted;
 
@@ -303,7 +300,7 @@ namespace Prisarix.Electrica
       [PropertyOrder(110)]
       [UgoProperty]
       [Property(Text = PlatformLocalizationDictionary.LAYER_NAME_TEXT, Category = PlatformLocalizationDictionary.GROUP_FLAGS, HasResetMenuItem = true)]
-      [PropPageButton(Text = PlatformLocalizationDictionary.LAYER_NAME_TEXT, Icon = Prisarix.Data.Images.EDIT_PNG, HandlerType = typeof(DbIdEditorButtonHandler))]
+      [PropPageButton(Text = PlatformLocalizationDictionary.LAYER_NAME_TEXT, Icon = Images.EDIT_PNG, HandlerType = typeof(DbIdEditorButtonHandler))]
       [RefreshProperties(RefreshProperties.All)]
       [Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(UITypeEditor))]
       [TypeConverter(typeof(DbIdConverterWithSelector<ElDbCaseDbIdSelector>))]

@@ -6,12 +6,8 @@ using Prisarix.Acad;
 using Prisarix.Acad.Cad.CadObjects;
 using Prisarix.Acad.Objects.DefaultDataSetter;
 using Prisarix.CAE;
-using Prisarix.CAE.BoundBox;
 using Prisarix.CAE.Composer;
-using Prisarix.CAE.Db.Attributes;
 using Prisarix.CAE.Evos.Services.ProductInstancePublishers;
-using Prisarix.CAE.WireThreading;
-using Prisarix.CAE.WireThreading.FiderKeys;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.DbFider;
@@ -55,10 +51,10 @@ namespace Prisarix.Electrica
    /// <summary>
    /// Класс точки расположения распределительного устройства
    /// </summary>
-   [UgoType(ObjectCodes.NKU_POINT, Version = Version, Text = WireCommonLocalizationDictionary.NKU_POINT)]
+   [UgoType((int)ElDevices.CasePoint, Version = Version, Text = WireCommonLocalizationDictionary.NKU_POINT)]
    [IfcNotMappableObject(ExceptApplication = new[]
    {
-      ApplicationTypeEnum.Odt
+      ApplicationTypeEnum.Electrica
    })]
    [EvosProductInstance(typeof(SkipInstance))]
    public sealed class ElCasePoint : ScsVerticalCableObject, IElBox
@@ -66,6 +62,11 @@ namespace Prisarix.Electrica
       public bool IsIncutFlag { get; set; } = true;
 
       public const int Version = 15;
+
+      /// <summary>
+      /// The point itself is not marked on the plan; the cases placed in it carry the marking.
+      /// </summary>
+      public override bool IsDoMarking { get; set; }
 
       public ElCasePoint([NotNull] IAcadNet net, [NotNull] IContainer container)
          : base(net, container)

@@ -4,7 +4,6 @@ using System;
 using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.CAE.Model.BoM;
-using Prisarix.Cad.Model;
 using Prisarix.Data;
 using Prisarix.Utils;
 using Prisarix.ObjectLib.WireCommon.CabelSupply;
@@ -20,7 +19,7 @@ namespace Prisarix.Electrica
     /// Slave port linking its parent to a feeder master; its caption and database name come from
     /// the parent.
     /// </summary>
-    [UgoType(Images.FIDER_SLAVE, Text = "ElFiderSlave", Version = ElFiderSlave.Version)]
+    [UgoType((int)ElDevices.FiderSlave, Text = "ElFiderSlave", Version = ElFiderSlave.Version)]
     public sealed class ElFiderSlave : AcadData, IFiderSlave
     {
         public const int Version = 3;

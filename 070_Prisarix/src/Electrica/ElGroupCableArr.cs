@@ -66,11 +66,11 @@ namespace Prisarix.Electrica
     public double CableLengthProp => Math.Round(_cableLengthProp, 2);
 
     [PropertyOrder(104)]
-    [Property(ReadOnly = true, Text = WireCommonLocalizationDictionary.QsAR_1085475856, Category = WireCommonLocalizationDictionary.iNewGroup, ExceptApplication = new [] { ApplicationTypeEnum.StructuralModel})]
+    [Property(ReadOnly = true, Text = WireCommonLocalizationDictionary.QsAR_1085475856, Category = WireCommonLocalizationDictionary.iNewGroup, ExceptApplication = new [] { ApplicationTypeEnum.Electrica})]
     public string TraceName => string.Empty;
 
     [PropertyOrder(105)]
-    [Property(ReadOnly = true, Text = WireCommonLocalizationDictionary.vzi6232565, Category = WireCommonLocalizationDictionary.iNewGroup, ExceptApplication = new[] { ApplicationTypeEnum.StructuralModel })]
+    [Property(ReadOnly = true, Text = WireCommonLocalizationDictionary.vzi6232565, Category = WireCommonLocalizationDictionary.iNewGroup, ExceptApplication = new[] { ApplicationTypeEnum.Electrica })]
     public string Icalc => DoubleParser.ToString(Math.Round(FirstCable.Icalc, 2), null) + " A";
 
     /// <summary>
@@ -80,15 +80,15 @@ namespace Prisarix.Electrica
     public double DeltaU { get; }
 
     [PropertyOrder(106)]
-    [Property(Text = WireCommonLocalizationDictionary.cable602, Category = WireCommonLocalizationDictionary.iNewGroup, ReadOnly = true, ExceptApplication = new[] { ApplicationTypeEnum.StructuralModel })]
+    [Property(Text = WireCommonLocalizationDictionary.cable602, Category = WireCommonLocalizationDictionary.iNewGroup, ReadOnly = true, ExceptApplication = new[] { ApplicationTypeEnum.Electrica })]
     public string DeltaUPrp => DoubleParser.ToString(Math.Round(DeltaU, 3), null) + " %";
 
     [PropertyOrder(107)]
-    [Property(Text = "Sin", Category = WireCommonLocalizationDictionary.iNewGroup, ReadOnly = true, ExceptApplication = new[] { ApplicationTypeEnum.StructuralModel })]
+    [Property(Text = "Sin", Category = WireCommonLocalizationDictionary.iNewGroup, ReadOnly = true, ExceptApplication = new[] { ApplicationTypeEnum.Electrica })]
     public string Sin => DoubleParser.ToString(Math.Round(FirstCable.SinPhi, 2), null);
 
     [PropertyOrder(108)]
-    [Property(Text = "Cos", Category = WireCommonLocalizationDictionary.iNewGroup, ReadOnly = true, ExceptApplication = new[] { ApplicationTypeEnum.StructuralModel })]
+    [Property(Text = "Cos", Category = WireCommonLocalizationDictionary.iNewGroup, ReadOnly = true, ExceptApplication = new[] { ApplicationTypeEnum.Electrica })]
     public string Cos => DoubleParser.ToString(Math.Round(FirstCable.CosPhi, 2), null);
 
     [PropertyOrder(200)]

@@ -1,10 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.CAE.Model.Markable;
-using Prisarix.CsPlot;
-using Prisarix.EBase;
-using Prisarix.EBase.Drivers;
-using Prisarix.Controls.Tools;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.CAE.RoomsAndFloors;

@@ -1,26 +1,18 @@
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.CAE;
-using Prisarix.CAE.BoM.Spec;
 using Prisarix.CAE.Model.BoM.Spec;
-using Prisarix.CAE.Model.BoM.Article;
 using Prisarix.CAE.Model.Markable;
 using Prisarix.CAE.Module.BuildingModel.RoomServices;
 using static Prisarix.CAE.Module.PropertyGrid;
 using Prisarix.CAE.RoomsAndFloors;
-using Prisarix.CAE.Visio;
 using Prisarix.Common.Nets;
-using Prisarix.CsPlot;
-using Prisarix.EBase;
-using Prisarix.EBase.Drivers;
-using Prisarix.Controls.Tools;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.WireCommon;
 using Prisarix.ObjectLib.WireCommon.BuildingModel;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
-using Prisarix.CAE.Model.States;
 using Prisarix.SCS;
 using Prisarix.Utils;
 using System;
@@ -38,7 +30,7 @@ namespace Prisarix.Electrica
     /// Секция щита
     /// </summary>
     [UgoType(3011, Text = WireCommonLocalizationDictionary.SectionOut, Version = Version)]
-    public sealed class ElSwitchSection : AcadData, IFiderObject
+    public sealed class ElSwitchSection : AcadData, IFiderObject, IWireThreadObject, IPortSlaveOwner, ICableSupplyObject, IBuildingInfoMark, ISectionPort
     {
 		/// <summary>
 		/// Провайдер секций щита для маркировки по помещению и этажу

@@ -11,7 +11,7 @@ namespace Prisarix.Electrica
 	/// Секция
 	/// </summary>
 	[ExpandableByParent]
-	public sealed class ShellBusSection : IFiderMaster
+	public sealed class ShellBusSection : IFiderMaster, IPort
 	{
 		/// <summary>
 		/// Конструктор секции

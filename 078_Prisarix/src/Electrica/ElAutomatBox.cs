@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using Prisarix.Acad;
-using Prisarix.Acad.Objects.ObjComponents;
 using Prisarix.Common.Extensions;
 using Prisarix.Data;
 using static Prisarix.Data.Images;
@@ -12,7 +11,6 @@ using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.Utils;
-using Prisarix.Utils.Decorator.Attributes;
 using System.Drawing.Design;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;

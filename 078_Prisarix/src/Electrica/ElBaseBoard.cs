@@ -21,7 +21,6 @@ using Prisarix.CAE.Objects.Sets;
 using Prisarix.CAE.UI.Markable;
 using Prisarix.Common.InternationalSystemOfUnits;
 using Prisarix.Common.InternationalSystemOfUnits.Access;
-using Prisarix.Common.SystemOfUnits;
 using Prisarix.Data;
 using Prisarix.Data.Forms.Design;
 using Prisarix.Et;
@@ -50,7 +49,6 @@ using Prisarix.SCS;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Reflection;
 using Prisarix.SP130;
-using Prisarix.SP130.Equipment.Buildings.Segments;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Localization;
 using Prisarix.Utils;
@@ -68,7 +66,9 @@ namespace Prisarix.Electrica
     public abstract class ElBaseBoard 
         : ScsVerticalCableObject,
           IShell,
-          IElBaseBoard
+          IElBaseBoard,
+          IConnNetObject,
+          IStretchObject
     {
 
         #region Name and Label Prp

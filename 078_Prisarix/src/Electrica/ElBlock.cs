@@ -30,7 +30,7 @@ namespace Prisarix.Electrica;
 [PublicAPI]
 [DbMapType(typeof(DbElBlock))]
 [UgoType(3033, Text = ElsLocalizationDictionary.BOARD_BLOCK_034569, Version = Version)]
-public sealed class ElBlock : AcadData, IDbSpecificationObject, IFiderBus {
+public sealed class ElBlock : AcadData, IDbSpecificationObject, IFiderBus, IPortMaster, IPort {
 	/// <summary>
 	/// Версия
 	/// </summary>

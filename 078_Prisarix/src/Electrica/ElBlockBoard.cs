@@ -30,7 +30,7 @@ namespace Prisarix.Electrica
 		private readonly IShellBusBuilder _shellBusBuilder;
 		public new const int Version = 34;
 
-		[SpecField(Text = Text)]
+		[SpecField(Text = PlatformLocalizationDictionary.DbName)]
 		public new DbElBlockBoard Db
 		{
 			get { return DbRef as DbElBlockBoard; }
@@ -188,8 +188,8 @@ namespace Prisarix.Electrica
 
 
 		[PropertyOrder(110)]
-		[Property(Text = DbIdPrpText, Category = Size.CATEGORY, HasResetMenuItem = true, ReadOnly = false)]
-		[PropPageButton(Text = DbIdPrpText, Icon = Images.nslbl_default, HandlerType = typeof(DbIdEditorButtonHandler))]
+		[Property(Text = PlatformLocalizationDictionary.Type, Category = PlatformLocalizationDictionary.Other, HasResetMenuItem = true, ReadOnly = false)]
+		[PropPageButton(Text = PlatformLocalizationDictionary.Type, Icon = Images.nslbl_default, HandlerType = typeof(DbIdEditorButtonHandler))]
 		[RefreshProperties(RefreshProperties.All)]
 		[Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(UITypeEditor))]
 		public int DbIdPrp

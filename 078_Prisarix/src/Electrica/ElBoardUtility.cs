@@ -15,7 +15,6 @@ using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.SCS;
-using Prisarix.Utils.Decorator.Attributes;
 
 namespace Prisarix.Electrica
 {

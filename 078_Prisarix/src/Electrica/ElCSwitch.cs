@@ -8,24 +8,17 @@ using Prisarix.Acad.Localization;
 using Prisarix.Acad.Objects;
 using Prisarix.CAE;
 using Prisarix.CAE.Db.Evos.Attributes;
-using Prisarix.CAE.Equipment.Switches;
 using Prisarix.CAE.Evos.Services.ProductInstancePublishers;
-using Prisarix.CAE.IAnnotationEntities.Model;
 using Prisarix.CAE.IFaces;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.Markable;
 using Prisarix.CAE.Module;
 using Prisarix.CAE.ObjectMount;
-using Prisarix.CAE.Placement;
-using Prisarix.CAE.Placement.UnitsAccessory;
 using Prisarix.Common;
 using Prisarix.Common.InternationalSystemOfUnits;
-using Prisarix.Common.Model;
 using Prisarix.Common.Nets;
-using Prisarix.Common.ValueObjects.Components;
 using Prisarix.Data;
 using Prisarix.Data.UI;
-using Prisarix.Drawing.PerformSupport;
 using Prisarix.Extensions;
 using Prisarix.ObjectLib.ESN;
 using Prisarix.ObjectLib.ESN.Db;
@@ -54,7 +47,7 @@ namespace Prisarix.Electrica
   [NoteTable(Text = ElsLocalizationDictionary.Switch)]
   [SpecTable(Text = ElsLocalizationDictionary.Switch, Category = WireCommonLocalizationDictionary.Switching)]
   [SpecTableSb(Text = ElsLocalizationDictionary.Switch, Category = WireCommonLocalizationDictionary.Switching)]
-  [UgoType((int)UgoId.CSwitch, Text = ElsLocalizationDictionary.CSwitch, Version = ElCSwitch.Version)]
+  [UgoType((int)ElDevices.CSwitch, Text = ElsLocalizationDictionary.CSwitch, Version = ElCSwitch.Version)]
   [EvosProductInstance(typeof(SimpleDbProductInstancePublisher))]
   public sealed class ElCSwitch : ScsVerticalCableObject, IElSwitcher, IAreaObject, IComplexOwnerProvider, IObjectView, IFiderMaster, IPortMaster, IPortMasterSlave, IPortArchitecture, IFiderObject, ISectionPortMaster, ISectionObject, IWireThreadObject, IPortSlave, IAutoRotateOnInstall, INotRotatableDuringInsert, IPlaneMountObject
   {
@@ -174,7 +167,7 @@ namespace Prisarix.Electrica
     [PropertyOrder(110)]
     [UgoProperty]
     [Property(Text = PlatformLocalizationDictionary.Type, HasResetMenuItem = true, ReadOnly = false, Category = PlatformLocalizationDictionary.General)]
-    [PropPageButton(Text = PlatformLocalizationDictionary.Type, Icon = Data.Images.DbSelect, HandlerType = typeof(DbIdEditorButtonHandler))]
+    [PropPageButton(Text = PlatformLocalizationDictionary.Type, Icon = Images.DbSelect, HandlerType = typeof(DbIdEditorButtonHandler))]
     [RefreshProperties(RefreshProperties.All)]
     [Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(System.Drawing.Design.UITypeEditor))]
     [TypeConverter(typeof(DbIdConverterWithSelector<CSwitchDbIdSelector>))]

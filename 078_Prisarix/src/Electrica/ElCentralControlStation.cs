@@ -41,7 +41,7 @@ namespace Prisarix.Electrica
     /// <summary>
     /// Центральный пункт управления.
     /// </summary>
-    [UgoType((int)ElectricaTypes.ZRU, Text = ElsLocalizationDictionary.ElCentralControlStation, Version = Version)]
+    [UgoType((int)ElDevices.CentralControlStation, Text = ElsLocalizationDictionary.ElCentralControlStation, Version = Version)]
     public sealed class ElCentralControlStation : ScsVerticalCableObject
     {
         /// <summary>

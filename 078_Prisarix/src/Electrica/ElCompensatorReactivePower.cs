@@ -6,9 +6,7 @@ using System.Text;
 using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.Acad.Objects;
-using Prisarix.Acad.ugo;
 using Prisarix.CAE;
-using Prisarix.CAE.Model.Benefit.Conteyners;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.Markable;
 using Prisarix.Data;
@@ -34,15 +32,15 @@ namespace Prisarix.Electrica
 	/// (Qnom) taken from the selected stage Pinst, not as active power.
 	/// </summary>
 	[DbMapType(typeof(DbElCompensatorReactivePower))]
-	[CategoryOrders(Order<PlatformLocalizationDictionary>.AdditionalInformation, 1,
-					Order<PlatformLocalizationDictionary>.SpecAttribute, 2,
-					Order<ElsLocalizationDictionary>.Power, 3,
-					Order<PlatformLocalizationDictionary>.Other, 4)]
-	[SpecTable(Text = Order<ElsLocalizationDictionary>.Compensator,
-			   Category = Order<DataBaseLocalizationDictionary>.DataBase)]
-	[SpecTableSb(Text = Order<ElsLocalizationDictionary>.Compensator,
-				 Category = Order<DataBaseLocalizationDictionary>.DataBase)]
-	[UgoType(3074, Text = Order<ElsLocalizationDictionary>.CompensatorReactivePower, Version = Version)]
+	[CategoryOrders(PlatformLocalizationDictionary.AdditionalInformation, 1,
+					PlatformLocalizationDictionary.SpecAttribute, 2,
+					ElsLocalizationDictionary.Power, 3,
+					PlatformLocalizationDictionary.Other, 4)]
+	[SpecTable(Text = ElsLocalizationDictionary.Compensator,
+			   Category = DataBaseLocalizationDictionary.DataBase)]
+	[SpecTableSb(Text = ElsLocalizationDictionary.Compensator,
+				 Category = DataBaseLocalizationDictionary.DataBase)]
+	[UgoType(3074, Text = ElsLocalizationDictionary.CompensatorReactivePower, Version = Version)]
 	public sealed class ElCompensatorReactivePower : ElConsumer, IAdditionalCableObject
 	{
 		[UsedImplicitly]
@@ -56,7 +54,7 @@ namespace Prisarix.Electrica
 		/// <summary>
 		/// Отображает конкретный установленный в проекте тип УРМ
 		/// </summary>
-		[SpecField(Text = Order<PlatformLocalizationDictionary>.DbType)]
+		[SpecField(Text = PlatformLocalizationDictionary.DbType)]
 		public DbElCompensatorReactivePower Db => DbRef as DbElCompensatorReactivePower;
 		protected override IDbObject EmptyDbRef() => DbElCompensatorReactivePower.EmptyObjRef;
 		#endregion
@@ -66,7 +64,7 @@ namespace Prisarix.Electrica
 
 		[PropertyOrder(190)]
 		[UgoProperty()]
-		[Property(Text = Order<PlatformLocalizationDictionary>.SpecUse, Category = Order<PlatformLocalizationDictionary>.SpecAttribute)]
+		[Property(Text = PlatformLocalizationDictionary.SpecUse, Category = PlatformLocalizationDictionary.SpecAttribute)]
 		public override bool IsSpec
 		{
 			get;
@@ -90,8 +88,8 @@ namespace Prisarix.Electrica
 		[UsedImplicitly]
         public ElCompensatorReactivePower(IAcadNet net) : base(net)
 		{
-			Label = Order<ElsLocalizationDictionary>.Compensator.GetLocalizedString();
-			Comment = Order<ElsLocalizationDictionary>.TypeReactivePowerCompensator.GetLocalizedString();
+			Label = ElsLocalizationDictionary.Compensator.GetLocalizedString();
+			Comment = ElsLocalizationDictionary.TypeReactivePowerCompensator.GetLocalizedString();
 		}
 		#endregion
 
@@ -101,9 +99,9 @@ namespace Prisarix.Electrica
 
 		[PropertyOrder(120)]
 		[UgoProperty()]
-		[Property(Text = Order<PlatformLocalizationDictionary>.UserComment,
-				  Category = Order<PlatformLocalizationDictionary>.AdditionalInformation)]
-		[SpecField(Text = Order<PlatformLocalizationDictionary>.UserComment)]
+		[Property(Text = PlatformLocalizationDictionary.UserComment,
+				  Category = PlatformLocalizationDictionary.AdditionalInformation)]
+		[SpecField(Text = PlatformLocalizationDictionary.UserComment)]
 		public override string Comment { get; set; }
 		#endregion
 		#endregion
@@ -113,9 +111,9 @@ namespace Prisarix.Electrica
 		{
 			var sb = new StringBuilder();
 			sb.Append(TitleName + "\n");
-			sb.AppendFormat(Order<WireCommonLocalizationDictionary>.DbName.GetLocalizedString(), Db.DbName);
+			sb.AppendFormat(WireCommonLocalizationDictionary.DbName.GetLocalizedString(), Db.DbName);
 			sb.AppendLine();
-			sb.AppendFormat(Order<WireCommonLocalizationDictionary>.MountingHeight.GetLocalizedString(),
+			sb.AppendFormat(WireCommonLocalizationDictionary.MountingHeight.GetLocalizedString(),
 							MountingHeightMm);
 
 			sb.Append(GetMasterTooltip());
@@ -181,8 +179,8 @@ namespace Prisarix.Electrica
 		[UgoProperty()]
 		[TypeConverter(typeof(PinstValuesProvider))]
 		[Property(
-			Text = Order<WireCommonLocalizationDictionary>.Pinst,
-			Category = Order<ElsLocalizationDictionary>.Power)]
+			Text = WireCommonLocalizationDictionary.Pinst,
+			Category = ElsLocalizationDictionary.Power)]
 		public double Pinst
 		{
 			get;
@@ -194,8 +192,8 @@ namespace Prisarix.Electrica
 		[TypeConverter(typeof(DbIdConverterWithSelector<RactivePowerDbIdSelector>))]
 		[Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(UITypeEditor))]
 		[RefreshProperties(RefreshProperties.All)]
-		[Property(Text = Order<PlatformLocalizationDictionary>.DbType,
-				  Category = Order<PlatformLocalizationDictionary>.SpecAttribute,
+		[Property(Text = PlatformLocalizationDictionary.DbType,
+				  Category = PlatformLocalizationDictionary.SpecAttribute,
 				  HasResetMenuItem = true, ReadOnly = false)]
 		[PropPageButton(Text = PlatformLocalizationDictionary.DbType,
 						Icon = Images.DataBaseView,
@@ -269,8 +267,8 @@ namespace Prisarix.Electrica
 		#endregion
 		#endregion
 
-		[Property(Text = Order<ElsLocalizationDictionary>.AddCabelLength,
-					Category = Order<PlatformLocalizationDictionary>.Other,
+		[Property(Text = ElsLocalizationDictionary.AddCabelLength,
+					Category = PlatformLocalizationDictionary.Other,
 					TypeConverter = typeof(AddLengthConverter),
 					HasResetMenuItem = true)]
 		public double? AdditionalCableLength

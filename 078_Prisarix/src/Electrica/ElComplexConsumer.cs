@@ -4,11 +4,9 @@ using System.ComponentModel;
 using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.Acad.Objects;
-using Prisarix.Acad.ugo;
 using Prisarix.CAE;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.Markable;
-using Prisarix.CAE.Model.Markable.Misc;
 using Prisarix.Data;
 using Prisarix.Data.UI;
 using Prisarix.ObjectLib.ESN.Db;
@@ -28,11 +26,11 @@ namespace Prisarix.Electrica
 	/// <summary>
 	/// Aggregated consumer whose load comes from one technological equipment entry.
 	/// </summary>
-	[CategoryOrders(Order<PlatformLocalizationDictionary>.AdditionalInformation, 1,
-				  Order<PlatformLocalizationDictionary>.SpecAttribute, 2,
-				  Order<ElsLocalizationDictionary>.Power, 3,
-				  Order<PlatformLocalizationDictionary>.Other, 4)]
-	[UgoType(3082, Text = Order<ElsLocalizationDictionary>.AggregatedConsumer, Version = Version)]
+	[CategoryOrders(PlatformLocalizationDictionary.AdditionalInformation, 1,
+				  PlatformLocalizationDictionary.SpecAttribute, 2,
+				  ElsLocalizationDictionary.Power, 3,
+				  PlatformLocalizationDictionary.Other, 4)]
+	[UgoType(3082, Text = ElsLocalizationDictionary.AggregatedConsumer, Version = Version)]
 	public sealed class ElComplexConsumer : ElLoadingEq
 	{
 		#region Поля
@@ -58,8 +56,8 @@ namespace Prisarix.Electrica
 
 		#region Property
 		[PropertyOrder(100)]
-		[Property(Text = Order<PlatformLocalizationDictionary>.Label,
-			Category = Order<PlatformLocalizationDictionary>.AdditionalInformation,
+		[Property(Text = PlatformLocalizationDictionary.Label,
+			Category = PlatformLocalizationDictionary.AdditionalInformation,
 			ReadOnly = true)]
 		public new string Label => base.Label;
 

@@ -7,11 +7,9 @@ using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.Acad.Objects;
 using Prisarix.Acad.Objects.DefaultDataSetter;
-using Prisarix.Acad.ugo;
 using Prisarix.CAE;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.Markable;
-using Prisarix.CAE.Model.Markable.Misc;
 using Prisarix.Data.UI;
 using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.ESN.Db.Localization;
@@ -56,7 +54,7 @@ namespace Prisarix.Electrica
 	/// Group of ElLighting children that acts as one lighting installation. Shared properties are
 	/// read from the first lamp and written to every lamp.
 	/// </summary>
-	[UgoType(3092, Text = Order<ElsLocalizationDictionary>.ComplLighting, Version = Version,
+	[UgoType(3092, Text = ElsLocalizationDictionary.ComplLighting, Version = Version,
 					IsVisibleInUgoEditor = false)]
 	public sealed class ElComplexLighting : AcadComplex, IStructureCompose, ISpecRootComlex
 	{
@@ -102,8 +100,8 @@ namespace Prisarix.Electrica
 		#region UgoProperty
 		[PropertyOrder(99)]
 		[UgoProperty()]
-		[Property(Text = Order<PlatformLocalizationDictionary>.Label,
-				  Category = Order<PlatformLocalizationDictionary>.AdditionalInformation)]
+		[Property(Text = PlatformLocalizationDictionary.Label,
+				  Category = PlatformLocalizationDictionary.AdditionalInformation)]
 		public string Label
 		{
 			get => _label;
@@ -119,20 +117,20 @@ namespace Prisarix.Electrica
 
 		#region Property
 		[PropertyOrder(100)]
-		[Property(Text = Order<PlatformLocalizationDictionary>.DbType,
-					Category = Order<PlatformLocalizationDictionary>.SpecAttribute,
+		[Property(Text = PlatformLocalizationDictionary.DbType,
+					Category = PlatformLocalizationDictionary.SpecAttribute,
 					ReadOnly = true)]
 		public string DbLtName => Lightings.Count > 0 ? Lightings[0].Db.DbName : "-";
 
 		[PropertyOrder(101)]
-		[Property(Text = Order<WireCommonLocalizationDictionary>.Lamps,
-					Category = Order<PlatformLocalizationDictionary>.SpecAttribute,
+		[Property(Text = WireCommonLocalizationDictionary.Lamps,
+					Category = PlatformLocalizationDictionary.SpecAttribute,
 					ReadOnly = true)]
 		public int DbLightingCount => Lightings.Count;
 
 		[PropertyOrder(102)]
-		[Property(Text = Order<WireCommonLocalizationDictionary>.Pnom,
-					Category = Order<PlatformLocalizationDictionary>.SpecAttribute,
+		[Property(Text = WireCommonLocalizationDictionary.Pnom,
+					Category = PlatformLocalizationDictionary.SpecAttribute,
 					ReadOnly = true)]
 		public double ConsumerPnom
 		{
@@ -149,8 +147,8 @@ namespace Prisarix.Electrica
 			}
 		}
 		[PropertyOrder(103)]
-		[Property(Text = Order<WireCommonLocalizationDictionary>.Inom,
-					Category = Order<PlatformLocalizationDictionary>.SpecAttribute,
+		[Property(Text = WireCommonLocalizationDictionary.Inom,
+					Category = PlatformLocalizationDictionary.SpecAttribute,
 					ReadOnly = true)]
 		public double ConsumerInom
 		{
@@ -167,8 +165,8 @@ namespace Prisarix.Electrica
 			}
 		}
 		[PropertyOrder(104)]
-		[Property(Text = Order<PlatformLocalizationDictionary>.MountingHeight,
-					Category = Order<PlatformLocalizationDictionary>.SpecAttribute,
+		[Property(Text = PlatformLocalizationDictionary.MountingHeight,
+					Category = PlatformLocalizationDictionary.SpecAttribute,
 					ReadOnly = true)]
 		public double MountingHeight
 		{
@@ -193,8 +191,8 @@ namespace Prisarix.Electrica
 		}
 
 		[PropertyOrder(105)]
-		[Property(Text = Order<WireCommonLocalizationDictionary>.PhaseValue,
-					Category = Order<PlatformLocalizationDictionary>.SpecAttribute)]
+		[Property(Text = WireCommonLocalizationDictionary.PhaseValue,
+					Category = PlatformLocalizationDictionary.SpecAttribute)]
 		public ElPhaseEnum PhaseValPrp
 		{
 			// The first lamp's value, or Single for an empty group. Setting it applies to all
@@ -217,8 +215,8 @@ namespace Prisarix.Electrica
 			}
 		}
 		[PropertyOrder(106)]
-		[Property(Text = Order<ElsLocalizationDictionary>.WorkMode,
-					Category = Order<PlatformLocalizationDictionary>.SpecAttribute)]
+		[Property(Text = ElsLocalizationDictionary.WorkMode,
+					Category = PlatformLocalizationDictionary.SpecAttribute)]
 		public ElLtWorkMode WorkMode
 		{
 			// The first lamp's mode, or NORMAL_MODE when empty. Setting it applies to all lamps.
@@ -240,8 +238,8 @@ namespace Prisarix.Electrica
 			}
 		}
 		[PropertyOrder(107)]
-		[Property(Text = Order<WireCommonLocalizationDictionary>.Earthing,
-					Category = Order<PlatformLocalizationDictionary>.SpecAttribute)]
+		[Property(Text = WireCommonLocalizationDictionary.Earthing,
+					Category = PlatformLocalizationDictionary.SpecAttribute)]
 		public EarthingObjectMode EarthingMode
 		{
 			// The first lamp's earthing mode, or PE_IS_FROM_N when empty. Setting it applies to

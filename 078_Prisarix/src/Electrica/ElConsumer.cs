@@ -1,4 +1,3 @@
-using Elec.Logic;
 using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.CAE;
@@ -29,7 +28,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Prisarix.Extensions;
-using Evos.CommonValueObjects.Enums.IfcObjects;
 using Prisarix.ObjectLib.ESN.Equipment;
 using Prisarix.ObjectLib.ESN.Equipment.Consumer;
 using Prisarix.ObjectLib.ESN.Equipment.Consumer.PropertyVisible;
@@ -40,7 +38,7 @@ using Prisarix.Platform.Platform;
 namespace Prisarix.Electrica
 {
     [NoteTable(Text = PlatformLocalizationDictionary.ElectricityCommon)]
-    public abstract class ElConsumer : CaeConsumer,  IFiderObject, IWireThreadObject, IPortSlave, IElCurrentObject, IElConsumer, IGetFider
+    public abstract class ElConsumer : CaeConsumer,  IFiderObject, IWireThreadObject, IPortSlave, IElCurrentObject, IElConsumer, IGetFider, ITrainSupport
     {
         #region Fields
 
@@ -766,6 +764,12 @@ namespace Prisarix.Electrica
         {
             get { return false; }
         }
+
+        /// <summary>
+        /// Rated current of the consumer's own device. A plain consumer has none, so it reports 0
+        /// and is not checked (see IsNominalCurrentCheckable); consumers with a rating override both.
+        /// </summary>
+        public virtual double NominalCurrent => 0;
 
         public virtual double GetCurrent(List<IElCurrentObject> ignoreObjects)
         {

@@ -4,20 +4,14 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
 using System.Text;
-using ITeInfoPanel;
 using Prisarix.Acad;
 using Prisarix.CAE;
-using Prisarix.CAE.AcadGroupNet;
-using Prisarix.CAE.Consumers.CaeConsumersData;
 using Prisarix.CAE.Db.DbMaterialSet;
 using Prisarix.CAE.Localization;
-using Prisarix.CAE.Markable;
 using Prisarix.CAE.MarkService;
 using Prisarix.CAE.Model.Markable;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.CAE.Objects.Sets;
-using Prisarix.CAE.Utils;
-using Prisarix.DataBase.Provider;
 using Prisarix.Studio.DocCore;
 using Prisarix.Electrica.Reports.ShellReport;
 using Prisarix.Et;
@@ -55,8 +49,8 @@ using Prisarix.Studio.Tree;
 namespace Prisarix.Electrica
 {
     [NoteTable(Visible = false)]
-    [ElShellReportTable(Text = typeof(WireCommonLocalizationDictionary), TextValue = (int)WireCommonLocalizationDictionary.Fider)]
-    [UgoType(TypeId2 = UgoTypeId.ELFIDER_FIDER, TextValueType = typeof(ElsLocalizationDictionary), TextValue = (int)ElsLocalizationDictionary.Fider, Version = Version)]
+    [ElShellReportTable(Text = WireCommonLocalizationDictionary.Fider)]
+    [UgoType((int)ElDevices.Group, Text = ElsLocalizationDictionary.Fider, Version = Version)]
     [RectPropertyGridMenuProvider(typeof(ElFiderRectMenu))]
     [StructureComposePropertyCustomControl(typeof(RectPropertyControl))]
     public sealed partial class ElFider : CaeFider, IStructureCompose, ICaeStandartUtilitySet, ICaePersonalUtilitySet, ITeInfoMark
@@ -201,7 +195,7 @@ namespace Prisarix.Electrica
 
         [UgoProperty]
         [PropertyOrder(115)]
-        [DynamicPropertyFilter(typeof(PropertyVisible.PropertyVisible.FiderTypeIsOutputFider))]
+        [DynamicPropertyFilter(typeof(ObjectLib.ESN.Equipment.Fiders.PropertyVisible.PropertyVisible.FiderTypeIsOutputFider))]
         [Property(Text = (int)ElsLocalizationDictionary.BoardDistributionType, Category = (int)Prisarix.PlatformLocalizationDictionary.AppearanceCategory)]
         public BoardDistributionType BoardDistributionType
         {

@@ -19,8 +19,6 @@ using Prisarix.Common.InternationalSystemOfUnits;
 using Prisarix.Common.InternationalSystemOfUnits.Access;
 using Prisarix.Studio.Tree;
 using Prisarix.ObjectLib.SP130;
-using Prisarix.Studio.Kit.DataBase.ReportObjects;
-using Prisarix.Studio.Kit.Extensions;
 using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica

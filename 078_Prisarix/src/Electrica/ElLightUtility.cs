@@ -19,7 +19,7 @@ namespace Prisarix.Electrica
     [DbMapType(typeof(DbElLightUtility))]
     [SpecTable(Text = ElsLocalizationDictionary.DbName112, Category = ElsLocalizationDictionary.Documentations)]
     [SpecTableSb(Text = ElsLocalizationDictionary.DbName112, Category = ElsLocalizationDictionary.Documentations)]
-    [UgoType((int)ElectricaTypes.LIGHT_UTILITY, Text = ElsLocalizationDictionary.DbName112, Version = Version)]
+    [UgoType((int)ElDevices.LightUtility, Text = ElsLocalizationDictionary.DbName112, Version = Version)]
     public sealed class ElLightUtility : AcadDbData
     {
         /// <summary>
@@ -53,7 +53,7 @@ namespace Prisarix.Electrica
     /// The set groups lighting utilities together with general material utilities and material
     /// utility sets.
     /// </summary>
-    [UgoType((int)ElectricaTypes.LIGHT_UTILITY_SET, Text = "ElLightUtilitySet", Version = Version)]
+    [UgoType((int)ElDevices.LightUtilitySet, Text = "ElLightUtilitySet", Version = Version)]
     public sealed class ElLightUtilitySet : AcadUtilitySet
     {
         public new const int Version = 3;

@@ -44,7 +44,7 @@ namespace Prisarix.Electrica
   [SpecTable(Text = WireCommonLocalizationDictionary.Lighting, Category = ElsLocalizationDictionary.ELECTRO_CONSUMERS)]
   [SpecTableSb(Text = WireCommonLocalizationDictionary.Lighting, Category = ElsLocalizationDictionary.ELECTRO_CONSUMERS)]
   [UgoType(
-    (int)EUgoTypes.ELECTRO_LIGHTING,
+    (int)ElDevices.Lighting,
     Text = ElsLocalizationDictionary.ELECTRO_LIGHTING,
     Version = Version
     )]
@@ -296,7 +296,7 @@ namespace Prisarix.Electrica
     #region ДБ
     [PropertyOrder(110)]
     [UgoProperty]
-    [PropPageButton(Text = LocalizationDictionary.GENERIC_DB, HandlerType = typeof(Data.UI.DbIdEditorButtonHandler), Icon = Data.Images.SelectRefItem)]
+    [PropPageButton(Text = LocalizationDictionary.GENERIC_DB, HandlerType = typeof(Data.UI.DbIdEditorButtonHandler), Icon = Images.SelectRefItem)]
     [Property(Text = LocalizationDictionary.GENERIC_DB, Category = LocalizationDictionary.SPECIAL, HasResetMenuItem = true)]
     [RefreshProperties(RefreshProperties.All)]
     [Editor(typeof(Data.UI.DbIdEditor<Data.UI.DbIdEditorButtonHandler>), typeof(System.Drawing.Design.UITypeEditor))]

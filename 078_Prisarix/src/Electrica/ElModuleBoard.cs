@@ -7,7 +7,6 @@ using System.Linq;
 using System.Text;
 
 using Prisarix.Acad;
-using Prisarix.Acad.Extensions;
 using Prisarix.Acad.Objects;
 using Prisarix.CAE;
 using Prisarix.CAE.Model.BoM.Spec;
@@ -26,7 +25,7 @@ using Prisarix.Reflection;
 using Prisarix.Studio.DocCore;
 using Prisarix.Utils;
 
-using Property = Prisarix.Reflection.PropertyAttribute;
+using PropertyAttribute = Prisarix.Reflection.PropertyAttribute;
 
 namespace Prisarix.Electrica
 {

@@ -8,7 +8,6 @@ using Prisarix.Acad.Objects;
 using Prisarix.CAE;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.Collections;
-using Prisarix.Common.Collections.WriteProtected;
 using Prisarix.Common.Guard;
 using Prisarix.Common.Nets;
 using Prisarix.Data;

@@ -52,9 +52,9 @@ namespace Prisarix.Electrica
     [DbMapType(typeof(DbElShieldingUnit))]
     [SpecTable(Text = ElsLocalizationDictionary.ElShieldingUnitBasic, Category = ElsLocalizationDictionary.Power)]
     [SpecTableSb(Text = ElsLocalizationDictionary.ElShieldingUnitBasic, Category = ElsLocalizationDictionary.Power)]
-    [UgoType((int)ElectricaTypes.SHIELDING_UNIT, Text = ElsLocalizationDictionary.ShieldingUnit, Version = Version)]
+    [UgoType((int)ElDevices.ShieldingUnit, Text = ElsLocalizationDictionary.ShieldingUnit, Version = Version)]
     [EvosProductInstance(typeof(SimpleDbProductInstancePublisher))]
-    public sealed class ElShieldingUnit : ElConsumer, IFidersShell, ILightingConsumerInfo
+    public sealed class ElShieldingUnit : ElConsumer, IFidersShell, ILightingConsumerInfo, ICustomVoltage
     {
         /// <summary>
         ///Narrow typed database references of db-kit project

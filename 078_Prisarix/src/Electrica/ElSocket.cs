@@ -8,17 +8,13 @@ using Prisarix.Acad;
 using Prisarix.Acad.Localization;
 using Prisarix.Acad.Objects;
 using Prisarix.Acad.Settings;
-using Prisarix.Cad.Helpers;
 using Prisarix.CAE;
 using Prisarix.CAE.Db.Evos.Attributes;
-using Prisarix.CAE.Extensions;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Module;
 using Prisarix.CAE.ObjectMount;
 using Prisarix.Extensions;
 using Prisarix.Kit.Reflection;
-using Prisarix.Model;
-using Prisarix.Model.Acad;
 using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;
 using Prisarix.ObjectLib.ESN.Db.Localization;
@@ -142,7 +138,7 @@ namespace Prisarix.Electrica
         [TypeConverter(typeof(DbIdConverterWithSelector<SocketDbIdSelector>))]
         [Editor(typeof(DbIdEditor<BusTypeDbIdChangerButtonHandler>), typeof(System.Drawing.Design.UITypeEditor))]
         [PropPageButton(Text = PlatformLocalizationDictionary.Njlhc,
-            HandlerType = typeof(BusTypeDbIdChangerButtonHandler), Icon = Data.Images.BusShinkaDelete)]
+            HandlerType = typeof(BusTypeDbIdChangerButtonHandler), Icon = Images.BusShinkaDelete)]
         public override int DbId { get; set; }
 
         public List<ElSocketSection> SocketSections => GetChildren<ElSocketSection>();

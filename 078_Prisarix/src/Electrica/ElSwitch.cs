@@ -8,7 +8,6 @@ using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.Acad.Localization;
 using Prisarix.Acad.Objects.DefaultDataSetter;
-using Prisarix.Acad.UI;
 using Prisarix.CAE;
 using Prisarix.CAE.Db.Evos.Attributes;
 using Prisarix.CAE.Evos.Services.ProductInstancePublishers;
@@ -18,7 +17,6 @@ using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.Markable;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.CAE.ObjectMount;
-using Prisarix.Cad.Model.Data.PersonalUtilities;
 using Prisarix.Common.Extensions;
 using Prisarix.Data;
 using Prisarix.Data.UI;
@@ -44,7 +42,6 @@ using Prisarix.Utils.Point3d;
 using Prisarix.Kit.Reflection;
 using Prisarix.Studio.Tree;
 using IContainer = Prisarix.Platform.Platform.IContainer;
-using IDataConnectionEnumerator = Prisarix.Acad.IDataConnectionEnumerator;
 
 namespace Prisarix.Electrica
 {
@@ -52,7 +49,7 @@ namespace Prisarix.Electrica
     [SpecTable(Text = ElsLocalizationDictionary.ElectricalCabinet, Category = WireCommonLocalizationDictionary.SimpleCabinets)]
     [SpecTableSb(Text = ElsLocalizationDictionary.ElectricalCabinet, Category = WireCommonLocalizationDictionary.SimpleCabinets)]
     [DbMapType(typeof(DbElSwitch))]
-    [UgoType(UgoTypeValues.Power_eltech_ESN_Automat3P, Version = Version, Text = ElsLocalizationDictionary.ElectricalSwitch)]
+    [UgoType((int)ElDevices.Switch, Version = Version, Text = ElsLocalizationDictionary.ElectricalSwitch)]
     [Prisarix.Reflection.CategoryOrders(PlatformLocalizationDictionary.Markings, 1,
         PlatformLocalizationDictionary.Info, 2)]
     [EvosProductInstance(typeof(SimpleDbProductInstancePublisher))]
@@ -271,7 +268,7 @@ namespace Prisarix.Electrica
         [RefreshProperties(RefreshProperties.All)]
         [Editor(typeof(DbIdEditor<BusTypeDbIdChangerButtonHandler>), typeof(UITypeEditor))]
         [TypeConverter(typeof(DbIdConverterWithSelector<SwitchDbIdSelector>))]
-        [PropPageButton(Icon = Prisarix.Data.Images.Properties_BusType,
+        [PropPageButton(Icon = Images.Properties_BusType,
             HandlerType = typeof(BusTypeDbIdChangerButtonHandler), Text = PlatformLocalizationDictionary.DataObject)]
         public override int DbId { get; set; }
 

@@ -133,7 +133,7 @@ namespace Prisarix.Electrica
                   HasResetMenuItem = true)]
         [PropPageButton(Text = PlatformLocalizationDictionary.Props_DbName,
                         HandlerType = typeof(DbIdEditorButtonHandler), 
-                        Icon = Prisarix.Data.Images.DataForm16x16)]
+                        Icon = Images.DataForm16x16)]
         [RefreshProperties(RefreshProperties.All)]
         [Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(UITypeEditor))]
         [TypeConverter(typeof(DbIdConverterWithSelector<TransformerDbIdSelector>))]

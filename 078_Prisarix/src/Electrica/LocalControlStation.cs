@@ -41,7 +41,7 @@ namespace Prisarix.Electrica
     /// <summary>
     /// Местный пункт управления.
     /// </summary>
-    [UgoType((int)ElectricaTypes.MST, Text = ElsLocalizationDictionary.ElLocalControlStation, Version = Version)]
+    [UgoType((int)ElDevices.LocalControlStation, Text = ElsLocalizationDictionary.ElLocalControlStation, Version = Version)]
     public sealed class ElLocalControlStation : ScsVerticalCableObject
     {
         /// <summary>

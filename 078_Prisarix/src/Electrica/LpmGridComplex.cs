@@ -3,8 +3,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.Objects;
 using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.ESN.Db.Localization;
-using Prisarix.ObjectLib.ESN.Db.PubProdCatalog.PartCatalog.PartTypes.Elss.SwitchgearBoards;
-using Prisarix.Platform.Engine;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform;
 
@@ -13,7 +11,7 @@ namespace Prisarix.Electrica
     /// <summary>
     /// Одна линия панели.
     /// </summary>
-    [UgoType((int)ElectricaTypes.LPM_GRID, Text = ElsLocalizationDictionary.LpmGridComplex, Version = Version, IsVisibleInUgoEditor = false)]
+    [UgoType((int)ElDevices.LpmGridComplex, Text = ElsLocalizationDictionary.LpmGridComplex, Version = Version, IsVisibleInUgoEditor = false)]
     public sealed class LpmGridComplex : AcadComplex
     {
         /// <summary>

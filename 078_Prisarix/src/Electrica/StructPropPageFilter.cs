@@ -10,11 +10,6 @@ using Prisarix.Utils;
 
 namespace Prisarix.Electrica
 {
-    public interface IStructPropPageFilter : ICwComponent
-    {
-        bool TreeFilter(IItem item);
-    }
-
     [Component]
     public sealed class StructPropPageFilter : CwComponent, IStructPropPageFilter
     {

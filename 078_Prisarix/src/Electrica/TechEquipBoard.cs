@@ -236,7 +236,7 @@ namespace Prisarix.Electrica
             CwPlatform.ResolveNotNull<ITechnicalEquipSetService>().SetOnPlanAutomatically(TeList);
         }
 
-        public override List<ContextMenuCommandItem> GetMenuItems(bool isReadOnly, List<IItem> selectedObjects)
+        public override IEnumerable<ContextMenuCommandItem> GetMenuItems(bool isReadOnly, List<IItem> selectedObjects)
         {
             var mii = new List<ContextMenuCommandItem>();
 

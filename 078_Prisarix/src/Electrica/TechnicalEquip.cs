@@ -11,7 +11,6 @@ using Prisarix.CAE;
 using Prisarix.CAE.Db.DatabaseProxyComponent;
 using Prisarix.CAE.Db.Evos.Attributes;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Dimensions;
-using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Envelope;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Product;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Model.Localization;
@@ -21,8 +20,6 @@ using Prisarix.Common.InternationalSystemOfUnits.Access;
 using Prisarix.Data;
 using Prisarix.Data.ExcelImpoter;
 using Prisarix.Data.UI;
-using Prisarix.Evos.Api.Common.Families;
-using Prisarix.Evos.Api.Converters.Catalog.Electricity;
 using Prisarix.Extensions;
 using Prisarix.Graphic.Db;
 using Prisarix.Graphic.Interfaces;
@@ -55,7 +52,9 @@ using Prisarix.TEP;
 using Prisarix.Utils;
 using Prisarix.Utils.StringParsers;
 using CaeImages = Prisarix.CAE.Images;
+using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using WireCommonImages = Prisarix.ObjectLib.WireCommon.Db.Images;
+using ElsDb = Prisarix.ObjectLib.ESN.Db.Localization.ElsLocalizationDictionary;
 
 namespace Prisarix.Electrica
 {
@@ -1207,7 +1206,7 @@ namespace Prisarix.Electrica
 			return retval;
 		}
 
-		public override List<ContextMenuCommandItem> GetMenuItems(bool isReadOnly, List<IItem> selectedObjects)
+		public override IEnumerable<ContextMenuCommandItem> GetMenuItems(bool isReadOnly, List<IItem> selectedObjects)
 		{
 			var retval = new List<ContextMenuCommandItem>();
 			// An empty selection gives an empty menu. Any non-equipment items in the selection are

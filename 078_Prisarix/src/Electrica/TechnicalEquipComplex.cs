@@ -366,7 +366,7 @@ namespace Prisarix.Electrica
 
             return list;
         }
-        public override List<ContextMenuCommandItem> GetMenuItems(bool isReadOnly, List<IItem> selectedObjects)
+        public override IEnumerable<ContextMenuCommandItem> GetMenuItems(bool isReadOnly, List<IItem> selectedObjects)
         {
             var list = new List<ContextMenuCommandItem>();
 

@@ -8,9 +8,7 @@ namespace Prisarix.SCS
    using CAE.Localization;
    using CAE.Module.BuildingModel.RoomServices;
    using CAE.RoomsAndFloors;
-   using CAE.RoomsAndFloors.Aero;
    using CAE.RoomsAndFloors.Environment;
-   using Db.Localization;
    using ObjectLib.ESN.LumRoomData;
    using Reflection;
    using Studio;
@@ -75,7 +73,7 @@ namespace Prisarix.SCS
       /// <summary>Данные по освещению.</summary>
       [Acad.UgoProperty]
       [RoomExplField(Text = WireCommonLocalizationDictionary.ScsRoomContour_LumRoomData)]
-      [PropertyTabs(TabName = WireCommonLocalizationDictionary.LightingCalcInfo, Application = new[] { ApplicationTypeEnum.StudioDesk })]
+      [PropertyTabs(TabName = WireCommonLocalizationDictionary.LightingCalcInfo, Application = new[] { ApplicationTypeEnum.Electrica })]
       public ScsLumRoomData LumRoomData
       {
          get;
@@ -177,7 +175,7 @@ namespace Prisarix.SCS
       [Acad.UgoProperty]
       [RoomExplField(Text = CaeProjectLocalizationDictionary.ScsRoomContour_RoomIndex)]
       [Reflection.PropertyOrder(101)]
-      [Reflection.Property(Text = CaeProjectLocalizationDictionary.ScsRoomContour_RoomIndex, Category = PlatformLocalizationDictionary.General, Application = new[] { ApplicationTypeEnum.StudioDesk })]
+      [Reflection.Property(Text = CaeProjectLocalizationDictionary.ScsRoomContour_RoomIndex, Category = PlatformLocalizationDictionary.General, Application = new[] { ApplicationTypeEnum.Electrica })]
       public double RoomIndexD
       {
          get; set;
@@ -353,7 +351,7 @@ namespace Prisarix.SCS
       /// <summary>Уровень шума</summary>
       [Reflection.PropertyOrder(401)]
       [Acad.UgoProperty]
-      [Reflection.Property(Text = WireCommonLocalizationDictionary.Environment_NoiseLevel, Category = WireCommonLocalizationDictionary.LightCalculation, Application = new[] { ApplicationTypeEnum.CompassDesk })]
+      [Reflection.Property(Text = WireCommonLocalizationDictionary.Environment_NoiseLevel, Category = WireCommonLocalizationDictionary.LightCalculation, Application = new[] { ApplicationTypeEnum.Electrica })]
       [RoomExplField(Text = WireCommonLocalizationDictionary.Environment_NoiseLevel_Text)]
       public double NoiseLevel
       {

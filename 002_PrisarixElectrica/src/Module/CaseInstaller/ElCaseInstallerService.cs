@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Acad;
-using Prisarix.Acad.Interop.Net;
 using Prisarix.Acad.Net;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Cad.Impl;
@@ -18,7 +17,6 @@ using Prisarix.SCS;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 using static System.String;
-using static Prisarix.Common.CollectionExtensions.CollectionExtensions;
 using Prisarix.Common.Guard;
 
 namespace Prisarix.Electrica.Module.CaseInstaller

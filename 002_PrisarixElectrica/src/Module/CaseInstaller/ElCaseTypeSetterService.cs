@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Prisarix.Acad;
-using Prisarix.Acad.Interop.Net;
 using Prisarix.Acad.Net;
-using Prisarix.Cad.Model;
 using Prisarix.CAE;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.Common;
@@ -19,7 +17,6 @@ using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using static Prisarix.Utils.Cursors;
-using static Prisarix.Common.CollectionExtensions.CollectionExtensions;
 using Prisarix.Common.Guard;
 
 namespace Prisarix.Electrica.Module.CaseInstaller

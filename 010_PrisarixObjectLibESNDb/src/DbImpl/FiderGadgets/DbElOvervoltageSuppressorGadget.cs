@@ -40,7 +40,7 @@ public sealed class DbElOvervoltageSuppressorGadget : DbObjectProvider, IDbElOve
     [DynamicPropertyFilter(typeof(PropertyVisible.PropertyVisible.IsOvervoltageSuppressor))]
     [Property(Text = ElsLocalizationDictionary.ВключениеВЦепь,
         Category = PlatformLocalizationDictionary.Характеристики)]
-    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.InnerField)]
+    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
     public ElCircuitConnectionType CircuitConnectionType { get; set; }
 
     /// <summary>

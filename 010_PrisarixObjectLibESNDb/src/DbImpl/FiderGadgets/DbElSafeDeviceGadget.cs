@@ -36,7 +36,7 @@ public sealed class DbElSafeDeviceGadget : DbObjectProvider
     [PropertyOrder(106)]
     [Property(Text = ElsLocalizationDictionary.ТокУставкиПлавкойВставкиIr_А, Category = PlatformLocalizationDictionary.Данные)]
     [TypeConverter(typeof(CurrentValuesProvider))]
-    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.InnerField)]
+    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
     public double Current
     {
         get => _current;

@@ -55,7 +55,7 @@ public sealed class DbElUzoGadget : DbObjectProvider
     [PropertyOrder(104)]
     [Property(Text = ElsLocalizationDictionary.ТокУставкиДифференциальногоРасцепителяI__MA, Category = PlatformLocalizationDictionary.Данные)]
     [TypeConverter(typeof(CurrentUzoValuesProvider))]
-    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.InnerField)]
+    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
     public double CurrentUzo
     {
         get => _currentUzo;

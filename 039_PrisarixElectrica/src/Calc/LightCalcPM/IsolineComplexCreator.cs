@@ -9,8 +9,6 @@ using Prisarix.Acad.Objects;
 using Prisarix.ObjectLib.ESN.LumRoomData.Illumination;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
-using Prisarix.Utils.Utils.Parts;
-using Prisarix.Utils.Utils.Range;
 
 namespace Prisarix.Electrica.Calc.LightCalcPM;
 

@@ -1452,5 +1452,19 @@ namespace Prisarix.Electrica.Calc.Localization
         ФормаФ636_92_,
         [DefaultLocalizeValue("Выбор фаз наружности")]
         ВыборФазНаружности,
+        [DefaultLocalizeValue("Требуемая освещенность, лк")]
+        ReqLuxPm,
+        [DefaultLocalizeValue("Максимальная освещенность, лк")]
+        EMax,
+        [DefaultLocalizeValue("Минимальная освещенность, лк")]
+        EMin,
+        [DefaultLocalizeValue("Средняя освещенность, лк")]
+        EAverage,
+        [DefaultLocalizeValue("Отношение средней освещенности к минимальной")]
+        EavgToEminProp,
+        [DefaultLocalizeValue("Количество светильников")]
+        LightningCount,
+        [DefaultLocalizeValue("Результат")]
+        Result,
     }
 }

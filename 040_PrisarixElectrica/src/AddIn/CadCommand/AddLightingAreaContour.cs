@@ -31,7 +31,7 @@ namespace Prisarix.Electrica.AddIn.CadCommand {
 
         public string Name => "SCS_ADD_LIGHTING_AREA_CONTOUR";
 
-        public CadCommandTypeEnum Type => CadCommandTypeEnum.Custom;
+        public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
         public void Invoke() {
             // Contours may only be added in model space. Elsewhere the user gets an error and

@@ -16,7 +16,7 @@ namespace Prisarix.Electrica.AddIn.CadCommand {
 
         public string Name => "EL_BREAK_COMPLEX_DD";
 
-        public CadCommandTypeEnum Type => CadCommandTypeEnum.Custom;
+        public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
         /// <summary>
         /// All the work, including selection and checks, is left to the service.

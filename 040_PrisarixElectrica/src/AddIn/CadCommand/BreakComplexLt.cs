@@ -16,7 +16,7 @@ namespace Prisarix.Electrica.AddIn.CadCommand {
 
         public string Name => "EL_BREAK_COMPLEX_LT";
 
-        public CadCommandTypeEnum Type => CadCommandTypeEnum.Custom;
+        public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
         /// <summary>
         /// Uses the same service as the Dd break, with the Lt method.

@@ -26,7 +26,7 @@ namespace Prisarix.Electrica.AddIn.CadCommand {
         /// <summary>
         /// OuterApp type. The attribute limits invoking to an open plan.
         /// </summary>
-        public CadCommandTypeEnum Type => CadCommandTypeEnum.OuterApp;
+        public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
         /// <summary>
         /// Opens the building model wizard, which runs the lighting calculation.

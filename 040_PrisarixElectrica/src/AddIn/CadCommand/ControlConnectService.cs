@@ -20,7 +20,7 @@ namespace Prisarix.Electrica.AddIn.CadCommand {
 
         public string Name => "EL_CONTROL_CONNECT_SRV";
 
-        public CadCommandTypeEnum Type => CadCommandTypeEnum.Custom;
+        public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
         /// <summary>
         /// Opens the control cable wizard, which connects the devices.

@@ -26,7 +26,7 @@ namespace Prisarix.Electrica.AddIn.CadCommand {
 
         public string Name => "EL_CREATE_COMPLEX_DD";
 
-        public CadCommandTypeEnum Type => CadCommandTypeEnum.Custom;
+        public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
         /// <summary>
         /// Needs model space, as the contour command does. Otherwise an error is shown and creation

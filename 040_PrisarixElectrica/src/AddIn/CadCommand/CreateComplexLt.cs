@@ -28,7 +28,7 @@ public sealed class CreateComplexLt : ICadCommand
 
 	public string Name => "EL_CREATE_COMPLEX_LT";
 
-	public CadCommandTypeEnum Type => CadCommandTypeEnum.Command;
+	public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
 	public void Invoke()
 	{

@@ -28,7 +28,7 @@ public sealed class CreateLightCountNote : ICadCommand
 
 	public string Name => "EL_ADD_LIGHT_COUNT_NOTE";
 
-	public CadCommandTypeEnum Type => CadCommandTypeEnum.Command;
+	public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
 	public void Invoke()
 	{

@@ -20,7 +20,7 @@ public sealed class EditRoomPrototypes : ICadCommand
 
 	public string Name => "EL_EDIT_ROOM_PROTOTYPES";
 
-	public CadCommandTypeEnum Type => CadCommandTypeEnum.Command;
+	public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
 	public void Invoke()
 	{

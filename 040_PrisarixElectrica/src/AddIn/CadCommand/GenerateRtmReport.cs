@@ -22,7 +22,7 @@ public sealed class GenerateRtmReport : ICadCommand
 
 	public string Name => "CW_GEN_RTM_REPORT";
 
-	public CadCommandTypeEnum Type => CadCommandTypeEnum.Report;
+	public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
 	public void Invoke()
 	{

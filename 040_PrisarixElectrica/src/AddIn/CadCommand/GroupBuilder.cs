@@ -19,7 +19,7 @@ public sealed class GroupBuilder : ICadCommand
 
 	public string Name => "EL_GROUP_BUILD";
 
-	public CadCommandTypeEnum Type => CadCommandTypeEnum.Command;
+	public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
 	public void Invoke()
 	{

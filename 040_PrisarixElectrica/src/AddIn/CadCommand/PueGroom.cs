@@ -23,7 +23,7 @@ public sealed class PueGroom : ICadCommand
 
 	public string Name => "CW_PUE_GROOM";
 
-	public CadCommandTypeEnum Type => CadCommandTypeEnum.Command;
+	public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
 	public void Invoke()
 	{

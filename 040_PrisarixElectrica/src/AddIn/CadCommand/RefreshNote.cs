@@ -21,7 +21,7 @@ public sealed class RefreshNote : ICadCommand
 
 	public string Name => "EL_MARK_MGR";
 
-	public CadCommandTypeEnum Type => CadCommandTypeEnum.Command;
+	public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
 	public void Invoke()
 	{

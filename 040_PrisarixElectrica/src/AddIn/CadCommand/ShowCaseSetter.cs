@@ -19,7 +19,7 @@ public sealed class ShowCaseSetter : ICadCommand
 
 	public string Name => "EL_SHOW_CASE_SETTER";
 
-	public CadCommandTypeEnum Type => CadCommandTypeEnum.Report;
+	public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
 	public void Invoke()
 	{

@@ -19,7 +19,7 @@ public sealed class ShowKcc : ICadCommand
 
 	public string Name => "EL_LPM_IES_KCC";
 
-	public CadCommandTypeEnum Type => CadCommandTypeEnum.Command;
+	public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
 	public void Invoke()
 	{

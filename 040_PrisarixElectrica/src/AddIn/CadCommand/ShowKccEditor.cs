@@ -21,7 +21,7 @@ public sealed class ShowKccEditor : ICadCommand
 
 	public string Name => "EL_SHOW_KCC_EDITOR";
 
-	public CadCommandTypeEnum Type => CadCommandTypeEnum.Command;
+	public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
 	public void Invoke()
 	{

@@ -21,7 +21,7 @@ public sealed class ShowNetView3D : ICadCommand
 
 	public string Name => "CW_VIEWNET2D";
 
-	public CadCommandTypeEnum Type => CadCommandTypeEnum.Command;
+	public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
 	public void Invoke()
 	{

@@ -26,7 +26,7 @@ public sealed class ShowShellStructure : ICadCommand
 
 	public string Name => "EL_SHOW_SHELL_STRUCTURE";
 
-	public CadCommandTypeEnum Type => CadCommandTypeEnum.CorrisponderCommand;
+	public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
 	public void Invoke()
 	{

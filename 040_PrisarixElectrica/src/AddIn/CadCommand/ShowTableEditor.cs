@@ -21,7 +21,7 @@ public sealed class ShowTableEditor : ICadCommand
 
 	public string Name => "EL_SP";
 
-	public CadCommandTypeEnum Type => CadCommandTypeEnum.Command;
+	public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
 	public void Invoke()
 	{

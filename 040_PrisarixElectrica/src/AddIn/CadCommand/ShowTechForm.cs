@@ -22,7 +22,7 @@ public sealed class ShowTechForm: ICadCommand
 
 	public string Name => "EL_TECH_TASK";
 
-	public CadCommandTypeEnum Type => CadCommandTypeEnum.Report;
+	public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
 	public void Invoke()
 	{

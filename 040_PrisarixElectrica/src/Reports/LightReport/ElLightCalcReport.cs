@@ -5,12 +5,10 @@ using JetBrains.Annotations;
 using Prisarix.CAE;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Model.BoM.Spec;
-using Prisarix.CAE.Model.RoomsAndFloors;
 using Prisarix.CAE.Project;
 using Prisarix.CAE.Report._Common;
 using static Prisarix.CAE.Report._Common.PropertyVisible.PropertyVisible;
 using Prisarix.CAE.RoomsAndFloors;
-using Prisarix.Common.Base;
 using Prisarix.Common.Guard;
 using Prisarix.Controls.UI.PropertyPage.Editors;
 using Prisarix.Data;
@@ -19,7 +17,6 @@ using Prisarix.Electrica.AddIn.Reports.LightReport;
 using Prisarix.Electrica.Localization;
 using Prisarix.Kit.Reflection;
 using Prisarix.Reflection;
-using Prisarix.Reflection.Model;
 using Prisarix.Studio;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.DocCore;
@@ -44,7 +41,7 @@ namespace Prisarix.Electrica.Reports.LightReport
 		Creator = typeof(DocReportCreator<ElLightCalcReport>),
 		ViewTypes = new[] { typeof(CAE.Report.DocReportView) },
 		IsAutoLoad = true,
-		DefaultDocumentApplications = new[] { ApplicationTypeEnum.Default },
+		DefaultDocumentApplications = new[] { ApplicationTypeEnum.Electrica },
 		DefaultOrder = 600)]
 	public sealed class ElLightCalcReport : ReportDocument, IReportUpdater
 	{

@@ -36,7 +36,7 @@ namespace Prisarix.Electrica.Reports.ShellReport
 		Creator = typeof(DocReportCreator<ElShellSelectionReport>),
 		ViewTypes = new[] { typeof(CAE.Report.DocReportView) },
 		IsAutoLoad = true,
-		DefaultDocumentApplications = new[] { Studio.ApplicationTypeEnum.Default },
+		DefaultDocumentApplications = new[] { Studio.ApplicationTypeEnum.Electrica },
 		DefaultOrder = 800)]
 	public class ElShellSelectionReport : ElShellReportBase, IReportUpdater
 	{

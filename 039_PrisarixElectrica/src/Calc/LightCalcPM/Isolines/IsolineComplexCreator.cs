@@ -5,7 +5,6 @@ using Prisarix.Electrica.Calc.Properties;
 using Prisarix.ObjectLib.ESN;
 using Prisarix.ObjectLib.ESN.Equipment.Consumer;
 using Prisarix.Settings;
-using Prisarix.Settings.Layer;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;

@@ -29,7 +29,7 @@ namespace Prisarix.Electrica.AddIn.CadContextMenu.BreakTrain {
 
         public string Name => "BREAK_TRAIN";
 
-        public CadCommandTypeEnum Type => CadCommandTypeEnum.AutoCad;
+        public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModalPickset;
 
         /// <summary>
         /// Запуск команды

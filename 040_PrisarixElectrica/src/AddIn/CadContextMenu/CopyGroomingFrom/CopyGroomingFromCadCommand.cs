@@ -28,7 +28,7 @@ namespace Prisarix.Electrica.AddIn.CadContextMenu.CopyGroomingFrom {
 
         public string Name => "COPY_GROOMING_FROM";
 
-        public CadCommandTypeEnum Type => CadCommandTypeEnum.AutoCad;
+        public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModalPickset;
 
         /// <summary>
         /// Запуск команды

@@ -25,7 +25,7 @@ namespace Prisarix.Electrica.AddIn.CadContextMenu.CopyGroomingTo {
 
         public string Name => "COPY_GROOMING_TO";
 
-        public CadCommandTypeEnum Type => CadCommandTypeEnum.AutoCad;
+        public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModalPickset;
 
         /// <summary>
         /// Запуск команды

@@ -35,7 +35,7 @@ namespace Prisarix.Electrica.AddIn.CadContextMenu.CreateTrain
 
         public CadCommandTypeEnum Type
         {
-            get { return CadCommandTypeEnum.Full; }
+            get { return CadCommandTypeEnum.CmdModalPickset; }
         }
 
         #endregion

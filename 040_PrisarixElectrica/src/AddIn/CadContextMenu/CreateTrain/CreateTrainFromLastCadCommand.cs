@@ -27,7 +27,7 @@ namespace Prisarix.Electrica.AddIn.CadContextMenu.CreateTrain {
 
         public string Name => "CREATE_TRAIN_FROM_LAST";
 
-        public CadCommandTypeEnum Type => CadCommandTypeEnum.AutoCad;
+        public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModalPickset;
 
         /// <summary>
         /// Вызов команды

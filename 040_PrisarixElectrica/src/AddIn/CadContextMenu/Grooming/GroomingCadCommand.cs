@@ -39,7 +39,7 @@ namespace Prisarix.Electrica.AddIn.CadContextMenu.Grooming
 
         public CadCommandTypeEnum Type
         {
-            get { return CadCommandTypeEnum.Full; }
+            get { return CadCommandTypeEnum.CmdModalPickset; }
         }
 
         #region ICadCommand Members

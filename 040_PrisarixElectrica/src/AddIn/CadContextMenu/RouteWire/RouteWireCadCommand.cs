@@ -37,7 +37,7 @@ namespace Prisarix.Electrica.AddIn.CadContextMenu.RouteWire
 
         public CadCommandTypeEnum Type
         {
-            get { return CadCommandTypeEnum.Full; }
+            get { return CadCommandTypeEnum.CmdModalPickset; }
         }
 
         #region ICadCommand Members

@@ -39,7 +39,7 @@ namespace Prisarix.Electrica.AddIn.CadContextMenu.ShowControlMaster
 
         public CadCommandTypeEnum Type
         {
-            get { return CadCommandTypeEnum.Full; }
+            get { return CadCommandTypeEnum.CmdModalPickset; }
         }
 
         #region ICadCommand Members

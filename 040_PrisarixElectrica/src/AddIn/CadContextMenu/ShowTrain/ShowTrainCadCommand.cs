@@ -42,7 +42,7 @@ namespace Prisarix.Electrica.AddIn.CadContextMenu.ShowTrain
 
         public CadCommandTypeEnum Type
         {
-            get { return CadCommandTypeEnum.Full; }
+            get { return CadCommandTypeEnum.CmdModalPickset; }
         }
 
         #region ICadCommand Members

@@ -36,7 +36,7 @@ namespace Prisarix.Electrica.AddIn.Reports.ShortCircuitCurrentReport
 		Creator = typeof(DocReportCreator<ElShortCircuitCurrentReport>),
 		ViewTypes = new[] { typeof(DocReportView) },
 		IsAutoLoad = true,
-		DefaultDocumentApplications = new[] { ApplicationTypeEnum.Report },
+		DefaultDocumentApplications = new[] { Studio.ApplicationTypeEnum.Electrica },
 		DefaultOrder = 900)]
 	public sealed class ElShortCircuitCurrentReport : ReportDocument, IReportUpdater
 	{

@@ -15,7 +15,7 @@ namespace Prisarix.ObjectLib.ESN.ElContours;
 /// Floor-level electrical data; Version is passed to UgoType, so it must change together with the
 /// stored layout.
 /// </summary>
-[ObjectExtension(typeof(ScsFloorContour), ApplicationTypeEnum.Cad)]
+[ObjectExtension(typeof(ScsFloorContour), ApplicationTypeEnum.Electrica)]
 [UgoType(3111, Text = ElsLocalizationDictionary.ElectricPowerPlanContourColumnsAndBeamsForceLines, Version = Version)]
 public sealed class ElFloorContourExtension : AcadData
 {

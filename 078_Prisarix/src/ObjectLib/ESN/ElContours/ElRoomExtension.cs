@@ -16,7 +16,6 @@ using Prisarix.CAE.Db;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Module.BuildingModel.IFaces;
 using Prisarix.CAE.Module.BuildingModel.RoomServices;
-using Prisarix.CAE.Module.Interfaces;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.CAE.RoomsAndFloors.Environment;
 using Prisarix.Kit.Doc_Core.NoreCore;
@@ -48,7 +47,7 @@ namespace Prisarix.ObjectLib.ESN.ElContours
     [NoteTable(Text = ElsLocalizationDictionary.ElsRoomExtension)]
     [UgoType(3109, Version = ElRoomExtension.Version, Text = ElsLocalizationDictionary.ElsRoomExtension)]
     [OldNoteType("ScsRoomContour")]
-    [ObjectExtension(typeof(RoomContour), ApplicationTypeEnum.Evvivel)]
+    [ObjectExtension(typeof(RoomContour), ApplicationTypeEnum.Electrica)]
     [PropertyGridMenuProvider(typeof(ElRoomExtensionMenu))]
     public sealed class ElRoomExtension : AcadData, ILpmArea, IElRoomExtension, IEnvExplCategory
     {

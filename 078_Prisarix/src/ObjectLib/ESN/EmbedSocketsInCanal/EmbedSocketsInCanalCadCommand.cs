@@ -33,7 +33,7 @@ public sealed class EmbedSocketsInCanalCadCommand : IEmbedSocketsInCanalCadComma
 
     public string Name => "EMBED_SOCKETS_IN_CANAL";
 
-    public CadCommandTypeEnum Type => CadCommandTypeEnum.Complex;
+    public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
     /// <summary>
     /// Acts on whatever is currently selected; the action is typed to ElSocket, so only sockets are

@@ -2,23 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Prisarix.Acad;
-using Prisarix.Acad.AcadContours.Properties;
-using Prisarix.Acad.Anchors;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Ifaces.Contours;
-using Prisarix.Acad.Layout;
 using Prisarix.Acad.Localization;
 using Prisarix.Acad.Module;
 using Prisarix.Acad.Objects;
-using Prisarix.Acad.Schemes;
-using Prisarix.Acad.Schemes.Extensions;
 using Prisarix.CAE;
-using Prisarix.CAE.Controllers;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Model;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.CAE.RoomsAndFloors;
-using Prisarix.CAE.Utils;
 using Prisarix.Collections.WriteProtected.ReadOnly.List;
 using Prisarix.Extensions;
 using Prisarix.ObjectLib.ESN.Db;
@@ -120,7 +113,7 @@ namespace Prisarix.ObjectLib.ESN.LumRoomData
 
         [UgoProperty]
         [RoomExplField(Text = WireCommonLocalizationDictionary.PropertiesOfCalculation)]
-        [PropertyTabs(TabName = WireCommonLocalizationDictionary.CalculationPropertiesTab, Application = new[] { ApplicationTypeEnum.Toolware })]
+        [PropertyTabs(TabName = WireCommonLocalizationDictionary.CalculationPropertiesTab, Application = new[] { ApplicationTypeEnum.Electrica })]
         public ScsLumRoomData LumRoomData
         {
             // The back-reference is set again on every read, because the setter and

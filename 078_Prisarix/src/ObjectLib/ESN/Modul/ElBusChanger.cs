@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Acad;
 using Prisarix.Electrica;
 
@@ -9,6 +10,11 @@ namespace Prisarix.ObjectLib.ESN.Modul;
 internal abstract class ElBusChanger<T> : IBusChanger where T : IAcadDbIdObject
 {
     protected T Instance { get; }
+
+    /// <summary>
+    /// Type of the catalogue entry the object refers to now; null while it refers to none.
+    /// </summary>
+    public Type DbObjectType => Instance.DbRef?.GetType();
 
     protected ElBusChanger(T obj)
     {

@@ -28,7 +28,7 @@ public sealed class CalcLightKiCadCommand : ICalcLightKiCadCommand, ICalcLightCa
 
 	public string Name => "CALC_LIGHT_KI";
 
-	public CadCommandTypeEnum Type => CadCommandTypeEnum.OBJECT;
+	public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModalPickset;
 
 	/// <summary>
 	/// The injected service does the calculation; the builder's support check uses a separately

@@ -28,7 +28,7 @@ public sealed class CalcLightPointMethodCadCommand : ICalcLightPointMethodCadCom
 
 	public string Name => "CALC_LIGHT_POINT";
 
-	public CadCommandTypeEnum Type => CadCommandTypeEnum.OBJECT;
+	public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModalPickset;
 
 	/// <summary>
 	/// The calculation uses the injected point-method service, not the static one that the builder

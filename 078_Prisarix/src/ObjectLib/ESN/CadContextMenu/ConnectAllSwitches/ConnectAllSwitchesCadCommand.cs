@@ -37,7 +37,7 @@ public sealed class ConnectAllSwitchesCadCommand : IConnectAllSwitchesCadCommand
 
     public string Name => "CONNECT_ALL_SWITCHES";
 
-    public CadCommandTypeEnum Type => CadCommandTypeEnum.OBJECT;
+    public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModalPickset;
 
     /// <summary>
     /// Acts on the current CAD selection, so it relies on the builder having offered the command

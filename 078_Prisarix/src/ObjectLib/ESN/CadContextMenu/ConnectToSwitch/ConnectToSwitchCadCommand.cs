@@ -39,7 +39,7 @@ public sealed class ConnectToSwitchCadCommand :
 
     public string Name => "CONNECT_TO_SWITCH";
 
-    public CadCommandTypeEnum Type => CadCommandTypeEnum.ACAD;
+    public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModalPickset;
 
     public void Invoke()
     {

@@ -23,7 +23,7 @@ public sealed class CopyLightParametersCadCommand :
 
     public string Name => "COPY_LIGHT_PARAMETERS";
 
-    public CadCommandTypeEnum Type => CadCommandTypeEnum.ACAD;
+    public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModalPickset;
 
     public void Invoke()
     {

@@ -31,7 +31,7 @@ public sealed class DisconnectFromSwitchCadCommand :
 
     public string Name => "DISCONNECT_FROM_SWITCH";
 
-    public CadCommandTypeEnum Type => CadCommandTypeEnum.ACAD;
+    public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModalPickset;
 
     /// <summary>
     /// Asks for the section number after the switch is chosen, so an empty selection ends the

@@ -12,12 +12,9 @@ namespace Prisarix.ObjectLib.ESN.Equipment.Consumer
     using Prisarix.CAE.Module;
     using Prisarix.Graphic.Interfaces;
     using Prisarix.ObjectLib.ESN.Db;
-    using Prisarix.ObjectLib.ESN.Db.DbEsn;
     using Prisarix.ObjectLib.ESN.Db.Localization;
-    using Prisarix.ObjectLib.ESN.Db.Technician;
     using Prisarix.ObjectLib.WireCommon;
     using Prisarix.ObjectLib.WireCommon.Db;
-    using Prisarix.ObjectLib.WireCommon.ObjectWire;
     using Prisarix.Platform;
     using Prisarix.Platform.Localization;
     using Prisarix.Platform.Platform;

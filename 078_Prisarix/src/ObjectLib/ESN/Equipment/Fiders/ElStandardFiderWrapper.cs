@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using Prisarix.Acad;
 using Prisarix.Acad.Objects;
-using Prisarix.Acad.Props;
 using Prisarix.Acad.UgoEditor;
 using Prisarix.Electrica;
 using Prisarix.Kit.Reflection;
@@ -14,6 +13,9 @@ using Prisarix.ObjectLib.WireCommon.Design;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;
+using ELSLD = Prisarix.ObjectLib.ESN.Db.Localization.ElsLocalizationDictionary;
+using PLD = Prisarix.PlatformLocalizationDictionary;
+using WCLD = Prisarix.ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary;
 
 namespace Prisarix.ObjectLib.ESN.Equipment.Fiders;
 
@@ -34,7 +36,7 @@ internal sealed class ElStandardFiderWrapper : IFiderTypeProvider, IElStandartFi
     #region Основные параметры
 
     [PropertyOrder(110),
-     Property(Text = PLD.ТипФидера, Category = PLD.Основные
+     Property(Text = WCLD.ТипФидера, Category = PLD.Основные
      )]
     public FiderTypeEnum FiderType
     {

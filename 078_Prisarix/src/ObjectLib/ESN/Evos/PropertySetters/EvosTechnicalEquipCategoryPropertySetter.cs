@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using Prisarix.CAE.Db;
-using Prisarix.Common.BIM.ValueObjects.NonTerminals;
-using Prisarix.Common.BIM.ValueObjects.Terminals;
-using Prisarix.Evos.Api.Common.Families;
 using Prisarix.Electrica;
 
 namespace Prisarix.ObjectLib.ESN.Evos.PropertySetters;

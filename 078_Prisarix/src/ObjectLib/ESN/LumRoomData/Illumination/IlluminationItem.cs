@@ -12,7 +12,6 @@ using Prisarix.Utils;
 using Prisarix.Wpf.PropertyGrid.Editors;
 using Prisarix.Extensions;
 using Prisarix.Platform.Localization;
-using Prisarix.Reflection.Serialization;
 
 
 namespace Prisarix.ObjectLib.ESN.LumRoomData.Illumination;

@@ -8,6 +8,7 @@ using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Utils.Point3d;
+using Prisarix.Electrica;
 using Math = System.Math;
 
 namespace Prisarix.ObjectLib.ESN.LumRoomData.Illumination;
@@ -15,7 +16,7 @@ namespace Prisarix.ObjectLib.ESN.LumRoomData.Illumination;
 /// <summary>
 /// Legend made of a colour grid child and an optional note holding the level labels.
 /// </summary>
-[UgoType(UgoGroup.TextNote, Text = WireCommonLocalizationDictionary.WcIlluminationLegend, Version = Version, IsVisibleInUgoEditor = false), NotShowTreeInUpp]
+[UgoType((int)ElDevices.LtIlluminationLegend, Text = WireCommonLocalizationDictionary.WcIlluminationLegend, Version = Version, IsVisibleInUgoEditor = false), NotShowTreeInUpp]
 public sealed class IlluminationLegend : AcadComplex, ISchemaObject
 {
     private IlluminationLegendGrid _grid;

@@ -8,11 +8,12 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Wpf.PropertyGrid.Editors;
+using Prisarix.Electrica;
 using Math = System.Math;
 
 namespace Prisarix.ObjectLib.ESN.LumRoomData.Illumination;
 
-[UgoType(UgoGroup.IncludesField, Text = WireCommonLocalizationDictionary.WcIlluminationLegendGrid, Version = Version, IsVisibleInUgoEditor = false)]
+[UgoType((int)ElDevices.LtIlluminationLegendDotField, Text = WireCommonLocalizationDictionary.WcIlluminationLegendGrid, Version = Version, IsVisibleInUgoEditor = false)]
 public sealed class IlluminationLegendGrid : AcadDotField, IIlluminationLegendGrid
 {
     public const int Version = 3;

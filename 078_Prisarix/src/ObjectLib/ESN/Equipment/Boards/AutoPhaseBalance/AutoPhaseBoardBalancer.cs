@@ -147,7 +147,7 @@ public sealed class AutoPhaseBoardBalancer : CwComponent, IAutoPhaseBoardBalance
     /// <summary>
     /// True when the supply's largest calculated load comes from the tech emergency mode.
     /// </summary>
-    private static bool IsTechEmergencyMode(SCS.IPowerCalcObject masterFider)
+    private static bool IsTechEmergencyMode(Prisarix.SCS.IPowerCalcObject masterFider)
     {
         var power = masterFider.GetPowerCalculations(CalcMode.Full);
         var maxData = power.GetMaxCalculationData<Electrica.Calc.IPowerCalcData>();
