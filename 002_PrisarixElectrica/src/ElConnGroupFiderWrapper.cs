@@ -325,95 +325,95 @@ namespace Prisarix.Electrica
         [PropertyOrder(599)]
         [DynamicPropertyFilter(typeof(FiderWrapperIsSafeAutomat))]
         [Property(Text = ElectricaCalcLocalizationDictionary.CurrentStateCheck, Category = ElectricaCoreLocalizationDictionary.ПроверкиАвтоматическогоВыключателя, ReadOnly = true)]
-        public ElNominalCurrentCheck AutNominalCurrentCheck => new ElCalcChecker(EsnFider).GetNominalCurrentCheck(ElFiderFillingEnum.SafeAutomat);
+        public ElNominalCurrentCheck AutNominalCurrentCheck => new ElCalcChecker(EsnFider).GetNominalCurrentCheck(ElFiderFillingEnum.AUTOMAT);
 
         [PropertyOrder(600)]
         [DynamicPropertyFilter(typeof(FiderWrapperIsSafeAutomatAndIsAutCurrentCheck))]
         [Property(Text = ElectricaCalcLocalizationDictionary.HeatReleaseCheck, Category = ElectricaCoreLocalizationDictionary.ПроверкиАвтоматическогоВыключателя, ReadOnly = true)]
-        public ElCurrentCheck AutCurrentCheck => new ElCalcChecker(EsnFider).GetCurrentCheck(ElFiderFillingEnum.SafeAutomat);
+        public ElCurrentCheck AutCurrentCheck => new ElCalcChecker(EsnFider).GetCurrentCheck(ElFiderFillingEnum.AUTOMAT);
 
         [PropertyOrder(601)]
         [DynamicPropertyFilter(typeof(FiderWrapperIsSafeFiderWrapperIsAutomatAndIsAutStartCurrentCheck))]
         [Property(Text = ElectricaCalcLocalizationDictionary.ElReleaseCheck, Category = ElectricaCoreLocalizationDictionary.ПроверкиАвтоматическогоВыключателя, ReadOnly = true)]
-        public ElStartCurrentCheck AutStartCurrentCheck => new ElCalcChecker(EsnFider).GetStartCurrentCheck(ElFiderFillingEnum.SafeAutomat);
+        public ElStartCurrentCheck AutStartCurrentCheck => new ElCalcChecker(EsnFider).GetStartCurrentCheck(ElFiderFillingEnum.AUTOMAT);
 
         [PropertyOrder(602)]
         [DynamicPropertyFilter(typeof(FiderWrapperIsSafeAutomatAndIsAutMinKzCheck))]
         [Property(Text = ElectricaCoreLocalizationDictionary.Im_IкзMin, Category = ElectricaCoreLocalizationDictionary.ПроверкиАвтоматическогоВыключателя, ReadOnly = true)]
         public ElMinKzCheck AutMinKzCheck => EsnFider.FiderType == FiderTypeEnum.Transformer
             ? null
-            : new ElCalcChecker(EsnFider).GetMinKzCheck(ElFiderFillingEnum.SafeAutomat);
+            : new ElCalcChecker(EsnFider).GetMinKzCheck(ElFiderFillingEnum.AUTOMAT);
 
         [PropertyOrder(603)]
         [DynamicPropertyFilter(typeof(FiderWrapperIsSafeAutomatAndIsAutMaxKzCheck))]
         [Property(Text = ElectricaCalcLocalizationDictionary.IMax, Category = ElectricaCoreLocalizationDictionary.ПроверкиАвтоматическогоВыключателя, ReadOnly = true)]
         public ElMaxKzCheck AutMaxKzCheck => EsnFider.FiderType == FiderTypeEnum.Transformer
             ? null
-            : new ElCalcChecker(EsnFider).GetMaxKzCheck(ElFiderFillingEnum.SafeAutomat);
+            : new ElCalcChecker(EsnFider).GetMaxKzCheck(ElFiderFillingEnum.AUTOMAT);
 
         [PropertyOrder(604)]
         [DynamicPropertyFilter(typeof(FiderWrapperIsSafeAutomatAndIsAutDynResCheck))]
         [Property(Text = ElectricaCalcLocalizationDictionary.DynResistCheck, Category = ElectricaCoreLocalizationDictionary.ПроверкиАвтоматическогоВыключателя, ReadOnly = true)]
         public ElDynResistanceOfAutomatCheck AutDynResCheck => EsnFider.FiderType == FiderTypeEnum.Transformer
             ? null
-            : new ElCalcChecker(EsnFider).GetDynResCheck(ElFiderFillingEnum.SafeAutomat);
+            : new ElCalcChecker(EsnFider).GetDynResCheck(ElFiderFillingEnum.AUTOMAT);
 
         [PropertyOrder(605)]
         [DynamicPropertyFilter(typeof(FiderWrapperIsSafeAutomatAndIsAutLeakICheck))]
         [Property(Text = ElectricaCoreLocalizationDictionary.I__3_Iутечки, Category = ElectricaCoreLocalizationDictionary.ПроверкиАвтоматическогоВыключателя, ReadOnly = true)]
         public ElLeakICheck AutLeakICheck => EsnFider.FiderType == FiderTypeEnum.Transformer
             ? null
-            : new ElCalcChecker(EsnFider).GetLeakICheck(ElFiderFillingEnum.SafeAutomat);
+            : new ElCalcChecker(EsnFider).GetLeakICheck(ElFiderFillingEnum.AUTOMAT);
 
         [PropertyOrder(600)]
         [DynamicPropertyFilter(typeof(FiderWrapperIsKnifeSwitch))]
         [Property(Text = ElectricaCalcLocalizationDictionary.CurrentStateCheck, Category = ElectricaCoreLocalizationDictionary.ПроверкиРубильника, ReadOnly = true)]
-        public ElNominalCurrentCheck SwitchNominalCurrentCheck => new ElCalcChecker(EsnFider).GetNominalCurrentCheck(ElFiderFillingEnum.KnifeAutomat);
+        public ElNominalCurrentCheck SwitchNominalCurrentCheck => new ElCalcChecker(EsnFider).GetNominalCurrentCheck(ElFiderFillingEnum.KNIFE_AUTOMAT);
         [PropertyOrder(601)]
         [DynamicPropertyFilter(typeof(FiderWrapperIsKnifeSwitch))]
         [Property(Text = ElectricaCalcLocalizationDictionary.DynResistCheck, Category = ElectricaCoreLocalizationDictionary.ПроверкиРубильника, ReadOnly = true)]
-        public ElDynResistanceOfAutomatCheck SwitchDynResCheck => new ElCalcChecker(EsnFider).GetDynResCheck(ElFiderFillingEnum.KnifeAutomat);
+        public ElDynResistanceOfAutomatCheck SwitchDynResCheck => new ElCalcChecker(EsnFider).GetDynResCheck(ElFiderFillingEnum.KNIFE_AUTOMAT);
 
         [PropertyOrder(600)]
         [DynamicPropertyFilter(typeof(FiderWrapperIsUzdp))]
         [Property(Text = ElectricaCalcLocalizationDictionary.CurrentStateCheck, Category = ElectricaCoreLocalizationDictionary.ПроверкиУЗДП, ReadOnly = true)]
-        public ElNominalCurrentCheck UzdpNominalCurrentCheck => new ElCalcChecker(EsnFider).GetNominalCurrentCheck(ElFiderFillingEnum.Uzdp);
+        public ElNominalCurrentCheck UzdpNominalCurrentCheck => new ElCalcChecker(EsnFider).GetNominalCurrentCheck(ElFiderFillingEnum.UZDP);
         [PropertyOrder(601)]
         [DynamicPropertyFilter(typeof(FiderWrapperIsUzdp))]
         [Property(Text = ElectricaCalcLocalizationDictionary.DynResistCheck, Category = ElectricaCoreLocalizationDictionary.ПроверкиУЗДП, ReadOnly = true)]
-        public ElDynResistanceOfAutomatCheck UzdpDynResCheck => new ElCalcChecker(EsnFider).GetDynResCheck(ElFiderFillingEnum.Uzdp);
+        public ElDynResistanceOfAutomatCheck UzdpDynResCheck => new ElCalcChecker(EsnFider).GetDynResCheck(ElFiderFillingEnum.UZDP);
 
         [PropertyOrder(600)]
         [DynamicPropertyFilter(typeof(FiderWrapperIsFuse))]
         [Property(Text = ElectricaCalcLocalizationDictionary.HeatReleaseCheck, Category = ElectricaCoreLocalizationDictionary.ПроверкиПредохранителя, ReadOnly = true)]
-        public ElCurrentCheck FuseCurrentCheck => new ElCalcChecker(EsnFider).GetCurrentCheck(ElFiderFillingEnum.Fuse);
+        public ElCurrentCheck FuseCurrentCheck => new ElCalcChecker(EsnFider).GetCurrentCheck(ElFiderFillingEnum.FUSE);
         [PropertyOrder(603)]
         [DynamicPropertyFilter(typeof(FiderWrapperIsFuse))]
         [Property(Text = ElectricaCalcLocalizationDictionary.IMax, Category = ElectricaCoreLocalizationDictionary.ПроверкиПредохранителя, ReadOnly = true)]
-        public ElMaxKzCheck FuseMaxKzCheck => new ElCalcChecker(EsnFider).GetMaxKzCheck(ElFiderFillingEnum.Fuse);
+        public ElMaxKzCheck FuseMaxKzCheck => new ElCalcChecker(EsnFider).GetMaxKzCheck(ElFiderFillingEnum.FUSE);
 
         [PropertyOrder(600)]
         [DynamicPropertyFilter(typeof(FiderWrapperIsUzo))]
         [Property(Text = ElectricaCalcLocalizationDictionary.CurrentStateCheck, Category = ElectricaCoreLocalizationDictionary.ПроверкиУЗО, ReadOnly = true)]
-        public ElNominalCurrentCheck UzoNominalCurrentCheck => new ElCalcChecker(EsnFider).GetNominalCurrentCheck(ElFiderFillingEnum.Uzo);
+        public ElNominalCurrentCheck UzoNominalCurrentCheck => new ElCalcChecker(EsnFider).GetNominalCurrentCheck(ElFiderFillingEnum.UZO);
         [PropertyOrder(601)]
         [DynamicPropertyFilter(typeof(FiderWrapperIsUzoAndIsUzoLeakICheck))]
         [Property(Text = ElectricaCoreLocalizationDictionary.I__3_Iутечки, Category = ElectricaCoreLocalizationDictionary.ПроверкиУЗО, ReadOnly = true)]
-        public ElLeakICheck UzoLeakICheck => new ElCalcChecker(EsnFider).GetLeakICheck(ElFiderFillingEnum.Uzo);
+        public ElLeakICheck UzoLeakICheck => new ElCalcChecker(EsnFider).GetLeakICheck(ElFiderFillingEnum.UZO);
 
         [PropertyOrder(600)]
         [DynamicPropertyFilter(typeof(FiderWrapperIsStarter))]
         [Property(Text = ElectricaCalcLocalizationDictionary.CurrentStateCheck, Category = ElectricaCoreLocalizationDictionary.ПроверкиПускателя, ReadOnly = true)]
-        public ElNominalCurrentCheck StarterNominalCurrentCheck => new ElCalcChecker(EsnFider).GetNominalCurrentCheck(ElFiderFillingEnum.Starter);
+        public ElNominalCurrentCheck StarterNominalCurrentCheck => new ElCalcChecker(EsnFider).GetNominalCurrentCheck(ElFiderFillingEnum.STARTER);
         [PropertyOrder(601)]
         [DynamicPropertyFilter(typeof(FiderWrapperIsStarter))]
         [Property(Text = ElectricaCoreLocalizationDictionary.Imin_Iр_Imax, Category = ElectricaCoreLocalizationDictionary.ПроверкиПускателя, ReadOnly = true)]
-        public ElStarterCheck StarterStarterCurrentCheck => new ElCalcChecker(EsnFider).GetStarterCurrentCheck(ElFiderFillingEnum.Starter);
+        public ElStarterCheck StarterStarterCurrentCheck => new ElCalcChecker(EsnFider).GetStarterCurrentCheck(ElFiderFillingEnum.STARTER);
 
         [PropertyOrder(600)]
         [DynamicPropertyFilter(typeof(FiderWrapperIsFrequenceTransformer))]
         [Property(Text = ElectricaCalcLocalizationDictionary.FreqConverterStateCheck, Category = ElectricaCoreLocalizationDictionary.ПроверкиЧастотногоПреобразователя, ReadOnly = true)]
-        public ElFreqTransPowerCheck FreqTransPowerCheck => new ElCalcChecker(EsnFider).GetFreqTransPowerCheck(ElFiderFillingEnum.FrequenceTransformer);
+        public ElFreqTransPowerCheck FreqTransPowerCheck => new ElCalcChecker(EsnFider).GetFreqTransPowerCheck(ElFiderFillingEnum.FREQUENCY_TRANSFORMER);
 
         [PropertyOrder(699)]
         [DynamicPropertyFilter(typeof(EsnFiderTypeIsOutputFider))]

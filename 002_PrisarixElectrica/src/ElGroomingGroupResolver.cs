@@ -214,7 +214,7 @@ namespace Prisarix.Electrica
     {
       Guard.ThrowIf.Argument.IsNull(cable, nameof (cable));
       Guard.ThrowIf.Argument.IsNull(net, nameof (net));
-      if (cable.ConnectionType == CableTypeEnum.Power)
+      if (cable.ConnectionType == CableTypeEnum.POWER)
       {
         var masterId = cable.MasterIdRef.AcId;
         // On a miss, BuildMasterInfo creates the cache entry itself, so each master is analysed
@@ -229,7 +229,7 @@ namespace Prisarix.Electrica
       }
 
 
-      if (cable.ConnectionType == CableTypeEnum.Control)
+      if (cable.ConnectionType == CableTypeEnum.CONTROL)
       {
         return GetControlGroup(cable, net);
       }

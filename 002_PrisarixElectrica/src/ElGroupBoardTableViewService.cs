@@ -56,12 +56,12 @@ namespace Prisarix.Electrica
             foreach (var fider in myFiders.OfType<ElFider>())
             {
                 GrBoardTableRecord? rec = null;
-                if (fider.FiderType == DbFider.FiderTypeEnum.Input)
+                if (fider.FiderType == DbFider.FiderTypeEnum.INPUT_FIDER)
                 {
                     input = fider;
                     rec = GenerateRecForInputFider(fider);
                 }
-                else if (fider.FiderType == DbFider.FiderTypeEnum.Output)
+                else if (fider.FiderType == DbFider.FiderTypeEnum.OUTPUT_FIDER)
                 {
                     rec = GenerateRecord(fider);
                 }

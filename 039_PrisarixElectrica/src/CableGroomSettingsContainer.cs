@@ -48,13 +48,13 @@ namespace Prisarix.Electrica
 			// through this setter.
 			get
 			{
-				return GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.Gutter).GroomingMethod;
+				return GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.GUTTER).GroomingMethod;
 			}
 			set
 			{
 				// Written to all three canal kinds so they share one routing mode.
-				GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.Gutter).GroomingMethod = value;
-				GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.Tube).GroomingMethod = value;
+				GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.GUTTER).GroomingMethod = value;
+				GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.TUBE).GroomingMethod = value;
 				GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.Trough).GroomingMethod = value;
 			}
 		}
@@ -90,11 +90,11 @@ namespace Prisarix.Electrica
 			// and the canal enum differ here.
 			get
 			{
-				return GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.Gutter).MaxFill;
+				return GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.GUTTER).MaxFill;
 			}
 			set
 			{
-				GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.Gutter).MaxFill = value;
+				GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.GUTTER).MaxFill = value;
 			}
 		}
 
@@ -126,11 +126,11 @@ namespace Prisarix.Electrica
 		{
 			get
 			{
-				return GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.Tube).MaxFill;
+				return GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.TUBE).MaxFill;
 			}
 			set
 			{
-				GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.Tube).MaxFill = value;
+				GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.TUBE).MaxFill = value;
 			}
 		}
 
@@ -145,11 +145,11 @@ namespace Prisarix.Electrica
 		{
 			get
 			{
-				return GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.Tube).RestrictCablesType;
+				return GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.TUBE).RestrictCablesType;
 			}
 			set
 			{
-				GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.Tube).RestrictCablesType = value;
+				GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.TUBE).RestrictCablesType = value;
 			}
 		}
 
@@ -166,11 +166,11 @@ namespace Prisarix.Electrica
 		{
 			get
 			{
-				return GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.Tube).RestrictCablesCount;
+				return GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.TUBE).RestrictCablesCount;
 			}
 			set
 			{
-				GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.Tube).RestrictCablesCount = value;
+				GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.TUBE).RestrictCablesCount = value;
 			}
 		}
 
@@ -182,11 +182,11 @@ namespace Prisarix.Electrica
 		{
 			get
 			{
-				return GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.Gutter).RestrictCablesType;
+				return GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.GUTTER).RestrictCablesType;
 			}
 			set
 			{
-				GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.Gutter).RestrictCablesType = value;
+				GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.GUTTER).RestrictCablesType = value;
 			}
 		}
 
@@ -203,11 +203,11 @@ namespace Prisarix.Electrica
 		{
 			get
 			{
-				return GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.Gutter).RestrictCablesCount;
+				return GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.GUTTER).RestrictCablesCount;
 			}
 			set
 			{
-				GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.Gutter).RestrictCablesCount = value;
+				GroomingSettingsStorage.Instance.GetGroomingSettings(ScsCanalTypeEnum.GUTTER).RestrictCablesCount = value;
 			}
 		}
 	}

@@ -27,7 +27,7 @@ namespace Prisarix.Electrica
 		/// </summary>
 		public void SetDefaultValues()
 		{
-			SegmentCableSeparator = ScsSegmentCableSeparatorEnum.Dot;
+			SegmentCableSeparator = ScsSegmentCableSeparatorEnum.DOT;
 			SegmentCableThreadLabel = ScsSegmentCableThreadLabelEnum.First;
 		}
 

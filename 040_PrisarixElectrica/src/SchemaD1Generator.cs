@@ -332,11 +332,11 @@ namespace Prisarix.Electrica
 
             switch (fider.Fider.FiderType)
             {
-                case DbFider.FiderTypeEnum.In:
+                case DbFider.FiderTypeEnum.INPUT_FIDER:
                     return GenerateInputFider(fider, isInput, shell);
-                case DbFider.FiderTypeEnum.Out:
+                case DbFider.FiderTypeEnum.OUTPUT_FIDER:
                     return GenerateOutputFider(elFider, shell);
-                case DbFider.FiderTypeEnum.Section:
+                case DbFider.FiderTypeEnum.SECTION_FIDER:
                     return GenerateSectionFider(elFider, shell);
             }
 
@@ -1010,7 +1010,7 @@ namespace Prisarix.Electrica
             // For an input fider the block of the board that owns it is used instead. This
             // overrides the consumer's schema name when both apply.
             var elFider = thisItem.PropertyObject as ElFider;
-            if (elFider != null && elFider.FiderType == DbFider.FiderTypeEnum.In)
+            if (elFider != null && elFider.FiderType == DbFider.FiderTypeEnum.INPUT_FIDER)
             {
                 var acadBoard = elFider.MainOwner as IShell;
                 comsumerBlockName = acadBoard != null ? acadBoard.SchemaBlockName : string.Empty;
@@ -1158,11 +1158,11 @@ namespace Prisarix.Electrica
 
             switch (fider.FiderType)
             {
-                case DbFider.FiderTypeEnum.In:
+                case DbFider.FiderTypeEnum.INPUT_FIDER:
                     return "IN";
-                case DbFider.FiderTypeEnum.Out:
+                case DbFider.FiderTypeEnum.OUTPUT_FIDER:
                     return "OUT";
-                case DbFider.FiderTypeEnum.Section:
+                case DbFider.FiderTypeEnum.SECTION_FIDER:
                     return "SEC";
             }
 
@@ -1177,9 +1177,9 @@ namespace Prisarix.Electrica
         {
             switch (elFider.FiderFilling)
             {
-                case ElFiderFillingEnum.None:
+                case ElFiderFillingEnum.NONE:
                     return FiderFillingNoneBlockName;
-                case ElFiderFillingEnum.Automat:
+                case ElFiderFillingEnum.AUTOMAT:
                     // For the Automat filling, SafeAutomat and its Db are read without a check. An
                     // automat with a built-in RCD gets the AUTOU block instead of AUTO.
                     if (elFider.SafeAutomat.Db.HasUzo)
@@ -1187,29 +1187,29 @@ namespace Prisarix.Electrica
                         return FiderFillingAutomatWithUzoBlockName;
                     }
                     return FiderFillingAutomatBlockName;
-                case ElFiderFillingEnum.AutomatUzo:
+                case ElFiderFillingEnum.AUTOMAT_UZO:
                     return FiderFillingAutomatUzoBlockName;
-                case ElFiderFillingEnum.AutomatStarter:
+                case ElFiderFillingEnum.AUTOMAT_STARTER:
                     return FiderFillingAutomatStarterBlockName;
-                case ElFiderFillingEnum.Knife:
+                case ElFiderFillingEnum.KNIFE:
                     return FiderFillingKnifeBlockName;
-                case ElFiderFillingEnum.KnifeUzo:
+                case ElFiderFillingEnum.KNIFE_UZO:
                     return FiderFillingKnifeUzoBlockName;
-                case ElFiderFillingEnum.KnifeFuze:
+                case ElFiderFillingEnum.KNIFE_FUSE:
                     return FiderFillingKnifeFuzeBlockName;
-                case ElFiderFillingEnum.Fuze:
+                case ElFiderFillingEnum.FUSE:
                     return FiderFillingFuzeBlockName;
-                case ElFiderFillingEnum.Starter:
+                case ElFiderFillingEnum.STARTER:
                     return FiderFillingStarterBlockName;
-                case ElFiderFillingEnum.FrequencyTransformer:
+                case ElFiderFillingEnum.FREQUENCY_TRANSFORMER:
                     return FiderFillingFrequencyTransformerBlockName;
-                case ElFiderFillingEnum.Uzo:
+                case ElFiderFillingEnum.UZO:
                     return FiderFillingUzoBlockName;
-                case ElFiderFillingEnum.KnifeStarter:
+                case ElFiderFillingEnum.KNIFE_STARTER:
                     return FiderFillingKnifeStarterBlockName;
-                case ElFiderFillingEnum.KnifeAutomat:
+                case ElFiderFillingEnum.KNIFE_AUTOMAT:
                     return FiderFillingKnifeAutomatBlockName;
-                case ElFiderFillingEnum.KnifeAutomatKnife:
+                case ElFiderFillingEnum.KNIFE_AUTOMAT_KNIFE:
                     return FiderFillingKnifeAutomatKnifeBlockName;
                 default:
                     // A new ElFiderFillingEnum value must be mapped here, or schema generation
@@ -1415,7 +1415,7 @@ namespace Prisarix.Electrica
             col["Fider_UserDescription"].WidgetValue = schFider.UserDescription;
             // An outgoing fider with no child fiders and no consumers at all gets a localized
             // placeholder as its consumer name.
-            if (schFider.FiderType == DbFider.FiderTypeEnum.Out && schFider.GetChildren<CaeFider>().IsEmpty())
+            if (schFider.FiderType == DbFider.FiderTypeEnum.OUTPUT_FIDER && schFider.GetChildren<CaeFider>().IsEmpty())
             {
                 if (schFider.FiderSchemaNet == null ||
                     (schFider.FiderSchemaNet.ConsumerElements.Count == 0 &&

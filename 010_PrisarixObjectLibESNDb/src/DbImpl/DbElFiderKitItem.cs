@@ -127,13 +127,13 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 
 				switch (FiderType)
 				{
-					case DbFider.FiderTypeEnum.Input:
+					case DbFider.FiderTypeEnum.INPUT_FIDER:
 						str.Append("[ IN: ");
 						break;
-					case DbFider.FiderTypeEnum.Output:
+					case DbFider.FiderTypeEnum.OUTPUT_FIDER:
 						str.Append("[OUT: ");
 						break;
-					case DbFider.FiderTypeEnum.Section:
+					case DbFider.FiderTypeEnum.SECTION_FIDER:
 						str.Append("[SEC: ");
 						break;
 				}
@@ -218,7 +218,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 			}
 		}
 
-		private DbFider.FiderTypeEnum _fiderType = DbFider.FiderTypeEnum.Output;
+		private DbFider.FiderTypeEnum _fiderType = DbFider.FiderTypeEnum.OUTPUT_FIDER;
 		[PropertyOrder(110)]
 		[DatabaseSerializable]
 		[Property(Text = WireCommonLocalizationDictionary.ТипФидера, Category = ElsLocalizationDictionary.СвойстваФидера)]
@@ -392,11 +392,11 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 			{
 				switch (FiderType)
 				{
-					case DbFider.FiderTypeEnum.Input:
+					case DbFider.FiderTypeEnum.INPUT_FIDER:
 						return ElectricaImages.SafeDevice;
-					case DbFider.FiderTypeEnum.Output:
+					case DbFider.FiderTypeEnum.OUTPUT_FIDER:
 						return ElectricaImages.Group;
-					case DbFider.FiderTypeEnum.Section:
+					case DbFider.FiderTypeEnum.SECTION_FIDER:
 						return ElectricaImages.Section;
 					default:
 						return ElectricaImages.Group;

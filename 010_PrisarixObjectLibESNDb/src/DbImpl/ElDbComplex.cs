@@ -272,7 +272,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         [PropertyOrder(201)]
         [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.КоличествоФаз, DefaultValue = PhaseCountEnum.THREE,
                             Category = PlatformLocalizationDictionary.РасчетныеПараметры)]
-        public PhaseCountEnum PhaseCount { get; set; } = PhaseCountEnum.Three;
+        public PhaseCountEnum PhaseCount { get; set; } = PhaseCountEnum.THREE;
 
         /// <summary>
         /// Возвращает или задает номинальную мощность.

@@ -133,7 +133,7 @@ namespace Prisarix.Electrica.Calc
                 // A consumer with a phase outside these four is counted but adds nothing.
                 switch (consumerEntity.Phase)
                 {
-                    case ElPhaseEnum.abc:
+                    case ElPhaseEnum.ABC:
                         Pabc_inst += consumerEntity.Pnom;
                         Pabc += power / kpd;
                         Qabc += power * consumerEntity.TgPhi / kpd;
@@ -141,19 +141,19 @@ namespace Prisarix.Electrica.Calc
                         QabcComp += consumerEntity.Qnom;
                         break;
 
-                    case ElPhaseEnum.a:
+                    case ElPhaseEnum.A:
                         Pa_inst += consumerEntity.Pnom;
                         Pa += power / kpd;
                         Qa += power * consumerEntity.TgPhi / kpd;
                         break;
 
-                    case ElPhaseEnum.b:
+                    case ElPhaseEnum.B:
                         Pb_inst += consumerEntity.Pnom;
                         Pb += power / kpd;
                         Qb += power * consumerEntity.TgPhi / kpd;
                         break;
 
-                    case ElPhaseEnum.c:
+                    case ElPhaseEnum.C:
                         Pc_inst += consumerEntity.Pnom;
                         Pc += power / kpd;
                         Qc += power * consumerEntity.TgPhi / kpd;

@@ -161,7 +161,7 @@ namespace Prisarix.Electrica.Calc
 			if (CalcObject != null)
 			{
 				if (!(CalcObject is ElFider fider) ||
-				    fider.FiderType != FiderTypeEnum.Input)
+				    fider.FiderType != FiderTypeEnum.INPUT_FIDER)
 				{
 					return false;
 				}

@@ -84,12 +84,12 @@ namespace Prisarix.Electrica
             switch (phase)
             {
                 case ElPhaseEnum.ABC:
-                    return PhaseCountEnum.Three;
+                    return PhaseCountEnum.THREE;
                 case ElPhaseEnum.A:
                 case ElPhaseEnum.B:
                 case ElPhaseEnum.C:
                 case ElPhaseEnum.P:
-                    return PhaseCountEnum.One;
+                    return PhaseCountEnum.ONE;
                 default:
                     throw new Exception("Unknown ElPhaseEnum value");
             }

@@ -143,7 +143,7 @@ namespace Prisarix.Electrica
         /// </summary>
         private void AddFiderToSection(CaeFider fider, ref int curSec, ICollection<IPort> sections, ref ShellBusSection curSection)
         {
-            if (fider.FiderType == FiderTypeEnum.Input)
+            if (fider.FiderType == FiderTypeEnum.INPUT_FIDER)
             {
                 sections.Add(fider);
                 curSec++;
@@ -176,7 +176,7 @@ namespace Prisarix.Electrica
                 var fider = port as CaeFider;
                 // The port-count test reads subPortMaster, so the feeder must also be a port
                 // master; only output feeders with no sub-ports are kept.
-                if (fider != null && fider.FiderType == FiderTypeEnum.Output && subPortMaster.PortList.Count == 0)
+                if (fider != null && fider.FiderType == FiderTypeEnum.OUTPUT_FIDER && subPortMaster.PortList.Count == 0)
                 {
                     rezList.Add(fider);
                 }

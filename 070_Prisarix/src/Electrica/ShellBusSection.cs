@@ -131,7 +131,7 @@ namespace Prisarix.Electrica
 			fider.ShellSecNum = SecNum;
 			// Anything not typed Input counts as an output, including TrainMaster fiders added
 			// directly.
-			if (fider.FiderType == DbFider.FiderTypeEnum.Input)
+			if (fider.FiderType == DbFider.FiderTypeEnum.INPUT_FIDER)
 				InputFiders.Add(fider);
 			else
 				OutputFiders.Add(fider);

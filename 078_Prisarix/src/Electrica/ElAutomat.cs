@@ -403,7 +403,7 @@ public sealed class ElAutomat : ElFiderGadget, IElAutomat, IElAutomatVisibilityP
     
     [Property(Visible = false)]
     public ElInstantKzCurrentChoiseEnum InstantCurrentChoice =>
-        Db?.InstantCurrentChoice ?? ElInstantKzCurrentChoiseEnum.ByCurrent;
+        Db?.InstantCurrentChoice ?? ElInstantKzCurrentChoiseEnum.BY_CURRENT;
 
     [Property(Visible = false)]
     public bool IsErGuard => Db != null && Db.IsElectronicR;
@@ -513,7 +513,7 @@ public sealed class ElAutomat : ElFiderGadget, IElAutomat, IElAutomatVisibilityP
             {
                 s += $"Ki={DoubleParser.ToString(MultiplicityCoefInstant)}   ";
             }
-            if (IsErGuard && InstantCurrentChoice == ElInstantKzCurrentChoiseEnum.ByCurrent)
+            if (IsErGuard && InstantCurrentChoice == ElInstantKzCurrentChoiseEnum.BY_CURRENT)
             {
                 s += $"Ii={DoubleParser.ToString(ReleaseCurrentInstant)}   ";
             }

@@ -476,7 +476,7 @@ namespace Prisarix.Electrica
         /// Список имеющихся выходных финдеров
         /// </summary>
         public List<ICaeFider> OutFiders =>   this.GetAllFidersRecursive().OfType<ICaeFider>()
-            .Where(fider => fider.FiderType == FiderTypeEnum.OUT).ToList();
+            .Where(fider => fider.FiderType == FiderTypeEnum.OUTPUT_FIDER).ToList();
 
         /// <summary>
         /// Выходные фидеры

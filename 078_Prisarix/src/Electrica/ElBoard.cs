@@ -499,7 +499,7 @@ namespace Prisarix.Electrica
             List<ContextMenuCommandItem> menuItems = new List<ContextMenuCommandItem>();
             var addBlockMenuCmd = new ContextMenuCommandItem("_addBlock", ElsLocalizationDictionary.AddBlockMenu.GetLocalizedString(), AddBlock)
             {
-                Image = ElectricaImages.List,
+                Image = ElectricaImages.list,
                 DisplayStyle = ItemDisplayStyle.ImageAndText
             };
             menuItems.Add(addBlockMenuCmd);

@@ -341,7 +341,7 @@ namespace Prisarix.Electrica
                 var res = new List<ElPhaseThread>();
                 // A_B_C gives three phase threads; any other PhaseVal gives exactly one, taken
                 // from ThreadTypeConverter.
-                if (PhaseVal == ElPhaseEnum.A_B_C)
+                if (PhaseVal == ElPhaseEnum.ABC)
                 {
                     res.Add(new ElPhaseThread(parentId, idSlave, ThreadLabel.A));
                     res.Add(new ElPhaseThread(parentId, idSlave, ThreadLabel.B));

@@ -120,7 +120,7 @@ namespace Prisarix.Electrica
 
 			return sb.ToString();
 		}
-		public override PhaseCountEnum ActualPoleCount() => PhaseCountEnum.Three;
+		public override PhaseCountEnum ActualPoleCount() => PhaseCountEnum.THREE;
 
 		public override Enum Image => ElectricaImages.CompensatorReactivePower;
 

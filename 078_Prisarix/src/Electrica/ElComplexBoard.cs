@@ -671,7 +671,7 @@ namespace Prisarix.Electrica
             {
                 var inputFiders = new List<ICaeFider>();
                 GetAllFiders(this, inputFiders);
-                return inputFiders.Where(fider => fider.FiderType == FiderTypeEnum.OUTPUT).ToList();
+                return inputFiders.Where(fider => fider.FiderType == FiderTypeEnum.OUTPUT_FIDER).ToList();
             }
         }
 

@@ -86,7 +86,7 @@ namespace Prisarix.Electrica
 		{
 			if (TechEquip == null)
 			{
-				return PhaseCountEnum.Three;
+				return PhaseCountEnum.THREE;
 			}
 
 			return TechEquip.PhaseCount;

@@ -63,7 +63,7 @@ public sealed class ElCounter : ElFiderGadget {
 	/// The icon stays the counter one even after Initialize switches the gadget type to
 	/// CURRENT_MEASURER.
 	/// </summary>
-	public override Enum Image => ElectricaImages.counter;
+	public override Enum Image => ElectricaImages.Counter;
 
 	/// <summary>
 	/// Количество фаз

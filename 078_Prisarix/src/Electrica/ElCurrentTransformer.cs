@@ -62,7 +62,7 @@ public sealed class ElCurrentTransformer : ElFiderGadget {
 		return DbId;
 	}
 
-	public override Enum Image => ElectricaImages.currentTransformer;
+	public override Enum Image => ElectricaImages.CurrentTransformer;
 
 	/// <summary>
 	/// Количество фаз

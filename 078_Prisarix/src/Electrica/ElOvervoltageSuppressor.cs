@@ -67,7 +67,7 @@ namespace Prisarix.Electrica
                 // Serial connection gives "FV". Every other connection type gives "FVP".
                 switch (CircuitConnectionType)
                 {
-                    case ElCircuitConnectionType.Serial:
+                    case ElCircuitConnectionType.SERIAL:
                         return "FV";
 
                     default:

@@ -141,7 +141,7 @@ namespace Prisarix.Electrica
             {
                 switch (panelFider.FiderType)
                 {
-                    case DbFider.FiderTypeEnum.FiderIn:
+                    case DbFider.FiderTypeEnum.INPUT_FIDER:
                         if (PanelType == PanelTypeEnum.Series)
                         {
                             // A series panel gets a fixed "InP: " label. Other panel types use the
@@ -155,7 +155,7 @@ namespace Prisarix.Electrica
                         }
                         first++;
                         break;
-                    case DbFider.FiderTypeEnum.FiderOut:
+                    case DbFider.FiderTypeEnum.OUTPUT_FIDER:
                         // Direct outgoing feeders restart at 1, so they can repeat numbers already
                         // given in the first loop.
                         panelFider.GroupNumber = prefix + num.ToString();
@@ -180,7 +180,7 @@ namespace Prisarix.Electrica
                 foreach (var item in ContentList)
                 {
                     var fider = item as CaeFider;
-                    if (fider != null && fider.FiderType == DbFider.FiderTypeEnum.FiderIn)
+                    if (fider != null && fider.FiderType == DbFider.FiderTypeEnum.INPUT_FIDER)
                     {
                         list.Add(fider);
                     }
@@ -220,7 +220,7 @@ namespace Prisarix.Electrica
                 {
                     foreach (var fiderOut in ((IAcadObject)icaeFider).GetChildren<CaeFider>())
                     {
-                        if (fiderOut.FiderType == DbFider.FiderTypeEnum.FiderOut)
+                        if (fiderOut.FiderType == DbFider.FiderTypeEnum.OUTPUT_FIDER)
                         {
                             outFidersList.Add(fiderOut);
                         }
@@ -228,7 +228,7 @@ namespace Prisarix.Electrica
                 }
                 foreach (var fiderOut in GetChildren<CaeFider>())
                 {
-                    if (fiderOut.FiderType == DbFider.FiderTypeEnum.FiderOut)
+                    if (fiderOut.FiderType == DbFider.FiderTypeEnum.OUTPUT_FIDER)
                     {
                         outFidersList.Add(fiderOut);
                     }

@@ -148,7 +148,7 @@ namespace Prisarix.Electrica
             // structure ahead of the input structures.
             foreach (var child in childrenList)
             {
-                if (child.FiderType != FiderTypeEnum.Output)
+                if (child.FiderType != FiderTypeEnum.OUTPUT_FIDER)
                     continue;
                 inCaeFiderList.Add(child);
             }
@@ -164,7 +164,7 @@ namespace Prisarix.Electrica
 
             foreach (var child in childrenList)
             {
-                if (child.FiderType != FiderTypeEnum.Input)
+                if (child.FiderType != FiderTypeEnum.INPUT_FIDER)
                     continue;
                 var fider = new ElShellBusFider(child);
                 // On a sub-board every input feeder is marked as a sub input.

@@ -148,12 +148,12 @@ namespace Prisarix.Electrica
             switch (group.FiderType)
             {
                 // Input and Second numbers never take the prefix.
-                case FiderTypeEnum.Input:
+                case FiderTypeEnum.INPUT_FIDER:
                     _counterIn++;
                     group.GroupNumber = _counterIn.ToString();
                     break;
 
-                case FiderTypeEnum.Output:
+                case FiderTypeEnum.OUTPUT_FIDER:
                     // Output feeders with children count on a separate counter from plain outputs,
                     // so both sequences start at prefix+1; e.g. prefix "N" with one parent output
                     // and two plain ones gives N1, N1, N2.
@@ -183,7 +183,7 @@ namespace Prisarix.Electrica
                 foreach (IAcadObject obj in ContentList)
                 {
                     var fider = obj as CaeFider;
-                    if (fider != null && fider.FiderType == FiderTypeEnum.Input)
+                    if (fider != null && fider.FiderType == FiderTypeEnum.INPUT_FIDER)
                         inFiderList.Add(fider);
                 }
 
@@ -202,7 +202,7 @@ namespace Prisarix.Electrica
             foreach (var child in childrenList)
             {
                 var modelFider = new ElShellBusFider(child);
-                if (child.FiderType == FiderTypeEnum.Input && child.GetChildren<CaeFider>().Count > 0)
+                if (child.FiderType == FiderTypeEnum.INPUT_FIDER && child.GetChildren<CaeFider>().Count > 0)
                     modelFider.IsSubInput = true;
                 structureItem.Fiders.Add(modelFider);
             }

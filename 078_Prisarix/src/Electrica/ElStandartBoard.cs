@@ -143,12 +143,12 @@ namespace Prisarix.Electrica
                 // Feeders of any other type keep their existing GroupNumber.
                 switch (fider.FiderType)
                 {
-                    case FiderTypeEnum.Input:
+                    case FiderTypeEnum.INPUT_FIDER:
                         inputCounter++;
                         fider.GroupNumber = inputCounter.ToString();
                         break;
 
-                    case FiderTypeEnum.Output:
+                    case FiderTypeEnum.OUTPUT_FIDER:
                         outputCounter++;
                         fider.GroupNumber = prefix + outputCounter.ToString();
                         break;
@@ -168,7 +168,7 @@ namespace Prisarix.Electrica
                 List<ICaeFider> inFiderList = new List<ICaeFider>();
                 foreach (IAcadObject obj in ContentList)
                 {
-                    if (!(obj is CaeFider) || ((CaeFider)obj).FiderType != FiderTypeEnum.Input) continue;
+                    if (!(obj is CaeFider) || ((CaeFider)obj).FiderType != FiderTypeEnum.INPUT_FIDER) continue;
                     inFiderList.Add(obj as CaeFider);
                 }
 

@@ -84,7 +84,7 @@ namespace Prisarix.Electrica
             }
         }
 
-        public override Enum Image => ElectricaImages.UZO;
+        public override Enum Image => ElectricaImages.Uzo;
         public override string FiderGadgetCode => "QD";
 
         [PropertyOrder(101)]

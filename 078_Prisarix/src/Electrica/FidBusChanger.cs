@@ -163,7 +163,7 @@ namespace Prisarix.Electrica {
         private void FillLineBusDbFiders(IEnumerable<DbElFiderKitItem> fiderList, bool isOutOnly) {
             _1PDbFiders.Clear();
             _3PDbFiders.Clear();
-            foreach(var fid in fiderList.Where(fidIter => !isOutOnly || fidIter.FiderType == DbFider.FiderTypeEnum.Out)) {
+            foreach(var fid in fiderList.Where(fidIter => !isOutOnly || fidIter.FiderType == DbFider.FiderTypeEnum.OUTPUT_FIDER)) {
                 if(fid.PoleCount == DbFider.PhaseCountEnum._1)
                     _1PDbFiders.Add(fid);
                 if(fid.PoleCount == DbFider.PhaseCountEnum._2)

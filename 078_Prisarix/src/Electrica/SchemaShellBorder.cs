@@ -43,7 +43,7 @@ namespace Prisarix.Electrica
             {
                 var busFider = new ElShellBusFider(fider);
                 Fiders.Add(busFider);
-                if (fider.FiderType == DbFider.FiderTypeEnum.FiderTypeInput)
+                if (fider.FiderType == DbFider.FiderTypeEnum.INPUT_FIDER)
                     busFider.IsSubInput = isSubInput;
             }
         }

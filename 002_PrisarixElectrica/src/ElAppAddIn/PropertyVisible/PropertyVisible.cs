@@ -57,7 +57,7 @@ public class PropertyVisible
         }
 
         public bool Visible =>
-            ((IFiderTypeProvider)_fiderProvider.EsnFider).FiderType == DbFider.FiderTypeEnum.Output;
+            ((IFiderTypeProvider)_fiderProvider.EsnFider).FiderType == DbFider.FiderTypeEnum.OUTPUT_FIDER;
     }
 
 
@@ -298,14 +298,14 @@ public class PropertyVisible
             _fiderProvider.EsnFider.FiderFilling switch
             {
                 ElFiderFillingEnum.ReleaseBreaker or
-                    ElFiderFillingEnum.SafeAutomat or
+                    ElFiderFillingEnum.AUTOMAT or
                     ElFiderFillingEnum.Contactor or
                     ElFiderFillingEnum.OverloadBreaker or
                     ElFiderFillingEnum.AlphaOverloadBreaker or
                     ElFiderFillingEnum.Push or
                     ElFiderFillingEnum.AlphaPush => (_fiderProvider.EsnFider?.SafeAutomat?.Db?.IsHeatR ?? false) &&
                                                     ((IFiderTypeProvider)_fiderProvider.EsnFider).FiderType ==
-                                                    DbFider.FiderTypeEnum.Output,
+                                                    DbFider.FiderTypeEnum.OUTPUT_FIDER,
                 ElFiderFillingEnum.KnifeSwitch => false,
                 ElFiderFillingEnum.HighVoltageBreaker => false,
                 ElFiderFillingEnum.VacuumBreaker => false,

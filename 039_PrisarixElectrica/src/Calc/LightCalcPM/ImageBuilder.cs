@@ -132,7 +132,7 @@ public sealed class ImageBuilder
             {
                 DrawAmplitudePoints(graphics);
             }
-            else if (Settings.IsolineDrawMode == IsolineDrawMode.IsoLines)
+            else if (Settings.IsolineDrawMode == IsolineDrawMode.Isolines)
             {
                 DrawIsoLines(graphics);
             }

@@ -18,7 +18,7 @@ namespace Prisarix.Electrica.Calc.PcCalc
 			// Keyed by main-equipment id. The first reserve listing an id becomes that entry's own
 			// consumer, and later reserves are appended.
 			var reserveInfoDictionary = new Dictionary<double, ReserveInfo>();
-			foreach (ElConsumerData consumerData in collection.OfType<ElConsumerData>().Where(cd => cd.TechEquip?.PurposeWorkMode == PurposeWorkEnum.Reserve))
+			foreach (ElConsumerData consumerData in collection.OfType<ElConsumerData>().Where(cd => cd.TechEquip?.PurposeWorkMode == PurposeWorkEnum.RESERVE))
 			{
 				foreach (double id in consumerData.TechEquip.ReservedListIds)
 				{
@@ -29,7 +29,7 @@ namespace Prisarix.Electrica.Calc.PcCalc
 				}
 			}
 
-			foreach (ElConsumerData consumerData in collection.OfType<ElConsumerData>().Where(cd => cd.TechEquip != null && cd.TechEquip.PurposeWorkMode != PurposeWorkEnum.Reserve))
+			foreach (ElConsumerData consumerData in collection.OfType<ElConsumerData>().Where(cd => cd.TechEquip != null && cd.TechEquip.PurposeWorkMode != PurposeWorkEnum.RESERVE))
 			{
 				// Only non-reserve equipment whose UnicId was listed by some reserve counts as a
 				// found main consumer.

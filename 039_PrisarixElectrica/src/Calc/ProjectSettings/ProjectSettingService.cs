@@ -347,7 +347,7 @@ namespace Prisarix.Electrica.Calc.ProjectSettings
 			}
 			switch (group.BoardDistributionType)
 			{
-				case BoardDistributionType.DistributionBoard:
+				case BoardDistributionType.DISTRIBUTION_BOARD:
 					return CableSettings.CabelProperties.RoundDistributionCables;
 				case BoardDistributionType.PowerRack:
 					return CableSettings.CabelProperties.RoundPowerCables;

@@ -89,7 +89,7 @@ public sealed class ElCableSupplyRegisterReport : ReportDocument, IReportUpdater
     /// <summary>
     /// Only the Cable support type is shown in this register.
     /// </summary>
-    public ScsCanalTypeFlaggedEnum ShowCableSupports => ScsCanalTypeFlaggedEnum.Cable;
+    public ScsCanalTypeFlaggedEnum ShowCableSupports => ScsCanalTypeFlaggedEnum.CABLE;
 
     public bool AggregateSameCabelSupports => false;
 

@@ -263,7 +263,7 @@ namespace Prisarix.ObjectLib.ESN.ElContours
         [Property(Text = WireCommonLocalizationDictionary.EnvExplCategory, Category = WireCommonLocalizationDictionary.EnvCategory)]
         [RoomExplField(Text = WireCommonLocalizationDictionary.EnvExplCategory)]
         [EnableDocEnumDisplayName]
-        public EnvExplCategoryEnum EnvExplCategory { get; set; } = EnvExplCategoryEnum.NotExplosion;
+        public EnvExplCategoryEnum EnvExplCategory { get; set; } = EnvExplCategoryEnum.Not_explosion;
 
         [PropertyOrder(203)]
         [UgoProperty]
@@ -332,7 +332,7 @@ namespace Prisarix.ObjectLib.ESN.ElContours
                 Contour.RoomHeightMm).AppendLine();
             // Mixture category and group appear only for explosive rooms. Non-explosive rooms get
             // a shorter line.
-            if (EnvExplCategory != EnvExplCategoryEnum.NotExplosion)
+            if (EnvExplCategory != EnvExplCategoryEnum.Not_explosion)
             {
                 result.AppendFormat(LocalizationManagerExtension.GetLocalizedString(WireCommonLocalizationDictionary.EnvWindowsTooltipExpl),
                     EnumManager.GetStringValue(EnvExplCategory.GetType(), EnvExplCategory),
@@ -531,7 +531,7 @@ namespace Prisarix.ObjectLib.ESN.ElContours
             {
                 // Mixture category and group matter only for explosive rooms. Otherwise a dash is
                 // shown.
-                if (EnvExplCategory == EnvExplCategoryEnum.NotExplosion) return "-";
+                if (EnvExplCategory == EnvExplCategoryEnum.Not_explosion) return "-";
                 return EnumManager.GetStringValue(EnvExplosionMixtureCategory) + ", " + EnumManager.GetStringValue(EnvExplosionMixtureGroup);
             }
             // The value is derived, so assignments are ignored. The setter exists only so the

@@ -36,7 +36,7 @@ namespace Prisarix.ObjectLib.ESN.LumRoomData
         public IReadOnlyList<PropertyGridButtonCommandItem> GetButtons(IReadOnlyList<object> selection)
         {
             // Other application types never get this button.
-            if (ApplicationInformation.ApplicationType != ApplicationTypeEnum.Toolware)
+            if (ApplicationInformation.ApplicationType != ApplicationTypeEnum.Electrica)
             {
                 return System.Array.Empty<PropertyGridButtonCommandItem>();
             }

@@ -35,7 +35,7 @@ public sealed class ScsLumRoomDataMenu : IPropertyGridMenuProvider
     {
         // The button is offered only in the Upp application type; elsewhere the list is always
         // empty.
-        if (ApplicationInformation.ApplicationType != ApplicationTypeEnum.Upp)
+        if (ApplicationInformation.ApplicationType != ApplicationTypeEnum.Electrica)
             return new List<PropertyGridButtonCommandItem>();
 
         var buttonCommands = new List<PropertyGridButtonCommandItem>();

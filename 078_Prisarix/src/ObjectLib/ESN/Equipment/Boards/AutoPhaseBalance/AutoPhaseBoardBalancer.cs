@@ -151,7 +151,7 @@ public sealed class AutoPhaseBoardBalancer : CwComponent, IAutoPhaseBoardBalance
     {
         var power = masterFider.GetPowerCalculations(CalcMode.Full);
         var maxData = power.GetMaxCalculationData<Electrica.Calc.IPowerCalcData>();
-        return maxData.PowerCalculationMode == PowerCalculationMode.TECH_EMERGENCY;
+        return maxData.PowerCalculationMode == PowerCalculationMode.TechEmergency;
     }
 
     /// <summary>

@@ -61,7 +61,7 @@ namespace Prisarix.ObjectLib.ESN.Equipment.Fiders.PropertyVisible
             /// <summary>
             /// Visible only for output feeders, and any other feeder type hides the property.
             /// </summary>
-            public bool Visible => _fider.FiderType == WireCommon.Db.DbFider.FiderTypeEnum.OutputFider;
+            public bool Visible => _fider.FiderType == WireCommon.Db.DbFider.FiderTypeEnum.OUTPUT_FIDER;
 
             #endregion IFilterPropertyProvider Members
         }
@@ -83,7 +83,7 @@ namespace Prisarix.ObjectLib.ESN.Equipment.Fiders.PropertyVisible
 
             #region IFilterPropertyProvider Members
 
-            public bool Visible => _fider.FiderType == WireCommon.Db.DbFider.FiderTypeEnum.OutputFider;
+            public bool Visible => _fider.FiderType == WireCommon.Db.DbFider.FiderTypeEnum.OUTPUT_FIDER;
 
             #endregion IFilterPropertyProvider Members
         }
