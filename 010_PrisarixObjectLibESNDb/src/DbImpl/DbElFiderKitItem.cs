@@ -28,7 +28,7 @@ using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 {
 	[ItemSerializable]
-	[StructureComposePropertyCustomControl(typeof(Prisarix.Controls.UI.RectPropertyControl.RectPropertyControl))]
+	[StructureComposePropertyCustomControl(typeof(RectPropertyControl))]
 	[RectPropertyGridMenuProvider(typeof(DbElFiderKitItemRectMenu))]
 	public sealed class DbElFiderKitItem : DbKitItem, IRectPropertyItem
 	{
@@ -127,13 +127,13 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 
 				switch (FiderType)
 				{
-					case DbFider.FiderTypeEnum.Input:
+					case DbFider.FiderTypeEnum.INPUT_FIDER:
 						str.Append("[ IN: ");
 						break;
-					case DbFider.FiderTypeEnum.Output:
+					case DbFider.FiderTypeEnum.OUTPUT_FIDER:
 						str.Append("[OUT: ");
 						break;
-					case DbFider.FiderTypeEnum.Section:
+					case DbFider.FiderTypeEnum.SECTION_FIDER:
 						str.Append("[SEC: ");
 						break;
 				}
@@ -218,7 +218,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 			}
 		}
 
-		private DbFider.FiderTypeEnum _fiderType = DbFider.FiderTypeEnum.Output;
+		private DbFider.FiderTypeEnum _fiderType = DbFider.FiderTypeEnum.OUTPUT_FIDER;
 		[PropertyOrder(110)]
 		[DatabaseSerializable]
 		[Property(Text = WireCommonLocalizationDictionary.ТипФидера, Category = ElsLocalizationDictionary.СвойстваФидера)]
@@ -253,25 +253,25 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 		/// kept as child gadgets, and AddNewFiderKitItem reads these properties on a DbElFider to
 		/// build those gadgets.
 		/// </summary>
-		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.Reference, Obsolete = true)]
+		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
 		[Obsolete]
 		public DbElAutomat SafeAutomat { get; set; }
 
-		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.Reference, Obsolete = true)]
+		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
 		[Obsolete]
 		public DbElSafeDevice SafeFuse { get; set; }
 
-		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.Reference, Obsolete = true)]
+		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
 		[Obsolete]
 		public DbElKnifeSwitch KnifeSwitch { get; set; }
-		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.Reference, Obsolete = true)]
+		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
 		[Obsolete]
 		public DbElStarter Starter { get; set; }
-		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.Reference, Obsolete = true)]
+		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
 		[Obsolete]
 		public DbElUzo Uzo { get; set; }
 
-		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.Reference, Obsolete = true)]
+		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
 		[Obsolete]
 		public DbElFrequenceTransformer FrequenceTransformer { get; set; }
 
@@ -392,11 +392,11 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 			{
 				switch (FiderType)
 				{
-					case DbFider.FiderTypeEnum.Input:
+					case DbFider.FiderTypeEnum.INPUT_FIDER:
 						return ElectricaImages.SafeDevice;
-					case DbFider.FiderTypeEnum.Output:
+					case DbFider.FiderTypeEnum.OUTPUT_FIDER:
 						return ElectricaImages.Group;
-					case DbFider.FiderTypeEnum.Section:
+					case DbFider.FiderTypeEnum.SECTION_FIDER:
 						return ElectricaImages.Section;
 					default:
 						return ElectricaImages.Group;

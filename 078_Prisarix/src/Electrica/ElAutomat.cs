@@ -2,11 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
-using Evos.Api.Common.Families.Utilities;
 using Prisarix.Acad;
 using Prisarix.CAE.Model.BoM.Spec;
-using Prisarix.Cad.Model;
-using Prisarix.Common.BIM.ValueObjects;
 using Prisarix.Common.Extensions;
 using Prisarix.Data;
 using Prisarix.Electrica;
@@ -406,7 +403,7 @@ public sealed class ElAutomat : ElFiderGadget, IElAutomat, IElAutomatVisibilityP
     
     [Property(Visible = false)]
     public ElInstantKzCurrentChoiseEnum InstantCurrentChoice =>
-        Db?.InstantCurrentChoice ?? ElInstantKzCurrentChoiseEnum.ByCurrent;
+        Db?.InstantCurrentChoice ?? ElInstantKzCurrentChoiseEnum.BY_CURRENT;
 
     [Property(Visible = false)]
     public bool IsErGuard => Db != null && Db.IsElectronicR;
@@ -516,7 +513,7 @@ public sealed class ElAutomat : ElFiderGadget, IElAutomat, IElAutomatVisibilityP
             {
                 s += $"Ki={DoubleParser.ToString(MultiplicityCoefInstant)}   ";
             }
-            if (IsErGuard && InstantCurrentChoice == ElInstantKzCurrentChoiseEnum.ByCurrent)
+            if (IsErGuard && InstantCurrentChoice == ElInstantKzCurrentChoiseEnum.BY_CURRENT)
             {
                 s += $"Ii={DoubleParser.ToString(ReleaseCurrentInstant)}   ";
             }

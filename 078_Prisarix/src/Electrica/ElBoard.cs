@@ -9,20 +9,16 @@ using Evos.Api.Common.Families;
 using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.Acad.Objects;
-using Prisarix.Cad.Model;
 using Prisarix.CAE;
 using Prisarix.CAE.Db.DbMaterialSet;
 using Prisarix.CAE.Db.Evos.Attributes;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.Markers;
-using Prisarix.CAE.UI.Catalogs.DefaultCatalog.UI;
 using Prisarix.CAE.UI.Markable;
 using Prisarix.Common.Extensions;
 using Prisarix.Data;
 using Prisarix.Data.UI;
-using Prisarix.DataBase.Access;
-using Prisarix.DataBase.Access.Dao;
 using Prisarix.Electrica.Localization;
 using Prisarix.Extensions;
 using Prisarix.Graphic;
@@ -41,8 +37,6 @@ using Prisarix.Studio.Tree;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
-using Prisarix.CAE.Model.BoM.Impl;
-using Prisarix.CAE.Impl;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
 using Prisarix.Utils.Point3d;
 using IContainer = Prisarix.Platform.Platform.IContainer;
@@ -505,7 +499,7 @@ namespace Prisarix.Electrica
             List<ContextMenuCommandItem> menuItems = new List<ContextMenuCommandItem>();
             var addBlockMenuCmd = new ContextMenuCommandItem("_addBlock", ElsLocalizationDictionary.AddBlockMenu.GetLocalizedString(), AddBlock)
             {
-                Image = ElectricaImages.List,
+                Image = ElectricaImages.list,
                 DisplayStyle = ItemDisplayStyle.ImageAndText
             };
             menuItems.Add(addBlockMenuCmd);

@@ -3,30 +3,20 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Text;
-using Evos.Api.Common.Families.Extensions;
 using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.Acad.Objects;
 using Prisarix.Acad.Objects.DefaultDataSetter;
-using Prisarix.Cad.Impl.GraphObjects.ViewParts.Modifiers;
-using Prisarix.Cad.Model.ColorService;
 using Prisarix.CAE;
-using Prisarix.CAE.Command.Pointers;
-using Prisarix.CAE.Command.Ugo.UgoImages;
 using Prisarix.CAE.Composer;
 using Prisarix.CAE.Db.DbObjects;
 using Prisarix.CAE.Db.Evos;
 using Prisarix.CAE.Db.Evos.Attributes;
-using Prisarix.CAE.Db.Evos.Publishers;
-using Prisarix.CAE.Evos.Services.ProductInstanceFactory;
 using Prisarix.CAE.Evos.Services.ProductInstancePublishers;
-using Prisarix.CAE.Evos.Services.ProductInstancePublishing;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Model.BoM.Spec;
-using Prisarix.CAE.Model.Instance.DbService;
 using Prisarix.CAE.Model.Markable;
 using Prisarix.CAE.Model.Markers;
-using Prisarix.Common.Collections.WriteProtected;
 using Prisarix.Common.Extensions;
 using Prisarix.Data;
 using Prisarix.Data.UI;
@@ -48,9 +38,7 @@ using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
-using Element = Prisarix.Acad.Objects.Element;
 using IPort = Prisarix.CAE.IPort;
-using IPortPinDb = Prisarix.ObjectLib.WireCommon.ObjInfo.IPortPinDb;
 using I3DObjectView = Prisarix.Acad.I3DObjectView;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 
@@ -353,7 +341,7 @@ namespace Prisarix.Electrica
                 var res = new List<ElPhaseThread>();
                 // A_B_C gives three phase threads; any other PhaseVal gives exactly one, taken
                 // from ThreadTypeConverter.
-                if (PhaseVal == ElPhaseEnum.A_B_C)
+                if (PhaseVal == ElPhaseEnum.ABC)
                 {
                     res.Add(new ElPhaseThread(parentId, idSlave, ThreadLabel.A));
                     res.Add(new ElPhaseThread(parentId, idSlave, ThreadLabel.B));

@@ -8,7 +8,6 @@ using System.ComponentModel;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Objects;
-using Prisarix.Acad.Surface;
 using Prisarix.Acad.UgoEditor;
 using Prisarix.CAE;
 using Prisarix.CAE.Composer;
@@ -49,7 +48,6 @@ using Prisarix.Utils;
 using Object=Prisarix.Acad.IAcadObject;
 using Prisarix.ObjectLib.WireCommon;
 using Prisarix.Studio.Utils;
-using Prisarix.Acad.Toolware.Common;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.Studio.Localization;
 using Prisarix.CAE.Localization;
@@ -673,7 +671,7 @@ namespace Prisarix.Electrica
             {
                 var inputFiders = new List<ICaeFider>();
                 GetAllFiders(this, inputFiders);
-                return inputFiders.Where(fider => fider.FiderType == FiderTypeEnum.OUTPUT).ToList();
+                return inputFiders.Where(fider => fider.FiderType == FiderTypeEnum.OUTPUT_FIDER).ToList();
             }
         }
 
