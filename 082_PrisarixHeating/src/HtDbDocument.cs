@@ -6,7 +6,6 @@ namespace Prisarix.Heating
 {
     using System.Reflection;
     using Heating.AddIn;
-    using Heating.AddIn.Reports;
 
     [Document(Name = "Отопление",
               Category = DataBaseLocalizationDictionary.Базы_Данных,

@@ -2,7 +2,7 @@ namespace Prisarix.Heating
 {
     using Heating.AddIn;
     using Heating.AddIn.Localization;
-    using Heating.AddIn.Reports;
+    using Images = Heating.AddIn.Images;
     using Prisarix.Platform;
     using Prisarix.Platform.Localization;
     using Prisarix.CAE.Project;

@@ -2,7 +2,6 @@ using System;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Graphic.DrawStyles;
-using Prisarix.Acad.Common.Extensions;
 using Prisarix.Common.Nets;
 using Prisarix.CAE.Localization;
 using Prisarix.Platform.Localization;
@@ -11,7 +10,6 @@ using Prisarix.Piping.Common.Localization;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio;
 using Prisarix.Data;
-using Prisarix.Common.Arms.Attributes;
 using Prisarix.Acad.BuildingModel.ModelObjectsViews;
 
 namespace Prisarix.Heating.Nets;

@@ -1,7 +1,6 @@
 using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
-using Prisarix.Acad.DrawModelStore;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.Common.Nets;
 using Prisarix.Data;

@@ -1,10 +1,8 @@
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
-using Prisarix.Acad.DrawModelStore;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.Common.Nets;
 using Prisarix.CAE.Module;
-using Prisarix.Common.Nets.Call;
 using Prisarix.Acad.Objects;
 using Prisarix.Data;
 using Prisarix.Extensions;
@@ -20,7 +18,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Text;
 using Prisarix.Utils.Point3d;
-using Prisarix.Common.BIM.ValueObjects;
 
 namespace Prisarix.Heating.Nets;
 
@@ -70,7 +67,7 @@ public sealed class HeatingOutput : HeatingInOut, IHeatingOutput, IBuildingModel
   /// <summary>
   ///   Метод получения объекта модели здания
   /// </summary>
-  public List<IBuildingModelObject> GenerateModelObjects()
+  public List<IBuildingModelObject> GenerateModelObjects(BuildingModelContext context)
   {
     // Without symbol data no model can be built, so the export yields an empty list instead of
     // failing.

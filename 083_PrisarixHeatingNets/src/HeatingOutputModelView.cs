@@ -1,6 +1,5 @@
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
-using Prisarix.Acad.DrawModelStore;
 using Prisarix.Heating.Nets.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;

@@ -8,7 +8,6 @@ using Common.Nets;
 using Prisarix.CAE.Model.Markers;
 using Data;
 using Kit.Reflection;
-using Studio.Tree;
 using Prisarix.Studio.Tree;
 
 /// <summary>
@@ -39,5 +38,8 @@ public enum Images
     mainRing,
 
     /// <summary> Малое кольцо. </summary>
-    smallRing
+    smallRing,
+
+    /// <summary> Котёл (колонна). </summary>
+    ColumnCase
 }

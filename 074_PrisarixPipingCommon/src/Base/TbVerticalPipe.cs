@@ -2,7 +2,6 @@ using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.NetBuilder;
-using Prisarix.Acad.VersionExport;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.Common.Guard;
 using Prisarix.Data;
@@ -10,21 +9,16 @@ using Prisarix.Kit;
 using Prisarix.Piping.Common.Equipment;
 using Prisarix.Piping.Common.Ifaces;
 using Prisarix.Piping.Common.Localization;
-using Prisarix.Piping.Common.Markers;
 using Prisarix.Piping.Common.Module;
-using Prisarix.Piping.Common.Nets;
 using Prisarix.Piping.Common.Pipes;
 using Prisarix.Piping.Common.WaterSystems;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.Platform;
 using Prisarix.Studio.DocCore;
 using Prisarix.Utils;
-using Prisarix.Utils.Math;
 using Prisarix.Utils.Point3d;
 using Prisarix.WS;
 using Prisarix.WS.DbObjects;
-using StudioPiping3D.Model.Converters;
-using StudioPiping3D.Model.Converters.VerticalTrace;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -172,7 +166,7 @@ namespace Prisarix.Piping.Common.Base
             return GetPositionByThreadId(connList, threadId);
         }
 
-        public override List<IBuildingModelObject> GenerateModelObjects()
+        public override List<IBuildingModelObject> GenerateModelObjects(BuildingModelContext context)
         {
             var result = new List<IBuildingModelObject>();
             var connList = GetConnectedTraces();

@@ -11,7 +11,6 @@ using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.BuildingModel.ModelObjects;
 using Prisarix.Acad.Localization;
 using Prisarix.Acad.Net;
-using Prisarix.Acad.SaveObjects;
 using Prisarix.Acad.VerticalStructures.IFaces;
 using Prisarix.CAE.Db.Evos.Attributes;
 using Prisarix.CAE.Desing;
@@ -20,13 +19,10 @@ using Prisarix.CAE.Localization;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Db.Evos.Services;
 using Prisarix.CAE.Db.Evos.Services.ProductDatabaseProviders;
-using Prisarix.CAE.Model.BoM.Associators;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.CAE.Module;
 using Prisarix.CAE.Report.Specification;
-using Prisarix.Common.IsTypePattern;
-using Prisarix.Cosmoplan.Common.Ifaces;
 using Prisarix.Data.UI;
 using Prisarix.Common.Extensions;
 using Prisarix.Common.Guard;
@@ -230,7 +226,7 @@ namespace Prisarix.Piping.Common.Base
 			return new List<IViewPart>() { new SphereViewPart(new Point3d(0, 0, Height), 1, string.Empty) };
 		}
 
-		public List<IBuildingModelObject> GenerateModelObjects()
+		public List<IBuildingModelObject> GenerateModelObjects(BuildingModelContext context)
 		{
 			if (FittingType == TbFittingType.None)
 				return new List<IBuildingModelObject>();

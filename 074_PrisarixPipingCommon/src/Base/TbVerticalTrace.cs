@@ -3,10 +3,8 @@ using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Module;
 using Prisarix.Acad.NetBuilder;
 using Prisarix.Acad.Objects;
-using Prisarix.Acad.UgoProperties;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Model.Markers;
-using Prisarix.Cad.Toolware;
 using Prisarix.Common.Guard;
 using Prisarix.Common.Nets;
 using Prisarix.Data;
@@ -24,14 +22,11 @@ using Prisarix.Reflection;
 using Prisarix.Utils;
 using Prisarix.WS;
 using Prisarix.WS.DbObjects;
-using Prisarix.WS.Model;
-using Prisarix.WS.Module;
 using Prisarix.Studio.DocCore;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using Prisarix.Graphic.Utils;
 using Prisarix.Studio;
 using Prisarix.Utils.Point3d;
 using Prisarix.Piping.Common.Localization;
@@ -572,7 +567,7 @@ public class TbVerticalTrace : AcadVerticalTrace, IStructureCompose, ITubeSystem
 		SetCenter3DHeight(LowEndHeightMm);
 	}
 
-	public override List<IBuildingModelObject> GenerateModelObjects()
+	public override List<IBuildingModelObject> GenerateModelObjects(BuildingModelContext context)
 	{
 		return GenerateStructureBuildingModelObjects();
 	}

@@ -19,8 +19,6 @@ using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.Common.Guard;
 using Prisarix.Data.UI;
 using Prisarix.Extensions;
-using Prisarix.Graphic.Model;
-using Prisarix.Graphic.ModelHelpers;
 using Prisarix.Heating;
 using Prisarix.Kit.Reflection;
 using Prisarix.Platform.FormExtension;
@@ -341,7 +339,7 @@ namespace Prisarix.Piping.Common.Base
         /// <summary>
         /// Создать объекты модели
         /// </summary>
-        public override List<IBuildingModelObject> GenerateModelObjects()
+        public override List<IBuildingModelObject> GenerateModelObjects(BuildingModelContext context)
         {
             var buildingModelObjects = new List<IBuildingModelObject>();
 

@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
-using Prisarix.Acad.Buses;
-using Prisarix.Pipes;
 using Prisarix.Piping.Common.Ifaces;
 using Prisarix.Utils;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Prisarix.Api.Model;
 using Prisarix.Studio;
 using Prisarix.WS;
 

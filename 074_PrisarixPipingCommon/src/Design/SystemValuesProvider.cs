@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Prisarix.Api.Model;
 using Prisarix.Piping.Common.Ifaces;
 using Prisarix.Studio;
 using Prisarix.Utils;

@@ -1,4 +1,5 @@
 using Prisarix.WS.DbObjects;
+using Prisarix.PipingDB.Valves;
 
 namespace Prisarix.Piping.Common.Equipment
 {

@@ -34,7 +34,7 @@ using Prisarix.Studio;
 using Prisarix.Studio.DocCore;
 using Prisarix.WS;
 using Prisarix.WS.DbObjects;
-using Prisarix.WS.Registry.CustomArea.Tags;
+using Prisarix.PipingDB.Valves;
 
 namespace Prisarix.Piping.Common.Equipment
 {

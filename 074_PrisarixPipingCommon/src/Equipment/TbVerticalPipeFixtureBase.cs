@@ -30,7 +30,6 @@ using Prisarix.Kit;
 using Prisarix.Kit.Editors;
 using Prisarix.Kit.Reflection;
 using Prisarix.Piping.Common.Base;
-using Prisarix.Piping.Common.BuildingModel.ModelObjects;
 using Prisarix.Piping.Common.Fixture;
 using Prisarix.Piping.Common.Ifaces;
 using Prisarix.Piping.Common.Localization;
@@ -371,7 +370,7 @@ public abstract class TbVerticalPipeFixtureBase : VerticalStructDevice, IBuildin
     /// Builds the export model. It returns an empty list when the scheme symbol name is not found
     /// in the settings.
     /// </summary>
-    public List<IBuildingModelObject> GenerateModelObjects()
+    public List<IBuildingModelObject> GenerateModelObjects(BuildingModelContext context)
     {
         var result = new List<IBuildingModelObject>();
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using JetBrains.Annotations;
 using Prisarix.Acad;
-using Prisarix.Acad.AcadTools;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.Common.Nets;
@@ -20,13 +19,14 @@ using Prisarix.Utils.Geometry;
 using Prisarix.Utils.Point3d;
 using Prisarix.WS;
 using Prisarix.WS.DbObjects;
+using Prisarix.Acad.Objects;
 
 namespace Prisarix.Piping.Common.Fitting;
 
 /// <summary>Муфта</summary>
 [UgoType(6048, Text = PipingDBLocalizationDictionary.Муфта, Version = Version)]
 [NoteTable(Text = PipingDBLocalizationDictionary.Муфта)]
-public sealed class Reducer : TbFittingBase, ITbObject
+public sealed class Reducer : TbFittingBase, ITbObject, IAutoOrientedObject
 {
     #region  Fields
 

@@ -4,7 +4,6 @@ using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.BuildingModel.ModelObjects;
-using Prisarix.Acad.Model;
 using Prisarix.Acad.Module;
 using Prisarix.Acad.Objects;
 using Prisarix.CAE;
@@ -20,7 +19,6 @@ using Prisarix.Piping.Common.Localization;
 using Prisarix.PipingDB;
 using Prisarix.PipingDB.Fittings.Joints;
 using Prisarix.Platform.Localization;
-using Prisarix.Reflection.PropertiesGridIntegration;
 using Prisarix.Studio;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Utils;
@@ -36,7 +34,7 @@ namespace Prisarix.Piping.Common.Fitting;
 [NoteTableAttribute(Text = CaeProjectLocalizationDictionary.Отвод)]
 [UgoTypeAttribute(6016, Version = TbFitting.Version,
     Text = CaeProjectLocalizationDictionary.Отвод, IsShowInPropPage = false)]
-public sealed class TbFitting : TbFittingBase, ITbObject, IFitting, ICustomModelObjectTypeDefinition
+public sealed class TbFitting : TbFittingBase, ITbObject, IFitting, ICustomModelObjectTypeDefinition, IStructureCompose, IAutoOrientedObject
 {
     public const int Version = 12;
 

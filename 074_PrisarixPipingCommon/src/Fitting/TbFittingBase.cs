@@ -8,10 +8,8 @@ using Prisarix.Acad;
 using Prisarix.Acad._3D;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Cad.CadObjects;
-using Prisarix.Acad.Controls.ObjectPropertyGrid;
 using Prisarix.Acad.Localization;
 using Prisarix.CAE.Db.Evos.Attributes;
-using Prisarix.CAE.Db.UI;
 using Prisarix.CAE.Desing;
 using Prisarix.CAE.Evos.Services.ProductInstancePublishers;
 using Prisarix.CAE.Model.BoM;
@@ -47,7 +45,7 @@ namespace Prisarix.Piping.Common.Fitting
 	/// </summary>
 	[SpecTableRoot]
 	[EvosProductInstance(typeof(SimpleDbProductInstancePublisher))]
-	public abstract class TbFittingBase: AcadNode, ITubeSystem
+	public abstract class TbFittingBase: AcadNode, ITubeSystem, IDbSpecificationObject
 	{
 		#region Поля и члены класса
 
@@ -428,7 +426,7 @@ namespace Prisarix.Piping.Common.Fitting
 		///    Воссоздает объекты BuildingModel.
 		/// </summary>
 		/// <returns> Возвращает список объектов BuildingModel. </returns>
-		public List<IBuildingModelObject> GenerateModelObjects()
+		public List<IBuildingModelObject> GenerateModelObjects(BuildingModelContext context)
 		{
 			// A fitting not attached to any trace produces no model objects, and its children are
 			// not visited either.
@@ -480,7 +478,7 @@ namespace Prisarix.Piping.Common.Fitting
 
 			foreach (var child in GetChildren<IBuildingModelObjectProvider>())
 			{
-				objs.AddRange(child.GenerateModelObjects());
+				objs.AddRange(child.GenerateModelObjects(context));
 			}
 			return objs;
 		}

@@ -24,7 +24,6 @@ using Prisarix.Piping.Common.Localization;
 using Prisarix.Piping.Common.Module;
 using Prisarix.PipingDB;
 using Prisarix.PipingDB.Fittings.Joints;
-using Prisarix.PipingDB.Settings;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio.Tree;
@@ -488,7 +487,7 @@ namespace Prisarix.Piping.Common.Fitting
         }
 
         /// <inheritdoc />
-        public List<IBuildingModelObject> GenerateModelObjects()
+        public List<IBuildingModelObject> GenerateModelObjects(BuildingModelContext context)
         {
             var result = new List<IBuildingModelObject>();
             // A fitting with no type produces no building-model object.

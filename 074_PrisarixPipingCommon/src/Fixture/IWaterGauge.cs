@@ -1,7 +1,6 @@
 using System;
 using Prisarix.Acad;
 using Prisarix.CAE.Module.BuildingModel.RoomServices;
-using Prisarix.Common.Types;
 using Prisarix.Data;
 
 namespace Prisarix.Piping.Common.Fixture

@@ -11,7 +11,6 @@ using Prisarix.CAE;
 using Prisarix.CAE.Db.Evos.Attributes;
 using Prisarix.CAE.Desing;
 using Prisarix.CAE.Evos.Services.ProductInstancePublishers;
-using Prisarix.CAE.Extensions;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Model.BoM.Spec;
@@ -520,7 +519,7 @@ namespace Prisarix.Piping.Common.Fixture
             return 90.0.ToRadians();
         }
 
-        public List<IBuildingModelObject> GenerateModelObjects()
+        public List<IBuildingModelObject> GenerateModelObjects(BuildingModelContext context)
         {
             List<IBuildingModelObject> objects = new List<IBuildingModelObject>();
 

@@ -9,7 +9,6 @@ using static Prisarix.Piping.Common.Equipment.PropertyVisible.PropertyVisible;
 using Prisarix.Piping.Common.Ifaces;
 using Prisarix.Piping.Common.Localization;
 using Prisarix.Piping.Common.Module.BuildingModel.ModelObjects;
-using Prisarix.Piping.Common.Utils;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio;
@@ -23,7 +22,7 @@ namespace Prisarix.Piping.Common.Fixture;
 ///<summary>
 ///    Базовый класс для запорной арматуры
 ///</summary>
-public abstract class TbRegulationFixtureBase : TbFixtureBase, IPressureRegulationFixture, IPropertyGridImageProvider
+public abstract class TbRegulationFixtureBase : TbFixtureBase, IPressureRegulationFixture, IPropertyGridImageProvider, ITbFixture
 {
     #region  Fields
 

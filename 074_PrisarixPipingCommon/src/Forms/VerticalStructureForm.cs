@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Prisarix.Acad;
 using Prisarix.Acad.Net;
 using Prisarix.Acad.NetBuilder;
-using Prisarix.Acad.NetBuilder.TraceObject;
 using Prisarix.Acad.NetBuilder.VerticalStructObject;
 using Prisarix.CAE.Db.DatabaseProxyComponent;
 using Prisarix.Data;

@@ -1,5 +1,6 @@
 using Prisarix.Data;
 using Prisarix.WS.DbObjects;
+using Prisarix.PipingDB.Valves;
 
 namespace Prisarix.Piping.Common.Ifaces
 {

@@ -1,4 +1,3 @@
-using Prisarix.WS.DbObjects.Items;
 using System.Collections.Generic;
 
 namespace Prisarix.Piping.Common.Ifaces

@@ -13,7 +13,6 @@ using Prisarix.Reflection;
 using Prisarix.Settings;
 using Prisarix.Studio;
 using Prisarix.Studio.Utils;
-using Prisarix.UUT.Model.Ugo;
 using Prisarix.Utils;
 using Prisarix.WS.Equipment;
 using Prisarix.Studio.Settings;

@@ -1,12 +1,9 @@
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
-using Prisarix.Acad.SpecAcsoNet;
-using Prisarix.Acad.Wrappers;
 using Prisarix.PipingDB;
 using Prisarix.Piping.Common.Base;
 using Prisarix.Piping.Common.Ifaces;
 using Prisarix.Utils.Point3d;
-using Prisarix.WorkTable;
 using Prisarix.WS.DbObjects;
 
 namespace Prisarix.Piping.Common.Module

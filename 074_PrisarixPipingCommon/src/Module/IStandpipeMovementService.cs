@@ -1,10 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.ModuleBase;
 using Prisarix.Acad.BuildingModel;
-using Prisarix.Acad.ContourFactory;
-using Prisarix.Acad.SpecAcsoNet;
-using Prisarix.Acad.Tube;
-using Prisarix.Acad.Wrappers;
 using Prisarix.CAE.SettingsAddIns;
 using Prisarix.Data;
 using Prisarix.Piping.Common.Base;

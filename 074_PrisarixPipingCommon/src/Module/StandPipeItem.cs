@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Prisarix.BuildingModel;
 using Prisarix.Heating;
 using Prisarix.Utils.Point3d;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
-using Prisarix.BuildingModel;
 using Prisarix.Heating;
 using Prisarix.Piping.Common.Base;
 using Prisarix.Studio;

@@ -63,7 +63,7 @@ namespace Prisarix.Piping.Common.Module
 
 			List<IBuildingModelObject> buildingModelObjects = new List<IBuildingModelObject>();
 
-			foreach(IBuildingModelObject buildingModelObject in buildingModelObjectProvider.GenerateModelObjects())
+			foreach(IBuildingModelObject buildingModelObject in buildingModelObjectProvider.GenerateModelObjects(BuildingModelContext.Default))
 			{
 				buildingModelObject.MoveToPosition(jointPosition, rotation);
 

@@ -1,7 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.CAE.Module;
 using Prisarix.CAE.Module.TraceRouter;
-using Prisarix.Common.Log;
 using Prisarix.ModuleBase;
 using Prisarix.Piping.Common.Ifaces;
 using Prisarix.Piping.Common.Pipes;

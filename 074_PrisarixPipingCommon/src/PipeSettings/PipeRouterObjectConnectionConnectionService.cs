@@ -1,13 +1,9 @@
 using System;
-using Prisarix.Acad.AcadDlg;
-using Prisarix.Acad.AcadTool;
-using Prisarix.Cad.Model;
 using Prisarix.Kit;
 using Prisarix.ModuleBase;
 using Prisarix.Piping.Common.Pipes;
 using Prisarix.Utils;
 using Prisarix.Acad;
-using Prisarix.Acad.PluginKit;
 
 namespace Prisarix.Piping.Common.PipeSettings;
 

@@ -49,7 +49,7 @@ namespace Prisarix.Piping.Common.PipeSettings
         /// <summary>
         /// The settings are fetched again on every access and are never cached in this class.
         /// </summary>
-        private PipeSettings PipeSettings => _pipeSettingsFactory.GetCurrent();
+        private Pipes.PipeSettings PipeSettings => _pipeSettingsFactory.GetCurrent();
 
         public PipeRouterService(IWallsRouterJiggerTools wallRouterTools,
                                  IPipeSettingsFactory pipeSettingsFactory,
@@ -424,7 +424,7 @@ namespace Prisarix.Piping.Common.PipeSettings
             verticalTrace.SaveMe();
         }
 
-        protected override void TrySetDataToVerticalTrace(IAcadVerticalTrace verticalTrace, ITraceDataSetter dataSetter)
+        protected override void TrySetDataToVerticalTrace(IAcadVerticalTrace verticalTrace, GlobalId routedTraceId, ITraceDataSetter dataSetter)
         {}
 
         /// <summary>

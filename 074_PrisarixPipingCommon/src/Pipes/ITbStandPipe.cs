@@ -1,13 +1,9 @@
 using Prisarix.Acad;
 using static Prisarix.Acad.AcadObjectExtensions;
-using Prisarix.Acad.Interop.Com;
-using Prisarix.Acad.VerticalStructures.Faces;
 using Prisarix.Acad.VerticalStructures.IFaces;
-using Prisarix.Acad.Wrappers;
 using Prisarix.Data;
 using Prisarix.Piping.Common.Base;
 using Prisarix.Piping.Common.Module;
-using Prisarix.Piping.Common.Modules.Schemes;
 using Prisarix.Piping.Common.WaterSystems;
 using Prisarix.PipingDB;
 using Prisarix.Utils;

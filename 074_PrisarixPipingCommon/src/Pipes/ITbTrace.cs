@@ -1,11 +1,6 @@
 using Prisarix.Acad;
 using static Prisarix.Acad.AcadObjectExtensions;
-using Prisarix.Acad.Copying.Cloning;
-using Prisarix.Acad.Interop.Com;
 using Prisarix.Acad.SlopeTraceKit;
-using Prisarix.Acad.SpecAcsoNet;
-using Prisarix.Acad.Wrappers;
-using Prisarix.Piping.Common.Modules.Schemes;
 using Prisarix.Piping.Common.WaterSystems;
 using Prisarix.PipingDB;
 using Prisarix.Utils;

@@ -1,11 +1,7 @@
 using Prisarix.Acad;
 using static Prisarix.Acad.AcadObjectExtensions;
-using Prisarix.Acad.Copying.Cloning;
-using Prisarix.Acad.Interop.Com;
-using Prisarix.Acad.Wrappers;
 using Prisarix.CAE.Module;
 using Prisarix.Piping.Common.Base;
-using Prisarix.Piping.Common.Pipes.TraceStyles;
 using Prisarix.PipingDB.Valves;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;

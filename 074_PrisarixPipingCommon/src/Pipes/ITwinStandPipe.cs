@@ -1,11 +1,6 @@
 using Prisarix.Acad;
-using Prisarix.Acad.Copying.Cloning;
-using Prisarix.Acad.Interop.Com;
-using Prisarix.Acad.SpecAcsoNet;
-using Prisarix.Acad.Wrappers;
 using Prisarix.Data;
 using Prisarix.Heating;
-using Prisarix.ModuleBase.Repository;
 using Prisarix.PipingDB;
 using Prisarix.Piping.Common.Base;
 using Prisarix.Piping.Common.Ifaces;

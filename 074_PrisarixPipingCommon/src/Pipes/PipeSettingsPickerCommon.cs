@@ -9,7 +9,6 @@ using Prisarix.CAE.Module.TraceRouter;
 using Prisarix.Common.Guard;
 using Prisarix.Extensions;
 using Prisarix.Heating.Nets.PipeSettings;
-using Prisarix.Piping.Common.Trace;
 using Prisarix.Piping.Common.WaterSystems;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Prisarix.Common.Guard;
-using Prisarix.Piping.Common.Trace;
 using Prisarix.Piping.Common.WaterSystems;
 using Prisarix.Utils;
 

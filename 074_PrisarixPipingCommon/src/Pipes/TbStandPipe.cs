@@ -19,7 +19,6 @@ using Prisarix.Piping.Common.Base;
 using Prisarix.Piping.Common.BuildingModel;
 using Prisarix.Piping.Common.Ifaces;
 using Prisarix.Piping.Common.Localization;
-using Prisarix.Piping.Common.ModelData;
 using Prisarix.Piping.Common.Module;
 using Prisarix.Piping.Common.WaterSystems;
 using Prisarix.Platform.Localization;
@@ -29,7 +28,6 @@ using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
-using Prisarix.Utils.Located;
 using Prisarix.Acad.Objects;
 using Prisarix.Utils.Point3d;
 
@@ -542,9 +540,9 @@ namespace Prisarix.Piping.Common.Pipes
 
         #region Implementation of IConnectionCreator
 
-        public override List<IBuildingModelObject> GenerateModelObjects()
+        public override List<IBuildingModelObject> GenerateModelObjects(BuildingModelContext context)
         {
-            var objects = base.GenerateModelObjects();
+            var objects = base.GenerateModelObjects(context);
 
             foreach (TubeModel tubeModel in objects.OfType<TubeModel>())
             {

@@ -16,7 +16,6 @@ using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.CAE.Module;
 using Prisarix.Common.Nets;
-using Prisarix.Common.Nets.MasterSlave;
 using Prisarix.Data;
 using Prisarix.Extensions;
 using Prisarix.Heating;
@@ -33,8 +32,6 @@ using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Utils;
-using Prisarix.Templates.BuildingModel.FloorsControl;
-using Prisarix.Templates.FieldExpression;
 using Prisarix.Utils;
 using Prisarix.Utils.Collections;
 using Prisarix.Utils.Point3d;
@@ -1006,12 +1003,12 @@ namespace Prisarix.Piping.Common.Pipes
             Save();
         }
 
-        List<IBuildingModelObject> IBuildingModelObjectProvider.GenerateModelObjects()
+        List<IBuildingModelObject> IBuildingModelObjectProvider.GenerateModelObjects(BuildingModelContext context)
         {
             var objects = new List<IBuildingModelObject>();
             foreach (var thread in Threads)
             {
-                var result = thread.GenerateModelObjects();
+                var result = thread.GenerateModelObjects(context);
                 objects.AddRange(result);
             }
 

@@ -25,9 +25,7 @@ using Prisarix.Studio;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 using Prisarix.WS.DbObjects;
-using Prisarix.WS.Model;
 using Prisarix.PipingDB;
-using Prisarix.PipingDB.CalcData;
 using Prisarix.PipingDB.Localization;
 using Prisarix.Platform.Localization;
 
@@ -391,7 +389,7 @@ namespace Prisarix.Piping.Common.Pipes
 			return pipe.OutDiameter / 2.0;
 		}
 
-		public override List<IBuildingModelObject> GenerateModelObjects()
+		public override List<IBuildingModelObject> GenerateModelObjects(BuildingModelContext context)
 		{
 			var segments = GeomSegments;
 

@@ -18,9 +18,7 @@ using Prisarix.Reflection;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 using Prisarix.WS.DbObjects;
-using Prisarix.WS.Model;
 using Prisarix.PipingDB;
-using Prisarix.PipingDB.CalcData;
 
 namespace Prisarix.Piping.Common.Pipes;
 

@@ -10,7 +10,6 @@ using Prisarix.CAE.Report.Specification;
 using Prisarix.Extensions;
 using Prisarix.Kit.Reflection;
 using Prisarix.PipingDB;
-using Prisarix.PipingDB.CalcData;
 using Prisarix.Reflection;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils.Point3d;
@@ -33,7 +32,6 @@ using Prisarix.Piping.Common.Localization;
 using Prisarix.Piping.Common.Module.BuildingModel.ModelObjectsDwgVeiwsCreators;
 using Prisarix.Piping.Common.WaterSystems;
 using Prisarix.Utils;
-using Prisarix.Acad.NetBuilder.Joints;
 using Prisarix.CAE.Localization;
 using Prisarix.Piping.Common.BuildingModel;
 using Prisarix.Platform;
@@ -41,7 +39,6 @@ using Prisarix.Platform.Localization;
 using Prisarix.PipingDB.Localization;
 using Prisarix.WS;
 using Prisarix.WS.DbObjects;
-using Prisarix.WS.Model;
 using Prisarix.Studio;
 using Prisarix.Studio.DocCore;
 
@@ -54,7 +51,7 @@ namespace Prisarix.Piping.Common.Pipes
     [EvosProductInstance(typeof(LinearProductInstancePublisher))]
     public sealed class TbVerticalPipePart : VerticalStructSegment,
         IAutoCalcHeatLossProvider,
-        ITbTraceThread, IEquatable<ITbTraceThread>
+        ITbTraceThread, IEquatable<ITbTraceThread>, IStructureCompose, IDbSpecificationObject
     {
         public const int Version = 16;
 
@@ -577,7 +574,7 @@ namespace Prisarix.Piping.Common.Pipes
             return graphList;
         }
 
-        public List<IBuildingModelObject> GenerateModelObjects()
+        public List<IBuildingModelObject> GenerateModelObjects(BuildingModelContext context)
         {
             // Uses the same 12.5 fallback radius as OutRadius when there is no pipe record or its
             // outer diameter is zero, so the model and the drawing keep the same size.

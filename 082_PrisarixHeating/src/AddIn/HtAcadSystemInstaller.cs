@@ -17,7 +17,6 @@ using Prisarix.Piping.Common;
 using Prisarix.Piping.Common.Ifaces;
 using Prisarix.Piping.Common.Pipes;
 using Prisarix.Platform.Localization;
-using Prisarix.UUT.Model.Ugo;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.CAE;
 using Prisarix.CAE.Report;

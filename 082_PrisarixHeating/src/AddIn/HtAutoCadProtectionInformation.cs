@@ -9,7 +9,7 @@ namespace Prisarix.Heating.AddIn
 	/// constant.
 	/// </summary>
 	[Component]
-	[CadDependency(CadPlatform.AutoCAD)]
+	[CadDependency(CadPlatform.AutoCad)]
 	public sealed class HtAutoCadProtectionInformation : ICadProtectionInformation
 	{
 		public string GetFeatureName()

@@ -9,7 +9,7 @@ namespace Prisarix.Heating.AddIn
     /// differ from the AutoCAD variant.
     /// </summary>
     [Component]
-    [CadDependency(CadPlatform.BricsCAD)]
+    [CadDependency(CadPlatform.BricsCad)]
     public sealed class HtBricsCadProtectionInformation : ICadProtectionInformation
     {
         public string GetFeatureName()

@@ -13,7 +13,6 @@ using Prisarix.Platform.Localization;
 using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Heating.Nets.Collector;
-using Prisarix.Nets.Base;
 using Prisarix.Piping.Common.Base;
 
 namespace Prisarix.Heating.AddIn

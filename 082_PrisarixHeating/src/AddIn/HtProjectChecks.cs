@@ -40,7 +40,7 @@ public sealed class HtProjectChecks : IProjectCheckGroup
         // read-only with the calculation-parameter check, so that check sees the set as it stood
         // when the group was built.
         List<IBuildingModelObject> buildingModelObjects = net.GetNodes<IBuildingModelObjectProvider>()
-            .SelectMany(m => m.GenerateModelObjects())
+            .SelectMany(m => m.GenerateModelObjects(BuildingModelContext.Default))
             .ToList();
         // A new list of checks is built on every call; each check is given the net passed here
         // rather than one held by this group.

@@ -8,6 +8,16 @@ namespace Prisarix.Heating.AddIn
         Heat,
         HeatPrj,
         Calculator,
-        HeatPrj16
+        HeatPrj16,
+        ReportFull,
+        ReportSmall,
+        Project_Document_Table,
+        Project_Document_TableSmall,
+        ИконкаТехнологии,
+        ИконкаТехнологииМалая,
+        StatusSucces32,
+        StatusSucces16,
+        docReport,
+        docReportSmall
     }
 }

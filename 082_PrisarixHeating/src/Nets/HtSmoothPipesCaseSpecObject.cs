@@ -2,10 +2,8 @@ using Prisarix.Acad;
 using Prisarix.WS.Equipment;
 using Prisarix.Platform;
 using Prisarix.CAE.Model.Markers;
-using Prisarix.CAE.Db.Query;
 using Prisarix.Data;
 using Prisarix.CAE.Model.BoM;
-using Prisarix.Nets.Ifaces;
 using Prisarix.Graphic;
 
 namespace Prisarix.Heating.Nets

@@ -17,6 +17,7 @@ namespace Prisarix.Heating.Reports
     using Prisarix.Studio.Core.Localization;
     using Prisarix.Studio.DocCore;
     using Prisarix.Studio.Reflection;
+    using ItemAttribute = Prisarix.Reflection.ItemAttribute;
 
     [NotForAutoTest]
     [Document(Name = "Приборы отопления"

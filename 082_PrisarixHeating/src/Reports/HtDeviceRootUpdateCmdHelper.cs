@@ -15,7 +15,6 @@ using Prisarix.Piping.Common.Module;
 using Prisarix.Studio.Core;
 using Prisarix.Utils;
 using Prisarix.WS;
-using Prisarix.WS.Ifaces;
 
 namespace Prisarix.Heating.Reports
 {

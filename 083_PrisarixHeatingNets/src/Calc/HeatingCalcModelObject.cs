@@ -1,13 +1,11 @@
 namespace Prisarix.Heating.Nets.Calc {
   using System.Collections.Generic;
   using Acad;
-  using Acad.AreaModel;
   using Acad.BuildingModel;
   using Acad.Ifaces.Contours;
   using Guard;
   using IFaces;
   using Prisarix.Piping.Common.Ifaces;
-  using Tools;
 
   /// <summary>
   /// Calculation vertex wrapping one building-model object. By default it has no temperature loss,

@@ -1,5 +1,4 @@
 using Prisarix.Acad;
-using Prisarix.Common.BIM.ValueObjects;
 using Prisarix.Extensions;
 using Prisarix.Heating.Nets.Calc.Dwg;
 using Prisarix.Heating.Nets.Calc.Dwg.PropertyVisible;

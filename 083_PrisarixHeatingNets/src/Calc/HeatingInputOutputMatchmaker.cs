@@ -5,7 +5,6 @@ namespace Prisarix.Heating.Nets.Calc {
    using Acad.BuildingModel;
    using Localization;
    using Platform.Localization;
-   using Studio.Tree;
    
    /// <summary>
    /// Pairs heating inputs with outputs by system name; the constructor runs every check once, so

@@ -4,10 +4,7 @@ using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.CAE.Module.BuildingModel.IFaces;
 using Prisarix.Extensions;
-using Prisarix.Heating.Nets.Calc.Bim;
-using Prisarix.Heating.Nets.Calc.Helper;
 using Prisarix.Heating.Nets.Calc.IFaces;
-using ErrorDictionary = Prisarix.Heating.Nets.Calc.CalcHelpers.ErrorDictionary_СП41_103_200x;
 
 namespace Prisarix.Heating.Nets.Calc;
 

@@ -4,7 +4,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Module;
 using Prisarix.CAE.Db;
-using Prisarix.Cad.Model;
 using Prisarix.Heating.Nets.Calc.Extensions;
 using static Prisarix.Heating.Nets.Calc.Extensions.PropertyVisible.PropertyVisible;
 using Prisarix.Heating.Nets.Calc.IFaces;

@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
-using Prisarix.Acad.Graph;
 using Prisarix.CAE.Module.BuildingModel.IFaces;
 using Prisarix.Heating.Nets.Calc.IFaces;
 using Prisarix.Heating.Nets.Radiators;
-using Prisarix.Heating.Nets.Tube;
 
 namespace Prisarix.Heating.Nets.Calc;
 

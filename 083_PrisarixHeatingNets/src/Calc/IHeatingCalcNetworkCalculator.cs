@@ -1,5 +1,4 @@
 using Prisarix.CAE.Module.BuildingModel.IFaces;
-using Prisarix.Heating.Tube.Helpers;
 
 namespace Prisarix.Heating.Nets.Calc;
 

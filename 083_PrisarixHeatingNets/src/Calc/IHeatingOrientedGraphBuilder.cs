@@ -1,7 +1,5 @@
 namespace Prisarix.Heating.Nets.Calc;
 
-using Acad.BuildingModel.Helpers;
-using Acad.Graph;
 using Prisarix.CAE.Module.BuildingModel.IFaces;
 
 /// <summary>

@@ -3,7 +3,6 @@ using Prisarix.WS.DbObjects;
 
 namespace Prisarix.Heating.Nets.Calc;
 
-using Acad.BuildingModel.Helpers;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.Data;
 

@@ -2,7 +2,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Objects;
-using Prisarix.CAE.Common.HeatCalcHelpers;
 using Prisarix.Common.Guard;
 using Prisarix.Extensions;
 using Prisarix.Heating.Nets.Calc.CalcHelpers;

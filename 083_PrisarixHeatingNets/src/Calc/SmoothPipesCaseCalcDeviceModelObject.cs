@@ -3,7 +3,6 @@ using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Objects;
-using Prisarix.CAE.Common.HeatCalcHelpers;
 using Prisarix.WS.DbObjects;
 using Prisarix.Common.Guard;
 using Prisarix.Extensions;

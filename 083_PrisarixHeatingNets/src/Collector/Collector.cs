@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
-using Prisarix.Acad.BuildingModel.Model;
 using Prisarix.Acad.Cad.CadObjects;
 using Prisarix.Acad.Module;
 using Prisarix.Acad.ObjectsStuff;
@@ -12,18 +11,13 @@ using Prisarix.CAE.Db.Evos.Attributes;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.Markers;
-using Prisarix.Common.BIM.ValueObjects;
-using Prisarix.CONFIG;
 using Prisarix.Data;
 using Prisarix.EBimTools.Attributes;
 using Prisarix.Extensions;
 using Prisarix.Heating.DB.Localization;
-using Prisarix.Heating.DB.Module;
 using static Prisarix.Heating.Nets.Calc.Dwg.PropertyVisible.PropertyVisible;
-using Prisarix.Heating.Nets.Collector.Evos;
 using Prisarix.Heating.Nets.Collector.PropertyReadOnly;
 using Prisarix.Heating.Nets.Localization;
-using Prisarix.Heating.Nets.Utils;
 using Prisarix.Kit.Reflection;
 using Prisarix.Piping.BuildingModel;
 using Prisarix.Piping.Common.BuildingModel;
@@ -524,7 +518,7 @@ public sealed class Collector : Device, IStretchObject, IDbSpecificationObject, 
    #region База моделей
 
    /// <inheritdoc />
-   public List<IBuildingModelObject> GenerateModelObjects()
+   public List<IBuildingModelObject> GenerateModelObjects(BuildingModelContext context)
    {
       var res = new List<IBuildingModelObject>();
       AppendThreadExtensionObjects(res);
@@ -536,7 +530,7 @@ public sealed class Collector : Device, IStretchObject, IDbSpecificationObject, 
       {
          if (acadObject is IBuildingModelObjectProvider provider)
          {
-            foreach (var point in provider.GenerateModelObjects())
+            foreach (var point in provider.GenerateModelObjects(context))
             {
                // Child model objects are built locally and placed at the collector's area position
                // and level with its rotation.

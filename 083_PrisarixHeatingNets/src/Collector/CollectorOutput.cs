@@ -1,5 +1,4 @@
 using Prisarix.CAE.Model.BoM;
-using Prisarix.CAE.Db.Data;
 using Prisarix.Acad;
 using Prisarix.Heating.Nets.Localization;
 using Prisarix.Acad.BuildingModel;
@@ -383,7 +382,7 @@ namespace Prisarix.Heating.Nets.Collector
 
         public override Enum Image => Images.Ident_Main;
 
-        public List<IBuildingModelObject> GenerateModelObjects()
+        public List<IBuildingModelObject> GenerateModelObjects(BuildingModelContext context)
         {
             var list = new List<IBuildingModelObject>();
 

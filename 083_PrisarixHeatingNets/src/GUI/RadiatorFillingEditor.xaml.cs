@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using Prisarix.Heating.Nets.Module.Ifaces;
 using Prisarix.Heating.Nets.Radiators;
+using Prisarix.Heating.DbObjects;
 
 namespace Prisarix.Heating.Nets.GUI;
 

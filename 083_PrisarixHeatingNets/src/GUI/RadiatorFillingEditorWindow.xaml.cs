@@ -10,6 +10,7 @@ using System.Windows.Media;
 using Prisarix.Heating.Nets.Module.Ifaces;
 using Prisarix.Heating.Nets.Radiators;
 using Prisarix.Studio.Forms;
+using Prisarix.Heating.DbObjects;
 
 namespace Prisarix.Heating.Nets.GUI;
 

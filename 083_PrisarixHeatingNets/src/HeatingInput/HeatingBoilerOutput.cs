@@ -49,7 +49,7 @@ public class TbBoilerOutput : TbBoilerInOut, IHeatingInput
     /// Returns an empty list rather than null when the node has no owner node or no symbol data, so
     /// callers can always enumerate the result.
     /// </summary>
-    public override List<IBuildingModelObject> GenerateModelObjects()
+    public override List<IBuildingModelObject> GenerateModelObjects(BuildingModelContext context)
     {
         IAcadNode acadNode = MainAcadNodeOwner;
         if (acadNode == null)

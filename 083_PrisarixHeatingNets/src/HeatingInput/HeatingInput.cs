@@ -156,7 +156,7 @@ namespace Prisarix.Heating.Nets.HeatingInput
         #endregion
 
         /// <summary> Генерация объектов модели </summary>
-        public List<IBuildingModelObject> GenerateModelObjects()
+        public List<IBuildingModelObject> GenerateModelObjects(BuildingModelContext context)
         {
             // Without symbol data no model element can be built, so failure yields an empty list
             // instead of an exception.

@@ -39,7 +39,7 @@ namespace Prisarix.Heating.Nets.HeatingInput
         public string Name => Boiler.Label;
 
         /// <inheritdoc/>
-        public virtual List<IBuildingModelObject> GenerateModelObjects()
+        public virtual List<IBuildingModelObject> GenerateModelObjects(BuildingModelContext context)
         {
             return new List<IBuildingModelObject>();
         }

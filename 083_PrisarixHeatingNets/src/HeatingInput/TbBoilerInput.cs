@@ -27,7 +27,7 @@ namespace Prisarix.Heating.Nets.HeatingInput
         }
 
         /// <inheritdoc/>
-        public override List<IBuildingModelObject> GenerateModelObjects()
+        public override List<IBuildingModelObject> GenerateModelObjects(BuildingModelContext context)
         {
             var node = MainAcadNodeOwner;
             // A boiler input without an owner node has nothing to attach to and produces no

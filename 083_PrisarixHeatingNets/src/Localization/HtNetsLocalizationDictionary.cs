@@ -93,6 +93,9 @@ namespace Prisarix.Heating.Nets.Localization
         [DefaultLocalizeValue("{0} шт.")]
         _0_шт,
 
+        [DefaultLocalizeValue("Кол-во")]
+        Кол_во,
+
         /// <summary>
         /// Unlike _0_шт, there is no placeholder, and the text starts with a space. It is a suffix
         /// concatenated after a number, so 5 becomes "5 шт.".

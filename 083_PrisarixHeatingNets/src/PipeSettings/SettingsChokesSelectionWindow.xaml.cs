@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Media;
-using Prisarix.WPF.Kit;
 using ChokeType = Prisarix.Heating.Nets.Radiators.ChokeType;
 
 namespace Prisarix.Heating.Nets.PipeSettings;

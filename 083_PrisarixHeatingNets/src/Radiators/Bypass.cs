@@ -8,8 +8,6 @@ using Prisarix.Acad;
 using Prisarix.Acad._3D;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.ObjectsStuff;
-using Prisarix.Acad.Objects.WoCircles;
-using Prisarix.Acad.Plugins.Ifaces;
 using Prisarix.CAE.Db.DatabaseProxyComponent;
 using Prisarix.CAE.Db.Evos.Attributes;
 using Prisarix.CAE.Evos.Services.ProductInstancePublishers;
@@ -653,7 +651,7 @@ namespace Prisarix.Heating.Nets.Radiators
 
         public override Enum Image => Images.BypassForTi;
 
-        public List<IBuildingModelObject> GenerateModelObjects()
+        public List<IBuildingModelObject> GenerateModelObjects(BuildingModelContext context)
         {
             var res = new List<IBuildingModelObject>();
             // An absent bypass contributes no model objects, not even its children.
@@ -663,7 +661,7 @@ namespace Prisarix.Heating.Nets.Radiators
             Dictionary<Point3d, ElementModel> childModelObjects = new Dictionary<Point3d, ElementModel>();
             foreach (var provider in GetChildren<IBuildingModelObjectProvider>())
             {
-                foreach (var buildingModelObject in provider.GenerateModelObjects())
+                foreach (var buildingModelObject in provider.GenerateModelObjects(context))
                 {
                     var pnts = buildingModelObject.CpPoints;
                     // Child connection points are added to the bypass line so that

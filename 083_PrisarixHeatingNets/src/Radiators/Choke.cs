@@ -404,7 +404,7 @@ public sealed class Choke : AcadData, IStructureCompose, IDbSpecificationObject,
     /// Absent stubs produce no model objects. The owner must be a Radiator or SmoothPipesCase,
     /// otherwise the cast throws.
     /// </summary>
-    public List<IBuildingModelObject> GenerateModelObjects()
+    public List<IBuildingModelObject> GenerateModelObjects(BuildingModelContext context)
     {
         var buildingModelObjects = new List<IBuildingModelObject>();
 
@@ -451,7 +451,7 @@ public sealed class Choke : AcadData, IStructureCompose, IDbSpecificationObject,
 
         foreach (var buildingModelObjectProvider in GetChildren<IBuildingModelObjectProvider>())
         {
-            foreach (var provider in buildingModelObjectProvider.GenerateModelObjects())
+            foreach (var provider in buildingModelObjectProvider.GenerateModelObjects(context))
             {
                 var cpPoints = provider.CpPoints;
                 var heightOffset = new Point3d(0, 0, z);

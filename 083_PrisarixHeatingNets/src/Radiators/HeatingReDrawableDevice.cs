@@ -24,12 +24,9 @@ using Prisarix.Extensions;
 using Prisarix.Utils.Point3d;
 using Prisarix.Data;
 using Prisarix.Data.UI;
-using Prisarix.Graphic.Primitives;
 using Prisarix.Heating.DB;
 using Prisarix.Heating.DB.DbObjects;
 using Prisarix.Heating.DB.Localization;
-using Prisarix.Heating.DB.Model;
-using Prisarix.Heating.DB.Model.DbObjects;
 using Prisarix.Heating.Nets.Localization;
 using Prisarix.Heating.Nets.Module;
 using static Prisarix.Heating.Nets.PropertyReadOnly;
@@ -793,7 +790,7 @@ public abstract class HeatingReDrawableDevice : Device, IStretchObject, IStructu
     /// Генерация моделей ТЗА.
     /// </summary>
     /// <returns>Список созданных моделей.</returns>
-    public abstract List<IBuildingModelObject> GenerateModelObjects();
+    public abstract List<IBuildingModelObject> GenerateModelObjects(BuildingModelContext context);
 
     /// <summary>
     /// Добавляет в модель ТЗА точки подключения присутствующих штуцеров.

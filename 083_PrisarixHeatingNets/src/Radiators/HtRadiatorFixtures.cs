@@ -1,37 +1,27 @@
+using Prisarix.PipingDB.Valves;
 namespace Prisarix.Heating.Nets.Radiators;
 
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using BuildingModel;
 using CAE.Db.Evos.Attributes;
 using CAE.Evos.Services.ProductInstancePublishers;
 using CAE.Model.BoM;
 using CAE.Model.Markers;
 using Common.Extensions;
-using CwModuleSDK.Attributes.DynamicPropertyFilter;
 using Data;
 using Data.UI;
-using DataBase;
-using DataBase.Devices;
-using DbDevice;
 using Heating.DB;
 using Heating.DB.Localization;
 using Kit.Editors;
 using Module;
-using PIPING;
-using PIPING.Common.Valves.EValveType;
-using PIPING.Localization;
 using Piping.Common.Ifaces;
 using Piping.Common.Localization;
 using Platform.Localization;
 using Reflection;
-using Report.Specification;
 using Studio;
-using Studio.PipingDb;
 using Utils.Geometry;
-using Valves;
 using Prisarix.Utils.Point3d;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
@@ -692,7 +682,7 @@ public sealed class HtRadiatorFixtures : AcadData, IStructureCompose, IDbSpecifi
 
     private bool IsGenerateModelObject { get; set; }
 
-    List<IBuildingModelObject> IBuildingModelObjectProvider.GenerateModelObjects()
+    List<IBuildingModelObject> IBuildingModelObjectProvider.GenerateModelObjects(BuildingModelContext context)
     {
         var elements = new List<IBuildingModelObject>();
         // The flag must be reset in finally, or a failed generation would leave the ordinary 3D

@@ -1,5 +1,4 @@
 using Prisarix.Data;
-using Prisarix.Heating.Nets.PipeScheme.Pipes.Fixtures;
 
 namespace Prisarix.Heating.Nets.Radiators
 {

@@ -8,10 +8,8 @@ using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Cad.CadObjects;
 using Prisarix.Acad.Module;
-using Prisarix.Acad.Objects.Attributes;
 using Prisarix.Acad.ObjectsStuff;
 using Prisarix.Acad.ViewParts;
-using Prisarix.CAE.Application.PropertyGrid.PropertyGridTypes;
 using Prisarix.CAE.Db.DbDevice;
 using Prisarix.CAE.Db.Evos.Attributes;
 using Prisarix.CAE.Localization;
@@ -23,13 +21,11 @@ using Prisarix.CAE.Objects;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.Common.Extensions;
 using Prisarix.Common.Guard;
-using Prisarix.CwPlatformExtensions;
 using Prisarix.Data;
 using Prisarix.Data.UI;
 using Prisarix.EBimTools.Attributes;
 using Prisarix.Extensions;
 using Prisarix.Graphic.EntityGraphics;
-using Prisarix.Graphic.Exceptions;
 using Prisarix.Graphic.Interfaces;
 using Prisarix.Heating.DB;
 using Prisarix.Heating.DB.DbObjects;
@@ -40,7 +36,6 @@ using Prisarix.Heating.Nets.Module;
 using static Prisarix.Heating.Nets.PropertyReadOnly;
 using Prisarix.Heating.Nets.Radiators.ObjectEditor;
 using static Prisarix.Heating.Nets.Radiators.PropertyVisible.PropertyVisible;
-using Prisarix.Heating.Nets.RadiatorsSizesDatabase;
 using Prisarix.Kit;
 using Prisarix.Kit.Editors;
 using Prisarix.Kit.ImageContainer;
@@ -59,7 +54,6 @@ using Prisarix.PipingDB.Valves;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.Platform;
 using Prisarix.Reflection;
-using Prisarix.Reflection.Attributes;
 using Prisarix.Settings;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Forms;
@@ -72,6 +66,7 @@ using Prisarix.WS.DbObjects;
 using Prisarix.Acad.BuildingModel.ModelObjectsViews;
 using Prisarix.Heating.Nets;
 using Prisarix.Heating.Nets.Radiators.PropertyVisible;
+using IContainer = Prisarix.Platform.Platform.IContainer;
 
 namespace Prisarix.Heating.Nets.Radiators
 {
@@ -549,7 +544,7 @@ namespace Prisarix.Heating.Nets.Radiators
             }
         }
 
-        protected override BoundBox3d GetBoundBox()
+        protected internal override BoundBox3d GetBoundBox()
         {
             var boundBox3d = new BoundBox3d();
             return boundBox3d;
@@ -1644,7 +1639,7 @@ namespace Prisarix.Heating.Nets.Radiators
 
         #region Реализация IBuildingModelObjectProvider
 
-        public override List<IBuildingModelObject> GenerateModelObjects()
+        public override List<IBuildingModelObject> GenerateModelObjects(BuildingModelContext context)
         {
             var modelObjects = new List<IBuildingModelObject>();
             // Thread extensions go first and the radiator body second. Child objects and the tap
@@ -1661,7 +1656,7 @@ namespace Prisarix.Heating.Nets.Radiators
 
             foreach (var children in childrenModelObjects)
             {
-                var childrenObjects = children.GenerateModelObjects();
+                var childrenObjects = children.GenerateModelObjects(context);
 
                 foreach (var childrenModelObject in childrenObjects)
                 {

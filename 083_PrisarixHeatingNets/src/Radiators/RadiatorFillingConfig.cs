@@ -250,15 +250,4 @@ namespace Prisarix.Heating.Nets.Radiators
 
         #endregion
     }
-
-    /// <summary>
-    /// Интерфейс поставщика признака наличия байпаса
-    /// </summary>
-    internal interface BrineRiaPresentBypassProvider
-    {
-        /// <summary>
-        /// Признак наличия байпаса
-        /// </summary>
-        bool IsPresentBypass { get; }
-    }
 }

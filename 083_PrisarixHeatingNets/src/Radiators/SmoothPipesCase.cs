@@ -2,21 +2,14 @@ using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Cad.CadObjects;
-using Prisarix.Acad.Entities;
 using Prisarix.CAE.Model.BoM.Spec;
-using Prisarix.Common.Interfaces.Database;
 using Prisarix.Common.InternationalSystemOfUnits;
-using Prisarix.Common.Items;
-using Prisarix.CAE.db.Evos;
-using Prisarix.Common.BIM.ValueObjects;
 using Prisarix.Common.Extensions;
 using Prisarix.Common.Guard;
 using Prisarix.Data;
 using Prisarix.Data.UI;
-using Prisarix.ElectricNet.Data;
 using Prisarix.Extensions;
 using Prisarix.Graphic;
-using Prisarix.Heating.Common;
 using Prisarix.Heating.DB;
 using Prisarix.Heating.DB.DbObjects;
 using Prisarix.Heating.DB.Localization;
@@ -32,26 +25,18 @@ using Prisarix.PipingDB;
 using Prisarix.PipingDB.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.Platform;
-using Prisarix.PipingDB.Models;
 using Prisarix.Reflection;
 using Prisarix.Utils;
-using Prisarix.Utils.Math;
 using Prisarix.Utils.Point3d;
 using Prisarix.WS.DbObjects;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Prisarix.CAE.Db.Evos.Attributes;
-using Prisarix.Heating.Common.BIM;
-using Prisarix.PipingDB.ExentsionMethods;
 using Prisarix.CAE.Db;
-using Prisarix.CAE.Db.Models.Evos;
 using Prisarix.CAE.RoomsAndFloors;
-using Prisarix.Cad.Model.Graphic;
 using Prisarix.Studio.DocCore;
 using Evos.BIM.Models.Enums;
-using Prisarix.EBimTools.Shared.Evos;
-using Prisarix.Heating.Nets.Help;
 using Prisarix.Acad.BuildingModel.ModelObjectsViews;
 using Prisarix.Heating.Nets.Devices;
 using TypeConverterAttribute = System.ComponentModel.TypeConverterAttribute;
@@ -602,7 +587,7 @@ namespace Prisarix.Heating.Nets.Radiators
             return tooltip;
         }
 
-        public override List<IBuildingModelObject> GenerateModelObjects()
+        public override List<IBuildingModelObject> GenerateModelObjects(BuildingModelContext context)
         {
             var buildingModelObjects = new List<IBuildingModelObject>();
             AppendThreadExtensionObjects(buildingModelObjects);
@@ -630,7 +615,7 @@ namespace Prisarix.Heating.Nets.Radiators
 
             foreach (var buildingModelObjectsProvider in GetChildren<IBuildingModelObjectProvider>())
             {
-                foreach (var buildingModelObject in buildingModelObjectsProvider.GenerateModelObjects())
+                foreach (var buildingModelObject in buildingModelObjectsProvider.GenerateModelObjects(context))
                 {
                     // Child objects are placed at the register's area position raised by Level and
                     // turned by the same rotation as the device models.

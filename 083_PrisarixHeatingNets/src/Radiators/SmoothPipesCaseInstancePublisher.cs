@@ -7,8 +7,6 @@ using Prisarix.Common.ValueObjects.Common;
 using Prisarix.Utils.Point3d;
 using Evos.Api.Model.Cds;
 using Evos.Api.Model.Cds.Graphic;
-using Prisarix.CAE.Db.Heating.Nets;
-using Prisarix.CAE.Db.Services.DbObjectExporters;
 using Prisarix.Utils;
 using System.Collections.Generic;
 using Prisarix.Utils.Geometry;

@@ -8,6 +8,7 @@ using Prisarix.Piping.Common.Localization;
 using Prisarix.Piping.Common.Pipes;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
+using Prisarix.Piping.Common.CadCommand;
 
 namespace Prisarix.Piping.Common.CadContexMenu.AddConnectionPoint;
 

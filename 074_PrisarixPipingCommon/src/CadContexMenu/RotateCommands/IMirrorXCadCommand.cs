@@ -1,10 +1,10 @@
-using Prisarix.Acad.CadCommand;
+using Prisarix.Acad.CadContextMenu.Commands.RotateCommands;
 
 namespace Prisarix.Piping.Common.CadContexMenu.RotateCommands;
 
 /// <summary>
 /// Marker interface through which the builder receives <see cref="MirrorXCadCommand"/>.
 /// </summary>
-public interface IMirrorXCadCommand : ICadCommand
+public interface IMirrorXCadCommand : IRotateCadCommandBase
 {
 }

@@ -1,10 +1,10 @@
-using Prisarix.Acad.CadCommand;
+using Prisarix.Acad.CadContextMenu.Commands.RotateCommands;
 
 namespace Prisarix.Piping.Common.CadContexMenu.RotateCommands;
 
 /// <summary>
 /// Marker interface through which the builder receives <see cref="RotateYCadCommand"/>.
 /// </summary>
-public interface IRotateYCadCommand : ICadCommand
+public interface IRotateYCadCommand : IRotateWithCustomAngleCommandBase
 {
 }

@@ -2,13 +2,10 @@ using Prisarix.Acad.Objects;
 using Prisarix.PipingDB;
 using Prisarix.PipingDB.Fittings;
 using Prisarix.Studio.Tree;
-using Prisarix.Utils.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Prisarix.Piping.Common.Core.Pipe;
-using Prisarix.PipingDB.Fittings.JointBuilder;
 using Prisarix.PipingDB.Fittings.Joints;
 
 namespace Prisarix.Piping.Common.JointTools.ConfigModel

@@ -7,14 +7,8 @@ using Prisarix.Kit.Reflection;
 using Prisarix.PipingDB.Fittings.Joints;
 using Prisarix.PipingDB.Localization;
 using Prisarix.Platform.Localization;
-using Prisarix.Color;
 using Prisarix.WS.DbObjects;
-using Prisarix.Cad.Model.Entities3D;
-using Prisarix.Utils.Attributes;
-using Prisarix.PipingDB.NotifyOperations;
 using Prisarix.Reflection;
-using Prisarix.Utils.Interfaces;
-using Prisarix.WS.Operations;
 using Prisarix.Piping.Common.Base;
 using Prisarix.Piping.Common.Localization;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using Prisarix.Extensions;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
-using Prisarix.CommonDB.Interfaces;
 using Prisarix.PipingDB.Fittings.Joints;
 using Prisarix.WS.DbObjects;
 

@@ -2,7 +2,6 @@ namespace Prisarix.Piping.Common.Module.Acso
 {
     using Acad;
     using Acad.Net;
-    using Native.Acso;
     using Prisarix.Piping.Common.BuildingModel;
     using Utils;
 

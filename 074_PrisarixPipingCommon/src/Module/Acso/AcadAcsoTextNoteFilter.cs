@@ -1,7 +1,6 @@
 namespace Prisarix.Piping.Common.Module.Acso
 {
     using Acad;
-    using Native.Acso;
     using Utils;
 
     [Component]

@@ -1,4 +1,3 @@
-using Prisarix.Acad.Quad_commands.Commands.IsRoutingAlongWalls;
 using Prisarix.CAE.Module;
 using Prisarix.Kit.Reflection;
 using Prisarix.Utils;

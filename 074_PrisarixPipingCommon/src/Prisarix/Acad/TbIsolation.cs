@@ -1,7 +1,4 @@
 using Prisarix.Acad.Cad.CadObjects;
-using Prisarix.Acad.Cad.CadObjects.Builder;
-using Prisarix.Acad.Cad.Models;
-using Prisarix.Acad.MasModel;
 using Prisarix.Acad.NetBuilder;
 using Prisarix.PipingDB.Localization;
 

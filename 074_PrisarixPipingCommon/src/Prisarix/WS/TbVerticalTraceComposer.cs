@@ -3,10 +3,6 @@ using Prisarix.Acad.Ifaces;
 using Prisarix.CAE;
 using Prisarix.CAE.Composer;
 using Prisarix.Piping.Common.Base;
-using Prisarix.UUT.Interfaces;
-using Prisarix.WS.Civil.Graphics;
-using Prisarix.WS.Civil.Interfaces;
-using Prisarix.WS.Civil.Sketching;
 
 namespace Prisarix.WS
 {

@@ -4,10 +4,7 @@ using Prisarix.Acad.Ifaces;
 using Prisarix.Acad.Ugo;
 using Prisarix.CAE;
 using Prisarix.CAE.Localization;
-using Prisarix.CAE.Manufactures;
 using Prisarix.CAE.Module.BuildingModel.RoomServices;
-using Prisarix.CAE.Utils;
-using Prisarix.Cad.Model.Graphics;
 using Prisarix.Data;
 using static Prisarix.Data.AddIn;
 using Prisarix.Studio.DocCore;
@@ -18,16 +15,13 @@ using Prisarix.Reflection;
 using Prisarix.Studio.Tree;
 using System.ComponentModel;
 using Prisarix.Acad.Objects;
-using Prisarix.Core;
 using Prisarix.CAE.Model.Markers;
-using Prisarix.WS.Civil.Fixture;
 using Prisarix.Platform.Localization;
 using Prisarix.Piping.Common.Fixture;
 using Prisarix.Piping.Common.Localization;
 using Prisarix.WS.DbObjects;
 using Prisarix.Piping.Common.Ifaces;
 using Prisarix.Piping.Common.Equipment;
-using Prisarix.UUT.Model.Ugo;
 
 namespace Prisarix.WS
 {

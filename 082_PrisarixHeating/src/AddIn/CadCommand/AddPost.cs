@@ -2,7 +2,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.Net;
 using Prisarix.Heating.Nets.Radiators;
-using Prisarix.WS.Addin.AcadNet;
 using System;
 
 namespace Prisarix.Heating.AddIn.CadCommand

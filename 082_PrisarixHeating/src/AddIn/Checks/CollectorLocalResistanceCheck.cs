@@ -1,6 +1,5 @@
 using Prisarix.Acad;
 using Prisarix.CAE.ChecksLib;
-using Prisarix.CAE.ChecksLib.ParametersChecker;
 using Prisarix.Extensions;
 using Prisarix.Heating.AddIn.Localization;
 using Prisarix.Heating.Nets.Collector;

@@ -1,5 +1,4 @@
 using Prisarix.Acad;
-using Prisarix.Acad.WorkViewLib.Workspace.Context;
 using Prisarix.CAE;
 using Prisarix.Extensions;
 using Prisarix.Piping.Common.Localization;

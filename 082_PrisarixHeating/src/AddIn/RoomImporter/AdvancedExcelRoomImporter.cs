@@ -64,7 +64,7 @@ public sealed class AdvancedExcelRoomImporter : AdvancedExcelImporter
     }
 
     /// <inheritdoc />
-    protected override void RemoveConflictedFields(
+    protected internal override void RemoveConflictedFields(
         IEnumerable<IItem> objects,
         string conflictedField)
     {
@@ -72,7 +72,7 @@ public sealed class AdvancedExcelRoomImporter : AdvancedExcelImporter
     }
 
     /// <inheritdoc />
-    protected override void SaveCurrentFieldsValues(
+    protected internal override void SaveCurrentFieldsValues(
         IEnumerable<ImportedObject> importedDataObjects,
         string fieldName)
     {
@@ -80,7 +80,7 @@ public sealed class AdvancedExcelRoomImporter : AdvancedExcelImporter
     }
 
     /// <inheritdoc />
-    protected override void ResolveConflictedFieldForMultipleObject(
+    protected internal override void ResolveConflictedFieldForMultipleObject(
         IEnumerable<IItemObject> objList,
         PropertyDescriptor property,
         bool useNewValue)
@@ -89,7 +89,7 @@ public sealed class AdvancedExcelRoomImporter : AdvancedExcelImporter
     }
 
     /// <inheritdoc />
-    protected override void RemoveConflictedField(
+    protected internal override void RemoveConflictedField(
         IItemObject o,
         string conflictedField)
     {
@@ -97,7 +97,7 @@ public sealed class AdvancedExcelRoomImporter : AdvancedExcelImporter
     }
 
     /// <inheritdoc />
-    protected override void ResolveConflictedField(
+    protected internal override void ResolveConflictedField(
         IItemObject dataObj,
         IItemProperty itemProperty,
         bool useNewValue)

@@ -10,7 +10,6 @@ using Prisarix.Studio;
 using SReflection = System.Reflection;
 using Prisarix.Acad.Module;
 using Prisarix.CAE.Db;
-using Prisarix.Piping.Common.NoteTables;
 using Prisarix.Studio.DocCore;
 using Prisarix.Kit.Reflection;
 

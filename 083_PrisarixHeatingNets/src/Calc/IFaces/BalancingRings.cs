@@ -1,4 +1,3 @@
-using Prisarix.Heating.Calc.IFaces;
 using Str = Prisarix.Heating.Nets.Localization.HtNetsLocalizationDictionary;
 namespace Prisarix.Heating.Nets.Calc.IFaces;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Prisarix.Heating.Nets.CAE.Adapters;
 
 namespace Prisarix.Heating.Nets.Calc.IFaces;
 

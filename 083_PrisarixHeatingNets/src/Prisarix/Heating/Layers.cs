@@ -1,6 +1,5 @@
 using Prisarix.Acad;
 using Prisarix.CAE.Localization;
-using Prisarix.Common.Nets.Data;
 using Prisarix.Heating.Nets.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.PipingDB.Localization;

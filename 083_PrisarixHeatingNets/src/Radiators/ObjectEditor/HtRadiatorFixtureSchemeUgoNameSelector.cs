@@ -1,5 +1,4 @@
 using Prisarix.Kit.Editors;
-using Prisarix.Heating.Db.WS.DbObjects;
 
 namespace Prisarix.Heating.Nets.Radiators.ObjectEditor;
 

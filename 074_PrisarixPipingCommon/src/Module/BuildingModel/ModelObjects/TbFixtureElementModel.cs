@@ -1,6 +1,5 @@
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
-using Prisarix.Acad.BuildingModel.Creators;
 using Prisarix.CAE.Db.DatabaseProxyComponent;
 using Prisarix.Data;
 using Prisarix.Piping.Common.Ifaces;

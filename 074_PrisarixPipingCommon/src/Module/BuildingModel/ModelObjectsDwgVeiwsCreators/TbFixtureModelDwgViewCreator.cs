@@ -2,7 +2,6 @@ namespace Prisarix.Piping.Common.Module.BuildingModel.ModelObjectsDwgVeiwsCreato
 {
     using Acad;
     using Acad.BuildingModel;
-    using Prisarix.Acad.WoObjects;
     using Prisarix.Piping.BuildingModel;
     using Prisarix.Piping.Common.Module.BuildingModel.ModelObjects;
 using Prisarix.Acad.BuildingModel.ModelObjectsViews;

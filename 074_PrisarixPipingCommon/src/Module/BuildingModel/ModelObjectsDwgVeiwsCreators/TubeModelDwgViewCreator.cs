@@ -3,7 +3,6 @@ namespace Prisarix.Piping.Common.Module.BuildingModel.ModelObjectsDwgVeiwsCreato
     using System.Collections.Generic;
     using Acad;
     using Acad.BuildingModel;
-    using Prisarix.Acad.WoObjects;
     using Prisarix.Extensions;
     using Prisarix.Kit.Doc_Core.NoreCore;
     using Prisarix.Piping.Common.BuildingModel;

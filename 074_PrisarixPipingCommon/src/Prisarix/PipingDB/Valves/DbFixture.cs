@@ -9,25 +9,13 @@ namespace Prisarix.PipingDB.Valves
     /// A catalogue fixture of a pipe line (a valve, a tap, a gate and the like): its pressures, its local
     /// resistance and, for a regulating fixture, its range of Kv and of pressure drop.
     /// </summary>
-    public abstract class DbFixture : DbPipingDeviceBase
+    public abstract class DbFixture : DbPressurePipingDevice
     {
         /// <summary>Water density used to turn Kvs into a local resistance coefficient, kg/m³.</summary>
         private const double WaterDensity = 1000.0;
 
         /// <summary>The pressure drop at which Kvs is given: one bar, in pascals.</summary>
         private const double KvsPressureDrop = 1e5;
-
-        /// <summary>The nominal (conventional) pressure, kgf/cm².</summary>
-        [DataFieldPrimitive(Name = "ConventionalPressure", Text = PipingDBLocalizationDictionary.Условное_давление_кгс_см2)]
-        public double ConventionalPressure { get; set; }
-
-        /// <summary>The operating pressure, kgf/cm².</summary>
-        [DataFieldPrimitive(Name = "OperatingPressure", Text = PipingDBLocalizationDictionary.Рабочее_давление_кгс_см2)]
-        public double OperatingPressure { get; set; }
-
-        /// <summary>The fixture's length along the pipe, mm; zero where the catalogue gives none.</summary>
-        [DataFieldPrimitive(Name = "LengthDb")]
-        public double LengthDb { get; set; }
 
         /// <summary>How the local resistance is found.</summary>
         [DataFieldPrimitive(Name = "LocalResistanceType")]

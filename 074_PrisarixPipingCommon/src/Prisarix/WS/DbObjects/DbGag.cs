@@ -7,7 +7,7 @@ namespace Prisarix.WS.DbObjects
     /// A gag closing the end of a pipe.
     /// </summary>
     [DataType(Name = "Gag", Text = PipingDBLocalizationDictionary.Заглушка)]
-    public sealed class DbGag : DbPipingDeviceBase
+    public sealed class DbGag : DbSizedPipingDevice
     {
         /// <summary>How far the end of the first branch's pipe stands back from the fitting's centre.</summary>
         [DataFieldPrimitive(Name = "GeomShift1")]

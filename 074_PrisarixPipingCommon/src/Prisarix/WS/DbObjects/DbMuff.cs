@@ -7,7 +7,7 @@ namespace Prisarix.WS.DbObjects
     /// A muff (reducer) joining two pipes of one line, possibly of two sizes.
     /// </summary>
     [DataType(Name = "Muff", Text = PipingDBLocalizationDictionary.Муфта)]
-    public sealed class DbMuff : DbPipingDeviceBase
+    public sealed class DbMuff : DbSizedPipingDevice
     {
         /// <summary>How far the end of the first branch's pipe stands back from the fitting's centre.</summary>
         [DataFieldPrimitive(Name = "GeomShift1")]

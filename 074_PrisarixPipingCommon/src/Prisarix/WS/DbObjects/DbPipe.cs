@@ -39,6 +39,20 @@ namespace Prisarix.WS.DbObjects
         [DataFieldPrimitive(Name = "InsulationThickness", Text = PipingDBLocalizationDictionary.ВстроеннаяИзоляцияМм_0_)]
         public double InsulationThickness { get; set; }
 
+        /// <summary>The name of the pipe's water-supply kind; empty when the catalogue sets none.</summary>
+        [DataFieldPrimitive(Name = "WsPipeKind", Text = PipingDBLocalizationDictionary.ВидТрубыОборудования)]
+        public string WsPipeKindName { get; set; } = string.Empty;
+
+        /// <summary>The name of the pipe's sewer kind; empty when the catalogue sets none.</summary>
+        [DataFieldPrimitive(Name = "SewerPipeKind", Text = PipingDBLocalizationDictionary.ВидКанализации)]
+        public string SewerPipeKindName { get; set; } = string.Empty;
+
+        /// <summary>The pipe's water-supply kind.</summary>
+        public WSPipeKind WsPipeKind => new WSPipeKind(WsPipeKindName);
+
+        /// <summary>The pipe's sewer kind.</summary>
+        public SewerPipeKind SewerPipeKind => new SewerPipeKind(SewerPipeKindName);
+
         /// <summary>Whether the pipe comes with insulation built in.</summary>
         public bool HasInsulation => InsulationThickness > 0;
 

@@ -1,5 +1,4 @@
 using Prisarix.Acad;
-using Prisarix.Acad.Wrappers;
 using Prisarix.Data;
 using Prisarix.PipingDB;
 using Prisarix.Piping.Common.Base;

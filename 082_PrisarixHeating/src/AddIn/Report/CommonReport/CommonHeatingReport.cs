@@ -22,7 +22,6 @@ using Prisarix.Studio.Core.Localization;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Tree;
-using Prisarix.ReportGenerator.Document.Item;
 using Prisarix.Studio.Reflection;
 
 namespace Prisarix.Heating.AddIn.Report.CommonReport

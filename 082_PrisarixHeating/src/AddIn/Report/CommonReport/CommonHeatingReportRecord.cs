@@ -6,7 +6,6 @@ using System.Reflection;
 using Prisarix.Heating.Nets.Calc.Extensions;
 using Prisarix.Heating.AddIn.Localization;
 using Prisarix.Platform.Localization;
-using Prisarix.ReportGenerator.Document;
 using Prisarix.Extensions;
 using Prisarix.Heating.Nets.Collector;
 using Prisarix.Heating.Nets.Calc;
@@ -16,6 +15,7 @@ using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.Reflection;
+using ItemAttribute = Prisarix.Reflection.ItemAttribute;
 using HeatingReDrawableDevice = Prisarix.Heating.Nets.Radiators.HeatingReDrawableDevice;
 
 namespace Prisarix.Heating.AddIn.Report.CommonReport

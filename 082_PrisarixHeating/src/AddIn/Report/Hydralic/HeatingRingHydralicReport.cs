@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using Prisarix.CAE;
 using Prisarix.CAE.Localization;
-using Prisarix.CAE.Model.Documents;
 using Prisarix.CAE.Report;
 using Prisarix.Data;
 using Prisarix.Heating.AddIn.Localization;

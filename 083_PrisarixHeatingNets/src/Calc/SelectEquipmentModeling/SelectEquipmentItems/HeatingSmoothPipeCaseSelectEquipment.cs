@@ -10,7 +10,6 @@ using Prisarix.Heating.Nets.Localization;
 using Prisarix.Heating.Nets.Radiators;
 using Prisarix.Piping.Common.SelectEquipment;
 using Prisarix.Piping.Common.SelectEquipment.ViewModel;
-using Prisarix.Piping.Common.SelectEquipment.ViewModel.IF.Childs;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.PipingDB;

@@ -1,8 +1,5 @@
-using Prisarix.CAE.Core;
-using Prisarix.CAE.Model.Documents;
 using Prisarix.CAE.Report;
 using Prisarix.CAE.Report._Common;
-using Prisarix.CAE.Report.DocReport;
 using Prisarix.Heating.AddIn.Localization;
 using Prisarix.Heating.Nets.Calc;
 using Prisarix.Heating.Nets.Calc.HeatingCalculatorRealizations;
