@@ -11,6 +11,7 @@ using Prisarix.Studio.Tree;
 using Prisarix.Studio;
 using Prisarix.Data;
 using Prisarix.Acad.BuildingModel.ModelObjectsViews;
+using Prisarix.Heating.Nets.Calc;
 
 namespace Prisarix.Heating.Nets;
 

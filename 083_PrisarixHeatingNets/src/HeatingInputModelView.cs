@@ -13,6 +13,7 @@ using System;
 using System.ComponentModel;
 using Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators;
 using Prisarix.Acad.BuildingModel.ModelObjectsViews;
+using Prisarix.Heating.Nets.Calc;
 
 namespace Prisarix.Heating.Nets;
 

@@ -16,7 +16,6 @@ using Prisarix.PipingDB.Localization;
 using Prisarix.Reflection;
 using Prisarix.Utils;
 using Prisarix.WS.DbObjects;
-using IDbObjectsTreeService = Prisarix.Studio.DataBase.IDbObjectsTreeService;
 
 namespace Prisarix.Piping.Common.Module
 {

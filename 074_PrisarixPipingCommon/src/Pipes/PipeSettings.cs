@@ -38,9 +38,7 @@ using Prisarix.Utils;
 using static Prisarix.CAE.Module.PropertyVisible.PropertyVisible;
 using static Prisarix.Piping.Common.Pipes.PropertyBuilder.PropertyBuilder;
 using static Prisarix.Piping.Common.Pipes.PropertyVisible.PropertyVisible;
-using Point2d = Prisarix.Graphic.Point2d;
-using TbTraceThread = Prisarix.Piping.Common.Trace.TbTraceThread;
-using TbTraceThreads = Prisarix.Piping.Common.Trace.TbTraceThreads;
+using TbTraceThread = Prisarix.Piping.Common.Pipes.TbTraceThread;
 
 namespace Prisarix.Piping.Common.Pipes
 {

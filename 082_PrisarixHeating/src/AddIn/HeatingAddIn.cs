@@ -27,8 +27,6 @@ using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using Prisarix.WS;
 using Prisarix.WS.DbObjects;
-using Project = Prisarix.ProjectDocuments.Project;
-using ProjectEventsExtensions = Prisarix.Studio.Solution.ProjectEventsExtensions;
 
 namespace Prisarix.Heating.AddIn
 {

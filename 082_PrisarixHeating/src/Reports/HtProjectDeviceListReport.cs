@@ -28,7 +28,6 @@ using Prisarix.Utils;
 using Prisarix.Geometry;
 using Prisarix.WS.DbObjects;
 using Image = System.Windows.Controls.Image;
-using Point = Prisarix.Geometry.Point;
 
 namespace Prisarix.Heating.Reports
 {

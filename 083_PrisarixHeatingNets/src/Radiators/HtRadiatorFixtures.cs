@@ -34,6 +34,8 @@ using Prisarix.Piping.Common.Design;
 using Prisarix.Piping.Common.Fixture;
 using Prisarix.Piping.Common.Module;
 using Prisarix.Piping.Common.Module.BuildingModel.ModelObjects;
+using Prisarix.Studio;
+using Prisarix.Acad.Localization;
 
 [HtDeviceNode]
 [EBimTitleNameAttribute]

@@ -28,9 +28,7 @@ using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using Prisarix.WS.DbObjects;
 using Prisarix.Data.UI;
-using AcadUtils = Prisarix.Graphic.AcadUtils;
-using FontStyle = Prisarix.Studio.Graphics.FontStyle;
-using Layer = Prisarix.Acad.Model.Layer;
+using Prisarix.Piping.Common.Fixture;
 
 namespace Prisarix.Piping.Common.JointTools.ConfigModel;
 

@@ -1,7 +1,7 @@
 using Prisarix.CAE;
 using Prisarix.CAE.Report.ModelSpaceTables;
 using Prisarix.Utils;
-using OSPathCombiner = Prisarix.OS.PathCombiner;
+using static Prisarix.OS;
 using Prisarix.CAE.Report._Common;
 using Prisarix.Platform.PlatformIfaces;
 
@@ -31,7 +31,7 @@ public sealed class MainInformationInDocumentCreator : DocReportCommand<MainInfo
 	public override void DoImpl()
 	{
 		//Подготовка к черчению через указатель на dwg файл данных расположенного по пути GetBaseFolder()\\table_main_information.dwg
-		var filePath = OSPathCombiner.Combine(DocumentObject.GetBaseFolder(), "table_main_information.dwg");
+		var filePath = PathCombiner.Combine(DocumentObject.GetBaseFolder(), "table_main_information.dwg");
 		_tableCreator.DrawTable(DocumentObject, filePath);
 	}
 

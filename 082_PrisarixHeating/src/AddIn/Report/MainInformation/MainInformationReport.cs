@@ -8,7 +8,7 @@ using Prisarix.Studio.DocCore;
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using OSPathCombiner = Prisarix.OS.PathCombiner;
+using static Prisarix.OS;
 using Prisarix.CAE.Report._Common;
 
 namespace Prisarix.Heating.AddIn.Report.MainInformation;
@@ -39,7 +39,7 @@ public sealed class MainInformationReport : ReportDocument, ICustomUpdateForTest
 		// The base folder is under the program installation, not the project, so templates are
 		// shared by all projects.
 		var baseFolder = CAE.Project.CaeAddin.Studio.Directories.ProgramInstallation;
-		baseFolder = OSPathCombiner.Combine(baseFolder, "Report", "MainInformationReport");
+		baseFolder = PathCombiner.Combine(baseFolder, "Report", "MainInformationReport");
 		return baseFolder;
 	}
 

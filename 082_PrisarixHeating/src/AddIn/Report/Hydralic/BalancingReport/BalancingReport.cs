@@ -10,6 +10,7 @@ using Prisarix.Studio.Attributes;
 using Prisarix.Studio.Core;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Reflection;
+using Prisarix.Studio;
 
 namespace Prisarix.Heating.AddIn.Report.Hydralic.BalancingReport
 {

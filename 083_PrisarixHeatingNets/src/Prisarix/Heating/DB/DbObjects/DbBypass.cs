@@ -11,8 +11,6 @@ namespace Prisarix.Heating.DB.DbObjects
     [ItemSerializable]
     public sealed class DbBypass : DbKitItem
     {
-        private string _text = string.Empty;
-
         /// <summary>The distance of the bypass from the device, mm.</summary>
         [DatabaseSerializable]
         public double LengthToRadiator { get; set; }
@@ -32,17 +30,5 @@ namespace Prisarix.Heating.DB.DbObjects
         /// <summary>Where the control fitting stands.</summary>
         [DatabaseSerializable]
         public ChokeOnBypass TapPosition { get; set; }
-
-        /// <summary>The bypass's title as the device shows it.</summary>
-        [DatabaseSerializable]
-        public override string Text
-        {
-            get => _text;
-            set
-            {
-                _text = value ?? string.Empty;
-                OnTextChanged();
-            }
-        }
     }
 }

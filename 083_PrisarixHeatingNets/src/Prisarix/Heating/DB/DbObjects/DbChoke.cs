@@ -10,8 +10,6 @@ namespace Prisarix.Heating.DB.DbObjects
     [ItemSerializable]
     public sealed class DbChoke : DbKitItem
     {
-        private string _text = string.Empty;
-
         /// <summary>Which stub of the device this is.</summary>
         [DatabaseSerializable]
         public ChokeIds ChokeId { get; set; }
@@ -31,17 +29,5 @@ namespace Prisarix.Heating.DB.DbObjects
         /// <summary>The distance of the stub from the device's left edge.</summary>
         [DatabaseSerializable]
         public double LengthFromLeft { get; set; }
-
-        /// <summary>The stub's title as the device shows it.</summary>
-        [DatabaseSerializable]
-        public override string Text
-        {
-            get => _text;
-            set
-            {
-                _text = value ?? string.Empty;
-                OnTextChanged();
-            }
-        }
     }
 }

@@ -11,8 +11,6 @@ namespace Prisarix.Heating.DB.DbObjects
     [ItemSerializable]
     public sealed class DbRadiatorFixture : DbKitItem
     {
-        private string _text = string.Empty;
-
         /// <summary>The catalogue item of the fitting, or null.</summary>
         [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
         public IDbObject DbFixture { get; set; }
@@ -32,17 +30,5 @@ namespace Prisarix.Heating.DB.DbObjects
         /// <summary>Whether the fitting goes into the specification.</summary>
         [DatabaseSerializable]
         public bool IsSpec { get; set; } = true;
-
-        /// <summary>The fitting's title as the device shows it.</summary>
-        [DatabaseSerializable]
-        public override string Text
-        {
-            get => _text;
-            set
-            {
-                _text = value ?? string.Empty;
-                OnTextChanged();
-            }
-        }
     }
 }
