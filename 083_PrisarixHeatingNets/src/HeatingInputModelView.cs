@@ -1,7 +1,6 @@
 using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
-using Prisarix.Acad.DrawModelStore;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.Common.Nets;
 using Prisarix.Data;
@@ -14,6 +13,7 @@ using System;
 using System.ComponentModel;
 using Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators;
 using Prisarix.Acad.BuildingModel.ModelObjectsViews;
+using Prisarix.Heating.Nets.Calc;
 
 namespace Prisarix.Heating.Nets;
 

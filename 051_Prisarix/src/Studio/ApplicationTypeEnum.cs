@@ -103,4 +103,81 @@ public enum ApplicationTypeEnum
 	ForWeb = 127,
 	ForSolutionExplorer = 128,
 	ForMenu = 129,
+
+	/// <summary>
+	/// Other names of the CAD host application that the piping and heating parts use.
+	/// </summary>
+	Acad = Cad,
+
+	AutoCad = Cad,
+
+	CAD = Cad,
+
+	/// <summary>
+	/// The engineering calculation (CAE) application.
+	/// </summary>
+	CAE = 200,
+
+	Cae = CAE,
+
+	/// <summary>
+	/// The piping application common to water supply and heating.
+	/// </summary>
+	Piping = 201,
+
+	Kit = 202,
+
+	Panel = 203,
+
+	Pneumatic = 204,
+
+	Toolware = CadToolware,
+
+	/// <summary>
+	/// Office documents (reports opened in a word processor or spreadsheet).
+	/// </summary>
+	Office = 205,
+
+	/// <summary>
+	/// The Studio (project and document manager) application.
+	/// </summary>
+	Studio = 206,
+
+	Wire = 207,
+
+	/// <summary>
+	/// Project documents (reports) as an application that shows a property.
+	/// </summary>
+	Document = 208,
+
+	WebServiceClient = 209,
+
+	CosmoplanDesignStudio = 210,
+
+	FireSafety = Firesafety,
+
+	ModelServer = 211,
+
+	Model = 212,
+
+	RepInsert = 213,
+
+	Waterspray = 214,
+
+	DataBaseAndDoc = 215,
+
+	/// <summary>
+	/// Other names of WaterSupply and Heating that the piping parts use; they carry the same
+	/// attributes, so an application is named alike whichever name ToString gives.
+	/// </summary>
+	[CadPlatforSpecificProductName(CadPlatform.EvviVel, PlatformLocalizationDictionary.WS)]
+	[EnumValue(PlatformLocalizationDictionary.WaterSupply)]
+	Water = WaterSupply,
+
+	[CadPlatforSpecificProductName(CadPlatform.EvviVel, PlatformLocalizationDictionary.WS)]
+	[EnumValue(PlatformLocalizationDictionary.WaterSupply)]
+	WaterSystem = WaterSupply,
+
+	[EnumValue(PlatformLocalizationDictionary.Heating)]
+	HeatingSystem = Heating,
 }

@@ -2,26 +2,20 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using Prisarix.Acad.BuildingModel.Creators;
 using Prisarix.Acad.VerticalStructures;
-using Prisarix.Acad.VerticalStructures.Creators;
 using Prisarix.CAE.Desing;
 using Prisarix.CAE.Module;
-using Prisarix.CAE.RenderingTechnology;
 using Prisarix.Data.UI;
 using Prisarix.Graphic;
-using Prisarix.Graphic.Tags.Pipe;
 using Prisarix.Piping.Common.BuildingModel;
 using Prisarix.Piping.Common.Ifaces;
 using Prisarix.Piping.Common.Localization;
-using Prisarix.Piping.Common.Naming;
 using Prisarix.Piping.Common.Pipes;
 using Prisarix.PipingDB;
 using Prisarix.PipingDB.Localization;
 using Prisarix.Reflection;
 using Prisarix.Utils;
 using Prisarix.WS.DbObjects;
-using IDbObjectsTreeService = Prisarix.Studio.DataBase.IDbObjectsTreeService;
 
 namespace Prisarix.Piping.Common.Module
 {

@@ -12,12 +12,9 @@ using Prisarix.CAE.Localization;
 using Prisarix.CAE.Module;
 using Prisarix.CAE.Report;
 using Prisarix.CAE.Report._Common;
-using Prisarix.Core;
 using Prisarix.Data;
-using Prisarix.Diagram.Data;
 using Prisarix.Heating.AddIn.Localization;
 using Prisarix.Heating.DB.DbObjects;
-using Prisarix.Heating.Nets.Graph;
 using Prisarix.Heating.Nets.HtDeviceNodes;
 using Prisarix.Heating.Nets.Module;
 using Prisarix.Heating.Nets.Radiators;
@@ -30,9 +27,7 @@ using Prisarix.Studio.Core.Localization;
 using Prisarix.Utils;
 using Prisarix.Geometry;
 using Prisarix.WS.DbObjects;
-using Prisarix.WS.Ifaces;
 using Image = System.Windows.Controls.Image;
-using Point = Prisarix.Geometry.Point;
 
 namespace Prisarix.Heating.Reports
 {
