@@ -47,6 +47,14 @@ namespace Prisarix.Data
         ConfigureProfile,
         CreateNewProfile,
         AddProfile,
-        ImportProfile
+        ImportProfile,
+
+        // Property page button icons of the alarm devices.
+        folder_open,
+        SearchDev2,
+        IconEdit,
+        Help,
+        Create,
+        Modify
     }
 }

@@ -16,6 +16,6 @@ namespace Prisarix.CAE
         /// <summary>
         /// Блок с параметрами типового оборудования.
         /// </summary>
-        DbMaterialSet.DbUtilitySet DbUtility { get; }
+        Db.DbMaterialSet.DbUtilitySet DbUtility { get; }
     }
 }

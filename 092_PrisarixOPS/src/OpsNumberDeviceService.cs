@@ -4,7 +4,6 @@ using System.Linq;
 using Prisarix.Acad;
 using Prisarix.CAE.Model.Enums;
 using Prisarix.CAE.Module.MarkableService;
-using Prisarix.Common.Collections.WriteProtected;
 using Prisarix.Common.Nets;
 using Prisarix.ObjectLib.WireCommon.IFaces;
 using Prisarix.OPS.Db.Enums;

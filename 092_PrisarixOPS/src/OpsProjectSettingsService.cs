@@ -1,6 +1,5 @@
 using Prisarix.Acad;
 using Prisarix.CAE;
-using Prisarix.Cad.Model.Local;
 using Prisarix.ModuleBase;
 using Prisarix.OPS.Localization;
 using static Prisarix.OS;

@@ -4,6 +4,12 @@ namespace Prisarix.CAE.Model.Markable {
   /// </summary>
   [System.AttributeUsage(System.AttributeTargets.Property)]
   public sealed class MarkableAttribute : Prisarix.Reflection.ItemAttribute {
+    /// <summary>
+    /// For callers that set the label by name: <c>[Markable(Text = ...)]</c>.
+    /// </summary>
+    public MarkableAttribute() {
+    }
+
     public MarkableAttribute(object text) {
       Text = text;
     }

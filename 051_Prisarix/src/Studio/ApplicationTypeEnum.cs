@@ -43,4 +43,25 @@ public enum ApplicationTypeEnum
 	/// A second CAD process run in batch mode; some properties are hidden there.
 	/// </summary>
 	AcadBatchSecond = 9,
+
+	/// <summary>
+	/// The fire alarm application under the spelling the OPS parts use.
+	/// </summary>
+	Ops = OPS,
+
+	/// <summary>
+	/// Design (layout) mode of the drawing applications; properties that only matter when laying out
+	/// equipment in enclosures are shown there.
+	/// </summary>
+	Design = 10,
+
+	/// <summary>
+	/// The security alarm application; the OPS enclosure spacing properties are shown there.
+	/// </summary>
+	Otsu = 11,
+
+	/// <summary>
+	/// The graphic (document) editor, where reports open by default.
+	/// </summary>
+	Graphic = 12,
 }

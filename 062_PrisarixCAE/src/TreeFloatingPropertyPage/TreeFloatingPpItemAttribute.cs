@@ -13,7 +13,7 @@ namespace Prisarix.CAE.TreeFloatingPropertyPage
     /// </summary>
     public class TreeFloatingPpItemAttribute : Attribute
     {
-        public TreeFloatingPpItemAttribute(Type[] types)
+        public TreeFloatingPpItemAttribute(params Type[] types)
         {
             ObjectTypes = types;
         }

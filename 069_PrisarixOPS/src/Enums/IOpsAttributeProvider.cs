@@ -67,7 +67,23 @@ namespace Prisarix.OPS.Enums
     {
         ROOM = 0,
         CEIL = 1,
-        FLOOR = 2
+        FLOOR = 2,
+
+        // The same three places under the names the callers use: the room volume, the space above
+        // the false ceiling and the space under the raised floor.
+        Room = ROOM,
+        RoomVolume = ROOM,
+        Wall = ROOM,
+        OnFloor = ROOM,
+        Ceil = CEIL,
+        CeilVolume = CEIL,
+        Ceiling = CEIL,
+        AboveCeiling = CEIL,
+        OnFakeCeil = CEIL,
+        Floor = FLOOR,
+        FloorVolume = FLOOR,
+        UnderFloor = FLOOR,
+        OnFakeFloor = FLOOR
     }
     
     [Enum(OpsHubOutTopology.Star, ObjectLibOpsLocalizationDictionary.OpsHubOutTopologyStar

@@ -8,7 +8,27 @@ namespace Prisarix.OPS.Enums
         Hz500 = 500,
         Hz1000 = 1000,
         Hz2000 = 2000,
-        Hz4000 = 4000
+        Hz4000 = 4000,
+
+        // The same octave bands under the other names the callers use.
+        F500 = Hz500,
+        Freq500Hz = Hz500,
+        Frequency_500 = Hz500,
+        _500Hz = Hz500,
+        A1000 = Hz1000,
+        Freq1000 = Hz1000,
+        Freq1000Hz = Hz1000,
+        Frequency1khz = Hz1000,
+        _1000Hz = Hz1000,
+        _1000Гц = Hz1000,
+        F2000 = Hz2000,
+        Freq2000Hz = Hz2000,
+        Frequency_2000 = Hz2000,
+        _2000Hz = Hz2000,
+        F4000 = Hz4000,
+        Freq4000Hz = Hz4000,
+        Frequency_4000 = Hz4000,
+        _4000Hz = Hz4000
     }
 
 

@@ -7,6 +7,6 @@ namespace Prisarix.OPS.AddIn;
 /// Project cache of the configurations of the structural schema of the alarm system; GetDimension gives
 /// the configuration the schema is drawn with.
 /// </summary>
-public interface IOpsSchemaConfigSettings : ISchemaReportSettingsT<SchemaCreator.OpsSchemaConfig>
+public interface IOpsSchemaConfigSettings : ISchemaReportSettingsT<Reports.SchemaReport.SchemaCreator.OpsSchemaConfig>
 {
 }

@@ -22,4 +22,10 @@ public enum Images
     /// Иконка для схемы ывод
     /// </summary>
     OpsSchema,
+
+    /// <summary>
+    /// Report document icons (large and small).
+    /// </summary>
+    BomReport,
+    BomReport1,
 }

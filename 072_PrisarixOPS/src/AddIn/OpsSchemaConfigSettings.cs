@@ -9,6 +9,6 @@ namespace Prisarix.OPS.AddIn;
 /// Настройки(кэш) конфигурации схемы шс.
 /// </summary>
 [Component]
-public sealed class OpsSchemaConfigSettings : CaeSchemaReportSettings<SchemaCreator.OpsSchemaConfig>,
+public sealed class OpsSchemaConfigSettings : CaeSchemaReportSettings<Reports.SchemaReport.SchemaCreator.OpsSchemaConfig>,
     IOpsSchemaConfigSettings
 { }

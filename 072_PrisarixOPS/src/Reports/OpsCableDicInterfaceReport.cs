@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using Prisarix.CAE;
+using CaeImages = Prisarix.CAE.Images;
 
 namespace Prisarix.OPS.Reports
 {
@@ -28,7 +29,7 @@ namespace Prisarix.OPS.Reports
         ViewTypes = new Type[] { typeof(Prisarix.CAE.Report.DocReportView) },
         DefaultDocumentApplications = new Studio.ApplicationTypeEnum[] { Studio.ApplicationTypeEnum.Graphic }, 
         DefaultOrder = 700)]
-    public class OpsCableDicInterfaceReport:  CaeProject.ReportDocument, IReportUpdater
+    public class OpsCableDicInterfaceReport:  ReportDocument, IReportUpdater
     {
         // Must match the name given to DocSchema.Create, because GetSchemaName returns this
         // constant.

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using Prisarix.OPS.Attributes.Reports;
 using Prisarix.CAE;
+using CaeImages = Prisarix.CAE.Images;
 
 namespace Prisarix.OPS.Reports
 {
@@ -28,7 +29,7 @@ namespace Prisarix.OPS.Reports
         ViewTypes = new Type[] { typeof(Prisarix.CAE.Report.DocReportView) },
         DefaultDocumentApplications = new Studio.ApplicationTypeEnum[] { Studio.ApplicationTypeEnum.Graphic }, 
         DefaultOrder = 600)]
-    public class OpsCableDicSignalReport : CaeProject.ReportDocument, IReportUpdater
+    public class OpsCableDicSignalReport : ReportDocument, IReportUpdater
     {
         // Must match the name given to DocSchema.Create, because GetSchemaName returns this
         // constant.

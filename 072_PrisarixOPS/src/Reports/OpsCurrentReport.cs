@@ -12,6 +12,7 @@ using System.IO;
 using System.Reflection;
 using Prisarix.ObjectLib.WireCommon;
 using Prisarix.CAE;
+using CaeImages = Prisarix.CAE.Images;
 
 namespace Prisarix.OPS.Reports
 {
@@ -33,7 +34,7 @@ namespace Prisarix.OPS.Reports
         ViewTypes = new Type[] { typeof(Prisarix.CAE.Report.DocReportView) },
         DefaultDocumentApplications = new Studio.ApplicationTypeEnum[] { Studio.ApplicationTypeEnum.Graphic },
         DefaultOrder = 1700)]
-    public class OpsCurrentReport : CaeProject.ReportDocument, IReportUpdater
+    public class OpsCurrentReport : ReportDocument, IReportUpdater
     {
         /// <summary>
         /// Метод получения базового пути конфигурации отчета

@@ -13,7 +13,7 @@ namespace Prisarix.OPS.Reports
     /// <summary>
     /// Хранитель отчета таблицы охранных извещателей.
     /// </summary>
-    public sealed class OpsGuardAnnuciatorReport:  CaeProject.ReportDocument, IReportUpdater
+    public sealed class OpsGuardAnnuciatorReport:  CAE.ReportDocument, IReportUpdater
     {
         /// <summary>
         /// Must match the name given to DocSchema.Create, because GetSchemaName returns this

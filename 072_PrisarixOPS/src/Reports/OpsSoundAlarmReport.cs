@@ -12,7 +12,7 @@ namespace Prisarix.OPS.Reports
     /// <summary>
     /// Таблица оповещателей.
     /// </summary>
-    public class OpsSoundAlarmReport : CaeProject.ReportDocument, IReportUpdater
+    public class OpsSoundAlarmReport : CAE.ReportDocument, IReportUpdater
     {
         /// <summary>
         /// Must match the name given to DocSchema.Create, because GetSchemaName returns this

@@ -11,7 +11,7 @@ namespace Prisarix.OPS.Reports
     /// <summary>
     /// Таблица кабелей
     /// </summary>
-    public class OpsTableCablingReport : CaeProject.ReportDocument, IReportUpdater
+    public class OpsTableCablingReport : CAE.ReportDocument, IReportUpdater
     {
         /// <summary>
         /// Schema name shared by GetSchemaName and CreateSchema, so the report and its schema stay

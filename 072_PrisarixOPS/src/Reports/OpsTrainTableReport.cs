@@ -11,7 +11,7 @@ namespace Prisarix.OPS.Reports
     /// <summary>
     /// Таблица шлейфов
     /// </summary>
-    public class OpsTrainTableReport : CaeProject.ReportDocument, IReportUpdater
+    public class OpsTrainTableReport : CAE.ReportDocument, IReportUpdater
     {
         /// <summary>
         /// Must match the name given to DocSchema.Create, because GetSchemaName returns this

@@ -16,12 +16,10 @@ using Prisarix.OPS.Db.DbTables.DbDevices;
 using Prisarix.OPS.Db.Enums;
 using Prisarix.OPS.Impl.Devices.DevicesData;
 using static Prisarix.OPS.Impl.PropertyVisible.PropertyVisible;
-using Prisarix.OPS.Impl.Utils.DeviceTypes.Extensions;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Localization;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
-using Prisarix.Platform.Reflection;
 using Prisarix.Reflection;
 using Prisarix.SCS;
 using Prisarix.Utils;
@@ -29,9 +27,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.Objects;
 using Prisarix.CAE.Db;
 using Prisarix.CAE.Localization;
-using Prisarix.Platform.Resources;
-using Prisarix.CAE.Module.CaeDocumentation;
-using Prisarix.OPS.Static.Sl;
 using Prisarix.CAE.Model;
 using Prisarix.Electrica;
 
@@ -48,7 +43,7 @@ namespace Prisarix.OPS.Impl.Devices
     [UgoType(5033,
         Text = ObjectLibOpsLocalizationDictionary.ControlAndOperationDevice,
         Version = 23)]
-    public sealed class OpsControlAndOperationDevice : OpsDevice, IOpsControlAndOperationDevice
+    public sealed class OpsControlAndOperationDevice : OpsDevice, IOpsControlAndOperationDevice, IOpsSlotSocketMarkableDevice
     {
         private string _slotSocketsMask;
 

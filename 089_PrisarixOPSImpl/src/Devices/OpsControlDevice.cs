@@ -20,15 +20,12 @@ using Prisarix.OPS.Db.DbTables.DbDevices;
 using Prisarix.OPS.Db.Enums;
 using Prisarix.OPS.Impl.Devices.DevicesData;
 using static Prisarix.OPS.Impl.PropertyVisible.PropertyVisible;
-using Prisarix.OPS.Impl.Utils.DeviceTypes.Extensions;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Localization;
 using Prisarix.OPS.Static;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.Platform;
-using Prisarix.Platform.Reflection;
-using Prisarix.Platform.Resources;
 using Prisarix.Reflection;
 using Prisarix.SCS;
 using Prisarix.Utils;
@@ -52,7 +49,7 @@ namespace Prisarix.OPS.Impl.Devices
     [UgoType(5007,
         Text = ObjectLibOpsLocalizationDictionary.ControlDevice,
         Version = 26)]
-    public sealed class OpsControlDevice : OpsSynchronizedDevice, IOpsControlDevice
+    public sealed class OpsControlDevice : OpsSynchronizedDevice, IOpsControlDevice, IOpsSlotSocketMarkableDevice
     {
         private string _slotSocketsMask;
 

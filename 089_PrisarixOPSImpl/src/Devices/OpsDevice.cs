@@ -57,7 +57,6 @@ using Prisarix.OPS.Impl.PropertyVisible;
 using Prisarix.CAE.Db.DbDevice;
 using Prisarix.Platform.DbSyncronization;
 using JetBrains.Annotations;
-using Prisarix.Cad.Model;
 using Prisarix.ObjectLib.WireCommon._Common;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 
@@ -66,7 +65,7 @@ namespace Prisarix.OPS.Impl.Devices
 {
 	[System.Diagnostics.DebuggerDisplay("Label = {Label} Type = {GetType()}")]
 	[EvosProductInstance(typeof (SimpleDbProductInstancePublisher))]
-	public class OpsDevice : ScsVerticalCableObject, IOpsDevice
+	public class OpsDevice : ScsVerticalCableObject, IOpsDevice, ILabeledObject
 	{
 		/// <summary>
 		/// Типы монтажа устройств ОПС
@@ -262,7 +261,7 @@ namespace Prisarix.OPS.Impl.Devices
 		/// </summary>
 		[PropertyOrder(101)]
 		[Property(Text = PlatformLocalizationDictionary.КодИзБазыДанных, Category = PlatformLocalizationDictionary.ОбщиеСвойства, HasResetMenuItem = true)]
-		[PropPageButton(Text = PlatformLocalizationDictionary.КодИзБазыДанных, Icon = Images.IconEdit, HandlerType = typeof(OpsDeviceDbIdChangerButtonHandler))]
+		[PropPageButton(Text = PlatformLocalizationDictionary.КодИзБазыДанных, Icon = Prisarix.Data.Images.IconEdit, HandlerType = typeof(OpsDeviceDbIdChangerButtonHandler))]
 		[RefreshProperties(RefreshProperties.All)]	
 		[Editor(typeof(DbIdEditor<OpsDeviceDbIdChangerButtonHandler>), typeof(UITypeEditor))]
 		[TypeConverter(typeof(DbIdConverterWithSelector<OpsDeviceDbIdPtrSelector>))]

@@ -81,7 +81,7 @@ namespace Prisarix.OPS.Impl.Devices;
 [DbMapType(typeof(DbOpsExecutiveDevice))]
 [UgoType((int)AcadUgoDatabaseTypes.OpsExecutiveDevice, Version = Version, Text = ObjectLibOpsLocalizationDictionary
     .OpsExecutiveDeviceName)]
-public sealed class OpsExecutiveDevice : OpsDevice, IOpsExecutiveDevice
+public sealed class OpsExecutiveDevice : OpsDevice, IOpsExecutiveDevice, ICurrentProvider
 {
     /// <summary>
     /// Hides the base version constant; the UGO type attribute on the class uses this value.

@@ -30,8 +30,6 @@ using Prisarix.OPS.Extensions;
 using Prisarix.OPS.GostTable;
 using Prisarix.OPS.Impl.Devices.DevicesData.PropertyBuilder;
 using static Prisarix.OPS.Impl.PropertyVisible.PropertyVisible;
-using Prisarix.OPS.Informing.StandartMessages;
-using Prisarix.OPS.Informing.Topics;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Interfaces.OpsSubjectArea;
 using Prisarix.OPS.Interfaces.Services;
@@ -53,7 +51,7 @@ namespace Prisarix.OPS.Impl.Devices
     [DbMapType(typeof(DbOpsNotifier))]
     [PropertyGridMenuProvider(typeof(OpsNotifierMenu))]
     [Acad.UgoType(5004, Text = ObjectLibOpsLocalizationDictionary.Notifier, Version = Version)]
-    public sealed class OpsNotifier : OpsDevice, IOpsNotifier
+    public sealed class OpsNotifier : OpsDevice, IOpsNotifier, ICurrentProvider
     {
         /// <summary>
         /// The record typed as IOpsNotifier declares it; the Db of this class hides the inherited ones, so the

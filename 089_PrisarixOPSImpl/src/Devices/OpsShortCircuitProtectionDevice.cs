@@ -69,7 +69,7 @@ namespace Prisarix.OPS.Impl.Devices
         #region Свойства
         [PropertyOrder(101)]
         [Property(Text = PlatformLocalizationDictionary.List, Category = PlatformLocalizationDictionary.ES_Operating, HasResetMenuItem = true)]
-        [PropPageButton(Text = PlatformLocalizationDictionary.List, Icon = Images.Help, HandlerType = typeof(DbIdEditorButtonHandler))]
+        [PropPageButton(Text = PlatformLocalizationDictionary.List, Icon = Prisarix.Data.Images.Help, HandlerType = typeof(DbIdEditorButtonHandler))]
         [RefreshProperties(RefreshProperties.All)]
         [TypeConverter(typeof(DbIdConverterWithSelector<OpsDeviceDbIdPtrSelector>))]
         [Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(System.Drawing.Design.UITypeEditor))]

@@ -1,7 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.CAE.Model;
 using Prisarix.CAE.Model.BoM;
-using Prisarix.Cad.Toolware.LibAcad.BaseClasses;
 using Prisarix.Common.Guard;
 using Prisarix.Data;
 using Prisarix.Data.UI;
@@ -38,7 +37,7 @@ namespace Prisarix.OPS.Impl.Devices
 
         [PropertyOrder(101)]
         [Property(Text = PlatformLocalizationDictionary.DeviceId, Category = PlatformLocalizationDictionary.UgoCategory, HasResetMenuItem = true)]
-        [PropPageButton(Text = PlatformLocalizationDictionary.DeviceId, Icon = Images.Create, HandlerType = typeof(OpsDeviceDbIdChangerButtonHandler))]
+        [PropPageButton(Text = PlatformLocalizationDictionary.DeviceId, Icon = Prisarix.Data.Images.Create, HandlerType = typeof(OpsDeviceDbIdChangerButtonHandler))]
         [RefreshProperties(RefreshProperties.All)]
         [Editor(typeof(DbIdEditor<OpsDeviceDbIdChangerButtonHandler>), typeof(UITypeEditor))]
         [TypeConverter(typeof(DbIdConverter))]
@@ -58,7 +57,7 @@ namespace Prisarix.OPS.Impl.Devices
         /// A battery has no nested report objects; a fresh empty list is returned on each call so
         /// callers may modify it.
         /// </summary>
-        public List<IDbSpecificationObject> GetChildReportObjects(Markers.IMarkersFiltersInfo specFiltersInfo)
+        public List<IDbSpecificationObject> GetChildReportObjects(CAE.Model.Markers.IMarkersFiltersInfo specFiltersInfo)
             => new();
 
         public double SpecCount { get; set; }

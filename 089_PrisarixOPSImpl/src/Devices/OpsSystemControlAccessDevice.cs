@@ -4,8 +4,6 @@ using System.Linq.Expressions;
 using System.Text;
 using Prisarix.Acad;
 using Prisarix.CAE;
-using Prisarix.Cad.Model;
-using Prisarix.Cad.Toolware.LibAcad.Extensions;
 using Prisarix.Data;
 using Prisarix.Data.UI;
 using Prisarix.Electrica;
@@ -29,14 +27,13 @@ using Prisarix.ObjectLib.WireCommon.IFaces;
 using JetBrains.Annotations;
 using Prisarix.OPS.Attributes;
 using Prisarix.CAE.Model;
-using Prisarix.SCS.Utils;
 
 namespace Prisarix.OPS.Impl.Devices
 {
     [MainImplementedInterface(typeof(IOpsSystemControlAccessDevice), DeviceCreateType.All)]
     [DbMapType(typeof(DbOpsSystemControlAccessDevice))]
     [UgoType(5026, Version = Version, Text = ObjectLibOpsLocalizationDictionary.SystemControlAccessDevice)]
-    public sealed class OpsSystemControlAccessDevice : OpsDevice, IOpsSystemControlAccessDevice
+    public sealed class OpsSystemControlAccessDevice : OpsDevice, IOpsSystemControlAccessDevice, ICurrentProvider
     {
         public new const int Version = 20;
 

@@ -74,6 +74,7 @@ namespace Prisarix.OPS.Impl.OpsLinkSystem;
 public sealed class OpsSlotSocket :
 	AcadData,
 	IOpsSlotSocket,
+	IPort,
 	IPortMasterSlave,
 	IDbIdProvider,
 	IStructureCompose,
@@ -452,7 +453,7 @@ public sealed class OpsSlotSocket :
         ReadOnly = true)]
     public int SlaveNumber => SlaveList.Count;
 
-    [UgoProperty(DefValue = NumberPrefixFormats.None)]
+    [UgoProperty(DefValue = NumberPrefixFormats.NotSpecified)]
     [PropertyOrder(106)]
     [Property(
         Text = ObjectLibOpsLocalizationDictionary.NumberPrefix,

@@ -5,8 +5,8 @@ using Prisarix.OPS.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Settings;
 using Prisarix.Utils;
-using WireColor = Prisarix.Utils.CwColor;
-using Colors = Prisarix.Utils.CwColors;
+using WireColor = Prisarix.CwColor;
+using Colors = Prisarix.CwColors;
 
 namespace Prisarix.OPS.Impl.Services
 {

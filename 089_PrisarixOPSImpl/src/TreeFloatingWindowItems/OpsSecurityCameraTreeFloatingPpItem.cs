@@ -40,7 +40,7 @@ namespace Prisarix.OPS.Impl.TreeFloatingWindowItems
 
 
 		[PropertyOrder(100)]
-		[Property(Text = Text.DatabaseId, Category = Category.Geometry, HasResetMenuItem = true)]
+		[Property(Text = Prisarix.PlatformLocalizationDictionary.DbId, Category = Prisarix.PlatformLocalizationDictionary.Geometry, HasResetMenuItem = true)]
 		[TypeConverter(typeof(DbIdConverter<DbOpsSecurityCamera>))]
 		[RefreshProperties(RefreshProperties.All)]
 		[Editor(typeof(DbIdEditor<OpsDeviceFloatingPpItemDbIdChanger>), typeof(UITypeEditor))]
@@ -59,7 +59,7 @@ namespace Prisarix.OPS.Impl.TreeFloatingWindowItems
 		}
 
 		[PropertyOrder(101)]
-		[Property(Text = Text.MountingHeight, Category = Category.Geometry)]
+		[Property(Text = Prisarix.PlatformLocalizationDictionary.MountingHeight, Category = Prisarix.PlatformLocalizationDictionary.Geometry)]
 		public double MountingHeightMm
 		{
 			get => SecurityCamera.MountingHeightMm;
@@ -78,7 +78,7 @@ namespace Prisarix.OPS.Impl.TreeFloatingWindowItems
 		/// </summary>
 		[DynamicPropertyFilter(typeof(SecurityCameraDbIsNullOrTypeIsComplex))]
 		[PropertyOrder(102)]
-		[Property(Text = OpsLocalization.Lens, Category = Category.Geometry, HasResetMenuItem = true, EditorType = typeof(DbIdEditorT<DbOpsObjectiveLens>))]
+		[Property(Text = OpsLocalization.Lens, Category = Prisarix.PlatformLocalizationDictionary.Geometry, HasResetMenuItem = true, EditorType = typeof(DbIdEditorT<DbOpsObjectiveLens>))]
 		[TypeConverter(typeof(DbIdConverter<DbOpsObjectiveLens>))]
 		public int ObjectiveLensDbId
 		{

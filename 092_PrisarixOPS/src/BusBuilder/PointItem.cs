@@ -1,8 +1,4 @@
 using Prisarix.Acad;
-using Prisarix.Kit.Acad;
-using Prisarix.Kit.Acad.DrawingObjects;
-using Prisarix.Kit.Acad.EntityItemViewModels;
-using Prisarix.OPS.Acad;
 using Prisarix.OPS.Interfaces.BusNet;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Enums;

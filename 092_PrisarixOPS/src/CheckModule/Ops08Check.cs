@@ -2,8 +2,6 @@ using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.CAE.ChecksLib;
 using Prisarix.CAE.RoomsAndFloors;
-using Prisarix.Db;
-using Prisarix.Common.StructLinq;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.OPS.Db.Enums;
 using Prisarix.OPS.Extensions;

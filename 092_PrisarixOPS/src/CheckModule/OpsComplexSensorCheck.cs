@@ -1,7 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.CAE.ChecksLib;
-using Prisarix.Common.StructLinq;
 using Prisarix.OPS.Enums;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Interfaces.OpsSubjectArea;

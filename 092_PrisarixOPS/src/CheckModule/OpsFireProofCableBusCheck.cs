@@ -4,7 +4,6 @@ using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.CAE.ChecksLib;
 using Prisarix.Common.Extensions;
-using Prisarix.Common.StructLinq;
 using Prisarix.Extensions;
 using Prisarix.OPS.BusBuilder;
 using Prisarix.OPS.BusBuilder.FireProofCable;

@@ -1,7 +1,6 @@
 using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.CAE.ChecksLib;
-using Prisarix.Cad.Model;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbMountSystem;

@@ -8,6 +8,7 @@ using Prisarix.OPS.SoundService.Rules;
 using Prisarix.OPS.Localization;
 using Prisarix.Acad;
 using Prisarix.CAE.ChecksLib;
+using Prisarix.OPS.Db.Enums;
 
 namespace Prisarix.OPS.CheckModule
 {

@@ -6,9 +6,8 @@ namespace Prisarix.OPS.GostTable
     using global::Prisarix.Acad;
     using global::Prisarix.CAE.Model.TableService;
     using global::Prisarix.OPS.Localization;
-    using global::Prisarix.OS;
+    using static global::Prisarix.OS;
     using global::Prisarix.Platform.Localization;
-    using Model;
     using Utils;
 
     /// <summary>

@@ -1,4 +1,3 @@
-using AcadCad.Common;
 using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Acad.Net;

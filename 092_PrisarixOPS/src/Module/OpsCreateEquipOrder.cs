@@ -6,7 +6,6 @@ using Prisarix.Acad.Net;
 using Prisarix.CAE;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.OPS.Db;
-using Prisarix.OPS.Db.Logic.Devices;
 using static Prisarix.OPS.Interfaces.Gui.GuiGate;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.BoxStuff;

@@ -23,17 +23,13 @@ public sealed class OpsCalculatedSoundPressureLevels
     {
         var index = IndexOf(frequency);
         // The range is copied out, changed and written back, so the other bound is kept.
-        var range = _ranges[index];
-        range.Minimum = minimum;
-        _ranges[index] = range;
+        _ranges[index] = _ranges[index] with { Minimum = minimum };
     }
 
     public void SetMaximum(SoundFrequency frequency, double maximum)
     {
         var index = IndexOf(frequency);
-        var range = _ranges[index];
-        range.Maximum = maximum;
-        _ranges[index] = range;
+        _ranges[index] = _ranges[index] with { Maximum = maximum };
     }
 
     private static int IndexOf(SoundFrequency frequency)

@@ -87,9 +87,9 @@ public interface IOpsSoundPressureLevelExtension:IOpsAcousticContourExtension, I
     FireAlarmNotificationMethod FireAlarmNotificationMethod { get; }
 
     /// <summary>
-    /// Nullable return: a caller must handle a frequency for which no range has been set.
+    /// A frequency for which no range has been set gives the default (zero) range.
     /// </summary>
-    SoundPressureLevelRange? GetCalculatedRange(SoundFrequency frequency);
+    SoundPressureLevelRange GetCalculatedRange(SoundFrequency frequency);
     /// <summary>
     /// Stores a range per frequency, which GetCalculatedRange reads back.
     /// </summary>

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Linq;
-using itec_engines;
-using itec_engines_db_ops;
 using Prisarix.Acad;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Acad.Module;
@@ -32,8 +30,8 @@ using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.SCS;
 using Prisarix.Kit.Doc_Core.NoreCore;
+using Prisarix.Studio;
 using Prisarix.Studio.DocCore;
-using GeneratedGostOpsTableColumn = Prisarix.OPS.GostTable.GeneratedGostOpsTableColumn;
 
 // ReSharper disable ConvertTypeCheckPatternToNullCheck
 
@@ -41,7 +39,7 @@ namespace Prisarix.OPS.OpsContours;
 
 [OldNoteType("ScsRoomContour")]
 [NoteTable(Text = ObjectLibOpsLocalizationDictionary.Room_Props)]
-[ObjectExtension(typeof(RoomContour), ApplicationTypeEnum.IV)]
+[ObjectExtension(typeof(RoomContour), ApplicationTypeEnum.OPS)]
 [UgoType(5045, Text = ObjectLibOpsLocalizationDictionary.Room_Props, Version = Version)]
 public sealed class OpsRoomExtension : AcadData, IOpsRoomExtension
 {

@@ -10,8 +10,6 @@ using Prisarix.OPS.GostTable;
 using Prisarix.OPS.Localization;
 using Prisarix.Platform;
 using Prisarix.Reflection;
-using Prisarix.Utils.ContourTools;
-using Prisarix.Utils.Extensions;
 using Prisarix.Utils.Geometry3d;
 using Prisarix.Utils.Point3d;
 

@@ -1,6 +1,5 @@
 using Prisarix.Acad;
 using Prisarix.CAE.Model.Markers;
-using Prisarix.Common.StructLinq;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 
 namespace Prisarix.OPS.SensorInstaller;

@@ -11,5 +11,13 @@ namespace Prisarix.CAE.Model.BoM.Spec {
       : base() {
       PatternTableItemType = typeof(SpecPatternTableItem);
     }
+
+    /// <param name="text">Table caption.</param>
+    /// <param name="category">Group of tables the table is listed under.</param>
+    public SpecTableAttribute(object text, object category)
+      : this() {
+      Text = text;
+      Category = category;
+    }
   }
 }

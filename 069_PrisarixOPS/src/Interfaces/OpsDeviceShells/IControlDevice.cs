@@ -1,5 +1,4 @@
 #nullable enable
-using Prisarix.Electrica.Services.SubFiders;
 using Prisarix.Acad.Objects;
 using Prisarix.Studio.Tree;
 using Prisarix.Acad;

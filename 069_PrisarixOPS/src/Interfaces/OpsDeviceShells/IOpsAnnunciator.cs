@@ -2,7 +2,6 @@ using Prisarix.Kit.Doc_Core.NoreCore;
 using Prisarix.Studio.DocCore;
 using Prisarix.Electrica;
 using Prisarix.CAE;
-using Prisarix.Electrica.Services.SubFiders;
 using Prisarix.OPS.Db.DbTables.DbAnnunciators;
 using Prisarix.Reflection;
 using Prisarix.Studio.Tree;
@@ -26,7 +25,7 @@ public interface IOpsAnnunciator : IOpsDevice, ICaeConsumerSectionObject, IPortS
     /// <summary>
     /// Db and ProtectionObject share the same property label and Specification category.
     /// </summary>
-    [Property(ObjectLibOpsLocalizationDictionary.ProtectionObject, Platform.Specification)]
+    [Property(ObjectLibOpsLocalizationDictionary.ProtectionObject, PlatformLocalizationDictionary.Specification)]
     DbOpsAnnunciator Db { get; }
 
     /// <summary>
@@ -35,7 +34,7 @@ public interface IOpsAnnunciator : IOpsDevice, ICaeConsumerSectionObject, IPortS
     /// </summary>
     [OpsAddressTableField(ObjectLibOpsLocalizationDictionary.ProtectionObject)]
     [OpsTrainTableField(ObjectLibOpsLocalizationDictionary.ProtectionObject)]
-    [Property(ObjectLibOpsLocalizationDictionary.ProtectionObject, Platform.Specification)]
+    [Property(ObjectLibOpsLocalizationDictionary.ProtectionObject, PlatformLocalizationDictionary.Specification)]
     string ProtectionObject { get; set; }
 
     /// <summary>

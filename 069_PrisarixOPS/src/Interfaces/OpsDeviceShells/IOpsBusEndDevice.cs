@@ -1,4 +1,3 @@
-using Prisarix.Electrica.Services.SubFiders;
 using Prisarix.OPS.Db.DbTables.DbObjects;
 using Prisarix.Reflection;
 using Prisarix.Studio.Tree;
@@ -21,7 +20,7 @@ public interface IOpsBusEndDevice : IOpsDevice
     /// <summary>
     /// The description column of the specification comes from the database record.
     /// </summary>
-    [SpecField(Platform.Description)]
+    [SpecField(PlatformLocalizationDictionary.Description)]
     DbOpsBusEndDevice Db { get; }
 
     /// <summary>

@@ -1,4 +1,3 @@
-using Prisarix.Electrica.Services.SubFiders;
 using Prisarix.OPS.Db.DbTables.DbObjects;
 using Prisarix.OPS.Enums;
 using Prisarix.Reflection;
@@ -23,13 +22,13 @@ public interface IOpsCommutationDevice : IOpsDevice
     /// <summary>
     /// The description column of the specification comes from the database record.
     /// </summary>
-    [SpecField(Platform.Description)]
+    [SpecField(PlatformLocalizationDictionary.Description)]
     DbOpsCommutationDevice Db { get; }
 
     /// <summary>
     /// The switching device type is editable and appears under the Specification category.
     /// </summary>
-    [Property(ObjectLibOpsLocalizationDictionary.OpsCommutationDeviceType, Platform.Specification)]
+    [Property(ObjectLibOpsLocalizationDictionary.OpsCommutationDeviceType, PlatformLocalizationDictionary.Specification)]
     OpsCommutationDeviceTypeEnum CommutationDeviceType { get; set; }
 
     /// <summary>

@@ -19,7 +19,7 @@ public interface IOpsControlAndOperationDevice : IConsumerControlDevice, IMaster
     /// <summary>
     /// The description column of the specification comes from the database record.
     /// </summary>
-    [SpecField(Platform.Description)]
+    [SpecField(PlatformLocalizationDictionary.Description)]
     DbOpsControlAndOperationDevice Db { get; }
 
     /// <summary>

@@ -15,7 +15,7 @@ namespace Prisarix.OPS.Interfaces.OpsDeviceShells;
 [NoteTable(ObjectLibOpsLocalizationDictionary.OpsControlDevice)]
 public interface IOpsControlDevice : IConsumerControlDevice, IOpsSchemaObject, ICurrentProvider, ISynchronizedDevice
 {
-    [SpecField(Platform.Description)]
+    [SpecField(PlatformLocalizationDictionary.Description)]
     DbOpsControlDevice Db { get; }
 
     /// <summary>

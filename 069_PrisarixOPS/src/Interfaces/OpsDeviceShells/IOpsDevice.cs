@@ -23,7 +23,7 @@ namespace Prisarix.OPS.Interfaces.OpsDeviceShells
     [NoteTable(Text = ObjectLibOpsLocalizationDictionary.Ops_Device)]
     [OldNoteType("OpsDevice")]
     [TypeConverter(typeof(OpsDeviceToStringConverter))]
-    public interface IOpsDevice : Prisarix.SCS.IBusDevice
+    public interface IOpsDevice : Prisarix.SCS.IBusDevice, CAE.Db.IDwgSchemaListObject
     {
 
         /// <summary>

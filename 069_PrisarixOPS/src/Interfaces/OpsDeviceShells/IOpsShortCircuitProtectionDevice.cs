@@ -17,7 +17,7 @@ namespace Prisarix.OPS.Interfaces.OpsDeviceShells;
 /// and takes part in device renumbering.
 /// </summary>
 [SpecTable(Text = short_circuit_protection_device_name, Category = CategoryType.SpecPowerSupply)]
-public interface IOpsShortCircuitProtectionDevice : ICurrentProvider, IComposeRenumberDevice
+public interface IOpsShortCircuitProtectionDevice : IOpsDevice, ICurrentProvider, IComposeRenumberDevice
 {
     /// <summary>
     /// Redeclared with new so the specification shows the protection device catalog record.

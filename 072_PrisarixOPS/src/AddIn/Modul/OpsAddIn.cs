@@ -46,10 +46,6 @@ using Prisarix.Studio.Tree;
 using Prisarix.Electrica;
 using static Prisarix.OS;
 using Prisarix.Utils;
-using S3Model.Canals;
-using Canal3DGeometryObject = Prisarix.CAE.UI.Canal3DProp.Internal.Canal3DGeometryObject;
-using Canal3DGeometry = Prisarix.CAE.UI.Canal3DProp.Internal.Canal3DGeometry;
-using Prisarix.CAE.Db.DbTables.BaseItems;
 using System.Windows.Forms;
 using Prisarix.OPS.AddIn.Modul;
 

@@ -4,7 +4,7 @@ using Prisarix.Utils;
 namespace Prisarix.OPS.Impl.DataBase.OpsShell
 {
     [Component]
-    internal sealed class OpsShellDefaultLayerSetter : IDefaultDataSetterT<Object.Shell.OpsShell>
+    internal sealed class OpsShellDefaultLayerSetter : IDefaultDataSetterT<Devices.OpsShell>
     {
         private readonly IObjectDefaultLayerSetter _defaultLayerSetter;
 
@@ -17,7 +17,7 @@ namespace Prisarix.OPS.Impl.DataBase.OpsShell
             _defaultLayerSetter = defaultLayerSetter;
         }
 
-        public void SetupObject(Object.Shell.OpsShell objToSetup)
+        public void SetupObject(Devices.OpsShell objToSetup)
         {
             // Every shell gets the fixed layer name "OpsShell".
             _defaultLayerSetter.SetDefaultLayer(objToSetup, "OpsShell");

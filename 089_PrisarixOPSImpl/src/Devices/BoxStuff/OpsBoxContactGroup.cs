@@ -21,7 +21,6 @@ using Prisarix.Kit.PropertyPage;
 using Prisarix.Kit.Reflection;
 using Prisarix.OPS.Enums;
 using static Prisarix.OPS.Impl.Devices.BoxStuff.PropertyVisible.PropertyVisible;
-using Prisarix.OPS.Interfaces.Model;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.BoxStuff;
 using Prisarix.OPS.Localization;
@@ -33,7 +32,6 @@ using Prisarix.Reflection;
 using Prisarix.SCS;
 using Prisarix.Studio;
 using Prisarix.Utils;
-using Prisarix.Cad.Toolware.UgoState;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.OPS.Impl.Devices.BoxStuff.PropertyVisible;
 
@@ -641,6 +639,13 @@ namespace Prisarix.OPS.Impl.Devices.BoxStuff
 
 
 		public bool WireRouted { get; set; }
+
+		/// <summary>
+		/// The side facing away from the group's first contact set (A), as the contact itself
+		/// reckons it.
+		/// </summary>
+		public OpsBoxLinkContactSide GetOpositeSide() =>
+			OpsBoxContact.GetOpositeSide(ABoxContacts.ContactSide);
 
         public bool IsCanAddToObj => false;
 

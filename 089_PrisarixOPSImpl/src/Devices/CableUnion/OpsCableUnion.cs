@@ -15,8 +15,6 @@ using Prisarix.Common.Extensions;
 using Prisarix.Common.Guard;
 using Prisarix.Common.Nets;
 using Prisarix.Controls.UI.PropertyPage.Editors;
-using Prisarix.Cad.Model;
-using Prisarix.Cad.Model.Enum;
 using Prisarix.Data;
 using Prisarix.Kit.CheckableItem;
 using Prisarix.Kit.Reflection;

@@ -6,8 +6,6 @@ using Prisarix.CAE;
 using Prisarix.Common.Guard;
 using Prisarix.Common.Nets;
 using Prisarix.Data;
-using Prisarix.Data.Model;
-using Prisarix.OPS.Core.ProjectServices.PortArchitectureService;
 using Prisarix.OPS.Db.DbTables.DbAnnunciators;
 using Prisarix.OPS.Interfaces;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
@@ -15,7 +13,6 @@ using Prisarix.OPS.Localization;
 using Prisarix.OPS.Static;
 using Prisarix.Reflection;
 using Prisarix.SCS;
-using Prisarix.SCS.Db;
 using Prisarix.Utils;
 
 namespace Prisarix.OPS.Impl.Devices.DevicesData;

@@ -10,7 +10,6 @@ using Prisarix.OPS.OpsImages;
 using Prisarix.OPS.Static;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS;
-using Prisarix.SCS.Db;
 
 namespace Prisarix.OPS.Impl.Devices.DevicesData;
 

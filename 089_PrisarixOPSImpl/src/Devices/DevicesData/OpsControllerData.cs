@@ -30,8 +30,6 @@ using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Module.MarkableService;
 using Prisarix.CAE.Module.BuildingModel.RoomServices;
 using Prisarix.Electrica;
-using Prisarix.CAE.Kit.UI.Editors;
-using Prisarix.CAE.Kit.UI.MarkFormatEditor;
 using Prisarix.OPS.Impl.Devices.DevicesData.PropertyVisible;
 using Prisarix.SCS;
 using Prisarix.Studio.Tree;

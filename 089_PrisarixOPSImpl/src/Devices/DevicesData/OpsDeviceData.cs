@@ -136,7 +136,7 @@ namespace Prisarix.OPS.Impl.Devices.DevicesData
         [PropertyOrder(101)]
         [Property(Text = PlatformLocalizationDictionary.DbId, Category = PlatformLocalizationDictionary.General, HasResetMenuItem = true)]
         [RefreshProperties(RefreshProperties.All)]
-        [PropPageButton(Text = PlatformLocalizationDictionary.DbId, Icon = Images.folder_open, HandlerType = typeof(OpsDeviceDbIdChangerButtonHandler))]
+        [PropPageButton(Text = PlatformLocalizationDictionary.DbId, Icon = Prisarix.Data.Images.folder_open, HandlerType = typeof(OpsDeviceDbIdChangerButtonHandler))]
         [Editor(typeof(DbIdEditor<OpsDeviceDbIdChangerButtonHandler>), typeof(UITypeEditor))]
         [TypeConverter(typeof(DbIdConverterWithSelector<DeviceDataDbIdPrp>))]
         public virtual int DbIdPrp {

@@ -25,6 +25,13 @@ namespace Prisarix.OPS.Impl.Devices.DevicesData {
     public sealed class OpsGuardAnnunciatorData : OpsAnnunciatorData, IOpsGuardAnnunciator, ICurrentProvider, IBatteryCompartment {
         /// <inheritdoc/>
         public const int Version = 5;
+
+        // UGO code and captions named by this class's attributes.
+        private const int RefUgo = (int)OpsDevices.GuardAnnunciatorData;
+        private const ObjectLibOpsLocalizationDictionary ncrCode_Name = ObjectLibOpsLocalizationDictionary.GuardAnnunciator;
+        private const ObjectLibOpsLocalizationDictionary ncrcType = ObjectLibOpsLocalizationDictionary.BatteryModel;
+        private const ObjectLibOpsLocalizationDictionary ncrCode_Power = ObjectLibOpsLocalizationDictionary.Power;
+        private const ObjectLibOpsLocalizationDictionary ncrCode_BatteryCount = ObjectLibOpsLocalizationDictionary.BatteryCount;
         /// <summary>
         /// Конструктор.
         /// </summary>

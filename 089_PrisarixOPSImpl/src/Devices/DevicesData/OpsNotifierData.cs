@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using JetBrains.Annotations;
 using Prisarix.Acad;
-using Prisarix.Cad.Toolware;
 using Prisarix.CAE;
 using Prisarix.CAE.Model;
 using Prisarix.CAE.Model.BoM;
@@ -15,8 +14,6 @@ using Prisarix.Controls.UI;
 using Prisarix.Data;
 using Prisarix.Data.UI;
 using Prisarix.Extensions;
-using Prisarix.Graphic.Primitives;
-using Prisarix.Graphic.Primitives.Figures;
 using Prisarix.Kit;
 using Prisarix.Kit.Reflection;
 using Prisarix.OPS.Db.DbTables.DbDevices;
@@ -44,7 +41,7 @@ namespace Prisarix.OPS.Impl.Devices.DevicesData;
    Text = ObjectLibOpsLocalizationDictionary.OpsNotifierData,
     Version = OpsNotifierData.Version
 ), DbMapType(typeof(DbOpsNotifier))]
-public sealed class OpsNotifierData : OpsDeviceData,IOpsNotifier
+public sealed class OpsNotifierData : OpsDeviceData,IOpsNotifier, ICurrentProvider
 {
     /// <summary>
     /// The record typed as IOpsNotifier declares it; the Db of this class hides the inherited ones, so the
@@ -181,7 +178,7 @@ public sealed class OpsNotifierData : OpsDeviceData,IOpsNotifier
     [Property(Text =  ObjectLibOpsLocalizationDictionary.ObjectLibOpsPowerPropertyText,
         Category = ObjectLibOpsLocalizationDictionary.OpsAddressablePropertiesCategory)]
         [DynamicPropertyDescription(typeof(PropertyBuilder.PropertyBuilder.PowerDescription))]
-    [DynamicPropertyFilter(typeof(PropertyVisible.PropertyVisible.IsPowerSpl))]
+    [DynamicPropertyFilter(typeof(Impl.PropertyVisible.PropertyVisible.IsPowerSpl))]
     public double Power
     {
         get
@@ -210,26 +207,26 @@ public sealed class OpsNotifierData : OpsDeviceData,IOpsNotifier
     }
 
     [PropertyOrder(ScsTypesPropertyDescOrder.Lighting_SoundSum)]
-    [DynamicPropertyFilter(typeof(PropertyVisible.PropertyVisible.IsPowerSplAndDbIsSoundNotifier))]
+    [DynamicPropertyFilter(typeof(Impl.PropertyVisible.PropertyVisible.IsPowerSplAndDbIsSoundNotifier))]
     [Property(Text = ObjectLibOpsLocalizationDictionary.OpsSoundSumProperty, Category = ObjectLibOpsLocalizationDictionary.OpsAddressablePropertiesCategory,
         Description = ObjectLibOpsLocalizationDictionary.OpsSoundSumPropertyDescription,
         ReadOnly = true)]
     public double SoundSum => this.SoundSumVolume(SoundFrequency.Frequency1khz);
 
     [PropertyOrder(ScsTypesPropertyDescOrder.Lighting_SoundMax)]
-    [DynamicPropertyFilter(typeof(PropertyVisible.PropertyVisible.DbIsSoundNotifier))]
+    [DynamicPropertyFilter(typeof(Impl.PropertyVisible.PropertyVisible.DbIsSoundNotifier))]
     [Property(Text = ObjectLibOpsLocalizationDictionary.OpsSoundMaxProperty, Category = ObjectLibOpsLocalizationDictionary.OpsAddressablePropertiesCategory,
         Description = ObjectLibOpsLocalizationDictionary.OpsSoundMaxPropertyDescription, ReadOnly = true)]
     public double SoundMax => FrequencyLevels.GetSoundMax(SoundFrequency.Frequency1khz);
 
     [PropertyOrder(ScsTypesPropertyDescOrder.Lighting_Sound3m)]
-    [DynamicPropertyFilter(typeof(PropertyVisible.PropertyVisible.DbIsSoundNotifier))]
+    [DynamicPropertyFilter(typeof(Impl.PropertyVisible.PropertyVisible.DbIsSoundNotifier))]
     [Property(Text = ObjectLibOpsLocalizationDictionary.OpsSoundAt3MetersProperty, Category = ObjectLibOpsLocalizationDictionary.OpsAddressablePropertiesCategory,
         Description = ObjectLibOpsLocalizationDictionary.OpsSoundAt3MetersPropertyDescription, ReadOnly = true)]
     public double Sound3m => FrequencyLevels.GetSoundAt3Meters(SoundFrequency.Frequency1khz);
 
     [PropertyOrder(ScsTypesPropertyDescOrder.Lighting_LSegmentLength)]
-    [DynamicPropertyFilter(typeof(PropertyVisible.PropertyVisible.DbIsSoundNotifier))]
+    [DynamicPropertyFilter(typeof(Impl.PropertyVisible.PropertyVisible.DbIsSoundNotifier))]
     [Property(Text = ObjectLibOpsLocalizationDictionary.LSegmentLength, Category = ObjectLibOpsLocalizationDictionary.OpsAddressablePropertiesCategory,
         Description = ObjectLibOpsLocalizationDictionary.LSegmentLength, ReadOnly = true)]
     public double LSegmentLength
@@ -252,13 +249,13 @@ public sealed class OpsNotifierData : OpsDeviceData,IOpsNotifier
     }
 
     [PropertyOrder(ScsTypesPropertyDescOrder.Lighting_SoundL)]
-    [DynamicPropertyFilter(typeof(PropertyVisible.PropertyVisible.DbIsSoundNotifier))]
+    [DynamicPropertyFilter(typeof(Impl.PropertyVisible.PropertyVisible.DbIsSoundNotifier))]
     [Property(Text = ObjectLibOpsLocalizationDictionary.SoundAt3MLine, Category = ObjectLibOpsLocalizationDictionary.OpsAddressablePropertiesCategory,
         Description = ObjectLibOpsLocalizationDictionary.OpsSoundAt3MetersPropertyDescription, ReadOnly = true)]
     public double SoundL => FrequencyLevels.GetSoundL(SoundFrequency.Frequency1khz);
 
     [PropertyOrder(ScsTypesPropertyDescOrder.Lighting_UValues)]
-    [DynamicPropertyFilter(typeof(PropertyVisible.PropertyVisible.DbIsSoundNotifierAndIsCalcVoltageLoss))]
+    [DynamicPropertyFilter(typeof(Impl.PropertyVisible.PropertyVisible.DbIsSoundNotifierAndIsCalcVoltageLoss))]
     [Property(Text = ObjectLibOpsLocalizationDictionary.UValues, Category = ObjectLibOpsLocalizationDictionary.OpsAddressablePropertiesCategory,
         Description = ObjectLibOpsLocalizationDictionary.UValuesDescription, ReadOnly = true)]
     public string UValuesPrp => Ureal.ToInvariantString(null) + "/" + Unorm.ToInvariantString(null);
@@ -267,7 +264,7 @@ public sealed class OpsNotifierData : OpsDeviceData,IOpsNotifier
     public bool ShowVoltageLoss => OpsSettingFields.CalcVoltageLoss;
 
     [PropertyOrder(ScsTypesPropertyDescOrder.Lighting_SoundLossU)]
-    [DynamicPropertyFilter(typeof(PropertyVisible.PropertyVisible.DbIsSoundNotifierAndIsCalcVoltageLoss))]
+    [DynamicPropertyFilter(typeof(Impl.PropertyVisible.PropertyVisible.DbIsSoundNotifierAndIsCalcVoltageLoss))]
     [Property(Text = ObjectLibOpsLocalizationDictionary.LossForSound, Category = ObjectLibOpsLocalizationDictionary.OpsAddressablePropertiesCategory,
         Description = ObjectLibOpsLocalizationDictionary.DeviationFromRated, ReadOnly = true)]
     public double SoundLossU
@@ -288,7 +285,7 @@ public sealed class OpsNotifierData : OpsDeviceData,IOpsNotifier
     }
 
     [PropertyOrder(ScsTypesPropertyDescOrder.Lighting_SoundLevel)]
-    [DynamicPropertyFilter(typeof(PropertyVisible.PropertyVisible.DbIsSoundNotifier))]
+    [DynamicPropertyFilter(typeof(Impl.PropertyVisible.PropertyVisible.DbIsSoundNotifier))]
     [Property(Text = ObjectLibOpsLocalizationDictionary.SoundLevel, Category = ObjectLibOpsLocalizationDictionary.OpsAddressablePropertiesCategory,
         Description = ObjectLibOpsLocalizationDictionary.DeviationFromRated, ReadOnly = true)]
     public double SoundLevel =>
@@ -319,7 +316,7 @@ public sealed class OpsNotifierData : OpsDeviceData,IOpsNotifier
 
     [UgoProperty]
     [PropertyOrder(ScsTypesPropertyDescOrder.Notifier_IsUserSupportingVector)]
-    [DynamicPropertyFilter(typeof(PropertyVisible.PropertyVisible.IsSoundZoneSupported))]
+    [DynamicPropertyFilter(typeof(Impl.PropertyVisible.PropertyVisible.IsSoundZoneSupported))]
     [Property(Text = ObjectLibOpsLocalizationDictionary.IsUserSupportingVector,
         Category = ObjectLibOpsLocalizationDictionary.OpsAddressablePropertiesCategory)]
     public bool IsUserSupportingVector { get; set; }

@@ -33,7 +33,7 @@ namespace Prisarix.OPS.Impl.Devices.DevicesData
     /// </summary>
     [DbMapType(typeof(DbOpsShortCircuitProtectionDevice))]
     [UgoType(5051, Version = Version, Text = ObjectLibOpsLocalization.ShortCircuitProtectionDeviceName)]
-    public sealed class OpsShortCircuitProtectionDeviceData : OpsDeviceData, IOpsShortCircuitProtectionDevice, ICurrentProvider
+    public sealed class OpsShortCircuitProtectionDeviceData : OpsDeviceData, IOpsShortCircuitProtectionDevice, ICurrentProvider, IOpsSlotSocketMarkableDevice
     {
         private string _slotSocketsMask;
         /// <summary>Версия.</summary>
@@ -65,7 +65,7 @@ namespace Prisarix.OPS.Impl.Devices.DevicesData
         /// <summary>Идентификатор из бд.</summary>
         [PropertyOrder(101)]
         [Property(Text = PlatformLocalization.Device, Category = PlatformLocalization.Display, HasResetMenuItem = true)]
-        [PropPageButton(Text = PlatformLocalization.Device, Icon = Images.SearchDev2, HandlerType = typeof(DbIdEditorButtonHandler))]
+        [PropPageButton(Text = PlatformLocalization.Device, Icon = Prisarix.Data.Images.SearchDev2, HandlerType = typeof(DbIdEditorButtonHandler))]
         [RefreshProperties(RefreshProperties.All)]
         [Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(UITypeEditor))]
         [TypeConverter(typeof(DbIdConverterWithSelector<DeviceDataDbIdPrp>))]

@@ -1,5 +1,4 @@
 using Prisarix.Acad;
-using Prisarix.Cad.Toolware;
 using Prisarix.Data;
 using Prisarix.OPS.Enums;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;

@@ -4,7 +4,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.Objects;
 using Prisarix.CAE;
 using Prisarix.CAE.RoomsAndFloors;
-using Prisarix.Cad.Toolware;
 using Prisarix.Common.Extensions;
 using Prisarix.Common.Guard;
 using Prisarix.OPS.Attributes;

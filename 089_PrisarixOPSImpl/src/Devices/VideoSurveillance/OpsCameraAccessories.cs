@@ -3,7 +3,6 @@ using Prisarix.Acad;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.Data;
-using Prisarix.Db;
 using Prisarix.Extensions;
 using Prisarix.OPS.Attributes;
 using Prisarix.OPS.Db.DbTables.VideoSurveillance;

@@ -2,7 +2,6 @@ using Prisarix.Acad;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.Data;
-using Prisarix.Db;
 using Prisarix.OPS.Attributes;
 using Prisarix.OPS.Db.DbTables.VideoSurveillance;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.VideoSurveillance;

@@ -10,7 +10,6 @@ using Prisarix.Common.Guard;
 using Prisarix.Common.Nets;
 using Prisarix.Data;
 using Prisarix.Data.UI;
-using Prisarix.Drawing;
 using Prisarix.Extensions;
 using Prisarix.Kit.Reflection;
 using Prisarix.OPS.Attributes;

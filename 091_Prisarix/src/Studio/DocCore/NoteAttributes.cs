@@ -5,6 +5,15 @@ namespace Prisarix.Studio.DocCore
   /// </summary>
   public sealed class NoteTableAttribute : DocSchemaTableAttribute
   {
+    public NoteTableAttribute()
+    {
+    }
+
+    /// <param name="text">Table caption.</param>
+    public NoteTableAttribute(object text)
+    {
+      Text = text;
+    }
   }
   public sealed class NoteFieldAttribute : Prisarix.Reflection.ItemAttribute
   {

@@ -1,11 +1,8 @@
 namespace Prisarix.OPS.FireSchema.Model
 {
     using Generator;
-    using global::Prisarix.CAE.Module.SelectorService;
     using global::Prisarix.Data;
-    using global::Prisarix.Data.Model;
     using OPS.Db.Enums;
-    using OPS.Interfaces.Area;
     using OPS.Interfaces.OpsDeviceShells;
     using OPS.Interfaces.OpsDeviceShells.FireAlarm;
     using OPS.Module;

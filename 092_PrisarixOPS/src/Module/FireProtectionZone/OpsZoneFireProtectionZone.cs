@@ -8,5 +8,5 @@ namespace Prisarix.OPS.Module.FireProtectionZone;
 /// <param name="Zone">Зона</param>
 /// <param name="Contour">Контур зоны</param>
 public sealed record OpsZoneFireProtectionZone(
-    Model.FireProtectionZone Zone, 
+    FireProtectionZone Zone, 
     IBimZoneAreaContour Contour);

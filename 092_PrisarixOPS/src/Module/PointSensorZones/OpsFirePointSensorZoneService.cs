@@ -7,7 +7,6 @@ using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.OPS.Enums;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.FireAlarm;
 using Prisarix.Utils;
-using Prisarix.Utils.ContourTools;
 using Prisarix.Utils.Geometry3d;
 using Prisarix.Utils.Point3d;
 using Prisarix.Utils.Point3d.PointComparers;

@@ -9,7 +9,6 @@ using Prisarix.Acad.RayTracing;
 using Prisarix.ObjectLib.WireCommon.BuildingModel;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.Utils;
-using Prisarix.Utils.ContourTools;
 using Prisarix.Utils.Point3d;
 
 namespace Prisarix.OPS.Module.SoundMap;

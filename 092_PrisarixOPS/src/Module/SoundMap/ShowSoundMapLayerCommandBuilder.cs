@@ -11,6 +11,7 @@ using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.OPS.Enums;
 using Prisarix.OPS.Localization;
 using Prisarix.Platform.Localization;
+using Prisarix.OPS.Impl.SoundField;
 
 namespace Prisarix.OPS.Module.SoundMap;
 

@@ -9,7 +9,6 @@ using Prisarix.OPS.Interfaces.OpsDeviceShells.VideoSurveillance;
 using Prisarix.OPS.Interfaces.Services;
 using Prisarix.OPS.Module.VideoObservation;
 using Prisarix.Utils;
-using Prisarix.Utils.ContourTools;
 using Prisarix.Utils.Geometry;
 using Prisarix.Utils.Geometry3d;
 using Prisarix.Utils.Point3d;

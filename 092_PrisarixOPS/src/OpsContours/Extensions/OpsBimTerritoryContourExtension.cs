@@ -11,7 +11,7 @@ namespace Prisarix.OPS.OpsContours.Extensions;
 /// <summary>
 /// Attaches to territory area contours and holds no data of its own apart from its version.
 /// </summary>
-[ObjectExtension(typeof(BimTerritoryAreaContour), ApplicationTypeEnum.Term)]
+[ObjectExtension(typeof(BimTerritoryAreaContour), ApplicationTypeEnum.OPS)]
 [UgoType((int)OpsElementType.FalseAreaInJournalUve, Text = WireCommonLocalizationDictionary.РасчетПутейЭваВер, Version = Version)]
 public sealed class OpsBimTerritoryContourExtension : AcadData
 {

@@ -10,7 +10,6 @@ using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.Data;
 using Prisarix.Extensions;
 using Prisarix.Kit.Reflection;
-using Prisarix.Objects;
 using Prisarix.OPS.Enums;
 using Prisarix.OPS.GostTable;
 using Prisarix.OPS.Localization;
@@ -28,7 +27,7 @@ namespace Prisarix.OPS.OpsContours.Extensions
     /// calculated sound pressure levels and measurement height. Setters validate only outside
     /// serialization so stored values load unchanged.
     /// </summary>
-    [ObjectExtension(typeof(BimZoneAreaContour), ApplicationTypeEnum.Sigma_3000)]
+    [ObjectExtension(typeof(BimZoneAreaContour), ApplicationTypeEnum.OPS)]
     [UgoType(5075, Text = WireCommonLocalizationDictionary.SoundLevelZone, Version = Version)]
     public sealed class OpsBimZoneContourExtension : AcadData, IOpsSoundPressureLevelExtension, IOpsFireProtectionZoneExtension
     {

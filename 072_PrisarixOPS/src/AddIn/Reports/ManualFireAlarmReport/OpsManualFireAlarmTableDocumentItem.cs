@@ -1,5 +1,4 @@
 using System.IO;
-using Prisarix.CAE.Kit;
 using Prisarix.CAE.Project;
 using Prisarix.CAE.Report;
 using Prisarix.Studio.DocCore;

@@ -8,7 +8,6 @@ using Prisarix.CAE.Report.Specification.BuildingModel;
 using Prisarix.Data;
 using Prisarix.ObjectLib.WireCommon.BuildingModel;
 using Prisarix.Platform.PlatformIfaces;
-using OBL.Common;
 using Prisarix.OPS.BusBuilder;
 using Prisarix.OPS.Db.DbTables.DbAnnunciators;
 using Prisarix.ObjectLib.WireCommon.Canals.Specification;

@@ -6,7 +6,6 @@ using Prisarix.WireCommon.Reports;
 using Prisarix.CAE.Report._Common;
 using Prisarix.ObjectLib.WireCommon.BuildingModel;
 using Prisarix.Platform.PlatformIfaces;
-using OBL.Common;
 using Prisarix.ObjectLib.WireCommon.Canals.Specification;
 using Prisarix.OPS.BusBuilder;
 

@@ -11,7 +11,6 @@ using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Reports.SchemaReport;
 using Prisarix.SCS;
 using Prisarix.Studio.Drawing;
-using Prisarix.Utils.Exceptions;
 using Prisarix.Utils.Point3d;
 
 namespace Prisarix.OPS.AddIn.Reports.SchemaReport.SchemaCreator;

@@ -4,6 +4,9 @@ using Prisarix.OPS.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio.Reflection;
+using System.Linq;
+using Prisarix.OPS.Db.DbTables.DbOpsLinks;
+using Prisarix.OPS.Db.Interfaces;
 
 namespace Prisarix.OPS.Db.DbTables.BaseItems;
 
@@ -12,7 +15,7 @@ namespace Prisarix.OPS.Db.DbTables.BaseItems;
 /// device has. The trains (slot sockets) of the device are its DbOpsTrainKitItem children.
 /// </summary>
 [ItemSerializable]
-public abstract class DbOpsDevice : DbKit, IDbOpsDevice
+public abstract class DbOpsDevice : DbKit, IDbOpsDevice, IDeviceType
 {
     private string _dbName = string.Empty;
 
@@ -135,6 +138,20 @@ public abstract class DbOpsDevice : DbKit, IDbOpsDevice
     [DataFieldPrimitive(Name = "HasKzIsolationDevice", Category = PlatformLocalizationDictionary.General)]
     [PropertyOrder(115)]
     public bool HasKzIsolationDevice { get; set; }
+
+    /// <summary>
+    /// Id of the device type record (<see cref="DbOpsDeviceType"/>) that decides which loops the device
+    /// may be connected to; 0 when the device has no type.
+    /// </summary>
+    [DataFieldPrimitive(Name = "DeviceTypeId", Text = ObjectLibOpsLocalizationDictionary.DeviceType_Name, Category = PlatformLocalizationDictionary.General)]
+    [PropertyOrder(116)]
+    public int DeviceTypeId { get; set; }
+
+    /// <summary>
+    /// The device type record read from the active catalogue; null without a type or catalogue.
+    /// </summary>
+    DbOpsDeviceType IDeviceType.DeviceType =>
+        DeviceTypeId == 0 ? null : DbOpsDeviceType.GetAllTypes().FirstOrDefault(deviceType => deviceType.DbId == DeviceTypeId);
 
     /// <summary>
     /// Specification text: the specification description, else the description, else the name. Null and

@@ -6,6 +6,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio.Reflection;
 using System.Collections.Generic;
+using Prisarix.OPS.Db.Interfaces;
 
 namespace Prisarix.OPS.Db.DbTables.DbAnnunciators;
 
@@ -14,7 +15,7 @@ namespace Prisarix.OPS.Db.DbTables.DbAnnunciators;
 /// </summary>
 [DataType(Name = "DbOpsAnnunciator", Text = ObjectLibOpsLocalizationDictionary.OpsAnnunciator)]
 [ItemSerializable]
-public class DbOpsAnnunciator : DbOpsDevice
+public class DbOpsAnnunciator : DbOpsDevice, IAddressDevice
 {
     /// <summary>
     /// The empty record of this table, shared by every instance; DbEmptyObjectManager sets it.
