@@ -59,6 +59,13 @@ namespace Prisarix.Data
         UnderCheck,
         UpdaterNew,
         МаркерСписка,
-        МаркерСписка_Стрелка_25
+        МаркерСписка_Стрелка_25,
+        // Property page button icons of the alarm devices.
+        folder_open,
+        SearchDev2,
+        IconEdit,
+        Help,
+        Create,
+        Modify
     }
 }

@@ -180,4 +180,20 @@ public enum ApplicationTypeEnum
 
 	[EnumValue(PlatformLocalizationDictionary.Heating)]
 	HeatingSystem = Heating,
+
+	/// <summary>
+	/// The fire alarm application under the spelling the OPS parts use.
+	/// </summary>
+	Ops = OPS,
+
+	/// <summary>
+	/// Design (layout) mode of the drawing applications; properties that only matter when laying out
+	/// equipment in enclosures are shown there.
+	/// </summary>
+	Design = 216,
+
+	/// <summary>
+	/// The security alarm application; the OPS enclosure spacing properties are shown there.
+	/// </summary>
+	Otsu = 217
 }
