@@ -23,7 +23,7 @@ namespace Prisarix.ASU.AiBridge;
 /// (<see cref="SpecExtraEquipment"/>). Если файл занят evviVel или закрыт для записи, запись
 /// отвергается с <see cref="ToolFailure"/>.
 /// </summary>
-[Component<ISpecificationExtras>]
+[Component(typeof(ISpecificationExtras))]
 public sealed class CadSpecificationExtras : ISpecificationExtras
 {
     private readonly ICaeApplication _caeApplication;

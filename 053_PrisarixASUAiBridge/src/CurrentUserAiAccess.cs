@@ -10,7 +10,7 @@ namespace Prisarix.ASU.AiBridge;
 /// <summary>
 /// Разрешения ИИ текущего пользователя. Они хранятся в файле <see cref="AiAccessFileStore"/>.
 /// </summary>
-[Component<IAiAccessStore>]
+[Component(typeof(IAiAccessStore))]
 public sealed class CurrentUserAiAccess : IAiAccessStore
 {
     /// <summary>

@@ -9,7 +9,7 @@ namespace Prisarix.ASU.AiBridge;
 /// Адрес моста текущего пользователя. Это имя канала и имя маркера в локальном пространстве
 /// сеанса. Оба имени строятся по <see cref="BridgeContract.CurrentUser"/>.
 /// </summary>
-[Component<IBridgeAddress>]
+[Component(typeof(IBridgeAddress))]
 public sealed class CurrentUserBridgeAddress : IBridgeAddress
 {
 

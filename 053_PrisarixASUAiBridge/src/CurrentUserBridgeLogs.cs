@@ -9,7 +9,7 @@ namespace Prisarix.ASU.AiBridge;
 /// <summary>
 /// Журналы моста текущего пользователя. Это переданный журнал и файл ошибок во временной папке.
 /// </summary>
-[Component<IBridgeLogs>]
+[Component(typeof(IBridgeLogs))]
 public sealed class CurrentUserBridgeLogs : IBridgeLogs
 {
     /// <summary>

@@ -10,7 +10,7 @@ namespace Prisarix.ASU.AiBridge;
 /// Настройки моста. Основа — файл, поставляемый рядом со сборкой. Личный файл пользователя
 /// ложится поверх него.
 /// </summary>
-[Component<IBridgeSettings>]
+[Component(typeof(IBridgeSettings))]
 public sealed class CurrentUserBridgeSettings : IBridgeSettings
 {
     /// <summary>Имя файла настроек моста.</summary>

@@ -13,7 +13,7 @@ namespace Prisarix.ASU.AiBridge;
 /// Запуск ретранслятора для текущего пользователя. Здесь путь к его программе, папка, журнал
 /// ошибок, маркер и время ожидания готовности.
 /// </summary>
-[Component<IHttpRelaySetup>]
+[Component(typeof(IHttpRelaySetup))]
 public sealed class CurrentUserHttpRelaySetup : IHttpRelaySetup
 {
     /// <summary>Собирает пути и имена по текущему пользователю.</summary>

@@ -14,7 +14,7 @@ namespace Prisarix.ASU.AiBridge;
 /// <summary>
 /// Switches outside access on and off, keeping the saved choice, the bridge and the relay in step.
 /// </summary>
-[Component<IExternalAccess>]
+[Component(typeof(IExternalAccess))]
 public sealed class ExternalAccess : IExternalAccess
 {
     private readonly IAiBridge _bridge;

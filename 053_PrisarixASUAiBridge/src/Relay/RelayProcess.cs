@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
+using Prisarix.Utils;
 
 namespace Prisarix.ASU.AiBridge.Relay;
 

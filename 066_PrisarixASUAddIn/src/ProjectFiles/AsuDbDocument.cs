@@ -5,6 +5,7 @@ using Prisarix.Data.Localization;
 using Prisarix.ObjectLib.ASU.Db;
 using Prisarix.Platform;
 using Prisarix.Studio.Attributes;
+using Images = Prisarix.Platform.Images;
 
 namespace Prisarix.ASU.AddIn.ProjectFiles;
 

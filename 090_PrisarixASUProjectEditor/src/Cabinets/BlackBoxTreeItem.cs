@@ -87,4 +87,7 @@ public sealed class BlackBoxTreeItem : ItemComposite, ICabinetHostRow, IProjectR
 	{
 		return _menu.Of(this, isReadOnly);
 	}
+
+	/// <inheritdoc/>
+	DeviceConnection? ISignalRow.Signal => null;
 }

@@ -12,15 +12,15 @@ public interface IControllerSourceRow : IProjectRow, IKeyedRow<TreeRowKey>
     /// <summary>
     /// <see cref="DbAsuNodeInstance">Узел</see>, который берётся в шкаф. <b>null</b> – в шкаф никакой узел не берётся.
     /// </summary>
-    DbAsuNodeInstance? NodeToPlace => null;
+    DbAsuNodeInstance? NodeToPlace { get; }
 
     /// <summary>
     /// <see cref="DbAsuCabinetDevice">Устройство</see>, которое берётся в шкаф. <b>null</b> – в шкаф такое устройство не берётся.
     /// </summary>
-    DbAsuCabinetDevice? DeviceToMove => null;
+    DbAsuCabinetDevice? DeviceToMove { get; }
 
     /// <summary>
     /// <see cref="DbAsuNodeInstance">Устройство, установленное в шкаф</see>, которое берётся в шкаф. <b>null</b> – в шкаф такое устройство не берётся.
     /// </summary>
-    DbAsuNodeInstance? MountedToPlace => null;
+    DbAsuNodeInstance? MountedToPlace { get; }
 }

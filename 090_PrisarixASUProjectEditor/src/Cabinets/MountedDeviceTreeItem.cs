@@ -153,4 +153,16 @@ public abstract class MountedDeviceTreeItem : Item, IArrangedRow, ISignalRow, IC
     /// <returns>Представление устройства и его описания в дереве проекта.</returns>
     private static string TextOf(MountedDevice mounted, RowServices services)
         => mounted.TagBy(services.Model.Marking.Masks) + ' ' + (mounted.Device?.DbName ?? AsuProjectEditorLocalizationDictionary.ПриборНеНайден.GetLocalizedString());
+
+    /// <inheritdoc/>
+    DbAsuNodeInstance? IControllerSourceRow.NodeToPlace => null;
+
+    /// <inheritdoc/>
+    DbAsuCabinetDevice? IControllerSourceRow.DeviceToMove => null;
+
+    /// <inheritdoc/>
+    ImmutableArray<DeviceConnection> ISignalRow.SignalsToMove => ImmutableArray<DeviceConnection>.Empty;
+
+    /// <inheritdoc/>
+    DeviceConnection? ISignalRow.Signal => null;
 }

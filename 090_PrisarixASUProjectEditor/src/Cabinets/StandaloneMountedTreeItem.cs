@@ -84,4 +84,7 @@ public sealed class StandaloneMountedTreeItem : MountedDeviceTreeItem, IDeletabl
     /// <returns>Модельные свойства устройства.</returns>
     public override object CreateProperties()
         => new StandaloneDeviceProperties(_model, Mounted.Node, _dialogs);
+
+    /// <inheritdoc/>
+    bool IDeletableRow.DeletesContent => false;
 }

@@ -40,6 +40,15 @@ internal sealed class AsuFaultFinder : IFaultFinder
     }
 
     /// <summary>
+    /// A check with no finder registered under its id finds nothing.
+    /// </summary>
+    public ImmutableArray<ProjectFault> Find(ProjectCheck check)
+    {
+        Guard.ThrowIf.Argument.IsNull(check);
+        return _finds.TryGetValue(check.Id, out var find) ? find(_project) : [];
+    }
+
+    /// <summary>
     /// With no reconciliation supplied, the result is an empty array instead of a null reference.
     /// </summary>
     public ImmutableArray<FaultRow> FindBySearches() => _reconciliation?.Find(_project) ?? [];

@@ -6,7 +6,6 @@ using Prisarix.ASU.Core.ProjectModel.Systems;
 using Prisarix.ASU.ProjectEditor.Localization;
 using Prisarix.ASU.ProjectEditor.Roles;
 using Prisarix.ASU.ProjectEditor.Shell;
-using Prisarix.Common.Collections.ReadOnlyConverters;
 using Prisarix.Platform.UI.Commands;
 using Prisarix.Studio.Tree;
 

@@ -12,6 +12,7 @@ using Prisarix.ObjectLib.ASU.Db.Project;
 using Prisarix.ObjectLib.ASU.Db.Rows;
 using Prisarix.ObjectLib.Spatial;
 using Prisarix.Studio.Tree;
+using Prisarix.ObjectLib.Spatial.Db;
 
 namespace Prisarix.ASU.ProjectEditor.Location;
 
@@ -87,4 +88,30 @@ public sealed class BuildingTreeItem : ItemComposite, IBuildingRow, IProjectRow,
     /// The menu service decides the commands; read-only mode is passed through unchanged.
     /// </summary>
     public override List<ContextMenuCommandItem> GetMenuItems(bool isReadOnly) => _menu.Of(this, isReadOnly);
+
+    /// <inheritdoc/>
+    SpatialKey? IPlacedRow.Placeable => null;
+
+    /// <inheritdoc/>
+    SpatialKey? IPlacedRow.PlanObject => ((IPlacedRow)this).Placeable;
+
+    /// <inheritdoc/>
+    DbSpatialLevel? IPlacedRow.Level => null;
+
+    /// <inheritdoc/>
+    int? IPlacedRow.SignType => null;
+
+    /// <inheritdoc/>
+    ImmutableArray<SpatialKey> IPlacedRow.ToPlace => [];
+
+    /// <inheritdoc/>
+    ImmutableArray<SpatialKey> IPlacedRow.ToUnplace => ((IPlacedRow)this).Placeable is { } key && ((IPlacedRow)this).Level is not null
+        ? [key]
+        : [];
+
+    /// <inheritdoc/>
+    ImmutableArray<DeviceConnection> ISignalRow.SignalsToMove => ImmutableArray<DeviceConnection>.Empty;
+
+    /// <inheritdoc/>
+    DeviceConnection? ISignalRow.Signal => null;
 }

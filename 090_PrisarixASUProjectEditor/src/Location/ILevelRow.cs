@@ -16,15 +16,15 @@ public interface ILevelRow : IProjectRow, IKeyedRow<TreeRowKey>
     /// <summary>
     /// Уровень, к которому привязываются планы; по умолчанию его нет.
     /// </summary>
-    public DbSpatialLevel? LevelForPlans => null;
+    DbSpatialLevel? LevelForPlans { get; }
 
     /// <summary>
     /// Уровень переходов; по умолчанию его нет.
     /// </summary>
-    public DbSpatialLevel? LevelForTransitions => null;
+    DbSpatialLevel? LevelForTransitions { get; }
 
     /// <summary>
     /// Уровень, который можно скопировать; по умолчанию его нет.
     /// </summary>
-    public DbSpatialLevel? LevelToCopy => null;
+    DbSpatialLevel? LevelToCopy { get; }
 }

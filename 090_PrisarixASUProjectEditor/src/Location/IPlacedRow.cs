@@ -14,31 +14,29 @@ public interface IPlacedRow : IProjectRow, IKeyedRow<TreeRowKey>
     /// <summary>
     /// Объект этой строки на плане; по умолчанию <see langword="null"/>.
     /// </summary>
-    SpatialKey? Placeable => null;
+    SpatialKey? Placeable { get; }
 
     /// <summary>
     /// Объект плана, относящийся к этой строке; по умолчанию — размещаемый объект.
     /// </summary>
-    SpatialKey? PlanObject => Placeable;
+    SpatialKey? PlanObject { get; }
 
     /// <summary>Уровень, на котором стоит объект.</summary>
-    DbSpatialLevel? Level => null;
+    DbSpatialLevel? Level { get; }
 
     /// <summary>Вид знака на плане.</summary>
-    int? SignType => null;
+    int? SignType { get; }
 
     /// <summary>Что надо разместить заново.</summary>
-    ImmutableArray<SpatialKey> ToPlace => [];
+    ImmutableArray<SpatialKey> ToPlace { get; }
 
     /// <summary>
     /// Что надо снять с плана: размещаемый объект, если он стоит на уровне.
     /// </summary>
-    ImmutableArray<SpatialKey> ToUnplace => Placeable is { } key && Level is not null
-        ? [key]
-        : [];
+    ImmutableArray<SpatialKey> ToUnplace { get; }
 
     /// <summary>
     /// Здание, к которому привязан уровень строки.
     /// </summary>
-    RowRef? BuildingForLevel => Level is { } level ? RowRef.BuildingOf(level) : null;
+    RowRef? BuildingForLevel { get; }
 }

@@ -11,6 +11,7 @@ using Prisarix.ObjectLib.ASU.Db.Rows;
 using Prisarix.ObjectLib.Spatial.Db;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Tree;
+using Prisarix.ObjectLib.Spatial;
 
 namespace Prisarix.ASU.ProjectEditor.Location;
 
@@ -126,4 +127,33 @@ public sealed class LevelTreeItem : ItemComposite, ILevelRow, IKeyedRow<TreeRowK
         // row.
         return _menu.Of(selectedObjects.ToImmutableArray(), isReadOnly);
     }
+
+    /// <inheritdoc/>
+    SpatialKey? IPlacedRow.Placeable => null;
+
+    /// <inheritdoc/>
+    SpatialKey? IPlacedRow.PlanObject => ((IPlacedRow)this).Placeable;
+
+    /// <inheritdoc/>
+    int? IPlacedRow.SignType => null;
+
+    /// <inheritdoc/>
+    ImmutableArray<SpatialKey> IPlacedRow.ToPlace => [];
+
+    /// <inheritdoc/>
+    ImmutableArray<SpatialKey> IPlacedRow.ToUnplace => ((IPlacedRow)this).Placeable is { } key && ((IPlacedRow)this).Level is not null
+        ? [key]
+        : [];
+
+    /// <inheritdoc/>
+    RowRef? IPlacedRow.BuildingForLevel => ((IPlacedRow)this).Level is { } level ? RowRef.BuildingOf(level) : null;
+
+    /// <inheritdoc/>
+    ImmutableArray<DeviceConnection> ISignalRow.SignalsToMove => ImmutableArray<DeviceConnection>.Empty;
+
+    /// <inheritdoc/>
+    DeviceConnection? ISignalRow.Signal => null;
+
+    /// <inheritdoc/>
+    bool IDeletableRow.DeletesContent => false;
 }

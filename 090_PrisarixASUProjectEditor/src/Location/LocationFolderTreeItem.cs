@@ -8,6 +8,8 @@ using Prisarix.ASU.ProjectEditor.Shell;
 using Prisarix.ASU.Core.ProjectModel.Signals;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Tree;
+using Prisarix.ObjectLib.Spatial;
+using Prisarix.ObjectLib.Spatial.Db;
 
 namespace Prisarix.ASU.ProjectEditor.Location;
 
@@ -94,4 +96,25 @@ public sealed class LocationFolderTreeItem :
         // the caller's live list.
         return _menu.Of(selectedObjects.ToImmutableArray(), isReadOnly);
     }
+
+    /// <inheritdoc/>
+    SpatialKey? IPlacedRow.Placeable => null;
+
+    /// <inheritdoc/>
+    SpatialKey? IPlacedRow.PlanObject => ((IPlacedRow)this).Placeable;
+
+    /// <inheritdoc/>
+    DbSpatialLevel? IPlacedRow.Level => null;
+
+    /// <inheritdoc/>
+    int? IPlacedRow.SignType => null;
+
+    /// <inheritdoc/>
+    RowRef? IPlacedRow.BuildingForLevel => ((IPlacedRow)this).Level is { } level ? RowRef.BuildingOf(level) : null;
+
+    /// <inheritdoc/>
+    ImmutableArray<DeviceConnection> ISignalRow.SignalsToMove => ImmutableArray<DeviceConnection>.Empty;
+
+    /// <inheritdoc/>
+    DeviceConnection? ISignalRow.Signal => null;
 }

@@ -122,4 +122,21 @@ public sealed class PlaceableTreeItem : Item, ISignalRow, IProjectRow, IKeyedRow
         // set even if the list changes later.
         return _menu.Of(selectedObjects.ToImmutableArray(), isReadOnly);
     }
+
+    /// <inheritdoc/>
+    SpatialKey? IPlacedRow.PlanObject => ((IPlacedRow)this).Placeable;
+
+    /// <inheritdoc/>
+    ImmutableArray<SpatialKey> IPlacedRow.ToUnplace => ((IPlacedRow)this).Placeable is { } key && ((IPlacedRow)this).Level is not null
+        ? [key]
+        : [];
+
+    /// <inheritdoc/>
+    RowRef? IPlacedRow.BuildingForLevel => ((IPlacedRow)this).Level is { } level ? RowRef.BuildingOf(level) : null;
+
+    /// <inheritdoc/>
+    ImmutableArray<DeviceConnection> ISignalRow.SignalsToMove => ImmutableArray<DeviceConnection>.Empty;
+
+    /// <inheritdoc/>
+    DeviceConnection? ISignalRow.Signal => null;
 }

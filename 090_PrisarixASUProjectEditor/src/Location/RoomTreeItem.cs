@@ -125,4 +125,39 @@ public sealed class RoomTreeItem : ItemComposite, ILevelRow, ISignalRow, IPlaced
         // The selection is copied into a new collection before it goes to the menu.
         return _menu.Of([.. selectedObjects], isReadOnly);
     }
+
+    /// <inheritdoc/>
+    DbSpatialLevel? ILevelRow.LevelForPlans => null;
+
+    /// <inheritdoc/>
+    DbSpatialLevel? ILevelRow.LevelForTransitions => null;
+
+    /// <inheritdoc/>
+    DbSpatialLevel? ILevelRow.LevelToCopy => null;
+
+    /// <inheritdoc/>
+    SpatialKey? IPlacedRow.Placeable => null;
+
+    /// <inheritdoc/>
+    int? IPlacedRow.SignType => null;
+
+    /// <inheritdoc/>
+    ImmutableArray<SpatialKey> IPlacedRow.ToPlace => [];
+
+    /// <inheritdoc/>
+    ImmutableArray<SpatialKey> IPlacedRow.ToUnplace => ((IPlacedRow)this).Placeable is { } key && ((IPlacedRow)this).Level is not null
+        ? [key]
+        : [];
+
+    /// <inheritdoc/>
+    RowRef? IPlacedRow.BuildingForLevel => ((IPlacedRow)this).Level is { } level ? RowRef.BuildingOf(level) : null;
+
+    /// <inheritdoc/>
+    ImmutableArray<DeviceConnection> ISignalRow.SignalsToMove => ImmutableArray<DeviceConnection>.Empty;
+
+    /// <inheritdoc/>
+    DeviceConnection? ISignalRow.Signal => null;
+
+    /// <inheritdoc/>
+    bool IDeletableRow.DeletesContent => false;
 }

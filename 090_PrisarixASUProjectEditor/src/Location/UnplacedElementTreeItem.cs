@@ -15,6 +15,7 @@ using Prisarix.ObjectLib.ASU.Db.Rows;
 using Prisarix.ObjectLib.Spatial;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Tree;
+using Prisarix.ObjectLib.Spatial.Db;
 
 namespace Prisarix.ASU.ProjectEditor.Location;
 
@@ -89,4 +90,30 @@ public sealed class UnplacedElementTreeItem : ItemComposite, ISignalRow, IPlaced
         // The selection is copied into a new collection before it goes to the menu.
         return _menu.Of([.. selectedObjects], isReadOnly);
     }
+
+    /// <inheritdoc/>
+    SpatialKey? IPlacedRow.Placeable => null;
+
+    /// <inheritdoc/>
+    SpatialKey? IPlacedRow.PlanObject => ((IPlacedRow)this).Placeable;
+
+    /// <inheritdoc/>
+    DbSpatialLevel? IPlacedRow.Level => null;
+
+    /// <inheritdoc/>
+    int? IPlacedRow.SignType => null;
+
+    /// <inheritdoc/>
+    ImmutableArray<SpatialKey> IPlacedRow.ToUnplace => ((IPlacedRow)this).Placeable is { } key && ((IPlacedRow)this).Level is not null
+        ? [key]
+        : [];
+
+    /// <inheritdoc/>
+    RowRef? IPlacedRow.BuildingForLevel => ((IPlacedRow)this).Level is { } level ? RowRef.BuildingOf(level) : null;
+
+    /// <inheritdoc/>
+    ImmutableArray<DeviceConnection> ISignalRow.SignalsToMove => ImmutableArray<DeviceConnection>.Empty;
+
+    /// <inheritdoc/>
+    DeviceConnection? ISignalRow.Signal => null;
 }

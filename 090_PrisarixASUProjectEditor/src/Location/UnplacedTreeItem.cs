@@ -13,6 +13,9 @@ using Prisarix.ObjectLib.ASU.Db.Rows;
 using Prisarix.Common.Guard;
 using Prisarix.Platform.Localization;
 using Localization;
+using Prisarix.ASU.ProjectEditor.Roles;
+using Prisarix.ObjectLib.Spatial;
+using Prisarix.ObjectLib.Spatial.Db;
 
 /// <summary>
 /// Строка дерева размещения со списком нерасставленных объектов
@@ -100,4 +103,30 @@ public sealed class UnplacedTreeItem :
     /// Text and the properties panel both use this figure.
     /// </summary>
     private int Count => ToPlace.Length;
+
+    /// <inheritdoc/>
+    SpatialKey? IPlacedRow.Placeable => null;
+
+    /// <inheritdoc/>
+    SpatialKey? IPlacedRow.PlanObject => ((IPlacedRow)this).Placeable;
+
+    /// <inheritdoc/>
+    DbSpatialLevel? IPlacedRow.Level => null;
+
+    /// <inheritdoc/>
+    int? IPlacedRow.SignType => null;
+
+    /// <inheritdoc/>
+    ImmutableArray<SpatialKey> IPlacedRow.ToUnplace => ((IPlacedRow)this).Placeable is { } key && ((IPlacedRow)this).Level is not null
+        ? [key]
+        : [];
+
+    /// <inheritdoc/>
+    RowRef? IPlacedRow.BuildingForLevel => ((IPlacedRow)this).Level is { } level ? RowRef.BuildingOf(level) : null;
+
+    /// <inheritdoc/>
+    ImmutableArray<DeviceConnection> ISignalRow.SignalsToMove => ImmutableArray<DeviceConnection>.Empty;
+
+    /// <inheritdoc/>
+    DeviceConnection? ISignalRow.Signal => null;
 }

@@ -104,6 +104,15 @@ public sealed class NodeInstanceTreeItem : ItemComposite, IProjectRow, IKeyedRow
         // to the caller's list do not reach it.
         return _menu.Of([..selectedObjects], isReadOnly);
     }
+
+    /// <inheritdoc/>
+    ImmutableArray<DeviceConnection> ISignalRow.SignalsToMove => ImmutableArray<DeviceConnection>.Empty;
+
+    /// <inheritdoc/>
+    DeviceConnection? ISignalRow.Signal => null;
+
+    /// <inheritdoc/>
+    bool IDeletableRow.DeletesContent => false;
 }
 
 /// <summary>Пара услуг, без которой не живет ни одна строка дерева.</summary>

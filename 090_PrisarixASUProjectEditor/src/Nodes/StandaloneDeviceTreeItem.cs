@@ -105,4 +105,30 @@ public sealed class StandaloneDeviceTreeItem : Item, IPlacedRow, IProjectRow, IK
         // the selected rows.
         return _menu.Of([..selectedObjects], isReadOnly);
     }
+
+    /// <inheritdoc/>
+    SpatialKey? IPlacedRow.PlanObject => ((IPlacedRow)this).Placeable;
+
+    /// <inheritdoc/>
+    int? IPlacedRow.SignType => null;
+
+    /// <inheritdoc/>
+    ImmutableArray<SpatialKey> IPlacedRow.ToPlace => [];
+
+    /// <inheritdoc/>
+    ImmutableArray<SpatialKey> IPlacedRow.ToUnplace => ((IPlacedRow)this).Placeable is { } key && ((IPlacedRow)this).Level is not null
+        ? [key]
+        : [];
+
+    /// <inheritdoc/>
+    RowRef? IPlacedRow.BuildingForLevel => ((IPlacedRow)this).Level is { } level ? RowRef.BuildingOf(level) : null;
+
+    /// <inheritdoc/>
+    ImmutableArray<DeviceConnection> ISignalRow.SignalsToMove => ImmutableArray<DeviceConnection>.Empty;
+
+    /// <inheritdoc/>
+    DeviceConnection? ISignalRow.Signal => null;
+
+    /// <inheritdoc/>
+    bool IDeletableRow.DeletesContent => false;
 }

@@ -24,19 +24,18 @@ namespace Prisarix.ASU.ProjectEditor.Roles
         /// Для сигналов клемм должны совпадать устройство объекта и все сигналы,
         /// входящие в текущую строку.
         /// </remarks>
-        public ImmutableArray<DeviceConnection> SignalsToMove => ImmutableArray<DeviceConnection>.Empty;
+        ImmutableArray<DeviceConnection> SignalsToMove { get; }
 
         /// <summary>
         /// One entry per signal in the same order, so duplicates stay when several signals share a
         /// node and unit.
         /// </summary>
-        public ImmutableArray<NodeDevice> Devices
-            => NodeDevices.Of(this.Signals);
+        ImmutableArray<NodeDevice> Devices { get; }
 
         /// <summary>
         /// Defaults to null for rows that do not stand for a single signal.
         /// </summary>
-        public DeviceConnection? Signal => null;
+        DeviceConnection? Signal { get; }
     }
 
     public readonly record struct NodeDevice(

@@ -348,4 +348,13 @@ public sealed class EditorWindowModel : INotifyPropertyChanged, IEditorSelection
     {
         foreach (var propertyName in propertyNames) PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
     }
+
+    /// <inheritdoc/>
+    IProjectRow IEditorSelection.SelectedRow => SelectedItems.Length == 1 ? SelectedItems[0] as IProjectRow : null;
+
+    /// <inheritdoc/>
+    ImmutableArray<IProjectRow> IEditorSelection.SelectedRows => SelectedItems.OfType<IProjectRow>().ToImmutableArray();
+
+    /// <inheritdoc/>
+    void IEditorSelection.Show(TreeRowKey key) => ((IEditorSelection)this).Rebuild(ImmutableArray.Create(key));
 }

@@ -18,12 +18,12 @@ public interface IDeletableRow : IProjectRow, IKeyedRow<TreeRowKey>
     string DeleteQuestion { get; }
 
     /// <summary>Whether the deletion removes the row's content too.</summary>
-    bool DeletesContent => false;
+    bool DeletesContent { get; }
 
     /// <summary>
     /// Defaults to false, so a row must opt in to being deleted in a group.
     /// </summary>
-    bool CanDeleteWithOthers => false;
+    bool CanDeleteWithOthers { get; }
 
     /// <summary>Deletes the row.</summary>
     bool Delete();

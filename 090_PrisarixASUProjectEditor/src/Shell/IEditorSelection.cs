@@ -12,11 +12,11 @@ internal interface IEditorSelection
     /// <summary>
     /// Null unless exactly one item is selected and it is a project row.
     /// </summary>
-    IProjectRow SelectedRow => SelectedItems.Length == 1 ? SelectedItems[0] as IProjectRow : null;
+    IProjectRow SelectedRow { get; }
     /// <summary>
     /// Items that are not project rows are dropped, so this may be shorter than SelectedItems.
     /// </summary>
-    ImmutableArray<IProjectRow> SelectedRows => SelectedItems.OfType<IProjectRow>().ToImmutableArray();
+    ImmutableArray<IProjectRow> SelectedRows { get; }
 
     /// <summary>The <paramref name="row"/>'s branch above it.</summary>
     ImmutableArray<TreeRowKey> RowsAbove(IProjectRow row);
@@ -32,7 +32,7 @@ internal interface IEditorSelection
     /// <summary>
     /// Showing one key replaces the whole rebuilt set with that key alone.
     /// </summary>
-    void Show(TreeRowKey key) => Rebuild(ImmutableArray.Create(key));
+    void Show(TreeRowKey key);
     void ShowInProject(TreeRowKey key);
     void Reveal(TreeRowKey key);
 }

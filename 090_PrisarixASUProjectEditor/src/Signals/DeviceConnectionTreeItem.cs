@@ -124,4 +124,7 @@ public sealed class DeviceConnectionTreeItem : Item, ISignalRow
             ? $"{row.Node} {row.Device}: {row.Connection}"
             : $"{row.Node} {row.Position} {row.Device}: {row.Connection}";
     }
+
+    /// <inheritdoc/>
+    ImmutableArray<NodeDevice> ISignalRow.Devices => NodeDevices.Of(((ISignalRow)this).Signals);
 }

@@ -91,4 +91,10 @@ public abstract class SignalTypeTreeItem : ItemComposite, ISignalRow, IProjectRo
         // not reach the menu.
         return _menu.Of(selectedObjects.ToImmutableArray(), isReadOnly);
     }
+
+    /// <inheritdoc/>
+    ImmutableArray<NodeDevice> ISignalRow.Devices => NodeDevices.Of(((ISignalRow)this).Signals);
+
+    /// <inheritdoc/>
+    DeviceConnection? ISignalRow.Signal => null;
 }

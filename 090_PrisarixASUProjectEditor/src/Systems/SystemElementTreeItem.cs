@@ -167,4 +167,10 @@ public sealed class SystemElementTreeItem : ItemComposite, IElementRow, IProject
         }
 
     #endregion
+
+        /// <inheritdoc/>
+        ImmutableArray<DeviceConnection> ISignalRow.SignalsToMove => ImmutableArray<DeviceConnection>.Empty;
+
+        /// <inheritdoc/>
+        DeviceConnection? ISignalRow.Signal => null;
     }

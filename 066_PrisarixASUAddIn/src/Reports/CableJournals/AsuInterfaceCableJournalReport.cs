@@ -6,6 +6,7 @@ using Prisarix.CAE.Report._Common;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio;
 using Prisarix.Studio.Attributes;
+using Images = Prisarix.Studio.Images;
 
 namespace Prisarix.ASU.AddIn.Reports.CableJournals;
 

@@ -15,6 +15,7 @@ using Prisarix.ASU.AddIn.Localization;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using Images = Prisarix.Platform.Images;
 
 namespace Prisarix.ASU.AddIn.Reports.EmbeddedParts;
 

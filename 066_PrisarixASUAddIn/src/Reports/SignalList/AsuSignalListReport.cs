@@ -17,6 +17,7 @@ using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.IO;
 using System.Reflection;
+using Images = Prisarix.Studio.Images;
 namespace Prisarix.ASU.AddIn.Reports.SignalList;
 
 /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;
+using Prisarix.ASU.Core.ProjectModel.Links;
 using Prisarix.ASU.ProjectEditor.Cabinets.Links;
 using Prisarix.ASU.ProjectEditor.Roles;
 using Prisarix.ASU.ProjectEditor.Shell;
@@ -42,6 +43,11 @@ public sealed class ConnectorTreeItem : ItemComposite, ILinkEndRow
     public TreeRowKey Key { get; }
 
     public TreeRowKey? ParentKey { get; }
+
+    /// <summary>
+    /// The end of links at the connector's slot of the device, or null when the device shows no such slot.
+    /// </summary>
+    public LinkEnd? LinkEnd => _joins.Links.EndAt(_connector.Connection.TrainId);
 
     /// <summary>
     /// The port label comes from the host that serves the connector, not from the connector, so it

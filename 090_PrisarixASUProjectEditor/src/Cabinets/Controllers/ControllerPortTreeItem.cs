@@ -142,4 +142,7 @@ public sealed class ControllerPortTreeItem : ItemComposite, ISignalRow, ISignalT
 
         return _menu.Of(selectedObjects.ToImmutableArray(), isReadOnly);
     }
+
+    /// <inheritdoc/>
+    ImmutableArray<NodeDevice> ISignalRow.Devices => NodeDevices.Of(((ISignalRow)this).Signals);
 }

@@ -119,4 +119,19 @@ public sealed class ModuleTreeItem :
     public override List<ContextMenuCommandItem> GetMenuItems(
         bool isReadOnly) =>
             _menu.Of(this, isReadOnly);
+
+    /// <inheritdoc/>
+    ImmutableArray<DeviceConnection> ISignalRow.SignalsToMove => ImmutableArray<DeviceConnection>.Empty;
+
+    /// <inheritdoc/>
+    ImmutableArray<NodeDevice> ISignalRow.Devices => NodeDevices.Of(((ISignalRow)this).Signals);
+
+    /// <inheritdoc/>
+    DeviceConnection? ISignalRow.Signal => null;
+
+    /// <inheritdoc/>
+    bool IDeletableRow.DeletesContent => false;
+
+    /// <inheritdoc/>
+    bool IDeletableRow.CanDeleteWithOthers => false;
 }

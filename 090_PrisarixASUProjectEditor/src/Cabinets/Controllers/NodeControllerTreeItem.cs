@@ -106,4 +106,19 @@ public sealed class NodeControllerTreeItem :
             selectedObjects.ToImmutableArray(),
             isReadOnly);
     }
+
+    /// <inheritdoc/>
+    DbAsuCabinetDevice? IControllerSourceRow.DeviceToMove => null;
+
+    /// <inheritdoc/>
+    DbAsuNodeInstance? IControllerSourceRow.MountedToPlace => null;
+
+    /// <inheritdoc/>
+    ImmutableArray<DeviceConnection> ISignalRow.SignalsToMove => ImmutableArray<DeviceConnection>.Empty;
+
+    /// <inheritdoc/>
+    ImmutableArray<NodeDevice> ISignalRow.Devices => NodeDevices.Of(((ISignalRow)this).Signals);
+
+    /// <inheritdoc/>
+    DeviceConnection? ISignalRow.Signal => null;
 }

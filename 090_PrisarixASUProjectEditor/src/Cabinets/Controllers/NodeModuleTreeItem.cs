@@ -87,4 +87,19 @@ public sealed class NodeModuleTreeItem : ItemComposite, IArrangedRow, IProjectRo
 		// caller's list changes later.
 		return _menu.Of(ImmutableArray.ToImmutableArray(selectedObjects), isReadOnly);
 	}
+
+	/// <inheritdoc/>
+	DbAsuCabinetDevice? IControllerSourceRow.DeviceToMove => null;
+
+	/// <inheritdoc/>
+	DbAsuNodeInstance? IControllerSourceRow.MountedToPlace => null;
+
+	/// <inheritdoc/>
+	ImmutableArray<DeviceConnection> ISignalRow.SignalsToMove => ImmutableArray<DeviceConnection>.Empty;
+
+	/// <inheritdoc/>
+	ImmutableArray<NodeDevice> ISignalRow.Devices => NodeDevices.Of(((ISignalRow)this).Signals);
+
+	/// <inheritdoc/>
+	DeviceConnection? ISignalRow.Signal => null;
 }

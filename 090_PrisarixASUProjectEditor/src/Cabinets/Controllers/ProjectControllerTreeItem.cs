@@ -129,4 +129,25 @@ public sealed class ProjectControllerTreeItem : ItemComposite, IArrangedRow, IPr
 		Guard.ThrowIf.Argument.IsNull(selectedObjects, nameof(selectedObjects));
 		return _menu.Of(ImmutableArray.ToImmutableArray(selectedObjects), isReadOnly);
 	}
+
+	/// <inheritdoc/>
+	DbAsuNodeInstance? IControllerSourceRow.NodeToPlace => null;
+
+	/// <inheritdoc/>
+	DbAsuNodeInstance? IControllerSourceRow.MountedToPlace => null;
+
+	/// <inheritdoc/>
+	ImmutableArray<DeviceConnection> ISignalRow.SignalsToMove => ImmutableArray<DeviceConnection>.Empty;
+
+	/// <inheritdoc/>
+	ImmutableArray<NodeDevice> ISignalRow.Devices => NodeDevices.Of(((ISignalRow)this).Signals);
+
+	/// <inheritdoc/>
+	DeviceConnection? ISignalRow.Signal => null;
+
+	/// <inheritdoc/>
+	bool IDeletableRow.DeletesContent => false;
+
+	/// <inheritdoc/>
+	bool IDeletableRow.CanDeleteWithOthers => false;
 }

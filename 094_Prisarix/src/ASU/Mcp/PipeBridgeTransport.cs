@@ -21,5 +21,5 @@ public sealed class PipeBridgeTransport : IBridgeTransport
     /// <summary>
     /// One client is created per transport and reused for every call.
     /// </summary>
-    private readonly BridgePipeClient _client = BridgePipeClient.ForCurrentUser();
+    private readonly BridgePipeClient _client = BridgePipeClient.ForCurrentUser(Prisarix.ASU.Bridge.Contract.Tools.AsuBridge.Product);
 }
