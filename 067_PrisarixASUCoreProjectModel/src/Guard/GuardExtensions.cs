@@ -7,27 +7,32 @@ namespace Prisarix;
 /// </summary>
 public static class GuardExtensions
 {
-    /// <summary>
-    /// Throws when <paramref name="argument"/> is null.
-    /// </summary>
-    /// <returns>The argument.</returns>
-    /// <exception cref="Prisarix.Guard.ParameterNullException">The argument is null.</exception>
-    public static T ThrowIfNull<T>(this T argument, [CallerArgumentExpression(nameof(argument))] string parameterName = null)
+    // An extension block rather than classic extension methods: a classic ThrowIfNull<T>(this T) in namespace Prisarix
+    // would be found first for every ArgumentNullException.ThrowIfNull(...) call in Prisarix.* and fail it (CS0120).
+    extension<T>(T argument)
     {
-        return Prisarix.Guard.ThrowIf.Argument.IsNull(argument, parameterName);
-    }
+        /// <summary>
+        /// Throws when the argument is null.
+        /// </summary>
+        /// <returns>The argument.</returns>
+        /// <exception cref="Prisarix.Guard.ParameterNullException">The argument is null.</exception>
+        public T ThrowIfNull([CallerArgumentExpression(nameof(argument))] string parameterName = null)
+        {
+            return Prisarix.Guard.ThrowIf.Argument.IsNull(argument, parameterName);
+        }
 
-    /// <summary>
-    /// Starts the checks of <paramref name="argument"/>; the name of the checked expression is kept for the message.
-    /// </summary>
-    public static GuardedValue<T> ThrowIf<T>(this T argument, [CallerArgumentExpression(nameof(argument))] string parameterName = null)
-    {
-        return new GuardedValue<T>(argument, parameterName);
+        /// <summary>
+        /// Starts the checks of the argument; the name of the checked expression is kept for the message.
+        /// </summary>
+        public GuardedValue<T> ThrowIf([CallerArgumentExpression(nameof(argument))] string parameterName = null)
+        {
+            return new GuardedValue<T>(argument, parameterName);
+        }
     }
 }
 
 /// <summary>
-/// A value with its expression's name, on which the checks of <see cref="GuardExtensions.ThrowIf{T}"/> run.
+/// A value with its expression's name, on which the checks of <c>ThrowIf</c> of <see cref="GuardExtensions"/> run.
 /// </summary>
 public readonly struct GuardedValue<T>
 {
