@@ -9,5 +9,8 @@ namespace Prisarix.SCS
         scsaddwp,
         scsautotrace,
         scsmarkmng,
+        wsprj,
+        wsprj16,
+        scsdb,
     }
 }

@@ -94,7 +94,7 @@ public sealed class ScsAutoConnectPanelsService: IScsAutoConnectPanelsService
     /// <param name="slotsNeeded">Количество слотов, необходимых для размещения (1 или 2).</param>
     /// <param name="usedSlots">Уже занятые слоты в этой панели.</param>
     /// <returns>Индекс первого свободного совместимого слота, или -1 если не найден.</returns>
-    private int FindFreeCompatibleSlot(ScsSwitchPanel panel, IScsPort port, int slotsNeeded, IReadOnlySet<int> usedSlots)
+    private int FindFreeCompatibleSlot(ScsSwitchPanel panel, IScsPort port, int slotsNeeded, ISet<int> usedSlots)
     {
         // Returns the lowest index, so a two-slot port takes the first free pair whose left slot
         // passes CanAcceptPortAtSlot; the right slot is only checked for being inside the panel

@@ -123,12 +123,12 @@ namespace Prisarix.SCS
 
         private List<ScsShellDistr> GetDistrList(IAcadNet net)
         {
-            return GetObjects<ScsShellDistr>(net, ScsDevices.OpRSPDistr);
+            return GetObjects<ScsShellDistr>(net, ScsDevices.Shell);
         }
 
         private List<ScsPhoneCross> GetPhoneCrossList(IAcadNet net)
         {
-            return GetObjects<ScsPhoneCross>(net, ScsDevices.OpRSPKrosTel);
+            return GetObjects<ScsPhoneCross>(net, ScsDevices.PhoneCross);
         }
 
         /// <summary>

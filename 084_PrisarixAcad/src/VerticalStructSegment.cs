@@ -100,6 +100,6 @@ namespace Prisarix.Acad
         /// The owner itself is used when it is a canal; otherwise its canal child is looked up, and
         /// a null owner gives null.
         /// </summary>
-        public ICanalObject Canal => (MainAcadNodeOwner as ICanalObject) ?? ((IAcadObject)MainAcadNodeOwner)?.GetChild<ICanalObject>();
+        public virtual ICanalObject Canal => (MainAcadNodeOwner as ICanalObject) ?? ((IAcadObject)MainAcadNodeOwner)?.GetChild<ICanalObject>();
     }
 }

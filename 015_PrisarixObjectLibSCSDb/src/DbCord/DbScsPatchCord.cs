@@ -1,5 +1,4 @@
 using Prisarix.CAE.Db.DbUnits;
-using Prisarix.CAE.Model.ModelIfaces.Units;
 using Prisarix.Data;
 using Prisarix.ObjectLib.SCS.Db.DbPorts;
 using Prisarix.ObjectLib.SCS.Db.Enums;
@@ -48,7 +47,7 @@ public sealed class DbScsPatchCord : DbAcadDbData
    [DataFieldPrimitive(
       Text = WireCommonLocalizationDictionary.Рабочие_условия,
       Category = PlatformLocalizationDictionary.Тип,
-      DefaultValue = CordTypeEnum.Interior)]
+      DefaultValue = CordTypeEnum.CUPRUM)]
    public CordTypeEnum EnvType
    {
       get => _envType;

@@ -1,5 +1,4 @@
 using System;
-using Prisarix.CAE.Model.PartsRelationsManager.Devices.ActiveDevice.Interfaces;
 using Prisarix.Data;
 using static Prisarix.ObjectLib.SCS.Db.DbPanels.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.SCS.Db.DbPorts;
@@ -23,7 +22,7 @@ namespace Prisarix.ObjectLib.SCS.Db.DbPanels
     [DataTypeOldName("Коммутатор")]
     [DataType(Text = WireCommonLocalizationDictionary.dbCommutatorPanel,
         Name = "ScsCommutatorPanel",
-        Visible = false, Category = PlatformLocalizationDictionary.CategoryWireControl, Icon = Images.connector)]
+        Visible = false, Category = PlatformLocalizationDictionary.CategoryWireControl, Icon = Prisarix.ObjectLib.SCS.Db.Images.connector)]
     [DbConverter(typeof(DbScsCommutatorPanelConverter))]
     public sealed class DbScsCommutatorPanel : DbScsPanel
     {

@@ -10,7 +10,7 @@ namespace Prisarix.ObjectLib.SCS.Db.DbPanels;
 /// </summary>
 [ItemSerializable]
 [DataTypeOldName (@"Панель блока розеток")]
-[DataType (Name = "ScsSwitchSocketPanel", Text = ObjectLibScsLocalizationDictionary.БлокиРозеток, Category = PlatformLocalizationDictionary.КоммутационноеОборудование1, Icon = Images.connector)]
+[DataType (Name = "ScsSwitchSocketPanel", Text = ObjectLibScsLocalizationDictionary.БлокиРозеток, Category = PlatformLocalizationDictionary.КоммутационноеОборудование1, Icon = Prisarix.ObjectLib.SCS.Db.Images.connector)]
 public sealed class DbScsSwitchSocketPanel : DbScsSwitchPanel
 {
     /// <summary>

@@ -19,7 +19,7 @@ namespace Prisarix.ObjectLib.SCS.Db.DbPanels;
 /// </summary>
 [ItemSerializable]
 [DataTypeOldName (@"Коммутационная панель")]
-[DataType (Name = "ScsSwitchUtpPanel", Text = ObjectLibScsLocalizationDictionary.КоммутационныеПанели, Category = PlatformLocalizationDictionary.КоммутационноеОборудование1, Icon = Images.connector)]
+[DataType (Name = "ScsSwitchUtpPanel", Text = ObjectLibScsLocalizationDictionary.КоммутационныеПанели, Category = PlatformLocalizationDictionary.КоммутационноеОборудование1, Icon = Prisarix.ObjectLib.SCS.Db.Images.connector)]
 public sealed class DbScsSwitchUtpPanel : DbScsSwitchPanel
 {
     #region Приватные поля

@@ -123,7 +123,7 @@ namespace Prisarix.ObjectLib.SCS.Db.DbPhone
         /// Has no initializer, unlike the neighbouring strings, so it stays null until it is set.
         /// </summary>
         [PropertyOrder(107)]
-        [DataFieldPrimitive(Text = PlatformLocalizationDictionary.КодКсему_Компас, Category = PlatformLocalizationDictionary.CategoryDb, CadPlatform = CadPlatform.Компас)]
+        [DataFieldPrimitive(Text = PlatformLocalizationDictionary.КодКсему_Компас, Category = PlatformLocalizationDictionary.CategoryDb, CadPlatform = CadPlatform.EvviVel)]
         public string EtmCode { get; set; }
 
         [PropertyOrder(108)]

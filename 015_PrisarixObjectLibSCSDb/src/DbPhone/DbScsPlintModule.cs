@@ -132,7 +132,7 @@ namespace Prisarix.ObjectLib.SCS.Db.DbPhone
         /// No default value, so this may be null unlike the other catalogue strings.
         /// </summary>
         [PropertyOrder(107)]
-        [DataFieldPrimitive(Text = PlatformLocalizationDictionary.КодКсему_Компас, Category = PlatformLocalizationDictionary.CategoryDb, CadPlatform = CadPlatform.Компас)]
+        [DataFieldPrimitive(Text = PlatformLocalizationDictionary.КодКсему_Компас, Category = PlatformLocalizationDictionary.CategoryDb, CadPlatform = CadPlatform.EvviVel)]
         public string EtmCode { get; set; }
 
         [PropertyOrder(108)]

@@ -71,7 +71,7 @@ namespace Prisarix.ObjectLib.SCS.Db.DbPorts
         [EvosProperty(typeof(EvosProductNormativeDocumentPropertySetter), previewProperty: false)]
         public string DbDocument { get; set; } = string.Empty;
 
-        [PropertyOrder(107), DataFieldPrimitive(Text = PlatformLocalizationDictionary.КодДляАвтоматическойСпецификации, Category = PlatformLocalizationDictionary.ОбщиеСвойства, CadPlatform = CadPlatform.ETM)]
+        [PropertyOrder(107), DataFieldPrimitive(Text = PlatformLocalizationDictionary.КодДляАвтоматическойСпецификации, Category = PlatformLocalizationDictionary.ОбщиеСвойства, CadPlatform = CadPlatform.EvviVel)]
         public string EtmCode { get; set; }
 
         [PropertyOrder(106), DataFieldPrimitive(Text = PlatformLocalizationDictionary.КодЗавода, Category = PlatformLocalizationDictionary.ОбщиеСвойства)]

@@ -35,7 +35,7 @@ namespace Prisarix.ObjectLib.SCS.Db.DbPorts
 
         private WireCommon.Db.DbWires.CordTypeEnum _envType = WireCommon.Db.DbWires.CordTypeEnum.Обычный;
 
-        [DataFieldPrimitive(Text = WireCommon.Db.Localization.WireCommonLocalizationDictionary.ТипШнура, DefaultValue = WireCommon.Db.DbWires.CordTypeEnum.Обычный)]
+        [DataFieldPrimitive(Text = WireCommon.Db.Localization.WireCommonLocalizationDictionary.ТипШнура, DefaultValue = WireCommon.Db.DbWires.CordTypeEnum.CUPRUM)]
         [Property(Text = WireCommon.Db.Localization.WireCommonLocalizationDictionary.ТипШнура, Category = PlatformLocalizationDictionary.Схемы, ReadOnly = true)]
         public WireCommon.Db.DbWires.CordTypeEnum EnvType { get => _envType; set => _envType = value; }
 

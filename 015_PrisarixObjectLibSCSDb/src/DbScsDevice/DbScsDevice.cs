@@ -110,7 +110,7 @@ public class DbScsDevice : DbObject, IPropertyGridImageProvider, IUrlProvider, I
     [EvosProperty(typeof(EvosManufacturerPropertySetter), setEmpty: true)] // свойство объекта, устанавливаемое при экспорте в ЕВОС
     public string Manufacturer { get; set; } = string.Empty;
 
-    [DataFieldPrimitive(Text = PlatformLocalizationDictionary.EtmCode, CadPlatform = CadPlatform.Acad, Category = PlatformLocalizationDictionary.General)]
+    [DataFieldPrimitive(Text = PlatformLocalizationDictionary.EtmCode, CadPlatform = CadPlatform.EvviVel, Category = PlatformLocalizationDictionary.General)]
     [PropertyOrder(107)]
     public string? EtmCode { get; set; }
 

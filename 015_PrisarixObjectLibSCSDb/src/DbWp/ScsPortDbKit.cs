@@ -49,7 +49,7 @@ public class ScsPortDbKit : DbKitItem, IPortPourposeProvider
     [Property(Text = WireCommonLocalizationDictionary.ИспользуемыйШнур,
         Category = WireCommonLocalizationDictionary.Используется,
         EditorType = typeof(DbEditorExistObjectNotFiltred))]
-    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Object)]
+    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
     public ElWire UsingCord { get; set; } = new();
 
     /// <summary>

@@ -25,7 +25,7 @@ public class ScsPortObjectDbKit : DbKitItem
     /// <summary>
     ///     Объект базы данных
     /// </summary>
-    private DatabaseObject _db = new DbScsPortObject();
+    private DbObject _db = new DbScsPortObject();
 
     /// <summary>
     ///     Имя объекта базы данных
@@ -42,7 +42,7 @@ public class ScsPortObjectDbKit : DbKitItem
     /// <summary>
     ///     Объект базы данных
     /// </summary>
-    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Object)]
+    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
     public DbScsPortObject Db
     {
         // The backing field is typed DatabaseObject, so the cast throws if a different

@@ -199,7 +199,7 @@ public sealed class ScsWorkPlaceDbKit : DbKit, IDbGraphicProvider, IObjectWithDi
     /// </summary>
     [PropertyOrder(204)]
     [DataFieldPrimitive(Text = PlatformLocalizationDictionary.Категория_Толщина_линии_на_слое,
-        DefaultValue = LineWeigh.Undefined, Category = PlatformLocalizationDictionary.Категория_ОбщиеСвойства)]
+        DefaultValue = LineWeigh.Default, Category = PlatformLocalizationDictionary.Категория_ОбщиеСвойства)]
     [Property(Text = PlatformLocalizationDictionary.Категория_Толщина_линии_на_слое,
         Category = PlatformLocalizationDictionary.Категория_ОбщиеСвойства)]
     public LineWeigh LayerLineWeigh { get; set; }

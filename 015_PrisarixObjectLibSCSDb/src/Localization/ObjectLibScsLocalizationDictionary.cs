@@ -1344,4 +1344,34 @@ public enum ObjectLibScsLocalizationDictionary
     Типы_гнезд,
     [DefaultLocalizeValue("Шлюз ЛВС")]
     Шлюз_ЛВС,
+    [DefaultLocalizeValue("Групповое кабельное подключение")]
+    tyGroupCabelConnectionScsThreadRecord,
+    [DefaultLocalizeValue("Маска обозначения")]
+    tyMaskScsGroupPort,
+    [DefaultLocalizeValue("Обозначение порта")]
+    tyPortTitle,
+    [DefaultLocalizeValue("Кол-во используемых пар")]
+    usingPairs,
+    [DefaultLocalizeValue("Общие параметры")]
+    categoryGeneralParam,
+    [DefaultLocalizeValue("Начальный порт")]
+    startPort,
+    [DefaultLocalizeValue("Кол-во используемых портов")]
+    usingPorts,
+    [DefaultLocalizeValue("Начальный плинт")]
+    startPlint,
+    [DefaultLocalizeValue("Плинты")]
+    categoryPlint,
+    [DefaultLocalizeValue("Начинать новый плинт этим кабелем")]
+    startNewPlintByCableThis,
+    [DefaultLocalizeValue("Кабели")]
+    ScsPatchCableTitlte,
+    [DefaultLocalizeValue("Длина кабеля")]
+    tyCableLength,
+    [DefaultLocalizeValue("Длина кабеля, м")]
+    tyCableLengthInMeter,
+    [DefaultLocalizeValue("Кабельное подключение")]
+    categoryCableConnection,
+    [DefaultLocalizeValue("Патч-корды")]
+    labelPatchCord,
 }

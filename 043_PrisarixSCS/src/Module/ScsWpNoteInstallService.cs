@@ -3,6 +3,9 @@ using Prisarix.Acad.Ifaces;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Net;
 using Prisarix.Utils;
+using Point3d = Prisarix.Utils.Point3d.Point3d;
+using Prisarix.Studio.NoteCore;
+using System.Linq;
 
 namespace Prisarix.SCS.Module
 {
@@ -39,5 +42,32 @@ namespace Prisarix.SCS.Module
         }
 
         #endregion
+
+        /// <summary>
+        /// Puts a note on every workplace of the current paper with the note pattern the user
+        /// picks for workplaces. Each note is set off from its workplace by the WpNoteShift of the
+        /// SCS settings along both plan axes; a workplace without a known position leaves the note
+        /// where the note service puts it. Nothing is placed when the user picks no pattern.
+        /// </summary>
+        public void InstallWpNotes()
+        {
+            INotePatternItem pattern = _noteService.UserSelect(typeof(ScsWorkPlace));
+            if (pattern == null)
+                return;
+
+            _bankCollectionService.GetCurrentPaperObjects(out GlobalId[] ids, (int)ScsDevices.WorkPlace);
+            if (ids == null || ids.Length == 0)
+                return;
+
+            var net = _netFactory.NewNet();
+            double shift = _scsValueSettingService.WpNoteShift;
+            foreach (var workPlace in ids.Select(net.OpenObject).OfType<ScsWorkPlace>())
+            {
+                Point3d? position = workPlace.IsPosition
+                    ? workPlace.AreaPosition + new Point3d(shift, shift, 0)
+                    : null;
+                _noteService.MakeNote(workPlace, pattern, position);
+            }
+        }
     }
 }

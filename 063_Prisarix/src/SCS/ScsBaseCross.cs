@@ -8,11 +8,9 @@ using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Objects.DefaultDataSetter;
 using Prisarix.CAE;
-using Prisarix.CAE.IprServices;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.Markable;
 using Prisarix.CAE.RoomsAndFloors;
-using Prisarix.Common.BIM.ValueObjects;
 using Prisarix.Data;
 using Prisarix.Data.UI;
 using Prisarix.Et;
@@ -30,9 +28,7 @@ using Prisarix.Reflection;
 using Prisarix.SCS.Utility;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Tree;
-using Prisarix.Toolware.DbProvider;
 using Prisarix.Utils;
-using Prisarix.Utils.Matrix;
 using Prisarix.Utils.Point3d;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 
@@ -58,7 +54,7 @@ public class ScsBaseCross : ScsShell, IRoomSlave, IPortArchitecture, IPortMaster
     [PropertyOrder(102)]
     [Property(Text = PlatformLocalizationDictionary.Name, Category = PlatformLocalizationDictionary.Property,
         HasResetMenuItem = true, ReadOnly = false)]
-    [PropPageButton(Text = PlatformLocalizationDictionary.Name, Icon = Prisarix.Data.Images.Gears,
+    [PropPageButton(Text = PlatformLocalizationDictionary.Name, Icon = Prisarix.Data.Images.Gear,
         HandlerType = typeof(ScsCrossDbIdChangerButtonHandler))]
     [RefreshProperties(RefreshProperties.All)]
     [Editor(typeof(DbIdEditor<ScsCrossDbIdChangerButtonHandler>), typeof(UITypeEditor))]

@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
-using Prisarix.Acad.BuildingModel.Entities;
-using Prisarix.Acad.BuildingModel.ValueObjects;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.Data;
 using Prisarix.Data.UI;
@@ -84,7 +82,7 @@ namespace Prisarix.SCS
 			HasResetMenuItem = true)]
 		[PropPageButton(
 			Text = PlatformLocalizationDictionary.DEVICE,
-			Icon = Images.Edit,
+			Icon = Prisarix.Data.Images.DbEdit,
 			HandlerType = typeof(DbIdEditorButtonHandler))]
 		[RefreshProperties(RefreshProperties.All)]
 		[Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(UITypeEditor))]

@@ -37,7 +37,7 @@ namespace Prisarix.SCS
         [UgoProperty]
         [Property(Text = Prisarix.PlatformLocalizationDictionary.DbObject, Category = Prisarix.PlatformLocalizationDictionary.Category_Common,
             HasResetMenuItem = true)]
-        [PropPageButton(Text = Prisarix.PlatformLocalizationDictionary.DbObject, Icon = Prisarix.Data.Images.DbObject, HandlerType = typeof(DbIdEditorButtonHandler))]
+        [PropPageButton(Text = Prisarix.PlatformLocalizationDictionary.DbObject, Icon = Prisarix.Data.Images.DbEdit, HandlerType = typeof(DbIdEditorButtonHandler))]
         [RefreshProperties(RefreshProperties.All)]
         [Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(System.Drawing.Design.UITypeEditor))]
         [TypeConverter(typeof(DbIdConverterWithSelector<ScsDeviceDbIdSelector>))]

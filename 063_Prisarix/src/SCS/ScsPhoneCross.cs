@@ -4,7 +4,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.Objects.DefaultDataSetter;
 using Prisarix.CAE;
 using Prisarix.CAE.Model.BoM.Spec;
-using Prisarix.Common.BIM.ValueObjects;
 using Prisarix.ObjectLib.SCS.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
@@ -17,7 +16,7 @@ namespace Prisarix.SCS
     [SpecTable(Text = ObjectLibScsLocalizationDictionary.ScsCrossDescription,
         Category = WireCommonLocalizationDictionary.PlanningElement)]
     [UgoType(2029, Text = ObjectLibScsLocalizationDictionary.Mat_5109, Version = Version)]
-    public sealed class ScsPhoneCross : ScsBaseCross, IRoomSlavePortsProvider
+    public sealed class ScsPhoneCross : ScsBaseCross, IRoomSlavePortsProvider, IPortSlave
     {
         public const int Version = 17;
 

@@ -7,7 +7,6 @@ using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.CAE.Db.DbObjects;
 using Prisarix.CAE.Model.BoM;
-using Prisarix.CAE.Model.BoM.Fields;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.Data;
@@ -82,7 +81,7 @@ namespace Prisarix.SCS
         [PropertyOrder(102)]
         [UgoProperty]
         [Property(Text = PlatformLocalizationDictionary.ObjectType, Category = PlatformLocalizationDictionary.Basic, ReadOnly = true)]
-        [PropPageButton(Text = PlatformLocalizationDictionary.ObjectType, Icon = Prisarix.Data.Images.Edit, HandlerType = typeof(DbIdEditorButtonHandler))]
+        [PropPageButton(Text = PlatformLocalizationDictionary.ObjectType, Icon = Prisarix.Data.Images.DbEdit, HandlerType = typeof(DbIdEditorButtonHandler))]
         [RefreshProperties(RefreshProperties.All)]
         [Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(UITypeEditor))]
         [TypeConverter(typeof(DbIdConverterWithSelector<ScsPlintModulesDbIdSelector>))]

@@ -7,12 +7,14 @@ namespace Prisarix.SCS {
 	using Prisarix.Reflection;
 	using Prisarix.ObjectLib.SCS.Db;
 	using Prisarix.Utils;
+	using Prisarix.ObjectLib.SCS.Db.Localization;
+	using Prisarix.ObjectLib.WireCommon.Db.Localization;
 
 	/// <summary>
 	/// Параметры пары для розеток
 	/// </summary>
 	[Serializable]
-	[UgoType(ScsType_2034, Text = ObjLibScsText_148_SocetPairParams, Version = 1)]
+	[UgoType(2034, Text = ObjectLibScsLocalizationDictionary.ПараПлинтаПрофайлаСКС, Version = 1)]
 	public class ScsPlintPair {
 		/// <summary>
 		/// версия
@@ -22,7 +24,7 @@ namespace Prisarix.SCS {
 		/// Подключено
 		/// </summary>
 		[UgoProperty]
-		[Reflection.Property(Text = ObjLibScsText_149_IsConnected, Category = PlatformText_5_Infos, ReadOnly = true)]
+		[Reflection.Property(Text = ObjectLibScsLocalizationDictionary.Используется_, Category = PlatformLocalizationDictionary.Characteristics, ReadOnly = true)]
 		public Boolean IsConnected {
 			get { return _isConnected; }
 			set { _isConnected = value; }
@@ -32,7 +34,7 @@ namespace Prisarix.SCS {
 		/// Номер порта
 		/// </summary>
 		[UgoProperty]
-		[Reflection.Property(Text = ObjLibScsText_150_PortNumber, Category = PlatformText_5_Infos, ReadOnly = true)]
+		[Reflection.Property(Text = ObjectLibScsLocalizationDictionary.НомерПары, Category = PlatformLocalizationDictionary.Characteristics, ReadOnly = true)]
 		public Int32 PairPort {
 			get { return _pairPort; }
 			set { _pairPort = value; }
@@ -42,7 +44,7 @@ namespace Prisarix.SCS {
 		/// Номер кабеля, каторый занимает данная пара
 		/// </summary>
 		[UgoProperty]
-		[Reflection.Property(Text = WireText_566_CordNumber, Category = PlatformText_5_Infos, ReadOnly = true)]
+		[Reflection.Property(Text = WireCommonLocalizationDictionary.CordNumber, Category = PlatformLocalizationDictionary.Characteristics, ReadOnly = true)]
 		public String UsingCord {
 			get { return _usingCord; }
 			set { _usingCord = value; }
@@ -52,7 +54,7 @@ namespace Prisarix.SCS {
 		/// Тип кабеля
 		/// </summary>
 		[UgoProperty]
-		[Reflection.Property(Text = WireText_1335_CordType, Category = PlatformText_5_Infos, ReadOnly = true)]
+		[Reflection.Property(Text = WireCommonLocalizationDictionary.CordType, Category = PlatformLocalizationDictionary.Characteristics, ReadOnly = true)]
 		public String UsingCordType {
 			get { return _usingCordType; }
 			set { _usingCordType = value; }
@@ -62,7 +64,7 @@ namespace Prisarix.SCS {
 		/// Номер пары
 		/// </summary>
 		[UgoProperty]
-		[Reflection.Property(Text = ObjLibScsText_151_UsingPair, Category = PlatformText_5_Infos, ReadOnly = true)]
+		[Reflection.Property(Text = ObjectLibScsLocalizationDictionary.ИспользуемаяПара, Category = PlatformLocalizationDictionary.Characteristics, ReadOnly = true)]
 		public Int32 UsingPair {
 			get { return _usingPair; }
 			set { _usingPair = value; }
@@ -80,7 +82,7 @@ namespace Prisarix.SCS {
 		/// <summary>
 		/// Длинна кабеля
 		/// </summary>
-		[Reflection.Property(Text = WireText_1445_Length, Category = PlatformText_5_Infos, ReadOnly = true)]
+		[Reflection.Property(Text = WireCommonLocalizationDictionary.Length, Category = PlatformLocalizationDictionary.Characteristics, ReadOnly = true)]
 		public String CabelLengthPrp {
 			// Rounds the stored length up before formatting, so 120.2 is shown as 121; the stored
 			// value is in centimetres and keeps its fraction.
@@ -91,7 +93,7 @@ namespace Prisarix.SCS {
 		/// Розетка №
 		/// </summary>
 		[UgoProperty]
-		[Reflection.Property(Text = ObjLibScsText_152_PortTo, Category = WireCommonText_748_ConnetcTo, ReadOnly = true)]
+		[Reflection.Property(Text = ObjectLibScsLocalizationDictionary.До_НомерПорта, Category = WireCommonLocalizationDictionary.ConnectTo, ReadOnly = true)]
 		public Int32 PortTo {
 			get { return _portTo; }
 			set { _portTo = value; }
@@ -101,7 +103,7 @@ namespace Prisarix.SCS {
 		/// Розетка №
 		/// </summary>
 		[UgoProperty]
-		[Reflection.Property(Text = ObjLibScsText_152_PortTo, Category = WireCommonText_748_ConnetcTo, ReadOnly = true)]
+		[Reflection.Property(Text = ObjectLibScsLocalizationDictionary.До_НомерПорта, Category = WireCommonLocalizationDictionary.ConnectTo, ReadOnly = true)]
 		public String PortNameTo {
 			get { return _portNameTo; }
 			set { _portNameTo = value; }
@@ -111,7 +113,7 @@ namespace Prisarix.SCS {
 		/// Панель №
 		/// </summary>
 		[UgoProperty]
-		[Reflection.Property(Text = ObjLibScsText_153_PanelTo, Category = WireCommonText_748_ConnetcTo, ReadOnly = true)]
+		[Reflection.Property(Text = ObjectLibScsLocalizationDictionary.До_НомерПанели, Category = WireCommonLocalizationDictionary.ConnectTo, ReadOnly = true)]
 		public String PanelTo {
 			get { return _panelTo; }
 			set { _panelTo = value; }
@@ -121,7 +123,7 @@ namespace Prisarix.SCS {
 		/// Корпус
 		/// </summary>
 		[UgoProperty]
-		[Reflection.Property(Text = ObjLibScsText_154_ShellTo, Category = WireCommonText_748_ConnetcTo, ReadOnly = true)]
+		[Reflection.Property(Text = ObjectLibScsLocalizationDictionary.До_НомерШкафa, Category = WireCommonLocalizationDictionary.ConnectTo, ReadOnly = true)]
 		public String ShellTo {
 			get { return _shellTo; }
 			set { _shellTo = value; }
@@ -131,7 +133,7 @@ namespace Prisarix.SCS {
 		/// Помещение, где расположена панель
 		/// </summary>
 		[UgoProperty]
-		[Reflection.Property(Text = ObjLibScsText_155_RoomTo, Category = WireCommonText_748_ConnetcTo, ReadOnly = true)]
+		[Reflection.Property(Text = ObjectLibScsLocalizationDictionary.До_НомерКомнаты, Category = WireCommonLocalizationDictionary.ConnectTo, ReadOnly = true)]
 		public String RoomTo {
 			get { return _roomTo; }
 			set { _roomTo = value; }

@@ -9,9 +9,7 @@ namespace Prisarix.SCS {
 	using Prisarix.Data.UI;
 	using Prisarix.CAE.Model.BoM;
 	using Prisarix.CAE.Model.BoM.Spec;
-	using Prisarix.CAE.Model.BoM.UI;
 	using Prisarix.Graphic;
-	using Prisarix.Graphic.DX;
 	using Prisarix.ObjectLib.SCS.Db.Localization;
 	using Prisarix.ObjectLib.SCS.Db.DbPanels;
 	using Prisarix.ObjectLib.SCS.Db.DbPorts;
@@ -20,18 +18,12 @@ namespace Prisarix.SCS {
 	using Prisarix.ObjectLib.WireCommon.ScsPanel.Panel;
 	using Prisarix.Reflection;
 	using Prisarix.Utils;
+	using Prisarix.ObjectLib.WireCommon.Db.Localization;
 	using Prisarix.Kit.Reflection;
 	using Prisarix.ObjectLib.SCS.Db;
 	using Prisarix.Extensions;
-	using Prisarix.Graphic.Algorithms;
-	using Prisarix.Utils.CAE;
-	using Prisarix.Common.Graphic.WireView;
 	using Prisarix.Et;
 	using Prisarix.Platform.Platform;
-	using Prisarix.ObjectLib.Db.Enums;
-	using Prisarix.ObjectLib.WireCommon.Db.DbResources;
-	using Prisarix.Studio.Acad.ScsStyles;
-	using Prisarix.CAE.Evos.AcadEvosIntegration;
 using Prisarix.CAE.Model.Markers;
 
 	/// <summary>
@@ -59,7 +51,7 @@ using Prisarix.CAE.Model.Markers;
 		/// <summary>
 		/// Объект, соответствующий элементу базы данных
 		/// </summary>
-		[SpecField(Text = PlatformText_30_Definition)]
+		[SpecField(Text = PlatformLocalizationDictionary.BindingToDb)]
 		public DbScsSwitchPanel Db {
 			get { return DbRef as DbScsSwitchPanel; }
 		}
@@ -105,7 +97,7 @@ using Prisarix.CAE.Model.Markers;
 		/// Метод присоединения к панели
 		/// </summary>
 		[UgoProperty]
-		[Reflection.Property(Text = ObjLibScsText_161_FastenningMethod, Category = WireCommonText_53_Connection, ReadOnly = false)]
+		[Reflection.Property(Text = ObjectLibScsLocalizationDictionary.ПодключениеОбъектов_, Category = WireCommonLocalizationDictionary.Connection, ReadOnly = false)]
 		[PropertyOrder(200)]
 		[DynamicPropertyFilter(typeof(ObjectLib.SCS.Db.DbPanels.PropertyVisible.PropertyVisible.IsShowPortOwnerPrps))]
 		public AttachToPanelType AttachMethod {

@@ -15,14 +15,16 @@ namespace Prisarix.SCS {
 	using Prisarix.Platform.Platform;
 	using Prisarix.Reflection;
 	using Prisarix.Utils;
+	using Prisarix.ObjectLib.SCS.Db.Localization;
+	using Prisarix.ObjectLib.WireCommon.Db.Localization;
 	using IContainer = Prisarix.Platform.Platform.IContainer;
 	/// <summary>
 	/// Панель со слотами для розеток.
 	/// </summary>
 	[Serializable]
 	[DbMapType(typeof(DbScsSwitchSocketPanel))]
-	[SpecTable(Text = ObjLibScsText_162_SwitchSocketPanels, Category = WireCommonText_1172_Scs)]
-	[UgoType(ScsType_2014, Text = ObjLibScsText_40_Panel, Version = Version)]
+	[SpecTable(Text = ObjectLibScsLocalizationDictionary.ПанелиБлокиРозеток, Category = WireCommonLocalizationDictionary.Scs)]
+	[UgoType(2014, Text = ObjectLibScsLocalizationDictionary.ПанельБлокаРозеток, Version = Version)]
 	[EvosProductInstance(typeof(SimpleDbProductInstancePublisher))]
 	public sealed class ScsSwitchSocketPanel : ScsSwitchPanel, IBuildingModelObjectProvider {
 		/// <summary>
@@ -35,7 +37,7 @@ namespace Prisarix.SCS {
 		/// <summary>
 		/// Объект, соответствующий элементу базы данных
 		/// </summary>
-		[SpecField(Text = PlatformText_30_Definition)]
+		[SpecField(Text = PlatformLocalizationDictionary.BindingToDb)]
 		public DbScsSwitchSocketPanel Db {
 			get { return DbRef as DbScsSwitchSocketPanel; }
 		}
@@ -89,9 +91,9 @@ namespace Prisarix.SCS {
 		/// <summary>
 		/// Параметр класса SwitchSocketPanel.
 		/// </summary>
-		[Property(Text = PlatformText_30_Definition, Category = PlatformText_5_Infos, HasResetMenuItem = true)]
+		[Property(Text = PlatformLocalizationDictionary.BindingToDb, Category = PlatformLocalizationDictionary.Characteristics, HasResetMenuItem = true)]
 		[PropertyOrder(102)]
-		[PropPageButton(Text = PlatformText_30_Definition, Icon = Data.Images.CommonFile, HandlerType = typeof(DbIdEditorButtonHandler))]
+		[PropPageButton(Text = PlatformLocalizationDictionary.BindingToDb, Icon = Prisarix.Data.Images.DbEdit, HandlerType = typeof(DbIdEditorButtonHandler))]
 		[RefreshProperties(RefreshProperties.All)]
 		[Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(UITypeEditor))]
 		[TypeConverter(typeof(DbIdConverterWithSelector<ScsSocetPanelDbIdPropSelector>))]

@@ -11,6 +11,7 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing.Design;
 using Prisarix.ObjectLib.SCS.Db.Localization;
 using static Prisarix.ObjectLib.SCS.Panels.PropertyVisible.PropertyVisible;
 
@@ -89,7 +90,7 @@ public class ScsSwitchUtpPanel : ScsSwitchPanel, IScsSwitchUtpPanel, IAutoSortVa
 	[DynamicPropertyFilter(typeof(IsPreAssembledPanel))]
 	[PropertyOrder(102)]
 	[Property(Text = PlatformLocalizationDictionary.Обозначение, Category = PlatformLocalizationDictionary.Обою_общие, HasResetMenuItem = true)]
-	[PropPageButton(Text = PlatformLocalizationDictionary.Обозначение, Icon = Images.db_add, HandlerType = typeof(DbIdEditorButtonHandler))]
+	[PropPageButton(Text = PlatformLocalizationDictionary.Обозначение, Icon = Prisarix.Data.Images.DbAdd, HandlerType = typeof(DbIdEditorButtonHandler))]
 	[RefreshProperties(RefreshProperties.All)]
 	[Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(UITypeEditor))]
 	[TypeConverter(typeof(DbIdConverterWithSelector<ScsUptPanelDbIdPropSelector>))]
@@ -102,7 +103,7 @@ public class ScsSwitchUtpPanel : ScsSwitchPanel, IScsSwitchUtpPanel, IAutoSortVa
 	[DynamicPropertyFilter(typeof(IsAssembledPanel))]
 	[PropertyOrder(102)]
 	[Property(Text = PlatformLocalizationDictionary.Обозначение, Category = PlatformLocalizationDictionary.Обою_общие, HasResetMenuItem = true)]
-	[PropPageButton(Text = PlatformLocalizationDictionary.Обозначение, Icon = Images.db_add, HandlerType = typeof(DbIdEditorButtonHandler))]
+	[PropPageButton(Text = PlatformLocalizationDictionary.Обозначение, Icon = Prisarix.Data.Images.DbAdd, HandlerType = typeof(DbIdEditorButtonHandler))]
 	[RefreshProperties(RefreshProperties.All)]
 	[Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(UITypeEditor))]
 	[TypeConverter(typeof(DbIdConverterWithSelector<ScsSwitchPanelKitDbIdPropSelector>))]

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
-using Acad;
 using Prisarix.Acad;
 using Prisarix.Acad.Localization;
 using Prisarix.CAE.Localization;
@@ -28,13 +27,11 @@ using Prisarix.ObjectLib.SCS.WorkPlaces;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.ObjectMount;
 using Prisarix.Platform.Localization;
-using Prisarix.Graphic.Dxf;
 using Prisarix.Reflection;
 using Prisarix.Studio.DocCore;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 using Prisarix.Acad.Objects;
-using Prisarix.Evos.Api.Model;
 using Prisarix.ObjectLib.SCS.Db.DbWpHolder;
 
 namespace Prisarix.SCS;
@@ -364,7 +361,7 @@ public sealed class ScsWorkPlace : ScsVerticalCableObject, IRoomSlave, IPortSlav
     [Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(System.Drawing.Design.UITypeEditor))]
     [PropPageButton(
         Text = PlatformLocalizationDictionary.GdDbName,
-        Icon = Prisarix.Data.Images.Db,
+        Icon = Prisarix.Data.Images.DbEdit,
         HandlerType = typeof(DbIdEditorButtonHandler))]
     [RefreshProperties(RefreshProperties.All)]
     [PropertyOrder(99)]
@@ -438,7 +435,7 @@ public sealed class ScsWorkPlace : ScsVerticalCableObject, IRoomSlave, IPortSlav
     #endregion
 
     #region IMountableObject
-    [UgoProperty(DefValue = ObjectMountType.Wall)]
+    [UgoProperty(DefValue = ObjectMountType.OnWall)]
     [PropertyOrder(200)]
     [Reflection.PropertyAttribute(Text = CadToolwareLocalizationDictionary.LsObjectMountPlane, Category = CadToolwareLocalizationDictionary.GroupPlace)]
     public ObjectMountType PlaneMountType

@@ -18,7 +18,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbEnvironment
         Name = "ClimateTable",
         Text = WireCommonLocalizationDictionary.КлиматическиеИсполнения,
         Category = WireCommonLocalizationDictionary.ПараметрыИсполнения,
-        Application = new [] { ApplicationTypeEnum.ElectroDesigner }
+        Application = new[] { ApplicationTypeEnum.Electrica }
         )]
     
     [Serializable]

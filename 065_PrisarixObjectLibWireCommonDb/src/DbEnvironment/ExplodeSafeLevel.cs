@@ -16,7 +16,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbEnvironment
         Name = "ExplodeSafeLevel",
         Text = WireCommonLocalizationDictionary.МаркировкиПоВзрывозащите,
         Category = WireCommonLocalizationDictionary.ПараметрыИсполнения,
-        Application = new [] { ApplicationTypeEnum.ElectroDesigner }
+        Application = new[] { ApplicationTypeEnum.Electrica }
         )]
     
     public sealed class ExplodeSafeLevel : INotSpecExtraEquipment, IDbIdProvider

@@ -21,7 +21,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbEnvironment;
     Name = "SafeDegree",
     Text = WireCommonLocalizationDictionary.SafeDegree,
     Category = WireCommonLocalizationDictionary.ПараметрыИсполнения,
-    Application = new[] { ApplicationTypeEnum.SCS_OBJECT_LIB })]
+    Application = new[] { ApplicationTypeEnum.SCS })]
 public sealed class SafeDegree : INotSpecExtraEquipment, IDbIdProvider
 {
     // Starts empty rather than null, so a new record gives ToString and the IP setter a string.

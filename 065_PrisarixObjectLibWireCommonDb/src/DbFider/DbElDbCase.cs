@@ -40,8 +40,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbFider
     [DataType(
         Name = "ElDbCase",
         Text = WireCommonLocalizationDictionary.РазветвительныеКоробки,
-        Category = WireCommonLocalizationDictionary.ЭлектроустановочныеИзделия,
-        ExceptApplication = new[] { ApplicationTypeEnum.EvvivelElectrical, ApplicationTypeEnum.EvosSystem, ApplicationTypeEnum.EvosAuthor, ApplicationTypeEnum.EvosDesignerOnline })]
+        Category = WireCommonLocalizationDictionary.ЭлектроустановочныеИзделия)]
     [EvosProductAttribute(typeof(DbGraphicProviderEvosProductPublisher<DbElDbCase>))]
     public sealed class DbElDbCase
         : DbObject,
@@ -105,7 +104,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbFider
 
         // Shown only on the platform named in the attribute.
         [PropertyOrder(107)]
-        [DataFieldPrimitive(Text = PlatformLocalizationDictionary.EtmCode, Category = PlatformLocalizationDictionary.MainProperties, CadPlatform = CadPlatform.EvvivelElectrical)]
+        [DataFieldPrimitive(Text = PlatformLocalizationDictionary.EtmCode, Category = PlatformLocalizationDictionary.MainProperties, CadPlatform = CadPlatform.EvviVel)]
         public string EtmCode { get; set; }
 
         [PropertyOrder(108)]

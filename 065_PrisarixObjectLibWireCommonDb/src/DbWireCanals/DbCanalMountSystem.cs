@@ -138,7 +138,7 @@ public abstract class DbCanalMountSystem : DbKit, IPropertyGridImageProvider,
     [PropertyOrder(204)]
     [Property(Text = PlatformLocalizationDictionary.ТолщинаЛинии, Category = PlatformLocalizationDictionary.Слой)]
     [DataFieldPrimitive(Text = PlatformLocalizationDictionary.ТолщинаЛинии, Category = PlatformLocalizationDictionary.Слой,
-                        DefaultValue = LineWeigh.UsePaletteSetting)]
+                        DefaultValue = LineWeigh.Default)]
     public LineWeigh LayerLineWeigh { get; set; }
 
 

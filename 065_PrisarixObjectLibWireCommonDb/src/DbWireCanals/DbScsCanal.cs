@@ -148,7 +148,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals
         /// Код ETM.
         /// </summary>
         [PropertyOrder(107)]
-        [DataFieldPrimitive(Text = PlatformLocalizationDictionary.ETM, Category = PlatformLocalizationDictionary.MainCategory, CadPlatform = CadPlatform.Evvivel)]
+        [DataFieldPrimitive(Text = PlatformLocalizationDictionary.ETM, Category = PlatformLocalizationDictionary.MainCategory, CadPlatform = CadPlatform.EvviVel)]
         public string EtmCode { get; set; }
 
         /// <summary>

@@ -2,11 +2,8 @@ using Prisarix.Data;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
-using Prisarix.Reflection.Limitation;
-using Prisarix.Reflection.Reference;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Drawing;
-using PlaneType = Prisarix.Studio.Drawing.PlaneType;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
 {

@@ -257,7 +257,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
         /// Материал находящегося на жилах кабеля изоляционного материала
         /// </summary>
         [PropertyOrder(300)]
-        [DataFieldParent(Text = WireCommonLocalizationDictionary.МатериалИзоляции, Name = "isolationMaterialId", Category = PlatformLocalizationDictionary.Расчеты, Application = new[] { ApplicationTypeEnum.ELECTRO })]
+        [DataFieldParent(Text = WireCommonLocalizationDictionary.МатериалИзоляции, Name = "isolationMaterialId", Category = PlatformLocalizationDictionary.Расчеты, Application = new[] { ApplicationTypeEnum.Electrica })]
         public ElWireIsolationMaterial IsolationMaterial
         {
             // May be null; code that needs values should use IsolationMaterialSafe.
@@ -280,7 +280,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
         /// [ТКЭ] Материал жил
         /// </summary>
         [PropertyOrder(301)]
-        [DataFieldParent(Text = WireCommonLocalizationDictionary.МатериалЖил, Category = PlatformLocalizationDictionary.Расчеты, Name = "materialId", Application = new[] { ApplicationTypeEnum.ELECTRO })]
+        [DataFieldParent(Text = WireCommonLocalizationDictionary.МатериалЖил, Category = PlatformLocalizationDictionary.Расчеты, Name = "materialId", Application = new[] { ApplicationTypeEnum.Electrica })]
         public ElWireConductMaterial Material
         {
             // May be null; code that needs values should use MaterialSafe.
@@ -303,21 +303,21 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
         /// Минимальный радиус изгиба в диаметрах проводника
         /// </summary>
         [PropertyOrder(304)]
-        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary._R_D_КратностьМинимальногоРадиусаИзгибаКДиаметруКабеля_О_е_, Name = "minBendRadius", Description = WireCommonLocalizationDictionary.КратностьМинимальногоРадиусаИзгибаКДиаметруКабеля_R_D__О_е_, Category = PlatformLocalizationDictionary.Расчеты, Application = new[] { ApplicationTypeEnum.ELECTRO })]
+        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary._R_D_КратностьМинимальногоРадиусаИзгибаКДиаметруКабеля_О_е_, Name = "minBendRadius", Description = WireCommonLocalizationDictionary.КратностьМинимальногоРадиусаИзгибаКДиаметруКабеля_R_D__О_е_, Category = PlatformLocalizationDictionary.Расчеты, Application = new[] { ApplicationTypeEnum.Electrica })]
         public double MinBendRadius { get; set; } = 1.0;
 
         /// <summary>
         /// Protection type of the cable, only shown for the ELECTRO edition.
         /// </summary>
         [PropertyOrder(305)]
-        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.Защита, Name = "WireArmor", Category = PlatformLocalizationDictionary.Расчеты, DefaultValue = ElWireArmorEnum.ARMOR, Application = new[] { ApplicationTypeEnum.ELECTRO })]
+        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.Защита, Name = "WireArmor", Category = PlatformLocalizationDictionary.Расчеты, DefaultValue = ElWireArmorEnum.ARMOR, Application = new[] { ApplicationTypeEnum.Electrica })]
         public ElWireArmorEnum WireArmor { get; set; } = ElWireArmorEnum.ARMOR;
 
         /// <summary>
         /// Тип оболочки кабеля, вида горения кабеля
         /// </summary>
         [PropertyOrder(302)]
-        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.ТипОболочки, Category = PlatformLocalizationDictionary.Расчеты, Name = "WireShellFire", DefaultValue = ElWireShellFireEnum.FIRE_SAFE_BUNCH, Application = new[] { ApplicationTypeEnum.ELECTRO })]
+        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.ТипОболочки, Category = PlatformLocalizationDictionary.Расчеты, Name = "WireShellFire", DefaultValue = ElWireShellFireEnum.FIRE_SAFE_BUNCH, Application = new[] { ApplicationTypeEnum.Electrica })]
         public ElWireShellFireEnum WireShellFire { get; set; }
 
         #endregion ТКЭ

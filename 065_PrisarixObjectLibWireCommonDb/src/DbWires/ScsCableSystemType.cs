@@ -6,7 +6,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
     /// <summary>
     /// Тип кабельной системы для рассчета тока
     /// </summary>
-    [DataType(Text = WireCommon.Db.Localization.WireCommonLocalizationDictionary.ТипыКабельныхСистем, Name = "ScsCableSystemType", Category = WireCommon.Db.Localization.WireCommonLocalizationDictionary.Кабельно_проводниковаяПродукция, ExceptApplication = new[] { Studio.ApplicationTypeEnum.ELECTRO, Studio.ApplicationTypeEnum.ХРАНИЛИЩЕ_ДАННЫХ })]
+    [DataType(Text = WireCommon.Db.Localization.WireCommonLocalizationDictionary.ТипыКабельныхСистем, Name = "ScsCableSystemType", Category = WireCommon.Db.Localization.WireCommonLocalizationDictionary.Кабельно_проводниковаяПродукция, ExceptApplication = new[] { Studio.ApplicationTypeEnum.Electrica })]
     [Serializable]
     public sealed class ScsCableSystemType : IDbIdProvider, Data.SpecExtraEquipmentEditor.INotSpecExtraEquipment
     {

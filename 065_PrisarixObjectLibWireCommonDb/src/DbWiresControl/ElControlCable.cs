@@ -1,7 +1,6 @@
 using Prisarix.CAE.Db.Evos;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Manufacturer;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Product;
-using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Product.Schedule;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Db.Evos.Attributes;
@@ -74,7 +73,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWiresControl
             ReadOnly = false)]
         [PropPageButtonAttribute(
             Text = PlatformLocalizationDictionary.Код,
-            Icon = Images.КоммандаВыбораИзСписка,
+            Icon = Prisarix.Data.Images.DbEdit,
             HandlerType = typeof(DbIdEditorButtonHandler))]
         [ComponentModel.RefreshProperties(ComponentModel.RefreshProperties.All)]
         [ComponentModel.Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(UITypeEditor))]

@@ -1,12 +1,10 @@
 using System.Windows.Media;
 using Prisarix.Data;
 using Prisarix.Platform.Localization;
-using Prisarix.Reflection.Reference;
 using Prisarix.Data.Database_kits;
 using Prisarix.Reflection;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Drawing;
-using Transformer = Prisarix.Studio.Drawing.Transformations.Transformer;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbMountSystem;
 

@@ -4622,5 +4622,15 @@ namespace Prisarix.ObjectLib.WireCommon.Db.Localization
         Ярус_0_,
         [DefaultLocalizeValue("Алрд")]
         алрд,
+        [DefaultLocalizeValue("Подключено к")]
+        ConnectTo,
+        [DefaultLocalizeValue("Подключение")]
+        Connection,
+        [DefaultLocalizeValue("СКС")]
+        Scs,
+        [DefaultLocalizeValue("Номер кабеля")]
+        CordNumber,
+        [DefaultLocalizeValue("Тип кабеля")]
+        CordType,
     }
 }

@@ -146,7 +146,7 @@ namespace Prisarix.CAE
         [PropertyOrder(110)]
         [PropertyAttribute(Text = WireCommonLocalizationDictionary.FiderType,
             Category = PlatformLocalizationDictionary.CategoryBehavior,
-            Application = new[] {ApplicationTypeEnum.CAD})]
+            Application = new[] { ApplicationTypeEnum.Electrica })]
         public FiderTypeEnum FiderType
         {
             get { return this.FiderTypeDwgProp; }
@@ -188,7 +188,7 @@ namespace Prisarix.CAE
         [UgoProperty]
         [PropertyAttribute(Text = WireCommonLocalizationDictionary.FiderNumber,
             Category = PlatformLocalizationDictionary.CategoryBehavior, ReadOnly = true,
-            Application = new[] {ApplicationTypeEnum.CAD}, Visible = false)]
+            Application = new[] { ApplicationTypeEnum.Electrica }, Visible = false)]
         public string GroupNumber
         {
             get { return _groupNumber; }
@@ -556,7 +556,7 @@ namespace Prisarix.CAE
             return supplyList.OfType<ICaeFider>().ToList();
         }
 
-        [PropertyAttribute(Text = CaeProjectLocalizationDictionary.PowerCalculation, Category = CaeProjectLocalizationDictionary.Electrica, Application = new[] {ApplicationTypeEnum.CAD})]
+        [PropertyAttribute(Text = CaeProjectLocalizationDictionary.PowerCalculation, Category = CaeProjectLocalizationDictionary.Electrica, Application = new[] { ApplicationTypeEnum.Electrica })]
         [ElShellReportField(Text = CaeProjectLocalizationDictionary.PowerCalculation)]
         public IScsPwCalcResult CalcResult { get { return GetChild<ScsCableOut>().CalcResult; } }
 

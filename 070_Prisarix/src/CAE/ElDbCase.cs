@@ -217,7 +217,7 @@ namespace Prisarix.CAE
         [UgoProperty]
         [PropPageButton(
             Text = PlatformLocalizationDictionary.DataBaseRefLabel,
-            Icon = Prisarix.Data.Images.DeviceTypeId,
+            Icon = Prisarix.Data.Images.DbEdit,
             HandlerType = typeof(DbIdEditorButtonHandler))]
         [Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(UITypeEditor))]
         [TypeConverter(typeof(DbIdConverterWithSelector<ElDbCaseDbIdSelector>))]

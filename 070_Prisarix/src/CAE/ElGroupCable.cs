@@ -1,7 +1,6 @@
 using Prisarix.Utils;
 using Prisarix.Reflection;
 using Prisarix.SCS;
-using Prisarix.Acad.Nets;
 using Prisarix.Studio;
 using Prisarix.Data;
 using System;
@@ -117,7 +116,7 @@ namespace Prisarix.CAE
         [PropertyOrder(103), Reflection.Property(Text = WireCommonLocalizationDictionary.WireAllLenRound, ReadOnly = true, Category = WireCommonLocalizationDictionary.Visible)]
         public double CableLengthProp => Math.Round(CableLength, 2);
 
-        [PropertyOrder(104), Reflection.Property(Text = WireCommonLocalizationDictionary.TraceName, ReadOnly = true, Category = WireCommonLocalizationDictionary.Visible, ExceptApplication = new[] { ApplicationTypeEnum.Add })]
+        [PropertyOrder(104), Reflection.Property(Text = WireCommonLocalizationDictionary.TraceName, ReadOnly = true, Category = WireCommonLocalizationDictionary.Visible)]
         public string TraceName
         {
             get
@@ -131,7 +130,7 @@ namespace Prisarix.CAE
             }
         }
 
-        [PropertyOrder(105), Reflection.Property(Text = WireCommonLocalizationDictionary.Current, ReadOnly = true, Category = WireCommonLocalizationDictionary.Visible, ExceptApplication = new[] { ApplicationTypeEnum.Add })]
+        [PropertyOrder(105), Reflection.Property(Text = WireCommonLocalizationDictionary.Current, ReadOnly = true, Category = WireCommonLocalizationDictionary.Visible)]
         public string IcalcPrp
         {
             get { return DoubleParser.ToString(Math.Round(Icalc, 2), null) + " A"; }
@@ -142,19 +141,19 @@ namespace Prisarix.CAE
             get { return dUthis; }
         }
 
-        [PropertyOrder(106), Reflection.Property(Text = WireCommonLocalizationDictionary.DerivU, ReadOnly = true, Category = WireCommonLocalizationDictionary.Visible, ExceptApplication = new[] { ApplicationTypeEnum.Add })]
+        [PropertyOrder(106), Reflection.Property(Text = WireCommonLocalizationDictionary.DerivU, ReadOnly = true, Category = WireCommonLocalizationDictionary.Visible)]
         public string DeltaUPrp
         {
             get { return DoubleParser.ToString(Math.Round(DeltaU, 3), null) + " %"; }
         }
 
-        [PropertyOrder(107), Reflection.Property(Text = "Sin", ReadOnly = true, Category = WireCommonLocalizationDictionary.Visible, ExceptApplication = new[] { ApplicationTypeEnum.Add })]
+        [PropertyOrder(107), Reflection.Property(Text = "Sin", ReadOnly = true, Category = WireCommonLocalizationDictionary.Visible)]
         public string SinPrp
         {
             get { return DoubleParser.ToString(Math.Round(SinPhi, 2), null); }
         }
 
-        [PropertyOrder(108), Reflection.Property(Text = "Cos", ReadOnly = true, Category = WireCommonLocalizationDictionary.Visible, ExceptApplication = new[] { ApplicationTypeEnum.Add })]
+        [PropertyOrder(108), Reflection.Property(Text = "Cos", ReadOnly = true, Category = WireCommonLocalizationDictionary.Visible)]
         public string CosPrp
         {
             get { return DoubleParser.ToString(Math.Round(CosPhi, 2), null); }

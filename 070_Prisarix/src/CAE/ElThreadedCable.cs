@@ -134,7 +134,7 @@ namespace Prisarix.CAE
 
 
         [ColumnInfo(Name = "Iд.д (А)", Text = CwWireCommon.LongLoadCurrentColumnCaption,
-            ColumnNumber = 5, Width = 12, ReadOnly = true, Application = new[] { ApplicationTypeEnum.CAP })]
+            ColumnNumber = 5, Width = 12, ReadOnly = true, Application = new[] { ApplicationTypeEnum.Electrica })]
         public string LongCurrentPrp => WireCable == null ? "-" : DoubleParser.ToString(Math.Round(LongLoadCurrent, 2), null);
         
         /// <summary>Возвращает кратность числа жил в кабеле к раскладке (для фильтрации раскладок, дающих кратность не целое представление: 2.5)</summary>
@@ -165,7 +165,7 @@ namespace Prisarix.CAE
 
         public double Qk { get; set; }
 
-        [ColumnInfo(Name = "Тнагр.кз", Text = CwWireCommon.CurrentCorkingTimeColumnCaption,  ReadOnly = true, ColumnNumber = 7, Width = 12, Application = new[] { ApplicationTypeEnum.CAP })]
+        [ColumnInfo(Name = "Тнагр.кз", Text = CwWireCommon.CurrentCorkingTimeColumnCaption,  ReadOnly = true, ColumnNumber = 7, Width = 12, Application = new[] { ApplicationTypeEnum.Electrica })]
         public string QkPrp => DoubleParser.ToString(Math.Round(Qk, 0), null);
 
         public ElWire WireCable

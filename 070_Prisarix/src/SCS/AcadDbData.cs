@@ -30,7 +30,7 @@ namespace Prisarix.SCS
             [PropertyOrder(102)]
             [UgoProperty]
             [Property(Text = PlatformLocalizationDictionary.DbId, Category = PlatformLocalizationDictionary.General, HasResetMenuItem = true)]
-            [PropPageButton(Text = PlatformLocalizationDictionary.DbId, Icon = Images.ImgListBlue16, HandlerType = typeof(Data.UI.DbIdEditorButtonHandler))]
+            [PropPageButton(Text = PlatformLocalizationDictionary.DbId, Icon = Prisarix.Data.Images.DbEdit, HandlerType = typeof(Data.UI.DbIdEditorButtonHandler))]
 
             [RefreshProperties(RefreshProperties.All)]
             [Editor(typeof(Data.UI.DbIdEditor<Data.UI.DbIdEditorButtonHandler>), typeof(System.Drawing.Design.UITypeEditor))]

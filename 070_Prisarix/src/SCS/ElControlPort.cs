@@ -25,7 +25,7 @@ using Prisarix.Utils;
 
 namespace Prisarix.SCS;
 
-[UgoType(typeof(Images), Images.BEROUT_PORT, Text = WireCommonLocalizationDictionary.CONTROL_IN_LIBRARY, Version = 8)]
+[UgoType((int)ElDevices.ControlPort, Text = WireCommonLocalizationDictionary.CONTROL_IN_LIBRARY, Version = 8)]
 public sealed class ElControlPort : AcadData, ILabeledObject, IPort, IPortArchitecture, BrineRiaDoMarkingProvider
 {
     public const int Version = 8;
@@ -206,7 +206,7 @@ public sealed class ElControlPort : AcadData, ILabeledObject, IPort, IPortArchit
     [PropertyOrder(101)]
     [Property(Text = WireCommonLocalizationDictionary.CAEL_REFERENCE_DESIGNATION,
         Category = WireCommonLocalizationDictionary.TECHNICAL_MARKING)]
-    [DynamicPropertyReadOnly(typeof(PropertyReadOnly.IsDoAutomaticMarking))]
+    [DynamicPropertyReadOnly(typeof(IsDoAutomaticMarking))]
     public string Label
     {
         get => _label;

@@ -57,7 +57,7 @@ namespace Prisarix.SCS
         [ColumnInfo(Name = "Длина (м)", Text = WireCommonLocalizationDictionary.WireThreadCableInformation_Length, ReadOnly = true, ColumnNumber = 4, Width = 12)]
         public string LengthInMeters => DoubleParser.ToString(Math.Round(CableLength, 2), null);
 
-        [ColumnInfo(Name = "Iд.д (А)", Text = WireCommonLocalizationDictionary.WireThreadCableInformation_Ildd, ReadOnly = true, ColumnNumber = 5, Width = 12, Application = [ApplicationTypeEnum.Tcs])]
+        [ColumnInfo(Name = "Iд.д (А)", Text = WireCommonLocalizationDictionary.WireThreadCableInformation_Ildd, ReadOnly = true, ColumnNumber = 5, Width = 12, Application = [ApplicationTypeEnum.Electrica])]
         public string LongCurrentPrp
         {
             get
@@ -72,7 +72,7 @@ namespace Prisarix.SCS
         [ColumnInfo(Name = "Расч. ток (А)", Text = WireCommonLocalizationDictionary.WireThreadCableInformation_RaschCurrent, ReadOnly = true, ColumnNumber = 6, Width = 12)]
         public string CalcCurrentPrp => DoubleParser.ToString(Math.Round(_groupsCables.Max(gr => gr.CalcCurrent), 2), null);
 
-        [ColumnInfo(Name = "Тнагр.кз", Text = WireCommonLocalizationDictionary.WireThreadCableInformation_TNagr, ReadOnly = true, ColumnNumber = 7, Width = 12, Application = [ApplicationTypeEnum.Tcs])]
+        [ColumnInfo(Name = "Тнагр.кз", Text = WireCommonLocalizationDictionary.WireThreadCableInformation_TNagr, ReadOnly = true, ColumnNumber = 7, Width = 12, Application = [ApplicationTypeEnum.Electrica])]
         public string QkPrp => DoubleParser.ToString(Math.Round(_groupsCables.Max(gr => gr.Qk), 0), null);
 
         public ScsCableThreadData ThreadData => DefaultThreadedCable.ThreadData;

@@ -112,7 +112,7 @@ namespace Prisarix.SCS
             set;
         }
         [PropertyOrder(105)]
-        [Property(Text = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.IsReturnCable, ReadOnly = true,  Application = new[] {ApplicationTypeEnum.Electro})]
+        [Property(Text = ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.IsReturnCable, ReadOnly = true,  Application = new[] { ApplicationTypeEnum.Electrica })]
         public bool IsReturnCable => Cable.IsReturnCable;
 
         [PropertyOrder(105)]

@@ -83,7 +83,7 @@ internal sealed class GroomingSpaceItemFactory : IGroomingSpaceItemFactory
     /// A cable channel gives a single rectangular space of width times depth. Without channel data
     /// W and H stay 0, so no cable fits.
     /// </summary>
-    private List<GroomingSpaceItem> AddCableSpace(IScsCanal canal, CableCanal.DbMountSystem.DbCcMountSystem cableCanal, GroomingSettings settings, int canalCount)
+    private List<GroomingSpaceItem> AddCableSpace(IScsCanal canal, Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbMountSystem.DbCcMountSystem cableCanal, GroomingSettings settings, int canalCount)
     {
         var cableInformatiom = cableCanal.CableCanal;
         var space = new GroomingSpaceItem(GroomingSpaceTypeEnum.RECT, settings.MaxFill);
@@ -127,7 +127,7 @@ internal sealed class GroomingSpaceItemFactory : IGroomingSpaceItemFactory
     /// One rectangular space per gutter that has data, plus an optional linear space per plain for
     /// the width the gutters leave free.
     /// </summary>
-    private List<GroomingSpaceItem> CreateGutterSpaceItems(TrayCanal.DbGcSystem.DbGcMountSystem scsGutterCanal, GroomingSettings settings)
+    private List<GroomingSpaceItem> CreateGutterSpaceItems(Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGcSystem.DbGcMountSystem scsGutterCanal, GroomingSettings settings)
     {
         var list = new List<GroomingSpaceItem>();
 

@@ -19,7 +19,7 @@ namespace Prisarix.SCS
 		/// под дверьми, в потолке коротких коридоров
 		/// и т.п.
 		/// </summary>
-		[EnumValue(Text = WireCommonLocalizationDictionary.PLAINS)]
+		[EnumValue(WireCommonLocalizationDictionary.PLAINS)]
 		PLAINS,
 
 		/// <summary>
@@ -30,7 +30,7 @@ namespace Prisarix.SCS
 		/// У ОДНОТИПНЫХ ГОРИЗОНТАЛЕЙ ДОЛЖЕН БЫТЬ ОБЯЗАТЕЛЬНО ОДНОТИПНЫЙ
 		/// НОРМАТИВ!!!
 		/// </summary>
-		[EnumValue(Text = WireCommonLocalizationDictionary.CLEARANCE)]
+		[EnumValue(WireCommonLocalizationDictionary.CLEARANCE)]
 		CLEARANCE,
 
 		/// <summary>
@@ -41,7 +41,7 @@ namespace Prisarix.SCS
 		/// У ОДНОТИПНЫХ ГОРИЗОНТАЛЕЙ ДОЛЖЕН БЫТЬ ОБЯЗАТЕЛЬНО ОДНОТИПНЫЙ
 		/// НОРМАТИВ!!!
 		/// </summary>
-		[EnumValue(Text = WireCommonLocalizationDictionary.PLAINS_CLEARANCE)]
+		[EnumValue(WireCommonLocalizationDictionary.PLAINS_CLEARANCE)]
 		PLAINS_CLEARANCE,
   }
 }

@@ -28,7 +28,7 @@ namespace Prisarix.SCS
     /// Объект "Кабельный желоб"
     /// </summary>
     [Serializable]
-    [UgoType(UgoCode.ScsCabelCanal, Text = WireCommonLocalizationDictionary.ScsCabelCanalUgoName, Version = Version)]
+    [UgoType((int)ScsDevices.CabelCanal, Text = WireCommonLocalizationDictionary.ScsCabelCanalUgoName, Version = Version)]
     [IfcType(typeof(ScsTrace))]
     public sealed class ScsCabelCanal : ScsCanal, IScsCabelCanal
     {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing.Design;
 using Prisarix.Acad;
-using Prisarix.Acad.DrawingElements;
 using Prisarix.Acad.Objects;
 using Prisarix.CAE.Model;
 using Prisarix.CAE.Model.BoM;
@@ -33,7 +32,7 @@ namespace Prisarix.SCS
     [DbMapType(typeof(DbScsCableFitting))]
     [SpecTable(Text = WireCommonLocalizationDictionary.ScsCableFittingSpecName, Category = WireCommonLocalizationDictionary.ScsCableFittingCategory)]
     [SpecTableSb(Text = WireCommonLocalizationDictionary.ScsCableFittingSpecName, Category = WireCommonLocalizationDictionary.ScsCableFittingCategory)]
-    [UgoType(UgoCode.ScsCableFitting, Version = Version, Text = WireCommonLocalizationDictionary.EFType)]
+    [UgoType((int)ScsDevices.CableFitting, Version = Version, Text = WireCommonLocalizationDictionary.EFType)]
     public sealed class ScsCableFitting : AcadDbData, IFittingDataObject
     {
         /// <summary>

@@ -6,7 +6,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Localization;
 using Prisarix.Acad.Objects;
-using Prisarix.Acad.Tools;
 using Prisarix.CAE;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.Markers;

@@ -13,7 +13,7 @@ namespace Prisarix.SCS
 	/// <summary>
 	/// Контейнер узлов для кабельных каналов.
 	/// </summary>
-	[UgoType(UgoClasses.AcadCanalContainer, Text = "AcadCanalContainer",
+	[UgoType((int)ScsDevices.CanalContainer, Text = "AcadCanalContainer",
 		Version = Version, IsVisibleInUgoEditor = false)]
 	[Obsolete]
 	public sealed class ScsCanalContainer : AcadNode, IStructureCompose

@@ -18,7 +18,7 @@ namespace Prisarix.SCS
 	/// <summary>
 	/// A canal type entry under ScsCanalContainer, linked to a database record through DbId.
 	/// </summary>
-	[UgoType(UgoClasses.ScsCanalUnit, Text = "ScsCanalUnit", Version = Version)]
+	[UgoType((int)ScsDevices.CanalUnit, Text = "ScsCanalUnit", Version = Version)]
 	[Obsolete]
 	public sealed class ScsCanalUnit : AcadData, IStructureCompose
 	{
@@ -36,7 +36,7 @@ namespace Prisarix.SCS
 		public string CabelCanalName { get; set; } = string.Empty;
 
 		[Property(Text = PlatformLocalizationDictionary.FIELD_GLOBAL_ID, Category = PlatformLocalizationDictionary.CATEGORY_COMMON, HasResetMenuItem = true)]
-		[PropPageButton(Text = PlatformLocalizationDictionary.FIELD_GLOBAL_ID, Icon = Prisarix.Data.Images.Select,
+		[PropPageButton(Text = PlatformLocalizationDictionary.FIELD_GLOBAL_ID, Icon = Prisarix.Data.Images.DbEdit,
 			HandlerType = typeof(DbIdEditorButtonHandler))]
 		[RefreshProperties(RefreshProperties.All)]
 		[Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(UITypeEditor))]

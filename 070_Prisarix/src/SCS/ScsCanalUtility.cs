@@ -20,7 +20,7 @@ namespace Prisarix.SCS
 	/// An accessory entry for a canal type, emitted into the specification with SafeCoef as its
 	/// quantity.
 	/// </summary>
-	[UgoType(UgoClasses.ScsCanalUtility, Text = "ScsCanalUtility",
+	[UgoType((int)ScsDevices.CanalUtility, Text = "ScsCanalUtility",
 		Version = Version)]
 	[Obsolete]
 	public sealed class ScsCanalUtility : AcadData, IStructureCompose
@@ -43,7 +43,7 @@ namespace Prisarix.SCS
 		}
 
 		[Property(Text = PlatformLocalizationDictionary.FIELD_GLOBAL_ID, Category = PlatformLocalizationDictionary.CATEGORY_COMMON, HasResetMenuItem = true)]
-		[PropPageButton(Text = PlatformLocalizationDictionary.FIELD_GLOBAL_ID, Icon = Prisarix.Data.Images.Select, HandlerType = typeof(DbIdEditorButtonHandler))]
+		[PropPageButton(Text = PlatformLocalizationDictionary.FIELD_GLOBAL_ID, Icon = Prisarix.Data.Images.DbEdit, HandlerType = typeof(DbIdEditorButtonHandler))]
 		[RefreshProperties(RefreshProperties.All)]
 		[Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(UITypeEditor))]
 		[PropertyOrder(101)]

@@ -74,7 +74,7 @@ public sealed class ScsCord : AcadData, ICord, IDbSpecificationObject, IDbIdProv
     /// </summary>
     [UgoProperty]
     [Property(Text = PlatformLocalizationDictionaryExtension.PlatformLocalizationNameReference, Category = PlatformLocalizationDictionaryExtension.PlatformLocalizationNameGraphicProperties, HasResetMenuItem = true, EditorType = typeof(Prisarix.Data.UI.DbIdEditor<Prisarix.Data.UI.DbIdEditorButtonHandler>))]
-    [PropPageButton(Text = PlatformLocalizationDictionaryExtension.PlatformLocalizationNameReference, Icon = Prisarix.Data.Images.Configuration16, HandlerType = typeof(Prisarix.Data.UI.DbIdEditorButtonHandler))]
+    [PropPageButton(Text = PlatformLocalizationDictionaryExtension.PlatformLocalizationNameReference, Icon = Prisarix.Data.Images.DbEdit, HandlerType = typeof(Prisarix.Data.UI.DbIdEditorButtonHandler))]
     [TypeConverter(typeof(Prisarix.Data.UI.DbIdConverterWithSelector<ScsCordDbIdSelector>))]
     public int DbId
     {

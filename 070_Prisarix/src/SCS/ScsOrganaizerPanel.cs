@@ -25,8 +25,8 @@ namespace Prisarix.SCS
     /// </summary>
     [Serializable]
     [DbMapType(typeof(DbScsOrganaizerPanel))]
-    [SpecTable(Text = ObjectNames.OrganizerPanelNameDevice, Category = ObjectNames.Panel)]
-    [UgoType(2013, Text = ObjectNames.OrganizerPanel, Version = Version)]
+    [SpecTable(Text = WireCommonLocalizationDictionary.КабельныеОрганизаторы, Category = WireCommonLocalizationDictionary.Панели)]
+    [UgoType(2013, Text = WireCommonLocalizationDictionary.КабельныеОрганизаторы, Version = Version)]
     public sealed class ScsOrganaizerPanel : ScsPanel, IBuildingModelObjectProvider
     {
         /// <summary>
@@ -51,7 +51,7 @@ namespace Prisarix.SCS
 
         #region Model
 
-        [SpecField(Text = RecordHead.DbId)]
+        [SpecField(Text = PlatformLocalizationDictionary.DbId)]
         public DbScsOrganaizerPanel Db => DbRef as DbScsOrganaizerPanel;
 
         protected override Data.IDbObject EmptyDbRef()
@@ -76,8 +76,8 @@ namespace Prisarix.SCS
 
         #region PropertyList
 
-        [PropPageButton(Text = RecordHead.DbId, HandlerType = typeof(DbIdEditorButtonHandler), Icon = Data.Images.Edit)]
-        [Property(Text = RecordHead.DbId, HasResetMenuItem = true, Category = PropStrings.CategoryGeneral)]
+        [PropPageButton(Text = PlatformLocalizationDictionary.DbId, HandlerType = typeof(DbIdEditorButtonHandler), Icon = Prisarix.Data.Images.DbEdit)]
+        [Property(Text = PlatformLocalizationDictionary.DbId, HasResetMenuItem = true, Category = PlatformLocalizationDictionary.General)]
         [PropertyOrder(102)]
         [RefreshProperties(RefreshProperties.All)]
         [TypeConverter(typeof(DbIdConverterWithSelector<ScsOrgPanelDbIdPropSelector>))]

@@ -148,7 +148,7 @@ namespace Prisarix.SCS
 		public string VolumeLabels => VolumeInfos.Select(v => v.VolumeLabel).Distinct().Aggregate(string.Empty, (current, volumeLabel) => current + volumeLabel + ", ").TrimEnd(',', ' ');
 
 		[UgoProperty]
-        [PropPageButton(Text = PlatformLocalizationDictionary.DbIdInfo, Icon = Images.Line, HandlerType = typeof(DbIdEditorButtonHandler))]
+        [PropPageButton(Text = PlatformLocalizationDictionary.DbIdInfo, Icon = Prisarix.Data.Images.DbEdit, HandlerType = typeof(DbIdEditorButtonHandler))]
         [Property(Text = PlatformLocalizationDictionary.DbIdInfo, Category = WireCommonLocalizationDictionary.CATEGORY_CABLE, ReadOnly = true)]
 		[System.ComponentModel.Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(System.Drawing.Design.UITypeEditor))]
 		[System.ComponentModel.RefreshProperties(System.ComponentModel.RefreshProperties.All)]

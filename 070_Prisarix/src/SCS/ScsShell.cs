@@ -18,11 +18,12 @@ using Prisarix.Reflection;
 using Prisarix.Studio.DocCore;
 using Prisarix.Utils;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
+using Prisarix.ObjectLib.SCS.Db.Localization;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 
 namespace Prisarix.SCS
 {
-    [NoteTable(Text = ObjectNames.ShellTable)]
+    [NoteTable(Text = ObjectLibScsLocalizationDictionary.РаспределительныеШкафы)]
     [EvosProductInstance(typeof(SimpleDbProductInstancePublisher))]
     public class ScsShell : ScsVerticalCableObject, IScsShell
     {
@@ -53,14 +54,14 @@ namespace Prisarix.SCS
             return Db.DbName;
         }
 
-        [SpecField(Text = RecordHead.DbId)]
+        [SpecField(Text = PlatformLocalizationDictionary.DbId)]
         public ObjectLib.WireCommon.Db.DbScs.Boards.DbScsShell Db
         {
             get { return DbRef as ObjectLib.WireCommon.Db.DbScs.Boards.DbScsShell; }
         }
 
-        [PropPageButton(Text = RecordHead.DbId, HandlerType = typeof(DbIdEditorButtonHandler), Icon = Data.Images.Edit)]
-        [Property(Text = RecordHead.DbId, ReadOnly = false, HasResetMenuItem = true, Category = PropStrings.CategoryGeneral)]
+        [PropPageButton(Text = PlatformLocalizationDictionary.DbId, HandlerType = typeof(DbIdEditorButtonHandler), Icon = Prisarix.Data.Images.DbEdit)]
+        [Property(Text = PlatformLocalizationDictionary.DbId, ReadOnly = false, HasResetMenuItem = true, Category = PlatformLocalizationDictionary.General)]
         [PropertyOrder(102)]
         [RefreshProperties(RefreshProperties.All)]
         [TypeConverter(typeof(DbIdConverterWithSelector<ScsShellDbIdPrpSelector>))]
@@ -88,7 +89,7 @@ namespace Prisarix.SCS
         private bool _IsSpec = true;
         [PropertyOrder(103)]
         [Acad.UgoProperty]
-        [Property(Text = RecordHead.Specified, Category = PropStrings.CategoryGeneral)]
+        [Property(Text = PlatformLocalizationDictionary.УчитыватьВСпецификации, Category = PlatformLocalizationDictionary.General)]
         public override bool IsSpec
         {
             get { return _IsSpec; }
@@ -112,7 +113,7 @@ namespace Prisarix.SCS
         /// </summary>
         [PropertyOrder(120)]
         [Acad.UgoProperty]
-        [Property(Text = ObjectNames.ShellIndex, Category = PropStrings.CategoryGeneral)]
+        [Property(Text = ObjectLibScsLocalizationDictionary.НомерШкафа, Category = PlatformLocalizationDictionary.General)]
         public int ShellIndex { get; set; }
 
         /// <summary>
@@ -133,8 +134,8 @@ namespace Prisarix.SCS
         private string _Label = "-";
         [PropertyOrder(100)]
         [Acad.UgoProperty]
-        [Property(Text = ObjectNames.ShellPlace, Category = PropStrings.CategoryGeneral)]
-        [SpecField(Text = FieldNames.Place)]
+        [Property(Text = PlatformLocalizationDictionary.Размещение, Category = PlatformLocalizationDictionary.General)]
+        [SpecField(Text = PlatformLocalizationDictionary.Размещение)]
         public override string Label
         {
             get { return _Label; }

@@ -3,17 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
-using Prisarix.Acad.BuildingModel.Contexts;
 using Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators;
 using Prisarix.Acad.NetBuilder;
 using Prisarix.CAE;
-using Prisarix.CAE.Enums;
 using Prisarix.CAE.IFaces;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.CAE.Model.Markable;
 using Prisarix.CAE.Model.Markers;
-using Prisarix.CAE.Model.Markers.Import;
 using Prisarix.CAE.Module.BuildingModel.RoomServices;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.Common.Nets;
@@ -46,7 +43,7 @@ namespace Prisarix.SCS
     [DbMapType(typeof(DbScsShellDistr))]
     [NoteTable(Text = WireCommonLocalizationDictionary.ElectricalShell)]
     [SpecTable(Text = WireCommonLocalizationDictionary.ElectricalShell, Category = WireCommonLocalizationDictionary.Control)]
-    [UgoType(UgoTypes.ScsShellDistr, Text = WireCommonLocalizationDictionary.ElectricalShell, Version = Version)]
+    [UgoType((int)ScsDevices.Shell, Text = WireCommonLocalizationDictionary.ElectricalShell, Version = Version)]
     public sealed class ScsShellDistr : ScsShell, IStretchObject, IRoomSlave, IPortSlave, IPortMaster, IRoomSlavePortsProvider,
         IContainerMenuItemsProvider, ICaeSubFiderObjects, IFidersShell, IBusDevice, IScsShellDistr, IMultiLetterCodeProvider
     {

@@ -6,8 +6,6 @@ using System.Linq;
 using System.Text;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
-using Prisarix.Acad.Common.Arrangement;
-using Prisarix.Acad.IfcTools;
 using Prisarix.Acad.Localization;
 using Prisarix.Acad.SlopeTraceKit;
 using Prisarix.CAE;
@@ -44,7 +42,7 @@ namespace Prisarix.SCS
      PropertyGridMenuProvider(typeof(ScsTraceMenu)),
      EBimConnector]
     public sealed class ScsTrace : SlopedTrace<ScsTraceThread>, ILabeledObject, IScsWireTraceSegment, ICustomPropetyPage,
-        IBuildingModelObjectProvider, IPropertyGridImageProvider
+        IBuildingModelObjectProvider, IPropertyGridImageProvider, ITraceObject
     {
         private readonly WireGroomer _groomer;
         private int _threadNumber;

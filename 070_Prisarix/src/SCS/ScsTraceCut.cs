@@ -1,7 +1,6 @@
 using System;
 using Prisarix.Acad;
 using Prisarix.Acad.Objects;
-using Prisarix.Acad.Utils;
 using Prisarix.CAE;
 using Prisarix.CAE.Model;
 using Prisarix.Common.Guard;

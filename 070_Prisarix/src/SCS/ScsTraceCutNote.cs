@@ -6,7 +6,6 @@ using Prisarix.Acad.Objects.DefaultDataSetter;
 using Prisarix.CAE;
 using Prisarix.CAE.Model;
 using Prisarix.Common.Guard;
-using Prisarix.Common.Utils;
 using Prisarix.Kit.ImageContainer;
 using Prisarix.Kit.PropertyPage;
 using Prisarix.Platform.Localization;

@@ -23,6 +23,7 @@ using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
 using Prisarix.ObjectLib.WireCommon.Canals.Grooming.Model;
 using Prisarix.ObjectLib.WireCommon.Db.DbWires;
+using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Traces.Trace;
 using Prisarix.ObjectLib.WireCommon.Traces.Wire;
 using Prisarix.ObjectLib.WireCommon.Traces.Wire.CableSegment;
@@ -39,9 +40,9 @@ using IContainer = Prisarix.Platform.Platform.IContainer;
 
 namespace Prisarix.SCS
 {
-    [NoteTable(Text = Db.Localization.WireCommonLocalizationDictionary.NoteTableWires)]
+    [NoteTable(Text = WireCommonLocalizationDictionary.NoteTableWires)]
     [SpecTableRoot]
-    public abstract class ScsVerticalCableObject : AcadVerticalTraceObject, IScsVerticalCableObject
+    public abstract class ScsVerticalCableObject : AcadVerticalTraceObject, IScsVerticalCableObject, IPortSlave, IBuildingInfoMark
     {
         private readonly IAcadNetService _acadNetService;
         private readonly IElementModelCreator _elementModelCreator;
@@ -127,25 +128,25 @@ namespace Prisarix.SCS
             Rotation = wo.WoElement.Rotation;
         }
 
-        [Markable(Db.Localization.WireCommonLocalizationDictionary.TraceNumber)]
+        [Markable(WireCommonLocalizationDictionary.TraceNumber)]
         public virtual string NumberInProjectMark { get; set; } = string.Empty;
 
-        [Markable(Db.Localization.WireCommonLocalizationDictionary.TraceBuilding)]
+        [Markable(WireCommonLocalizationDictionary.TraceBuilding)]
         public string BuildingMark { get; set; } = string.Empty;
 
-        [Markable(Db.Localization.WireCommonLocalizationDictionary.TraceFloor)]
+        [Markable(WireCommonLocalizationDictionary.TraceFloor)]
         public string FloorMark { get; set; } = string.Empty;
 
-        [Markable(Db.Localization.WireCommonLocalizationDictionary.TraceRoom)]
+        [Markable(WireCommonLocalizationDictionary.TraceRoom)]
         public string RoomMark { get; set; } = string.Empty;
 
-        [Markable(Db.Localization.WireCommonLocalizationDictionary.TraceBuildingNumber)]
+        [Markable(WireCommonLocalizationDictionary.TraceBuildingNumber)]
         public string NumberInBuildingMark { get; set; } = string.Empty;
 
-        [Markable(Db.Localization.WireCommonLocalizationDictionary.TraceFloorNumber)]
+        [Markable(WireCommonLocalizationDictionary.TraceFloorNumber)]
         public virtual string NumberInFloorMark { get; set; } = string.Empty;
 
-        [Markable(Db.Localization.WireCommonLocalizationDictionary.TraceRoomNumber)]
+        [Markable(WireCommonLocalizationDictionary.TraceRoomNumber)]
         public string NumberInRoomMark { get; set; } = string.Empty;
         
         public Point3d Rotation { get; set; }
@@ -436,7 +437,7 @@ namespace Prisarix.SCS
         #region Провода, сечения, кабельная сеть
 
         /// <summary>Визуальные объекты на трассе и их типы.</summary>
-        [NoteField(Text = Db.Localization.WireCommonLocalizationDictionary.VisualObjectDesriptions)]
+        [NoteField(Text = WireCommonLocalizationDictionary.VisualObjectDesriptions)]
         public WireSegmentsContainer WireSegmentContainer { get; }
 
         /// <summary>Произвольный кабель.</summary>
@@ -546,7 +547,7 @@ namespace Prisarix.SCS
 
         #region Отчет о количестве кабельных групп
 
-        [SpecField(Text = Db.Localization.WireCommonLocalizationDictionary.CableGroupsSegmentReport)]
+        [SpecField(Text = WireCommonLocalizationDictionary.CableGroupsSegmentReport)]
         public List<ElGroupSegment> GroupSegments
         {
             get
@@ -725,7 +726,7 @@ namespace Prisarix.SCS
 
     public class WireTraceSegmentData
     {
-        [Property(Text = Db.Localization.WireCommonLocalizationDictionary.SegmentPlacementContainers, ReadOnly = true)]
+        [Property(Text = WireCommonLocalizationDictionary.SegmentPlacementContainers, ReadOnly = true)]
         public List<ScsCableContainer> CabelContainers { get; } = new List<ScsCableContainer>();
 
         public int CordN { get; set; }

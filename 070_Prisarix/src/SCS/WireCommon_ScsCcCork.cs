@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.Acad.Objects;
-using Prisarix.Acad.Objects.Base;
 using Prisarix.Acad.Objects.DefaultDataSetter;
 using Prisarix.CAE.Db.DatabaseProxyComponent;
 using Prisarix.CAE.Model;
@@ -28,7 +27,7 @@ namespace Prisarix.SCS
     /// children.
     /// </summary>
     [SpecTableRoot]
-    [UgoType(UgoCode.ScsCcCork, Text = WireCommonLocalizationDictionary.ScsCcCorkUgoName, Version = Version, IsShowInPropPage = false)]
+    [UgoType((int)ScsDevices.Cork, Text = WireCommonLocalizationDictionary.ScsCcCorkUgoName, Version = Version, IsShowInPropPage = false)]
     public class ScsCcCork : TraceDependentObject, IDbSpecificationObject, IFittingContainerObject
     {
         /// <summary>

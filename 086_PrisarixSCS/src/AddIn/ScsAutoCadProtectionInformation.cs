@@ -7,7 +7,7 @@ namespace Prisarix.SCS.AddIn {
     /// Protection details used only when the CAD platform is AutoCAD.
     /// </summary>
     [Component]
-    [CadDependency(CadPlatform.AutoCAD)]
+    [CadDependency(CadPlatform.AutoCad)]
     public sealed class ScsAutoCadProtectionInformation : ICadProtectionInformation {
         public string GetFeatureName() {
             return "PSSCS1 FEATURE_CODE_PLACEHOLDER 19";

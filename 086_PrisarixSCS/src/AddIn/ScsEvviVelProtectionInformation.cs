@@ -8,7 +8,7 @@ namespace Prisarix.SCS.AddIn {
     /// supplies a feature icon.
     /// </summary>
     [Component]
-    [CadDependency(CadPlatform.evviVel)]
+    [CadDependency(CadPlatform.EvviVel)]
     public sealed class ScsEvviVelProtectionInformation : ICadProtectionInformation {
         public string GetFeatureName() {
             return "WelterenSCS FEATURE_CODE_PLACEHOLDER 19";

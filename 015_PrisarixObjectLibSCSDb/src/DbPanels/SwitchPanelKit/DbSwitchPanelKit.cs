@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Prisarix.CAE.Db.Space;
-using Prisarix.CAE.Studio.Reflection;
 using Prisarix.Data;
 using Prisarix.Graphic.Db;
 using Prisarix.Graphic.Interfaces;

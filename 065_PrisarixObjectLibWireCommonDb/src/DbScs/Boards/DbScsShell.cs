@@ -98,7 +98,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbScs.Boards
         /// </summary>
         [PropertyOrder(107)]
         [DataFieldPrimitive(Text = PlatformLocalizationDictionary.ETM_Code,
-            Category = PlatformLocalizationDictionary.Свойства, CadPlatform = CadPlatform.Autocad)]
+            Category = PlatformLocalizationDictionary.Свойства, CadPlatform = CadPlatform.EvviVel)]
         public string EtmCode { get; set; }
 
         [PropertyOrder(108)]

@@ -19,7 +19,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbScs.Boards
     [DataType(Name = "ScsShellDistr",
         Text = WireCommonLocalizationDictionary.МонтажныеШкафы19,
         Category = PlatformLocalizationDictionary.ЭлектрошкафДляУстановкиЭлектротехническогоОборудования,
-        Application = new[] {ApplicationTypeEnum.Server, ApplicationTypeEnum.StudioMdm})]
+        Application = new[] { ApplicationTypeEnum.SCS })]
     public sealed class DbScsShellDistr : DbScsShell, IDbSpaceProvider, IPrefabRefProvider
     {
         // Created once and never replaced; the unit space item built in the constructor holds this

@@ -17,7 +17,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbScs.Boards
     /// </summary>
     [DataType(Text = WireCommonLocalizationDictionary.АксессуарыШкафов, Name = "ScsShellUtility",
              Category = PlatformLocalizationDictionary.ЭлектрошкафДляУстановкиЭлектротехническогоОборудования,
-             Application = new[] {ApplicationTypeEnum.Server, ApplicationTypeEnum.StudioMdm, ApplicationTypeEnum.Wire})]
+             Application = new[] { ApplicationTypeEnum.SCS })]
     public sealed class DbScsShellUtility : DbAcadDbData, IDbScsShellUtility
     {
         private ScsShellUtilityTypeEnum _dbShellUtilityType;

@@ -14,8 +14,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbScs.Boards
     /// </summary>
     [ItemSerializable]
     [DataType(Text = WireCommonLocalizationDictionary.КомплектацииМонтажныхШкафов,
-        Category = PlatformLocalizationDictionary.КомплектацииШкафов, Application = new[]
-            {ApplicationTypeEnum.Server, ApplicationTypeEnum.StudioMdm, ApplicationTypeEnum.Wire})]
+        Category = PlatformLocalizationDictionary.КомплектацииШкафов, Application = new[] { ApplicationTypeEnum.SCS })]
     public sealed class DbScsShellUtilitySet : DbUtilitySet
     {
         public DbScsShellUtilitySet()

@@ -9,8 +9,8 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbScs.Panels
               Text = WireCommonLocalizationDictionary.КабельныеОрганизаторы,
 
               Category    = PlatformLocalizationDictionary.ProductCategory,
-              Application = new []{ ApplicationTypeEnum.Product, ApplicationTypeEnum.PlanV6 },
-              Icon        = Images.connector
+              Application = new[] { ApplicationTypeEnum.SCS },
+              Icon        = Prisarix.ObjectLib.WireCommon.Db.Images.connector
              )]
     [DataTypeOldName("Кабельные органайзеры")]
     [ItemSerializable]

@@ -9,7 +9,6 @@ using Prisarix.Data;
 using Prisarix.Graphic;
 using Prisarix.Graphic.Db;
 using Prisarix.Graphic.Interfaces;
-using Prisarix.Graphic.Model;
 using Prisarix.Kit.ImageContainer;
 using Prisarix.Kit.PropertyPage;
 using Prisarix.ObjectLib.WireCommon.Db.DbScs.Boards;
@@ -25,7 +24,6 @@ using Prisarix.Utils;
 using Prisarix.Wpf.PropertyGrid;
 using Prisarix.CAE.Model.BoM.Spec;
 using static Prisarix.OS;
-using DeviceInstallationType = Prisarix.CAE.Model.Panels.DeviceInstallationType;
 using IDataObject = Prisarix.Data.IDataObject;
 using MultilineEditor = Prisarix.Wpf.PropertyGrid.Editors.MultilineEditor;
 using Path = System.IO.Path;
@@ -177,7 +175,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbScs.Panels
 		[PropertyOrder(107)]
 		[DataFieldPrimitive(Text = PlatformLocalizationDictionary.EtmCode,
 			Category = PlatformLocalizationDictionary.Main,
-			CadPlatform = CadPlatform.Krw)]
+			CadPlatform = CadPlatform.EvviVel)]
 		public virtual string EtmCode { get; set; }
 
 		private string _dbSeries = string.Empty;

@@ -18,7 +18,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbScs.Panels
 	[ItemSerializable]
 	[DataType(Text = WireCommonLocalizationDictionary.КомплектацииПанелей,
 		Category = PlatformLocalizationDictionary.Карточки,
-		Application = new[] { ApplicationTypeEnum.SignalCatalog, ApplicationTypeEnum.Designer, ApplicationTypeEnum.DocumentEditor })]
+		Application = new[] { ApplicationTypeEnum.SCS })]
 	public sealed class DbScsPanelUtilitySet : DbUtilitySet
 	{
 		// Name is localized once at construction; a later change of UI language does not rename

@@ -13,7 +13,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbScs.Panels
     /// </summary>
     [DataType(Name = "ScsPanelUtilityUnit",
         Text = WireCommonLocalizationDictionary.АксессуарыПанелей, Category = PlatformLocalizationDictionary.Карточки,
-        Application = new[] { ApplicationTypeEnum.SignalCatalog, ApplicationTypeEnum.Designer, ApplicationTypeEnum.DocumentEditor })]
+        Application = new[] { ApplicationTypeEnum.SCS })]
     public sealed class DbScsPanelUtilityUnit : DbAcadDbData
     {
         private string _dbOtherName = string.Empty;

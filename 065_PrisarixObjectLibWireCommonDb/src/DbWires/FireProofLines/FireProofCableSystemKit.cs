@@ -234,8 +234,7 @@ public class DbFireProofRecordKitItem : DbKitItem
 [ItemSerializable]
 [DataType(
     Text = WireCommonLocalizationDictionary.ОгнестойкиеКабельныеЛинии,
-    Category = WireCommonLocalizationDictionary.Кабельно_проводниковаяПродукция,
-    Application = new[] { ApplicationTypeEnum.STAND_ALONE, ApplicationTypeEnum.ENTERPRIZE })]
+    Category = WireCommonLocalizationDictionary.Кабельно_проводниковаяПродукция)]
 public sealed class FireProofCableSystem : DbKit, ICategoryProvider, INotifyPropertyChanged
 {
     private string? _dbManufacturer;

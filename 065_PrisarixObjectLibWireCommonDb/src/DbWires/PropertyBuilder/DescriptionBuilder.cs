@@ -1,5 +1,6 @@
 using Prisarix.Studio;
 using Prisarix.Kit.Reflection;
+using Prisarix.Studio.Utils;
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWires.PropertyBuilder;
 
 public class DescriptionBuilder

@@ -1,4 +1,5 @@
 using Prisarix.Reflection;
+using Prisarix.Studio.Utils;
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWires.PropertyBuilder;
 
 public class TextBuilder

@@ -106,7 +106,7 @@ namespace Prisarix.SCS
 			}
 		}
 
-		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.ToManyAssociation)]
+		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
 		[PropertyOrder(101)]
 		[Reflection.Property(
 			Text = WireCommonLocalizationDictionary.КонфигурацияСоединительныхЭлементов,
@@ -170,7 +170,7 @@ namespace Prisarix.SCS
 			return false;
 		}
 		
-		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.ToManyAssociation)]
+		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
 		[PropertyOrder(100)]
 		[Reflection.Property(
 			Text = WireCommonLocalizationDictionary.Лоток,
@@ -230,7 +230,7 @@ namespace Prisarix.SCS
 			EditorType = typeof(DbEditorExistObjectNotFiltred),
 			HasResetMenuItem = true),
 		 PropertyOrder(107),
-		 DatabaseSerializable(PropertyType = DbSerializablePropertyType.ToManyAssociation),
+		 DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject),
 		 DynamicPropertyFilter(typeof(IsGcFireProofCableSystem))]		
 		/// <summary>
 		/// Тип системы ОКЛ

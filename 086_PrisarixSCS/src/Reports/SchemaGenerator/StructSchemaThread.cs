@@ -81,7 +81,7 @@ namespace Prisarix.SCS.Reports.SchemaGenerator
   }
 
   [NoteTable(Category = WireCommonLocalizationDictionary.СхемаСети, Text = ScsAddinLocalizationDictionary.СхемаСети_Трасса)]
-  [UgoTypeAttribute(UgoTypeList.StructSchemaThread, Version = Version, Text = PlatformLocalizationDictionary.Трасса)]
+  [UgoTypeAttribute((int)ScsDevices.StructSchemaThread, Version = Version, Text = PlatformLocalizationDictionary.Трасса)]
   public sealed class StructSchemaThreadComplex : AcadComplex
   {
     public const int Version = 4;
@@ -286,7 +286,7 @@ namespace Prisarix.SCS.Reports.SchemaGenerator
     }
   }
 
-  [UgoType(UgoTypeList.ScsWorkPlace, Version = Version, Text = "ScsSchemaWorkPlace")]
+  [UgoType((int)ScsDevices.SchemaWorkPlace, Version = Version, Text = "ScsSchemaWorkPlace")]
   public sealed class ScsSchemaWorkPlace : AcadComplex
   {
     public const int Version = 4;

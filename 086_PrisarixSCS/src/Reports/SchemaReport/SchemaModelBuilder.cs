@@ -6,7 +6,7 @@ using Prisarix.Acad.Net;
 using Prisarix.Data;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS.Reports.SchemaGenerator;
-using static Prisarix.Utils.CwPlatform;
+using static Prisarix.CwPlatform;
 using Prisarix.SCS;
 
 namespace Prisarix.SCS.Reports.SchemaReport

@@ -26,8 +26,8 @@ namespace Prisarix.ObjectLib.SCS.ScsContours
     /// </summary>
     [OldNoteType("ScsRoomContour")]
     [NoteTable(Text = CaeProjectLocalizationDictionary.ТаблицаПоэтажногоПланаПомещений)]
-    [ObjectExtension(typeof(RoomContour), ApplicationTypeEnum.Monolith)]
-    [UgoType((int) ObjectTypeEnum.ScsRoomExtension, Text = ObjectLibScsLocalizationDictionary.ОбозначениеРасширенияПомещенияДляРабМест, Version = 3)]
+    [ObjectExtension(typeof(RoomContour), ApplicationTypeEnum.SCS)]
+    [UgoType((int) ScsDevices.ScsRoomExtensions, Text = ObjectLibScsLocalizationDictionary.ОбозначениеРасширенияПомещенияДляРабМест, Version = 3)]
     public sealed class ScsRoomExtension : AcadData, ITooltipProvider
     {
         public const double SquarePerWpDefault = 4.5;

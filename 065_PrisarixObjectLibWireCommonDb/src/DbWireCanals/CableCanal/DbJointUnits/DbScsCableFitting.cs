@@ -18,8 +18,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbJointUnits;
 [DataType(
     Name = "ScsCableFitting",
     Text = WireCommonLocalizationDictionary.ConnectionElements,
-    Category = WireCommonLocalizationDictionary.КабеленесущиеСистемы_Короба,
-    ExceptApplication = [ApplicationTypeEnum.Web])]
+    Category = WireCommonLocalizationDictionary.КабеленесущиеСистемы_Короба)]
 public sealed class DbScsCableFitting : DbAcadDbData, IDbScsCableFitting
 {
     /// <inheritdoc />

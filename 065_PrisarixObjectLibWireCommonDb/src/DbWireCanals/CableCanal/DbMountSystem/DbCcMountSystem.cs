@@ -7,7 +7,6 @@ using Prisarix.CAE.Db.DbMaterialSet;
 using Prisarix.CAE.Db.DbMaterialSets;
 using Prisarix.CAE.Db.Evos.Attributes;
 using Prisarix.CAE.Db.Evos.Services.DbObjectExporters;
-using Prisarix.CAE.Model.MaterialsSet;
 using Prisarix.Data;
 using Prisarix.Data.Forms;
 using Prisarix.Data.Forms.CustomControlServices;
@@ -34,8 +33,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbMountSystem
     /// </summary>
     [ItemSerializable]
     [DataType(Text = WireCommonLocalizationDictionary.КонфигурацииТрассНастенныхКоробов,
-        Category = WireCommonLocalizationDictionary.КабеленесущиеСистемы_КонфигурацииКНС,
-        ExceptApplication = new[] { ApplicationTypeEnum.EvosPoint })]
+        Category = WireCommonLocalizationDictionary.КабеленесущиеСистемы_КонфигурацииКНС)]
     [EvosProduct(typeof(DbDefaultLinearEvosProductPublisher<DbCcMountSystem>))]
     public sealed class DbCcMountSystem : DbCcMountFireProofMountSystem
     {
@@ -199,7 +197,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbMountSystem
         /// Серия кабельного канала.
         /// </summary>
         [PropertyOrder(200)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbCellData, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         [TypeConverter(typeof(DbSeriesValueListConverter<DbScsCabelCanal>))]
         public string CcSeria
         {
@@ -218,7 +216,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbMountSystem
         /// <summary>
         /// Серия крышки кабельного канала.
         /// </summary>
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbCellData, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         [TypeConverter(typeof(DbSeriesValueListConverter<DbCableCanalCover>))]
         public string CcCoverSeria
         {
@@ -236,7 +234,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbMountSystem
         /// <summary>
         /// Серия перегородки кабельного канала.
         /// </summary>
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbCellData, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         [TypeConverter(typeof(DbSeriesValueListConverter<DbCableCanalPartition>))]
         public string CcPartitionSeria
         {
@@ -257,7 +255,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbMountSystem
         /// Серия подключаемых соединительных элементов плоский угол.
         /// </summary>
         [PropertyOrder(201)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbCellData, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         [TypeConverter(typeof(DbSeriesValueListConverter<DbScsCableFitting, DbScsCcPlainAngleSeriaFilter>))]
         public string PlainAngleSeria
         {
@@ -275,7 +273,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbMountSystem
         /// Серия подключаемых соединительных элементов внутренний угол.
         /// </summary>
         [PropertyOrder(202)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbCellData, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         [TypeConverter(typeof(DbSeriesValueListConverter<DbScsCableFitting, DbScsCcInsideAngleSeriaFilter>))]
         public string InsideAngleSeria
         {
@@ -291,7 +289,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbMountSystem
         /// Серия подключаемых соединительных элементов внешний угол.
         /// </summary>
         [PropertyOrder(203)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbCellData, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         [TypeConverter(typeof(DbSeriesValueListConverter<DbScsCableFitting, DbScsCcOutsideAngleSeriaFilter>))]
         public string OutsideAngleSeria
         {
@@ -307,7 +305,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbMountSystem
         /// Серия подключаемых соединительных элементов тройник.
         /// </summary>
         [PropertyOrder(204)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbCellData, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         [TypeConverter(typeof(DbSeriesValueListConverter<DbScsCableFitting, DbScsCcTripleSeriaFilter>))]
         public string TripleSeria
         {
@@ -323,7 +321,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbMountSystem
         /// Серия подключаемых соединительных элементов заглушка.
         /// </summary>
         [PropertyOrder(205)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbCellData, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         [TypeConverter(typeof(DbSeriesValueListConverter<DbScsCableFitting, DbScsCcCorkSeriaFilter>))]
         public string CorkSeria
         {
@@ -339,7 +337,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbMountSystem
         /// Серия подключаемых соединительных элементов муфта.
         /// </summary>
         [PropertyOrder(206)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbCellData, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         [TypeConverter(typeof(DbSeriesValueListConverter<DbScsCableFitting, DbScsCcJointSeriaFilter>))]
         public string JointSeria
         {

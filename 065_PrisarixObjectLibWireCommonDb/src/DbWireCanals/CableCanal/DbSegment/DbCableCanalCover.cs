@@ -10,6 +10,7 @@ using Prisarix.ObjectLib.WireCommon.Db.MeasureUnit;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using System;
+using Prisarix.CAE.Db.DbMaterialSet;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbSegment
 {

@@ -12,6 +12,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio;
 using System;
+using Prisarix.CAE.Db.DbMaterialSet;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbSegment
 {
@@ -19,8 +20,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbSegment
     /// Короба
     /// </summary>
     [DataType(Name = "ScsCabelCanal", Text = Localization.WireCommonLocalizationDictionary.Короба,
-        Category = WireCommonLocalizationDictionary.КабеленесущиеСистемы_Короба,
-        ExceptApplication = new[] { ApplicationTypeEnum.BomCalculatorAdmin })]
+        Category = WireCommonLocalizationDictionary.КабеленесущиеСистемы_Короба)]
     public sealed class DbScsCabelCanal : DbScsCanal, IBoxMeasureUnit, IDbUnitOfMeasureProvider
     {
         /// <summary>

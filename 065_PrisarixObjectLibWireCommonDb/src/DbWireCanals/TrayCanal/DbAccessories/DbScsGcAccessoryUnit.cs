@@ -12,6 +12,7 @@ using Prisarix.ObjectLib.WireCommon.Db.PropertyVisible;
 using static Prisarix.ObjectLib.WireCommon.Db.PropertyVisible.PropertyVisible;
 using Prisarix.CAE.Db;
 using Prisarix.Kit.Reflection;
+using Prisarix.CAE.Db.DbMaterialSet;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbAccessories
 {
@@ -21,8 +22,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbAccessories
     [DbConverter(typeof(DbScsGcAccessoryUnitConverter))]
     [DataType(
         Text = WireCommonLocalizationDictionary.АксессуарыЛотков,
-        Category = WireCommonLocalizationDictionary.КабеленесущиеСистемы_Лотки,
-        ExceptApplication = new[] { ApplicationTypeEnum.KbConvertor })]
+        Category = WireCommonLocalizationDictionary.КабеленесущиеСистемы_Лотки)]
     public sealed class DbScsGcAccessoryUnit : DbAcadDbData, IDbImageProvider, IDbScsGcAccessoryUnit
     {
         /// <inheritdoc />

@@ -24,8 +24,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbBoltingUnits
     [DataType(
         Name = nameof(ScsGutterBolting),
         Text = WireCommonLocalizationDictionary.ЭлементыКрепления,
-        Category = WireCommonLocalizationDictionary.КабеленесущиеСистемы_КрепленияЛотков,
-        ExceptApplication = new[] { ApplicationTypeEnum.KbConvertor })]
+        Category = WireCommonLocalizationDictionary.КабеленесущиеСистемы_КрепленияЛотков)]
     public sealed class DbScsGutterBolting : DbAcadDbData, IDbScsGutterBolting
     {
         /// <summary>

@@ -31,8 +31,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGcSystem;
 /// </summary>
 [ItemSerializable]
 [DataType(Text = WireCommonLocalizationDictionary.КонфигурацииТрассЛотков,
-    Category = WireCommonLocalizationDictionary.КабеленесущиеСистемы_КонфигурацииКНС,
-    ExceptApplication = new[] { ApplicationTypeEnum.EmbeddedDb })
+    Category = WireCommonLocalizationDictionary.КабеленесущиеСистемы_КонфигурацииКНС)
 ]
 [DbConverter(typeof(DbGcMountSystemConverter))]
 public sealed class DbGcMountSystem : DbCanalMountSystem, IPropertyGridImageProvider, IDbGcMountSystem

@@ -158,7 +158,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGcSystem
             }
         }
 
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Database_Link)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
         [PropertyOrder(101)]
         [Property(Text = PlatformLocalizationDictionary.Объект,
             Category = PlatformLocalizationDictionary.Параметры,

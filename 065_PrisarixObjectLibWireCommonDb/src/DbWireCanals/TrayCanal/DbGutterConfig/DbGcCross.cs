@@ -64,7 +64,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
 		/// Both pickers appear only when IsDbGcMsPartsEnabledAndUse allows it. Order 700 keeps the
 		/// tray series directly above the cover series at 701.
 		/// </summary>
-		[DatabaseSerializable (PropertyType = DbSerializablePropertyType.Root)]
+		[DatabaseSerializable (PropertyType = DbSerializablePropertyType.Primitive)]
 		[Property (Text = WireCommonLocalizationDictionary.СерияЛотка, Category = WireCommonLocalizationDictionary.СекцияХ_образнаяГоризонтальная, TypeConverter = typeof (DbSeriesValueListConverter<DbScsGcFitting, DbScsGcFittingCrossFilter>), HasResetMenuItem = true)]
 		[PropertyOrder (700)]
 		[DynamicPropertyFilter (typeof (Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.GutterConfig.PropertyVisible.PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
@@ -73,7 +73,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
 			get; set;
 		}
 
-		[DatabaseSerializable (PropertyType = DbSerializablePropertyType.Root)]
+		[DatabaseSerializable (PropertyType = DbSerializablePropertyType.Primitive)]
 		[Property (Text = WireCommonLocalizationDictionary.СерияКрышки, Category = WireCommonLocalizationDictionary.СекцияХ_образнаяГоризонтальная, TypeConverter = typeof (DbSeriesValueListConverter<DbScsGcCoverUnit, CrossCoverSeriaFilter>), HasResetMenuItem = true)]
 		[DynamicPropertyFilter (typeof (Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.GutterConfig.PropertyVisible.PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
 		[PropertyOrder (701)]

@@ -33,7 +33,7 @@ public sealed class DbGcGutterSeria : DbGcMsPart
     [Property(Text = nameof(WireCommonLocalizationDictionary.СерияЛотка),
         Category = nameof(WireCommonLocalizationDictionary.DirectSection),
         TypeConverter = typeof(DbSeriesValueListConverter<DbScsGutterCanal>), HasResetMenuItem = true)]
-    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.SubTable)]
+    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
     public string GutterSeria { get; set; }
 
     /// <summary>

@@ -42,13 +42,13 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
         public ScsBendTypeEnum BendType { get; set; }
 
         [Property(Text = WireCommonLocalizationDictionary.СерияУгла, Category = WireCommonLocalizationDictionary.СекцияУгловая, TypeConverter = typeof(DbSeriesValueListConverter<DbScsGcFitting, BendSeriaFilter>), HasResetMenuItem = true)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Feature)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [PropertyOrder(300)]
         [Prisarix.Kit.Reflection.DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.GutterConfig.PropertyVisible.PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
         public string BendSeria { get; set; }
 
         [Property(Text = WireCommonLocalizationDictionary.СерияКрышки, Category = WireCommonLocalizationDictionary.СекцияУгловая, TypeConverter = typeof(DbSeriesValueListConverter<DbScsGcCoverUnit, BendCoverSeriaFilter>), HasResetMenuItem = true)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Feature)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [PropertyOrder(301)]
         [Prisarix.Kit.Reflection.DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.GutterConfig.PropertyVisible.PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
         public string BendCoverSeria { get; set; }

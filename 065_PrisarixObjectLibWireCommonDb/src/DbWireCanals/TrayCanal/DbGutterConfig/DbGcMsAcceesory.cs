@@ -111,7 +111,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
         /// With no stored name, the getter falls back to a localized default picked by
         /// AccessoryType; unmapped types return the empty stored value.
         /// </summary>
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.SERIA)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [PropertyOrder(100)]
         [Property(Text = Prisarix.ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.ТипАксессуара, Category = Prisarix.ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.ОбщиеДанные, TypeConverter = typeof(DbScsGcAccessoryValueListConverter), HasResetMenuItem = true)]
         public string DbOtherName {
@@ -153,7 +153,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
         }
         private string _dbOtherName = string.Empty;
 
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.SERIA)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [PropertyOrder(101)]
         [Property(Text = Prisarix.ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.СерияАксессуара, Category = Prisarix.ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.ОбщиеДанные, TypeConverter = typeof(DbSeriesValueListConverter<DbScsGcAccessoryUnit, DbSeriaFilter>), HasResetMenuItem = true)]
         public string DbSeria {

@@ -32,7 +32,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
         /// The value list comes from fittings passing BendSeriaFilter, and the property is shown
         /// only when the part is enabled and in use.
         /// </summary>
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.SERIA)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [PropertyOrder(300)]
         [Property(Text = Prisarix.ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.УголГоризонтальный, Category = Prisarix.ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.СекцияУгловаяГоризонтальная, TypeConverter = typeof(DbSeriesValueListConverter<Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbJointUnits.DbScsGcFitting, BendSeriaFilter>), HasResetMenuItem = true)]
         [DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.GutterConfig.PropertyVisible.PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
@@ -45,7 +45,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
         /// Covers are drawn from the supplement table rather than the fitting table, so they need
         /// their own filter.
         /// </summary>
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.SERIA)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [PropertyOrder(301)]
         [Property(Text = Prisarix.ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.Крышка_СекцияУгловая_, Category = Prisarix.ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.СекцияУгловаяГоризонтальная, TypeConverter = typeof(DbSeriesValueListConverter<DbScsGutterSupplement, BendCoverSeriaFilter>), HasResetMenuItem = true)]
         [DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.GutterConfig.PropertyVisible.PropertyVisible.IsDbGcMsPartsEnabledAndUse))]

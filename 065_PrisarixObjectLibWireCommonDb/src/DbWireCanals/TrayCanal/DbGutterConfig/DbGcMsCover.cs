@@ -32,7 +32,7 @@ public sealed class DbGcMsCover : DbGcMsPart
         Category = nameof(WireCommonLocalizationDictionary.DirectSection),
         TypeConverter = typeof(DbSeriesValueListConverter<DbScsGutterSupplement, GutterCoverSeriaFilter>),
         HasResetMenuItem = true)]
-    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.SubTable)]
+    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
     public string GutterCoverSeria { get; set; }
 
     private sealed class GutterCoverSeriaFilter : IDbSeriaObjectFilter<DbScsGutterSupplement>

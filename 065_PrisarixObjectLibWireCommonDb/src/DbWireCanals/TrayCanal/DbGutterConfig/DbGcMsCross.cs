@@ -28,13 +28,13 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
         /// This picker has no DynamicPropertyFilter, so it is always shown. The cover picker below
         /// can be hidden.
         /// </summary>
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Root)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [Property(Text = WireCommonLocalizationDictionary.СекцияХ_образнаяГоризонтальная,
             Category = WireCommonLocalizationDictionary.СекцияХ_образнаяГоризонтальная, TypeConverter = typeof(DbSeriesValueListConverter<DbScsGcFitting, CrossSeriaFilter>), HasResetMenuItem = true)]
         [PropertyOrder(700)]
         public string CrossSeria { get; set; }
 
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Root)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [Property(Text = WireCommonLocalizationDictionary.Крышка_СекцияХ_образнаяГоризонтальная_,
             Category = WireCommonLocalizationDictionary.СекцияХ_образнаяГоризонтальная, TypeConverter = typeof(DbSeriesValueListConverter<DbScsGutterSupplement, CrossCoverSeriaFilter>), HasResetMenuItem = true)]
         [DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.GutterConfig.PropertyVisible.PropertyVisible.IsDbGcMsPartsEnabledAndUse))]

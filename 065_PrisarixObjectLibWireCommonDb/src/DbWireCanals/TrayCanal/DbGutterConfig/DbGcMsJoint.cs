@@ -51,7 +51,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
         }
         private double _coef = 1;
 
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.SERIA)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [PropertyOrder(900)]
         [Property(Text = Prisarix.ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.СоединительНаСтык, Category = Prisarix.ObjectLib.WireCommon.Db.Localization.WireCommonLocalizationDictionary.СоединительНаСтык, TypeConverter = typeof(DbSeriesValueListConverter<Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbJointUnits.DbScsGcFitting, JointSeriaFilter>), HasResetMenuItem = true)]
         [DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.GutterConfig.PropertyVisible.PropertyVisible.IsDbGcMsPartsEnabledAndUse))]

@@ -40,7 +40,7 @@ public sealed class DbGcMsPartition : DbGcMsPart
         Category = nameof(WireCommonLocalizationDictionary.DirectSection),
         TypeConverter = typeof(DbSeriesValueListConverter<DbScsGutterSupplement, GutterPartitionSeriaFilter>),
         HasResetMenuItem = true)]
-    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.SubTable)]
+    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
     public string GutterPartitionSeria { get; set; }
 
     /// <summary>

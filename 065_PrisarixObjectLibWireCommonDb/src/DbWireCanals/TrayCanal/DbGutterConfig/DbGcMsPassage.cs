@@ -53,7 +53,7 @@ public sealed class DbGcMsPassage : DbGcMsPart
     [Property(Text = nameof(WireCommonLocalizationDictionary.СерияСоединителя),
         Category = nameof(WireCommonLocalizationDictionary.СекцияПереходнаяГоризонтальная),
         TypeConverter = typeof(DbSeriesValueListConverter<DbScsGcFitting, PassageSeriaFilter>), HasResetMenuItem = true)]
-    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.SubTable)]
+    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
     public string PassageSeria { get; set; }
 
     [PropertyOrder(801)]
@@ -62,7 +62,7 @@ public sealed class DbGcMsPassage : DbGcMsPart
         Category = nameof(WireCommonLocalizationDictionary.СекцияПереходнаяГоризонтальная),
         TypeConverter = typeof(DbSeriesValueListConverter<DbScsGcCoverUnit, PassageCoverSeriaFilter>),
         HasResetMenuItem = true)]
-    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.SubTable)]
+    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
     public string PassageCoverSeria { get; set; }
 
     /// <summary>

@@ -36,7 +36,7 @@ public sealed class DbGcMsVerticalOuterBend : DbGcMsPart
         TypeConverter = typeof(DbSeriesValueListConverter<DbScsGcFitting, BendOuterSeriaFilter>),
         HasResetMenuItem = true)]
     [DynamicPropertyFilter(typeof(IsDbGcMsPartsEnabledAndUse))]
-    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Serializable)]
+    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
     public string BendOuterSeria { get; set; }
 
     [PropertyOrder(501)]
@@ -45,7 +45,7 @@ public sealed class DbGcMsVerticalOuterBend : DbGcMsPart
         Category = WireCommonLocalizationDictionary.СекцияУгловая,
         TypeConverter = typeof(DbSeriesValueListConverter<DbScsGcCoverUnit, BendOuterCoverSeriaFilter>),
         HasResetMenuItem = true)]
-    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Serializable)]
+    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
     public string BendOuterCoverSeria { get; set; }
 
     /// <summary>

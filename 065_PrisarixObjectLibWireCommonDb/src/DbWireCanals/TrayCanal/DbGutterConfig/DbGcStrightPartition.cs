@@ -36,7 +36,7 @@ public sealed class DbGcStrightPartition : DbGcMsPart
     [Property(Text = nameof(WireCommonLocalizationDictionary.СерияПерегородки),
         Category = nameof(WireCommonLocalizationDictionary.DirectSection),
         TypeConverter = typeof(DbSeriesValueListConverter<DbScsGutterPartition>), HasResetMenuItem = true)]
-    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.SubTable)]
+    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
     public string GutterPartitionSeria { get; set; }
 
     /// <summary>

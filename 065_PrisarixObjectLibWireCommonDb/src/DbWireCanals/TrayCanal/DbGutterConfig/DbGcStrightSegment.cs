@@ -38,14 +38,14 @@ public sealed class DbGcStrightSegment : DbGcMsPart
     [Property(Text = nameof(WireCommonLocalizationDictionary.СерияЛотка),
         Category = nameof(WireCommonLocalizationDictionary.DirectSection),
         TypeConverter = typeof(DbSeriesValueListConverter<DbScsGutterCanal>), HasResetMenuItem = true)]
-    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.SubTable)]
+    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
     public string GutterSeria { get; set; }
 
     [PropertyOrder(201)]
     [Property(Text = nameof(WireCommonLocalizationDictionary.СерияКрышки),
         Category = nameof(WireCommonLocalizationDictionary.DirectSection),
         TypeConverter = typeof(DbSeriesValueListConverter<DbScsGutterCover>), HasResetMenuItem = true)]
-    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.SubTable)]
+    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
     public string GutterCoverSeria { get; set; }
 
     /// <summary>

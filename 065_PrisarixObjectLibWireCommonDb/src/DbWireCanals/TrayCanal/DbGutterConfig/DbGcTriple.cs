@@ -41,7 +41,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
         /// Секция Т образная горизонтальная
         /// </summary>
         [Property(Text = WireCommonLocalizationDictionary.СерияЛотка, Category = WireCommonLocalizationDictionary.СекцияТ_образнаяГоризонтальная, TypeConverter = typeof(DbSeriesValueListConverter<DbScsGcFitting, TripleSeriaFilter>), HasResetMenuItem = true)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Feature)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [PropertyOrder(600)]
         [Prisarix.Kit.Reflection.DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.GutterConfig.PropertyVisible.PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
         public string TripleSeria { get; set; }
@@ -50,7 +50,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
         /// Секция Т образная горизонтальная
         /// </summary>
         [Property(Text = WireCommonLocalizationDictionary.СерияКрышки, Category = WireCommonLocalizationDictionary.СекцияТ_образнаяГоризонтальная, TypeConverter = typeof(DbSeriesValueListConverter<DbScsGcCoverUnit, TripleCoverSeriaFilter>), HasResetMenuItem = true)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Feature)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [PropertyOrder(601)]
         [Prisarix.Kit.Reflection.DynamicPropertyFilter(typeof(Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.GutterConfig.PropertyVisible.PropertyVisible.IsDbGcMsPartsEnabledAndUse))]
         public string TripleCoverSeria { get; set; }

@@ -32,7 +32,7 @@ public sealed class DbGcVBendUniversal : DbGcMsPart
         Category = WireCommonLocalizationDictionary.СекцияУгловая,
         TypeConverter = typeof(DbSeriesValueListConverter<DbScsGcFitting, BendSeriaFilter>),
         HasResetMenuItem = true)]
-    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Serializable)]
+    [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
     public string BendSeria { get; set; }
 
     /// <summary>

@@ -23,8 +23,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
 [ItemSerializable]
 [DbConverter(typeof(DbScsGcSeriaConfigirationConverter))]
 [DataType(Text = WireCommonLocalizationDictionary.КонфигурацииСоединительныхЭлементов,
-    Category = WireCommonLocalizationDictionary.КабеленесущиеСистемы_Лотки,
-    ExceptApplication = new[] { ApplicationTypeEnum.Configirator })]
+    Category = WireCommonLocalizationDictionary.КабеленесущиеСистемы_Лотки)]
 public sealed class DbScsGcSeriaConfigiration : DbKit, INotSpecExtraEquipment, IItemPermanentMenuItems, IDbScsGcSeriaConfigiration
 {
     #region Конструкторы

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Prisarix.CAE.Db.DbUnits;
-using Prisarix.CAE.Model.ElectroCad.TrayCanal.Tray;
 using Prisarix.Data;
 using Prisarix.Geometry;
 using Prisarix.Graphic.Db;
@@ -22,8 +21,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbJointUnits
     [DataType(
         Name = "ScsGcFitting",
         Text = Localization.WireCommonLocalizationDictionary.Лотки,
-        Category = Localization.WireCommonLocalizationDictionary.КабеленесущиеСистемы_Лотки_СекцииСоединительные,
-        ExceptApplication = new[] { ApplicationTypeEnum.View })]
+        Category = Localization.WireCommonLocalizationDictionary.КабеленесущиеСистемы_Лотки_СекцииСоединительные)]
     public sealed class DbScsGcFitting : DbAcadDbData, IDbScsGcFitting
     {
         // The empty object passed in is kept in a static property, so it is shared by every

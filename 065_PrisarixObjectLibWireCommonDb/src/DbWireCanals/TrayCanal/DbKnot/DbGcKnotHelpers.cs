@@ -112,7 +112,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbKnot
 		/// Hidden (Visible=false) and marked NotSerialize, even though it is declared as a string
 		/// property.
 		/// </summary>
-		[Reflection.PropertyOrderAttribute(201)][DataFieldPrimitive(Text=WireCommonLocalizationDictionary.СерияНесущегоЭлемента,Visible=false,Category=WireCommonLocalizationDictionary.СерияКонфигурации)][DatabaseSerializable(PropertyType = DbSerializablePropertyType.STRING_PROPERTY, NotSerialize = true)]
+		[Reflection.PropertyOrderAttribute(201)][DataFieldPrimitive(Text=WireCommonLocalizationDictionary.СерияНесущегоЭлемента,Visible=false,Category=WireCommonLocalizationDictionary.СерияКонфигурации)][DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
 		string Seria {
 			get;
 			set;

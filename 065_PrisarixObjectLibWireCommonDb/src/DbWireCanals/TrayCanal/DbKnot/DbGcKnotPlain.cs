@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Prisarix.CAE.Db.DbMaterialSets;
-using Prisarix.CAE.Db.DbSystemObject;
 using Prisarix.Data;
 using Prisarix.Kit.ContextMenu;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbAccessories;
@@ -181,7 +180,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbKnot
         [PropertyOrder(101)]
         [Property(Text = WireCommonLocalizationDictionary.СерияНесущегоЭлемента, Category = PlatformLocalizationDictionary.Main,
             TypeConverter = typeof(DbSeriesValueListConverter<DbScsGutterBolting, KnotPlainSeriaFilter>))]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.String)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
         [DynamicPropertyFilter(typeof(PropertyVisible.PropertyVisible.IsDbGcKnotPlainSeria))]
         public string Seria
         {
@@ -283,7 +282,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbKnot
         [PropertyOrder(102)]
         [Property(Text = PlatformLocalizationDictionary.IdInDb, Category = PlatformLocalizationDictionary.Main, HasResetMenuItem = true,
             EditorType = typeof(DbEditorExistObjectFiltred<ProfileFilterSelector>))]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.CustomPrimitive)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
         [DynamicPropertyFilter(typeof(PropertyVisible.PropertyVisible.IsDbGcKnotPlainProfile))]
         public DbScsGutterBolting Profile
         {

@@ -7,7 +7,6 @@ using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbKnot.PropertyRea
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbKnot.PropertyVisible;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Reflection;
-using Prisarix.Reflection.PropertyGrid;
 using Prisarix.Data;
 using Prisarix.Data.Database_kits;
 using Prisarix.Data.Forms.Design;
@@ -55,7 +54,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbKnot
         /// <summary>
         /// Крепление
         /// </summary>
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbParent)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
         [PropertyOrder(101)]
         [Reflection.Property(Text = PlatformLocalizationDictionary.Таблица, Category = PlatformLocalizationDictionary.Основное_, HasResetMenuItem = true,
             EditorType = typeof(DbEditorExistObjectFiltred<BoltingFilterSelector>))]
@@ -104,7 +103,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbKnot
         /// <summary>
         /// Материал
         /// </summary>
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbParent)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
         [PropertyOrder(101)]
         [Reflection.Property(Text = PlatformLocalizationDictionary.Таблица, Category = PlatformLocalizationDictionary.Основное_, HasResetMenuItem = true,
             EditorType = typeof(DbEditorExistObjectFiltred<MaterialFilterSelector>))]

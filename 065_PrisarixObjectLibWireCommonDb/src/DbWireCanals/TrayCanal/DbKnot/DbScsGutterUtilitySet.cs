@@ -11,7 +11,6 @@ using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.SectionGenerator;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Reflection;
-using Prisarix.Reflection.PropertyGrid;
 using Prisarix.Studio;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Tree;
@@ -29,7 +28,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbKnot
     [Prisarix.Studio.Reflection.ItemSerializable]
     [DataType(
         Text = WireCommonLocalizationDictionary.КонфигурацииУзловКрепления,
-        Category= WireCommonLocalizationDictionary.КабеленесущиеСистемы_КрепленияЛотков, ExceptApplication = new [] { ApplicationTypeEnum.Model })]
+        Category= WireCommonLocalizationDictionary.КабеленесущиеСистемы_КрепленияЛотков)]
     [DbConverter(typeof(DbGcKnotConverter))]
     public sealed class DbScsGutterUtilitySet : DbKit, IDbScsGutterUtilitySet, IPropertyGridImageProvider, INotSpecExtraEquipment
     {

@@ -42,7 +42,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbMountSystem
 		[PropertyOrder(102)]
 		[Property(Text = WireCommonLocalizationDictionary.Лоток,
 			Category = PlatformLocalizationDictionary.ADDITIONAL, EditorType = typeof(DbEditorExistObjectNotFiltred))]
-		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.PROPERTY)]
+		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
 		public DbScsGutterCanal Gutter { get; set; } = new DbScsGutterCanal();
 
 		/// <summary>
@@ -56,7 +56,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbMountSystem
 		[PropertyOrder(103)]
 		[Property(Text = WireCommonLocalizationDictionary.КонфигурацияСоединений,
 			Category = PlatformLocalizationDictionary.ADDITIONAL, EditorType = typeof(DbEditorExistObjectNotFiltred))]
-		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.PROPERTY)]
+		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
 		public DbScsGcSeriaConfigiration GutterConfig { get; set; }
 
 
@@ -65,7 +65,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbMountSystem
 		/// chosen.
 		/// </summary>
 		[PropertyOrder(106)]
-		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.PROPERTY)]
+		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
 		[Property(Text = WireCommonLocalizationDictionary.ОКЛ,
 			Category = WireCommonLocalizationDictionary.ОКЛ, EditorType = typeof(DbEditorExistObjectNotFiltred))]
 		public FireProofCableSystem FireProofCableSystem { get; set; }
@@ -133,7 +133,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbMountSystem
 		[Property(Text = WireCommonLocalizationDictionary.СсылкаНаСериюКонфигурацийЛотков,
 			Category = WireCommonLocalizationDictionary.СерииКонфигурации, Visible = false,
 			TypeConverter = typeof(DbSeriesValueListConverter<DbScsGutterCanal>))]
-		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.NAVIGATION)]
+		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
 		public string GcSeriaConfig
 		{
 			get {

@@ -7,7 +7,6 @@ using Prisarix.Studio.Tree;
 using Prisarix.Wpf.PropertyGrid.Editors;
 using System;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGcSystem;
-using Transformer = Prisarix.Studio.Drawing.Transformations.Transformer;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbMountSystem
 {

@@ -42,7 +42,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbMountSystem
 		[PropertyOrder(102)]
 		[Property(Text = WireCommonLocalizationDictionary.InstallationMethod,
 			Category = PlatformLocalizationDictionary.ADDITIONAL, EditorType = typeof(DbEditorExistObjectNotFiltred))]
-		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.PROPERTY)]
+		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive)]
 		public PostSetMathodEnum PostSetMethod { get; set; }
 
 		/// <summary>
@@ -51,7 +51,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbMountSystem
 		[PropertyOrder(103)]
 		[Property(Text = WireCommonLocalizationDictionary.КонфигурацияУзлаКрепления,
 			Category = PlatformLocalizationDictionary.ADDITIONAL, EditorType = typeof(DbEditorExistObjectNotFiltred))]
-		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.PROPERTY)]
+		[DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
 		public DbScsGutterUtilitySet Post { get; set; }
 
 		#region Вычисляемые свойства

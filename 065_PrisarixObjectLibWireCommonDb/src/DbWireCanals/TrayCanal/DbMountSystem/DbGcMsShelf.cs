@@ -92,7 +92,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbMountSystem
         /// </summary>
         [PropertyOrder(101)]
         [Property(Text = PlatformLocalizationDictionary.IdInDb, HasResetMenuItem = true)]
-        [PropPageButton(Text = PlatformLocalizationDictionary.IdInDb, Icon = Prisarix.Data.Images.IdEditor, HandlerType = typeof(DbIdEditorButtonHandler))]
+        [PropPageButton(Text = PlatformLocalizationDictionary.IdInDb, Icon = Prisarix.Data.Images.DbEdit, HandlerType = typeof(DbIdEditorButtonHandler))]
         [DynamicPropertyFilter(typeof(PropertyVisible.PropertyVisible.IsDbGcMsShelfInUse))]
         [System.ComponentModel.Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(System.Drawing.Design.UITypeEditor))]
         [System.ComponentModel.TypeConverter(typeof(DbIdConverterWithSelector<GcMsShelfDbIdSelector>))]
@@ -147,7 +147,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbMountSystem
         /// <summary>
         /// Элемент "Консоль/перекладина"
         /// </summary>
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.CustomPrimitive)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObject)]
         public DbScsGutterBolting Console { get; set; }
 
         #endregion

@@ -1,23 +1,14 @@
 using System;
-using Prisarix.CAE.Db.Class;
-using Prisarix.CAE.Db.DataBase;
 using Prisarix.CAE.Db.DbUnits;
 using Prisarix.CAE.Db.Evos.Attributes;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Product;
-using Prisarix.CAE.Db.HelpFile;
-using Prisarix.CAE.Db.Model;
 using Prisarix.CAE.Model.BoM.Spec;
-using Prisarix.CAE.Model.HelpFile;
-using Prisarix.CAE.Model.Interfaces;
-using Prisarix.CAE.Model.Map.BarCode;
-using Prisarix.CAE.Model.SideBar.ApplicationGuide.PropertyDataAttributes;
 using Prisarix.Data;
 using Prisarix.Graphic;
 using Prisarix.Kit.Reflection;
 using Prisarix.Data.Localization;
 using Prisarix.Graphic.Db;
-using Prisarix.Graphic.Db.Model;
 
 
 using Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.DbTables.GutterConfig.PropertyBuilder;
@@ -28,8 +19,6 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio;
-using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.Accessory.Clamp;
-using Prisarix.Data.GraphicModel;
 using Prisarix.Data.DbObjects;
 using Prisarix.Data.SpecExtraEquipmentEditor;
 

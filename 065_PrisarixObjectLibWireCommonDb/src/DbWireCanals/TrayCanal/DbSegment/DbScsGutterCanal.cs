@@ -20,6 +20,7 @@ using Prisarix.Studio.GraphEditor;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
+using Prisarix.CAE.Db.DbMaterialSet;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbSegment;
 
@@ -30,8 +31,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbSegment;
 [DataType(
     Name = "ScsGutterCanal", 
     Text = WireCommonLocalizationDictionary.Лотки,
-    Category = WireCommonLocalizationDictionary.КабеленесущиеСистемы_Лотки_СекцииПрямые,
-    ExceptApplication = new[] { ApplicationTypeEnum.ZkjkpEvolve })]
+    Category = WireCommonLocalizationDictionary.КабеленесущиеСистемы_Лотки_СекцииПрямые)]
 public sealed class DbScsGutterCanal : DbScsCanal, IBoxMeasureUnit, IDbUnitOfMeasureProvider
 {
     #region Fields

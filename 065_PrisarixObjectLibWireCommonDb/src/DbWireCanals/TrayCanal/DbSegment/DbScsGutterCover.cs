@@ -12,6 +12,7 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.MeasureUnit;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
+using Prisarix.CAE.Db.DbMaterialSet;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbSegment;
 

@@ -1,19 +1,12 @@
 using System;
 using Prisarix.CAE.Db.DbUnits;
 using Prisarix.CAE.Db.Evos.Attributes;
-using Prisarix.CAE.Db.Evos.EvosPropertySetters.AssemblyList;
-using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.FundamentalData;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Product;
-using Prisarix.CAE.Db.HelpFile;
-using Prisarix.CAE.Db.Model;
-using Prisarix.CAE.Model.HelpFile;
 
-using Prisarix.CAE.Model.SideBar.ApplicationGuide.PropertyDataAttributes;
 using Prisarix.Data;
 using Prisarix.Graphic;
 using Prisarix.Data.Localization;
 using Prisarix.Graphic.Db;
-using Prisarix.Graphic.Db.Model;
 
 
 using Prisarix.ObjectLib.WireCommon.Canals.PropertyBuilder;
@@ -22,9 +15,8 @@ using Prisarix.ObjectLib.WireCommon.Db.MeasureUnit;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio;
-using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.Accessory.Clamp;
-using Prisarix.Data.GraphicModel;
 using Prisarix.Data.DbObjects;
+using Prisarix.CAE.Db.DbMaterialSet;
 
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbSegment {
@@ -33,8 +25,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbSegment {
     /// combined cover and partition table are converted into.
     /// </summary>
     [DataType(Text = WireCommonLocalizationDictionary.Перегородки,
-        Category = WireCommonLocalizationDictionary.КабеленесущиеСистемы_Лотки_СекцииПрямые,
-        ExceptApplication = new[] {ApplicationTypeEnum.Express})] 
+        Category = WireCommonLocalizationDictionary.КабеленесущиеСистемы_Лотки_СекцииПрямые)] 
     public sealed class DbScsGutterPartition :
         DbAcadDbData,
         ISpecEquipCountProvider,

@@ -6,18 +6,9 @@ using System.Drawing.Imaging;
 using Prisarix.Kit.ImageContainer;
 using Prisarix.Studio.Drawing;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
-using Prisarix.ObjectLib.WireCommon.CommonSettings;
-using Prisarix.Studio.Model.Drawing;
-using Prisarix.Studio.Model.Drawing.GraphicContext;
-using Prisarix.Studio.Model.Drawing.Model;
-using Prisarix.Studio.Model.Drawing.Seq;
-using Prisarix.Studio.DrawingAlgorithm;
-using Prisarix.Studio.Options;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbMountSystem;
 using System.Collections.Generic;
 using System.Drawing.Drawing2D;
-using Transformer = Prisarix.Studio.Drawing.Transformations.ITransformer;
-using Video.Common;
 using Image = System.Drawing.Image;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.SectionGenerator

@@ -15,13 +15,14 @@ using Prisarix.Common.Guard;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio;
 using Prisarix.Platform;
+using Prisarix.CAE.Db.DbMaterialSet;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbFittings
 {
     /// <summary>
     /// Catalog entry for a conduit tube: type, inner and outer diameter, and mass per metre.
     /// </summary>
-    [DataType(Name: "ScsPipe", Text: WireCommonLocalizationDictionary.Трубы, ExceptApplication: new [] { ApplicationTypeEnum.Spec }, Category: WireCommonLocalizationDictionary.КабеленесущиеСистемы_Трубы, Icon: Images.connector)]
+    [DataType(Name = "ScsPipe", Text = WireCommonLocalizationDictionary.Трубы, Category = WireCommonLocalizationDictionary.КабеленесущиеСистемы_Трубы, Icon = Images.connector)]
     public sealed class DbScsTubeCanal : DbScsCanal, IDbUnitOfMeasureProvider
 	{
 
@@ -52,18 +53,18 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbFittings
         #endregion
 
         [PropertyOrder(201)]
-        [DataFieldPrimitive(Text: WireCommonLocalizationDictionary.ТипТрубы, Category: PlatformLocalizationDictionary.ClassParameters)]
+        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.ТипТрубы, Category = PlatformLocalizationDictionary.ClassParameters)]
         public TbTypeEnum TubeType { get; set; }
 
 
         [PropertyOrder(402)]
-        [DataFieldPrimitive(Text: WireCommonLocalizationDictionary.ВнутреннийДиаметр_Мм, Category: PlatformLocalizationDictionary.Sizes)]
+        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.ВнутреннийДиаметр_Мм, Category = PlatformLocalizationDictionary.Sizes)]
         public double InternalDiameter { get; set; }
 
         [PropertyOrder(403)]
-        [DataFieldPrimitive(Text: WireCommonLocalizationDictionary.ВнешнийДиаметр_Мм, Category: PlatformLocalizationDictionary.Sizes)]
+        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.ВнешнийДиаметр_Мм, Category = PlatformLocalizationDictionary.Sizes)]
         public double ExternalDiameter { get; set; }
-        [SpecField(Text: WireCommonLocalizationDictionary.ГабаритыКанала, Category:PlatformLocalizationDictionary.Dimensions)]
+        [SpecField(Text = WireCommonLocalizationDictionary.ГабаритыКанала, Category = PlatformLocalizationDictionary.Dimensions)]
         public override string CanalSizeMarking
         {
             get
@@ -76,14 +77,14 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbFittings
         }
 
         [PropertyOrder(300)]
-        [DataFieldPrimitive(Text: WireCommonLocalizationDictionary.Масса_Кг_м, Category: PlatformLocalizationDictionary.Weight)]
+        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.Масса_Кг_м, Category = PlatformLocalizationDictionary.Weight)]
         public override string Mass { get; set; } = string.Empty;
     }
 
     /// <summary>
     /// Catalog entry for a tube fitting; which diameter fields are visible depends on FittingType.
     /// </summary>
-    [DataType(Name: "ScsTubeFitting", Text: WireCommonLocalizationDictionary.ConnectionElements, ExceptApplication: new[] { ApplicationTypeEnum.Spec }, Category: WireCommonLocalizationDictionary.КабеленесущиеСистемы_Трубы)]
+    [DataType(Name = "ScsTubeFitting", Text = WireCommonLocalizationDictionary.ConnectionElements, Category = WireCommonLocalizationDictionary.КабеленесущиеСистемы_Трубы)]
     public sealed class DbScsTubeFitting : DbAcadDbData, IDbScsTubeFitting
     {
 
@@ -104,27 +105,27 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbFittings
         // stored whatever the type.
         [DynamicPropertyFilter(typeof(PropertyVisible.PropertyVisible.DbScsTubeFittingTypeIsAngle))]
         [PropertyOrder(202)]
-        [DataFieldPrimitive(Text: WireCommonLocalizationDictionary.Диаметр_Мм, Category: PlatformLocalizationDictionary.Sizes)]
+        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.Диаметр_Мм, Category = PlatformLocalizationDictionary.Sizes)]
         public double Diameter { get; set; }
 
         [DynamicPropertyFilter(typeof(PropertyVisible.PropertyVisible.DbScsTubeFittingTypeIsTriple))]
         [PropertyOrder(202)]
-        [DataFieldPrimitive(Text: WireCommonLocalizationDictionary.ДиаметрОсновнойВетки_Мм, Category: PlatformLocalizationDictionary.Sizes)]
+        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.ДиаметрОсновнойВетки_Мм, Category = PlatformLocalizationDictionary.Sizes)]
         public double DiameterMainBranch { get; set; }
 
         [DynamicPropertyFilter(typeof(PropertyVisible.PropertyVisible.DbScsTubeFittingTypeIsTriple))]
         [PropertyOrder(203)]
-        [DataFieldPrimitive(Text: WireCommonLocalizationDictionary.ДиаметрОтходящейВетки_Мм, Category: PlatformLocalizationDictionary.Sizes)]
+        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.ДиаметрОтходящейВетки_Мм, Category = PlatformLocalizationDictionary.Sizes)]
         public double DiameterOutBranch { get; set; }
 
         [DynamicPropertyFilter(typeof(PropertyVisible.PropertyVisible.DbScsTubeFittingTypeIsCross))]
         [PropertyOrder(202)]
-        [DataFieldPrimitive(Text: WireCommonLocalizationDictionary.ДиаметрПервойВетки_Мм, Category: PlatformLocalizationDictionary.Sizes)]
+        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.ДиаметрПервойВетки_Мм, Category = PlatformLocalizationDictionary.Sizes)]
         public double Diameter1Branch { get; set; }
 
         [DynamicPropertyFilter(typeof(PropertyVisible.PropertyVisible.DbScsTubeFittingTypeIsCross))]
         [PropertyOrder(203)]
-        [DataFieldPrimitive(Text: WireCommonLocalizationDictionary.ДиаметрВторойВетки_Мм, Category: PlatformLocalizationDictionary.Sizes)]
+        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.ДиаметрВторойВетки_Мм, Category = PlatformLocalizationDictionary.Sizes)]
         public double Diameter2Branch { get; set; }
 
         // A new fitting starts as a bend, matching the DefaultValue on FittingType.
@@ -133,7 +134,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbFittings
         private string _dbOtherName = string.Empty;
 
         [PropertyOrder(202)]
-        [DataFieldPrimitive(Text: WireCommonLocalizationDictionary.ТипЭлемента_, Category: PlatformLocalizationDictionary.ClassParameters, DefaultValue= ScsTubeFittingTypeEnum.ANGLE)]
+        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.ТипЭлемента_, Category = PlatformLocalizationDictionary.ClassParameters, DefaultValue= ScsTubeFittingTypeEnum.ANGLE)]
         public ScsTubeFittingTypeEnum FittingType
         {
             get => _fittingType;
@@ -145,7 +146,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbFittings
 
         [DynamicPropertyFilter(typeof(PropertyVisible.PropertyVisible.DbScsTubeFittingTypeIsOther))]
         [PropertyOrder(203)]
-        [DataFieldPrimitive(Text: WireCommonLocalizationDictionary.ТипЭлемента_, Category: PlatformLocalizationDictionary.ClassParameters)]
+        [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.ТипЭлемента_, Category = PlatformLocalizationDictionary.ClassParameters)]
         public string DbOtherName
         {
             get => _dbOtherName;
@@ -186,7 +187,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbFittings
         }
 
         [PropertyOrder(204)]
-        [DataFieldPrimitive(Text:PlatformLocalizationDictionary.Metalware_EX_Weight, Category: PlatformLocalizationDictionary.ClassParameters)]
+        [DataFieldPrimitive(Text = PlatformLocalizationDictionary.Metalware_EX_Weight, Category = PlatformLocalizationDictionary.ClassParameters)]
         public override string Mass { get; set; } = string.Empty;
     }
 }

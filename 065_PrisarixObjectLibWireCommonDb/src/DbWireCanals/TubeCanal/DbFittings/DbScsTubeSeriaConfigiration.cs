@@ -14,11 +14,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbFittings
     /// </summary>
     [ItemSerializable]
     [DataType(Text = WireCommonLocalizationDictionary.КонфигурацииСоединительныхЭлементов,
-        Category = WireCommonLocalizationDictionary.КабеленесущиеСистемы_Трубы,
-        ExceptApplication = new[]
-        {
-            ApplicationTypeEnum.Calculation
-        }
+        Category = WireCommonLocalizationDictionary.КабеленесущиеСистемы_Трубы
     )]
     public sealed class DbScsTubeSeriaConfigiration :DbKit,  INotSpecExtraEquipment, IDbSeriesProvider
     {
@@ -39,7 +35,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbFittings
             Category = WireCommonLocalizationDictionary.СерииКонфигурации,
             TypeConverter = typeof(DbSeriesValueListConverter<DbScsTubeCanal>)
                 )]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.KeyProperty,NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive,NotSerialize = true)]
         public string TubeSeria { get; set; }
         /// <summary>
         /// Серия константы "Угол"
@@ -49,7 +45,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbFittings
   Category = WireCommonLocalizationDictionary.СерииКонфигурации,
   TypeConverter = typeof(DbSeriesValueListConverter<DbScsTubeFitting, AngleSeriaFilter>)
       )]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.KeyProperty, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         public string AngleSeria { get; set; }
         /// <summary>
         /// Серия константы "Тройник"
@@ -59,7 +55,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbFittings
   Category = WireCommonLocalizationDictionary.СерииКонфигурации,
   TypeConverter = typeof(DbSeriesValueListConverter<DbScsTubeFitting, TripleSeriaFilter>)
       )]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.KeyProperty, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         public string TripleSeria { get; set; }
         /// <summary>
         /// Серия константы "Крестовина"
@@ -69,7 +65,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbFittings
   Category = WireCommonLocalizationDictionary.СерииКонфигурации,
   TypeConverter = typeof(DbSeriesValueListConverter<DbScsTubeFitting, CrossSeriaFilter>)
       )]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.KeyProperty, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         public string CrossSeria { get; set; }
         /// <summary>
         /// Комментарий

@@ -18,7 +18,7 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbMountSystem
 {
     [ItemSerializable]
-	[DataType(Text: WireCommonLocalizationDictionary.КонфигурацииТрассТруб, ExceptApplication: new[] { ApplicationTypeEnum.Spec }, Category: WireCommonLocalizationDictionary.КабеленесущиеСистемы_КонфигурацииКНС)]
+	[DataType(Text = WireCommonLocalizationDictionary.КонфигурацииТрассТруб, Category = WireCommonLocalizationDictionary.КабеленесущиеСистемы_КонфигурацииКНС)]
     public sealed class DbTbMountSystem : DbCcMountFireProofMountSystem
     {
 	    private readonly ITbDbAdaptorService _tbDbAdaptorService;
@@ -91,8 +91,8 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbMountSystem
 	    }
 
         [PropertyOrder(103)]
-        [DataFieldParent(Text: WireCommonLocalizationDictionary.Труба, Category: WireCommonLocalizationDictionary.Труба, HasResetMenuItem = true)]
-        [Property(Text: WireCommonLocalizationDictionary.Труба, Category: WireCommonLocalizationDictionary.Труба, HasResetMenuItem = true, EditorType: typeof(Prisarix.Data.Forms.Design.DbEditorExistObjectNotFiltred))]
+        [DataFieldParent(Text = WireCommonLocalizationDictionary.Труба, Category = WireCommonLocalizationDictionary.Труба, HasResetMenuItem = true)]
+        [Property(Text = WireCommonLocalizationDictionary.Труба, Category = WireCommonLocalizationDictionary.Труба, HasResetMenuItem = true, EditorType = typeof(Prisarix.Data.Forms.Design.DbEditorExistObjectNotFiltred))]
         public DbScsTubeCanal TubeCanal
         {
             get; set;
@@ -226,7 +226,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbMountSystem
         // The setters below are empty and NotSerialize is set, so these properties only show
         // values derived from the tube and configurations; edits made in the grid do not persist.
         [PropertyOrder(199)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Mandatory, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         [TypeConverter(typeof(DbSeriesValueListConverter<DbScsTubeSeriaConfigiration>))]
         public string TubeConfiguration
         {
@@ -241,7 +241,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbMountSystem
         }
 
         [PropertyOrder(200)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Mandatory, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         [TypeConverter(typeof(DbSeriesValueListConverter<DbScsTubeCanal>))]
         public string TubeSeria
         {
@@ -256,7 +256,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbMountSystem
         }
 
         [PropertyOrder(201)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Mandatory, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         [TypeConverter(typeof(DbSeriesValueListConverter<DbScsTubeFitting, DbScsTubeAngleSeriaFilter>))]
         public string AngleSeria
         {
@@ -268,7 +268,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbMountSystem
         }
 
         [PropertyOrder(204)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Mandatory, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         [TypeConverter(typeof(DbSeriesValueListConverter<DbScsTubeFitting, DbScsTubeTripleSeriaFilter>))]
         public string TripleSeria
         {
@@ -281,7 +281,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbMountSystem
 
         // Shares order 204 with TripleSeria, so the grid decides which of the two comes first.
         [PropertyOrder(204)]
-        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Mandatory, NotSerialize = true)]
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.Primitive, NotSerialize = true)]
         [TypeConverter(typeof(DbSeriesValueListConverter<DbScsTubeFitting, DbScsTubeCrossSeriaFilter>))]
         public string CrossSeria
         {

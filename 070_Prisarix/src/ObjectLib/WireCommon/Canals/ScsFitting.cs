@@ -25,7 +25,7 @@ namespace Prisarix.ObjectLib.WireCommon.Canals
     /// <summary>
     /// УГО для размещения таблиц фитингов
     /// </summary>
-    [UgoType((int)UgoTypeEnum.ScsFittingP, Text = CaeProjectLocalizationDictionary.UGO_SCS_FITTING,
+    [UgoType((int)ScsDevices.Fitting, Text = CaeProjectLocalizationDictionary.UGO_SCS_FITTING,
         IsShowInPropPage = false, Version = 8)]
     [SpecTableRoot]
     public sealed class ScsFitting : TraceDependentObject, IDbSpecificationObject, IScsFitting

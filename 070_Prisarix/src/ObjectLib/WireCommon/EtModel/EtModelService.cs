@@ -8,8 +8,11 @@ using Prisarix.Utils;
 using System;
 using System.Collections.Generic;
 using Prisarix.Acad.Module;
+using Prisarix.Acad.Net;
 using Prisarix.CAE.ChecksLib;
 using Prisarix.Platform.FormExtension;
+using Prisarix.Settings;
+using System.Drawing;
 
 namespace Prisarix.ObjectLib.WireCommon.EtModel;
 

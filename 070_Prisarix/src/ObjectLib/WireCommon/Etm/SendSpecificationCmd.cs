@@ -1,5 +1,4 @@
 using Prisarix.Acad;
-using Prisarix.Acad.Model;
 using Prisarix.CAE;
 using Prisarix.CAE.Report;
 using Prisarix.CAE.Report._Common;

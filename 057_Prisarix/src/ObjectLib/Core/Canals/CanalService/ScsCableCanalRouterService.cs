@@ -12,10 +12,8 @@ using Prisarix.Acad.ObjectService;
 using Prisarix.Acad.ObjectsStuff;
 using Prisarix.CAE;
 using Prisarix.CAE.Module;
-using Prisarix.CAE.Module.ClientManager;
 using Prisarix.CAE.Module.EventReactor;
 using Prisarix.CAE.Module.TraceRouter;
-using Prisarix.CAE.Module.Utils;
 using Prisarix.Extensions;
 using Prisarix.ModuleBase;
 using Prisarix.Platform;
@@ -127,6 +125,34 @@ namespace Prisarix.ObjectLib.Core.Canals.CanalService
         protected override void AfterRouteSetCurrentOption()
         {
             CanalOptions.Instance.AddCurrentToUsedCanal();
+        }
+
+        /// <summary>
+        /// Takes the canals off the picked traces: every trace of the current selection (or, with
+        /// nothing selected, of the set the user picks) gets a fresh default canal in place of its
+        /// own, and what hung under the old canal moves onto the new one.
+        /// </summary>
+        public void UnrouteCanal()
+        {
+            var net = _netFactory.NewNet();
+            try
+            {
+                IReadOnlyList<GlobalId> ids = _cadSelectionService.GetSelectedGlobalIds();
+                if (ids.Count == 0)
+                {
+                    ids = _acadServicesScaledSelection.SelectWoSet(
+                        $"\n{WireCommonLocalizationDictionary.SWIRE_TRACE_SEGMENT.GetLocalizedString()}") ?? Array.Empty<GlobalId>();
+                }
+                RemoveCanalFromTraceToTraceObjects(net, ids);
+            }
+            catch (Exception exp)
+            {
+                ExceptionLogger.Log(exp);
+            }
+            finally
+            {
+                HighlightService.Reset();
+            }
         }
 
         private void RemoveCanalFromTraceToTraceObjects(IAcadNet net, IReadOnlyList<GlobalId> ids)

@@ -33,9 +33,9 @@ public class PropertyVisible
 
 	public sealed class IsGcFireProofCableSystem : IFilterPropertyProvider
 	{
-		private readonly SCS.DbGcSystemGutter _mountSystem;
+		private readonly Prisarix.SCS.DbGcSystemGutter _mountSystem;
 
-		public IsGcFireProofCableSystem(SCS.DbGcSystemGutter mountSystem)
+		public IsGcFireProofCableSystem(Prisarix.SCS.DbGcSystemGutter mountSystem)
 		{
 			Guard.ThrowIf.Argument.IsNull(mountSystem, "mountSystem");
 			_mountSystem = mountSystem;

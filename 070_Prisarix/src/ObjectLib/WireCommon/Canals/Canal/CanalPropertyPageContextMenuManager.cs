@@ -9,6 +9,8 @@ using Prisarix.Data;
 using Prisarix.Kit.ContextMenu;
 using Prisarix.Studio.PropertyGrid;
 using System.Diagnostics.CodeAnalysis;
+using Prisarix.Settings;
+using Prisarix.Reflection;
 
 namespace Prisarix.ObjectLib.WireCommon.Canals.Canal
 {

@@ -6,7 +6,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Utils;
 using Prisarix.Acad.Module;
+using Prisarix.Acad.ObjectService;
 using Prisarix.Platform.FormExtension;
+using Prisarix.Settings;
 
 namespace Prisarix.ObjectLib.WireCommon.Canals.Canal
 {

@@ -20,7 +20,6 @@ using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 using static Prisarix.OS;
-using ScsCutWizard;
 using Prisarix;
 using Point3d = Prisarix.Utils.Point3d.Point3d;
 

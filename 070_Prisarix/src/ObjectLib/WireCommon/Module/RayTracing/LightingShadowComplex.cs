@@ -2,14 +2,11 @@ using System;
 using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.Acad.Objects;
-using Prisarix.Common.GraphicEn;
 using Prisarix.Utils.Point3d;
 using Prisarix.Acad.ViewParts;
 using Prisarix.Acad.RayTracing;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
-using Prisarix.BuildingModel;
-using Prisarix.Acad.Objects.AutoGrid;
 using Prisarix.Reflection;
 using Prisarix.Kit.Reflection;
 

@@ -172,7 +172,7 @@ namespace Prisarix.ObjectLib.WireCommon.Traces.Trace
 		[DynamicPropertyFilter(typeof(IsScsCanalTraceWrapperDbCanal))]
 		[PropertyOrder(5)]
 		[Property(Text = WireCommonLocalizationDictionary.FIRE_PROOF_CABLE_SYSTEMS, Category = WireCommonLocalizationDictionary.CANAL_TRACE, ReadOnly = true,
-			Application = new []{ApplicationTypeEnum.Manager})]
+			Application = new[] { ApplicationTypeEnum.SCS })]
 		public string CanalFireProofSystems => IsDbCanal && TraceCanal.Db != null ? TraceCanal.Db.FireProofCableSystems : "-";
 
 

@@ -30,7 +30,7 @@ namespace Prisarix.ObjectLib.WireCommon.Traces.Trace
     /// property grid.
     /// </summary>
     [SpecTableRootAttribute]
-    [UgoTypeAttribute(UgoTypeEnum.Trace, Text = WireCommonLocalizationDictionary.Ky_ScsTrace, Version = ScsTraceBreak.Version)]
+    [UgoTypeAttribute((int)ScsDevices.ScsTraceBreak, Text = WireCommonLocalizationDictionary.Ky_ScsTrace, Version = ScsTraceBreak.Version)]
     [TraceBreaksNamesCacheAttribute]
     [NoteTableAttribute(Text = WireCommonLocalizationDictionary.Ky_ScsTrace)]
     [CategoryOrdersAttribute(PlatformLocalizationDictionary.Nd_Info, 0, WireCommonLocalizationDictionary.Ky_ScsObjects, 1)]

@@ -20,7 +20,7 @@ namespace Prisarix.ObjectLib.WireCommon.Traces.Trace
     /// references in BlockedOutIds.
     /// </summary>
     [NoteTable(Text = WireCommonLocalizationDictionary.Ky_ScsWireBlocker)]
-    [UgoType(UgoTypeEnum.Trace, Text = WireCommonLocalizationDictionary.Ky_ScsWireBlocker, Version = Version)]
+    [UgoType((int)ScsDevices.ScsTraceWireBlocker, Text = WireCommonLocalizationDictionary.Ky_ScsWireBlocker, Version = Version)]
     public sealed class ScsTraceWireBlocker : AcadNode, INameProvider
     {
         /// <summary> Версия </summary>

@@ -5,7 +5,6 @@ using Prisarix.Acad.Localization;
 using Prisarix.Acad.Module;
 using Prisarix.Acad.NetBuilder;
 using Prisarix.Acad.Objects;
-using Prisarix.Acad.Reactors;
 using Prisarix.Kit.Reflection;
 using static Prisarix.ObjectLib.WireCommon.Canals.Canal.PropertyReadOnly.PropertyReadOnly;
 using Prisarix.ObjectLib.WireCommon.Canals.Grooming.Model;
@@ -20,7 +19,6 @@ using Prisarix.SCS;
 using Prisarix.Studio;
 using Prisarix.Studio.Forms;
 
-using Prisarix.Graphic.Math.Math2D;
 using Prisarix.Studio.Tree;
 using Math = System.Math;
 
@@ -349,7 +347,7 @@ public sealed class ScsVerticalStructSegment :
         Text = WireCommonLocalizationDictionary.NumberOfWiringDocument,
         Category = WireCommonLocalizationDictionary.CanalProperties,
         ReadOnly = true,
-        Application = new[] { ApplicationTypeEnum.DIS })]
+        Application = new[] { ApplicationTypeEnum.SCS })]
     public string CanalFireProofSystems
     {
         get

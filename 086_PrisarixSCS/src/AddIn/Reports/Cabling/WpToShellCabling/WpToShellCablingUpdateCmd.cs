@@ -6,7 +6,6 @@ using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Net;
 using Prisarix.CAE;
 using Prisarix.CAE.Report._Common;
-using Prisarix.Common.Costs;
 using Prisarix.Common.Guard;
 using Prisarix.Common.Nets;
 using Prisarix.ObjectLib.WireCommon.BuildingModel;

@@ -2,7 +2,6 @@ using Evos.Api.Model;
 using Prisarix.CAE.Db.Evos.Interface;
 using Prisarix.CAE.Db.Evos.Models;
 using Prisarix.CAE.Db.Evos.Services.DbObjectExporters;
-using Prisarix.Graphic.Entities;
 using Prisarix.Graphic.EntityGraphics;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbSegment;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;

@@ -8,8 +8,6 @@ namespace Prisarix.ObjectLib.WireCommon.Traces.Wire.DbControlWire
     using JetBrains.Annotations;
     using Prisarix.Acad;
     using Prisarix.Acad.Interop.NativeComponent;
-    using Prisarix.Acad.Interop.NativeComponent.Wo;
-    using Prisarix.Acad.Model;
     using Prisarix.Acad.Net;
     using Prisarix.CAE;
     using static Prisarix.CAE.ElGroupCable;
