@@ -110,7 +110,7 @@ namespace Prisarix.Electrica
             // Single-pole lines skip the imbalance section entirely and show no rows. The
             // criterion becomes DirectCalc on the overall calculated load, which GetMaxConsumer
             // then compares against.
-            if (data.PoleCount == DbFider.PhaseCountEnum.Single)
+            if (data.PoleCount == DbFider.PhaseCountEnum.ONE)
             {
                 calcCriterion = CalcCriterion.DirectCalc;
                 phaseDisbSp = ElPowerCalculator.Sp(data.Pcalc, data.Qcalc);
@@ -125,7 +125,7 @@ namespace Prisarix.Electrica
                 Ip = data.PhaseAPrp,
                 Pp = data.Pabc/3.0 + data.Pa,
                 Qp = data.Qabc/3.0 + data.Qa,
-                Phase = ElPhaseEnum.PhaseA
+                Phase = ElPhaseEnum.A
             };
             // The caller also checks Pp > 0, so the 1.0 fallback inside CosPhi is not reached from
             // here. Unloaded phases show 0.
@@ -137,7 +137,7 @@ namespace Prisarix.Electrica
                 Ip = data.PhaseBPrp,
                 Pp = data.Pabc/3.0 + data.Pb,
                 Qp = data.Qabc/3.0 + data.Qb,
-                Phase = ElPhaseEnum.PhaseB
+                Phase = ElPhaseEnum.B
             };
             phaseBRecord.CosPhi = phaseBRecord.Pp > 0.0 ? CosPhi(phaseBRecord.Pp, phaseBRecord.Qp) : 0.0;
             records.Add(phaseBRecord);
@@ -147,7 +147,7 @@ namespace Prisarix.Electrica
                 Ip = data.PhaseCPrp,
                 Pp = data.Pabc/3.0 + data.Pc,
                 Qp = data.Qabc/3.0 + data.Qc,
-                Phase = ElPhaseEnum.PhaseC
+                Phase = ElPhaseEnum.C
             };
             phaseCRecord.CosPhi = phaseCRecord.Pp > 0.0 ? CosPhi(phaseCRecord.Pp, phaseCRecord.Qp) : 0.0;
             records.Add(phaseCRecord);

@@ -108,7 +108,7 @@ namespace Prisarix.Electrica
 				case PowerCalcModeEnum.СП256:
 					ShowReport<ElSpViewRecord>(orderedCalculationData, PowerCalcModeEnum.СП256);
 					break;
-				case PowerCalcModeEnum.РТМ:
+				case PowerCalcModeEnum.RTM:
 					// In РТМ mode the tabular window is shown only when the direct entry is a
 					// distribution net that holds no РТМ data. Without a direct entry only the РТМ
 					// report opens.
@@ -116,7 +116,7 @@ namespace Prisarix.Electrica
 						d => d.PowerCalculationMode == PowerCalculationMode.Direct);
 					if (directData != null && directData.IsDistributionNet && !directData.IsRtmData)
 					{
-						ShowReport<ElSpViewRecord>(orderedCalculationData, PowerCalcModeEnum.РТМ);
+						ShowReport<ElSpViewRecord>(orderedCalculationData, PowerCalcModeEnum.RTM);
 					}
 
 					// In РТМ mode the РТМ report is always shown. When the tabular window was
@@ -186,7 +186,7 @@ namespace Prisarix.Electrica
 					form.Text = ElectricaCalcLocalizationDictionary.ОтчетИтоговаяТаблицаРасчетовТУ.GetLocalizedString();
 					defaultFileName = ElectricaCalcLocalizationDictionary.ИтоговаяТаблицаРасчетовТУ.GetLocalizedString();
 				}
-				if (mode == PowerCalcModeEnum.РТМ)
+				if (mode == PowerCalcModeEnum.RTM)
 				{
 					form.Text = ElectricaCoreLocalizationDictionary.Отчет_ФормаФ636_92_.GetLocalizedString();
 					defaultFileName = ElectricaCalcLocalizationDictionary.ФормаФ636_92_.GetLocalizedString();
@@ -227,7 +227,7 @@ namespace Prisarix.Electrica
 			switch (mode)
 			{
 				case PowerCalcModeEnum.СП256:
-				case PowerCalcModeEnum.РТМ:
+				case PowerCalcModeEnum.RTM:
 					template = PathCombiner.Combine(CaeAddin.Studio.Directories.ProgramInstallation, $"Report\\SpReport\\A4(297x210)-SP{extension}");
 					break;
 				case PowerCalcModeEnum.ТУ:
@@ -298,7 +298,7 @@ namespace Prisarix.Electrica
 			switch (mode)
 			{
 				case PowerCalcModeEnum.СП256:
-				case PowerCalcModeEnum.РТМ:
+				case PowerCalcModeEnum.RTM:
 					consumersData = data.Supply.GetAllConsumersData();
 					break;
 

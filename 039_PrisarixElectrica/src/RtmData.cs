@@ -307,19 +307,19 @@ public sealed class RtmData : PcResult
             }
             switch (rec.Phase.Value)
             {
-                case ElPhaseEnum.ThreePhases:
+                case ElPhaseEnum.ABC:
                     result.Pabc += rec.KiPn;
                     result.Qabc += rec.KiPnTg;
                     break;
-                case ElPhaseEnum.PhaseA:
+                case ElPhaseEnum.A:
                     result.Pa += rec.KiPn;
                     result.Qa += rec.KiPnTg;
                     break;
-                case ElPhaseEnum.PhaseB:
+                case ElPhaseEnum.B:
                     result.Pb += rec.KiPn;
                     result.Qb += rec.KiPnTg;
                     break;
-                case ElPhaseEnum.PhaseC:
+                case ElPhaseEnum.C:
                     result.Pc += rec.KiPn;
                     result.Qc += rec.KiPnTg;
                     break;

@@ -36,7 +36,7 @@ public sealed class ElCheckPhaseConformity : CaeBaseCheck
             // Cabinets without inputs are skipped entirely and counted neither way.
             if (shell.InputFiders.Count != 0)
             {
-                var phCount = DbFider.PhaseCountEnum.Single;
+                var phCount = DbFider.PhaseCountEnum.ONE;
                 var inputFiders = shell.InputFiders;
                 foreach (var fider in inputFiders)
                 {

@@ -64,7 +64,7 @@ internal sealed class ElCheckPhasesOfFiderAndAutomat : CaeBaseCheck
     {
         // Only a two-phase device on a single-phase feeder is an error. The reverse mismatch
         // passes.
-        if (devicePhaseCount == DbFider.PhaseCountEnum.Двухфазный && fider.PhaseCount == DbFider.PhaseCountEnum.Single)
+        if (devicePhaseCount == DbFider.PhaseCountEnum.Двухфазный && fider.PhaseCount == DbFider.PhaseCountEnum.ONE)
         {
             // The cast to IAcadObject assumes every feeder passed in is a CAD object. Any other
             // object would throw here.

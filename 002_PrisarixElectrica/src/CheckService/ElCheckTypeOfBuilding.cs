@@ -44,12 +44,12 @@ internal sealed class ElCheckTypeOfBuilding : CaeBaseCheck
             IAcadObject? badObj = null;
 
             var cc = shell as ElComplexBoard;
-            if (cc != null && cc.BuildingT11 == SpBuildingT11.Unnown) badObj = cc;
+            if (cc != null && cc.BuildingT11 == SpBuildingT11.NOT_SET) badObj = cc;
 
             // If a shell is both types, the second test wins, but both point to the same object,
             // so only one error is raised.
             var bb = shell as ElBaseBoard;
-            if (bb != null && bb.BuildingT11 == SpBuildingT11.Unnown) badObj = bb;
+            if (bb != null && bb.BuildingT11 == SpBuildingT11.NOT_SET) badObj = bb;
 
             if (badObj != null)
             {

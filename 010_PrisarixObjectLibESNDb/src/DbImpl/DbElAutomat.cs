@@ -235,17 +235,17 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
                 switch (DbPoleCount)
                 {
                     case ElPoleCountEnum.PC_1P:
-                        return PhaseCountEnum.ONE_PHASE;
+                        return PhaseCountEnum.ONE;
                     case ElPoleCountEnum.PC_1PN:
-                        return PhaseCountEnum.ONE_PHASE;
+                        return PhaseCountEnum.ONE;
                     case ElPoleCountEnum.PC_2P:
-                        return PhaseCountEnum.ONE_PHASE;
+                        return PhaseCountEnum.ONE;
                     case ElPoleCountEnum.PC_3P:
                     case ElPoleCountEnum.PC_3PN:
                     case ElPoleCountEnum.PC_4P:
-                        return PhaseCountEnum.THREE_PHASES;
+                        return PhaseCountEnum.THREE;
                     default:
-                        return PhaseCountEnum.ONE_PHASE;
+                        return PhaseCountEnum.ONE;
                 }
             }
         }

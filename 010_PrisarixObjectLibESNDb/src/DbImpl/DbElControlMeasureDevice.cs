@@ -218,7 +218,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         [PropertyOrder(201)]
         [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.КоличествоПолюсов, Name = "PoleCount",
             Category = ClassificationLocalizationDictionary.Классификация, DefaultValue = PhaseCountEnum.ONE)]
-        public PhaseCountEnum PhaseCount { get; set; } = PhaseCountEnum.OnePhase;
+        public PhaseCountEnum PhaseCount { get; set; } = PhaseCountEnum.ONE;
 
         [PropertyOrder(299)]
         [DataFieldParent(Text = WireCommonLocalizationDictionary.Степеньзащиты, Category = PlatformLocalizationDictionary.ОсобенностиРаботы, HasResetMenuItem = true)]

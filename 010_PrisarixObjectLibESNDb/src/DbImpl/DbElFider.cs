@@ -74,7 +74,7 @@ public sealed class DbElFider : DbObject, INotSpecExtraEquipment, IDbElFider
 
             switch (PoleCount)
             {
-                case DbFider.PhaseCountEnum.Single:
+                case DbFider.PhaseCountEnum.ONE:
                     nameTypeWire.Append(ElsLocalizationDictionary._1Ф_.GetLocalizedString());
                     break;
                 case DbFider.PhaseCountEnum.Three:

@@ -140,7 +140,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 
 				switch (PoleCount)
 				{
-					case DbFider.PhaseCountEnum.Single:
+					case DbFider.PhaseCountEnum.ONE:
 						str.Append(ElsLocalizationDictionary._1Ф_.GetLocalizedString());
 						break;
 					case DbFider.PhaseCountEnum.Three:

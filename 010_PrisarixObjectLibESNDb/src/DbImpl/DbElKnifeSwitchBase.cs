@@ -127,16 +127,16 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
                 {
                     case ElPoleCountEnum.PC_1P:
                     case ElPoleCountEnum.PC_1PN:
-                        return PhaseCountEnum.SinglePhase;
+                        return PhaseCountEnum.ONE;
                     case ElPoleCountEnum.PC_2P:
-                        return PhaseCountEnum.SinglePhase;
+                        return PhaseCountEnum.ONE;
                     case ElPoleCountEnum.PC_3P:
                     case ElPoleCountEnum.PC_3PN:
                     case ElPoleCountEnum.PC_4P:
-                        return PhaseCountEnum.ThreePhases;
+                        return PhaseCountEnum.THREE;
                 }
 
-                return PhaseCountEnum.SinglePhase;
+                return PhaseCountEnum.ONE;
             }
         }
         #endregion

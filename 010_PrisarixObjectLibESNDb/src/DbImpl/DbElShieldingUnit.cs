@@ -150,7 +150,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// </summary>
         [PropertyOrder(202)]
         [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.PhaseCount, DefaultValue = PhaseCountEnum.THREE, Category = PlatformLocalizationDictionary.ParamCat, AllowFilter = true)]
-        public PhaseCountEnum PhaseCount { get; set; } = PhaseCountEnum.ThreePhase;
+        public PhaseCountEnum PhaseCount { get; set; } = PhaseCountEnum.THREE;
 
         /// <summary>
         /// The defaults 220 V on the high-voltage winding and 36 V on the low-voltage winding

@@ -160,13 +160,13 @@ public sealed class DbElStarter : ElDbCommutationalDeviceBase, IPropertyGridImag
     /// </summary>
     public PhaseCountEnum PhaseCount => DbPoleCount switch
     {
-        ElPoleCountEnum.PC_1P => PhaseCountEnum.SINGLE_PHASE,
-        ElPoleCountEnum.PC_1PN => PhaseCountEnum.SINGLE_PHASE,
-        ElPoleCountEnum.PC_2P => PhaseCountEnum.SINGLE_PHASE,
-        ElPoleCountEnum.PC_3P => PhaseCountEnum.THREE_PHASE,
-        ElPoleCountEnum.PC_3PN => PhaseCountEnum.THREE_PHASE,
-        ElPoleCountEnum.PC_4P => PhaseCountEnum.THREE_PHASE,
-        _ => PhaseCountEnum.SINGLE_PHASE
+        ElPoleCountEnum.PC_1P => PhaseCountEnum.ONE,
+        ElPoleCountEnum.PC_1PN => PhaseCountEnum.ONE,
+        ElPoleCountEnum.PC_2P => PhaseCountEnum.ONE,
+        ElPoleCountEnum.PC_3P => PhaseCountEnum.THREE,
+        ElPoleCountEnum.PC_3PN => PhaseCountEnum.THREE,
+        ElPoleCountEnum.PC_4P => PhaseCountEnum.THREE,
+        _ => PhaseCountEnum.ONE
     };
 
     /// <summary>

@@ -139,18 +139,18 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
                     case ElUzoPoleCountEnum.PC_1PN:
                     case ElUzoPoleCountEnum.PC_2P:
 
-                        return PhaseCountEnum.ONE_PHASE;
+                        return PhaseCountEnum.ONE;
 
                     case ElUzoPoleCountEnum.PC_4P:
                     case ElUzoPoleCountEnum.PC_3P:
                     case ElUzoPoleCountEnum.PC_3PN:
 
-                        return PhaseCountEnum.THREE_PHASE;
+                        return PhaseCountEnum.THREE;
 
                     // Any value added to the enum later is treated as single-phase until it is
                     // listed here.
                     default:
-                        return PhaseCountEnum.ONE_PHASE;
+                        return PhaseCountEnum.ONE;
                 }
             }
         }

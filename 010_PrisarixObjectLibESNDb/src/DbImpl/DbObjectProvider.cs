@@ -265,11 +265,11 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
             {
                 return 1;
             }
-            if (fider.PoleCount == PhaseCountEnum.PC_1P)
+            if (fider.PoleCount == PhaseCountEnum.ONE)
             {
                 return 1;
             }
-            if (fider.PoleCount == PhaseCountEnum.PC_3P)
+            if (fider.PoleCount == PhaseCountEnum.THREE)
             {
                 switch (dbPoleCount)
                 {

@@ -60,7 +60,7 @@ namespace Prisarix.Electrica.Calc
         public IPowerCalcData CreateCalcData(IElSupplyObject calcObject, PowerCalculationMode calcMode, PowerCalculationSeason season,
             ElPowerCalculator.CalcMode sectionCalcMode)
         {
-            var bt11 = SpBuildingT11.None;
+            var bt11 = SpBuildingT11.NOT_SET;
             var buildingType = BuildingTypeEnum.None;
             double ntpKc = 1;
 
@@ -88,7 +88,7 @@ namespace Prisarix.Electrica.Calc
             if (thisData.MaxConsumer == null)
                 return;
 
-            var phaseCount = DbFider.PhaseCountEnum.ThreePhase;
+            var phaseCount = DbFider.PhaseCountEnum.THREE;
 
             if (thisData.CalcObject != null)
                 phaseCount = thisData.CalcObject.PhaseCount;
@@ -110,7 +110,7 @@ namespace Prisarix.Electrica.Calc
 
                 // On a three-phase object, a consumer bound to a single phase is scaled to three
                 // phases. Example: 5 kW at Kpd 0.8 gives 6.25 kW, then 18.75 kW.
-                if (phaseCount == DbFider.PhaseCountEnum.ThreePhase &&
+                if (phaseCount == DbFider.PhaseCountEnum.THREE &&
 					thisData.MaxConsumer.Phase != ElPhaseEnum.None)
 					pcalc *= 3;
 
@@ -169,7 +169,7 @@ namespace Prisarix.Electrica.Calc
 
             thisData.CollectTepChildData();
 
-            thisData.CalculateTep(thisData.CalcObject?.PhaseCount ?? DbFider.PhaseCountEnum.ThreePhase);
+            thisData.CalculateTep(thisData.CalcObject?.PhaseCount ?? DbFider.PhaseCountEnum.THREE);
         }
 
 		private static void CalculateByRtm(PcData thisData, List<IConsumerData> directConsumers, IReadOnlyList<IElSupplyObject> supplyConsumers)
@@ -195,7 +195,7 @@ namespace Prisarix.Electrica.Calc
             }
             else
             {
-                thisData.CalculateRtm(DbFider.PhaseCountEnum.ThreePhase, thisData.BusRtmShellType);
+                thisData.CalculateRtm(DbFider.PhaseCountEnum.THREE, thisData.BusRtmShellType);
             }
 		}
 
@@ -238,7 +238,7 @@ namespace Prisarix.Electrica.Calc
 			}
 
 			thisData.CollectChildData();
-            thisData.Calculate(thisData.CalcObject?.PhaseCount ?? DbFider.PhaseCountEnum.ThreePhase);
+            thisData.Calculate(thisData.CalcObject?.PhaseCount ?? DbFider.PhaseCountEnum.THREE);
             // The SP method accumulates into Supply, so its results are copied back onto thisData
             // after calculation.
             thisData.SetDataFrom(thisData.Supply);

@@ -26,7 +26,7 @@ namespace Prisarix.Electrica.Calc
 		public List<PcData> ChildData { get; } = new List<PcData>();
 		public ElCalcCheckContainer CheckContainer { get; private set; } = new ElCalcCheckContainer();
 
-		public PhaseCountEnum PoleCount { get; private set; } = PhaseCountEnum.PhaseThree;
+		public PhaseCountEnum PoleCount { get; private set; } = PhaseCountEnum.THREE;
 		private PcResult _masterResult;
 		private readonly Dictionary<PcResult, PcResult> _masterResultMap = new Dictionary<PcResult, PcResult>();
 
@@ -352,7 +352,7 @@ namespace Prisarix.Electrica.Calc
 					case ElObjCategory.LightReserveBase:
 						// Emergency-mode lighting counts as emergency light only in RTM mode;
 						// otherwise it counts as work light.
-						if (consumerData.WorkMode == ElWorkMode.Emergency &&
+						if (consumerData.WorkMode == ElWorkMode.EMERGENCY_MODE &&
 							PowerCalculationMode == PowerCalculationMode.RTM)
 						{
 							Supply.EmergencyGroup.EmergencyLight.AddConsumer(consumerData);

@@ -574,10 +574,10 @@ namespace Prisarix.Electrica.Calc
             switch (rootData.BuildingT11)
             {
                 // Building type 0 applies no reduction, and T11_USED keeps its previous value.
-                case SpBuildingT11.VALUE_0:
+                case SpBuildingT11.NOT_SET:
                     T11_K = 1;
                     break;
-                case SpBuildingT11.VALUE_1:
+                case SpBuildingT11.P1:
                     // Types 1 and 5 use a separate table when refrigeration equipment load is
                     // present.
                     if (PowerGroup.FridgeCond.Pcalc > 0)
@@ -591,19 +591,19 @@ namespace Prisarix.Electrica.Calc
                         T11_USED = _tableService.T6_11_1;
                     }
                     break;
-                case SpBuildingT11.VALUE_2:
+                case SpBuildingT11.P2:
                     T11_K = _tableService.T6_11_2.GetValue(PlToPp);
                     T11_USED = _tableService.T6_11_2;
                     break;
-                case SpBuildingT11.VALUE_3:
+                case SpBuildingT11.P3:
                     T11_K = _tableService.T6_11_3.GetValue(PlToPp);
                     T11_USED = _tableService.T6_11_3;
                     break;
-                case SpBuildingT11.VALUE_4:
+                case SpBuildingT11.P4:
                     T11_K = _tableService.T6_11_4.GetValue(PlToPp);
                     T11_USED = _tableService.T6_11_4;
                     break;
-                case SpBuildingT11.VALUE_5:
+                case SpBuildingT11.P5:
                     if (PowerGroup.FridgeCond.Pcalc > 0)
                     {
                         T11_K = _tableService.T6_11_5_Cond.GetValue(PlToPp);

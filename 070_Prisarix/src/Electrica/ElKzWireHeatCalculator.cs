@@ -30,7 +30,7 @@ public sealed class ElKzWireHeatCalculator : IElKzWireHeatCalculator
 		elGroupNet.Group.SetTkz(string.Empty, string.Empty);
 		double maxTkz = 0.0;
 		double maxKzUseability = 0.0;
-		bool isOnePhase = elGroupNet.Group.PhaseCount == DbFider.PhaseCountEnum.OnePhase;
+		bool isOnePhase = elGroupNet.Group.PhaseCount == DbFider.PhaseCountEnum.ONE;
 		foreach (ElCableSummary elCableSummary in elGroupNet.CableTable.CabelSummaryList)
 		{
 			foreach (ElThreadedCable elThreadedCable in elCableSummary.CableList)

@@ -512,7 +512,7 @@ namespace Prisarix.Electrica
             // Sums the children into the distribution container before the totals below are built
             // from its phase fields.
             distribution.AccumulatePower(distribution.Children, true, true);
-            if (phaseCount == DbFider.PhaseCountEnum.OnePhase)
+            if (phaseCount == DbFider.PhaseCountEnum.ONE)
             {
                 // For one-phase objects any three-phase part (Pabc) is left out of the sums; only
                 // the per-phase loads count.
@@ -739,7 +739,7 @@ namespace Prisarix.Electrica
             var Q = Pnom > 0 ? Pnom * consumer.TgPhi / consumer.Kpd : consumer.Qnom;
             // Consumer phase 0 is treated as a three-phase load, any other phase value as
             // one-phase. The current always uses the default voltage because no usingU is passed.
-            consumer.Inom = CalculateCurrent(Sp(P, Q), (int)consumer.Phase == 0 ? DbFider.PhaseCountEnum.ThreePhase : DbFider.PhaseCountEnum.OnePhase);
+            consumer.Inom = CalculateCurrent(Sp(P, Q), (int)consumer.Phase == 0 ? DbFider.PhaseCountEnum.THREE : DbFider.PhaseCountEnum.ONE);
             //дополнительно рассчитаем пусковой ток здесь для удобства, т.к. потребителя пересчиывают 1 раз
             //при пересчете группового кабеля
             if (consumer.Kstart > 1)
@@ -786,7 +786,7 @@ namespace Prisarix.Electrica
         public static double CalculateCurrent (double Sp, DbFider.PhaseCountEnum poleCount, double usingU = 0)
         {
             double Uf;
-            if (poleCount == DbFider.PhaseCountEnum.OnePhase)
+            if (poleCount == DbFider.PhaseCountEnum.ONE)
             {
                 Uf = usingU.EqualsWithEpsilon(0) ? VoltageData.OnePhaseVoltage : usingU;
                 //На сборных шинах токовые нагрузки    активная  и реактивная мощности

@@ -92,7 +92,7 @@ namespace Prisarix.Electrica {
                 break;
 
             case DbFider.PhaseCountEnum._2:
-                destFider.PhaseVal = ElPhaseEnum.ThreePhase;
+                destFider.PhaseVal = ElPhaseEnum.ABC;
                 break;
 
             default:

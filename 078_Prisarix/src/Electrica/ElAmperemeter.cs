@@ -57,7 +57,7 @@ namespace Prisarix.Electrica
 		/// <summary> Количество фаз </summary>
 		[Property(Text = ElsLocalizationDictionary.PhaseCount, Category = PlatformLocalizationDictionary.ElectricalCharacteristics, ReadOnly = true)]
 		[PropertyOrder(101)]
-		public PhaseCountEnum PhaseCount => Db?.PhaseCount ?? PhaseCountEnum.Single;
+		public PhaseCountEnum PhaseCount => Db?.PhaseCount ?? PhaseCountEnum.ONE;
 
 		/// <summary> Верхний предел измерений </summary>
 		[Property(Text = ElsLocalizationDictionary.UpperMeasureBound, Category = PlatformLocalizationDictionary.ElectricalCharacteristics)]
@@ -104,11 +104,11 @@ namespace Prisarix.Electrica
 
 				// Between feeders a single-phase meter counts as 2 units, any other phase count as
 				// 1.
-				case MountPlace.BetweenFiders:return Db.PhaseCount == PhaseCountEnum.Single ? 2 : 1;
+				case MountPlace.BetweenFiders:return Db.PhaseCount == PhaseCountEnum.ONE ? 2 : 1;
 
 				// Between phases a single-phase meter counts as 3 units, any other phase count as
 				// 1.
-				case MountPlace.BetweenLabile:return Db.PhaseCount == PhaseCountEnum.Single ? 3 : 1;
+				case MountPlace.BetweenLabile:return Db.PhaseCount == PhaseCountEnum.ONE ? 3 : 1;
 
 				case MountPlace.InFider:return 1;
 

@@ -107,8 +107,8 @@ public sealed class ElAutomat : ElFiderGadget, IElAutomat, IElAutomatVisibilityP
 
     public override Enum Image =>
         Db is {HasUzo: true}
-            ? ElectricaImages.ElAutomat_uzo
-            : ElectricaImages.ElAutomat;
+            ? ElectricaImages.FiderDifAutomat
+            : ElectricaImages.Automat;
 
     public override string ToString()
     {

@@ -163,7 +163,7 @@ namespace Prisarix.Electrica
         /// <summary>
         /// Возвращает объект изображения устройства
         /// </summary>
-        public override Enum Image => ElectricaImages.ElAutomatBox;
+        public override Enum Image => ElectricaImages.BoxWithAparats;
 
         #endregion Свойства
         #endregion

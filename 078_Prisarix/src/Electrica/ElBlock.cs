@@ -209,7 +209,7 @@ public sealed class ElBlock : AcadData, IDbSpecificationObject, IFiderBus, IPort
 
 	public override Enum Image {
 		get {
-			return ElectricaImages.battery;
+			return ElectricaImages.Block;
 		}
 	}
 

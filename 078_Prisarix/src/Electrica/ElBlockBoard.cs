@@ -307,6 +307,6 @@ namespace Prisarix.Electrica
 			get { return Db.DbDepth; }
 		}
 
-		public override Enum Image { get { return ElectricaImages.OpenedChamberBoardKZORU5EEM; } }
+		public override Enum Image { get { return ElectricaImages.BlockBoard; } }
 	}
 }

@@ -532,7 +532,7 @@ namespace Prisarix.Electrica
             }
         }
 
-        public override Enum Image => ElectricaImages.Board;
+        public override Enum Image => ElectricaImages.Shell;
 
         protected override double BoardSizeX
         {

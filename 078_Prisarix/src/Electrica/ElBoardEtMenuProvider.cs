@@ -82,7 +82,7 @@ public sealed class ElBoardEtMenuProvider : IContextMenuItemsProvider
     /// The phase-balance item appears only when at least three outgoing lines are single-phase;
     /// with two or fewer it is left out of the menu.
     /// </summary>
-    private bool IsAutoBalance => _board.OutFiders.Count((ICaeFider outFider) => outFider.PhaseCount == DbFider.PhaseCountEnum.SinglePhase) >= 3;
+    private bool IsAutoBalance => _board.OutFiders.Count((ICaeFider outFider) => outFider.PhaseCount == DbFider.PhaseCountEnum.ONE) >= 3;
 
     private void OnAutoPhaseLoadBalance(MenuItemClickEventArgs eventargs)
     {

@@ -390,7 +390,7 @@ namespace Prisarix.Electrica
             {
                 if (Db == null || Db.BoxAppointment == ElBoxAppointment.Tap)
                 {
-                    return ElectricaImages.TapSmoke32;
+                    return ElectricaImages.BoxWithAparats;
                 }
                 else
                 {

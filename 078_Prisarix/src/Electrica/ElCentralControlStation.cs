@@ -84,7 +84,7 @@ namespace Prisarix.Electrica
         {
             get
             {
-                return ElectricaImages.CAE_IMAGE_CENTRALKA;
+                return ElectricaImages.CenterControlStation;
             }
         }
 

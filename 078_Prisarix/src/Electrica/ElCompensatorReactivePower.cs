@@ -122,7 +122,7 @@ namespace Prisarix.Electrica
 		}
 		public override PhaseCountEnum ActualPoleCount() => PhaseCountEnum.THREE;
 
-		public override Enum Image => ElectricaImages.CompensatorReactivePower;
+		public override Enum Image => ElectricaImages.Compensator;
 
 		/// <summary>
 		/// Возвращает массив входящих в блок потребителей

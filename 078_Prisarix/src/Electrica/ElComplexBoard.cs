@@ -604,7 +604,7 @@ namespace Prisarix.Electrica
         {
             get
             {
-                return ElectricaImages.ELECTRIC_BOARD_LARGE;
+                return ElectricaImages.Shell;
             }
         }
 

@@ -71,7 +71,7 @@ namespace Prisarix.Electrica
 		/// The balance item is offered only when at least three outgoing feeders are single-phase;
 		/// with fewer there is nothing to spread across phases.
 		/// </summary>
-		private bool IsAutoBalance => _board.OutFiders.Count(outFider => outFider.PhaseCount == DbFider.PhaseCountEnum.Single) >= 3;
+		private bool IsAutoBalance => _board.OutFiders.Count(outFider => outFider.PhaseCount == DbFider.PhaseCountEnum.ONE) >= 3;
 
 		private void OnAutoPhaseLoadBalance(MenuItemClickEventArgs eventargs)
 		{

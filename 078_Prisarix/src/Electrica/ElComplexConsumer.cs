@@ -51,7 +51,7 @@ namespace Prisarix.Electrica
 		#region Свойства
 
 		#region Enum
-		public override Enum Image => ElectricaImages.AggregatedConsumer;
+		public override Enum Image => ElectricaImages.ComplexConsumer;
 		#endregion
 
 		#region Property

@@ -539,7 +539,7 @@ namespace Prisarix.Electrica
                     }
                     // A single-pole consumer takes only a concrete phase; setting undefined keeps
                     // the previous phase.
-                    if (ActualPoleCount() == PhaseCountEnum.PhaseCount1 && value != ElPhaseEnum.NotDefine)
+                    if (ActualPoleCount() == PhaseCountEnum.ONE && value != ElPhaseEnum.NotDefine)
                         _phaseVal = value;
                 }
                 else
@@ -564,7 +564,7 @@ namespace Prisarix.Electrica
                 // Every result other than one pole shows the two-phase text.
                 switch (ActualPoleCount())
                 {
-                    case PhaseCountEnum.PhaseCount1:
+                    case PhaseCountEnum.ONE:
                         return ElsLocalizationDictionary.Phase1.GetLocalizedString();
                     case PhaseCountEnum.PhaseCount2:
                         return ElsLocalizationDictionary.Phase2.GetLocalizedString();                    
@@ -604,7 +604,7 @@ namespace Prisarix.Electrica
                 {
                     // Data with an undefined phase is counted as multi-phase current, any fixed
                     // phase as single-phase.
-                    var phaseCount = PhaseCountEnum.PhaseCount1;
+                    var phaseCount = PhaseCountEnum.ONE;
                     if (data.Phase == ElPhaseEnum.NotDefine)
                     {
                         phaseCount = PhaseCountEnum.PhaseCount2;

@@ -169,12 +169,12 @@ public class ElConsumerDataWrp : IUserLoadingAssignment
                     return Phase;
                 }
 
-                if (te.PhaseCount == PhaseCountEnum.ThreePhase)
+                if (te.PhaseCount == PhaseCountEnum.THREE)
                 {
-                    return ElPhaseEnum.ThreePhase;
+                    return ElPhaseEnum.ABC;
                 }
 
-                if (Phase == ElPhaseEnum.ThreePhase)
+                if (Phase == ElPhaseEnum.ABC)
                 {
                     return ElPhaseEnum.PhaseAB;
                 }

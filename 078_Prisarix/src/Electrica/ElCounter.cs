@@ -70,7 +70,7 @@ public sealed class ElCounter : ElFiderGadget {
 	/// </summary>
 	[PropertyOrder(101)]
 	[Property(Text = ElsLocalizationDictionary.PHASES, Category = PlatformLocalizationDictionary.TECH_CHARACTERISTICS, ReadOnly = true)]
-	public DbFider.PhaseCountEnum PhaseCount => (Db as DbElControlMeasureDevice)?.PhaseCount ?? DbFider.PhaseCountEnum.PHASE_1;
+	public DbFider.PhaseCountEnum PhaseCount => (Db as DbElControlMeasureDevice)?.PhaseCount ?? DbFider.PhaseCountEnum.ONE;
 
 	/// <summary>
 	/// Номинальный ток расцепителя
@@ -126,10 +126,10 @@ public sealed class ElCounter : ElFiderGadget {
 				case MountPlace.SINGLE: {
 					// The cast returns null if the catalogue entry is not a
 					// DbElControlMeasureDevice, and the property access would then throw.
-					return (Db as DbElControlMeasureDevice).PhaseCount == DbFider.PhaseCountEnum.PHASE_1 ? 2 : 1;
+					return (Db as DbElControlMeasureDevice).PhaseCount == DbFider.PhaseCountEnum.ONE ? 2 : 1;
 				}
 				case MountPlace.DOUBLE:{
-					return (Db as DbElControlMeasureDevice).PhaseCount == DbFider.PhaseCountEnum.PHASE_1 ? 3 : 1;
+					return (Db as DbElControlMeasureDevice).PhaseCount == DbFider.PhaseCountEnum.ONE ? 3 : 1;
 				}
 				case MountPlace.OTHER: {
 					return 1;

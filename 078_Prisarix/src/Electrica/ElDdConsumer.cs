@@ -41,7 +41,7 @@ public sealed class ElDdConsumer : ElLoadingEq
     /// <value>
     ///   Образ объекта
     /// </value>
-    public override System.Enum Image => ElectricaImages.Consumer;
+    public override System.Enum Image => ElectricaImages.ComplexConsumer;
 
     /// <summary>
     ///   Обозначение потребителя
@@ -85,7 +85,7 @@ public sealed class ElDdConsumer : ElLoadingEq
   public override PhaseCountEnum ActualPoleCount()
   {
     // With no equipment linked, the default is three-phase.
-    return TechEquip is null ? PhaseCountEnum.ThreePhase : TechEquip.PhaseCount;
+    return TechEquip is null ? PhaseCountEnum.THREE : TechEquip.PhaseCount;
   }
 
     /// <summary>

@@ -51,7 +51,7 @@ namespace Prisarix.Electrica
         [Property(Text = PlatformLocalizationDictionary.Label, Category = PlatformLocalizationDictionary.CategoryMisc, ReadOnly = true)]
         public new string Label => base.Label;
 
-        public override Enum Image => ElectricaImages.elec_engine;
+        public override Enum Image => ElectricaImages.Engine;
 
 
         public override List<IConsumerData> GetConsumerData() 

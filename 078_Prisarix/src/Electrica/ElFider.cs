@@ -673,7 +673,7 @@ namespace Prisarix.Electrica
             {
                 // One-phase fiders use the single-phase maximum; all others use the three-phase
                 // maximum.
-                if (PhaseCount == PhaseCountEnum.One_PHASE)
+                if (PhaseCount == PhaseCountEnum.ONE)
                     return CalcResult.KzResult.Ikz_max_1.Ikz;
 
                 return CalcResult.KzResult.Ikz_max_3.Ikz;
@@ -685,7 +685,7 @@ namespace Prisarix.Electrica
         {
             get
             {
-                if (PhaseCount == PhaseCountEnum.One_PHASE)
+                if (PhaseCount == PhaseCountEnum.ONE)
                     return "-";
 
                 // Minimum and maximum are joined by a newline so the report cell shows them on two
@@ -703,7 +703,7 @@ namespace Prisarix.Electrica
         {
             get
             {
-                if (PhaseCount == PhaseCountEnum.One_PHASE)
+                if (PhaseCount == PhaseCountEnum.ONE)
                     return "-";
 
                 string result =
@@ -1120,7 +1120,7 @@ namespace Prisarix.Electrica
 
         public string RectTitle =>
             string.Format(ElsLocalizationDictionary.RectPropertyGridTitle.GetLocalizedString(),
-                          TitleName, PhaseCount == PhaseCountEnum.One_PHASE ? 1 : 3);
+                          TitleName, PhaseCount == PhaseCountEnum.ONE ? 1 : 3);
 
         public IImageSource ObjectImage => null;
 
@@ -1670,7 +1670,7 @@ namespace Prisarix.Electrica
 
                 //-------------- Заполнение потоков фазных линий
                 var res = new List<ElPhaseThread>();
-                if (this.PhaseVal == ElPhaseEnum.THREE_PHASES)
+                if (this.PhaseVal == ElPhaseEnum.ABC)
                 {
                     res.Add(new ElPhaseThread(acId, slaveAcId, ThreadLabel.A));
                     res.Add(new ElPhaseThread(acId, slaveAcId, ThreadLabel.B));
@@ -1927,7 +1927,7 @@ namespace Prisarix.Electrica
             {
                 var spShell = MainOwner as ISpShell;
                 if (spShell == null)
-                    return SpBuildingT11.NONE;
+                    return SpBuildingT11.NOT_SET;
 
                 return spShell.BuildingT11;
             }

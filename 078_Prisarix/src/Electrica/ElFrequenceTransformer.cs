@@ -64,7 +64,7 @@ namespace Prisarix.Electrica
         }
         public override Enum Image
         {
-            get { return ElectricaImages.ImgFreqTransform22; }
+            get { return ElectricaImages.FreqTransformer; }
         }
         public override string ToString()
         {
@@ -88,7 +88,7 @@ namespace Prisarix.Electrica
         public DbFider.PhaseCountEnum PhaseCount
         {
             // With no catalogue record the phase count reads as single phase.
-            get { return Db?.PhaseCount ?? DbFider.PhaseCountEnum.SinglePhase; }
+            get { return Db?.PhaseCount ?? DbFider.PhaseCountEnum.ONE; }
         }
 
 
@@ -117,7 +117,7 @@ namespace Prisarix.Electrica
                         // A single-phase converter on a two-phase feeder counts as 3 units in the
                         // bill of materials. Every other combination counts as 1. This line reads
                         // Db without a null check once a feeder is present.
-                        if (fider != null && fider.PhaseCount == DbFider.PhaseCountEnum.TwoPhase && Db.PhaseCount == DbFider.PhaseCountEnum.SinglePhase) return 3;
+                        if (fider != null && fider.PhaseCount == DbFider.PhaseCountEnum.TwoPhase && Db.PhaseCount == DbFider.PhaseCountEnum.ONE) return 3;
                         return 1;
                     default: return 1;
                 }

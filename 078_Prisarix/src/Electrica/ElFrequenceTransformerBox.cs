@@ -140,5 +140,5 @@ public sealed class ElFrequenceTransformerBox : ElSingleBox, IAdditionalCableObj
     }
 
 
-    public override Enum Image => ElectricaImages.FrequenceTransformer;
+    public override Enum Image => ElectricaImages.FreqTransformer;
 }

@@ -40,7 +40,7 @@ namespace Prisarix.Electrica
         [Property(Text = PlatformLocalizationDictionary.Label, Category = PlatformLocalizationDictionary.CategoryMisc, ReadOnly = true)]
         public new string Label => base.Label;
 
-        public override Enum Image => ElectricaImages.elec_heater;
+        public override Enum Image => ElectricaImages.Heater;
 
         public override List<IConsumerData> GetConsumerData()
         {

@@ -183,7 +183,7 @@ namespace Prisarix.Electrica
 
     public override Enum Image
     {
-      get { return ElectricaImages.LightingSmall; }
+      get { return ElectricaImages.Lighting; }
     }
 
     #region Расчёт

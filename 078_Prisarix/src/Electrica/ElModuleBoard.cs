@@ -239,6 +239,6 @@ namespace Prisarix.Electrica
 		protected override double BoardSizeY => Db.DbDepth;
 
 
-		public override Enum Image => ElectricaImages.ImgElMountingBoardI;
+		public override Enum Image => ElectricaImages.ModuleBoard;
 	}
 }

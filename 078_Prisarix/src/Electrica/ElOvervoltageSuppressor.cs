@@ -54,7 +54,7 @@ namespace Prisarix.Electrica
         }
         public override Enum Image
         {
-            get { return ElectricaImages.ImgOSPerenapr; }
+            get { return ElectricaImages.OvervoltageSuppressor; }
         }
         public override string ToString()
         {
@@ -90,7 +90,7 @@ namespace Prisarix.Electrica
         [Prisarix.Reflection.Property(Text = ElsLocalizationDictionary.Poles, Category = PlatformLocalizationDictionary.ClassifCat_Electricity, ReadOnly = true)]
         public ElPoleCountEnum PoleCount
         {
-            get { return Db?.PoleCount ?? ElPoleCountEnum.SinglePole; }
+            get { return Db?.PoleCount ?? ElPoleCountEnum.PC_1P; }
         }
 
         [PropertyOrder(200)]

@@ -243,7 +243,7 @@ namespace Prisarix.Electrica
 
         public override Enum Image
         {
-            get { return ElectricaImages.ElPanel; }
+            get { return ElectricaImages.PanelBoard; }
         }
 
         #endregion

@@ -247,7 +247,7 @@ namespace Prisarix.Electrica
 
         public override Enum Image
         {
-            get { return ElectricaImages.ElRail; }
+            get { return ElectricaImages.RailBoard; }
         }
     }
 }

@@ -58,7 +58,7 @@ namespace Prisarix.Electrica
         }
         public override Enum Image
         {
-            get { return ElectricaImages.ImgReactor1; }
+            get { return ElectricaImages.ResistReactor; }
         }
         public override string FiderGadgetCode
         {

@@ -86,7 +86,7 @@ namespace Prisarix.Electrica
             }
         }
 
-        public override Enum Image => ElectricaImages.Fuse;
+        public override Enum Image => ElectricaImages.SafeFuse;
         public override string FiderGadgetCode => "FU";
 
         [PropertyOrder(101)]

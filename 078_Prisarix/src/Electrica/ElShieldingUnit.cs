@@ -148,7 +148,7 @@ namespace Prisarix.Electrica
 
         public override Enum Image
         {
-            get { return ElectricaImages.CAE_IMAGE_SCHETCHIK_RASHODA_PERVICHNIKI_POTR; }
+            get { return ElectricaImages.MeasureDevice; }
         }
 
 

@@ -410,7 +410,7 @@ public class ElSingleBox : ScsVerticalCableObject, IFiderObject, IWireThreadObje
             if (fdr != null)
             {
                 // Three-phase feeders give A, B and C; other phase values give one thread.
-                if (fdr.PhaseVal == ElPhaseEnum.Three)
+                if (fdr.PhaseVal == ElPhaseEnum.ABC)
                 {
                     thrList.Add(new ElPhaseThread(parentId, masterId, ThreadLabel.A));
                     thrList.Add(new ElPhaseThread(parentId, masterId, ThreadLabel.B));

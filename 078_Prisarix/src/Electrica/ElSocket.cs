@@ -153,7 +153,7 @@ namespace Prisarix.Electrica
             sb.Append(GetMasterTooltip());
             return sb.ToString();
         }
-        public override Enum Image => ElectricaImages.StakerConsumer;
+        public override Enum Image => ElectricaImages.Socket;
 
         string IPortSlave.SlaveName => TitleName;
 

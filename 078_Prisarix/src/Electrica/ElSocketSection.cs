@@ -42,7 +42,7 @@ namespace Prisarix.Electrica
         /// </summary>
         public override Enum Image
         {
-            get => ElectricaImages.ELSOCKETSECTION;
+            get => ElectricaImages.SocketSection;
         }
 
         #region IStructureCompose Members

@@ -240,7 +240,7 @@ namespace Prisarix.Electrica
 
         public override Enum Image
         {
-            get { return ElectricaImages.ElBoard; }
+            get { return ElectricaImages.StandartBoard; }
         }
     }
 }

@@ -59,7 +59,7 @@ namespace Prisarix.Electrica
 
         bool IsSingleDevice => Fider?.MainAcadNodeOwner is ElSingleBox;
 
-        public override Enum Image => ElectricaImages.AutomaticSwitch;
+        public override Enum Image => ElectricaImages.Starter;
 
         public override string ToString()
         {

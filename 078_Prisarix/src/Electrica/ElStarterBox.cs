@@ -174,6 +174,6 @@ public sealed class ElStarterBox : ElSingleBox
 
     public override Enum Image
     {
-        get { return ElectricaImages.AutomatBox; }
+        get { return ElectricaImages.BoxWithControl; }
     }
 }

@@ -287,13 +287,13 @@ namespace Prisarix.Electrica
                 switch (slavesCount)
                 {
                     case 3:
-                        return ElectricaImages.Catridge_Shield1P_2x63A;
+                        return ElectricaImages.Switch2Section;
                     case 2:
-                        return ElectricaImages.Catridge_Shield1P_3x63A;
+                        return ElectricaImages.Switch3Section;
                     case 1:
-                        return ElectricaImages.Catridge_Shield1P_4x63A; //Пока что оставим эту иконку для одного слота.
+                        return ElectricaImages.Switch; //Пока что оставим эту иконку для одного слота.
                     default:
-                        return ElectricaImages.Catridge_Shield1P_4x63A;
+                        return ElectricaImages.Switch;
                 }
             }
         }

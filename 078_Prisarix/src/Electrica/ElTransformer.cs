@@ -91,7 +91,7 @@ namespace Prisarix.Electrica
             return builder.ToString();
         }
 
-        public override Enum Image => ElectricaImages.TransformerPedestal;
+        public override Enum Image => ElectricaImages.Transformer;
 
         /// <summary>
         /// Stored backing value for AdditionalCableLength; -1 stands for "no additional length".

@@ -82,7 +82,7 @@ namespace Prisarix.Electrica
         {
             get
             {
-                return ElectricaImages.CAE_IMAGE_MES_UPR;
+                return ElectricaImages.LocalControlStation;
             }
         }
 

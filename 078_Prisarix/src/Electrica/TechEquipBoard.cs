@@ -198,7 +198,7 @@ namespace Prisarix.Electrica
                 {
                     case BoardInputType.MAIN_BOARD:
                     case BoardInputType.MAIN_BOARD_TRANSFORM:
-                        return new List<Enum> { ElectricaImages.TeGroup };
+                        return new List<Enum> { ElectricaImages.Group };
                     case BoardInputType.SLAVE_BOARD:
                         return new List<Enum> { ElectricaImages.SlaveBoard };
                     default:

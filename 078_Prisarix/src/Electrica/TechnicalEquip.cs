@@ -235,7 +235,7 @@ namespace Prisarix.Electrica
 		{
 			// Read-only in practice. The empty setter lets import and serialization assign a value
 			// without error, and the phase count alone picks the voltage.
-			get => PhaseCount == PhaseCountEnum.OnePhase ? VoltageData.OnePhaseVoltage : VoltageData.ThreePhaseVoltage;
+			get => PhaseCount == PhaseCountEnum.ONE ? VoltageData.OnePhaseVoltage : VoltageData.ThreePhaseVoltage;
 			set { }
 		}
 
@@ -244,7 +244,7 @@ namespace Prisarix.Electrica
 		[Property(Text = ElsLocalizationDictionary.PhaseCount, Description = WireCommonLocalizationDictionary.PhaseCount, Category = ElsLocalizationDictionary.Technological)]
 		[ItemPropertySerializable]
 		[EvosProperty(typeof(EvosPhaseCountPropertySetter), false)]
-		public PhaseCountEnum PhaseCount { get; set; } = PhaseCountEnum.ThreePhase;
+		public PhaseCountEnum PhaseCount { get; set; } = PhaseCountEnum.THREE;
 
 		[PropertyOrder(204)]
 		[DynamicPropertyFilter(typeof(LoadingCategoryIsEngine))]
@@ -1141,10 +1141,10 @@ namespace Prisarix.Electrica
 						retval.Add(WireCommonImages.TechEquipIcon);
 						break;
 					case 1:
-						retval.Add(ElectricaImages.TEP_Icon);
+						retval.Add(ElectricaImages.TE);
 						break;
 					default:
-						retval.Add(ElectricaImages.TEPGroupIcon);
+						retval.Add(ElectricaImages.Group);
 						break;
 				}
 
@@ -1157,7 +1157,7 @@ namespace Prisarix.Electrica
 						retval.Add(ElectricaImages.Heater);
 						break;
 					case LoadingCategory.Complex:
-						retval.Add(ElectricaImages.ElComplex);
+						retval.Add(ElectricaImages.ComplexConsumer);
 						break;
 					case LoadingCategory.Board:
 						retval.Add(ElectricaImages.ElDdConsumer);

@@ -47,7 +47,7 @@ namespace Prisarix.Electrica
         protected override IDbObject EmptyDbRef() { return DbElKnifeSwitch.EmptyObjRef; }
         public override Enum Image
         {
-            get { return ElectricaImages.ImgKnifeSwitch2; }
+            get { return ElectricaImages.KnifeSwitch; }
         }
 
         /// <summary>
@@ -105,7 +105,7 @@ namespace Prisarix.Electrica
         public ElPoleCountEnum PoleCount
         {
             // With no catalogue record the switch reads as single pole.
-            get { return Db?.Poles ?? ElPoleCountEnum.SinglePole; }
+            get { return Db?.Poles ?? ElPoleCountEnum.PC_1P; }
         }
 
         [PropertyOrder(200)]

@@ -105,7 +105,7 @@ namespace Prisarix.Electrica.Module.CaseInstaller
             var root = new ElCaseNode(null)
             {
                 Text = PlatformLocalizationDictionary.KTypes.Localize(),
-                Image = ElectricaImages.CaseType
+                Image = ElectricaImages.Case
             };
 
             foreach (var item in GetShells(net))

@@ -65,10 +65,10 @@ public sealed class DbElAmperemeterGadget: DbObjectProvider
                     return 1;
                 
                 case MountPlace.LL:
-                    return amperemeter.PhaseCount == PhaseCountEnum.PHASE_1 ? 2 : 1;
+                    return amperemeter.PhaseCount == PhaseCountEnum.ONE ? 2 : 1;
                 
                 case MountPlace.LLL:
-                    return amperemeter.PhaseCount == PhaseCountEnum.PHASE_1 ? 3 : 1;
+                    return amperemeter.PhaseCount == PhaseCountEnum.ONE ? 3 : 1;
                 
                 default: 
                     return 1;

@@ -67,7 +67,7 @@ public sealed class DbElFreqTransformerGadget : DbObjectProvider
                     // one per phase; every other combination counts 1.
                     if (poleCount.PoleCount == PhaseCountEnum.DEUCE)
                     {
-                        if (transformer.PhaseCount == PhaseCountEnum.SINGLE)
+                        if (transformer.PhaseCount == PhaseCountEnum.ONE)
                         {
                             return 3;
                         }

@@ -89,7 +89,7 @@ public sealed class DbElUzoGadget : DbObjectProvider
                 if (fider is not null)
                 {
                     // On a single-phase feeder one device is enough whatever its poles.
-                    if (fider.PoleCount == PhaseCountEnum.SINGLE)
+                    if (fider.PoleCount == PhaseCountEnum.ONE)
                     {
                         return 1;
                     }

@@ -312,7 +312,7 @@ namespace Prisarix.Electrica.Calc.CalcChecks
             {
                 // Three-phase feeders use the three-phase maximum short-circuit current. All other
                 // phase counts use the single-phase value.
-                var currentKzMax = _fider.PhaseCount == DbFider.PhaseCountEnum.PhaseThree
+                var currentKzMax = _fider.PhaseCount == DbFider.PhaseCountEnum.THREE
                     ? calcResult.KzResult.Ikz_max_3.Ikz
                     : calcResult.KzResult.Ikz_max_1.Ikz;
                 chk.CurrentKzMax = currentKzMax;

@@ -94,7 +94,7 @@ public sealed class SchemaNetBuilder : ISchemaNetBuilder
             s += LocalizationManagerExtension.GetLocalizedString(ElsLocalizationDictionary.AcNews_10128) + "\n\n";
             s += LocalizationManagerExtension.GetLocalizedString(ElsLocalizationDictionary.AcNews_10129);
             CwPlatform.ResolveNotNull<IMessageBox>()
-                      .Show(s, LocalizationManagerExtension.GetLocalizedString(ElsLocalizationDictionary.AcNews_10130), MessageBoxButton.Ok,
+                      .Show(s, LocalizationManagerExtension.GetLocalizedString(ElsLocalizationDictionary.AcNews_10130), MessageBoxButton.OK,
                             MessageBoxImage.Warning);
             ClearTrains(elFider);
         }

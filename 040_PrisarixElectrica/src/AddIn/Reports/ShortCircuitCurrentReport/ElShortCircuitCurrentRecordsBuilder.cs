@@ -198,7 +198,7 @@ namespace Prisarix.Electrica.AddIn.Reports.ShortCircuitCurrentReport
 			}
 			else
 			{
-				if (fider.PhaseCount == DbFider.PhaseCountEnum.PhaseCount1)
+				if (fider.PhaseCount == DbFider.PhaseCountEnum.ONE)
 				{
 					arc.R1 = result.Ikz_min_1.Rarc.MakeArray();
 					arc.R0 = result.Ikz_min_1.Rarc.MakeArray();

@@ -142,7 +142,7 @@ namespace Prisarix.ObjectLib.ESN.Te
             if (setObjectOnPlanCount == 0 && notSetObjectOnPlanCount == 0)
             {
                 _messageBox.Show(ElsLocalizationDictionary.NoObjectsSelectedMessage.GetLocalizedString(),
-                    ElsLocalizationDictionary.TitleStatus.GetLocalizedString(), MessageBoxButton.Ok);
+                    ElsLocalizationDictionary.TitleStatus.GetLocalizedString(), MessageBoxButton.OK);
                 return;
             }
 
@@ -154,7 +154,7 @@ namespace Prisarix.ObjectLib.ESN.Te
                 message += ElsLocalizationDictionary.TotalResultMessageSuffix.GetLocalizedString();
             }
 
-            _messageBox.Show(message, ElsLocalizationDictionary.TitleStatus.GetLocalizedString(), MessageBoxButton.Ok);
+            _messageBox.Show(message, ElsLocalizationDictionary.TitleStatus.GetLocalizedString(), MessageBoxButton.OK);
         }
 
 

@@ -58,9 +58,9 @@ public sealed class AutoPhaseBoardBalancer : CwComponent, IAutoPhaseBoardBalance
             var solution = alg.Solve();
             // Heap order follows the starting list, so heap 0 is phase A, heap 1 is B and heap 2
             // is C.
-            SetPhaseToHeap(solution.Heaps[0], ElPhaseEnum.ELPHASE_A);
-            SetPhaseToHeap(solution.Heaps[1], ElPhaseEnum.ELPHASE_B);
-            SetPhaseToHeap(solution.Heaps[2], ElPhaseEnum.ELPHASE_C);
+            SetPhaseToHeap(solution.Heaps[0], ElPhaseEnum.A);
+            SetPhaseToHeap(solution.Heaps[1], ElPhaseEnum.B);
+            SetPhaseToHeap(solution.Heaps[2], ElPhaseEnum.C);
         }
 
         // Only the three-phase branch reaches this save; the single-phase branch saves inside its
@@ -125,13 +125,13 @@ public sealed class AutoPhaseBoardBalancer : CwComponent, IAutoPhaseBoardBalance
             double load;
             switch (outFider.PhaseVal)
             {
-                case ElPhaseEnum.ELPHASE_A:
+                case ElPhaseEnum.A:
                     load = dataPower.PhaseAPrp;
                     break;
-                case ElPhaseEnum.ELPHASE_B:
+                case ElPhaseEnum.B:
                     load = dataPower.PhaseBPrp;
                     break;
-                case ElPhaseEnum.ELPHASE_C:
+                case ElPhaseEnum.C:
                     load = dataPower.PhaseCPrp;
                     break;
                 // A feeder with no phase A, B or C is skipped, keeps its phase and is not
