@@ -20,6 +20,7 @@ using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using static Prisarix.OS;
 using Prisarix.Extensions;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica
 {
@@ -190,27 +191,27 @@ namespace Prisarix.Electrica
         {
             switch (fider.FiderFilling)
             {
-                case ObjectLib.ESN.Db.ElsEnums.ElFiderFillingEnum.None:
+                case ObjectLib.ESN.Db.ElsEnums.ElFiderFillingEnum.NONE:
                     return "-";
-                case ObjectLib.ESN.Db.ElsEnums.ElFiderFillingEnum.SafeAutomat:
+                case ObjectLib.ESN.Db.ElsEnums.ElFiderFillingEnum.AUTOMAT:
                     return fider.SafeAutomat.Db.DbName;
-                case ObjectLib.ESN.Db.ElsEnums.ElFiderFillingEnum.SafeAutomatUzo:
+                case ObjectLib.ESN.Db.ElsEnums.ElFiderFillingEnum.AUTOMAT_UZO:
                     return fider.SafeAutomat.Db.DbName + "/" + fider.Uzo.Db.DbName;
                 case ObjectLib.ESN.Db.ElsEnums.ElFiderFillingEnum.SafeAnomatStarter:
                     return fider.SafeAutomat.Db.DbName + "/" + fider.Starter.Db.DbName;
-                case ObjectLib.ESN.Db.ElsEnums.ElFiderFillingEnum.KnifeSwitch:
+                case ObjectLib.ESN.Db.ElsEnums.ElFiderFillingEnum.KNIFE:
                     return fider.KnifeSwitch.Db.DbName;
                 case ObjectLib.ESN.Db.ElsEnums.ElFiderFillingEnum.KnifeSwitchUzo:
                     return fider.KnifeSwitch.Db.DbName + "/" + fider.Uzo.Db.DbName;
                 case ObjectLib.ESN.Db.ElsEnums.ElFiderFillingEnum.KnifeSwitchFuse:
                     return fider.KnifeSwitch.Db.DbName + "/" + fider.SafeFuse.Db.DbName;
-                case ObjectLib.ESN.Db.ElsEnums.ElFiderFillingEnum.Fuze:
+                case ObjectLib.ESN.Db.ElsEnums.ElFiderFillingEnum.FUSE:
                     return fider.SafeFuse.Db.DbName;
-                case ObjectLib.ESN.Db.ElsEnums.ElFiderFillingEnum.Starter:
+                case ObjectLib.ESN.Db.ElsEnums.ElFiderFillingEnum.STARTER:
                     return fider.Starter.Db.DbName;
-                case ObjectLib.ESN.Db.ElsEnums.ElFiderFillingEnum.FrequenceTransformer:
+                case ObjectLib.ESN.Db.ElsEnums.ElFiderFillingEnum.FREQUENCY_TRANSFORMER:
                     return fider.FrequenceTransformer.Db.DbName;
-                case ObjectLib.ESN.Db.ElsEnums.ElFiderFillingEnum.Uzo:
+                case ObjectLib.ESN.Db.ElsEnums.ElFiderFillingEnum.UZO:
                     return fider.Uzo.Db.DbName;
                 case ObjectLib.ESN.Db.ElsEnums.ElFiderFillingEnum.KnifeSwitchStarter:
                     return fider.KnifeSwitch.Db.DbName + "/" + fider.Starter.Db.DbName;

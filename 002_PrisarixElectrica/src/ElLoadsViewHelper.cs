@@ -15,6 +15,7 @@ using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Utils;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica
 {

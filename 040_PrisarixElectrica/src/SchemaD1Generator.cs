@@ -23,6 +23,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica
 {
@@ -436,7 +437,7 @@ namespace Prisarix.Electrica
                 fiderColumn["TA_Model"].WidgetValue = db.DbName;
                 fiderColumn["TA_Series"].WidgetValue = db.DbSeries;
                 // Any phase count other than One is shown as three-phase.
-                fiderColumn["TA_Phase"].WidgetValue = db.PhaseCount == DbFider.PhaseCountEnum.One ? "1" : "3";
+                fiderColumn["TA_Phase"].WidgetValue = db.PhaseCount == DbFider.PhaseCountEnum.ONE ? "1" : "3";
                 fiderColumn["TA_Un"].WidgetValue = DoubleParser.ToString(db.DbVoltage);
             }
         }
@@ -560,7 +561,7 @@ namespace Prisarix.Electrica
             fiderColumn["PV_Model"].WidgetValue = counter.DbName;
             fiderColumn["PV_Series"].WidgetValue = counter.DbSeries;
             fiderColumn["PV_Grado"].WidgetValue = counter.AccuracyClass;
-            fiderColumn["PV_Phase"].WidgetValue = counter.PhaseCount == DbFider.PhaseCountEnum.One ? "1" : "3";
+            fiderColumn["PV_Phase"].WidgetValue = counter.PhaseCount == DbFider.PhaseCountEnum.ONE ? "1" : "3";
             fiderColumn["PV_Un"].WidgetValue = DoubleParser.ToString(counter.DbVoltage);
         }
 
@@ -621,10 +622,10 @@ namespace Prisarix.Electrica
             // mark is drawn.
             switch (fider.Fider.PhaseCount)
             {
-                case DbFider.PhaseCountEnum.One:
+                case DbFider.PhaseCountEnum.ONE:
                     inputFider.FiderLevel.PhaseLevel.BlockName = FiderOnePhase;
                     break;
-                case DbFider.PhaseCountEnum.Three:
+                case DbFider.PhaseCountEnum.THREE:
                     inputFider.FiderLevel.PhaseLevel.BlockName = FiderThreePhase;
                     break;
             }
@@ -682,10 +683,10 @@ namespace Prisarix.Electrica
 
             switch (fider.PhaseCount)
             {
-                case DbFider.PhaseCountEnum.One:
+                case DbFider.PhaseCountEnum.ONE:
                     sectionFider.FiderLevel.PhaseLevel.BlockName = FiderOnePhase;
                     break;
-                case DbFider.PhaseCountEnum.Three:
+                case DbFider.PhaseCountEnum.THREE:
                     sectionFider.FiderLevel.PhaseLevel.BlockName = FiderThreePhase;
                     break;
             }
@@ -775,10 +776,10 @@ namespace Prisarix.Electrica
 
             switch (fider.PhaseCount)
             {
-                case DbFider.PhaseCountEnum.One:
+                case DbFider.PhaseCountEnum.ONE:
                     columns[0].FiderLevel.PhaseLevel.BlockName = FiderOnePhase;
                     break;
-                case DbFider.PhaseCountEnum.Three:
+                case DbFider.PhaseCountEnum.THREE:
                     columns[0].FiderLevel.PhaseLevel.BlockName = FiderThreePhase;
                     break;
             }

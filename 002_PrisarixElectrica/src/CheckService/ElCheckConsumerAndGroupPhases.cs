@@ -6,6 +6,7 @@ using Prisarix.Electrica.Localization;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform.Localization;
 using System.Linq;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica.CheckService
 {
@@ -37,7 +38,7 @@ namespace Prisarix.Electrica.CheckService
 			// supply any consumer.
 			foreach (var fider in AcadNet.Nodes.OfType<ElFider>().Where(f => f.FiderType == DbFider.FiderTypeEnum.Line))
 			{
-				if (fider.PhaseCount == DbFider.PhaseCountEnum.Three)
+				if (fider.PhaseCount == DbFider.PhaseCountEnum.THREE)
 					continue;
 
 				foreach (var item in ((IPort)fider).Slaves)
@@ -63,7 +64,7 @@ namespace Prisarix.Electrica.CheckService
 		{
 			// On a feeder of fewer phases, a consumer needing three poles is an error; any other
 			// pole count passes.
-			if (consumer.ActualPoleCount() == DbFider.PhaseCountEnum.Three)
+			if (consumer.ActualPoleCount() == DbFider.PhaseCountEnum.THREE)
 			{
 				var errorObj = new CaeCheckErrorObj(string.Format(ElectricaCoreLocalizationDictionary.Группа__0__Шкафа__1__ИмеетМеньшееКоличествоПолюсовЧемПотребитель__2__.GetLocalizedString(), fider.TitleName, fider.MainAcadNodeOwner.TitleName, consumer.TitleName));
 				errorObj.AddErrorObj(fider);

@@ -8,6 +8,7 @@ using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils;
 using DynamicScsLib = Prisarix.Electrica.Localization.ElectricaCoreLocalizationDictionary;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica.CheckService;
 

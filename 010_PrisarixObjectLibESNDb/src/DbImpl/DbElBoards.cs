@@ -260,13 +260,13 @@ internal sealed class DbElInputBusBoardShellBanConverter : IDbConverter
         // The new records go into the general board table rather than this one, which only loses
         // rows.
         var boardTable = dataTypedSource.DataSource.DataTypedSources[typeof(DbElBoard)];
-        IProgressShower progressShower = CwPlatform.ResolveNotNull<IProgressShowerFactory>().CreateInstance(string.Format(ElsLocalizationDictionary.КонвертированиеШкафовАВР__0_.Localize(), ((IItem)dataTypedSource).Text), dataTypedSource.DataObjects.Count);
+        IProgressShower progressShower = CwPlatform.ResolveNotNull<IProgressShowerFactory>().CreateInstance(string.Format(ElsLocalizationDictionary.КонвертированиеШкафовАВР__0_.GetLocalizedString(), ((IItem)dataTypedSource).Text), dataTypedSource.DataObjects.Count);
         // Begin and end bracket the whole batch of additions and removals. No try/finally
         // surrounds Start, so an exception inside the delegate leaves the bracket open.
         dataTypedSource.DataSource.BeginUpdateTypedSources();
         progressShower.Start(delegate(IProgressState state)
         {
-            state.ProgressHeaderText = string.Format(ElsLocalizationDictionary.КонвертированиеШкафовАВР__0_.Localize(), ((IItem)dataTypedSource).Text);
+            state.ProgressHeaderText = string.Format(ElsLocalizationDictionary.КонвертированиеШкафовАВР__0_.GetLocalizedString(), ((IItem)dataTypedSource).Text);
             // The loop works on a copy because RemoveDataObject changes the live collection while
             // it is being walked.
             List<IDataObject> dataObjects = new List<IDataObject>();
@@ -326,7 +326,7 @@ internal sealed class DbElInputBusBoardShellBanConverter : IDbConverter
     {
         // Migrated boards are filed under the localized transfer-board category and are given the
         // ganged structure type, whatever the source held.
-        newBoard.UserCategory = ElsLocalizationDictionary.ШкафыАВР.Localize();
+        newBoard.UserCategory = ElsLocalizationDictionary.ШкафыАВР.GetLocalizedString();
         newBoard.StructureType = BoardStructureType.GANGED;
         newBoard.DbName = inputBoard.DbName;
         newBoard.DbSeries = inputBoard.DbSeries;

@@ -77,7 +77,7 @@ public sealed class DbElFider : DbObject, INotSpecExtraEquipment, IDbElFider
                 case DbFider.PhaseCountEnum.ONE:
                     nameTypeWire.Append(ElsLocalizationDictionary._1Ф_.GetLocalizedString());
                     break;
-                case DbFider.PhaseCountEnum.Three:
+                case DbFider.PhaseCountEnum.THREE:
                     nameTypeWire.Append(ElsLocalizationDictionary._3Ф_.GetLocalizedString());
                     break;
             }
@@ -166,7 +166,7 @@ public sealed class DbElFider : DbObject, INotSpecExtraEquipment, IDbElFider
             // "without equipment" text is returned instead of an empty string.
             if (string.IsNullOrEmpty(name.ToString()))
                 return ElsLocalizationDictionary.WithoutEquipment
-                    .Localize();
+                    .GetLocalizedString();
 
             return name.ToString();
         }
@@ -178,7 +178,7 @@ public sealed class DbElFider : DbObject, INotSpecExtraEquipment, IDbElFider
     /// The stored value only matters when no selected device supplies a pole count; it starts at
     /// Three to match the declared default.
     /// </summary>
-    private DbFider.PhaseCountEnum _phaseCount = DbFider.PhaseCountEnum.Three;
+    private DbFider.PhaseCountEnum _phaseCount = DbFider.PhaseCountEnum.THREE;
 
     /// <inheritdoc />
     [PropertyOrder(190)]
@@ -216,7 +216,7 @@ public sealed class DbElFider : DbObject, INotSpecExtraEquipment, IDbElFider
     {
         // Three is only the value placed in the out parameter when no device applies; callers
         // ignore it because the method then returns false.
-        phaseCount = DbFider.PhaseCountEnum.Three;
+        phaseCount = DbFider.PhaseCountEnum.THREE;
 
         if (IsSafeAutomat && _safeAutomat is not null)
         {

@@ -143,7 +143,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 					case DbFider.PhaseCountEnum.ONE:
 						str.Append(ElsLocalizationDictionary._1Ф_.GetLocalizedString());
 						break;
-					case DbFider.PhaseCountEnum.Three:
+					case DbFider.PhaseCountEnum.THREE:
 						str.Append(ElsLocalizationDictionary._3Ф_.GetLocalizedString());
 						break;
 				}
@@ -233,7 +233,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 			}
 		}
 
-		private DbFider.PhaseCountEnum _phaseCount = DbFider.PhaseCountEnum.Three;
+		private DbFider.PhaseCountEnum _phaseCount = DbFider.PhaseCountEnum.THREE;
 		[PropertyOrder(190)]
 		[DatabaseSerializable]
 		[Property(Text = WireCommonLocalizationDictionary.КоличествоФаз, Name = "PoleCount", Category = ElsLocalizationDictionary.СвойстваФидера)]

@@ -36,7 +36,7 @@ public sealed class DbElKnifeSwitch : DbElKnifeSwitchBase
     /// </summary>
     public override string GetDefaultShortName()
     {
-        return ElsLocalizationDictionary.Руб_к.Localize();
+        return ElsLocalizationDictionary.Руб_к.GetLocalizedString();
     }
 
     public override string FiderGadgetName

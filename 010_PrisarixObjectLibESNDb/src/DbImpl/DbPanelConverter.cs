@@ -4,6 +4,7 @@ using Prisarix.Data;
 using Prisarix.ObjectLib.ESN.Db.Model;
 using Prisarix.ObjectLib.ESN.Db.Panel;
 using Prisarix.ObjectLib.WireCommon.Db;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl;
 

@@ -14,6 +14,7 @@ using Prisarix.SCS;
 using Prisarix.SP130;
 using Prisarix.Utils;
 using Prisarix.Studio.Tree;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica.Calc
 {

@@ -82,7 +82,7 @@ namespace Prisarix.RTM
                 {
                     double[] recordValArr = GetValList(record);
                     _interpoliator.Initialize(_kiArr, recordValArr);
-                    _interpoliator.Mode = Studio.Interpolation.InterpolationMode.Spline;
+                    _interpoliator.Mode = Studio.Interpolation.InterpolationMode.Linear;
                     result = _interpoliator.CalcValue(arg.Ki);
                 }
 
@@ -131,12 +131,12 @@ namespace Prisarix.RTM
 
             var valArr1 = GetValList(predRecord);
             _interpoliator.Initialize(_kiArr, valArr1);
-            _interpoliator.Mode = Studio.Interpolation.InterpolationMode.Spline;
+            _interpoliator.Mode = Studio.Interpolation.InterpolationMode.Linear;
             var val1 = _interpoliator.CalcValue(arg.Ki);
 
             var valArr2 = GetValList(nextRecord);
             _interpoliator.Initialize(_kiArr, valArr2);
-            _interpoliator.Mode = Studio.Interpolation.InterpolationMode.Spline;
+            _interpoliator.Mode = Studio.Interpolation.InterpolationMode.Linear;
             var val2 = _interpoliator.CalcValue(arg.Ki);
 
             // With two points the spline reduces to a straight line. For example, Neff 5 between
@@ -145,7 +145,7 @@ namespace Prisarix.RTM
             var valArr = new double[2] { val1, val2 };
 
             _interpoliator.Initialize(predNeffArr, valArr);
-            _interpoliator.Mode = Studio.Interpolation.InterpolationMode.Spline;
+            _interpoliator.Mode = Studio.Interpolation.InterpolationMode.Linear;
             return _interpoliator.CalcValue(arg.Neff);
         }
 
@@ -207,7 +207,7 @@ namespace Prisarix.RTM
         {
             double[] valArr = GetValList(maxRecord);
             _interpoliator.Initialize(_kiArr, valArr);
-            _interpoliator.Mode = Studio.Interpolation.InterpolationMode.Spline;
+            _interpoliator.Mode = Studio.Interpolation.InterpolationMode.Linear;
             return _interpoliator.CalcValue(ki);
         }
 

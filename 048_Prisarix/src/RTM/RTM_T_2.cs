@@ -68,7 +68,7 @@ public class RTM_T_2 : ArgValTable<T_2Arg, double, T_2Record>, IElectricalRecord
             {
                 var recordValArr = GetValList(record);
                 _interpoliator.Initialize(_kiArr, recordValArr);
-                _interpoliator.Mode = Studio.Interpolation.InterpolationMode.Spline;
+                _interpoliator.Mode = Studio.Interpolation.InterpolationMode.Linear;
                 result = _interpoliator.CalcValue(arg.Ki);
             }
 
@@ -113,12 +113,12 @@ public class RTM_T_2 : ArgValTable<T_2Arg, double, T_2Record>, IElectricalRecord
 
         var valArr1 = GetValList(predRecord);
         _interpoliator.Initialize(_kiArr, valArr1);
-        _interpoliator.Mode = Studio.Interpolation.InterpolationMode.Spline;
+        _interpoliator.Mode = Studio.Interpolation.InterpolationMode.Linear;
         var val1 = _interpoliator.CalcValue(arg.Ki);
 
         var valArr2 = GetValList(nextRecord);
         _interpoliator.Initialize(_kiArr, valArr2);
-        _interpoliator.Mode = Studio.Interpolation.InterpolationMode.Spline;
+        _interpoliator.Mode = Studio.Interpolation.InterpolationMode.Linear;
         var val2 = _interpoliator.CalcValue(arg.Ki);
 
         // Two points give straight-line interpolation. For example, Neff 15 between rows 10 and 20
@@ -127,7 +127,7 @@ public class RTM_T_2 : ArgValTable<T_2Arg, double, T_2Record>, IElectricalRecord
         var valArr = new double[2] { val1, val2 };
 
         _interpoliator.Initialize(predNeffArr, valArr);
-        _interpoliator.Mode = Studio.Interpolation.InterpolationMode.Spline;
+        _interpoliator.Mode = Studio.Interpolation.InterpolationMode.Linear;
         return _interpoliator.CalcValue(arg.Neff);
     }
 
@@ -187,7 +187,7 @@ public class RTM_T_2 : ArgValTable<T_2Arg, double, T_2Record>, IElectricalRecord
     {
         double[] valArr = GetValList(maxRecord);
         _interpoliator.Initialize(_kiArr, valArr);
-        _interpoliator.Mode = Studio.Interpolation.InterpolationMode.Spline;
+        _interpoliator.Mode = Studio.Interpolation.InterpolationMode.Linear;
         return _interpoliator.CalcValue(ki);
     }
 

@@ -34,12 +34,12 @@ public abstract class RangeDoubleTable<R> : ArgValTable<double, double, R>, IRan
         _interpoliator.Initialize(Args.ToArray(), Values.ToArray());
         if (IsInterpolate)
         {
-            _interpoliator.Mode = InterpolationMode.Spline;
+            _interpoliator.Mode = InterpolationMode.Linear;
             return _interpoliator.CalcValue(argument);
         }
         else
         {
-            _interpoliator.Mode = InterpolationMode.Step;
+            _interpoliator.Mode = InterpolationMode.StepMin;
             return _interpoliator.CalcValue(argument);
         }
     }

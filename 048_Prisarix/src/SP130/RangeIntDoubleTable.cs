@@ -36,12 +36,12 @@ public abstract class RangeIntDoubleTable<R> : ArgValTable<int, double, R>, IRan
         _interpolation.Initialize(dlist.ToArray(), Values.ToArray());
         if (IsInterpolate)
         {
-            _interpolation.Mode = InterpolationMode.Spline;
+            _interpolation.Mode = InterpolationMode.Linear;
             return _interpolation.CalcValue(argument);
         }
         else
         {
-            _interpolation.Mode = InterpolationMode.Step;
+            _interpolation.Mode = InterpolationMode.StepMin;
             return _interpolation.CalcValue(argument);
         }
     }

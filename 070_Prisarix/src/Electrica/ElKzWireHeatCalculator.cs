@@ -5,6 +5,7 @@ using Prisarix.CAE;
 using Prisarix.Extensions;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Utils;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica;
 

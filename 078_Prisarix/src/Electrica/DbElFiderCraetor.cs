@@ -11,6 +11,7 @@ using Prisarix.ObjectLib.ESN.Db.DbImpl;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Toolware;
 using Prisarix.Utils;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 // ReSharper disable once CheckNamespace
 namespace Prisarix.Electrica {

@@ -12,6 +12,7 @@ using Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets;
 using Prisarix.ObjectLib.WireCommon.Db.DbFider;
 using Prisarix.Reflection;
 using Prisarix.Utils;
+using Prisarix.Platform.Localization;
 
 namespace Prisarix.Electrica
 {

@@ -19,6 +19,7 @@ using Prisarix.Platform.Localization;
 using System.Drawing.Design;
 using System.Text;
 using Prisarix.Utils;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica
 {

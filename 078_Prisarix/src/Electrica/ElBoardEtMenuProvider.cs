@@ -12,6 +12,7 @@ using Prisarix.ObjectLib.WireCommon.EtModel;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Tree;
 using Prisarix.CAE.Localization;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica;
 

@@ -14,6 +14,7 @@ using Prisarix.ObjectLib.WireCommon.EtModel;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Tree;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica
 {

@@ -129,7 +129,7 @@ namespace Prisarix.Electrica
 
                 // With no listed devices the name falls back to the localized automat-fider text.
                 if (String.IsNullOrEmpty(currentFillingBuilder.ToString()))
-                    return ElsLocalizationDictionary.AutomatFider.Localize();
+                    return ElsLocalizationDictionary.AutomatFider.GetLocalizedString();
 
                 return currentFillingBuilder.ToString();
             }

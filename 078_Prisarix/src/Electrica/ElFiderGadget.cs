@@ -23,6 +23,7 @@ using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Reflection;
 using BoM = Prisarix.CAE.Model.BoM;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica
 {
@@ -335,9 +336,9 @@ namespace Prisarix.Electrica
         /// </summary>
         protected double CalculateCountByPhaseCount(ElPoleCountEnum dbPoleCount)
         {
-            if (Fider.PhaseCount == DbFider.PhaseCountEnum.One)
+            if (Fider.PhaseCount == DbFider.PhaseCountEnum.ONE)
                 return 1;
-            if (Fider.PhaseCount == DbFider.PhaseCountEnum.Three)
+            if (Fider.PhaseCount == DbFider.PhaseCountEnum.THREE)
             {
                 switch (dbPoleCount)
                 {

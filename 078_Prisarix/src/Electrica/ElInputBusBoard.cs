@@ -15,6 +15,7 @@ using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica
 {

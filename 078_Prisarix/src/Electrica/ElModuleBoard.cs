@@ -26,6 +26,7 @@ using Prisarix.Studio.DocCore;
 using Prisarix.Utils;
 
 using PropertyAttribute = Prisarix.Reflection.PropertyAttribute;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica
 {

@@ -27,6 +27,7 @@ using Prisarix.Reflection;
 using Prisarix.Studio.Tree;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.ObjectLib.ESN.Db.Panel;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica
 {

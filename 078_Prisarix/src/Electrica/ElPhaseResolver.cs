@@ -1,3 +1,4 @@
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 namespace Prisarix.Electrica
 {
     using Prisarix.CAE.IFaces;

@@ -21,6 +21,7 @@ using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 
 using LocalizationManager = Prisarix.Platform.Localization.LocalizationManager;
+using Prisarix.Platform.Localization;
 
 namespace Prisarix.Electrica
 {

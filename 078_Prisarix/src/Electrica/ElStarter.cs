@@ -17,6 +17,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.ObjectLib.ESN.Equipment.Fiders.PropertyVisible;
 using ElsEnums = Prisarix.ObjectLib.ESN.Db.ElsEnums;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica
 {

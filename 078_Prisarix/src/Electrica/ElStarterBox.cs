@@ -11,6 +11,7 @@ using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.Reflection;
 using System.ComponentModel;
 using SystemUI = System.Drawing.Design;
+using Prisarix.Platform.Localization;
 
 namespace Prisarix.Electrica;
 

@@ -561,7 +561,7 @@ namespace Prisarix.Electrica
 
 
         public override string Category
-            => ElsLocalizationDictionary.ElectricalCabinet.Localize();
+            => ElsLocalizationDictionary.ElectricalCabinet.GetLocalizedString();
 
         private bool HasMasterObj
         {

@@ -14,6 +14,7 @@ using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS;
 using Prisarix.Utils;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 // ReSharper disable once CheckNamespace
 namespace Prisarix.Electrica {

@@ -4,6 +4,7 @@ using Prisarix.CAE;
 using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Studio.Reflection;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica
 {

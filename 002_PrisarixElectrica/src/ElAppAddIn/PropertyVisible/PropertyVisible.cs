@@ -10,6 +10,7 @@ using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Electrica.Calc.Localization;
 using Prisarix.Platform;
 using Prisarix.Studio.Localization;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 #nullable disable
 
@@ -306,7 +307,7 @@ public class PropertyVisible
                     ElFiderFillingEnum.AlphaPush => (_fiderProvider.EsnFider?.SafeAutomat?.Db?.IsHeatR ?? false) &&
                                                     ((IFiderTypeProvider)_fiderProvider.EsnFider).FiderType ==
                                                     DbFider.FiderTypeEnum.OUTPUT_FIDER,
-                ElFiderFillingEnum.KnifeSwitch => false,
+                ElFiderFillingEnum.KNIFE => false,
                 ElFiderFillingEnum.HighVoltageBreaker => false,
                 ElFiderFillingEnum.VacuumBreaker => false,
                 ElFiderFillingEnum.GasBreaker => false,

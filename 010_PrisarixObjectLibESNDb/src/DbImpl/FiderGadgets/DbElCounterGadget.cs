@@ -13,6 +13,7 @@ using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Utils;
 using System;
 using System.ComponentModel;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets {
     /// <summary>
@@ -93,9 +94,9 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets {
                     case MountPlace.LL:
                         // Any phase count other than One gives 1 here, so multi-phase meters are
                         // not counted twice.
-                        return counter.PhaseCount == DbFider.PhaseCountEnum.One ? 2 : 1;
+                        return counter.PhaseCount == DbFider.PhaseCountEnum.ONE ? 2 : 1;
                     case MountPlace.LLL:
-                        return counter.PhaseCount == DbFider.PhaseCountEnum.One ? 3 : 1;
+                        return counter.PhaseCount == DbFider.PhaseCountEnum.ONE ? 3 : 1;
                     default:
                         // Unknown mount places fall back to a single rated current.
                         return 1;

@@ -13,6 +13,7 @@ using System.ComponentModel;
 using Prisarix.ObjectLib.ESN.Db.Model.FiderGadgets;
 using static Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets.PropertyVisible.PropertyVisible;
 using Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets.PropertyVisible;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets {
     /// <summary>
@@ -115,12 +116,12 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets {
                     case MountPlace.N:
                         return 1;
                     case MountPlace.LL:
-                        if (transformer.PhaseCount == DbFider.PhaseCountEnum.One)
+                        if (transformer.PhaseCount == DbFider.PhaseCountEnum.ONE)
                             return 2;
                         else
                             return 1;
                     case MountPlace.LLL:
-                        if (transformer.PhaseCount == DbFider.PhaseCountEnum.One)
+                        if (transformer.PhaseCount == DbFider.PhaseCountEnum.ONE)
                             return 3;
                         else
                             return 1;

@@ -15,6 +15,7 @@ using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS;
 using ElsEnums = Prisarix.ObjectLib.ESN.Db.ElsEnums;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica.Calc.CalcChecks
 {
@@ -93,11 +94,11 @@ namespace Prisarix.Electrica.Calc.CalcChecks
             // adds its checks in a fixed order. A check that returns null adds nothing.
             if (_fider.IsSafeAutomat)
             {
-                var currentCheck = GetCurrentCheck(ElsEnums.ElFiderFillingEnum.SafeAutomat);
+                var currentCheck = GetCurrentCheck(ElsEnums.ElFiderFillingEnum.AUTOMAT);
                 if (currentCheck != null)
                     checkContainer.Children.Add(currentCheck);
 
-                var startCurrentCheck = GetStartCurrentCheck(ElsEnums.ElFiderFillingEnum.SafeAutomat);
+                var startCurrentCheck = GetStartCurrentCheck(ElsEnums.ElFiderFillingEnum.AUTOMAT);
                 if (startCurrentCheck != null)
                     checkContainer.Children.Add(startCurrentCheck);
 
@@ -106,83 +107,83 @@ namespace Prisarix.Electrica.Calc.CalcChecks
                 // resistance) for the breaker. The residual-current check below still runs.
                 if (_fider.FiderType != DbFider.FiderTypeEnum.FailureProtect)
                 {
-                    var minKzCheck = GetMinKzCheck(ElsEnums.ElFiderFillingEnum.SafeAutomat);
+                    var minKzCheck = GetMinKzCheck(ElsEnums.ElFiderFillingEnum.AUTOMAT);
                     if (minKzCheck != null)
                         checkContainer.Children.Add(minKzCheck);
 
-                    var maxKzCheck = GetMaxKzCheck(ElsEnums.ElFiderFillingEnum.SafeAutomat);
+                    var maxKzCheck = GetMaxKzCheck(ElsEnums.ElFiderFillingEnum.AUTOMAT);
                     if (maxKzCheck != null)
                         checkContainer.Children.Add(maxKzCheck);
 
-                    var dynResCheck = GetDynResCheck(ElsEnums.ElFiderFillingEnum.SafeAutomat);
+                    var dynResCheck = GetDynResCheck(ElsEnums.ElFiderFillingEnum.AUTOMAT);
                     if (dynResCheck != null)
                         checkContainer.Children.Add(dynResCheck);
                 }
 
-                leakICheck = GetLeakICheck(ElsEnums.ElFiderFillingEnum.SafeAutomat);
+                leakICheck = GetLeakICheck(ElsEnums.ElFiderFillingEnum.AUTOMAT);
                 if (leakICheck != null)
                     checkContainer.Children.Add(leakICheck);
             }
 
             if (_fider.IsKnifeSwitch)
             {
-                var nominalCurrentCheck = GetNominalCurrentCheck(ElsEnums.ElFiderFillingEnum.KnifeSwitch);
+                var nominalCurrentCheck = GetNominalCurrentCheck(ElsEnums.ElFiderFillingEnum.KNIFE);
                 if (nominalCurrentCheck != null)
                     checkContainer.Children.Add(nominalCurrentCheck);
 
-                var dynResCheck = GetDynResCheck(ElsEnums.ElFiderFillingEnum.KnifeSwitch);
+                var dynResCheck = GetDynResCheck(ElsEnums.ElFiderFillingEnum.KNIFE);
                 if (dynResCheck != null)
                     checkContainer.Children.Add(dynResCheck);
             }
 
             if (_fider.IsUzdp)
             {
-                var nominalCurrentCheck = GetNominalCurrentCheck(ElsEnums.ElFiderFillingEnum.Uzdp);
+                var nominalCurrentCheck = GetNominalCurrentCheck(ElsEnums.ElFiderFillingEnum.UZDP);
                 if (nominalCurrentCheck != null)
                     checkContainer.Children.Add(nominalCurrentCheck);
 
-                var dynResCheck = GetDynResCheck(ElsEnums.ElFiderFillingEnum.Uzdp);
+                var dynResCheck = GetDynResCheck(ElsEnums.ElFiderFillingEnum.UZDP);
                 if (dynResCheck != null)
                     checkContainer.Children.Add(dynResCheck);
             }
 
             if (_fider.IsSafeFuse)
             {
-                var currentCheck = GetCurrentCheck(ElsEnums.ElFiderFillingEnum.SafeFuse);
+                var currentCheck = GetCurrentCheck(ElsEnums.ElFiderFillingEnum.FUSE);
                 if (currentCheck != null)
                     checkContainer.Children.Add(currentCheck);
 
-                var maxKzCheck = GetMaxKzCheck(ElsEnums.ElFiderFillingEnum.SafeFuse);
+                var maxKzCheck = GetMaxKzCheck(ElsEnums.ElFiderFillingEnum.FUSE);
                 if (maxKzCheck != null)
                     checkContainer.Children.Add(maxKzCheck);
             }
 
             if (_fider.IsUzo)
             {
-                var nominalCurrentCheck = GetNominalCurrentCheck(ElsEnums.ElFiderFillingEnum.Uzo);
+                var nominalCurrentCheck = GetNominalCurrentCheck(ElsEnums.ElFiderFillingEnum.UZO);
                 if (nominalCurrentCheck != null)
                     checkContainer.Children.Add(nominalCurrentCheck);
 
 
-                var leakICheck = GetLeakICheck(ElsEnums.ElFiderFillingEnum.Uzo);
+                var leakICheck = GetLeakICheck(ElsEnums.ElFiderFillingEnum.UZO);
                 if (leakICheck != null)
                     checkContainer.Children.Add(leakICheck);
             }
 
             if (_fider.IsStarter)
             {
-                var nominalCurrentCheck = GetNominalCurrentCheck(ElsEnums.ElFiderFillingEnum.Starter);
+                var nominalCurrentCheck = GetNominalCurrentCheck(ElsEnums.ElFiderFillingEnum.STARTER);
                 if (nominalCurrentCheck != null)
                     checkContainer.Children.Add(nominalCurrentCheck);
 
-                var startCurrentCheck = GetStarterCurrentCheck(ElsEnums.ElFiderFillingEnum.Starter);
+                var startCurrentCheck = GetStarterCurrentCheck(ElsEnums.ElFiderFillingEnum.STARTER);
                 if (startCurrentCheck != null)
                     checkContainer.Children.Add(startCurrentCheck);
             }
 
             if (_fider.IsFrequenceTransformer)
             {
-                var ElFreqTransPowerCheck = GetFreqTransPowerCheck(ElsEnums.ElFiderFillingEnum.FrequenceTransformer);
+                var ElFreqTransPowerCheck = GetFreqTransPowerCheck(ElsEnums.ElFiderFillingEnum.FREQUENCY_TRANSFORMER);
                 if (ElFreqTransPowerCheck != null)
                     checkContainer.Children.Add(ElFreqTransPowerCheck);
             }
@@ -203,7 +204,7 @@ namespace Prisarix.Electrica.Calc.CalcChecks
             };
             switch (aprType)
             {
-                case ElsEnums.ElFiderFillingEnum.SafeAutomat:
+                case ElsEnums.ElFiderFillingEnum.AUTOMAT:
                     if (_fider.SafeAutomat == null)
                         return null;
                     // The current check applies only to breakers with a thermal (heat) release. A
@@ -219,7 +220,7 @@ namespace Prisarix.Electrica.Calc.CalcChecks
 
                 // A fuse is always checked against the installed current. No device-data condition
                 // applies here.
-                case ElsEnums.ElFiderFillingEnum.SafeFuse:
+                case ElsEnums.ElFiderFillingEnum.FUSE:
                     chk.CurrentInst = _fider.InstCurrent;
                     chk.Current = calcResult.Icalc;
                     chk.Kst = _fider.ShellKst;
@@ -240,7 +241,7 @@ namespace Prisarix.Electrica.Calc.CalcChecks
                 ObjName = _fiderName,
             };
 
-            if (aprType == ElsEnums.ElFiderFillingEnum.SafeAutomat)
+            if (aprType == ElsEnums.ElFiderFillingEnum.AUTOMAT)
             {
                 if (!_fider.IsReleaseBreaker) return null;
                 // Skips the start check when the start current does not exceed the working
@@ -274,7 +275,7 @@ namespace Prisarix.Electrica.Calc.CalcChecks
         public ElMinKzCheck GetMinKzCheck(ElsEnums.ElFiderFillingEnum aprType)
         {
             var calcResult = _calcResult as ScsPwCalcResult;
-            if (aprType == ElsEnums.ElFiderFillingEnum.SafeAutomat)
+            if (aprType == ElsEnums.ElFiderFillingEnum.AUTOMAT)
             {
                 if (!_fider.IsReleaseBreaker) return null;
 
@@ -308,7 +309,7 @@ namespace Prisarix.Electrica.Calc.CalcChecks
             {
                 ObjName = _fiderName,
             };
-            if (aprType == ElsEnums.ElFiderFillingEnum.SafeAutomat || aprType == ElsEnums.ElFiderFillingEnum.SafeFuse)
+            if (aprType == ElsEnums.ElFiderFillingEnum.AUTOMAT || aprType == ElsEnums.ElFiderFillingEnum.FUSE)
             {
                 // Three-phase feeders use the three-phase maximum short-circuit current. All other
                 // phase counts use the single-phase value.
@@ -335,9 +336,9 @@ namespace Prisarix.Electrica.Calc.CalcChecks
             // types return null.
             switch (aprType)
             {
-                case ElsEnums.ElFiderFillingEnum.SafeAutomat:
-                case ElsEnums.ElFiderFillingEnum.KnifeSwitch:
-                case ElsEnums.ElFiderFillingEnum.Uzdp:
+                case ElsEnums.ElFiderFillingEnum.AUTOMAT:
+                case ElsEnums.ElFiderFillingEnum.KNIFE:
+                case ElsEnums.ElFiderFillingEnum.UZDP:
                     chk.Icm = _fider.DynSafeResistance;
                     chk.IShock = calcResult.KzResult.Ishock;
                     chk.Check();
@@ -358,31 +359,31 @@ namespace Prisarix.Electrica.Calc.CalcChecks
             {
                 // The SafeAutomat case is never reached from DoFiderChecks, because breakers get
                 // GetCurrentCheck instead.
-                case ElsEnums.ElFiderFillingEnum.SafeAutomat:
+                case ElsEnums.ElFiderFillingEnum.AUTOMAT:
                     chk.CurrentNominal = _fider.SafeAutomat.Db.NominalCur;
                     chk.Current = calcResult.Icalc;
                     chk.Check();
                     return chk;
 
-                case ElsEnums.ElFiderFillingEnum.KnifeSwitch:
+                case ElsEnums.ElFiderFillingEnum.KNIFE:
                     chk.CurrentNominal = _fider.KnifeSwitch.Db.DbNominalCur;
                     chk.Current = calcResult.Icalc;
                     chk.Check();
                     return chk;
 
-                case ElsEnums.ElFiderFillingEnum.Uzdp:
+                case ElsEnums.ElFiderFillingEnum.UZDP:
                     chk.CurrentNominal = _fider.Uzdp.Db.DbNominalCur;
                     chk.Current = calcResult.Icalc;
                     chk.Check();
                     return chk;
 
-                case ElsEnums.ElFiderFillingEnum.Uzo:
+                case ElsEnums.ElFiderFillingEnum.UZO:
                     chk.CurrentNominal = _fider.Uzo.Db.DbNominalCur;
                     chk.Current = calcResult.Icalc;
                     chk.Check();
                     return chk;
 
-                case ElsEnums.ElFiderFillingEnum.Starter:
+                case ElsEnums.ElFiderFillingEnum.STARTER:
                     chk.CurrentNominal = _fider.Starter.Db.DbNominalCur;
                     chk.Current = calcResult.Icalc;
                     chk.Check();
@@ -395,7 +396,7 @@ namespace Prisarix.Electrica.Calc.CalcChecks
         public ElStarterCheck GetStarterCurrentCheck(ElsEnums.ElFiderFillingEnum aprType)
         {
             var calcResult = _calcResult as ScsPwCalcResult;
-            if (aprType == ElsEnums.ElFiderFillingEnum.Starter)
+            if (aprType == ElsEnums.ElFiderFillingEnum.STARTER)
             {
                 // The starter range check runs only for the Elleds device type, because it uses
                 // that device's fault-current bounds.
@@ -421,7 +422,7 @@ namespace Prisarix.Electrica.Calc.CalcChecks
             {
                 ObjName = _fiderName,
             };
-            if (aprType == ElsEnums.ElFiderFillingEnum.FrequenceTransformer)
+            if (aprType == ElsEnums.ElFiderFillingEnum.FREQUENCY_TRANSFORMER)
             {
                 chk.Pn = _fider.FrequenceTransformer.Db.DbPower;
                 chk.Pr = calcResult.Pinst;
@@ -438,11 +439,11 @@ namespace Prisarix.Electrica.Calc.CalcChecks
             var chk = new ElLeakICheck();
             switch (aprType)
             {
-                case ElsEnums.ElFiderFillingEnum.SafeAutomat:
-                case ElsEnums.ElFiderFillingEnum.Uzo:
+                case ElsEnums.ElFiderFillingEnum.AUTOMAT:
+                case ElsEnums.ElFiderFillingEnum.UZO:
                     // A breaker gets the leakage check only when it has a built-in
                     // residual-current device. A separate Uzo is always checked.
-                    if (aprType == ElsEnums.ElFiderFillingEnum.SafeAutomat && !_fider.SafeAutomat.Db.HasUzo)
+                    if (aprType == ElsEnums.ElFiderFillingEnum.AUTOMAT && !_fider.SafeAutomat.Db.HasUzo)
                         return null;
                     chk.LeakI = calcResult.LeakI;
                     chk.DeltaI = _fider.InstUzoCurrent;

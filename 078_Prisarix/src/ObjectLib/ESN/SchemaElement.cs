@@ -10,6 +10,7 @@ using Prisarix.Extensions;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Reflection;
 using Prisarix.SCS;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.ObjectLib.ESN;
 

@@ -29,7 +29,7 @@ namespace Prisarix.Electrica.Calc.ProjectSettings.PropertyVisible
 			{
 				get
 				{
-					return _cable.RestrictCablesTypeCable == Prisarix.SCS.ScsRestrictionCablesInCanalEnum.ByNumber;
+					return _cable.RestrictCablesTypeCable == Prisarix.SCS.ScsRestrictionCablesInCanalEnum.BY_NUMBER;
 				}
 			}
 		}
@@ -50,7 +50,7 @@ namespace Prisarix.Electrica.Calc.ProjectSettings.PropertyVisible
 			{
 				get
 				{
-					return _container.RestrictCablesTypeTube == Prisarix.SCS.ScsRestrictionCablesInCanalEnum.ByNumber;
+					return _container.RestrictCablesTypeTube == Prisarix.SCS.ScsRestrictionCablesInCanalEnum.BY_NUMBER;
 				}
 			}
 		}

@@ -391,7 +391,7 @@ using Prisarix.Electrica;
 
             // Single-phase equipment always has a working neutral, whatever its HasWorkN flag
             // says.
-            if (TechEquip.PhaseCount == DbFider.PhaseCountEnum.One)
+            if (TechEquip.PhaseCount == DbFider.PhaseCountEnum.ONE)
             {
                 return true;
             }

@@ -1,6 +1,7 @@
 using Prisarix.Electrica;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.WireCommon.Db;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.ObjectLib.ESN.Te.PropertyVisible
 {
@@ -229,7 +230,7 @@ namespace Prisarix.ObjectLib.ESN.Te.PropertyVisible
             /// Only three-phase, non-board loads show these properties; a single-phase or board
             /// load hides them.
             /// </summary>
-            public bool Visible => _equip.PhaseCount == DbFider.PhaseCountEnum.Three && _equip.LoadCategory != LoadingCategory.Board;
+            public bool Visible => _equip.PhaseCount == DbFider.PhaseCountEnum.THREE && _equip.LoadCategory != LoadingCategory.Board;
         }
 
         public sealed class PurposeWorkModeIsReserve : IFilterPropertyProvider

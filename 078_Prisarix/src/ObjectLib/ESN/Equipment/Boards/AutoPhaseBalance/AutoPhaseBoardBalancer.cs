@@ -41,7 +41,7 @@ public sealed class AutoPhaseBoardBalancer : CwComponent, IAutoPhaseBoardBalance
 
         // A single-phase supply has only one phase to give, so every single-phase outgoing feeder
         // copies the supply's phase and no balancing is done.
-        if (masterFider.PhaseCount == WireCommon.Db.DbFider.PhaseCountEnum.ONE_PHASE_ENUM)
+        if (masterFider.PhaseCount == WireCommon.Db.DbFider.PhaseCountEnum.ONE)
         {
             AutoBalanceOnePhase(board, masterFider);
             return;
@@ -72,7 +72,7 @@ public sealed class AutoPhaseBoardBalancer : CwComponent, IAutoPhaseBoardBalance
     {
         var onePhaseFiders = board.OutFiders
             .OfType<IElFider>()
-            .Where(fider => fider.PhaseCount == WireCommon.Db.DbFider.PhaseCountEnum.ONE_PHASE_ENUM)
+            .Where(fider => fider.PhaseCount == WireCommon.Db.DbFider.PhaseCountEnum.ONE)
             .ToList();
         
         foreach (var onePhaseFider in onePhaseFiders)
@@ -112,7 +112,7 @@ public sealed class AutoPhaseBoardBalancer : CwComponent, IAutoPhaseBoardBalance
         var isTechEmergencyMode = IsTechEmergencyMode(masterFider);
         var onePhaseFiders = board.OutFiders
             .OfType<IElFider>()
-            .Where(fider => { return fider.PhaseCount == WireCommon.Db.DbFider.PhaseCountEnum.ONE_PHASE_ENUM; })
+            .Where(fider => { return fider.PhaseCount == WireCommon.Db.DbFider.PhaseCountEnum.ONE; })
             .ToList();
         var onePhaseFidersLengths = new List<BalancerFiderItem>();
         foreach (var outFider in onePhaseFiders)
