@@ -112,8 +112,8 @@ namespace Prisarix.Electrica.Calc.LightCalcPM
 
             var photometry = new LpmLightingPhotometry(
                 lighting.Db.CurvePm,
-                lighting.Db.TotalFlux(),
-                lighting.Db.TotalFlux(isEmergency: true));
+                lighting.Db.TotalFlux(false),
+                lighting.Db.TotalFlux(true));
 
             return new LpmLightingSnapshot(
                 data.GetLightingPosition(lighting),
@@ -127,11 +127,11 @@ namespace Prisarix.Electrica.Calc.LightCalcPM
         private static LpmLightingModes GetModes(LpmInputData data, ElLighting lighting)
         {
             var result = LpmLightingModes.None;
-            if (data.IsActive(lighting))
+            if (data.IsActive(lighting, false))
             {
                 result |= LpmLightingModes.Normal;
             }
-            if (data.IsActive(lighting, isEmergency: true))
+            if (data.IsActive(lighting, true))
             {
                 result |= LpmLightingModes.Emergency;
             }
