@@ -8,6 +8,7 @@ using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils;
 using DynamicScsLib = Prisarix.Electrica.Localization.ElectricaCoreLocalizationDictionary;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica.CheckService;
 
@@ -36,7 +37,7 @@ public sealed class ElCheckPhaseConformity : CaeBaseCheck
             // Cabinets without inputs are skipped entirely and counted neither way.
             if (shell.InputFiders.Count != 0)
             {
-                var phCount = DbFider.PhaseCountEnum.Single;
+                var phCount = DbFider.PhaseCountEnum.ONE;
                 var inputFiders = shell.InputFiders;
                 foreach (var fider in inputFiders)
                 {

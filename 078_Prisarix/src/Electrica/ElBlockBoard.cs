@@ -19,6 +19,7 @@ using Prisarix.Platform.Localization;
 using System.Drawing.Design;
 using System.Text;
 using Prisarix.Utils;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica
 {
@@ -307,6 +308,6 @@ namespace Prisarix.Electrica
 			get { return Db.DbDepth; }
 		}
 
-		public override Enum Image { get { return ElectricaImages.OpenedChamberBoardKZORU5EEM; } }
+		public override Enum Image { get { return ElectricaImages.BlockBoard; } }
 	}
 }

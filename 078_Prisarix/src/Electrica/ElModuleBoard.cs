@@ -26,6 +26,7 @@ using Prisarix.Studio.DocCore;
 using Prisarix.Utils;
 
 using PropertyAttribute = Prisarix.Reflection.PropertyAttribute;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica
 {
@@ -239,6 +240,6 @@ namespace Prisarix.Electrica
 		protected override double BoardSizeY => Db.DbDepth;
 
 
-		public override Enum Image => ElectricaImages.ImgElMountingBoardI;
+		public override Enum Image => ElectricaImages.ModuleBoard;
 	}
 }

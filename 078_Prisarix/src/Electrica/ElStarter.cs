@@ -17,6 +17,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.ObjectLib.ESN.Equipment.Fiders.PropertyVisible;
 using ElsEnums = Prisarix.ObjectLib.ESN.Db.ElsEnums;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica
 {
@@ -59,7 +60,7 @@ namespace Prisarix.Electrica
 
         bool IsSingleDevice => Fider?.MainAcadNodeOwner is ElSingleBox;
 
-        public override Enum Image => ElectricaImages.AutomaticSwitch;
+        public override Enum Image => ElectricaImages.Starter;
 
         public override string ToString()
         {

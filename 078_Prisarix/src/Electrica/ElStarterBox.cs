@@ -11,6 +11,7 @@ using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.Reflection;
 using System.ComponentModel;
 using SystemUI = System.Drawing.Design;
+using Prisarix.Platform.Localization;
 
 namespace Prisarix.Electrica;
 
@@ -174,6 +175,6 @@ public sealed class ElStarterBox : ElSingleBox
 
     public override Enum Image
     {
-        get { return ElectricaImages.AutomatBox; }
+        get { return ElectricaImages.BoxWithControl; }
     }
 }

@@ -10,6 +10,7 @@ using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform.Localization;
 using Prisarix.SCS;
 using Prisarix.Utils;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.Electrica.AddIn.Reports.ShortCircuitCurrentReport
 {
@@ -198,7 +199,7 @@ namespace Prisarix.Electrica.AddIn.Reports.ShortCircuitCurrentReport
 			}
 			else
 			{
-				if (fider.PhaseCount == DbFider.PhaseCountEnum.PhaseCount1)
+				if (fider.PhaseCount == DbFider.PhaseCountEnum.ONE)
 				{
 					arc.R1 = result.Ikz_min_1.Rarc.MakeArray();
 					arc.R0 = result.Ikz_min_1.Rarc.MakeArray();

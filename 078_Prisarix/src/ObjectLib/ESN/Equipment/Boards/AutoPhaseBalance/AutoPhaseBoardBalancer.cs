@@ -41,7 +41,7 @@ public sealed class AutoPhaseBoardBalancer : CwComponent, IAutoPhaseBoardBalance
 
         // A single-phase supply has only one phase to give, so every single-phase outgoing feeder
         // copies the supply's phase and no balancing is done.
-        if (masterFider.PhaseCount == WireCommon.Db.DbFider.PhaseCountEnum.ONE_PHASE_ENUM)
+        if (masterFider.PhaseCount == WireCommon.Db.DbFider.PhaseCountEnum.ONE)
         {
             AutoBalanceOnePhase(board, masterFider);
             return;
@@ -58,9 +58,9 @@ public sealed class AutoPhaseBoardBalancer : CwComponent, IAutoPhaseBoardBalance
             var solution = alg.Solve();
             // Heap order follows the starting list, so heap 0 is phase A, heap 1 is B and heap 2
             // is C.
-            SetPhaseToHeap(solution.Heaps[0], ElPhaseEnum.ELPHASE_A);
-            SetPhaseToHeap(solution.Heaps[1], ElPhaseEnum.ELPHASE_B);
-            SetPhaseToHeap(solution.Heaps[2], ElPhaseEnum.ELPHASE_C);
+            SetPhaseToHeap(solution.Heaps[0], ElPhaseEnum.A);
+            SetPhaseToHeap(solution.Heaps[1], ElPhaseEnum.B);
+            SetPhaseToHeap(solution.Heaps[2], ElPhaseEnum.C);
         }
 
         // Only the three-phase branch reaches this save; the single-phase branch saves inside its
@@ -72,7 +72,7 @@ public sealed class AutoPhaseBoardBalancer : CwComponent, IAutoPhaseBoardBalance
     {
         var onePhaseFiders = board.OutFiders
             .OfType<IElFider>()
-            .Where(fider => fider.PhaseCount == WireCommon.Db.DbFider.PhaseCountEnum.ONE_PHASE_ENUM)
+            .Where(fider => fider.PhaseCount == WireCommon.Db.DbFider.PhaseCountEnum.ONE)
             .ToList();
         
         foreach (var onePhaseFider in onePhaseFiders)
@@ -112,7 +112,7 @@ public sealed class AutoPhaseBoardBalancer : CwComponent, IAutoPhaseBoardBalance
         var isTechEmergencyMode = IsTechEmergencyMode(masterFider);
         var onePhaseFiders = board.OutFiders
             .OfType<IElFider>()
-            .Where(fider => { return fider.PhaseCount == WireCommon.Db.DbFider.PhaseCountEnum.ONE_PHASE_ENUM; })
+            .Where(fider => { return fider.PhaseCount == WireCommon.Db.DbFider.PhaseCountEnum.ONE; })
             .ToList();
         var onePhaseFidersLengths = new List<BalancerFiderItem>();
         foreach (var outFider in onePhaseFiders)
@@ -125,13 +125,13 @@ public sealed class AutoPhaseBoardBalancer : CwComponent, IAutoPhaseBoardBalance
             double load;
             switch (outFider.PhaseVal)
             {
-                case ElPhaseEnum.ELPHASE_A:
+                case ElPhaseEnum.A:
                     load = dataPower.PhaseAPrp;
                     break;
-                case ElPhaseEnum.ELPHASE_B:
+                case ElPhaseEnum.B:
                     load = dataPower.PhaseBPrp;
                     break;
-                case ElPhaseEnum.ELPHASE_C:
+                case ElPhaseEnum.C:
                     load = dataPower.PhaseCPrp;
                     break;
                 // A feeder with no phase A, B or C is skipped, keeps its phase and is not
