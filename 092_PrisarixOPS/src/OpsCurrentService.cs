@@ -78,7 +78,7 @@ public sealed class OpsCurrentService : IOpsCurrentService
 			// In Sum mode only power outputs add to the device's own totals; the other outputs are
 			// still calculated and saved per socket, and the annunciator maximums stand in for
 			// them below.
-			if (currentConsumer != null && currentConsumer.CurrentCalcMode == CurrentCalcMode.Sum && !isPowerSocket)
+			if (currentConsumer != null && currentConsumer.CurrentCalcMode == CurrentCalcMode.ByMaxLoad && !isPowerSocket)
 				continue;
 			ialarmSum += localК * ownerSlotSocket.Ialarm;
 			istandBySum += localК * ownerSlotSocket.IstandBy;
@@ -89,8 +89,8 @@ public sealed class OpsCurrentService : IOpsCurrentService
 
 		if (currentConsumer != null)
 		{
-			currentControlDevice.Ialarm += currentConsumer.CurrentCalcMode == CurrentCalcMode.Sum ? currentConsumer.MaxFireCurrentOfAnnunciator : currentConsumer.Idevice;
-			currentControlDevice.IstandBy += currentConsumer.CurrentCalcMode == CurrentCalcMode.Sum ? currentConsumer.MaxDutyCurrentOfAnnunciator : currentConsumer.Idevice;
+			currentControlDevice.Ialarm += currentConsumer.CurrentCalcMode == CurrentCalcMode.ByMaxLoad ? currentConsumer.MaxFireCurrentOfAnnunciator : currentConsumer.Idevice;
+			currentControlDevice.IstandBy += currentConsumer.CurrentCalcMode == CurrentCalcMode.ByMaxLoad ? currentConsumer.MaxDutyCurrentOfAnnunciator : currentConsumer.Idevice;
 		}
 
 		if (reservePowerSupply != null)
@@ -221,7 +221,7 @@ public sealed class OpsCurrentService : IOpsCurrentService
 		// its K overwritten.
 		if (IsSwitch(masterSocket)
 		    || currentConsumer != null
-		    && currentConsumer.CurrentCalcMode == CurrentCalcMode.Sum
+		    && currentConsumer.CurrentCalcMode == CurrentCalcMode.ByMaxLoad
 		    && !IsPowerSocket(masterSocket))
 			return;
 

@@ -37,5 +37,9 @@ namespace Prisarix.OPS.Enums
         Sender,
         Reveicer,
         Receiver = Reveicer,
+
+        // The sending block under the other names the callers use.
+        Emitter = Sender,
+        Transmitter = Sender,
     }
 }

@@ -220,7 +220,7 @@ namespace Prisarix.OPS.Impl.Devices
         [Property(Name = "IsReadOnlyCurrentCapacity", Visible = false)]
         public bool IsReadOnlyCurrentCapacity
             =>
-                (BatteryDbId != 0 && BatteryConnectType != OpsBatteryConnectType.Manually) ||
+                (BatteryDbId != 0 && BatteryConnectType != OpsBatteryConnectType.NotSpecified) ||
                 (DbId != 0 &&
                  (Db.DeviceType == DbOpsReservePowerSupplyType.Charger || Db.DeviceType == DbOpsReservePowerSupplyType.UPS));
 
@@ -250,9 +250,9 @@ namespace Prisarix.OPS.Impl.Devices
 
                 switch (BatteryConnectType)
                 {
-                    case OpsBatteryConnectType.Manually:
+                    case OpsBatteryConnectType.NotSpecified:
                         return IsReadOnlyCurrentCapacity ? Db.BatteryCapacity : _currentCapacity;
-                    case OpsBatteryConnectType.Series:
+                    case OpsBatteryConnectType.Serial:
                         // In series the battery capacity is multiplied by the count. Example: 2
                         // batteries of 7 give 14.
                         return BatteryCount * Batteries.Db.Capacity;

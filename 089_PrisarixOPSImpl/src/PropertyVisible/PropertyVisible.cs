@@ -167,7 +167,7 @@ namespace Prisarix.OPS.Impl.PropertyVisible
 			/// The enum member is spelled with a Cyrillic first letter; retyping it with a Latin C
 			/// will not compile.
 			/// </summary>
-			public bool Visible => _supply.BatteryConnectType == OpsBatteryConnectType.Сombination;
+			public bool Visible => _supply.BatteryConnectType == OpsBatteryConnectType.Combination;
 		}
 
 		public sealed class LinkTypeIsInterface : IFilterPropertyProvider

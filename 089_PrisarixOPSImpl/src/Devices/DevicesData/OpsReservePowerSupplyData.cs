@@ -195,15 +195,15 @@ namespace Prisarix.OPS.Impl.Devices.DevicesData
 
         switch (BatteryConnectType)
         {
-          case OpsBatteryConnectType.None:
+          case OpsBatteryConnectType.NotSpecified:
             return IsReadOnlyCurrentCapacity ? Db.BatteryCapacity : _currentCapacity;
-          case OpsBatteryConnectType.ParallelCombination:
+          case OpsBatteryConnectType.Parallel:
             // With parallel wiring, capacities add up: 4 batteries of 7 Ah give 28 Ah.
             return BatteryCount * Batteries.Db.Capacity;
-          case OpsBatteryConnectType.SequentialCombination:
+          case OpsBatteryConnectType.Serial:
             // With serial wiring only the voltage grows, so capacity stays that of one battery.
             return Batteries.Db.Capacity;
-          case OpsBatteryConnectType.SequentialAndParallelCombination:
+          case OpsBatteryConnectType.Combination:
             // With the serial-parallel wiring, capacity is parallel strings times one battery's
             // capacity; a string count of 0 falls back to a single battery, so 3 strings of 7 Ah
             // give 21 Ah and 0 strings give 7 Ah.

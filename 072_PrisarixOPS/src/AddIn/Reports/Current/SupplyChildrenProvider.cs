@@ -142,10 +142,10 @@ public sealed class SupplyChildrenProvider : IChildProvider
             consumer,
             1,
             GetDeviceName(consumer),
-            consumer.CurrentCalcMode == CurrentCalcMode.Normal
+            consumer.CurrentCalcMode == CurrentCalcMode.ByMaxLoad
                 ? consumer.MaxFireCurrentOfAnnunciator
                 : consumer.Idevice,
-            consumer.CurrentCalcMode == CurrentCalcMode.Normal
+            consumer.CurrentCalcMode == CurrentCalcMode.ByMaxLoad
                 ? consumer.MaxDutyCurrentOfAnnunciator
                 : consumer.Idevice);
         return res;

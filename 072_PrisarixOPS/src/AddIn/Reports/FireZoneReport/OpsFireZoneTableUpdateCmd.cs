@@ -252,7 +252,7 @@ namespace Prisarix.OPS.AddIn.Reports.FireZoneReport
                 var res = new List<OpsFireZoneTableRecord>();
                 // Floor, algorithm and room data come from the first room part that installs
                 // sensors, even if later parts differ.
-                var roomPart = FireZone.RoomZoneParts.FirstOrDefault(r => r.Algorithm != OpsFpInstallAlgorithms.NotInstall);
+                var roomPart = FireZone.RoomZoneParts.FirstOrDefault(r => r.Algorithm != OpsFpInstallAlgorithms.AlgorithmNo);
               
 
                 if (roomPart == null) 
@@ -260,7 +260,7 @@ namespace Prisarix.OPS.AddIn.Reports.FireZoneReport
                     return res;
                 }  
 
-                if (roomPart.Algorithm == OpsFpInstallAlgorithms.NotInstall) 
+                if (roomPart.Algorithm == OpsFpInstallAlgorithms.AlgorithmNo) 
                 {
                     return res;
                 }
