@@ -31,7 +31,7 @@ public sealed class DbColorGraphicConverter : IDbConverter
                 // Each entity is rebuilt with a new EntityColor made from the old RGB values,
                 // keeping its IsByLayer flag and mesh, so only the colour representation changes.
                 var newEntities = dbGraphic.GraphicView.Entities.Select(entity => new {entity, isByLayer = entity.Color.IsByLayer})
-                    .Select(a => new {a.entity, oldColor = a.entity.Color.Color })
+                    .Select(a => new {a, oldColor = a.entity.Color.Color })
                     .Select(a => new {a, newColor = new EntityColor(a.oldColor.R, a.oldColor.G, a.oldColor.B)  {IsByLayer = a.a.isByLayer }})
                     .Select(a => new ShellEntity(a.a.a.entity.Mesh, a.newColor))
                     .ToList();

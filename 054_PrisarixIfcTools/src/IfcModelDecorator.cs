@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
+using System.Linq;
 
 #region ◄ Using ►
 using Xbim.Ifc;
@@ -358,11 +359,11 @@ namespace Prisarix.IfcTools {
 		public IIfcDirection CreateDirection(Point3d point) {
 			// The cache is keyed by coordinates, so equal directions share one entity; the entity
 			// is created only on a miss.
-			var entity = _directionsCache3D[point];
+			var entity = _directionsCache3D[new Point3D(point.X, point.Y, point.Z)];
 			if (entity == null) {
 				entity = InstanceFactory.Direction(x => { });
 				entity.SetXYZ(point.X, point.Y, point.Z);
-				_directionsCache3D.Add(point, entity);
+				_directionsCache3D.Add(new Point3D(point.X, point.Y, point.Z), entity);
 			}
 			return entity;
 		}
@@ -402,11 +403,11 @@ namespace Prisarix.IfcTools {
 		public IIfcCartesianPoint CreatePoint(Point3d point) {
 			// Equal coordinates return the same point entity, so one point can be referenced by
 			// many geometry items.
-			var entity = _pointsCache3D[point];
+			var entity = _pointsCache3D[new Point3D(point.X, point.Y, point.Z)];
 			if (entity == null) {
 				entity = InstanceFactory.CartesianPoint(x => { });
 				entity.SetXYZ(point.X, point.Y, point.Z);
-				_pointsCache3D.Add(point, entity);
+				_pointsCache3D.Add(new Point3D(point.X, point.Y, point.Z), entity);
 			}
 			return entity;
 		}

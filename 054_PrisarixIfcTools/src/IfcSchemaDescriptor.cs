@@ -34,8 +34,8 @@ internal static class IfcSchemaDescriptors
                 typeof(IfcBuildingElementProxy4),
                 typeof(IfcFlowSegment4),
                 "TypesSettings.Ifc4.xml"),
-            [IfcSupportVersions.Ifc2x3] = new(
-                IfcSupportVersions.Ifc2x3,
+            [IfcSupportVersions.Ifc2X3] = new(
+                IfcSupportVersions.Ifc2X3,
                 XbimSchemaVersion.Ifc2X3,
                 typeof(IfcBuildingElementProxy2x3),
                 typeof(IfcFlowSegment2x3),

@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using Prisarix.CAE.Project.Ifc;
 using Xbim.Common;
 
 namespace Prisarix.IfcTools
@@ -13,7 +14,7 @@ namespace Prisarix.IfcTools
 
         public void ApplySpecialType(IIfcModelDecorator model, Type specialType, Xbim.Ifc4.Interfaces.IIfcObject ifcObject)
         {
-            _ifcSpecialTypeRegistry.Register(model, specialType, ifcObject);
+            _ifcSpecialTypeRegistry.Register(model, IfcProductTypeInfo.From(specialType), ifcObject);
         }
 
         /// <summary>
@@ -37,7 +38,7 @@ namespace Prisarix.IfcTools
 
             // Parsing ignores case, so "sensor" and "SENSOR" both match; an unknown name leaves
             // the property unchanged without an error.
-            if (Enum.TryParse(enumType, enumValueName, ignoreCase: true, out object value))
+            if (TryParseEnum(enumType, enumValueName, out object value))
             {
                 property.SetValue(ifcObject, value);
             }
@@ -46,6 +47,26 @@ namespace Prisarix.IfcTools
         public void Clear()
         {
             _ifcSpecialTypeRegistry.Clear();
+        }
+
+        /// <summary>
+        /// Enum.TryParse(Type, string, bool, out object) of newer .NET: the name is matched ignoring
+        /// case; false for a null, empty or unknown name.
+        /// </summary>
+        private static bool TryParseEnum(Type enumType, string name, out object value)
+        {
+            value = null;
+            if (string.IsNullOrWhiteSpace(name))
+                return false;
+            try
+            {
+                value = Enum.Parse(enumType, name, true);
+                return true;
+            }
+            catch (ArgumentException)
+            {
+                return false;
+            }
         }
 
         private static PropertyInfo FindProperty(Type type, string propertyName)

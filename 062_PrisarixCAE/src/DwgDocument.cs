@@ -188,7 +188,7 @@ namespace Prisarix.CAE
 					try
 					{
 						_engProjectService.LockProjectDocs();
-						if (_engProjectService.GetPaperData(Path, ref paperData) == ErrCode.BaseOkay)	// Success
+						if (_engProjectService.GetPaperData(Path, out paperData) == ErrCode.BaseOkay)	// Success
 						{
 							paperData.PaperName = _paperName;						
 
@@ -237,7 +237,7 @@ namespace Prisarix.CAE
 					{
 						// Same locked read-modify-write as PaperName, changing only PaperScale.
 						_engProjectService.LockProjectDocs();
-						if (_engProjectService.GetPaperData(Path, ref paperData) == ErrCode.BaseOkay)	// Success
+						if (_engProjectService.GetPaperData(Path, out paperData) == ErrCode.BaseOkay)	// Success
 						{
 							paperData.PaperScale = _paperScale;
 							
@@ -287,7 +287,7 @@ namespace Prisarix.CAE
 					try
 					{
 						_engProjectService.LockProjectDocs();
-						if (_engProjectService.GetPaperData(Path, ref paperData) == ErrCode.BaseOkay)	// Success
+						if (_engProjectService.GetPaperData(Path, out paperData) == ErrCode.BaseOkay)	// Success
 						{
 							paperData.AcadUnit = _acadScale;
 
@@ -337,7 +337,7 @@ namespace Prisarix.CAE
 			PaperData paperData = default;
 			// Fields are assigned directly, bypassing the setters, so nothing is written back and
 			// the positive check on AcadScale does not apply.
-			if (_engProjectService.GetPaperData(Path, ref paperData) == ErrCode.BaseOkay)
+			if (_engProjectService.GetPaperData(Path, out paperData) == ErrCode.BaseOkay)
 			{
 				_acadScale = paperData.AcadUnit;				
 				_paperScale = paperData.PaperScale;
@@ -367,7 +367,7 @@ namespace Prisarix.CAE
 			// stored record are kept.
 			PaperData paperData = default;
 			// Успешное получение данных
-			if (_engProjectService.GetPaperData(Path, ref paperData) == ErrCode.BaseOkay)
+			if (_engProjectService.GetPaperData(Path, out paperData) == ErrCode.BaseOkay)
 			{
 				paperData.AcadUnit = _acadScale;				
 				paperData.PaperScale = _paperScale;

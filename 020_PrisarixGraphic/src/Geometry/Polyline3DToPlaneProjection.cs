@@ -1,3 +1,4 @@
+using System.Linq;
 using Prisarix.Utils.Geometry3d;
 
 namespace Prisarix.Graphic.Geometry;

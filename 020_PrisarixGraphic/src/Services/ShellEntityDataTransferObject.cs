@@ -25,6 +25,6 @@ public sealed class ShellEntityDataTransferObject
 
 	public IShellEntity ToShellEntity()
 	{
-		return new ShellEntity( new Mesh( Verticies, Faces ), Color );
+		return new ShellEntity( new EntityGraphics.Mesh( Verticies, Faces ), Color );
 	}
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Prisarix.Extensions;
 
 namespace Prisarix.Graphic.TriangulatedMesh;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Prisarix.Extensions;
 using Prisarix.Graphic.EntityGraphics;
 using Prisarix.Utils.Point3d;
 

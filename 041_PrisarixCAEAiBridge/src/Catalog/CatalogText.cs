@@ -28,7 +28,9 @@ public static class CatalogText {
     /// The words a phrase breaks into, each stemmed and folded.
     public static ImmutableArray<string> Words(string text) =>
         (text ?? string.Empty)
-        .Split(' ', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries)
+        .Split(' ')
+        .Select(word => word.Trim())
+        .Where(word => word.Length > 0)
         .Select(word => Fold(Stem(word.ToUpperInvariant())))
         .ToImmutableArray();
 

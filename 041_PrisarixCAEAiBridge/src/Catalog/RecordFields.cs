@@ -38,7 +38,7 @@ public sealed class RecordFields
         var builder = ImmutableArray.CreateBuilder<Field>();
         foreach (ICatalogField catalogField in catalog.FieldsOf(table))
         {
-            var kind = FieldKind.Of(catalogField.Type);
+            var kind = FieldKind.For(catalogField.Type);
             if (kind == null) continue;
             builder.Add(new Field(catalogField, kind));
         }

@@ -28,7 +28,7 @@ namespace Prisarix.IfcTools.TypesConfiguration
                     // A type whose attribute text localizes to an empty string is left out, so it
                     // never appears in the mapping list.
                     if (ugoType.GetCustomAttributes(typeof(UgoTypeAttribute), false).FirstOrDefault() is UgoTypeAttribute attribute 
-                        && !string.IsNullOrEmpty(attribute.Text.Localize()))
+                        && !string.IsNullOrEmpty(LocalizationManager.Localize(attribute.Text)))
                     {
                         ugoTypes.Add(ugoType);
                     }

@@ -22,10 +22,10 @@ namespace Prisarix.IfcTools.TypesConfiguration
         /// </summary>
         public IfcTypeInfo(Type obTypeIfc4, Type? specialTypeIfc4, Type objectTypeIfc2X3, Type? specialTypeIfc2X3, string? specialTypeValue = null)
         {
-            _objectTypes.Add(IfcSupportVersions.IfcSchema4, obTypeIfc4);
-            _specialTypes.Add(IfcSupportVersions.IfcSchema4, specialTypeIfc4);
-            _objectTypes.Add(IfcSupportVersions.IfcSchema2X3, objectTypeIfc2X3);
-            _specialTypes.Add(IfcSupportVersions.IfcSchema2X3, specialTypeIfc2X3);
+            _objectTypes.Add(IfcSupportVersions.Ifc4, obTypeIfc4);
+            _specialTypes.Add(IfcSupportVersions.Ifc4, specialTypeIfc4);
+            _objectTypes.Add(IfcSupportVersions.Ifc2X3, objectTypeIfc2X3);
+            _specialTypes.Add(IfcSupportVersions.Ifc2X3, specialTypeIfc2X3);
             _specialTypeValue = specialTypeValue;
         }
 

@@ -204,9 +204,9 @@ namespace Prisarix.IfcTools.TypesConfiguration
                     data.TypeInfos.Add(new IfcTypeSerializeData()
                     {
                         CwType = ti.Key.Name,
-                        IfcType = ti.Value.GetObjectType(IfcSupportVersions.IfcSchema4).Name,
-                        IfcSpecialType = ti.Value.GetSpecialType(IfcSupportVersions.IfcSchema4)?.Name,
-                        IfcSpecialTypeValue = ti.Value.GetSpecialTypeValue(IfcSupportVersions.IfcSchema4)
+                        IfcType = ti.Value.GetObjectType(IfcSupportVersions.Ifc4).Name,
+                        IfcSpecialType = ti.Value.GetSpecialType(IfcSupportVersions.Ifc4)?.Name,
+                        IfcSpecialTypeValue = ti.Value.GetSpecialTypeValue(IfcSupportVersions.Ifc4)
                     });
                 });
 

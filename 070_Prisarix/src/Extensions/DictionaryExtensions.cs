@@ -43,19 +43,5 @@ namespace Prisarix.Extensions
         {
             return dictionary.GetOrAdd(key, () => value);
         }
-
-        /// <summary>
-        /// Adds the entry unless the key is already there.
-        /// </summary>
-        /// <returns>Whether the entry was added.</returns>
-        public static bool TryAdd<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue value)
-        {
-            if (dictionary == null)
-                throw new ArgumentNullException(nameof(dictionary));
-            if (dictionary.ContainsKey(key))
-                return false;
-            dictionary.Add(key, value);
-            return true;
-        }
     }
 }

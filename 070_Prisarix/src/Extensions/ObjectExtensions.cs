@@ -32,6 +32,18 @@ namespace Prisarix.Extensions
         }
 
         /// <summary>
+        /// Runs <paramref name="action"/> on the value (to set it up in place) and returns the value,
+        /// so a new object can be set up within one expression.
+        /// </summary>
+        public static T Self<T>(this T value, Action<T> action)
+        {
+            if (action == null)
+                throw new ArgumentNullException(nameof(action));
+            action(value);
+            return value;
+        }
+
+        /// <summary>
         /// Writes the exception, with its stack and inner exceptions, to the trace listeners as an error.
         /// </summary>
         public static void Log(this Exception exception)

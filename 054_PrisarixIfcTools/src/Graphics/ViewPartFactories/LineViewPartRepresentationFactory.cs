@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using Prisarix.Extensions;
 using Prisarix.Utils.Geometry;
 using Xbim.Ifc4.Interfaces;
 using Xbim.Ifc4.MeasureResource;

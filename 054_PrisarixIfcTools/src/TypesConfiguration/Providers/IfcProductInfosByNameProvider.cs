@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Prisarix.CAE.Project.Ifc;
 using Prisarix.CAE.Project.Ifc.Interfaces;
 using Prisarix.Collections.WriteProtected.Constant.Dictionary;

@@ -8,6 +8,8 @@ using Prisarix.Utils;
 
 namespace Prisarix.IfcTools.TypesConfiguration.Providers;
 
+using IfcTypesCollector = Prisarix.IfcTools.TypesConfiguration.Collectors.IfcTypesCollector;
+
 /// <summary>
 /// Caches the collected IFC types per schema version; each version is collected only once.
 /// </summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Prisarix.Collections.WriteProtected.Constant.List;
 using Prisarix.IfcTools.TypesConfiguration.Collectors;
 using Prisarix.Utils;

@@ -73,7 +73,7 @@ namespace Prisarix.CAE.Project.PropertyVisible
 			}
 
 			public bool Visible =>
-				_applicationInformation.ApplicationType == ApplicationTypeEnum.Ops;
+				_applicationInformation.ApplicationType == ApplicationTypeEnum.OPS;
 		}
 
 		public sealed class AppTypeIsOpsOrScsOrWaterSupply : IFilterPropertyProvider
@@ -95,8 +95,8 @@ namespace Prisarix.CAE.Project.PropertyVisible
 					// The list order differs from the class name, but only membership counts.
 					return new List<ApplicationTypeEnum>
 						   {
-							   ApplicationTypeEnum.Scs,
-							   ApplicationTypeEnum.Ops,
+							   ApplicationTypeEnum.SCS,
+							   ApplicationTypeEnum.OPS,
 							   ApplicationTypeEnum.WaterSupply
 						   }.Any(a => a == _applicationInformation.ApplicationType);
 				}

@@ -43,6 +43,6 @@ public class TreeLogNodeStrategyResolver : ITreeLogNodeStrategyResolver
         var strategy = _strategies.FirstOrDefault(s => s.CanHandle(outputElement, context));
 
         // Resolve never returns null: when no strategy matches, the fallback takes over.
-        return strategy ?? _fallbackStrategy;
+        return (ITreeLogNodeStrategyBase)strategy ?? _fallbackStrategy;
     }
 }
