@@ -195,5 +195,37 @@ public enum ApplicationTypeEnum
 	/// <summary>
 	/// The security alarm application; the OPS enclosure spacing properties are shown there.
 	/// </summary>
-	Otsu = 217
+	Otsu = 217,
+	AHT = 130,
+	Automation = 131,
+	AuxServicesCollaboration = 132,
+	BIM = 133,
+	Cable = 134,
+	CableChannel = 135,
+	CaeAsu = 136,
+	CaeBoM = 137,
+	CaeCommunications = 138,
+	CaeElectric = 139,
+	CaeFireAlarm = 140,
+	CaeGvs = 141,
+	CaeHvs = 142,
+	CaeProject = 143,
+	ControlPanel = 144,
+	Development = 145,
+	Electricity = 146,
+	FireAlarm = 147,
+	Hvac = 148,
+	Pano = 149,
+	Pipe = 150,
+	PlantCAD = 151,
+	RdStandAlone = 152,
+	RemoteControlPanel = 153,
+	SP73 = 154,
+	Shaft = 155,
+	SteelCAD = 156,
+	Telecommunications = 157,
+	TruBIM = 158,
+	TzStandAlone = 159,
+	Ventilation = 160,
+	WEB = 161
 }
