@@ -1,6 +1,8 @@
 using Prisarix.CAE.Db.Space;
 using Prisarix.CAE.Db;
 using Prisarix.Graphic.Interfaces;
+using Prisarix.ObjectLib.SCS.Db.Localization;
+using static Prisarix.Platform.Localization.LocalizationManager;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPanels;
 

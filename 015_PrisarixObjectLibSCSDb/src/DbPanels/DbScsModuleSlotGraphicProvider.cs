@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using Prisarix.Utils.Point3d;
 using Prisarix.CAE.Db.Space;
 using Prisarix.Graphic.Interfaces;
+using Prisarix.ObjectLib.SCS.Db.Localization;
+using static Prisarix.Platform.Localization.LocalizationManager;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPanels;
 

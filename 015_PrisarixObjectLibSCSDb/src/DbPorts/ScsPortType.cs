@@ -33,7 +33,7 @@ namespace Prisarix.ObjectLib.SCS.Db.DbPorts
             return _portType;
         }
 
-        private WireCommon.Db.DbWires.CordTypeEnum _envType = WireCommon.Db.DbWires.CordTypeEnum.Обычный;
+        private WireCommon.Db.DbWires.CordTypeEnum _envType = WireCommon.Db.DbWires.CordTypeEnum.CUPRUM;
 
         [DataFieldPrimitive(Text = WireCommon.Db.Localization.WireCommonLocalizationDictionary.ТипШнура, DefaultValue = WireCommon.Db.DbWires.CordTypeEnum.CUPRUM)]
         [Property(Text = WireCommon.Db.Localization.WireCommonLocalizationDictionary.ТипШнура, Category = PlatformLocalizationDictionary.Схемы, ReadOnly = true)]

@@ -428,8 +428,8 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
 		/// Удельное активное сопротивление прямой последовательности.
 		/// </summary>
 		[PropertyOrder(300)]
-		[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.R1_МОм_м, Name = "SpecificActiveResistanceDirectSeq", Description = WireCommonLocalizationDictionary.УдельноеАктивноеСопротивлениеПрямойПоследовательности__мОм_м_, Category = PlatformLocalizationDictionary.CategoryAdvanced, DefaultValue = -1)]
-		[Property(Text = WireCommonLocalizationDictionary.R1_МОм_м, Description = WireCommonLocalizationDictionary.УдельноеАктивноеСопротивлениеПрямойПоследовательности__мОм_м_, Category = PlatformLocalizationDictionary.CategoryAdvanced, ReadOnly = true)]
+		[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.R1_МОм_м, Name = "SpecificActiveResistanceDirectSeq", Description = WireCommonLocalizationDictionary.УдельноеАктивноеСопротивлениеПрямойПоследовательности__мОм_м_, Category = PlatformLocalizationDictionary.CategoryAdvanced, ExceptApplication = new[] { ApplicationTypeEnum.SCS, ApplicationTypeEnum.OPS }, DefaultValue = -1)]
+		[Property(Text = WireCommonLocalizationDictionary.R1_МОм_м, Description = WireCommonLocalizationDictionary.УдельноеАктивноеСопротивлениеПрямойПоследовательности__мОм_м_, Category = PlatformLocalizationDictionary.CategoryAdvanced, ExceptApplication = new[] { ApplicationTypeEnum.SCS, ApplicationTypeEnum.OPS }, ReadOnly = true)]
 		[DynamicPropertyFilter(typeof(IsWireCategoryPower))]
 		public double R1 { get; set; } = -1;
 
@@ -437,8 +437,8 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
 		/// Удельное реактивное сопротивление прямой последовательности.
 		/// </summary>
 		[PropertyOrder(301)]
-		[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.X1_МОм_м, Name = "SpecificReactanceDirectSeq", Description = WireCommonLocalizationDictionary.УдельноеРеактивноеСопротивлениеПрямойПоследовательности__мОм_м_, Category = PlatformLocalizationDictionary.CategoryAdvanced, DefaultValue = -1)]
-		[Property(Text = WireCommonLocalizationDictionary.X1_МОм_м, Description = WireCommonLocalizationDictionary.УдельноеРеактивноеСопротивлениеПрямойПоследовательности__мОм_м_, Category = PlatformLocalizationDictionary.CategoryAdvanced, ReadOnly = true)]
+		[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.X1_МОм_м, Name = "SpecificReactanceDirectSeq", Description = WireCommonLocalizationDictionary.УдельноеРеактивноеСопротивлениеПрямойПоследовательности__мОм_м_, Category = PlatformLocalizationDictionary.CategoryAdvanced, ExceptApplication = new[] { ApplicationTypeEnum.SCS, ApplicationTypeEnum.OPS }, DefaultValue = -1)]
+		[Property(Text = WireCommonLocalizationDictionary.X1_МОм_м, Description = WireCommonLocalizationDictionary.УдельноеРеактивноеСопротивлениеПрямойПоследовательности__мОм_м_, Category = PlatformLocalizationDictionary.CategoryAdvanced, ExceptApplication = new[] { ApplicationTypeEnum.SCS, ApplicationTypeEnum.OPS }, ReadOnly = true)]
 		[DynamicPropertyFilter(typeof(IsWireCategoryPower))]
 		public double X1 { get; set; } = -1;
 
@@ -446,8 +446,8 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
 		/// Удельное активное сопротивление нулевой последовательности.
 		/// </summary>
 		[PropertyOrder(302)]
-		[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.R0_МОм_м, Name = "SpecificActiveResistanceNullSeq", Description = WireCommonLocalizationDictionary.УдельноеАктивноеСопротивлениеНулевойПоследовательности__мОм_м_, Category = PlatformLocalizationDictionary.CategoryAdvanced, DefaultValue = -1)]
-		[Property(Text = WireCommonLocalizationDictionary.R0_МОм_м, Description = WireCommonLocalizationDictionary.УдельноеАктивноеСопротивлениеНулевойПоследовательности__мОм_м_, Category = PlatformLocalizationDictionary.CategoryAdvanced, ReadOnly = true)]
+		[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.R0_МОм_м, Name = "SpecificActiveResistanceNullSeq", Description = WireCommonLocalizationDictionary.УдельноеАктивноеСопротивлениеНулевойПоследовательности__мОм_м_, Category = PlatformLocalizationDictionary.CategoryAdvanced, ExceptApplication = new[] { ApplicationTypeEnum.SCS, ApplicationTypeEnum.OPS }, DefaultValue = -1)]
+		[Property(Text = WireCommonLocalizationDictionary.R0_МОм_м, Description = WireCommonLocalizationDictionary.УдельноеАктивноеСопротивлениеНулевойПоследовательности__мОм_м_, Category = PlatformLocalizationDictionary.CategoryAdvanced, ExceptApplication = new[] { ApplicationTypeEnum.SCS, ApplicationTypeEnum.OPS }, ReadOnly = true)]
 		[DynamicPropertyFilter(typeof(IsWireCategoryPower))]
 		public double R0 { get; set; } = -1;
 
@@ -455,8 +455,8 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
 		/// Удельное реактивное сопротивление нулевой последовательности.
 		/// </summary>
 		[PropertyOrder(303)]
-		[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.X0_МОм_м, Name = "SpecificReactanceNullSeq", Description = WireCommonLocalizationDictionary.УдельноеРеактивноеСопротивлениеНулевойПоследовательности__мОм_м_, Category = PlatformLocalizationDictionary.CategoryAdvanced, DefaultValue = -1)]
-		[Property(Text = WireCommonLocalizationDictionary.X0_МОм_м, Description = WireCommonLocalizationDictionary.УдельноеРеактивноеСопротивлениеНулевойПоследовательности__мОм_м_, Category = PlatformLocalizationDictionary.CategoryAdvanced, ReadOnly = true)]
+		[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.X0_МОм_м, Name = "SpecificReactanceNullSeq", Description = WireCommonLocalizationDictionary.УдельноеРеактивноеСопротивлениеНулевойПоследовательности__мОм_м_, Category = PlatformLocalizationDictionary.CategoryAdvanced, ExceptApplication = new[] { ApplicationTypeEnum.SCS, ApplicationTypeEnum.OPS }, DefaultValue = -1)]
+		[Property(Text = WireCommonLocalizationDictionary.X0_МОм_м, Description = WireCommonLocalizationDictionary.УдельноеРеактивноеСопротивлениеНулевойПоследовательности__мОм_м_, Category = PlatformLocalizationDictionary.CategoryAdvanced, ExceptApplication = new[] { ApplicationTypeEnum.SCS, ApplicationTypeEnum.OPS }, ReadOnly = true)]
 		[DynamicPropertyFilter(typeof(IsWireCategoryPower))]
 		public double X0 { get; set; } = -1;
 
@@ -465,7 +465,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
 		/// </summary>
 		[PropertyOrder(304)]
 		[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.Zфаза_ноль_МОм_м, Name = "FullSpecificResistance", Description = WireCommonLocalizationDictionary.ПолноеУдельноеСопротивлениеПетли_Ом_км_, Category = PlatformLocalizationDictionary.CategoryAdvanced, DefaultValue = -1)]
-		[Property(Text = WireCommonLocalizationDictionary.Zфаза_ноль_МОм_м, Description = WireCommonLocalizationDictionary.ПолноеУдельноеСопротивлениеПетли__Ом_км_, Category = PlatformLocalizationDictionary.CategoryAdvanced, ReadOnly = true)]
+		[Property(Text = WireCommonLocalizationDictionary.Zфаза_ноль_МОм_м, Description = WireCommonLocalizationDictionary.ПолноеУдельноеСопротивлениеПетли__Ом_км_, Category = PlatformLocalizationDictionary.CategoryAdvanced, ExceptApplication = new[] { ApplicationTypeEnum.SCS, ApplicationTypeEnum.OPS }, ReadOnly = true)]
 		[DynamicPropertyFilter(typeof(IsWireCategoryNotOptic))]
 		[DynamicPropertyText(typeof(ZrText))]
 		[DynamicPropertyDescription(typeof(ZxDescription))]
@@ -475,8 +475,8 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
 		/// Активное сопротивление контактных соединений
 		/// </summary>
 		[PropertyOrder(305)]
-		[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.RКонтактов_МОм, Description = WireCommonLocalizationDictionary.АктивноеСопротивлениеКонтактныхСоединений_МОм_м, Category = PlatformLocalizationDictionary.CategoryAdvanced, DefaultValue = -1)]
-		[Property(Text = WireCommonLocalizationDictionary.RКонтактов_МОм, Description = WireCommonLocalizationDictionary.АктивноеСопротивлениеКонтактныхСоединений_МОм_м, Category = PlatformLocalizationDictionary.CategoryAdvanced, ReadOnly = true)]
+		[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.RКонтактов_МОм, Description = WireCommonLocalizationDictionary.АктивноеСопротивлениеКонтактныхСоединений_МОм_м, ExceptApplication = new[] { ApplicationTypeEnum.SCS, ApplicationTypeEnum.OPS }, Category = PlatformLocalizationDictionary.CategoryAdvanced, DefaultValue = -1)]
+		[Property(Text = WireCommonLocalizationDictionary.RКонтактов_МОм, Description = WireCommonLocalizationDictionary.АктивноеСопротивлениеКонтактныхСоединений_МОм_м, Category = PlatformLocalizationDictionary.CategoryAdvanced, ExceptApplication = new[] { ApplicationTypeEnum.SCS, ApplicationTypeEnum.OPS }, ReadOnly = true)]
 		[DynamicPropertyFilter(typeof(IsWireCategoryPower))]
 		public double ContactResistance { get; set; } = -1;
 
@@ -616,7 +616,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
 		/// Сокращенное наименование.
 		/// </summary>
 		[PropertyOrder(101)]
-		[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.КороткоеИмя, Category = PlatformLocalizationDictionary.CategoryMain)]
+		[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.КороткоеИмя, Category = PlatformLocalizationDictionary.CategoryMain, Application = new[] { ApplicationTypeEnum.SCS })]
 		public string ShortName { get; set; } = string.Empty;
 
 		/// <inheritdoc />

@@ -11,7 +11,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
     /// Conductor material catalogue entry, listed for the ELECTRO edition and excluded from RACK;
     /// ElWireMark refers to it through its Material field.
     /// </summary>
-    [DataType(Text = WireCommonLocalizationDictionary.МатериалыЖил, Name = "ElWireConductMaterial", Category = WireCommonLocalizationDictionary.Кабельно_проводниковаяПродукция, Application = new[] { ApplicationTypeEnum.Electrica })]
+    [DataType(Text = WireCommonLocalizationDictionary.МатериалыЖил, Name = "ElWireConductMaterial", Category = WireCommonLocalizationDictionary.Кабельно_проводниковаяПродукция, Application = new[] { ApplicationTypeEnum.Electrica }, ExceptApplication = new[] { ApplicationTypeEnum.SCS })]
     public sealed class ElWireConductMaterial : INotSpecExtraEquipment, IDbIdProvider
     {
         // Shared fallback returned by ElWireMark.MaterialSafe when no material is set; its name is

@@ -9,7 +9,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
     /// <summary>
     /// Типы изоляционных материалов кабеля
     /// </summary>
-    [DataType(Text = WireCommonLocalizationDictionary.МатериалыИзоляцииКабелей, Name = "ElWireIsolationMaterial", Category = WireCommonLocalizationDictionary.Кабельно_проводниковаяПродукция, Application = new[] { ApplicationTypeEnum.Electrica })]
+    [DataType(Text = WireCommonLocalizationDictionary.МатериалыИзоляцииКабелей, Name = "ElWireIsolationMaterial", Category = WireCommonLocalizationDictionary.Кабельно_проводниковаяПродукция, Application = new[] { ApplicationTypeEnum.Electrica }, ExceptApplication = new[] { ApplicationTypeEnum.SCS })]
     public sealed class ElWireIsolationMaterial : INotSpecExtraEquipment, IDbIdProvider
     {
         // Shared fallback used by ElWireMark.IsolationMaterialSafe; it carries the default

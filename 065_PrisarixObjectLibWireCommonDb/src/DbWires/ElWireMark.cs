@@ -84,13 +84,13 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
             // RACK and MPI default to PAIR; ELECTRO and every other edition default to POWER.
             switch (ApplicationInformation.ApplicationType)
             {
-                case ApplicationTypeEnum.ELECTRO:
+                case ApplicationTypeEnum.Electrica:
                     WireCategory = DbWireCategory.POWER;
                     break;
-                case ApplicationTypeEnum.RACK:
+                case ApplicationTypeEnum.SCS:
                     WireCategory = DbWireCategory.PAIR;
                     break;
-                case ApplicationTypeEnum.MPI:
+                case ApplicationTypeEnum.OPS:
                     WireCategory = DbWireCategory.PAIR;
                     break;
                 default:
@@ -355,12 +355,12 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
                 var itemsList = new List<DbWireCategory>();
                 switch (ApplicationInformation.ApplicationType)
                 {
-                    case ApplicationTypeEnum.ELECTRO:
+                    case ApplicationTypeEnum.Electrica:
                         itemsList.Add(DbWireCategory.POWER);
                         itemsList.Add(DbWireCategory.CONTROL);
                         itemsList.Add(DbWireCategory.PAIR);
                         break;
-                    case ApplicationTypeEnum.RACK:
+                    case ApplicationTypeEnum.SCS:
                         itemsList.Add(DbWireCategory.PAIR);
                         itemsList.Add(DbWireCategory.OPTIC);
                         break;

@@ -19,7 +19,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
             }
             switch (ApplicationInformation.ApplicationType)
             {
-                case ApplicationTypeEnum.ELECTRO:
+                case ApplicationTypeEnum.Electrica:
                     //Для защиты от выбора марок кабелей и проводов не из конкретного типа кабелей и проводов
                     if (wire.WireCategory == DbWireCategory.OPTIC)
                     {
@@ -28,7 +28,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
                     break;
                 // RACK shows only PAIR and OPTIC marks; other editions, such as MPI, show all
                 // categories.
-                case ApplicationTypeEnum.RACK:
+                case ApplicationTypeEnum.SCS:
                     if (wire.WireCategory == DbWireCategory.POWER)
                     {
                         return false;

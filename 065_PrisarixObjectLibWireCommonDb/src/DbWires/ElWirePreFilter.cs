@@ -19,7 +19,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
             }
             switch (ApplicationInformation.ApplicationType)
             {
-                case ApplicationTypeEnum.ELECTRO:
+                case ApplicationTypeEnum.Electrica:
                     if (wire.WireCategory == DbWireCategory.OPTIC)
                     {
                         return false;
@@ -27,7 +27,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
                     break;
                 // RACK hides POWER and CONTROL wires; editions other than ELECTRO and RACK show
                 // everything.
-                case ApplicationTypeEnum.RACK:
+                case ApplicationTypeEnum.SCS:
                     if (wire.WireCategory == DbWireCategory.POWER)
                     {
                         return false;

@@ -22,18 +22,18 @@ namespace Prisarix.SCS
             new Dictionary<ScsCanalTypeEnum, GroomingSettings>();
 
         /// <summary>
-        /// Default settings per channel type. Only BC_1 limits by cable number, and its count stays
+        /// Default settings per channel type. Only CABLE limits by cable number, and its count stays
         /// at the default of 1.
         /// </summary>
         private GroomingSettingsStorage()
         {
             //по умолчанию
-            _settings.Add(ScsCanalTypeEnum.BC_1, new GroomingSettings(50, ScsRestrictionCablesInCanalEnum.BY_NUMBER));
-            _settings.Add(ScsCanalTypeEnum.BC_2,
+            _settings.Add(ScsCanalTypeEnum.CABLE, new GroomingSettings(50, ScsRestrictionCablesInCanalEnum.BY_NUMBER));
+            _settings.Add(ScsCanalTypeEnum.GUTTER,
                  new GroomingSettings(85, ScsRestrictionCablesInCanalEnum.BY_VOLUME));
-            _settings.Add(ScsCanalTypeEnum.BC_3,
+            _settings.Add(ScsCanalTypeEnum.TUBE,
                  new GroomingSettings(85, ScsRestrictionCablesInCanalEnum.BY_VOLUME));
-            _settings.Add(ScsCanalTypeEnum.BC_QCM3,
+            _settings.Add(ScsCanalTypeEnum.NONE,
                  new GroomingSettings(100, ScsRestrictionCablesInCanalEnum.BY_VOLUME));
         }
 

@@ -32,7 +32,7 @@ namespace Prisarix.SCS
 			string symbol;
 			// When a cable has more than 28 threads, all of its threads fall back to numbers, so
 			// the labels within one cable never mix letters and numbers.
-			if (SegmentCableThreadLabel == ScsSegmentCableThreadLabelEnum.NUMBER || SymbolCabelMarking.Count < cableCount)
+			if (SegmentCableThreadLabel == ScsSegmentCableThreadLabelEnum.NUMERIC || SymbolCabelMarking.Count < cableCount)
 				symbol = (num + 1).ToString();
 			else
 				symbol = GetMarkSymbol(num);

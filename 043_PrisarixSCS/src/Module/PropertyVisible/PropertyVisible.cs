@@ -167,7 +167,7 @@ namespace Prisarix.SCS.Module.PropertyVisible
             /// <summary>
             /// True only when tracing is done in the estimation module.
             /// </summary>
-            public bool Visible => _service.TraceRoutingMethod == TraceRoutingMethodEnum.InEstimationModule;
+            public bool Visible => _service.TraceRoutingMethod == TraceRoutingMethodEnum.Estimation;
         }
 
         #endregion

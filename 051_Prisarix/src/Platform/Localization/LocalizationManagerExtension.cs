@@ -9,4 +9,13 @@ public static class LocalizationManagerExtension
     {
         return LocalizationManager.Localize(enumValue);
     }
+
+    /// <summary>
+    /// Short form of <see cref="GetLocalizedString{T}"/>: the text of an enum key in the current
+    /// language.
+    /// </summary>
+    public static string Localize<T>(this T enumValue) where T : struct
+    {
+        return LocalizationManager.Localize(enumValue);
+    }
 }

@@ -162,7 +162,7 @@ namespace Prisarix.SCS.Selection
             _treeControl.ShowImages = true;
             _treeControl.ShowNodeToolTips = true;
             _treeControl.Size = new System.Drawing.Size(367, 329);
-            _treeControl.Sorting = Prisarix.Studio.WPF.TreeControl.SortOrder.Alphabetically;
+            _treeControl.Sorting = Prisarix.Studio.WPF.TreeControl.SortOrder.ASCENDING;
             _treeControl.TabIndex = 0;
             _treeControl.SelectedItemChanged += this._treeControl_SelectedItemChanged;
             // 

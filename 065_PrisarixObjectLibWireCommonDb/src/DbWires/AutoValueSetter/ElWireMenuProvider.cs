@@ -29,17 +29,12 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires.AutoValueSetter
             {
                 return result;
             }
-            // The ANALYST application type never gets the command, whatever the selection.
-            if (ApplicationInformation.ApplicationType == Studio.ApplicationTypeEnum.ANALYST)
-            {
-                return result;
-            }
 
             var resultItem = new DataTypeContextMenuItem("_setParamsFromReferenceData",
                                                          LocalizationManagerExtension.GetLocalizedString(WireCommonLocalizationDictionary.ЗадатьПараметрыИзСправочныхДанных),
                                                          AutoSetWireData)
             {
-                Image = Prisarix.Platform.Images.Неизвестно
+                Image = Prisarix.Platform.Images.Unknown
             };
             result.Add(resultItem);
             return result;

@@ -234,7 +234,8 @@ public class DbFireProofRecordKitItem : DbKitItem
 [ItemSerializable]
 [DataType(
     Text = WireCommonLocalizationDictionary.ОгнестойкиеКабельныеЛинии,
-    Category = WireCommonLocalizationDictionary.Кабельно_проводниковаяПродукция)]
+    Category = WireCommonLocalizationDictionary.Кабельно_проводниковаяПродукция,
+    Application = new[] { ApplicationTypeEnum.OPS, ApplicationTypeEnum.Electrica })]
 public sealed class FireProofCableSystem : DbKit, ICategoryProvider, INotifyPropertyChanged
 {
     private string? _dbManufacturer;

@@ -1,6 +1,8 @@
 using Prisarix.Studio;
 using Prisarix.Kit.Reflection;
 using Prisarix.Studio.Utils;
+using Prisarix.ObjectLib.WireCommon.Db.Localization;
+using Prisarix.Platform.Localization;
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWires.PropertyBuilder;
 
 public class DescriptionBuilder
@@ -17,7 +19,7 @@ public class DescriptionBuilder
         }
 
         public string Description =>
-            _applicationTypeEnum is ApplicationTypeEnum.SCS or ApplicationTypeEnum.STAND_ALONE
+            _applicationTypeEnum is ApplicationTypeEnum.SCS or ApplicationTypeEnum.OPS
                 ? string.Empty
                 : WireCommonLocalizationDictionary.ПолноеУдельноеСопротивлениеПетли__мОм_м_.GetLocalizedString<WireCommonLocalizationDictionary>();
     }

@@ -1,5 +1,8 @@
 using Prisarix.Reflection;
+using Prisarix.Studio;
 using Prisarix.Studio.Utils;
+using Prisarix.ObjectLib.WireCommon.Db.Localization;
+using Prisarix.Platform.Localization;
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWires.PropertyBuilder;
 
 public class TextBuilder
@@ -25,7 +28,7 @@ public class TextBuilder
             {
                 // The category is read on every access, so the caption follows any later change of
                 // the wire category.
-                if (_wire.WireCategory == DbWireCategory.NORMAL) 
+                if (_wire.WireCategory == DbWireCategory.POWER) 
                     return WireCommonLocalizationDictionary.КоличествоОсновныхЖил.GetLocalizedString<WireCommonLocalizationDictionary>();
                 
                 return _wire.WireCategory == DbWireCategory.OPTIC 
@@ -51,7 +54,7 @@ public class TextBuilder
         /// generic section caption.
         /// </summary>
         public string Text =>
-            (_wire.WireCategory == DbWireCategory.NORMAL
+            (_wire.WireCategory == DbWireCategory.POWER
                 ? WireCommonLocalizationDictionary.СечениеОсновнойЖилы_Мм_.GetLocalizedString<WireCommonLocalizationDictionary>()
                 : WireCommonLocalizationDictionary.СечениеЖилы_Мм_.GetLocalizedString<WireCommonLocalizationDictionary>());
     }
@@ -75,7 +78,7 @@ public class TextBuilder
         /// combination falls back to the cable impedance caption.
         /// </summary>
         public string Text =>
-            _appInformation.ApplicationType == ApplicationTypeEnum.ELECTRO && _wire.WireCategory == DbWireCategory.NORMAL 
+            _appInformation.ApplicationType == ApplicationTypeEnum.Electrica && _wire.WireCategory == DbWireCategory.POWER 
                 ? WireCommonLocalizationDictionary.Zфаза_ноль_МОм_м.GetLocalizedString<WireCommonLocalizationDictionary>() 
                 : WireCommonLocalizationDictionary.ПолноеСопротивлениеЖилыКабеляZ__Ом_км_.GetLocalizedString<WireCommonLocalizationDictionary>();
     }

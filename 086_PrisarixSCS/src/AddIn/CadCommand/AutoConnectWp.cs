@@ -23,7 +23,7 @@ namespace Prisarix.SCS.AddIn.CadCommand
 
         public string Name => "SCS_AUTO_SORT_WP";
 
-        public CadCommandTypeEnum Type => CadCommandTypeEnum.ScsCable;
+        public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
         public void Invoke()
         {

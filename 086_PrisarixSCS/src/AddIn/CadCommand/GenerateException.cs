@@ -15,7 +15,7 @@ namespace Prisarix.SCS.AddIn.CadCommand
 
         public string Name => "GEN_EXCEPT";
 
-        public CadCommandTypeEnum Type => CadCommandTypeEnum.ScsPre;
+        public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
         public void Invoke()
         {

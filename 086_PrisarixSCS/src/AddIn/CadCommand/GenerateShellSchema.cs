@@ -25,7 +25,7 @@ namespace Prisarix.SCS.AddIn.CadCommand
 
         public string Name => "SCS_SHELL_SCHEMA_GEN";
 
-        public CadCommandTypeEnum Type => CadCommandTypeEnum.ScsPre;
+        public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
         public void Invoke()
         {

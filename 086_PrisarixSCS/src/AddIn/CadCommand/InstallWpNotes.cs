@@ -25,7 +25,7 @@ namespace Prisarix.SCS.AddIn.CadCommand
 
         public string Name => "SCS_INSTALL_WP_NOTES";
 
-        public CadCommandTypeEnum Type => CadCommandTypeEnum.ScsCable;
+        public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
         public void Invoke()
         {

@@ -22,7 +22,7 @@ namespace Prisarix.SCS.AddIn.CadCommand
 
         public string Name => "SCS_MARK_MGR";
 
-        public CadCommandTypeEnum Type => CadCommandTypeEnum.ScsCable;
+        public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
         public void Invoke()
         {

@@ -23,7 +23,7 @@ namespace Prisarix.SCS.AddIn.CadCommand
 
         public string Name => "SCS_ROOM_WP_ORDER";
 
-        public CadCommandTypeEnum Type => CadCommandTypeEnum.ScsCable;
+        public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
         public void Invoke()
         {

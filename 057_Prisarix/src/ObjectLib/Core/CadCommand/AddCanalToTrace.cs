@@ -31,7 +31,7 @@ namespace Prisarix.ObjectLib.Core.CadCommand
 
         public string Name => "CW_ADD_CANAL_TO_TRACE";
 
-        public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdEdit;
+        public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
         /// <summary>
         /// Runs only in the model space of the current document; otherwise an error is reported and

@@ -29,7 +29,7 @@ namespace Prisarix.ObjectLib.Core.CadCommand
 
         public string Name => "CW_ADD_CANAL_TRACE";
 
-        public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdTrace;
+        public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
         /// <summary>
         /// Refuses to run outside model space of the current document and reports an error; tray

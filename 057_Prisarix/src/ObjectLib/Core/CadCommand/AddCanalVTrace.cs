@@ -25,7 +25,7 @@ namespace Prisarix.ObjectLib.Core.CadCommand
 
         public string Name => "CW_ADD_CANAL_VTRACE";
 
-        public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdTrace;
+        public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
         /// <summary>
         /// Vertical tray run command; reports an error and stops when not in model space of the

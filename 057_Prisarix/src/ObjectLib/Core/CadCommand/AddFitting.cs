@@ -26,7 +26,7 @@ namespace Prisarix.ObjectLib.Core.CadCommand
 
         public string Name => "CW_ADD_FITTING";
 
-        public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdTrace;
+        public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
         /// <summary>
         /// Places fittings on the plan only in model space of the current document; otherwise

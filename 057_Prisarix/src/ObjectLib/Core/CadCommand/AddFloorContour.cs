@@ -33,7 +33,7 @@ public sealed class AddFloorContour : ICadCommand
 
     public string Group => "CWP_CAE_TOOLBAR_CMDS";
     public string Name => "CW_ADD_FLOOR_CONTOUR";
-    public CadCommandTypeEnum Type => CadCommandTypeEnum.IsInsideTransaction;
+    public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
     public void Invoke()
     {

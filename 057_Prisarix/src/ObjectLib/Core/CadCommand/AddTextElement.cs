@@ -29,7 +29,7 @@ public sealed class AddTextElement : ICadCommand
 
     public string Group => "CWP_CAE_TOOLBAR_CMDS";
     public string Name => "CW_ADD_TEXT_ELEMENT";
-    public CadCommandTypeEnum Type => CadCommandTypeEnum.IsInsideTransaction;
+    public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
     public void Invoke()
     {

@@ -18,7 +18,7 @@ public sealed class BuildTrain : ICadCommand
 
     public string Group => "CWP_EL_TOOLBAR_CMDS";
     public string Name => "EL_BUILD_TRAIN";
-    public CadCommandTypeEnum Type => CadCommandTypeEnum.IsInsideTransaction;
+    public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
     public void Invoke()
     {

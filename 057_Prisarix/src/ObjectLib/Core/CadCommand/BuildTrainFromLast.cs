@@ -19,7 +19,7 @@ public sealed class BuildTrainFromLast : ICadCommand
 
     public string Group => "CWP_EL_TOOLBAR_CMDS";
     public string Name => "EL_BUILD_TRAIN_FROM_LAST";
-    public CadCommandTypeEnum Type => CadCommandTypeEnum.IsInsideTransaction;
+    public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
     public void Invoke()
     {

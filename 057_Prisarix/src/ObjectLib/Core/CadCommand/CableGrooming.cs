@@ -18,7 +18,7 @@ public sealed class CableGrooming : ICadCommand
 
     public string Group => "CWP_EL_TOOLBAR_CMDS";
     public string Name => "CW_CABLE_GROOMING";
-    public CadCommandTypeEnum Type => CadCommandTypeEnum.IsInsideTransaction;
+    public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
     public void Invoke()
     {

@@ -21,7 +21,7 @@ public sealed class CreateDoorTemplate : ICadCommand
 
     public string Group => "CWP_TOOLBAR_CMDS";
     public string Name => "CW_DOOR_TEMPLATE";
-    public CadCommandTypeEnum Type => CadCommandTypeEnum.IsInsideTransaction;
+    public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
     public void Invoke()
     {

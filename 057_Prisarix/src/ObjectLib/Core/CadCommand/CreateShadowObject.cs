@@ -20,7 +20,7 @@ public sealed class CreateShadowObject : ICadCommand
 
     public string Name => "CW_CREATE_SHADOW_OBJECT";
 
-    public CadCommandTypeEnum Type => CadCommandTypeEnum.IsInsideTransaction;
+    public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
     public void Invoke()
     {

@@ -23,7 +23,7 @@ public sealed class DrawFrom : ICadCommand
 
     public string Group => "CWP_WS_TOOLBAR_CMDS";
     public string Name => "CW_DRAW_FROM";
-    public CadCommandTypeEnum Type => CadCommandTypeEnum.IsInsideTransaction;
+    public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
     public void Invoke()
     {

@@ -29,7 +29,7 @@ public sealed class InstallFittings : ICadCommand
 
     public string Name => "CW_INSTALL_FITTINGS";
 
-    public CadCommandTypeEnum Type => CadCommandTypeEnum.IsInsideTransaction;
+    public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
     
     public void Invoke()
     {
@@ -48,6 +48,6 @@ public sealed class InstallFittings : ICadCommand
 
         message = LocalizationManagerExtension.GetLocalizedString(ObjectLibCoreLocalizationDictionary.АвтоматическийПодборСоединительныхЭлементовЗавершен);
         title = LocalizationManagerExtension.GetLocalizedString(ObjectLibCoreLocalizationDictionary.АвтоматическийПодборЭлементов);
-        _messageBox.Show(message, title, MessageBoxButton.Ok);
+        _messageBox.Show(message, title, MessageBoxButton.OK);
     }
 }

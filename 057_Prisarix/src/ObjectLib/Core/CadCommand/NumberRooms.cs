@@ -20,7 +20,7 @@ public sealed class NumberRooms : ICadCommand
 
     public string Group => "CWP_CAE_TOOLBAR_CMDS";
     public string Name => "CW_NUMBER_ROOMS";
-    public CadCommandTypeEnum Type => CadCommandTypeEnum.IsOutsideTransaction;
+    public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
     public void Invoke()
     {

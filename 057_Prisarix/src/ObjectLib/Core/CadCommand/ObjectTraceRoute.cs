@@ -23,7 +23,7 @@ public sealed class ObjectTraceRoute : ICadCommand
 
     public string Group => "CWP_EL_TOOLBAR_CMDS";
     public string Name => "CW_OBJ_TRACE_ROUTE";
-    public CadCommandTypeEnum Type => CadCommandTypeEnum.IsInsideTransaction;
+    public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
     public void Invoke()
     {

@@ -19,7 +19,7 @@ public sealed class PrintDbNames : ICadCommand
 
     public string Group => "CWP_TOOLBAR_CMDS";
     public string Name => "PRINT_DBNAMES";
-    public CadCommandTypeEnum Type => CadCommandTypeEnum.IsInsideTransaction;
+    public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
     public void Invoke()
     {

@@ -19,7 +19,7 @@ public sealed class PrintDbNamesEx : ICadCommand
 
     public string Group => "CWP_TOOLBAR_CMDS";
     public string Name => "PRINT_DBNAMES_EX";
-    public CadCommandTypeEnum Type => CadCommandTypeEnum.IsInsideTransaction;
+    public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
     public void Invoke()
     {

@@ -26,7 +26,7 @@ public sealed class RemCanalFromTrace : ICadCommand
     /// <summary>
     /// Both flags are set, so this command may run whether or not a transaction is already open.
     /// </summary>
-    public CadCommandTypeEnum Type => CadCommandTypeEnum.IsInsideTransaction | CadCommandTypeEnum.IsOutsideTransaction;
+    public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
     public void Invoke()
     {

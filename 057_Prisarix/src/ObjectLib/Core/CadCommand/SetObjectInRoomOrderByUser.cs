@@ -20,7 +20,7 @@ public sealed class SetObjectInRoomOrderByUser : ICadCommand
 
     public string Name => "SCS_SET_ROOM_ORDER";
 
-    public CadCommandTypeEnum Type => CadCommandTypeEnum.IsInsideTransaction;
+    public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
     public void Invoke()
     {

@@ -19,7 +19,7 @@ public sealed class ShellConnecting : ICadCommand
 
     public string Group => "CWP_TOOLBAR_CMDS";
     public string Name => "CW_SHOW_ETMODEL";
-    public CadCommandTypeEnum Type => CadCommandTypeEnum.IsOutsideTransaction;
+    public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
     public void Invoke()
     {

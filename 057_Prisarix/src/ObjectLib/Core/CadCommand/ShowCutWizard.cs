@@ -19,7 +19,7 @@ public sealed class ShowCutWizard : ICadCommand
 
     public string Group => "CWP_EL_TOOLBAR_CMDS";
     public string Name => "CW_SHOW_CUT_MANGER";
-    public CadCommandTypeEnum Type => CadCommandTypeEnum.IsInsideTransaction;
+    public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
     public void Invoke()
     {

@@ -18,7 +18,7 @@ public sealed class Update3D : ICadCommand
 
     public string Group => "CWP_TOOLBAR_CMDS";
     public string Name => "CW_UPDATE_3D";
-    public CadCommandTypeEnum Type => CadCommandTypeEnum.IsInsideTransaction;
+    public CadCommandTypeEnum Type => CadCommandTypeEnum.CmdModal;
 
     public void Invoke()
     {

@@ -12,15 +12,15 @@ namespace Prisarix.ObjectLib.SCS.Panels;
 internal static class PatchPanelTypeByDbObjectTypeProvider
 {
     /// <summary>
-    /// Only SWITCH and SWITCH_PANEL_KIT are mapped; any other value throws
+    /// Only PreAssembled and Assembled are mapped; any other value throws
     /// ArgumentOutOfRangeException.
     /// </summary>
     public static Type GetDbObjectTypeByPanelType(PatchPanelType panelType)
     {
         return panelType switch
         {
-            PatchPanelType.SWITCH => typeof(DbScsSwitchUtpPanel),
-            PatchPanelType.SWITCH_PANEL_KIT => typeof(DbSwitchPanelKit),
+            PatchPanelType.PreAssembled => typeof(DbScsSwitchUtpPanel),
+            PatchPanelType.Assembled => typeof(DbSwitchPanelKit),
             _ => throw new ArgumentOutOfRangeException(nameof(panelType), panelType, null)
         };
     }
@@ -32,12 +32,12 @@ internal static class PatchPanelTypeByDbObjectTypeProvider
     {
         if (panelType == typeof(DbScsSwitchUtpPanel))
         {
-            return PatchPanelType.SWITCH;
+            return PatchPanelType.PreAssembled;
         }
 
         if (panelType == typeof(DbSwitchPanelKit))
         {
-            return PatchPanelType.SWITCH_PANEL_KIT;
+            return PatchPanelType.Assembled;
         }
 
         throw new ArgumentOutOfRangeException(nameof(panelType), panelType, null);

@@ -19,7 +19,7 @@ public sealed class EvosClimateMakingPropertySetter : EvosPropertySetter<Climate
         // assigned.
         if (propertyValue == null || string.IsNullOrEmpty(propertyValue.Climate))
         {
-            return SettingPropertyResult.CONCEPT_NOT_ASSIGNED;
+            return SettingPropertyResult.EmptyPropertyWasNotFilledIn;
         }
 
         string input = propertyValue.Climate;
@@ -39,6 +39,6 @@ public sealed class EvosClimateMakingPropertySetter : EvosPropertySetter<Climate
 
         evosProperties.SetValue(CommonFamilies.КаталогКлиматическоеИсполнение.КлиматическоеИсполнение, new CustomEnumValue(letterPart ?? string.Empty));
         evosProperties.SetValue(CommonFamilies.КаталогКлиматическоеИсполнение.КатегорияРазмещения, new CustomEnumValue(numberPart ?? string.Empty));
-        return SettingPropertyResult.OK;
+        return SettingPropertyResult.Success;
     }
 }

@@ -20,7 +20,7 @@ public sealed class EvosExplodeSafeLevelPropertySetter : EvosPropertySetter<Expl
         // A null record disables the concept instead of leaving it unassigned.
         if (propertyValue == null)
         {
-            return SettingPropertyResult.CONCEPT_DISABLED;
+            return SettingPropertyResult.EmptyPropertyWasNotFilledIn;
         }
 
         // All five properties are written on every call, and the result is OK even when a value
@@ -30,7 +30,7 @@ public sealed class EvosExplodeSafeLevelPropertySetter : EvosPropertySetter<Expl
         SetMarkingOfExplosionProtection(evosProperties, propertyValue.SafeLevelName);
         SetGroupExplosiveMixture(evosProperties, propertyValue.ExplGroup);
         SetExplosionProtectionLevel(evosProperties, propertyValue.ExplLevel);
-        return SettingPropertyResult.OK;
+        return SettingPropertyResult.Success;
     }
 
     /// <summary>

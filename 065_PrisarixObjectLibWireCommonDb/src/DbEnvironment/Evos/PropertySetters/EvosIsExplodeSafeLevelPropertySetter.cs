@@ -19,11 +19,11 @@ public sealed class EvosIsExplodeSafeLevelPropertySetter : EvosPropertySetter<En
         // reports OK.
         if (propertyValue == EnvExplSafeBoolEnum.EXPL_SAFE_YES)
         {
-            return SettingPropertyResult.CONCEPT_DISABLED;
+            return SettingPropertyResult.EmptyPropertyWasNotFilledIn;
         }
 
         evosProperties.ExcludeFamilyDescription(CommonFamilies.КаталогВзрывозащита.Description);
 
-        return SettingPropertyResult.OK;
+        return SettingPropertyResult.Success;
     }
 }

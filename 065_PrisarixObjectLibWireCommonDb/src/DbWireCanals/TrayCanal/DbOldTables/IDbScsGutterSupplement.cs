@@ -1,15 +1,14 @@
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbCover;
+using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbOldTables.PropertyVisible;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbOldTables
 {
     /// <summary>
     /// A tray supplement of the old tables as the property filters see it: whether it is a cover or
-    /// a partition, and for a cover the tray element it is made for.
+    /// a partition (through ICanalSupplementProvider), and for a cover the tray element it is made for.
     /// </summary>
-    public interface IDbScsGutterSupplement
+    public interface IDbScsGutterSupplement : ICanalSupplementProvider
     {
-        ScsCanalSupplementEnum CanalSupplement { get; }
-
         ScsGcCoverType CoverType { get; }
     }
 }

@@ -57,9 +57,9 @@ namespace Prisarix.ObjectLib.ESN.Modul
         {
             get
             {
-                return (CwPlatform.CadPlatform == CadPlatform.InventorCore
-                        || CwPlatform.CadPlatform == CadPlatform.CatiaCore)
-                       && _globVarsService.Language == ProductLanguage.Rus;
+                return (CwPlatform.CadPlatform == CadPlatform.AutoCad
+                        || CwPlatform.CadPlatform == CadPlatform.EvviVel)
+                       && _globVarsService.Language == ProductLanguage.Russian;
             }
         }
 

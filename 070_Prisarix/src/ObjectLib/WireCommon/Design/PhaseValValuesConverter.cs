@@ -14,7 +14,7 @@ public class PhaseValValuesConverter : ValueListConverter<object, ElPhaseEnum>
     protected override List<ElPhaseEnum> GetValues(object objects)
     {
         var results = new List<ElPhaseEnum>();
-        if (ApplicationInformation.ApplicationType == ApplicationTypeEnum.Electricity3D)
+        if (ApplicationInformation.ApplicationType == ApplicationTypeEnum.Electrica)
         {
             results.Add(ElPhaseEnum.ABC);
             results.Add(ElPhaseEnum.A);

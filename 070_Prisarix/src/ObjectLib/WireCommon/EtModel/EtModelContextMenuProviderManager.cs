@@ -41,7 +41,7 @@ internal sealed class EtModelContextMenuProviderManager : IEtModelContextMenuPro
             providerType = GetProviderType(obj);
         return providerType is null ?
             null :
-            (IContextMenuItemsProvider)_container.Resolve(providerType, obj);
+            (IContextMenuItemsProvider)_container.Resolve(providerType, new object[] { obj });
     }
 
     private Type? GetProviderType(object obj)

@@ -14,6 +14,6 @@ namespace Prisarix.SCS.Reports.SchemaReport
     public sealed class CaeSchemaRootItem : ItemComposite
     {
         public override string Text => WireCommonLocalizationDictionary.CaseSchemas.GetLocalizedString();
-        public override IEnumerable<System.Enum> Images => new List<System.Enum>() { Prisarix.ObjectLib.WireCommon.Db.Images.SCS_16x16  };
+        public override IEnumerable<System.Enum> Images => new List<System.Enum>() { Prisarix.ObjectLib.WireCommon.Db.Images.TreeView  };
     }
 }

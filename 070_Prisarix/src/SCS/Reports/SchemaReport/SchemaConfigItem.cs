@@ -32,7 +32,7 @@ namespace Prisarix.SCS.Reports.SchemaReport
         [ColumnInfo(Name = "ConfNamet")]
         [ItemPropertySerializable]
         public string ConfName { get => base.Text; set => base.Text = value; }
-        public override IEnumerable<System.Enum> Images => new List<System.Enum>() { Prisarix.ObjectLib.WireCommon.Db.Images.SCS_16x16 };
+        public override IEnumerable<System.Enum> Images => new List<System.Enum>() { Prisarix.ObjectLib.WireCommon.Db.Images.TreeView };
         public override string Text => ConfName;
     }
 }

@@ -50,7 +50,7 @@ namespace Prisarix.ObjectLib.WireCommon.Canals.Canal
       Guard.ThrowIf.Argument.IsNull(currentObject);
       return currentObject is IAcadObject cadObject
         ? cadObject.Image
-        : Images.TrCanal;
+        : Prisarix.ObjectLib.WireCommon.Db.Images.Canal;
     }
   }
 }

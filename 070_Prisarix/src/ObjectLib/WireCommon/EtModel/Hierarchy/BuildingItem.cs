@@ -63,7 +63,7 @@ public sealed class BuildingItem : ItemComposite
 
     #region STUDIO
     
-    public override IEnumerable<Enum> Images => new List<Enum> { Db.Images.Bank };
+    public override IEnumerable<Enum> Images => new List<Enum> { Db.Images.Building };
 
     protected override IItemCollection<IItem> CreateItemCollection() => 
         new ItemCollection<ItemComposite>(this);

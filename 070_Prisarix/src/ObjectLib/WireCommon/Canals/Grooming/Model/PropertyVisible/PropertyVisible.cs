@@ -27,7 +27,7 @@ public class PropertyVisible
         /// canal type hides it.
         /// </summary>
         public bool Visible => (_canal.CanalType == ScsCanalTypeEnum.TUBE ||
-                                _canal.CanalType == ScsCanalTypeEnum.TUBE_GROUP) &&
+                                _canal.CanalType == ScsCanalTypeEnum.TUBE) &&
                                _canal.RestrictCablesType.Equals(ScsRestrictionCablesInCanalEnum.BY_NUMBER);
     }
 
