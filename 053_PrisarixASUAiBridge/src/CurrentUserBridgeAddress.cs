@@ -2,6 +2,7 @@ using Prisarix.ASU.AiBridge.Channel;
 using Prisarix.ASU.Bridge.Contract;
 using Prisarix.ASU.Bridge.Contract.Tools;
 using Prisarix.Utils;
+using Prisarix.CAE.AiBridge.Contract;
 
 namespace Prisarix.ASU.AiBridge;
 

@@ -6,6 +6,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Utils;
 using System;
 using System.IO;
+using Prisarix.CAE.AiBridge.Contract;
 
 namespace Prisarix.ASU.AiBridge;
 

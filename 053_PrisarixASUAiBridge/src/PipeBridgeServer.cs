@@ -62,7 +62,7 @@ namespace Prisarix.ASU.AiBridge
                     }
                     // A fresh pipe instance per connection; it is disposed after one request is
                     // served.
-                    await using var pipe = CreatePipe();
+                    using var pipe = CreatePipe();
                     await pipe.WaitForConnectionAsync(stop).ConfigureAwait(false);
                     failing = false;
                     await ServeAsync(pipe, stop).ConfigureAwait(false);
@@ -137,7 +137,7 @@ namespace Prisarix.ASU.AiBridge
                 System.Security.AccessControl.AccessControlType.Deny));
             // Byte mode with zero buffer sizes leaves sizing to the system; messages are delimited
             // by line framing, not pipe messages.
-            return NamedPipeServerStreamAcl.Create(
+            return new NamedPipeServerStream(
                 _pipeName,
                 PipeDirection.InOut,
                 Instances,

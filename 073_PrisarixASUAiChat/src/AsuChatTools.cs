@@ -5,6 +5,7 @@ using Prisarix.ASU.Bridge.Contract;
 using Prisarix.ASU.Bridge.Contract.Tools;
 using Prisarix.Utils;
 using System.Collections.Immutable;
+using System.Linq;
 using System.Text.Json;
 using System.Threading.Tasks;
 using Prisarix.CAE.AiBridge.Contract;

@@ -6,6 +6,7 @@ using System.Text.Json;
 using Prisarix.AgentChat.Products;
 using Prisarix.ASU.AiBridge.Access;
 using Prisarix.ASU.Bridge.Contract;
+using Prisarix.CAE.AiBridge.Contract;
 
 namespace Prisarix.ASU.AiChat;
 
@@ -39,8 +40,8 @@ public static class SnapshotToolset
     }
 
     private static ProductToolset ProductToolset(JsonElement root, IToolTitles titles) => new(
-        Instructions: Text(root, "instructions"),
-        Tools: root.GetProperty("tools").EnumerateArray().Select(tool => Tool(tool, titles))
+        instructions: Text(root, "instructions"),
+        tools: root.GetProperty("tools").EnumerateArray().Select(tool => Tool(tool, titles))
             .ToImmutableArray());
 
     private static ToolDescription Tool(JsonElement tool, IToolTitles titles)
@@ -50,11 +51,11 @@ public static class SnapshotToolset
         var title = titles.Of(name);
 
         return new ToolDescription(
-            ToolId: name,
-            DisplayName: title,
-            Description: Text(tool, "description"),
-            InputSchemaJson: BridgeJson.Serialize(tool.GetProperty("inputSchema")),
-            Annotations: Annotations(tool));
+            name: name,
+            title: title,
+            description: Text(tool, "description"),
+            inputSchema: BridgeJson.Serialize(tool.GetProperty("inputSchema")),
+            annotations: Annotations(tool));
     }
 
     /// <summary>

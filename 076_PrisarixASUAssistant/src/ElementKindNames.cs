@@ -2,6 +2,7 @@ namespace Prisarix.ASU.Assistant {
 
 	using System;
 	using System.Collections.Immutable;
+	using System.Linq;
 	using Prisarix.CAE.AiBridge.Contract;
 	using Prisarix.Collections.WriteProtected.Constant.Dictionary;
 	using Prisarix.ObjectLib.ASU.Db.Project;

@@ -126,7 +126,7 @@ public sealed class BridgeRequestHandler<TContext> : IBridgeHandler
 
         ToolKind kind = _service.KindOf(request.Tool);
         AccessMode mode = kind.ModeIn(_service.Access.Current);
-        if (mode == AccessMode.Forbidden)
+        if (mode == AccessMode.Deny)
         {
             return Failure(
                 request,

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text.Json;
 using Prisarix.ASU.Bridge.Contract;
 using Prisarix.Collections.WriteProtected.Constant.Dictionary;
+using Prisarix.CAE.AiBridge.Contract;
 
 namespace Prisarix.ASU.AiBridge.Channel;
 

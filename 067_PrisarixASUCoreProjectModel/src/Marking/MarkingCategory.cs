@@ -90,8 +90,8 @@ namespace Prisarix.ASU.Core.ProjectModel.Marking
 		/// Маска поля маркировки по умолчанию
 		/// </summary>
 		public string DefaultMask => string.Concat(_defaultMask
-			.Select(part => part is not Enum value ? part.Localize()
-			: $"<{value.Localize()}>"));
+			.Select(part => part is not Enum value ? LocalizationManager.Localize(part)
+			: $"<{LocalizationManager.Localize(value)}>"));
 	}
 
 	/// <summary>

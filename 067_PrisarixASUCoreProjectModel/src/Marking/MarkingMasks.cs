@@ -180,6 +180,13 @@ namespace Prisarix.ASU.Core.ProjectModel.Marking
 		// Методы //
 
 		/// <summary>
+		/// The mask parsed for <paramref name="category"/> when the masks were made.
+		/// </summary>
+		private MarkingMask<TFields> MaskOf<TFields>(MarkingCategory<TFields> category)
+			where TFields : class
+			=> (MarkingMask<TFields>)_parsed[category];
+
+		/// <summary>
 		/// Генерирует <see cref="DefaultMarkingSettings.LetterCodes">буквенный код элемента проекта</see>
 		/// </summary>
 		/// <param name="code">

@@ -11,4 +11,6 @@ public enum SignalActionPlace
     Cabinet = 1,
     /// <summary>By a device in the field.</summary>
     Field = 2,
+    /// <summary>Elsewhere: the action has a place of none of the kinds above, and lists of elements leave it out.</summary>
+    Другое = 3,
 }

@@ -174,6 +174,17 @@ public sealed partial class ProjectStore : Disposable, IOwnedProjectStore
 	}
 
 	/// <summary>
+	/// The table of the schema that holds rows of <typeparamref name="TRow"/>.
+	/// </summary>
+	/// <exception cref="InvalidOperationException">The schema has no table of that type.</exception>
+	private IDataTypedSource SourceOf<TRow>() where TRow : class
+	{
+		return _sources.TryGetValue(typeof(TRow), out var source)
+			? source
+			: throw new InvalidOperationException($"The project schema has no table of {typeof(TRow).Name}.");
+	}
+
+	/// <summary>
 	/// The row is filled by the caller, remembered by the catalog and then saved, so the stored
 	/// object reflects the filled values.
 	/// </summary>

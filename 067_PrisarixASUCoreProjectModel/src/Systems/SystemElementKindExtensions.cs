@@ -50,6 +50,13 @@ public static partial class SystemElementKindExtensions
     }
 
     /// <summary>
+    /// The element kind that stands for <paramref name="kind"/>.
+    /// </summary>
+    /// <exception cref="System.ArgumentOutOfRangeException">The value names no element kind.</exception>
+    internal static ElementKind KindOf( this SystemElementKind kind )
+        => Kinds.TryGetValue( kind, out var found ) ? found : throw new System.ArgumentOutOfRangeException( nameof( kind ), kind, null );
+
+    /// <summary>
     /// The title comes from the localization dictionary, so it follows the current language.
     /// </summary>
     public static string DefaultTitle( this SystemElementKind kind ) => kind.KindOf().DefaultTitle.GetLocalizedString<AsuDbLocalizationDictionary>();

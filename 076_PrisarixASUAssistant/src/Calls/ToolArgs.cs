@@ -2,6 +2,7 @@ using Prisarix.ASU.Bridge.Contract;
 using System;
 using System.Collections.Immutable;
 using System.Linq;
+using Prisarix.CAE.AiBridge.Contract;
 
 namespace Prisarix.ASU.Assistant.Calls;
 

@@ -30,7 +30,9 @@ public static class CatalogText
     /// </summary>
     public static ImmutableArray<string> Words(string? text) =>
         (text ?? string.Empty)
-            .Split(' ', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries)
+            .Split(' ', StringSplitOptions.RemoveEmptyEntries)
+            .Select(word => word.Trim())
+            .Where(word => word.Length > 0)
             .Select(word => Fold(Stem(word.ToUpperInvariant())))
             .ToImmutableArray();
 

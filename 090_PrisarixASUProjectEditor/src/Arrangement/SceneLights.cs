@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Data;
 using System.Windows.Media;
 using HelixToolkit.Wpf.SharpDX;

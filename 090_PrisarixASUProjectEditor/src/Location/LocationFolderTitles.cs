@@ -1,3 +1,4 @@
+using Prisarix.ASU.ProjectEditor.Localization;
 using Prisarix.ObjectLib.ASU.Db.Catalog.Devices;
 using Prisarix.OPS.Db.Enums;
 using Prisarix.Platform.Localization;

@@ -91,7 +91,7 @@ public sealed class NodeDeviceRowFactory
                 Controller = _controllers.TitlesOf(signals),
                 Marking = _controllers.MarkingsOf(signals),
                 Installation = unit is IInstalledFieldDevice installed
-                    ? installed.Installation.GetStringValue()
+                    ? EnumManager.GetStringValue(installed.Installation)
                     : string.Empty
             };
     }

@@ -10,11 +10,11 @@ public static class GuideSpot
 {
     /// <summary>Свойство зависимости с подсказкой части.</summary>
     public static readonly DependencyProperty TipProperty =
-        DependencyProperty.RegisterAttached(nameof(Tip), typeof(GuideTip), typeof(GuideSpot));
+        DependencyProperty.RegisterAttached("Tip", typeof(GuideTip), typeof(GuideSpot));
 
     ///<summary>Свойство зависимости со способом улечь.</summary>
     public static readonly DependencyProperty PlacementProperty =
-        DependencyProperty.RegisterAttached(nameof(Placement), typeof(GuidePlacement), typeof(GuideSpot),
+        DependencyProperty.RegisterAttached("Placement", typeof(GuidePlacement), typeof(GuideSpot),
             new PropertyMetadata(GuidePlacement.Below));
 
     /// <summary>Читает подсказку части.</summary>

@@ -35,7 +35,7 @@ internal static class MenuItems
         Guard.ThrowIf.Argument.IsNull(name);
         // Doubling underscores keeps WPF from reading one as an access key, so "a_b" shows as
         // typed.
-        return name.Replace("_", "__", StringComparison.Ordinal);
+        return name.Replace("_", "__");
     }
 
     private static ContextMenuCommandItem WithImage(

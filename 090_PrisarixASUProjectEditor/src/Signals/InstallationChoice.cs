@@ -8,5 +8,5 @@ public sealed record InstallationChoice(AsuDeviceInstallation Value, string Text
 {
     /// <summary>Позиция с подписью из строкового значения условия.</summary>
     public static InstallationChoice Of(AsuDeviceInstallation value)
-        => new(value, value.GetStringValue());
+        => new(value, EnumManager.GetStringValue(value));
 }

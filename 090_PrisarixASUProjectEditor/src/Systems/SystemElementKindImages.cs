@@ -13,4 +13,8 @@ internal static class SystemElementKindImages
             (SystemElementKind.System,              SystemImages.System),
             (SystemElementKind.TerritorialBlock,    SystemImages.TerritorialBlock),
             (SystemElementKind.FunctionalSubsystem, SystemImages.FunctionalSubsystem));
+
+    /// <summary>The picture of an element of the nature <paramref name="kind"/>; a nature without its own picture shows a system's.</summary>
+    public static SystemImages Image(SystemElementKind kind)
+        => Images.TryGetValue(kind, out var image) ? image : SystemImages.System;
     }

@@ -228,6 +228,14 @@ namespace Prisarix.Utils.Point3d
 		}
 
 		/// <summary>
+		/// Whether <paramref name="other"/> lies no farther than <paramref name="tolerance"/> from this point.
+		/// </summary>
+		public bool Equals(Point3d other, double tolerance)
+		{
+			return DistanceTo(other) <= tolerance;
+		}
+
+		/// <summary>
 		/// Hash uses exact coordinates while equality is tolerance based, so points that compare
 		/// equal may still hash differently.
 		/// </summary>

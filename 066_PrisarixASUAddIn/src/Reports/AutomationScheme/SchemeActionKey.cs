@@ -25,5 +25,5 @@ public readonly record struct SchemeActionKey(SchemeDeviceKey Device, SchemeSign
     /// <summary>
     /// Возвращает строковое представление ключа.
     /// </summary>
-    public String Text => String.Create(CultureInfo.InvariantCulture, $"{Device.Text}.{Signal.Text}.A{ActionId}");
+    public String Text => FormattableString.Invariant($"{Device.Text}.{Signal.Text}.A{ActionId}");
 }

@@ -105,18 +105,18 @@ public readonly record struct SchemeDeviceKey(Int32 ElementId, Int32 TemplateId,
             // holds only while UnitId is zero; any unit keeps the full form.
             if ((this.NodeId != 0) && (this.UnitId == 0))
             {
-                return String.Create(CultureInfo.InvariantCulture, $"N{this.NodeId}");
+                return FormattableString.Invariant($"N{this.NodeId}");
             }
 
             // Invariant culture keeps the digits free of group separators or culture-specific
             // signs, so the same key always yields the same text and SheetsOf reads it the same
             // way.
             text = this.ElementId != 0
-                ? String.Create(CultureInfo.InvariantCulture, $"E{this.ElementId}.T{this.TemplateId}.U{this.UnitId}")
-                : String.Create(CultureInfo.InvariantCulture, $"T{this.TemplateId}.U{this.UnitId}");
+                ? FormattableString.Invariant($"E{this.ElementId}.T{this.TemplateId}.U{this.UnitId}")
+                : FormattableString.Invariant($"T{this.TemplateId}.U{this.UnitId}");
             // A lead node is appended only when non-zero, so OfUnit(5, 2, 7) gives "E5.T2.U7" and
             // OfUnit(5, 2, 7, 9) gives "E5.T2.U7.N9".
-            return this.NodeId != 0 ? String.Create(CultureInfo.InvariantCulture, $"{text}.N{this.NodeId}") : text;
+            return this.NodeId != 0 ? FormattableString.Invariant($"{text}.N{this.NodeId}") : text;
         }
     }
 }

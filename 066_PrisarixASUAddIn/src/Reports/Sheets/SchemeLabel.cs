@@ -14,4 +14,4 @@ public readonly record struct SchemeLabel(
     string Text,
     double Height,
     RpAlign Align,
-    bool IsVertical);
+    bool IsVertical = false);

@@ -1,5 +1,6 @@
 using Prisarix.Collections.WriteProtected.Constant.Dictionary;
 using Prisarix.Common.Guard;
+using System;
 using System.Globalization;
 using System.Linq;
 
@@ -23,7 +24,7 @@ public static class SymbolNumbers
         return string.Join(";", numbers
             .AsEnumerable()
             .OrderBy(pair => pair.Value)
-            .Select(pair => string.Create(CultureInfo.InvariantCulture, $"{pair.Key}={pair.Value}")));
+            .Select(pair => FormattableString.Invariant($"{pair.Key}={pair.Value}")));
     }
     public static ConstantDictionary<string, int> Read(string text)
     {

@@ -11,16 +11,16 @@ public enum SystemElementKind
     TerritorialBlock = 1,
     /// <summary>A functional subsystem.</summary>
     FunctionalSubsystem = 2,
-    /// <summary>A building, which carries the origin of its plans.</summary>
-    Building = 3,
-    /// <summary>A section of a building.</summary>
-    Section = 4,
-    /// <summary>A territorial division.</summary>
-    Territorial = 5,
-    /// <summary>A functional division.</summary>
-    Functional = 6,
-    /// <summary>A sector of a territory.</summary>
-    TerritorialSector = 7,
-    /// <summary>A group of functions.</summary>
-    FunctionGroup = 8,
+    /// <summary>A territorial block at the top of the territorial ones: a building, which carries the origin of its plans.</summary>
+    Building = TerritorialBlock,
+    /// <summary>A territorial block inside a building: a section of it.</summary>
+    Section = TerritorialBlock,
+    /// <summary>The name an older generation of the editor and the assistant gives a territorial block.</summary>
+    Territorial = TerritorialBlock,
+    /// <summary>The name an older generation of the editor and the assistant gives a functional subsystem.</summary>
+    Functional = FunctionalSubsystem,
+    /// <summary>The name the older tree menu gives a territorial block.</summary>
+    TerritorialSector = TerritorialBlock,
+    /// <summary>The name the older tree menu gives a functional subsystem.</summary>
+    FunctionGroup = FunctionalSubsystem,
 }

@@ -27,4 +27,20 @@ public enum AsuSensorKind
     Analytic = 9,
     /// <summary>An analytic measurement not chosen yet.</summary>
     AnalyticPlaceholder = 10,
+    /// <summary>The name the location tree gives <see cref="Temperature"/>.</summary>
+    Температура = Temperature,
+    /// <summary>The name the location tree gives <see cref="Pressure"/>.</summary>
+    Давление = Pressure,
+    /// <summary>The name the location tree gives <see cref="Flow"/>.</summary>
+    Расход = Flow,
+    /// <summary>The name the location tree gives <see cref="Level"/>.</summary>
+    Уровень = Level,
+    /// <summary>The name the location tree gives <see cref="Displacement"/>.</summary>
+    Перемещение = Displacement,
+    /// <summary>The name the location tree gives <see cref="Position"/>.</summary>
+    Положение = Position,
+    /// <summary>The name the location tree gives <see cref="Weight"/>.</summary>
+    Вес = Weight,
+    /// <summary>The name the location tree gives <see cref="Analyzer"/>: sensors of quality.</summary>
+    Качество = Analyzer,
 }

@@ -33,4 +33,6 @@ public enum AsuSwitchingKind
     Flow = 12,
     /// <summary>Switching by level.</summary>
     Level = 13,
+    /// <summary>A single switching device of no group of its own: the location tree gives its folder no title.</summary>
+    Единица = 14,
 }
