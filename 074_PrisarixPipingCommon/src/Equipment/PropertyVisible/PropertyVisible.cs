@@ -2,6 +2,7 @@ using JetBrains.Annotations;
 using Prisarix.Common.Guard;
 using Prisarix.Kit.Reflection;
 using Prisarix.WS.DbObjects;
+using Prisarix.PipingDB.Valves;
 
 namespace Prisarix.Piping.Common.Equipment.PropertyVisible;
 
