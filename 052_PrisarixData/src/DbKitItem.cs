@@ -50,7 +50,7 @@ namespace Prisarix.Data
 			if (!isReadOnly)
 			{
 				ContextMenuCommandItem item = new ContextMenuCommandItem("_removeItem", menuITemText);
-				item.Image = Images.Remove;
+				item.Image = Prisarix.Platform.Images.Remove;
 				item.ClickDelegate = new MenuItemClickDelegate(this.RemoveClick);
 				items.Add(item);
 			}
@@ -69,7 +69,7 @@ namespace Prisarix.Data
 
 		protected void AddCopyMenuItem(bool isReadOnly, List<ContextMenuCommandItem> items, object itemText)
 		{
-			AddCopyMenuItem(isReadOnly, items, itemText, Images.Copy);
+			AddCopyMenuItem(isReadOnly, items, itemText, Prisarix.Platform.Images.Copy);
 		}
 
 		/// <summary>

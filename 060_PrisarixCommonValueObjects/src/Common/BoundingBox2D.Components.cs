@@ -5,7 +5,7 @@ namespace Prisarix.Common.ValueObjects.Common
         /// <summary>
         /// A box given by its corners; the maximum comes first, as in the builder.
         /// </summary>
-        private BoundingBox2D(in Position2D max, in Position2D min)
+        internal BoundingBox2D(in Position2D max, in Position2D min)
         {
             Max = max;
             Min = min;

@@ -5,7 +5,7 @@ public readonly partial struct BoundingBox3D
     /// <summary>
     /// A box given by its corners; the maximum comes first, as in the builder.
     /// </summary>
-    private BoundingBox3D(in Position3D max, in Position3D min)
+    internal BoundingBox3D(in Position3D max, in Position3D min)
     {
         Max = max;
         Min = min;

@@ -12,7 +12,7 @@ namespace Prisarix.Kit
 		/// Сам объект: из описателя свойств – описываемый объект, из элемента дерева – его объект;
 		/// любой другой объект возвращается как есть, null – null.
 		/// </summary>
-		public static object? GetObject(object? value)
+		public static object? GetObject(this object? value)
 		{
 			switch (value)
 			{

@@ -36,10 +36,6 @@ namespace Prisarix.Reflection
         /// </summary>
         public bool Serialize { get; set; } = true;
 
-        /// <summary>
-        /// Тип редактора ячеек колонки
-        /// </summary>
-        public Type Editor { get; set; }
 
         /// <summary>
         /// Заголовок колонки как текст; нетекстовый заголовок (ключ локализации) даёт null.

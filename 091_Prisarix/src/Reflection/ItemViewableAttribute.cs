@@ -13,5 +13,10 @@ namespace Prisarix.Reflection
         /// Элемент доступен только для чтения
         /// </summary>
         public bool ReadOnly { get; set; }
+
+        /// <summary>
+        /// Тип редактора значения (ячейки колонки); null – редактор по типу значения
+        /// </summary>
+        public Type Editor { get; set; }
     }
 }

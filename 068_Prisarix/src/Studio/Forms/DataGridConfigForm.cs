@@ -17,6 +17,8 @@ using Prisarix.Kit.Localization;
 namespace Prisarix.Studio.Forms
 {
     using Report = Prisarix.Studio.DataGridReport.Report;
+    using ReportConfig = Prisarix.Studio.DataGridReport.ReportConfig;
+    using ReportConfigColumn = Prisarix.Studio.DataGridReport.ReportConfigColumn;
 
 	public partial class DataGridConfigForm : Form
 	{

@@ -31,6 +31,8 @@ using DialogResult = System.Windows.Forms.DialogResult;
 namespace Prisarix.Studio.Forms;
 
 using Report = Prisarix.Studio.DataGridReport.Report;
+using ReportConfig = Prisarix.Studio.DataGridReport.ReportConfig;
+using ReportConfigColumn = Prisarix.Studio.DataGridReport.ReportConfigColumn;
 
 public sealed class DataGridObjects : UserControl
 {

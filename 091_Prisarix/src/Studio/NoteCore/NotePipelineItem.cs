@@ -61,11 +61,11 @@ namespace Prisarix.Studio.NoteCore
                 return list;
             }
             ContextMenuCommandItem contextMenuCommandItem = new ContextMenuCommandItem("_addString", KitLocalizationDictionary.ДобавитьСтроку.GetLocalizedString(), null, null);
-            contextMenuCommandItem.Image = Images.Add;
+            contextMenuCommandItem.Image = Prisarix.Platform.Images.Add;
             contextMenuCommandItem.ClickDelegate = AddStringClick;
             list.Add(contextMenuCommandItem);
             ContextMenuCommandItem contextMenuCommandItem2 = new ContextMenuCommandItem("_addStringList", KitLocalizationDictionary.ДобавитьСписокСтрок.GetLocalizedString(), null, null);
-            contextMenuCommandItem2.Image = Images.AddList;
+            contextMenuCommandItem2.Image = Prisarix.Platform.Images.AddList;
             // Subscribed with += unlike the other commands; on a freshly created item this behaves
             // the same as assignment.
             contextMenuCommandItem2.ClickDelegate += AddStringListClick;
@@ -74,7 +74,7 @@ namespace Prisarix.Studio.NoteCore
             if (AllowRemove)
             {
                 ContextMenuCommandItem contextMenuCommandItem3 = new ContextMenuCommandItem("_remove", PlatformLocalizationDictionary.Удалить, null, null);
-                contextMenuCommandItem3.Image = Images.Remove;
+                contextMenuCommandItem3.Image = Prisarix.Platform.Images.Remove;
                 contextMenuCommandItem3.ClickDelegate = RemoveClick;
                 contextMenuCommandItem3.DisplayStyle = ItemDisplayStyle.Image;
                 list.Add(contextMenuCommandItem3);

@@ -20,6 +20,7 @@ namespace Prisarix.Controls.UI
     {
         private readonly Dictionary<Type, FrameworkElement> _customControls = new Dictionary<Type, FrameworkElement>();
         private bool _isReadOnly;
+        private object _selected;
 
         public StructureComposePropertyPageControl()
         {
@@ -79,6 +80,7 @@ namespace Prisarix.Controls.UI
         /// </summary>
         public void SelectObject(object obj)
         {
+            _selected = obj;
             var custom = GetCustomControl(obj);
             if (custom == null)
             {
@@ -90,6 +92,21 @@ namespace Prisarix.Controls.UI
             PropertyGrid.Select(null);
             ((IStructureComposePropertyCustomControl)custom).SelectObject(obj);
             Content = custom;
+        }
+
+        /// <summary>
+        /// Перечитывает свойства показанного объекта.
+        /// </summary>
+        public void RefreshPropertyGrid()
+        {
+            if (ReferenceEquals(Content, PropertyGrid))
+            {
+                PropertyGrid.RefreshPropertyGrid();
+            }
+            else if (Content is IStructureComposePropertyCustomControl custom && _selected != null)
+            {
+                custom.SelectObject(_selected);
+            }
         }
 
         private FrameworkElement GetCustomControl(object obj)

@@ -19,7 +19,6 @@ using Prisarix.Studio.Utils;
 using Prisarix.Studio.WPF.PropertyGrid;
 using Prisarix.Utils;
 using Prisarix.Design;
-using Prisarix.PropertyManager;
 using MessageBox = System.Windows.MessageBox;
 using UserControl = System.Windows.Controls.UserControl;
 using Prisarix.Wpf.PropertyGrid.Editors;

@@ -11,6 +11,7 @@ namespace Prisarix.Studio.WPF.TreeControl
 
         // The callers' names for the same orders.
         None = NONE,
+        Unsorted = NONE,
         Ascending = ASCENDING,
         ASC = ASCENDING,
         Descending = DESCENDING
