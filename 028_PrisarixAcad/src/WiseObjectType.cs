@@ -75,5 +75,14 @@ public enum WiseObjectType
     /// <summary>
     /// A node that keeps the connection points of the objects it extends.
     /// </summary>
-    ExtNode         = 11
+    ExtNode         = 11,
+
+    // Kinds of placed equipment that the callers tell apart.
+    Component       = 12,
+    Pad             = 13,
+    CollectionNode  = 14,
+    UNIT            = 15,
+    BOARD           = 16,
+    POSTAMENT       = 17,
+    Opening         = 18
 }

@@ -41,7 +41,7 @@ namespace Prisarix.Acad
             var result = new List<T>();
             foreach (var type in typesToSearch)
             {
-                result.AddRange(areaContour.Net.ModelAreaData.GetObjectsInsideArea(areaContour, type).OfType<T>());
+                result.AddRange(areaContour.Net.ModelAreaData.GetObjectsInsideArea(areaContour, type, true).OfType<T>());
             }
 
             return result;

@@ -2,6 +2,7 @@ using System.Drawing.Imaging;
 using System.Windows.Media;
 using Prisarix.Kit.ImageContainer;
 using Prisarix.Studio;
+using Prisarix.Utils;
 
 namespace Prisarix.Acad
 {

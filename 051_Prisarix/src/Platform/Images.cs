@@ -95,5 +95,15 @@ public enum Images
 	/// <summary>
 	/// A closed folder, the counterpart of <see cref="FolderOpen"/>.
 	/// </summary>
-	FolderClose
+	FolderClose,
+
+	/// <summary>
+	/// Items sorted into categories.
+	/// </summary>
+	Categorized,
+
+	/// <summary>
+	/// An item with no image of its own.
+	/// </summary>
+	DefaultItem
 }

@@ -47,7 +47,7 @@ public sealed class PlanSigns : IPlanSigns
         // Pick returns null when the dialog is cancelled or the chosen symbol has no name, unlike
         // Choose, which returns an empty string when there is none.
         WoUgoData ugo = default!;
-        return _base.ShowUgoBase(ref ugo, signType, false, false)
+        return _base.ShowUgoBase(out ugo, signType, false, false)
                && !string.IsNullOrEmpty(ugo.UgoName)
             ? ugo.UgoName
             : null;

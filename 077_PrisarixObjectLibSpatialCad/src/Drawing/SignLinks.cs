@@ -26,7 +26,7 @@ public static class SignLinks {
 		GlobalId[]? buffer = null, others = null;
 		foreach (var joint in joints ?? Array.Empty<GlobalId>()) {
 			if (joint.IsNull) continue;
-			it.GetNodeObjects(ref buffer, ref others, joint);
+			it.GetNodeObjects(out buffer, out others, joint);
 			foreach (var trace in buffer ?? Array.Empty<GlobalId>())
 				builder.Add(new TraceEnd(joint, trace, it.GetCpIndexByNode(joint, trace)));
 		}
@@ -38,7 +38,7 @@ public static class SignLinks {
 		Guard.ThrowIf.Argument.IsNull(sign);
 		Point3d position = default;
 		int cp = default;
-		if (ends.IsEmpty || !sign.GetMainCpInfo(ref position, ref cp)) return;
+		if (ends.IsEmpty || !sign.GetMainCpInfo(out position, out cp)) return;
 		// Several traces can share one joint, so each joint is linked only once.
 		foreach (var joint in ends.Select(end => end.Joint).Distinct())
 			sign.Net.ObjectLinker.LinkToNode(joint, sign.AcId, cp);
@@ -50,7 +50,7 @@ public static class SignLinks {
 		Guard.ThrowIf.Argument.IsNull(sign);
 		Point3d position = default;
 		int cp = default;
-		if (ends.IsEmpty || !sign.GetMainCpInfo(ref position, ref cp)) return;
+		if (ends.IsEmpty || !sign.GetMainCpInfo(out position, out cp)) return;
 		var net = sign.Net;
 		foreach (var end in ends) {
 			// The main CP index is no longer needed here, since only the anchor position is
@@ -85,7 +85,7 @@ public static class SignLinks {
 			foreach (var (cp, position) in new (int, Point3d)[] {
 						 (0, vertices[0]), (1, vertices[^1])
 					 }) {
-				it.GetNode(ref node, trace.AcId, cp);
+				it.GetNode(out node, trace.AcId, cp);
 				if (node.IsNull) builder.Add(new LooseEnd(trace.AcId, cp, position));
 			}
 		}
@@ -98,7 +98,7 @@ public static class SignLinks {
 		Guard.ThrowIf.Argument.IsNull(sign);
 		Point3d position = default;
 		int cp = default;
-		if (loose.IsEmpty || !sign.GetMainCpInfo(ref position, ref cp)) return;
+		if (loose.IsEmpty || !sign.GetMainCpInfo(out position, out cp)) return;
 		foreach (var end in loose.Where(end => end.Position.DistanceTo(position) <= Reach))
 			sign.Net.ObjectLinker.MakeLink(end.Trace, end.Cp, sign.AcId, cp);
 	}

@@ -164,7 +164,7 @@ public sealed class AcadLayerService : IAcadLayerService {
         ObjectId newLayerId = default;
         try {
             // если все равно нет слоя -  то создадим слой
-            if (_cwCadLayerManager.AddLayer(layer.LayerName, ref newLayerId, true) == ErrCode.NoErr) {
+            if (_cwCadLayerManager.AddLayer(layer.LayerName, out newLayerId, true) == ErrCode.NoErr) {
                 // установим цвет
                 if (layer.LayerColor != new CwColor(0, 0, 0, 0)) {
                     CwColor c = layer.LayerColor;

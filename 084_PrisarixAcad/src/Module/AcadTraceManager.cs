@@ -167,11 +167,11 @@ namespace Prisarix.Acad.Module
             GlobalId fNodeAddr = new GlobalId();
             GlobalId sNodeAddr = new GlobalId();
 
-            _woHLGraphIterator.GetNode(ref fNodeAddr, fObjId, fCpIndex);
+            _woHLGraphIterator.GetNode(out fNodeAddr, fObjId, fCpIndex);
             if (fNodeAddr.IsNull)
                 return new GlobalId();
 
-            _woHLGraphIterator.GetNode(ref sNodeAddr, sObjId, sCpIndex);
+            _woHLGraphIterator.GetNode(out sNodeAddr, sObjId, sCpIndex);
             if (sNodeAddr.IsNull)
                 return new GlobalId();
             

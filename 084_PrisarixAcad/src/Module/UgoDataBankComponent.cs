@@ -48,14 +48,14 @@ public sealed class UgoDataBankComponent :
 	public string GetUgoText(int ugoElemTypeId) =>
 		_typeTable
 			.Where(typeName => typeName.Value.TypeAttr.Id == ugoElemTypeId)
-			.Select(typeName => typeName.Value.TypeAttr.Text.Localize())
+			.Select(typeName => LocalizationManager.Localize(typeName.Value.TypeAttr.Text))
 			.FirstOrDefault();
 
 	public string GetUgoText(Type type) =>
 		_typeTable
 			.Select(typeName => typeName.Value)
 			.Where(typeInfo => typeInfo.Type == type)
-			.Select(typeInfo => typeInfo.TypeAttr.Text.Localize())
+			.Select(typeInfo => LocalizationManager.Localize(typeInfo.TypeAttr.Text))
 			.FirstOrDefault();
 
 	/// <summary>
@@ -67,7 +67,7 @@ public sealed class UgoDataBankComponent :
 		foreach (KeyValuePair<string, UgoTypeInfo> pair in _typeTable)
 		{
 			UgoTypeInfo typeInfo = pair.Value;
-			string ugoText = typeInfo.TypeAttr.Text.Localize();
+			string ugoText = LocalizationManager.Localize(typeInfo.TypeAttr.Text);
 			if (ugoText == textName && typeInfo.Type.IsSubclassOf(typeof(AcadNode)))
 				return typeInfo.TypeAttr.Id;
 		}

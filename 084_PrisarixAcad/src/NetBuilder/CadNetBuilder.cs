@@ -196,7 +196,7 @@ internal sealed class CadNetBuilder : INetBuilder
         {
             // ids is passed by ref and reused across types. It is checked for null or empty each
             // time before use.
-            _bank.GetCurrentPaperObjects(ref ids, typeId);
+            _bank.GetCurrentPaperObjects(out ids, typeId);
             if (ids == null || ids.Length == 0)
                 continue;
 

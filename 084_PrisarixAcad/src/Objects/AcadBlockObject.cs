@@ -84,7 +84,7 @@ namespace Prisarix.Acad.Objects
                 var point = new Point3d();
                 using var objData = GetDataAccess();
 
-                return objData.WoBlockElement.GetCenter(ref point) == Prisarix.Acad.ErrCode.Ok
+                return objData.WoBlockElement.GetCenter(out point) == Prisarix.Acad.ErrCode.Ok
                     ? (Point3d?)point
                     : null;
             }

@@ -167,6 +167,16 @@ public class AcadComplex : AcadNode, IAcadComplex
         wo.WoComplex.CwExplode();
     }
 
+    /// <summary>
+    /// Scales the view of the complex about its centre by the factor; the direction vector grows
+    /// with it, so its length tells the scale the complex is drawn at.
+    /// </summary>
+    public void ScaleView(double scaleFactor)
+    {
+        using var wo = GetDataAccess();
+        wo.WoComplex.ComplexScaleView(scaleFactor);
+    }
+
     public Point3d GetDirection()
     {
         using var wo = GetDataAccess();

@@ -236,7 +236,7 @@ public sealed class UgoBaseComponent : CwComponent, IUgoBaseComponent
         if (block.IsNull) return;
         var ugoId = _woFactory.GetIdByHandle(block.handle);
         WoUgoData ugoData = default;
-        _woUgoManager.GetBlockUgoData(ugoId, ref ugoData);
+        _woUgoManager.GetBlockUgoData(ugoId, out ugoData);
         using var frm = GetNewForm();
         frm.UgoData = ugoData;
         // Cancelling leaves the block data untouched; only OK writes the edited data back.
@@ -538,7 +538,7 @@ public sealed class UgoBaseComponent : CwComponent, IUgoBaseComponent
             WoUgoData ugoData = default;
             // Elements without readable symbol data, or whose node type does not match the new
             // symbol's element type, are skipped without error.
-            if (_woUgoManager.GetBlockUgoData(woObj, ref ugoData) != ErrCode.ERR_OK) continue;
+            if (_woUgoManager.GetBlockUgoData(woObj, out ugoData) != ErrCode.ERR_OK) continue;
             var typeId = _ugoTypes.TryGetTypeId(cadNode.GetType());
             if (typeId != newData.UgoElemTypeId) continue;
             using (var wsWoWrapper = _woFactory.NewWsWoWrapper())

@@ -74,6 +74,20 @@ CW_EXPORT ArxArray<GlobalId>* CreateGlobalIdArray(int size) { return new ArxArra
 
 CW_EXPORT void DeleteGlobalIdArray(ArxArray<GlobalId>* array) { delete[] array->data; delete array; }
 
+// A drawing object's id is the engine's pointer to the object (028 ObjectId); a point is three doubles (018 Point3d).
+struct Point3d
+{
+    double x, y, z;
+};
+
+CW_EXPORT ArxArray<void*>* CreateObjectIdArray(int size) { return new ArxArray<void*>{ size > 0 ? new void*[size]() : nullptr, size, size, 8 }; }
+
+CW_EXPORT void DeleteObjectIdArray(ArxArray<void*>* array) { delete[] array->data; delete array; }
+
+CW_EXPORT ArxArray<Point3d>* CreateWlPoint3dArray(int size) { return new ArxArray<Point3d>{ size > 0 ? new Point3d[size]() : nullptr, size, size, 8 }; }
+
+CW_EXPORT void DeleteWlPoint3dArray(ArxArray<Point3d>* array) { delete[] array->data; delete array; }
+
 // The native component that implements the interface of that name (without namespace), null for none.
 WlAppModuleComponent* FindComponent(const std::u16string& interfaceName);
 

@@ -212,12 +212,197 @@ namespace
         AcadDBSetterStandIn() : Component("AcadDBSetter") {}
     };
 
+    // ICwCadSelectionManager: the user's picks in the drawing. The stand-in host has no user at its drawing, so no
+    // pick is answered yet.
+    struct CwCadSelectionManager : WlAppModuleComponent
+    {
+        SLOT(5, "ICwCadSelectionManager.ZoomObjects")
+        SLOT(6, "ICwCadSelectionManager.SelectEntity(keyWords)")
+        SLOT(7, "ICwCadSelectionManager.SelectEntity")
+        SLOT(8, "ICwCadSelectionManager.SelectEntitySet")
+        SLOT(9, "ICwCadSelectionManager.SelectEntityOnLayer")
+        SLOT(10, "ICwCadSelectionManager.SelectEntityInsidePolygon")
+        SLOT(11, "ICwCadSelectionManager.SelectEntityOnScreen")
+        SLOT(12, "ICwCadSelectionManager.SelectWo(prompt)")
+        SLOT(13, "ICwCadSelectionManager.SelectWo")
+        SLOT(14, "ICwCadSelectionManager.SelectWoSet(prompt, cleanSS)")
+        SLOT(15, "ICwCadSelectionManager.SelectWoSet")
+        SLOT(16, "ICwCadSelectionManager.SelectWoInsidePolygon")
+        SLOT(17, "ICwCadSelectionManager.SelectBlock(refId)")
+        SLOT(18, "ICwCadSelectionManager.SelectBlock")
+        SLOT(19, "ICwCadSelectionManager.GetGlobalId")
+        SLOT(20, "ICwCadSelectionManager.GetGlobalIds")
+        SLOT(21, "ICwCadSelectionManager.SelectCurve")
+        SLOT(22, "ICwCadSelectionManager.SelectUserPoint(prevPos)")
+        SLOT(23, "ICwCadSelectionManager.SelectUserPoint(isOsnap)")
+        SLOT(24, "ICwCadSelectionManager.SelectUserPoint")
+        SLOT(25, "ICwCadSelectionManager.SelectAngle")
+        SLOT(26, "ICwCadSelectionManager.GetObjectsSs")
+        SLOT(27, "ICwCadSelectionManager.SetObjectsSs")
+        SLOT(28, "ICwCadSelectionManager.RefreshBlockReference")
+        SLOT(29, "ICwCadSelectionManager.BreakUserInput")
+        SLOT(30, "ICwCadSelectionManager.PauseUserInput")
+    };
+
+    struct CwCadSelectionManagerStandIn : Component<CwCadSelectionManager>
+    {
+        CwCadSelectionManagerStandIn() : Component("CwCadSelectionManager") {}
+    };
+
+    // IWoNodeChecker: not called at the start; each method says so when it is.
+    struct WoNodeChecker : WlAppModuleComponent
+    {
+        SLOT(5, "IWoNodeChecker.CheckNodes(GlobalId[] ids)")
+        SLOT(6, "IWoNodeChecker.CheckNodes(Boolean uniteConnectors)")
+        SLOT(7, "IWoNodeChecker.AddNodeForCheck")
+        SLOT(8, "IWoNodeChecker.AddNodeCloneForCheck")
+        SLOT(9, "IWoNodeChecker.EnableNodeChecking")
+    };
+
+    struct WoNodeCheckerStandIn : Component<WoNodeChecker>
+    {
+        WoNodeCheckerStandIn() : Component("WoNodeChecker") {}
+    };
+
+    // IWoHLLinkerManager: not called at the start; each method says so when it is.
+    struct WoHLLinkerManager : WlAppModuleComponent
+    {
+        SLOT(5, "IWoHLLinkerManager.MakeLink")
+        SLOT(6, "IWoHLLinkerManager.MakeIncutLink")
+        SLOT(7, "IWoHLLinkerManager.LinkToNode")
+        SLOT(8, "IWoHLLinkerManager.UnlinkFromNode")
+        SLOT(9, "IWoHLLinkerManager.UnlinkObject")
+        SLOT(10, "IWoHLLinkerManager.UnlinkObjectNode")
+    };
+
+    struct WoHLLinkerManagerStandIn : Component<WoHLLinkerManager>
+    {
+        WoHLLinkerManagerStandIn() : Component("WoHLLinkerManager") {}
+    };
+
+    // ICwDatabaseInfo: not called at the start; each method says so when it is.
+    struct CwDatabaseInfo : WlAppModuleComponent
+    {
+        SLOT(5, "ICwDatabaseInfo.GetPaperData")
+        SLOT(6, "ICwDatabaseInfo.SetPaperData")
+        SLOT(7, "ICwDatabaseInfo.GetPaperId")
+        SLOT(8, "ICwDatabaseInfo.GetPaperViewId")
+        SLOT(9, "ICwDatabaseInfo.SetPaperViewId")
+        SLOT(10, "ICwDatabaseInfo.GetPaperCadUnit")
+        SLOT(11, "ICwDatabaseInfo.SetPaperCadUnit")
+        SLOT(12, "ICwDatabaseInfo.GetPaperScale")
+        SLOT(13, "ICwDatabaseInfo.SetPaperScale")
+        SLOT(14, "ICwDatabaseInfo.GetPaperName")
+        SLOT(15, "ICwDatabaseInfo.SetPaperName")
+        SLOT(16, "ICwDatabaseInfo.GetPaperScaleToUnit")
+    };
+
+    struct CwDatabaseInfoStandIn : Component<CwDatabaseInfo>
+    {
+        CwDatabaseInfoStandIn() : Component("CwDatabaseInfo") {}
+    };
+
+    // IAcadEventChecker: not called at the start; each method says so when it is.
+    struct AcadEventChecker : WlAppModuleComponent
+    {
+        SLOT(5, "IAcadEventChecker.BeginQState")
+        SLOT(6, "IAcadEventChecker.CheckEvents")
+        SLOT(7, "IAcadEventChecker.CommandEnded")
+        SLOT(8, "IAcadEventChecker.ClearCopyEvent")
+        SLOT(9, "IAcadEventChecker.ClearEventCollectorOnDrag")
+        SLOT(10, "IAcadEventChecker.ClearWoConnectionEventData")
+        SLOT(11, "IAcadEventChecker.CancelMoveEvent")
+        SLOT(12, "IAcadEventChecker.AppendEventSink")
+        SLOT(13, "IAcadEventChecker.RemoveEventSink")
+        SLOT(14, "IAcadEventChecker.DirectCheckConnect")
+        SLOT(15, "IAcadEventChecker.PreCheckConnect")
+        SLOT(16, "IAcadEventChecker.IsTargedInApertureList")
+        SLOT(17, "IAcadEventChecker.IsConnectionOccured")
+        SLOT(18, "IAcadEventChecker.IsCopyEvent")
+        SLOT(19, "IAcadEventChecker.BlockCheckEvents")
+        SLOT(20, "IAcadEventChecker.SetSilentMode")
+        SLOT(21, "IAcadEventChecker.IsSilentMode")
+    };
+
+    struct AcadEventCheckerStandIn : Component<AcadEventChecker>
+    {
+        AcadEventCheckerStandIn() : Component("AcadEventChecker") {}
+    };
+
+    // IWoWrapFactory: not called at the start; each method says so when it is.
+    struct WoWrapFactory : WlAppModuleComponent
+    {
+        SLOT(5, "IWoWrapFactory.CreateWoWrapper")
+        SLOT(6, "IWoWrapFactory.CreateDoWrapper")
+        SLOT(7, "IWoWrapFactory.DestroyWoWrapper")
+        SLOT(8, "IWoWrapFactory.DestroyDoWrapper")
+        SLOT(9, "IWoWrapFactory.IsWiseObject")
+        SLOT(10, "IWoWrapFactory.IsDataObject")
+        SLOT(11, "IWoWrapFactory.CheckOnEmpty")
+    };
+
+    struct WoWrapFactoryStandIn : Component<WoWrapFactory>
+    {
+        WoWrapFactoryStandIn() : Component("WoWrapFactory") {}
+    };
+
+    // IEngWoFactory: not called at the start; each method says so when it is.
+    struct EngWoFactory : WlAppModuleComponent
+    {
+        SLOT(5, "IEngWoFactory.CreateWo")
+        SLOT(6, "IEngWoFactory.DeleteWo")
+        SLOT(7, "IEngWoFactory.DrawWoMode")
+        SLOT(8, "IEngWoFactory.IsAliveWo")
+        SLOT(9, "IEngWoFactory.IsAliveObject")
+        SLOT(10, "IEngWoFactory.GetWo")
+        SLOT(11, "IEngWoFactory.ReleaseWo")
+        SLOT(12, "IEngWoFactory.GetWoType")
+        SLOT(13, "IEngWoFactory.GetIdByHandle")
+        SLOT(14, "IEngWoFactory.GetHandleById")
+        SLOT(15, "IEngWoFactory.GetVidByOid")
+        SLOT(16, "IEngWoFactory.GetWoOwnerId")
+        SLOT(17, "IEngWoFactory.GetWoMasterLevel")
+        SLOT(18, "IEngWoFactory.IsWo")
+    };
+
+    struct EngWoFactoryStandIn : Component<EngWoFactory>
+    {
+        EngWoFactoryStandIn() : Component("EngWoFactory") {}
+    };
+
+    // IEngDoFactory: not called at the start; each method says so when it is.
+    struct EngDoFactory : WlAppModuleComponent
+    {
+        SLOT(5, "IEngDoFactory.CreateDo")
+        SLOT(6, "IEngDoFactory.DeleteDo")
+        SLOT(7, "IEngDoFactory.IsAliveDo")
+        SLOT(8, "IEngDoFactory.GetDo")
+        SLOT(9, "IEngDoFactory.ReleaseDo")
+        SLOT(10, "IEngDoFactory.GetOid")
+        SLOT(11, "IEngDoFactory.CloneDo")
+        SLOT(12, "IEngDoFactory.DeepCloneDo")
+        SLOT(13, "IEngDoFactory.IsDataObject")
+    };
+
+    struct EngDoFactoryStandIn : Component<EngDoFactory>
+    {
+        EngDoFactoryStandIn() : Component("EngDoFactory") {}
+    };
+
     CwProtectionManagerStandIn protectionManager;
     CadCommandServiceStandIn commandService;
     EngProjectServiceStandIn projectService;
     CwCadDocServiceStandIn docService;
     AcadHighlightManagerStandIn highlightManager;
     AcadDBSetterStandIn acadDBSetter;
+    CwCadSelectionManagerStandIn selectionManager;
+    WoNodeCheckerStandIn woNodeCheckerStandIn;
+    WoHLLinkerManagerStandIn woHLLinkerManagerStandIn;
+    CwDatabaseInfoStandIn cwDatabaseInfoStandIn;
+    AcadEventCheckerStandIn acadEventCheckerStandIn;
+    WoWrapFactoryStandIn woWrapFactoryStandIn;
+    EngWoFactoryStandIn engWoFactoryStandIn;
+    EngDoFactoryStandIn engDoFactoryStandIn;
 
     bool SameName(const std::u16string& left, const std::u16string& right)
     {
@@ -240,6 +425,14 @@ WlAppModuleComponent* FindComponent(const std::u16string& interfaceName)
     if (interfaceName == u"ICwCadDocService") return &docService;
     if (interfaceName == u"IAcadHighlightManager") return &highlightManager;
     if (interfaceName == u"IAcadDBSetter") return &acadDBSetter;
+    if (interfaceName == u"ICwCadSelectionManager") return &selectionManager;
+    if (interfaceName == u"IWoNodeChecker") return &woNodeCheckerStandIn;
+    if (interfaceName == u"IWoHLLinkerManager") return &woHLLinkerManagerStandIn;
+    if (interfaceName == u"ICwDatabaseInfo") return &cwDatabaseInfoStandIn;
+    if (interfaceName == u"IAcadEventChecker") return &acadEventCheckerStandIn;
+    if (interfaceName == u"IWoWrapFactory") return &woWrapFactoryStandIn;
+    if (interfaceName == u"IEngWoFactory") return &engWoFactoryStandIn;
+    if (interfaceName == u"IEngDoFactory") return &engDoFactoryStandIn;
     return nullptr;
 }
 

@@ -12,7 +12,9 @@ namespace System.Windows
 
 namespace System.Windows.Input
 {
+    public class CanExecuteRoutedEventArgs : global::System.Windows.RoutedEventArgs { }
     public class Cursor { }
+    public class ExecutedRoutedEventArgs : global::System.Windows.RoutedEventArgs { }
     public class InputEventArgs : global::System.Windows.RoutedEventArgs { }
     public class KeyboardEventArgs : global::System.Windows.Input.InputEventArgs { }
     public class KeyEventArgs : global::System.Windows.Input.KeyboardEventArgs { }
@@ -40,6 +42,8 @@ namespace System.Windows.Media
     public class FormattedText { }
     public class GeneralTransform : global::System.Windows.Media.Animation.Animatable { }
     public class Geometry : global::System.Windows.Media.Animation.Animatable { }
+    public class HitTestResult { }
+    public enum HitTestResultBehavior { }
     public class ImageSource : global::System.Windows.Media.Animation.Animatable { }
     public class LineGeometry : global::System.Windows.Media.Geometry { }
     public class MatrixTransform : global::System.Windows.Media.Transform { }
@@ -61,11 +65,15 @@ namespace System.Windows.Media.Imaging
 
 namespace System.Windows.Media.Media3D
 {
+    public class DiffuseMaterial : global::System.Windows.Media.Media3D.Material { }
     public class Geometry3D : global::System.Windows.Media.Animation.Animatable { }
+    public class Material : global::System.Windows.Media.Animation.Animatable { }
     public class MeshGeometry3D : global::System.Windows.Media.Media3D.Geometry3D { }
     public class Model3D : global::System.Windows.Media.Animation.Animatable { }
     public class Model3DGroup : global::System.Windows.Media.Media3D.Model3D { }
+    public class ModelVisual3D : global::System.Windows.Media.Media3D.Visual3D { }
     public struct Point3D { }
     public struct Rect3D { }
     public struct Vector3D { }
+    public class Visual3D : global::System.Windows.DependencyObject { }
 }

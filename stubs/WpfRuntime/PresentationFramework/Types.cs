@@ -4,6 +4,7 @@
 namespace System.Windows.Controls
 {
     public class Button : global::System.Windows.Controls.Primitives.ButtonBase { }
+    public class CheckBox : global::System.Windows.Controls.Primitives.ToggleButton { }
     public class ComboBox : global::System.Windows.Controls.Primitives.Selector { }
     public class ContentControl : global::System.Windows.Controls.Control { }
     public class ContextMenuEventArgs : global::System.Windows.RoutedEventArgs { }
@@ -11,6 +12,7 @@ namespace System.Windows.Controls
     public class DataGridBoundColumn : global::System.Windows.Controls.DataGridColumn { }
     public class DataGridCell : global::System.Windows.Controls.ContentControl { }
     public class DataGridColumn : global::System.Windows.DependencyObject { }
+    public class DataGridTemplateColumn : global::System.Windows.Controls.DataGridColumn { }
     public class DataGridTextColumn : global::System.Windows.Controls.DataGridBoundColumn { }
     public class DataTemplateSelector { }
     public class Grid : global::System.Windows.Controls.Panel { }
@@ -43,6 +45,7 @@ namespace System.Windows.Controls.Primitives
     public class Selector : global::System.Windows.Controls.ItemsControl { }
     public class TextBoxBase : global::System.Windows.Controls.Control { }
     public class Thumb : global::System.Windows.Controls.Control { }
+    public class ToggleButton : global::System.Windows.Controls.Primitives.ButtonBase { }
 }
 
 namespace System.Windows.Data
@@ -67,6 +70,11 @@ namespace System.Windows
     public class Style : global::System.Windows.Threading.DispatcherObject { }
     public struct Thickness { }
     public class Window : global::System.Windows.Controls.ContentControl { }
+}
+
+namespace System.Windows.Markup
+{
+    public interface IStyleConnector { }
 }
 
 namespace System.Windows.Navigation

@@ -24,7 +24,7 @@ namespace Prisarix.Acad.Module.Tests
         public void CheckValuesOfPersonalGettersIsSameOfGetPaperData()
         {
             var result = default(PaperData);
-            _engProjectService.GetPaperData(string.Empty, ref result);
+            _engProjectService.GetPaperData(string.Empty, out result);
             var paperId = _cwDatabaseInfo.GetPaperId();
             var paperCadUnit = _cwDatabaseInfo.GetPaperCadUnit();
             var paperScale = _cwDatabaseInfo.GetPaperScale();
@@ -43,7 +43,7 @@ namespace Prisarix.Acad.Module.Tests
             // Every write test saves the current paper data first and restores it in finally, so
             // the drawing is left as it was even when an assert fails.
             var origResult = default(PaperData);
-            _engProjectService.GetPaperData(string.Empty, ref origResult);
+            _engProjectService.GetPaperData(string.Empty, out origResult);
             try
             {
                 // Non-default values for every field, so a field that is not written or not read
@@ -58,7 +58,7 @@ namespace Prisarix.Acad.Module.Tests
                 };
                 _engProjectService.SetPaperData(string.Empty, testData);
                 var result = default(PaperData);
-                _engProjectService.GetPaperData(string.Empty, ref result);
+                _engProjectService.GetPaperData(string.Empty, out result);
                 Assert.AreEqual(111, result.PaperId);
                 Assert.AreEqual(2.0, result.AcadUnit, 0.001);
                 Assert.AreEqual(50.0, result.PaperScale, 0.001);
@@ -90,7 +90,7 @@ namespace Prisarix.Acad.Module.Tests
         public void CheckSetPaperDataToDwgByPropertySetters()
         {
             var origResult = default(PaperData);
-            _engProjectService.GetPaperData(string.Empty, ref origResult);
+            _engProjectService.GetPaperData(string.Empty, out origResult);
             try
             {
                 _cwDatabaseInfo.SetPaperCadUnit(3.0);
@@ -141,7 +141,7 @@ namespace Prisarix.Acad.Module.Tests
         public void CheckNegativeCadUnitAndPaperScaleValues()
         {
             var origResult = default(PaperData);
-            _engProjectService.GetPaperData(string.Empty, ref origResult);
+            _engProjectService.GetPaperData(string.Empty, out origResult);
             try
             {
                 // Positive values are set first so the later check can tell whether invalid input
@@ -153,7 +153,7 @@ namespace Prisarix.Acad.Module.Tests
                 var testData = new PaperData { AcadUnit = -2.0, PaperScale = -50 };
                 _engProjectService.SetPaperData(string.Empty, testData);
                 var result = default(PaperData);
-                _engProjectService.GetPaperData(string.Empty, ref result);
+                _engProjectService.GetPaperData(string.Empty, out result);
 
                 var paperCadUnit = _cwDatabaseInfo.GetPaperCadUnit();
                 var paperScale = _cwDatabaseInfo.GetPaperScale();
@@ -193,7 +193,7 @@ namespace Prisarix.Acad.Module.Tests
         public void CheckZeroCadUnitAndPaperScaleValues()
         {
             var origResult = default(PaperData);
-            _engProjectService.GetPaperData(string.Empty, ref origResult);
+            _engProjectService.GetPaperData(string.Empty, out origResult);
             try
             {
                 _cwDatabaseInfo.SetPaperCadUnit(5);
@@ -203,7 +203,7 @@ namespace Prisarix.Acad.Module.Tests
                 var testData = new PaperData { AcadUnit = 0.0, PaperScale = 0 };
                 _engProjectService.SetPaperData(string.Empty, testData);
                 var result = default(PaperData);
-                _engProjectService.GetPaperData(string.Empty, ref result);
+                _engProjectService.GetPaperData(string.Empty, out result);
 
                 var paperCadUnit = _cwDatabaseInfo.GetPaperCadUnit();
                 var paperScale = _cwDatabaseInfo.GetPaperScale();

@@ -30,7 +30,7 @@ public sealed class AcadNetService : IAcadNetService
 
         // If the iterator finds no main node, outId stays default and the cast gives null.
         GlobalId outId = default;
-        _woHlGraphIterator.GetMainObjectNode(ref outId, obj.AcId);
+        _woHlGraphIterator.GetMainObjectNode(out outId, obj.AcId);
         return obj.Net.OpenObject(outId) as IJointObject;
     }
 

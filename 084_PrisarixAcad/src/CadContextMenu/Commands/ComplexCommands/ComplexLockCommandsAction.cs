@@ -1,3 +1,4 @@
+using Prisarix.Extensions;
 using System.Collections.Generic;
 using System.Linq;
 

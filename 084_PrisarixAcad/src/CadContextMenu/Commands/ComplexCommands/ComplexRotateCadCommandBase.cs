@@ -1,3 +1,4 @@
+using System.Linq;
 using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Utils.Point3d;

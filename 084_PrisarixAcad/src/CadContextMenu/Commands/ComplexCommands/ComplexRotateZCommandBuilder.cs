@@ -1,3 +1,4 @@
+using Prisarix.Platform.Localization;
 namespace Prisarix.Acad.CadContextMenu.Commands.ComplexCommands;
 
 [CommandBuilder]

@@ -1,3 +1,4 @@
+using Prisarix.Acad.Localization;
 namespace Prisarix.Acad.CadContextMenu.Commands.ComplexCommands;
 
 [CommandBuilder]

@@ -1,3 +1,4 @@
+using System.Linq;
 using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.Module;
 using Prisarix.Acad.ObjectService;

@@ -1,3 +1,5 @@
+using Prisarix.Acad.Localization;
+using Prisarix.Platform.Localization;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
