@@ -4,8 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Reflection;
 using Evos.Api.Model.Output;
-using Evos.Core.Container;
-using Evos.Interceptors;
+using Eldeza.Core.Container;
 using Prisarix.Collections.WriteProtected.Constant.List;
 using Prisarix.Extensions;
 

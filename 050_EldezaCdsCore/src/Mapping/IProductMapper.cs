@@ -1,4 +1,4 @@
-using Evos.ModelsRepository.Connection;
+using Eldeza.ModelsRepository.Connection;
 
 namespace Eldeza.Cds.Core.Mapping
 {

@@ -1,4 +1,4 @@
-using Evos.ModelsRepository.Products;
+using Eldeza.ModelsRepository.Products;
 
 namespace Eldeza.Cds.Core.Mapping
 {

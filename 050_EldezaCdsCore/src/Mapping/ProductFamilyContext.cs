@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Eldeza.ModelsRepository.DataProvider;
 using Eldeza.ModelsRepository.Families;
 using Eldeza.ModelsRepository.ObjectsProperties;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Eldeza.Api.Model.Cds;
+using Prisarix.Extensions;
 
 namespace Eldeza.Cds.Core.Mapping;
 

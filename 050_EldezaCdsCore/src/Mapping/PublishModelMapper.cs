@@ -1,9 +1,10 @@
 using Eldeza.Api.Model.Cds;
 using Eldeza.ModelsRepository.Connection;
+using Prisarix.Extensions;
 
 namespace Eldeza.Cds.Core.Mapping;
 
-using Eldeza.Api.Model.Output;
+using Evos.Api.Model.Output;
 using Eldeza.ModelsRepository.Products;
 
 internal sealed class PublishModelMapper : IPublishModelMapper

@@ -1,4 +1,4 @@
-using Evos.Api.Model.Cds;
+using Eldeza.Api.Model.Cds;
 
 namespace Eldeza.Cds.Core.PropertyAccessors
 {

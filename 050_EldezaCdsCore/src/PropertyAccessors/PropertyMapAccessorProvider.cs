@@ -1,5 +1,5 @@
 using Eldeza.Api.Model.Cds;
-using Eldeza.Api.Model.Output;
+using Evos.Api.Model.Output;
 using Prisarix.Common.Guard;
 using Prisarix.Extensions;
 using System;

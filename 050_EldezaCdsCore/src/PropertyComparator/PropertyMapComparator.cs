@@ -1,5 +1,5 @@
 using Eldeza.Api.Model.Cds;
-using Eldeza.Api.Model.Output;
+using Evos.Api.Model.Output;
 using Eldeza.Cds.Core.Mapping;
 using Eldeza.Cds.Core.PropertyAccessors;
 using Eldeza.MeshCompression;

@@ -1,7 +1,7 @@
 using System.Linq;
 using Eldeza.Api.Model.Cds;
-using Eldeza.Api.Model.Output;
-using Eldeza.CommonValueObjects;
+using Evos.Api.Model.Output;
+using Evos.CommonValueObjects;
 using Eldeza.Cds.Core.Mapping;
 using Eldeza.ModelsRepository.Connection;
 using Eldeza.ModelsRepository.DataProvider;

@@ -1,5 +1,5 @@
 using Eldeza.Cds.Core.Mapping;
-using Evos.ModelsRepository.Connection;
+using Eldeza.ModelsRepository.Connection;
 
 namespace Eldeza.Cds.Core.Publisher
 {

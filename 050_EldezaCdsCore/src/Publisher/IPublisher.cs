@@ -1,5 +1,5 @@
 using Evos.Api.Model.Output;
-using Evos.Api.Model.Publish;
+using Eldeza.Api.Model.Publish;
 
 namespace Eldeza.Cds.Core.Publisher
 {

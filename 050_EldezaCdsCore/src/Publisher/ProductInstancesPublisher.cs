@@ -1,8 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Eldeza.Api.Model.Cds;
 using Eldeza.Api.Model.Cds.Graphic;
-using Eldeza.Api.Model.Output;
+using Evos.Api.Model.Output;
 using Eldeza.Cds.Core.Mapping;
 using Eldeza.ModelsRepository.DataProvider;
 using Eldeza.ModelsRepository.Families;

@@ -1,4 +1,5 @@
-using Eldeza.Api.Model.Output;
+using System.Linq;
+using Evos.Api.Model.Output;
 using Eldeza.Cds.Core.Mapping;
 using Eldeza.ModelsRepository.Connection;
 using Eldeza.ModelsRepository.DataProvider;

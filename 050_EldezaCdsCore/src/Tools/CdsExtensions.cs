@@ -1,5 +1,4 @@
 using Eldeza.Api.Model.Cds;
-using Eldeza.Api.Model.Entity;
 
 namespace Eldeza.Cds.Core.Tools;
 

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Reflection;
 using Eldeza.Api.Model.Models;
-using Eldeza.Api.Model.Output;
 using Eldeza.Api.Model.Publish;
 using Eldeza.Api.Repository.VCS;
 using Eldeza.Cds.Core.Tools.Interfaces;

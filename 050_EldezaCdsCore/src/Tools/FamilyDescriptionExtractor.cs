@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Eldeza.Api.Model.Output;
+using Evos.Api.Model.Output;
 using Eldeza.Cds.Core.Tools.Interfaces;
 using Eldeza.ModelsRepository;
 using Eldeza.ModelsRepository.Families;
@@ -85,7 +85,7 @@ public sealed class FamilyDescriptionExtractor
 
                 // Only properties whose value type is a custom enum have their allowed values
                 // listed.
-                if (property.ValueType == typeof(Eldeza.CommonValueObjects.CustomEnumValue))
+                if (property.ValueType == typeof(Evos.CommonValueObjects.CustomEnumValue))
                 {
                     writer.WriteLine("Values:");
                     foreach (var value in property.RangeValidValues)

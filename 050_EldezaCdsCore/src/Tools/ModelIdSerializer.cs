@@ -2,7 +2,6 @@ using Prisarix.Common.Guard;
 using Eldeza.ModelsRepository.DataProvider;
 using Eldeza.ModelsRepository.DataProvider.Extensions;
 using Eldeza.Cds.Core.Tools.Interfaces;
-using Prisarix.AgentChat.Conversations;
 
 namespace Eldeza.Cds.Core.Tools;
 

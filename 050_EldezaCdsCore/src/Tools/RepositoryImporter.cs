@@ -1,6 +1,6 @@
 using System.IO;
 using Prisarix.Common.Guard;
-using Eldeza.Api.Model.Output;
+using Evos.Api.Model.Output;
 using Eldeza.Cds.Core.Tools.Interfaces;
 using Eldeza.ModelsRepository;
 using Eldeza.Api.Model.Publish;

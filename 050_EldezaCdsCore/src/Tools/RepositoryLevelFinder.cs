@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Eldeza.Api.Repository;
 using Eldeza.Api.Model.Models;
 using Eldeza.Api.Model.Serializer;

@@ -1,4 +1,4 @@
-using Eldeza.Api.Model.Output;
+using Evos.Api.Model.Output;
 using Prisarix.Common.Guard;
 using Eldeza.ModelsRepository;
 

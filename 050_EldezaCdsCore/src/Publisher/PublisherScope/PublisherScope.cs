@@ -1,4 +1,4 @@
-using Eldeza.Api.Model.Output;
+using Evos.Api.Model.Output;
 using Eldeza.Api.Repository;
 using Eldeza.Cds.Core.Components;
 using Eldeza.Cds.Core.Mapping;

@@ -8,9 +8,9 @@ using System.Runtime.Loader;
 using System.Text;
 using Eldeza.Api.Model;
 using Eldeza.Api.Model.Cds;
-using Eldeza.Api.Model.Output;
+using Evos.Api.Model.Output;
 using Eldeza.Api.Model.Utils;
-using Eldeza.CommonValueObjects;
+using Evos.CommonValueObjects;
 
 using Eldeza.ModelsRepository;
 using Eldeza.ModelsRepository.Families;

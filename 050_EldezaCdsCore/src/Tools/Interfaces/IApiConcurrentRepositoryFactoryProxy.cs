@@ -1,5 +1,5 @@
-using Evos.Core.Container.ProjectScope;
-using Evos.ModelsRepository;
+using Eldeza.Core.Container.ProjectScope;
+using Eldeza.ModelsRepository;
 
 namespace Eldeza.Cds.Core.Tools.Interfaces
 {

@@ -1,5 +1,5 @@
-using Evos.Api.Repository.VCS;
-using Evos.ModelsRepository;
+using Eldeza.Api.Repository.VCS;
+using Eldeza.ModelsRepository;
 
 namespace Eldeza.Cds.Core.Tools.Interfaces
 {

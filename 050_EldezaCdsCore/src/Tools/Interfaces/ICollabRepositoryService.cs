@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
-using Evos.Api.Model.Models;
+using Eldeza.Api.Model.Models;
 using Evos.Api.Model.Output;
-using Evos.ModelsRepository;
+using Eldeza.ModelsRepository;
 
 namespace Eldeza.Cds.Core.Tools.Interfaces
 {
@@ -11,7 +11,7 @@ namespace Eldeza.Cds.Core.Tools.Interfaces
         /// <summary>
         /// Level locations of the given project branch on the server.
         /// </summary>
-        ResultWithData<List<EvosLevelLocation>> GetLevels(string serverUrl, string projectName, string branchName);
+        ResultWithData<List<EldezaLevelLocation>> GetLevels(string serverUrl, string projectName, string branchName);
 
         /// <summary>
         /// Imports the stream, then pushes. The outcome is returned as ResultOutput.

@@ -1,5 +1,5 @@
 using Evos.Api.Model.Output;
-using Evos.ModelsRepository;
+using Eldeza.ModelsRepository;
 
 namespace Eldeza.Cds.Core.Tools.Interfaces
 {

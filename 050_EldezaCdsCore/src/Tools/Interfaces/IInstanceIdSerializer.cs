@@ -1,4 +1,4 @@
-using Evos.ModelsRepository.DataProvider;
+using Eldeza.ModelsRepository.DataProvider;
 
 namespace Eldeza.Cds.Core.Tools.Interfaces
 {

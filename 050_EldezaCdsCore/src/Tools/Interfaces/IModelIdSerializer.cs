@@ -1,5 +1,4 @@
-using Evos.ModelsRepository.DataProvider;
-using Prisarix.AgentChat.Conversations;
+using Eldeza.ModelsRepository.DataProvider;
 
 namespace Eldeza.Cds.Core.Tools.Interfaces
 {

@@ -1,6 +1,6 @@
 using System.IO;
 using Evos.Api.Model.Output;
-using Evos.ModelsRepository;
+using Eldeza.ModelsRepository;
 
 namespace Eldeza.Cds.Core.Tools.Interfaces
 {

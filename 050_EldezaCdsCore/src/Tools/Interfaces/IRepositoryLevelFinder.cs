@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Evos.Api.Model.Models;
+using Eldeza.Api.Model.Models;
 
 namespace Eldeza.Cds.Core.Tools.Interfaces
 {
@@ -8,6 +8,6 @@ namespace Eldeza.Cds.Core.Tools.Interfaces
         /// <summary>
         /// Lists the levels found in the repository at the path.
         /// </summary>
-        List<EvosLevelLocation> GetLevels(string repositoryPath);
+        List<EldezaLevelLocation> GetLevels(string repositoryPath);
     }
 }

@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using Eldeza.ModelsRepository.DataProvider;
+using Eldeza.ModelsRepository.Products;
+
+namespace Eldeza.ModelsRepository.Connection;
+
+/// <summary>
+/// The write access to an open models repository, given for the time of one write transaction.
+/// The repository engine supplies the implementation.
+/// </summary>
+public abstract class RepositoryWriteAccess
+{
+    /// <summary> The products stored in the repository. </summary>
+    public abstract IEnumerable<IProduct> GetProducts();
+
+    /// <summary> The product with <paramref name="productId"/>. </summary>
+    public abstract IProduct GetProduct(ModelId productId);
+
+    /// <summary> Creates an empty product in the repository. </summary>
+    public abstract IProduct NewProduct();
+}

@@ -1,0 +1,14 @@
+namespace Eldeza.ValueObjectsComparison;
+
+/// <summary>
+/// How two values are compared.
+/// </summary>
+public enum ComparisonOperator
+{
+    Equal,
+    NotEqual,
+    Less,
+    LessOrEqual,
+    Greater,
+    GreaterOrEqual,
+}
