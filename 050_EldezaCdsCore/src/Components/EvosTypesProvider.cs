@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using Evos.Api.Model.Output;
 using Eldeza.Core.Container;
+using Eldeza.Interceptors;
 using Prisarix.Collections.WriteProtected.Constant.List;
 using Prisarix.Extensions;
 

@@ -3,6 +3,7 @@ using System.Linq;
 using Eldeza.Api.Model.Cds;
 using Eldeza.Api.Model.Publish;
 using Eldeza.ModelsRepository.DataProvider;
+using Prisarix.Extensions;
 
 namespace Eldeza.Cds.Core.Mapping;
 

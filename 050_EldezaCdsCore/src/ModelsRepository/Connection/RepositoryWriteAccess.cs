@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Eldeza.ModelsRepository.DataProvider;
 using Eldeza.ModelsRepository.Products;
+using Prisarix.Common.ValueObjects.Common;
 
 namespace Eldeza.ModelsRepository.Connection;
 
@@ -18,4 +19,7 @@ public abstract class RepositoryWriteAccess
 
     /// <summary> Creates an empty product in the repository. </summary>
     public abstract IProduct NewProduct();
+
+    /// <summary> Creates a product that repeats <paramref name="repeatedProduct"/> along <paramref name="length"/>. </summary>
+    public abstract IProduct NewRepeater(IProduct repeatedProduct, Length length);
 }
