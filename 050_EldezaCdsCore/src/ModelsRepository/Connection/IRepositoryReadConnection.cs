@@ -1,14 +1,10 @@
 using System;
-using System.Collections.Generic;
-using Eldeza.ModelsRepository.Families;
 
 namespace Eldeza.ModelsRepository.Connection;
 
 /// <summary>
 /// A read connection to an open models repository; dispose it to release the repository.
 /// </summary>
-public interface IRepositoryReadConnection : IDisposable
+public interface IRepositoryReadConnection : IRepositoryReadAccess, IDisposable
 {
-    /// <summary> The family descriptions stored in the repository. </summary>
-    IEnumerable<IFamilyDescription> FamilyDescriptions { get; }
 }

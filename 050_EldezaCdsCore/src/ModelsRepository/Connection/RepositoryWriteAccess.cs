@@ -11,6 +11,9 @@ namespace Eldeza.ModelsRepository.Connection;
 /// </summary>
 public abstract class RepositoryWriteAccess
 {
+    /// <summary> Reads the repository within the write transaction. </summary>
+    public abstract IRepositoryReadAccess ReadAccess { get; }
+
     /// <summary> The products stored in the repository. </summary>
     public abstract IEnumerable<IProduct> GetProducts();
 

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Diagnostics.CodeAnalysis;
 using Eldeza.ModelsRepository.DataProvider;
+using Eldeza.ModelsRepository.Families;
 
 namespace Eldeza.ModelsRepository.Products;
 
@@ -8,9 +10,24 @@ namespace Eldeza.ModelsRepository.Products;
 /// </summary>
 public interface IProduct : IProductInstanceComposition
 {
+    /// <summary> The product's object id in the repository. </summary>
+    InstanceId Id { get; }
+
     /// <summary> The product's model id. </summary>
     ModelId ProductId { get; }
 
     /// <summary> The instances placed inside the product. </summary>
     IEnumerable<IProductInstance> NestedInstances { get; }
+
+    /// <summary> The product as a read-only view. </summary>
+    IReadOnlyProduct AsReadOnly();
+
+    /// <summary> Attaches a family of <paramref name="familyDescription"/>; false when it cannot be attached. </summary>
+    bool TryAddFamily(IFamilyDescription familyDescription, [NotNullWhen(true)] out IFamily? family);
+
+    /// <summary> The first family of the facade <paramref name="facadeId"/>, or null. </summary>
+    ProductFamily? FirstOrDefaultFamily(FamilyFacadeId facadeId);
+
+    /// <summary> Detaches <paramref name="family"/>; false when it cannot be detached. </summary>
+    bool TryRemoveFamily(ProductFamily family);
 }
