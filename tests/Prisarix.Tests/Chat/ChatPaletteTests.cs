@@ -47,20 +47,42 @@ namespace Prisarix.Tests.Chat
         }
 
         [Fact]
-        public void A_question_sent_from_the_palette_is_answered_by_the_selected_model_into_the_feed()
+        public void A_question_sent_to_the_model_picked_in_the_palette_is_answered_into_the_feed()
         {
             var asked = OnUiThread(chat =>
             {
+                PickStandIn(chat);
                 chat.Composer.Input = "How many rooms are on the first floor?";
                 chat.SendCommand.Execute(null);
                 return Pump(() => !chat.IsBusy && Answers(chat).Any(), chat);
             });
 
             Assert.Equal("Answer to: How many rooms are on the first floor?", Answers(asked).Single());
-            var request = JsonNode.Parse(_client.GetStringAsync(_modelUrl + "/requests").Result)!.AsArray().Single()!;
+            var request = Requests().Single()!;
             Assert.Equal("gpt-4.1", (string?)request["model"]);
             Assert.Contains(request["messages"]!.AsArray(), message =>
                 (string?)message!["role"] == "system" && ((string?)message["content"] ?? "").Contains("engineering design program"));
+        }
+
+        [Fact]
+        public void A_text_file_attached_in_the_palette_goes_to_the_model_with_the_question()
+        {
+            string file = Path.Combine(_folder, "rooms.txt");
+            Directory.CreateDirectory(_folder);
+            File.WriteAllText(file, "Rooms on the first floor: 12");
+            OnUiThread(chat =>
+            {
+                PickStandIn(chat);
+                chat.Composer.Attachments.AddCommand.Execute(ImmutableArray.Create(file));
+                Pump(() => chat.Composer.Attachments.Items.Count == 1 && !chat.Composer.Attachments.IsReading, chat);
+                chat.Composer.Input = "How many rooms?";
+                chat.SendCommand.Execute(null);
+                return Pump(() => !chat.IsBusy && Answers(chat).Any(), chat);
+            });
+
+            string sent = Requests().Single()!["messages"]!.ToJsonString();
+            Assert.Contains("Attached file rooms.txt", sent);
+            Assert.Contains("Rooms on the first floor: 12", sent);
         }
 
         [Fact]
@@ -68,6 +90,7 @@ namespace Prisarix.Tests.Chat
         {
             var asked = OnUiThread(chat =>
             {
+                PickStandIn(chat);
                 chat.Composer.Input = "#error 400";
                 chat.SendCommand.Execute(null);
                 return Pump(() => !chat.IsBusy && chat.Feed!.Items.OfType<NoticeViewModel>().Any(), chat);
@@ -92,6 +115,16 @@ namespace Prisarix.Tests.Chat
             {
             }
         }
+
+        // The model of the provider pointed at the stand-in, picked in the palette's model picker.
+        private static void PickStandIn(ChatViewModel chat)
+        {
+            chat.Picker.Open();
+            chat.Picker.ViewProviderCommand.Execute(chat.Picker.Providers.Single(provider => provider.Id == "openai"));
+            chat.Picker.SelectModelCommand.Execute(chat.Picker.Models.Single(model => model.Name == "gpt-4.1"));
+        }
+
+        private JsonArray Requests() => JsonNode.Parse(_client.GetStringAsync(_modelUrl + "/requests").Result)!.AsArray();
 
         private static string[] Answers(ChatViewModel chat) =>
             chat.Feed?.Items.OfType<AnswerTextViewModel>().Select(answer => answer.Text).ToArray() ?? new string[0];
@@ -120,7 +153,7 @@ namespace Prisarix.Tests.Chat
         });
 
         // The shipped settings as installed beside the library, with the OpenAI provider pointed at the model server
-        // stand-in (and so needing no key) and selected.
+        // stand-in (and so needing no key).
         private ChatFolders Folders()
         {
             string shipped = Path.Combine(Path.GetDirectoryName(typeof(ChatFolders).Assembly.Location)!, "Prisarix.AgentChat.json");
@@ -128,7 +161,6 @@ namespace Prisarix.Tests.Chat
             var openAi = settings["providers"]!.AsArray().Single(provider => (string?)provider!["id"] == "openai")!.AsObject();
             openAi["baseAddress"] = _modelUrl + "/v1";
             openAi.Remove("keyRequired");
-            settings["selectedModel"] = new JsonObject { ["provider"] = "openai", ["model"] = "gpt-4.1" };
             Directory.CreateDirectory(_folder);
             string file = Path.Combine(_folder, "Prisarix.AgentChat.json");
             File.WriteAllText(file, settings.ToJsonString());
