@@ -24,8 +24,8 @@ namespace Prisarix.Tests.CdsServer
             ServerUrl = "http://127.0.0.1:" + FreePort();
             _collaborationServer = Start("stubs/CollaborationServer/bin/Debug/net10.0/CollaborationServer.dll", CollaborationUrl);
             Server = Start("build/Eldeza.Cds.Server.Http/bin/Debug/net10.0/Eldeza.Cds.Server.Http.dll", ServerUrl);
-            WaitForPing(CollaborationUrl);
-            WaitForPing(ServerUrl);
+            WaitForPing(Client, CollaborationUrl);
+            WaitForPing(Client, ServerUrl);
         }
 
         public string CollaborationUrl { get; }
@@ -64,13 +64,13 @@ namespace Prisarix.Tests.CdsServer
             }
         }
 
-        private void WaitForPing(string url)
+        public static void WaitForPing(HttpClient client, string url)
         {
             for (int i = 0; i < 100; i++)
             {
                 try
                 {
-                    if (Client.GetAsync(url + "/ping").Result.StatusCode == HttpStatusCode.OK)
+                    if (client.GetAsync(url + "/ping").Result.StatusCode == HttpStatusCode.OK)
                     {
                         return;
                     }
@@ -85,7 +85,7 @@ namespace Prisarix.Tests.CdsServer
             throw new TimeoutException(url + " did not answer /ping");
         }
 
-        private static int FreePort()
+        public static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();

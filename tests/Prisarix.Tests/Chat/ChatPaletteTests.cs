@@ -4,9 +4,7 @@ using System.Collections.Immutable;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Text.Json.Nodes;
 using System.Threading;
@@ -35,15 +33,9 @@ namespace Prisarix.Tests.Chat
 
         public ChatPaletteTests()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            _modelUrl = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            _modelUrl = "http://127.0.0.1:" + CdsServerFixture.FreePort();
             _modelServer = CdsServerFixture.Start("stubs/ModelServer/bin/Debug/net10.0/ModelServer.dll", _modelUrl);
-            for (int i = 0; i < 100 && !Pings(); i++)
-            {
-                Thread.Sleep(200);
-            }
+            CdsServerFixture.WaitForPing(_client, _modelUrl);
         }
 
         [Fact]
@@ -128,18 +120,6 @@ namespace Prisarix.Tests.Chat
 
         private static string[] Answers(ChatViewModel chat) =>
             chat.Feed?.Items.OfType<AnswerTextViewModel>().Select(answer => answer.Text).ToArray() ?? new string[0];
-
-        private bool Pings()
-        {
-            try
-            {
-                return _client.GetAsync(_modelUrl + "/ping").Result.StatusCode == HttpStatusCode.OK;
-            }
-            catch (AggregateException)
-            {
-                return false;
-            }
-        }
 
         // Opens the palette on the host's UI thread and runs the step there.
         private ChatViewModel OnUiThread(Func<ChatViewModel, ChatViewModel> step) => UiThread.Run(() =>
