@@ -5,7 +5,6 @@ using System;
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Themes.Fluent;
-using Avalonia.Threading;
 
 namespace HostMgdAvalonia.ApplicationServices
 {
@@ -26,7 +25,9 @@ namespace HostMgdAvalonia.ApplicationServices
         }
 
         /// <summary>
-        /// Shows the window as a modal dialog of the host and returns when it has closed.
+        /// Shows the window as a dialog of the host. The host's modal message loop is not rebuilt: the window is shown
+        /// as an ordinary window and the call returns at once, as the callers allow ("a modal show may not return
+        /// until the window closes").
         /// </summary>
         /// <param name="window">The window to show.</param>
         public static void ShowModalWindow(Window window)
@@ -34,18 +35,7 @@ namespace HostMgdAvalonia.ApplicationServices
             if (window is null)
                 throw new ArgumentNullException(nameof(window));
 
-            // The host's main window is not an Avalonia window, so the dialog has no Avalonia owner: it is shown
-            // and the dispatcher is run in a nested frame until the window closes.
-            var frame = new DispatcherFrame();
-            EventHandler closed = null;
-            closed = (sender, e) =>
-            {
-                window.Closed -= closed;
-                frame.Continue = false;
-            };
-            window.Closed += closed;
             window.Show();
-            Dispatcher.UIThread.PushFrame(frame);
         }
 
         /// <summary>The Avalonia application the stand-in starts: the Fluent theme and nothing else.</summary>

@@ -30,6 +30,7 @@ namespace Prisarix.Tests.Chat
         private readonly string _modelUrl;
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "prisarix-chat-" + Guid.NewGuid().ToString("N"));
         private readonly HttpClient _client = new HttpClient();
+        private IProductTools _tools = new NoTools();
 
         public ChatPaletteTests()
         {
@@ -92,6 +93,65 @@ namespace Prisarix.Tests.Chat
             Assert.Empty(Answers(asked));
         }
 
+        [Fact]
+        public void The_model_saved_on_the_models_page_of_the_settings_window_answers_the_next_question()
+        {
+            var asked = OnUiThread(chat =>
+            {
+                chat.OpenSettingsCommand.Execute(null);
+                Assert.True(chat.SettingsWindow.IsOpen);
+                var models = chat.SettingsWindow.Models;
+                models.SelectedModel = models.ModelChoices.Single(model => model.Provider == "openai" && model.Model == "gpt-4.1");
+                models.SaveCommand.Execute(null);
+                Assert.Null(models.Error);
+                chat.Composer.Input = "Which model answers?";
+                chat.SendCommand.Execute(null);
+                return Pump(() => !chat.IsBusy && Answers(chat).Any(), chat);
+            });
+
+            Assert.Equal("Answer to: Which model answers?", Answers(asked).Single());
+            Assert.Equal("gpt-4.1", (string?)Requests().Single()!["model"]);
+        }
+
+        [Fact]
+        public void The_product_memory_saved_on_the_memory_page_goes_to_the_model_with_the_next_question()
+        {
+            OnUiThread(chat =>
+            {
+                PickStandIn(chat);
+                chat.OpenSettingsCommand.Execute(null);
+                var memory = chat.SettingsWindow.Memory;
+                chat.SettingsWindow.SelectedPage = memory;
+                memory.ProductText.Text = "Give lengths in millimetres.";
+                memory.SaveCommand.Execute(null);
+                Assert.Null(memory.ProductText.Error);
+                chat.Composer.Input = "How long is the corridor?";
+                chat.SendCommand.Execute(null);
+                return Pump(() => !chat.IsBusy && Answers(chat).Any(), chat);
+            });
+
+            Assert.Contains("Give lengths in millimetres.", Requests().Single()!["messages"]!.ToJsonString());
+        }
+
+        [Fact]
+        public void The_tools_page_lists_the_product_tools_and_filters_them_by_the_search()
+        {
+            _tools = new OneTool();
+            OnUiThread(chat =>
+            {
+                chat.OpenSettingsCommand.Execute(null);
+                var tools = chat.SettingsWindow.Tools;
+                chat.SettingsWindow.SelectedPage = tools;
+                Pump(() => !tools.IsLoading && tools.Sources.Any(), chat);
+                Assert.Contains(tools.Sources.SelectMany(source => source.Tools), tool => tool.Name == "count_rooms");
+                tools.Search = "no such tool";
+                Assert.True(tools.IsNothingFound);
+                tools.Search = "rooms";
+                Assert.False(tools.IsNothingFound);
+                return chat;
+            });
+        }
+
         public void Dispose()
         {
             if (!_modelServer.HasExited)
@@ -124,7 +184,7 @@ namespace Prisarix.Tests.Chat
         // Opens the palette on the host's UI thread and runs the step there.
         private ChatViewModel OnUiThread(Func<ChatViewModel, ChatViewModel> step) => UiThread.Run(() =>
         {
-            using var windows = new ChatWindows(new Product(), Folders(), new FileChatLog(Path.Combine(_folder, "chat.log"), new SystemClock()), new SystemClock());
+            using var windows = new ChatWindows(new Product(_tools), Folders(), new FileChatLog(Path.Combine(_folder, "chat.log"), new SystemClock()), new SystemClock());
             windows.ShowPalette();
             var palette = (PaletteHost)typeof(ChatWindows).GetField("_palette", BindingFlags.Instance | BindingFlags.NonPublic)!.GetValue(windows)!;
             Assert.True(palette.Window.IsVisible);
@@ -213,16 +273,18 @@ namespace Prisarix.Tests.Chat
             }
         }
 
-        // A product with one project and no tools.
+        // A product with one project and the given tools.
         private sealed class Product : IChatProduct
         {
+            public Product(IProductTools tools) => Tools = tools;
+
             public string Id => "tests";
 
             public string Title => "Chat";
 
             public ChatProject Project { get; } = new ChatProject("project-1", "Project 1");
 
-            public IProductTools Tools { get; } = new NoTools();
+            public IProductTools Tools { get; }
 
             public event EventHandler? ProjectChanged
             {
@@ -238,6 +300,17 @@ namespace Prisarix.Tests.Chat
 
             public Task<ToolResult> CallAsync(ToolCall call, CancellationToken cancellationToken) =>
                 throw new InvalidOperationException("no tools");
+        }
+
+        // One tool that counts the rooms of the project.
+        private sealed class OneTool : IProductTools
+        {
+            public Task<ProductToolset> DescribeAsync(CancellationToken cancellationToken) =>
+                Task.FromResult(new ProductToolset("", ImmutableArray.Create(new ToolDescription("count_rooms", "Count rooms",
+                    "Counts the rooms of a floor.", "{\"type\":\"object\",\"properties\":{}}", ToolAnnotations.None))));
+
+            public Task<ToolResult> CallAsync(ToolCall call, CancellationToken cancellationToken) =>
+                throw new InvalidOperationException("not asked here");
         }
     }
 }
