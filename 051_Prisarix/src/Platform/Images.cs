@@ -177,5 +177,10 @@ public enum Images
 	СвязанныйСписок,
 	Удалить,
 	открытьРабочуюОбл,
-	AddList
+	AddList,
+
+	// Pictures the automation (ASU) documents name; appended, so the values above keep their numbers.
+	ДокументСистемыАвтоматизации,
+	AcadPez,
+	AcadPezSm
 }

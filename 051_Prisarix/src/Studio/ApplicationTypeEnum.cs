@@ -227,5 +227,21 @@ public enum ApplicationTypeEnum
 	TruBIM = 158,
 	TzStandAlone = 159,
 	Ventilation = 160,
-	WEB = 161
+	WEB = 161,
+
+	/// <summary>
+	/// Other spellings of the automation (ASU) application, the CAD host and the Studio's
+	/// document manager that the ASU reports name.
+	/// </summary>
+	Asu = ASU,
+
+	AutoCAD = Cad,
+
+	DocumentManager = Studio,
+
+	/// <summary>
+	/// Cable laying of the automation application: the cables it lays on the trace segments are
+	/// kept apart from the other applications' cables by this value.
+	/// </summary>
+	CableConstruction = 218
 }

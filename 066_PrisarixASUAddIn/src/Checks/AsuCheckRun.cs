@@ -4,6 +4,8 @@ using System.Linq;
 using Prisarix.ASU.AddIn.ProjectFiles;
 using Prisarix.ASU.Core.ProjectModel;
 using Prisarix.ASU.ProjectEditor.Checks;
+using Prisarix.ASU.ProjectEditor.Composition;
+using Prisarix.ASU.ProjectEditor.Shell.Checks;
 
 namespace Prisarix.ASU.AddIn.Checks;
 
@@ -41,10 +43,10 @@ public sealed class AsuCheckRun
 
     private Dictionary<ProjectCheck, ImmutableArray<ProjectFault>> Find(AsuProjectModel model)
     {
-        var project = CheckedProject.Of(model);
+        var finder = AsuChecks.Over(CheckedProject.Of(model));
         // Duplicate checks in the array would make ToDictionary throw.
         return _checks.ToDictionary(
             check => check,
-            check => check.Find(project));
+            check => finder.Find(check));
     }
 }

@@ -1,6 +1,6 @@
 using System.Linq;
 using Prisarix.Acad;
-using Prisarix.ASU.ProjectEditor.Checks;
+using Prisarix.ASU.ProjectEditor.Shell.Checks;
 using Prisarix.CAE;
 using Prisarix.CAE.ChecksLib;
 using Prisarix.Data;

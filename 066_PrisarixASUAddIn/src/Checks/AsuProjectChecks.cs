@@ -3,7 +3,8 @@ using System.Collections.Immutable;
 using System.Linq;
 using Prisarix.Acad;
 using Prisarix.ASU.AddIn.ProjectFiles;
-using Prisarix.ASU.ProjectEditor.Checks;
+using Prisarix.ASU.ProjectEditor.Composition;
+using Prisarix.ASU.ProjectEditor.Shell.Checks;
 using Prisarix.CAE.ChecksLib;
 using Prisarix.Utils;
 
@@ -30,13 +31,13 @@ public sealed class AsuProjectChecks : IProjectCheckGroup
         // on it together.
         var run = new AsuCheckRun(
             _project,
-            ProjectChecks.Groups.SelectMany(
+            AsuChecks.Groups.SelectMany(
                 group => group.Checks).ToImmutableArray()
             );
         // Groups are materialized here so each enumeration returns the same check objects over the
         // same run.
         return ImmutableArray.ToImmutableArray(
-            ProjectChecks.Groups.Select(
+            AsuChecks.Groups.Select(
                 group => Group(net, run, group)));
     }
 

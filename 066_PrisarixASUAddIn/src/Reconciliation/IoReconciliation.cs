@@ -7,6 +7,7 @@ using Prisarix.ASU.Core.ProjectModel.Marking;
 using Prisarix.ASU.Core.ProjectModel.Signals;
 using Prisarix.ASU.ProjectEditor.Checks;
 using Prisarix.ASU.ProjectEditor.Nodes;
+using Prisarix.ASU.ProjectEditor.Shell.Checks;
 using Prisarix.Platform.Localization;
 
 namespace Prisarix.ASU.AddIn.Reconciliation;
@@ -84,7 +85,7 @@ public sealed class IoReconciliation : IProjectReconciliation
 			if (entry is null)
 			{
 				absent.Add(new FaultRow(Title(AsuAddinLocalizationDictionary.СверкаС_0_НетВПроекте), new ProjectFault(
-					Format(AsuAddinLocalizationDictionary._0_Строка_1_, row.Tag, row.Line))));
+					Format(AsuAddinLocalizationDictionary._0_Строка_1_, row.Tag, row.Line), null)));
 
 				continue;
 			}

@@ -8,6 +8,8 @@ using Prisarix.Settings;
 using Prisarix.Studio.Forms;
 using Prisarix.Utils;
 using Prisarix.Studio.Settings;
+using ISettingsControl = Prisarix.Settings.ISettingsControl;
+using SettingsControl = Prisarix.Settings.SettingsControl;
 
 namespace Prisarix.ASU.AddIn.Settings;
 

@@ -380,7 +380,24 @@ namespace Prisarix.Studio
         /// Картинка Обновить.
         /// </summary>
         [ImageResource("Prisarix.Studio.Model.refresh.png")]
-        refresh
+        refresh,
+
+        // Pictures the automation (ASU) reports name; appended, so the values above keep their numbers.
+
+        /// <summary>
+        /// Картинка Журнал соединений.
+        /// </summary>
+        TlbDoc_v20_ElConnects,
+
+        /// <summary>
+        /// Картинка Реестр.
+        /// </summary>
+        ReestFree,
+
+        /// <summary>
+        /// Картинка Реестр малая.
+        /// </summary>
+        ReestFreeSmall
     }
 
     #endregion

@@ -16,5 +16,11 @@ public enum CableTypeEnum
 {
     POWER,
     CONTROL,
-    INFO
+    INFO,
+
+    /// <summary>
+    /// A cable of the automation application's cable lines, laid on the trace segments as a whole
+    /// cable rather than by its purpose.
+    /// </summary>
+    Cable
 }

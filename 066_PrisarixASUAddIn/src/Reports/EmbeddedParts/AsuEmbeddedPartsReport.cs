@@ -1,4 +1,3 @@
-using Prisarix.Cad.Model._Forms._Common;
 using Prisarix.CAE.Report._Common;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.DocCore;
@@ -8,7 +7,6 @@ using Prisarix.Kit.Localization;
 using Prisarix.Platform;
 using Prisarix.Studio;
 using Prisarix.CAE;
-using Prisarix.CAE.AiBridge.Core;
 using Prisarix.Graphic;
 using Prisarix.Common.Guard;
 using Prisarix.ASU.AddIn.Localization;

@@ -1,11 +1,8 @@
 using Prisarix.Acad;
 using Prisarix.CAE.Report;
-using Prisarix.ObjectLib.WireCommon.Db.Service;
-using Prisarix.OPS.Common;
 using Prisarix.Studio.DocCore;
 using Prisarix.Utils;
 using System.Reflection;
-using static Prisarix.Studio.Utils.TrueFalseExpressions.BooleanFunctions;
 namespace Prisarix.ASU.AddIn.Reports.SignalList;
 
 /// <summary>

@@ -4,7 +4,6 @@ using Prisarix.CAE.Report;
 using Prisarix.CAE.Report._Common;
 using Prisarix.CAE.Report.Specification.BuildingModel;
 using Prisarix.Kit.Localization;
-using Prisarix.ObjectLib.WireCommon.Db.Service;
 using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Studio.Attributes;

@@ -4,10 +4,6 @@ using Prisarix.CAE.Report._Common;
 using Prisarix.CAE.Report.Specification.BuildingModel;
 using Prisarix.Kit;
 using Prisarix.ObjectLib.ASU.Db.Catalog.Devices;
-using Prisarix.ObjectLib.ManufacturingIndustry.Db.Catalog.Devices;
-using Prisarix.ObjectLib.ManufacturingIndustry.Db.Catalog.Typical;
-using Prisarix.ObjectLib.WireCommon.Db.Catalog;
-using Prisarix.OPS.Common;
 using Prisarix.Utils;
 namespace Prisarix.ASU.AddIn.Reports.Specification;
 

@@ -1,5 +1,4 @@
 using Prisarix.CAE;
-using Prisarix.CAE.Model.BoM.Catalog;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.Data;
 using Prisarix.ObjectLib.ASU.Db.Catalog;
