@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ASU.Core.ProjectModel.Spatial;
 using Prisarix.ASU.Core.ProjectModel.Tables;
 using Prisarix.Collections.WriteProtected.Constant.Dictionary;
@@ -45,4 +46,19 @@ public sealed class CableRoutes
     public DateTime At { get; }
 
     public ImmutableArray<NetFault> NetFaults { get; }
+
+    /// <summary>How many spans the table has a route for.</summary>
+    public int Count => _routes.Count;
+
+    /// <summary>How many spans have a length that is only estimated.</summary>
+    public int EstimatedCount => _lengths.Values.Count(length => length.Estimated);
+
+    /// <summary>How many spans have a route in the state <paramref name="state"/>.</summary>
+    public int CountOf(SpanRouteState state) => _routes.Values.Count(route => route.State == state);
+
+    /// <summary>The route of the span <paramref name="span"/>; null when the table has none.</summary>
+    public SpanRoute? Of(CableSpanKey span) => _routes.TryGetValue(span, out var route) ? route : null;
+
+    /// <summary>The length of the span <paramref name="span"/>; null when the table has none.</summary>
+    public SpanLength? LengthOf(CableSpanKey span) => _lengths.TryGetValue(span, out var length) ? length : null;
 }
