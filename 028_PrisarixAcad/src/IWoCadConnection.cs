@@ -9,9 +9,10 @@ namespace Prisarix.Acad;
 public interface IWoCadConnection
 {
     /// <summary>
-    /// linkLimit caps how many links the point accepts; the returned int is the new point index.
+    /// linkLimit caps how many links the point accepts (-1, when not given: no limit, as a new point has); the
+    /// returned int is the new point index.
     /// </summary>
-    int AddConnectionPoint(Point3d point, ConnectionType type, int idUser, int linkLimit);
+    int AddConnectionPoint(Point3d point, ConnectionType type, int idUser, int linkLimit = -1);
     void RemConnectionPoint(int index);
     int[] GetConnPointList(ConnectionType type);
     /// <summary>

@@ -21,7 +21,10 @@ public interface IWsDoWrapper : IDisposable
 
     ObjectId Id { get; }
     IDsData DsData { get; }
-    ErrCode Create(string typeName, string doName, string depName);
+    /// <summary>
+    /// Creates a data object of the type; without a name and a deposit the object is unnamed.
+    /// </summary>
+    ErrCode Create(string typeName, string doName = "", string depName = "");
     ErrCode Delete();
     ErrCode Delete(ObjectId id);
     ErrCode Open(ObjectId id);

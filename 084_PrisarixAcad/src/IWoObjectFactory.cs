@@ -9,11 +9,14 @@ namespace Prisarix.Acad
     /// <summary>Фабрика создания объектов схемы</summary>
     public interface IWoObjectFactory
     {
-        /// <summary>Создает объект по данным УГО</summary>
-        GlobalId CreateObject(IAcadNet net, WoUgoData ugoData, Action<IWsWoWrapper> woParamSetter, bool drawByUser);
+        /// <summary>Создает объект по данным УГО (без drawByUser: пустой объект по данным, без рисования)</summary>
+        GlobalId CreateObject(IAcadNet net, WoUgoData ugoData, Action<IWsWoWrapper> woParamSetter = null, bool drawByUser = false);
 
-        /// <summary>Создает объект указанного типа по данным УГО</summary>
-        IAcadNode CreateObject(IAcadNet net, WoUgoData ugoData, Type objType, Action<IWsWoWrapper> woParamSetter, bool drawByUser);
+        /// <summary>Создает объект указанного типа по данным УГО (без drawByUser: пустой объект по данным, без рисования)</summary>
+        IAcadNode CreateObject(IAcadNet net, WoUgoData ugoData, Type objType, Action<IWsWoWrapper> woParamSetter = null, bool drawByUser = false);
+
+        /// <summary>Создает пустой объект указанного типа по УГО, не размещая его</summary>
+        IAcadNode CreateObject(IAcadNet net, ObjectId ugoId, Type objType);
 
         /// <summary>Создает объект указанного типа в заданной позиции</summary>
         IAcadNode CreateObject(IAcadNet net, ObjectId ugoId, Type objType, Point3d pos, double rotAngle, Point3d rotAxeVector);
@@ -22,7 +25,7 @@ namespace Prisarix.Acad
         T CreateObject<T>(IAcadNet net, ObjectId ugoId, Point3d pos, double rotAngle, Point3d rotAxeVector) where T : AcadNode;
 
         /// <summary>Создает объект указанного типа по данным УГО в заданной позиции</summary>
-        IAcadNode CreateObject(IAcadNet net, WoUgoData ugoData, Type objType, Point3d pos, double rotAngle, Point3d rotAxeVector);
+        IAcadNode CreateObject(IAcadNet net, WoUgoData ugoData, Type objType, Point3d pos, double rotAngle = 0, Point3d rotAxeVector = default);
 
         /// <summary>Создает соединитель указанного типа</summary>
         IAcadNode CreateConnector(IAcadNet net, Type objType, Action<IWsWoWrapper> woParamSetter = null, bool drawByUser = true);

@@ -55,5 +55,7 @@ namespace Prisarix.Acad
     VS_Consumer,
     /// <summary>Чертеж - синий</summary>
     DwgBlue,
+    /// <summary>Выноска атрибутов</summary>
+    AttributeNote,
   }
 }

@@ -52,11 +52,11 @@ namespace Prisarix.Acad
         /// </summary>
         public UgoPropertiesForm()
         {
-            _ugoDataBankComponent = Utils.CwPlatform.ResolveNotNull<IUgoDataBankComponent>();
-            _ugoTypes = Utils.CwPlatform.ResolveNotNull<IUgoTypes>();
-            var ugoBase = Utils.CwPlatform.ResolveNotNull<IUgoBaseComponent>();
+            _ugoDataBankComponent = CwPlatform.ResolveNotNull<IUgoDataBankComponent>();
+            _ugoTypes = CwPlatform.ResolveNotNull<IUgoTypes>();
+            var ugoBase = CwPlatform.ResolveNotNull<IUgoBaseComponent>();
             _Catalog = ugoBase.CatalogList;
-            _woUgoManager = Utils.CwPlatform.ResolveNotNull<IWoUgoManager>();
+            _woUgoManager = CwPlatform.ResolveNotNull<IWoUgoManager>();
 
             InitializeComponent();
             LoadTypes();
@@ -262,7 +262,7 @@ namespace Prisarix.Acad
         {
             var typesArrayList = new System.Collections.ArrayList();
 
-            foreach (var type in _ugoTypes.GetTypes())
+            foreach (System.Type type in _ugoTypes.GetTypes())
                 if (_ugoDataBankComponent.IsShowInEditor(type))
                     typesArrayList.Add(_ugoDataBankComponent.GetUgoText(type));
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using Prisarix.Extensions;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Localization;
 using Prisarix.Acad.Net;

@@ -8,6 +8,10 @@ namespace Prisarix.Utils
 {
 	public static class MathUtils
 	{
+		/// <summary>
+		/// A right angle in radians.
+		/// </summary>
+		public const double Degree90InRadian = Math.PI / 2;
 
 		#region Point On Curve
 		public static InsertedPoint GetInsertPointByPickPoint(

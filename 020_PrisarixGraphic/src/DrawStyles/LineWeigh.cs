@@ -72,6 +72,11 @@ namespace Prisarix.Graphic.DrawStyles
         /// <summary>
         /// The weight of the object's layer.
         /// </summary>
-        ByLayer = -2
+        ByLayer = -2,
+
+        /// <summary>
+        /// The callers' name for <see cref="Default"/>: no weight of its own, the host's default.
+        /// </summary>
+        Noen = Default
     }
 }

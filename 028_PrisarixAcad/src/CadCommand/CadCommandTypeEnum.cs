@@ -19,4 +19,5 @@ public enum CadCommandTypeEnum
     ContextMenu = CmdModalPickset,  // a command of the context menu runs on the picked objects
     ContextMenuCommand = CmdModalPickset,
     ClassicPropertyEditor = CmdModalPickset,
+    AddInclineNote = CmdModal,      // the slope note is placed by a modal command
 }

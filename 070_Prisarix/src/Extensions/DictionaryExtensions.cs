@@ -43,5 +43,28 @@ namespace Prisarix.Extensions
         {
             return dictionary.GetOrAdd(key, () => value);
         }
+
+        /// <summary>
+        /// Adds <paramref name="key"/> with <paramref name="value"/> when the dictionary has no such key; true when added.
+        /// </summary>
+        public static bool TryAdd<TKey, TValue>(IDictionary<TKey, TValue> dictionary, TKey key, TValue value)
+        {
+            if (dictionary == null)
+                throw new ArgumentNullException(nameof(dictionary));
+            if (dictionary.ContainsKey(key))
+                return false;
+            dictionary.Add(key, value);
+            return true;
+        }
+
+        /// <summary>
+        /// The value of <paramref name="key"/>, or null when the dictionary has none.
+        /// </summary>
+        public static TValue GetOrNull<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key) where TValue : class
+        {
+            if (dictionary == null)
+                throw new ArgumentNullException(nameof(dictionary));
+            return dictionary.TryGetValue(key, out var value) ? value : null;
+        }
     }
 }

@@ -48,6 +48,11 @@ namespace Prisarix.Extensions
         public static bool Less(this double value, double other, double epsilon = DefaultEpsilon) => value < other - epsilon;
 
         /// <summary>
+        /// Whether <paramref name="value"/> is greater than <paramref name="other"/> by more than <paramref name="epsilon"/>.
+        /// </summary>
+        public static bool Greater(this double value, double other, double epsilon = DefaultEpsilon) => value > other + epsilon;
+
+        /// <summary>
         /// Whether <paramref name="value"/> is less than <paramref name="other"/> or equal to it within <paramref name="epsilon"/>.
         /// </summary>
         public static bool LessOrEqual(this double value, double other, double epsilon = DefaultEpsilon) => value <= other + epsilon;
@@ -107,6 +112,13 @@ namespace Prisarix.Extensions
         /// The value rounded to <paramref name="digits"/> fractional digits, halves away from zero (2.345 to 2 digits gives 2.35).
         /// </summary>
         public static double Round(this double value, int digits) => Math.Round(value, digits, MidpointRounding.AwayFromZero);
+
+        /// <summary>
+        /// The value as the documents show a number: in the current culture, to 15 significant digits (so that a sum
+        /// such as 0.1 + 0.2 reads 0.3), without trailing zeros.
+        /// </summary>
+        public static string ToCwFormatedString(this double value) =>
+            value.ToString("G15", CultureInfo.CurrentCulture);
 
         /// <summary>
         /// The value written with the invariant culture (a dot before the fractional digits).

@@ -4,7 +4,7 @@ using Prisarix.Utils.Point3d;
 namespace Prisarix.Acad.BuildingModel
 {
     /// <summary>Графический объект на чертеже для  объекта модели здания.</summary>
-    public interface IBuildingModelObjectDwgView: IBuildingModelObjectView
+    public interface IBuildingModelObjectDwgView: IBuildingModelObjectView, IAcadNode
     {
         /// <summary>
         /// Задает 3D объекты графического представления

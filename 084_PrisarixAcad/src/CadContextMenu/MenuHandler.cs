@@ -130,8 +130,8 @@ public sealed class MenuHandler : IMenuHandler
     {
         // " A / /B " splits to {"A","B"}: entries are trimmed and empty ones dropped.
         return !string.IsNullOrWhiteSpace(path)
-            ? path.Split(_separators,
-                StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries)
+            ? path.Split(_separators, StringSplitOptions.RemoveEmptyEntries)
+                .Select(entry => entry.Trim()).Where(entry => entry.Length > 0).ToArray()
             : Array.Empty<string>();
     }
 

@@ -72,7 +72,7 @@ namespace Prisarix.Acad.CadGraphicObject
             // Center is default, so the part sits at the node's own origin and the rotation is
             // applied there.
             var viewPart = new GraphicsViewPart(
-                permanent: false,
+                false,
                 angles.Alpha,
                 angles.Beta,
                 angles.Gamma)

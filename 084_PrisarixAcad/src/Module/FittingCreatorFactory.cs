@@ -88,19 +88,19 @@ internal sealed class FittingCreatorFactory :
 			// it the cast yields null and reading Text throws.
 			var ugoTypeA = (UgoTypeAttribute)Attribute.GetCustomAttribute(type, typeof(UgoTypeAttribute))!;
 			_messageBox.Show(
-				message: string.Format(PlatformLocalizationDictionary.UgoUnavailable.GetLocalizedString(), ugoTypeA.Text),
-				caption: PlatformLocalizationDictionary.Error.GetLocalizedString(),
-				button: MessageBoxButton.OK,
-				image: MessageBoxImage.Error);
+				string.Format(PlatformLocalizationDictionary.UgoUnavailable.GetLocalizedString(), ugoTypeA.Text),
+				PlatformLocalizationDictionary.Error.GetLocalizedString(),
+				MessageBoxButton.OK,
+				MessageBoxImage.Error);
 		}
 		else
 		{
 			// The id is not a known symbol type, so no display text is available.
 			_messageBox.Show(
-				message: string.Format(PlatformLocalizationDictionary.UgoUnavailable.GetLocalizedString(), "Unknown type"),
-				caption: PlatformLocalizationDictionary.Error.GetLocalizedString(),
-				button: MessageBoxButton.OK,
-				image: MessageBoxImage.Error);
+				string.Format(PlatformLocalizationDictionary.UgoUnavailable.GetLocalizedString(), "Unknown type"),
+				PlatformLocalizationDictionary.Error.GetLocalizedString(),
+				MessageBoxButton.OK,
+				MessageBoxImage.Error);
 		}
 
 		return null;

@@ -193,14 +193,24 @@ namespace Prisarix.Acad.Module
          return result;
       }
 
-        public IAcadNode CreateObject(IAcadNet net, WoUgoData ugoData, Type objType, Point3d pos, double rotAngle, Point3d rotAxeVector)
+        public IAcadNode CreateObject(IAcadNet net, WoUgoData ugoData, Type objType, Point3d pos, double rotAngle = 0, Point3d rotAxeVector = default)
         {
             var wrapper = _woCreatorComponent.CreateEmptyObject(ugoData);
             return CreateObject(net, wrapper, objType, wrapper =>
             {
                 wrapper.WoElement.Center = pos;
-                wrapper.WoElement.RotateElement(rotAngle, rotAxeVector);
+                // Without an angle (a caller that gives only the position) the object keeps its own rotation.
+                if (rotAngle != 0)
+                {
+                    wrapper.WoElement.RotateElement(rotAngle, rotAxeVector);
+                }
             });
+        }
+
+        public IAcadNode CreateObject(IAcadNet net, ObjectId ugoId, Type objType)
+        {
+            // An empty object of the UGO, left where the UGO puts it; the caller places it.
+            return CreateObject(net, _woCreatorComponent.CreateEmptyObject(ugoId, objType), objType, null);
         }
 
         /// <summary>

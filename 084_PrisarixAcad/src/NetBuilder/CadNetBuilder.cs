@@ -342,7 +342,7 @@ internal sealed class CadNetBuilder : INetBuilder
             var downPart = parts[downPartIndex];
             var downJoint = is3D ? GetMainJoint(downPart) : GetJoint(downPart, AcadJointType.UP);
             // A pair that is already bridged is skipped, so loading twice adds no duplicate links.
-            if (downJoint == null || NetTools.IsBridge(upJoint, downJoint))
+            if (downJoint == null || upJoint.IsBridge(downJoint))
                 continue;
 
             AddBridge(downJoint, upJoint, currentPart.BridgeSegment);
@@ -412,7 +412,7 @@ internal sealed class CadNetBuilder : INetBuilder
             foreach (var trBreak in trBreaks.Value)
             {
                 var traceBreakJoint = _netService.GetMainObjectJoint(trBreak);
-                if (traceBreakJoint == null || NetTools.IsBridge(centralJoint, traceBreakJoint))
+                if (traceBreakJoint == null || centralJoint.IsBridge(traceBreakJoint))
                     continue;
 
                 var segment = trBreak.Segment;

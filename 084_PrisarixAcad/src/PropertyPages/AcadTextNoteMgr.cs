@@ -25,12 +25,12 @@ namespace Prisarix.Acad.PropertyPages
             // The kind, type and ids arguments must stay paired as written; the slope note uses a
             // different set.
             _woAttributeManager.AddNote(
-                kind: 1,
-                type: 5.ToString(),
-                ids: 3,
-                tprops: args,
-                exposeToUser: true,
-                noteShift: noteShift);
+                1,
+                5.ToString(),
+                3,
+                args,
+                true,
+                noteShift);
         }
 
         public void CreateInclineNote(double noteShift)
@@ -38,12 +38,12 @@ namespace Prisarix.Acad.PropertyPages
             // The slope note starts with "0.00", two decimals against three for the level note.
             string[] args = { "0.00" };
             _woAttributeManager.AddNote(
-                kind: 5,
-                type: 30.ToString(),
-                ids: -1,
-                tprops: args,
-                exposeToUser: true,
-                noteShift: noteShift);
+                5,
+                30.ToString(),
+                -1,
+                args,
+                true,
+                noteShift);
         }
     }
 }

@@ -52,7 +52,7 @@ namespace Prisarix.Acad.Quad_commands
 		public override void Initialize()
 		{
 			// Commands are registered with the CAD host only on BricsCAD.
-			if (CwPlatform.CadPlatform == CadPlatform.Bricscad)
+			if (CwPlatform.CadPlatform == CadPlatform.BricsCad)
 			{
 				RegisterCommands();
 			}

@@ -54,7 +54,7 @@ internal sealed class PlanContourFootprintReader : IPlanContourFootprintReader
         // fallback available.
         try
         {
-            if (_drawService.GetPolylineSegments(out ContourSegment[] segments, shadowComplex.GetPlanContourId()) != Interop.Enums.ErrCode.Ok ||
+            if (_drawService.GetPolylineSegments(out ContourSegment[] segments, shadowComplex.GetPlanContourId()) != ErrCode.Ok ||
                 segments.Length == 0)
             {
                 return null;

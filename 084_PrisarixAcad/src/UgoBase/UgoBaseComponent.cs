@@ -240,7 +240,7 @@ public sealed class UgoBaseComponent : CwComponent, IUgoBaseComponent
         using var frm = GetNewForm();
         frm.UgoData = ugoData;
         // Cancelling leaves the block data untouched; only OK writes the edited data back.
-        if (frm.ShowDialogOnOwner(_dialogStack) != DialogResult.OK) return;
+        if (frm.ShowDialogOnOwner(_dialogStack) != System.Windows.Forms.DialogResult.OK) return;
         _woUgoManager.SetBlockUgoData(ugoId, frm.UgoData);
         // The reference is refreshed so the drawing shows the new properties of its definition.
         var wo = _woFactory.GetIdByHandle(selectedBlock.handle);

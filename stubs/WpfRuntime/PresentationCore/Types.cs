@@ -3,8 +3,11 @@
 
 namespace System.Windows
 {
+    public class ContentElement : global::System.Windows.DependencyObject { }
     public struct DpiScale { }
     public class DragEventArgs : global::System.Windows.RoutedEventArgs { }
+    public struct FontStyle { }
+    public struct FontWeight { }
     public class RoutedEventArgs : global::System.EventArgs { }
     public delegate void RoutedEventHandler(global::System.Object sender, global::System.Windows.RoutedEventArgs e);
     public class UIElement : global::System.Windows.Media.Visual { }
@@ -39,6 +42,7 @@ namespace System.Windows.Media
     public struct Color { }
     public class DoubleCollection : global::System.Windows.Freezable { protected override global::System.Windows.Freezable CreateInstanceCore() => null; }
     public class DrawingContext : global::System.Windows.Threading.DispatcherObject { }
+    public class FontFamily { }
     public class FormattedText { }
     public class GeneralTransform : global::System.Windows.Media.Animation.Animatable { }
     public class Geometry : global::System.Windows.Media.Animation.Animatable { }
@@ -52,6 +56,7 @@ namespace System.Windows.Media
     public class Pen : global::System.Windows.Media.Animation.Animatable { }
     public class PointCollection : global::System.Windows.Freezable { protected override global::System.Windows.Freezable CreateInstanceCore() => null; }
     public class PolyLineSegment : global::System.Windows.Media.PathSegment { }
+    public class RectangleGeometry : global::System.Windows.Media.Geometry { }
     public class SolidColorBrush : global::System.Windows.Media.Brush { }
     public class Transform : global::System.Windows.Media.GeneralTransform { }
     public class Typeface { }

@@ -1,9 +1,15 @@
 // Stand-in for WPF's PresentationFramework at run time under Mono, which has no WPF: the types that loading the
 // library's types and their signatures needs (kind and base type), without members. No control behaves.
 
+namespace Microsoft.Win32
+{
+    public class CommonDialog { }
+}
+
 namespace System.Windows.Controls
 {
     public class Button : global::System.Windows.Controls.Primitives.ButtonBase { }
+    public class Canvas : global::System.Windows.Controls.Panel { }
     public class CheckBox : global::System.Windows.Controls.Primitives.ToggleButton { }
     public class ComboBox : global::System.Windows.Controls.Primitives.Selector { }
     public class ContentControl : global::System.Windows.Controls.Control { }
@@ -22,10 +28,14 @@ namespace System.Windows.Controls
     public class ItemsControl : global::System.Windows.Controls.Control { }
     public class ListBox : global::System.Windows.Controls.Primitives.Selector { }
     public class Menu : global::System.Windows.Controls.Primitives.MenuBase { }
+    public class MenuItem : global::System.Windows.Controls.HeaderedItemsControl { }
     public class Panel : global::System.Windows.FrameworkElement { }
     public class ProgressBar : global::System.Windows.Controls.Primitives.RangeBase { }
+    public class RichTextBox : global::System.Windows.Controls.Primitives.TextBoxBase { }
     public class ScrollViewer : global::System.Windows.Controls.ContentControl { }
+    public class SelectionChangedEventArgs : global::System.Windows.RoutedEventArgs { }
     public class StackPanel : global::System.Windows.Controls.Panel { }
+    public class TabControl : global::System.Windows.Controls.Primitives.Selector { }
     public class TextBlock : global::System.Windows.FrameworkElement { }
     public class TextBox : global::System.Windows.Controls.Primitives.TextBoxBase { }
     public class ToolBar : global::System.Windows.Controls.HeaderedItemsControl { }
@@ -40,7 +50,9 @@ namespace System.Windows.Controls
 namespace System.Windows.Controls.Primitives
 {
     public class ButtonBase : global::System.Windows.Controls.ContentControl { }
+    public class DragDeltaEventArgs : global::System.Windows.RoutedEventArgs { }
     public class MenuBase : global::System.Windows.Controls.ItemsControl { }
+    public class Popup : global::System.Windows.FrameworkElement { }
     public class RangeBase : global::System.Windows.Controls.Control { }
     public class Selector : global::System.Windows.Controls.ItemsControl { }
     public class TextBoxBase : global::System.Windows.Controls.Control { }
@@ -50,6 +62,7 @@ namespace System.Windows.Controls.Primitives
 
 namespace System.Windows.Data
 {
+    public interface IMultiValueConverter { }
     public interface IValueConverter { }
     [global::System.AttributeUsage(global::System.AttributeTargets.Class, AllowMultiple = true)]
     public class ValueConversionAttribute : global::System.Attribute { public ValueConversionAttribute(global::System.Type sourceType, global::System.Type targetType) { } }
@@ -58,6 +71,7 @@ namespace System.Windows.Data
 namespace System.Windows
 {
     public class DataTemplate : global::System.Windows.FrameworkTemplate { }
+    public class FrameworkContentElement : global::System.Windows.ContentElement { }
     public class FrameworkElement : global::System.Windows.UIElement { }
     public class FrameworkTemplate : global::System.Windows.Threading.DispatcherObject { }
     public enum MessageBoxButton { }
@@ -72,6 +86,14 @@ namespace System.Windows
     public class Window : global::System.Windows.Controls.ContentControl { }
 }
 
+namespace System.Windows.Documents
+{
+    public class Hyperlink : global::System.Windows.Documents.Span { }
+    public class Inline : global::System.Windows.Documents.TextElement { }
+    public class Span : global::System.Windows.Documents.Inline { }
+    public class TextElement : global::System.Windows.FrameworkContentElement { }
+}
+
 namespace System.Windows.Markup
 {
     public interface IStyleConnector { }
@@ -80,4 +102,10 @@ namespace System.Windows.Markup
 namespace System.Windows.Navigation
 {
     public class RequestNavigateEventArgs : global::System.Windows.RoutedEventArgs { }
+}
+
+namespace System.Windows.Shapes
+{
+    public class Path : global::System.Windows.Shapes.Shape { }
+    public class Shape : global::System.Windows.FrameworkElement { }
 }

@@ -26,6 +26,11 @@ namespace Prisarix.Acad.Interop.Enum
         /// <summary>
         /// взять от аннотируемого объекта и дополнить постфиксом (Таблица, Колонка, Дерево, Узел)
         /// </summary>
-        FromAnnotatedObjectWithPostfix
+        FromAnnotatedObjectWithPostfix,
+
+        /// <summary>
+        /// The callers' name for the rule the tracing notes take by default: the project's correspondence settings.
+        /// </summary>
+        Kr = FromProjectSettings
     }
 }

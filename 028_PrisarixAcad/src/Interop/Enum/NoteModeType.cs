@@ -23,6 +23,18 @@ namespace Prisarix.Acad.Interop.Enum
         /// <summary>
         /// тип выноски INCLINE_VIEW
         /// </summary>
-        INCLINE_VIEW 
+        INCLINE_VIEW,
+
+        // The callers' names for the same types.
+        /// <summary>
+        /// The type a new note takes (and a multi-line note without content falls back to): MND_VIEW.
+        /// </summary>
+        Default = MND_VIEW,
+        /// <summary>
+        /// The multi-line note: MLINE_VIEW.
+        /// </summary>
+        MultilineNoteAvailable = MLINE_VIEW,
+        NOTE_MND = MND_VIEW,
+        NOTE_MLINE = MLINE_VIEW
     }
 }

@@ -20,5 +20,10 @@ public enum TestMessageType
 	/// <summary>
 	/// Предупреждение: тест прошел, но есть замечание
 	/// </summary>
-	Warning
+	Warning,
+
+	/// <summary>
+	/// Сообщение: сведения о ходе теста, не результат
+	/// </summary>
+	Info
 }

@@ -70,6 +70,16 @@ namespace Prisarix.Studio.Forms
         }
 
         /// <summary>
+        /// The name under which the diagnostics log a click of this button on objects of <paramref name="type"/>:
+        /// "PropertyGrid.", the button's id (its text when it has none) and, when given, the objects' type name.
+        /// </summary>
+        public string GetLogCommandName(Type type)
+        {
+            var name = "PropertyGrid." + (string.IsNullOrEmpty(AutomationId) ? Text : AutomationId);
+            return type == null ? name : name + "." + type.Name;
+        }
+
+        /// <summary>
         /// A button with the same look and no click handlers.
         /// </summary>
         public PropertyGridButtonCommandItem Copy()

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Tree;
@@ -33,6 +34,19 @@ namespace Prisarix.Studio.Forms
                 _sortTable = value;
                 SortTable!.HasChanges = true;
             }
+        }
+
+        /// <summary>
+        /// Reads the table saved at <paramref name="path"/> (none when the file is missing or holds no such table)
+        /// and merges the fresh table into it, as <see cref="UpdateSortTable"/> does; the table read counts as
+        /// saved, so it has no changes.
+        /// </summary>
+        public virtual void Load(string path)
+        {
+            _sortTable = File.Exists(path) ? ItemSerializer.Serializer.Load(path) as TSort : null;
+            UpdateSortTable();
+            if (SortTable != null)
+                SortTable.HasChanges = false;
         }
 
         public virtual void Save(string path)

@@ -1,3 +1,4 @@
+using Prisarix.Acad.BuildingModel.ModelObjectsViews;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -295,7 +296,7 @@ namespace Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators
 
             // Models built this way get a view creator with default data instead of data read from
             // the view manager.
-            var model = new ElementModel(owner, new ElementModelDwgViewCreator(data: default))
+            var model = new ElementModel(owner, new ElementModelDwgViewCreator(ugoData: default))
             {
                 Layer = ownerNode.Layer
             };
@@ -340,7 +341,7 @@ namespace Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators
             // The view part stores rotation as three angles, so the axes are converted into alpha,
             // beta and gamma.
             var xyzRot = AlphaBetaGamaRotation.ConvertFromAxis(xx, yy, zz);
-            var result = new GraphicsViewPart(checkResultingRotation: true, xyzRot.Alpha, xyzRot.Beta, xyzRot.Gamma)
+            var result = new GraphicsViewPart(true, xyzRot.Alpha, xyzRot.Beta, xyzRot.Gamma)
             {
                 GraphicsNameId = graphicProvider.GetViewBlockName(),
                 Center = Point3d.Zero,
@@ -459,7 +460,7 @@ namespace Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators
                             // Slope rate is rise over run, so a rate of 0.1 gives a tilt of about
                             // 5.7 degrees, applied with the opposite sign.
                             var alpha = -Math.Atan(traceSl.SlopeRate);
-                            rotationMatrix.SetToRotation(radians: alpha, axis: dir90);
+                            rotationMatrix.SetToRotation(alpha, dir90);
                         }
                     }
                 }

@@ -6,5 +6,10 @@ namespace Prisarix.Studio.WPF.SaveFormPosition;
 public enum SaveTargetEnum
 {
   Form,
-  Control
+  Control,
+
+  /// <summary>
+  /// A control kept in a file of its own name, apart from the window it is in (a tab of a floating page).
+  /// </summary>
+  ExternalStore
 }

@@ -1,4 +1,5 @@
 using Prisarix.Acad.Localization;
+using Prisarix.Platform.Localization;
 namespace Prisarix.Acad.CadContextMenu.Commands.ComplexCommands;
 
 [CommandBuilder]

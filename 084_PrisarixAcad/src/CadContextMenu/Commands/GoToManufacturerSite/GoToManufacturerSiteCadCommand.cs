@@ -1,4 +1,5 @@
 using System.Linq;
+using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.Module;
 using Prisarix.Acad.ObjectService;

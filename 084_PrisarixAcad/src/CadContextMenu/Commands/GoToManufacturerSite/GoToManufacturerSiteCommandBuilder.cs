@@ -1,3 +1,4 @@
+using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Platform.Localization;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,3 +1,4 @@
+using Prisarix.Acad.BuildingModel;
 using Prisarix.Extensions;
 using System.Collections.ObjectModel;
 using System.Linq;

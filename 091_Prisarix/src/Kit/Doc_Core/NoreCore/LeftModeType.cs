@@ -22,6 +22,13 @@ namespace Prisarix.Kit.Doc_Core.NoreCore
         /// Numbering starts at one, so a default zero value matches neither mode.
         /// </summary>
         LEFT_MODE = 1,
-        RIGHT_MODE
+        RIGHT_MODE,
+
+        // The callers' names for the same modes: a note placed on the left or the right, and a slope read as a
+        // direction (down on the left, up on the right, the default side).
+        LeftMode = LEFT_MODE,
+        RightMode = RIGHT_MODE,
+        Down = LEFT_MODE,
+        Up = RIGHT_MODE
     }
 }

@@ -14,6 +14,7 @@ namespace Prisarix.Studio.WPF.TreeControl
         Unsorted = NONE,
         Ascending = ASCENDING,
         ASC = ASCENDING,
-        Descending = DESCENDING
+        Descending = DESCENDING,
+        One = ASCENDING
     }
 }
