@@ -1,3 +1,4 @@
+using Prisarix.Utils;
 using Prisarix.Data;
 using System.Linq;
 

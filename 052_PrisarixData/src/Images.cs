@@ -66,6 +66,9 @@ namespace Prisarix.Data
         IconEdit,
         Help,
         Create,
-        Modify
+        Modify,
+        // Property page button icons of the CAE device and utility unit database links.
+        AcadProjectDeviceSet,
+        Database
     }
 }

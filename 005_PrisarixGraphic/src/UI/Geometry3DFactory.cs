@@ -8,7 +8,7 @@ using Prisarix.Graphic.EntityGraphics;
 using Prisarix.Graphic.Interfaces;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
-using Nexus.Graphics.Colors;
+using Colors = System.Windows.Media.Colors;
 using SharpDX;
 using SharpDX.Direct3D11;
 using Visibility = System.Windows.Visibility;

@@ -1,7 +1,7 @@
 using Prisarix.Extensions;
 using Prisarix.Graphic.Interfaces;
 using Prisarix.Utils.TaskRunner;
-using OS;
+using static Prisarix.OS;
 using System.Collections.Generic;
 using System.Threading;
 using Prisarix;

@@ -6,7 +6,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Extensions;
 using Prisarix.Utils;
-using Prisarix.Utils.Exceptions;
 using Prisarix.Utils.Point3d;
 using Xbim.Ifc4.Interfaces;
     internal abstract class ElementRepresentaionGenerator

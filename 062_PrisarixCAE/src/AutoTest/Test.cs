@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
-using Microsoft.XmlDiffPatch;
 using Prisarix.Acad;
 using Prisarix.AutoTest;
 using Prisarix.CAE.Localization;

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using Prisarix.Acad;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Acad.Localization;
-using Prisarix.Acad.Utils;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.Kit.Reflection;
 using Prisarix.Platform.Localization;

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Prisarix.Acad;
 using Prisarix.Acad.Ifaces.Contours;
@@ -33,6 +34,56 @@ namespace Prisarix.CAE.DotFields
             Guard.ThrowIf.Argument.IsNull(netFactory);
             _woObjectFactory = woObjectFactory;
             _netFactory = netFactory;
+        }
+
+        ///<inheritdoc/>
+        public void DrawGrid<TDotFiled>(IDotFieldInstallData dotFieldInstallData, Action<TDotFiled> beforeSave = null)
+            where TDotFiled : AcadDotField
+        {
+            Guard.ThrowIf.Argument.IsNull(dotFieldInstallData);
+
+            // Only the points that pass the install data's filter become dots; each takes its
+            // colour from the amplitude and its tooltip from the install data.
+            var dots = new List<FieldDot>();
+            foreach (var amplitudePoint in dotFieldInstallData.AmplitudePoints)
+            {
+                if (amplitudePoint == null
+                    || (dotFieldInstallData.IsPointValidToDraw != null && !dotFieldInstallData.IsPointValidToDraw(amplitudePoint)))
+                {
+                    continue;
+                }
+
+                var amplitude = amplitudePoint.Amplitude;
+                dots.Add(new FieldDot(
+                    amplitudePoint.Point,
+                    dotFieldInstallData.GetTooltipForAmplitude(amplitudePoint),
+                    dotFieldInstallData.ColorForAmplitudeProvider.GetColor(amplitude),
+                    amplitude));
+            }
+
+            // Nothing to draw: no dot field is created.
+            if (dots.Count == 0)
+            {
+                return;
+            }
+
+            var field = _woObjectFactory.CreateDotField(_netFactory.NewNet(), typeof(TDotFiled)) as TDotFiled;
+            Guard.ThrowIf.Variable.IsNull(field);
+
+            GetMinMax(dots, out var minDot, out var maxDot);
+            ConvertData(dots, out var dotPositions, out var tooltips, out var rArr, out var gArr, out var bArr);
+
+            // The field stands on its first dot, which lies inside the area, so the area lookup of
+            // RemoveDotFieldsFromArea finds it again.
+            field.Position = dots[0].Pos;
+            field.FieldMode = dotFieldInstallData.Mode;
+            field.DotSize = dotFieldInstallData.Settings.StepX;
+            field.DotHeight = dotFieldInstallData.Settings.StepY;
+            field.SetData(dotPositions, tooltips, rArr, gArr, bArr);
+            field.SetMinMaxValues(minDot!.Amplitude, maxDot!.Amplitude);
+
+            beforeSave?.Invoke(field);
+            field.Save();
         }
 
         ///<inheritdoc/>

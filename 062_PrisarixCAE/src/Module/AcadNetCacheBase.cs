@@ -3,6 +3,7 @@ using Prisarix.Acad;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Cad.Impl;
 using Prisarix.Acad.Module;
+using Prisarix.Acad.Net;
 
 namespace Prisarix.CAE.Module
 {

@@ -2,6 +2,7 @@ using System;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Utils.Point3d;
 using Prisarix.Utils;
+using Prisarix.Utils.Segment;
 
 namespace Prisarix.CAE.Module;
 

@@ -23,6 +23,7 @@ using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using Evos.ModelsRepository;
 using Prisarix.Studio.Core.UITests.API;
+using Prisarix.Studio.UITests.API;
 using Evos.ModelsRepository.DataProvider;
 using System;
 using System.ComponentModel;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Prisarix.Acad;
-using Prisarix.Common.StructLinq;
 using Prisarix.Extensions;
 
 namespace Prisarix.CAE.TreeFloatingPropertyPage

@@ -44,6 +44,7 @@ internal sealed class EvosModelSerializeContent : HttpContent
         });
     }
 
+#if NET5_0_OR_GREATER
     protected override Task SerializeToStreamAsync(Stream stream, TransportContext context, CancellationToken cancellationToken)
     {
         return Task.Run(() =>
@@ -54,6 +55,7 @@ internal sealed class EvosModelSerializeContent : HttpContent
             _serializer.Serialize(_model, stream);
         }, cancellationToken);
     }
+#endif
 
     protected override bool TryComputeLength(out long length)
     {

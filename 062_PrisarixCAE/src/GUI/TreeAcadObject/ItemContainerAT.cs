@@ -134,12 +134,12 @@ namespace Prisarix.CAE.GUI.TreeAcadObject
         /// </summary>
         private void NotifyPropertyChangedEventHandler(object sender, PropertyChangedEventArgs propertyChangedEventArgs)
         {
-            if (propertyChangedEventArgs.PropertyName == nameof(IItem.TreeText))
+            if (propertyChangedEventArgs.PropertyName == nameof(IItemContainerOwner.TreeText))
             {
                 OnTextChanged();
             }
 
-            else if (propertyChangedEventArgs.PropertyName == nameof(IItem.Image))
+            else if (propertyChangedEventArgs.PropertyName == nameof(IItemContainerOwner.Image))
             {
                 OnImagesChanged();
             }

@@ -5,7 +5,6 @@ using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Net;
-using Prisarix.Acad.Utils;
 using Prisarix.Studio;
 using Prisarix.Utils;
 namespace Prisarix.CAE.Module.BuildingModel

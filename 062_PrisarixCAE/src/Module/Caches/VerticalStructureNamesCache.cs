@@ -3,7 +3,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Net;
 using Prisarix.Utils;
-using VerticalStructureType = Prisarix.Acad.VerticalStructureType;
 
 #nullable disable
 namespace Prisarix.CAE.Module.Caches;

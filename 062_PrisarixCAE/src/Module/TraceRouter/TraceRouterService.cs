@@ -388,6 +388,52 @@ namespace Prisarix.CAE.Module.TraceRouter
             }
         }
 
+        /// <inheritdoc/>
+        public void AutoInstallVerticalTraces<TVerticalTrace>(IAcadNet net, ITraceDataSetter dataSetter)
+            where TVerticalTrace : AcadVerticalTrace, IVerticalTrace
+        {
+            Guard.ThrowIf.Argument.IsNull(net, nameof(net));
+            Guard.ThrowIf.Argument.IsNull(dataSetter, nameof(dataSetter));
+
+            // Vertical traces of the type that shrank to nothing go first, so their joints can get
+            // a fresh riser below.
+            foreach (var verticalTrace in net.GetNodes<TVerticalTrace>().ToList())
+            {
+                CheckEmptyVerticalTraces(verticalTrace);
+            }
+
+            foreach (var joint in net.GetNodes<AcadJoint>().ToList())
+            {
+                InstallVerticalTrace(net, joint, dataSetter);
+            }
+        }
+
+        /// <inheritdoc/>
+        public void InstallVerticalTrace(IAcadNet net, AcadJoint node, ITraceDataSetter dataSetter)
+        {
+            Guard.ThrowIf.Argument.IsNull(net, nameof(net));
+            Guard.ThrowIf.Argument.IsNull(node, nameof(node));
+            Guard.ThrowIf.Argument.IsNull(dataSetter, nameof(dataSetter));
+
+            net.WoHlGraphIterator.GetNodeObjects(out GlobalId[] connObjs, out var elemObjs, node.AcId);
+            // A riser joins at least two traces; a free end gets none.
+            if (connObjs == null || connObjs.Length < 2)
+                return;
+
+            // A joint that already holds a vertical trace keeps it.
+            if (elemObjs != null && elemObjs.Any(id => GetElement(net, id) is IVerticalTrace))
+                return;
+
+            var traces = GetNodeTraces(net, connObjs);
+            if (traces.Any(trace => trace == null))
+                return;
+
+            if (NeedVerticalPipe(traces, node.Position))
+            {
+                SetVerticalTrace(net, node.AcId, traces, dataSetter);
+            }
+        }
+
         /// <summary>
         /// Проверить вертикальные участки трубопровода на длину, равную 0
         /// </summary>

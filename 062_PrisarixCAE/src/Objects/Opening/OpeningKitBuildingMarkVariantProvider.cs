@@ -4,7 +4,6 @@ using Prisarix.Acad;
 using Prisarix.Acad.Settings;
 using Prisarix.CAE.Db.DbDevice.Opening;
 using Prisarix.CAE.Module.BuildingModel.RoomServices;
-using Prisarix.Common.Utils;
 using Prisarix.Utils;
 
 namespace Prisarix.CAE.Objects.Opening;

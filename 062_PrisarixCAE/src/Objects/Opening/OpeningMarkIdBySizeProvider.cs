@@ -1,6 +1,5 @@
 using Prisarix.Acad.Settings;
 using Prisarix.CAE.Db.DbDevice.Opening;
-using Prisarix.Common.Utils;
 using Prisarix.Utils;
 
 namespace Prisarix.CAE.Objects.Opening;

@@ -1,6 +1,5 @@
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Controls.UI.AutoTest;
-using Prisarix.Core;
 using Prisarix.ModuleBase;
 using static Prisarix.OS;
 using Prisarix.Platform.AutoTest;

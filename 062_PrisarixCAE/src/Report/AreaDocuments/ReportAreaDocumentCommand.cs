@@ -4,6 +4,7 @@ using System.IO;
 using Prisarix.Common.Guard;
 using Prisarix.Acad;
 using Prisarix.Acad.Module;
+using Prisarix.Acad.Net;
 using Prisarix.CAE.Report._Common;
 using Prisarix.Platform.PlatformIfaces;
 

@@ -1,5 +1,4 @@
 using System.Windows;
-using Prisarix.Studio.DataBase;
 
 namespace Prisarix.CAE.Report.TerritorySpecification;
 

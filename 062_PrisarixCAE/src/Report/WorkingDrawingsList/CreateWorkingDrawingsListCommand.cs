@@ -1,5 +1,4 @@
 using Prisarix.Acad;
-using Prisarix.Acad.Model;
 using Prisarix.CAE.Report._Common;
 using static Prisarix.OS;
 

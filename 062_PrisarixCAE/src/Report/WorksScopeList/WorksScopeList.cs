@@ -10,7 +10,6 @@ using Prisarix.Studio.Attributes;
 using Prisarix.Studio.Core.Localization;
 using Prisarix.Studio.DocCore;
 
-using CaeStudio = Prisarix.CAE.Project.CaeAddin.Studio;
 
 namespace Prisarix.CAE.Report.WorksScopeList;
 
@@ -47,7 +46,7 @@ public class WorksScopeList : ReportDocument
     // file here.
     public override string GetBaseFolder()
     {
-        var path = CaeStudio.Directories.ProgramInstallation;
+        var path = Prisarix.CAE.Project.CaeAddin.Studio.Directories.ProgramInstallation;
         path = PathCombiner.Combine(path, "Report");
         path = PathCombiner.Combine(path, "WorksRegister");
         return path;

@@ -1,4 +1,3 @@
-using Prisarix.Acad.Model;
 using Prisarix.CAE.Report._Common;
 using Prisarix.CAE.Report.ModelSpaceTables;
 using static Prisarix.OS;

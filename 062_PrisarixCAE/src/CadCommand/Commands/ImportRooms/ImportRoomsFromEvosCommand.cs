@@ -1,3 +1,4 @@
+using Prisarix.CAE.CadCommand.Commands.ImportRooms.Interfaces;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.CadCommand;

@@ -1,3 +1,4 @@
+using Prisarix.CAE.CadCommand.Commands.ImportRooms.Interfaces;
 using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.Net;
 using Prisarix.Acad.ObjectService;

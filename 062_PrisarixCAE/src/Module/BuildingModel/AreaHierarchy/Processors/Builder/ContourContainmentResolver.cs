@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using JetBrains.Annotations;
-using Prisarix.Utils.ContourTools;
 using Prisarix.Acad;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Acad.Objects;

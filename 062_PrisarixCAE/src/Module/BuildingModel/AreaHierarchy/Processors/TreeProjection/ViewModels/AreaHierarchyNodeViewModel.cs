@@ -8,7 +8,7 @@ using Prisarix.Acad.Ifaces.Contours;
 
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.TreeProjection.ViewModels;
 
-internal abstract class AreaHierarchyNodeViewModel : ItemComposite, BuildingModelWizardPlugins.IExpandByDefault,
+internal abstract class AreaHierarchyNodeViewModel : ItemComposite, IExpandByDefault,
                                                      IFaces.IBuildingPropertyViewItem
 {
     private readonly string _text;
