@@ -39,7 +39,10 @@ namespace System.Data.SqlServerCe
             }
 
             string text = ColumnsOfTable.Replace(commandText, m =>
-                "(SELECT name AS COLUMN_NAME, type AS DATA_TYPE, dflt_value AS COLUMN_DEFAULT, " +
+                "(SELECT name AS COLUMN_NAME, " +
+                // SQL Server Compact names the type alone ("nvarchar"); its length is a column of its own
+                "lower(trim(CASE WHEN instr(type, '(') > 0 THEN substr(type, 1, instr(type, '(') - 1) ELSE type END)) AS DATA_TYPE, " +
+                "dflt_value AS COLUMN_DEFAULT, " +
                 "CASE WHEN \"notnull\" = 0 THEN 'YES' ELSE 'NO' END AS IS_NULLABLE, cid + 1 AS ORDINAL_POSITION " +
                 "FROM pragma_table_info(" + m.Groups[1].Value + ")) ORDER BY ORDINAL_POSITION");
             return Tables.Replace(text, TablesView);

@@ -59,15 +59,36 @@ public static class ProgressShowerCreator
             var state = new State(_options, cancellation.Token, window);
             try
             {
-                window?.Show();
+                if (window != null)
+                {
+                    ShowWindow(window);
+                }
+
                 work(state);
             }
             finally
             {
-                window?.Close();
+                if (window != null)
+                {
+                    CloseWindow(window);
+                }
             }
 
             return !cancellation.IsCancellationRequested;
+        }
+
+        // The window's members are reached only in methods of their own, which run only when a WPF application is
+        // there: where WPF is a stand-in without them (Mono), Start still compiles and runs the work.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void ShowWindow(ProgressWindow window)
+        {
+            window.Show();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void CloseWindow(ProgressWindow window)
+        {
+            window.Close();
         }
 
         private ProgressWindow CreateWindow(CancellationTokenSource cancellation)
@@ -141,6 +162,12 @@ public static class ProgressShowerCreator
                     return;
                 }
 
+                RefreshWindow();
+            }
+
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            private void RefreshWindow()
+            {
                 _window.Show(_header, _progressText, _progressValue, ProgressMaximum);
                 _window.Dispatcher.Invoke(() => { }, DispatcherPriority.Background);
             }

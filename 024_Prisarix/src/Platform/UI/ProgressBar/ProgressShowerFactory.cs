@@ -66,6 +66,14 @@ public sealed class ProgressShowerFactory : IProgressShowerFactory
                 return ProgressShowerCreator.CreateSynchronousInstance(_options).Start(work);
             }
 
+            return StartInWindow(work);
+        }
+
+        // The window's members are reached only here, with a WPF application there: where WPF is a stand-in without
+        // them (Mono), Start still compiles and runs the work in the calling thread.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private bool StartInWindow(Action<IProgressState> work)
+        {
             using var cancellation = new CancellationTokenSource();
             var window = new ProgressWindow(_options.CanCancel) { Title = _options.HeaderText };
             window.CancelRequested += (_, _) => cancellation.Cancel();
