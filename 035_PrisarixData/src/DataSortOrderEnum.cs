@@ -6,5 +6,11 @@ public enum DataSortOrderEnum
     /// DESC is 0 and ASC is 1, so a default value of this enum means descending.
     /// </summary>
     DESC,
-    ASC
+    ASC,
+
+    /// <summary>
+    /// The same orders under the spelling the data filters use.
+    /// </summary>
+    Desc = DESC,
+    Asc = ASC
 }

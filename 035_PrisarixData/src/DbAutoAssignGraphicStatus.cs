@@ -16,5 +16,24 @@ public enum DbAutoAssignGraphicStatus
     /// <summary>
     /// Источник данных для назначения является источником по умолчанию.
     /// </summary>
-    SourceIsDefaultDatabase = 2
+    SourceIsDefaultDatabase = 2,
+    /// <summary>
+    /// Назначение выполнено: то же, что <see cref="Completed"/>.
+    /// </summary>
+    Success = Completed,
+    /// <summary>
+    /// Назначение не выполнялось, так как источник является источником по умолчанию: то же, что
+    /// <see cref="SourceIsDefaultDatabase"/>.
+    /// </summary>
+    Cancel = SourceIsDefaultDatabase,
+    /// <summary>
+    /// Не удалось открыть источник данных по умолчанию: то же, что
+    /// <see cref="DefaultDatabaseUnavailable"/>.
+    /// </summary>
+    DefaultDatabaseOpenError = DefaultDatabaseUnavailable,
+    /// <summary>
+    /// Не удалось открыть файл источника данных по умолчанию: то же, что
+    /// <see cref="DefaultDatabaseUnavailable"/>.
+    /// </summary>
+    OpenDefaultDbFileError = DefaultDatabaseUnavailable
 }

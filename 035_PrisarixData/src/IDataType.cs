@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Prisarix.Utils;
 using Prisarix.Reflection;
 using Prisarix.Studio.Tree;
 
@@ -68,4 +70,9 @@ public interface IDataType : IItemType
     /// Тип, инициализирующий новые объекты типа данных.
     /// </summary>
     Type Initializator { get; set; }
+
+    /// <summary>
+    /// Строки заголовка таблицы Excel для объектов типа.
+    /// </summary>
+    List<IRow> GetExcelHeader();
 }

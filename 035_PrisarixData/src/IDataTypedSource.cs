@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Prisarix.Utils;
 using Prisarix.Studio.Tree;
 
 namespace Prisarix.Data;
@@ -72,4 +74,19 @@ public interface IDataTypedSource : IItemComposite, ICategoryProvider, IDataSour
     /// Возникает при изменении значения ячейки или добавлении/удалении строки в таблице типа.
     /// </summary>
     event EventHandler DataTableChanged;
+
+    /// <summary>
+    /// Удаляет объекты данных после подтверждения пользователя.
+    /// </summary>
+    void RemoveDataObjectsWithConfirmation(List<IDataObject> dataObjList);
+
+    /// <summary>
+    /// Строки таблицы Excel с объектами источника: заголовок типа, затем по строке на объект.
+    /// </summary>
+    List<IRow> GetExcelRows();
+
+    /// <summary>
+    /// Загружает объекты из строк таблицы Excel без показа журнала; возвращает журнал импорта.
+    /// </summary>
+    IImportExportLog ImportFromExcelSimple(List<IRow> rows);
 }

@@ -3,7 +3,7 @@ namespace Prisarix.Data;
 /// <summary>
 /// Источник объектов данных, которые можно экспортировать в другую базу.
 /// </summary>
-public interface IExportable
+public interface IExportable : Prisarix.Studio.Tree.IItem
 {
     /// <summary>
     /// Тип данных экспортируемых объектов.

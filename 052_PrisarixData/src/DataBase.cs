@@ -150,7 +150,7 @@ namespace Prisarix.Data
             // No domain matched the source's assembly, so a new domain is created for it and the
             // source still ends up in the tree.
             var newDomain = new DataDomain(dataSource.DataAssembly);
-            newDomain.DataSources.Add(dataSource);
+            newDomain.DataSources.Add((DataSource)dataSource);
             DataDomains.Add(newDomain);
             AddSourceToAllSources(dataSource);
             return dataSource;

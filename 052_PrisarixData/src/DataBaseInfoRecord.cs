@@ -52,17 +52,19 @@ namespace Prisarix.Data
 
         /// <summary>
         /// When isUnloading is false the idle unload timer is never started, so an opened source
-        /// stays open until CloseDataSource.
+        /// stays open until CloseDataSource. isReadOnly marks a record of a database that the
+        /// editor shows but does not change (one of the shared folder).
         /// </summary>
-        public DataBaseInfoRecord(bool isUnloading)
+        public DataBaseInfoRecord(bool isUnloading = true, bool isReadOnly = false)
         {
             IsUnloadingSource = isUnloading;
+            IsReadOnly = isReadOnly;
             IsCategorized = true;
             _glbDbLoader = CwPlatform.ResolveNotNull<DataBaseMager.IGlbDbLoader>();
         }
 
-        public DataBaseInfoRecord(IDataSource source, bool isUnloading)
-            :this(isUnloading)
+        public DataBaseInfoRecord(IDataSource source, bool isUnloading = true, bool isReadOnly = false)
+            :this(isUnloading, isReadOnly)
         {
             // Must be assigned before FillInfo, which reads the source through this reference.
             _dataSource = new WeakReference(source);
@@ -332,6 +334,11 @@ namespace Prisarix.Data
         }
 
         private bool IsUnloadingSource { get; }
+
+        /// <summary>
+        /// The database of the record is shown but not changed.
+        /// </summary>
+        public bool IsReadOnly { get; }
 
         /// <summary>
         /// Runs on a thread-pool timer thread. While unloading is disabled the timer keeps ticking

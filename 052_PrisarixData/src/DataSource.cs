@@ -2213,7 +2213,7 @@ namespace Prisarix.Data
 				foreach (EnumConvertAttribute converter in converters)
 				{
 					string filter =
-						$"{dataColumn.ColumnName}={(int)converter.OldValue}";
+						$"{dataColumn.ColumnName}={Convert.ToInt32(converter.OldValue)}";
 					// The filter compares against the old value as an int, so a column name
 					// needing brackets would break the Select expression.
 					foreach (DataRow row in typedSource.DataTable.Select(filter))

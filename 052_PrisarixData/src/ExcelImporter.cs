@@ -380,7 +380,7 @@ namespace Prisarix.Data
 						continue;
 					}
 
-					var parenObj = dataTypedSource.DataObjects.FirstOrDefault(t => t.Text == list[i]);
+					var parenObj = dataTypedSource.DataObjects.FirstOrDefault<IDataObject>(t => t.Text == list[i]);
 
 					// Absence is an error only when the parent type cannot be built on import.
 					if (parenObj is null && !AddIn.TypeService.IsNeedBuildDataObject(dataTypedSource.DataType.Type))

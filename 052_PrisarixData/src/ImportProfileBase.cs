@@ -9,6 +9,7 @@ using Prisarix.Utils.Collections;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Data.ExcelImpoter;
+using Prisarix.Data.ExcelImpoter.ImportStrategies;
 using Prisarix.Data.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;

@@ -107,6 +107,12 @@ public sealed class ConfigGeneral : Prisarix.Utils.ISettingItem,   Prisarix.Stud
     {
         None,
         BeforeOpen,
+
+        /// <summary>
+        /// The same actions under the names the studio's start and the project use.
+        /// </summary>
+        NotBackup = None,
+        Start = BeforeOpen,
     }
     [Prisarix.Reflection.EnumAttribute(new object[] { 
         OnStartup.None, 
@@ -122,7 +128,13 @@ public sealed class ConfigGeneral : Prisarix.Utils.ISettingItem,   Prisarix.Stud
         None, 
         LoadLastWorkspace,
         OpenProject, 
-        NewProject
+        NewProject,
+
+        /// <summary>
+        /// The same actions under the names the studio's start uses.
+        /// </summary>
+        OpenProjectDialog = OpenProject,
+        OpenLastWorkspace = LoadLastWorkspace
     }
     #endregion
 

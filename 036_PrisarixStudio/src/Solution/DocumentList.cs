@@ -1,16 +1,26 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Prisarix.Studio.Solution;
 
 /// <summary>
 /// Untyped list of documents; name lookup ignores case and returns the first match or null.
 /// </summary>
-public sealed class DocumentList : IDocuments, IEnumerable 
+public sealed class DocumentList : IDocuments, IEnumerable<IDocument>
 
 {
 	private readonly ArrayList _list = new ();
-	public IEnumerator GetEnumerator()
+	/// <summary>
+	/// The entries as documents; a non-document entry throws when it is reached.
+	/// </summary>
+	public IEnumerator<IDocument> GetEnumerator()
+	{
+		return _list.Cast<IDocument>().GetEnumerator();
+	}
+
+	IEnumerator IEnumerable.GetEnumerator()
 	{
 		return _list.GetEnumerator();
 	}

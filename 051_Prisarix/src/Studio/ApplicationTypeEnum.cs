@@ -227,5 +227,31 @@ public enum ApplicationTypeEnum
 	TruBIM = 158,
 	TzStandAlone = 159,
 	Ventilation = 160,
-	WEB = 161
+	WEB = 161,
+
+	/// <summary>
+	/// The SCS application under the spelling its database editor uses.
+	/// </summary>
+	Scs = SCS,
+
+	/// <summary>
+	/// The database editor of the electrical application.
+	/// </summary>
+	DB = 218,
+
+	/// <summary>
+	/// The database editor of the automation (ASU) application.
+	/// </summary>
+	AsuDbEditor = 219,
+
+	/// <summary>
+	/// The Studio's editions that open one product's files (automation, cabling, fire alarm,
+	/// water, heating, electrical); each has its own user guide.
+	/// </summary>
+	ASUFile = 220,
+	SKSFile = 221,
+	OPSFile = 222,
+	VKFile = 223,
+	OtoplenieFile = 224,
+	EOMFile = 225
 }

@@ -7,5 +7,10 @@ public enum Cursors
 	/// </summary>
 	Wait = 0,
 
+	/// <summary>
+	/// The wait cursor under the name the importers use.
+	/// </summary>
+	WaitCursor = Wait,
+
 	Default
 }

@@ -10,5 +10,5 @@ public interface ICursor
 	/// <summary>
 	/// Returns an IDisposable, so a using block can bound the cursor change.
 	/// </summary>
-	IDisposable SetCursor(Cursors cursor);
+	IDisposable SetCursor(Cursors cursor = Cursors.Wait);
 }

@@ -736,7 +736,7 @@ namespace Prisarix.Data.DataBaseMager
             return list;
         }
 
-        public static List<string> GetFolders(string parentFolder, CancellationTokenSource token)
+        public static List<string> GetFolders(string parentFolder, CancellationTokenSource token = null)
         {
             try
             {

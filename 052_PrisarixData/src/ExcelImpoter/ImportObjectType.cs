@@ -18,6 +18,11 @@ namespace Prisarix.Data.ExcelImpoter
         /// <summary>
         /// Потерянный объект
         /// </summary>
-        Deleted
+        Deleted,
+
+        /// <summary>
+        /// Новый объект: то же, что <see cref="New"/>.
+        /// </summary>
+        Add = New
     }
 }

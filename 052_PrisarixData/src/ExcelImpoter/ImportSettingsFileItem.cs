@@ -33,7 +33,7 @@ namespace Prisarix.Data.ExcelImpoter
             return list;
         }
 
-        public override IEnumerable<Enum> Images => new[] { Data.Images.ImportProfile };
+        public override IEnumerable<Enum> Images => new Enum[] { Data.Images.ImportProfile };
 
         /// <summary>
         /// Every edit opens on a fresh profile that is loaded from the file path, not on a cached

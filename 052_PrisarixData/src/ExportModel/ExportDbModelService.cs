@@ -6,6 +6,7 @@ using JetBrains.Annotations;
 using Prisarix.Data.DataBaseMager;
 using Prisarix.Data.DataModel;
 using Prisarix.Data.Localization;
+using Prisarix.Studio.Reflection;
 using Prisarix.ModuleBase;
 using static Prisarix.OS;
 using Prisarix.Platform.BugsAndFeedback;

@@ -113,5 +113,12 @@ namespace Prisarix.Extensions
         /// </summary>
         public static string ToInvariantString(this double value, string format = null) =>
             value.ToString(format, CultureInfo.InvariantCulture);
+
+        /// <summary>
+        /// The value as documents show it: in the current culture, with at most three fractional digits and no
+        /// trailing zeros (2.5 gives "2,5" in Russian, 3.0 gives "3").
+        /// </summary>
+        public static string ToCwFormatedString(this double value) =>
+            value.ToString("0.###", CultureInfo.CurrentCulture);
     }
 }

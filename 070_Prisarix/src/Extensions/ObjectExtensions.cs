@@ -52,5 +52,16 @@ namespace Prisarix.Extensions
                 throw new ArgumentNullException(nameof(exception));
             Trace.TraceError(exception.ToString());
         }
+
+        /// <summary>
+        /// Writes the description, then the exception with its stack and inner exceptions, to the trace listeners
+        /// as an error.
+        /// </summary>
+        public static void Log(this Exception exception, string description)
+        {
+            if (exception == null)
+                throw new ArgumentNullException(nameof(exception));
+            Trace.TraceError(description + Environment.NewLine + exception);
+        }
     }
 }

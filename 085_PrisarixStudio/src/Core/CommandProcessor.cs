@@ -10,6 +10,9 @@ using Prisarix.Studio.Core.UI.Commands;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
+using Prisarix.Extensions;
+using Cursors = System.Windows.Input.Cursors;
+using IItemObject = Prisarix.Studio.Solution.IItemObject;
 
 namespace Prisarix.Studio.Core
 {

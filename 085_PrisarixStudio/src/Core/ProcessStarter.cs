@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
+using Prisarix.Extensions;
 
 namespace Prisarix.Studio.Core
 {

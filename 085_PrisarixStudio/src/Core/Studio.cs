@@ -19,6 +19,7 @@ using Prisarix.Studio.UI.Bars;
 using Prisarix.Studio.UI.Forms;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
+using Prisarix.Extensions;
 
 namespace Prisarix.Studio.Core
 {

@@ -277,7 +277,7 @@ namespace Prisarix.Studio.Solution
       _buttons_OK(sender, args);
       if (!args.Cancel)
       {
-        DialogResult = DialogResult.OK;
+        DialogResult = System.Windows.Forms.DialogResult.OK;
         Close();
       }
     }
@@ -290,7 +290,7 @@ namespace Prisarix.Studio.Solution
         _buttons_OK(sender, args);
         if (!args.Cancel)
         {
-          DialogResult = DialogResult.OK;
+          DialogResult = System.Windows.Forms.DialogResult.OK;
           Close();
         }
       }

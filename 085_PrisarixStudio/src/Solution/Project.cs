@@ -323,13 +323,13 @@ namespace Prisarix.Studio.Solution
                 {
                     IItemObject item = PrjType.Create();
                     item.Create();
-                    Object = item.Object;
+                    Object = (T)item.Object;
                 }
                 else
                 {
                     XmlSerializer serializer = new(PrjType.Object);
                     using StringReader reader = new (customNode.InnerXml);
-                    Object = serializer.Deserialize(reader);
+                    Object = (T)serializer.Deserialize(reader);
                 }
 
                 status.Progress.Value = status.Progress.Max;

@@ -44,14 +44,14 @@ class ProjectList : IProjects
 
     #region IEnumerable Members
 
-    IEnumerator<IProject> IEnumerable<IProject>.GetEnumerator()
+    public IEnumerator<IProject> GetEnumerator()
     {
         return _list.GetEnumerator();
     }
 
     /// <summary>Возвращает перечислитель, который осуществляет перебо.</summary>
     /// <returns>Перечислитель.</returns>
-    public IEnumerator GetEnumerator()
+    IEnumerator IEnumerable.GetEnumerator()
     {
         return _list.GetEnumerator();
     }

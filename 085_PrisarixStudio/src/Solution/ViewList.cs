@@ -1,11 +1,13 @@
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Prisarix.Studio.Solution;
 
 /// <summary>
 /// Untyped list of views; the indexer casts and returns null for entries that are not IView.
 /// </summary>
-class ViewList : IViews
+class ViewList : IViews, IEnumerable<IView>
 {
     private readonly ArrayList _list = new();
 
@@ -26,7 +28,15 @@ class ViewList : IViews
 
     #region IEnumerable Members
 
-    public IEnumerator GetEnumerator()
+    /// <summary>
+    /// The entries as views; a non-view entry is null here, as the indexer gives it.
+    /// </summary>
+    public IEnumerator<IView> GetEnumerator()
+    {
+        return _list.Cast<object>().Select(item => item as IView).GetEnumerator();
+    }
+
+    IEnumerator IEnumerable.GetEnumerator()
     {
         return _list.GetEnumerator();
     }

@@ -858,6 +858,11 @@ namespace Prisarix.Studio.Solution
             return dialogResult != false ? viewModel.Result : NewVersionNotificationResult.Cancel;
         }
 
+        /// <summary>
+        /// The folder of the workspace file; null while the workspace has no file.
+        /// </summary>
+        public string Directory => string.IsNullOrEmpty(Path) ? null : System.IO.Path.GetDirectoryName(Path);
+
         private bool TryCopyProject(IDialogStack stack)
         {
             if (Directory == null)
@@ -866,9 +871,10 @@ namespace Prisarix.Studio.Solution
             }
             var dialog = new FolderBrowserDialog
             {
-                InitialDirectory = System.IO.Path.GetDirectoryName(Directory),
-                Description = StudioCoreLocalizationDictionary.PleaseSelectAFolderToPutACopy.GetLocalizedString(),
-                UseDescriptionForTitle = true
+                // .NET Framework's dialog starts from SelectedPath and shows the description
+                // above the tree (it has no InitialDirectory or title option).
+                SelectedPath = System.IO.Path.GetDirectoryName(Directory),
+                Description = StudioCoreLocalizationDictionary.PleaseSelectAFolderToPutACopy.GetLocalizedString()
             };
             dialog.ShowDialogOnOwner(stack);
             var selectedPath = dialog.SelectedPath;

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Linq;
 using Prisarix.Reflection;
 using AppType = Prisarix.Studio.ApplicationTypeEnum;
+using ItemIconedAttribute = Prisarix.Studio.Attributes.ItemIconedAttribute;
 using Prisarix.Studio.Attributes;
 using Prisarix.Studio.Core;
 using Prisarix.Studio.Core.Events;

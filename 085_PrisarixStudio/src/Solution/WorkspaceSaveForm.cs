@@ -13,6 +13,7 @@ using Prisarix.Studio.Core.Localization;
 using Language = Prisarix.Studio.Core.Localization.StudioCoreLocalizationDictionary;
 using Prisarix.Studio.Localization;
 using Prisarix.Platform.Localization;
+using PlatformIfaces = Prisarix.Platform.PlatformIfaces;
 
 namespace Prisarix.Studio.Solution
 {

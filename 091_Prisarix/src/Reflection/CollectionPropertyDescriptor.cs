@@ -75,20 +75,5 @@ namespace Prisarix.Reflection
             }
         }
 
-        /// <summary>
-        /// A list with the item type of its elements.
-        /// </summary>
-        private sealed class CollectionTypeDescriptor : ICollectionTypeDescriptor
-        {
-            public CollectionTypeDescriptor(IList collection, IItemType itemType)
-            {
-                Collection = collection;
-                ItemType = itemType;
-            }
-
-            public IList Collection { get; }
-
-            public IItemType ItemType { get; set; }
-        }
     }
 }

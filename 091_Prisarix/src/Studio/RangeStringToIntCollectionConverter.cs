@@ -8,6 +8,7 @@ namespace Prisarix.Studio
 	using System.Text;
 	using System.Text.RegularExpressions;
 	using Reflection;
+	using global::Prisarix.Reflection;
 
 	/// <summary>
 	/// Преобразует строку в коллекцию целых.

@@ -6,5 +6,10 @@ public enum ProductLanguage
 	/// Russian is the zero value, so default(ProductLanguage) means Russian.
 	/// </summary>
 	Russian,
-	English
+	English,
+
+	/// <summary>
+	/// Russian under the short name the help commands use.
+	/// </summary>
+	RU = Russian
 }

@@ -35,13 +35,13 @@ public interface IContainer
 	/// <typeparam name="T">Тип запрашиваемого объекта</typeparam>
 	/// <param name="args">Аргументы</param>
 	/// <returns>Экземпляр запрашиваемого объекта</returns>
-	T Resolve<T>(object[] args);
+	T Resolve<T>(params object[] args);
 
 	/// <summary>
 	/// Получает экземпляр объекта указанного типа(реализация интерфейса T) из контейнера
 	/// </summary>
 	/// <returns>Экземпляр запрашиваемого объекта</returns>
-	object Resolve(Type type, object[] args);
+	object Resolve(Type type, params object[] args);
 
 	/// <summary>
 	/// Признак того, что компонент с заданным типом был зарегистрирован

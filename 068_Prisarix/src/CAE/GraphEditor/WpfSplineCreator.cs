@@ -9,6 +9,32 @@ namespace Prisarix.CAE.GraphEditor
     internal static class WpfSplineCreator
     {
         /// <summary>
+        /// Tension of a curve built without one: the usual cardinal spline (Catmull-Rom).
+        /// </summary>
+        private const double DefaultTension = 0.5;
+
+        /// <summary>
+        /// Sampling step, in units of the points, of a curve built without one.
+        /// </summary>
+        private const double DefaultTolerance = 0.25;
+
+        /// <summary>
+        /// An open, unfilled figure through <paramref name="pts"/> with one tension for every point.
+        /// </summary>
+        internal static PathFigure CreateSpline(PointCollection pts, double tension)
+        {
+            return CreateSpline(pts, tension, null, false, false, DefaultTolerance);
+        }
+
+        /// <summary>
+        /// An open curve through <paramref name="pts"/> with the usual tension.
+        /// </summary>
+        public static PolyLineSegment CreateSplineLine(PointCollection pts)
+        {
+            return CreateSplineLine(pts, DefaultTension, null, false, false, DefaultTolerance);
+        }
+
+        /// <summary>
         /// Returns null for a null or empty collection; the figure starts at pts[0].
         /// </summary>
         internal static PathFigure CreateSpline(PointCollection pts, double tension, DoubleCollection tensions, bool isClosed, bool isFilled, double tolerance)

@@ -134,7 +134,7 @@ namespace Prisarix.Studio.Forms
 				       ConfigName = currentConfig.Text,
 			       })
 			{
-				if (form.ShowDialogOnOwner(CwPlatform.ResolveNotNull<IDialogStack>()) != DialogResult.OK)
+				if (form.ShowDialogOnOwner(CwPlatform.ResolveNotNull<IDialogStack>()) != System.Windows.Forms.DialogResult.OK)
 				{
 					return;
 				}

@@ -79,5 +79,15 @@ namespace Prisarix.Studio.Forms
         /// Moves the selected item one place down among its siblings.
         /// </summary>
         void MoveDownSelectedItem();
+
+        /// <summary>
+        /// Показываются ли (приглушённо) элементы, не прошедшие фильтр.
+        /// </summary>
+        bool ShowFiltredItems { get; set; }
+
+        /// <summary>
+        /// Непрозрачность элементов, не прошедших фильтр.
+        /// </summary>
+        double FiltredItemsOpacity { get; set; }
     }
 }

@@ -55,7 +55,7 @@ namespace Prisarix.Studio.Forms
             ExplorerTree.Name = "ExplorerTree";
             ExplorerTree.PropertyGrid = null;
             ExplorerTree.SelectedItem = null;
-            ExplorerTree.SelectionMode = Prisarix.Studio.WPF.SelectionModeEnum.Single;
+            ExplorerTree.SelectionMode = Prisarix.Studio.Forms.SelectionModeEnum.Single;
             ExplorerTree.ShowColapseChildrenButton = false;
             ExplorerTree.ShowImages = true;
             ExplorerTree.ShowNodeToolTips = true;

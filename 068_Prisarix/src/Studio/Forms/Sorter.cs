@@ -35,6 +35,16 @@ namespace Prisarix.Studio.Forms
             }
         }
 
+        /// <summary>
+        /// Reads the sort table saved by <see cref="Save"/>; the current table is dropped. With no
+        /// readable table at the path the sorter has none until <see cref="UpdateSortTable"/>
+        /// builds a fresh one.
+        /// </summary>
+        public virtual void Load(string path)
+        {
+            _sortTable = ItemSerializer.Serializer.Load(path) as TSort;
+        }
+
         public virtual void Save(string path)
         {
             ItemSerializer.Serializer.Save(path, SortTable);

@@ -75,7 +75,7 @@ public partial class UppFormMulti {
             GetTextForObjectDelegate getTextForObject = null,
             GetImageForObjectDelegate getImageForObject=null) {
 
-            MultiPropGridItem root = new MultiPropGridItem { Text = AllText, Name = AllName, Image = Images.Table};
+            MultiPropGridItem root = new MultiPropGridItem { Text = AllText, Name = AllName, Image = global::Prisarix.Studio.Images.Table};
             foreach (object o in objs) {
                 IItemType itemType=ItemTypeBuilder.GetItemType(o.GetType());
                 // Objects with the same item type name share one group node under the root.
@@ -94,7 +94,7 @@ public partial class UppFormMulti {
                         Text = name,
                         Name = itemType.Name,
                         IsCategorized = true,
-                        Image = Images.Table
+                        Image = global::Prisarix.Studio.Images.Table
                     };
                     root.Children.Add(typeRoot);
                 }

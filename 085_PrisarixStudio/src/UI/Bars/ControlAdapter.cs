@@ -121,7 +121,7 @@ namespace Prisarix.Studio.UI.Bars
                 using CommandStart commandStart = new($@"Studio\{Name} [{Command.GetType().Name}]");
 
                 // A command that needs to know its control is given this one before it runs.
-                if (Command is Studio.Core.IControlCommand controlCommand)
+                if (Command is global::Prisarix.Studio.Core.IControlCommand controlCommand)
                 {
                     controlCommand.Control = this;
                 }

@@ -375,6 +375,15 @@ namespace Prisarix.Studio.UI.Controls
             ( "Solution Explorer", AnchorSide.Left ),
             ( "Output", AnchorSide.Bottom ) );
 
+        /// <summary>
+        /// The side a bar docks to until the user moves it: the explorer left, the output at the
+        /// bottom, every other bar (the properties among them) right.
+        /// </summary>
+        private static AnchorSide DefaultSide( string name )
+        {
+            return name != null && DefaultSides.TryGetValue( name, out var side ) ? side : AnchorSide.Right;
+        }
+
         private sealed record Bar( object Content, string Caption, ImageSource? Icon );
 
         private sealed record ViewTabs( ImmutableArray<LayoutDocument> Tabs, LayoutDocument? Front, bool Active );

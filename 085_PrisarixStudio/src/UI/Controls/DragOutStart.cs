@@ -59,7 +59,7 @@ internal sealed class DragOutStart
 	public nint Hook(nint hwnd, int msg, nint wParam, nint a, ref bool handled)
 	{
 		// Only a caption press while armed is taken. Every other message passes on with zero.
-		if (msg != WM_NCLBUTTONDOWN || wParam.ToInt64() != HTCAPTION || !_starting)
+		if (msg != WM_NCLBUTTONDOWN || (long)wParam != HTCAPTION || !_starting)
 		{
 			return IntPtr.Zero;
 		}

@@ -99,14 +99,14 @@ internal static class FloatingWindowMessages
 
 		nint DockOnCaptionDoubleClick(nint hwnd, int msg, nint wParam, nint lParam, ref bool handled)
 		{
-			if (msg != WM_NCLBUTTONDBLCLK || wParam.ToInt64() != HTCAPTION)
+			if (msg != WM_NCLBUTTONDBLCLK || (long)wParam != HTCAPTION)
 			{
-				return nint.Zero;
+				return 0;
 			}
 			// deferred: the content is not swapped inside the native message handler
 			handled = true;
 			window.Dispatcher.BeginInvoke(() => DockBack(window));
-			return nint.Zero;
+			return 0;
 		}
 	}
 

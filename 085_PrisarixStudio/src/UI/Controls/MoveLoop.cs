@@ -93,6 +93,45 @@ namespace Prisarix.Studio.UI.Controls
         }
 
         /// <summary>
+        /// The window's message hook: a caption drag (the system's drag-move command) starts the
+        /// loop, pointer moves with the left button down carry the window, and the button's release,
+        /// a lost capture or a cancel end it.
+        /// </summary>
+        public nint Hook(nint hwnd, int msg, nint wParam, nint lParam, ref bool handled)
+        {
+            switch (msg)
+            {
+                case WM_SYSCOMMAND when ((long)wParam & 0xFFF0) == (SC_DRAGMOVE & 0xFFF0):
+                    if (Start(hwnd, lParam))
+                    {
+                        handled = true;
+                    }
+                    break;
+                case WM_MOUSEMOVE when _moving:
+                    if (((long)wParam & MK_LBUTTON) != 0)
+                    {
+                        Follow(hwnd, lParam);
+                    }
+                    else
+                    {
+                        End(hwnd);
+                    }
+                    handled = true;
+                    break;
+                case WM_LBUTTONUP when _moving:
+                    End(hwnd);
+                    handled = true;
+                    break;
+                case WM_CAPTURECHANGED when _moving:
+                case WM_CANCELMODE when _moving:
+                    End(hwnd);
+                    break;
+            }
+
+            return 0;
+        }
+
+        /// <summary>
         /// Stops following a drag.
         /// </summary>
         /// <param name="hwnd">The window being dragged</param>
@@ -124,7 +163,7 @@ namespace Prisarix.Studio.UI.Controls
 
             public static NativePoint FromLParam(nint lParam)
             {
-                long packed = lParam.ToInt64();
+                long packed = (long)lParam;
 
                 // Each half is cast to short so positions on monitors left of or above the primary
                 // one come out negative: 0xFFFF reads as -1.

@@ -8,6 +8,7 @@ using Prisarix.Studio.Tree;
 using Prisarix.Studio.UI.Bars;
 using Prisarix.Utils;
 using Prisarix.Wpf;
+using IControl = Prisarix.Platform.FormExtension.IControl;
 
 namespace Prisarix.Studio.UI.Forms
 {

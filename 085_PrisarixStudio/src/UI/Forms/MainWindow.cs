@@ -169,7 +169,7 @@ namespace Prisarix.Studio.UI.Forms
 			Guard.ThrowIf.Argument.IsNull(dialog, nameof(dialog));
 			// In silent mode the form is never shown and OK is returned as if the user confirmed
 			// it.
-			return Prisarix.Utils.CwPlatform.Silent ? System.Windows.Forms.DialogResult.OK : dialog.ShowDialog(this);
+			return global::Prisarix.CwPlatform.Silent ? System.Windows.Forms.DialogResult.OK : dialog.ShowDialog(this);
 		}
 
 

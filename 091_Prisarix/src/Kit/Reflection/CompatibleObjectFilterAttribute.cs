@@ -51,5 +51,27 @@ namespace Prisarix.Kit.Reflection
                 ? (IPropertyCompatibleFilterProvider)defaultCtor.Invoke(null)
                 : null;
         }
+
+        /// <summary>
+        /// Whether <paramref name="obj"/> may be chosen for the property of <paramref name="owner"/>;
+        /// every object may when the attribute gives no filter.
+        /// </summary>
+        public bool IsCompatibleInstance(object owner, object obj)
+        {
+            var filter = CreateFilter(owner);
+            return filter == null || filter.IsCompatible(obj);
+        }
+
+        /// <summary>
+        /// Prepares an object made new for the property of <paramref name="owner"/>, when the
+        /// filter also initializes new objects.
+        /// </summary>
+        public void InitializeNewInstance(object owner, object obj)
+        {
+            if (CreateFilter(owner) is IPropertyCompatibleNewInstanceInitializer initializer)
+            {
+                initializer.InitializeNew(obj);
+            }
+        }
     }
 }

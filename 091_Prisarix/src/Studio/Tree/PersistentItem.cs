@@ -15,7 +15,13 @@ namespace Prisarix.Studio.Tree
 		/// <summary>
 		/// The item has been created or opened and not closed since.
 		/// </summary>
-		public bool IsOpened { get; private set; }
+		public bool IsOpened => _isOpened;
+
+		/// <summary>
+		/// Backs <see cref="IsOpened"/>; a derived item that closes without the base's
+		/// <see cref="Close"/> clears it itself.
+		/// </summary>
+		protected bool _isOpened;
 
 		/// <summary>
 		/// The item has changes that are not saved.
@@ -55,8 +61,14 @@ namespace Prisarix.Studio.Tree
 		}
 
 		/// <summary>
-		/// Writes the item to its file; afterwards it is clean.
+		/// Opens the item with no path given (a null path): an item that can ask the user for its
+		/// file does so, and stays closed when the user cancels.
 		/// </summary>
+		public virtual void Open()
+		{
+			Open(null);
+		}
+
 		/// <summary>
 		/// Marks the item as changed, so that it is saved.
 		/// </summary>
@@ -65,6 +77,9 @@ namespace Prisarix.Studio.Tree
 			IsDirty = true;
 		}
 
+		/// <summary>
+		/// Writes the item to its file; afterwards it is clean.
+		/// </summary>
 		public virtual void Save()
 		{
 			Serialize();
@@ -85,7 +100,7 @@ namespace Prisarix.Studio.Tree
 		/// </summary>
 		public virtual void Close()
 		{
-			IsOpened = false;
+			_isOpened = false;
 			IsDirty = false;
 		}
 
@@ -94,7 +109,7 @@ namespace Prisarix.Studio.Tree
 		/// </summary>
 		protected void SetOpened()
 		{
-			IsOpened = true;
+			_isOpened = true;
 		}
 
 		/// <summary>

@@ -13,6 +13,8 @@ using Prisarix.CAE.Db.DbDevice;
 
 namespace Prisarix.ASU.DbEditor
 {
+    // "AddIn" names the data model's add-in, not the namespace Prisarix.ASU.AddIn beside this one.
+    using AddIn = Prisarix.Data.AddIn;
     /// <summary>
     /// Lists the assemblies whose database types make up the editor's data model.
     /// </summary>

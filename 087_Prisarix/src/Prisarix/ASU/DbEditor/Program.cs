@@ -14,6 +14,9 @@ using Prisarix.Data.DataBaseMager;
 
 namespace Prisarix.ASU.DbEditor
 {
+    // "AddIn" names the data model's add-in, not the namespace Prisarix.ASU.AddIn beside this one.
+    using Prisarix.Data;
+    using AddIn = Prisarix.Data.AddIn;
     internal static class Program
     {
         [STAThread]

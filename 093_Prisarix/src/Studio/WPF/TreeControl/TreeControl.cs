@@ -114,7 +114,7 @@ public class TreeControl : UserControl, ITreeControl
 
 	#region Events
 
-	public event EventHandler SelectionChanged;
+	public event EventHandler<EventArgs> SelectionChanged;
 
 	public event EventHandler SelectedItemChanged;
 
@@ -653,7 +653,7 @@ public class TreeControl : UserControl, ITreeControl
 	/// The items of type <typeparamref name="T"/> among the selected nodes and, with
 	/// <paramref name="recursive"/>, under them.
 	/// </summary>
-	public IEnumerable<T> GetItemsInSelected<T>(bool recursive) where T : class, IItem
+	public IEnumerable<T> GetItemsInSelected<T>(bool recursive = true) where T : class, IItem
 	{
 		var result = new List<T>();
 		foreach (var node in _selected)
@@ -770,7 +770,67 @@ public class TreeControl : UserControl, ITreeControl
 		SelectNode(node);
 	}
 
-	private void OnSelectionChanged()
+	/// <summary>
+	/// Selects the node of <paramref name="item"/> again and opens its parents, so that the item
+	/// shows in the tree; the selection listeners and the property grid are told.
+	/// </summary>
+	public void UpdateSelection(IItem item)
+	{
+		var node = item == null ? null : FindNode(n => n.IsItemEquals(item));
+		if (node == null)
+		{
+			return;
+		}
+
+		for (var parent = node.ParentViewModel; parent != null; parent = parent.ParentViewModel)
+		{
+			parent.IsExpanded = true;
+		}
+
+		if (!_selected.Contains(node))
+		{
+			SelectNode(node);
+		}
+		else
+		{
+			OnSelectionChanged();
+		}
+	}
+
+	/// <summary>
+	/// Selects the first node, in tree order, that passes <see cref="Filter"/> and whose item is
+	/// of <paramref name="type"/> (any item for null).
+	/// </summary>
+	public void SelectFirst(Type type)
+	{
+		var filter = Filter;
+		var node = FindNode(n => n.Item != null
+			&& (type == null || type.IsInstanceOfType(n.Item))
+			&& (filter == null || filter(n.Item)));
+		if (node != null)
+		{
+			UpdateSelection(node.Item);
+		}
+	}
+
+	/// <summary>
+	/// Applies <see cref="Filter"/> again after the items or the filter's conditions changed;
+	/// <paramref name="deepRefresh"/> builds the nodes again too (items added or removed).
+	/// </summary>
+	public void OnFilterChanged(bool deepRefresh)
+	{
+		if (deepRefresh)
+		{
+			ReloadTree();
+		}
+
+		RefreshVisibility();
+	}
+
+	/// <summary>
+	/// Tells the property grid and the selection listeners the current selection.
+	/// </summary>
+	public void OnSelectionChanged()
 	{
 		if (_selectionDepth > 0)
 		{

@@ -14,7 +14,7 @@ internal class ContextMenuAdapter : BarAdapter
 {
     #region Constructors
     public ContextMenuAdapter(ICommandBar parent)
-        : base(new BarAttribute(parent.Name + @"\ContextMenu"))
+        : base(new Prisarix.Studio.Attributes.BarAttribute(parent.Name + @"\ContextMenu"))
     {
         Parent = parent;
     }

@@ -3,6 +3,7 @@ using Prisarix.Studio.UI;
 using Prisarix.Studio.UI.Bars;
 using System.Drawing;
 using System.Windows.Controls;
+using Visibility = System.Windows.Visibility;
 using Image = System.Drawing.Image;
 using System.Linq;
 
