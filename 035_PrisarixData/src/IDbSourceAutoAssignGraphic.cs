@@ -1,18 +1,19 @@
 namespace Prisarix.Data;
 
 /// <summary>
-/// Fills the missing graphics of a database's objects from the default graphics database.
+/// Назначает графику по умолчанию объектам источника данных, у которых её нет.
 /// </summary>
 public interface IDbSourceAutoAssignGraphic
 {
     /// <summary>
-    /// False for the default graphics database itself, which cannot take graphics from itself.
+    /// Можно ли назначать графику объектам источника (источник по умолчанию сам себе не
+    /// назначает).
     /// </summary>
     bool CanAssignGraphic(IDataSource dataSource);
 
     /// <summary>
-    /// Assigns the default graphic to each object without one; tables with no default graphics are
-    /// listed in the result only when <paramref name="includeTablesWithoutDefaults"/> is set.
+    /// Назначает графику объектам источника; <paramref name="includeTablesWithoutDefaults"/>
+    /// включает таблицы без образцов по умолчанию.
     /// </summary>
     DbAutoAssignGraphicResult AssignGraphic(IDataSource dataSource, bool includeTablesWithoutDefaults);
 }
