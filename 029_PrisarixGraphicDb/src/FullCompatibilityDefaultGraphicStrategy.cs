@@ -14,14 +14,5 @@ namespace Prisarix.Graphic.Db
 
             return defaultObject;
         }
-
-        /// <summary>
-        /// Whether the default object may stand in for the source object. Every pair of objects of
-        /// the type is compatible unless a derived strategy narrows it.
-        /// </summary>
-        protected virtual bool IsCompatible(T srcObj, T defObj)
-        {
-            return srcObj != null && defObj != null;
-        }
     }
 }

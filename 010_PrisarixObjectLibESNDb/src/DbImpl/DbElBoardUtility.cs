@@ -9,6 +9,7 @@ using Prisarix.CAE.Db.DbUnits;
 using Prisarix.CAE.Db.DbMaterialSet;
 using Prisarix.Studio;
 using Prisarix.Utils;
+using IDbImageProvider = Prisarix.CAE.Db.DbMaterialSet.IDbImageProvider;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 {

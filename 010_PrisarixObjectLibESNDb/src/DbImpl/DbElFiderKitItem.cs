@@ -28,7 +28,7 @@ using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 {
 	[ItemSerializable]
-	[StructureComposePropertyCustomControl(typeof(RectPropertyControl))]
+	[StructureComposePropertyCustomControl(typeof(Prisarix.Controls.UI.RectPropertyControl.RectPropertyControl))]
 	[RectPropertyGridMenuProvider(typeof(DbElFiderKitItemRectMenu))]
 	public sealed class DbElFiderKitItem : DbKitItem, IRectPropertyItem
 	{

@@ -12,6 +12,7 @@ using Prisarix.CAE.MarkService;
 using Prisarix.CAE.Model.Markable;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.CAE.Objects.Sets;
+using Prisarix.Controls.UI.RectPropertyControl;
 using Prisarix.Studio.DocCore;
 using Prisarix.Electrica.Reports.ShellReport;
 using Prisarix.Et;

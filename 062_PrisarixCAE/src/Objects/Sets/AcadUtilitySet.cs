@@ -89,6 +89,12 @@ namespace Prisarix.CAE.Objects.Sets
         public virtual List<Type> GetUtilityTypes() => new List<Type>();
 
         /// <summary>
+        /// Database type the set is stored as: by default the type of the class's DbMapType attribute.
+        /// </summary>
+        public virtual Type GetDbUtilitySetType() =>
+            GetType().GetCustomAttributes(typeof(DbMapTypeAttribute), true).OfType<DbMapTypeAttribute>().FirstOrDefault()?.DbType;
+
+        /// <summary>
         /// Возвращает картику для объекта.
         /// </summary>
         public override Enum Image => Prisarix.Acad.Images.AcadProject;
