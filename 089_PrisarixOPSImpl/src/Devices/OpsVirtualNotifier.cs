@@ -5,6 +5,7 @@ using Prisarix.CAE.IFaces;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Model.Markers;
+using Prisarix.CAE.Module;
 using Prisarix.Kit.Reflection;
 using Prisarix.OPS.Attributes;
 using Prisarix.OPS.Db.Enums;

@@ -1,4 +1,3 @@
-using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.CAE.RoomsAndFloors.EntityInstaller;
 using Prisarix.OPS.Db.Enums;
 
