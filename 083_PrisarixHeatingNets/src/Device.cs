@@ -39,7 +39,7 @@ namespace Prisarix.Heating.Nets;
 /// Base for network devices. It holds the category with cancellable change events, the absolute
 /// level text, the direction and connection-point graphics, and pipe extension models.
 /// </summary>
-[NoteTable(Text = typeof(EquipTableNoteLocalizationDictionary))]
+[NoteTable(Text = PlatformLocalizationDictionary.Оборудование)]
 public abstract class Device : AcadDevice, ICategoryProvider, INotifyPropertyChanged, IAbsoluteLevelObject,IAutoSelectProvider
 {
     /// <summary>
@@ -77,9 +77,9 @@ public abstract class Device : AcadDevice, ICategoryProvider, INotifyPropertyCha
         // 100 is formatted as 101.2.
         return HeightFormatUtils.GetFormatedAbsolutHeight( Level + zeroLevel );
     }
-    [ObjectPropertyOrder( 120 )]
-    [ObjectPropertyAcad]
-    [Prisarix.Reflection.ObjectPropertyAttribute(Text = typeof(PipingCommonLocalizationDictionary), Category = typeof(StdLocalizationDictionary))]
+    [Prisarix.Reflection.PropertyOrder( 120 )]
+    [UgoProperty]
+    [Prisarix.Reflection.Property(Text = HtNetsLocalizationDictionary.АвтоподборПрибора, Category = PlatformLocalizationDictionary.Общие)]
     public bool AutoSelect { get; set; }
 
     #region ICategoryProvider Members
@@ -89,8 +89,8 @@ public abstract class Device : AcadDevice, ICategoryProvider, INotifyPropertyCha
 
     protected IHtSettingService SettingService { get; }
 
-    [DataFieldPrimitive( Text = typeof(HtNetsLocalizationDictionary), PropertyKey = "Category", Category = typeof(ProjectAndTableDataTableLocalizationDictionary))]
-    [Prisarix.Reflection.ObjectPropertyAttribute(Text = typeof(HtNetsLocalizationDictionary), Category = typeof(StdLocalizationDictionary), ReadOnly = true, ExceptApplication = new[] { ApplicationTypeEnum.Document } )]
+    [DataFieldPrimitive( Text = PipingCommonLocalizationDictionary.Категория, Category = PlatformLocalizationDictionary.Общие)]
+    [Prisarix.Reflection.Property(Text = PipingCommonLocalizationDictionary.Категория, Category = PlatformLocalizationDictionary.Общие, ReadOnly = true, ExceptApplication = new[] { ApplicationTypeEnum.Document } )]
     public virtual string Category
     {
         get => _category;

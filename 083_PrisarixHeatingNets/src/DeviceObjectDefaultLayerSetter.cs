@@ -9,7 +9,7 @@ namespace Prisarix.Heating.Nets;
 /// Puts every newly set up Device on the devices layer by default.
 /// </summary>
 [Prisarix.Utils.Component]
-internal sealed class DeviceObjectDefaultLayerSetter : IDefaultDataSetter<Device>
+internal sealed class DeviceObjectDefaultLayerSetter : IDefaultDataSetterT<Device>
 {
     readonly IObjectDefaultLayerSetter _defaultLayerSetter = null!;
 

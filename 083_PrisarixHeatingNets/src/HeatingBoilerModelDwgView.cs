@@ -19,7 +19,7 @@ namespace Prisarix.Heating.Nets;
 /// Boiler input element of the axonometric view. It is hidden from the symbol editor, and all its
 /// data properties are read-only in the property grid.
 /// </summary>
-[UgoType( Version = Version, Text = typeof(HtNetsLocalizationDictionary), IsVisibleInUgoEditor = false, ToolKey = ToolKeys.ЭлементАксонометрии, FolderPath = ArmFolders.Aks, ArmId = ArmsSingleDoc.ВходВСетьОтопления )]
+[UgoType( 6539, Version = Version, Text = PipingCommonLocalizationDictionary.Котел, IsVisibleInUgoEditor = false )]
 internal sealed class HeatingBoilerModelDwgView : ElementModelDwgView, IStructureCompose, IHeatingRingContainerObject
 {
     /// <summary>
@@ -31,33 +31,33 @@ internal sealed class HeatingBoilerModelDwgView : ElementModelDwgView, IStructur
     {
     }
 
-    [ObjectPropertyOrder( 10 )]
-    [ObjectPropertyAcad]
-    [Prisarix.Reflection.ObjectPropertyAttribute(Text = typeof(StdLocalizationDictionary), Category = typeof(HtNetsLocalizationDictionary), ReadOnly = true)]
+    [Prisarix.Reflection.PropertyOrder( 10 )]
+    [UgoProperty]
+    [Prisarix.Reflection.Property(Text = PlatformLocalizationDictionary.DBName, Category = HtNetsLocalizationDictionary.ПараметрыИсточникаТепла, ReadOnly = true)]
     public string DbName { get; set; } = null!;
 
-    [ObjectPropertyOrder( 20 )]
-    [ObjectPropertyAcad]
-    [Prisarix.Reflection.ObjectPropertyAttribute(Text = typeof(StdLocalizationDictionary), Category = typeof(AnyLocalizationDictionary), ReadOnly = true)]
+    [Prisarix.Reflection.PropertyOrder( 20 )]
+    [UgoProperty]
+    [Prisarix.Reflection.Property(Text = PlatformLocalizationDictionary.Name_, Category = PlatformLocalizationDictionary.Common, ReadOnly = true)]
     public override string TitleName { get; set; } = null!;
 
-    [ObjectPropertyOrder( 30 )]
-    [ObjectPropertyAcad]
-    [Prisarix.Reflection.ObjectPropertyAttribute(Text = typeof(HtNetsLocalizationDictionary), Category = typeof(AnyLocalizationDictionary), ReadOnly = true)]
+    [Prisarix.Reflection.PropertyOrder( 30 )]
+    [UgoProperty]
+    [Prisarix.Reflection.Property(Text = HtNetsLocalizationDictionary.ТемператураВодыВПодающейМагистрали, Category = PlatformLocalizationDictionary.Common, ReadOnly = true)]
     public double FeedTemperature { get; set; }
 
-    [ObjectPropertyOrder( 100 )]
-    [ObjectPropertyAcad]
-    [Prisarix.Reflection.ObjectPropertyAttribute(Text = typeof(HtNetsLocalizationDictionary), Category = typeof(AnyLocalizationDictionary), ReadOnly = true)]
+    [Prisarix.Reflection.PropertyOrder( 100 )]
+    [UgoProperty]
+    [Prisarix.Reflection.Property(Text = HtNetsLocalizationDictionary.ТемператураВодыВОбратнойМагистрали, Category = PlatformLocalizationDictionary.Common, ReadOnly = true)]
     public double ReturnTemperature { get; set; }
 
     /// <summary>
     /// Shares order 30 with FeedTemperature, so their relative order in the grid is not fixed by
     /// this number.
     /// </summary>
-    [ObjectPropertyOrder( 30 )]
-    [ObjectPropertyAcad]
-    [Prisarix.Reflection.ObjectPropertyAttribute(Text = typeof(PipingCommonLocalizationDictionary), Category = typeof(AnyLocalizationDictionary), ReadOnly = true)]
+    [Prisarix.Reflection.PropertyOrder( 30 )]
+    [UgoProperty]
+    [Prisarix.Reflection.Property(Text = PlatformLocalizationDictionary.Height, Category = PlatformLocalizationDictionary.Common, ReadOnly = true)]
     public double Level { get; set; }
     
     /// <summary>

@@ -60,11 +60,11 @@ public class HeatingInOut : AcadNode, INameProvider, INeedableUpdate
     {
     }
 
-    [ObjectPropertyOrder( 90 )]
-    [ObjectPropertyAcad]
-    [Prisarix.Reflection.ObjectPropertyAttribute(
-        Text = typeof (StdLocalizationDictionary),
-        Category = typeof (AnyLocalizationDictionary)
+    [PropertyOrder( 90 )]
+    [UgoProperty]
+    [Prisarix.Reflection.Property(
+        Text = PlatformLocalizationDictionary.Name_,
+        Category = PlatformLocalizationDictionary.Common
         )]
     [TypeConverter( typeof( HeatingInputOutputNamesConverter ) )]
     public override string TitleName
@@ -79,9 +79,9 @@ public class HeatingInOut : AcadNode, INameProvider, INeedableUpdate
         }
     }
 
-    [ObjectPropertyOrder( 110 )]
-    [ObjectPropertyAcad]
-    [Prisarix.Reflection.ObjectPropertyAttribute(Text = typeof(PipingCommonLocalizationDictionary), Category = typeof(AnyLocalizationDictionary), ReadOnly = false)]
+    [PropertyOrder( 110 )]
+    [UgoProperty]
+    [Prisarix.Reflection.Property(Text = PlatformLocalizationDictionary.Height, Category = PlatformLocalizationDictionary.Common, ReadOnly = false)]
     public double Level { get; set; }
 
     /// <summary>

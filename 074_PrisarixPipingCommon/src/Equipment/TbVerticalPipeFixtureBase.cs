@@ -506,6 +506,11 @@ public abstract class TbVerticalPipeFixtureBase : VerticalStructDevice, IBuildin
 
     #endregion
 
+    /// <summary>
+    /// Composes the title the fixture shows from its type, label, height and bound device.
+    /// </summary>
+    public abstract void UpdateTitleName();
+
     public virtual string Label
     {
         // The label is stored as TitleName, so the marking, label and title share one value.

@@ -1,4 +1,4 @@
-using Evos.Api.Model.Cds;
+using Evos.Api.Model;
 using Prisarix.CAE.Db;
 using Prisarix.CAE.Db.Evos.Models;
 using Prisarix.CAE.Db.Evos.Services.DbObjectExporters;
@@ -52,7 +52,7 @@ public sealed class DbPipeEvosProductPublisher : DbLinearEvosProductPublisherBas
     private const string PipeFallbackManufacturer = "C450B7FB-5737-43D7-90DA-C320628433E3";
     private const string PipeFallbackCode = "3B8B1E39-34C8-4B4E-A936-0656CD1AA95F";
 
-    protected override void ConfigureProduct(ICdsProduct product, IHasDbPipe dbObject)
+    protected override void ConfigureProduct(INewExchangeProduct product, IHasDbPipe dbObject)
     {
         Guard.ThrowIf.Argument.IsNull(dbObject);
         Guard.ThrowIf.Argument.IsNull(product);
@@ -79,7 +79,7 @@ public sealed class DbPipeEvosProductPublisher : DbLinearEvosProductPublisherBas
     protected override void ExportGraphic(
         IHasDbPipe dbObject,
         IPublishContext publishContext,
-        ICdsProduct dbObjectProduct)
+        INewExchangeProduct dbObjectProduct)
     {
     }
 }

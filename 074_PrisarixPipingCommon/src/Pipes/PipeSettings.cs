@@ -111,7 +111,7 @@ namespace Prisarix.Piping.Common.Pipes
 		public RouteTraceOptions TraceRouteOptions => RouteTraceOptions.Instance;
 
 		[PropertyOrder(900)]
-		[Property(Text = ApplicationSettingsDictionary.TakeHeightFromHObject,
+		[Property(Text = PlatformLocalizationDictionary.ЗадаватьВысотуПрокладкиИзИсходногоОбъекта,
 		          Category = PlatformLocalizationDictionary.Позиционирование)]
 		public bool TakeHeightFromHObject
 		{

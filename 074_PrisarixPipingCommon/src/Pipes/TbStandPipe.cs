@@ -509,7 +509,7 @@ namespace Prisarix.Piping.Common.Pipes
         /// <summary>
         /// Трубопроводный элемент стояка внутренней системы канализации
         /// </summary>
-        [UgoProperty(DefValue = VerticalStandType.FlooringSmallThroughAndUpBackConnection)]
+        [UgoProperty(DefValue = VerticalStandType.UpDown)]
         public VerticalStandType StandType { get; set; }
 
         #endregion Implement ITbStandPipe

@@ -24,8 +24,8 @@ namespace Prisarix.Heating.Reports
         , Text = CaeProjectLocalizationDictionary.МонтажнаяВедомостьОборудования
         , Category = StudioCoreLocalizationDictionary.ПоСпору3
         , Description = HtAddinLocalizationDictionary.МонтажнаяВедомостьПоПриборамОтопления
-        , Icon = Prisarix.CAE.Images.ВедомостьМонтажаОборудованияОЗ
-        , IconSmall = Prisarix.CAE.Images.ВедомостьМонтажаОборудованияОЗ16
+        , Icon = Prisarix.Heating.AddIn.Images.ReportFull
+        , IconSmall = Prisarix.Heating.AddIn.Images.ReportSmall
         , FileExt = new[] { "xml" }
         , FileName = "Приборы отопления.xml"
         , DefaultFolder = CaeProjectLocalizationDictionary.НаружныеСети

@@ -2,7 +2,7 @@ using Prisarix.CAE.Db.Evos.Interface;
 using Prisarix.CAE.Db.Evos.Services.DbObjectExporters;
 using Prisarix.Graphic.EntityGraphics;
 using Evos.Api.Model;
-using Evos.Api.Model.Cds;
+using Evos.Api.Model;
 using Prisarix.Utils.Point3d;
 
 namespace Prisarix.Heating.Nets.Collector;
@@ -23,7 +23,7 @@ public sealed class CollectorEvosProductPublisher : DbObjectEvosProductPublisher
         return context;
     }
 
-    protected override void ExportGraphic(CollectorPublishingContext context, IPublishContext publishContext, ICdsProduct product)
+    protected override void ExportGraphic(CollectorPublishingContext context, IPublishContext publishContext, INewExchangeProduct product)
     {
         //Для корректного отображения при 3D-моделировании необходим экспорт в mesh-формат
 

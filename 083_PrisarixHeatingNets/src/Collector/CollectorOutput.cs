@@ -380,6 +380,26 @@ namespace Prisarix.Heating.Nets.Collector
             set { }
         }
 
+        /// <summary>
+        /// Reports the outlet's pipe piece as one catalogue object, unless the filter hides it.
+        /// </summary>
+        public List<IDbSpecificationObject> GetChildReportObjects(Prisarix.CAE.Model.Markers.IMarkersFiltersInfo specFiltersInfo)
+        {
+            var res = new List<IDbSpecificationObject>();
+            if (!IsSpec || !specFiltersInfo.ShowObject(this))
+            {
+                return res;
+            }
+
+            var realSpecObject = Prisarix.CAE.Report.Specification.SpecTableCache.GetRealSpecObject(Net, typeof(global::Prisarix.WS.DbObjects.DbPipe), DbId, SpecCount);
+            if (realSpecObject != null)
+            {
+                res.Add(realSpecObject);
+            }
+
+            return res;
+        }
+
         public override Enum Image => Images.Ident_Main;
 
         public List<IBuildingModelObject> GenerateModelObjects(BuildingModelContext context)

@@ -1,8 +1,8 @@
 using Prisarix.Acad;
 using Prisarix.CAE.Db.Evos.Interface;
 using Prisarix.CAE.Evos.Services.ProductInstancePublishers;
-using Evos.Api.Model.Cds;
-using Evos.Api.Model.Cds.Graphic;
+using Evos.Api.Model;
+using Evos.Api.Model.Graphic;
 using Evos.Api.Model.PredefinedFamilies;
 using System;
 
@@ -12,7 +12,7 @@ namespace Prisarix.Heating.Nets.Collector
     {
         private const string SERVICE_NAME = nameof(CollectorProductInstancePublisher);
 
-        public override void Publish(object publishObject, ICdsProduct product, IPublishContext context)
+        public override void Publish(object publishObject, IExchangeProduct product, IPublishContext context)
         {
             if (!PrepareExportObjects(publishObject, product, context, out var evosExportableObject, out var obj))
             {

@@ -649,6 +649,28 @@ namespace Prisarix.Heating.Nets.Radiators
             set { }
         }
 
+        /// <summary>
+        /// Reports the bypass's tap (the id <see cref="IDbIdProvider"/> gives) as one catalogue
+        /// object; nothing while the bypass is absent, its fixture is not counted, or the filter
+        /// hides it.
+        /// </summary>
+        public List<IDbSpecificationObject> GetChildReportObjects(Prisarix.CAE.Model.Markers.IMarkersFiltersInfo specFiltersInfo)
+        {
+            var res = new List<IDbSpecificationObject>();
+            if (!IsSpec || FixtureType == TbFixtureType.Не_Учитывается || !specFiltersInfo.ShowObject(this))
+            {
+                return res;
+            }
+
+            var realSpecObject = Prisarix.CAE.Report.Specification.SpecTableCache.GetRealSpecObject(Net, GetThreeWayFixtureType(), TapId, SpecCount);
+            if (realSpecObject != null)
+            {
+                res.Add(realSpecObject);
+            }
+
+            return res;
+        }
+
         public override Enum Image => Images.BypassForTi;
 
         public List<IBuildingModelObject> GenerateModelObjects(BuildingModelContext context)

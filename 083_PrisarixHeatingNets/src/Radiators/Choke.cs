@@ -401,6 +401,27 @@ public sealed class Choke : AcadData, IStructureCompose, IDbSpecificationObject,
     }
 
     /// <summary>
+    /// Reports the pipe piece of the stub as one catalogue object; nothing while the stub is absent
+    /// or the filter hides it.
+    /// </summary>
+    public List<IDbSpecificationObject> GetChildReportObjects(Prisarix.CAE.Model.Markers.IMarkersFiltersInfo specFiltersInfo)
+    {
+        var res = new List<IDbSpecificationObject>();
+        if (!IsSpec || !specFiltersInfo.ShowObject(this))
+        {
+            return res;
+        }
+
+        var realSpecObject = Prisarix.CAE.Report.Specification.SpecTableCache.GetRealSpecObject(Net, typeof(DbPipe), DbId, SpecCount);
+        if (realSpecObject != null)
+        {
+            res.Add(realSpecObject);
+        }
+
+        return res;
+    }
+
+    /// <summary>
     /// Absent stubs produce no model objects. The owner must be a Radiator or SmoothPipesCase,
     /// otherwise the cast throws.
     /// </summary>

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Evos.Api.Model;
-using Evos.Api.Model.Cds;
-using Evos.Api.Model.Cds.Graphic;
+using Evos.Api.Model;
+using Evos.Api.Model.Graphic;
 using Evos.Api.Model.PredefinedFamilies;
 using Prisarix.CAE.Db.Evos.Interface;
 using Prisarix.CAE.Db.Evos.Services.DbObjectExporters;
@@ -56,7 +56,7 @@ namespace Prisarix.Heating.Nets.Radiators
             return IsSectionalRadiator(radiatorContext) ? null : radiatorContext.DbRadiator;
         }
 
-        private void SetAssemblyKeyProperties(RadiatorPublishingContext radiatorContext, IPropertyContainer assemblyProduct)
+        private void SetAssemblyKeyProperties(RadiatorPublishingContext radiatorContext, IExchangePropertyContainer assemblyProduct)
         {
             // Non-sectional radiators keep the name and manufacturer set by the common properties,
             // so no key names are written here.
@@ -83,7 +83,7 @@ namespace Prisarix.Heating.Nets.Radiators
         /// <param name="dbObject">Запись.</param>
         /// <param name="publishContext">Контекст.</param>
         /// <returns>Продукт.</returns>
-        protected override ICdsProduct ExportDbObject(RadiatorPublishingContext dbObject, IPublishContext publishContext)
+        protected override INewExchangeProduct ExportDbObject(RadiatorPublishingContext dbObject, IPublishContext publishContext)
         {
             var dbObjectProduct = publishContext.ProductRegistry.NewProduct(dbObject.DbRadiator);
             
@@ -102,7 +102,7 @@ namespace Prisarix.Heating.Nets.Radiators
         /// <param name="radiatorContext">Объект-источник.</param>
         /// <param name="publishContext">Контекст экспорта.</param>
         /// <param name="dbObjectProduct">Продукт, в котором хранится всё.</param>
-        protected override void ExportGraphic(RadiatorPublishingContext radiatorContext, IPublishContext publishContext, ICdsProduct dbObjectProduct)
+        protected override void ExportGraphic(RadiatorPublishingContext radiatorContext, IPublishContext publishContext, INewExchangeProduct dbObjectProduct)
         {
             var dbRadiator = radiatorContext.DbRadiator;
             var radiator = radiatorContext.Radiator;
@@ -116,7 +116,7 @@ namespace Prisarix.Heating.Nets.Radiators
             FillProductGraphic(dbRadiator, publishContext, dbObjectProduct);
         }
 
-        private void ExportSectionalAssembly(Radiator radiator, DbRadiator dbRadiator, IPublishContext publishContext, ICdsProduct assemblyProduct)
+        private void ExportSectionalAssembly(Radiator radiator, DbRadiator dbRadiator, IPublishContext publishContext, INewExchangeProduct assemblyProduct)
         {
             // All sections reference a single section product, so its graphics and properties are
             // exported once per catalogue radiator.
@@ -151,11 +151,11 @@ namespace Prisarix.Heating.Nets.Radiators
                 AddConnectingTubes(radiator, publishContext, assemblyProduct, totalLength);
         }
 
-        private ICdsProduct GetOrCreateSectionProduct(DbRadiator dbRadiator, IPublishContext publishContext)
+        private INewExchangeProduct GetOrCreateSectionProduct(DbRadiator dbRadiator, IPublishContext publishContext)
         {
             // The cache is keyed by catalogue id and is shared for the whole export, so later
             // assemblies reuse the same section product.
-            var cache = publishContext.ExportCache.GetOrAdd<int,ICdsProduct>(this, string.Empty);
+            var cache = publishContext.ExportCache.GetOrAdd<int,INewExchangeProduct>(this, string.Empty);
 
             if (cache.TryGetValue(dbRadiator.DbId, out var existingProduct))
             {
@@ -179,7 +179,7 @@ namespace Prisarix.Heating.Nets.Radiators
             return newProduct;
         }
 
-        private void FillProductGraphic(DbRadiator dbRadiator, IPublishContext publishContext, ICdsProduct product, bool isSectionItem = false)
+        private void FillProductGraphic(DbRadiator dbRadiator, IPublishContext publishContext, INewExchangeProduct product, bool isSectionItem = false)
         {
             // Stored catalogue graphics take precedence; the extruded box is only a fallback.
             if (HasDbGraphics(dbRadiator))
@@ -237,7 +237,7 @@ namespace Prisarix.Heating.Nets.Radiators
             return points;
         }
 
-        private void AddConnectingTubes(Radiator radiator, IPublishContext publishContext, ICdsProduct assemblyProduct, double totalLength)
+        private void AddConnectingTubes(Radiator radiator, IPublishContext publishContext, INewExchangeProduct assemblyProduct, double totalLength)
         {
             // All four chokes must be set, because either side may be read below.
             Guard.ThrowIf.Field.IsNull(radiator.FirstLeftChoke, nameof(radiator.FirstLeftChoke));

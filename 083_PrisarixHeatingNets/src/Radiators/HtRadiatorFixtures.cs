@@ -74,7 +74,7 @@ public sealed class HtRadiatorFixtures : AcadData, IStructureCompose, IDbSpecifi
     public int DbId { get; set; }
 
     [PropertyOrder(110)]
-    [PropPageButton(Text = PlatformLocalizationDictionary._000030, Icon = Data.Images._23, HandlerType = typeof(DbIdEditorButtonHandler))]
+    [PropPageButton(Text = PlatformLocalizationDictionary._000030, Icon = Data.Images.DbEdit, HandlerType = typeof(DbIdEditorButtonHandler))]
     [Property(Text = PlatformLocalizationDictionary._000030, Category = PlatformLocalizationDictionary._000018, HasResetMenuItem = true)]
     [RefreshProperties(RefreshProperties.All), Editor(typeof(DbIdEditor<DbIdEditorButtonHandler>), typeof(System.Drawing.Design.UITypeEditor)), TypeConverter(typeof(DbIdConverterWithSelector<RadiatorDbIdPrpSelector>))]
     public int DbIdPrp

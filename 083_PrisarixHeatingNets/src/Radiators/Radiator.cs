@@ -71,13 +71,13 @@ using IContainer = Prisarix.Platform.Platform.IContainer;
 namespace Prisarix.Heating.Nets.Radiators
 {
     [CategoryOrders(
-        CategoryAttribute.Defining, 1,
-        CategoryAttribute.Displaying, 2,
+        CategoryConstants.Defining, 1,
+        CategoryConstants.Displaying, 2,
         HtNetsLocalizationDictionary.Обвязка, 3,
-        CategoryAttribute.Position, 4,
+        CategoryConstants.Position, 4,
         HtNetsLocalizationDictionary.КранМаевского, 5,
-        CategoryAttribute.Position, 6,
-        CategoryAttribute.Misc, 7)]
+        CategoryConstants.Position, 6,
+        CategoryConstants.Misc, 7)]
     [NoteTable(Text = HtNetsLocalizationDictionary.Радиатор_Отопление_)]
     [SpecTableRoot]
     [SpecTable(
@@ -214,7 +214,7 @@ namespace Prisarix.Heating.Nets.Radiators
         [PropertyOrder(120)]
         [UgoProperty]
         [Property(Text = HtNetsLocalizationDictionary.Радиатор_Секция_Конвектор,
-                  Category = CategoryAttribute.Displaying)]
+                  Category = CategoryConstants.Displaying)]
         [RefreshProperties(RefreshProperties.All)]
         [Editor(typeof(DbIdEditor<RadiatorMenu.RadiatorDbIdEditorButtonHandler>), typeof(UITypeEditor))]
         [TypeConverter(typeof(DbIdConverterWithSelector<AcadDeviceDbIdSelector>))]
@@ -417,12 +417,12 @@ namespace Prisarix.Heating.Nets.Radiators
 
         [PropertyOrder(140)]
         [UgoProperty(DefValue = true)]
-        [Property(Text = Heating.DB.Localization.HtDbLocalizationDictionary.ВидСоСправочногоМатериала, Category = CategoryAttribute.Displaying)]
+        [Property(Text = Heating.DB.Localization.HtDbLocalizationDictionary.ВидСоСправочногоМатериала, Category = CategoryConstants.Displaying)]
         public bool IsDefaultRepresentation { get; set; }
 
         [PropertyOrder(150)]
         [UgoProperty]
-        [Property(Text = HtNetsLocalizationDictionary.АвтоподборПрибора, Category = CategoryAttribute.Displaying)]
+        [Property(Text = HtNetsLocalizationDictionary.АвтоподборПрибора, Category = CategoryConstants.Displaying)]
         public bool IsAutoSelectDevice { get; set; } = true;
 
         [SpecField(Text = Heating.DB.Localization.HtDbLocalizationDictionary.Количество)]
@@ -433,7 +433,7 @@ namespace Prisarix.Heating.Nets.Radiators
         [PropertyOrder(130)]
         [UgoProperty]
         [Property(Text = Heating.DB.Localization.HtDbLocalizationDictionary.Количество,
-                  Category = CategoryAttribute.Displaying,
+                  Category = CategoryConstants.Displaying,
                   Description = HtNetsLocalizationDictionary.ЗначениеОт1До50)]
         [DynamicPropertyFilter(typeof(IsSectionRadiator))]
         [HtDeviceNodeProperty]
@@ -491,7 +491,7 @@ namespace Prisarix.Heating.Nets.Radiators
         [PropertyOrder(140)]
         [TypeConverter(typeof(DbIdConverter<DbPipe>))]
         [Property(Text = PipingDBLocalizationDictionary.ДБ_трубы_подводки,
-            Category = CategoryAttribute.Displaying,
+            Category = CategoryConstants.Displaying,
             ReadOnly = false,
             HasResetMenuItem = true,
             EditorType = typeof(DbIdEditorT<DbPipe>))]
@@ -551,7 +551,7 @@ namespace Prisarix.Heating.Nets.Radiators
         }
 
         [PropertyOrder(120)]
-        [Property(Text = Heating.DB.Localization.HtDbLocalizationDictionary.Длина, Category = CategoryAttribute.Position, ReadOnly = true)]
+        [Property(Text = Heating.DB.Localization.HtDbLocalizationDictionary.Длина, Category = CategoryConstants.Position, ReadOnly = true)]
         public override double Length
         {
             get
@@ -572,7 +572,7 @@ namespace Prisarix.Heating.Nets.Radiators
         }
         
         [PropertyOrder(130)]
-        [Property(Text = PlatformLocalizationDictionary.Глубина, Category = CategoryAttribute.Position, ReadOnly = true)]
+        [Property(Text = PlatformLocalizationDictionary.Глубина, Category = CategoryConstants.Position, ReadOnly = true)]
         public override double Depth
         {
             get
@@ -586,7 +586,7 @@ namespace Prisarix.Heating.Nets.Radiators
         }
 
         [PropertyOrder(140)]
-        [Property(Text = PlatformLocalizationDictionary.Высота, Category = CategoryAttribute.Position, ReadOnly = true)]
+        [Property(Text = PlatformLocalizationDictionary.Высота, Category = CategoryConstants.Position, ReadOnly = true)]
         public override double Height
         {
             get
@@ -974,7 +974,7 @@ namespace Prisarix.Heating.Nets.Radiators
         }
 
         [PropertyOrder(180)]
-        [Property(Text = PipingDBLocalizationDictionary.ГабаритныйОбъём_куб_м, Category = CategoryAttribute.Misc)]
+        [Property(Text = PipingDBLocalizationDictionary.ГабаритныйОбъём_куб_м, Category = CategoryConstants.Misc)]
         public override double Volume
         {
             get

@@ -1,7 +1,7 @@
 using Prisarix.Acad;
 using Prisarix.Data;
 using Prisarix.Reflection;
-using Evos.Api.Model.Cds.Graphic;
+using Evos.Api.Model.Graphic;
 using Evos.Api.Model.PredefinedFamilies;
 using Prisarix.CAE;
 using Prisarix.CAE.Db.Evos.Interface;
@@ -11,7 +11,7 @@ using Prisarix.CAE.Localization;
 using System;
 using Prisarix.CAE.Evos.Services.ProductInstancePublishers;
 using Prisarix.CAE.Evos.Models;
-using Evos.Api.Model.Cds;
+using Evos.Api.Model;
 
 namespace Prisarix.Heating.Nets.Radiators
 {
@@ -21,7 +21,7 @@ namespace Prisarix.Heating.Nets.Radiators
     /// </summary>
     public sealed class RadiatorProductInstancePublisher : SimpleDbProductInstancePublisher
     {
-        public override void Publish(object publishObject, Evos.Api.Model.Cds.ICdsProduct product, IPublishContext context)
+        public override void Publish(object publishObject, IExchangeProduct product, IPublishContext context)
         {
             EvosExportableObject evosObject;
             AcadObject acadObject;

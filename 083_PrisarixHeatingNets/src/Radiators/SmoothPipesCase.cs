@@ -36,7 +36,6 @@ using Prisarix.CAE.Db.Evos.Attributes;
 using Prisarix.CAE.Db;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.Studio.DocCore;
-using Evos.BIM.Models.Enums;
 using Prisarix.Acad.BuildingModel.ModelObjectsViews;
 using Prisarix.Heating.Nets.Devices;
 using TypeConverterAttribute = System.ComponentModel.TypeConverterAttribute;

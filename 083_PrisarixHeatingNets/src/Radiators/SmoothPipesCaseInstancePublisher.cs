@@ -5,8 +5,8 @@ using Prisarix.CAE.Evos.Models;
 using Prisarix.CAE.Evos.Services.ProductInstancePublishers;
 using Prisarix.Common.ValueObjects.Common;
 using Prisarix.Utils.Point3d;
-using Evos.Api.Model.Cds;
-using Evos.Api.Model.Cds.Graphic;
+using Evos.Api.Model;
+using Evos.Api.Model.Graphic;
 using Prisarix.Utils;
 using System.Collections.Generic;
 using Prisarix.Utils.Geometry;
@@ -20,7 +20,7 @@ namespace Prisarix.Heating.Nets.Radiators
     /// </summary>
     public sealed class SmoothPipesCaseInstancePublisher : LinearProductInstancePublisherBase, IEvosProductInstancePublisher
     {
-        public void Publish(object publishObject, ICdsProduct product, IPublishContext context)
+        public void Publish(object publishObject, IExchangeProduct product, IPublishContext context)
         {
             EvosExportableObject converterObject;
             AcadObject unknownObject;

@@ -10,9 +10,9 @@ namespace Prisarix.Heating;
 /// </summary>
 public class DeviceSort
 {
-    [DataFieldPrimitive(Text = typeof(StdLocalizationDictionary), Main = true  )]
+    [DataFieldPrimitive(Text = PlatformLocalizationDictionary.Name, Main = true  )]
     
-    [Prisarix.Reflection.ObjectPropertyAttribute(Text = typeof(StdLocalizationDictionary), Category = typeof(AnyLocalizationDictionary), ReadOnly = true)]
+    [Prisarix.Reflection.Property(Text = PlatformLocalizationDictionary.Name, Category = PlatformLocalizationDictionary.Common, ReadOnly = true)]
 
     public string Name
     {
