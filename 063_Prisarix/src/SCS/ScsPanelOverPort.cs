@@ -5,6 +5,7 @@ using Prisarix.CAE.Model.BoM;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.ObjectLib.SCS.Db.Localization;
+using AttacherComponent = Prisarix.CAE.AttacherComponent;
 
 namespace Prisarix.SCS
 {

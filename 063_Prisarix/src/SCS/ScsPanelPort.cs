@@ -10,6 +10,7 @@ using Prisarix.Reflection;
 using Prisarix.Studio.Tree;
 using Prisarix.ObjectLib.SCS.Db.Localization;
 using Guard;
+using AttacherComponent = Prisarix.CAE.AttacherComponent;
 
 namespace Prisarix.SCS
 {

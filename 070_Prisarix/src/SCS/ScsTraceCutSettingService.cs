@@ -6,6 +6,8 @@ using Prisarix.Platform.Localization;
 using Prisarix.Settings;
 using Prisarix.Utils;
 using Prisarix.Studio.Settings;
+using ISettingsControl = Prisarix.Settings.ISettingsControl;
+using SettingsControl = Prisarix.Settings.SettingsControl;
 
 namespace Prisarix.SCS
 {

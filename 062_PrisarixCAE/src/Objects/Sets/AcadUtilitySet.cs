@@ -89,6 +89,11 @@ namespace Prisarix.CAE.Objects.Sets
         public virtual List<Type> GetUtilityTypes() => new List<Type>();
 
         /// <summary>
+        /// Database record type of the set (a DbUtilitySet kind); null for a set without a record type.
+        /// </summary>
+        public virtual Type GetDbUtilitySetType() => null;
+
+        /// <summary>
         /// Возвращает картику для объекта.
         /// </summary>
         public override Enum Image => Prisarix.Acad.Images.AcadProject;

@@ -11,6 +11,7 @@ using System.Drawing.Design;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Extensions;
+using Prisarix.Wpf.PropertyGrid.Editors;
 
 namespace Prisarix.SCS.Reports.SchemaGenerator
 {
