@@ -44,4 +44,23 @@ public enum Images
 	UpGag,
 	DownGag,
 	VertFunnel,
+	// Keys the piping parts use beyond the ones above: gags of risers, joint kinds, fitting
+	// elements, list buttons and commands.
+	UpDownGag,
+	DownUpGag,
+	BranchPipeJoint,
+	CrossPipeJoint,
+	DnComponent,
+	Gag,
+	GetParamsFromPlan,
+	MoveArrowUp,
+	MoveArrowDown,
+	Synchronize,
+	image_38,
+	image_39,
+	image_42,
+	image_72,
+	image_86,
+	image_101,
+	Полигон_перекрытия,
 }

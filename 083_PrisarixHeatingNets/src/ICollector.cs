@@ -41,5 +41,32 @@ public enum Images
     smallRing,
 
     /// <summary> Котёл (колонна). </summary>
-    ColumnCase
+    ColumnCase,
+
+    /// <summary> Главное циркуляционное кольцо. </summary>
+    HEATING_CIRCULATION_RING,
+
+    /// <summary> Циркуляционное кольцо, не главное. </summary>
+    HEATING_NOT_MAIN_CIRCULATION_RING,
+
+    /// <summary> Байпас радиатора. </summary>
+    BypassForTi,
+
+    /// <summary> Штуцер. </summary>
+    Cross,
+
+    /// <summary> Отвод коллектора. </summary>
+    Ident_Main,
+
+    /// <summary> Регистр из гладких труб. </summary>
+    StairHeater,
+
+    /// <summary> Загрузка из файла. </summary>
+    DownloadIcon,
+
+    /// <summary> Выгружено из файла. </summary>
+    ExportedFromFileIcon,
+
+    /// <summary> Предупреждение. </summary>
+    Warning
 }

@@ -31,6 +31,43 @@ namespace Prisarix.Piping.Common.Fixture
         DrainageHopper,
         SpecialEquipement,
         Thermometer,
-        VibrationCompensator
+        VibrationCompensator,
+
+        /// <summary>
+        /// The fixture of a heating device that is not counted: it has no catalogue row and no
+        /// symbol of its own.
+        /// </summary>
+        Не_Учитывается,
+
+        /// <summary>
+        /// A radiator's fixture bound to no catalogue row of a known kind; it shows no symbol.
+        /// </summary>
+        Invalid,
+
+        /// <summary>
+        /// A radiator's fixture whose symbol is picked from the whole symbol base rather than from
+        /// the symbols of one fixture kind.
+        /// </summary>
+        Keith,
+
+        /// <summary>
+        /// The preset three-way tap of a radiator's bypass, drawn with its own symbol.
+        /// </summary>
+        ThreeWayTapPreset,
+
+        /// <summary>
+        /// The air-release (Mayevsky) tap of a radiator; a tap by its symbol.
+        /// </summary>
+        TapMaevski,
+
+        /// <summary>
+        /// A fire-fighting controller of a compensating kind on a riser; it has no mark type.
+        /// </summary>
+        CompensatingFireController,
+
+        /// <summary>
+        /// A fire-fighting controller of a sprinkler system on a riser; it has no mark type.
+        /// </summary>
+        SprinklerFireController
     }
 }

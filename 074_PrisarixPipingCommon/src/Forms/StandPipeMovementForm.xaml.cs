@@ -76,7 +76,7 @@ public partial class StandPipeMovementForm
     void MoveStandPipes()
     {
         // Index 0 means "from the lower floor", so data goes bottom to top.
-        var mode       = FloorModeBox.SelectedIndex == 0 ? TransferMode.BottomToTop : TransferMode.TopToBottom;
+        var mode       = FloorModeBox.SelectedIndex == 0 ? TransferMode.Up : TransferMode.Down;
         var isCombine  = IsCombine.IsChecked  .GetValueOrDefault();
         var isTransfer = IsTransfer.IsChecked .GetValueOrDefault();
         var isCopy     = IsCopy.IsChecked     .GetValueOrDefault();

@@ -121,7 +121,7 @@ public sealed partial class VerticalStructureForm : Form
 
         // Contractors' sewer and city water nets allow only the drain funnel. Any other known
         // system allows the fire hydrant and towel dryer and disables the funnel.
-        if (system.WaterSystemType is TbNetType.ContractorsSewerNet or TbNetType.CityWaterNet)
+        if (system.WaterSystemType is TbNetType.SewerDomestic or TbNetType.SewerStorm)
         {
             _addFireCock.Enabled = _addTowelDryer.Enabled = false;
         }

@@ -195,8 +195,8 @@ namespace Prisarix.Piping.Common.JointTools
 						// A segment that starts at the joint flows out of it, unless the trace
 						// orientation is Backward, in which case it flows in.
 						var flowDirection = orientation == Orientation.Backward
-							? PipeBranchFlowDirection.Input
-							: PipeBranchFlowDirection.Output;
+							? PipeBranchFlowDirection.In
+							: PipeBranchFlowDirection.Out;
 						current = PipeBranchResult.AddBranch(current, new PipeBranch(
 							thread.Db, segment.StartPoint, segment.EndPoint, thread, flowDirection));
 					}
@@ -208,8 +208,8 @@ namespace Prisarix.Piping.Common.JointTools
 					if (thread.Db == null || thread.IsEmptyDbRef())
 						return null;
 					var pipeBranchFlowDirection = orientation == Orientation.Backward
-						? PipeBranchFlowDirection.Output
-						: PipeBranchFlowDirection.Input;
+						? PipeBranchFlowDirection.Out
+						: PipeBranchFlowDirection.In;
 					current = PipeBranchResult.AddBranch(
 						current, new PipeBranch(
 							thread.Db, segment.EndPoint, segment.StartPoint, thread, pipeBranchFlowDirection));

@@ -9,6 +9,11 @@ namespace Prisarix.Piping.Common.Module
 
         Up,
 
-        Down
+        Down,
+
+        /// <summary>
+        /// Every riser is transferred, whichever way it runs.
+        /// </summary>
+        Auto
     }
 }

@@ -45,7 +45,7 @@ public sealed class LastUsedPipeOptionsItem : LastSelectedMenuItem
 
         // Layout, spacing and schema matter only for twin tubes, so single-tube entries list the
         // thread names alone.
-        if (TraceTubeCount != TbTraceTubeCount.Single)
+        if (TraceTubeCount != TbTraceTubeCount.One)
         {
             result += $" / {TwinTubeLayout.GetStringValue()} / {string.Format(PlatformLocalizationDictionary.DistanceBetweenTubes.GetLocalizedString(), DistanceBetweenTubes)} / {SchemaVisualization.GetStringValue()}";
         }

@@ -267,7 +267,7 @@ namespace Prisarix.Piping.Common.Pipes
 			var currentScale = _cwDatabaseInfo.GetPaperScale();
 			var additionalOffsetForSchema = TraceTubeCount == TbTraceTubeCount.Two
 																				 && SchemaVisualization == TbSchemaVisualization.On
-																				 && TwinTubeLayout == TbLayoutForTwinTubeSystem.Horisontal
+																				 && TwinTubeLayout == TbLayoutForTwinTubeSystem.Horizontal
 					? -_htSettingService.Settings.DistanceBetweenPipesOnSchema * currentScale / 2
 					: 0;
 			// Lifted nullable arithmetic: if DistanceToWall or DrawTraceOptions.Offset is null,

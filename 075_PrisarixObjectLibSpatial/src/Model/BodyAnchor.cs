@@ -15,7 +15,13 @@ public enum BodyAnchor
     /// <summary>
     ///     Resting on the level's height.
     /// </summary>
-    Bottom
+    Bottom,
+
+    /// <summary>
+    ///     A cabinet whose scene outline is unrolled as a half-round: it stands on the level's
+    ///     height as a resting body does.
+    /// </summary>
+    CabinetHalfRound
 }
 
 /// <summary>
@@ -37,7 +43,7 @@ public static class BodyAnchorExtensions
         return anchor switch
         {
             BodyAnchor.Middle => (bottom + top) / 2,
-            BodyAnchor.Bottom => bottom,
+            BodyAnchor.Bottom or BodyAnchor.CabinetHalfRound => bottom,
             _ => throw new ArgumentOutOfRangeException(nameof(anchor), anchor, null)
         };
     }

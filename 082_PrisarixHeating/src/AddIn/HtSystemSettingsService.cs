@@ -65,7 +65,7 @@ internal sealed class HtSystemSettingsService : WaterSystemSettingsService
         set1.Id = 1;
         set1.Layer = PipingCommonLocalizationDictionary.ОС_Подача.GetLocalizedString();
         set1.LayerColor = CwColors.Red;
-        set1.WaterSystemType = TbNetType.Generic;
+        set1.WaterSystemType = TbNetType.HeatFead;
         set1.ShortSystemName = PipingCommonLocalizationDictionary.П.GetLocalizedString();
         set1.LineWeigh = LineWeigh.Weigh050;
         this.SettingsList.Add(set1.Id, set1);
@@ -78,7 +78,7 @@ internal sealed class HtSystemSettingsService : WaterSystemSettingsService
         set2.Id = 2;
         set2.Layer = PipingCommonLocalizationDictionary.ОС_Обратка.GetLocalizedString();
         set2.LayerColor = CwColors.Blue;
-        set2.WaterSystemType = TbNetType.Recirculation;
+        set2.WaterSystemType = TbNetType.HeatReturn;
         set2.ShortSystemName = PipingCommonLocalizationDictionary.О.GetLocalizedString();
         set2.LineWeigh = LineWeigh.Weigh050;
         this.SettingsList.Add(set2.Id, set2);

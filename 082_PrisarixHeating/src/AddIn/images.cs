@@ -18,6 +18,7 @@ namespace Prisarix.Heating.AddIn
         StatusSucces32,
         StatusSucces16,
         docReport,
-        docReportSmall
+        docReportSmall,
+        Add
     }
 }

@@ -74,7 +74,7 @@ namespace Prisarix.Heating.Nets.Module
             // A single riser uses arrow display, a twin riser uses tees; this must be saved before
             // the trace is built, since settings read the display type.
             device.ChokeDisplayType = standPipe != null ? 
-                TubeSystemDisplayType.Arrows : TubeSystemDisplayType.Tees;
+                TubeSystemDisplayType.SingleTube : TubeSystemDisplayType.TwinTube;
 
             device.UpdateView(needRedraw: false);
             device.SaveMe();
@@ -91,7 +91,7 @@ namespace Prisarix.Heating.Nets.Module
         {
             // Twin is set before reading objects; riser first, then device, so the device's chokes
             // override what the riser gave.
-            _pipeSettingPickerHt.PipeSettings.TraceTubeCount = TbTraceTubeCount.Twin;
+            _pipeSettingPickerHt.PipeSettings.TraceTubeCount = TbTraceTubeCount.Two;
             _pipeSettingPickerHt.GetParamsFromObject(stand);
             _pipeSettingPickerHt.GetParamsFromObject(device);
 

@@ -67,7 +67,7 @@ namespace Prisarix.Heating.Nets.PipeSettings
             // the top.
             if (chokes.Count == 1)
             {
-                settings.TraceTubeCount = TbTraceTubeCount.Single;
+                settings.TraceTubeCount = TbTraceTubeCount.One;
                 if (chokes[0].IsRightOrLeftChoke)
                     settings.TraceRouteOptions.FirstPointHeight = device.Level + chokes[0].LengthFromBottom;
                 else
@@ -82,7 +82,7 @@ namespace Prisarix.Heating.Nets.PipeSettings
             // none of these branches and leave auto connection off.
             if (chokes.Count == 2 && (chokes[0].ChokeType == chokes[1].ChokeType))
             {
-                settings.TraceTubeCount = TbTraceTubeCount.Twin;
+                settings.TraceTubeCount = TbTraceTubeCount.Two;
 
                 if (chokes[0].IsRightOrLeftChoke)
                 {
@@ -96,12 +96,12 @@ namespace Prisarix.Heating.Nets.PipeSettings
                     // depth shift gap.
                     if (!chokes[0].LengthFromBottom.EqualsWithEpsilon(chokes[1].LengthFromBottom, 1e-05))
                     {
-                        settings.TwinTubeLayout = TbLayoutForTwinTubeSystem.SameLevels;
+                        settings.TwinTubeLayout = TbLayoutForTwinTubeSystem.Vertical;
                         settings.DistanceBetweenTubes = Math.Abs(chokes[1].LengthFromBottom - chokes[0].LengthFromBottom);
                     }
                     else
                     {
-                        settings.TwinTubeLayout = TbLayoutForTwinTubeSystem.SameDepth;
+                        settings.TwinTubeLayout = TbLayoutForTwinTubeSystem.Horizontal;
                         settings.DistanceBetweenTubes = Math.Abs(chokes[1].DepthShift - chokes[0].DepthShift);
                     }
                     settings.TraceRouteOptions.FirstPointHeight = device.Level + height;
@@ -113,7 +113,7 @@ namespace Prisarix.Heating.Nets.PipeSettings
                 {
                     // Vertical chokes lie side by side along the device, so their spacing is the
                     // gap between their distances from the left edge.
-                    settings.TwinTubeLayout = TbLayoutForTwinTubeSystem.SameDepth;
+                    settings.TwinTubeLayout = TbLayoutForTwinTubeSystem.Horizontal;
                     settings.TraceRouteOptions.FirstPointHeight = (chokes[0].ChokeType == ChokeType.Bottom) ?
                                 device.Level - chokes[0].Length : device.Level + device.Height + chokes[0].Length;
 
@@ -125,7 +125,7 @@ namespace Prisarix.Heating.Nets.PipeSettings
             }
 
             // Arrow display maps to one way schematics; tees map to two way.
-            settings.SchemaVisualization = device.ChokeDisplayType == TubeSystemDisplayType.Arrows
+            settings.SchemaVisualization = device.ChokeDisplayType == TubeSystemDisplayType.SingleTube
                 ? Acad.TbSchemaVisualization.OneWay : Acad.TbSchemaVisualization.TwoWay;
 
             foreach (var threadProperties in settings.ThreadsProperties)

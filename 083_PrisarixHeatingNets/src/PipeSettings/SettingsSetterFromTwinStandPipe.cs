@@ -22,7 +22,7 @@ namespace Prisarix.Heating.Nets.PipeSettings
             // Assumes at least two riser pipes and one thread entry; fewer throws.
             settings.ThreadsProperties[0].Update(standPipe.StandPipes[1].SystemId, standPipe.StandPipes[1].DbId, 0, 0.0);
 
-            if (settings.TraceTubeCount == TbTraceTubeCount.Twin)
+            if (settings.TraceTubeCount == TbTraceTubeCount.Two)
             {
                 settings.ThreadsProperties[1].Update(standPipe.StandPipes[0].SystemId, standPipe.StandPipes[0].DbId, 0, 0.0);
             }

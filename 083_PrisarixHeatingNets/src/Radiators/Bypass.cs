@@ -821,7 +821,7 @@ namespace Prisarix.Heating.Nets.Radiators
         private UgoFixtures GetThreeWayUgoFixture()
         {
             // Three-way preset fixtures use Ugo5, and all others use the radiator tap symbol.
-            return FixtureType == TbFixtureType.ThreeWayTapPreset ? UgoFixtures.Ugo5 : UgoFixtures.TapOnRadOnM;
+            return FixtureType == TbFixtureType.ThreeWayTapPreset ? UgoFixtures.ThreeWayValve : UgoFixtures.Tap;
         }
 
         private double GetRadius()

@@ -700,7 +700,7 @@ namespace Prisarix.Heating.Nets.Radiators
 
         private string DefaultMaevskiSchemeUgoName()
         {
-            return _fixtureUgoSettingsService.GetUgoData(UgoFixtures.TapMaevski, out var ugoData)
+            return _fixtureUgoSettingsService.GetUgoData(UgoFixtures.MaevskiValve, out var ugoData)
                 ? ugoData.UgoName
                 : string.Empty;
         }

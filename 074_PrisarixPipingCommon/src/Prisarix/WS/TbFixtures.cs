@@ -358,6 +358,7 @@ namespace Prisarix.WS
 					return typeof(Sump);
 
 				case TbFixtureType.Tap:
+				case TbFixtureType.TapMaevski:
 					return typeof(Tap);
 
 				case TbFixtureType.Valve:

@@ -13,17 +13,11 @@ namespace Prisarix.Piping.Common.WaterSystems
         protected override List<TbNetType> GetPossibleSystemTypes() =>
             new()
             {
-                TbNetType.СистемаОтоплениеСВерхнейРазводкой,
-                TbNetType.СистемаОтоплениеСНижнейРазводкой,
-                TbNetType.СистемаОтоплениеСВнутреннимСтоякомСТермостатом,
-                TbNetType.СистемаОтоплениеСВнутреннимСтоякомБезТермостата,
-                TbNetType.СистемаОтоплениеСНаружнимДлительныйПрогрев,
-                TbNetType.СистемаОтоплениеСНаружнимБыстрыйПрогрев,
-                TbNetType.СистемаОтоплениеСНаружнимОчень,
-                TbNetType.СистемаОтоплениеСНаружнимВнутриПроем,
-                TbNetType.СистемаОтоплениеСНаружнимПоСтене,
-                TbNetType.СистемаОтоплениеСВнутреннимСтоякомБезТерморегулятора,
-                TbNetType.СистемаОтоплениеСВнутреннимСтоякомСТерморегулятором
+                TbNetType.Heat,
+                TbNetType.HeatFead,
+                TbNetType.HeatReturn,
+                TbNetType.HeatFeedTech,
+                TbNetType.HeatReturnTech
             };
         public override string SpecPartName { get; set; }
     }
