@@ -12,6 +12,16 @@ namespace Prisarix.ObjectLib.ESN.Db.ElsEnums
         /// <summary>
         /// Счетчик активной энергии
         /// </summary>
-        ACTIVE_ENERGY_COUNTER
+        ACTIVE_ENERGY_COUNTER,
+
+        /// <summary>
+        /// Счетчик реактивной энергии
+        /// </summary>
+        Reactive,
+
+        /// <summary>
+        /// Счетчик активной энергии (то же, что ACTIVE_ENERGY_COUNTER; так его называет схема D1)
+        /// </summary>
+        Active = ACTIVE_ENERGY_COUNTER
     }
 }

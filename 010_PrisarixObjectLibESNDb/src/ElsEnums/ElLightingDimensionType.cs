@@ -22,6 +22,26 @@ namespace Prisarix.ObjectLib.ESN.Db.ElsEnums
         TruncatedСone,
         Sphere,
         Linear,
-        Rectangle
+        Rectangle,
+
+        /// <summary>
+        /// Конус вершиной вверх (3D-вид светильника строится ConeViewPart.GetConeVertexUp)
+        /// </summary>
+        ConeVertexUp,
+
+        /// <summary>
+        /// Конус вершиной вниз (ConeViewPart.GetConeVertexDown)
+        /// </summary>
+        ConeVertexDown,
+
+        /// <summary>
+        /// Параллелепипед, как его называет 3D-вид светильника (BoxViewPart)
+        /// </summary>
+        Box = Parallelepiped,
+
+        /// <summary>
+        /// Цилиндр, как его называет 3D-вид светильника
+        /// </summary>
+        Cylinder = Cylindr
     }
 }

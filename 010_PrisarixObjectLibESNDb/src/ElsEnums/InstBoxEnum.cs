@@ -24,6 +24,12 @@ namespace Prisarix.ObjectLib.ESN.Db.ElsEnums
         /// <summary>
         /// Утопленный (встраивается в стену)
         /// </summary>
-        INST_FLUSH
+        INST_FLUSH,
+
+        /// <summary>
+        /// Утопленный щит с выступающей наружу частью: то же, что INST_FLUSH (наружные размеры
+        /// DbOut* и глубина DbFlushedDepth есть только у него)
+        /// </summary>
+        OutBox = INST_FLUSH
     }
 }
