@@ -31,7 +31,6 @@ using GxSettingsPanel = Prisarix.Electrica.ElAppAddIn.GxSettings.GxSettingsPanel
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.CAE.SettingsAddIns;
 using Prisarix.ObjectLib.ESN;
-using Prisarix.Studio.Settings;
 
 namespace Prisarix.Electrica.ElAppAddIn
 {

@@ -7,7 +7,6 @@ using Prisarix.ModuleBase;
 using Prisarix.Platform.Localization;
 using Prisarix.Settings;
 using Prisarix.Utils;
-using Prisarix.Studio.Settings;
 
 namespace Prisarix.ASU.AddIn.Marking;
 

@@ -7,7 +7,6 @@ using Prisarix.ModuleBase;
 using Prisarix.Settings;
 using Prisarix.Studio.Forms;
 using Prisarix.Utils;
-using Prisarix.Studio.Settings;
 
 namespace Prisarix.ASU.AddIn.Settings;
 

@@ -5,7 +5,6 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Settings;
 using Prisarix.Utils;
-using Prisarix.Studio.Settings;
 
 namespace Prisarix.SCS
 {

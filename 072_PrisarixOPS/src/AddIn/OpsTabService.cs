@@ -21,7 +21,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows.Controls;
 using System.Windows.Forms;
-using Prisarix.Studio.Settings;
 
 namespace Prisarix.OPS.AddIn;
 

@@ -15,7 +15,6 @@ using Prisarix.Studio;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using Prisarix.WS.Equipment;
-using Prisarix.Studio.Settings;
 
 namespace Prisarix.Piping.Common.Module
 {

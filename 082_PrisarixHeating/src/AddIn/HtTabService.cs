@@ -14,7 +14,6 @@ using Prisarix.Platform.Localization;
 using Prisarix.SCS;
 using Prisarix.Settings;
 using Prisarix.Utils;
-using Prisarix.Studio.Settings;
 
 namespace Prisarix.Heating.AddIn;
 

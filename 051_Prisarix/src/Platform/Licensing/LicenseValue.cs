@@ -32,12 +32,6 @@ public enum LicenseValue
 	AccessLost,
 
 	/// <summary>
-	/// A basic licence: the work runs, but not as the full version.
-	/// </summary>
-	[EnumValue("")]
-	Basic,
-
-	/// <summary>
 	/// The licence check passed: the same as <see cref="Registered"/>.
 	/// </summary>
 	Ok = Registered,
