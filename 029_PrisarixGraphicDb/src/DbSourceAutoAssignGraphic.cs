@@ -20,7 +20,7 @@ public class DbSourceAutoAssignGraphic : IDbSourceAutoAssignGraphic
         Guard.ThrowIf.Argument.IsNull(dataSource);
         // The default graphics database is built from the global DataBase and DataModel together
         // with the data assembly of the given source.
-        var defDb = new DbDefaultGraphicDatabase(DataBase, DataModel, dataSource.DataSource.DataAssembly);
+        var defDb = new DbDefaultGraphicDatabase(Prisarix.Data.AddIn.DataBase, Prisarix.Data.AddIn.DataModel, dataSource.DataSource.DataAssembly);
         // A database cannot assign graphics to itself.
         return !IsDefaultDatabase(dataSource, defDb);
     }
@@ -29,7 +29,7 @@ public class DbSourceAutoAssignGraphic : IDbSourceAutoAssignGraphic
     public DbAutoAssignGraphicResult AssignGraphic(IDataSource dataSource, bool includeTablesWithoutDefaults)
     {
         Guard.ThrowIf.Argument.IsNull(dataSource);
-        var defDb = new DbDefaultGraphicDatabase(DataBase, DataModel, dataSource.DataSource.DataAssembly);
+        var defDb = new DbDefaultGraphicDatabase(Prisarix.Data.AddIn.DataBase, Prisarix.Data.AddIn.DataModel, dataSource.DataSource.DataAssembly);
         var setter = new DbDefaultGraphicProviderForDatabase(_strategyProvider, new DataBaseExporter(dataSource));
         return Convert(dataSource.DataSource, defDb, setter, includeTablesWithoutDefaults);
     }

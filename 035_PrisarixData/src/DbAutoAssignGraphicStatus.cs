@@ -16,5 +16,12 @@ public enum DbAutoAssignGraphicStatus
     /// <summary>
     /// Источник данных для назначения является источником по умолчанию.
     /// </summary>
-    SourceIsDefaultDatabase = 2
+    SourceIsDefaultDatabase = 2,
+    /// <summary>
+    /// The names the graphic assignment uses for the same outcomes.
+    /// </summary>
+    Success = Completed,
+    DefaultDatabaseOpenError = DefaultDatabaseUnavailable,
+    OpenDefaultDbFileError = DefaultDatabaseUnavailable,
+    Cancel = SourceIsDefaultDatabase
 }

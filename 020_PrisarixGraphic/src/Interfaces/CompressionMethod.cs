@@ -7,6 +7,8 @@ namespace Prisarix.Graphic.Interfaces
     {
         Unknown,
         Zip,
-        Draco
+        Draco,
+        // The zipped graphic bytes are gzip streams.
+        GZip = Zip
     }
 }

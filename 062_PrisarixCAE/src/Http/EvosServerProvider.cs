@@ -1,4 +1,3 @@
-using Evos.Api.Model.Input;
 using Prisarix.CAE.Db.Evos.Interface;
 using Prisarix.CAE.Http.Interfaces;
 using System.Net.Http.Headers;

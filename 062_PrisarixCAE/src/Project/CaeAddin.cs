@@ -22,7 +22,6 @@ using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using Evos.ModelsRepository;
-using Prisarix.Studio.Core.UITests.API;
 using Prisarix.Studio.UITests.API;
 using Evos.ModelsRepository.DataProvider;
 using System;
