@@ -7,9 +7,6 @@ using Prisarix.ModuleBase;
 using Prisarix.Platform.Localization;
 using Prisarix.Settings;
 using Prisarix.Utils;
-using Prisarix.Studio.Settings;
-using ISettingsControl = Prisarix.Settings.ISettingsControl;
-using SettingsControl = Prisarix.Settings.SettingsControl;
 
 namespace Prisarix.ASU.AddIn.Marking;
 

@@ -5,9 +5,6 @@ using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Settings;
 using Prisarix.Utils;
-using Prisarix.Studio.Settings;
-using ISettingsControl = Prisarix.Settings.ISettingsControl;
-using SettingsControl = Prisarix.Settings.SettingsControl;
 
 namespace Prisarix.SCS
 {
