@@ -8,6 +8,10 @@ using Prisarix.CAE;
 using Prisarix.Common.Guard;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.SCS;
+using Prisarix.ObjectLib.WireCommon.Db.Localization;
+using Prisarix.Reflection;
+using Prisarix.OPS.Db.Enums;
+using Prisarix.Platform.Localization;
 
 namespace Prisarix.OPS.Impl.Devices;
 

@@ -8,6 +8,7 @@ using Prisarix.Acad;
 using Prisarix.Common.Guard;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.SCS;
+using Prisarix.Platform.Localization;
 
 namespace Prisarix.OPS.Impl.Devices;
 

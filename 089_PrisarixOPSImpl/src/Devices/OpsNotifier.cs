@@ -43,6 +43,7 @@ using Prisarix.Studio.Forms;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 using Prisarix.OPS.Impl.PropertyVisible;
+using Prisarix.Platform.Localization;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 
 namespace Prisarix.OPS.Impl.Devices

@@ -3,6 +3,7 @@ using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.Common.Guard;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
+using Prisarix.OPS.Interfaces.OpsDeviceShells.BoxStuff;
 
 namespace Prisarix.OPS.Impl.OpsLinkSystem;
 

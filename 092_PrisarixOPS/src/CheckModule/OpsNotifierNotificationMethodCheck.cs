@@ -9,6 +9,9 @@ using Prisarix.Reflection;
 using Prisarix.Acad;
 using Prisarix.CAE.ChecksLib;
 using Prisarix.OPS.Db.Enums;
+using Prisarix.OPS.Localization;
+using Prisarix.CAE;
+using Prisarix.Platform.Localization;
 
 namespace Prisarix.OPS.CheckModule
 {

@@ -9,6 +9,8 @@ using Prisarix.OPS.Localization;
 using Prisarix.Acad;
 using Prisarix.CAE.ChecksLib;
 using Prisarix.OPS.Db.Enums;
+using Prisarix.CAE;
+using Prisarix.Platform.Localization;
 
 namespace Prisarix.OPS.CheckModule
 {

@@ -4,6 +4,10 @@ using System.Linq;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.Acad;
 using Prisarix.CAE.ChecksLib;
+using Prisarix.OPS.Localization;
+using Prisarix.OPS.Db.Enums;
+using Prisarix.CAE;
+using Prisarix.Platform.Localization;
 
 namespace Prisarix.OPS.CheckModule
 {

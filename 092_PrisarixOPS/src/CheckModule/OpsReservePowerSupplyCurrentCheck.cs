@@ -2,6 +2,8 @@ using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.CAE.ChecksLib;
+using Prisarix.OPS.Localization;
+using Prisarix.Platform.Localization;
 
 namespace Prisarix.OPS.CheckModule
 {

@@ -5,6 +5,8 @@ using Prisarix.ObjectLib.WireCommon.Traces.Trace;
 using Prisarix.OPS.Interfaces.OpsSubjectArea;
 using Prisarix.Acad;
 using Prisarix.CAE.ChecksLib;
+using Prisarix.CAE.ChecksLib.Checks;
+using Prisarix.Platform.Localization;
 
 namespace Prisarix.OPS.CheckModule;
 

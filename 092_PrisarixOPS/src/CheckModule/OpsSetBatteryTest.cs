@@ -2,6 +2,9 @@ using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Interfaces.OpsSubjectArea;
 using Prisarix.Acad;
 using Prisarix.CAE.ChecksLib;
+using Prisarix.OPS.Localization;
+using Prisarix.CAE;
+using Prisarix.Platform.Localization;
 
 namespace Prisarix.OPS.CheckModule;
 

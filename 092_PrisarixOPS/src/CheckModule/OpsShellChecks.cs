@@ -1,6 +1,7 @@
 using Prisarix.OPS.Localization;
 using Prisarix.Acad;
 using Prisarix.CAE.ChecksLib;
+using Prisarix.Platform.Localization;
 
 namespace Prisarix.OPS.CheckModule
 {

@@ -5,6 +5,7 @@ using Prisarix.OPS.Interfaces;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Localization;
 using Prisarix.Platform;
+using Prisarix.Platform.Localization;
 
 namespace Prisarix.OPS.Composers
 {

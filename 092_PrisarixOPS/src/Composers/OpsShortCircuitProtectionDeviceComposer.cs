@@ -3,6 +3,7 @@ using Prisarix.CAE.Composer;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
 using Prisarix.OPS.Localization;
 using Prisarix.Platform;
+using Prisarix.Platform.Localization;
 
 namespace Prisarix.OPS.Composers
 {

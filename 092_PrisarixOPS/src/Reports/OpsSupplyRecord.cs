@@ -6,6 +6,7 @@ using Prisarix.OPS.Localization;
 using Prisarix.Platform;
 using Prisarix.Studio.DocCore;
 using JetBrains.Annotations;
+using Prisarix.Platform.Localization;
 
 namespace Prisarix.OPS.Reports
 {

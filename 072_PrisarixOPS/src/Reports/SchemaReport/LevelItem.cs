@@ -1,5 +1,6 @@
 using Prisarix.Studio.Tree;
 using Prisarix.ObjectLib.Core.Localization;
+using Prisarix.Platform.Localization;
 
 namespace Prisarix.OPS.Reports.SchemaReport
 {

@@ -3,6 +3,7 @@ using Prisarix.Acad;
 using Prisarix.OPS.Attributes;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.BoxStuff;
 using Prisarix.OPS.Localization;
+using Prisarix.Platform.Localization;
 
 namespace Prisarix.OPS.Impl.Devices.BoxStuff
 {

@@ -29,6 +29,7 @@ using Prisarix.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Prisarix.Platform.Localization;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 using OpsImages = Prisarix.OPS.OpsImages.OpsImages;
 

@@ -8,6 +8,7 @@ using Prisarix.Platform.FormExtension;
 using System.Collections.Generic;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Utils;
+using Prisarix.OPS.Impl;
 
 namespace Prisarix.OPS.Static
 {
