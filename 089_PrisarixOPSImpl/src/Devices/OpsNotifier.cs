@@ -66,6 +66,11 @@ namespace Prisarix.OPS.Impl.Devices
         /// </summary>
         global::Prisarix.OPS.Db.DbTables.DbDevices.IDbOpsNotifier global::Prisarix.OPS.Interfaces.OpsDeviceShells.IOpsNotifierDbProvider.Db => Db as global::Prisarix.OPS.Db.DbTables.DbDevices.IDbOpsNotifier;
 
+        /// <summary>
+        /// The notifier's database record; null while the object has no record of the notifier type.
+        /// </summary>
+        public new DbOpsNotifier Db => DbRef as DbOpsNotifier;
+
         public const int Version = 27;
         /// <summary>
         /// The container is resolved from the platform before the null check on net runs, so that
@@ -569,7 +574,7 @@ namespace Prisarix.OPS.Impl.Devices
 
         #endregion
 
-        public void DrawSoundZone(bool silent)
+        public void DrawSoundZone(bool silent = false)
         {
             var tofService = CwPlatform.Resolve<IOpsFarthestPointService>();
             var mainContour = GetMainContour();

@@ -187,7 +187,7 @@ namespace Prisarix.OPS.Interfaces.OpsDeviceShells
         /// DrawSoundZone takes a silent flag. IsSoundZoneSupported is a separate query on the
         /// notifier.
         /// </summary>
-        void DrawSoundZone(bool silent);
+        void DrawSoundZone(bool silent = false);
         bool IsSoundZoneSupported();
     }
 

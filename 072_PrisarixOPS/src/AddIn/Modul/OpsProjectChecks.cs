@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Collections.Immutable;
 using Prisarix.Acad;
 using Prisarix.CAE.ChecksLib;
 using Prisarix.CAE.ChecksLib.Checks;
@@ -6,6 +7,7 @@ using Prisarix.Common.Guard;
 using Prisarix.ObjectLib.WireCommon.Module.Checks;
 using Prisarix.ObjectLib.WireCommon.Traces.Trace;
 using Prisarix.OPS.CheckModule;
+using Prisarix.OPS.SoundService.Notification;
 using Prisarix.Utils;
 
 namespace Prisarix.OPS.AddIn.Modul;
@@ -18,14 +20,17 @@ namespace Prisarix.OPS.AddIn.Modul;
 public sealed class OpsProjectChecks : IProjectCheckGroup
 {
     private readonly IEmptyTraceCanalCreatorService _canalCreatorService;
+    private readonly ImmutableArray<IOpsNotificationTargetBuilder> _notificationTargetBuilders;
 
     /// <summary>
     /// .Net
     /// </summary>
-    public OpsProjectChecks(IEmptyTraceCanalCreatorService canalCreatorService)
+    public OpsProjectChecks(IEmptyTraceCanalCreatorService canalCreatorService, IEnumerable<IOpsNotificationTargetBuilder> notificationTargetBuilders)
     {
         Guard.ThrowIf.Argument.IsNull(canalCreatorService, nameof(canalCreatorService));
+        Guard.ThrowIf.Argument.IsNull(notificationTargetBuilders, nameof(notificationTargetBuilders));
         _canalCreatorService = canalCreatorService;
+        _notificationTargetBuilders = notificationTargetBuilders.ToImmutableArray();
     }
 
     /// <summary>
@@ -40,7 +45,7 @@ public sealed class OpsProjectChecks : IProjectCheckGroup
             new DesignElementChecks(net),
             new OpsRootCheck(net, _canalCreatorService),
             new WcRoomCheck(net),
-            new OpsNotifierChecks(net),
+            new OpsNotifierChecks(net, _notificationTargetBuilders),
             new OpsShellChecks(net)
         };
     }

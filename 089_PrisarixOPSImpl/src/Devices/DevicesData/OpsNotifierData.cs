@@ -56,6 +56,11 @@ public sealed class OpsNotifierData : OpsDeviceData,IOpsNotifier, ICurrentProvid
     global::Prisarix.OPS.Db.DbTables.DbDevices.IDbOpsNotifier global::Prisarix.OPS.Interfaces.OpsDeviceShells.IOpsNotifierDbProvider.Db => Db as global::Prisarix.OPS.Db.DbTables.DbDevices.IDbOpsNotifier;
 
     /// <summary>
+    /// The notifier's database record; null while the object has no record of the notifier type.
+    /// </summary>
+    public new DbOpsNotifier Db => DbRef as DbOpsNotifier;
+
+    /// <summary>
     /// This is the serialization version passed to the UgoType attribute.
     /// </summary>
     public const int Version = 7;
