@@ -12,6 +12,7 @@ using Prisarix.Utils;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace Prisarix.OPS;
 

@@ -19,7 +19,7 @@ namespace Prisarix.OPS.Extensions
         }
 
         public static double GetListenerLevelAtDistance(
-            double sourceLevelDb,
+            this double sourceLevelDb,
             double distanceM,
             double frequencyCorrectionDb)
         {
@@ -33,7 +33,7 @@ namespace Prisarix.OPS.Extensions
         /// <summary>
         /// Levels are combined by energy, not added, e.g. two 90 dB sources give 93.01 dB.
         /// </summary>
-        public static double SumLevels(ImmutableArray<double> levels)
+        public static double SumLevels(this ImmutableArray<double> levels)
         {
             var calculator = new OpsSoundSuperPositionCalculator();
 

@@ -5,6 +5,7 @@ using Prisarix.CAE.ChecksLib;
 using Prisarix.OPS.Localization;
 using Prisarix.CAE;
 using Prisarix.Platform.Localization;
+using System.Linq;
 
 namespace Prisarix.OPS.CheckModule;
 

@@ -211,7 +211,7 @@ namespace Prisarix.OPS.Impl.Devices.BoxStuff
         }
 
 
-        public override System.Enum Image => OpsImages.OpsBox;
+        public override System.Enum Image => OpsImages.OpsImages.OpsBox;
 
         /// <summary>
         /// Explicit members forward to the base implementation so both interfaces see the box's own

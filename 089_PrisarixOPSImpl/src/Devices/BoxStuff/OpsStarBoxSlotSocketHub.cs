@@ -218,7 +218,7 @@ namespace Prisarix.OPS.Impl.Devices.BoxStuff
         public override string TitleName => HubName + " " + ContactLabel;
 
 
-        public override Enum Image => OpsImages.MotorHubInput;
+        public override Enum Image => OpsImages.OpsImages.MotorHubInput;
 
 
         public IReadOnlyList<ILabeledObject> LabelDependencyObjects

@@ -231,7 +231,7 @@ namespace Prisarix.OPS.Impl.Devices.CableUnion
 
         public bool IsCanDownObj => false;
         #endregion
-        public override System.Enum Image => OpsImages.CableUnion;
+        public override System.Enum Image => OpsImages.OpsImages.CableUnion;
 
         #region IDbSpecificationObject
 

@@ -407,7 +407,7 @@ namespace Prisarix.OPS.Impl.Devices.DevicesData
       }
     }
 
-    public override Enum Image => OpsImages.ReservePowerSupply;
+    public override Enum Image => OpsImages.OpsImages.ReservePowerSupply;
 
     [Prisarix.Reflection.PropertyAttribute(Text = CaeProjectLocalizationDictionary.CaeProject00035,
       Category = PlatformLocalizationDictionary.PlatformCore00005,

@@ -20,6 +20,7 @@ using Prisarix.SCS;
 using Prisarix.Utils;
 using System.ComponentModel;
 using Prisarix.OPS.Impl.PropertyVisible;
+using Prisarix.Platform.Localization;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 using CaeProjectLocalization = Prisarix.CAE.Localization.CaeProjectLocalizationDictionary;
 using ObjectLibOpsLocalization = Prisarix.OPS.Localization.ObjectLibOpsLocalizationDictionary;
@@ -105,7 +106,7 @@ namespace Prisarix.OPS.Impl.Devices.DevicesData
                 // A null or empty mask reads back as a bracketed "not needed" text, so callers
                 // never get an empty string from the getter.
                 if (string.IsNullOrEmpty(this._slotSocketsMask))
-                    return "<" + ObjectLibOpsLocalization.NotNeed + ">";
+                    return "<" + ObjectLibOpsLocalization.NotNeed.GetLocalizedString() + ">";
                 return this._slotSocketsMask;
             }
             // The setter stores the value as given, so assigning the displayed placeholder text
@@ -136,7 +137,7 @@ namespace Prisarix.OPS.Impl.Devices.DevicesData
         /// <inheritdoc />
         public string MasterDeviceNumber => MarkControllerDevice;
 
-        public string Category => ObjectLibOpsLocalization.ShortCircuitProtectionDeviceName;
+        public string Category => ObjectLibOpsLocalization.ShortCircuitProtectionDeviceName.GetLocalizedString();
         
         /// <inheritdoc />
         double ICurrentProvider.IstandBy => Db?.DutyCurrent ?? 0;

@@ -9,6 +9,7 @@ using Prisarix.OPS.Interfaces.OpsSubjectArea;
 using Prisarix.OPS.Localization;
 using Prisarix.Reflection;
 using Prisarix.SCS;
+using Prisarix.Platform.Localization;
 using ObjectLibOpsLocalization = Prisarix.OPS.Localization.ObjectLibOpsLocalizationDictionary;
 using PlatformLocalization = Prisarix.PlatformLocalizationDictionary;
 
@@ -97,7 +98,7 @@ namespace Prisarix.OPS.Impl.Devices.DevicesData
             }
         }
 
-        public string Category => ObjectLibOpsLocalization.VideoDevice;
+        public string Category => ObjectLibOpsLocalization.VideoDevice.GetLocalizedString();
 
         /// <inheritdoc />
         public override bool IsMasterDevice => true;

@@ -22,7 +22,7 @@ public sealed class OpsFirePointSensorDefaultDataSetter : IDefaultDataSetterT<Op
 
     public void SetupObject(OpsFirePointSensor objToSetup)
     {
-        objToSetup.Label = GetLocalizedString(ObjectLibOpsLocalizationDictionary.P_FPS_START);
+        objToSetup.Label = ObjectLibOpsLocalizationDictionary.P_FPS_START.GetLocalizedString();
         objToSetup.ManualFireAlarmFireZone = string.Empty;
         // Preselects the first known zone type; an empty list leaves the type as an empty string.
         var firstZoneTypeName = _fireProtectionZoneTypesProvider.GetZoneTypes().FirstOrDefault();

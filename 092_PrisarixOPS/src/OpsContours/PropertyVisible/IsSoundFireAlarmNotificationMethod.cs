@@ -21,6 +21,6 @@ public sealed class IsSoundFireAlarmNotificationMethod : IFilterPropertyProvider
     /// other means hides the field.
     /// </summary>
     public bool Visible
-        => _extension.FireAlarmNotificationMethod == OpsFireAlarmNotificationMethod.ZoneIsOnlyWithSoundNotifiers
+        => _extension.FireAlarmNotificationMethod == FireAlarmNotificationMethod.SoundAlarm
            && _extension.FindWarningZone() is not null;
 }

@@ -11,4 +11,9 @@ public interface IAddressDevice
     /// Addressing of the device: not addressed, addressed, line input module and so on.
     /// </summary>
     OpsAddressAnnunciatorTypeEnum AddressType { get; }
+
+    /// <summary>
+    /// Number of train addresses the device takes on its loop.
+    /// </summary>
+    int UsedAddressCount { get; }
 }

@@ -30,4 +30,11 @@ public class DbOpsAnnunciator : DbOpsDevice, IAddressDevice
     [DataFieldPrimitive(Name = "AddressType", Category = PlatformLocalizationDictionary.General)]
     [PropertyOrder(200)]
     public OpsAddressAnnunciatorTypeEnum AddressType { get; set; }
+
+    /// <summary>
+    /// Number of train addresses the detector takes; an addressed detector takes at least one.
+    /// </summary>
+    [DataFieldPrimitive(Name = "UsedAddressCount", Category = PlatformLocalizationDictionary.General)]
+    [PropertyOrder(201)]
+    public int UsedAddressCount { get; set; } = 1;
 }

@@ -1,5 +1,6 @@
 using Prisarix.Data;
 using Prisarix.OPS.Db.DbTables.BaseItems;
+using Prisarix.OPS.Db.Interfaces;
 using Prisarix.OPS.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
@@ -13,7 +14,7 @@ namespace Prisarix.OPS.Db.DbTables.DbDevices;
 /// </summary>
 [DataType(Name = "DbOpsShortCircuitProtectionDevice", Text = ObjectLibOpsLocalizationDictionary.OpsShortCircuitDevice)]
 [ItemSerializable]
-public class DbOpsShortCircuitProtectionDevice : DbOpsDevice
+public class DbOpsShortCircuitProtectionDevice : DbOpsDevice, IMultipleAddressDevice
 {
     /// <summary>
     /// The empty record of this table, shared by every instance; DbEmptyObjectManager sets it.
