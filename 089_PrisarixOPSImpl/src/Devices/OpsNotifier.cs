@@ -43,6 +43,7 @@ using Prisarix.Studio.Forms;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 using Prisarix.OPS.Impl.PropertyVisible;
+using Prisarix.Platform.Localization;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 
 namespace Prisarix.OPS.Impl.Devices
@@ -64,6 +65,11 @@ namespace Prisarix.OPS.Impl.Devices
         /// interface member is implemented explicitly.
         /// </summary>
         global::Prisarix.OPS.Db.DbTables.DbDevices.IDbOpsNotifier global::Prisarix.OPS.Interfaces.OpsDeviceShells.IOpsNotifierDbProvider.Db => Db as global::Prisarix.OPS.Db.DbTables.DbDevices.IDbOpsNotifier;
+
+        /// <summary>
+        /// The notifier's database record; null while the object has no record of the notifier type.
+        /// </summary>
+        public new DbOpsNotifier Db => DbRef as DbOpsNotifier;
 
         public const int Version = 27;
         /// <summary>
@@ -568,7 +574,7 @@ namespace Prisarix.OPS.Impl.Devices
 
         #endregion
 
-        public void DrawSoundZone(bool silent)
+        public void DrawSoundZone(bool silent = false)
         {
             var tofService = CwPlatform.Resolve<IOpsFarthestPointService>();
             var mainContour = GetMainContour();

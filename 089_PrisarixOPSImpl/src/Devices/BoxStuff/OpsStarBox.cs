@@ -29,6 +29,7 @@ using Prisarix.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Prisarix.Platform.Localization;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 using OpsImages = Prisarix.OPS.OpsImages.OpsImages;
 
@@ -210,7 +211,7 @@ namespace Prisarix.OPS.Impl.Devices.BoxStuff
         }
 
 
-        public override System.Enum Image => OpsImages.OpsBox;
+        public override System.Enum Image => OpsImages.OpsImages.OpsBox;
 
         /// <summary>
         /// Explicit members forward to the base implementation so both interfaces see the box's own
