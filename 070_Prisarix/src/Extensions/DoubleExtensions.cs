@@ -114,16 +114,16 @@ namespace Prisarix.Extensions
         public static double Round(this double value, int digits) => Math.Round(value, digits, MidpointRounding.AwayFromZero);
 
         /// <summary>
-        /// The value as the documents show a number: in the current culture, to 15 significant digits (so that a sum
-        /// such as 0.1 + 0.2 reads 0.3), without trailing zeros.
-        /// </summary>
-        public static string ToCwFormatedString(this double value) =>
-            value.ToString("G15", CultureInfo.CurrentCulture);
-
-        /// <summary>
         /// The value written with the invariant culture (a dot before the fractional digits).
         /// </summary>
         public static string ToInvariantString(this double value, string format = null) =>
             value.ToString(format, CultureInfo.InvariantCulture);
+
+        /// <summary>
+        /// The value as documents show it: in the current culture, with at most three fractional digits and no
+        /// trailing zeros (2.5 gives "2,5" in Russian, 3.0 gives "3").
+        /// </summary>
+        public static string ToCwFormatedString(this double value) =>
+            value.ToString("0.###", CultureInfo.CurrentCulture);
     }
 }

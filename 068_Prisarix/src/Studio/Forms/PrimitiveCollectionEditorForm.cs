@@ -1,108 +1,133 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using System.Globalization;
-using System.Linq;
 using System.Windows.Forms;
-using Prisarix.Platform.Localization;
-using Prisarix.Studio.Localization;
 
 namespace Prisarix.Studio.Forms
 {
     /// <summary>
-    /// Editor of a collection of primitive values (strings, numbers): one value a line. OK replaces
-    /// <see cref="Values"/> with the lines, each converted to <see cref="ItemType"/>; any other close leaves them as
-    /// they were given.
+    /// Правка списка простых значений (чисел, строк, перечислений): по строке таблицы на значение,
+    /// строки можно добавлять и удалять. Текст строки переводится в <see cref="ItemType"/>
+    /// преобразователем типа. <see cref="Values"/> меняется только по кнопке «OK».
     /// </summary>
-    public sealed class PrimitiveCollectionEditorForm : Form
+    public class PrimitiveCollectionEditorForm : Form
     {
-        private readonly TextBox _valuesBox;
-        private readonly Buttons _buttons;
-        private object[] _values = new object[0];
+        private readonly DataGridView _grid;
+        private object[] _values = Array.Empty<object>();
 
         public PrimitiveCollectionEditorForm()
         {
-            _valuesBox = new TextBox
-            {
-                Name = "_valuesBox",
-                Multiline = true,
-                AcceptsReturn = true,
-                ScrollBars = ScrollBars.Both,
-                WordWrap = false,
-                Dock = DockStyle.Fill
-            };
-            _buttons = new Buttons
-            {
-                Name = "_buttons",
-                AskSaveOnFormClose = false,
-                ButtonsFlags = ButtonsFlags.OK | ButtonsFlags.Cancel,
-                Dock = DockStyle.Bottom,
-                Height = 30
-            };
-            Controls.Add(_valuesBox);
-            Controls.Add(_buttons);
-            Text = StudioKitLocalizationDictionary.РедакторКоллекции.GetLocalizedString();
             StartPosition = FormStartPosition.CenterParent;
-            MinimizeBox = false;
-            MaximizeBox = false;
             ShowInTaskbar = false;
-            Width = 400;
-            Height = 300;
-            FormClosing += OnFormClosing;
+            MinimizeBox = false;
+            Size = new Size(360, 420);
+
+            _grid = new DataGridView
+            {
+                Dock = DockStyle.Fill,
+                AllowUserToAddRows = true,
+                AllowUserToDeleteRows = true,
+                RowHeadersVisible = true,
+                ColumnHeadersVisible = false,
+                AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill
+            };
+            _grid.Columns.Add(new DataGridViewTextBoxColumn { Name = "Value" });
+
+            var ok = new Button { Text = "OK", Width = 90 };
+            ok.Click += (_, _) => Accept();
+            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Width = 90 };
+            var buttons = new FlowLayoutPanel
+            {
+                Dock = DockStyle.Bottom,
+                FlowDirection = FlowDirection.RightToLeft,
+                Height = 40,
+                Padding = new Padding(6)
+            };
+            buttons.Controls.Add(cancel);
+            buttons.Controls.Add(ok);
+
+            Controls.Add(_grid);
+            Controls.Add(buttons);
+            CancelButton = cancel;
         }
 
         /// <summary>
-        /// The type of the values; a line is converted to it by the type's converter (strings stay as written).
+        /// Тип значений списка; значение пустой строки - значение этого типа по умолчанию.
         /// </summary>
         public Type ItemType { get; set; }
 
         /// <summary>
-        /// The values (an object[]): given before the form is shown, read after it closes.
+        /// Значения списка: перед показом - исходные, после «OK» - исправленные.
         /// </summary>
-        public object Values
+        public object[] Values
         {
             get => _values;
             set
             {
-                _values = value is object[] values ? values : new object[0];
-                _valuesBox.Lines = _values.Select(ToText).ToArray();
+                _values = value ?? Array.Empty<object>();
+                _grid.Rows.Clear();
+                foreach (var item in _values)
+                {
+                    _grid.Rows.Add(ToText(item));
+                }
             }
+        }
+
+        private void Accept()
+        {
+            var values = new List<object>();
+            foreach (DataGridViewRow row in _grid.Rows)
+            {
+                if (row.IsNewRow)
+                {
+                    continue;
+                }
+
+                var text = row.Cells[0].Value as string ?? string.Empty;
+                try
+                {
+                    values.Add(FromText(text));
+                }
+                catch (Exception exception) when (exception is FormatException || exception is NotSupportedException || exception is ArgumentException)
+                {
+                    // The wrong row is shown and the form stays open.
+                    _grid.CurrentCell = row.Cells[0];
+                    MessageBox.Show(this, exception.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+            }
+
+            _values = values.ToArray();
+            DialogResult = DialogResult.OK;
         }
 
         private string ToText(object value)
         {
             if (value == null)
+            {
                 return string.Empty;
-            var converter = TypeDescriptor.GetConverter(value.GetType());
+            }
+
+            var converter = TypeDescriptor.GetConverter(ItemType ?? value.GetType());
             return converter.ConvertToString(null, CultureInfo.CurrentCulture, value);
         }
 
         private object FromText(string text)
         {
-            if (ItemType == null || ItemType == typeof(string) || ItemType == typeof(object))
+            var type = ItemType ?? typeof(string);
+            if (type == typeof(string))
+            {
                 return text;
-            var converter = TypeDescriptor.GetConverter(ItemType);
-            return converter.ConvertFromString(null, CultureInfo.CurrentCulture, text.Trim());
-        }
-
-        private void OnFormClosing(object sender, FormClosingEventArgs e)
-        {
-            if (DialogResult != DialogResult.OK)
-                return;
-
-            try
-            {
-                // An empty last line (the newline after the last value) is no value.
-                var lines = _valuesBox.Lines.ToList();
-                while (lines.Count > 0 && lines[lines.Count - 1].Length == 0)
-                    lines.RemoveAt(lines.Count - 1);
-                _values = lines.Select(FromText).ToArray();
             }
-            catch (Exception ex) when (ex is FormatException || ex is NotSupportedException || ex.InnerException is FormatException)
+
+            if (string.IsNullOrWhiteSpace(text))
             {
-                // A line that is not a value of the type keeps the form open, so that it can be corrected.
-                MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                e.Cancel = true;
+                return type.IsValueType ? Activator.CreateInstance(type) : null;
             }
+
+            return TypeDescriptor.GetConverter(type).ConvertFromString(null, CultureInfo.CurrentCulture, text);
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Tree;
@@ -37,16 +36,13 @@ namespace Prisarix.Studio.Forms
         }
 
         /// <summary>
-        /// Reads the table saved at <paramref name="path"/> (none when the file is missing or holds no such table)
-        /// and merges the fresh table into it, as <see cref="UpdateSortTable"/> does; the table read counts as
-        /// saved, so it has no changes.
+        /// Reads the sort table saved by <see cref="Save"/>; the current table is dropped. With no
+        /// readable table at the path the sorter has none until <see cref="UpdateSortTable"/>
+        /// builds a fresh one.
         /// </summary>
         public virtual void Load(string path)
         {
-            _sortTable = File.Exists(path) ? ItemSerializer.Serializer.Load(path) as TSort : null;
-            UpdateSortTable();
-            if (SortTable != null)
-                SortTable.HasChanges = false;
+            _sortTable = ItemSerializer.Serializer.Load(path) as TSort;
         }
 
         public virtual void Save(string path)

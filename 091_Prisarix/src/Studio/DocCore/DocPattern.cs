@@ -18,7 +18,7 @@ using PatternGroupItem = Prisarix.Kit.Doc_Core.PatternGroupItem;
 namespace Prisarix.Studio.DocCore
 {
     [ItemSerializable]
-    public sealed class DocPattern : PatternItem, IDocPattern, IPattern
+    public sealed class DocPattern : PatternItem, IDocPattern, Prisarix.Kit.Doc_Core.IPattern
     {
         private DocSchema _docSchema;
 

@@ -4,28 +4,28 @@ using System.Collections.Generic;
 namespace Prisarix.Studio.NoteCore
 {
     /// <summary>
-    /// Окно выбора шаблона выноски из нескольких подходящих; после показа окно освобождают.
+    /// Окно выбора одного из образцов выносок, подходящих объекту.
     /// </summary>
     public interface INoteSelectForm : IDisposable
     {
         /// <summary>
-        /// Добавляет шаблоны, из которых выбирает пользователь.
+        /// Образцы, из которых выбирает пользователь.
         /// </summary>
         void AddNotes(List<INotePatternItem> notes);
 
         /// <summary>
-        /// Выбранный шаблон: до показа тот, что выделен заранее; после показа выбранный пользователем.
+        /// Выбранный образец; задаётся перед показом, чтобы окно открылось с ним.
         /// </summary>
         INotePatternItem SelectedPatternItem { get; set; }
 
         /// <summary>
-        /// Показывает окно; true, когда пользователь подтвердил выбор.
+        /// Показывает окно; true, если пользователь подтвердил выбор.
         /// </summary>
         bool ShowForm();
     }
 
     /// <summary>
-    /// Создаёт окна выбора шаблона выноски: каждый вызов даёт новое окно, которое освобождает вызвавший.
+    /// Создаёт окна выбора образца выноски.
     /// </summary>
     public interface INoteSelectFormFactory
     {

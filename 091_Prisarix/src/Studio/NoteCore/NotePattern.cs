@@ -19,7 +19,7 @@ namespace Prisarix.Studio.NoteCore
     /// Root of a note template; its children are pattern items, one per document table type.
     /// </summary>
     [ItemSerializable]
-    public class NotePattern : NoteItem, INotePattern, IPattern
+    public class NotePattern : NoteItem, INotePattern, Prisarix.Kit.Doc_Core.IPattern
     {
         private readonly INoteSettingsManager _noteSettingsManager;
 
