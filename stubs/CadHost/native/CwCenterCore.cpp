@@ -88,6 +88,49 @@ CW_EXPORT ArxArray<Point3d>* CreateWlPoint3dArray(int size) { return new ArxArra
 
 CW_EXPORT void DeleteWlPoint3dArray(ArxArray<Point3d>* array) { delete[] array->data; delete array; }
 
+// The native arrays of the host's records (text styles, block data, contour segments, event data ...) that the
+// wrappers exchange. The stand-in does not know the records' layout: an empty array has no data; an array made with
+// elements gets a zeroed kilobyte for each (more than any of these records takes) and says so on the error output.
+namespace
+{
+    ArxArray<unsigned char>* CreateRecordArray(const char* record, int size)
+    {
+        if (size > 0)
+        {
+            std::fprintf(stderr, "%s arrays with elements are not in the CAD host stand-in\n", record);
+        }
+        return new ArxArray<unsigned char>{ size > 0 ? new unsigned char[static_cast<std::size_t>(size) * 1024]() : nullptr, size, size, 8 };
+    }
+
+    void DeleteRecordArray(ArxArray<unsigned char>* array)
+    {
+        delete[] array->data;
+        delete array;
+    }
+}
+
+#define RECORD_ARRAY(name) \
+    CW_EXPORT ArxArray<unsigned char>* Create##name##Array(int size) { return CreateRecordArray(#name, size); } \
+    CW_EXPORT void Delete##name##Array(ArxArray<unsigned char>* array) { DeleteRecordArray(array); }
+
+RECORD_ARRAY(BlockAttr)
+RECORD_ARRAY(BlockInfo)
+RECORD_ARRAY(ContourSegment)
+RECORD_ARRAY(GraphNextNode)
+RECORD_ARRAY(ReportRecordCollDto)
+RECORD_ARRAY(ShellEntityDto)
+RECORD_ARRAY(SpdsRoomData)
+RECORD_ARRAY(TextStyle)
+RECORD_ARRAY(ThreadSegment)
+RECORD_ARRAY(WlAcadUgoData)
+RECORD_ARRAY(WoCpInfo)
+RECORD_ARRAY(WoEventCopied)
+RECORD_ARRAY(WoEventErased)
+RECORD_ARRAY(WoEventGripped)
+RECORD_ARRAY(WoEventMoved)
+RECORD_ARRAY(WoLink)
+RECORD_ARRAY(ArrayOfStringDto)
+
 // The native component that implements the interface of that name (without namespace), null for none.
 WlAppModuleComponent* FindComponent(const std::u16string& interfaceName);
 

@@ -389,6 +389,127 @@ namespace
         EngDoFactoryStandIn() : Component("EngDoFactory") {}
     };
 
+    // A component the start constructs and the stand-in has not written yet: each of its methods (vtable slots 5 to 99,
+    // after the module-component part) says on the error output which interface and slot was called, and answers 0.
+    long NotInStandIn(const char* component, int slot)
+    {
+        std::fprintf(stderr, "%s slot %d is not in the CAD host stand-in\n", component, slot);
+        return 0;
+    }
+
+    struct PlaceholderSlots : WlAppModuleComponent
+    {
+        const char* placeholderName = "";
+        virtual long Slot5() { return NotInStandIn(placeholderName, 5); }
+        virtual long Slot6() { return NotInStandIn(placeholderName, 6); }
+        virtual long Slot7() { return NotInStandIn(placeholderName, 7); }
+        virtual long Slot8() { return NotInStandIn(placeholderName, 8); }
+        virtual long Slot9() { return NotInStandIn(placeholderName, 9); }
+        virtual long Slot10() { return NotInStandIn(placeholderName, 10); }
+        virtual long Slot11() { return NotInStandIn(placeholderName, 11); }
+        virtual long Slot12() { return NotInStandIn(placeholderName, 12); }
+        virtual long Slot13() { return NotInStandIn(placeholderName, 13); }
+        virtual long Slot14() { return NotInStandIn(placeholderName, 14); }
+        virtual long Slot15() { return NotInStandIn(placeholderName, 15); }
+        virtual long Slot16() { return NotInStandIn(placeholderName, 16); }
+        virtual long Slot17() { return NotInStandIn(placeholderName, 17); }
+        virtual long Slot18() { return NotInStandIn(placeholderName, 18); }
+        virtual long Slot19() { return NotInStandIn(placeholderName, 19); }
+        virtual long Slot20() { return NotInStandIn(placeholderName, 20); }
+        virtual long Slot21() { return NotInStandIn(placeholderName, 21); }
+        virtual long Slot22() { return NotInStandIn(placeholderName, 22); }
+        virtual long Slot23() { return NotInStandIn(placeholderName, 23); }
+        virtual long Slot24() { return NotInStandIn(placeholderName, 24); }
+        virtual long Slot25() { return NotInStandIn(placeholderName, 25); }
+        virtual long Slot26() { return NotInStandIn(placeholderName, 26); }
+        virtual long Slot27() { return NotInStandIn(placeholderName, 27); }
+        virtual long Slot28() { return NotInStandIn(placeholderName, 28); }
+        virtual long Slot29() { return NotInStandIn(placeholderName, 29); }
+        virtual long Slot30() { return NotInStandIn(placeholderName, 30); }
+        virtual long Slot31() { return NotInStandIn(placeholderName, 31); }
+        virtual long Slot32() { return NotInStandIn(placeholderName, 32); }
+        virtual long Slot33() { return NotInStandIn(placeholderName, 33); }
+        virtual long Slot34() { return NotInStandIn(placeholderName, 34); }
+        virtual long Slot35() { return NotInStandIn(placeholderName, 35); }
+        virtual long Slot36() { return NotInStandIn(placeholderName, 36); }
+        virtual long Slot37() { return NotInStandIn(placeholderName, 37); }
+        virtual long Slot38() { return NotInStandIn(placeholderName, 38); }
+        virtual long Slot39() { return NotInStandIn(placeholderName, 39); }
+        virtual long Slot40() { return NotInStandIn(placeholderName, 40); }
+        virtual long Slot41() { return NotInStandIn(placeholderName, 41); }
+        virtual long Slot42() { return NotInStandIn(placeholderName, 42); }
+        virtual long Slot43() { return NotInStandIn(placeholderName, 43); }
+        virtual long Slot44() { return NotInStandIn(placeholderName, 44); }
+        virtual long Slot45() { return NotInStandIn(placeholderName, 45); }
+        virtual long Slot46() { return NotInStandIn(placeholderName, 46); }
+        virtual long Slot47() { return NotInStandIn(placeholderName, 47); }
+        virtual long Slot48() { return NotInStandIn(placeholderName, 48); }
+        virtual long Slot49() { return NotInStandIn(placeholderName, 49); }
+        virtual long Slot50() { return NotInStandIn(placeholderName, 50); }
+        virtual long Slot51() { return NotInStandIn(placeholderName, 51); }
+        virtual long Slot52() { return NotInStandIn(placeholderName, 52); }
+        virtual long Slot53() { return NotInStandIn(placeholderName, 53); }
+        virtual long Slot54() { return NotInStandIn(placeholderName, 54); }
+        virtual long Slot55() { return NotInStandIn(placeholderName, 55); }
+        virtual long Slot56() { return NotInStandIn(placeholderName, 56); }
+        virtual long Slot57() { return NotInStandIn(placeholderName, 57); }
+        virtual long Slot58() { return NotInStandIn(placeholderName, 58); }
+        virtual long Slot59() { return NotInStandIn(placeholderName, 59); }
+        virtual long Slot60() { return NotInStandIn(placeholderName, 60); }
+        virtual long Slot61() { return NotInStandIn(placeholderName, 61); }
+        virtual long Slot62() { return NotInStandIn(placeholderName, 62); }
+        virtual long Slot63() { return NotInStandIn(placeholderName, 63); }
+        virtual long Slot64() { return NotInStandIn(placeholderName, 64); }
+        virtual long Slot65() { return NotInStandIn(placeholderName, 65); }
+        virtual long Slot66() { return NotInStandIn(placeholderName, 66); }
+        virtual long Slot67() { return NotInStandIn(placeholderName, 67); }
+        virtual long Slot68() { return NotInStandIn(placeholderName, 68); }
+        virtual long Slot69() { return NotInStandIn(placeholderName, 69); }
+        virtual long Slot70() { return NotInStandIn(placeholderName, 70); }
+        virtual long Slot71() { return NotInStandIn(placeholderName, 71); }
+        virtual long Slot72() { return NotInStandIn(placeholderName, 72); }
+        virtual long Slot73() { return NotInStandIn(placeholderName, 73); }
+        virtual long Slot74() { return NotInStandIn(placeholderName, 74); }
+        virtual long Slot75() { return NotInStandIn(placeholderName, 75); }
+        virtual long Slot76() { return NotInStandIn(placeholderName, 76); }
+        virtual long Slot77() { return NotInStandIn(placeholderName, 77); }
+        virtual long Slot78() { return NotInStandIn(placeholderName, 78); }
+        virtual long Slot79() { return NotInStandIn(placeholderName, 79); }
+        virtual long Slot80() { return NotInStandIn(placeholderName, 80); }
+        virtual long Slot81() { return NotInStandIn(placeholderName, 81); }
+        virtual long Slot82() { return NotInStandIn(placeholderName, 82); }
+        virtual long Slot83() { return NotInStandIn(placeholderName, 83); }
+        virtual long Slot84() { return NotInStandIn(placeholderName, 84); }
+        virtual long Slot85() { return NotInStandIn(placeholderName, 85); }
+        virtual long Slot86() { return NotInStandIn(placeholderName, 86); }
+        virtual long Slot87() { return NotInStandIn(placeholderName, 87); }
+        virtual long Slot88() { return NotInStandIn(placeholderName, 88); }
+        virtual long Slot89() { return NotInStandIn(placeholderName, 89); }
+        virtual long Slot90() { return NotInStandIn(placeholderName, 90); }
+        virtual long Slot91() { return NotInStandIn(placeholderName, 91); }
+        virtual long Slot92() { return NotInStandIn(placeholderName, 92); }
+        virtual long Slot93() { return NotInStandIn(placeholderName, 93); }
+        virtual long Slot94() { return NotInStandIn(placeholderName, 94); }
+        virtual long Slot95() { return NotInStandIn(placeholderName, 95); }
+        virtual long Slot96() { return NotInStandIn(placeholderName, 96); }
+        virtual long Slot97() { return NotInStandIn(placeholderName, 97); }
+        virtual long Slot98() { return NotInStandIn(placeholderName, 98); }
+        virtual long Slot99() { return NotInStandIn(placeholderName, 99); }
+    };
+
+    struct Placeholder : Component<PlaceholderSlots>
+    {
+        explicit Placeholder(const char* interfaceName) : Component(interfaceName + 1) { placeholderName = interfaceName; }
+    };
+
+    // The placeholders, by the name of the add-in's interface.
+    Placeholder placeholders[] = {
+        Placeholder("ICwCadTableGenerator"),
+        Placeholder("ISettingsMgr"),
+        Placeholder("IAcadDocumentFactory"),
+        Placeholder("IAcadReportWizard"),
+    };
+
     CwProtectionManagerStandIn protectionManager;
     CadCommandServiceStandIn commandService;
     EngProjectServiceStandIn projectService;
@@ -433,6 +554,10 @@ WlAppModuleComponent* FindComponent(const std::u16string& interfaceName)
     if (interfaceName == u"IWoWrapFactory") return &woWrapFactoryStandIn;
     if (interfaceName == u"IEngWoFactory") return &engWoFactoryStandIn;
     if (interfaceName == u"IEngDoFactory") return &engDoFactoryStandIn;
+    for (auto& placeholder : placeholders)
+    {
+        if (interfaceName == ToU16(placeholder.placeholderName)) return &placeholder;
+    }
     return nullptr;
 }
 
