@@ -504,6 +504,9 @@ namespace
 
     // The placeholders, by the name of the add-in's interface.
     Placeholder placeholders[] = {
+        Placeholder("IWsRoomContourBreakerMgr"),
+        Placeholder("ICwCadDrawManager"),
+        Placeholder("IWoUgoManager"),
         Placeholder("ICwCadTableGenerator"),
         Placeholder("ISettingsMgr"),
         Placeholder("IAcadDocumentFactory"),
