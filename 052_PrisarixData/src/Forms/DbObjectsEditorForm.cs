@@ -10,7 +10,7 @@ namespace Prisarix.Data
     /// </summary>
     internal sealed class DbObjectsEditorForm : Form
     {
-        private readonly PropertyGrid _propertyGrid;
+        private readonly System.Windows.Forms.PropertyGrid _propertyGrid;
 
         public DbObjectsEditorForm()
         {
@@ -20,7 +20,7 @@ namespace Prisarix.Data
             MinimizeBox = false;
             Size = new Size(480, 560);
 
-            _propertyGrid = new PropertyGrid { Dock = DockStyle.Fill, ToolbarVisible = false };
+            _propertyGrid = new System.Windows.Forms.PropertyGrid { Dock = DockStyle.Fill, ToolbarVisible = false };
 
             var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Width = 90 };
             var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Width = 90 };

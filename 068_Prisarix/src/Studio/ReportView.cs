@@ -281,7 +281,7 @@ namespace Prisarix.Studio
             UnSubscribe();
             DataGridView.Rows.Clear();
             DataGridView.Columns.Clear();
-            ReportConfigColumns columns = report.Configs.Current;
+            var columns = report.Configs.Current;
 
             foreach (ReportConfigColumn col in columns.Children.OfType<ReportConfigColumn>())
             {

@@ -70,6 +70,16 @@ namespace Prisarix.Studio.Forms
         }
 
         /// <summary>
+        /// The name under which a press of the button is logged as a command: the button and the
+        /// type of the objects it acted on, e.g. "PropertyGrid\Reset [DbCable]".
+        /// </summary>
+        public string GetLogCommandName(Type objectsType)
+        {
+            var button = string.IsNullOrEmpty(AutomationId) ? Text : AutomationId;
+            return $@"PropertyGrid\{button} [{objectsType?.Name}]";
+        }
+
+        /// <summary>
         /// A button with the same look and no click handlers.
         /// </summary>
         public PropertyGridButtonCommandItem Copy()

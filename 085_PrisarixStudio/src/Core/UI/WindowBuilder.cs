@@ -61,7 +61,7 @@ sealed class WindowBuilder : IWindowBuilder
 
         // The properties panel is created first and then skipped in the loop below, so it is never
         // created twice.
-        MainForm.Upp.Create();
+        ((ICommandControl)MainForm.Upp).Create();
 
         foreach(ICommandBar bar in Prisarix.Studio.Core.Studio.Instance.Bars)
         {

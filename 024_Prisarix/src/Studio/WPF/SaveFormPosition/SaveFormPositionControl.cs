@@ -26,6 +26,17 @@ public class SaveFormPositionControl : FrameworkElement, ISettingItem
   }
 
   /// <summary>
+  /// An element that keeps its layout under <paramref name="name"/>: the whole window for
+  /// <see cref="SaveTargetEnum.Form"/>, else only the content it is put in.
+  /// </summary>
+  public SaveFormPositionControl(string name, SaveTargetEnum saveTarget)
+    : this()
+  {
+    Name = name;
+    SaveTarget = saveTarget == SaveTargetEnum.Form ? Target.WholeForm : Target.Content;
+  }
+
+  /// <summary>
   /// What is kept: the whole window or only its content.
   /// </summary>
   public Target SaveTarget { get; set; } = Target.WholeForm;

@@ -6,5 +6,11 @@ namespace Prisarix.Studio.WPF.SaveFormPosition;
 public enum SaveTargetEnum
 {
   Form,
-  Control
+  Control,
+
+  /// <summary>
+  /// A control whose layout is kept under a name of its own, apart from the form it is in (a tab
+  /// of a property grid, say).
+  /// </summary>
+  ExternalStore
 }

@@ -29,11 +29,11 @@ namespace Prisarix.Studio.Core.Solution.ViewModels
 
         public string NotificationMessage { get; }
 
-        public ICommand ContinueCommand { get; }
+        public System.Windows.Input.ICommand ContinueCommand { get; }
 
-        public ICommand CopyOriginalCommand { get; }
+        public System.Windows.Input.ICommand CopyOriginalCommand { get; }
 
-        public ICommand CancelCommand { get; }
+        public System.Windows.Input.ICommand CancelCommand { get; }
 
         public NewVersionNotificationResult Result { get; private set; }
     }
