@@ -1,29 +1,24 @@
 namespace Prisarix.Utils.OperationSystem
 {
     /// <summary>
-    /// Записывает путь Linux так, как его видит программа Windows на Linux: корень файловой системы — диск Z:,
-    /// разделитель каталогов — обратная косая черта.
+    /// Пишет путь, полученный на Linux, в виде пути Windows, как его видят программы Windows на Linux:
+    /// корень файловой системы - диск Z:, разделители - обратная косая черта.
     /// </summary>
     public static class LinuxToWindowsPathConverter
     {
         /// <summary>
-        /// Диск, под которым виден корень файловой системы Linux.
-        /// </summary>
-        public const string RootDrive = "Z:";
-
-        /// <summary>
-        /// "/home/user/a.txt" даёт "Z:\home\user\a.txt"; путь без корня Linux меняет только разделители;
-        /// пустой путь возвращается как есть.
+        /// "/home/user/a.pat" даёт "Z:\home\user\a.pat", относительный "dir/a.pat" - "dir\a.pat";
+        /// путь с буквой диска и пустая строка возвращаются как есть.
         /// </summary>
         public static string Convert(string path)
         {
-            if (string.IsNullOrEmpty(path))
+            if (string.IsNullOrEmpty(path) || (path.Length >= 2 && path[1] == ':'))
             {
                 return path;
             }
 
             var windowsPath = path.Replace('/', '\\');
-            return path[0] == '/' ? RootDrive + windowsPath : windowsPath;
+            return path[0] == '/' ? "Z:" + windowsPath : windowsPath;
         }
     }
 }

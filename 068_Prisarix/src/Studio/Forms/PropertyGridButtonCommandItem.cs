@@ -70,13 +70,13 @@ namespace Prisarix.Studio.Forms
         }
 
         /// <summary>
-        /// The name under which the diagnostics log a click of this button on objects of <paramref name="type"/>:
-        /// "PropertyGrid.", the button's id (its text when it has none) and, when given, the objects' type name.
+        /// The name under which a press of the button is logged as a command: the button and the
+        /// type of the objects it acted on, e.g. "PropertyGrid\Reset [DbCable]".
         /// </summary>
-        public string GetLogCommandName(Type type)
+        public string GetLogCommandName(Type objectsType)
         {
-            var name = "PropertyGrid." + (string.IsNullOrEmpty(AutomationId) ? Text : AutomationId);
-            return type == null ? name : name + "." + type.Name;
+            var button = string.IsNullOrEmpty(AutomationId) ? Text : AutomationId;
+            return $@"PropertyGrid\{button} [{objectsType?.Name}]";
         }
 
         /// <summary>

@@ -26,8 +26,8 @@ public class SaveFormPositionControl : FrameworkElement, ISettingItem
   }
 
   /// <summary>
-  /// An element named <paramref name="name"/> (the name its layout is kept under) that keeps the whole window for
-  /// <see cref="SaveTargetEnum.Form"/>, else only the target element's content.
+  /// An element that keeps its layout under <paramref name="name"/>: the whole window for
+  /// <see cref="SaveTargetEnum.Form"/>, else only the content it is put in.
   /// </summary>
   public SaveFormPositionControl(string name, SaveTargetEnum saveTarget)
     : this()

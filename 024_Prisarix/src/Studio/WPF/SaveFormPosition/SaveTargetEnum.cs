@@ -9,7 +9,8 @@ public enum SaveTargetEnum
   Control,
 
   /// <summary>
-  /// A control kept in a file of its own name, apart from the window it is in (a tab of a floating page).
+  /// A control whose layout is kept under a name of its own, apart from the form it is in (a tab
+  /// of a property grid, say).
   /// </summary>
   ExternalStore
 }
