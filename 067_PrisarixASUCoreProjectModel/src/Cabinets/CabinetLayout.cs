@@ -68,6 +68,10 @@ public sealed class CabinetLayout
                    .FirstOrDefault(holder => holder != null);
   }
 
+  /// <summary>Шкаф, в котором установлено устройство <paramref name="device"/>, — если такой есть.</summary>
+  public CabinetContents? MountedIn(DeviceKey device) =>
+    _mountedIn.TryGetValue(device, out CabinetContents contents) ? contents : null;
+
   /// <summary>Шкаф, в который заведены сигнальные линии устройства с идентификатором в сигнальном графе, — если такой есть.</summary>
   public CabinetContents? BySignals(DeviceKey device) =>
     CabinetsBySignals(Nodes.SelectMany(node => NodeConnections.Connections(node)).ToImmutableArray(),

@@ -41,7 +41,7 @@ public sealed partial class DeviceNetwork
         // Each link is listed under both of its ends, so a lookup by either end finds it; a link
         // whose ends coincide would appear twice in its group.
         foreach (var group in links
-                     .SelectMany(link => new[] { (link.First, link), (link.Second, link) })
+                     .SelectMany(link => new[] { (First: link.First, link), (First: link.Second, link) })
                      .GroupBy(entry => entry.First))
         {
             // Keys from GroupBy are distinct, so TryAdd never skips a group here.

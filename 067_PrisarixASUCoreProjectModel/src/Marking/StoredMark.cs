@@ -19,7 +19,7 @@ public static class StoredMarks
 	/// Whether the designation is the marking of the masks — assigned by a mask, not
 	/// typed manually.
 	/// </summary>
-	public static bool IsByMask(IMarkedRow row)
+	public static bool IsByMask(this IMarkedRow row)
 	{
 		ThrowIf.Argument.IsNull(row);
 		// A number of zero or less, or a designation edited after marking, makes the row manual.

@@ -39,4 +39,10 @@ public sealed class SignalRows
 
     /// <summary>Строки разбора сигналов.</summary>
     public ImmutableArray<DbAsuSignalLink> Links { get; }
+
+    /// <summary>
+    /// Действия сигнала <paramref name="signal"/> по порядку; пусто, когда их нет.
+    /// </summary>
+    public ImmutableArray<DbAsuSignalAction> ActionsOf(SignalKey signal) =>
+        _actionsOf.TryGetValue(signal, out var actions) ? actions : ImmutableArray<DbAsuSignalAction>.Empty;
 }

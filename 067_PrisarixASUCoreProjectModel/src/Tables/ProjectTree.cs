@@ -250,6 +250,15 @@ internal sealed class ProjectTree
             : ImmutableArray<DbAsuCabinetPlacement>.Empty;
     }
 
+    /// <summary>
+    /// Gets the per-unit device row of the unit <paramref name="unitId"/> of the node <paramref name="nodeId"/>;
+    /// null when the unit has none.
+    /// </summary>
+    public DbAsuNodeDevice? NodeDeviceOf(int nodeId, int unitId)
+    {
+        return _nodeDevices.TryGetValue((nodeId, unitId), out var row) ? row : null;
+    }
+
     private ImmutableArray<DbAsuSystemElement> ElementsFrom(ImmutableArray<DbAsuSystemElement> roots)
     {
         var result = ImmutableArray.CreateBuilder<DbAsuSystemElement>();

@@ -32,7 +32,7 @@ public static class DeviceSlots
     /// Whether the connection takes one link only: its connection type gives no addresses, so it is no bus that many
     /// devices hang on.
     /// </summary>
-    public static bool TakesOneLink(DbOpsTrainKitItem connection)
+    public static bool TakesOneLink(this DbOpsTrainKitItem connection)
     {
         Guard.ThrowIf.Argument.IsNull(connection);
         return (connection.ConnectionType()?.AddressCount ?? 0) <= 0;
