@@ -163,7 +163,7 @@ namespace Prisarix.ASU.Assistant {
 			// then "1.". The first level holding any becomes the pool.
 			for (int cut = wanted.LastIndexOf('.'); cut > 0; cut = wanted.LastIndexOf('.', cut - 1)) {
 
-				string prefix = $"{wanted.AsSpan(0, cut)}.";
+				string prefix = $"{wanted.Substring(0, cut)}.";
 
 				ImmutableArray<DbAsuSystemElement> level = elements
 					.Where(element => model.Systems.FullNumber(element).StartsWith(prefix, StringComparison.CurrentCultureIgnoreCase))

@@ -4,6 +4,7 @@ using Prisarix.ObjectLib.ASU.Db.Project;
 using Prisarix.ObjectLib.ASU.Db.Signals;
 using System;
 using System.Collections.Immutable;
+using System.Linq;
 
 namespace Prisarix.ASU.ProjectEditor.Cabinets;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ASU.Core.ProjectModel.Cables;
 using Prisarix.ASU.ProjectEditor.Cabinets;
 using Prisarix.ASU.ProjectEditor.Localization;

@@ -86,7 +86,7 @@ internal static class LocationRowKeys
         var key = parent;
         // TreeRowKey is modified on a copy, so the caller's parent key keeps its own Detail; if
         // the type were a class this would change the parent.
-        key.Detail = folder.Key;
+        key = key with { Detail = folder.Key };
         return key;
     }
 
@@ -99,7 +99,7 @@ internal static class LocationRowKeys
         // Every row shown on plans gets the same DbSpatialPlace detail, so it differs from a row
         // built from the bare source key.
         var key = row;
-        key.Detail = new ProjectRowKey(typeof(DbSpatialPlace), 0);
+        key = key with { Detail = new ProjectRowKey(typeof(DbSpatialPlace), 0) };
         return key;
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 namespace Prisarix.ObjectLib.ASU.Db.Marking;
@@ -11,12 +12,13 @@ public sealed class NumberedMark
 {
     private static readonly Regex Digits = new(@"\d+", RegexOptions.CultureInvariant);
 
-    private readonly Func<int, string> _format;
+    private readonly Func<string, string> _format;
 
     /// <summary>
-    /// Makes the mark that formats a number with <paramref name="format"/>.
+    /// Makes the mark that formats the text of a number with <paramref name="format"/>; the masks fill their number
+    /// field with it, so an empty text leaves the field empty.
     /// </summary>
-    public NumberedMark(Func<int, string> format)
+    public NumberedMark(Func<string, string> format)
     {
         Guard.ThrowIf.Argument.IsNull(format);
         _format = format;
@@ -25,7 +27,7 @@ public sealed class NumberedMark
     /// <summary>
     /// The designation of the number <paramref name="number"/>.
     /// </summary>
-    public string Of(int number) => _format(number) ?? string.Empty;
+    public string Of(int number) => _format(number.ToString(CultureInfo.InvariantCulture)) ?? string.Empty;
 
     /// <summary>
     /// The smallest number from 1 whose designation is not among <paramref name="taken"/>; designations compare
