@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using Microsoft.Extensions.DependencyInjection;
 using ModelContextProtocol.Server;
 using Prisarix.Common.Guard;
@@ -33,7 +35,7 @@ public static class RelayServices
         });
 
         return services.AddMcpServer()
-            .WithToolsFromAssembly(typeof(AsuTools).Assembly)
-            .WithPromptsFromAssembly(typeof(AsuPrompts).Assembly);
+            .WithToolsFromAssembly(typeof(ProjectTools).Assembly)
+            .WithPromptsFromAssembly(typeof(RelayServices).Assembly);
     }
 }
