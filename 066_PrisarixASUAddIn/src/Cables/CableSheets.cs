@@ -41,6 +41,18 @@ public sealed class CableSheets
         return _spatial.Plans.FirstOf(level, _papers)?.PaperId == paperId ? SheetFloor.Floor : SheetFloor.NotFirstPlan;
     }
 
+    /// <summary>
+    /// Конец кабеля в размещении <paramref name="place"/> на первом плане его уровня; null, когда размещение не на таком плане.
+    /// </summary>
+    public PlacedEnd? EndOf(Prisarix.ObjectLib.Spatial.SpatialKey place)
+        => _sheetOfPlace.TryGetValue(place, out var sheet) ? sheet.End : null;
+
+    /// <summary>
+    /// Лист размещения <paramref name="place"/> — первый план его уровня среди листов; null, когда такого листа нет.
+    /// </summary>
+    public int? PaperOf(Prisarix.ObjectLib.Spatial.SpatialKey place)
+        => _sheetOfPlace.TryGetValue(place, out var sheet) ? sheet.PaperId : null;
+
     /// <summary>Размещения каждого уровня с его первым планом среди листов.</summary>
     private static ConstantDictionary<Prisarix.ObjectLib.Spatial.SpatialKey, SheetPlace> SheetOfPlace(
         SpatialModel spatial, ImmutableArray<int> papers)

@@ -34,4 +34,15 @@ internal sealed class PlanSigns
 
 		_signs = builder.MoveToConstant();
 	}
+
+	/// <summary>
+	/// The sign of the place <paramref name="place"/> on the sheet the cables are laid on, the first plan of its
+	/// level; null when the place has no such sheet or no sign on it.
+	/// </summary>
+	public IPlanNode? Of(SpatialKey place)
+	{
+		return _sheets.PaperOf(place) is { } paper && _signs.TryGetValue((place, paper), out var sign)
+			? sign
+			: null;
+	}
 }

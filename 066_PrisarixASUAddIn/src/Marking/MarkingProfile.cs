@@ -65,6 +65,19 @@ public sealed class MarkingProfile
     public override string ToString() => Name;
 
 
+    /// <summary>
+    /// Маска категории в наборе; категория, которой в наборе нет, получает свою маску по умолчанию с автоматической маркировкой.
+    /// </summary>
+    public CategoryMask MaskOf(MarkingCategory category)
+    {
+        Guard.ThrowIf.Argument.IsNull(category);
+
+        return _rows.TryGetValue(category.Variant, out var mask)
+            ? mask
+            : new CategoryMask(category.DefaultMask, true);
+    }
+
+
     private static MarkingProfile? Of(XElement profile)
     {
         // A missing or blank Name drops the whole profile, since Name is shown in the picker.
