@@ -243,5 +243,30 @@ public enum ApplicationTypeEnum
 	/// Cable laying of the automation application: the cables it lays on the trace segments are
 	/// kept apart from the other applications' cables by this value.
 	/// </summary>
-	CableConstruction = 218
+	CableConstruction = 218,
+	/// <summary>
+	/// The SCS application under the spelling its database editor uses.
+	/// </summary>
+	Scs = SCS,
+
+	/// <summary>
+	/// The database editor of the electrical application.
+	/// </summary>
+	DB = 219,
+
+	/// <summary>
+	/// The database editor of the automation (ASU) application.
+	/// </summary>
+	AsuDbEditor = 220,
+
+	/// <summary>
+	/// The Studio's editions that open one product's files (automation, cabling, fire alarm,
+	/// water, heating, electrical); each has its own user guide.
+	/// </summary>
+	ASUFile = 221,
+	SKSFile = 222,
+	OPSFile = 223,
+	VKFile = 224,
+	OtoplenieFile = 225,
+	EOMFile = 226
 }
