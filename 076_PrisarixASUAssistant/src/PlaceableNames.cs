@@ -3,6 +3,7 @@ using Prisarix.ASU.Core.ProjectModel.Spatial;
 using Prisarix.CAE.AiBridge.Contract;
 using Prisarix.ObjectLib.ASU.Db.Project;
 using Prisarix.ObjectLib.Spatial;
+using Prisarix.ObjectLib.Spatial.Model;
 using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;
