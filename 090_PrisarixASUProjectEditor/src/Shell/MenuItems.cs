@@ -19,7 +19,7 @@ internal static class MenuItems
     }
 
     /// <summary>The dropdown head of a menu.</summary>
-    public static ContextMenuCommandItem DropDown(string name, object text, Enum image)
+    public static ContextMenuCommandItem DropDown(string name, object text, Enum image = null)
     {
         Guard.ThrowIf.Argument.IsNull(name);
         Guard.ThrowIf.Argument.IsNull(text);
