@@ -6,7 +6,7 @@ using Prisarix.Utils.Point3d;
 namespace Prisarix.ASU.Arrangement;
 
 /// <summary>Левый край и, если задан, низ ряда.</summary>
-internal readonly record struct RowOrigin(double Left, double? Bottom);
+internal readonly record struct RowOrigin(double Left, double? Bottom = null);
 
 /// <summary>Брус в пространстве сцены.</summary>
 internal readonly record struct SceneBox(double X, double Y, double Z, double Width, double Depth, double Height)

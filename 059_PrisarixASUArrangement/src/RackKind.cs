@@ -184,7 +184,7 @@ internal sealed class RackKind : SurfaceKind
 
     /// <summary>Все плашки поверхности: рельсы и короба.</summary>
     private static ImmutableArray<ArrangedStrip> StripsOf(ArrangedSurface surface) =>
-        surface.Rails.Concat(surface.Ducts).ToImmutableArray();
+        surface.Rails.Concat<ArrangedStrip>(surface.Ducts).ToImmutableArray();
 
     /// <summary>Юниты, которыми плашка стоит в шкафу.</summary>
     private static UnitSpan SpanOf(ArrangedStrip strip) =>

@@ -97,7 +97,7 @@ public abstract class SurfaceKind
 		ThrowIf.Argument.IsNull(surface);
 		// Only horizontal strips limit the next free row; vertical rails are ignored. Duplicate Y
 		// values do no harm, since only the minimum is used.
-		List<double> crossRails = surface.Rails.Concat(surface.Ducts).Where(strip => !strip.IsVertical).Select(strip => strip.Placement.Y).ToList();
+		List<double> crossRails = surface.Rails.Concat<ArrangedStrip>(surface.Ducts).Where(strip => !strip.IsVertical).Select(strip => strip.Placement.Y).ToList();
 		// The new strip goes 100 below the lowest horizontal strip, or 100 below the top of the
 		// surface. On a surface 800 high with cross strips at 600 and 400, y is 300. The result
 		// can turn negative, and nothing here clamps it.
@@ -168,11 +168,11 @@ public abstract class SurfaceKind
 		ThrowIf.Argument.IsNull(strip);
 		// The strip is left out of the comparison by its DbId, so it never snaps against itself.
 		// Other strips that share that id are left out as well.
-		var others = surface.Rails.Concat(surface.Ducts)
+		var others = surface.Rails.Concat<ArrangedStrip>(surface.Ducts)
 			.Where(other => other.Placement.DbId != strip.Placement.DbId)
 			.Select(other => other.Bounds)
 			.ToImmutableArray();
-		(double x, double y) = strip.AnchorFor();
+		(double x, double y) = strip.AnchorFor(0, 0);
 		// Every target is accepted. The strip's anchor is subtracted so that `at` lands by the
 		// strip's own corner, and the whole surface stays available as a target.
 		return PlateSnap.Land(at, others, ImmutableArray.Create(surface.Whole), reach, new(-x, -y), _ => true);
