@@ -7,6 +7,8 @@ export MONO_IOMAP=all
 dotnet build tests/Prisarix.Tests/Prisarix.Tests.csproj -v q -clp:NoSummary -nologo
 # the products' chats, which open the chat palette (an assembly of their own over the library and the palette)
 dotnet build build/Prisarix.AiChat/Prisarix.AiChat.csproj -v q -clp:NoSummary -nologo
+# the CE-to-SQLite converter (027), which the converter test starts as its program
+dotnet build build/CeToSqLiteConverter/CeToSqLiteConverter.csproj -v q -clp:NoSummary -nologo
 # the CDS HTTP server and the collaboration server stand-in, which the server tests start on loopback
 dotnet build build/Eldeza.Cds.Server.Http/Eldeza.Cds.Server.Http.csproj -v q -clp:NoSummary -nologo
 dotnet build stubs/CollaborationServer/CollaborationServer.csproj -v q -clp:NoSummary -nologo
@@ -18,6 +20,7 @@ dotnet build stubs/CadHost/Host/Host.csproj -v q -clp:NoSummary -nologo
 bash stubs/CadHost/native/build.sh stubs/CadHost/Host/bin/Debug/net48
 # the chat palette runs inside the CAD program too: its system functions (user32) beside the tests
 g++ -std=c++17 -shared -fPIC -O1 -o tests/Prisarix.Tests/bin/Debug/net48/user32.dll stubs/CadHost/native/User32.cpp
+cp tests/Prisarix.Tests/bin/Debug/net48/user32.dll build/CeToSqLiteConverter/bin/Debug/net48/
 runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 out=tests/Prisarix.Tests/bin/Debug/net48
 set +e

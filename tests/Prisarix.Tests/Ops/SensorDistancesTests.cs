@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Prisarix.CAE.Model.TableService;
+using Prisarix.OPS.Db.Enums;
+using Prisarix.OPS.GostTable;
+using Prisarix.OPS.Module.SensorInstaller;
+using Prisarix.Studio.Utils;
+using Prisarix.Tests.Host;
+using Xunit;
+
+namespace Prisarix.Tests.Ops
+{
+    /// <summary>
+    /// The fire alarm's sensor installer asks the distances between point sensors of the table service, which loads the
+    /// standard's tables from the GostTables folder of the user data path when the module platform activates it.
+    /// </summary>
+    public sealed class SensorDistancesTests : IDisposable
+    {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "prisarix-gost-" + Guid.NewGuid().ToString("N"));
+
+        [Fact]
+        public void The_distances_of_a_sensor_come_from_the_table_of_its_kind_loaded_from_the_user_data_folder()
+        {
+            Directory.CreateDirectory(Path.Combine(_folder, "GostTables"));
+            SaveBands("point_smoke.xml", 6.4);
+            SaveBands("point_thermal.xml", 5.3);
+            var messages = new List<string>();
+            var service = new OpsTableService(new HostServices.UserData(_folder), new HostServices.Messages(messages), new HostServices.NoTableEditor());
+            service.Initialize();
+            service.Activate();
+            var distances = new OpsFirePointSensorDistances(service);
+
+            var smoke = distances.GetPointSensorDistances(OpsFirePointSensorTypeEnum.Smoke, 3);
+            Assert.Equal(6.4, smoke.CoverRadius);
+            Assert.Equal(6.4 * Math.Sqrt(2), smoke.BetweenEntities, 9);
+            Assert.Equal(6.4 * Math.Sqrt(2) / 2, smoke.BetweenEntityAndWall, 9);
+            Assert.Equal(6.4, distances.GetPointSensorDistances(OpsFirePointSensorTypeEnum.MultiCriteria, 3).CoverRadius);
+            Assert.Equal(5.3, distances.GetPointSensorDistances(OpsFirePointSensorTypeEnum.Fire, 3).CoverRadius);
+            Assert.Throws<RecordNotFoundException>(() => distances.GetPointSensorDistances(OpsFirePointSensorTypeEnum.Smoke, 7));
+            // the tables without a file are empty, and each one is reported
+            Assert.Equal(4, messages.Count);
+        }
+
+        [Fact]
+        public void A_sensor_kind_without_a_table_is_not_supported_and_has_no_distances()
+        {
+            var service = new OpsTableService(new HostServices.UserData(_folder), new HostServices.Messages(new List<string>()), new HostServices.NoTableEditor());
+            service.Initialize();
+            var distances = new OpsFirePointSensorDistances(service);
+
+            Assert.False(distances.SupportSensorType(OpsFirePointSensorTypeEnum.FlameSensor));
+            Assert.Throws<Exception>(() => distances.GetPointSensorDistances(OpsFirePointSensorTypeEnum.FlameSensor, 3));
+        }
+
+        public void Dispose()
+        {
+            if (Directory.Exists(_folder))
+            {
+                Directory.Delete(_folder, true);
+            }
+        }
+
+        // Two ceiling-height bands of one zone radius.
+        private void SaveBands(string file, double radius) =>
+            TableFile.Save(typeof(PointSensorRecord), new[]
+            {
+                new PointSensorRecord { HeightFrom = 0, HeightTo = 3.5, ZoneRadius = radius },
+                new PointSensorRecord { HeightFrom = 3.5, HeightTo = 6, ZoneRadius = radius - 0.35 },
+            }, Path.Combine(_folder, "GostTables", file));
+    }
+}
