@@ -1,5 +1,6 @@
 // Stand-in for WPF's PresentationFramework at run time under Mono, which has no WPF: the types that loading the
-// library's types and their signatures needs (kind and base type), without members. No control behaves.
+// library's types and their signatures needs (kind and base type), without members; the interfaces carry their
+// members, which the library's types implement. No control behaves.
 
 namespace Microsoft.Win32
 {
@@ -62,8 +63,16 @@ namespace System.Windows.Controls.Primitives
 
 namespace System.Windows.Data
 {
-    public interface IMultiValueConverter { }
-    public interface IValueConverter { }
+    public interface IMultiValueConverter
+    {
+        object Convert(object[] values, global::System.Type targetType, object parameter, global::System.Globalization.CultureInfo culture);
+        object[] ConvertBack(object value, global::System.Type[] targetTypes, object parameter, global::System.Globalization.CultureInfo culture);
+    }
+    public interface IValueConverter
+    {
+        object Convert(object value, global::System.Type targetType, object parameter, global::System.Globalization.CultureInfo culture);
+        object ConvertBack(object value, global::System.Type targetType, object parameter, global::System.Globalization.CultureInfo culture);
+    }
     [global::System.AttributeUsage(global::System.AttributeTargets.Class, AllowMultiple = true)]
     public class ValueConversionAttribute : global::System.Attribute { public ValueConversionAttribute(global::System.Type sourceType, global::System.Type targetType) { } }
 }
@@ -96,7 +105,10 @@ namespace System.Windows.Documents
 
 namespace System.Windows.Markup
 {
-    public interface IStyleConnector { }
+    public interface IStyleConnector
+    {
+        void Connect(int connectionId, object target);
+    }
 }
 
 namespace System.Windows.Navigation
