@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Drawing.Design;
-using System.Windows.Forms;
 using Prisarix.Kit.PropertyPage;
 
 namespace Prisarix.Wpf.PropertyGrid.Editors
@@ -29,18 +28,7 @@ namespace Prisarix.Wpf.PropertyGrid.Editors
 
         private static object Edit(object value)
         {
-            using (var dialog = new ColorDialog())
-            {
-                dialog.FullOpen = true;
-                dialog.AnyColor = true;
-                if (value is CwColor old)
-                    dialog.Color = System.Drawing.Color.FromArgb(old.R, old.G, old.B);
-                if (dialog.ShowDialog() != DialogResult.OK)
-                    return value;
-
-                var picked = dialog.Color;
-                return new CwColor(picked.A, picked.R, picked.G, picked.B);
-            }
+            return RgbColorEditor.Edit(value, keepAlpha: false);
         }
     }
 }

@@ -29,6 +29,15 @@ namespace Prisarix.Wpf.PropertyGrid.Editors
 
         private static object Edit(object value)
         {
+            return Edit(value, keepAlpha: true);
+        }
+
+        /// <summary>
+        /// Picks the colour in the colour dialog, starting at the old one; the alpha of the old value is kept or the
+        /// dialog's (opaque) one taken. Cancel returns the old value.
+        /// </summary>
+        internal static object Edit(object value, bool keepAlpha)
+        {
             var old = value is CwColor color ? color : CwColor.None;
             using (var dialog = new ColorDialog())
             {
@@ -39,7 +48,7 @@ namespace Prisarix.Wpf.PropertyGrid.Editors
                     return value;
 
                 var picked = dialog.Color;
-                return new CwColor(old.A, picked.R, picked.G, picked.B);
+                return new CwColor(keepAlpha ? old.A : picked.A, picked.R, picked.G, picked.B);
             }
         }
     }
