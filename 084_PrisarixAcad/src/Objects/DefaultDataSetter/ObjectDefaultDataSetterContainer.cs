@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Prisarix.Utils;
 
 namespace Prisarix.Acad.Objects.DefaultDataSetter
@@ -13,24 +14,27 @@ namespace Prisarix.Acad.Objects.DefaultDataSetter
     [Component]
     public sealed class ObjectDefaultDataSetterContainer : IObjectDefaultDataSetterContainer
     {
-        private readonly IReadOnlyCollection<IDefaultDataSetter> _setters;
+        // Each setter's typed setups, found once: the type it sets up and its SetupObject.
+        private readonly List<(IDefaultDataSetter Setter, Type Target, MethodInfo Setup)> _setups;
 
         public ObjectDefaultDataSetterContainer(IReadOnlyCollection<IDefaultDataSetter> setters)
         {
             Guard.ThrowIf.Argument.IsNull(setters, nameof(setters));
-            _setters = setters;
+            _setups = setters
+                .SelectMany(setter => setter.GetType().GetInterfaces()
+                    .Where(face => face.IsGenericType && face.GetGenericTypeDefinition() == typeof(IDefaultDataSetterT<>))
+                    .Select(face => (setter, face.GetGenericArguments()[0], face.GetMethod(nameof(IDefaultDataSetterT<object>.SetupObject)))))
+                .ToList();
         }
 
         public void SetDefaultDataToObject(IAcadObject obj)
         {
             Guard.ThrowIf.Argument.IsNull(obj, nameof(obj));
-            foreach (var setter in _setters)
+            foreach (var (setter, target, setup) in _setups)
             {
-                foreach (var setup in setter.GetType().GetInterfaces()
-                             .Where(face => face.IsGenericType && face.GetGenericTypeDefinition() == typeof(IDefaultDataSetterT<>)
-                                            && face.GetGenericArguments()[0].IsInstanceOfType(obj)))
+                if (target.IsInstanceOfType(obj))
                 {
-                    setup.GetMethod(nameof(IDefaultDataSetterT<object>.SetupObject)).Invoke(setter, new object[] { obj });
+                    setup.Invoke(setter, new object[] { obj });
                 }
             }
         }
