@@ -70,7 +70,18 @@ namespace Autodesk.Revit.ApplicationServices
 
         public Document NewProjectDocument(string templateFileName) => NewProjectDocument(UnitSystem.Metric);
 
-        public Document NewFamilyDocument(string templateFileName) => NewFamilyDocumentInternal(Path.GetFileNameWithoutExtension(templateFileName ?? "Family"));
+        /// <summary>A new family document; as in Revit, it holds the family it defines (of the generic model category until set).</summary>
+        public Document NewFamilyDocument(string templateFileName)
+        {
+            var document = NewFamilyDocumentInternal(Path.GetFileNameWithoutExtension(templateFileName ?? "Family"));
+            using (var transaction = new Transaction(document, "New family"))
+            {
+                transaction.Start();
+                document.OwnerFamily = Family.CreateIn(document, document.Title, null);
+                transaction.Commit();
+            }
+            return document;
+        }
 
         internal Document NewFamilyDocumentInternal(string title)
         {

@@ -145,8 +145,10 @@ namespace Autodesk.Revit.DB
             _elements.Remove(id);
             deleted.Add(id);
             RecordChange(() => _elements[id] = element);
+            // An instance placed on a reference plane outlives the plane (it only loses its work plane); one in a
+            // wall or floor goes with it.
             var dependents = _elements.Values.Where(e => e.GetTypeId() == id
-                                                        || (e is FamilyInstance fi && fi.Host?.Id == id)
+                                                        || (e is FamilyInstance fi && fi.Host?.Id == id && !(element is ReferencePlane))
                                                         || (e is FamilySymbol fs && fs.Family?.Id == id)).Select(e => e.Id).ToList();
             foreach (var dependent in dependents)
                 DeleteWithDependents(dependent, deleted);
@@ -266,13 +268,18 @@ namespace Autodesk.Revit.DB
                 throw new ArgumentNullException(nameof(targetDocument));
             if (!IsFamilyDocument)
                 throw new Exceptions.InvalidOperationException("Only a family document can be loaded into another document.");
-            var name = OwnerFamily?.Name ?? Title;
+            // The family takes the name of the family document (its file's name once saved).
+            var name = Title;
             var existing = targetDocument._elements.Values.OfType<Family>().FirstOrDefault(f => f.Name == name);
             if (existing != null)
                 return existing;
+            // As in Revit, the load makes its own transaction in the target when none is open there.
+            var transaction = targetDocument.IsModifiable ? null : new Transaction(targetDocument, "Load family");
+            transaction?.Start();
             var family = Family.CreateIn(targetDocument, name, OwnerFamily?.FamilyCategory);
             foreach (var typeName in FamilyManager.Types.Cast<FamilyType>().Select(t => t.Name))
                 FamilySymbol.CreateIn(targetDocument, family, typeName);
+            transaction?.Commit();
             return family;
         }
 

@@ -9,32 +9,39 @@ namespace Microsoft.Win32
 
 namespace System.Windows.Controls
 {
+    public class Border : global::System.Windows.Controls.Decorator { }
     public class Button : global::System.Windows.Controls.Primitives.ButtonBase { }
     public class Canvas : global::System.Windows.Controls.Panel { }
     public class CheckBox : global::System.Windows.Controls.Primitives.ToggleButton { }
     public class ComboBox : global::System.Windows.Controls.Primitives.Selector { }
     public class ContentControl : global::System.Windows.Controls.Control { }
+    public class ContentPresenter : global::System.Windows.FrameworkElement { }
     public class ContextMenuEventArgs : global::System.Windows.RoutedEventArgs { }
     public class Control : global::System.Windows.FrameworkElement { }
+    public class DataGrid : global::System.Windows.Controls.Primitives.MultiSelector { }
     public class DataGridBoundColumn : global::System.Windows.Controls.DataGridColumn { }
     public class DataGridCell : global::System.Windows.Controls.ContentControl { }
     public class DataGridColumn : global::System.Windows.DependencyObject { }
     public class DataGridTemplateColumn : global::System.Windows.Controls.DataGridColumn { }
     public class DataGridTextColumn : global::System.Windows.Controls.DataGridBoundColumn { }
     public class DataTemplateSelector { }
+    public class Decorator : global::System.Windows.FrameworkElement { }
     public class Grid : global::System.Windows.Controls.Panel { }
     public class GridSplitter : global::System.Windows.Controls.Primitives.Thumb { }
     public class HeaderedItemsControl : global::System.Windows.Controls.ItemsControl { }
     public class Image : global::System.Windows.FrameworkElement { }
     public class ItemsControl : global::System.Windows.Controls.Control { }
+    public class Label : global::System.Windows.Controls.ContentControl { }
     public class ListBox : global::System.Windows.Controls.Primitives.Selector { }
     public class Menu : global::System.Windows.Controls.Primitives.MenuBase { }
     public class MenuItem : global::System.Windows.Controls.HeaderedItemsControl { }
     public class Panel : global::System.Windows.FrameworkElement { }
     public class ProgressBar : global::System.Windows.Controls.Primitives.RangeBase { }
+    public class RadioButton : global::System.Windows.Controls.Primitives.ToggleButton { }
     public class RichTextBox : global::System.Windows.Controls.Primitives.TextBoxBase { }
     public class ScrollViewer : global::System.Windows.Controls.ContentControl { }
     public class SelectionChangedEventArgs : global::System.Windows.RoutedEventArgs { }
+    public delegate void SelectionChangedEventHandler(global::System.Object sender, global::System.Windows.Controls.SelectionChangedEventArgs e);
     public class StackPanel : global::System.Windows.Controls.Panel { }
     public class TabControl : global::System.Windows.Controls.Primitives.Selector { }
     public class TextBlock : global::System.Windows.FrameworkElement { }
@@ -46,6 +53,7 @@ namespace System.Windows.Controls
     public class UserControl : global::System.Windows.Controls.ContentControl { }
     public class ValidationResult { }
     public class ValidationRule { }
+    public class WrapPanel : global::System.Windows.Controls.Panel { }
 }
 
 namespace System.Windows.Controls.Primitives
@@ -53,6 +61,7 @@ namespace System.Windows.Controls.Primitives
     public class ButtonBase : global::System.Windows.Controls.ContentControl { }
     public class DragDeltaEventArgs : global::System.Windows.RoutedEventArgs { }
     public class MenuBase : global::System.Windows.Controls.ItemsControl { }
+    public class MultiSelector : global::System.Windows.Controls.Primitives.Selector { }
     public class Popup : global::System.Windows.FrameworkElement { }
     public class RangeBase : global::System.Windows.Controls.Control { }
     public class Selector : global::System.Windows.Controls.ItemsControl { }

@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Autodesk.Revit.DB;
+using Prisarix.Dropship.Resources;
+using Prisarix.DropshipAddin;
+using Prisarix.EBimSerializer.Serialize;
+using Prisarix.EBimSerializer.Serialize.Serializers;
+using Prisarix.EBimSerializer.Serialize.Shapes;
+using Prisarix.Geometry.Objects;
+using Prisarix.RbimExchange.Import;
+using Prisarix.RbimExchange.Import.ProgressWindow;
+using Prisarix.RBim.RPlatform.Application;
+using Prisarix.RPlatform.Realization.General;
+using Prisarix.ValueObjects.Common;
+using Xunit;
+using Color = Prisarix.EBimSerializer.Serialize.Color;
+using Connector = Prisarix.EBimSerializer.Serialize.Connector;
+using Element = Prisarix.EBimSerializer.Serialize.Element;
+
+namespace Prisarix.Tests.Revit
+{
+    /// <summary>
+    /// The dropship add-in's import of an exchange model (as the CAD side writes it) into a project document of the
+    /// Revit API stand-in: the model is read from its text as the import command reads its file, and the import
+    /// service that the command's factory makes builds a family for the element and places it.
+    /// </summary>
+    public sealed class ExchangeImportTests
+    {
+        [Fact]
+        public void An_element_of_the_exchange_file_becomes_a_placed_family_instance_of_the_category_the_table_gives()
+        {
+            var graphics = new GraphicObjects();
+            var box = graphics.Add(new EBimBox(Distance.FromMm(1000), Distance.FromMm(500), Distance.FromMm(300),
+                Position3D.Zero, new RotationAngles(Angle.Zero, Angle.Zero, Angle.Zero), new Color(200, 10, 10, 0)));
+            var element = new Element("Cabinet", new Position3D(Coordinate.FromMm(2000), Coordinate.FromMm(0), Coordinate.FromMm(0)),
+                new[] { new PropertyInfo("Mark", true, "C-1") }, new Transformation(Vector3D.XAxis, Vector3D.YAxis, Vector3D.ZAxis),
+                "Cabinet", new EBimGlobalId(1, 2, 3)) { GraphicIndices = new[] { box } };
+            var serializer = new ModelSerializer(new ProfileSerializer(), new GraphicSerializer(), new ModelFormatter(), new ModelVersionUpdater());
+            string file = serializer.Serialize(new Model(graphics, new[] { element }, new ProfileObjects(), new Connector[0], "model-1"));
+
+            // Revit creates the add-in's application first, which gives the shared information its Revit version
+            new DropshipApplication();
+            var information = ApplicationInformation.Instance;
+            string families = Path.Combine(Path.GetTempPath(), "prisarix-families-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(families);
+            Directory.CreateDirectory(information.XmlTablesDirectory);
+            File.WriteAllText(Path.Combine(information.XmlTablesDirectory, "Categories.xml"),
+                "<Table><TableRow><Argument>Cabinet</Argument><Value>ElectricalEquipment</Value></TableRow></Table>");
+            var revit = new Autodesk.Revit.ApplicationServices.Application();
+            var document = revit.NewProjectDocument(UnitSystem.Metric);
+            try
+            {
+                var model = serializer.Deserialize(file, CancellationToken.None,
+                    new DeserializeResultMessageHandler(new RevitApplication(revit), RevitServices.Instance.GetService<IBugSender>()));
+                new ImportServiceFactory(information).Create().Execute(model, new RevitDocument(document), new ProgressWindowViewModel(), CancellationToken.None, families);
+
+                var placed = Assert.Single(new FilteredElementCollector(document).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>());
+                Assert.Equal((int)BuiltInCategory.OST_ElectricalEquipment, placed.Category.Id.IntegerValue);
+                Assert.True(File.Exists(Path.Combine(families, placed.Symbol.Family.Name + ".rfa")));
+            }
+            finally
+            {
+                Directory.Delete(families, true);
+                File.Delete(Path.Combine(information.XmlTablesDirectory, "Categories.xml"));
+            }
+        }
+    }
+}
