@@ -1,0 +1,56 @@
+using System.IO;
+using System.Linq;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Wordprocessing;
+using Prisarix.ReportGenerator.Documents;
+using Xunit;
+
+namespace Prisarix.Tests.Reports
+{
+    /// <summary>
+    /// The Word session that the report generator writes its rows through (behind the generator's licence check):
+    /// the template's table keeps its header, the first row fills the template's last row and each further row is a
+    /// blank copy of it; a line break in a value becomes a break in the cell.
+    /// </summary>
+    public class WordReportTests
+    {
+        [Fact]
+        public void RowsWrittenIntoTheTemplatesTableReadBackUnderItsHeader()
+        {
+            string template = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".docx");
+            string result = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".docx");
+            using (var document = WordprocessingDocument.Create(template, DocumentFormat.OpenXml.WordprocessingDocumentType.Document))
+            {
+                document.AddMainDocumentPart().Document = new Document(new Body(new Table(Row("Cable", "Length"), Row("", ""))));
+            }
+
+            try
+            {
+                var session = OpenXmlWordSession.TryCreateWordSession(result);
+                Assert.True(session.AddDocument(template, null, true));
+                session.SetCellValue(session.TableRowCount, 1, "VVG 3x2.5");
+                session.SetCellValue(session.TableRowCount, 2, "42");
+                session.AddEmptyRow();
+                session.SetCellValue(session.TableRowCount, 1, "NYM 5x1.5\nreserve");
+                session.ReleaseApplication();
+
+                using (var document = WordprocessingDocument.Open(result, false))
+                {
+                    var rows = document.MainDocumentPart.Document.Body.Descendants<TableRow>()
+                        .Select(row => string.Join("|", row.Elements<TableCell>().Select(cell => string.Concat(cell.Descendants<Text>().Select(text => text.Text)))))
+                        .ToArray();
+                    Assert.Equal(new[] { "Cable|Length", "VVG 3x2.5|42", "NYM 5x1.5reserve|" }, rows);
+                    Assert.Single(document.MainDocumentPart.Document.Body.Descendants<TableRow>().Last().Descendants<Break>());
+                }
+            }
+            finally
+            {
+                File.Delete(template);
+                File.Delete(result);
+            }
+        }
+
+        private static TableRow Row(params string[] texts) =>
+            new TableRow(texts.Select(text => new TableCell(new Paragraph(new Run(new Text(text))))));
+    }
+}
