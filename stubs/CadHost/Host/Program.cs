@@ -76,8 +76,12 @@ namespace CadHost
             {
                 errors.Clear();
                 var found = 0;
+                // The drawing's command line leaves its idle prompt while the command runs and comes back to it after,
+                // raising the events the add-in's idle watchers hook (HostMgd's Editor).
+                var editor = HostMgd.ApplicationServices.Application.DocumentManager.MdiActiveDocument?.Editor;
                 try
                 {
+                    editor?.LeaveQuiescentState();
                     // As the CAD's command line does: the host calls the function the add-in gave for the command;
                     // the add-in's command handler logs what a command throws.
                     found = CadHost_runCommand(name);
@@ -86,6 +90,10 @@ namespace CadHost
                 {
                     errors.Add(OneLine(Innermost(ex)));
                     Console.Error.WriteLine(ex);
+                }
+                finally
+                {
+                    editor?.EnterQuiescentState();
                 }
 
                 if (found == 0 && errors.Count == 0)

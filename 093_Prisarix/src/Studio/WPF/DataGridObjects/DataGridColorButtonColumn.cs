@@ -8,6 +8,7 @@ using Prisarix.Common.Guard;
 using Prisarix.Utils;
 using Prisarix.Wpf.PropertyGrid.Editors;
 using Prisarix.Xceed.Wpf.Toolkit.ColorPicker.Implementation;
+using ColorEditor = Prisarix.Xceed.Wpf.Toolkit.ColorPicker.Implementation.ColorEditor;
 
 namespace Prisarix.Studio.WPF.DataGridObjects
 {
