@@ -182,5 +182,8 @@ public enum Images
 	// Pictures the automation (ASU) documents name; appended, so the values above keep their numbers.
 	ДокументСистемыАвтоматизации,
 	AcadPez,
-	AcadPezSm
+	AcadPezSm,
+
+	// The picture of a page in the settings form's tree; appended, so the values above keep their numbers.
+	SheetOfPaper
 }

@@ -86,8 +86,8 @@ public sealed class ServerStatusViewModel : INotifyPropertyChanged
 
         UpdateProjectList = new AsyncCommand(async _ =>
         {
-            var collaborationClient = Utils.CwPlatform.ResolveNotNull<ICollaborationClient>();
-            var crossProductSettingsService = Utils.CwPlatform.ResolveNotNull<Prisarix.Acad.Settings.ICrossProductSettingsService>();
+            var collaborationClient = CwPlatform.ResolveNotNull<ICollaborationClient>();
+            var crossProductSettingsService = CwPlatform.ResolveNotNull<Prisarix.Acad.Settings.ICrossProductSettingsService>();
 
             try
             {
