@@ -218,7 +218,7 @@ namespace Prisarix.EBimTools
 
 		private static Color DefaultColor()
 		{
-			return new Color(128, 128, 128);
+			return new Color(128, 128, 128, 0);
 		}
 	}
 }

@@ -97,7 +97,7 @@ namespace Prisarix.EBimTools
 				if (!viewPart.Is3DRotateByUgo)
 				{
 					// Angle of the element's X axis against global X, measured about Z.
-					var angle = elementModel.AxisX.AngleTo(axis1: Point3d.AxeX, axis2: Point3d.AxeZ);
+					var angle = elementModel.AxisX.AngleTo(Point3d.AxeX, Point3d.AxeZ);
 					viewPart.Rotate(-angle, 0.0, 0.0);
 				}
 			}
@@ -154,7 +154,7 @@ namespace Prisarix.EBimTools
 						break;
 					
 					case SectionTraceViewPart trace:
-						double angle = elementModel.AxisX.AngleTo(axis1: Point3d.AxeX, axis2: Point3d.AxeZ);
+						double angle = elementModel.AxisX.AngleTo(Point3d.AxeX, Point3d.AxeZ);
 						// Curve points are turned by the element's X-axis angle about Z, then
 						// moved to the centre in millimetres.
 						points.AddRange(trace.CurvePoints.Select(point => (point.RotateBy(angle, Point3d.AxeZ) + elementModel.Center).ToPosition3DFromMm()));

@@ -12,6 +12,7 @@ using Prisarix.Common.Guard;
 using Prisarix.IfcTools.Graphics;
 using Xbim.Ifc4.Interfaces;
 using Xbim.Ifc4.MeasureResource;
+using static Prisarix.Common.Guard.ThrowIf;
 
 namespace Prisarix.IfcTools;
 

@@ -11,6 +11,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Utils;
 using Xbim.Ifc4.Interfaces;
 using Xbim.Ifc4.MeasureResource;
+using static Prisarix.Common.Guard.ThrowIf;
 
 namespace Prisarix.IfcTools
 {

@@ -15,5 +15,6 @@ namespace Prisarix.CAE
         , evos, ProjectModel, ZoneType, ZoneName, Zones, Territory, BimZone
         , Document_xml_16, Document_xml_20, Register1_16, Register1_20
         , Нет
+        , UtilityUnit, AcadExProductContainer, Delete, ReportGroup, ExcelFile16x16, ShowOnPlan
     }
 }

@@ -19,6 +19,7 @@ using Prisarix.Studio.Solution;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using Prisarix.CAE.Report._Common.PropertyVisible;
+using IItemObject = Prisarix.Studio.Solution.IItemObject;
 
 namespace Prisarix.CAE
 {

@@ -389,7 +389,7 @@ namespace Prisarix.CAE
                 template = templatePath;
 
                 _acadCmdService.GetEnvironmentVariable(
-                    variableName: "BASEFILE",
+                    "BASEFILE",
                     out var baseFile);
                 template += baseFile;
             }

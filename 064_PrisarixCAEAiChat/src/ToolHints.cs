@@ -1,6 +1,7 @@
 using System;
 using Prisarix.Collections.WriteProtected.Constant.Dictionary;
 using Prisarix.CAE.AiBridge.Contract;
+using Prisarix.Platform.Localization;
 
 namespace Prisarix.CAE.AiChat;
 
@@ -12,6 +13,9 @@ public sealed class ToolHints<THint> where THint : struct, Enum
     /// <summary>
     /// One label per action kind; the dictionary is fixed at construction and cannot change later.
     /// </summary>
-    public ToolHints(THint add, THint edit, THint delete) => _hints = ConstantDictionary.Create(
-        (ToolKind.Add, add), (ToolKind.Edit, edit), (ToolKind.Delete, delete));
+    public ToolHints(THint Adds, THint Edits, THint Removes) => _hints = ConstantDictionary.Create(
+        (ToolKind.Add, Adds), (ToolKind.Edit, Edits), (ToolKind.Delete, Removes));
+
+    /// <summary>Ярлык действия указанного вида на языке пользователя</summary>
+    public string Of(ToolKind kind) => _hints[kind].GetLocalizedString();
 }

@@ -39,7 +39,7 @@ public sealed class CommonBridgeProject(
         // With no project open, or no database behind it, there is no session and Open returns
         // null; the tools get no context to run over.
         if (_application.CurProject is not { } project
-            || _databaseProxy.GetDb() is not { } database)
+            || _databaseProxy.GetDb(null) is not { } database)
             return null;
         // The catalog is built anew on each Open, so it lists the databases open in evviVel at
         // that moment.

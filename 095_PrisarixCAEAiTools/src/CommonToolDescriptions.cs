@@ -79,7 +79,7 @@ public static class CommonToolDescriptions
     /// Every read tool shares this annotation: it does not change the project and touches nothing
     /// outside the open databases.
     /// </summary>
-    private static readonly ToolAnnotations Reads = new(ReadOnlyHint: true, OpenWorldHint: false);
+    private static readonly ToolAnnotations Reads = new(ReadOnlyHint: true, DestructiveHint: null, IdempotentHint: null, OpenWorldHint: false);
 
     /// <summary>
     /// Each name here must match the name registered for its handler in CommonTools, because Find
@@ -116,11 +116,11 @@ public static class CommonToolDescriptions
             Creates a record in a table of the project's database when find_catalog finds none that fits. Read the fields of the table with describe with table first. Other tools take the record by the ref it returns.
             """,
             """{"type":"object","properties":{"table":{"type":"string","description":"Name of the table as list_tables gives it"},"fields":""" + FieldsSchema("field: a name or title from describe; value: for one of one of its values, numbers with a point, for yes/no yes or no. Every required field is given") + "},\"required\":[\"table\",\"fields\"]}",
-            new ToolAnnotations(OpenWorldHint: false, IdempotentHint: false)),
+            new ToolAnnotations(ReadOnlyHint: null, DestructiveHint: null, OpenWorldHint: false, IdempotentHint: false)),
         new("edit_record", ToolKind.Edit, AiToolsLocalizationDictionary.ИзменитьЗаписьВБазе,
             "Changes fields of a record of the project's database; the fields left out keep their values. Read the record with describe with ref first.",
             """{"type":"object","properties":{"ref":{"type":"string","description":"Ref of a record of the project's database from find_catalog, such as project/FireDetector/12"},"fields":""" + FieldsSchema("Only the fields to change. field: a name or title from describe; value: for one of one of its values, numbers with a point, for yes/no yes or no. An empty value clears a field that is not required") + "},\"required\":[\"ref\",\"fields\"]}",
-            new ToolAnnotations(OpenWorldHint: false)),
+            new ToolAnnotations(ReadOnlyHint: null, DestructiveHint: null, IdempotentHint: null, OpenWorldHint: false)),
     ];
 
     /// <summary>

@@ -10,6 +10,7 @@ using Xbim.Common.Geometry;
 using Xbim.Ifc4.Interfaces;
 using Xbim.Ifc4.MeasureResource;
 using Xbim.ModelGeometry.Scene.Extensions;
+using System.Linq;
 
 namespace Prisarix.Graphic.Services;
 

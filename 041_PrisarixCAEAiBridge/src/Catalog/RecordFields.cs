@@ -240,7 +240,7 @@ public sealed class RecordValues
     /// <param name="source">The base to search.</param>
     /// <param name="table">The table to search.</param>
     /// <param name="self">The id of the record itself, which is not its own twin.</param>
-    public ICatalogEntry? TwinIn(ICatalogBase source, ICatalogTable table, int? self)
+    public ICatalogEntry? TwinIn(ICatalogBase source, ICatalogTable table, int? self = null)
     {
         Guard.ThrowIf.Argument.IsNull(source);
         Guard.ThrowIf.Argument.IsNull(table);

@@ -3,6 +3,7 @@ using System.Drawing;
 using Prisarix.Acad;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
+using System.Linq;
 
 namespace Prisarix.CAE.AttacherComponent;
 

@@ -4,6 +4,7 @@ using System.Reflection;
 using Prisarix.Acad;
 using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.Interop.NativeComponent;
+using Prisarix.Platform.Localization;
 
 namespace Prisarix.CAE.CadCommand;
 

@@ -12,6 +12,7 @@ using Prisarix.Reflection;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
+using CaeCheckPics = Prisarix.CAE.Images;
 
 namespace Prisarix.CAE.ChecksLib
 {

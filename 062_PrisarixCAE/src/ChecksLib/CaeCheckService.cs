@@ -14,6 +14,7 @@ using static Prisarix.PlatformLocalizationDictionary;
 using Prisarix.Settings;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
+using Visibility = System.Windows.Visibility;
 
 namespace Prisarix.CAE.ChecksLib
 {

@@ -13,6 +13,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Studio.Core;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
+using TF = Prisarix.Guard.ThrowIf;
 
 namespace Prisarix.CAE.MarkService;
 

@@ -63,7 +63,7 @@ public sealed class CaeContourService : ICaeContourService
         // Lets object snap lock onto the contour being edited.
         _cwCadOsnapManager.SetSnappedObject(_acadArxService.getObjectIdByGlobalId(acadContour.AcId));
         Point3d pointO = default;
-        while (_acadServicesScaledSelection.SelectUserPoint(ref pointO, "\n" + CaeProjectLocalizationDictionary
+        while (_acadServicesScaledSelection.SelectUserPoint(out pointO, "\n" + CaeProjectLocalizationDictionary
                                                                 .УкажитеНовуюВершину.GetLocalizedString())
                == ErrCode.Ok)
         {
@@ -104,7 +104,7 @@ public sealed class CaeContourService : ICaeContourService
         // The count is checked before each prompt, so the user is not asked again once only four
         // points remain.
         while (point3DCollection.Count > 4 &&
-               _acadServicesScaledSelection.SelectUserPoint(ref pointO, "\n" + CaeProjectLocalizationDictionary
+               _acadServicesScaledSelection.SelectUserPoint(out pointO, "\n" + CaeProjectLocalizationDictionary
                                                                 .УкажитеВершиныДляУдаления.GetLocalizedString())
                == ErrCode.Ok)
         {

@@ -20,6 +20,7 @@ using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.Core;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
+using Prisarix.Platform.Localization;
 
 namespace Prisarix.CAE.Module;
 
@@ -253,7 +254,7 @@ public sealed partial class FrameService : IFrameService
 		
 
 		ObjectId frameBlock = default;
-		_woUgoManager.GetBlock(ref frameBlock, pathFrame,
+		_woUgoManager.GetBlock(out frameBlock, pathFrame,
 			settings.SelectedFrame);
 		_cwCadDrawManager.GetAttributePositionsFromBlock(out string[] names, out Point3d[] positions, frameBlock);
 		if (names.Length!= positions.Length)
@@ -416,10 +417,10 @@ public sealed partial class FrameService : IFrameService
 		if (dic.TryGetValue(blockName, out Point3d shift))
 		{
 			blockNames.Add(blockName);
-			_woUgoManager.GetBlock(ref blockId, pathStamp,
+			_woUgoManager.GetBlock(out blockId, pathStamp,
 				selectBlock);
 			blockIds.Add(blockId);
-			_woUgoManager.GetBlock(ref blockDataId, pathStamp,
+			_woUgoManager.GetBlock(out blockDataId, pathStamp,
 				selectBlock + "_Data");
 			blockDatas.Add(blockDataId);
 			blockPositions.Add(shift);

@@ -4,6 +4,7 @@ using System.Globalization;
 using Prisarix.Kit.Reflection;
 using Prisarix.Utils;
 using Prisarix.Utils.Reflection;
+using DoubleConverter = Prisarix.Utils.Reflection.DoubleConverter;
 
 namespace Prisarix.CAE.Module;
 

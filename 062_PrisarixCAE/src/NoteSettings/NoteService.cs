@@ -402,7 +402,7 @@ namespace Prisarix.CAE.NoteSettings
 		private GlobalId GetNode(IAcadObject noteAttr, int i)
 		{
 			GlobalId curDev = new GlobalId();
-			_woHLGraphIterator.GetNode(ref curDev, noteAttr.AcId, i);
+			_woHLGraphIterator.GetNode(out curDev, noteAttr.AcId, i);
 			return curDev;
 		}
 

@@ -122,7 +122,7 @@ namespace Prisarix.CAE.Project
         /// </summary>
         private void ProjectEventsDocumentAdded(IDocument doc)
         {
-            if (typeof(DwgDocument).IsAssignableFrom(doc.DocType.Object) && _engProjectService.IsProjectOpened())
+            if (typeof(CAE.DwgDocument).IsAssignableFrom(doc.DocType.Object) && _engProjectService.IsProjectOpened())
             {
                 if (File.Exists(doc.Path))
                 {
@@ -131,7 +131,7 @@ namespace Prisarix.CAE.Project
                     if (_engProjectService.AddExistingPaper(doc.Path) == ErrCode.Ok)
                     {
                         doc.Open(doc.Path);
-                        (doc.Object as DwgDocument)?.LoadPaperData();
+                        (doc.Object as CAE.DwgDocument)?.LoadPaperData();
                     }
                     else
                     {
@@ -146,7 +146,7 @@ namespace Prisarix.CAE.Project
                     // The file does not exist yet, so the new sheet's data is written rather than
                     // read.
                     _engProjectService.AddNewPaper(doc.Path, _systemSettingsService.SystemSettings.PlanTeplate);
-                    if (!(doc.Object is DwgDocument dwgDocument))
+                    if (!(doc.Object is CAE.DwgDocument dwgDocument))
                     {
                         // This early return also skips starting the per-project scope below.
                         return;
@@ -165,7 +165,7 @@ namespace Prisarix.CAE.Project
         /// </summary>
         private void ProjectEventsDocumentRemoving(IDocument doc)
         {
-            if (typeof(DwgDocument).IsAssignableFrom(doc.DocType.Object) && _engProjectService.IsProjectOpened())
+            if (typeof(CAE.DwgDocument).IsAssignableFrom(doc.DocType.Object) && _engProjectService.IsProjectOpened())
             {
                 try
                 {
@@ -185,7 +185,7 @@ namespace Prisarix.CAE.Project
                 return;
             }
             // Paper data is loaded only for drawings that have a parent.
-            if (doc.Object is DwgDocument dwgDocument && doc.Parent != null)
+            if (doc.Object is CAE.DwgDocument dwgDocument && doc.Parent != null)
             {
                 dwgDocument.LoadPaperData();
             }

@@ -24,16 +24,16 @@ public sealed class CaeReportInitializer : ICaeReportInitializer
     /// </summary>
     public void InitWorkingDrawingList ()
     {
-        WorkingDrawingsList.CreateSchema(new List<Assembly> { typeof(WorkingDrawingsList).Assembly });
+        CAE.WorkingDrawingsList.CreateSchema(new List<Assembly> { typeof(CAE.WorkingDrawingsList).Assembly });
         // Relative paths use backslashes, so they assume Windows separators; the penetration
         // report passes separate segments instead.
-        WorkingDrawingsList.ConfigPath = PathCombiner.Combine(_globVarsService.UserDataPath, "Report\\Register\\Register.config");
+        CAE.WorkingDrawingsList.ConfigPath = PathCombiner.Combine(_globVarsService.UserDataPath, "Report\\Register\\Register.config");
     }
 
     public void InitAppliedDocsList ()
     {
-        AppliedDocsList.CreateSchema(new List<Assembly> { typeof(AppliedDocsList).Assembly });
-        AppliedDocsList.ConfigPath = PathCombiner.Combine(_globVarsService.UserDataPath, "Report\\DocRegister\\DocRegister.config");
+        CAE.AppliedDocsList.CreateSchema(new List<Assembly> { typeof(CAE.AppliedDocsList).Assembly });
+        CAE.AppliedDocsList.ConfigPath = PathCombiner.Combine(_globVarsService.UserDataPath, "Report\\DocRegister\\DocRegister.config");
     }
 
     public void InitWorksScopeList ()

@@ -14,6 +14,7 @@ namespace Prisarix.CAE.RoomsAndFloors
     using Prisarix.Studio;
     using Prisarix.Utils.Point3d;
     using Prisarix.Studio.Utils;
+    using Images = Prisarix.CAE.Images;
 
     [UgoType(110, Text = CaeProjectLocalizationDictionary.КонтурПомещения, Version = 5, IsVisibleInUgoEditor = false, IsShowInPropPage = true)]
     [NoteTable(Text = CaeProjectLocalizationDictionary.КонтурПомещения)]

@@ -81,7 +81,7 @@ namespace Prisarix.CAE.RoomsAndFloors
             ContourSegment[] selectedBounds = null;
             // Loops until the user cancels the point prompt; each pick can yield at most one room,
             // and a failed pick only skips to the next prompt.
-            while (_acadServicesScaledSelection.SelectUserPoint(ref userPoint, false, CaeProjectLocalizationDictionary.УкажитеТочкуВнутриПомещения.GetLocalizedString()) == ErrCode.Succeeded)
+            while (_acadServicesScaledSelection.SelectUserPoint(out userPoint, false, CaeProjectLocalizationDictionary.УкажитеТочкуВнутриПомещения.GetLocalizedString()) == ErrCode.Succeeded)
             {
                 _cwCadDrawManager.GetBounds(out selectedBounds, userPoint);
                 // No closed area was found around the point; prompt again without a message.

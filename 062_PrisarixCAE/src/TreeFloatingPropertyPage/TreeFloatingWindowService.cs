@@ -7,6 +7,7 @@ using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Localization;
 using Prisarix.Extensions;
 using Prisarix.Utils;
+using Prisarix.Platform.Localization;
 
 namespace Prisarix.CAE.TreeFloatingPropertyPage
 {

@@ -103,7 +103,7 @@ public class BridgeRequestHandler : IBridgeHandler
     /* Read once, so the check, the confirmation window and the journal hold one mode. */
     AccessMode mode = tool.Kind.ModeIn(_access.Current);
 
-    if (mode is AccessMode.Blocked)
+    if (mode is AccessMode.Deny)
     {
       return Failure(request, "not_allowed",
         $"The designer does not allow the AI to {tool.Kind.Verb} in {product.Name} projects: " +
@@ -126,7 +126,7 @@ public class BridgeRequestHandler : IBridgeHandler
 
       // Confirmation is asked after the project opens, so the designer is only asked when the call
       // could run.
-      BridgeResponse response = mode is AccessMode.WithConfirmation && confirmation.Confirm(request) is false
+      BridgeResponse response = mode is AccessMode.Ask && confirmation.Confirm(request) is false
         ? Failure(request, "not_allowed", "The designer did not allow this call, so it was not run: " +
           "do not repeat it unless the user asks")
         : Run(request, call);

@@ -80,7 +80,7 @@ public sealed class PipeBridgeServer : Disposable
 
 				// A new server end for each client. Disposing it after the single request closes
 				// the connection.
-				await using NamedPipeServerStream pipe = CreatePipe();
+				using NamedPipeServerStream pipe = CreatePipe();
 				await pipe.WaitForConnectionAsync(stop).ConfigureAwait(false);
 				// The failure flag is reset only once a client has connected, so a failure that
 				// keeps repeating is logged once.
@@ -178,7 +178,7 @@ public sealed class PipeBridgeServer : Disposable
 			AccessControlType.Deny));
 
 		// The two zeros leave the buffer sizes to the system.
-		return NamedPipeServerStreamAcl.Create(
+		return new NamedPipeServerStream(
 			_pipeName,
 			PipeDirection.InOut,
 			Instances,

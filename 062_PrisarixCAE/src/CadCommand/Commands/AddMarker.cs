@@ -37,7 +37,7 @@ public sealed class AddMarker : ICadCommand
     {
         var setupData = new WoUgoData();
         // Any result other than E_OK stops the command before an object is created.
-        if (_woUgoManager.GetUgoData(LinkMarker, ref setupData) != ErrCode.E_OK)
+        if (_woUgoManager.GetUgoData(LinkMarker, out setupData) != ErrCode.E_OK)
             return;
         
         var acadNet = _acadNetFactory.NewNet();

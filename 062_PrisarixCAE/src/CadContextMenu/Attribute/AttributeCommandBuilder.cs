@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Prisarix.Acad;
 using Prisarix.Acad.CadContextMenu;
+using Prisarix.Platform.Localization;
 
 namespace Prisarix.CAE.CadContextMenu.Attribute;
 

@@ -1,6 +1,7 @@
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Module.BuildingModel;
 using Prisarix.Platform.Localization;
+using System.Linq;
 
 namespace Prisarix.CAE.ChecksLib.Checks;
 

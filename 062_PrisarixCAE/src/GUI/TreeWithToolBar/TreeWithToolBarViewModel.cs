@@ -16,6 +16,7 @@ using Prisarix.Studio.Localization;
 using Prisarix.Studio.Tree;
 using Prisarix.Controls.UI.Localization;
 using Prisarix.AgentChat.Presentation;
+using RelayCommand = Prisarix.Platform.UI.Commands.RelayCommand;
 
 namespace Prisarix.CAE.GUI.TreeWithToolBar
 {

@@ -6,6 +6,7 @@ using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.TreeProjection.
 using Prisarix.CAE.Module.BuildingModel.IFaces;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Tree;
+using System.Linq;
 
 namespace Prisarix.CAE.Module.BuildingModel
 {

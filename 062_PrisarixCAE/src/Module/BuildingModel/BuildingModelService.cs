@@ -45,6 +45,8 @@ using Prisarix.Utils.Point3d;
 using MessageBox = System.Windows.MessageBox;
 using DialogResult = System.Windows.Forms.DialogResult;
 using ModelObjectsDwgViewsCreators = Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators;
+using Prisarix.Acad.Localization;
+using ApplicationTypeEnum = Prisarix.Studio.ApplicationTypeEnum;
 
 namespace Prisarix.CAE.Module.BuildingModel
 {
@@ -1048,7 +1050,7 @@ namespace Prisarix.CAE.Module.BuildingModel
             {
                 // Symbol data is read once for all links, not once per link.
                 WoUgoData ugoData = default;
-                var success = _woUgoManager.GetUgoData("HT_MODEL_LINK", ref ugoData) == ErrCode.OK;
+                var success = _woUgoManager.GetUgoData("HT_MODEL_LINK", out ugoData) == ErrCode.OK;
                 foreach (var linkPointModel in links)
                 {
                     state.ProgressValue++;
@@ -1073,7 +1075,7 @@ namespace Prisarix.CAE.Module.BuildingModel
                                     // attached yet and really is a connection point. This keeps
                                     // two links from landing on one point when objects share a
                                     // link position.
-                                    _woHLGraphIterator.GetNode(ref gid, objDwgs.AcId, cpIndex);
+                                    _woHLGraphIterator.GetNode(out gid, objDwgs.AcId, cpIndex);
                                     if (gid.IsNull && objDwgs.IsConnectionPoint(cpIndex))
                                     {
                                         _acadServicesLinkService.MakeLink(objDwgs.AcId, cpIndex, linkDwgs.AcId, 0);

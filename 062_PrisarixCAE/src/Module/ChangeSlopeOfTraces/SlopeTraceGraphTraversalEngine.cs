@@ -57,7 +57,7 @@ internal sealed class SlopeTraceGraphTraversalEngine
                 traversalData = null;
                 return false;
             }
-            netGraphIterator.GetNode(ref node, currentTraceId, neighborCpInd);
+            netGraphIterator.GetNode(out node, currentTraceId, neighborCpInd);
             if (node.IsNull)
                 continue;
             // Each node is expanded once, so loops in the network do not requeue traces forever.

@@ -47,7 +47,7 @@ class SlopeTraceUpdateContextBuilder : ISlopeTraceUpdateContextBuilder
         // Clears the selection so the point prompt does not act on the picked traces.
         _selectionManager.SetObjectsSs([]);
         Point3d basePoint = default;
-        if (_selectionManager.SelectUserPoint(ref basePoint, true, CaeProjectLocalizationDictionary.ВыберитеНачальнуюТочкуПодключения.GetLocalizedString()) != ErrCode.Ok)
+        if (_selectionManager.SelectUserPoint(out basePoint, true, CaeProjectLocalizationDictionary.ВыберитеНачальнуюТочкуПодключения.GetLocalizedString()) != ErrCode.Ok)
             return false;
 
         if (!_userInputAngleService.TryGetUserAngle(CaeProjectLocalizationDictionary.УголНаклонаТрасс.GetLocalizedString(), out var slopeAngle))

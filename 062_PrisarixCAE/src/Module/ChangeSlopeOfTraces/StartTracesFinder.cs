@@ -58,7 +58,7 @@ internal sealed class StartTracesFinder
         var (traceId, cpInd) = nearestTraceInfo;
         var traceVisitInfos = new List<VisitInfo>();
         GlobalId node = default;
-        netGraphIterator.GetNode(ref node, traceId, cpInd);
+        netGraphIterator.GetNode(out node, traceId, cpInd);
 
         // An unconnected end is its own single start.
         if (node.IsNull)

@@ -10,7 +10,7 @@ public static class MultipleMarkUtil
     /// Stores a value per property name and index, creating the inner map on first use. A later
     /// call with the same key replaces the earlier value.
     /// </summary>
-    public static void AddMarkData(IMultipleMarkObject obj, string propertyName, int index, object value)
+    public static void AddMarkData(this IMultipleMarkObject obj, string propertyName, int index, object value)
     {
         Dictionary<string, Dictionary<int, object>> markDataEx = obj.MarkData;
         if (!markDataEx.TryGetValue(propertyName, out Dictionary<int, object> indexPropValue))

@@ -715,13 +715,13 @@ namespace Prisarix.CAE.Module.TraceRouter
                 throw new Exception("null!");
 
             var nodeId = new GlobalId();
-            _woHLGraphIterator.GetNode(ref nodeId, prevId, prevCpInd);
+            _woHLGraphIterator.GetNode(out nodeId, prevId, prevCpInd);
             // With no node at that end, a link is made between both traces and the node it creates
             // is then read back; otherwise the next trace joins the existing node.
             if (nodeId.IsNull)
             {
                 _acadServicesLinkService.MakeLink(prevId, prevCpInd, nextId, nextCpInd);
-                _woHLGraphIterator.GetNode(ref nodeId, prevId, prevCpInd);
+                _woHLGraphIterator.GetNode(out nodeId, prevId, prevCpInd);
             }
             else
             {
@@ -742,7 +742,7 @@ namespace Prisarix.CAE.Module.TraceRouter
             _acadServicesLinkService.CheckEvents();
             _acadServicesLinkService.CommandEnded();
             var nodeId = new GlobalId();
-            _woHLGraphIterator.GetNode(ref nodeId, nextId, cpId);
+            _woHLGraphIterator.GetNode(out nodeId, nextId, cpId);
             if (!nodeId.IsNull)
                 nodeIds.Add(nodeId);
             _acadServicesLinkService.CheckEvents();
@@ -762,7 +762,7 @@ namespace Prisarix.CAE.Module.TraceRouter
             _acadServicesLinkService.CheckEvents();
             _acadServicesLinkService.CommandEnded();
             nodeId = new GlobalId();
-            _woHLGraphIterator.GetNode(ref nodeId, prevId, cpInd);
+            _woHLGraphIterator.GetNode(out nodeId, prevId, cpInd);
             // Without a node both outputs are empty arrays, never null, so callers may iterate
             // them.
             if (!nodeId.IsNull)
@@ -785,7 +785,7 @@ namespace Prisarix.CAE.Module.TraceRouter
         protected IAcadNode SetAngleElementBegin(Point3d prevPoint, GlobalId prevId, out GlobalId nodeId, int cpInd)
         {
             nodeId = new GlobalId();
-            _woHLGraphIterator.GetNode(ref nodeId, prevId, cpInd);
+            _woHLGraphIterator.GetNode(out nodeId, prevId, cpInd);
             // No node at that end means no angle is created and null is returned.
             if (nodeId.IsNull)
                 return null;
@@ -1099,7 +1099,7 @@ namespace Prisarix.CAE.Module.TraceRouter
         {
             var net = slopeTrace.Net;
             var nodeId = new GlobalId();
-            if (net.WoHlGraphIterator.GetNode(ref nodeId, slopeTrace.AcId, cpInd) != ErrCode.Success)
+            if (net.WoHlGraphIterator.GetNode(out nodeId, slopeTrace.AcId, cpInd) != ErrCode.Success)
                 return;
             if (nodeId.IsNull)
                 return;

@@ -8,6 +8,7 @@ using Prisarix.Studio.NoteCore;
 using Prisarix.Studio.Reflection;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
+using System.Linq;
 
 namespace Prisarix.CAE.NoteSettings.NoteConverter;
 

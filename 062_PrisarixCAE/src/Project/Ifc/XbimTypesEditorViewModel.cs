@@ -103,8 +103,15 @@ namespace Prisarix.CAE.Project.Ifc
 
 			// The parse ignores case. Enum.TryParse also accepts numeric strings, so "3" succeeds
 			// even if no member is named that way.
-			if (Enum.TryParse(propType, enumValueName, ignoreCase: true, out var enumValue) is false)
+			object enumValue;
+			try
+			{
+				enumValue = Enum.Parse(propType, enumValueName, ignoreCase: true);
+			}
+			catch (Exception exception) when (exception is ArgumentException or OverflowException)
+			{
 				return false;
+			}
 
 			prop.SetValue(ifcObject, enumValue);
 			return true;

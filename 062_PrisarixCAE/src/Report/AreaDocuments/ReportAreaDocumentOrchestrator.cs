@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using Prisarix.Common.Guard;
 using Prisarix.Studio.Solution;
+using System.Linq;
 
 namespace Prisarix.CAE.Report.AreaDocuments;
 

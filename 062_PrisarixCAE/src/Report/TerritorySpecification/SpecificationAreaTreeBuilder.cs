@@ -87,7 +87,7 @@ namespace Prisarix.CAE.Report.TerritorySpecification
         /// <summary>
         /// Добавляет невиртуальные ноды зон рекурсивно.
         /// </summary>
-        private static void AppendZoneNodes(List<ZoneEntry> zones, SpecificationAreaNode parent, NodeMaps maps)
+        private static void AppendZoneNodes(IReadOnlyList<ZoneEntry> zones, SpecificationAreaNode parent, NodeMaps maps)
         {
             foreach (var zEntry in zones)
             {
@@ -104,7 +104,7 @@ namespace Prisarix.CAE.Report.TerritorySpecification
             return zNode;
         }
 
-        private static void AppendBuildingNodes(List<BuildingEntry> buildings, SpecificationAreaNode parent, NodeMaps maps)
+        private static void AppendBuildingNodes(IReadOnlyList<BuildingEntry> buildings, SpecificationAreaNode parent, NodeMaps maps)
         {
             foreach (var bEntry in buildings)
             {

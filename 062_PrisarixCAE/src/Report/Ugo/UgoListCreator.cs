@@ -94,7 +94,7 @@ namespace Prisarix.CAE.Report.Ugo
             var tablePos = default(Prisarix.Utils.Point3d.Point3d);
             // Any result other than OK, such as a cancelled pick, ends the command without
             // drawing.
-            if (_acadServicesScaledSelection.SelectUserPoint(ref tablePos,
+            if (_acadServicesScaledSelection.SelectUserPoint(out tablePos,
                     $"\n{CaeProjectLocalizationDictionary.УкажитеТочкуВставкиСхемы.GetLocalizedString()}") != ErrCode.OK)
             {
                 return;

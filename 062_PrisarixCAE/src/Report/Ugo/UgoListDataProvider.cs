@@ -366,7 +366,7 @@ namespace Prisarix.CAE.Report.Ugo
 			var ugoData = new WoUgoData();
 
 			// On failure ugoName stays empty and false is returned.
-			if (obj.GetUgoData(ref ugoData) != ErrCode.WU_OK)
+			if (obj.GetUgoData(out ugoData) != ErrCode.WU_OK)
 			{
 				return false;
 			}

@@ -283,7 +283,7 @@ namespace Prisarix.CAE.Report.Ugo
 			// called with it.
 			if (_woUgoManager.GetUgoData(PointUgo, out WoUgoData ugoData) == ErrCode.WU_OK)
 			{
-				_woUgoManager.GetUgoId(ref objId, ugoData.FileName, ugoData.UgoName);
+				_woUgoManager.GetUgoId(out objId, ugoData.FileName, ugoData.UgoName);
 			}
 
 			// Segment half-length is 5 units times the scale. Example: a scale of 2 gives a

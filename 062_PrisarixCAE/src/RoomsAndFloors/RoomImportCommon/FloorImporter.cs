@@ -101,7 +101,7 @@ public class FloorImporter : IFloorImporter
         // The floor starts as a closed unit square at the picked point; the first point is
         // repeated to close it.
         Point3d point = default;
-        if (_cadSelectionManager.SelectUserPoint(ref point,
+        if (_cadSelectionManager.SelectUserPoint(out point,
                 Localization.CaeProjectLocalizationDictionary.УкажитеТочкуВставкиЭтажа.GetLocalizedString()) != ErrCode.Ok)
         {
             return null;

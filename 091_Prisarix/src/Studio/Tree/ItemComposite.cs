@@ -106,6 +106,85 @@ namespace Prisarix.Studio.Tree
 				}
 			}
 		}
+
+		/// <summary>
+		/// Сортирует все дочерние элементы по их <see cref="IComparable"/>; равные сохраняют порядок.
+		/// </summary>
+		public void Sort()
+		{
+			Sort<IItem>();
+		}
+
+		/// <summary>
+		/// Сортирует дочерние элементы типа T между собой (по их <see cref="IComparable"/>, равные
+		/// сохраняют порядок); элементы других типов остаются на своих местах.
+		/// </summary>
+		public void Sort<T>() where T : class
+		{
+			var children = Children;
+			var slots = new List<int>();
+			var items = new List<T>();
+			for (var i = 0; i < children.Count; i++)
+			{
+				if (children[i] is T typed)
+				{
+					slots.Add(i);
+					items.Add(typed);
+				}
+			}
+
+			if (items.Count < 2)
+			{
+				return;
+			}
+
+			var comparer = Comparer<T>.Default;
+			var order = new List<int>(items.Count);
+			for (var i = 0; i < items.Count; i++)
+			{
+				order.Add(i);
+			}
+
+			// List.Sort is not stable: ties are broken by the original position.
+			order.Sort((a, b) =>
+			{
+				var result = comparer.Compare(items[a], items[b]);
+				return result != 0 ? result : a.CompareTo(b);
+			});
+
+			var isSorted = true;
+			for (var i = 0; i < order.Count; i++)
+			{
+				if (order[i] != i)
+				{
+					isSorted = false;
+					break;
+				}
+			}
+
+			if (isSorted)
+			{
+				return;
+			}
+
+			children.BeginUpdate();
+			try
+			{
+				for (var i = slots.Count - 1; i >= 0; i--)
+				{
+					children.RemoveAt(slots[i]);
+				}
+
+				for (var i = 0; i < slots.Count; i++)
+				{
+					children.Insert(slots[i], (IItem)items[order[i]]);
+				}
+			}
+			finally
+			{
+				children.EndUpdate();
+			}
+		}
 		#endregion
 
 		#region IsCategorized

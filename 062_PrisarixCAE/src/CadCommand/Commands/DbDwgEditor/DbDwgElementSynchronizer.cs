@@ -52,7 +52,7 @@ public sealed class DbDwgElementSynchronizer : IDbDwgObjectSynchronizer
         {
             // The values are filled through ref, so they start as default points.
             Point3d position = new Point3d(), axeX = new Point3d(), axeY = new Point3d(), axeZ = new Point3d();
-            dwgElement.GetCoordinateSystem(ref position, ref axeX, ref axeY, ref axeZ);
+            dwgElement.GetCoordinateSystem(out position, out axeX, out axeY, out axeZ);
 
             spaceElement.TransformationAxeX = axeX;
             spaceElement.TransformationAxeY = axeY;

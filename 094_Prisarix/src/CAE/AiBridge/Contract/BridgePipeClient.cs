@@ -37,9 +37,9 @@ public sealed class BridgePipeClient {
     public async Task<BridgeResponse> SendAsync(
         BridgeRequest request, CancellationToken cancellationToken) {
         ThrowIf.Argument.IsNull(request, nameof(request));
-        await using NamedPipeClientStream pipe = new(
+        using NamedPipeClientStream pipe = new(
             ".", _pipeName, PipeDirection.InOut,
-            PipeOptions.Asynchronous | PipeOptions.CurrentUserOnly);
+            PipeOptions.Asynchronous);
         try {
             // A milliseconds value past int's range would overflow the cast; the shared timeouts
             // are seconds.

@@ -5,6 +5,8 @@ using ModelContextProtocol.Protocol;
 using Prisarix.CAE.AiBridge.Contract;
 using ModelContextProtocol.Server;
 using Prisarix.Common.Guard;
+using System.Linq;
+using System;
 
 namespace Prisarix.CAE.Mcp.Relay;
 public static class RelayServices {
@@ -52,8 +54,8 @@ public static class RelayServices {
             .AddMcpServer(options => options.ServerInstructions = product.Instructions)
             .WithToolsFromAssembly(product.Tools)
             .WithPromptsFromAssembly(product.Tools)
-            .WithRequestFilters(filters => filters.AddListToolsFilter((next) => async (context, cancellationToken) =>
-                Allowed(await next(context, cancellationToken), product)));
+            .AddListToolsFilter((next) => async (context, cancellationToken) =>
+                Allowed(await next(context, cancellationToken), product));
     }
 
     static ListToolsResult Allowed(ListToolsResult listed, RelayProduct product) {

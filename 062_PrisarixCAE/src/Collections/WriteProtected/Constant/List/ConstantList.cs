@@ -36,6 +36,11 @@ namespace Prisarix.Collections.WriteProtected.Constant.List
         public bool IsValid => !_items.IsDefault;
 
         /// <summary>
+        /// Whether the list holds an initialized array with at least one item.
+        /// </summary>
+        public bool IsValidAndNotEmpty => !_items.IsDefaultOrEmpty;
+
+        /// <summary>
         /// Gives the items as an immutable array.
         /// </summary>
         public ImmutableArray<T> AsImmutableArray() => _items;

@@ -6,6 +6,7 @@ using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Utils;
 using System.IO;
 using System.Windows.Forms;
+using DialogResult = System.Windows.Forms.DialogResult;
 
 namespace Prisarix.CAE.Project.DwgDocument.AddNewPlan.View;
 
