@@ -1,5 +1,6 @@
 using System;
 using Eldeza.ModelsRepository.Connection;
+using Eldeza.ModelsRepository.DataProvider.TransactionDescriptions;
 
 namespace Eldeza.ModelsRepository;
 
@@ -14,4 +15,10 @@ public interface IConcurrentRepository : IDisposable
     /// hides from users are read too.
     /// </summary>
     IRepositoryReadConnection ReadConnection(bool includeHidden = false);
+
+    /// <summary>
+    /// Runs <paramref name="transaction"/> with the write access and commits what it wrote; when it
+    /// throws, nothing it wrote is kept and false is returned.
+    /// </summary>
+    bool TryExecuteTransaction(Action<RepositoryWriteAccess> transaction, TransactionInfo info);
 }

@@ -16,10 +16,10 @@ namespace Prisarix.CAE.http
 
 		private HttpClient CreateHttpClient()
 		{
-			var handler = new SocketsHttpHandler
+			// net48 has no SocketsHttpHandler (nor its connection lifetime and connect timeout);
+			// HttpClientHandler keeps the limit of connections per server.
+			var handler = new HttpClientHandler
 			{
-				PooledConnectionLifetime = TimeSpan.FromMinutes(2),
-				ConnectTimeout = TimeSpan.FromSeconds(10),
 				MaxConnectionsPerServer = 20,
 			};
 

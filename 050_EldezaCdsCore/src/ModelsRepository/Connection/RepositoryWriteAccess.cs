@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Eldeza.ModelsRepository.DataProvider;
+using Eldeza.ModelsRepository.Families;
 using Eldeza.ModelsRepository.Products;
 using Prisarix.Common.ValueObjects.Common;
 
@@ -25,4 +26,7 @@ public abstract class RepositoryWriteAccess
 
     /// <summary> Creates a product that repeats <paramref name="repeatedProduct"/> along <paramref name="length"/>. </summary>
     public abstract IProduct NewRepeater(IProduct repeatedProduct, Length length);
+
+    /// <summary> Creates an empty custom family description named <paramref name="name"/>. </summary>
+    public abstract ICustomFamilyDescription NewCustomFamilyDescription(string name, CustomOptionType optionType);
 }

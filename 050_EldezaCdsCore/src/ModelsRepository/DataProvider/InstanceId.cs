@@ -21,6 +21,12 @@ public sealed class InstanceId : IEquatable<InstanceId>
     /// <summary> True for <see cref="Empty"/>. </summary>
     public bool IsEmpty => Value == Guid.Empty;
 
+    /// <summary> The same object as a repository object id. </summary>
+    public RepositoryObjectId RepositoryObjectId => new(Value);
+
+    /// <summary> The same object as a data object id. </summary>
+    public DataObjectId DataObjectId => new(Value);
+
     public bool Equals(InstanceId? other) => other is not null && Value.Equals(other.Value);
 
     public override bool Equals(object? obj) => Equals(obj as InstanceId);

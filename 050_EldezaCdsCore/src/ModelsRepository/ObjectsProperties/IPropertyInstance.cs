@@ -13,6 +13,15 @@ public interface IPropertyInstance
 
     /// <summary> The type of the property's values. </summary>
     Type ValueType { get; }
+
+    /// <summary> True when an instance may unlock the product's value of this property to set its own. </summary>
+    bool IsUnlockEditable { get; }
+
+    /// <summary> True when the value is unlocked. </summary>
+    bool IsUnlocked { get; }
+
+    /// <summary> Unlocks (or locks again) the value. </summary>
+    void SetUnlock(bool unlocked);
 }
 
 /// <summary>

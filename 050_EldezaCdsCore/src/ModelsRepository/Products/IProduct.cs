@@ -30,4 +30,10 @@ public interface IProduct : IProductInstanceComposition
 
     /// <summary> Detaches <paramref name="family"/>; false when it cannot be detached. </summary>
     bool TryRemoveFamily(ProductFamily family);
+
+    /// <summary> Places a new instance of <paramref name="product"/> inside this product. </summary>
+    IProductInstance NewProductInstance(IProduct product);
+
+    /// <summary> Removes the nested instance <paramref name="instanceId"/> from this product. </summary>
+    void RemoveProductInstance(DataObjectId instanceId);
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Eldeza.ModelsRepository.Families;
+using Eldeza.ModelsRepository.PredefinedFamilies;
 
 namespace Eldeza.ModelsRepository.Products;
 
@@ -10,4 +11,16 @@ public interface IProductInstanceComposition
 {
     /// <summary> The families attached to the object. </summary>
     IEnumerable<IFamily> Families { get; }
+
+    /// <summary>
+    /// The predefined family of the facade <typeparamref name="T"/>; when the object has none, one is
+    /// attached for the time of the transaction.
+    /// </summary>
+    PredefinedFamily<T> GetOrAttachTransientFamily<T>()
+        where T : class;
+
+    /// <summary> The predefined family of the facade <typeparamref name="T"/>. </summary>
+    /// <exception cref="System.InvalidOperationException">The object has no such family.</exception>
+    PredefinedFamily<T> GetPredefinedFamilyOrThrow<T>()
+        where T : class;
 }

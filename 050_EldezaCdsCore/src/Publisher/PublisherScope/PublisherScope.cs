@@ -18,7 +18,7 @@ namespace Eldeza.Cds.Core.Publisher.PublisherScope;
 public sealed class PublisherScope : ComponentsScope
 {
     internal PublisherScope(IResultOutput resultOutput, IConcurrentRepository repository)
-        : base(parentScope: default)
+        : base(baseScope: default)
     {
         Guard.ThrowIf.Argument.IsNull(repository, nameof(repository));
         Guard.ThrowIf.Argument.IsNull(resultOutput, nameof(resultOutput));
