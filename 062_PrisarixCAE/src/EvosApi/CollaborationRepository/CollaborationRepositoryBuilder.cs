@@ -24,6 +24,14 @@ public sealed partial class CollaborationRepositoryBuilder
     /// </summary>
     public ICollaborationRepository Build()
     {
-        return new HttpCollaborationRepository(new CollaborationServerClient(), _logger);
+        var repository = new HttpCollaborationRepository(new CollaborationServerClient(), _logger);
+        Configure(repository);
+        return repository;
     }
+
+    /// <summary>
+    /// Gives <paramref name="repository"/> what the builder's extensions set; a build without them
+    /// leaves the call out.
+    /// </summary>
+    partial void Configure(HttpCollaborationRepository repository);
 }

@@ -14,7 +14,7 @@ namespace Evos.Api.CollaborationRepository;
 /// writes the branch's model on the collaboration server and turns every failure into an error
 /// result.
 /// </summary>
-internal sealed class HttpCollaborationRepository : ICollaborationRepository
+internal sealed partial class HttpCollaborationRepository : ICollaborationRepository
 {
     private readonly CollaborationServerClient _server;
     private readonly ICollaborationLogger _logger;
@@ -81,12 +81,20 @@ internal sealed class HttpCollaborationRepository : ICollaborationRepository
             }
 
             var changeCount = ExchangeModelChanges.Count(head?.Model, modelNode);
+            ProcessUncommittedChanges(head?.Model, modelNode, log);
             var revision = _server.PutModel(location, modelNode);
             log.Report($"Модель опубликована в {location}, ревизия {revision}, изменений: {changeCount}.", OutputLevel.Information);
             _logger.Log(CollaborationLogLevel.Information, "Published revision {Revision} with {ChangeCount} changes to {Location}", revision, changeCount, location.ToString());
             return new PublishResult { State = PublishState.Published, ChangeCount = changeCount };
         });
     }
+
+    /// <summary>
+    /// Hands the change from <paramref name="headModel"/> (null when the branch has none) to
+    /// <paramref name="model"/> to the processors of uncommitted changes, which write to
+    /// <paramref name="log"/>; a build without them leaves the call out.
+    /// </summary>
+    partial void ProcessUncommittedChanges(JsonNode headModel, JsonNode model, List<OperationOutputEntry> log);
 
     /// <summary>
     /// Reads the stream to its end and checks that it is an exchange model before anything is sent.
