@@ -17,5 +17,15 @@ namespace Prisarix.Common.Extensions
         {
             return argument ?? throw new ArgumentNullException(parameterName);
         }
+
+        /// <summary>
+        /// Throws when a variable (a value the code got, not an argument) is null.
+        /// </summary>
+        /// <returns>The variable's value.</returns>
+        /// <exception cref="InvalidOperationException">The variable is null.</exception>
+        public static T VerifyVariableIsNotNull<T>(this T variable, string variableName)
+        {
+            return Prisarix.Guard.ThrowIf.Variable.IsNull(variable, variableName);
+        }
     }
 }

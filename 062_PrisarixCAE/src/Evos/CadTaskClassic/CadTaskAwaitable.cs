@@ -132,24 +132,24 @@ public readonly struct CadTaskAwaitable<T> : ICriticalNotifyCompletion, ICancell
 /// </summary>
 internal static class CadTaskAwaitableFactory
 {
-    public static CadTaskAwaitable Create(ConfiguredTaskAwaitable.ConfiguredTaskAwaiter awaiter, CancellationTokenSource? tokenSource = null)
+    public static CadTaskAwaitable Create(this ConfiguredTaskAwaitable.ConfiguredTaskAwaiter awaiter, CancellationTokenSource? tokenSource = null)
     {
         // The awaiter is captured by the lambda, so IsCompleted reads the state of the wrapped
         // task each time it is asked.
         return new(awaiter.OnCompleted, awaiter.UnsafeOnCompleted, () => awaiter.IsCompleted, awaiter.GetResult, tokenSource);
     }
 
-    public static CadTaskAwaitable<T> Create<T>(ConfiguredTaskAwaitable<T>.ConfiguredTaskAwaiter awaiter, CancellationTokenSource? tokenSource = null)
+    public static CadTaskAwaitable<T> Create<T>(this ConfiguredTaskAwaitable<T>.ConfiguredTaskAwaiter awaiter, CancellationTokenSource? tokenSource = null)
     {
         return new(awaiter.OnCompleted, awaiter.UnsafeOnCompleted, () => awaiter.IsCompleted, awaiter.GetResult, tokenSource);
     }
 
-    public static CadTaskAwaitable Create(ConfiguredValueTaskAwaitable.ConfiguredValueTaskAwaiter awaiter, CancellationTokenSource? tokenSource = null)
+    public static CadTaskAwaitable Create(this ConfiguredValueTaskAwaitable.ConfiguredValueTaskAwaiter awaiter, CancellationTokenSource? tokenSource = null)
     {
         return new(awaiter.OnCompleted, awaiter.UnsafeOnCompleted, () => awaiter.IsCompleted, awaiter.GetResult, tokenSource);
     }
 
-    public static CadTaskAwaitable<T> Create<T>(ConfiguredValueTaskAwaitable<T>.ConfiguredValueTaskAwaiter awaiter, CancellationTokenSource? tokenSource = null)
+    public static CadTaskAwaitable<T> Create<T>(this ConfiguredValueTaskAwaitable<T>.ConfiguredValueTaskAwaiter awaiter, CancellationTokenSource? tokenSource = null)
     {
         return new(awaiter.OnCompleted, awaiter.UnsafeOnCompleted, () => awaiter.IsCompleted, awaiter.GetResult, tokenSource);
     }

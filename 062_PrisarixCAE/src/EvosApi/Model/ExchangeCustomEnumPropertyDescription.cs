@@ -26,6 +26,12 @@ public sealed class ExchangeCustomEnumPropertyDescription : IExchangeCustomEnumP
     }
 
     /// <inheritdoc/>
+    /// <summary>
+    /// The category the property is shown under: the exchange families do not group their
+    /// properties, so there is none.
+    /// </summary>
+    public string? CategoryName => null;
+
     public string Name { get; }
 
     /// <inheritdoc/>

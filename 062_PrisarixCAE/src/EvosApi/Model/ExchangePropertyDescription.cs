@@ -23,6 +23,12 @@ public sealed class ExchangePropertyDescription<T> : IExchangePropertyDescriptio
     }
 
     /// <inheritdoc/>
+    /// <summary>
+    /// The category the property is shown under: the exchange families do not group their
+    /// properties, so there is none.
+    /// </summary>
+    public string? CategoryName => null;
+
     public string Name { get; }
 
     /// <inheritdoc/>

@@ -11,6 +11,11 @@ public interface IExchangePropertyDescription
     /// <summary>
     /// The name of the property.
     /// </summary>
+    /// <summary>
+    /// The category the property is shown under, or null when it has none.
+    /// </summary>
+    string? CategoryName { get; }
+
     string Name { get; }
 
     /// <summary>

@@ -10,6 +10,7 @@ using Prisarix.Common.InternationalSystemOfUnits.Access;
 using Prisarix.Common.ValueObjects.Common;
 using Prisarix.Graphic.EntityGraphics;
 using Prisarix.Platform.Localization;
+using LinearCrossSection = Prisarix.CAE.Db.Evos.Models.CrossSectionShape;
 
 namespace Prisarix.CAE.Db.Evos.Services.DbObjectExporters;
 

@@ -79,7 +79,7 @@ namespace Prisarix.CAE.Evos.Services.ProductInstancePublishers
             // Every segment of one object shares the same AcId, so the export cache counter gives
             // each segment its own ID.
             var objectId = ModelObjectIdGenerator.GenerateIdBasedOnExportCache(acadObject.AcId, this, context);
-            instance.KeyProperties.SetValue(global::Evos.Api.Model.Graphic.GraphicFamilies.ModelObjectId.ObjectId, objectId);
+            instance.KeyProperties.SetValue(global::Evos.Api.Model.PredefinedFamilies.GraphicFamilies.ModelObjectId.ObjectId, objectId);
             var transform = GetCanalTransformation(startPoint, endPoint, exportableObject.BuildingModelObject);
             AttachInstanceToFloor(context, instance, exportableObject, transform);
             instance.Properties.SetValue(global::Evos.Api.Model.PredefinedFamilies.EvosFamilies.Axis.InterpolationPoints, exportableSegmentPoints);

@@ -2,6 +2,7 @@ using Prisarix.CAE.Db.Evos.Models;
 using Prisarix.CAE.Db.DbDevice.Opening;
 using Evos.Api.Model;
 using Evos.Api.Model.Graphic;
+using Evos.Api.Model.PredefinedFamilies;
 
 namespace Prisarix.CAE.Db.Evos.EvosPropertySetters.Catalog.Dimensions;
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Evos.Api.Model;
 using Evos.Api.Model.Output;
 using Evos.Api.Model.Validation;
