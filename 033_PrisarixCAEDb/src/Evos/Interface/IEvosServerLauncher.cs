@@ -8,5 +8,5 @@ public interface IEvosServerLauncher
     /// <summary>
     /// Runs asynchronously. The cancellation token lets the caller stop waiting.
     /// </summary>
-    Task EnsureServerStarted(CancellationToken cancellationToken);
+    Task EnsureServerStarted(CancellationToken cancellationToken = default);
 }
