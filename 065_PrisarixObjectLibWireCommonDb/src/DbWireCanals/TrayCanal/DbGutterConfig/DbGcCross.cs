@@ -91,7 +91,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
 				// icon.
 				return new List<Enum>
 				{
-					IsEnabled ? DbGutterConfig.Images.Cross : DbGutterConfig.Images.CrossDisabled
+					IsEnabled ? WireCommon.Db.Images.Cross : WireCommon.Db.Images.CrossNone
 				};
 			}
 		}

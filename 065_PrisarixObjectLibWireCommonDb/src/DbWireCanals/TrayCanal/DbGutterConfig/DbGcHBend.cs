@@ -54,9 +54,9 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
         public string BendCoverSeria { get; set; }
 
         /// <summary>
-        /// Enabled entries show Forward_16 and disabled ones Forward_17.
+        /// Enabled entries show the bend icon and disabled ones its empty variant.
         /// </summary>
-        public override IEnumerable<System.Enum> Images => new List<System.Enum> { IsEnabled ? Images.Forward_16 : Images.Forward_17 };
+        public override IEnumerable<System.Enum> Images => new List<System.Enum> { IsEnabled ? WireCommon.Db.Images.AnglePlain : WireCommon.Db.Images.AnglePlainNone };
 
         /// <summary>
         /// A fitting must be BEND and match the bend type of the entry being edited.

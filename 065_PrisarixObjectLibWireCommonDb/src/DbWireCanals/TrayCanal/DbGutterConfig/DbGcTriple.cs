@@ -56,10 +56,10 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
         public string TripleCoverSeria { get; set; }
 
         /// <summary>
-        /// Enabled entries show Forward_20 and disabled ones Forward_21. A new list is built on
+        /// Enabled entries show the tee icon and disabled ones its empty variant. A new list is built on
         /// each read.
         /// </summary>
-        public override IEnumerable<System.Enum> Images => new List<System.Enum> { IsEnabled ? Images.Forward_20 : Images.Forward_21 };
+        public override IEnumerable<System.Enum> Images => new List<System.Enum> { IsEnabled ? WireCommon.Db.Images.Triple : WireCommon.Db.Images.TripleNone };
 
         /// <summary>
         /// Limits the tray series picker to TRIPLE fittings. currentObject is never looked at, so

@@ -64,9 +64,9 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
         public string BendOuterCoverSeria { get; set; }
 
         /// <summary>
-        /// Enabled entries show Forward_16 and disabled ones Forward_17.
+        /// Enabled entries show the bend icon and disabled ones its empty variant.
         /// </summary>
-        public override IEnumerable<System.Enum> Images => new List<System.Enum> { IsEnabled ? Images.Forward_16 : Images.Forward_17 };
+        public override IEnumerable<System.Enum> Images => new List<System.Enum> { IsEnabled ? WireCommon.Db.Images.AngleOutSide : WireCommon.Db.Images.AngleOutSideNone };
 
         /// <summary>
         /// Unlike the inner bend, this tray series list depends on the edited entry. A fitting must
