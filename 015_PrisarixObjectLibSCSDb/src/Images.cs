@@ -4,7 +4,7 @@ namespace Prisarix.ObjectLib.SCS.Db;
 public enum Images
 {
    /// <summary>
-   /// Every member has an explicit number from 0 to 20; keep the numbers unique when adding
+   /// Every member has an explicit number from 0 to 26; keep the numbers unique when adding
    /// members.
    /// </summary>
    db = 0,
@@ -78,4 +78,20 @@ public enum Images
    /// люк
    /// </summary>
    hatch = 20,
+
+   /// <summary>
+   /// Phone profile and cabin, and the states of a panel port's connection box (attached,
+   /// unattached, unused, counted in the calculation).
+   /// </summary>
+   PhoneProfile = 21,
+
+   PhoneCabin = 22,
+
+   AttachedConnectionBox = 23,
+
+   UnattachedConnectionBox = 24,
+
+   UnusedConnectionBoxImage = 25,
+
+   IncludedInTheCalculationImage = 26,
 }

@@ -58,7 +58,7 @@ namespace Prisarix.SCS
         /// </summary>
         protected override string GetTooltipString() => string.Format(ObjectLibScsLocalizationDictionary.ScsHatchFormat.GetLocalizedString(), Db.DbName);
 
-        public override System.Enum Image => Prisarix.ObjectLib.SCS.Db.Images.Hatch;
+        public override System.Enum Image => Prisarix.ObjectLib.SCS.Db.Images.hatch;
 
         public override System.Type PersonalUtilityType => typeof(ScsHatchUtilitySet);
 

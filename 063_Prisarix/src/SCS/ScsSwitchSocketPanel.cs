@@ -118,7 +118,7 @@ namespace Prisarix.SCS {
 			}
 
 		public override Enum Image {
-			get { return ObjectLib.SCS.Db.Images.WireScsSwitchSocketPanel; }
+			get { return ObjectLib.SCS.Db.Images.SocketPanel; }
 			}
 
 		/// <summary>

@@ -268,7 +268,7 @@ public sealed class ScsWorkPlace : ScsVerticalCableObject, IRoomSlave, IPortSlav
         return tip;
     }
 
-    public override Enum Image => Prisarix.ObjectLib.SCS.Db.Images.ScsWorkPlace;
+    public override Enum Image => Prisarix.ObjectLib.SCS.Db.Images.WorkPlace;
 
     string IPortSlave.SlaveName => MarkName;
 
