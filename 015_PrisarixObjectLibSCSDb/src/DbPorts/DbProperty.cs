@@ -16,12 +16,22 @@ namespace Prisarix.ObjectLib.SCS.Db.DbPorts
         SCS = 0,
         LAN = 1,
         PHONE = 2,
+
+        // Members the callers name beyond the ones above.
+        DistributedCrossWp = 3,
+        LAN_ONLY = 4,
+        PHONE_ONLY = 5,
+        Scs = SCS,
     }
     [EnumAttribute(new object[] { ScsPortUsingEnum.USE_LAN, УчитыватьВЛВС, ScsPortUsingEnum.USE_PHONE, УчитыватьВТелефонии })]
     public enum ScsPortUsingEnum
     {
         USE_LAN = 0,
-        USE_PHONE = 1
+        USE_PHONE = 1,
+
+        // Members the callers name beyond the ones above.
+        LAN = USE_LAN,
+        Satelliteurk = 3,
     }
 
 }

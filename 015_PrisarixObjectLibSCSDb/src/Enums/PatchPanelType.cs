@@ -11,6 +11,10 @@ namespace Prisarix.ObjectLib.SCS.Db.Enums
     public enum PatchPanelType
     {
         PreAssembled = 0,
-        Assembled = 1
+        Assembled = 1,
+
+        // Members the callers name beyond the ones above.
+        PreAssemble = PreAssembled,
+        Separate = 3,
     }
 }

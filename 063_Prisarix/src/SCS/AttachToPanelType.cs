@@ -17,6 +17,9 @@ namespace Prisarix.SCS
         /// <summary>
         /// Подключение к выбранным панелям
         /// </summary>
-        ATTACH_SELECTABLE
+        ATTACH_SELECTABLE,
+
+        // Members the callers name beyond the ones above.
+        ToOrNew,
     }
 }

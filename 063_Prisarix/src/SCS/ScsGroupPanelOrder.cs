@@ -22,6 +22,12 @@ namespace Prisarix.SCS
         /// <summary>
         /// Последняя в группе, но если в группе операторские панели, то последняя из них
         /// </summary>
-        END
+        END,
+
+        // Members the callers name beyond the ones above.
+        Bottom2Up,
+        LetterNumber,
+        NumberLetter,
+        NumberTLetter,
     }
 }

@@ -11,7 +11,15 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
 	/// Also starts at 1, so 0 is not a named CordTypeEnum.
 	/// </summary>
 	[Enum(new object[] { CordTypeEnum.CUPRUM, WireCommonLocalizationDictionary.Медный, CordTypeEnum.OPTIC, WireCommonLocalizationDictionary.Оптический })]
-	public enum CordTypeEnum { CUPRUM = 1, OPTIC = 2 };
+	public enum CordTypeEnum { CUPRUM = 1, OPTIC = 2,
+		// Members the callers name beyond the ones above.
+		COMMON = 3,
+		Copper = CUPRUM,
+		Exterior = 5,
+		Interior = 6,
+		Optical = OPTIC,
+		UTP_CABLE = 8,
+		Utp = 9 };
 
 	/// <summary>
 	/// Explicit values 0 to 3. DbWireCategory.OPTIC is a different type from CordTypeEnum.OPTIC and

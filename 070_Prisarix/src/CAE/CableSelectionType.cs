@@ -11,6 +11,10 @@ namespace Prisarix.CAE
 	public enum CableSelectionType
 	{
 		AUTO,
-		MANUAL
+		MANUAL,
+
+		// Members the callers name beyond the ones above.
+		COMMON,
+		USER,
 	}
 }

@@ -13,5 +13,8 @@ public enum AltitudeType
     [EnumValue(WireCommonLocalizationDictionary.Clearance)]
     CLEARANCE,
     [EnumValue(WireCommonLocalizationDictionary.LevelsClearance)]
-    LEVELS_CLEARANCE
+    LEVELS_CLEARANCE,
+
+    // Members the callers name beyond the ones above.
+    LEVEL,
 }

@@ -14,5 +14,8 @@ namespace Prisarix.SCS;
 public enum CableMeasureUnit
 {
     METRE,
-    COIL
+    COIL,
+
+    // Members the callers name beyond the ones above.
+    Meter = METRE,
 }

@@ -22,5 +22,8 @@ public enum CableTypeEnum
     /// A cable of the automation application's cable lines, laid on the trace segments as a whole
     /// cable rather than by its purpose.
     /// </summary>
-    Cable
+    Cable,
+
+    // Members the callers name beyond the ones above.
+    Internal,
 }

@@ -16,5 +16,8 @@ public enum CanalMeasureUnit
 {
     METRE,
     PIECE,
-    BOX
+    BOX,
+
+    // Members the callers name beyond the ones above.
+    Position,
 }

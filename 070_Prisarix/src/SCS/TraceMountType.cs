@@ -23,7 +23,13 @@ namespace Prisarix.SCS
         [EnumValue( WireCommonLocalizationDictionary.TrancerMountSchemaOnCeiling)]
         Сeiling = 2,
         [EnumValue( WireCommonLocalizationDictionary.TrancerMountSchemaOnFloor)]
-        Floor = 3
+        Floor = 3,
+
+        // Members the callers name beyond the ones above.
+        EmbeddedIn = 4,
+        Hanging = 5,
+        Pillar = 6,
+        UnderConstruction = 7,
     }
 
 

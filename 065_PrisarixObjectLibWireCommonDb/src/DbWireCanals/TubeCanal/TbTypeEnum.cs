@@ -12,5 +12,8 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal
     /// Explicit values 0 to 3 keep each kind's number fixed whatever the order of the members.
     /// </summary>
     [Enum(new object[] { TbTypeEnum.Rigid, WireCommonLocalizationDictionary.Жесткая, TbTypeEnum.Flexible, WireCommonLocalizationDictionary.Гибкая, TbTypeEnum.Web, WireCommonLocalizationDictionary.Сетчатая, TbTypeEnum.Naked, WireCommonLocalizationDictionary.ОткрытаяПрокладка })]
-    public enum TbTypeEnum { Rigid = 0, Flexible = 1, Web = 2, Naked = 3 };
+    public enum TbTypeEnum { Rigid = 0, Flexible = 1, Web = 2, Naked = 3,
+        // Members the callers name beyond the ones above.
+        NAKED = Naked,
+        independent = 5 };
 }

@@ -15,5 +15,13 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires.FireProofLines
 						FireProofCableMode.Combine,
 						WireCommonLocalizationDictionary.КомбинированноеОКЛ})]
 	
-	public enum FireProofCableMode {NoFireProof,FireProof,Combine}
+	public enum FireProofCableMode {NoFireProof,FireProof,Combine,
+	
+		// Members the callers name beyond the ones above.
+		FIRE_PROOF_SYSTEM,
+		FireProofMode = FireProof,
+		NONE = NoFireProof,
+		NonFireProofMode = NoFireProof,
+		None = NoFireProof,
+		NotFireProof = NoFireProof}
 }

@@ -19,6 +19,12 @@ namespace Prisarix.ObjectLib.SCS.Enums
         /// <summary>
         /// Размещение прямоугольниками.
         /// </summary>
-        Wp_Floor_Alg = 2
+        Wp_Floor_Alg = 2,
+
+        // Members the callers name beyond the ones above.
+        ByCoordinatesAndView = 3,
+        ByFloors = Wp_Floor_Alg,
+        NewTraceWiring = 5,
+        Old = 6,
     }
 }

@@ -14,5 +14,13 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbJointUnits
         INSIDE = 0,
         OUTSIDE = 1,
         PLAIN = 2,
+
+        // Members the callers name beyond the ones above.
+        Flat = PLAIN,
+        Inside = INSIDE,
+        Left = 5,
+        Outside = OUTSIDE,
+        Straight = 7,
+        Vertical = 8,
     }
 }

@@ -11,5 +11,9 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbBoltingUnits
         /// </summary>
         AUTO = 0,
         MANUAL = 1,
+
+        // Members the callers name beyond the ones above.
+        ExtraGutter = 2,
+        MainGutter = 3,
     }
 }

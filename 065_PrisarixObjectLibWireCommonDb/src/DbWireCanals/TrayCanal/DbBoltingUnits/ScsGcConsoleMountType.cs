@@ -19,5 +19,9 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbBoltingUnits
         /// </summary>
         CELL = 3,
         L_WALL = 4,
+
+        // Members the callers name beyond the ones above.
+        FLOOR = 5,
+        T_EDGE = 6,
     }
 }

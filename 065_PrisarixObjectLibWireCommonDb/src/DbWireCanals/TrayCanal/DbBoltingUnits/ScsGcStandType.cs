@@ -11,6 +11,9 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbBoltingUnits
         /// ONE_SIDE is 0, so an unset stand reads as one-sided.
         /// </summary>
         ONE_SIDE = 0,
-        TWO_SIDE = 1
+        TWO_SIDE = 1,
+
+        // Members the callers name beyond the ones above.
+        Left = 2,
     }
 }

@@ -12,5 +12,9 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
         /// SEGMENT takes the implicit value 1, after METER at 0.
         /// </summary>
         SEGMENT,
+
+        // Members the callers name beyond the ones above.
+        Meter = METER,
+        SegLength = SEGMENT,
     }
 }

@@ -15,5 +15,8 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbOldTables
 	/// </summary>
 	[Enum(new object[]{ScsCanalSupplementEnum.COVER,WireCommonLocalizationDictionary.Cover
 	 ,ScsCanalSupplementEnum.PARTITION,WireCommonLocalizationDictionary.Partition})]
-	public enum ScsCanalSupplementEnum{COVER=0,PARTITION=1}
+	public enum ScsCanalSupplementEnum{COVER=0,PARTITION=1,
+		// Members the callers name beyond the ones above.
+		CABLE_STOP = 2,
+		NONE = 3 }
 }

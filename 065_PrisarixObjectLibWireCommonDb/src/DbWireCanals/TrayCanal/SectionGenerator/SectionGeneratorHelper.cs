@@ -17,7 +17,16 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.SectionGenerat
     /// Has no Enum attribute, so no display text is paired with it. Values are implicit, 0 to 5 in
     /// the listed order.
     /// </summary>
-    public enum DimensionType { STAND, PLAIN_BOTTOM, LEVEL, ELEVATION_DIMENSIONS, VERICAL_LEVELS, HORIZONTAL_DIMENSION };
+    public enum DimensionType { STAND, PLAIN_BOTTOM, LEVEL, ELEVATION_DIMENSIONS, VERICAL_LEVELS, HORIZONTAL_DIMENSION,
+        // Members the callers name beyond the ones above.
+        DrawHorizontalScale,
+        DrawVertucal,
+        Height,
+        LevelHeight,
+        PLAIN_LEVEL,
+        PlaintBottomHeight,
+        StandHeight,
+        VERICAL_ELEVATION };
 
     /// <summary>
     /// Draws a cross-section either as an image, for a support configuration or a mount system, or

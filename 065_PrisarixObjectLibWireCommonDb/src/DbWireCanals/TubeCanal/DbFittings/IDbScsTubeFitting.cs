@@ -23,5 +23,10 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbFittings
 	/// Set FittingType explicitly.
 	/// </summary>
 	[Enum(new object[]{ScsTubeFittingTypeEnum.ANGLE,WireCommonLocalizationDictionary.Угол,ScsTubeFittingTypeEnum.TRIPLE,WireCommonLocalizationDictionary.Т_переход,ScsTubeFittingTypeEnum.CROSS,WireCommonLocalizationDictionary.X_переход,ScsTubeFittingTypeEnum.OTHER,CaeModelLocalizationDictionary.Other})]
-	  public enum ScsTubeFittingTypeEnum{ANGLE=1,TRIPLE=2,CROSS=3, OTHER=4};
+	  public enum ScsTubeFittingTypeEnum{ANGLE=1,TRIPLE=2,CROSS=3, OTHER=4,
+		// Members the callers name beyond the ones above.
+		Angular = ANGLE,
+		Straight = 6,
+		UNDEFINED = 7,
+		WithConnectorCover = 8 };
 }

@@ -15,5 +15,10 @@ public enum TraceRoutingMethodEnum
 {
     // Precise is value 0 and therefore the default.
     Precise,
-    Estimation
+    Estimation,
+
+    // Members the callers name beyond the ones above.
+    ByOrderingPoint,
+    FewPaths,
+    Geometric,
 }

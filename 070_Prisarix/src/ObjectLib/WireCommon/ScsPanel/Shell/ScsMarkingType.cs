@@ -15,5 +15,8 @@ public enum ScsMarkingType
 {
     // UpDown is value 0 and therefore the default.
     UpDown,
-    DownUp
+    DownUp,
+
+    // Members the callers name beyond the ones above.
+    IEC60297,
 }
