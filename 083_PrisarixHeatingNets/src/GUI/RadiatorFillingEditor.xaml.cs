@@ -6,6 +6,9 @@ using System.Windows.Media;
 using Prisarix.Heating.Nets.Module.Ifaces;
 using Prisarix.Heating.Nets.Radiators;
 using Prisarix.Heating.DbObjects;
+using Prisarix.Platform.FormExtension;
+using Prisarix.Reflection;
+using Prisarix.Studio.WPF.PropertyGrid;
 
 namespace Prisarix.Heating.Nets.GUI;
 

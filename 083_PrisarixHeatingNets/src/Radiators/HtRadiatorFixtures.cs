@@ -36,6 +36,7 @@ using Prisarix.Piping.Common.Module;
 using Prisarix.Piping.Common.Module.BuildingModel.ModelObjects;
 using Prisarix.Studio;
 using Prisarix.Acad.Localization;
+using Prisarix.WS;
 
 [HtDeviceNode]
 [EBimTitleNameAttribute]
@@ -62,10 +63,10 @@ public sealed class HtRadiatorFixtures : AcadData, IStructureCompose, IDbSpecifi
     {
         DbId = -1;
         AutoSelect = true;
-        _fixtureUgoSettingsService = Utils.CwPlatform.ResolveNotNull<IFixtureUgoSettingsService>();
-        _fixtureViewGenerator = Utils.CwPlatform.ResolveNotNull<FixtureViewGenerator>();
-        _ugoComponent = Utils.CwPlatform.ResolveNotNull<IUgoBaseComponent>();
-        _ugoTypes = Utils.CwPlatform.ResolveNotNull<IUgoTypes>();
+        _fixtureUgoSettingsService = CwPlatform.ResolveNotNull<IFixtureUgoSettingsService>();
+        _fixtureViewGenerator = CwPlatform.ResolveNotNull<FixtureViewGenerator>();
+        _ugoComponent = CwPlatform.ResolveNotNull<IUgoBaseComponent>();
+        _ugoTypes = CwPlatform.ResolveNotNull<IUgoTypes>();
     }
 
     public override string TitleName => ToString();
