@@ -109,6 +109,11 @@ namespace Prisarix.Extensions
         public static double ToDegrees(this double radians) => radians * 180.0 / Math.PI;
 
         /// <summary>
+        /// The sign of the value: -1 below zero, 0 at zero and 1 above it (the sign of an angle picks the turn's direction).
+        /// </summary>
+        public static int Sign(this double value) => Math.Sign(value);
+
+        /// <summary>
         /// The value rounded to <paramref name="digits"/> fractional digits, halves away from zero (2.345 to 2 digits gives 2.35).
         /// </summary>
         public static double Round(this double value, int digits) => Math.Round(value, digits, MidpointRounding.AwayFromZero);

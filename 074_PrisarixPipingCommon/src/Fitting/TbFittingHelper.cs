@@ -28,7 +28,7 @@ namespace Prisarix.Piping.Common.Fitting
         /// <summary>
         /// Вернет имя по его энуму.
         /// </summary>
-        public static string GetTypeNameByEnum(TbFittingType key)
+        public static string GetTypeNameByEnum(this TbFittingType key)
         {
             string value;
             if (Types.TryGetValue(key, out value))
@@ -36,7 +36,7 @@ namespace Prisarix.Piping.Common.Fitting
             return CAE.Localization.CaeProjectLocalizationDictionary.НеизвестныйТип.GetLocalizedString();
         }
 
-        public static TbFittingType GetEnumByTypeName(string name)
+        public static TbFittingType GetEnumByTypeName(this string name)
         {
             // An unknown name falls back to None; duplicate names resolve to the first entry in
             // enum order.
@@ -47,7 +47,7 @@ namespace Prisarix.Piping.Common.Fitting
             return TbFittingType.None;
         }
 
-        public static Type GetDbTypeByEnum(TbFittingType fittingType)
+        public static Type GetDbTypeByEnum(this TbFittingType fittingType)
         {
             switch (fittingType)
             {
@@ -107,7 +107,7 @@ namespace Prisarix.Piping.Common.Fitting
             return LocalizationManager.Localize(((ItemAttribute)(DataTypeAttribute)attributes[0]).Text);
         }
 
-        public static TbFittingType GetFittingEnumByJointEnum(PipeJointType jointType)
+        public static TbFittingType GetFittingEnumByJointEnum(this PipeJointType jointType)
         {
             // Plug and muff joints give None here, unlike the element helper, which maps them to
             // its own types.

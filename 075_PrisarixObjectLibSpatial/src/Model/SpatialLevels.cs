@@ -107,7 +107,7 @@ public sealed class SpatialLevels {
 	}
 
 	/// <summary>Add a storey at `elevation` to `building`'s pile, sorted after every existing storey.</summary>
-	public DbSpatialLevel Add (string name, double elevation, double height, RowRef? building) {
+	public DbSpatialLevel Add (string name, double elevation, double height, RowRef? building = null) {
 		ThrowIf.Argument.IsNull (name, nameof (name));
 
 		var levels = _store.Levels;

@@ -12,7 +12,7 @@ public interface ISpatialProduct
     /// Callers reach SpatialModel only through these callbacks, and none gives the fallback result
     /// of Read.
     /// </summary>
-    T Read<T>(Func<SpatialModel, T> read, T none);
+    T Read<T>(Func<SpatialModel, T> read, T none = default);
     bool Write(Func<SpatialModel, bool> edit);
     void ReportCopiesErased(int count);
 }

@@ -83,7 +83,7 @@ namespace Prisarix.ObjectLib.Spatial.Cad.Drawing {
       get {
         var database = _document.WorkingDatabase().CadDatabase;
         if (database is null) {
-          return nint.Zero;
+          return 0;
         }
         // The database handle is read inside try so the wrapper is always released, even if
         // reading throws.

@@ -18,6 +18,7 @@ using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 using Prisarix.Acad.Cad;
 using Prisarix.ObjectLib.Spatial.Cad.Localization;
+using Images = Prisarix.CAE.Images;
 
 namespace Prisarix.ObjectLib.Spatial.Cad.Objects;
 

@@ -1,6 +1,7 @@
 namespace Prisarix.ObjectLib.Spatial.Cad.Sessions;
 
 using Prisarix.Acad;
+using Prisarix.Acad.Net;
 using Prisarix.ObjectLib.Spatial.Capture;
 using Prisarix.ObjectLib.Spatial.Cad.Drawing;
 using Prisarix.ObjectLib.Spatial.Model;
@@ -32,7 +33,7 @@ internal sealed class SheetSession( int paperId )
 
    private bool _undone;
 
-   public PlanEditLog Log { get; } = [];
+   public PlanEditLog Log { get; } = new();
 
    public int PaperId { get; } = paperId;
 

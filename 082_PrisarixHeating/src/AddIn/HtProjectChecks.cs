@@ -8,6 +8,7 @@ using Prisarix.Heating.AddIn.Checks;
 using Prisarix.Piping.Common.Checks.BuildingModel;
 using Prisarix.Piping.Common.Checks.StandPipeChecks;
 using Prisarix.Utils;
+using BuildingModelCheck = Prisarix.Piping.Common.Checks.BuildingModel.BuildingModelCheck;
 
 namespace Prisarix.Heating.AddIn;
 

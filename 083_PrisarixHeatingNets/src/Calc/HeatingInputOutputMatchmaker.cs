@@ -145,7 +145,13 @@ namespace Prisarix.Heating.Nets.Calc {
          public enum MatchmakerErrorType {
             ErrMultyInputsWithSameName,
             NotFoundOutputForInput,
-            InvalidTemperature
+            InvalidTemperature,
+            /// <summary>The name the checks filter on for <see cref="ErrMultyInputsWithSameName"/>.</summary>
+            NameDuplication = ErrMultyInputsWithSameName,
+            /// <summary>The name the checks filter on for <see cref="NotFoundOutputForInput"/>.</summary>
+            InputWithoutOut = NotFoundOutputForInput,
+            /// <summary>The name the checks filter on for <see cref="InvalidTemperature"/>.</summary>
+            TemperatureSettings = InvalidTemperature
          }
       }
    }

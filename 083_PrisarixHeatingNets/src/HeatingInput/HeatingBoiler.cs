@@ -44,6 +44,8 @@ using Prisarix.WS.DbObjects;
 using Prisarix.WS;
 using static Prisarix.PipingDB.Localization.PipingDBLocalizationDictionary;
 using static Prisarix.Piping.Common.Localization.PipingCommonLocalizationDictionary;
+using IContainer = Prisarix.Platform.Platform.IContainer;
+using IDataObject = Prisarix.Data.IDataObject;
 
 namespace Prisarix.Heating.Nets.HeatingInput;
 

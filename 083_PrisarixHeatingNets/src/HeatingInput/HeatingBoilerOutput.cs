@@ -7,6 +7,7 @@ using Prisarix.Heating.Nets.Calc.IFaces;
 using Prisarix.Kit.Reflection;
 using Prisarix.Reflection;
 using Prisarix.Studio.DocCore;
+using Prisarix.Utils.Point3d;
 
 namespace Prisarix.Heating.Nets.HeatingInput
 {

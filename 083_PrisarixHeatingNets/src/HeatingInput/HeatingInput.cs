@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Text;
 using JetBrains.Annotations;
 using Prisarix.Acad;
+using hostObjects = Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Model.Markers;

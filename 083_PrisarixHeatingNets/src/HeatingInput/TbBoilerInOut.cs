@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Acad;
+using hostObjects = Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Acad.Localization;

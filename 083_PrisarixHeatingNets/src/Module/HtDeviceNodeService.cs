@@ -172,7 +172,7 @@ namespace Prisarix.Heating.Nets.Module
                 return;
             }
 
-            var dataSource = AddIn.GetActiveSource(typeof(DbHtDeviceNode).Assembly);
+            var dataSource = Prisarix.Data.AddIn.GetActiveSource(typeof(DbHtDeviceNode).Assembly);
             dataSource?.UserSelect(typeof (DbHtDeviceNode), device.DbId);
         }
 
@@ -367,7 +367,7 @@ namespace Prisarix.Heating.Nets.Module
 
         private IDataTypedSource GetDataSource()
         {
-            var activeSource = AddIn.GetActiveSource(typeof (DbHtDeviceNode).Assembly);
+            var activeSource = Prisarix.Data.AddIn.GetActiveSource(typeof (DbHtDeviceNode).Assembly);
             if (activeSource is null)
                 return null;
 

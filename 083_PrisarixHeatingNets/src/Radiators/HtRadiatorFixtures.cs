@@ -37,6 +37,9 @@ using Prisarix.Piping.Common.Module.BuildingModel.ModelObjects;
 using Prisarix.Studio;
 using Prisarix.Acad.Localization;
 using Prisarix.WS;
+using Prisarix.Extensions;
+using Prisarix.PipingDB;
+using Prisarix.PipingDB.Environment;
 
 [HtDeviceNode]
 [EBimTitleNameAttribute]

@@ -9,6 +9,7 @@ using Prisarix.PipingDB.Fittings.Joints;
 using Prisarix.PipingDB.Environment;
 using Prisarix.Studio;
 using Prisarix.Studio.Utils;
+using TbFittingType = Prisarix.Piping.Common.Fitting.TbFittingType;
 
 /// <summary>
 /// Nested filter providers decide whether a property-grid field is shown: Visible true shows it,

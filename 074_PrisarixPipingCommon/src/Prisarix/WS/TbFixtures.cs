@@ -96,7 +96,7 @@ namespace Prisarix.WS
 				return CaeProjectLocalizationDictionary.НеопределенныйОбъект.GetLocalizedString();
 			}
 
-			var assembly = DataBase.GetDataAssembly(type.Assembly);
+			var assembly = Prisarix.Data.AddIn.DataBase?.GetDataAssembly(type.Assembly);
 
 			var dataType = assembly?.DataTypes[type];
 

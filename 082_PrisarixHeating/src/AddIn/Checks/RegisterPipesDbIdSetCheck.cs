@@ -17,8 +17,8 @@ namespace Prisarix.Heating.AddIn.Checks
     {
         public RegisterPipesDbIdSetCheck(IAcadNet net) : base(net)
         {
-            Text = Text = this.GetLocalizedString(HtAddinLocalizationDictionary.ПривязкаТрубРегистра);
-            NameOfCheck = this.GetLocalizedString(HtAddinLocalizationDictionary.Проверка_ЧтоУРадиаторовЕстьПривязкаКБД);
+            Text = Text = HtAddinLocalizationDictionary.ПривязкаТрубРегистра.GetLocalizedString();
+            NameOfCheck = HtAddinLocalizationDictionary.Проверка_ЧтоУРадиаторовЕстьПривязкаКБД.GetLocalizedString();
         }
         /// <summary>
         /// One register can add up to three error entries, one per missing pipe, so
@@ -33,7 +33,7 @@ namespace Prisarix.Heating.AddIn.Checks
 
                 if (PipeProjectDatabase.DbPipe.GetPipe(pipeCase.PrimaryPipeId) == null)
                 {
-                    var errorObj = new CaeCheckErrorObj(this.GetLocalizedString(HtAddinLocalizationDictionary.УРегистраНеВыбранаПривязкаОсновнойТрубыРегистраКБД));
+                    var errorObj = new CaeCheckErrorObj(HtAddinLocalizationDictionary.УРегистраНеВыбранаПривязкаОсновнойТрубыРегистраКБД.GetLocalizedString());
                     errorObj.AddErrorObj(pipeCase);
                     ErrorList.Add(errorObj);
                     CountErrorObject++;
@@ -45,7 +45,7 @@ namespace Prisarix.Heating.AddIn.Checks
                 // pass.
                 if (PipeProjectDatabase.DbPipe.GetPipe(pipeCase.DischargePipeId) == null)
                 {
-                    var errorObj = new CaeCheckErrorObj(this.GetLocalizedString(HtAddinLocalizationDictionary.УРегистраНеВыбранаПривязкаТрубыОбвязкиКБД));
+                    var errorObj = new CaeCheckErrorObj(HtAddinLocalizationDictionary.УРегистраНеВыбранаПривязкаТрубыОбвязкиКБД.GetLocalizedString());
                     errorObj.AddErrorObj(pipeCase);
                     ErrorList.Add(errorObj);
                     CountErrorObject++;
@@ -57,7 +57,7 @@ namespace Prisarix.Heating.AddIn.Checks
                 // BypassPipeId is never looked up.
                 if (pipeCase.IsPresentBypass && PipeProjectDatabase.DbPipe.GetPipe(pipeCase.BypassPipeId) == null)
                 {
-                    var errorObj = new CaeCheckErrorObj(this.GetLocalizedString(HtAddinLocalizationDictionary.УРегистраНеВыбранаПривязкаТрубыБайпасаКБД));
+                    var errorObj = new CaeCheckErrorObj(HtAddinLocalizationDictionary.УРегистраНеВыбранаПривязкаТрубыБайпасаКБД.GetLocalizedString());
                     errorObj.AddErrorObj(pipeCase);
                     ErrorList.Add(errorObj);
                     CountErrorObject++;

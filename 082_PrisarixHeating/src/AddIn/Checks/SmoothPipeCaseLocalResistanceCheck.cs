@@ -18,8 +18,8 @@ namespace Prisarix.Heating.AddIn.Checks
     {
         public SmoothPipeCaseLocalResistanceCheck(IAcadNet net) : base(net)
         {
-            Text = Text = this.GetLocalizedString(HtAddinLocalizationDictionary.УстановкаКМСРегистров);
-            NameOfCheck = this.GetLocalizedString(HtAddinLocalizationDictionary.ПроверкаЗаданияКМСУстановленныхНаПланРегистров);
+            Text = Text = HtAddinLocalizationDictionary.УстановкаКМСРегистров.GetLocalizedString();
+            NameOfCheck = HtAddinLocalizationDictionary.ПроверкаЗаданияКМСУстановленныхНаПланРегистров.GetLocalizedString();
         }
 
         /// <summary>
@@ -30,7 +30,7 @@ namespace Prisarix.Heating.AddIn.Checks
         {
             new AcadObjectsParametersChecker<SmoothPipesCase>(this, new List<CheckerInfo<SmoothPipesCase>>
             {
-                new(this.GetLocalizedString(PipingCommonLocalizationDictionary.РегистрБезКМС), pipeCase=>!pipeCase.LocalResistanceCoefficient.IsZero())
+                new(PipingCommonLocalizationDictionary.РегистрБезКМС.GetLocalizedString(), pipeCase=>!pipeCase.LocalResistanceCoefficient.IsZero())
             }).Check(AcadNet.Nodes.OfType<SmoothPipesCase>().Distinct());
         }
     }

@@ -9,6 +9,7 @@ using Prisarix.Piping.Common.Calc;
 using Prisarix.Piping.Common.Module;
 using Prisarix.Piping.Common.Module.BuildingModel.ModelObjects;
 using Prisarix.PipingDB;
+using Prisarix.PipingDB.Valves;
 using Prisarix.Utils;
 using Prisarix.WS.DbObjects;
 

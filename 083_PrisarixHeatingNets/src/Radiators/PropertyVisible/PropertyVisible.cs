@@ -2,6 +2,7 @@ using Prisarix.Acad;
 using Prisarix.Kit.Reflection;
 using Prisarix.WS.DbObjects;
 using Prisarix.Common.Guard;
+using Prisarix.PipingDB.Valves;
 
 namespace Prisarix.Heating.Nets.Radiators.PropertyVisible;
 
