@@ -4,10 +4,15 @@
 namespace System.Windows
 {
     public class ContentElement : global::System.Windows.DependencyObject { }
+    public class DataObjectEventArgs : global::System.Windows.RoutedEventArgs { }
+    public class DataObjectPastingEventArgs : global::System.Windows.DataObjectEventArgs { }
+    public delegate void DataObjectPastingEventHandler(global::System.Object sender, global::System.Windows.DataObjectPastingEventArgs e);
     public struct DpiScale { }
     public class DragEventArgs : global::System.Windows.RoutedEventArgs { }
     public struct FontStyle { }
     public struct FontWeight { }
+    public class PresentationSource : global::System.Windows.Threading.DispatcherObject { }
+    public class RoutedEvent { }
     public class RoutedEventArgs : global::System.EventArgs { }
     public delegate void RoutedEventHandler(global::System.Object sender, global::System.Windows.RoutedEventArgs e);
     public class UIElement : global::System.Windows.Media.Visual { }
@@ -20,6 +25,7 @@ namespace System.Windows.Input
     public class ExecutedRoutedEventArgs : global::System.Windows.RoutedEventArgs { }
     public class InputEventArgs : global::System.Windows.RoutedEventArgs { }
     public class KeyboardEventArgs : global::System.Windows.Input.InputEventArgs { }
+    public class KeyboardFocusChangedEventArgs : global::System.Windows.Input.KeyboardEventArgs { }
     public class KeyEventArgs : global::System.Windows.Input.KeyboardEventArgs { }
     public delegate void KeyEventHandler(global::System.Object sender, global::System.Windows.Input.KeyEventArgs e);
     public enum MouseButton { }
@@ -29,6 +35,13 @@ namespace System.Windows.Input
     public class MouseEventArgs : global::System.Windows.Input.InputEventArgs { }
     public class MouseWheelEventArgs : global::System.Windows.Input.MouseEventArgs { }
     public class RoutedCommand { }
+    public class TextCompositionEventArgs : global::System.Windows.Input.InputEventArgs { }
+}
+
+namespace System.Windows.Interop
+{
+    public class HwndSource : global::System.Windows.PresentationSource { }
+    public delegate global::System.IntPtr HwndSourceHook(global::System.IntPtr hwnd, global::System.Int32 msg, global::System.IntPtr wParam, global::System.IntPtr lParam, ref global::System.Boolean handled);
 }
 
 namespace System.Windows.Media.Animation
@@ -41,7 +54,9 @@ namespace System.Windows.Media
     public class Brush : global::System.Windows.Media.Animation.Animatable { }
     public struct Color { }
     public class DoubleCollection : global::System.Windows.Freezable { protected override global::System.Windows.Freezable CreateInstanceCore() => null; }
+    public class Drawing : global::System.Windows.Media.Animation.Animatable { }
     public class DrawingContext : global::System.Windows.Threading.DispatcherObject { }
+    public class DrawingGroup : global::System.Windows.Media.Drawing { }
     public class FontFamily { }
     public class FormattedText { }
     public class GeneralTransform : global::System.Windows.Media.Animation.Animatable { }

@@ -9,32 +9,45 @@ namespace Microsoft.Win32
 
 namespace System.Windows.Controls
 {
+    public class Border : global::System.Windows.Controls.Decorator { }
     public class Button : global::System.Windows.Controls.Primitives.ButtonBase { }
     public class Canvas : global::System.Windows.Controls.Panel { }
     public class CheckBox : global::System.Windows.Controls.Primitives.ToggleButton { }
     public class ComboBox : global::System.Windows.Controls.Primitives.Selector { }
     public class ContentControl : global::System.Windows.Controls.Control { }
+    public class ContentPresenter : global::System.Windows.FrameworkElement { }
+    public class ContextMenu : global::System.Windows.Controls.Primitives.MenuBase { }
     public class ContextMenuEventArgs : global::System.Windows.RoutedEventArgs { }
     public class Control : global::System.Windows.FrameworkElement { }
+    public class DataGrid : global::System.Windows.Controls.Primitives.MultiSelector { }
+    public class DataGridAutoGeneratingColumnEventArgs : global::System.EventArgs { }
+    public class DataGridBeginningEditEventArgs : global::System.EventArgs { }
     public class DataGridBoundColumn : global::System.Windows.Controls.DataGridColumn { }
     public class DataGridCell : global::System.Windows.Controls.ContentControl { }
+    public class DataGridCellEditEndingEventArgs : global::System.EventArgs { }
     public class DataGridColumn : global::System.Windows.DependencyObject { }
+    public enum DataGridSelectionUnit { }
     public class DataGridTemplateColumn : global::System.Windows.Controls.DataGridColumn { }
     public class DataGridTextColumn : global::System.Windows.Controls.DataGridBoundColumn { }
     public class DataTemplateSelector { }
+    public class Decorator : global::System.Windows.FrameworkElement { }
     public class Grid : global::System.Windows.Controls.Panel { }
     public class GridSplitter : global::System.Windows.Controls.Primitives.Thumb { }
     public class HeaderedItemsControl : global::System.Windows.Controls.ItemsControl { }
     public class Image : global::System.Windows.FrameworkElement { }
     public class ItemsControl : global::System.Windows.Controls.Control { }
+    public class Label : global::System.Windows.Controls.ContentControl { }
     public class ListBox : global::System.Windows.Controls.Primitives.Selector { }
     public class Menu : global::System.Windows.Controls.Primitives.MenuBase { }
     public class MenuItem : global::System.Windows.Controls.HeaderedItemsControl { }
     public class Panel : global::System.Windows.FrameworkElement { }
     public class ProgressBar : global::System.Windows.Controls.Primitives.RangeBase { }
+    public class RadioButton : global::System.Windows.Controls.Primitives.ToggleButton { }
     public class RichTextBox : global::System.Windows.Controls.Primitives.TextBoxBase { }
     public class ScrollViewer : global::System.Windows.Controls.ContentControl { }
+    public class SelectedCellsChangedEventArgs : global::System.EventArgs { }
     public class SelectionChangedEventArgs : global::System.Windows.RoutedEventArgs { }
+    public delegate void SelectionChangedEventHandler(global::System.Object sender, global::System.Windows.Controls.SelectionChangedEventArgs e);
     public class StackPanel : global::System.Windows.Controls.Panel { }
     public class TabControl : global::System.Windows.Controls.Primitives.Selector { }
     public class TextBlock : global::System.Windows.FrameworkElement { }
@@ -46,6 +59,7 @@ namespace System.Windows.Controls
     public class UserControl : global::System.Windows.Controls.ContentControl { }
     public class ValidationResult { }
     public class ValidationRule { }
+    public class WrapPanel : global::System.Windows.Controls.Panel { }
 }
 
 namespace System.Windows.Controls.Primitives
@@ -53,6 +67,7 @@ namespace System.Windows.Controls.Primitives
     public class ButtonBase : global::System.Windows.Controls.ContentControl { }
     public class DragDeltaEventArgs : global::System.Windows.RoutedEventArgs { }
     public class MenuBase : global::System.Windows.Controls.ItemsControl { }
+    public class MultiSelector : global::System.Windows.Controls.Primitives.Selector { }
     public class Popup : global::System.Windows.FrameworkElement { }
     public class RangeBase : global::System.Windows.Controls.Control { }
     public class Selector : global::System.Windows.Controls.ItemsControl { }
@@ -88,10 +103,15 @@ namespace System.Windows
     public enum MessageBoxResult { }
     public class ResourceDictionary { }
     public class RoutedPropertyChangedEventArgs<T> : global::System.Windows.RoutedEventArgs { }
+    public delegate void RoutedPropertyChangedEventHandler<T>(global::System.Object sender, global::System.Windows.RoutedPropertyChangedEventArgs<T> e);
+    public class Setter : global::System.Windows.SetterBase { }
+    public class SetterBase { }
     public class SizeChangedEventArgs : global::System.Windows.RoutedEventArgs { }
     public delegate void SizeChangedEventHandler(global::System.Object sender, global::System.Windows.SizeChangedEventArgs e);
     public class Style : global::System.Windows.Threading.DispatcherObject { }
     public struct Thickness { }
+    public class Trigger : global::System.Windows.TriggerBase { }
+    public class TriggerBase : global::System.Windows.DependencyObject { }
     public class Window : global::System.Windows.Controls.ContentControl { }
 }
 
@@ -99,6 +119,7 @@ namespace System.Windows.Documents
 {
     public class Hyperlink : global::System.Windows.Documents.Span { }
     public class Inline : global::System.Windows.Documents.TextElement { }
+    public class InlineUIContainer : global::System.Windows.Documents.Inline { }
     public class Span : global::System.Windows.Documents.Inline { }
     public class TextElement : global::System.Windows.FrameworkContentElement { }
 }
