@@ -511,6 +511,11 @@ namespace
         Placeholder("ISettingsMgr"),
         Placeholder("IAcadDocumentFactory"),
         Placeholder("IAcadReportWizard"),
+        Placeholder("ICwCadTextStyleMgr"),
+        Placeholder("IAcadHightManager"),
+        Placeholder("IWoBankCollection"),
+        Placeholder("IWoHLGraphIterator"),
+        Placeholder("ICwCadLayerManager"),
     };
 
     CwProtectionManagerStandIn protectionManager;
