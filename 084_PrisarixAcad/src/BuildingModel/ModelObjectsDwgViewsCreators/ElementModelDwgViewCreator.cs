@@ -39,6 +39,15 @@ namespace Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators
             _acadServicesWoFactory = acadServicesWoFactory;
         }
 
+        /// <summary>
+        /// A creator without symbol data (the default <see cref="WoUgoData"/>), for elements whose view is made from
+        /// their graphics alone.
+        /// </summary>
+        public ElementModelDwgViewCreator()
+            : this(default(WoUgoData))
+        {
+        }
+
         public ElementModelDwgViewCreator(WoUgoData ugoData)
             : this(ugoData, CwPlatform.ResolveNotNull<IAcadLayerService>(), CwPlatform.ResolveNotNull<IUgoTypes>(), CwPlatform.ResolveNotNull<IWoObjectFactory>(), CwPlatform.ResolveNotNull<NativeAcadDbSetter>(), CwPlatform.ResolveNotNull<NativeWoUgoManager>(), CwPlatform.ResolveNotNull<IWoFactory>())
         {
