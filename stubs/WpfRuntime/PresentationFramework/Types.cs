@@ -16,12 +16,17 @@ namespace System.Windows.Controls
     public class ComboBox : global::System.Windows.Controls.Primitives.Selector { }
     public class ContentControl : global::System.Windows.Controls.Control { }
     public class ContentPresenter : global::System.Windows.FrameworkElement { }
+    public class ContextMenu : global::System.Windows.Controls.Primitives.MenuBase { }
     public class ContextMenuEventArgs : global::System.Windows.RoutedEventArgs { }
     public class Control : global::System.Windows.FrameworkElement { }
     public class DataGrid : global::System.Windows.Controls.Primitives.MultiSelector { }
+    public class DataGridAutoGeneratingColumnEventArgs : global::System.EventArgs { }
+    public class DataGridBeginningEditEventArgs : global::System.EventArgs { }
     public class DataGridBoundColumn : global::System.Windows.Controls.DataGridColumn { }
     public class DataGridCell : global::System.Windows.Controls.ContentControl { }
+    public class DataGridCellEditEndingEventArgs : global::System.EventArgs { }
     public class DataGridColumn : global::System.Windows.DependencyObject { }
+    public enum DataGridSelectionUnit { }
     public class DataGridTemplateColumn : global::System.Windows.Controls.DataGridColumn { }
     public class DataGridTextColumn : global::System.Windows.Controls.DataGridBoundColumn { }
     public class DataTemplateSelector { }
@@ -40,6 +45,7 @@ namespace System.Windows.Controls
     public class RadioButton : global::System.Windows.Controls.Primitives.ToggleButton { }
     public class RichTextBox : global::System.Windows.Controls.Primitives.TextBoxBase { }
     public class ScrollViewer : global::System.Windows.Controls.ContentControl { }
+    public class SelectedCellsChangedEventArgs : global::System.EventArgs { }
     public class SelectionChangedEventArgs : global::System.Windows.RoutedEventArgs { }
     public delegate void SelectionChangedEventHandler(global::System.Object sender, global::System.Windows.Controls.SelectionChangedEventArgs e);
     public class StackPanel : global::System.Windows.Controls.Panel { }
@@ -97,10 +103,15 @@ namespace System.Windows
     public enum MessageBoxResult { }
     public class ResourceDictionary { }
     public class RoutedPropertyChangedEventArgs<T> : global::System.Windows.RoutedEventArgs { }
+    public delegate void RoutedPropertyChangedEventHandler<T>(global::System.Object sender, global::System.Windows.RoutedPropertyChangedEventArgs<T> e);
+    public class Setter : global::System.Windows.SetterBase { }
+    public class SetterBase { }
     public class SizeChangedEventArgs : global::System.Windows.RoutedEventArgs { }
     public delegate void SizeChangedEventHandler(global::System.Object sender, global::System.Windows.SizeChangedEventArgs e);
     public class Style : global::System.Windows.Threading.DispatcherObject { }
     public struct Thickness { }
+    public class Trigger : global::System.Windows.TriggerBase { }
+    public class TriggerBase : global::System.Windows.DependencyObject { }
     public class Window : global::System.Windows.Controls.ContentControl { }
 }
 
@@ -108,6 +119,7 @@ namespace System.Windows.Documents
 {
     public class Hyperlink : global::System.Windows.Documents.Span { }
     public class Inline : global::System.Windows.Documents.TextElement { }
+    public class InlineUIContainer : global::System.Windows.Documents.Inline { }
     public class Span : global::System.Windows.Documents.Inline { }
     public class TextElement : global::System.Windows.FrameworkContentElement { }
 }
