@@ -1,5 +1,6 @@
 using Prisarix.ObjectLib.WireCommon.Db.DbWires;
 using System.Collections.Generic;
+using System.Linq;
 using Prisarix.Data.UI;
 using Prisarix.Data;
 using Prisarix.Kit.Reflection;

@@ -12,6 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing.Design;
+using System.Linq;
 using Prisarix.ObjectLib.SCS.Db.Localization;
 using static Prisarix.ObjectLib.SCS.Panels.PropertyVisible.PropertyVisible;
 

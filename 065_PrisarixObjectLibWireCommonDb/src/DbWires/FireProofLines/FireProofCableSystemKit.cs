@@ -5,6 +5,7 @@ using Prisarix.Studio.Tree;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWires.FireProofLines;
 using Prisarix.Data;
