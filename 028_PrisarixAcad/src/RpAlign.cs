@@ -13,5 +13,35 @@ public enum RpAlign
     aBottomCenter = 6,
     aTopRight = 7,
     aMiddleRight = 8,
-    aBottomRight = 9
+    aBottomRight = 9,
+
+    // Other names the callers give to the same positions. Left, Center and Right name the
+    // horizontal place only: the text stands at the middle of its line (a table row's centre).
+    TopLeft = aTopLeft,
+    TopLeftAligned = aTopLeft,
+    acTopLeft = aTopLeft,
+    MiddleLeft = aMiddleLeft,
+    LeftMiddle = aMiddleLeft,
+    LeftCenter = aMiddleLeft,
+    RpLeftVCenter = aMiddleLeft,
+    Left = aMiddleLeft,
+    BottomLeft = aBottomLeft,
+    LeftBottom = aBottomLeft,
+    BottomLeftAligned = aBottomLeft,
+    acBottomLeft = aBottomLeft,
+    BaseLeft = aBottomLeft,          // the baseline's start: the nearest of the nine is the bottom left
+    TopCenter = aTopCenter,
+    TopMiddle = aTopCenter,
+    MiddleCenter = aMiddleCenter,
+    MiddleMiddle = aMiddleCenter,
+    Center = aMiddleCenter,
+    BottomCenter = aBottomCenter,
+    BottomMiddle = aBottomCenter,
+    TopRight = aTopRight,
+    acTopRight = aTopRight,
+    MiddleRight = aMiddleRight,
+    Right = aMiddleRight,
+    BottomRight = aBottomRight,
+    BottomRightAligned = aBottomRight,
+    acBottomRight = aBottomRight
 }

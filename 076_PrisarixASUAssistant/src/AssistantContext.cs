@@ -1,7 +1,7 @@
 namespace Prisarix.ASU.Assistant {
 
 	using Prisarix.ASU.Core.ProjectModel;
-	using Prisarix.CAE.AiBridge.Catalog;
+	using Prisarix.ASU.Assistant.Catalog;
 
 	/// <summary>
 	/// What the tools of an assistant work on: the model of a project, the catalog and the name of the project

@@ -20,4 +20,12 @@ public enum CadCommandTypeEnum
     ContextMenuCommand = CmdModalPickset,
     ClassicPropertyEditor = CmdModalPickset,
     AddInclineNote = CmdModal,      // the slope note is placed by a modal command
+    Transaction = CmdModal,         // the command does its work in one transaction of the drawing
+    Menu = CmdModal,                // started from the menu
+    Toolbar = CmdModal,             // started from the toolbar (Menu | Toolbar: from both)
+    Document = CmdModal,            // works on the current drawing
+    Command = CmdModal,
+    Application = CmdSession,       // runs in the application's context: sends commands, opens and switches drawings
+    CommandAsync = CmdSession,      // shows another paper or drawing, so it runs in the application's context
+    CreatePallete = CmdSession,     // shows a palette of the application, bound to no drawing
 }

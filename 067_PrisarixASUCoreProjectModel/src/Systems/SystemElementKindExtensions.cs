@@ -23,7 +23,7 @@ public static partial class SystemElementKindExtensions
     /// <summary>
     /// A null parent kind stands for the project root.
     /// </summary>
-    public static bool CanPlace( this SystemElementKind kind, SystemElementKind? parentKind ) => (parentKind?.KindOf() ?? ProjectRootKind.Instance).CanHold( kind.KindOf() );
+    public static bool CanPlace( this SystemElementKind kind, SystemElementKind? parentKind ) => ((TreeKind?)parentKind?.KindOf() ?? ProjectRootKind.Instance).CanHold( kind.KindOf() );
 
     /// <summary>
     /// True when nodes may be placed directly under an element of this kind.

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Immutable;
 using System.Linq;
 using Prisarix.ObjectLib.ASU.Db;
+using Prisarix.CAE.AiBridge.Catalog;
 
 namespace Prisarix.ASU.Assistant.Catalog;
 

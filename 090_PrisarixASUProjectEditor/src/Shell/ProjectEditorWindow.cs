@@ -409,7 +409,7 @@ public sealed partial class ProjectEditorWindow : Window
 
     private void OnChecksPropertyChanged(object? _, PropertyChangedEventArgs e)
     {
-        if (e.PropertyName != nameof(ChecksModel.Faults))
+        if (e.PropertyName != nameof(CheckPane.Faults))
         {
             return;
         }
@@ -430,7 +430,7 @@ public sealed partial class ProjectEditorWindow : Window
 
     private void OnGuideChanged(object? _, PropertyChangedEventArgs e)
     {
-        if (e.PropertyName != nameof(EditorWindowGuideModel.IsShown))
+        if (e.PropertyName != nameof(EditorGuide.IsShown))
         {
             return;
         }

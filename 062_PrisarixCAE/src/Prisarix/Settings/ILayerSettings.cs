@@ -12,6 +12,6 @@ namespace Prisarix.Settings
         AcadSystemLayer GetLayer(string deviceName);
 
         /// <summary> Adds a layer record; <paramref name="descName"/> is localized before it is stored. </summary>
-        void AddLayer(string categoryName, object descName, string layerName, CwColor layerColor, bool isPrintable, LineWeigh lineWeigh);
+        void AddLayer(string categoryName, object descName, string layerName, CwColor layerColor, bool isPrintable, LineWeigh lineWeigh = LineWeigh.Default);
     }
 }

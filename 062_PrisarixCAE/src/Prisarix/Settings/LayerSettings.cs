@@ -44,7 +44,7 @@ namespace Prisarix.Settings
             string layerName, 
             CwColor layerColor, 
             bool isPrintable,
-            LineWeigh lineWeigh)
+            LineWeigh lineWeigh = LineWeigh.Default)
         {
             var layer = new AcadSystemLayer(
                 layerName, 

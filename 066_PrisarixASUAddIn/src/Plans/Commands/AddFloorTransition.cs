@@ -68,7 +68,7 @@ namespace Prisarix.ASU.AddIn.Plans.Commands
 		public void Invoke()
 		{
 			// создаём площадку
-			_creator.CreateFromUgoBase(_nets.NewNet(), typeof(Trace.ScsVerticalStand), false);
+			_creator.CreateFromUgoBase(_nets.NewNet(), typeof(Prisarix.ObjectLib.WireCommon.Traces.Trace.ScsVerticalStand), false);
 		}
 	}
 }

@@ -33,7 +33,7 @@ public static class ElementList
             .Where(action => action.Place != SignalActionPlace.Другое);
         var elements = devices
             .Select(device => (device.Position, device.Name))
-            .Concat(actions.Select(action => (action.Designation, action.Name)))
+            .Concat(actions.Select(action => (Position: action.Designation, action.Name)))
             .OrderBy(element => element.Position, PositionOrder.Instance)
             .ToImmutableArray();
         var entries = ImmutableArray.CreateBuilder<ElementListEntry>();
