@@ -33,5 +33,8 @@ internal enum CalcCriterion
     ///<summary>
     /// По наиболее мощному электроприемнику
     ///</summary>
-    MostPowerfulConsumer
+    MostPowerfulConsumer,
+
+    // Members the callers name beyond the ones above.
+    DisbalancedLoad
 }

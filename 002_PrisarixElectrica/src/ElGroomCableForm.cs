@@ -392,7 +392,10 @@ internal sealed class ElGroomCableForm : Form
         NEXT,
         SET_PROPERTIES_FROM,
 
-        SET_PROPERTIES_TO
+        SET_PROPERTIES_TO,
+
+        // Members the callers name beyond the ones above.
+        DIALOG_RESULT_CANCEL
     }
 
     internal FormResultEnum FormResult { get; private set; }

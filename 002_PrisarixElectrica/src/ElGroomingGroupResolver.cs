@@ -12,6 +12,7 @@ using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
 using Prisarix.ObjectLib.WireCommon.Traces.Wire;
 using Prisarix.Utils;
 using Prisarix.Studio;
+using Prisarix.ObjectLib.ESN.Equipment.Consumer;
 
 namespace Prisarix.Electrica
 {

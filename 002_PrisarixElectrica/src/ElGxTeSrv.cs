@@ -127,7 +127,7 @@ namespace Prisarix.Electrica
             /// <summary>
             /// The setter discards values, so the color always follows the wrapped equipment.
             /// </summary>
-            public CwColor RecordColor { get => TechEquip.RecordColor; set { } }
+            public CwColor RecordColor { get => ((IRecordColor)TechEquip).RecordColor; set { } }
         }
     }
 }

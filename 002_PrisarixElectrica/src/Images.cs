@@ -29,6 +29,18 @@ namespace Prisarix.Electrica
         SenseAllFlangeButtonIcon,
         connector,
         iconBrowseSmall,
-        nslbl_default
+        nslbl_default,
+
+        // Members the callers name beyond the ones above.
+        BeenTool16,
+        CONS_SE,
+        ELSwitchExit,
+        NKU_POINT,
+        ShellSection,
+        SmallCopy,
+        plus,
+        Закрыто,
+        Открыто,
+        Plus
     }
 }

@@ -310,6 +310,22 @@ namespace Prisarix.ObjectLib.ESN.Db
         /// likewise part of the name, so correcting it changes every reference and any text built
         /// from the member name.
         /// </summary>
-        SetRecieverFromDB
+        SetRecieverFromDB,
+
+        // Members the callers name beyond the ones above.
+        AddToolV2,
+        Connected,
+        Disconnector,
+        ElDdConsumer,
+        EmptyConsumerEquipment,
+        EquipSelectByPassport,
+        EquipUsePredefinedd,
+        GxLoad,
+        ImgElInputAprBoard,
+        Milestone,
+        NP,
+        None,
+        SlaveBoard,
+        TeController
     }
 }

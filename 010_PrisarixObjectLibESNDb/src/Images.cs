@@ -48,6 +48,17 @@ namespace Prisarix.ObjectLib.ESN.Db
         /// <summary>
         /// Настройки
         /// </summary>
-        Settings
+        Settings,
+
+        // Members the callers name beyond the ones above.
+        NewFile,
+        Add_16x16,
+        Copy16x16,
+        DeleteLevel16x16,
+        LumRoomDataKiCalc,
+        LightingToPmbCopy,
+        LumRoomDataMixedCalc,
+        LumRoomDataPmCalc,
+        CategoryCalc
     }
 }

@@ -78,4 +78,7 @@ public enum ErrCode
     DF_FAIL = eFAIL,
     CWC_CANT_LOAD_FILE = eFAIL,
     DATA_FIELD_NAME_DUPLICATION = eAlreadyExist,
+
+    // Members the callers name beyond the ones above.
+    SHOW_SHELL_NO_SELECTED = 27
 }

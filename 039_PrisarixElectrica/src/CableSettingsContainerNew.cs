@@ -7,6 +7,7 @@ using System.Linq;
 using Prisarix.Reflection;
 using Prisarix.Platform.Localization;
 using Prisarix.Electrica.Calc.Localization;
+using Prisarix.ObjectLib.ESN.Equipment.Consumer;
 
 namespace Prisarix.Electrica
 {

@@ -7,6 +7,9 @@ namespace Prisarix.Electrica
     {
         DB_OBJECT,
         TE_OBJECT,
-        CUSTOM_OBJECT
+        CUSTOM_OBJECT,
+
+        // Members the callers name beyond the ones above.
+        Ventilation
     }
 }

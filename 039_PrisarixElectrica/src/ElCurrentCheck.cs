@@ -31,6 +31,12 @@ public sealed class ElCurrentCheck : ElCalcCheck, IElCurrentCheck
 
     public double CurrentInst { get; set; }
 
+    /// <summary>
+    /// The load current, A: scaled by <see cref="KSummary"/> it must not exceed the setting
+    /// <see cref="CurrentInst"/>.
+    /// </summary>
+    public double Current { get; set; }
+
 
     [PropertyAttribute(Text = ElsLocalizationDictionary.ТокНагрузки_A,
         Category = PlatformLocalizationDictionary.ПараметрыПроверки,

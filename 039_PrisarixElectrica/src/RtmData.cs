@@ -14,6 +14,7 @@ using Prisarix.RTM;
 using Prisarix.SP130;
 using Prisarix.Utils;
 using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
+using Prisarix.Extensions;
 
 namespace Prisarix.Electrica;
 

@@ -17,7 +17,7 @@ public sealed class SgFirstCategory : GxTepScope
     public SgFirstCategory()
     {
         Text = ElectricaCalcLocalizationDictionary.ПерваяГруппа.GetLocalizedString();
-        _projectSettingService = Prisarix.Utils.CwPlatform.ResolveNotNull<IProjectSettingService>();
+        _projectSettingService = Prisarix.CwPlatform.ResolveNotNull<IProjectSettingService>();
     }
 
     /// <summary>

@@ -17,7 +17,7 @@ public sealed class SgForthCategory : GxTepScope
     public SgForthCategory()
     {
         Text = ElectricaCalcLocalizationDictionary.ЧетвертаяГруппа.GetLocalizedString();
-        _projectSettingService = Prisarix.Utils.CwPlatform.ResolveNotNull<IProjectSettingService>();
+        _projectSettingService = Prisarix.CwPlatform.ResolveNotNull<IProjectSettingService>();
     }
 
     /// <summary>

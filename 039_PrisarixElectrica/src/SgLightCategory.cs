@@ -17,7 +17,7 @@ public sealed class SgLightCategory : GxTepScope
     public SgLightCategory()
     {
         Text = ElsLocalizationDictionary.ОсвещениеРабочее.GetLocalizedString();
-        _projectSettingService = Prisarix.Utils.CwPlatform.ResolveNotNull<IProjectSettingService>();
+        _projectSettingService = Prisarix.CwPlatform.ResolveNotNull<IProjectSettingService>();
     }
 
     /// <summary>

@@ -17,7 +17,7 @@ public sealed class SgSecondCategory : GxTepScope
     public SgSecondCategory()
     {
         Text = ElectricaCalcLocalizationDictionary.ВтораяГруппа.GetLocalizedString();
-        _projectSettingService = Prisarix.Utils.CwPlatform.ResolveNotNull<IProjectSettingService>();
+        _projectSettingService = Prisarix.CwPlatform.ResolveNotNull<IProjectSettingService>();
     }
 
     /// <summary>

@@ -17,7 +17,7 @@ public sealed class SgThirdCategory : GxTepScope
     public SgThirdCategory()
     {
         Text = ElectricaCalcLocalizationDictionary.ТретьяГруппа.GetLocalizedString();
-        _projectSettingService = Prisarix.Utils.CwPlatform.ResolveNotNull<IProjectSettingService>();
+        _projectSettingService = Prisarix.CwPlatform.ResolveNotNull<IProjectSettingService>();
     }
 
     /// <summary>

@@ -11,5 +11,8 @@ public enum FormModeEnum
     /// <summary>
     /// The database editor mode; the same as <see cref="EDITOR"/>.
     /// </summary>
-    Edit = EDITOR
+    Edit = EDITOR,
+
+    // Members the callers name beyond the ones above.
+    Old = 2
 }

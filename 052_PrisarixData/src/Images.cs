@@ -69,6 +69,12 @@ namespace Prisarix.Data
         Modify,
         // Property page button icons of the CAE device and utility unit database links.
         AcadProjectDeviceSet,
-        Database
+        Database,
+
+        // Members the callers name beyond the ones above.
+        id_card_16x16,
+        Category,
+        Serie,
+        Ok
     }
 }

@@ -26,7 +26,10 @@ namespace Prisarix.CAE
             /// Which stamp is used comes from the Variant property of the provider.
             /// </summary>
             OLD_STAMP,
-            NEW_STAMP
+            NEW_STAMP,
+
+            // Members the callers name beyond the ones above.
+            ForCaeDocPresenter
         }
     }
 }

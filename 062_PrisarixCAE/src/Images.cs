@@ -14,6 +14,17 @@ namespace Prisarix.CAE
         , Warning, Explode, CadLibExplode, doc3d, doc3d_24, Model3d, IFC, ifc_doc, export_revit_file_16, export_revit_pipe_16
         , evos, ProjectModel, ZoneType, ZoneName, Zones, Territory, BimZone
         , Document_xml_16, Document_xml_20, Register1_16, Register1_20
-        , Нет
+        , Нет,
+
+        // Members the callers name beyond the ones above.
+        PropertyGray,
+        PropertyBlue,
+        PropertyRed,
+        Tree_16x16,
+        UnknowGx,
+        CaeOnPlanPlacement,
+        Image_002_TechConnect,
+        RedStar,
+        ForwardImg
     }
 }

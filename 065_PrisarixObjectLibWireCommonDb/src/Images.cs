@@ -127,6 +127,24 @@ namespace Prisarix.ObjectLib.WireCommon.Db
         AddMainSound = 110,
         BanGroupSegment = 111,
         SetOnPlan = 112,
-        SetRoomPrototype = 113
+        SetRoomPrototype = 113,
+
+        // Members the callers name beyond the ones above.
+        AppendFillingElement = 114,
+        CabinetUnit = 115,
+        TS_ConsumerType_7 = 116,
+        CalcItem = 117,
+        Plan = 118,
+        NKU_CASE_2D = 119,
+        HV_Tree_Fider = 120,
+        LV_Tree_Fider = 121,
+        TechEquipIcon = 122,
+        IconFind16 = 123,
+        RoomPrototype = 124,
+        BulletElement = 125,
+        Area = 126,
+        IconMaterials = 127,
+        PrototypeOneRecord = 128,
+        MasterRecord = 129
     }
 }

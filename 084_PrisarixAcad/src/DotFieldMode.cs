@@ -7,5 +7,9 @@ public enum DotFieldMode
 {
     DotCross,
     DotFillSquare,
-    DotFillRect
+    DotFillRect,
+
+    // Members the callers name beyond the ones above.
+    FixedSymmetry,
+    Intensity
 }

@@ -47,6 +47,15 @@ namespace Prisarix.Acad
     /// <summary>Разрывы линии</summary>
     EL_THREAD_CUTS,
     /// <summary>Тип 2</summary>
-    OPS_TYPE_2
+    OPS_TYPE_2,
+
+    // Members the callers name beyond the ones above.
+    AVGroup = 46,
+    AVSection = 47,
+    SchemaWire = 48,
+    SchemaWireGLB = 49,
+    WireSelection = 50,
+    Маркировка_проводов = 51,
+    Список_оборуд = 52
   }
 }

@@ -6,6 +6,7 @@ using Prisarix.CAE.ChecksLib;
 using Prisarix.Electrica.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Common.Nets;
+using Prisarix.ObjectLib.ESN.Equipment.Consumer;
 
 namespace Prisarix.Electrica.CheckService;
 

@@ -7,6 +7,7 @@ using Prisarix.ObjectLib.ESN;
 using Prisarix.ObjectLib.ESN.Db.Model;
 using Prisarix.ObjectLib.ESN.ElContours;
 using Prisarix.Platform.Localization;
+using Prisarix.ObjectLib.ESN.Db.ElsEnums;
 
 namespace Prisarix.Electrica.CheckService;
 

@@ -13,5 +13,8 @@ public enum TechnicalFormMode
     /// <summary>
     /// На форме можно только выбрать ТТ
     /// </summary>
-    Select
+    Select,
+
+    // Members the callers name beyond the ones above.
+    Simple
 }

@@ -396,12 +396,12 @@ namespace Prisarix.Electrica.GUI
             SaveChangesInPropertyPage();
             if (_taskSrv.TeContainer.FullTeList.Count == 0 )
                 return;
-            if (AddIn.ExcelGenerator == null)
+            if (Prisarix.Data.AddIn.ExcelGenerator == null)
                 return;
             var importer = new AdvancedExcelTechTaskImporter(ItemTypeBuilder.GetItemType(typeof(TechnicalEquip)));
             var data = importer.Export(_taskSrv.TeContainer.FullTeList);
             var localizedString = ElectricaCoreLocalizationDictionary.СписокЭлектроприемников.GetLocalizedString();
-            AddIn.ExcelGenerator.Write(data, localizedString);
+            Prisarix.Data.AddIn.ExcelGenerator.Write(data, localizedString);
         }
 
         /// <summary>

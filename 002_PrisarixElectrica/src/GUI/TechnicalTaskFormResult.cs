@@ -12,5 +12,8 @@ internal enum TechnicalTaskFormResult
     Select = 0,
     Cancel = 1,
     ShowObjects = 2,
-    SetOnPlan = 3
+    SetOnPlan = 3,
+
+    // Members the callers name beyond the ones above.
+    Ok = 4
 }

@@ -23,6 +23,7 @@ using Prisarix.ObjectLib.WireCommon;
 using Prisarix.ObjectLib.WireCommon.ObjectMount;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Traces.Trace;
+using DbWireCanals = Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 
 namespace Prisarix.Electrica.Module
 {

@@ -124,7 +124,10 @@ internal sealed class ElShowShellStructureForm : Form
     {
         NONE,
         SHOW_SHEL_STRUCTURE,
-        SHOW_BY_HEIGHT
+        SHOW_BY_HEIGHT,
+
+        // Members the callers name beyond the ones above.
+        CANCEL
     }
 
     private void _selectByHeightBtn_Click(object sender, EventArgs e)

@@ -13,6 +13,7 @@ using System.Linq;
 using Prisarix.Electrica.Localization;
 using static Prisarix.OS;
 using Prisarix.Studio.Core;
+using Prisarix.ObjectLib.ESN.Db;
 
 namespace Prisarix.Electrica.TechTask
 {

@@ -9,7 +9,7 @@ using Prisarix.CAE.Db.DbUnits;
 using Prisarix.CAE.Db.DbMaterialSet;
 using Prisarix.Studio;
 using Prisarix.Utils;
-using IDbImageProvider = Prisarix.CAE.Db.DbMaterialSet.IDbImageProvider;
+using IDbImageProvider = Prisarix.Data.IDbImageProvider;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 {

@@ -9,6 +9,7 @@ using Prisarix.Studio.Forms;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using Prisarix.ObjectLib.ESN.Db.Panel;
+using DbBoardConverter = Prisarix.ObjectLib.ESN.Db.DbConverters.DbBoardConverter;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 {

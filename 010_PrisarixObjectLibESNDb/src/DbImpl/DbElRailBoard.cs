@@ -21,6 +21,7 @@ using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;
+using DbBoardConverter = Prisarix.ObjectLib.ESN.Db.DbConverters.DbBoardConverter;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl;
 
@@ -226,7 +227,7 @@ internal sealed class DbElRailBoardShellBanConverter : IDbConverter
             return;
         }
         var boardTable = dataTypedSource.DataSource.DataTypedSources[typeof(DbElBoard)];
-        var shower = Utils.CwPlatform.ResolveNotNull<IProgressShowerFactory>().CreateInstance(
+        var shower = CwPlatform.ResolveNotNull<IProgressShowerFactory>().CreateInstance(
             string.Format(LocalizationManager.Localize(ElsLocalizationDictionary.ConvertRailBoards), dataTypedSource.Text),
             dataTypedSource.DataObjects.Count);
         // Typed-source updates are batched around the whole run and closed only after Start

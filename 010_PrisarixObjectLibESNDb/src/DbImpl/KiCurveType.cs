@@ -18,6 +18,9 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// <summary>
         /// Стандартный
         /// </summary>
-        Standart
+        Standart,
+
+        // Members the callers name beyond the ones above.
+        NonStandart
     }
 }

@@ -19,6 +19,10 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// <summary>
         /// 660/380 В
         /// </summary>
-        Voltage660380 = 1 << 1
+        Voltage660380 = 1 << 1,
+
+        // Members the callers name beyond the ones above.
+        Voltage220380 = 4,
+        Voltage380690 = 8
     }
 }

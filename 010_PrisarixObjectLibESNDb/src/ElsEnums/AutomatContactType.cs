@@ -18,6 +18,11 @@ namespace Prisarix.ObjectLib.ESN.Db.ElsEnums
         /// <summary>
         /// Выдвижной
         /// </summary>
-        MOBILE
+        MOBILE,
+
+        // Members the callers name beyond the ones above.
+        Aac,
+        Alc,
+        NONE
     }
 }

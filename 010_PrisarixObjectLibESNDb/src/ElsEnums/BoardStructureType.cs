@@ -18,6 +18,10 @@ namespace Prisarix.ObjectLib.ESN.Db.ElsEnums
         /// <summary>
         /// Некомплектный
         /// </summary>
-        NOT_GANGED
+        NOT_GANGED,
+
+        // Members the callers name beyond the ones above.
+        OneDbPerElBoard,
+        SINGLE_LINE_DIAGRAM
     }
 }

@@ -23,6 +23,11 @@ namespace Prisarix.ObjectLib.ESN.Db.ElsEnums
         /// <summary>
         /// Кабельный отсек
         /// </summary>
-        CABLE_BAY
+        CABLE_BAY,
+
+        // Members the callers name beyond the ones above.
+        BYPASS,
+        DISTRIBUTION_BOARD,
+        MULTIFUNCTIONAL_COMPLEX_CASE
     }
 }

@@ -17,6 +17,10 @@ namespace Prisarix.ObjectLib.ESN.Db.ElsEnums
         /// <summary>
         /// Через трансформатор тока
         /// </summary>
-        THROUGH_TRANSFORMATOR
+        THROUGH_TRANSFORMATOR,
+
+        // Members the callers name beyond the ones above.
+        IN_SHIELD,
+        Parallel
     }
 }

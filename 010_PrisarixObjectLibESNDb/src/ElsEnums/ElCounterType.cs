@@ -22,6 +22,9 @@ namespace Prisarix.ObjectLib.ESN.Db.ElsEnums
         /// <summary>
         /// Счетчик активной энергии (то же, что ACTIVE_ENERGY_COUNTER; так его называет схема D1)
         /// </summary>
-        Active = ACTIVE_ENERGY_COUNTER
+        Active = ACTIVE_ENERGY_COUNTER,
+
+        // Members the callers name beyond the ones above.
+        Inactive = 2
     }
 }

@@ -25,6 +25,13 @@ namespace Prisarix.ObjectLib.ESN.Db.ElsEnums
         /// <summary>
         /// По типу характеристики (A/B/C/D...)
         /// </summary>
-        BY_CURVE
+        BY_CURVE,
+
+        // Members the callers name beyond the ones above.
+        Characteristic,
+        SEVERAL_RELEASE_MODE,
+        Unregulated,
+        byReleaseScale,
+        FixedRelay
     }
 }

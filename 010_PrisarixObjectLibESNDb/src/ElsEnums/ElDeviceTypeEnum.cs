@@ -23,6 +23,12 @@ namespace Prisarix.ObjectLib.ESN.Db.ElsEnums
         /// <summary>
         /// Реле
         /// </summary>
-        RELAY
+        RELAY,
+
+        // Members the callers name beyond the ones above.
+        Elleds,
+        Safe,
+        Automatic,
+        DeviceOfControl
     }
 }

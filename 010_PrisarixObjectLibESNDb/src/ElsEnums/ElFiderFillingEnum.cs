@@ -82,6 +82,41 @@ namespace Prisarix.ObjectLib.ESN.Db.ElsEnums
         /// <summary>
         /// УЗДП
         /// </summary>
-        UZDP
+        UZDP,
+
+        // Members the callers name beyond the ones above.
+        A,
+        AlphaOverloadBreaker,
+        AlphaPush,
+        BREAK_KNIFE_AVOMETER,
+        BREAK_KNIFE_TRANSFORMATOR,
+        ChE,
+        Contactor,
+        GasBreaker,
+        HighVoltageBreaker,
+        IndoorSwitchGear,
+        OverloadBreaker,
+        P,
+        Push,
+        R,
+        RA,
+        RK,
+        RP,
+        RTK,
+        RU,
+        ReleaseBreaker,
+        SF6Breaker,
+        ShellTransformer,
+        TK,
+        TKP,
+        TU,
+        TUP,
+        VacuumBreaker,
+        SafeAnomatStarter,
+        KnifeSwitchUzo,
+        KnifeSwitchFuse,
+        KnifeSwitchStarter,
+        KnifeSwitchAutomat,
+        XwoKnifeSwitchAutomat
     }
 }

@@ -17,6 +17,24 @@ namespace Prisarix.ObjectLib.ESN.Db.ElsEnums
         /// </summary>
         POWER = 0x01,
         MEASURE = 0x02,
-        CONTROL = 0x03
+        CONTROL = 0x03,
+
+        // Members the callers name beyond the ones above.
+        Aparat = 4,
+        Automat = 5,
+        CONTROL_DEVICE = 6,
+        COUNTER = 7,
+        CURRENT_MEASURER = 8,
+        ControlMeasureDevice = 9,
+        DIN = 10,
+        Device = 11,
+        Disconnector = 12,
+        FIDER_DEVICE = 13,
+        INFORMATION = 14,
+        Milestone = 15,
+        NP = 16,
+        Panel = 17,
+        Transdocer = 18,
+        Normal = 19
     }
 }

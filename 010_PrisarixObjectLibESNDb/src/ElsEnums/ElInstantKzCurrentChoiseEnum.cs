@@ -15,6 +15,9 @@ namespace Prisarix.ObjectLib.ESN.Db.ElsEnums
         /// current Ii.
         /// </summary>
         BY_MULTIPLICITY,
-        BY_CURRENT
+        BY_CURRENT,
+
+        // Members the callers name beyond the ones above.
+        ByKz
     }
 }

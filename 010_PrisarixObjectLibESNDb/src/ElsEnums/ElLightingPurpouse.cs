@@ -29,6 +29,9 @@ namespace Prisarix.ObjectLib.ESN.Db.ElsEnums
         /// <summary>
         /// Световой указатель (знак)
         /// </summary>
-        LT_LIGHT_SIGN
+        LT_LIGHT_SIGN,
+
+        // Members the callers name beyond the ones above.
+        Outbound
     }
 }

@@ -22,6 +22,22 @@ namespace Prisarix.ObjectLib.ESN.Db.ElsEnums
         PC_2P = 0x03,
         PC_3P = 0x04,
         PC_3PN = 0x05,
-        PC_4P = 0x06
+        PC_4P = 0x06,
+
+        // Members the callers name beyond the ones above.
+        AllPole = 7,
+        L1_L2_L3 = 8,
+        L1_L2_L3_N = 9,
+        L1_L2_L3_N_PE = 10,
+        L_N = 11,
+        L_N_PE = 12,
+        L_PE = 13,
+        OnePole = 14,
+        PpePole1 = 15,
+        PpePole2 = 16,
+        TwoPole = 17,
+        ZeroOne = 18,
+        ZeroPole = 19,
+        P1 = 20
     }
 }

@@ -17,6 +17,11 @@ namespace Prisarix.ObjectLib.ESN.Db.ElsEnums
         /// </summary>
         REVERSE,
         NOT_REVERSE,
-        TRIANGLE_STAR
+        TRIANGLE_STAR,
+
+        // Members the callers name beyond the ones above.
+        Hand,
+        KMT,
+        Power
     }
 }

@@ -11,6 +11,9 @@ namespace Prisarix.ObjectLib.ESN.Db.ElsEnums
 	{
 		// The numbers are explicit, so renumbering changes what any stored integer maps to.
 		EXIST = 0,
-		UNEXIST = 1
+		UNEXIST = 1,
+
+		// Members the callers name beyond the ones above.
+		LampsPreviosly = 2
 	}
 }

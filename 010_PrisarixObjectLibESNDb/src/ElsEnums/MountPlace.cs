@@ -12,6 +12,17 @@ namespace Prisarix.ObjectLib.ESN.Db.ElsEnums
 		L = 0,
 		LL = 1,
 		LLL = 2,
-		N = 3
+		N = 3,
+
+		// Members the callers name beyond the ones above.
+		Adter = 4,
+		BetweenFiders = 5,
+		BetweenLabile = 6,
+		DOUBLE = 7,
+		InFider = 8,
+		Neutral = 9,
+		OTHER = 10,
+		SINGLE = 11,
+		UZO = 12
 	}
 }

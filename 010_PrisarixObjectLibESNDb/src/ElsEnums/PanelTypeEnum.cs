@@ -10,6 +10,11 @@ namespace Prisarix.ObjectLib.ESN.Db.ElsEnums
 	{
 		// PANEL_IN becomes 2. No member is 0, so default(PanelTypeEnum) matches neither label.
 		PANEL_OUT = 1,
-		PANEL_IN
+		PANEL_IN,
+
+		// Members the callers name beyond the ones above.
+		One = 3,
+		Series = 4,
+		Two = 5
 	}
 }

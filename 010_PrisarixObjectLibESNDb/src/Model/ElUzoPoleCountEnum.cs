@@ -21,6 +21,14 @@ namespace Prisarix.ObjectLib.ESN.Db.Model
         PC_2P = 3,
         PC_3P = 4,
         PC_3PN = 5,
-        PC_4P = 6
+        PC_4P = 6,
+
+        // Members the callers name beyond the ones above.
+        P1 = 7,
+        P2 = 8,
+        P3 = 9,
+        P4 = 10,
+        P5 = 11,
+        P6 = 12
     }
 }

@@ -77,6 +77,9 @@ namespace Prisarix.Graphic.DrawStyles
         /// <summary>
         /// The callers' name for <see cref="Default"/>: no weight of its own, the host's default.
         /// </summary>
-        Noen = Default
+        Noen = Default,
+
+        // Members the callers name beyond the ones above.
+        LineWeight030 = 212
     }
 }

@@ -625,6 +625,9 @@ namespace Prisarix.Electrica.Calc
             PC_DEFAULT = 0,
             PC_LT_POWER_COMBINE = 1,
             PC_INPUT_BLD = 2,
+
+            // Members the callers name beyond the ones above.
+            LightAndPower = 3
         }
 
         public override IEnumerable<Enum> Images => new List<Enum>

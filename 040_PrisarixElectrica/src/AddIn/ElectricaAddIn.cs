@@ -46,6 +46,8 @@ using static Prisarix.OS;
 using Prisarix.WireCommon.Reports;
 using DataAddIn = Prisarix.Data.AddIn;
 using Prisarix.ObjectLib.ESN.Db.Attributes;
+using DbElRailMountTypeConverter = Prisarix.ObjectLib.ESN.Db.DbConverters.DbElRailMountTypeConverter;
+using CanalService = Prisarix.ObjectLib.Core.Canals.CanalService;
 
 namespace Prisarix.Electrica.AddIn
 {

@@ -13,6 +13,9 @@ namespace Prisarix.Electrica.AddIn
 		ShortCircuitRep = 3,
 		wsprj16 = 4,
 		CalcLightRep16 = 5,
-		ShortCircuitRep16 = 6
+		ShortCircuitRep16 = 6,
+
+		// Members the callers name beyond the ones above.
+		Specification = 7
 	}
 }

@@ -168,7 +168,7 @@ namespace Prisarix.Electrica.Reports
 		/// </summary>
 		public void Update()
 		{
-			this.UpdateReport<ElCableRegisterReport, ElCabelRegisterUpdateCmd>();
+			ReportUpdater.UpdateReport<ElCableRegisterReport, ElCabelRegisterUpdateCmd>(this);
 		}
 	}
 }

@@ -36,5 +36,33 @@ public enum BuildingTypeEnum
     /// Appended last so existing numeric values stay unchanged; insert new members after it for the
     /// same reason.
     /// </summary>
-    EAT_INPUT_K07
+    EAT_INPUT_K07,
+
+    // Members the callers name beyond the ones above.
+    APARTMENT_BUILDING,
+    BUILDING_TYPE_FLAT_ROOM,
+    CottageTownhouse,
+    CottageTownhouseAutonomous,
+    Dormitory,
+    EducationOrHealCare,
+    EntertainmentCenters,
+    Farmstead,
+    Flat,
+    FlatInHousing,
+    GasStation,
+    Hotel,
+    House,
+    Industrial,
+    MotelHostel,
+    None,
+    Nonresidential,
+    Office,
+    Public,
+    PublicMultifunctional,
+    QuarterBuilding,
+    Residential,
+    SingleFamilyHousing,
+    SingleFamilyHousingAutonomous,
+    Undefined,
+    WarmToolShops
 }

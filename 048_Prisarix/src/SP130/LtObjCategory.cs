@@ -18,5 +18,9 @@ public enum LtObjCategory
     /// separate types.
     /// </summary>
     ElLighting,
-    ElSocket
+    ElSocket,
+
+    // Members the callers name beyond the ones above.
+    EmergencyOrProtected,
+    NormalWork
 }

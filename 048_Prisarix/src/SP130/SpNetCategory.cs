@@ -26,5 +26,9 @@ public enum SpNetCategory
     /// <summary>
     ///     Вводы зданий
     /// </summary>
-    BUILDING
+    BUILDING,
+
+    // Members the callers name beyond the ones above.
+    Вторая,
+    Первая
 }

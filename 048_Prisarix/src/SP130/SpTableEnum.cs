@@ -82,4 +82,13 @@ public enum SpTableEnum
     ///     Потребители силы (розетки). Значения коэффициентов спроса для групп потребителей
     /// </summary>
     SP_T_7_1_A_1_2,
+
+    // Members the callers name beyond the ones above.
+    None,
+    T733,
+    T734,
+    T739,
+    T741,
+    T748_,
+    T749_
 }

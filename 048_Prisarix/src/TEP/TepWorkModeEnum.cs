@@ -21,5 +21,12 @@ public enum TepWorkModeEnum
     TEP_FIST_CATEGORY,
     TEP_SECOND_CATEGORY,
     TEP_THIRD_CATEGORY,
-    TEP_FORTH_VATEGORY
+    TEP_FORTH_VATEGORY,
+
+    // Members the callers name beyond the ones above.
+    Continuous,
+    Intermittent,
+    None,
+    PartContinuous,
+    Periodic
 }

@@ -12,5 +12,8 @@ public enum Cursors
 	/// </summary>
 	WaitCursor = Wait,
 
-	Default
+	Default,
+
+	// Members the callers name beyond the ones above.
+	Waiting = Wait
 }

@@ -23,6 +23,9 @@ namespace Prisarix.Data.ExcelImpoter
         /// <summary>
         /// Новый объект: то же, что <see cref="New"/>.
         /// </summary>
-        Add = New
+        Add = New,
+
+        // Members the callers name beyond the ones above.
+        Existed = 3
     }
 }

@@ -57,6 +57,9 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbEnvironment
         /// <summary>
         ///     ИЛ
         /// </summary>
-        IL = 9
+        IL = 9,
+
+        // Members the callers name beyond the ones above.
+        LowerCir = 10
     }
 }

@@ -10,6 +10,26 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbFider
     public enum PhaseCountEnum
     {
         ONE = 1,
-        THREE = 2
+        THREE = 2,
+
+        // Members the callers name beyond the ones above.
+        C1 = 3,
+        DEUCE = 4,
+        DividedAB = 5,
+        PhaseCount2 = 6,
+        ThreePhaseAndZeroDivided = 7,
+        UsingOnePoles = 8,
+        UsingTwoPoles = 9,
+        Двухфазный = 10,
+        Double = 11,
+        PHASE_COUNT_3 = 12,
+        Two = 13,
+        СountPhase1 = 14,
+        _1 = 15,
+        _2 = 16,
+        TwoPhase = 17,
+        P1 = 18,
+        P2 = 19,
+        THREE_PHASES_ENUM = 20
     }
 }

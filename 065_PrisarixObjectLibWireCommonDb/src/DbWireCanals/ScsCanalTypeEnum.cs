@@ -16,6 +16,13 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals
         NONE = 0,
         CABLE = 1,
         GUTTER = 2,
-        TUBE = 3
+        TUBE = 3,
+
+        // Members the callers name beyond the ones above.
+        Trough = 4,
+        Space = 5,
+        NotSet = 6,
+        PIPE = 7,
+        GAS = 8
     }
 }

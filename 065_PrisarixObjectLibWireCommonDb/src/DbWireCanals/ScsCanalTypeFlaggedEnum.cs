@@ -19,5 +19,8 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals
         CABLE = 0x2,
         TUBE = 0x4,
         NONE = 0x8,
+
+        // Members the callers name beyond the ones above.
+        UnderFloor = 16
     }
 }

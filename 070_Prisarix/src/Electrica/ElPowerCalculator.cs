@@ -36,7 +36,12 @@ namespace Prisarix.Electrica
         public enum CalcMode
         {
             NORMAL = 0,
-            EMERGENCY = 1
+            EMERGENCY = 1,
+
+            // Members the callers name beyond the ones above.
+            Full = 2,
+            Emergency = EMERGENCY,
+            Normal = NORMAL
         }
 
         public sealed class PowerCalculationResult

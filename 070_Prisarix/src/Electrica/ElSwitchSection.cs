@@ -23,6 +23,7 @@ using System.Windows.Forms;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.UI;
+using PropGridFilter = Prisarix.CAE.Module.PropertyGrid;
 
 namespace Prisarix.Electrica
 {
@@ -246,7 +247,7 @@ namespace Prisarix.Electrica
 
 				// The fider's own phase is always added, even when no consumer needs it, so a
 				// fider with a set phase never gives an empty list.
-				if (fider.PhaseVal != PhaseProp.None)
+				if (fider.PhaseVal != ElPhaseEnum.None)
 				{
 					var fTl = ThreadTypeConverter.GetThreadType(fider.PhaseVal);
 					if (!threadLabels.Contains(fTl))

@@ -2,6 +2,7 @@ namespace Prisarix.Electrica;
 
 using System.Collections.Generic;
 using Prisarix.Acad;
+using Prisarix.Acad.Objects;
 using Prisarix.CAE;
 using ObjectLib.WireCommon.CaeFider.Model;
 using Reports.ShellReport;
@@ -11,7 +12,7 @@ using Studio.DocCore;
 /// A shell (board) holding input and output feeders. It is the main unit used for calculations and
 /// for numbering.
 /// </summary>
-public interface IFidersShell : ICaeShell, IPortMaster, IPortMasterSlave, IPortArchitecture
+public interface IFidersShell : ICaeShell, IPortMaster, IPortMasterSlave, IPortArchitecture, IAcadObject, ISaveObject
 {
     [ElShellReportField(Text = PlatformLocalizationDictionary.Label)]
     string Label

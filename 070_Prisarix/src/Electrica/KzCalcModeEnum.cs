@@ -19,4 +19,9 @@ public enum KzCalcModeEnum
     PHASE_NULL_MODE,
 
     GOST_MODE,
+
+    // Members the callers name beyond the ones above.
+    AngleSpline,
+    Regular,
+    SimpleKz
 }

@@ -14,4 +14,16 @@ public enum PowerCalculationMode
    /// Аварийный
    /// </summary>
    TechEmergency,
+
+   // Members the callers name beyond the ones above.
+   DesignLoad,
+   Direct,
+   EmergencyTransport,
+   Forced,
+   MaxIdle,
+   NormalTechnologicalMode,
+   Picking,
+   RT,
+   RTM,
+   TechnologicalAccidentMode
 }

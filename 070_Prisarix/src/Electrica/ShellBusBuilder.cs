@@ -10,6 +10,7 @@ using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
+using Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 #endregion
 

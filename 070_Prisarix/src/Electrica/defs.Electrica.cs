@@ -30,7 +30,12 @@ public enum EarthingModeEnum
    /// <summary>
    /// TT has no PE conductor in the cable; its label shows only line and neutral conductors.
    /// </summary>
-   TT
+   TT,
+
+   // Members the callers name beyond the ones above.
+   None,
+   Old,
+   Tn
 }
 
 
@@ -67,6 +72,10 @@ public enum EarthingObjectMode
    /// TT
    /// </summary>
    TT,
+
+   // Members the callers name beyond the ones above.
+   ANALYZES_OBJECT_BY_COEFFICIENT,
+   PE_IS_FROM_N
 }
 
 /// <summary>
@@ -84,8 +93,10 @@ public enum ElCasePointLayerMode
    /// </summary>
    CaseLayer,
 
-   CableLayer
+   CableLayer,
 
+   // Members the callers name beyond the ones above.
+   BySegmentLayer
 }
 
 /// <summary>
@@ -250,7 +261,18 @@ public enum ElPhaseEnum
     A,
     B,
     C,
-    P
+    P,
+
+    // Members the callers name beyond the ones above.
+    AC,
+    All,
+    None,
+    NotDefine,
+    NotSet,
+    OnePhase,
+    PhaseAB,
+    Single,
+    Undefined
 }
 
 /// <summary>
@@ -265,7 +287,12 @@ public enum ElSwitchCableSupplyMode
 {
    SingleCable,
 
-   SepareteCables
+   SepareteCables,
+
+   // Members the callers name beyond the ones above.
+   IndepandentlyOnAutomat,
+   Single,
+   ThreePhase
 }
 
 /// <summary>

@@ -17,5 +17,10 @@ public enum ElControlPortTypeEnum
     // Values are explicit and 2 is unassigned. Do not renumber existing members.
     MORE_42 = 0,
     LOW = 1,
-    SPARKLE_SAFE = 3
+    SPARKLE_SAFE = 3,
+
+    // Members the callers name beyond the ones above.
+    SignalPs = 4,
+    SignalTsn = 5,
+    Sparkle = 6
 }

@@ -28,5 +28,10 @@ public enum EnvExplCategoryEnum
     Expl_B2,
     Expl_B2a,
     [DocEnumDisplayName(NewName = "-")]
-    Not_explosion
+    Not_explosion,
+
+    // Members the callers name beyond the ones above.
+    ArsenalNotVeryFat,
+    ENV_EXPL_3,
+    Unknown
 }

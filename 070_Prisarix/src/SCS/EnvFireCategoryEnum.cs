@@ -24,5 +24,10 @@ public enum EnvFireCategoryEnum
     Fire_P2a,
     Fire_P3,
     [DocEnumDisplayName(NewName = "-")]
-    Not_fire
+    Not_fire,
+
+    // Members the callers name beyond the ones above.
+    FireB,
+    NotNormalized,
+    Unknown
 }

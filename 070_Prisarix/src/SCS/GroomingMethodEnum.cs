@@ -15,5 +15,8 @@ public enum GroomingMethodEnum
 {
     // NOT_SET is value 0 and therefore the default.
     NOT_SET,
-    PUE
+    PUE,
+
+    // Members the callers name beyond the ones above.
+    Groom3D
 }

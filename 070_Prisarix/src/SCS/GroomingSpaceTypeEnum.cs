@@ -8,5 +8,8 @@ public enum GroomingSpaceTypeEnum
     RECT,
     CIRCLE,
     LINEAR,
-    EMPTY
+    EMPTY,
+
+    // Members the callers name beyond the ones above.
+    CANAL_MULTIVOLUME
 }

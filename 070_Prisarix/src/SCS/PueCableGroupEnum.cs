@@ -43,5 +43,23 @@ namespace Prisarix.SCS
         G_16,
         [EnumValue( WireCommonLocalizationDictionary.PueCableGroup17)]
         G_17,
+
+        // Members the callers name beyond the ones above.
+        CN_LOW = 18,
+        CN_MORE_42 = 19,
+        CN_SPARCKLE = 20,
+        PW_LT = 21,
+        PW_LT_16 = 22,
+        PW_LT_AL = 23,
+        PW_LT_AL_16 = 24,
+        PW_LT_RP = 25,
+        PW_LT_RP_16 = 26,
+        PW_WR = 27,
+        PW_WR_16 = 28,
+        PW_WR_MS = 29,
+        PW_WR_MS_16 = 30,
+        PW_WR_RS = 31,
+        PW_WR_RS_16 = 32,
+        Unknown = 33
     }
 }

@@ -18,6 +18,11 @@ namespace Prisarix.SCS
         /// По количеству
         /// </summary>
         [EnumValue( WireCommonLocalizationDictionary.RestrictionCablesByNumber)]
-        BY_NUMBER
+        BY_NUMBER,
+
+        // Members the callers name beyond the ones above.
+        None,
+        Count = BY_NUMBER,
+        Number = BY_NUMBER
     }
 }

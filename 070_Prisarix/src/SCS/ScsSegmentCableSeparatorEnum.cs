@@ -28,6 +28,9 @@ namespace Prisarix.SCS
         NUMERIC = 0,
 
         [EnumValue(WireCommonLocalizationDictionary.StringSegmentCableThreadLabelType)]
-        STRING = 1
+        STRING = 1,
+
+        // Members the callers name beyond the ones above.
+        First = 2
     }
 }

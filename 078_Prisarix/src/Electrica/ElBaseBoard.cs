@@ -1577,7 +1577,7 @@ namespace Prisarix.Electrica
         /// </returns>
         public int CompareTo(IShell other)
         {
-            return new ShellComparer().Compare(shell1: this, shell2: other);
+            return new ShellComparer().Compare(this, other);
         }
         #endregion CompareTo
         #region Overrides

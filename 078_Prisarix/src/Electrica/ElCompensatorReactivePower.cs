@@ -140,7 +140,7 @@ namespace Prisarix.Electrica
 
 			// kCos 0 and kNom 1 describe a pure reactive load, and Qnom carries the full selected
 			// stage power.
-			var cd = InitConsumerData(kCos: 0, kNom: 1);
+			var cd = InitConsumerData(pnom: 1, cosPhi: 0);
 			cd.Qnom = Pinst;
 			cd.Text = string.Format(ElsLocalizationDictionary.CompensatorReactivePowerFormat.GetLocalizedString(),
 									Db.DbName);

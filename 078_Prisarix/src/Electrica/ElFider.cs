@@ -46,6 +46,7 @@ using Prisarix.Data.UI;
 using Prisarix.ObjectLib.ESN.Equipment.Fiders;
 using Prisarix.Studio;
 using Prisarix.Studio.Tree;
+using Prisarix.ObjectLib.ESN.Equipment.Consumer;
 
 namespace Prisarix.Electrica
 {
@@ -81,6 +82,23 @@ namespace Prisarix.Electrica
                            CwPlatform.ResolveNotNull<IElEarthingService>(), CwPlatform.ResolveNotNull<IShellBusBuilder>(),
                            CwPlatform.ResolveNotNull<IGxlSetter>(), CwPlatform.ResolveNotNull<Prisarix.Platform.FormExtension.IDialogStack>())
         {
+        }
+
+        /// <summary>
+        /// Takes the services the feeder fills, names and earths itself with; the phase of a
+        /// feeder shows in the titles of its gadgets, so they follow its phase changes.
+        /// </summary>
+        public ElFider(IAcadNet net, IFiderFillingService fiderFillingService, IDbElFiderCraetor dbElFiderCreator,
+                       IElEarthingService elEarthingService, IShellBusBuilder shellBusBuilder, IGxlSetter gxlSetter,
+                       Prisarix.Platform.FormExtension.IDialogStack dialogStack)
+            : base(net, shellBusBuilder, dialogStack)
+        {
+            _fiderFillingService = fiderFillingService ?? throw new ArgumentNullException(nameof(fiderFillingService));
+            _dbElFiderCreator = dbElFiderCreator ?? throw new ArgumentNullException(nameof(dbElFiderCreator));
+            _elEarthingService = elEarthingService ?? throw new ArgumentNullException(nameof(elEarthingService));
+            _gxlSetter = gxlSetter ?? throw new ArgumentNullException(nameof(gxlSetter));
+            _dialogStack = dialogStack;
+            PropertyChanged += Fider_PropertyChanged;
         }
 
         private void Fider_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
@@ -1707,7 +1725,7 @@ namespace Prisarix.Electrica
         {
             get
             {
-                foreach (IPortSlave slave in Slaves)
+                foreach (IPortSlave slave in this.Slaves)
                     if (slave.SlaveOwner as CaeConsumer is ElCompensatorReactivePower)
                         return true;
                 return false;

@@ -24,8 +24,8 @@ namespace Prisarix.Electrica
         {
             // Resolved once at construction, so this menu cannot be built before both services are
             // registered.
-            _fiderFillingService = Utils.CwPlatform.ResolveNotNull<IFiderFillingService>();
-            _caeUtilityService = Utils.CwPlatform.ResolveNotNull<ICaeUtilityService>();
+            _fiderFillingService = CwPlatform.ResolveNotNull<IFiderFillingService>();
+            _caeUtilityService = CwPlatform.ResolveNotNull<ICaeUtilityService>();
         }
 
         public List<RectPropertyGridButtonCommandItem> GetToolStripItems(object selectedObject)
@@ -95,7 +95,7 @@ namespace Prisarix.Electrica
 
             // Opens the active catalogue source on the current id; a cancelled choice or a missing
             // source ends the handler.
-            var dbIdObj = AddIn.GetActiveSource(inst.DbIdPrpType)?.UserSelect(inst.DbIdPrpType, inst.DbId);
+            var dbIdObj = Prisarix.Data.AddIn.GetActiveSource(inst.DbIdPrpType)?.UserSelect(inst.DbIdPrpType, inst.DbId);
             if (dbIdObj == null)
                 return;
             var fider = inst.Fider;

@@ -7,6 +7,7 @@ using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.ESN.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils;
+using Prisarix.ObjectLib.ESN.Equipment.Consumer;
 
 namespace Prisarix.Electrica
 {

@@ -21,6 +21,7 @@ using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.Studio.Utils;
 using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
+using ElsEnums = Prisarix.ObjectLib.ESN.Db.ElsEnums;
 
 namespace Prisarix.Electrica
 {

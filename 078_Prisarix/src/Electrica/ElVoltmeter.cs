@@ -13,6 +13,7 @@ using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
+using ElsEnums = Prisarix.ObjectLib.ESN.Db.ElsEnums;
 
 namespace Prisarix.Electrica
 {

@@ -31,6 +31,11 @@ namespace Prisarix.Electrica
     {
         ByInstalledPower = 0,
         ByTechnicalEquipment = 1,
+
+        // Members the callers name beyond the ones above.
+        Neighbourhood = 2,
+        Self = 3,
+        TechEquipment = 4
     }
 
     /// <summary>
@@ -49,6 +54,10 @@ namespace Prisarix.Electrica
         Heating = 2,
         Complex = 3,
         Board = 4,
+
+        // Members the callers name beyond the ones above.
+        ComplexElementarySoket = 5,
+        Heater = 6
     }
 
     /// <summary>
@@ -70,6 +79,14 @@ namespace Prisarix.Electrica
         EMERGENCY = 1,
         RESERVE = 2,
         WorkOnlyNormal = 3,
+
+        // Members the callers name beyond the ones above.
+        AssignForDisable = 4,
+        Continuous = 5,
+        ContinuouslyOncePerDay = 6,
+        ContinuouslyOncePerWeek = 7,
+        PartContinuous = 8,
+        Reserved = RESERVE
     }
 
     /// <summary>
@@ -134,6 +151,9 @@ namespace Prisarix.Electrica
         AllYear = 0,
         Winter = 1,
         Summer = 2,
+
+        // Members the callers name beyond the ones above.
+        Continuously = 3
     }
 
     [EnumAttribute(new object[]

@@ -23,7 +23,11 @@ public enum ElWorkMode
 
     RESERVE_MODE,
 
-    FLAT_CONSUMER_MODE
+    FLAT_CONSUMER_MODE,
+
+    // Members the callers name beyond the ones above.
+    Аварийный = EMERGENCY_MODE,
+    Резерв = RESERVE_MODE
 }
 
 #region ELS
@@ -126,7 +130,21 @@ public enum ElLtWorkMode
 
     EMERGENCY_NORMAL_MODE,
 
-    REPAIR_MODE
+    REPAIR_MODE,
+
+    // Members the callers name beyond the ones above.
+    Control,
+    EmergencyDependent,
+    EmergencyIndependent,
+    FULL,
+    FULL_ES,
+    Off,
+    SECURITY,
+    USUAL,
+    Working,
+    Emergency = EMERGENCY_MODE,
+    Normal = NORMAL_MODE,
+    Repair = REPAIR_MODE
 }
 
 [Enum(
@@ -139,7 +157,10 @@ public enum BehaviourWorkEnum
 
     PeriodicalTimeMode,
 
-    ShortTimeMode
+    ShortTimeMode,
+
+    // Members the callers name beyond the ones above.
+    Reserve
 }
 
 [Enum(
@@ -149,7 +170,13 @@ public enum BusShellTypeEnum
 {
     SUPPLY,
 
-    TRUNK
+    TRUNK,
+
+    // Members the callers name beyond the ones above.
+    Lvr,
+    OneInput,
+    SpBus_701,
+    TwoInput
 }
 
 [Enum(
@@ -176,7 +203,10 @@ public enum ElBlockPurpose
 
     INPUT_BLOCK,
 
-    DISTR_BLOCK
+    DISTR_BLOCK,
+
+    // Members the callers name beyond the ones above.
+    GENERAL_BLOCK
 }
 
 /// <summary>
@@ -195,7 +225,24 @@ public enum BoardDistributionType
 
     EMERGENCY_LIGHTNING_BOARD,
 
-    SUPPLY_BOARD
+    SUPPLY_BOARD,
+
+    // Members the callers name beyond the ones above.
+    ASO,
+    All,
+    BOARD_OGRANICH,
+    EmergencyGr,
+    GROUP_1_CABINET,
+    GROUP_CABINET,
+    LightBoard,
+    Lt3P0N,
+    Lt3P0NAnd1P,
+    MHA,
+    Mixed,
+    NONE,
+    PowerRack,
+    Rz,
+    WorkingGr
 }
 
 [Enum(
@@ -205,7 +252,11 @@ public enum BoardInputDestination
 {
     TRANSFORMER,
 
-    BOARD
+    BOARD,
+
+    // Members the callers name beyond the ones above.
+    First,
+    WITHOUT_INPUT_CABEL
 }
 
 [Enum(
@@ -218,7 +269,13 @@ public enum BoardInputType
 
     SLAVE_BOARD,
 
-    MAIN_BOARD_TRANSFORM
+    MAIN_BOARD_TRANSFORM,
+
+    // Members the callers name beyond the ones above.
+    NONE,
+    None = NONE,
+    Split = 4,
+    Single = 5
 }
 
 /// <summary>

@@ -15,6 +15,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.SCS;
 using Prisarix.Utils;
 using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
+using ElsEnums = Prisarix.ObjectLib.ESN.Db.ElsEnums;
 
 // ReSharper disable once CheckNamespace
 namespace Prisarix.Electrica {

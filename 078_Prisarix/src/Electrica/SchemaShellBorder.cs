@@ -38,7 +38,7 @@ namespace Prisarix.Electrica
         /// Appends one bus entry per feeder, keeping the order of the input sequence. Only input
         /// feeders take the isSubInput flag; all others keep false.
         /// </summary>
-        internal void AppendFiders(IEnumerable<CaeFider> fiders, bool isSubInput)
+        internal void AppendFiders(IEnumerable<CaeFider> fiders, bool isSubInput = false)
         {
             foreach (CaeFider fider in fiders)
             {

@@ -55,6 +55,7 @@ using CaeImages = Prisarix.CAE.Images;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using WireCommonImages = Prisarix.ObjectLib.WireCommon.Db.Images;
 using ElsDb = Prisarix.ObjectLib.ESN.Db.Localization.ElsLocalizationDictionary;
+using Prisarix.ObjectLib.ESN.Equipment.Consumer;
 
 namespace Prisarix.Electrica
 {

@@ -123,7 +123,7 @@ namespace Prisarix.SCS
             {
                 // Looks the object up in the currently active source on every read, so the result
                 // follows whichever source is active at that moment.
-                return AddIn.GetActiveSource(typeof(DbElLighting))?.DataTypedSources[typeof(DbElLighting)].GetDataObject(LumRoomData.LightingDbId);
+                return Prisarix.Data.AddIn.GetActiveSource(typeof(DbElLighting))?.DataTypedSources[typeof(DbElLighting)].GetDataObject(LumRoomData.LightingDbId);
             }
 
         }
@@ -393,7 +393,7 @@ namespace Prisarix.SCS
                 // return the cached value even if the active DbElBoard source changes, until the
                 // setter replaces it.
                 return _dataBaseInfo ?? (_dataBaseInfo = 
-                    dbLoader.DataBase.AllSources.FirstOrDefault(info => ReferenceEquals(info.DataSource, AddIn.GetActiveSource(typeof(DbImpl.DbElBoard)))));
+                    dbLoader.DataBase.AllSources.FirstOrDefault(info => ReferenceEquals(info.DataSource, Prisarix.Data.AddIn.GetActiveSource(typeof(DbImpl.DbElBoard)))));
             }
             set
             {
@@ -411,7 +411,7 @@ namespace Prisarix.SCS
         /// Falls back to the active DbElBoard source when no database info was found or set, so
         /// series lookups still have a source to read.
         /// </summary>
-        public IDataSource LightingDataSource => DataBaseInfo is null ? AddIn.GetActiveSource(typeof(DbImpl.DbElBoard)) : DataBaseInfo.DataSource;
+        public IDataSource LightingDataSource => DataBaseInfo is null ? Prisarix.Data.AddIn.GetActiveSource(typeof(DbImpl.DbElBoard)) : DataBaseInfo.DataSource;
 
         /// <summary>
         /// Серия светильника для поиска подходящих светильников

@@ -130,7 +130,7 @@ namespace Prisarix.SCS
          IsMaster = true;
          // Throws if no converter is registered, so creating a room fails early rather than at
          // Load.
-         _roomContourConverter = Utils.CwPlatform.ResolveNotNull<IRoomContourConverter>();
+         _roomContourConverter = CwPlatform.ResolveNotNull<IRoomContourConverter>();
       }
       #endregion
 

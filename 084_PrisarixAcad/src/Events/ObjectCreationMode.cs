@@ -12,6 +12,10 @@ namespace Prisarix.Acad.Events
         /// <summary>
         /// Назначено технологическое оборудование
         /// </summary>
-        TechnicalEquipAssigned
+        TechnicalEquipAssigned,
+
+        // Members the callers name beyond the ones above.
+        Automatically,
+        Generating
     }
 }

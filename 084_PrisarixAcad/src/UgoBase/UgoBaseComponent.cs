@@ -38,6 +38,9 @@ public sealed class UgoBaseComponent : CwComponent, IUgoBaseComponent
     {
         Standart,
         StandartWithFilter,
+
+        // Members the callers name beyond the ones above.
+        NewForm
     }
 
     /// <summary>

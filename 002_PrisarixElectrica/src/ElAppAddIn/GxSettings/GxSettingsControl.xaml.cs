@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Prisarix.Studio.Forms;
+using ListView = System.Windows.Controls.ListView;
 
 namespace Prisarix.Electrica.ElAppAddIn.GxSettings;
 

@@ -6,7 +6,7 @@ public class SelectGxViewModel
     {
         // Resolve, unlike ResolveNotNull, may return null, which later use of GxSettings does not
         // check.
-        GxSettings=Prisarix.Utils.CwPlatform.Resolve<GxSettingsViewModel>();
+        GxSettings=Prisarix.CwPlatform.Resolve<GxSettingsViewModel>();
     }
 
     public GxSettingsViewModel GxSettings { get; private set; }

@@ -13,6 +13,7 @@ using System.Linq;
 
 using WireIntf = Prisarix.ObjectLib.ESN;
 using DbWireCanals = Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
+using Prisarix.ObjectLib.ESN.Equipment.Consumer;
 
 namespace Prisarix.Electrica.Module.CabelRegister
 {

@@ -18,6 +18,7 @@ using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 using static System.String;
 using Prisarix.Common.Guard;
+using ErrCode = Prisarix.Acad.ErrCode;
 
 namespace Prisarix.Electrica.Module.CaseInstaller
 {

@@ -20,6 +20,7 @@ using Prisarix.SCS;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
+using DbWireCanals = Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 
 namespace Prisarix.Electrica.Module.Grooming1;
 

@@ -12,6 +12,7 @@ using Prisarix.Kit.RectPropertyControl;
 using Prisarix.Studio;
 using Prisarix.Studio.Utils;
 using Prisarix.Platform.Localization;
+using Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets;
 

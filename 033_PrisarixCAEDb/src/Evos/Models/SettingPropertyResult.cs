@@ -10,4 +10,10 @@ public enum SettingPropertyResult
     NegativeValueWasNotFilledIn,
     FailedCreationSpecialValue,
     OptionalSkipped,
+
+    // Members the callers name beyond the ones above.
+    Error,
+    OK = Success,
+    Skipped = OptionalSkipped,
+    Succeed = Success
 }

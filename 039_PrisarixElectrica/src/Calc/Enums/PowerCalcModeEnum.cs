@@ -17,5 +17,11 @@ namespace Prisarix.Electrica.Calc.Enums
 		SP31_110 = 1,
 		RTM = 2,
 		TEP = 3,
+
+		// Members the callers name beyond the ones above.
+		Normal = 4,
+		SP = 5,
+		СП256 = 6,
+		ТУ = 7
 	}
 }

@@ -23,6 +23,7 @@ using Prisarix.Reflection;
 using Prisarix.SCS;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
+using Prisarix.Extensions;
 
 #endregion
 
@@ -40,7 +41,7 @@ namespace Prisarix.Electrica.Calc.LightCalc {
 
         private readonly LightCoordCalc _coordCalculator = new LightCoordCalc();
         private Prisarix.ObjectLib.ESN.Db.DbImpl.DbElLighting CurrentDbElLighting =>
-            ((IItemObject)AddIn.GetActiveSource(typeof(DbElBoard)).ExportSelectedObject(_currentCalculationResult.LightingDataObject)).Object as DbElLighting;
+            ((IItemObject)Prisarix.Data.AddIn.GetActiveSource(typeof(DbElBoard)).ExportSelectedObject(_currentCalculationResult.LightingDataObject)).Object as DbElLighting;
 
         private LightCoordCalcParams LightCoordCalcParams => _coordCalculator.LastCalcParams;
 

@@ -17,6 +17,7 @@ using Prisarix.Utils;
 using Prisarix.Electrica;
 using Prisarix.Utils.Point3d;
 using Prisarix.ObjectLib.ESN.Ifaces;
+using System.Linq;
 
 namespace Prisarix.Electrica.Calc.LightCalcPM;
 

@@ -9,6 +9,7 @@ using Prisarix.Acad.Objects;
 using Prisarix.ObjectLib.ESN.LumRoomData.Illumination;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
+using Prisarix.ObjectLib.ESN.Equipment.Consumer;
 
 namespace Prisarix.Electrica.Calc.LightCalcPM;
 

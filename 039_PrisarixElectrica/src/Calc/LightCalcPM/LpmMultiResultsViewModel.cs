@@ -8,6 +8,7 @@ using Prisarix.Collections.WriteProtected.Constant.List;
 using Prisarix.Electrica.Calc.LightCalcPM.Isolines;
 using Prisarix.Platform.UI.Commands;
 using Prisarix.Utils;
+using System.Linq;
 
 namespace Prisarix.Electrica.Calc.LightCalcPM;
 

@@ -132,7 +132,7 @@ namespace Prisarix.Electrica.Reports.LightReport
 
 		public void Update()
 		{
-			this.UpdateReport<ElLightCalcReport, ElLightCalcReportUpdateCommand>();
+			ReportUpdater.UpdateReport<ElLightCalcReport, ElLightCalcReportUpdateCommand>(this);
 		}
 	}
 }

@@ -70,7 +70,7 @@ namespace Prisarix.Electrica.Reports.ShellReport
 
 		public void Update()
 		{
-			this.UpdateReport<ElShellReport, ElShellReportUpdateCommand<ElShellReport>>();
+			ReportUpdater.UpdateReport<ElShellReport, ElShellReportUpdateCommand<ElShellReport>>(this);
 		}
 	}
 }

@@ -84,7 +84,7 @@ namespace Prisarix.Electrica.Reports.ShellReport
 
 		public void Update()
 		{
-			this.UpdateReport<ElShellSelectionReport, ElShellReportUpdateCommand<ElShellSelectionReport>>();
+			ReportUpdater.UpdateReport<ElShellSelectionReport, ElShellReportUpdateCommand<ElShellSelectionReport>>(this);
 		}
 	}
 }

@@ -75,6 +75,15 @@ public static class LocalizationManager
         return localizationDictionary.Localize(key);
     }
 
+    /// <summary>
+    /// The display text of an enum value, as <see cref="Localize{T}(T)"/> gives it; the name the
+    /// Electrica and CAE objects call it by.
+    /// </summary>
+    public static string GetLocalizedString<T>(T key) where T : struct
+    {
+        return Localize(key);
+    }
+
     public static string Format(string format, params object[] args)
     {
         // Each argument is localized before formatting. For example, Format("{0}: {1}", "Mode",

@@ -25,5 +25,8 @@ public enum TestMessageType
 	/// <summary>
 	/// Сообщение: сведения о ходе теста, не результат
 	/// </summary>
-	Info
+	Info,
+
+	// Members the callers name beyond the ones above.
+	Success = Ok
 }

@@ -13,7 +13,10 @@ public enum ReportAreaDocumentScope
 	/// <summary>
 	/// Только непустые узлы.
 	/// </summary>
-	NonEmptyNodes
+	NonEmptyNodes,
+
+	// Members the callers name beyond the ones above.
+	Default
 }
 
 public enum ReportAreaRecordOrder

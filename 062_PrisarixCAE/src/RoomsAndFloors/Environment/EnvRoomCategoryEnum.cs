@@ -33,5 +33,8 @@ public enum EnvRoomCategoryEnum
 	Room_B3 = 5,
 	Room_B4 = 6,
 	Room_G = 7,
-	Room_D = 8
+	Room_D = 8,
+
+	// Members the callers name beyond the ones above.
+	Normal = 9
 }

@@ -44,7 +44,11 @@ public sealed class DataGridObjects : UserControl
     {
         AutoSize,
         Pixel,
-        Millimeter
+        Millimeter,
+
+        // Members the callers name beyond the ones above.
+        AllCells,
+        Filling
     }
 
     public delegate void ShowPropertyFunc(object obj);

@@ -95,14 +95,14 @@ namespace Prisarix.Electrica.Calc
                 return;
             }
             
-            // Anything other than single-phase counts as three times its nominal power, so a 5 kW
+            // A three-phase consumer counts as three times its nominal power, so a 5 kW
             // three-phase load (15) beats a 12 kW single-phase one. On a tie the current consumer
             // stays.
             double mP = MaxConsumer.Pnom;
-            if (MaxConsumer.Phase != PhaseData.As1) mP *= 3;
+            if (MaxConsumer.Phase == ElPhaseEnum.ABC) mP *= 3;
             
             double rP = consumerData.Pnom;
-            if (consumerData.Phase != PhaseData.As1) rP *= 3;
+            if (consumerData.Phase == ElPhaseEnum.ABC) rP *= 3;
             
             if (rP > mP)
             {

@@ -14,6 +14,7 @@ using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Tree;
 using Prisarix.Acad;
+using IO = Prisarix.Utils.IO;
 
 namespace Prisarix.Electrica.AddIn.Reports.ShellReport
 {

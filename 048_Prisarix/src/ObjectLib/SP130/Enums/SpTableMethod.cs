@@ -17,5 +17,14 @@ public enum SpTableMethod
     /// </summary>
     SingleKc, //Одно значение коэффициента
     ByDeviceCount, //По числу электроприёмников
-    ByInstPower //По установленной мощности
+    ByInstPower, //По установленной мощности
+
+    // Members the callers name beyond the ones above.
+    AsDeviceCountTable,
+    AsDevicePowerTable,
+    AsExactKc,
+    SpDeviceCountTable,
+    SpDevicePowerTable,
+    SpExact,
+    UseValue
 }

@@ -7,5 +7,11 @@ namespace Prisarix.ObjectLib.ESN.LumRoomData
     {
         ByActLux = 0,
         ByLightingCount = 1,
+
+        // Members the callers name beyond the ones above.
+        WithNecessaryLux = 2,
+        WithLightingCount = 3,
+        CtByLumen = 4,
+        CtByLightPointCount = 5
     }
 }

@@ -13,5 +13,9 @@ namespace Prisarix.ObjectLib.ESN.LumRoomData
         // BY_TYPE is 0 and so is the default mode.
         BY_TYPE = 0,
         BY_LIGHTING = 1,
+
+        // Members the callers name beyond the ones above.
+        Standard = 2,
+        ElLtByLightingSelectionTab = 3
     }
 }

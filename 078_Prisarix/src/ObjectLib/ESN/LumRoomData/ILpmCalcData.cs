@@ -16,7 +16,11 @@ namespace Prisarix.ObjectLib.ESN.LumRoomData
     {
         ColorMap = 0,
         Isolines = 1,
-        FilledIsolines = 2
+        FilledIsolines = 2,
+
+        // Members the callers name beyond the ones above.
+        Amplitude = 3,
+        AmplitudePoints = 4
     }
 
     /// <summary>

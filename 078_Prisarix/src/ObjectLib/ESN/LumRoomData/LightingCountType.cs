@@ -7,5 +7,8 @@ namespace Prisarix.ObjectLib.ESN.LumRoomData
     {
         Recommended = 0,
         Necessary = 1,
+
+        // Members the callers name beyond the ones above.
+        Actual = 2
     }
 }

@@ -11,6 +11,7 @@ using Prisarix.Common.Nets;
 using Prisarix.Electrica;
 using Prisarix.ObjectLib.ESN.Db.DbConverters;
 using Prisarix.Utils;
+using DbBoardConverter = Prisarix.ObjectLib.ESN.Db.DbConverters.DbBoardConverter;
 
 namespace Prisarix.ObjectLib.ESN.Modul
 {

@@ -10,6 +10,7 @@ using Prisarix.Utils;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using DialogResult = System.Windows.Forms.DialogResult;
 
 namespace Prisarix.ObjectLib.ESN.RoomPrototype;
 

@@ -55,5 +55,8 @@ public enum EnvLightLookCategoryEnum
    Look_GE1, //"Г-Е1 (109 кд/м²)",
    Look_GE2, //"Г-Е2 (301 кд/м²)",
    Look_Z1, //"Ж1",
-   Look_Z2, //"Ж2"
+   Look_Z2, //"Ж2",
+
+   // Members the callers name beyond the ones above.
+   NOT = 46
 }

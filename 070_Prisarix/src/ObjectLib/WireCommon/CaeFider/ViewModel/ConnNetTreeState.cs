@@ -7,6 +7,9 @@ namespace Prisarix.ObjectLib.WireCommon.CaeFider.ViewModel
     public enum ConnNetTreeState
     {
         List,
-        Tree
+        Tree,
+
+        // Members the callers name beyond the ones above.
+        Electric
     }
 }

@@ -149,8 +149,8 @@ public sealed class IlluminationLegendGrid : AcadDotField, IIlluminationLegendGr
             // Levels without a stored colour get the "None" colour, so the two lists may differ in
             // length.
             var color = i < Colors.Count ?
-                Utils.CwColor.ConvertIntToColor(Colors[i]) :
-                Utils.CwColor.None;
+                CwColor.ConvertIntToColor(Colors[i]) :
+                CwColor.None;
 
             rList.Add(color.R);
             gList.Add(color.G);

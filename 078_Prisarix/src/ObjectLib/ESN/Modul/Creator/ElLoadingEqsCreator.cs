@@ -7,6 +7,7 @@ using Prisarix.Electrica;
 using Prisarix.Extensions;
 using Prisarix.ModuleBase;
 using Prisarix.Utils;
+using Prisarix.ObjectLib.ESN.Equipment.Consumer;
 
 namespace Prisarix.ObjectLib.ESN.Modul.Creator
 {
