@@ -16,5 +16,6 @@ namespace Prisarix.CAE
         , Document_xml_16, Document_xml_20, Register1_16, Register1_20
         , Нет
         , UtilityUnit, AcadExProductContainer, Delete, ReportGroup, ExcelFile16x16, ShowOnPlan
+        , PropertyGray, PropertyBlue, PropertyRed, Tree_16x16, UnknowGx, CaeOnPlanPlacement, Image_002_TechConnect, RedStar, ForwardImg
     }
 }

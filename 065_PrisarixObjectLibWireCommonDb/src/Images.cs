@@ -168,6 +168,23 @@ namespace Prisarix.ObjectLib.WireCommon.Db
         SocketWireInput = 165,
         SocketWireOutput = 166,
         SocketWireInputOutput = 167,
-        StaticServerControl = 168
+        StaticServerControl = 168,
+        // Members the callers name beyond the ones above.
+        AppendFillingElement = 114,
+        CabinetUnit = 115,
+        TS_ConsumerType_7 = 116,
+        CalcItem = 117,
+        Plan = 118,
+        NKU_CASE_2D = 119,
+        HV_Tree_Fider = 120,
+        LV_Tree_Fider = 121,
+        TechEquipIcon = 122,
+        IconFind16 = 123,
+        RoomPrototype = 124,
+        BulletElement = 125,
+        Area = 126,
+        IconMaterials = 127,
+        PrototypeOneRecord = 128,
+        MasterRecord = 129
     }
 }
