@@ -7,6 +7,7 @@ using Interfaces.OpsDeviceShells;
 using ObjectLib.WireCommon.Db;
 using ObjectLib.WireCommon.Module.WireConverterService;
 using Utils;
+using DbWiresControl = Prisarix.ObjectLib.WireCommon.Db.DbWiresControl;
 
 [Component]
 public sealed class OpsSlotSocketCordConverter : IWireConverterFromOldFormat

@@ -14,6 +14,7 @@ using Prisarix.SCS;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using System.Collections.Generic;
+using EtNode = Prisarix.ObjectLib.WireCommon.EtModel.EtNode;
 
 namespace Prisarix.OPS;
 

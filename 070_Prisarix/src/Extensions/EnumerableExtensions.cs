@@ -48,6 +48,44 @@ namespace Prisarix.Extensions
         }
 
         /// <summary>
+        /// The items that satisfy <paramref name="predicate"/>, in order, as a new list.
+        /// </summary>
+        public static List<T> WhereAsList<T>(this IEnumerable<T> items, Func<T, bool> predicate)
+        {
+            if (items == null)
+                throw new ArgumentNullException(nameof(items));
+            if (predicate == null)
+                throw new ArgumentNullException(nameof(predicate));
+            return items.Where(predicate).ToList();
+        }
+
+        /// <summary>
+        /// The first item with the greatest <paramref name="key"/>; the default of <typeparamref name="T"/> when
+        /// there are no items.
+        /// </summary>
+        public static T GetMax<T>(this IEnumerable<T> items, Func<T, double> key)
+        {
+            if (items == null)
+                throw new ArgumentNullException(nameof(items));
+            if (key == null)
+                throw new ArgumentNullException(nameof(key));
+            var result = default(T);
+            var max = double.NegativeInfinity;
+            var found = false;
+            foreach (var item in items)
+            {
+                var value = key(item);
+                if (!found || value > max)
+                {
+                    result = item;
+                    max = value;
+                    found = true;
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
         /// Whether the collection has no items.
         /// </summary>
         public static bool IsEmpty<T>(this IReadOnlyCollection<T> items)

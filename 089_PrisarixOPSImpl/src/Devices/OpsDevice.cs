@@ -59,6 +59,7 @@ using Prisarix.Platform.DbSyncronization;
 using JetBrains.Annotations;
 using Prisarix.ObjectLib.WireCommon._Common;
 using IContainer = Prisarix.Platform.Platform.IContainer;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 
 namespace Prisarix.OPS.Impl.Devices

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.RoomsAndFloors.EntityInstaller;
+using Prisarix.Extensions;
 using Prisarix.Acad;
 using Prisarix.Acad.Objects;
 using Prisarix.OPS.Enums;

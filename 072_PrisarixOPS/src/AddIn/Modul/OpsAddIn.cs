@@ -48,6 +48,8 @@ using static Prisarix.OS;
 using Prisarix.Utils;
 using System.Windows.Forms;
 using Prisarix.OPS.AddIn.Modul;
+using CanalService = Prisarix.ObjectLib.Core.Canals.CanalService;
+using DbWiresControl = Prisarix.ObjectLib.WireCommon.Db.DbWiresControl;
 
 namespace Prisarix.OPS.AddIn.Modul
 {

@@ -1,4 +1,5 @@
 using Prisarix.Acad.CadCommand;
+using Prisarix.Extensions;
 using Prisarix.OPS.Impl.TreeFloatingPpServices;
 using Prisarix.OPS.Interfaces.Services;
 
