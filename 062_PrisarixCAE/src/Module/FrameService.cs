@@ -209,8 +209,8 @@ public sealed partial class FrameService : IFrameService
 		if (schemaFiles == null)
 		{
 			_messageBox.Show(
-				LocalizationManager.GetLocalizedString(PlatformLocalizationDictionary.frames_drawing_schemas_are_missing),
-				LocalizationManager.GetLocalizedString(PlatformLocalizationDictionary.text_warning), MessageBoxButton.OK, MessageBoxImage.Warning);
+				LocalizationManager.Localize(PlatformLocalizationDictionary.frames_drawing_schemas_are_missing),
+				LocalizationManager.Localize(PlatformLocalizationDictionary.text_warning), MessageBoxButton.OK, MessageBoxImage.Warning);
 		}
 
 		return schemaFiles;

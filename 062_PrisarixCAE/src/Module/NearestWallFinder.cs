@@ -3,6 +3,7 @@ using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Utils.Point3d;
 using Prisarix.Utils;
 using Prisarix.Utils.Segment;
+using Prisarix.Extensions;
 
 namespace Prisarix.CAE.Module;
 

@@ -233,7 +233,7 @@ namespace Prisarix.CAE.Objects.Sets
             }
 
             if (_dataObj == null)
-                name = LocalizationManager.GetLocalizedString(CaeModelLocalizationDictionary.Absent);
+                name = LocalizationManager.Localize(CaeModelLocalizationDictionary.Absent);
             else
             {
                 // Unit comes from the database object when it provides one, else the generic
@@ -242,7 +242,7 @@ namespace Prisarix.CAE.Objects.Sets
                 IDbUnitOfMeasureProvider measureUnitProvider =
                     ((IItemObject)_dataObj).Object as IDbUnitOfMeasureProvider;
                 string unitOfMeasure = measureUnitProvider?.MeasureUnits ??
-                                       LocalizationManager.GetLocalizedString(
+                                       LocalizationManager.Localize(
                                            CadToolwareLocalizationDictionary.ComponentCount);
 
                 name = $"{_dataObj.Text} ({DoubleParser.ToString(SpecCount, null)} {unitOfMeasure})";

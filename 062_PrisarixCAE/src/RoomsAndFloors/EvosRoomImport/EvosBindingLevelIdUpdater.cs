@@ -3,6 +3,7 @@ namespace Prisarix.CAE.RoomsAndFloors.EvosRoomImport;
 using Prisarix.Acad.BuildingModel;
 using RoomImportCommon.Interfaces;
 using Guard;
+using static Guard.ThrowIf;
 using Interfaces;
 using Prisarix.Utils;
 

@@ -9,6 +9,7 @@ using RoomImportCommon;
 using RoomImportCommon.Data;
 using RoomImportCommon.Interfaces;
 using Guard;
+using static Guard.ThrowIf;
 using Interfaces;
 using Platform.Localization;
 using Platform.FormExtension;

@@ -3,6 +3,7 @@ namespace Prisarix.CAE.RoomsAndFloors.RevitRoomImport;
 using System.Collections.Generic;
 using RoomImportCommon.Interfaces;
 using Guard;
+using static Guard.ThrowIf;
 using Platform.FormExtension;
 using Ui;
 using Prisarix.Utils;
