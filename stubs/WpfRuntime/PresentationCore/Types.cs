@@ -23,11 +23,13 @@ namespace System.Windows.Input
     public class CanExecuteRoutedEventArgs : global::System.Windows.RoutedEventArgs { }
     public class Cursor { }
     public class ExecutedRoutedEventArgs : global::System.Windows.RoutedEventArgs { }
+    public class InputBinding : global::System.Windows.Freezable { protected override global::System.Windows.Freezable CreateInstanceCore() => null; }
     public class InputEventArgs : global::System.Windows.RoutedEventArgs { }
     public class KeyboardEventArgs : global::System.Windows.Input.InputEventArgs { }
     public class KeyboardFocusChangedEventArgs : global::System.Windows.Input.KeyboardEventArgs { }
     public class KeyEventArgs : global::System.Windows.Input.KeyboardEventArgs { }
     public delegate void KeyEventHandler(global::System.Object sender, global::System.Windows.Input.KeyEventArgs e);
+    public class MouseBinding : global::System.Windows.Input.InputBinding { }
     public enum MouseButton { }
     public class MouseButtonEventArgs : global::System.Windows.Input.MouseEventArgs { }
     public delegate void MouseButtonEventHandler(global::System.Object sender, global::System.Windows.Input.MouseButtonEventArgs e);
@@ -93,6 +95,7 @@ namespace System.Windows.Media.Media3D
     public class Model3DGroup : global::System.Windows.Media.Media3D.Model3D { }
     public class ModelVisual3D : global::System.Windows.Media.Media3D.Visual3D { }
     public struct Point3D { }
+    public class Point3DCollection : global::System.Windows.Freezable { protected override global::System.Windows.Freezable CreateInstanceCore() => null; }
     public struct Rect3D { }
     public struct Vector3D { }
     public class Visual3D : global::System.Windows.DependencyObject { }

@@ -52,6 +52,7 @@ namespace System.Windows.Controls
     public class TabControl : global::System.Windows.Controls.Primitives.Selector { }
     public class TextBlock : global::System.Windows.FrameworkElement { }
     public class TextBox : global::System.Windows.Controls.Primitives.TextBoxBase { }
+    public class TextChangedEventArgs : global::System.Windows.RoutedEventArgs { }
     public class ToolBar : global::System.Windows.Controls.HeaderedItemsControl { }
     public class ToolBarTray : global::System.Windows.FrameworkElement { }
     public class TreeView : global::System.Windows.Controls.ItemsControl { }
