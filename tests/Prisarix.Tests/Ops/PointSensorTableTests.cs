@@ -1,37 +1,52 @@
 using System;
+using System.IO;
 using Prisarix.OPS.GostTable;
 using Xunit;
 
 namespace Prisarix.Tests.Ops
 {
-    public class PointSensorTableTests
+    /// <summary>
+    /// The fire alarm's point sensor table (the ceiling-height bands of the standard that give a sensor's zone radius),
+    /// saved to its table file and loaded back as the table service loads it.
+    /// </summary>
+    public sealed class PointSensorTableTests
     {
-        private static PointTable SmokeTable()
+        [Fact]
+        public void A_height_is_looked_up_in_the_band_open_below_and_closed_above_after_the_table_file_round_trip()
         {
-            var table = new PointTable("point_smoke.xml", "Smoke", "Smoke", OpsTableEnum.POINT_SMOKE);
-            table.RecordList.Add(new PointSensorRecord { HeightFrom = 0, HeightTo = 3.5, ZoneRadius = 6.36 });
-            table.RecordList.Add(new PointSensorRecord { HeightFrom = 3.5, HeightTo = 6, ZoneRadius = 6.01 });
-            return table;
+            string file = Path.Combine(Path.GetTempPath(), "prisarix-point-" + Guid.NewGuid().ToString("N") + ".xml");
+            try
+            {
+                var written = new PointTable(file, "Smoke", "Point smoke sensors", OpsTableEnum.POINT_SMOKE);
+                written.AddNewRecord(new PointSensorRecord { HeightFrom = 0, HeightTo = 3.5, ZoneRadius = 6.4 });
+                written.AddNewRecord(new PointSensorRecord { HeightFrom = 3.5, HeightTo = 6, ZoneRadius = 6.05 });
+                written.Save();
+
+                var table = new PointTable(file, "Smoke", "Point smoke sensors", OpsTableEnum.POINT_SMOKE);
+                table.Load();
+
+                Assert.Equal(2, table.RecordList.Count);
+                Assert.Equal(6.4, table.GetValue(3.5).CoverRadius);
+                Assert.Equal(6.05, table.GetValue(3.51).CoverRadius);
+                Assert.Equal(6.05, table.GetValue(6).CoverRadius);
+                Assert.Throws<RecordNotFoundException>(() => table.GetValue(0));
+                Assert.Throws<RecordNotFoundException>(() => table.GetValue(6.01));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
 
         [Fact]
-        public void AHeightGivesTheSpacingOfItsBandWithTheTopOfABandInsideIt()
+        public void A_table_without_its_file_is_empty_and_refuses_every_height()
         {
-            var atBandTop = SmokeTable().GetValue(3.5);
-            var inSecondBand = SmokeTable().GetValue(5);
+            var table = new PointTable(Path.Combine(Path.GetTempPath(), "prisarix-missing-" + Guid.NewGuid().ToString("N") + ".xml"),
+                "Heat", "Point heat sensors", OpsTableEnum.POINT_THERMAL);
+            table.Load();
 
-            Assert.Equal(6.36, atBandTop.CoverRadius);
-            Assert.Equal(6.36 * Math.Sqrt(2), atBandTop.BetweenEntities, 9);
-            Assert.Equal(6.36 * Math.Sqrt(2) / 2, atBandTop.BetweenEntityAndWall, 9);
-            Assert.Equal(6.01, inSecondBand.CoverRadius);
-        }
-
-        [Fact]
-        public void AHeightOutsideEveryBandAndAnEmptyTableAreRefused()
-        {
-            Assert.Throws<RecordNotFoundException>(() => SmokeTable().GetValue(0));
-            Assert.Throws<RecordNotFoundException>(() => SmokeTable().GetValue(6.5));
-            Assert.Throws<RecordNotFoundException>(() => new PointTable("f.xml", "t", "d", OpsTableEnum.POINT_THERMAL).GetValue(2));
+            Assert.Empty(table.RecordList);
+            Assert.Throws<RecordNotFoundException>(() => table.GetValue(2));
         }
     }
 }

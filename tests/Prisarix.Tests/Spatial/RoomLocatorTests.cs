@@ -1,3 +1,4 @@
+using System.Linq;
 using Prisarix.ObjectLib.Spatial.Db;
 using Prisarix.ObjectLib.Spatial.Model;
 using Xunit;
@@ -28,6 +29,24 @@ namespace Prisarix.Tests.Spatial
             Assert.Same(upstairs, locator.RoomOf(new DbSpatialPlace { Level = first, X = 3, Y = 3 }));
             Assert.Null(locator.RoomOf(new DbSpatialPlace { Level = ground, X = 30, Y = 5 }));
             Assert.Null(locator.RoomOf(new DbSpatialPlace { X = 3, Y = 3 }));
+        }
+
+        [Fact]
+        public void ARotatedRoomLiesOnItsLevelAndSpreadsItsPlacesInsideIt()
+        {
+            var ground = new DbSpatialLevel { DbId = 1, Name = "Ground" };
+            // Anchored at (10, 0) and turned 90 degrees: the local 0..4 x 0..2 box covers x 8..10, y 0..4 on the level.
+            var turned = Room(20, ground, 10, 0, "0 0;4 0;4 2;0 2");
+            turned.Rotation = 90;
+            var contour = SpatialRooms.ContourOf(turned);
+
+            Assert.True(contour.Contains(new PlanPoint(9, 3)));
+            Assert.False(contour.Contains(new PlanPoint(11, 3)));
+            var places = contour.Spread(6);
+            Assert.Equal(6, places.Length);
+            Assert.All(places, point => Assert.True(point.X > 8 && point.X < 10 && point.Y > 0 && point.Y < 4, point.ToString()));
+            Assert.Equal(6, places.Distinct().Count());
+            Assert.Null(RoomContour.Parse("0 0;4 x;4 2"));
         }
     }
 }
