@@ -374,13 +374,13 @@ namespace Prisarix.CAE
         private string GetDefaultPlanTemplate()
         {
             var template = PlanTeplate;
-            if (CwPlatform.CadPlatform == CadPlatform.Acad)
+            if (CwPlatform.CadPlatform == CadPlatform.AutoCad)
             {
                 _acadCmdService.GetEnvironmentVariable("QnewTemplate", out var qnewTemplate);
                 template = qnewTemplate;
             }
 
-            if (CwPlatform.CadPlatform == CadPlatform.Bricscad)
+            if (CwPlatform.CadPlatform == CadPlatform.BricsCad)
             {
                 // On Bricscad the path is the template folder joined to BASEFILE by plain string
                 // concatenation, so it is only correct if TemplatePath already ends with a
@@ -389,7 +389,7 @@ namespace Prisarix.CAE
                 template = templatePath;
 
                 _acadCmdService.GetEnvironmentVariable(
-                    "BASEFILE",
+                    variable: "BASEFILE",
                     out var baseFile);
                 template += baseFile;
             }
