@@ -74,7 +74,7 @@ namespace Prisarix.CAE.StampInfo
 			// ResolveNotNull is called on the application and CurProject may itself be null; if
 			// the current project object is not a CaeProject, the cast also yields null and the
 			// stored settings are used instead.
-			CaeProject curProject = Prisarix.Utils.CwPlatform
+			CaeProject curProject = Prisarix.CwPlatform
 				.ResolveNotNull<ICaeApplication>()
 				.CurProject?.Object as CaeProject;
 

@@ -84,7 +84,7 @@ public class ScsSwitchUtpPanel : ScsSwitchPanel, IScsSwitchUtpPanel, IAutoSortVa
 		_buildingModelObjectsGenerator = new ScsSwitchUtpSocketPanelBuildingModelObjectsGenerator(container.ResolveNotNull<IElementModelCreator>());
 	}
 
-	public ScsSwitchUtpPanel(IAcadNet net) : this(net, Utils.CwPlatform.ResolveNotNull<IContainer>())
+	public ScsSwitchUtpPanel(IAcadNet net) : this(net, Prisarix.CwPlatform.ResolveNotNull<IContainer>())
 	{
 	}
 
@@ -130,7 +130,7 @@ public class ScsSwitchUtpPanel : ScsSwitchPanel, IScsSwitchUtpPanel, IAutoSortVa
 
 	public IDataObject? DbIdPropDataObjectSelector()
 	{
-		IDatabaseProxyComponent databaseProxy = Utils.CwPlatform.ResolveNotNull<IDatabaseProxyComponent>();
+		IDatabaseProxyComponent databaseProxy = Prisarix.CwPlatform.ResolveNotNull<IDatabaseProxyComponent>();
 
 		IDataObject dbObject = databaseProxy.SelectDataObject<DbScsSwitchUtpPanel>(UtpPanelSelector, typeof(DbScsSwitchUtpPanel), DbId);
 
@@ -669,7 +669,7 @@ public class ScsSwitchUtpPanel : ScsSwitchPanel, IScsSwitchUtpPanel, IAutoSortVa
 		if (AttachMethod == AttachToPanelType.ATTACH_SELECTABLE)
 		{
 			using PortPorposeSelectForm form = new(typeof(ScsPortPourposeEnum));
-			if (form.ShowDialogOnOwner(Utils.CwPlatform.ResolveNotNull<IDialogStack>()) != DialogResult.OK) { return; }
+			if (form.ShowDialogOnOwner(Prisarix.CwPlatform.ResolveNotNull<IDialogStack>()) != DialogResult.OK) { return; }
 
 			foreach (object obj in form.Result!)
 			{
@@ -772,9 +772,9 @@ public class ScsSwitchUtpPanel : ScsSwitchPanel, IScsSwitchUtpPanel, IAutoSortVa
 		{
 			propPage.SetFilter(PropertyGrid.RedundantFilter);
 			propPage.SetRoot(obj);
-			using (Utils.CwPlatform.ResolveNotNull<ICursor>().SetCursor(Utils.Cursors.HourGlass))
+			using (Prisarix.CwPlatform.ResolveNotNull<ICursor>().SetCursor(Utils.Cursors.HourGlass))
 			{
-				propPage.ShowDialogOnOwner(Utils.CwPlatform.ResolveNotNull<IDialogStack>());
+				propPage.ShowDialogOnOwner(Prisarix.CwPlatform.ResolveNotNull<IDialogStack>());
 			}
 
 			// The object is saved whether or not a group port was chosen, because the property

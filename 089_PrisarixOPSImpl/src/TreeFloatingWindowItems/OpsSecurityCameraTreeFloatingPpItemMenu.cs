@@ -26,9 +26,9 @@ namespace Prisarix.OPS.Impl.TreeFloatingWindowItems
 
 		public OpsSecurityCameraTreeFloatingPpItemMenu()
 		{
-			_cadShowOnPlanService = Utils.CwPlatform.ResolveNotNull<ICadShowOnPlanService>();
-			_cwCadSelectionManager = Utils.CwPlatform.ResolveNotNull<ICwCadSelectionManager>();
-			_engProjectService = Utils.CwPlatform.ResolveNotNull<IEngProjectService>();
+			_cadShowOnPlanService = Prisarix.CwPlatform.ResolveNotNull<ICadShowOnPlanService>();
+			_cwCadSelectionManager = Prisarix.CwPlatform.ResolveNotNull<ICwCadSelectionManager>();
+			_engProjectService = Prisarix.CwPlatform.ResolveNotNull<IEngProjectService>();
 		}
 
 		/// <summary>

@@ -87,7 +87,7 @@ namespace Prisarix.CAE.Project._3DModel
         {
             // The converter gets its own exchange instance from the container instead of the
             // query's field, because it only receives the edited object.
-            return Utils.CwPlatform.ResolveNotNull<IJaldeMexExchange>().GetProjects();
+            return Prisarix.CwPlatform.ResolveNotNull<IJaldeMexExchange>().GetProjects();
         }
     }
 }

@@ -28,7 +28,7 @@ namespace Prisarix.SCS.Reports.SchemaReport
         {
             _doc = doc;
             _schemaDimensionsSettings = ResolveNotNull<ISchemaDimensionsSettings>();
-            _netFactory = Prisarix.Utils.CwPlatform.ResolveNotNull<IAcadNetFactory>();
+            _netFactory = Prisarix.CwPlatform.ResolveNotNull<IAcadNetFactory>();
         }
 
         internal void BuildModel()

@@ -46,7 +46,7 @@ namespace Prisarix.CAE.Evos.Ui.PropertyGrids
         object _currentObject;
         public PropertyGridOkCancelWindow()
         {
-            _messageBox = Prisarix.Utils.CwPlatform.ResolveNotNull<Prisarix.Platform.PlatformIfaces.IMessageBox>();
+            _messageBox = Prisarix.CwPlatform.ResolveNotNull<Prisarix.Platform.PlatformIfaces.IMessageBox>();
             
             this.InitializeComponent();
             // The grid uses this window as its owner for its own popups.

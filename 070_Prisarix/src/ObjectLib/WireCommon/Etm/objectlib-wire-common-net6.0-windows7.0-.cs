@@ -447,7 +447,7 @@ namespace Prisarix.ObjectLib.WireCommon.Etm
         [global::Prisarix.Reflection.Property(Text = WireCommonLocalizationDictionary.Email_RegionCode_DisplayName, Category = WireCommonLocalizationDictionary.Email_RegionCode_Category, TypeConverter = typeof(RegionValuesConverter), Visible = false)]
         public string? Region { get; set; }
 
-        public string LicenseAgreementFile => global::Prisarix.DirectoryManager.OS.PathCombiner.Combine(global::Prisarix.Utils.CwPlatform.ResolveNotNull<global::Prisarix.Studio.Core.IDirectories>().ProgramInstallation,
+        public string LicenseAgreementFile => global::Prisarix.DirectoryManager.OS.PathCombiner.Combine(global::Prisarix.CwPlatform.ResolveNotNull<global::Prisarix.Studio.Core.IDirectories>().ProgramInstallation,
             "Report", "IPro", "EtmLicenseAgreement.txt");
 
         [global::Prisarix.Studio.Reflection.ItemPropertySerializable]
