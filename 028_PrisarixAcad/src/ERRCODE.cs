@@ -80,5 +80,11 @@ public enum ErrCode
     DATA_FIELD_NAME_DUPLICATION = eAlreadyExist,
 
     // Members the callers name beyond the ones above.
+
+    /// <summary>The prompt was answered: the same code as <see cref="sOK"/>.</summary>
+    Done = sOK,
+
+    /// <summary>The prompt was left without input (Enter alone): the same code as <see cref="eNone"/>.</summary>
+    NoChanged = eNone,
     SHOW_SHELL_NO_SELECTED = 27
 }

@@ -152,7 +152,7 @@ internal static class RoomNames
 	}
 
 	private static HashSet<string> WordsOf(string text) =>
-		Word.Matches(text)
+		Word.Matches(text).Cast<Match>()
 			.Select(match => match.Value)
 			.ToHashSet(StringComparer.CurrentCultureIgnoreCase);
 

@@ -9,15 +9,16 @@ public sealed record GetWaitingArgs(
     /// that device are returned.</summary>
     string? Element = null);
 
-/// <summary>The declared-but-unconnected signal endpoint of a placed, typed
-/// device (line x model).</summary>
+/// <summary>A signal that has no controller port yet: its node, position and connection, the kind
+/// of port it needs (what the assistant looks for) and its text; naming and range are null when
+/// not given.</summary>
 public sealed record WaitingSignalView(
-    string Element,string Device,string? DeviceId,string Line,string Role,
-    string Model,int Points,string Evidence);
+    string Node,string Position,string Connection,string PortType,string? Naming,string? Range);
 
-/// <summary>The outstanding supply need of one (device x port).</summary>
+/// <summary>What the waiting signals need of one kind of port: the kind and how many signals ask
+/// for it.</summary>
 public sealed record PortNeedView(
-    string Element,string Device,string? DeviceId,string Port,int Points,string Evidence);
+    string PortType,int Signals);
 
 /// <summary>
 /// Result of <c>cae.get_waiting</c>. Two views: <see cref="Signals"/> —

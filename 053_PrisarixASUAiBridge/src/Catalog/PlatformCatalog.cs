@@ -33,8 +33,9 @@ public sealed class PlatformCatalog : ICatalog
 		_project = project;
 		var bases = ImmutableArray.CreateBuilder<ICatalogBase>();
 		// The project's records are used as they are, with no carry.
-		bases.Add(new PlatformCatalogBase(ProjectBaseName, project.Text ?? string.Empty, () => project,
-			record => record.Object as IDbObject));
+		Project = new PlatformCatalogBase(ProjectBaseName, project.Text ?? string.Empty, () => project,
+			record => record.Object as IDbObject);
+		bases.Add(Project);
 
 		// The name of the project's base is reserved; a database with no file name, the project's own file, or a
 		// file name already taken (compared ignoring case) is left out.
@@ -53,6 +54,9 @@ public sealed class PlatformCatalog : ICatalog
 
 	/// <inheritdoc />
 	public ImmutableArray<ICatalogBase> Bases { get; }
+
+	/// <inheritdoc />
+	public ICatalogBase Project { get; }
 
 	/// <inheritdoc />
 	public ImmutableArray<ICatalogField> FieldsOf(CatalogTable table)
@@ -100,6 +104,36 @@ public sealed class PlatformCatalog : ICatalog
 		var rows = RowsOf(table);
 		var row = rows.GetDataObject(record.DbId);
 		return row is not null && rows.RemoveDataObject(row);
+	}
+
+	/// <summary>
+	/// Changes the record <paramref name="id"/> of <paramref name="table"/> in the project's database and saves it. A
+	/// change or a save that fails puts the offered fields back as they were.
+	/// </summary>
+	public void EditRecord(CatalogTable table, int id, Action<IDbObject> change)
+	{
+		Argument.IsNull(table);
+		Argument.IsNull(change);
+
+		var row = RowsOf(table).GetDataObject(id)
+			?? throw new ToolFailure("not_found", $"The project's database has no record {id} in {table.Name}");
+		var record = row.Object as IDbObject
+			?? throw new InvalidOperationException($"The row {id} of {table.Name} holds no record");
+
+		var fields = FieldsOf(table);
+		// Only the offered fields are kept aside, as only they can be changed through the tools.
+		var values = fields.Select(field => field.Read(record)).ToImmutableArray();
+		try
+		{
+			change(record);
+			row.SaveObject(record, false);
+		}
+		catch
+		{
+			for (var index = 0; index < fields.Length; index++)
+				fields[index].Write(record, values[index]);
+			throw;
+		}
 	}
 
 	private IDataTypedSource RowsOf(CatalogTable table) =>

@@ -127,7 +127,7 @@ namespace Prisarix.ASU.AddIn.Plans
       Add(typeof(PlanBaseNode), SpatialCadLocalizationDictionary.Точка.GetLocalizedString(), AsuAddinLocalizationDictionary.АСУ_БАЗОВЫЕ_ТОЧКИ, CwColor.None);
       // Labels are keyed by nameof rather than typeof, which yields the same short name that the
       // type overload would produce through Type.Name.
-      Add(nameof(PlanSignLabel), AsuAddinLocalizationDictionary.ВыноскаПрибора.GetLocalizedString(), AsuAddinLocalizationDictionary.АСУ_ВЫНОСКИ, CwColor.None);
+      Add(PlanSignNotes.Pattern, AsuAddinLocalizationDictionary.ВыноскаПрибора.GetLocalizedString(), AsuAddinLocalizationDictionary.АСУ_ВЫНОСКИ, CwColor.None);
       Add(typeof(ScsTrace), WireCommonLocalizationDictionary.Трасса.GetLocalizedString(), AsuAddinLocalizationDictionary.АСУ_ТРАССЫ, CwColors.Yellow);
     }
     void Add(Type kind, string text, AsuAddinLocalizationDictionary layer, CwColor colour) 

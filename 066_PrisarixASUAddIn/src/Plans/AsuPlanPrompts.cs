@@ -56,7 +56,7 @@ public sealed class AsuPlanPrompts : IPlanPrompts
         Guard.ThrowIf.Argument.IsNull(pointPrompt);
         Guard.ThrowIf.Argument.IsNull(anglePrompt);
         Point3d point = default;
-        if (_selection.SelectUserPoint(ref point, pointPrompt) is not Done)
+        if (_selection.SelectUserPoint(out point, pointPrompt) is not Done)
             return null;
         switch (_selection.SelectAngle(point, out var angle, anglePrompt))
         {
@@ -103,16 +103,16 @@ public sealed class AsuPlanPrompts : IPlanPrompts
     /// </summary>
     public string Text(PlanText text) => text switch
     {
-        PickBasePoint => LocalizationManagerExtension.GetLocalizedString(УкажитеБазовуюТочкуПлана),
-        PickAxisX => LocalizationManagerExtension.GetLocalizedString(УкажитеОсьXУровня),
-        SheetIsOutsideLevel => LocalizationManagerExtension.GetLocalizedString(ЛистНеВПроекте),
-        SheetIsNotPlan => LocalizationManagerExtension.GetLocalizedString(ЛистНеПлан),
-        LevelHasNoPlan => LocalizationManagerExtension.GetLocalizedString(УУровняНетПлана),
-        PickRoomPoint => LocalizationManagerExtension.GetLocalizedString(УкажитеТочкуВнутриПомещения),
-        NoRoomBoundary => LocalizationManagerExtension.GetLocalizedString(НетКонтураПомещения),
-        BoundaryIsNotRoom => LocalizationManagerExtension.GetLocalizedString(КонтурНеОбразуетПомещения),
-        PointIsNotInRoom => LocalizationManagerExtension.GetLocalizedString(ТочкаНеВПомещении),
-        LevelHasNoRooms => LocalizationManagerExtension.GetLocalizedString(НаУровнеНетПомещений),
+        BasePoint => LocalizationManagerExtension.GetLocalizedString(УкажитеБазовуюТочкуПлана),
+        AxisDirection => LocalizationManagerExtension.GetLocalizedString(УкажитеОсьXУровня),
+        NotProjectSheet => LocalizationManagerExtension.GetLocalizedString(ЛистНеВПроекте),
+        NotPlan => LocalizationManagerExtension.GetLocalizedString(ЛистНеПлан),
+        NoPlanOfLevel => LocalizationManagerExtension.GetLocalizedString(УУровняНетПлана),
+        RoomInside => LocalizationManagerExtension.GetLocalizedString(УкажитеТочкуВнутриПомещения),
+        NoRoomContour => LocalizationManagerExtension.GetLocalizedString(НетКонтураПомещения),
+        NoRoomDrawn => LocalizationManagerExtension.GetLocalizedString(КонтурНеОбразуетПомещения),
+        PointNotInRoom => LocalizationManagerExtension.GetLocalizedString(ТочкаНеВПомещении),
+        NoRoomsOnLevel => LocalizationManagerExtension.GetLocalizedString(НаУровнеНетПомещений),
         _ => throw new ArgumentOutOfRangeException(nameof(text), text, null)
     };
 
@@ -120,7 +120,7 @@ public sealed class AsuPlanPrompts : IPlanPrompts
     {
         Guard.ThrowIf.Argument.IsNull(prompt);
         Point3d point = default;
-        if (_selection.SelectUserPoint(ref point, prompt) is not Done)
+        if (_selection.SelectUserPoint(out point, prompt) is not Done)
             return null;
         return new PlanPoint(point.X, point.Y);
     }

@@ -1,6 +1,7 @@
 using System.IO;
 using Prisarix.CAE.Project;
 using Prisarix.Data;
+using DbSourceFile = Prisarix.Data.DbSourceFile;
 using Prisarix.Studio.Solution;
 using static Prisarix.OS;
 using Prisarix;

@@ -1,6 +1,7 @@
 namespace Prisarix.ASU.Core.ProjectModel.Cabinets;
 
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ObjectLib.ASU.Db.Catalog.Templates;
 using Prisarix.ObjectLib.ASU.Db.Project;
 using Prisarix.ObjectLib.ASU.Db.Wiring.Layout;

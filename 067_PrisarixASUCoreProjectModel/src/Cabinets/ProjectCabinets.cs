@@ -11,6 +11,7 @@ using Prisarix.ObjectLib.ASU.Db.Catalog.Templates;
 using Prisarix.ObjectLib.ASU.Db.Marking;
 using Prisarix.ObjectLib.ASU.Db.Project;
 using Prisarix.ObjectLib.ASU.Db.Signals;
+using DbAsuCabinetPlacementKind = Prisarix.ObjectLib.ASU.Db.Project.AsuPlacementKind;
 
 namespace Prisarix.ASU.Core.ProjectModel.Cabinets;
 

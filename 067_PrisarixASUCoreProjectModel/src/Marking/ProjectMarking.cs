@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.ASU.Core.ProjectModel.Store;
 using Prisarix.ASU.Core.ProjectModel.Tables;
 using Prisarix.Data;

@@ -124,7 +124,7 @@ public sealed class AsuPlaceables : IPlaceables
                     {
                         var action = SignalAction.Of(row);
                         // Only field actions are placed on plans.
-                        if (action.Place == SignalPlace.InField)
+                        if (action.Place == SignalActionPlace.Field)
                             yield return new ActionDevicePlaceable(new HeldAction(row, action), signal, masks);
                     }
                 }

@@ -25,13 +25,13 @@ internal static class PlaceBodies
         if (provider is not null &&
             PartGraphic.Of(provider) is { } view)
         {
-            return new GraphicBody(provider.GetViewBlockName(), view);
+            return new GraphicBody(provider.GetViewBlockName(), view, BodyAnchor.Middle);
         }
 
         // Графита нет — коробка устройства по размеру строки или по умолчанию (ArrangementRules.DefaultDeviceSize).
         PartSize size = PartSize.Of(provider) ?? ArrangementRules.DefaultDeviceSize;
         // Width, depth and height are passed in that order; the box takes no anchor.
-        return new BoxBody(size.Width, size.Depth, size.Height);
+        return new BoxBody(size.Width, size.Depth, size.Height, BodyAnchor.Middle);
     }
 
     /// <summary>Тело укладки шкафа: контур сцены щита, развернутый полуокружностью

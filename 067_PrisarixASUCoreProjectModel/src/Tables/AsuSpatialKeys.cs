@@ -59,6 +59,17 @@ namespace Prisarix.ASU.Core.ProjectModel.Tables
             // told apart only by the table name.
             return new SpatialKey(ActionTable, action.DbId, 0);
         }
+        /// <summary>
+        /// Kľúč záznamu projektu, ktorý drží priestorový kľúč <paramref name="key"/>: uzol, skriňa alebo akcia
+        /// signálu; null pre kľúč inej tabuľky.
+        /// </summary>
+        public static ProjectRowKey? RowOf(SpatialKey key)
+        {
+            // The unit part does not matter: every unit of a node belongs to the node's own row.
+            return key.Table is { } table && PlacedTables.TryGetValue(table, out var type)
+                ? new ProjectRowKey(type, key.Id)
+                : null;
+        }
         /// <summary>Odkaz na záznam prvku systému ako budovy.</summary>
         public static RowRef Building(DbAsuSystemElement element)
         {

@@ -9,6 +9,11 @@ public interface ICatalog
     ImmutableArray<ICatalogBase> Bases { get; }
 
     /// <summary>
+    /// The project's own database, the one the tools change.
+    /// </summary>
+    ICatalogBase Project { get; }
+
+    /// <summary>
     /// Fields that a record of the given table can hold.
     /// </summary>
     ImmutableArray<ICatalogField> FieldsOf(CatalogTable table);
@@ -19,4 +24,10 @@ public interface ICatalog
     IDbObject AddRecord(CatalogTable table, Action<IDbObject> fill);
 
     bool RemoveRecord(CatalogTable table, IDbObject record);
+
+    /// <summary>
+    /// Changes the record <paramref name="id"/> of the table in the project's database by <paramref name="change"/>
+    /// and saves it.
+    /// </summary>
+    void EditRecord(CatalogTable table, int id, Action<IDbObject> change);
 }

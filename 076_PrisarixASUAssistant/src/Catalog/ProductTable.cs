@@ -60,16 +60,16 @@ public abstract class ProductTable<TRecord> : CatalogTable<TRecord>
         // Ports, utilities, complex signals and fields are always empty and position is always
         // null, matching FieldsOf and PortKindsOf; a null DbName gives an empty name.
         return new DescribeResult(
-            Reference: reference.ToString(),
+            Ref: reference.ToString(),
             Kind: Kind,
-            Designation: SubtypeOf(record),
+            Type: SubtypeOf(record),
             Name: record.DbName ?? string.Empty,
             Naming: NamingOf(record),
             Manufacturer: manufacturer,
             Ports: ImmutableArray<PortView>.Empty,
-            Position: null,
-            Utilities: ImmutableArray<UnitView>.Empty,
-            ComplexSignals: ImmutableArray<ComplexSignalView>.Empty,
+            Prefix: null,
+            Units: ImmutableArray<UnitView>.Empty,
+            Signals: ImmutableArray<ComplexSignalView>.Empty,
             Fields: ImmutableArray<FieldView>.Empty);
     }
 }

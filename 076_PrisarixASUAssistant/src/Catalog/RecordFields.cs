@@ -19,17 +19,24 @@ public sealed class RecordFields
     /// </summary>
     private const string DesignationName = "NAME";
 
-    private readonly string _kind;
+    private readonly string _recordName;
     private readonly ImmutableArray<Field> _fields;
 
-    private RecordFields(string kind, ImmutableArray<Field> fields)
+    private RecordFields(string recordName, ImmutableArray<Field> fields)
     {
-        _kind = kind;
+        _recordName = recordName;
         _fields = fields;
     }
 
-    public static RecordFields Of(ICatalog catalog, CatalogTable table)
+    public static RecordFields Of(ICatalog catalog, CatalogTable table) =>
+        Of(catalog, table, "A record of kind " + table.Kind);
+
+    /// <summary>
+    /// Поля записи таблицы; <paramref name="recordName"/> называет запись в сообщениях об ошибках.
+    /// </summary>
+    public static RecordFields Of(ICatalog catalog, CatalogTable table, string recordName)
     {
+        ArgumentNullException.ThrowIfNull(recordName);
         ArgumentNullException.ThrowIfNull(catalog);
         ArgumentNullException.ThrowIfNull(table);
 
@@ -45,7 +52,7 @@ public sealed class RecordFields
             }
         }
 
-        return new RecordFields(table.Kind, fields.ToImmutable());
+        return new RecordFields(recordName, fields.ToImmutable());
     }
 
     /// <summary>
@@ -119,6 +126,56 @@ public sealed class RecordFields
         return new RecordValues(values.MoveToImmutable());
     }
 
+    /// <summary>
+    /// Разбирает изменённые поля уже созданной записи. Обязательное поле, которое не задано,
+    /// сохраняет своё значение в записи; заданное пустым — ошибка.
+    /// </summary>
+    public RecordValues ReadChanges(ImmutableArray<CreateRecordField> given)
+    {
+        var values = ImmutableArray.CreateBuilder<FieldValue>(given.Length);
+        foreach (var entry in given)
+        {
+            var field = Named(ToolArgs.Required(entry.Field, "field"));
+            // Name and title resolve alike, so a field given once by each is a repeat too.
+            if (values.Any(read => read.Field == field))
+            {
+                throw new ToolFailure("invalid_argument",
+                    $"The field {field.Catalog.Title} is given twice");
+            }
+
+            var typed = ToolArgs.Required(entry.Value, "value");
+            var value = field.Kind.Read(typed)
+                        ?? throw new ToolFailure("invalid_argument",
+                            $"'{typed.Trim()}' is no {field.Kind.Name} for {field.Catalog.Title}",
+                            field.Kind.Values);
+            values.Add(new FieldValue(field, value));
+        }
+
+        if (values.FirstOrDefault(value => value.Field.Catalog.Required && value.Text.Length == 0) is
+            { Field: { } blank })
+        {
+            throw new ToolFailure("invalid_argument",
+                $"The field {blank.Catalog.Name} ({blank.Catalog.Title}) is required: it cannot be blank");
+        }
+
+        return new RecordValues(values.MoveToImmutable());
+    }
+
+    /// <summary>
+    /// Значения обязательных полей записи после изменения: изменённое, где оно задано, иначе то,
+    /// что стоит в записи.
+    /// </summary>
+    public RecordValues AfterChanges(IDbObject record, RecordValues changes)
+    {
+        ArgumentNullException.ThrowIfNull(record);
+        ArgumentNullException.ThrowIfNull(changes);
+
+        return new RecordValues(_fields
+            .Where(field => field.Catalog.Required)
+            .Select(field => changes.ValueOf(field) ?? new FieldValue(field, field.Catalog.Read(record)!))
+            .ToImmutableArray());
+    }
+
     private Field Named(string name)
     {
         var folded = CatalogText.Fold(name.Trim());
@@ -131,7 +188,7 @@ public sealed class RecordFields
         found ??= folded == DesignationName ? Designation() : null;
 
         return found ?? throw new ToolFailure("invalid_argument",
-            $"A record of kind {_kind} has no field '{name.Trim()}': leave it out, or take the name or the title of a field describe lists",
+            $"{_recordName} has no field '{name.Trim()}': leave it out, or take the name or the title of a field describe lists",
             _fields.Select(field => field.Catalog.Name + " (" + field.Catalog.Title + ")").ToImmutableArray());
     }
 

@@ -42,4 +42,31 @@ public sealed class RecordValues
         // With no required values nothing matches, so an empty set never claims every record.
         return !_required.IsEmpty && _required.All(value => value.IsIn(record));
     }
+
+    /// <summary>
+    /// Запись таблицы <paramref name="table"/> базы <paramref name="source"/>, у которой те же
+    /// обязательные значения, кроме записи <paramref name="self"/>; <c>null</c>, если такой нет или
+    /// обязательных значений нет.
+    /// </summary>
+    public ICatalogEntry? TwinIn(ICatalogBase source, CatalogTable table, int? self = null)
+    {
+        Guard.ThrowIf.Argument.IsNull(source, nameof(source));
+        Guard.ThrowIf.Argument.IsNull(table, nameof(table));
+
+        return Designation.Length == 0
+            ? null
+            : source.Search(table, CatalogQuery.Any)
+                .FirstOrDefault(entry => entry.Id != self && IsHeldBy(entry.Record));
+    }
+
+    /// <summary>
+    /// Значение, заданное полю <paramref name="field"/>; <c>null</c>, если его не задавали.
+    /// </summary>
+    internal FieldValue? ValueOf(RecordFields.Field field)
+    {
+        Guard.ThrowIf.Argument.IsNull(field, nameof(field));
+        return _values.Where(value => value.Field.Catalog.Name == field.Catalog.Name)
+            .Select(value => (FieldValue?)value)
+            .FirstOrDefault();
+    }
 }

@@ -80,7 +80,7 @@ namespace Prisarix.ASU.Assistant.Tools
 
 			// A count of 1 is let through with any number of names, so count 1 with three names
 			// adds three instances.
-			if (args.Count is not (null or 1) && args.Count != names.Length) {
+			if (args.Count is not 1 && args.Count != names.Length) {
 				throw new ToolFailure("invalid_argument",
 					$"{names.Length} names add {names.Length} instances, not {args.Count}: leave count out");
 			}

@@ -86,7 +86,7 @@ public static class CreateComplexTool
         draft.Apply();
         complex.ReplaceTexts(plan.TextsIn(complex));
 
-        return new CreateComplexResult(CatalogTable.Complexes.Describe(ComplexTable.RefOf(complex), complex),
+        return new CreateComplexResult(CatalogTable.Complexes.Describe(ComplexTable.RefOf(complex), complex, null),
                                        errors,
                                        draft.Signals.Length - errors,
                                        designated);

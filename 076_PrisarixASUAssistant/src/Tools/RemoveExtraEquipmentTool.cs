@@ -1,5 +1,6 @@
 using System.Collections.Immutable;
 using System.Linq;
+using Prisarix.ASU.Assistant.Catalog;
 using Prisarix.ASU.Bridge.Contract.Tools;
 using Prisarix.CAE.AiBridge.Calls;
 using Prisarix.CAE.AiBridge.Contract;

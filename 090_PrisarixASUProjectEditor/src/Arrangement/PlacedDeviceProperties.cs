@@ -69,8 +69,8 @@ public sealed class PlacedDeviceProperties
 		_device.Side is not { } side
 			? AsuProjectEditorLocalizationDictionary.НеРазмещено.GetLocalizedString()
 			: _device.Rail is not { } rail
-				? OnSide(side)
-				: OnRail(side, _arrangement.On(side).Rails.IndexOf(rail) + 1);
+				? side.OnSide()
+				: side.OnRail(_arrangement.On(side).Rails.IndexOf(rail) + 1);
 
 	[PropertyOrder(3)]
 	[Property(Text = AsuDbLocalizationDictionary.ПоКолонне)]

@@ -215,7 +215,7 @@ public sealed class CabinetCommands : ICommandSet
         var instance = _model.Nodes.AddMountedDevices(cabinet, device, count)[0];
         // The unit is cast to a template unit because the mounted-device row key is built from
         // one; the row shown is the instance's first place, index zero.
-        _selection.Show(CabinetRowKeys.Of(new MountedDevice(instance, Index: 0, (DbAsuNodeTemplateUnit)instance.OwnUnit)));
+        _selection.Show(CabinetRowKeys.Of(new MountedDevice(instance, UnitIndex: 0, (DbAsuNodeTemplateUnit)instance.OwnUnit)));
     }
 
     /// <summary>The other controller places the rows could move to; the rows' own place is not among them.</summary>

@@ -62,7 +62,7 @@ public sealed class CabinetController
         Guard.ThrowIf.Argument.IsNull(layout);
         // The black box's controllers come first, then each cabinet's in layout order. Black-box
         // controllers carry an empty cabinet position and no links.
-        return Of(layout.BlackBox).AddRange(layout.Cabinets.SelectMany(Of));
+        return Of(layout.BlackBox).AddRange(layout.Cabinets.SelectMany(contents => Of(contents)));
     }
 
     /// <summary>

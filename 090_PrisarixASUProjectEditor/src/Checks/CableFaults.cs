@@ -145,7 +145,7 @@ public static class CableFaults
             ? ImmutableArray<ProjectFault>.Empty
             : routes.NetFaults
                 .Select(fault => new ProjectFault(
-                    fault.Check + ": " + fault.Message, fault: fault))
+                    fault.Check + ": " + fault.Message, null!, Outside: fault))
                 .ToImmutableArray();
     }
 

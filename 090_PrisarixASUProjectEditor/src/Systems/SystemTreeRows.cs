@@ -1,4 +1,5 @@
 using System.Collections.Immutable;
+using System.Linq;
 using Prisarix.Studio.Tree;
 using Prisarix.ASU.Core.ProjectModel.Nodes;
 using Prisarix.ASU.ProjectEditor.Nodes;

@@ -21,4 +21,7 @@ public enum TraceRoutingMethodEnum
     ByOrderingPoint,
     FewPaths,
     Geometric,
+
+    /// <summary>The length is counted by formula, not taken from traces: the same value as <see cref="Estimation"/>.</summary>
+    FormulaCalculation = Estimation,
 }

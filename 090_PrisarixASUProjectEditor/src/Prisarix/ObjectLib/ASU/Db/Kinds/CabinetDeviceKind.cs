@@ -29,6 +29,13 @@ public abstract class CabinetDeviceKind
     public ImmutableArray<Type> ChildTables =>
         Kinds.Where(Takes).Select(kind => kind.CatalogTable).OfType<Type>().ToImmutableArray();
 
+    /// <summary>
+    /// Whether signals go on devices of this kind: controllers and the modules hung on them do; a power supply or a
+    /// device of no kind does not.
+    /// </summary>
+    public bool TakesSignals =>
+        this == ControllerKind.Instance || this == ModuleKind.Instance || this == IoModuleKind.Instance;
+
     /// <summary>Whether a device of the kind <paramref name="child"/> hangs on a device of this kind.</summary>
     public virtual bool Takes(CabinetDeviceKind child) => false;
 

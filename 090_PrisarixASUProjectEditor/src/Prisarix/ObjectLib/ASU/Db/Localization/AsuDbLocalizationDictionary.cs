@@ -288,5 +288,11 @@ namespace Prisarix.ObjectLib.ASU.Db.Localization
         Шкаф,
         [DefaultLocalizeValue("Элемент")]
         Элемент,
+        [DefaultLocalizeValue("Добавить модуль на контроллер")]
+        AddModule_Tooltip,
+        [DefaultLocalizeValue("Контроллер")]
+        PrincipalController,
+        [DefaultLocalizeValue("Модуль")]
+        PrincipalModule,
     }
 }

@@ -11,4 +11,6 @@ public enum AsuPlacementKind
     Rail = 1,
     /// <summary>A wiring duct.</summary>
     Duct = 2,
+    /// <summary>A placement cleared from the cabinet: it stands nowhere and counts for nothing.</summary>
+    Cleared = 3,
 }

@@ -1,6 +1,7 @@
 using Prisarix.Data;
 using Prisarix.ObjectLib.ASU.Db.Localization;
 using Prisarix.ObjectLib.ASU.Db.Marking;
+using Prisarix.OPS.Db.DbTables.BaseItems;
 
 namespace Prisarix.ObjectLib.ASU.Db.Project;
 
@@ -53,8 +54,8 @@ public sealed class DbAsuCabinetDevice : DbObject, ICatalogReference, IMarkedRow
     [DataFieldPrimitive(Name = "ExcludedFromSpecification")]
     public bool ExcludedFromSpecification { get; set; }
 
-    /// <summary>The catalog record of the device, or null.</summary>
-    public IDbObject? CatalogDevice => CatalogObject;
+    /// <summary>The catalog device the row is (every device of a cabinet is one of the alarm devices' catalog), or null.</summary>
+    public DbOpsDevice? CatalogDevice => CatalogObject as DbOpsDevice;
 
     /// <inheritdoc />
     string IMarkedRow.Designation

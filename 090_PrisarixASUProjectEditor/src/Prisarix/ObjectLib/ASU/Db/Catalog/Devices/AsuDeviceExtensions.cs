@@ -40,4 +40,13 @@ public static class AsuDeviceExtensions
     /// Whether the catalog device <paramref name="device"/> has no connections, so it gives no signals.
     /// </summary>
     public static bool LacksConnections(this IDbObject? device) => device.Connections().IsEmpty;
+
+    /// <summary>
+    /// The nominal static characteristic of the catalog device <paramref name="device"/>: a temperature sensor's
+    /// own; empty for any other device and for no device.
+    /// </summary>
+    public static string TemperatureCharacteristic(this IDbObject? device) =>
+        device is DbAsuSensor { SensorKind: AsuSensorKind.Temperature } sensor
+            ? sensor.TemperatureCharacteristic ?? string.Empty
+            : string.Empty;
 }

@@ -14,6 +14,13 @@ public sealed class DbAsuSensor : DbOpsDevice
     [DataFieldPrimitive(Name = "SensorKind")]
     public AsuSensorKind SensorKind { get; set; }
 
+    /// <summary>
+    /// The nominal static characteristic of a temperature sensor (e.g. Pt100, 50M); empty when the
+    /// sensor has none.
+    /// </summary>
+    [DataFieldPrimitive(Name = "TemperatureCharacteristic")]
+    public string TemperatureCharacteristic { get; set; } = string.Empty;
+
     /// <summary>The empty record of the table: a reference to it stands for no record.</summary>
     public static IDbObject? EmptyObjRef { get; private set; }
 

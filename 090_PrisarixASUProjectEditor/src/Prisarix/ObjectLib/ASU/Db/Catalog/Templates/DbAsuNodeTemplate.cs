@@ -44,6 +44,13 @@ public sealed class DbAsuNodeTemplate : DbUtilitySet
         GetChildren<DbAsuNodeTemplateController>().ToImmutableArray();
 
     /// <summary>
+    /// The template's standing units: its controllers and modules, which every instance of the template brings with it,
+    /// in the kit's order.
+    /// </summary>
+    public ImmutableArray<DbAsuNodeTemplateUnit> StandingUnits =>
+        Units.Where(unit => unit is DbAsuNodeTemplateController or DbAsuNodeTemplateModule).ToImmutableArray();
+
+    /// <summary>
     /// The template's signals: the connections of the devices of its field-device units, unit by unit in the kit's
     /// order and connection by connection in the device's order.
     /// </summary>

@@ -8,6 +8,7 @@ using Prisarix.ObjectLib.ASU.Db.Signals;
 using Prisarix.ObjectLib.ASU.Db.Wiring.Drop;
 using Prisarix.ObjectLib.ASU.Db.Wiring.Modules;
 using Prisarix.ObjectLib.ASU.Db.Wiring.Ports;
+using Prisarix.OPS.Db.DbTables.BaseItems;
 using Prisarix.OPS.Db.DbTables.TrainDevices;
 
 namespace Prisarix.ObjectLib.ASU.Db.Wiring.Layout;
@@ -19,6 +20,7 @@ namespace Prisarix.ObjectLib.ASU.Db.Wiring.Layout;
 public sealed class ControllerLayout<S, H> where S : IUnitSignal
 {
     private readonly IEqualityComparer<H> _units;
+    private readonly Func<H, IDbObject?, PortFill<S>>? _refill;
 
     /// <summary>The layout of the controller <paramref name="unit"/>.</summary>
     /// <param name="unit">The controller's unit (its row).</param>
@@ -28,8 +30,13 @@ public sealed class ControllerLayout<S, H> where S : IUnitSignal
     /// <param name="modules">The modules hung on the controller.</param>
     /// <param name="connectors">The controller's connectors.</param>
     /// <param name="units">Tells whether two units are the same.</param>
+    /// <param name="refill">
+    /// Lays the signals of a unit out on the ports of another catalog device (<see cref="WithDevice"/>); without it a
+    /// unit keeps its own fill.
+    /// </param>
     public ControllerLayout(H unit, IDbObject device, CabinetDeviceKind kind, PortFill<S> fill,
-        ImmutableArray<ModuleLayout<S, H>> modules, ImmutableArray<Connector> connectors, IEqualityComparer<H> units)
+        ImmutableArray<ModuleLayout<S, H>> modules, ImmutableArray<Connector> connectors, IEqualityComparer<H> units,
+        Func<H, IDbObject?, PortFill<S>>? refill = null)
     {
         Guard.ThrowIf.Argument.IsNull(kind);
         Guard.ThrowIf.Argument.IsNull(fill);
@@ -41,6 +48,7 @@ public sealed class ControllerLayout<S, H> where S : IUnitSignal
         Modules = modules;
         Connectors = connectors;
         _units = units;
+        _refill = refill;
     }
 
     /// <summary>The controller's unit (its row).</summary>
@@ -63,6 +71,9 @@ public sealed class ControllerLayout<S, H> where S : IUnitSignal
 
     /// <summary>The controller's connectors.</summary>
     public ImmutableArray<Connector> Connectors { get; }
+
+    /// <summary>Whether modules hang on the controller: its kind takes modules and it has slots for them.</summary>
+    public bool TakesModules => !Kind.ChildTables.IsEmpty && Fill.Ports.Any(port => PortSlots.IsModuleSlot(port.Slot));
 
     /// <summary>Whether signals go on the controller: it or one of its modules has a signal port.</summary>
     public bool TakesSignals => Fills.Any(fill => SignalPorts(fill).Any());
@@ -98,6 +109,61 @@ public sealed class ControllerLayout<S, H> where S : IUnitSignal
         if (CabinetDeviceKind.For(device) is not { } kind || !Kind.Takes(kind))
             return ImmutableArray<DbOpsTrainKitItem>.Empty;
         return FreeModuleSlots(module, true);
+    }
+
+    /// <summary>
+    /// The slots of the controller that a new module of the catalog device <paramref name="device"/> may take: free
+    /// slots for modules, when the controller's kind takes the module's kind.
+    /// </summary>
+    public ImmutableArray<DbOpsTrainKitItem> PortsFor(IDbObject device)
+    {
+        Guard.ThrowIf.Argument.IsNull(device);
+        if (CabinetDeviceKind.For(device) is not { } kind || !Kind.Takes(kind))
+            return ImmutableArray<DbOpsTrainKitItem>.Empty;
+        return FreeModuleSlots(default!, false);
+    }
+
+    /// <summary>
+    /// The ports with their signals of the unit <paramref name="unit"/>: the controller's own or those of one of its
+    /// modules; null when the unit is neither.
+    /// </summary>
+    public PortFill<S>? FillOf(H unit)
+    {
+        if (_units.Equals(Unit, unit))
+            return Fill;
+        return Modules.FirstOrDefault(module => _units.Equals(module.Unit, unit))?.Fill;
+    }
+
+    /// <summary>
+    /// The layout as it would be with the catalog device <paramref name="device"/> in place of the device of the unit
+    /// <paramref name="unit"/> (the controller or one of its modules): the unit's signals laid out on the new device's
+    /// ports. Modules of a new controller keep their slots that it has too. A unit that is neither gives this layout.
+    /// </summary>
+    public ControllerLayout<S, H> WithDevice(H unit, IDbObject device)
+    {
+        Guard.ThrowIf.Argument.IsNull(device);
+        if (_units.Equals(Unit, unit))
+        {
+            var fill = _refill?.Invoke(unit, device) ?? Fill;
+            var slots = fill.Ports.Select(port => port.Slot).Where(PortSlots.IsModuleSlot).ToImmutableArray();
+            var modules = Modules.Select(module => new ModuleLayout<S, H>(
+                    module.Unit,
+                    module.Device,
+                    module.HostPort is null ? null : slots.FirstOrDefault(slot => slot.TrainId == module.HostPort.TrainId),
+                    module.Fill,
+                    module.Connectors))
+                .ToImmutableArray();
+            return new ControllerLayout<S, H>(Unit, device, Kind, fill, modules, ModuleSlots.ConnectorsOf(device), _units, _refill);
+        }
+
+        if (!Modules.Any(module => _units.Equals(module.Unit, unit)))
+            return this;
+        var replaced = Modules.Select(module => _units.Equals(module.Unit, unit)
+                ? new ModuleLayout<S, H>(module.Unit, device as DbOpsDevice, module.HostPort,
+                    _refill?.Invoke(unit, device) ?? module.Fill, ModuleSlots.ConnectorsOf(device))
+                : module)
+            .ToImmutableArray();
+        return new ControllerLayout<S, H>(Unit, Device, Kind, Fill, replaced, Connectors, _units, _refill);
     }
 
     /// <summary>The slots for modules that no module but <paramref name="module"/> (when <paramref name="known"/>) takes.</summary>

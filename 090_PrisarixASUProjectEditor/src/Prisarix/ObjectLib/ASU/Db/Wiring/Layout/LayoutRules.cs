@@ -59,7 +59,7 @@ public sealed class LayoutRules<S, H> where S : IUnitSignal
                 FillOf(module.Unit, module.Device),
                 ModuleSlots.ConnectorsOf(module.Device)))
             .ToImmutableArray();
-        return new ControllerLayout<S, H>(unit, device, kind, fill, hung, ModuleSlots.ConnectorsOf(device), _units);
+        return new ControllerLayout<S, H>(unit, device, kind, fill, hung, ModuleSlots.ConnectorsOf(device), _units, FillOf);
     }
 
     private PortFill<S> FillOf(H unit, IDbObject? device) =>
