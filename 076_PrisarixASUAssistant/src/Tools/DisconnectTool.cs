@@ -23,60 +23,43 @@ public static class DisconnectTool
 
         var model = context.Model;
         var nodes = NodesOf(model, args);
+        var device = string.IsNullOrWhiteSpace(args.Device)
+            ? null
+            : CabinetDeviceAddresses.Find(model, args.Device!);
 
-        // Without nodes or element there is nothing to look at, and the empty list leads to the
-        // refusal below.
-        var nodeSignals = nodes is null
-            ? ImmutableArray<DeviceConnection>.Empty
-            : nodes.Value.SelectMany(node => (IEnumerable<DeviceConnection>)NodeConnections.Connections(node))
-                .ToImmutableArray();
-
-        // Main connections are read for all signals of the nodes at once; a signal missing from
-        // the result never counts as placed.
-        var places = model.Connections.MainConnections(
-            nodeSignals.Select(signal => signal.Key).ToImmutableArray());
-
-        var address = string.IsNullOrWhiteSpace(args.Address) ? null : args.Address.Trim();
-
-        var signals = nodes is null
-            ? ImmutableArray<DeviceConnection>.Empty
-            : nodeSignals.Where(signal =>
-                    places.TryGetValue(signal.Key, out var place) && (address is null || place == address))
-                .ToImmutableArray();
-
-        // Without an address, more than one matching signal is ambiguous, so nothing is
-        // disconnected rather than all of them.
-        if (address is null && signals.Length > 1)
+        if (nodes is null && device is null)
         {
             throw new ToolFailure("invalid_argument",
-                nodes is { Length: 1 }
-                    ? nodes.Value[0].InstanceName + " has more than one signal on its bus: give " +
-                      "address to say which one"
-                    : "Those nodes have more than one signal among them: ask about their " +
-                      "signals, and disconnect the wanted one of them by its " +
-                      "address");
+                "Give nodes or element for their signals, device for those on it, or both for theirs on it");
         }
 
-        // A signal with a key but no wire has nothing to take off and is left out.
-        var standing = signals
-            .Select(signal => new { Signal = signal, Place = places.Single(place => place.Key == signal.Key) })
-            .Where(item => item.Place.Value is not null)
-            .ToArray();
+        var layout = model.Cabinets.Layout();
+        var places = SignalPlaces.Of(layout);
+        var address = device is null ? null : CabinetDeviceAddresses.Of(device);
 
-        if (standing.Length == 0)
+        // Without nodes the signals are those standing on the device; with nodes, those of the
+        // nodes, narrowed to the device when one is given.
+        var candidates = nodes is null
+            ? layout.Nodes.SelectMany(node => (IEnumerable<DeviceConnection>)NodeConnections.Connections(node))
+            : nodes.Value.SelectMany(node => (IEnumerable<DeviceConnection>)NodeConnections.Connections(node));
+        var signals = candidates
+            .Where(signal => places.TryGetValue(signal.Key, out var place) && (address is null || place == address))
+            .ToImmutableArray();
+
+        // A preview only counts; a signal its complex gives its own controller stays, so it is not
+        // counted either way.
+        var returned = args.Preview
+            ? model.Wiring.PreviewDisconnect(signals)
+            : model.Wiring.Disconnect(signals);
+
+        if (returned == 0 && !args.Preview)
         {
             throw new ToolFailure("refused",
-                (nodes is { Length: 1 } ? nodes.Value[0].InstanceName + " is" : "none of them is") +
-                " on a wire");
+                (address is null ? "None of their signals" : "No signal of them on " + address) +
+                " stands on a cabinet device that sends it back: signals a complex gives its own controller stay there");
         }
 
-        // Each disconnect comes after all lookups, so a refusal above leaves every wire as it was.
-        foreach (var item in standing)
-        {
-            model.Connections.Disconnect(Tuple.Create(item.Place.Key, item.Place.Value));
-        }
-
-        return new DisconnectResult(standing.Select(item => item.Place.Key.ConnectionPlace).ToArray());
+        return new DisconnectResult(returned, args.Preview);
     }
 
     private static ImmutableArray<DbAsuNodeInstance>? NodesOf(AsuProjectModel model, DisconnectArgs args)

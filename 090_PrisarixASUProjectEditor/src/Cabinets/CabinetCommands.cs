@@ -69,10 +69,10 @@ public sealed class CabinetCommands : ICommandSet
 
         Add = new(new(AsuProjectEditorLocalizationDictionary.Добавить, AsuProjectEditorLocalizationDictionary.ДобавитьШкафИлиУстройствоШкафа, "AddCabinetIcon"),
             [new(new(AsuDbLocalizationDictionary.Шкаф, AsuProjectEditorLocalizationDictionary.ДобавитьШкафВЭлемент, CabinetImages.AddCabinet), AddCabinetCommand),
-             new(new(PrincipalController, tooltip: null, CabinetImages.AddController), AddControllerCommand),
-             new(new(PrincipalModule, tooltip: null, CabinetImages.AddModule), AddModuleCommand),
+             new(new(PrincipalController, toolTip: null, CabinetImages.AddController), AddControllerCommand),
+             new(new(PrincipalModule, toolTip: null, CabinetImages.AddModule), AddModuleCommand),
              new(new(AsuDbLocalizationDictionary.Прибор, AsuProjectEditorLocalizationDictionary.ДобавитьПриборВШкафИзБазы, NodeImages.AddDevice), AddMountedDevicesCommand),
-             new(new(AsuDbLocalizationDictionary.БлокПитания, tooltip: null, CabinetImages.AddPowerSupply), AddPowerSupplyCommand)]);
+             new(new(AsuDbLocalizationDictionary.БлокПитания, toolTip: null, CabinetImages.AddPowerSupply), AddPowerSupplyCommand)]);
 
         Bar = [Add];
     }

@@ -29,7 +29,7 @@ public sealed class PlanObjectProperties : IPlanKeyVisitor<object?>
     /// <summary>
     /// Dispatches on the kind of key; the result is null when the visitor returns null for it.
     /// </summary>
-    public object? Of(SpatialKey key) => PlanContent.Visit(_model.Spatial, key, this);
+    public object? Of(SpatialKey key) => PlanContent.Visit(_model.Spatial, key, this, null);
 
     object? IPlanKeyVisitor<object?>.Base(DbSpatialPlan plan)
     {

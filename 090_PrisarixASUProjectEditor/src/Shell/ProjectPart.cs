@@ -43,7 +43,7 @@ public sealed class ProjectPart
         Guard.ThrowIf.Argument.IsNull(model);
 
         var parts = ImmutableArray.CreateBuilder<ProjectPart>();
-        AddElements(parts, model, model.Roots, depth: 0, currentId);
+        AddElements(parts, model, model.Systems.Roots, depth: 0, currentId);
 
         // The "whole project" entry is current only when no element matched currentId, so a null
         // or unknown id marks it, and exactly one entry is marked at most.
@@ -75,7 +75,7 @@ public sealed class ProjectPart
                 isCurrent: element.DbId == currentId));
 
             // Recursion depth follows tree depth; children sit one level deeper than their parent.
-            AddElements(parts, model, model.ChildrenOf(element), depth + 1, currentId);
+            AddElements(parts, model, model.Systems.ChildrenOf(element), depth + 1, currentId);
         }
     }
 }

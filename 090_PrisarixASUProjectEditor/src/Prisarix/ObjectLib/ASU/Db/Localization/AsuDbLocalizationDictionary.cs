@@ -294,5 +294,9 @@ namespace Prisarix.ObjectLib.ASU.Db.Localization
         PrincipalController,
         [DefaultLocalizeValue("Модуль")]
         PrincipalModule,
+        [DefaultLocalizeValue("Тип действия")]
+        ТипДействия,
+        [DefaultLocalizeValue("Действия сигнала {0}")]
+        ДействияСигнала_0,
     }
 }

@@ -12,12 +12,16 @@ public sealed class PortKind : IEquatable<PortKind>
 {
     private readonly int _typeId;
 
-    private PortKind(int typeId, string title, string designation)
+    private PortKind(int typeId, string title, string designation, DbOpsLink? type = null)
     {
         _typeId = typeId;
         Title = title;
         Designation = designation;
+        Type = type;
     }
+
+    /// <summary>The connection type of the catalog that types the ports of the kind; null when the kind has none.</summary>
+    public DbOpsLink? Type { get; }
 
     /// <summary>The title of the connection type: the cable or the signal.</summary>
     public string Title { get; }
@@ -38,7 +42,7 @@ public sealed class PortKind : IEquatable<PortKind>
         Guard.ThrowIf.Argument.IsNull(type);
         var title = type.DbName ?? string.Empty;
         var designation = type.DbTitle;
-        return new PortKind(type.DbId, title, string.IsNullOrWhiteSpace(designation) ? title : designation);
+        return new PortKind(type.DbId, title, string.IsNullOrWhiteSpace(designation) ? title : designation, type);
     }
 
     /// <summary>
