@@ -69,10 +69,10 @@ public sealed class CabinetCommands : ICommandSet
 
         Add = new(new(AsuProjectEditorLocalizationDictionary.Добавить, AsuProjectEditorLocalizationDictionary.ДобавитьШкафИлиУстройствоШкафа, "AddCabinetIcon"),
             [new(new(AsuDbLocalizationDictionary.Шкаф, AsuProjectEditorLocalizationDictionary.ДобавитьШкафВЭлемент, CabinetImages.AddCabinet), AddCabinetCommand),
-             new(new(PrincipalController, tooltip: null, CabinetImages.AddController), AddControllerCommand),
-             new(new(PrincipalModule, tooltip: null, CabinetImages.AddModule), AddModuleCommand),
+             new(new(PrincipalController, toolTip: null, CabinetImages.AddController), AddControllerCommand),
+             new(new(PrincipalModule, toolTip: null, CabinetImages.AddModule), AddModuleCommand),
              new(new(AsuDbLocalizationDictionary.Прибор, AsuProjectEditorLocalizationDictionary.ДобавитьПриборВШкафИзБазы, NodeImages.AddDevice), AddMountedDevicesCommand),
-             new(new(AsuDbLocalizationDictionary.БлокПитания, tooltip: null, CabinetImages.AddPowerSupply), AddPowerSupplyCommand)]);
+             new(new(AsuDbLocalizationDictionary.БлокПитания, toolTip: null, CabinetImages.AddPowerSupply), AddPowerSupplyCommand)]);
 
         Bar = [Add];
     }
@@ -215,7 +215,7 @@ public sealed class CabinetCommands : ICommandSet
         var instance = _model.Nodes.AddMountedDevices(cabinet, device, count)[0];
         // The unit is cast to a template unit because the mounted-device row key is built from
         // one; the row shown is the instance's first place, index zero.
-        _selection.Show(CabinetRowKeys.Of(new MountedDevice(instance, Index: 0, (DbAsuNodeTemplateUnit)instance.OwnUnit)));
+        _selection.Show(CabinetRowKeys.Of(new MountedDevice(instance, UnitIndex: 0, (DbAsuNodeTemplateUnit)instance.OwnUnit)));
     }
 
     /// <summary>The other controller places the rows could move to; the rows' own place is not among them.</summary>

@@ -288,5 +288,15 @@ namespace Prisarix.ObjectLib.ASU.Db.Localization
         Шкаф,
         [DefaultLocalizeValue("Элемент")]
         Элемент,
+        [DefaultLocalizeValue("Добавить модуль на контроллер")]
+        AddModule_Tooltip,
+        [DefaultLocalizeValue("Контроллер")]
+        PrincipalController,
+        [DefaultLocalizeValue("Модуль")]
+        PrincipalModule,
+        [DefaultLocalizeValue("Тип действия")]
+        ТипДействия,
+        [DefaultLocalizeValue("Действия сигнала {0}")]
+        ДействияСигнала_0,
     }
 }
