@@ -14,6 +14,7 @@ public enum ConnectionType
     Link = 6,          // Соединение связи между объектами
     TraceUp = 7,       // Соединение вертикальной трассы с трассой этажа выше
     In = 8,            // Входное соединение
+    WaterFlow = 9,     // Точка подключения трубы теплоносителя к прибору (коллектору, радиатору, регистру)
 
     // Other names the callers give to the same types.
     Undefined = ConnNone,
@@ -24,4 +25,7 @@ public enum ConnectionType
     VisibleConnectionPoint = ConnNode,
     Contact = ConnSegment,
     Vertex = ConnVertex,
+    CT_GENERIC = ConnNode,
+    Coolant = WaterFlow,
+    Start = WaterFlow,
 }

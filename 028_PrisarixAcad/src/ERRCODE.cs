@@ -60,6 +60,7 @@ public enum ErrCode
     NotErr = sOK,
     NoError = sOK,
     True = sOK,
+    Normal = sOK,
 
     /// <summary>Nothing found: the same code as <see cref="eNotFound"/>.</summary>
     NotFound = eNotFound,

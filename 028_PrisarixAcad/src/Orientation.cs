@@ -14,5 +14,14 @@ public enum Orientation
 
     // Other names the callers give to the same orientations.
     Outside = LEFT,
-    Inside = RIGHT
+    Inside = RIGHT,
+    Left = LEFT,
+    Right = RIGHT,
+
+    // A trace drawn forward (its flow runs from its first point) or backward; the outputs of a
+    // heating collector stand one way or the other (feed first or return first).
+    Direct = LEFT,
+    Backward = RIGHT,
+    Horizontal = LEFT,
+    Vertical = RIGHT
 }

@@ -71,6 +71,9 @@ public enum WiseObjectType
     wiseDot         = WoDotfield,
     Block           = WoBlockobject,
     wiseBlocks      = WoBlockobject,
+    Trace           = WoConnector,   // a pipe trace is a sequence of elements
+    WoPipe          = WoConnector,
+    TwinStandPipe   = WoComplex,     // two risers in one symbol
 
     /// <summary>
     /// A node that keeps the connection points of the objects it extends.

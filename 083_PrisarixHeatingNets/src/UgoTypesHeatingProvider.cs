@@ -3,6 +3,7 @@ using Prisarix.CAE.Module;
 using Prisarix.CAE.Objects.Opening;
 using Prisarix.Utils;
 using System.Collections.Generic;
+using Prisarix.Acad.BuildingModel.ModelObjectsViews;
 
 namespace Prisarix.Heating.Nets;
 

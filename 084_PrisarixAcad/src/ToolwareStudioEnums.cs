@@ -10,7 +10,16 @@ namespace Prisarix.Acad {
         OneTrace,
 
         /// <summary>Две линии</summary>
-        TwoTraces
+        TwoTraces,
+
+        // Other names the piping callers give: the schema view (two lines) is on or off.
+        None = OneTrace,
+        OneWay = OneTrace,
+        On = TwoTraces,
+        Schema = TwoTraces,
+        ForBothTubes = TwoTraces,
+        Multiple = TwoTraces,
+        TwoWay = TwoTraces
     }
 
 

@@ -45,6 +45,7 @@ using Prisarix.Utils.Geometry;
 using Prisarix.Utils.Point3d;
 using Prisarix.WS;
 using Prisarix.WS.DbObjects;
+using Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators;
 
 namespace Prisarix.Piping.Common.Base
 {

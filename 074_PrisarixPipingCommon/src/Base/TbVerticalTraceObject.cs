@@ -346,7 +346,7 @@ namespace Prisarix.Piping.Common.Base
             var ugoData = default(WoUgoData);
             // The device element is added only when UGO data is found; otherwise only the
             // structure objects are generated.
-            if (_woUgoManager.GetWoUgoData(AcId, ref ugoData) == ErrCode.Ok)
+            if (_woUgoManager.GetWoUgoData(AcId, out ugoData) == ErrCode.Ok)
             {
                 var linkupElement = CreateDeviceModelObject(ugoData);
                 // Unlike the view height, the model centre always includes the connection height.
@@ -359,7 +359,7 @@ namespace Prisarix.Piping.Common.Base
                 var axisZ = default(Point3d);
                 // Only the axes are used; the origin from the coordinate system is ignored because
                 // the centre is set explicitly above.
-                GetCoordSystem(ref origin, ref axisX, ref axisY, ref axisZ);
+                GetCoordSystem(out origin, out axisX, out axisY, out axisZ);
                 linkupElement.AxisX = axisX;
                 linkupElement.AxisY = axisY;
                 linkupElement.AxisZ = axisZ;

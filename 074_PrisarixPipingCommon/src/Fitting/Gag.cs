@@ -132,7 +132,7 @@ public sealed class Gag : TbFittingBase, ITbObject, IStructureCompose, IFitDirec
         List<IBuildingModelObject> retVal = new();
 
         WoUgoData ugoData = default;
-        if (GetUgoData(ref ugoData) == ErrCode.Ok)
+        if (GetUgoData(out ugoData) == ErrCode.Ok)
         {
             // The symbol's rotation angles set the model axes; only X and Z are given, normalised.
             GetAlphaBetaGammaAngles(out double alpha, out double beta, out double gamma);

@@ -113,7 +113,7 @@ public sealed class Reducer : TbFittingBase, ITbObject, IAutoOrientedObject
         List<IBuildingModelObject> retVal = new();
 
         WoUgoData ugoData = default;
-        if (GetUgoData(ref ugoData) == ErrCode.Ok)
+        if (GetUgoData(out ugoData) == ErrCode.Ok)
         {
             // The rotation angles are turned into model axes; Y follows from X and Z.
             GetAlphaBetaGammaAngles(out double alpha, out double beta, out double gamma);

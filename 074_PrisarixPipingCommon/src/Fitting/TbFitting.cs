@@ -28,6 +28,7 @@ using Prisarix.Utils.Point3d;
 using static Prisarix.Piping.Common.Fitting.TbFittingConnectionDataExtension;
 using static Prisarix.Utils.Point3d.Point3d;
 using Prisarix.Piping.Common.Fitting.PropertyVisible;
+using Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators;
 
 namespace Prisarix.Piping.Common.Fitting;
 

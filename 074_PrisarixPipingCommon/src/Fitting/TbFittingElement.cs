@@ -38,6 +38,7 @@ using System.Text;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Report.Specification;
 using Prisarix.WS.DbObjects;
+using Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators;
 
 namespace Prisarix.Piping.Common.Fitting
 {
@@ -456,7 +457,7 @@ namespace Prisarix.Piping.Common.Fitting
                 // Without automatic orientation the angles come from the parent fitting's
                 // coordinate system.
                 Point3d origin = default, axisX = default, axisY = default, pipeAxis = default;
-                this.GetFitting().GetCoordSystem(ref origin, ref axisX, ref axisY, ref pipeAxis);
+                this.GetFitting().GetCoordSystem(out origin, out axisX, out axisY, out pipeAxis);
                 var angles = new AlphaBetaGammaFromAxis(axisX, axisY, pipeAxis);
                 alpha = angles.Get3DAlphaRotation();
                 // Beta is negated when taken from the fitting's axes, so the sign differs from the
@@ -543,7 +544,7 @@ namespace Prisarix.Piping.Common.Fitting
                 // symbol is used only when none is configured.
                 if (!CwPlatform.ResolveNotNull<IFixtureUgoSettingsService>().GetUgoData(UgoFixtures.Reducer, out graficData))
                 {
-                    this.GetFitting().GetUgoData(ref graficData);
+                    this.GetFitting().GetUgoData(out graficData);
                 }
                 ElementModel reducer = new ElementModel(this, new TbElementModelDwgViewCreator(graficData));
                 reducer.Layer = layer;

@@ -194,7 +194,7 @@ namespace Prisarix.Piping.Common.JointTools
 						
 						// A segment that starts at the joint flows out of it, unless the trace
 						// orientation is Backward, in which case it flows in.
-						var flowDirection = orientation == Orientation.Backward
+						var flowDirection = orientation == Prisarix.Acad.Orientation.Backward
 							? PipeBranchFlowDirection.In
 							: PipeBranchFlowDirection.Out;
 						current = PipeBranchResult.AddBranch(current, new PipeBranch(
@@ -207,7 +207,7 @@ namespace Prisarix.Piping.Common.JointTools
 
 					if (thread.Db == null || thread.IsEmptyDbRef())
 						return null;
-					var pipeBranchFlowDirection = orientation == Orientation.Backward
+					var pipeBranchFlowDirection = orientation == Prisarix.Acad.Orientation.Backward
 						? PipeBranchFlowDirection.Out
 						: PipeBranchFlowDirection.In;
 					current = PipeBranchResult.AddBranch(

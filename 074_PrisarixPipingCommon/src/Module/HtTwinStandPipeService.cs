@@ -156,10 +156,10 @@ namespace Prisarix.Piping.Common.Module
             var standPipes = new List<TbStandPipe>();
 
             Prisarix.Acad.WoUgoData ugoData = default;
-            if (_woUgoManager.GetUgoData("HT_STAND", ref ugoData) != Prisarix.Acad.ErrCode.Normal) return null;
+            if (_woUgoManager.GetUgoData("HT_STAND", out ugoData) != Prisarix.Acad.ErrCode.Normal) return null;
 
             Prisarix.Utils.Point3d.Point3d selectedPoint = default;
-            if (_acadServicesScaledSelection.SelectUserPoint(ref selectedPoint, Prisarix.Piping.Common.Localization.PipingCommonLocalizationDictionary.ВыберитеТочкуДляУстановкиСтояка.GetLocalizedString()) !=
+            if (_acadServicesScaledSelection.SelectUserPoint(out selectedPoint, Prisarix.Piping.Common.Localization.PipingCommonLocalizationDictionary.ВыберитеТочкуДляУстановкиСтояка.GetLocalizedString()) !=
                 Prisarix.Acad.ErrCode.Normal) return null;
 
             // Supply goes at point minus half the distance along X and return at point plus half;
@@ -251,7 +251,7 @@ namespace Prisarix.Piping.Common.Module
         public Prisarix.Acad.ObjectId CreateConnectionPoint(Prisarix.Acad.IAcadNet net, Prisarix.Utils.Point3d.Point3d pos)
         {
             Prisarix.Acad.WoUgoData connPointUgoData = default;
-            if (_woUgoManager.GetUgoData(TbTwinStandPipeConnPoint.UgoName, ref connPointUgoData) !=
+            if (_woUgoManager.GetUgoData(TbTwinStandPipeConnPoint.UgoName, out connPointUgoData) !=
                 Prisarix.Acad.ErrCode.Normal)
                 return Prisarix.Acad.ObjectId.Null;
 
@@ -308,13 +308,13 @@ namespace Prisarix.Piping.Common.Module
             Prisarix.Utils.Point3d.Point3d connectionPointPosition = default;
             // Only the connection point nearest the picked position is removed; a cancelled pick
             // or no point does nothing.
-            if (_acadServicesScaledSelection.SelectUserPoint(ref connectionPointPosition, Prisarix.Piping.Common.Localization.PipingCommonLocalizationDictionary.ВыберитеТочкуПодключенияДляУдаления.GetLocalizedString()) != Prisarix.Acad.ErrCode.Normal) return;
+            if (_acadServicesScaledSelection.SelectUserPoint(out connectionPointPosition, Prisarix.Piping.Common.Localization.PipingCommonLocalizationDictionary.ВыберитеТочкуПодключенияДляУдаления.GetLocalizedString()) != Prisarix.Acad.ErrCode.Normal) return;
 
             var nearestConnPoint = twinStandPipe.GetNearestConnectionPoint(connectionPointPosition);
             if (nearestConnPoint == null) return;
 
             Prisarix.Acad.GlobalId pointNodeId = default;
-            _woHLGraphIterator.GetMainObjectNode(ref pointNodeId, nearestConnPoint.AcId);
+            _woHLGraphIterator.GetMainObjectNode(out pointNodeId, nearestConnPoint.AcId);
             // The point is unlinked from its graph node before it leaves the complex and is
             // deleted, so no link is left pointing at a deleted object.
             if (!pointNodeId.IsNull)

@@ -36,6 +36,7 @@ using Prisarix.Utils;
 using Prisarix.Utils.Collections;
 using Prisarix.Utils.Point3d;
 using Prisarix.WS.DbObjects;
+using Prisarix.Collections.Heap;
 using static Prisarix.Platform.Localization.LocalizationManagerExtension;
 
 namespace Prisarix.Piping.Common.Pipes

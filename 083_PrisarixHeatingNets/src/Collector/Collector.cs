@@ -34,6 +34,7 @@ using Prisarix.Utils.Point3d;
 using Prisarix.WS;
 using Prisarix.Acad.BuildingModel.ModelObjectsViews;
 using Prisarix.Heating.Nets.Calc.Dwg.PropertyVisible;
+using Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators;
 
 namespace Prisarix.Heating.Nets.Collector;
 
@@ -417,7 +418,7 @@ public sealed class Collector : Device, IStretchObject, IDbSpecificationObject, 
       GlobalId node = default;
       // Connection points 0 and 1 are the collector inputs read by GenerateModelCollectorParts, so
       // outlet n maps to connection point n + 2.
-      Net.WoHlGraphIterator.GetNode(ref node, AcId, FirstOutputIndex + outputIndex);
+      Net.WoHlGraphIterator.GetNode(out node, AcId, FirstOutputIndex + outputIndex);
       if (!node.IsNull)
       {
          return Net.OpenObject(node) as TbJoint;
@@ -561,7 +562,7 @@ public sealed class Collector : Device, IStretchObject, IDbSpecificationObject, 
       collectorElementModel.Layer = GetDeviceLayer();
 
       Point3d axisX = default, axisY = default, axisZ = default, origin = default;
-      GetCoordSystem(ref origin, ref axisX, ref axisY, ref axisZ);
+      GetCoordSystem(out origin, out axisX, out axisY, out axisZ);
       collectorElementModel.AxisX = axisX;
       collectorElementModel.AxisY = axisY;
       collectorElementModel.AxisZ = axisZ;
@@ -713,7 +714,7 @@ public sealed class Collector : Device, IStretchObject, IDbSpecificationObject, 
    private List<Tuple<TbTraceThread, Point3d>> GetInputConnectionPoints(int cpInd)
    {
       GlobalId node = default;
-      Net.WoHlGraphIterator.GetNode(ref node, AcId, cpInd);
+      Net.WoHlGraphIterator.GetNode(out node, AcId, cpInd);
       if (!node.IsNull)
       {
          GlobalId[] ids;

@@ -110,7 +110,7 @@ namespace Prisarix.Heating.Nets.Module
             int standCpIndex = default;
             // Both connection points must be found, or no trace is drawn.
             if (device.GetConnectionPoint(HtDeviceSettings.Instance.ChokeType, 
-                    out var devCp, out var devCpIndex) && stCp.GetMainCpInfo(ref standCp, ref standCpIndex))
+                    out var devCp, out var devCpIndex) && stCp.GetMainCpInfo(out standCp, out standCpIndex))
             {
                 var trace = DrawTrace(stand.Net, devCp, devCpIndex, standCp, standCpIndex, connectDirectly, device.AcId, stCp.AcId);
                                
@@ -148,7 +148,7 @@ namespace Prisarix.Heating.Nets.Module
                 
 
             // No perpendicular point means no trace, and null is returned.
-            if (!Point3DExtension.GetPerpendicularPoint(ref devicePosition, deviceCp, devRotation, standCp))
+            if (!Point3DExtension.GetPerpendicularPoint(out devicePosition, deviceCp, devRotation, standCp))
                 return null;
 
             return _acadTraceManager.LinkObjects<TbTrace>(net,

@@ -1,4 +1,7 @@
 using Prisarix.PipingDB.Valves;
+using Prisarix.CAE.Db.DbDevice;
+using Prisarix.CAE.Report.Specification;
+using Prisarix.Piping.Common.Module.BuildingModel.ModelObjectsDwgVeiwsCreators;
 namespace Prisarix.Heating.Nets.Radiators;
 
 using System;

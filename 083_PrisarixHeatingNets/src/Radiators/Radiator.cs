@@ -66,6 +66,7 @@ using Prisarix.WS.DbObjects;
 using Prisarix.Acad.BuildingModel.ModelObjectsViews;
 using Prisarix.Heating.Nets;
 using Prisarix.Heating.Nets.Radiators.PropertyVisible;
+using Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 
 namespace Prisarix.Heating.Nets.Radiators

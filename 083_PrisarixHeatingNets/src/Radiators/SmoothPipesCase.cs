@@ -38,6 +38,7 @@ using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.Studio.DocCore;
 using Prisarix.Acad.BuildingModel.ModelObjectsViews;
 using Prisarix.Heating.Nets.Devices;
+using Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators;
 using TypeConverterAttribute = System.ComponentModel.TypeConverterAttribute;
 
 namespace Prisarix.Heating.Nets.Radiators
@@ -605,7 +606,7 @@ namespace Prisarix.Heating.Nets.Radiators
             smoothPipesCaseModel.MoveToRealPosition(new Point3d(0, 0, -Level), 0);
             smoothPipesCaseModel.Layer = GetObjectLayer();
             Point3d ugoPosition = default, axisX = default, axisY = default, axisZ = default;
-            GetCoordSystem(ref ugoPosition, ref axisX, ref axisY, ref axisZ);
+            GetCoordSystem(out ugoPosition, out axisX, out axisY, out axisZ);
             smoothPipesCaseModel.AxisX = axisX;
             smoothPipesCaseModel.AxisY = axisY;
             smoothPipesCaseModel.AxisZ = axisZ;

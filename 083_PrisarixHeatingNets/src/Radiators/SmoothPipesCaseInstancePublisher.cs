@@ -11,6 +11,7 @@ using Prisarix.Utils;
 using System.Collections.Generic;
 using Prisarix.Utils.Geometry;
 using Prisarix.Common.Guard;
+using Prisarix.CAE.Db.Evos.Services.DbObjectExporters;
 
 namespace Prisarix.Heating.Nets.Radiators
 {

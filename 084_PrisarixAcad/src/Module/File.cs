@@ -847,6 +847,12 @@ internal interface INetBuilder
         /// Вызывается решать по факту
         /// </summary>
         IfNeed = 2, 
+
+        /// <summary>Другое имя <see cref="MustBe"/>.</summary>
+        Required = MustBe,
+
+        /// <summary>Другое имя <see cref="IfNeed"/>: переход ставится по требованиям объектов.</summary>
+        ArtificialByObjectRequirements = IfNeed,
     }
 
     /// <summary>
@@ -1533,7 +1539,16 @@ using Prisarix.Utils.Point3d;
         /// above pairs each member with its display text by name, so keep both lists in step when
         /// adding a mode.
         /// </summary>
-        NoSlope, ByAngleAndFirstPoint, ByFirstAndLastPoints, ByAngleAndBothPoints
+        NoSlope, ByAngleAndFirstPoint, ByFirstAndLastPoints, ByAngleAndBothPoints,
+
+        // Other names the piping callers give to the same modes: a horizontal trace has no slope, a
+        // slope in percent starts from the first point, and the end height is set by the last point.
+        None = NoSlope,
+        General = NoSlope,
+        Horizontal = NoSlope,
+        SlopeBySlopePercent = ByAngleAndFirstPoint,
+        SlopeByEndHeight = ByFirstAndLastPoints,
+        SlopeByHeight = ByAngleAndBothPoints,
     }
 
     /// <summary>

@@ -12,5 +12,16 @@ namespace Prisarix.CAE.Db.DbDevice.Opening
     {
         Circle,
         Rectangle,
+
+        /// <summary>
+        /// An opening made by a penetration kit (sleeve): sized along the wall by its depth. The catalogue
+        /// editor offers only the two forms above.
+        /// </summary>
+        Kit,
+
+        // Other names the callers give to the same forms.
+        Round = Circle,
+        Circular = Circle,
+        Rectangular = Rectangle,
     }
 }

@@ -84,7 +84,7 @@ internal sealed class RoomImportProfile : ImportProfileBase
 			object convertedImportedObject = null;
 
 			// Если связанная колонка присутствует
-			if (columnMapping.GetValue(propertyItem, pair.Row, null, this, ref convertedImportedObject))
+			if (columnMapping.GetValue(propertyItem, pair.Row, null, this, out convertedImportedObject))
 			{
 				if (importObjectStatus.ObjectStatus == ImportObjectType.Modification)
 				{

@@ -28,7 +28,7 @@ namespace Prisarix.Heating.Nets.Calc.CalcHelpers {
                 foreach (var vertices in deviceModelObjects.GroupBy(vertex => vertex.ObjectToUpdate.paperId)) {
                     // paperName is passed by ref and reused across groups. The empty check relies
                     // on the service writing a value for every key.
-                    engProjectService.GetPaperName(vertices.Key, ref paperName);
+                    engProjectService.GetPaperName(vertices.Key, out paperName);
                     // Groups whose sheet name cannot be resolved are skipped. Their devices do not
                     // advance the progress bar.
                     if (string.IsNullOrEmpty(paperName))

@@ -13,6 +13,7 @@ using Prisarix.PipingDB.Localization;
 using Prisarix.PipingDB.Valves;
 using Prisarix.Platform.Localization;
 using Prisarix.WS.DbObjects;
+using Prisarix.Acad.BuildingModel.ModelObjectsViews;
 
 namespace Prisarix.Heating.Nets.Calc.Modeling;
 

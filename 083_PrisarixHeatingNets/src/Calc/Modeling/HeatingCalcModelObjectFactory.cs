@@ -12,6 +12,7 @@ using Prisarix.PipingDB;
 using Prisarix.PipingDB.Valves;
 using Prisarix.Utils;
 using Prisarix.WS.DbObjects;
+using Prisarix.Heating.Nets.Devices;
 
 namespace Prisarix.Heating.Nets.Calc.Modeling;
 

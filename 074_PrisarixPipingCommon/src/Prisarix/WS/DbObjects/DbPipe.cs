@@ -47,6 +47,22 @@ namespace Prisarix.WS.DbObjects
         [DataFieldPrimitive(Name = "SewerPipeKind", Text = PipingDBLocalizationDictionary.ВидКанализации)]
         public string SewerPipeKindName { get; set; } = string.Empty;
 
+        /// <inheritdoc />
+        [DataFieldParent(Name = "PipePreassureLoss", Text = PipingDBLocalizationDictionary.ГидравлическоеСопротивлениеМетра)]
+        public DbPipePreassureLoss PipePreassureLoss { get; set; }
+
+        /// <inheritdoc />
+        [DataFieldParent(Name = "CoefficientOfLocalResistance", Text = PipingDBLocalizationDictionary.CoefficientOfLocalResistance)]
+        public DbCoefficientOfLocalResistance CoefficientOfLocalResistance { get; set; }
+
+        /// <inheritdoc />
+        [DataFieldPrimitive(Name = "PipeMaterial")]
+        public PipeMaterial PipeMaterial { get; set; }
+
+        /// <summary>How the pipe is joined at a riser junction; AutoSelect lets the junction choose its fitting.</summary>
+        [DataFieldPrimitive(Name = "LinkType")]
+        public LinkTypes LinkType { get; set; }
+
         /// <summary>The pipe's water-supply kind.</summary>
         public WSPipeKind WsPipeKind => new WSPipeKind(WsPipeKindName);
 

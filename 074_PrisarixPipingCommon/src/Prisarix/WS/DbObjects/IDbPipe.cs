@@ -22,5 +22,14 @@ namespace Prisarix.WS.DbObjects
 
         /// <summary>The sort (series) of the pipe.</summary>
         string DbSort { get; }
+
+        /// <summary>The pipe's table of friction losses and velocities, or null while none is set.</summary>
+        DbPipePreassureLoss PipePreassureLoss { get; }
+
+        /// <summary>The pipe's table of local resistance coefficients, or null while none is set.</summary>
+        DbCoefficientOfLocalResistance CoefficientOfLocalResistance { get; }
+
+        /// <summary>The material of the pipe.</summary>
+        PipeMaterial PipeMaterial { get; }
     }
 }
