@@ -140,16 +140,16 @@ public abstract class Device : AcadDevice, ICategoryProvider, INotifyPropertyCha
 
     protected void DrawDirection()
     {
-        var stretchSizeY = StretchSizeY;
+        var stretchSizeY = (this as IStretchObject)?.StretchSizeY ?? 0;
         // Arrow placement scales with the stretched height. For example, StretchSizeY 40 gives
         // pointY 40, and the tip lands at -96.
         var pointY = 20.0 + stretchSizeY / 2.0;
         var layer = GetDeviceLayer();
         // Without a device layer, the direction arrow goes to layer "0".
         var layerName = layer != null ? GetDirectionLayerName( layer.LayerName ) : "0";
-        WoGraphicContext.WoGraphicsAddLine( new Point3d( 0.0, -pointY - 56.0, 0 ), new Point3d( 100.0, -pointY, 0 ), layerName );
-        WoGraphicContext.WoGraphicsAddLine( new Point3d( 0.0, -pointY - 56.0, 0 ), new Point3d( -100.0, -pointY, 0 ), layerName );
-        WoGraphicContext.WoGraphicsAddLine( new Point3d( 100.0, -pointY, 0 ), new Point3d( -100.0, -pointY, 0 ), layerName );
+        WoGraphicContext.WoGraphicsAddLine( new Point3d( 0.0, -pointY - 56.0, 0 ), new Point3d( 100.0, -pointY, 0 ), layerName, true );
+        WoGraphicContext.WoGraphicsAddLine( new Point3d( 0.0, -pointY - 56.0, 0 ), new Point3d( -100.0, -pointY, 0 ), layerName, true );
+        WoGraphicContext.WoGraphicsAddLine( new Point3d( 100.0, -pointY, 0 ), new Point3d( -100.0, -pointY, 0 ), layerName, true );
     }
 
     public string GetDirectionLayerName( string htDeviceLayerName )
@@ -219,7 +219,7 @@ public abstract class Device : AcadDevice, ICategoryProvider, INotifyPropertyCha
         var size = CwPlatform.ResolveNotNull<IPaperSizeService>().GetPaperSize( SettingService.Settings.DistanceBetweenPipesOnSchema * ConnectionPointLengthCoef , AcId.paperId );
         // The two diagonals form an X centered at (x, 0) on the connection-point layer derived
         // from the device layer.
-        WoGraphicContext.WoGraphicsAddLine( new Point3d( x - size, -size, 0 ), new Point3d( x + size, size, 0 ), GetConnectionPointLayerName( LayerName ) );
-        WoGraphicContext.WoGraphicsAddLine( new Point3d( x - size, size, 0 ), new Point3d( x + size, -size, 0 ), GetConnectionPointLayerName( LayerName ) );
+        WoGraphicContext.WoGraphicsAddLine( new Point3d( x - size, -size, 0 ), new Point3d( x + size, size, 0 ), GetConnectionPointLayerName( LayerName ), true );
+        WoGraphicContext.WoGraphicsAddLine( new Point3d( x - size, size, 0 ), new Point3d( x + size, -size, 0 ), GetConnectionPointLayerName( LayerName ), true );
     }
 }

@@ -18,6 +18,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Text;
 using Prisarix.Utils.Point3d;
+using RST = Prisarix.Platform.Localization.LocalizationManagerExtension;
 
 namespace Prisarix.Heating.Nets;
 

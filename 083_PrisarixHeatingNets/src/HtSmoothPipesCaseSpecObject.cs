@@ -3,6 +3,7 @@ using Prisarix.Heating.DB.Localization;
 using Prisarix.Heating.Nets.Localization;
 using Prisarix.Heating.Nets.Radiators;
 using Prisarix.Platform.Localization;
+using RST = Prisarix.Platform.Localization.LocalizationManagerExtension;
 
 namespace Prisarix.Heating.Nets;
 /// <summary>

@@ -5,6 +5,7 @@ using Prisarix.Reflection;
 using Prisarix.Studio.Tree;
 using System.Collections.Generic;
 using System.ComponentModel;
+using RST = Prisarix.Platform.Localization.LocalizationManagerExtension;
 
 namespace Prisarix.Heating.Nets;
 /// <summary>

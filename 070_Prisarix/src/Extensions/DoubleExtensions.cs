@@ -20,6 +20,13 @@ namespace Prisarix.Extensions
             value == other || Math.Abs(value - other) <= epsilon;
 
         /// <summary>
+        /// Whether <paramref name="value"/> and <paramref name="other"/> differ by at most
+        /// <paramref name="percents"/> per cent of the larger of their magnitudes (equal zeros match).
+        /// </summary>
+        public static bool EqualsWithPrecisionInPercents(this double value, double other, double percents) =>
+            value == other || Math.Abs(value - other) <= Math.Max(Math.Abs(value), Math.Abs(other)) * percents / 100.0;
+
+        /// <summary>
         /// Whether <paramref name="value"/> and <paramref name="other"/> differ by at most <paramref name="epsilon"/>.
         /// </summary>
         public static bool EqualsWithEpsilon(this float value, float other, double epsilon = DefaultEpsilon) =>

@@ -67,6 +67,6 @@ public sealed class AddConnectionPointCadCommand : IAddConnectionPointCadCommand
         }
 
         // Adding the new point to the complex ties it to the twin standpipe.
-        twinStandPipe.addObjectToComplex(connectionPoint);
+        twinStandPipe.AddObjectToComplex(connectionPoint);
     }
 }

@@ -410,8 +410,7 @@ public abstract class TbVerticalPipeFixtureBase : VerticalStructDevice, IBuildin
         {
             // The note level is an absolute height: the fixture Height plus the floor's absolute
             // height. It is set only when a floor contour is found.
-            dwgViewCreator.NoteLevel = (Height + contour.FloorAbsolutHeight)
-                .GetFormatedAbsolutHeight();
+            dwgViewCreator.NoteLevel = HeightFormatUtils.GetFormatedAbsolutHeight(Height + contour.FloorAbsolutHeight);
         }
 
         if (Db != null)

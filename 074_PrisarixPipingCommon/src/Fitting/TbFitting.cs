@@ -117,8 +117,8 @@ public sealed class TbFitting : TbFittingBase, ITbObject, IFitting, ICustomModel
         foreach (var direction in drawData.ThreadDirections)
         {
             var end = basePosition + direction * fittingLength;
-            WoGraphicContext.WoGraphicsAddLine(basePosition, end, drawData.Layer);
-            WoGraphicContext.WoGraphicsAddArc(end, direction, 0, 0, circleRadius, drawData.Layer);
+            WoGraphicContext.WoGraphicsAddLine(basePosition, end, drawData.Layer, true);
+            WoGraphicContext.WoGraphicsAddArc(end, direction, 0, 0, circleRadius, drawData.Layer, true);
         }
     }
     
@@ -126,7 +126,7 @@ public sealed class TbFitting : TbFittingBase, ITbObject, IFitting, ICustomModel
     {
         var basePosition = drawData.Position - AreaPosition;
         var direction = drawData.ThreadDirections[0];
-        WoGraphicContext.WoGraphicsAddArc(basePosition, direction, 0, 0, circleRadius, drawData.Layer);
+        WoGraphicContext.WoGraphicsAddArc(basePosition, direction, 0, 0, circleRadius, drawData.Layer, true);
     }
     
     private void DrawReducer(TbFittingElement innerFitting, DrawData drawData, double size)
@@ -148,7 +148,7 @@ public sealed class TbFitting : TbFittingBase, ITbObject, IFitting, ICustomModel
         var end2 = basePosition + p2;
         var end3 = basePosition + p3;
         // The first point is repeated to close the wipeout outline.
-        WoGraphicContext.WoGraphicsAddWipeout(new Point3d[]{ end1, end2, end3, end1}, drawData.Layer);
+        WoGraphicContext.WoGraphicsAddWipeout(new Point3d[]{ end1, end2, end3, end1}, drawData.Layer, true);
     }
 
     #region IFitting

@@ -51,23 +51,23 @@ public sealed partial class VerticalStructureForm : Form
 
         Icon = PlatformResources.AppIcon;
 
-        var addFixture = new ToolStripButton(PipingDBLocalizationDictionary.Арматура.GetLocalizedString(), Resources.VValve).SetIt(it => it.DisplayStyle = ToolStripItemDisplayStyle.Image);
+        var addFixture = new ToolStripButton(PipingDBLocalizationDictionary.Арматура.GetLocalizedString(), Resources.VValve) { DisplayStyle = ToolStripItemDisplayStyle.Image };
         structureComposeControl.Strip.Items.Insert(1, addFixture);
         addFixture.Click += addFixture_Click;
 
         if (ApplicationInformation.ApplicationType == ApplicationTypeEnum.Water)
         {
-            _addFireCock = new ToolStripButton(PipingDBLocalizationDictionary.ПожарныйКран.GetLocalizedString(), Resources.FireCock1).SetIt(it => it.DisplayStyle = ToolStripItemDisplayStyle.Image);
+            _addFireCock = new ToolStripButton(PipingDBLocalizationDictionary.ПожарныйКран.GetLocalizedString(), Resources.FireCock1) { DisplayStyle = ToolStripItemDisplayStyle.Image };
             // Indices 1 to 4 keep these buttons right after the first strip item, in this order.
             // Index 1 is already taken by the fixture button.
             structureComposeControl.Strip.Items.Insert(2, _addFireCock);
             _addFireCock.Click += addFireCock_Click;
 
-            _addDrainageHopper = new ToolStripButton(PipingDBLocalizationDictionary.Воронка.GetLocalizedString(), Resources.Funnel).SetIt(it => it.DisplayStyle = ToolStripItemDisplayStyle.Image);
+            _addDrainageHopper = new ToolStripButton(PipingDBLocalizationDictionary.Воронка.GetLocalizedString(), Resources.Funnel) { DisplayStyle = ToolStripItemDisplayStyle.Image };
             structureComposeControl.Strip.Items.Insert(3, _addDrainageHopper);
             _addDrainageHopper.Click += addDrainageHopper_Click;
 
-            _addTowelDryer = new ToolStripButton(PipingDBLocalizationDictionary.Полотенцесушитель.GetLocalizedString(), Resources.TowelDryer).SetIt(it => it.DisplayStyle = ToolStripItemDisplayStyle.Image);
+            _addTowelDryer = new ToolStripButton(PipingDBLocalizationDictionary.Полотенцесушитель.GetLocalizedString(), Resources.TowelDryer) { DisplayStyle = ToolStripItemDisplayStyle.Image };
             structureComposeControl.Strip.Items.Insert(4, _addTowelDryer);
             _addTowelDryer.Click += addTowelDryer_Click;
         }
@@ -137,7 +137,7 @@ public sealed partial class VerticalStructureForm : Form
     /// </summary>
     private void RemVerticalObjectStructure(object sender, EventArgs e)
     {
-        (sender as IAcadObject)?.MainAcadNodeOwner.As<IDynamicStructure>()?.UpdateStructure();
+        ((sender as IAcadObject)?.MainAcadNodeOwner as IDynamicStructure)?.UpdateStructure();
     }
 
     private void addFixture_Click(object sender, EventArgs e)
@@ -309,7 +309,7 @@ public sealed partial class VerticalStructureForm : Form
         }
 
         res.Height = addHeight;
-        res.UpdateTitleName();
+        (res as IUpdateTitleName)?.UpdateTitleName();
         parentItem.AddChild(res);
         // The structure is rebuilt after the child is added and before saving, so the rebuilt
         // state is what gets saved.

@@ -172,7 +172,7 @@ namespace Prisarix.Piping.Common.Module
             var twinStandPipe = CreateTwinStandPipeComplexWithConnPoint(net, standPipes, subObjIds);
             if (twinStandPipe == null) return null;
 
-            _acadServicesScaledSelection.SelectAngle(twinStandPipe.GetComplexCenter(), out double angle, Prisarix.Piping.Common.Localization.PipingCommonLocalizationDictionary.ВыберитеНаправление.GetLocalizedString());
+            _acadServicesScaledSelection.SelectAngle(twinStandPipe.GetCenter(), out double angle, Prisarix.Piping.Common.Localization.PipingCommonLocalizationDictionary.ВыберитеНаправление.GetLocalizedString());
             // The pair is built along X first and then turned about Z around the complex centre to
             // the direction the user chose.
             twinStandPipe.Rotate(angle, Prisarix.Utils.Point3d.Point3d.AxeZ);

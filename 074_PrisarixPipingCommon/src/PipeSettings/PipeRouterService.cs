@@ -388,15 +388,15 @@ namespace Prisarix.Piping.Common.PipeSettings
 
             // The riser is linked through connection point 0. If it has none, a warning is shown
             // and the indent and save steps still run.
-            if (verticalTrace.GetConnPointList().Contains(0))
+            if (verticalTrace.GetConnPointList(ConnectionType.ConnNode).Contains(0))
             {
                 _acadServicesLinkService.LinkToNode(nodeId, verticalTrace.AcId, 0);
                 DeleteFittingsFromNode(net, nodeId);
             }
             else
             {
-                _messageBox.Show(Localize<PipingCommonLocalizationDictionary>.Strings.NoCpPointPosition,
-                                 Localize<PipingCommonLocalizationDictionary>.Strings.ConnectionError,
+                _messageBox.Show(PipingCommonLocalizationDictionary.NoCpPointPosition.GetLocalizedString(),
+                                 PipingCommonLocalizationDictionary.ConnectionError.GetLocalizedString(),
                                  MessageBoxButton.Ok, MessageBoxImage.Warning);
             }
 
@@ -696,7 +696,7 @@ namespace Prisarix.Piping.Common.PipeSettings
             // node receives the data, but only trace objects are highlighted.
             while (true)
             {
-                var id = _acadServicesScaledSelection.SelectWo("\n" + Localize<PipingCommonLocalizationDictionary>.Strings.УкажитеУчастокТрассы);
+                var id = _acadServicesScaledSelection.SelectWo("\n" + PipingCommonLocalizationDictionary.УкажитеУчастокТрассы.GetLocalizedString());
                 if (id.IsNull)
                 {
                     break;

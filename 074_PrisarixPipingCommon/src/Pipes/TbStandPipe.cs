@@ -146,7 +146,7 @@ namespace Prisarix.Piping.Common.Pipes
             // Zero-length line whose thread id comes from the system name, so the line style
             // follows the water system.
             WoGraphicContext.WoGraphicsAddLine(default(Point3d), default(Point3d), LayerName,
-                                               threadIdHelper.GetThreadId(system.Name), false);
+                                               threadIdHelper.GetThreadId(system.Name), false, -1, true);
         }
 
 

@@ -56,6 +56,7 @@ namespace Prisarix.Piping.Common.Pipes
     })]
     public sealed class TbTrace : SlopedTrace<TbTraceThread>, 
         ITbTrace,
+        ITraceObject,
         IThreadContainer,
         IThreadsProvider,
         ITubeSystem,

@@ -356,7 +356,7 @@ namespace Prisarix.Piping.Common.Pipes
 		{
 			// The offset is mirrored for a right-oriented parent route; with no grandparent trace
 			// the orientation falls back to Left.
-			Orientation orientation = ParentTrace?.GetParentTrace()?.Orientation ?? Orientation.Left;
+			Orientation orientation = ParentTrace?.Orientation ?? Orientation.Left;
 			SectionItem data = GetPipeSection(DbId, orientation == Orientation.Left ? ShiftPoint.X : -ShiftPoint.X, 0, InsulationThickness);
 			SectionTraceViewPart tubeViewPart = SectionTraceViewPartCreator.CreateThreadTracePart(
 				ThreadId,

@@ -27,7 +27,7 @@ namespace Prisarix.Piping.Common.SelectEquipment
             // Only a change of the tree text refreshes the caption and the bound input.
             Input.PropertyChanged += (_, e) =>
 			{
-				if (e.PropertyName == nameof(INetInput.TreeText))
+				if (e.PropertyName == "TreeText")
 				{
 					OnTextChanged();
 					InvokePropertyChanged(nameof(Input));

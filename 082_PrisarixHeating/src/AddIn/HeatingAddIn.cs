@@ -177,7 +177,7 @@ namespace Prisarix.Heating.AddIn
             var defaultDbFileName = CaeAddin.SelectRealDbType(ref prjIsDefault, project.DataBasePath);
             var dirName = Path.GetDirectoryName(project.Path);
             var projectDbFileName =
-                PathCombiner.Combine(dirName, project.Name + DbSourceFile.DbFileExtension.ActiveDbExtension);
+                PathCombiner.Combine(dirName, project.Name + Prisarix.Data.DbSourceFile.DbFileExtension.ActiveDbExtension);
             var dbFileName = prjIsDefault ? _dataBaseManagerSrv.DefaultDbFileName : defaultDbFileName;
 
             // NewDbName is set before the copy and before SetupProject, which finds the project

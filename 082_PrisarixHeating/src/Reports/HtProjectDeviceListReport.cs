@@ -57,7 +57,7 @@ namespace Prisarix.Heating.Reports
         // Base folder is the program installation directory plus Report/DeviceReport.
         public override string GetBaseFolder()
         {
-            var tmp = Project.CaeAddin.Studio.Directories.ProgramInstallation;
+            var tmp = Prisarix.CAE.Project.CaeAddin.Studio.Directories.ProgramInstallation;
             tmp = PathCombiner.Combine(tmp, "Report", "DeviceReport");
             return tmp;
         }

@@ -339,7 +339,7 @@ public sealed class Collector : Device, IStretchObject, IDbSpecificationObject, 
       // the 3D centre are committed first.
       using (var accessor = GetDataAccess())
       {
-         UpdateStrechSize(accessor);
+         UpdateStretchSize(accessor);
          accessor.WoElement.Center3D = new Point3d(
                                                    accessor.WoElement.Center.X,
                                                    accessor.WoElement.Center.Y, Level);

@@ -199,7 +199,7 @@ namespace Prisarix.Heating.Nets.Radiators
             var points = GetProfilePoints(height, depth);
 
             var color = new EntityColor(200, 200, 200); 
-            var meshGraphic = MeshGraphicHelper.GenerateExtrudedMesh(points, Point3d.AxeX * extrudeLength, color);
+            var meshGraphic = MeshGraphicHelper.GenerateExtrudedMesh(points, Point3d.AxeX * extrudeLength, color, false, true);
             publishContext.ModelBuilder.AddGraphic(product, meshGraphic);
         }
 
@@ -261,11 +261,11 @@ namespace Prisarix.Heating.Nets.Radiators
             // The circle is approximated by 36 segments and placed at the choke's depth shift and
             // height from the bottom.
             var points1 = MeshGraphicHelper.GetCircleProfile(diameter, depth1, height1, 36);
-            var tube1 = MeshGraphicHelper.GenerateExtrudedMesh(points1, extrusion, new EntityColor(120, 120, 80));
+            var tube1 = MeshGraphicHelper.GenerateExtrudedMesh(points1, extrusion, new EntityColor(120, 120, 80), false, true);
             publishContext.ModelBuilder.AddGraphic(assemblyProduct, tube1);
 
             var points2 = MeshGraphicHelper.GetCircleProfile(diameter, depth2, height2, 36);
-            var tube2 = MeshGraphicHelper.GenerateExtrudedMesh(points2, extrusion, new EntityColor(80, 80, 120));
+            var tube2 = MeshGraphicHelper.GenerateExtrudedMesh(points2, extrusion, new EntityColor(80, 80, 120), false, true);
             publishContext.ModelBuilder.AddGraphic(assemblyProduct, tube2);
         }
 

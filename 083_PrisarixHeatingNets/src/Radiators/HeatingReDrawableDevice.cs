@@ -392,7 +392,7 @@ public abstract class HeatingReDrawableDevice : Device, IStretchObject, IStructu
         {
             // The stretch size is updated before the center is moved to Level, and connection
             // points are updated only after the data access is released.
-            UpdateStrechSize(objectData);
+            UpdateStretchSize(objectData);
 
             // Keeps the plan position and sets the elevation to the mounting level.
             objectData.WoElement.Center3D = new Point3d(objectData.WoElement.Center.X, objectData.WoElement.Center.Y, Level);
@@ -594,7 +594,7 @@ public abstract class HeatingReDrawableDevice : Device, IStretchObject, IStructu
         Guard.ThrowIf.Precondition.Failed(threadIds.Count >= 2, $"{nameof(threadIds)} is less than 2: {threadIds.Count}");
         // Half the configured pipe spacing converted to paper size, so the two lines sit
         // symmetrically about the axis.
-        var dy = PaperSizeService.GetPaperSize(SettingService.Settings.DistanceBetweenPipesOnSchema / 2, AcId.paperId);
+        var dy = CwPlatform.ResolveNotNull<IPaperSizeService>().GetPaperSize(SettingService.Settings.DistanceBetweenPipesOnSchema / 2, AcId.paperId);
         WoGraphicContext.WoGraphicsAddLine(new Point3d(x1, dy, 0), new Point3d(x2, dy, 0), LayerName, threadIds[0], isLastPointConnected, cpIndex, true);
         WoGraphicContext.WoGraphicsAddLine(new Point3d(x1, -dy, 0), new Point3d(x2, -dy, 0), LayerName, threadIds[1], isLastPointConnected, cpIndex, true);
     }

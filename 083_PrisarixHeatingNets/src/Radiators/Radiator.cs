@@ -165,7 +165,7 @@ namespace Prisarix.Heating.Nets.Radiators
         static Radiator()
         {
             // The tree filter is registered once for the type, when the class is first used.
-            PropertyGridMenuForStack.RedundantFilter = TreeFilter;
+            Prisarix.CAE.Module.PropertyGrid.RedundantFilter = TreeFilter;
         }
 
         #endregion

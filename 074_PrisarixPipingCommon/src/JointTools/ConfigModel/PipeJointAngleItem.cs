@@ -184,7 +184,7 @@ public sealed class PipeJointAngleItem :
 
         // Angles compare within 1e-5 degrees, so a stored angle of 90.000004 still matches an item
         // at 90.
-        if (!Angle.EqualsWithEpsilon(dbTubeJoint.MainAngle, tol: 0.00001))
+        if (!Angle.EqualsWithEpsilon(dbTubeJoint.MainAngle, epsilon: 0.00001))
             return false;
 
         if (GetItemCategory() != dbTubeJoint.JointCategory)

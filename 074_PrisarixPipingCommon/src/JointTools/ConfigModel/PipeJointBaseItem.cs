@@ -273,7 +273,7 @@ public sealed class PipeJointBaseItemComparer<T> : IComparer<T>
             if (i >= diameters2.Count)
                 return 1;
 
-            if (!diameters1[i].EqualsWithEpsilon(diameters2[i], tol: 0.00001))
+            if (!diameters1[i].EqualsWithEpsilon(diameters2[i], epsilon: 0.00001))
                 return (int)(diameters1[i] - diameters2[i]);
         }
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Prisarix.Utils.Point3d;
 using Prisarix.Piping.Common.Pipes;
+using System.Linq;
 
 namespace Prisarix.Acad
 {

@@ -8,5 +8,10 @@ namespace Prisarix.WS
         /// System the joint belongs to.
         /// </summary>
         int SystemId { get; set; }
+
+        /// <summary>
+        /// The objects hanging under the joint (vertical parts, consumers, fixtures).
+        /// </summary>
+        ObservableCollectionAcadObject ContentList { get; }
     }
 }

@@ -1,4 +1,5 @@
 using Prisarix.Acad;
+using Prisarix.Piping.Common.Ifaces;
 
 namespace Prisarix.WS
 {
@@ -15,5 +16,8 @@ namespace Prisarix.WS
         public TbVerticalPipeJoint(IAcadNet net) : base(net)
         {
         }
+
+        /// <summary>The name of the joint's water system, read from the id on each call.</summary>
+        public string SystemPrp => CwPlatform.ResolveNotNull<IWaterSystemService>().GetSystemNameById(SystemId);
     }
 }

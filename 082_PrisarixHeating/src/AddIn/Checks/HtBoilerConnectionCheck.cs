@@ -37,7 +37,7 @@ public sealed class HtBoilerConnectionCheck : CaeBaseCheck
 				continue;
 			}
 
-			var vJoint = firstBinding.GetParent<TbVerticalPipeJoint>();
+			var vJoint = firstBinding.GetParent<TbVerticalPipeJoint>() as TbVerticalPipeJoint;
 			if (vJoint == null)
 			{
 				continue;

@@ -6,6 +6,7 @@ using Prisarix.PipingDB.Valves;
 using Prisarix.Utils;
 using System;
 using Prisarix.PipingDB.IFaces;
+using System.Linq;
 
 namespace Prisarix.Heating.Nets.Calc.CalcHelpers;
 

@@ -1,5 +1,6 @@
 using System;
 using Prisarix.Data;
+using Prisarix.PipingDB.IFaces;
 using Prisarix.PipingDB.Localization;
 using Prisarix.WS.DbObjects;
 
@@ -9,7 +10,7 @@ namespace Prisarix.PipingDB.Valves
     /// A catalogue fixture of a pipe line (a valve, a tap, a gate and the like): its pressures, its local
     /// resistance and, for a regulating fixture, its range of Kv and of pressure drop.
     /// </summary>
-    public abstract class DbFixture : DbPressurePipingDevice
+    public abstract class DbFixture : DbPressurePipingDevice, IDbPressureRegulationFixture
     {
         /// <summary>Water density used to turn Kvs into a local resistance coefficient, kg/m³.</summary>
         private const double WaterDensity = 1000.0;
@@ -48,6 +49,13 @@ namespace Prisarix.PipingDB.Valves
         /// <summary>The largest pressure drop a regulating fixture works at.</summary>
         [DataFieldPrimitive(Name = "MaxPreassure", Text = PipingDBLocalizationDictionary.MaxPreassure)]
         public double MaxPreassure { get; set; }
+
+        /// <summary>
+        /// The catalogue picture of a regulating fixture's diagram (pressure drop against flow for each of its
+        /// settings), shown beside the fixture's properties; null while none is set.
+        /// </summary>
+        [DataFieldParent(Name = "PressureRegulationDiagramm")]
+        public DbImages PressureRegulationDiagramm { get; set; }
 
         /// <summary>How far the end of the first pipe stands back from the fixture's centre.</summary>
         [DataFieldPrimitive(Name = "GeomShift1")]
