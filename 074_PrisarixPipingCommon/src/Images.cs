@@ -63,4 +63,6 @@ public enum Images
 	image_86,
 	image_101,
 	Полигон_перекрытия,
+	// The stub of a heating device shows the cross icon of a pipe joint.
+	Cross = CrossPipeJoint,
 }

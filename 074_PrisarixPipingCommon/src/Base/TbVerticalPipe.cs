@@ -28,7 +28,7 @@ namespace Prisarix.Piping.Common.Base
     /// <summary>Вертикальный участок</summary>
     [NoteTable(Text = PipingCommonLocalizationDictionary.ВертикальныйУчасток)]
     [UgoType(UgoType.TbVerticalPipe, Text = PipingCommonLocalizationDictionary.ВертикальныйУчасток, Version = 16)]
-    public sealed class TbVerticalPipe : TbVerticalTrace, ITbObject, ICustomTubeConnectionVerticalTrace
+    public sealed class TbVerticalPipe : TbVerticalTrace, ITbObject, ICustomTubeConnectionVerticalTrace, Prisarix.CAE.Module.IVerticalTrace
     {
         private readonly ITbVerticalTraceStructService _tbVerticalTraceStructService;
 

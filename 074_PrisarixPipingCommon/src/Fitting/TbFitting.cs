@@ -230,9 +230,8 @@ public sealed class TbFitting : TbFittingBase, ITbObject, IFitting, ICustomModel
     protected override List<IBuildingModelObject> GenerateModelObjects(IAcadObject origObject,
         AcadSystemLayer layer, Point3d pos, List<IViewPart> viewParts, IAcadNet acadNet)
     {
-        Guard.ThrowIf.Argument
-            .IsNull(origObject, paramName: nameof(origObject))
-            .IsNull(acadNet, paramName: nameof(acadNet));
+        Guard.ThrowIf.Argument.IsNull(origObject, nameof(origObject));
+        Guard.ThrowIf.Argument.IsNull(acadNet, nameof(acadNet));
         
         // Виртуализованный фитинг графику не строит
         if (IsVirtualFitting)

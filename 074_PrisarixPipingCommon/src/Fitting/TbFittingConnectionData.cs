@@ -88,7 +88,7 @@ namespace Prisarix.Piping.Common.Fitting
 								// Here a null thread id is keyed as "Unknown", unlike the
 								// empty-string key in GetConnectionData.
 								string threadId = thread.ThreadId ?? "Unknown";
-								Point3d endTracePoint = trace.GetThreadEndPoint(thread.ThreadId, connectionPointIndex);
+								Point3d endTracePoint = trace.GetThreadEndPoint(thread.ThreadId, connectionPointIndex, false);
 								Point3d dir = trace.GetDirection(connectionPointIndex);
 								string layer = thread.System?.Layer;
 

@@ -33,9 +33,9 @@ public sealed class ResetAutoJointElementsService : IResetAutoJointElementsServi
         // Every auto-oriented object is re-oriented, flagged as auto, re-bound and saved, so
         // manual orientation is discarded.
         foreach (IAutoOrientedObject item in net.GetNodes<IAutoOrientedObject>()) {
-            item.SetOrientation();
+            item.SetOrientation(null);
             item.IsAutoOriented = true;
-            item.BindToDb();
+            item.BindToDb(null);
             item.SaveMe();
         }
     }

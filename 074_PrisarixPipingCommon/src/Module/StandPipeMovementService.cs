@@ -159,7 +159,7 @@ namespace Prisarix.Piping.Common.Module
             standPipe.StandPipe.Label = origStandPipe.StandPipe.Label;
             standPipe.StandPipe.MoveStandPipe(origStandPipe.StandPipe,
                                               origFloor.FloorMarker.AreaPosition,
-                                              destFloor.FloorMarker.AreaPosition);
+                                              destFloor.FloorMarker.AreaPosition, false);
 
             standPipe.StandPipe.SaveMe();
         }
@@ -178,7 +178,7 @@ namespace Prisarix.Piping.Common.Module
             standPipe.PipeHeightDown = 0;
             standPipe.SetFloorContour(destFloor.FloorContour);
             standPipe.MoveStandPipe(standPipeItem.StandPipe, origFloor.FloorMarker.AreaPosition,
-                destFloor.FloorMarker.AreaPosition, moveComplexChildrenOnSelf: true);
+                destFloor.FloorMarker.AreaPosition, isNew: true);
 
             standPipe.UpdateView();
             standPipe.SaveMe();

@@ -668,7 +668,7 @@ namespace Prisarix.Piping.Common.Pipes
                 var newThread = (TbTraceThread) Net.ObjectFactory.CreateDo(typeof(TbTraceThread), AcId.paperId);
                 // Each source thread is copied into a freshly created thread on this paper, and
                 // the source stays untouched.
-                CopyAcadObject.Do(thread, newThread, useTransaction: true);
+                CopyAcadObject.Do(thread, newThread);
                 AddChild(newThread);
             }
         }

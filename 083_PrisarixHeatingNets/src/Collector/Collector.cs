@@ -558,7 +558,7 @@ public sealed class Collector : Device, IStretchObject, IDbSpecificationObject, 
 
       // The body is lowered by Level because the ElementModel carries the placement height
       // separately from its local geometry.
-      collectorElementModel.MoveToRealPosition(new Point3d(0, 0, -Level));
+      collectorElementModel.MoveToRealPosition(new Point3d(0, 0, -Level), 0);
       collectorElementModel.Layer = GetDeviceLayer();
 
       Point3d axisX = default, axisY = default, axisZ = default, origin = default;

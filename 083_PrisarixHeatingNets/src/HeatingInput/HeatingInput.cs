@@ -34,7 +34,7 @@ namespace Prisarix.Heating.Nets.HeatingInput
     [NoteTable(Text = HtNetsLocalizationDictionary.ВходВСетьОтопления)]
     [HeatingInputOutputNamesCache]
     [UgoType(6518, Version = Version, Text = HtNetsLocalizationDictionary.ВходВСетьОтопления)]
-    public sealed class HeatingInput : HeatingInOut, IBuildingModelObjectProvider, IHeatingInput
+    public sealed class HeatingInput : HeatingInOut, IBuildingModelObjectProvider, IHeatingInput, IDbSpecificationObject
     {
         /// <exclude />
         public const int Version = 12;

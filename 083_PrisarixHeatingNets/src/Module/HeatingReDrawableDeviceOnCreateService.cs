@@ -51,7 +51,7 @@ namespace Prisarix.Heating.Nets.Module
                 .ForEach(SetWoGraphicVisible);
         }
 
-        private static void SetWoGraphicVisible(IWoGraphicContextHandler heatingReDrawableDevice)
+        private static void SetWoGraphicVisible(HeatingReDrawableDevice heatingReDrawableDevice)
         {
             heatingReDrawableDevice.WoGraphicContext.IsWoGraphicsVisible = true;
         }

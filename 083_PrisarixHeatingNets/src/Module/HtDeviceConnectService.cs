@@ -76,7 +76,7 @@ namespace Prisarix.Heating.Nets.Module
             device.ChokeDisplayType = standPipe != null ? 
                 TubeSystemDisplayType.SingleTube : TubeSystemDisplayType.TwinTube;
 
-            device.UpdateView(needRedraw: false);
+            device.UpdateView(false);
             device.SaveMe();
 
             CreateTrace(connectDirectly, stand, device);

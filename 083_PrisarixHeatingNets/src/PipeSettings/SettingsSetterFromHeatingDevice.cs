@@ -39,7 +39,7 @@ namespace Prisarix.Heating.Nets.PipeSettings
             if ((chokes.Count == 2 && !chokes[0].IsUpDownChoke && !chokes[1].IsUpDownChoke && chokes[0].ChokeType != chokes[1].ChokeType)
                 || (chokes.Count == 4 && chokes.All(choke => !choke.IsUpDownChoke)))
             {
-                var form = new SettingsChokesSelectionWindow(device.PropertyGridImage?.ToImageSource(), isUpDown: true);
+                var form = new SettingsChokesSelectionWindow(device.PropertyGridImage?.ToImageSource(), isHorizontal: false);
                 form.ShowDialogOnOwner(CwPlatform.ResolveNotNull<IDialogStack>());
                 var chosenType = form.ChokeType;
                 HtDeviceSettings.Instance.ChokeType = chosenType;
@@ -53,7 +53,7 @@ namespace Prisarix.Heating.Nets.PipeSettings
             if ((chokes.Count == 2 && !chokes[0].IsRightOrLeftChoke && !chokes[1].IsRightOrLeftChoke && chokes[0].ChokeType != chokes[1].ChokeType)
                 || (chokes.Count == 4 && chokes.All(choke => !choke.IsRightOrLeftChoke)))
             {
-                var form = new SettingsChokesSelectionWindow(device.PropertyGridImage?.ToImageSource(), isUpDown: false);
+                var form = new SettingsChokesSelectionWindow(device.PropertyGridImage?.ToImageSource(), isHorizontal: true);
                 form.ShowDialogOnOwner(CwPlatform.ResolveNotNull<IDialogStack>());
                 var chosenType = form.ChokeType;
                 HtDeviceSettings.Instance.ChokeType = chosenType;

@@ -483,7 +483,7 @@ public sealed class Choke : AcadData, IStructureCompose, IDbSpecificationObject,
                 if (provider is ElementModel elementModel)
                 {
                     provider.MoveToPosition(
-                        HeatingReDrawableDevice.GetRotatedPos((HeatingReDrawableDevice)MainOwner, elementModel.Center) - elementModel.Center);
+                        HeatingReDrawableDevice.GetRotatedPos((HeatingReDrawableDevice)MainOwner, elementModel.Center) - elementModel.Center, Point3d.Zero);
                 }
 
                 buildingModelObjects.Add(provider);
@@ -589,7 +589,7 @@ public sealed class Choke : AcadData, IStructureCompose, IDbSpecificationObject,
         tubeModel.Layer = HeatingReDrawableDevice.GetObjectLayer();
 
         // Points are built around z = 0, so the tube is lifted to the stub height here.
-        tubeModel.MoveToPosition(new Point3d(0, 0, z));
+        tubeModel.MoveToPosition(new Point3d(0, 0, z), Point3d.Zero);
 
         tubeModel.PropertiesObject = new ChokeExProperties(this)
         {
@@ -599,7 +599,7 @@ public sealed class Choke : AcadData, IStructureCompose, IDbSpecificationObject,
         return tubeModel;
     }
 
-    public override Enum Image => Images.Cross;
+    public override Enum Image => Prisarix.Piping.Common.Images.Cross;
 
     public const int Version = 7;
     private double _depthShift;

@@ -388,10 +388,10 @@ namespace Prisarix.Heating.Nets.Radiators
             {
                 var currentPosition = new Point3d(-Length / 2 + sectionWidth * sectionIndex + sectionWidth / 2, 0, 0);
                 var sectionPart = new GraphicsViewPart(
-                    transformRoPlane: transformMatrix.Get3DBindAlphaToUgoOrientation(),
-                    rotationX: transformMatrix.Get3DAlphaRotation(),
-                    rotationY: transformMatrix.Get3DBetaRotation(),
-                    rotationZ: transformMatrix.Get3DGammaRotation());
+                    rotate3DByUgo: transformMatrix.Get3DBindAlphaToUgoOrientation(),
+                    alphaRot: transformMatrix.Get3DAlphaRotation(),
+                    betaRot: transformMatrix.Get3DBetaRotation(),
+                    gammaRot: transformMatrix.Get3DGammaRotation());
 
                 string graphicsNameId = graphicsProvider.GetViewBlockName();
                 sectionPart.GraphicsNameId = graphicsNameId;
@@ -1841,7 +1841,7 @@ namespace Prisarix.Heating.Nets.Radiators
 
             var position = GetMaevskiTapPosition();
 
-            position = GetRotatedPos(position);
+            position = GetRotatedPos(this, position);
             position = new Point3d(position.X, position.Y, position.Z + Level);
             var ugoRotation = GetUgoRotation();
             // The rotation is flattened onto XY. The tap offset is then turned about Z by the size

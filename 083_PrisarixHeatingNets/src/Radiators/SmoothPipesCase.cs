@@ -542,7 +542,7 @@ namespace Prisarix.Heating.Nets.Radiators
                 Guard.ThrowIf.Variable.IsNull(fragment, "frag");
 
                 viewParts.Add(new ConeViewPart(fragment.Center, fragment.Radius, fragment.Radius,
-                    fragment.Length, isModel: true,
+                    fragment.Length, true,
                     fragment.AlphaRot, fragment.BetaRot, fragment.GammaRot));
             }
 

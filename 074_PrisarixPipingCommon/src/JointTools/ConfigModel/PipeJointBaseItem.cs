@@ -90,7 +90,7 @@ public abstract class PipeJointBaseItem<T, TDb> :
         OnImagesChanged();
     }
 
-    private Images GetJointObjectSettedImage()
+    private PipingDB.Images GetJointObjectSettedImage()
     {
         // Status precedence: not set beats incorrect diameter, which beats set.
         if (!IsJointObjectSetted())

@@ -13,7 +13,7 @@ namespace Prisarix.Piping.Common.JointTools.ConfigModel
 	/// Reducer joint with exactly two branches; index 0 is the side branch, or the inlet when both
 	/// branches use the same pipe.
 	/// </summary>
-	public sealed class ReducerJointBranches : JointFittingBranches, IReducerJointBranches
+	public sealed class ReducerJointBranches : JointFittingBranches, IReducerJointBranches, IStraightFixtureJointBranches
 	{
 		/// <summary>
 		///подключения, начиная с бокового(либо входного при одинаковых патрубках) 

@@ -49,13 +49,13 @@ internal class HeatingCalcFixtureModelObject : HeatingCalcModelObject<TbFixtureE
 		if (acadObject is IDbIdProvider dbIdProvider && Fixture.DbId != dbIdProvider.DbId)
 		{
 			dbIdProvider.DbId = Fixture.DbId;
-			(acadObject as IObjectView)?.UpdateView(full: false);
+			(acadObject as IObjectView)?.UpdateView(false);
 			acadObject.SaveMe();
 			// The main owner node is refreshed and saved too so its view matches the new DbId.
 			IObjectView mainAcadNodeOwner = acadObject.MainAcadNodeOwner;
 			if (mainAcadNodeOwner != null)
 			{
-				mainAcadNodeOwner.UpdateView(full: false);
+				mainAcadNodeOwner.UpdateView(false);
 				((IAcadObject)(object)acadObject.MainAcadNodeOwner).SaveMe();
 			}
 		}

@@ -21,6 +21,10 @@ namespace Prisarix.Piping.BuildingModel
     /// </summary>
     public class TbElementModelDwgViewCreator : ElementModelDwgViewCreator, ITbBuildingModelObject
     {
+        public TbElementModelDwgViewCreator()
+        {
+        }
+
         public TbElementModelDwgViewCreator(WoUgoData ugoData)
             : base(ugoData)
         {

@@ -12,7 +12,7 @@ namespace Prisarix.Piping.Common.Module;
 /// <summary>
 /// Builds the buildings of a plan (buildings, floors, rooms) and the 3D model made from them.
 /// </summary>
-public interface IBuildingModelService
+public interface IBuildingModelService : Prisarix.CAE.Module.BuildingModel.IBuildingModelDwgBuilder
 {
     /// <summary>
     /// Raised for each model object the 3D generation makes.
