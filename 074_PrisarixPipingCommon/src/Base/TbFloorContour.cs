@@ -19,7 +19,7 @@ namespace Prisarix.Piping.Common.Base
 {
 	[UgoType(6032, Text = CaeProjectLocalizationDictionary.Этажная_отметка, Version = 18, IsVisibleInUgoEditor = false)]
 	[CategoryOrders(PlatformLocalizationDictionary.Общие, 1, CadToolwareLocalizationDictionary.Метки, 2, CadToolwareLocalizationDictionary.Геометрические_параметры, 3)]
-	public sealed class TbFloorContour : AcadContour, ITbFloorContour, IBuildingModelFloorContour
+	public sealed class TbFloorContour : AcadContour, ITbFloorContour, IBuildingModelFloorContour, IEvosBinding
 	{
 		public const int Version = 18;
 
@@ -284,6 +284,9 @@ namespace Prisarix.Piping.Common.Base
 		public double Height => RoomFloorHeight;
 		public IEnumerable<Enum> TreeImages => new List<Enum> { Images.Полигон_перекрытия };
 		[UgoProperty] public string EvosFloorName { get; set; }
+
+		/// <summary>The id of the model level the floor is bound to.</summary>
+		[UgoProperty] public string EvosLevelId { get; set; }
 
 	}
 }

@@ -51,7 +51,7 @@ namespace Prisarix.Piping.Common.Pipes
     [EvosProductInstance(typeof(LinearProductInstancePublisher))]
     public sealed class TbVerticalPipePart : VerticalStructSegment,
         IAutoCalcHeatLossProvider,
-        ITbTraceThread, IEquatable<ITbTraceThread>, IStructureCompose, IDbSpecificationObject
+        ITbTraceThread, IEquatable<ITbTraceThread>, IStructureCompose, IDbSpecificationObject, IBuildingModelObjectProvider
     {
         public const int Version = 16;
 

@@ -92,7 +92,7 @@ public sealed class HeatingCalculatorHelper : IHeatingCalculatorHelper
             return networks;
         }
 
-        modelBuilder.GenerateModelForBuilding(buildingModel);
+        modelBuilder.GenerateModelForBuilding(buildingModel, Prisarix.Acad.BuildingModel.BuildingModelContext.Default);
 
         // One calculation network is built for each matched input/output pair of the chosen
         // building.

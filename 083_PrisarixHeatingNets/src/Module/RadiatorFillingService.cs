@@ -95,7 +95,7 @@ namespace Prisarix.Heating.Nets.Module
             {
                 typeof(DbRadiator),
                 typeof(DbHtDeviceNode)
-            }) as IDbObject;
+            }, null, null) as IDbObject;
             var setter = GetParametersSetter(newTempObject);
             foreach (var radiator in radiators)
             {

@@ -5,6 +5,6 @@ namespace Prisarix.Piping.Common.CadContexMenu.RotateCommands;
 /// <summary>
 /// Marker interface through which the builder receives <see cref="ComplexRotateYCadCommand"/>.
 /// </summary>
-public interface IComplexRotateYCadCommand : ICadCommand
+public interface IComplexRotateYCadCommand : Prisarix.Acad.CadContextMenu.Commands.ComplexCommands.IComplexRotateCadCommandBase
 {
 }

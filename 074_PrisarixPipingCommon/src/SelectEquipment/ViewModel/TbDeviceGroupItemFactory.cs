@@ -52,7 +52,7 @@ namespace Prisarix.Piping.Common.SelectEquipment.ViewModel
            var allTypesAttributes = AppDomain.CurrentDomain.GetAttributesByTypes<DeviceGroupItemAttribute>();
 
            foreach (var pair in allTypesAttributes)
-               ItemTypes[pair.Key] = pair.Value.First().ItemType;
+               ItemTypes[pair.Key] = pair.Value.ItemType;
         }
     }
 }

@@ -34,7 +34,7 @@ namespace Prisarix.Heating.AddIn.BuildingModelMenuProvider
                 new ContextMenuCommandItem(
                     name: "_exportRoomsToExcel",
                     text: PlatformLocalizationDictionary.ExportRoomsToExcel.GetLocalizedString(),
-                    click: args =>
+                    clickDelegate: args =>
                     {
                         var rooms = GetRooms(args.Items);
 
@@ -46,7 +46,7 @@ namespace Prisarix.Heating.AddIn.BuildingModelMenuProvider
                 new ContextMenuCommandItem(
                     name: "_importRoomsFromExcel",
                     text: PlatformLocalizationDictionary.ImportRoomsFromExcel.GetLocalizedString(),
-                    click: args =>
+                    clickDelegate: args =>
                     {
                         var rooms = GetRooms(args.Items);
                         ImportFromExcel(rooms);
@@ -61,7 +61,7 @@ namespace Prisarix.Heating.AddIn.BuildingModelMenuProvider
                 new ContextMenuCommandItem(
                     name: "_exportFloorsToExcel",
                     text: PlatformLocalizationDictionary.ExportFloorsToExcel.GetLocalizedString(),
-                    click: args =>
+                    clickDelegate: args =>
                     {
                         var rooms = GetRooms(args.Items);
                         var fileName = PlatformLocalizationDictionary.ExportFloorsToExcel.GetLocalizedString();
@@ -70,7 +70,7 @@ namespace Prisarix.Heating.AddIn.BuildingModelMenuProvider
                 new ContextMenuCommandItem(
                     name: "_importFloorsFromExcel",
                     text: PlatformLocalizationDictionary.ImportFloorsFromExcel.GetLocalizedString(),
-                    click: args =>
+                    clickDelegate: args =>
                     {
                         var rooms = GetRooms(args.Items);
                         ImportFromExcel(rooms);

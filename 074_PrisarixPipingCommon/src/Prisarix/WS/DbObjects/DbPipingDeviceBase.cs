@@ -8,7 +8,7 @@ namespace Prisarix.WS.DbObjects
     /// A catalogue item set into a pipe line (a fitting or a fixture): its nominal diameter and its overall
     /// dimensions, in millimetres.
     /// </summary>
-    public abstract class DbPipingDeviceBase : DbAcadDevice
+    public abstract class DbPipingDeviceBase : DbAcadDevice, IDbDeviceWithTubeDiameter
     {
         /// <summary>The nominal diameter (Ду) of the pipe the item is set into.</summary>
         [DataFieldPrimitive(Name = "Diameter", Text = PipingDBLocalizationDictionary.Диаметр_Dу)]

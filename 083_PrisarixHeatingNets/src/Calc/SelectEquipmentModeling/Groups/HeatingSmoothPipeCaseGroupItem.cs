@@ -95,7 +95,7 @@ sealed class HeatingSmoothPipeCaseGroupItem : TbDeviceGroupItem
                 : new List<string>();
 
             return errors.Any()
-                ? new PropertyImageInfo( Images.Warning, errors.First() )
+                ? new PropertyImageInfo( Prisarix.Heating.Nets.Images.Warning, errors.First() )
                 : null;
         }
     }
