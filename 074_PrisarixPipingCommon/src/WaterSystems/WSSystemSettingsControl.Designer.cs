@@ -213,7 +213,7 @@ namespace Prisarix.Piping.Common.WaterSystems
             this._upButton.Name = "_upButton";
             this._upButton.Size = new System.Drawing.Size(23, 22);
             this._upButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
-            this._upButton.Image = CwPlatform.Resolve<IImageSourceCache>().GetImage(Images.MoveArrowUp).ConvertBack();
+            this._upButton.Image = CwPlatform.Resolve<IImageSourceCache>().GetImage(Images.MoveArrowUp).BitmapSourceToBitmap();
             this._upButton.Text = LocalizationManagerExtension.GetLocalizedString(Prisarix.Controls.UI.Localization.ControlsUILocalizationDictionary.ВверхStudio);
             // 
             // _downButton
@@ -221,7 +221,7 @@ namespace Prisarix.Piping.Common.WaterSystems
             this._downButton.Name = "_downButton";
             this._downButton.Size = new System.Drawing.Size(23, 22);
             this._downButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
-            this._downButton.Image = CwPlatform.Resolve<IImageSourceCache>().GetImage(Images.MoveArrowDown).ConvertBack();
+            this._downButton.Image = CwPlatform.Resolve<IImageSourceCache>().GetImage(Images.MoveArrowDown).BitmapSourceToBitmap();
             this._downButton.Text = LocalizationManagerExtension.GetLocalizedString(Prisarix.Controls.UI.Localization.ControlsUILocalizationDictionary.ВнизStudio);
             // 
             // _propertyGridControl

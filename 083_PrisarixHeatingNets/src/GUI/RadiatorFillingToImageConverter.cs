@@ -5,6 +5,7 @@ namespace Prisarix.Heating.Nets.GUI
     using System.Diagnostics.CodeAnalysis;
     using System.Globalization;
     using System.Windows.Data;
+    using Prisarix.Utils;
 
     /// <summary>
     /// Single shared instance for XAML bindings; the image is drawn without the air vent.

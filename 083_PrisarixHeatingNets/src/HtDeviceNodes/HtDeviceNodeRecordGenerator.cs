@@ -2,6 +2,7 @@ using System.Linq;
 using Prisarix.Extensions;
 using static Prisarix.Heating.Nets.HtDeviceNodes.PropertyVisible.PropertyVisible;
 using Prisarix.Kit.Reflection;
+using Prisarix.Utils;
 using static Prisarix.Heating.DB.Localization.HtDbLocalizationDictionary;
 using static Prisarix.Heating.Nets.Localization.HtNetsLocalizationDictionary;
 using static Prisarix.PlatformLocalizationDictionary;
