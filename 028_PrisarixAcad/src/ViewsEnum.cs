@@ -14,6 +14,12 @@ public enum ViewsEnum
     PLAN_VIEW = VIEW_2D,
     FACE_VIEW = VIEW_2D,
     OTHER_VIEW = NOT_SET,
-    PaperDataView = VIEW_2D
+    PaperDataView = VIEW_2D,
+
+    // The piping callers' names of 3D views: the axonometric view shown after a scheme is generated,
+    // the 3D view a trace is turned back to, and the front-right orientation of a 3D view.
+    Ortho_B = VIEW_3D,
+    ShomView3D = VIEW_3D,
+    RightFront = VIEW_3D
 
 };

@@ -178,7 +178,7 @@ namespace Prisarix.Piping.Common.WaterSystems
             this._treeControl.ShowImages = true;
             this._treeControl.ShowNodeToolTips = true;
             this._treeControl.Size = new System.Drawing.Size(199, 375);
-            this._treeControl.Sorting = Prisarix.Studio.WPF.TreeControl.SortOrder.Unordered;
+            this._treeControl.Sorting = Prisarix.Studio.WPF.TreeControl.SortOrder.Unsorted;
             this._treeControl.TabIndex = 0;
             this._treeControl.ShowUpDownToolBar = true;
             this._treeControl.SelectedItemChanged += new System.EventHandler(this._treeControl_SelectedItemChanged);

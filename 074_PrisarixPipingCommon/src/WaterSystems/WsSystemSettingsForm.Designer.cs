@@ -66,7 +66,7 @@ namespace Prisarix.Piping.Common.WaterSystems
             // buttons
             // 
             this.buttons.AskSaveOnFormClose = false;
-            this.buttons.ButtonsFlags = Prisarix.Studio.Forms.ButtonsFlags.OkCancel;
+            this.buttons.ButtonsFlags = Prisarix.Studio.Forms.ButtonsFlags.OK | Prisarix.Studio.Forms.ButtonsFlags.Cancel;
             this.buttons.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.buttons.Location = new System.Drawing.Point(0, 414);
             this.buttons.Name = "buttons";

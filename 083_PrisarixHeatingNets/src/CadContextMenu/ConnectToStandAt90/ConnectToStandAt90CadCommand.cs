@@ -34,7 +34,7 @@ public sealed class ConnectToStandAt90CadCommand : IConnectToStandAt90CadCommand
     public string Name => "CONNECT_TO_STAND_AT90";
 
     /// <inheritdoc/>
-    public CadCommandTypeEnum Type => InteractiveFunctions;
+    public CadCommandTypeEnum Type => CadCommandTypeEnum.ContextMenuCommand;
 
     /// <inheritdoc/>
     public void Invoke()

@@ -35,7 +35,7 @@ public sealed class ConnectToStandDirectlyCadCommand : IConnectToStandDirectlyCa
     public string Name => "CONNECT_TO_STAND_DIRECTLY";
 
     /// <inheritdoc/>
-    public CadCommandTypeEnum Type => InteractiveFunctions;
+    public CadCommandTypeEnum Type => CadCommandTypeEnum.ContextMenuCommand;
 
     /// <inheritdoc/>
     public void Invoke()

@@ -34,7 +34,7 @@ public sealed class PipeSettingsCadCommand : IPipeSettingsCadCommand
     public string Name => "PIPE_SETTINGS";
 
     /// <inheritdoc/>
-    public CadCommandTypeEnum Type => InteractiveFunctions;
+    public CadCommandTypeEnum Type => CadCommandTypeEnum.ContextMenuCommand;
 
     /// <inheritdoc/>
     public void Invoke()
