@@ -15,6 +15,7 @@ public enum ConnectionType
     TraceUp = 7,       // Соединение вертикальной трассы с трассой этажа выше
     In = 8,            // Входное соединение
     WaterFlow = 9,     // Точка подключения трубы теплоносителя к прибору (коллектору, радиатору, регистру)
+    dsoSignal = 10,    // Сигнальная точка подключения устройства
 
     // Other names the callers give to the same types.
     Undefined = ConnNone,
@@ -26,6 +27,8 @@ public enum ConnectionType
     Contact = ConnSegment,
     Vertex = ConnVertex,
     CT_GENERIC = ConnNode,
+    Connect = ConnNode,            // a vertical trace joins a net node
+    Extension = ConnAttribute,     // the extension line of a note ends at an attribute connection
     Coolant = WaterFlow,
     Start = WaterFlow,
 }
