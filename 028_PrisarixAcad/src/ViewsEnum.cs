@@ -9,17 +9,17 @@ public enum ViewsEnum
     VIEW_2D = 1,            // План или разрез
     VIEW_3D = 2,            // 3D вид
 
+    // The piping callers' names of 3D views: the axonometric view shown after a scheme is generated,
+    // the 3D view a trace is turned back to, and the front-right orientation of a 3D view.
+    Ortho_B = VIEW_3D,
+    ShomView3D = VIEW_3D,
+    RightFront = VIEW_3D,
+
     // The callers' names for the same kinds: a plan and a face (section, elevation) are 2D views; a view of no
     // such kind is not set; the old paper data (written before the 3D views) are of a 2D sheet.
     PLAN_VIEW = VIEW_2D,
     FACE_VIEW = VIEW_2D,
     OTHER_VIEW = NOT_SET,
-    PaperDataView = VIEW_2D,
-
-    // The piping callers' names of 3D views: the axonometric view shown after a scheme is generated,
-    // the 3D view a trace is turned back to, and the front-right orientation of a 3D view.
-    Ortho_B = VIEW_3D,
-    ShomView3D = VIEW_3D,
-    RightFront = VIEW_3D
+    PaperDataView = VIEW_2D
 
 };
