@@ -48,7 +48,7 @@ namespace Prisarix.Piping.Common.SelectEquipment
         public override List<ContextMenuCommandItem> GetMenuItems(bool isReadOnly)
         {
             List<ContextMenuCommandItem> menuItems = base.GetMenuItems(isReadOnly);
-            menuItems.Add(new ContextMenuCommandItem("_showOnPlan", CadToolwareLocalizationDictionary.ПоказатьНаПлане.GetLocalizedString(), Prisarix.Acad.Images.ShowObject, ShowOnPlan));
+            menuItems.Add(new ContextMenuCommandItem("_showOnPlan", CadToolwareLocalizationDictionary.ПоказатьНаПлане.GetLocalizedString(), Prisarix.CAE.Images.ShowOnPlan, ShowOnPlan));
             return menuItems;
         }
 

@@ -49,7 +49,7 @@ namespace Prisarix.Piping.Common.JointTools.ConfigModel
             var list = base.GetMenuItems(isReadOnly);
             list.Add(new ContextMenuCommandItem("_showOnPlan",
                 LocalizationManagerExtension.GetLocalizedString(CadToolwareLocalizationDictionary.ShowOnPlan),
-                Acad.Images.Plan, ShowOnPlan));
+                Prisarix.CAE.Images.ShowOnPlan, ShowOnPlan));
             return list;
         }
 

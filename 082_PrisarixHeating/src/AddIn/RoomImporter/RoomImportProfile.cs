@@ -49,7 +49,7 @@ internal sealed class RoomImportProfile : ImportProfileBase
 		{
 			ThrowIf.Variable.IsNull(pair);
 			var valueImportStatus = new ImportObjectStatus();
-			valueImportStatus.ObjectStatus = ImportObjectType.Modification;
+			valueImportStatus.ObjectStatus = ImportObjectType.Update;
 			// Conflict detection also writes the imported values onto the existing room object.
 			var conflicedFields = AddConflictFields(valueImportStatus, pair);
 			valueImportStatus.IsConflicted = ExcelImpoter.HasAnyVisibleConflictedFields(pair.Object, conflicedFields);
@@ -86,7 +86,7 @@ internal sealed class RoomImportProfile : ImportProfileBase
 			// Если связанная колонка присутствует
 			if (columnMapping.GetValue(propertyItem, pair.Row, null, this, out convertedImportedObject))
 			{
-				if (importObjectStatus.ObjectStatus == ImportObjectType.Modification)
+				if (importObjectStatus.ObjectStatus == ImportObjectType.Update)
 				{
 					if (propertyItem.PropertyType.IsEnum && convertedImportedObject != null)
 					{
