@@ -28,6 +28,7 @@ using Prisarix.Utils.Point3d;
 using static Prisarix.Piping.Common.Fitting.TbFittingConnectionDataExtension;
 using static Prisarix.Utils.Point3d.Point3d;
 using Prisarix.Piping.Common.Fitting.PropertyVisible;
+using Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators;
 
 namespace Prisarix.Piping.Common.Fitting;
 
@@ -116,8 +117,8 @@ public sealed class TbFitting : TbFittingBase, ITbObject, IFitting, ICustomModel
         foreach (var direction in drawData.ThreadDirections)
         {
             var end = basePosition + direction * fittingLength;
-            WoGraphicContext.WoGraphicsAddLine(basePosition, end, drawData.Layer);
-            WoGraphicContext.WoGraphicsAddArc(end, direction, 0, 0, circleRadius, drawData.Layer);
+            WoGraphicContext.WoGraphicsAddLine(basePosition, end, drawData.Layer, true);
+            WoGraphicContext.WoGraphicsAddArc(end, direction, 0, 0, circleRadius, drawData.Layer, true);
         }
     }
     
@@ -125,7 +126,7 @@ public sealed class TbFitting : TbFittingBase, ITbObject, IFitting, ICustomModel
     {
         var basePosition = drawData.Position - AreaPosition;
         var direction = drawData.ThreadDirections[0];
-        WoGraphicContext.WoGraphicsAddArc(basePosition, direction, 0, 0, circleRadius, drawData.Layer);
+        WoGraphicContext.WoGraphicsAddArc(basePosition, direction, 0, 0, circleRadius, drawData.Layer, true);
     }
     
     private void DrawReducer(TbFittingElement innerFitting, DrawData drawData, double size)
@@ -147,7 +148,7 @@ public sealed class TbFitting : TbFittingBase, ITbObject, IFitting, ICustomModel
         var end2 = basePosition + p2;
         var end3 = basePosition + p3;
         // The first point is repeated to close the wipeout outline.
-        WoGraphicContext.WoGraphicsAddWipeout(new Point3d[]{ end1, end2, end3, end1}, drawData.Layer);
+        WoGraphicContext.WoGraphicsAddWipeout(new Point3d[]{ end1, end2, end3, end1}, drawData.Layer, true);
     }
 
     #region IFitting
@@ -229,9 +230,8 @@ public sealed class TbFitting : TbFittingBase, ITbObject, IFitting, ICustomModel
     protected override List<IBuildingModelObject> GenerateModelObjects(IAcadObject origObject,
         AcadSystemLayer layer, Point3d pos, List<IViewPart> viewParts, IAcadNet acadNet)
     {
-        Guard.ThrowIf.Argument
-            .IsNull(origObject, paramName: nameof(origObject))
-            .IsNull(acadNet, paramName: nameof(acadNet));
+        Guard.ThrowIf.Argument.IsNull(origObject, nameof(origObject));
+        Guard.ThrowIf.Argument.IsNull(acadNet, nameof(acadNet));
         
         // Виртуализованный фитинг графику не строит
         if (IsVirtualFitting)

@@ -36,6 +36,7 @@ using Prisarix.Utils;
 using Prisarix.Utils.Collections;
 using Prisarix.Utils.Point3d;
 using Prisarix.WS.DbObjects;
+using Prisarix.Collections.Heap;
 using static Prisarix.Platform.Localization.LocalizationManagerExtension;
 
 namespace Prisarix.Piping.Common.Pipes
@@ -55,6 +56,7 @@ namespace Prisarix.Piping.Common.Pipes
     })]
     public sealed class TbTrace : SlopedTrace<TbTraceThread>, 
         ITbTrace,
+        ITraceObject,
         IThreadContainer,
         IThreadsProvider,
         ITubeSystem,
@@ -666,7 +668,7 @@ namespace Prisarix.Piping.Common.Pipes
                 var newThread = (TbTraceThread) Net.ObjectFactory.CreateDo(typeof(TbTraceThread), AcId.paperId);
                 // Each source thread is copied into a freshly created thread on this paper, and
                 // the source stays untouched.
-                CopyAcadObject.Do(thread, newThread, useTransaction: true);
+                CopyAcadObject.Do(thread, newThread);
                 AddChild(newThread);
             }
         }

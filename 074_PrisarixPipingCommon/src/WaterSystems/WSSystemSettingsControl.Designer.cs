@@ -178,7 +178,7 @@ namespace Prisarix.Piping.Common.WaterSystems
             this._treeControl.ShowImages = true;
             this._treeControl.ShowNodeToolTips = true;
             this._treeControl.Size = new System.Drawing.Size(199, 375);
-            this._treeControl.Sorting = Prisarix.Studio.WPF.TreeControl.SortOrder.Unordered;
+            this._treeControl.Sorting = Prisarix.Studio.WPF.TreeControl.SortOrder.Unsorted;
             this._treeControl.TabIndex = 0;
             this._treeControl.ShowUpDownToolBar = true;
             this._treeControl.SelectedItemChanged += new System.EventHandler(this._treeControl_SelectedItemChanged);
@@ -213,7 +213,7 @@ namespace Prisarix.Piping.Common.WaterSystems
             this._upButton.Name = "_upButton";
             this._upButton.Size = new System.Drawing.Size(23, 22);
             this._upButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
-            this._upButton.Image = CwPlatform.Resolve<IImageSourceCache>().GetImage(Images.MoveArrowUp).ConvertBack();
+            this._upButton.Image = CwPlatform.Resolve<IImageSourceCache>().GetImage(Images.MoveArrowUp).BitmapSourceToBitmap();
             this._upButton.Text = LocalizationManagerExtension.GetLocalizedString(Prisarix.Controls.UI.Localization.ControlsUILocalizationDictionary.ВверхStudio);
             // 
             // _downButton
@@ -221,7 +221,7 @@ namespace Prisarix.Piping.Common.WaterSystems
             this._downButton.Name = "_downButton";
             this._downButton.Size = new System.Drawing.Size(23, 22);
             this._downButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
-            this._downButton.Image = CwPlatform.Resolve<IImageSourceCache>().GetImage(Images.MoveArrowDown).ConvertBack();
+            this._downButton.Image = CwPlatform.Resolve<IImageSourceCache>().GetImage(Images.MoveArrowDown).BitmapSourceToBitmap();
             this._downButton.Text = LocalizationManagerExtension.GetLocalizedString(Prisarix.Controls.UI.Localization.ControlsUILocalizationDictionary.ВнизStudio);
             // 
             // _propertyGridControl

@@ -66,6 +66,7 @@ using Prisarix.WS.DbObjects;
 using Prisarix.Acad.BuildingModel.ModelObjectsViews;
 using Prisarix.Heating.Nets;
 using Prisarix.Heating.Nets.Radiators.PropertyVisible;
+using Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 
 namespace Prisarix.Heating.Nets.Radiators
@@ -164,7 +165,7 @@ namespace Prisarix.Heating.Nets.Radiators
         static Radiator()
         {
             // The tree filter is registered once for the type, when the class is first used.
-            PropertyGridMenuForStack.RedundantFilter = TreeFilter;
+            Prisarix.CAE.Module.PropertyGrid.RedundantFilter = TreeFilter;
         }
 
         #endregion
@@ -387,10 +388,10 @@ namespace Prisarix.Heating.Nets.Radiators
             {
                 var currentPosition = new Point3d(-Length / 2 + sectionWidth * sectionIndex + sectionWidth / 2, 0, 0);
                 var sectionPart = new GraphicsViewPart(
-                    transformRoPlane: transformMatrix.Get3DBindAlphaToUgoOrientation(),
-                    rotationX: transformMatrix.Get3DAlphaRotation(),
-                    rotationY: transformMatrix.Get3DBetaRotation(),
-                    rotationZ: transformMatrix.Get3DGammaRotation());
+                    rotate3DByUgo: transformMatrix.Get3DBindAlphaToUgoOrientation(),
+                    alphaRot: transformMatrix.Get3DAlphaRotation(),
+                    betaRot: transformMatrix.Get3DBetaRotation(),
+                    gammaRot: transformMatrix.Get3DGammaRotation());
 
                 string graphicsNameId = graphicsProvider.GetViewBlockName();
                 sectionPart.GraphicsNameId = graphicsNameId;
@@ -1840,7 +1841,7 @@ namespace Prisarix.Heating.Nets.Radiators
 
             var position = GetMaevskiTapPosition();
 
-            position = GetRotatedPos(position);
+            position = GetRotatedPos(this, position);
             position = new Point3d(position.X, position.Y, position.Z + Level);
             var ugoRotation = GetUgoRotation();
             // The rotation is flattened onto XY. The tap offset is then turned about Z by the size

@@ -90,7 +90,7 @@ public abstract class PipeJointBaseItem<T, TDb> :
         OnImagesChanged();
     }
 
-    private Images GetJointObjectSettedImage()
+    private PipingDB.Images GetJointObjectSettedImage()
     {
         // Status precedence: not set beats incorrect diameter, which beats set.
         if (!IsJointObjectSetted())
@@ -273,7 +273,7 @@ public sealed class PipeJointBaseItemComparer<T> : IComparer<T>
             if (i >= diameters2.Count)
                 return 1;
 
-            if (!diameters1[i].EqualsWithEpsilon(diameters2[i], tol: 0.00001))
+            if (!diameters1[i].EqualsWithEpsilon(diameters2[i], epsilon: 0.00001))
                 return (int)(diameters1[i] - diameters2[i]);
         }
 
