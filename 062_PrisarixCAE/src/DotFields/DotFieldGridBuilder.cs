@@ -115,6 +115,62 @@ namespace Prisarix.CAE.DotFields
         /// </summary>
         public double MinPointDistance => _stepX;
 
+        /// <summary>
+        /// Lays the grid over the zone: the interior axis values at the plan's steps, each point at
+        /// the plan's height. Every grid node is reported to <paramref name="onGridPoint"/> with
+        /// whether it lies inside the contour; only the inside ones are returned, with no
+        /// amplitude yet.
+        /// </summary>
+        /// <param name="onGridPoint">Receives X, Y and the inside flag of each grid node, or null.</param>
+        public List<AmplitudePoint> CreatePoints(Action<double, double, bool>? onGridPoint = null)
+        {
+
+            var xValues = CreateAxisValues(_bounds.MinimumX, _stepX, _bounds.SizeX);
+            var yValues = CreateAxisValues(_bounds.MinimumY, _stepY, _bounds.SizeY);
+            var result = new List<AmplitudePoint>();
+            foreach (var y in yValues)
+            {
+                foreach (var x in xValues)
+                {
+                    var isInside = IsInsideContour(x, y);
+                    onGridPoint?.Invoke(x, y, isInside);
+                    if (isInside)
+                    {
+                        result.Add(new AmplitudePoint(new Point3d(x, y, _height), 0));
+                    }
+                }
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Even-odd test of the point against the contour in plan; points off the contour's
+        /// bounds are outside without walking its edges.
+        /// </summary>
+        private bool IsInsideContour(double x, double y)
+        {
+            if (_contourPoints.Count < 3
+                || x < _contourBounds.MinimumX || x > _contourBounds.MaximumX
+                || y < _contourBounds.MinimumY || y > _contourBounds.MaximumY)
+            {
+                return false;
+            }
+
+            var isInside = false;
+            for (int i = 0, j = _contourPoints.Count - 1; i < _contourPoints.Count; j = i++)
+            {
+                var a = _contourPoints[i];
+                var b = _contourPoints[j];
+                if ((a.Y > y) != (b.Y > y) && x < (b.X - a.X) * (y - a.Y) / (b.Y - a.Y) + a.X)
+                {
+                    isInside = !isInside;
+                }
+            }
+
+            return isInside;
+        }
+
         private static double[] CreateAxisValues(double origin, double step, double size)
         {
             // Boundary lines are left out: size 1000 with step 100 gives 10 - 1 = 9 interior

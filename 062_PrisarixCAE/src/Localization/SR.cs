@@ -25,5 +25,11 @@ namespace Prisarix.CAE
         /// </summary>
         [ DefaultLocalizeValue( "Добавить атрибут" ) ]
         CW_ADD_ATTRIBUTE,
+
+        /// <summary>
+        /// Context menu item that draws the schema of the picked opening kits on the plan.
+        /// </summary>
+        [ DefaultLocalizeValue( "Схема проема на плане" ) ]
+        CW_OPENING_SCHEMA_ON_PLAN,
     }
 }

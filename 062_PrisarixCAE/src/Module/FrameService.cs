@@ -336,6 +336,30 @@ public sealed partial class FrameService : IFrameService
 		}
 	}
 
+	/// <summary>
+	/// Writes the texts of the old frame into the fields of the new one that have the same block
+	/// and field name; the other fields keep the new block's text. False when a field could not be
+	/// written.
+	/// </summary>
+	private static bool CopyTexts(AcadBlockObject from, AcadBlockObject to)
+	{
+		var records = from.Data;
+		foreach (string blockName in to.GetBlocksNames())
+		{
+			foreach (string dataName in to.GetBlockDataTexts(blockName))
+			{
+				if (records.TryGetValue(new BlockObjectRecordKey(blockName, dataName), out var record)
+					&& record != null
+					&& !to.SetBlockDataText(blockName, dataName, record.Text))
+				{
+					return false;
+				}
+			}
+		}
+
+		return true;
+	}
+
 	private void RefillFrameData(AcadBlockObject frame, IReadOnlyDictionary<BlockObjectRecordKey, BlockObjectRecord> recordsDict)
 	{
 		foreach (string blockName in frame.GetBlocksNames())

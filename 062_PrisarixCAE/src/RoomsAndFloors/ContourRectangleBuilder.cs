@@ -23,7 +23,7 @@ namespace Prisarix.CAE.RoomsAndFloors
 		/// are not removed.
 		/// </summary>
 		public static List<Point3d> BuildRectangleAndAddToContour(
-			IAcadContour contour)
+			this IAcadContour contour)
 		{
 			var rectangleArea = RectangularAreaCalculator.Calculate(contour.CurvePnts.Select(p => p.ToPosition3D()));
 

@@ -7,6 +7,7 @@ namespace Prisarix.CAE.RoomsAndFloors
     using Prisarix.Acad;
     using System.Collections.Generic;
     using Prisarix.Acad.BuildingModel;
+    using Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators;
     using Prisarix.Acad.Localization;
     using Prisarix.CAE.Localization;
     using Prisarix.Platform.Localization;
@@ -487,6 +488,11 @@ namespace Prisarix.CAE.RoomsAndFloors
         #endregion
 
         #region IAcadContour Members
+
+        /// <summary>
+        /// The objects that lie inside the room, as the net's area attacher linked them.
+        /// </summary>
+        public List<IAreaObject> AreaObjects => ((Prisarix.Acad.Ifaces.Contours.IAreaContour)this).AreaObjects;
 
         public List<Point3d> DefineRectangle()
         {

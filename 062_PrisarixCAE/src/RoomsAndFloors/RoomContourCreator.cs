@@ -76,7 +76,7 @@ namespace Prisarix.CAE.RoomsAndFloors
             var templates = LoadDoorTemplates();
             // Sort templates by segment count, largest first, so more detailed door shapes are cut
             // before simpler ones that could match part of them.
-            InsertionSort(templates, (template1, template2) => template2.ContourSegments.Count.CompareTo(template1.ContourSegments.Count));
+            templates.InsertionSort((template1, template2) => template2.ContourSegments.Count.CompareTo(template1.ContourSegments.Count));
             Point3d userPoint = new Point3d();
             ContourSegment[] selectedBounds = null;
             // Loops until the user cancels the point prompt; each pick can yield at most one room,

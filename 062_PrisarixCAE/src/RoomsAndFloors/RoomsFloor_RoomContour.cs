@@ -15,7 +15,7 @@ namespace Prisarix.CAE.RoomsAndFloors;
 /// <summary>
 /// A room outline on the plan with its name, number, area and height.
 /// </summary>
-public interface IRoomContour : IObjectContainerContour, IBuildingModelContour
+public interface IRoomContour : IObjectContainerContour, IBuildingModelContour, IRectangleCalculator
 {
 	string UniqId { get; set; }
 	string RoomDescriptionEx { get; }

@@ -54,7 +54,7 @@ namespace Prisarix.CAE.SettingsAddIns
         {
             _root = new RootMarkerWrapper(manager)
             {
-                Text = LocalizationManagerExtension.GetLocalizedString(Localization.CadToolwareLocalizationDictionary.МаркерыФильтрации),
+                Text = LocalizationManagerExtension.GetLocalizedString(Prisarix.Acad.Localization.CadToolwareLocalizationDictionary.МаркерыФильтрации),
             };
         }
 

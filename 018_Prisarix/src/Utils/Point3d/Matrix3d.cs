@@ -65,6 +65,17 @@ namespace Prisarix.Utils.Point3d
 		}
 
 		/// <summary>
+		/// Rotation by angle (radians) about the axis through <paramref name="center"/>: the center
+		/// stays in place.
+		/// </summary>
+		public static Matrix3d CreateRotation(double angle, Point3d axis, Point3d center)
+		{
+			return CreateTranslation(center)
+				* CreateRotation(angle, axis)
+				* CreateTranslation(new Point3d(-center.X, -center.Y, -center.Z));
+		}
+
+		/// <summary>
 		/// The transform from world coordinates into the coordinate system of the plane through the
 		/// origin with this normal (axes as in <see cref="SetToPlaneToWorld"/>): the local Z of a
 		/// point is its distance from the plane.

@@ -2,6 +2,7 @@ using Prisarix.Acad;
 using Prisarix.Acad.CadContextMenu;
 using Prisarix.Acad.CadContextMenu.Commands.SchemaOnPlan;
 using Prisarix.Acad.ObjectService;
+using Prisarix.Platform.Localization;
 
 namespace Prisarix.CAE.CadCommand.Commands;
 

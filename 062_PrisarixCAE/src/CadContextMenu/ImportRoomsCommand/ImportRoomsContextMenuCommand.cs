@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.CadContextMenu;
+using Prisarix.CAE.CadCommand.Commands.ImportRooms;
 using Prisarix.CAE.CadCommand.Commands.ImportRooms.Interfaces;
 using Prisarix.Platform.Localization;
 

@@ -22,6 +22,8 @@ using LocalizationDictionaries = Prisarix.CAE.Evos.Ui.GalmeriaEvosToolsLocalizat
 
 namespace Prisarix.CAE.Evos.Services;
 
+using BuildingModel = Prisarix.CAE.Module.BuildingModel.BuildingModel;
+
 [Component(
     Interface = typeof(IEvosModelGenerator),
     Lifetime = LifeTime.PerCall)]

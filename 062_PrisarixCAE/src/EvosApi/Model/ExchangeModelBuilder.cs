@@ -251,6 +251,8 @@ internal sealed class ExchangeModelBuilder : IExchangeModelBuilder, IExchangeGra
 
         public IExchangeSystem? System { get; set; }
 
+        public EvosInstanceRef? Level { get; set; }
+
         IReadOnlyExchangeProduct IReadOnlyExchangeProductInstance.Owner => OwnerProduct;
 
         IReadOnlyNewExchangeProduct IReadOnlyExchangeProductInstance.Product => Child;

@@ -109,6 +109,9 @@ public interface IExchangeProductInstance : IExchangePropertyContainer
 
     /// <summary> The engineering system the instance belongs to, or null. </summary>
     IExchangeSystem? System { get; set; }
+
+    /// <summary> The level (storey instance) of the repository the instance stands on, or null. </summary>
+    EvosInstanceRef? Level { get; set; }
 }
 
 /// <summary>

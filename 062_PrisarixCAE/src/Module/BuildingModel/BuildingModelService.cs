@@ -416,13 +416,13 @@ namespace Prisarix.CAE.Module.BuildingModel
                 var layer = _settingsService.LayerSettings.GetLayer(hiddenLayerProvider.LayerKey);
                 if (layer != null)
                 {
-                    _layerManager.SetLayerVisibility(layer.LayerName, isVisible: false);
+                    _layerManager.SetLayerVisibility(layer.LayerName, visMode: false);
                 }
             }
 
             // делаем чтобы по команде Вид-ЗаливкаКонтуры даже в пустом проекте контур нормально отображался
             _acadArxService.SendStringToExecute("_-view\n_swiso\n");
-            _view3DService.CurrentView = CadViews.As3dViewSW; // нужно для корректного знания, что 3д вид, чтобы при совмещении подкладывали помещение в поверхность пола вместо графического пола
+            _view3DService.CurrentView = ViewsEnum.VIEW_AXON; // нужно для корректного знания, что 3д вид, чтобы при совмещении подкладывали помещение в поверхность пола вместо графического пола
             _cwCadDocService.SetCurDocVisualStyle(CadVisualStyles.VSSBRealistic);
 
             _acadServicesLinkService.CheckEvents();
@@ -449,7 +449,7 @@ namespace Prisarix.CAE.Module.BuildingModel
             {
                 var dlg = new BuildingSelectionForm(buildings, _buildingTransformationStorageService, false);
                 dlgResult = dlg.ShowDialogOnOwner(_dialogStack) ?? false;
-                building = dlg.SelectedBuilding;
+                building = (BuildingModel)dlg.SelectedBuilding;
             }
 
             if (!dlgResult)

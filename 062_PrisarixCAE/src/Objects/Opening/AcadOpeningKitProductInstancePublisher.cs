@@ -25,7 +25,7 @@ public sealed class AcadOpeningKitProductInstancePublisher : SimpleDbProductInst
 			// built from that database object.
 			if (!(db == null))
 			{
-				int acId = acadObject.AcId;
+				GlobalId acId = acadObject.AcId;
 				// The id comes from the export cache keyed by AcId, so repeated publishes of the
 				// same object give the same model id.
 				Guid objectId = ModelObjectIdGenerator.GenerateIdBasedOnExportCache(acId, this, context);

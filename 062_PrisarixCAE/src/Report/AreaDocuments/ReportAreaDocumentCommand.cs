@@ -7,6 +7,7 @@ using Prisarix.Acad.Module;
 using Prisarix.Acad.Net;
 using Prisarix.CAE.Report._Common;
 using Prisarix.Platform.PlatformIfaces;
+using Prisarix.Studio.WPF.TreeControl;
 
 namespace Prisarix.CAE.Report.AreaDocuments;
 

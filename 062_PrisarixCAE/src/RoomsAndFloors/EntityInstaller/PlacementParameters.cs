@@ -4,7 +4,7 @@ namespace Prisarix.CAE.RoomsAndFloors.EntityInstaller
     /// Параметры размещения свсистемы в помещении.
     /// </summary>
     /// <param name="Length">Длина сторон прямоугольника, в котором размещается сетка объектов.</param>
-    /// <param name="MaxPlacementDistance">Максимальное расстояние между приборами.</param>
-    /// <param name="MaxMargin">Максимальный зазор.</param>
-    public readonly record struct PlacementParameters(double Length, double MaxPlacementDistance, double MaxMargin);
+    /// <param name="PlacementDistance">Максимальное расстояние между приборами.</param>
+    /// <param name="Margin">Максимальный зазор.</param>
+    public readonly record struct PlacementParameters(double Length, double PlacementDistance, double Margin);
 }

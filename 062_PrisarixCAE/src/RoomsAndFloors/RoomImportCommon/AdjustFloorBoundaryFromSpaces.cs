@@ -39,7 +39,7 @@ public sealed class AdjustFloorBoundaryFromSpaces : IAdjustFloorBoundaryFromSpac
 
 	public Point3d FloorBoundaryMarkerPosition(IAcadContour floor)
 	{
-		IAcadObject? marker = _floorMarkerForFloor.GetFloorMarker(floor);
+		IAreaObject? marker = _floorMarkerForFloor.GetFloorMarker(floor);
 		// With no marker the position is the default point, which then shifts and joins the box as
 		// that point.
 		return marker?.AreaPosition ?? default;

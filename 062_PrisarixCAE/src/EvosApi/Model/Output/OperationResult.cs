@@ -18,7 +18,7 @@ public sealed class OperationResult<T>
     /// <param name="returnValue">The value it returned (null or default when it failed).</param>
     /// <param name="outputLog">The entries it wrote, or null for none.</param>
     /// <param name="exception">The exception it failed with, or null.</param>
-    public OperationResult(OperationResultState state, T returnValue, IEnumerable<OperationOutputEntry> outputLog, Exception exception)
+    public OperationResult(OperationResultState state, T returnValue, IEnumerable<OperationOutputEntry> outputLog = null, Exception exception = null)
     {
         State = state;
         Value = returnValue;

@@ -8,6 +8,7 @@ using Prisarix.Acad.SlopeTraceKit;
 using Prisarix.CAE.Module.TraceRouter;
 using Prisarix.Extensions;
 using Prisarix.Utils;
+using NativeComponent = Prisarix.Acad.Interop.NativeComponent;
 
 namespace Prisarix.CAE.Module.ObjectHeightUpdateService.HeightUpdaters;
 
@@ -81,7 +82,7 @@ internal class SlopeTracesHeightUpdater : IObjectHeightUpdater
         NativeComponent.IWoHLGraphIterator iterator = ((INetObject)sourceTrace).Net.WoHlGraphIterator;
         GlobalId nodeId = default;
         // A null node id means this end connects to nothing, so there is nothing to rebuild.
-        iterator.GetNode(ref nodeId, sourceTrace.AcId, sourceCpInd);
+        iterator.GetNode(out nodeId, sourceTrace.AcId, sourceCpInd);
         if (nodeId.IsNull)
         {
             return;
@@ -162,7 +163,7 @@ internal class SlopeTracesHeightUpdater : IObjectHeightUpdater
         NativeComponent.IWoHLGraphIterator iterator = ((INetObject)sourceTrace).Net.WoHlGraphIterator;
         GlobalId nodeId = default;
         // Looks up the node at the given end; an end with no node is skipped.
-        iterator.GetNode(ref nodeId, sourceTrace.AcId, sourceCpInd);
+        iterator.GetNode(out nodeId, sourceTrace.AcId, sourceCpInd);
         if (nodeId.IsNull)
         {
             return;

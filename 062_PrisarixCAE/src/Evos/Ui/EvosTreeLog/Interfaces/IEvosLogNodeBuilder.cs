@@ -23,6 +23,16 @@ public interface IEvosLogNodeBuilder
         bool fetchExportableProps,
         bool isExpanded,
         bool forceHasEvosErrors = false);
+
+    /// <summary>
+    /// Builds the node of one checked item under the caller's title. A group node is the item of a
+    /// plan instance: it opens expanded, so the related items added below it show at once.
+    /// </summary>
+    TreeLogNode CreateItemNode(
+        IReadOnlyExchangePropertyContainer item,
+        IPublishContext publishContext,
+        string customHeader,
+        bool isGroup = false);
     
     /// <summary>
     /// Builds the root node of a group, keyed by one item of that group.

@@ -22,7 +22,7 @@ public interface IEvosUiPropertyPresenter
     /// </summary>
     string GetObjectHeader(IReadOnlyExchangePropertyContainer container, 
                                           IPublishContext publishContext, 
-                                          int? index, bool isInstance);
+                                          int? index = null, bool isInstance = false);
 
     /// <summary>
     /// Возвращает список свойств item для отображения в дереве

@@ -61,6 +61,16 @@ namespace Prisarix.CAE.Evos.Ui.EvosTreeLog.Services
         }
 
         /// <summary>
+        /// The item is shown with its model id and exportable properties; a group is an instance's
+        /// node and opens expanded.
+        /// </summary>
+        public TreeLogNode CreateItemNode([NotNull] IReadOnlyExchangePropertyContainer item,
+            [NotNull] IPublishContext publishContext, string? customHeader, bool isGroup = false)
+        {
+            return CreateItemNode(item, publishContext, customHeader, null, isGroup, true, true, isGroup);
+        }
+
+        /// <summary>
         /// A group root shows only the caller's header and key item, with no properties, no error
         /// flag and no buttons.
         /// </summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Evos.Api.Model.Output;
 using Prisarix.Acad;
+using Prisarix.Acad.Net;
 
 namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Diagnostics;
 

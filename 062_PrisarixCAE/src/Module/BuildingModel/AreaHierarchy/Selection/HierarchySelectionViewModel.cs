@@ -54,7 +54,7 @@ internal sealed class HierarchySelectionViewModel : INotifyPropertyChanged
         _transformationStorage = transformationStorage;
 
         foreach (AreaHierarchyNode item in model.Items)
-            RootItems.Add(new HierarchyNodeSelectionItem(item, isReadOnly: false));
+            RootItems.Add(new HierarchyNodeSelectionItem(item, includeContours: false));
 
         // Если в дереве один верхний элемент, корень выбирается автоматически.
         if (RootItems.Count == 1)
@@ -231,7 +231,7 @@ internal sealed class HierarchySelectionViewModel : INotifyPropertyChanged
         // carries over.
         SelectionRoot = _selectedRootItem is null
             ? null
-            : new HierarchyNodeSelectionItem(_selectedRootItem.Node, isReadOnly: true);
+            : new HierarchyNodeSelectionItem(_selectedRootItem.Node, includeContours: true);
 
         // The contour list must be taken from the new copy before checking its root, so the check
         // reaches the same items that are counted.

@@ -2,6 +2,7 @@ using Evos.Api.Model.Output;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Ifaces.Contours;
+using Prisarix.Acad.Net;
 using Prisarix.CAE.Localization;
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Diagnostics;
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Models;

@@ -9,7 +9,7 @@ namespace Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.TreeProject
 internal class AreaHierarchyBuildingViewModel : AreaHierarchyNodeViewModel
 {
     public AreaHierarchyBuildingViewModel(BuildingNode node)
-        : base(node, node.GetShortDisplayName(), Images.Building, node.Id.ToString(), GetNamesList(node.PhysicalContours))
+        : base(node, node.GetShortDisplayName(), Prisarix.CAE.Images.Building, node.Id.ToString(), GetNamesList(node.PhysicalContours))
     {
         // Checked after the base constructor has already read the node, so a null node fails
         // earlier inside the base call.
