@@ -73,7 +73,7 @@ namespace Prisarix.CAE.Project._3DModel
         public void Do()
         {
             // Generation is limited to the active document.
-            _generationService.Generate(onlyActiveDocument: true);
+            _generationService.Generate(true);
         }
     }
 }

@@ -112,7 +112,7 @@ public abstract class TerritorySpecificationUpdateCmd : DocReportCommand<CAE.Ter
         // The subclass must finish preparing the net before the area tree reads it.
         CustomInitNet(net);
 
-        var areaTree = ReportAreaTreeBuilder.BuildFull<IDbSpecificationObject>(net, status: null);
+        var areaTree = ReportAreaTreeBuilder.BuildFull<IDbSpecificationObject>(net);
         FillTree(areaTree, net);
 
         // Data from a previous run is cleared because the collector is held for the command's
