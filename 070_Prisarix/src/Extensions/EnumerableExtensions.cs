@@ -109,6 +109,20 @@ namespace Prisarix.Extensions
         }
 
         /// <summary>
+        /// Removes each of the items from the collection (its first occurrence); items the
+        /// collection does not hold are skipped.
+        /// </summary>
+        public static void RemoveRange<T>(this ICollection<T> collection, IEnumerable<T> items)
+        {
+            if (collection == null)
+                throw new ArgumentNullException(nameof(collection));
+            if (items == null)
+                throw new ArgumentNullException(nameof(items));
+            foreach (var item in items.ToList())
+                collection.Remove(item);
+        }
+
+        /// <summary>
         /// The items ordered so that each comes after the items it depends on; among items that do not depend on
         /// each other the order of <paramref name="items"/> is kept as far as possible.
         /// </summary>
