@@ -183,6 +183,7 @@ namespace Prisarix.CAE
     {
       Add = 0,
       Delete = 1,
+      AddSlave = 2,
       DeleteAll = 3,
       SelectWo = 4,
       Nothing = 5
