@@ -17,5 +17,11 @@ namespace Prisarix.CAE
         , Нет
         , UtilityUnit, AcadExProductContainer, Delete, ReportGroup, ExcelFile16x16, ShowOnPlan
         , PropertyGray, PropertyBlue, PropertyRed, Tree_16x16, UnknowGx, CaeOnPlanPlacement, Image_002_TechConnect, RedStar, ForwardImg
+        // Keys that the other parts' CAE trees, groups and nets show.
+        , Zone, Building24, FolderClose24, CaeGroup, CirclePlus, CadGridLabel, RibbonGenericCombine, smallViewportView
+        , NetCalculatedObjectHollow, NetCalculatedWithErrorObjectHollow, NetNotCalculatedObjectHollow
+        , FireAlarmControll, FireAlarmControllZones, ЗонаПожарнойЗащиты, ПротивопожарнаяЗащита, ТипЗоныПожарнойЗащиты
+        , Fixed, Fixing, ControlNetCable, SCS_SB, SCS_SCL, W_CtrolCabel, W_PowerCabel, W_VerticalCanal
+        , _0304_ConnectomImageIn, _0304_ConnectorImageOut, _0307_ConnectorImageSegment
     }
 }

@@ -11,7 +11,7 @@ using Prisarix.Studio.Tree;
 
 namespace Prisarix.CAE.RoomsAndFloors;
 
-public interface IRoomSlave : IPortSlave
+public interface IRoomSlave : IPortSlave, IAreaObject
 {
 	/// <summary>
 	/// A room-linked object with a category and a settable room index.

@@ -56,6 +56,9 @@ internal sealed class ExchangeModelBuilder : IExchangeModelBuilder, IExchangeGra
         return system;
     }
 
+    public IExchangeProductInstance AddGraphic(INewExchangeProduct product, MeshGraphic graphic)
+        => AddGraphicToProductAsInstance(product, graphic);
+
     public IExchangeProductInstance AddGraphicToProductAsInstance(INewExchangeProduct product, MeshGraphic graphic)
     {
         if (graphic == null) throw new ArgumentNullException(nameof(graphic));

@@ -17,6 +17,12 @@ public interface IExchangeModelBuilder
     /// <summary> Adds a new product. </summary>
     INewExchangeProduct NewProduct();
 
+    /// <summary>
+    /// Adds <paramref name="graphic"/> to <paramref name="product"/>, as
+    /// <see cref="IExchangeGraphicsBuilder.AddGraphicToProductAsInstance"/> does.
+    /// </summary>
+    IExchangeProductInstance AddGraphic(INewExchangeProduct product, MeshGraphic graphic);
+
     /// <summary> Adds a new linear product of <paramref name="length"/> and <paramref name="profile"/>. </summary>
     IExchangeLinearProduct NewLinearProduct(Length length, LinearProfile profile);
 

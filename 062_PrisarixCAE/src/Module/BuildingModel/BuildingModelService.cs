@@ -292,10 +292,10 @@ namespace Prisarix.CAE.Module.BuildingModel
             return null;
         }
 
-        public bool GenerateModelForBuilding(IBuildingModelBuilding building, BuildingModelContext context)
+        public bool GenerateModelForBuilding(IBuildingModelBuilding building, BuildingModelContext? context = null)
         {
             Guard.ThrowIf.Argument.IsNull(building, nameof(building));
-            return GenerateModelForBuilding(building, building.Floors.ToList(), context);
+            return GenerateModelForBuilding(building, building.Floors.ToList(), context ?? BuildingModelContext.Default);
         }
 
         private bool GenerateModelForBuilding(

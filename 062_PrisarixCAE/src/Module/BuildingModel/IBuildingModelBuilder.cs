@@ -16,9 +16,10 @@ public interface IBuildingModelBuilder
 		bool isSilent = false);
 
 	/// <summary>
-	/// Returns false when the model could not be generated.
+	/// Returns false when the model could not be generated. Without a context the building is
+	/// built with <see cref="BuildingModelContext.Default"/>.
 	/// </summary>
-	bool GenerateModelForBuilding(IBuildingModelBuilding buildingModel, BuildingModelContext context);
+	bool GenerateModelForBuilding(IBuildingModelBuilding buildingModel, BuildingModelContext? context = null);
 
 	IBuildingModelLinksGenerator LinksGenerator { get; }
 }

@@ -10,9 +10,10 @@ using Prisarix.CAE.Module.BuildingModel.IFaces;
 namespace Prisarix.Piping.Common.Module;
 
 /// <summary>
-/// Builds the buildings of a plan (buildings, floors, rooms) and the 3D model made from them.
+/// Builds the buildings of a plan (buildings, floors, rooms) and the 3D model made from them; it
+/// is also the builder of the building model and of its drawing.
 /// </summary>
-public interface IBuildingModelService
+public interface IBuildingModelService : Prisarix.CAE.Module.BuildingModel.IBuildingModelDwgBuilder
 {
     /// <summary>
     /// Raised for each model object the 3D generation makes.

@@ -68,12 +68,11 @@ namespace Prisarix.Piping.Common.Module
         #endregion
         #region ===  GenerateModelForBuilding()  ================================
 
-        public bool GenerateModelForBuilding(IBuildingModelBuilding building, BuildingModelContext context)
+        public bool GenerateModelForBuilding(IBuildingModelBuilding building, BuildingModelContext? context = null)
         {
             Guard.ThrowIf.Argument.IsNull(building, nameof(building));
-            Guard.ThrowIf.Argument.IsNull(context, nameof(context));
 
-            return GenerateModelForBuilding(building, building.Floors.ToList(), context);
+            return GenerateModelForBuilding(building, building.Floors.ToList(), context ?? BuildingModelContext.Default);
         }
 
         /// <summary>

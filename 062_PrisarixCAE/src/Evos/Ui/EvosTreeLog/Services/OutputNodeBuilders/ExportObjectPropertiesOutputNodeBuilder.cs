@@ -57,17 +57,16 @@ namespace Prisarix.CAE.Evos.Ui.EvosTreeLog.Services.OutputNodeBuilders
             // The node always opens at Error level, whatever level is passed in. It starts
             // expanded so the failed properties show without a click. An empty issue list gives a
             // node with no children.
-            var node = new TreeLogNode(
-                viewModel: new PropertyContainerViewModel(result.PropertyContainer),
-                title: LocalizationManagerExtension.GetLocalizedString(
+            var node = new TreeLogNode(new PropertyContainerViewModel(result.PropertyContainer,
+                header: LocalizationManagerExtension.GetLocalizedString(
                     GalmeriaEvosToolsLocalizationDictionary.НеУдалосьВыставитьСвойстваСОДДляОбъекта),
-                description: _uiPropertyPresenter.GetObjectHeader(result.PropertyContainer, publishContext),
-                defaultLevel: OutputLevel.Error,
-                children: notFilledPropertyViewModels,
-                extraGroupName:
+                sourceObjectHeader: _uiPropertyPresenter.GetObjectHeader(result.PropertyContainer, publishContext),
+                level: OutputLevel.Error,
+                exportableProperties: notFilledPropertyViewModels,
+                exportablePropertiesSectionLabel:
                 LocalizationManagerExtension.GetLocalizedString(
                     GalmeriaEvosToolsLocalizationDictionary.СвойстваКоторыеНеУдалосьВыставить),
-                extraGroupItems: _uiPropertyPresenter.GetEvosProperties(result.PropertyContainer))
+                evosProperties: _uiPropertyPresenter.GetEvosProperties(result.PropertyContainer)))
             {
                 IsExpanded = true,
             };
