@@ -8,4 +8,8 @@ namespace Prisarix.CAE.RoomsAndFloors;
 /// </summary>
 public interface IObjectContainerContour : IAreaContour
 {
+	/// <summary>
+	/// The number the contour is known by (a room's name), as checks report it.
+	/// </summary>
+	string Number { get; }
 }

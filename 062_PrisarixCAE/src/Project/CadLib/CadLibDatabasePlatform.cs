@@ -15,5 +15,9 @@ public enum CadLibDatabasePlatform
 	/// Sql is the first member and so the default value of the enum.
 	/// </summary>
 	Sql,
-	PostgreSql
+	PostgreSql,
+
+	// Other names the callers give to the same platforms.
+	SqlServer = Sql,
+	Postgres = PostgreSql,
 }
