@@ -184,7 +184,7 @@ namespace Prisarix.Acad
 
 			if (!string.IsNullOrWhiteSpace(path))
 			{
-				JsonUtils.SaveJson(outputDto, path, indented: true);
+				JsonUtils.SaveJson(outputDto, path);
 
 				return;
 			}
