@@ -70,9 +70,9 @@ namespace Prisarix.Utils.Point3d
 		/// </summary>
 		public static Matrix3d CreateRotation(double angle, Point3d axis, Point3d center)
 		{
-			return CreateTranslation(center)
-				* CreateRotation(angle, axis)
-				* CreateTranslation(new Point3d(-center.X, -center.Y, -center.Z));
+			var result = new Matrix3d();
+			result.SetToRotation(angle, axis, center);
+			return result;
 		}
 
 		/// <summary>
