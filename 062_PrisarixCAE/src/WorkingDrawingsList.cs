@@ -50,7 +50,7 @@ namespace Prisarix.CAE
         // Report, then Register.
         public override string GetBaseFolder()
         {
-            var baseFolder = Directories.ProgramInstallation;
+            var baseFolder = Prisarix.CAE.Project.CaeAddin.Studio.Directories.ProgramInstallation;
             baseFolder = PathCombiner.Combine(baseFolder, "Report");
             baseFolder = PathCombiner.Combine(baseFolder, "Register");
             return baseFolder;
