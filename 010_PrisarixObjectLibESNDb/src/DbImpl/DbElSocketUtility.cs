@@ -101,7 +101,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
                 if (SocketUtilityType == ElSocketUtilityTypeEnum.OTHER)
                     res += OtherType;
                 else
-                    res += typeof(ElSocketUtilityTypeEnum).GetStringValue(SocketUtilityType);
+                    res += EnumManager.GetStringValue(typeof(ElSocketUtilityTypeEnum), SocketUtilityType);
 
                 if (!string.IsNullOrEmpty(base.Category))
                     res += @"\" + base.Category;

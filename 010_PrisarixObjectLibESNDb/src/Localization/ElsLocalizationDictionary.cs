@@ -3378,5 +3378,13 @@ namespace Prisarix.ObjectLib.ESN.Db.Localization
 		SecFiderNamePrp_t,
 		[DefaultLocalizeValue("Wires to transfomer")]
 		WiresToTransfomer_t,
+		[DefaultLocalizeValue("IN device mask")]
+		InDeviceMask_t,
+		[DefaultLocalizeValue("SEC fider mask")]
+		SecFiderMask_t,
+		[DefaultLocalizeValue("AI fider mask")]
+		AiFiderMask_t,
+		[DefaultLocalizeValue("Apply the changed parameters to the feeders of the device?")]
+		CHANGE_PARAMS_TEXT,
 	}
 }

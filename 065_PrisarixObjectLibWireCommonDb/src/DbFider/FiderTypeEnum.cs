@@ -54,6 +54,26 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbFider
         Rtm = 30,
         C = 31,
         Ln = 32,
-        IntoGround = 33
+        IntoGround = 33,
+
+        // Names of the three feeder kinds used by the feeder model and its calculations.
+        Entry = INPUT_FIDER,
+        Output = OUTPUT_FIDER,
+        Section = SECTION_FIDER,
+
+        // Names the network calculations use: an outgoing feeder that heads a group network or
+        // feeds consumers, and a feeder inside a group network that enters another board.
+        Group = OUTPUT_FIDER,
+        CONSUMER = OUTPUT_FIDER,
+        Input = INPUT_FIDER,
+        Node = INPUT_FIDER,
+        SHELL = INPUT_FIDER,
+
+        // Fire-alarm device feeders: loops (F1, F2), information ring, to a zone, to the reserve.
+        F1 = 34,
+        F2 = 35,
+        IRS = 36,
+        Window = 37,
+        OutProp = 38
     }
 }

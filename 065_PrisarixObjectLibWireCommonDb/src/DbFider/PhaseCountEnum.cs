@@ -30,6 +30,12 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbFider
         TwoPhase = 17,
         P1 = 18,
         P2 = 19,
-        THREE_PHASES_ENUM = 20
+        THREE_PHASES_ENUM = 20,
+
+        // Names the feeder model and its calculations use for the two stored phase counts.
+        Single = ONE,
+        Triple = THREE,
+        OnePhase = ONE,
+        ThreePhase = THREE
     }
 }

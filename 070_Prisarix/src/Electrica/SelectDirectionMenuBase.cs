@@ -72,7 +72,7 @@ namespace Prisarix.Electrica
 
         var position = new Point3d();
       var scaledSelectService = CwPlatform.ResolveNotNull<IScaledSelectionService>();
-      if (scaledSelectService.SelectUserPoint(obj.AreaPosition, ref position, CaeProjectLocalizationDictionary.RaytracingPickingDirectionMessage.GetLocalizedString()) != ErrCode.Success)
+      if (scaledSelectService.SelectUserPoint(obj.AreaPosition, out position, CaeProjectLocalizationDictionary.RaytracingPickingDirectionMessage.GetLocalizedString()) != ErrCode.Success)
         return Point3d.Invalid;
 
       // Cancelling the dialog, or giving a negative height, uses height 0. For example, an area at

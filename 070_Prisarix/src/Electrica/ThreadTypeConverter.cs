@@ -7,13 +7,13 @@ using Prisarix.SCS;
 
 namespace Prisarix.Electrica
 {
-    public class ThreadTypeConverter
+    public static class ThreadTypeConverter
     {
         /// <summary>
         /// ABC maps to A, its first phase; callers that need every phase must add B and C
         /// themselves.
         /// </summary>
-        public static ThreadLabel GetThreadType(ElPhaseEnum phase)
+        public static ThreadLabel GetThreadType(this ElPhaseEnum phase)
         {
             switch (phase)
             {

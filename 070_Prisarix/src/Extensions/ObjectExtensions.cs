@@ -44,6 +44,18 @@ namespace Prisarix.Extensions
         }
 
         /// <summary>
+        /// Runs <paramref name="action"/> on the value and returns the value; with the null-conditional
+        /// form (<c>(x as T)?.Apply(...)</c>) the action runs only when the value is of that type.
+        /// </summary>
+        public static T Apply<T>(this T value, Action<T> action)
+        {
+            if (action == null)
+                throw new ArgumentNullException(nameof(action));
+            action(value);
+            return value;
+        }
+
+        /// <summary>
         /// Writes the exception, with its stack and inner exceptions, to the trace listeners as an error.
         /// </summary>
         public static void Log(this Exception exception)

@@ -60,7 +60,7 @@ namespace Prisarix.Electrica
         PlatformLocalizationDictionary.SecurityIp, 7)]
     [EvosProductInstance(typeof(Prisarix.CAE.Evos.Services.ProductInstancePublishers.SimpleDbProductInstancePublisher))]
     [ChildrenExpander]
-    public sealed class ElBoard : ElBaseBoard, IFiderBus, IContainerMenuItemsProvider, IElBoard
+    public sealed class ElBoard : ElBaseBoard, IFiderBus, IContainerMenuItemsProvider, IElBoard, IStructureCompose
     {
         public const string SpecSchemaStandartBoardName = "SpecificationStandartBoardPattern";
         private int _counterOut;

@@ -15,6 +15,7 @@ using Prisarix.Studio;
 using Prisarix.Utils;
 using Prisarix.ObjectLib.ESN.Equipment.Consumer;
 using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
+using FiderConst = Prisarix.ObjectLib.WireCommon.Db.DbFider.FiderConsts;
 
 namespace Prisarix.Electrica
 {

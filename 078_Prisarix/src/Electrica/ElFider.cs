@@ -1930,7 +1930,7 @@ namespace Prisarix.Electrica
                 }
 
                 // Counts as an output fider only when it has no ports.
-                if (PortList.Count == 0)
+                if (((IPortMaster)this).PortList.Count == 0)
                 {
                     return true;
                 }

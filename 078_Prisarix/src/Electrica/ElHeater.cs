@@ -12,6 +12,7 @@ using Prisarix.Reflection;
 using Prisarix.Studio;
 using Prisarix.ObjectLib.ESN.Equipment.Consumer;
 using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
+using FiderConst = Prisarix.ObjectLib.WireCommon.Db.DbFider.FiderConsts;
 
 namespace Prisarix.Electrica
 {

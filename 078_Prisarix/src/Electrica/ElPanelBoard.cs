@@ -12,6 +12,7 @@ using Prisarix.ObjectLib.ESN.Db;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;
 using Prisarix.ObjectLib.ESN.Db.ElsEnums;
 using Prisarix.ObjectLib.ESN.Db.Localization;
+using Prisarix.ObjectLib.ESN.Db.Panel;
 using Prisarix.ObjectLib.WireCommon;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
 using Prisarix.ObjectLib.WireCommon.Db;

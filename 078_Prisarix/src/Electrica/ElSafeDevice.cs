@@ -82,7 +82,7 @@ namespace Prisarix.Electrica
             {
                 if (Fider == null)
                     return string.Empty;
-                return string.Format(ElsLocalizationDictionary.SpecInstCur.GetLocalizedString(), Fider.InstCurrent.ToString(null));
+                return string.Format(ElsLocalizationDictionary.SpecInstCur.GetLocalizedString(), Fider.InstCurrent.ToString((string)null));
             }
         }
 

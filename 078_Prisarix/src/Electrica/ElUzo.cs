@@ -79,7 +79,7 @@ namespace Prisarix.Electrica
                 if (Fider == null)
                     return string.Empty;
                 var sb = new StringBuilder();
-                sb.Append(string.Format(ElsLocalizationDictionary.InstCur.GetLocalizedString(), Fider.InstUzoCurrent.ToString(null)));
+                sb.Append(string.Format(ElsLocalizationDictionary.InstCur.GetLocalizedString(), Fider.InstUzoCurrent.ToString((string)null)));
                 sb.Append(", ");
                 sb.Append(string.Format(ElsLocalizationDictionary.SpecRatedCur.GetLocalizedString(), Inom.ToString((IFormatProvider)null)));
                 return sb.ToString();

@@ -196,7 +196,7 @@ namespace Prisarix.Electrica.Calc.LightCalc {
             // install. Otherwise the user picks one from the base, and cancelling that choice ends
             // the command.
             if (!FindRoomLightingUgo(contour, out ugoData, out ugoId)) {
-                if (!_ugoBaseComponent.ShowUgoBase(ref ugoData, _ugoTypes.GetTypeId(typeof(ElLighting)), typeof(DbElLighting), lightingData.LumRoomData.LightingDbId, true)) {
+                if (!_ugoBaseComponent.ShowUgoBase(out ugoData, _ugoTypes.GetTypeId(typeof(ElLighting)), typeof(DbElLighting), lightingData.LumRoomData.LightingDbId, true)) {
                     return;
                 }
             } else {
@@ -259,7 +259,7 @@ namespace Prisarix.Electrica.Calc.LightCalc {
                 if (lighting.DbId != lightingData.LumRoomData.LightingDbId)
                     continue;
                 ugoId = lighting.UgoId;
-                return _woUgoManager.GetWoUgoData(lighting.AcId, ref ugoData) == ErrCode.znOk;
+                return _woUgoManager.GetWoUgoData(lighting.AcId, out ugoData) == Prisarix.Acad.ErrCode.sOK;
             }
             return false;
         }

@@ -29,8 +29,8 @@ public sealed class IlluminationMapLegendSetter : IIlluminationMapLegendSetter
         var pos = new Point3d();
         // If point picking returns anything other than OK (such as a cancel), the legend is not
         // placed.
-        if (_scaledSelection.SelectUserPoint(ref pos,
-                $"\n{WireCommonLocalizationDictionary.PCD_ENTERPOINT.GetLocalizedString()}") != ErrCode.OK)
+        if (_scaledSelection.SelectUserPoint(out pos,
+                $"\n{WireCommonLocalizationDictionary.PCD_ENTERPOINT.GetLocalizedString()}") != Acad.ErrCode.OK)
         {
             return;
         }

@@ -72,7 +72,7 @@ namespace Prisarix.ObjectLib.ESN.Modul
             GlobalId[] arrTmpAcId = default;
             foreach (int ugoId in GetOldShellUgoIds())
             {
-                _bankCollectionService.GetBankColl(ref arrTmpAcId, ugoId);
+                _bankCollectionService.GetBankColl(out arrTmpAcId, ugoId);
                 shellsIds.AddRange(arrTmpAcId);
             }
 
@@ -115,7 +115,7 @@ namespace Prisarix.ObjectLib.ESN.Modul
             // Nodes are copied into a separate list first because converting a feeder can change
             // net.Nodes while it is being looped over.
             ArrayList nodes = new ArrayList();
-            nodes.AddRange(net.Nodes);
+            nodes.AddRange(new List<INode>(net.Nodes));
 
             foreach (INode node in nodes)
                 if (node is ElFider fider)

@@ -8,6 +8,7 @@ using Prisarix.Electrica;
 using Prisarix.ObjectLib.WireCommon.CabelSupply;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
 using Prisarix.ObjectLib.WireCommon.Db;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 using Prisarix.ObjectLib.WireCommon.ScsPanel.Shell;
 using Prisarix.SCS;
 
