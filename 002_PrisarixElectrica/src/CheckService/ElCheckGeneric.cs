@@ -66,6 +66,24 @@ public sealed class ElCheckGeneric<TCalcClass> : CaeBaseCheck
         CheckDeltaU();
     }
 
+    /// <summary>
+    /// Files every check of type TCalcClass in the item's subtree (the item included) under the
+    /// supply object, walking down through the nested calculation items.
+    /// </summary>
+    private static void GetAllPowerCalcItems(EtPowerCalcItem item, Dictionary<TCalcClass, IElSupplyObject> checkDic,
+        IElSupplyObject supplyObject)
+    {
+        if (item is TCalcClass calcClass)
+        {
+            checkDic[calcClass] = supplyObject;
+        }
+
+        foreach (var child in item.Children.OfType<EtPowerCalcItem>())
+        {
+            GetAllPowerCalcItems(child, checkDic, supplyObject);
+        }
+    }
+
     private void CheckDeltaU()
     {
         foreach (var (calcClass, supplyObject) in _checkDic)

@@ -24,7 +24,7 @@ internal sealed class ElCheckSocketAndThreadInfo : CaeBaseCheck
     {
         foreach (var socket in AcadNet.GetNodes<ElSocket>())
         {
-            var reqThreadsList = socket.RequiredPhaseThreads;
+            var reqThreadsList = ((IWireThreadObject)socket).RequiredPhaseThreads;
             var hasEarthThread = false;
             // The loop does not stop at the first PE, but the result is the same: any PE thread
             // sets the flag.

@@ -56,7 +56,7 @@ public sealed class ComplexDestDeviceService : IComplexDestDeviceService
                                                        ElectricaCoreLocalizationDictionary
                                                            .СозданиеРядаСветильников.GetLocalizedString());
         var point = new Point3d();
-        if (_acadServicesScaledSelection.SelectUserPoint(ref point,
+        if (_acadServicesScaledSelection.SelectUserPoint(out point,
                 "\n" + ElectricaCoreLocalizationDictionary.УкажитеЦентральнуюТочку_.GetLocalizedString()) != ErrCode.Succ)
             return;
         var gIds = _acadServicesScaledSelection.SelectWoSet("\n" +
@@ -116,7 +116,7 @@ public sealed class ComplexDestDeviceService : IComplexDestDeviceService
                                                            .СозданиеКомплексногоРУ
                                                            .GetLocalizedString());
         var point = new Point3d();
-        if (_acadServicesScaledSelection.SelectUserPoint(ref point,
+        if (_acadServicesScaledSelection.SelectUserPoint(out point,
                 "\n" + ElectricaCoreLocalizationDictionary.УкажитеЦентральнуюТочкуРУ_.GetLocalizedString()) !=
             ErrCode.Succ)
             return;

@@ -14,6 +14,7 @@ using Prisarix.Electrica.Localization;
 using static Prisarix.OS;
 using Prisarix.Studio.Core;
 using Prisarix.ObjectLib.ESN.Db;
+using ImportedObjectEditing = Prisarix.Data.ExcelImpoter.ImportedObjectEditing;
 
 namespace Prisarix.Electrica.TechTask
 {

@@ -25,6 +25,8 @@ using Prisarix.ObjectLib.ESN.ElContours;
 using Prisarix.ObjectLib.ESN.Modul;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.DbWires;
+using DbSourceFile = Prisarix.Data.DbSourceFile;
+using DbWiresControl = Prisarix.ObjectLib.WireCommon.Db.DbWiresControl;
 using Prisarix.ObjectLib.WireCommon.Module.WireConverterService;
 using Prisarix.ObjectLib.WireCommon.Traces.Wire.CableSegment;
 using Prisarix.Platform.Licensing;

@@ -13,6 +13,8 @@ using System.Linq;
 
 using WireIntf = Prisarix.ObjectLib.ESN;
 using DbWireCanals = Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
+using DbWires = Prisarix.ObjectLib.WireCommon.Db.DbWires;
+using Prisarix.Common.Nets;
 using Prisarix.ObjectLib.ESN.Equipment.Consumer;
 
 namespace Prisarix.Electrica.Module.CabelRegister
@@ -141,7 +143,7 @@ namespace Prisarix.Electrica.Module.CabelRegister
       {
         // A new empty list is passed on each call, so no visited marks are carried between
         // lookups.
-        IAcadObject real = wireFider.GetTeObject(new List<ITeInfoMark>());
+        IAcadObject real = ((ITeInfoMark)wireFider).GetTeObject(new List<ITeInfoMark>());
         if (real != null)
           return real;
         else
