@@ -59,6 +59,7 @@ namespace Prisarix.ObjectLib.ESN.Db
         LightingToPmbCopy,
         LumRoomDataMixedCalc,
         LumRoomDataPmCalc,
-        CategoryCalc
+        CategoryCalc,
+        AfrescoCalc
     }
 }

@@ -3386,5 +3386,19 @@ namespace Prisarix.ObjectLib.ESN.Db.Localization
 		AiFiderMask_t,
 		[DefaultLocalizeValue("Apply the changed parameters to the feeders of the device?")]
 		CHANGE_PARAMS_TEXT,
+		[DefaultLocalizeValue("Connect to switch section {0}")]
+		ConnectToSwitchSection_t,
+		[DefaultLocalizeValue("Disconnect from switch section {0}")]
+		DisconnectFromSwitchSection_t,
+		[DefaultLocalizeValue("New endpoint position")]
+		NewEndpointPosition_t,
+		[DefaultLocalizeValue("Технические средства")]
+		ТехническиеСредства,
+		[DefaultLocalizeValue("Электрооборудование")]
+		Электрооборудование,
+		[DefaultLocalizeValue("Механическая и транспортная часть")]
+		МеханическаяИТранспортнаяЧасть,
+		[DefaultLocalizeValue("Привод")]
+		Привод,
 	}
 }

@@ -662,10 +662,10 @@ namespace Prisarix.Electrica
             //рассчитать падение напряжения на конкретном кабеле
             var Uf = VoltageData.U220;
             var Ul = VoltageData.U380;
-            if (curFider.UseLowerU)
+            if (((IElSupplyObject)curFider).UseLowerU)
             {
-                Uf = curFider.LowerU1F;
-                Ul = curFider.LowerU3F;
+                Uf = ((IElSupplyObject)curFider).LowerU1F;
+                Ul = ((IElSupplyObject)curFider).LowerU3F;
             }
             // A one-phase load uses phase voltage; anything else uses line voltage. The fider's
             // lower voltages replace the defaults when enabled.

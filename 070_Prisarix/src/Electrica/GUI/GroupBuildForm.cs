@@ -289,7 +289,7 @@ namespace Prisarix.Electrica.GUI
       get
       {
         var selectedItem = _treeControl.SelectedItem as WireTraceTreeObjWrp;
-        var res = selectedItem?.RealObject;
+        object res = selectedItem?.RealObject;
         if (res is null)
         {
           var allObjs = _treeControl.SelectedItem as WireTraceTreeAllObjectsWrapper;

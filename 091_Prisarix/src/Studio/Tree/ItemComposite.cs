@@ -121,6 +121,18 @@ namespace Prisarix.Studio.Tree
 		/// </summary>
 		public void Sort<T>() where T : class
 		{
+			Sort<T>(Comparer<T>.Default.Compare);
+		}
+
+		/// <summary>
+		/// Сортирует дочерние элементы типа T между собой по <paramref name="comparison"/> (равные
+		/// сохраняют порядок); элементы других типов остаются на своих местах.
+		/// </summary>
+		public void Sort<T>(Comparison<T> comparison) where T : class
+		{
+			if (comparison == null)
+				throw new ArgumentNullException(nameof(comparison));
+
 			var children = Children;
 			var slots = new List<int>();
 			var items = new List<T>();
@@ -138,7 +150,6 @@ namespace Prisarix.Studio.Tree
 				return;
 			}
 
-			var comparer = Comparer<T>.Default;
 			var order = new List<int>(items.Count);
 			for (var i = 0; i < items.Count; i++)
 			{
@@ -148,7 +159,7 @@ namespace Prisarix.Studio.Tree
 			// List.Sort is not stable: ties are broken by the original position.
 			order.Sort((a, b) =>
 			{
-				var result = comparer.Compare(items[a], items[b]);
+				var result = comparison(items[a], items[b]);
 				return result != 0 ? result : a.CompareTo(b);
 			});
 

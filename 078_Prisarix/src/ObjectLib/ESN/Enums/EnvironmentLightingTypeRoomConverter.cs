@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Prisarix.ObjectLib.WireCommon.Db;
+using DbEnvironment = Prisarix.ObjectLib.WireCommon.Db.DbEnvironment;
 using Prisarix.Reflection;
 using Prisarix.Studio;
 

@@ -52,7 +52,7 @@ namespace Prisarix.ObjectLib.ESN.LumRoomData
             {
                 AutomationId = "_calcPointMethodButton",
                 IsEnabled = isEnabled,
-                Image = Db.Images.AfrescoCalc,
+                Image = ESN.Db.Images.AfrescoCalc,
                 Text = WireCommonLocalizationDictionary.MenuCalcPointMethod.GetLocalizedString(),
                 ToolTip = WireCommonLocalizationDictionary.MenuCalcPointMethod.GetLocalizedString(),
             };
@@ -245,7 +245,7 @@ namespace Prisarix.ObjectLib.ESN.LumRoomData
 
         public Enum LightImage => CalcMethodImage;
 
-        public Enum CalcMethodImage => Db.Images.AfrescoCalc;
+        public Enum CalcMethodImage => ESN.Db.Images.AfrescoCalc;
 
         #endregion
 

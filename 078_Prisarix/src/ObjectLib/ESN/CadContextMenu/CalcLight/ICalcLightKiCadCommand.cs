@@ -5,6 +5,6 @@ namespace Prisarix.ObjectLib.ESN.CadContextMenu.CalcLight;
 /// <summary>
 /// Marker interface through which the command builder receives this command.
 /// </summary>
-public interface ICalcLightKiCadCommand : ICadCommand
+public interface ICalcLightKiCadCommand : ICalcLightCadCommand
 {
 }
