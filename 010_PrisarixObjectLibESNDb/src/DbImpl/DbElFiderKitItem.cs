@@ -22,6 +22,7 @@ using Prisarix.Studio.Utils;
 using Prisarix.Utils;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets;
+using Prisarix.ObjectLib.ESN.Db.PanelBoard;
 using Guard;
 using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
@@ -39,7 +40,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 
 			if (!isReadOnly)
 			{
-				var menuItem = new ContextMenuCommandItem("_addFider", WireCommonLocalizationDictionary.ДобавитьФидер, Prisarix.Kit.ImageContainer.Images.NewFile, AddFiderClick);
+				var menuItem = new ContextMenuCommandItem("_addFider", WireCommonLocalizationDictionary.ДобавитьФидер, Prisarix.Platform.Images.NewFile, AddFiderClick);
 				reslt.Add(menuItem);
 
 				AddCopyMenuItem(false, reslt, PlatformLocalizationDictionary.Скопировать);

@@ -96,7 +96,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
                 // The change notification is raised for Text, not for NameConsistingOfNcu, so
                 // listeners bound to Text refresh when this name changes; NameNcu_OR_DbName and
                 // GetShortName read this value too.
-                InvokePropertyChanged(new PropertyChangedEventArgs(nameof(Text)));
+                InvokePropertyChanged(new PropertyChangedEventArgs("Text"));
             }
         }
 

@@ -30,7 +30,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
                     new ContextMenuCommandItem(
                         "_addFider",
                         WireCommonLocalizationDictionary.ДобавитьФидер,
-                        Images.Add,
+                        Prisarix.Platform.Images.Add,
                         AddFiderClick);
 
                 retValue.Add(cmdAddFiderSwitch);

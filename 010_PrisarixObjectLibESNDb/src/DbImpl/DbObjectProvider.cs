@@ -241,7 +241,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
                 // The image and the title both depend on the gadget type, so all of them are
                 // re-raised together.
                 InvokePropertyChanged(nameof(RectImage));
-                InvokePropertyChanged(nameof(Image));
+                InvokePropertyChanged("Image");
                 InvokePropertyChanged(nameof(Images));
 
                 InvokePropertyChanged(nameof(RectTitle));

@@ -22,6 +22,7 @@ namespace Prisarix.ObjectLib.ESN.Db.ElsEnums
 
         // Members the callers name beyond the ones above.
         OneDbPerElBoard,
-        SINGLE_LINE_DIAGRAM
+        SINGLE_LINE_DIAGRAM,
+        DBusBoard
     }
 }

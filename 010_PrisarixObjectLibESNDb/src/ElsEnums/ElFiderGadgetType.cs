@@ -35,6 +35,7 @@ namespace Prisarix.ObjectLib.ESN.Db.ElsEnums
         NP = 16,
         Panel = 17,
         Transdocer = 18,
-        Normal = 19
+        Normal = 19,
+        AdditionalDevice = 20
     }
 }

@@ -254,7 +254,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbConverters.DbElAutomatConverter
             // The dictionary key is the setting current Ir.
             var ret = new Dictionary<double, CommutationsCharacters>();
 
-            string[] separated = ValueConverter.GetLines(comParams);
+            string[] separated = ValueConverter.GetLines(comParams).ToArray();
             foreach (string commutationParam in separated)
             {
                 if (string.IsNullOrEmpty(commutationParam))

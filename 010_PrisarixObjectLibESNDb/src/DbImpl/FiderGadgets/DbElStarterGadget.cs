@@ -10,6 +10,7 @@ using System;
 using System.Text;
 using Prisarix.Kit.Reflection;
 using Prisarix.Platform.Localization;
+using SequenceDeviceType = Prisarix.ObjectLib.ESN.Db.ElsEnums.ElDeviceTypeEnum;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets;
 
