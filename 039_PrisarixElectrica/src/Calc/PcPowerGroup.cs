@@ -123,7 +123,7 @@ public sealed class PcPowerGroup : PcGroup
         // item list.
         base.Calculate(poleCount);
 
-        switch (RootResult.BuildingType)
+        switch (((PcData)RootResult).BuildingType)
         {
             case BuildingTypeEnum.Undefined:
                 CalculatePowerDefault(poleCount);

@@ -23,6 +23,19 @@ namespace Prisarix.Electrica.Calc
 
         #region Функции
 
+        #region Общие
+
+        /// <summary>
+        /// Очистить подгруппу: the group scopes and the consumers in them are removed.
+        /// </summary>
+        internal void Clear()
+        {
+            Children.Clear();
+            _currentGx = null;
+        }
+
+        #endregion
+
         #region Переопределяемые
 
         /// <summary>
