@@ -2012,5 +2012,9 @@ namespace Prisarix.Electrica.Localization
         Показыватькабелиуправления,
         [DefaultLocalizeValue( "У сборки шин {0} тип здания не установлен" )]
         УСборкиШин__0__ТипЗдания_НеУстановлен,
+        [DefaultLocalizeValue( "Параметры кабелей" )]
+        ПараметрыКабелей,
+        [DefaultLocalizeValue( "Маркировка кабелей" )]
+        МаркировкаКабелей,
     }
 }

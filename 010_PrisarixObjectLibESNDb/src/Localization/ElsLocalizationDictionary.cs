@@ -3400,5 +3400,9 @@ namespace Prisarix.ObjectLib.ESN.Db.Localization
 		МеханическаяИТранспортнаяЧасть,
 		[DefaultLocalizeValue("Привод")]
 		Привод,
+		[DefaultLocalizeValue("Подстановка значений: рубильник")]
+		ПодстановкаЗначенийРубильник,
+		[DefaultLocalizeValue("Подстановка значений: трансформатор")]
+		ПодстановкаЗначенийТрансформатор,
 	}
 }
