@@ -307,6 +307,9 @@ public enum ElWireHeatModeEnum
 {
     NOT_CALC,
     SIMPLE_CALC,
+
+    // The name the short-circuit calculation gives to "not calculated".
+    NO_HEAT = NOT_CALC,
 }
 
 /// <summary>
