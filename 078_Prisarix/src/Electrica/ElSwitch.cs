@@ -411,7 +411,7 @@ namespace Prisarix.Electrica
                                     continue;
                                 }
 
-                                var phaseLabel = ThreadLabel.None;
+                                ThreadLabel phaseLabel = default;
 
                                 if (!ThreadLabel.TryGetThread(phaseThread.Phase.Id, out phaseLabel))
                                 {
