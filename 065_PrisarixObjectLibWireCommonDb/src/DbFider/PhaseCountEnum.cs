@@ -12,30 +12,31 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbFider
         ONE = 1,
         THREE = 2,
 
-        // Members the callers name beyond the ones above.
-        C1 = 3,
-        DEUCE = 4,
-        DividedAB = 5,
-        PhaseCount2 = 6,
-        ThreePhaseAndZeroDivided = 7,
-        UsingOnePoles = 8,
-        UsingTwoPoles = 9,
-        Двухфазный = 10,
-        Double = 11,
-        PHASE_COUNT_3 = 12,
-        Two = 13,
-        СountPhase1 = 14,
-        _1 = 15,
-        _2 = 16,
-        TwoPhase = 17,
-        P1 = 18,
-        P2 = 19,
-        THREE_PHASES_ENUM = 20,
-
-        // Names the feeder model and its calculations use for the two stored phase counts.
+        // The callers' other names for the two stored phase counts (the enum has no third value):
+        // single-phase (stored 1)...
+        C1 = ONE,
+        UsingOnePoles = ONE,
+        СountPhase1 = ONE,
+        _1 = ONE,
+        P1 = ONE,
+        DividedAB = ONE,
         Single = ONE,
-        Triple = THREE,
         OnePhase = ONE,
+
+        // ...and the second stored value (2), three-phase, which several callers name "two".
+        DEUCE = THREE,
+        PhaseCount2 = THREE,
+        Двухфазный = THREE,
+        Double = THREE,
+        PHASE_COUNT_3 = THREE,
+        Two = THREE,
+        _2 = THREE,
+        TwoPhase = THREE,
+        P2 = THREE,
+        THREE_PHASES_ENUM = THREE,
+        UsingTwoPoles = THREE,
+        ThreePhaseAndZeroDivided = THREE,
+        Triple = THREE,
         ThreePhase = THREE
     }
 }
