@@ -172,7 +172,7 @@ namespace Prisarix.Electrica
 
             foreach (var slave in cableOut.SlaveList)
             {
-                IWireThreadObject wireSlaveObj = (slave.RefObject as ScsCableSlave)?.SlaveOwner as IWireThreadObject;
+                IWireThreadObject wireSlaveObj = ((IPortSlave)(slave.RefObject as ScsCableSlave))?.SlaveOwner as IWireThreadObject;
                 if (wireSlaveObj == null)
                 {
                     continue;

@@ -356,7 +356,7 @@ namespace Prisarix.Electrica
             foreach (var slave in cableOut.SlaveList)
             {                
                 var csable = slave.RefObject as ScsCableSlave;
-                IWireThreadObject csableConsumer = csable?.SlaveOwner as ElConsumer;
+                IWireThreadObject csableConsumer = ((IPortSlave)csable)?.SlaveOwner as ElConsumer;
                 if (csableConsumer != null)
                 {                   
                     foreach (var thread in csableConsumer.RequiredPhaseThreads)
