@@ -188,9 +188,9 @@ namespace Prisarix.Electrica
                     {
                         switch (inPhaseThread.Phase.Id)
                         {
-                            case (int)ThreadLabel.PE:
-                            case (int)ThreadLabel.N:
-                            case (int)ThreadLabel.PEL:
+                            case PhaseId.PE:
+                            case PhaseId.N:
+                            case PhaseId.PEN:
                                 tmpThread.SourceId = masterEathId;
                                 break;
                             default:

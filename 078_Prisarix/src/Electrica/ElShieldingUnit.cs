@@ -172,7 +172,7 @@ namespace Prisarix.Electrica
             consumerData.Text = Label;
             // In an RTM calculation the category is forced to RTM, whatever the group's own
             // category is.
-            consumerData.ObjCategory = GxlSetter.IsRtmCalculation  ? (ElObjCategory)GxCategory.I.RTM : GxlGroup.GxCategory;
+            consumerData.ObjCategory = GxlSetter.IsRtmCalculation  ? ElObjCategory.UNKNOWN : GxlGroup.GxCategory;
             consumerData.WorkMode = ElWorkModeConvertor.Convert(consumerData.ObjCategory);
 
             // Emergency and repair work modes both override the converted mode with emergency
