@@ -3378,5 +3378,31 @@ namespace Prisarix.ObjectLib.ESN.Db.Localization
 		SecFiderNamePrp_t,
 		[DefaultLocalizeValue("Wires to transfomer")]
 		WiresToTransfomer_t,
+		[DefaultLocalizeValue("IN device mask")]
+		InDeviceMask_t,
+		[DefaultLocalizeValue("SEC fider mask")]
+		SecFiderMask_t,
+		[DefaultLocalizeValue("AI fider mask")]
+		AiFiderMask_t,
+		[DefaultLocalizeValue("Apply the changed parameters to the feeders of the device?")]
+		CHANGE_PARAMS_TEXT,
+		[DefaultLocalizeValue("Connect to switch section {0}")]
+		ConnectToSwitchSection_t,
+		[DefaultLocalizeValue("Disconnect from switch section {0}")]
+		DisconnectFromSwitchSection_t,
+		[DefaultLocalizeValue("New endpoint position")]
+		NewEndpointPosition_t,
+		[DefaultLocalizeValue("Технические средства")]
+		ТехническиеСредства,
+		[DefaultLocalizeValue("Электрооборудование")]
+		Электрооборудование,
+		[DefaultLocalizeValue("Механическая и транспортная часть")]
+		МеханическаяИТранспортнаяЧасть,
+		[DefaultLocalizeValue("Привод")]
+		Привод,
+		[DefaultLocalizeValue("Подстановка значений: рубильник")]
+		ПодстановкаЗначенийРубильник,
+		[DefaultLocalizeValue("Подстановка значений: трансформатор")]
+		ПодстановкаЗначенийТрансформатор,
 	}
 }

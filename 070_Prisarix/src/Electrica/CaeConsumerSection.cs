@@ -172,7 +172,7 @@ namespace Prisarix.Electrica
 
             foreach (var slave in cableOut.SlaveList)
             {
-                IWireThreadObject wireSlaveObj = (slave.RefObject as ScsCableSlave)?.SlaveOwner as IWireThreadObject;
+                IWireThreadObject wireSlaveObj = ((IPortSlave)(slave.RefObject as ScsCableSlave))?.SlaveOwner as IWireThreadObject;
                 if (wireSlaveObj == null)
                 {
                     continue;
@@ -188,9 +188,9 @@ namespace Prisarix.Electrica
                     {
                         switch (inPhaseThread.Phase.Id)
                         {
-                            case (int)ThreadLabel.PE:
-                            case (int)ThreadLabel.N:
-                            case (int)ThreadLabel.PEL:
+                            case PhaseId.PE:
+                            case PhaseId.N:
+                            case PhaseId.PEN:
                                 tmpThread.SourceId = masterEathId;
                                 break;
                             default:
