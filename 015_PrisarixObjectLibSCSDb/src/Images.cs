@@ -94,4 +94,9 @@ public enum Images
    UnusedConnectionBoxImage = 25,
 
    IncludedInTheCalculationImage = 26,
+
+   /// <summary>
+   /// Тип рабочего места: the work place image, under the name the work place selection calls it
+   /// </summary>
+   ТипРабочегоМеста = WorkPlace,
 }

@@ -12,5 +12,16 @@ namespace Prisarix.SCS
         wsprj,
         wsprj16,
         scsdb,
+
+        // Images the SCS objects and option pages name beyond the ones above.
+        hgw_commands_current,
+        design_db_dbvalue,
+        utp_panel_16,
+        StoragePoint,
+        ScsPortObject,
+        SCS_PORT_JACK_OK,
+        RibbonGenericCombine,
+        PortConnect,
+        DeviceRack,
     }
 }

@@ -9,6 +9,7 @@ using Prisarix.CAE.RoomsAndFloors;
 using static Prisarix.Platform.Localization.LocalizationManagerExtension;
 using Prisarix.SCS.Localization;
 using DbWires = Prisarix.ObjectLib.WireCommon.Db.DbWires;
+using static Prisarix.Platform.Localization.LocalizationManager;
 
 namespace Prisarix.SCS;
 

@@ -7,6 +7,8 @@ using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.SCS.Localization;
 using Prisarix.Utils;
 using static Prisarix.Platform.Localization.LocalizationManagerExtension;
+using static Prisarix.Platform.Localization.LocalizationManager;
+using DbPorts = Prisarix.ObjectLib.SCS.Db.DbPorts;
 
 namespace Prisarix.SCS;
 

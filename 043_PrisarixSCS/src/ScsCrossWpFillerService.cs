@@ -147,7 +147,7 @@ namespace Prisarix.SCS
                                 {
                                     slaveObjects.Clear();
                                     slaveObjects.Add(port);
-                                    CurProfile.AddSlave(slaveObjects);
+                                    ((IPort)CurProfile).AddSlave(slaveObjects);
                                 }
                             }
 

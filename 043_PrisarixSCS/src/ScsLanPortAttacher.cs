@@ -7,6 +7,7 @@ using Prisarix.ObjectLib.WireCommon.ScsPanel.Panel;
 using Prisarix.Studio;
 using Prisarix.Utils;
 using static Prisarix.Platform.Localization.LocalizationManagerExtension;
+using static Prisarix.Platform.Localization.LocalizationManager;
 
 namespace Prisarix.SCS;
 

@@ -4,6 +4,7 @@ using Prisarix.CAE.Db.Space;
 using Prisarix.Graphic.Interfaces;
 using Prisarix.ObjectLib.SCS.Db.Localization;
 using static Prisarix.Platform.Localization.LocalizationManager;
+using Prisarix.Graphic.EntityGraphics;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPanels;
 

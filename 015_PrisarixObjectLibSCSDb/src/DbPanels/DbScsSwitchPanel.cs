@@ -8,6 +8,7 @@ using Prisarix.Studio.Reflection;
 using Prisarix.ObjectLib.SCS.Db.Localization;
 using Prisarix.Data;
 using Prisarix.Reflection;
+using Prisarix.Platform.Localization;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPanels;
 

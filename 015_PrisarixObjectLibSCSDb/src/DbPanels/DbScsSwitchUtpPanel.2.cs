@@ -12,6 +12,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Studio.Reflection;
 using Prisarix.ObjectLib.SCS.Db.Localization;
 using Prisarix.Reflection;
+using Prisarix.CAE.Db.Space;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPanels;
 

@@ -6,6 +6,7 @@ using Prisarix.Reflection;
 using Prisarix.Wpf.PropertyGrid.Editors;
 using Prisarix.ObjectLib.SCS.Db.Localization;
 using static Prisarix.Platform.Localization.LocalizationManagerExtension;
+using static Prisarix.Platform.Localization.LocalizationManager;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPorts
 {

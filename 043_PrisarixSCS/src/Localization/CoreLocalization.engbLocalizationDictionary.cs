@@ -213,6 +213,8 @@ namespace Prisarix.SCS.Localization
 		Соединение_0_,
 		[DefaultLocalizeValue("Обновить модель")]
 		ОбновитьМодель,
+		[DefaultLocalizeValue("Элементы СКС")]
+		ЭлементыСКС,
 		[DefaultLocalizeValue("Условные обозначения назначения патч-панелей")]
 		УсловныеОбозначенияНазначенияПатчПанелей,
 		[DefaultLocalizeValue("Автоориентация РМ (при установке)")]

@@ -8,6 +8,7 @@ using Prisarix.SCS.Localization;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using Images = Prisarix.SCS.Images;
+using ScsCoreLocT = Prisarix.SCS.Localization.ScsCoreLocalizationDictionary;
 
 namespace Prisarix.SCS.Module
 {

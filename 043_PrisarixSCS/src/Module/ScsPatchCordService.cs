@@ -237,7 +237,7 @@ namespace Prisarix.SCS.Module
                 double len)
             {
                 ScsPatchCord result = null;
-                var source = AddIn.GetActiveSource(typeof(DbScsPatchCord));
+                var source = Prisarix.Data.AddIn.GetActiveSource(typeof(DbScsPatchCord));
                 var filter = new DataFilterCompositAnd();
                 // The catalogue is filtered on cable system, manufacturer and exact length; the
                 // port type is checked in the loop.

@@ -202,7 +202,7 @@ namespace Prisarix.SCS
             var dbSource = _databaseProxyComponent.GetDb(canalType);
             // Unlike Build, no null check is made on the database or its source before exporting.
             var ds = dbSource.DataTypedSources[canalType];
-            DataBase.ExportFromExternal(new ObservableCollection<IDataBaseInfo> { _glbDbLoader.GetDataBaseWrapper(dbSource) }, ds.DataType );
+            Prisarix.Data.AddIn.DataBase.ExportFromExternal(new ObservableCollection<IDataBaseInfo> { _glbDbLoader.GetDataBaseWrapper(dbSource) }, ds.DataType );
         }
 
         /// <summary>

@@ -168,6 +168,42 @@ namespace Prisarix.SCS
 
 		#endregion Public Override Properties
 
+		#region Trace Data
+
+		/// <summary>
+		/// Передает трассе параметры канала из общих настроек <see cref="CanalOptions" />.
+		/// </summary>
+		protected void SetDataToTrace(ITraceObject traceWo)
+		{
+			CanalOptions.SetDataToTrace(traceWo);
+		}
+
+		/// <summary>
+		/// Читает параметры канала с объекта в общие настройки <see cref="CanalOptions" />.
+		/// </summary>
+		protected void GetParamsFromObject(IAcadObject obj)
+		{
+			CanalOptions.GetParamsFromObject(obj);
+		}
+
+		/// <summary>
+		/// Сохраняет текущие параметры канала в пункт последних использованных настроек.
+		/// </summary>
+		protected void SetLastUsedData(LastSelectedMenuItem data)
+		{
+			CanalOptions.SetLastUsedData(data);
+		}
+
+		/// <summary>
+		/// Восстанавливает параметры канала из пункта последних использованных настроек.
+		/// </summary>
+		protected void SetFromLastUsedData(LastUsedCanalOptionsItem data)
+		{
+			CanalOptions.SetFromLastUsedData(data);
+		}
+
+		#endregion
+
 		#region IPropertyGridImageProvider Members
 
 		/// <inheritdoc />

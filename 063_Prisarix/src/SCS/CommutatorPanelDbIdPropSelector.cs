@@ -1,5 +1,6 @@
 using System;
 using Prisarix.Data.UI;
+using Prisarix.OPS.Db.DbTables.DbDevices;
 
 namespace Prisarix.SCS
 {

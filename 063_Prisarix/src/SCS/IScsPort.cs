@@ -62,5 +62,10 @@ namespace Prisarix.SCS
         /// Возвращает комнату, в которой лежит <see cref="IScsPort"/>
         /// </summary>
         RoomContour PortRoom { get; }
+
+        /// <summary>
+        /// Панель (мастер), к которой подключен порт; null, если порт не подключен ни к одной панели
+        /// </summary>
+        IAcadMasterSlaveObject Master { get; set; }
     }
 }

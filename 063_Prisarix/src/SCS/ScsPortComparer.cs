@@ -10,6 +10,11 @@ namespace Prisarix.SCS
     /// </summary>
     public class ScsPortComparer : IComparer<IScsPort>, IComparer<AcadObjectRef>
     {
+        /// <summary>
+        /// The port order of two object references, usable as a Comparison delegate.
+        /// </summary>
+        public int Compare(AcadObjectRef x, AcadObjectRef y) => ((IComparer<AcadObjectRef>)this).Compare(x, y);
+
         int IComparer<AcadObjectRef>.Compare(AcadObjectRef x, AcadObjectRef y)
         {
             if (x == y) return 0;

@@ -136,7 +136,7 @@ using Prisarix.CAE.Model.Markers;
 				// Suppressing rebuild while adding means the caller must refill the ports itself
 				// once all ports are added.
 				RebuildPortsOnEvents = false;
-				AddSlave(port);
+				AddSlave((IAcadMasterSlaveObject)port);
 				} finally {
 				RebuildPortsOnEvents = true;
 				}

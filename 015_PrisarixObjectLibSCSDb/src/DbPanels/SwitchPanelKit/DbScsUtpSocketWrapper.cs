@@ -181,7 +181,7 @@ public sealed class DbScsUtpSocketWrapper : DbLinkedKitItem<DbScsUtpSocket>, IDb
         var items = new List<ContextMenuCommandItem>();
         if (isReadOnly)
             return items;
-        var removeItem = new ContextMenuCommandItem("_remove", PlatformLocalizationDictionary.Удалить, Prisarix.Platform.Images.Images.Remove)
+        var removeItem = new ContextMenuCommandItem("_remove", PlatformLocalizationDictionary.Удалить, Prisarix.Platform.Images.Remove)
         {
             ClickDelegate = RemoveItem,
         };
@@ -218,7 +218,7 @@ public sealed class DbScsUtpSocketWrapper : DbLinkedKitItem<DbScsUtpSocket>, IDb
         {
             return new List<Enum>()
             {
-                ObjectLib.SCS.Db.Images.Images.Port,
+                ObjectLib.SCS.Db.Images.Port,
             };
         }
     }

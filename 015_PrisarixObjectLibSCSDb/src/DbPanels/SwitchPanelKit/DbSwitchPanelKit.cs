@@ -168,11 +168,11 @@ public sealed class DbSwitchPanelKit : DbScsSwitchPanel, IDbSpace, IDbScsPanel
             return new List<ContextMenuCommandItem>();
         return new List<ContextMenuCommandItem>()
         {
-            new("_addItem", PlatformLocalizationDictionary.Добавить, Prisarix.Platform.Images.Images.ToolAdd)
+            new("_addItem", PlatformLocalizationDictionary.Добавить, Prisarix.Platform.Images.ToolAdd)
             {
                 ClickDelegate = (_) => _modulePlacer.AddNewElements(),
             },
-            new("_clearAll", PlatformLocalizationDictionary.ОчиститьВсе, Prisarix.Platform.Images.Images.Remove)
+            new("_clearAll", PlatformLocalizationDictionary.ОчиститьВсе, Prisarix.Platform.Images.Remove)
             {
                 ClickDelegate = (_) => ClearAllModules(),
             },
@@ -386,7 +386,7 @@ public sealed class DbSwitchPanelKit : DbScsSwitchPanel, IDbSpace, IDbScsPanel
         {
             return new List<Enum>()
             {
-                ObjectLib.SCS.Db.Images.Images.CommutationPanel,
+                ObjectLib.SCS.Db.Images.CommutationPanel,
             };
         }
     }

@@ -7,6 +7,7 @@ using Prisarix.Utils;
 using Prisarix.Extensions;
 using Prisarix.SCS.Localization;
 using Prisarix.Platform.Localization;
+using DbWires = Prisarix.ObjectLib.WireCommon.Db.DbWires;
 
 namespace Prisarix.SCS.CheckModule.Checks;
 

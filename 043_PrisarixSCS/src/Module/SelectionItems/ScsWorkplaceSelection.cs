@@ -14,6 +14,7 @@ using Prisarix.SCS.Localization;
 using Prisarix.SCS.Selection;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
+using DbWpImages = Prisarix.ObjectLib.SCS.Db.Images;
 
 namespace Prisarix.SCS.Module.SelectionItems
 {
@@ -24,6 +25,11 @@ namespace Prisarix.SCS.Module.SelectionItems
         private readonly IPropertyGridService _propertyGridService;
         private readonly IDialogStack _formStack;
         private readonly IAcadNetFactory _netFactory;
+
+        /// <summary>
+        /// Image of the root node that lists the work place types.
+        /// </summary>
+        private static readonly System.Enum WorkPlaceImageType = DbWpImages.ТипРабочегоМеста;
 
         #region Constructor
 

@@ -9,6 +9,7 @@ using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.CAE.Db.DbMaterialSets;
+using Prisarix.Platform.Localization;
 
 namespace Prisarix.SCS.Utility;
 

@@ -5,6 +5,7 @@ using Prisarix.CAE.Objects.Sets;
 using Prisarix.CAE.Db.DbMaterialSets;
 using Prisarix.ObjectLib.SCS.Db.Localization;
 using Prisarix.ObjectLib.SCS.Db.DbPhone;
+using Prisarix.Platform.Localization;
 
 namespace Prisarix.SCS.Utility;
 

@@ -26,5 +26,15 @@ namespace Prisarix.ObjectLib.SCS.Enums
         ByFloors = Wp_Floor_Alg,
         NewTraceWiring = 5,
         Old = 6,
+
+        /// <summary>
+        /// Marking: room number, then the work place's ordinal number in its room.
+        /// </summary>
+        ПоНомеруПомещенияИПорядковомуНомеруРабочегоМеста = Wp_Room_Alg,
+
+        /// <summary>
+        /// Marking: the work place number the work place numbering gave it across the floor.
+        /// </summary>
+        ПоНомеруРМВСоответствииСАлгоритмомНумерацииРаботныхМест = Wp_Floor_Alg,
     }
 }

@@ -202,6 +202,34 @@ namespace Prisarix.ObjectLib.Core.Canals.CanalService
             }
         }
 
+        /// <summary>
+        /// One pass of the canal command: the canal of the setter goes onto the picked traces. On
+        /// the first pass the traces already selected in the drawing are taken; otherwise, or with
+        /// nothing selected, the user picks a set (a selection restored after a plan pick stays in
+        /// it). A pick broken off by the floating window's plan-selection button lays nothing.
+        /// </summary>
+        private void RouteCanal(IAcadNet net, ITraceDataSetter canalDataSetter, bool isFirstCommand)
+        {
+            IReadOnlyList<GlobalId> ids = isFirstCommand
+                ? _cadSelectionService.GetSelectedGlobalIds()
+                : Array.Empty<GlobalId>();
+            if (ids.Count == 0)
+            {
+                ids = _acadServicesScaledSelection.SelectWoSet(
+                    $"\n{WireCommonLocalizationDictionary.SWIRE_TRACE_SEGMENT.GetLocalizedString()}", false) ?? Array.Empty<GlobalId>();
+                if (IsPlanSelection)
+                {
+                    return;
+                }
+            }
+            if (ids.Count == 0)
+            {
+                return;
+            }
+            SetDataAndHighlightToTraceObjects(net, ids, canalDataSetter);
+            AfterRouteSetCurrentOption();
+        }
+
         public void RouteVerticalTracesCommand(ITraceDataSetter canalDataSetter, FloatingPropertyPage floatingWindow)
         {
             // Changing the riser symbol while placing stops user input and sets the flag, so the

@@ -96,7 +96,7 @@ public sealed class RoomSelection : CaeSelectionItem
             building.Levels[level].Rooms.Add(room);
         }
 
-        var composite = new ItemCompositeSingleImage(Images.Folder) { Text = Text };
+        var composite = new ItemCompositeSingleImage(Prisarix.Platform.Images.Folder) { Text = Text };
         foreach (var building in buildings)
         {
             // A building node carries the ids of all rooms on all its floors, so picking it shows

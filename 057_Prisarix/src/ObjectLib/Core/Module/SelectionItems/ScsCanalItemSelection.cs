@@ -12,6 +12,7 @@ using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using System.Linq;
 using Prisarix.SCS.Selection;
+using DbWireCanals = Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 
 namespace Prisarix.ObjectLib.Core.Module.SelectionItems;
 

@@ -4,6 +4,7 @@ using Prisarix.Kit.Reflection;
 using Prisarix.SCS;
 using Prisarix.Studio;
 using Prisarix.Studio.Utils;
+using ScsFireProofObjectMode = Prisarix.ObjectLib.WireCommon.Db.DbWires.FireProofLines.FireProofCableMode;
 
 namespace Prisarix.ObjectLib.Core.Canals.CanalService.PropertyVisible
 {
