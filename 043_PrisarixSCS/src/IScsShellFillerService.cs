@@ -23,6 +23,6 @@ namespace Prisarix.SCS
         /// </summary>
         /// <param name="doRedistribute">Входит ли в команду Автораспределение жил в кроссе телефонном контрактном</param>
         /// <param name="cross">Кросс</param>
-        void AutoConnectCrossWp(ScsBaseCross cross, bool doRedistribute);
+        void AutoConnectCrossWp(ScsBaseCross cross, bool doRedistribute = false);
     }
 }

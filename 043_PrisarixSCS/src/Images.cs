@@ -20,7 +20,6 @@ namespace Prisarix.SCS
         StoragePoint,
         ScsPortObject,
         SCS_PORT_JACK_OK,
-        RibbonGenericCombine,
         PortConnect,
         DeviceRack,
     }

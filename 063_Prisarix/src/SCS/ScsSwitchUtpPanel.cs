@@ -15,6 +15,15 @@ using System.Drawing.Design;
 using System.Linq;
 using Prisarix.ObjectLib.SCS.Db.Localization;
 using static Prisarix.ObjectLib.SCS.Panels.PropertyVisible.PropertyVisible;
+using IContainer = Prisarix.Platform.Platform.IContainer;
+using Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators;
+using Prisarix.CAE.Db.DatabaseProxyComponent;
+using Prisarix.Platform.FormExtension;
+using Prisarix.ObjectLib.WireCommon.ScsPanel.Panel;
+using Prisarix.ObjectLib.WireCommon.Db.DbWires;
+using Prisarix.Utils;
+using PropertyGrid = Prisarix.CAE.Module.PropertyGrid;
+using DialogResult = System.Windows.Forms.DialogResult;
 
 namespace Prisarix.SCS;
 using Prisarix.Data;

@@ -14,6 +14,8 @@ using Prisarix.ObjectLib.WireCommon.Db.DbScs.Panels;
 using Evos.Api.Model;
 using Evos.Api.Model.Graphic;
 using Prisarix.CAE.Db.Evos.EvosPropertySetters;
+using Evos.Api.Model.PredefinedFamilies;
+using PredefinedFamilies = Evos.Api.Model.PredefinedFamilies;
 
 namespace Prisarix.SCS
 {
@@ -21,7 +23,7 @@ namespace Prisarix.SCS
     /// Publishes one switch panel: pre-assembled panels reuse the shared type product,
     /// kit-assembled panels get their own product whose type is the kit's switch panel.
     /// </summary>
-    public sealed class ScsSwitchUtpPanelProductInstancePublisher : EvosProductInstancePublisher
+    public sealed class ScsSwitchUtpPanelProductInstancePublisher : EvosProductInstancePublisher, IEvosProductInstancePublisher
     {
         public void Publish(object publishObject, IExchangeProduct product, IPublishContext context)
         {

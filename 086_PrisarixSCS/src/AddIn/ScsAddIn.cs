@@ -41,6 +41,8 @@ using System;
 using System.Drawing;
 using System.IO;
 using Prisarix.SCS;
+using CanalService = Prisarix.ObjectLib.Core.Canals.CanalService;
+using DbSourceFile = Prisarix.Data.DbSourceFile;
 
 namespace Prisarix.SCS.AddIn {
     /// <summary>

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using static Prisarix.OS;
 using Prisarix.SCS.AddIn.Reports.CableDictionary.MainLineReport;
+using Prisarix.Studio.Core;
 
 namespace Prisarix.SCS.Reports
 {
@@ -27,7 +28,7 @@ namespace Prisarix.SCS.Reports
     public override string GetBaseFolder()
     {
       // Report files live under the installation folder in Report\MainLineCableDic.
-      var path = Directories.ProgramInstallation;
+      var path = CwPlatform.ResolveNotNull<IDirectories>().ProgramInstallation;
 
       path = PathCombiner.Combine(path, "Report");
       path = PathCombiner.Combine(path, "MainLineCableDic");

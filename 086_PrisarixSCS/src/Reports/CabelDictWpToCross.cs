@@ -5,6 +5,7 @@ using Prisarix.SCS.AddIn.Reports.CableDictionary.WpToCrossReport;
 using Prisarix.Studio.DocCore;
 using System.Collections.Generic;
 using System.Reflection;
+using Prisarix.Studio.Core;
 
 namespace Prisarix.SCS.Reports
 {
@@ -28,7 +29,7 @@ namespace Prisarix.SCS.Reports
     public override string GetBaseFolder()
     {
       // Report files live under the installation folder in Report\WpToCrossCableDic.
-      var path = Directories.ProgramInstallation;
+      var path = CwPlatform.ResolveNotNull<IDirectories>().ProgramInstallation;
 
       path = PathCombiner.Combine(path, "Report");
       path = PathCombiner.Combine(path, "WpToCrossCableDic");

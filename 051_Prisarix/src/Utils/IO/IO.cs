@@ -17,7 +17,7 @@ namespace Prisarix.Utils.IO
         /// <summary>
         /// Имя файла, в котором недопустимые символы заменены на '_'; null дает пустую строку.
         /// </summary>
-        public static string GetValidFileName(string name)
+        public static string GetValidFileName(this string name)
         {
             if (string.IsNullOrEmpty(name))
             {

@@ -12,6 +12,7 @@ using Prisarix.CAE.Report;
 using Prisarix.CAE.Report._Common;
 using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
+using Prisarix.CAE.Project;
 
 namespace Prisarix.SCS.Reports.Cabling
 {
@@ -31,7 +32,7 @@ namespace Prisarix.SCS.Reports.Cabling
 
         public override string GetBaseFolder()
         {
-            return PathCombiner.Combine(Studio.Directories.ProgramInstallation, "Report", CableDicSchemaName);
+            return PathCombiner.Combine(CaeAddin.Studio.Directories.ProgramInstallation, "Report", CableDicSchemaName);
         }
 
         public override string GetSchemaName()

@@ -11,6 +11,7 @@ using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 using System.Collections.Generic;
 using System.Text;
+using Prisarix.Extensions;
 
 namespace Prisarix.SCS.Reports.SchemaGenerator
 {

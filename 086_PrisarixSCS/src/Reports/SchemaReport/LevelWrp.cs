@@ -14,6 +14,8 @@ using System.Linq;
 
 namespace Prisarix.SCS.Reports.SchemaReport
 {
+  using Floor = Prisarix.SCS.Reports.SchemaGenerator.Floor;
+
   internal sealed class LevelWrp : ItemComposite
   {
     public LevelWrp(int level)

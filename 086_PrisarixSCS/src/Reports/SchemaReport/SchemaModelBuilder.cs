@@ -11,6 +11,8 @@ using Prisarix.SCS;
 
 namespace Prisarix.SCS.Reports.SchemaReport
 {
+    using Floor = Prisarix.SCS.Reports.SchemaGenerator.Floor;
+
     /// <summary>
     /// Builds the drawing model from the building settings and draws it. BuildModel must run before
     /// DrawModel, and only once per instance, because it drops the settings reference at its end.

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Reflection;
 using Prisarix.Acad.Net;
+using Prisarix.CAE.Db.DbDevice.Opening;
+using Prisarix.CAE.Objects.Opening;
 
 namespace Prisarix.SCS.AddIn.Reports.Specification
 {
