@@ -1,3 +1,4 @@
+using Prisarix.Platform.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.DbScs.Panels;
 using Prisarix.Data.UI;
 using Prisarix.Kit.Reflection;
@@ -8,7 +9,6 @@ using Prisarix.Studio.Reflection;
 using Prisarix.ObjectLib.SCS.Db.Localization;
 using Prisarix.Data;
 using Prisarix.Reflection;
-using Prisarix.Platform.Localization;
 
 namespace Prisarix.ObjectLib.SCS.Db.DbPanels;
 

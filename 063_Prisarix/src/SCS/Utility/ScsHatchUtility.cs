@@ -1,3 +1,4 @@
+using Prisarix.Platform.Localization;
 using System;
 using System.Collections.Generic;
 using Prisarix.Acad;
@@ -9,7 +10,6 @@ using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.CAE.Model.BoM.Spec;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.CAE.Db.DbMaterialSets;
-using Prisarix.Platform.Localization;
 
 namespace Prisarix.SCS.Utility;
 

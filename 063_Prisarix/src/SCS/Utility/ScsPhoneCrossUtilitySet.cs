@@ -1,3 +1,4 @@
+using Prisarix.Platform.Localization;
 using System;
 using System.Collections.Generic;
 using Prisarix.Acad;
@@ -5,7 +6,6 @@ using Prisarix.CAE.Objects.Sets;
 using Prisarix.CAE.Db.DbMaterialSets;
 using Prisarix.ObjectLib.SCS.Db.Localization;
 using Prisarix.ObjectLib.SCS.Db.DbPhone;
-using Prisarix.Platform.Localization;
 
 namespace Prisarix.SCS.Utility;
 
