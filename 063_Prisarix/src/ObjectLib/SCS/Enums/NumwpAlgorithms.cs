@@ -24,8 +24,17 @@ namespace Prisarix.ObjectLib.SCS.Enums
         // Members the callers name beyond the ones above.
         ByCoordinatesAndView = 3,
         ByFloors = Wp_Floor_Alg,
-        NewTraceWiring = 5,
-        Old = 6,
+        /// <summary>
+        /// Numbering on the floor (the UGO list writes the work place's ordinal number on its floor),
+        /// the same algorithm the marker names ПоНомеруРМВСоответствииСАлгоритмомНумерацииРаботныхМест.
+        /// </summary>
+        NewTraceWiring = Wp_Floor_Alg,
+
+        /// <summary>
+        /// Numbering in the room (the UGO list writes the room and the ordinal number in it), the
+        /// same algorithm the marker names ПоНомеруПомещенияИПорядковомуНомеруРабочегоМеста.
+        /// </summary>
+        Old = Wp_Room_Alg,
 
         /// <summary>
         /// Marking: room number, then the work place's ordinal number in its room.
