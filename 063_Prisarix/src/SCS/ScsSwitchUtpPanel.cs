@@ -1,3 +1,4 @@
+using Prisarix.CAE.Db.DatabaseProxyComponent;
 using Prisarix.ObjectLib.SCS.Db.DbPanels;
 using Prisarix.ObjectLib.SCS.Db.DbPanels.SwitchPanelKit;
 using Prisarix.ObjectLib.SCS.Db.DbPorts;
@@ -17,7 +18,6 @@ using Prisarix.ObjectLib.SCS.Db.Localization;
 using static Prisarix.ObjectLib.SCS.Panels.PropertyVisible.PropertyVisible;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 using Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators;
-using Prisarix.CAE.Db.DatabaseProxyComponent;
 using Prisarix.Platform.FormExtension;
 using Prisarix.ObjectLib.WireCommon.ScsPanel.Panel;
 using Prisarix.ObjectLib.WireCommon.Db.DbWires;
