@@ -32,5 +32,14 @@ namespace Prisarix.Kit.Doc_Core
                     RoundEnum.Round, KitLocalizationDictionary.Ближайшего,
                     RoundEnum.Ceiling, KitLocalizationDictionary.БлижайшегоБольшего,
                     RoundEnum.Floor, KitLocalizationDictionary.БлижайшегоМеньшего)]
-    public enum RoundEnum { Round, Ceiling, Floor, NotRound }
+    public enum RoundEnum
+    {
+        Round,
+        Ceiling,
+        Floor,
+        NotRound,
+
+        // The callers' name for rounding up.
+        Up = Ceiling
+    }
 }

@@ -19,6 +19,11 @@ namespace Prisarix.Kit.Doc_Core.NoreCore
     public enum LeftModeType
     {
         /// <summary>
+        /// No side: the orientation is not given (not offered in the lists).
+        /// </summary>
+        NoDefine = 0,
+
+        /// <summary>
         /// Numbering starts at one, so a default zero value matches neither mode.
         /// </summary>
         LEFT_MODE = 1,
@@ -27,6 +32,7 @@ namespace Prisarix.Kit.Doc_Core.NoreCore
         // The callers' names for the same modes: a note placed on the left or the right, and a slope read as a
         // direction (down on the left, up on the right, the default side).
         LeftMode = LEFT_MODE,
+        Left = LEFT_MODE,
         RightMode = RIGHT_MODE,
         Down = LEFT_MODE,
         Up = RIGHT_MODE

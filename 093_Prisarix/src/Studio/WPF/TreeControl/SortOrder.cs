@@ -15,6 +15,13 @@ namespace Prisarix.Studio.WPF.TreeControl
         Ascending = ASCENDING,
         ASC = ASCENDING,
         Descending = DESCENDING,
-        One = ASCENDING
+        One = ASCENDING,
+        Default = NONE,
+        NoSort = NONE,
+        Unordered = NONE,
+
+        // Sorted by the tree's comparer (ItemSorter, else the texts), at every level.
+        Custom = ASCENDING,
+        Recursive = ASCENDING
     }
 }

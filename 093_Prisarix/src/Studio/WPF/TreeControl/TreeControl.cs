@@ -31,6 +31,7 @@ public class TreeControl : UserControl, ITreeControl
 	private bool _selectionChangedDuringBatch;
 	private int _updateDepth;
 	private Point _dragStart;
+	private ItemViewModel _dragNode;
 	private List<string> _lastExpandState = new List<string>();
 	private List<string> _lastSelectedState = new List<string>();
 	private ISortTableItem _sortTable;
@@ -45,6 +46,7 @@ public class TreeControl : UserControl, ITreeControl
 		_treeView.MouseDoubleClick += TreeViewMouseDoubleClick;
 		_treeView.PreviewMouseLeftButtonDown += TreeViewPreviewMouseLeftButtonDown;
 		_treeView.PreviewMouseMove += TreeViewPreviewMouseMove;
+		_treeView.DragOver += TreeViewDragOver;
 		_treeView.Drop += TreeViewDrop;
 		_treeView.KeyDown += TreeViewKeyDown;
 		_treeView.ContextMenuOpening += TreeViewContextMenuOpening;
@@ -92,6 +94,35 @@ public class TreeControl : UserControl, ITreeControl
 	}
 
 	/// <summary>
+	/// Data of a drag of tree items over an item: the handler says whether they may be dropped
+	/// there.
+	/// </summary>
+	public sealed class DragOverItemEventArgs : EventArgs
+	{
+		public DragOverItemEventArgs(IItem targetItem, IItem[] draggedItems)
+		{
+			TargetItem = targetItem;
+			DraggedItems = draggedItems ?? new IItem[0];
+		}
+
+		/// <summary>
+		/// The item under the mouse; null when the items are dragged beside the items.
+		/// </summary>
+		public IItem TargetItem { get; }
+
+		/// <summary>
+		/// The dragged items.
+		/// </summary>
+		public IItem[] DraggedItems { get; }
+
+		/// <summary>
+		/// Whether the items may be dropped on <see cref="TargetItem"/>; true unless a handler says
+		/// otherwise.
+		/// </summary>
+		public bool CanDrop { get; set; } = true;
+	}
+
+	/// <summary>
 	/// Data of two children of one element that changed places.
 	/// </summary>
 	public sealed class SwapItemsEventArgs : EventArgs
@@ -130,6 +161,12 @@ public class TreeControl : UserControl, ITreeControl
 
 	public event EventHandler<DragAndDropEventArgs> DragAndDrop;
 
+	/// <summary>
+	/// Raised while items of the tree are dragged over an item, to ask whether they may be dropped
+	/// there; a drop that a handler refuses does not happen.
+	/// </summary>
+	public event EventHandler<DragOverItemEventArgs> DragOverItem;
+
 	public event EventHandler<SwapItemsEventArgs> SwapItemsEvent;
 
 	public event EventHandler PropertyGridChanged;
@@ -149,6 +186,12 @@ public class TreeControl : UserControl, ITreeControl
 	public bool IsReadOnly { get; set; }
 
 	public bool AllowDragAndDrop { get; set; }
+
+	/// <summary>
+	/// Whether a drag carries all the selected items; otherwise it carries the item the drag
+	/// started on.
+	/// </summary>
+	public bool DragsSelectedRows { get; set; }
 
 	public bool ExpandOnDoubleClick { get; set; } = true;
 
@@ -272,6 +315,39 @@ public class TreeControl : UserControl, ITreeControl
 	public List<IItem> RootList => _data.Select(node => node.Item).Where(item => item != null).ToList();
 
 	public bool HasVisibleRoots => _data.Any(node => node.IsShow);
+
+	/// <summary>
+	/// The roots of the tree. Setting them builds the tree again from the new roots, without the
+	/// former expand state and selection.
+	/// </summary>
+	public IEnumerable<IItem> ItemsSource
+	{
+		get => RootList;
+		set
+		{
+			_selected.Clear();
+			_data.Clear();
+			if (value != null)
+			{
+				foreach (var item in value)
+				{
+					AddRoot(item);
+				}
+			}
+
+			OnSelectionChanged();
+		}
+	}
+
+	/// <summary>
+	/// The only root of the tree; null when the tree has no root or several. Setting it makes
+	/// the item the only root (none for null).
+	/// </summary>
+	public IItem SingleRoot
+	{
+		get => _data.Count == 1 ? _data[0].Item : null;
+		set => ItemsSource = value == null ? null : new[] { value };
+	}
 
 	public void AddRoot(IItem item)
 	{
@@ -953,7 +1029,8 @@ public class TreeControl : UserControl, ITreeControl
 	private void TreeViewPreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
 	{
 		_dragStart = e.GetPosition(this);
-		if (NodeAt(e.OriginalSource as DependencyObject) != null)
+		_dragNode = NodeAt(e.OriginalSource as DependencyObject);
+		if (_dragNode != null)
 		{
 			ItemClick?.Invoke(this, EventArgs.Empty);
 		}
@@ -961,7 +1038,8 @@ public class TreeControl : UserControl, ITreeControl
 
 	private void TreeViewPreviewMouseMove(object sender, MouseEventArgs e)
 	{
-		if (!AllowDragAndDrop || IsReadOnly || e.LeftButton != MouseButtonState.Pressed || _selected.Count == 0)
+		// A drag starts only from an item, not from the scroll bars or the empty space.
+		if (!AllowDragAndDrop || IsReadOnly || e.LeftButton != MouseButtonState.Pressed || _dragNode == null)
 		{
 			return;
 		}
@@ -972,20 +1050,71 @@ public class TreeControl : UserControl, ITreeControl
 			return;
 		}
 
-		_treeView.AllowDrop = true;
-		DragDrop.DoDragDrop(_treeView, new System.Windows.DataObject(typeof(IItem[]), SelectedItems), DragDropEffects.Move);
-	}
-
-	private void TreeViewDrop(object sender, DragEventArgs e)
-	{
-		if (!AllowDragAndDrop || !(e.Data.GetData(typeof(IItem[])) is IItem[] items))
+		var dragged = DraggedItems();
+		_dragNode = null;
+		if (dragged.Length == 0)
 		{
 			return;
 		}
 
-		var target = NodeAt(e.OriginalSource as DependencyObject)?.Item;
+		_treeView.AllowDrop = true;
+		DragDrop.DoDragDrop(_treeView, new System.Windows.DataObject(typeof(IItem[]), dragged), DragDropEffects.Move);
+	}
+
+	/// <summary>
+	/// The items a drag from <see cref="_dragNode"/> carries: the selected items with
+	/// <see cref="DragsSelectedRows"/>, else the item of the node (a folder carries nothing).
+	/// </summary>
+	private IItem[] DraggedItems()
+	{
+		if (DragsSelectedRows)
+		{
+			return SelectedItems;
+		}
+
+		return _dragNode?.Item == null ? new IItem[0] : new[] { _dragNode.Item };
+	}
+
+	private void TreeViewDragOver(object sender, DragEventArgs e)
+	{
+		e.Effects = CanDropHere(e, out _, out _) ? DragDropEffects.Move : DragDropEffects.None;
+		e.Handled = true;
+	}
+
+	/// <summary>
+	/// Whether the items of a drag may be dropped where the mouse is: tree items are dragged, none
+	/// of them is the target, and no <see cref="DragOverItem"/> handler refuses.
+	/// </summary>
+	private bool CanDropHere(DragEventArgs e, out IItem[] items, out IItem target)
+	{
+		target = null;
+		items = AllowDragAndDrop ? e.Data.GetData(typeof(IItem[])) as IItem[] : null;
+		if (items == null)
+		{
+			return false;
+		}
+
+		target = NodeAt(e.OriginalSource as DependencyObject)?.Item;
 		// An item is not dropped on itself.
 		if (target != null && items.Contains(target))
+		{
+			return false;
+		}
+
+		var handler = DragOverItem;
+		if (handler == null)
+		{
+			return true;
+		}
+
+		var args = new DragOverItemEventArgs(target, items);
+		handler(this, args);
+		return args.CanDrop;
+	}
+
+	private void TreeViewDrop(object sender, DragEventArgs e)
+	{
+		if (!CanDropHere(e, out var items, out var target))
 		{
 			return;
 		}
