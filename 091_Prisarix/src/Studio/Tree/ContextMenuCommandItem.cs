@@ -18,8 +18,8 @@ namespace Prisarix.Studio.Tree
         /// </summary>
         public bool ShowText => Image == null;
 
-        public ContextMenuCommandItem(string name, object text, MenuItemClickDelegate clickDelegate) : this(name, text, null,
-            clickDelegate)
+        public ContextMenuCommandItem(string name, object text, MenuItemClickDelegate click) : this(name, text, null,
+            click)
         {
         }
 
