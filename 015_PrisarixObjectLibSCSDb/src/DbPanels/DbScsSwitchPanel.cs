@@ -1,3 +1,4 @@
+using Prisarix.Platform.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.DbScs.Panels;
 using Prisarix.Data.UI;
 using Prisarix.Kit.Reflection;

@@ -23,6 +23,49 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals
         Space = 5,
         NotSet = 6,
         PIPE = 7,
-        GAS = 8
+        GAS = 8,
+        /// <summary>A canal drawn by hand, with no catalogue record behind it.</summary>
+        Local = 9,
+        /// <summary>Canal kind chosen automatically; like a tube it has no accessory table.</summary>
+        Automatic = 10,
+        /// <summary>A canal of several kinds at once; it never counts its canals automatically.</summary>
+        MIXED = 11,
+        Desk = 12,
+        Monolit = 13,
+        OCS = 14,
+        SOLID_TUBE = 15,
+
+        // Other names the callers use for the three kinds and for none.
+        None = NONE,
+        Undefined = NONE,
+        Default = NONE,
+        /// <summary>Cable canal (box).</summary>
+        Cable = CABLE,
+        CableCanal = CABLE,
+        CABEL = CABLE,
+        BOX = CABLE,
+        CC = CABLE,
+        NetowrkCable = CABLE,
+        NetworkCanal = CABLE,
+        WireEnvelop = CABLE,
+        /// <summary>What 089's OpsStarBoxData maps a cable-canal mount system to.</summary>
+        CableTray = CABLE,
+        /// <summary>Tray (gutter).</summary>
+        Tray = GUTTER,
+        TrayCanal = GUTTER,
+        TRAY = GUTTER,
+        Gutter = GUTTER,
+        GutterCanal = GUTTER,
+        GC = GUTTER,
+        /// <summary>What 089's OpsStarBoxData maps a tray (Gc) mount system to.</summary>
+        Troba = GUTTER,
+        /// <summary>Tube.</summary>
+        Tube = TUBE,
+        TubeCanal = TUBE,
+        TUBE_CANAL = TUBE,
+        MOUNTED_TUBE = TUBE,
+        Duct = TUBE,
+        /// <summary>What 089's OpsStarBox maps a tube mount system to.</summary>
+        BC = TUBE
     }
 }

@@ -32,6 +32,15 @@ namespace Prisarix.Extensions
         }
 
         /// <summary>
+        /// Whether the value is not null.
+        /// </summary>
+        public static bool IsNotNull<T>(this T value)
+            where T : class
+        {
+            return value != null;
+        }
+
+        /// <summary>
         /// Runs <paramref name="action"/> on the value (to set it up in place) and returns the value,
         /// so a new object can be set up within one expression.
         /// </summary>

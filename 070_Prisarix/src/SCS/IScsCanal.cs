@@ -16,7 +16,7 @@ namespace Prisarix.SCS
 	/// Common contract for cable canals and trays: fill, mount system, grooming and joint
 	/// estimates.
 	/// </summary>
-	public interface IScsCanal : ICanalObject, IAutoCanalCountProvider, ICanalTypeRestrict, IDbSpecificationObject, IDbIdProvider
+	public interface IScsCanal : ICanalObject, IAutoCanalCountProvider, ICanalTypeRestrict, IDbSpecificationObject, IDbIdProvider, IAcadObject
 	{
 		/// <summary>
 		/// заполнение лотка/канала

@@ -1,3 +1,4 @@
+using Prisarix.Platform.Localization;
 using System;
 using System.Collections.Generic;
 using Prisarix.Acad;

@@ -23,5 +23,12 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires.FireProofLines
 		NONE = NoFireProof,
 		NonFireProofMode = NoFireProof,
 		None = NoFireProof,
-		NotFireProof = NoFireProof}
+		NotFireProof = NoFireProof,
+		/// <summary>Fire-proof properties off (the OPS checks skip such a mount system).</summary>
+		Nan = NoFireProof,
+		No = NoFireProof,
+		/// <summary>Only fire-proof lines: a suitable cable system is needed.</summary>
+		Special = FireProof,
+		/// <summary>Fire-proof and ordinary lines together: every cable fits.</summary>
+		Common = Combine}
 }

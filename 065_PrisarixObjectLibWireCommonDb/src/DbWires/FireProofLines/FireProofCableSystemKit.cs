@@ -1,3 +1,4 @@
+using Prisarix.Platform.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Studio;
