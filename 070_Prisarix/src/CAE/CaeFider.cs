@@ -764,11 +764,11 @@ namespace Prisarix.CAE
                     case FiderTypeEnum.Entry:
                         // An application-supplied image takes precedence. The built-in icon is
                         // only the fallback.
-                        return CaeFiderImage.AppInImage ?? Images._0304_ConnectomImageIn;
+                        return CaeFiderImage.AppInImage ?? ObjectLib.WireCommon.Db.Images._0304_ConnectomImageIn;
                     case FiderTypeEnum.Output:
-                        return CaeFiderImage.AppOutImage ?? Images._0304_ConnectorImageOut;
+                        return CaeFiderImage.AppOutImage ?? ObjectLib.WireCommon.Db.Images._0304_ConnectorImageOut;
                     case FiderTypeEnum.Section:
-                        return CaeFiderImage.AppSecImage ?? Images._0307_ConnectorImageSegment;
+                        return CaeFiderImage.AppSecImage ?? ObjectLib.WireCommon.Db.Images._0307_ConnectorImageSegment;
                     default:
                         throw new Exception("Unknown FiderType");
                 }
@@ -805,7 +805,7 @@ namespace Prisarix.CAE
         [UgoProperty(DefValue = false)]
         public bool IsManualWireTraceMode { get; set; }
 
-        public Enum WireTraceModeImage => this.IsManualWireTraceMode ? Images.Fixed : Images.Fixing;
+        public Enum WireTraceModeImage => this.IsManualWireTraceMode ? ObjectLib.WireCommon.Db.Images.Fixed : ObjectLib.WireCommon.Db.Images.Fixing;
 
         #endregion
 

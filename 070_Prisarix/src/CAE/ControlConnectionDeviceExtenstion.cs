@@ -52,7 +52,7 @@ namespace Prisarix.CAE
                 {
                     Text = string.Format(LocalizationManagerExtension.GetLocalizedString<WireCommonLocalizationDictionary>(WireCommonLocalizationDictionary.ControlNetCable), DoubleParser.ToString(connection.Port.FullCableLengthPrp, null)),
                     ItemColor = CwColors.DimGray,
-                    ItemImage = Images.ControlNetCable,
+                    ItemImage = ObjectLib.WireCommon.Db.Images.ControlNetCable,
                     ItemObject = connection.Port,
                     PropertyObject = connection.Port
                 };

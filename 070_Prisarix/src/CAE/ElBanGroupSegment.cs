@@ -84,7 +84,7 @@ namespace Prisarix.CAE
 
 		public override Enum Image
 		{
-			get { return Images.SCS_SCL; }
+			get { return ObjectLib.WireCommon.Db.Images.SCS_SCL; }
 		}
 	}
 }

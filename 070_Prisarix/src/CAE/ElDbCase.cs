@@ -26,7 +26,7 @@ namespace Prisarix.CAE
     using System.ComponentModel;
     using System.Drawing.Design;
     using System.Linq;
-    using Images = Prisarix.ObjectLib.WireCommon.Db.Images;
+    using WireImages = Prisarix.ObjectLib.WireCommon.Db.Images;
 
     [DbMapType(typeof(DbElDbCase))]
     [SpecTable(Text = WireCommonLocalizationDictionary.TitleDbCaseSpec, Category = WireCommonLocalizationDictionary.TitleCharacteristicsSpecGroup)]
@@ -210,7 +210,7 @@ namespace Prisarix.CAE
 
         public override Enum Image {
             get {
-                return Images.Nku;
+                return WireImages.Nku;
             }
         }
 

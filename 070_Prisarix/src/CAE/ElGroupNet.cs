@@ -526,20 +526,20 @@ namespace Prisarix.CAE
 
                         if (elGrCabel.SegmentCable == null)
                         {
-                            elGrCabel.ItemImage = Images.W_PowerCabel;
+                            elGrCabel.ItemImage = ObjectLib.WireCommon.Db.Images.W_PowerCabel;
                         }
                         else
                         {
                             switch (elGrCabel.SegmentCable.CableType)
                             {
                                 case CableTypeEnum.POWER:
-                                    elGrCabel.ItemImage = Images.W_PowerCabel;
+                                    elGrCabel.ItemImage = ObjectLib.WireCommon.Db.Images.W_PowerCabel;
                                     break;
                                 case CableTypeEnum.CONTROL:
-                                    elGrCabel.ItemImage = Images.W_CtrolCabel;
+                                    elGrCabel.ItemImage = ObjectLib.WireCommon.Db.Images.W_CtrolCabel;
                                     break;
                                 default:
-                                    elGrCabel.ItemImage = Images.W_PowerCabel;
+                                    elGrCabel.ItemImage = ObjectLib.WireCommon.Db.Images.W_PowerCabel;
                                     break;
                             }
                         }
@@ -598,7 +598,7 @@ namespace Prisarix.CAE
                                     {
                                         Text = WireCommonLocalizationDictionary.Case.GetLocalizedString(),
                                         ItemColor = CwColors.Chocolate,
-                                        ItemImage = Images.W_VerticalCanal,
+                                        ItemImage = ObjectLib.WireCommon.Db.Images.W_VerticalCanal,
                                         IsNetResistance = false,
                                         Parent = prevItem
                                     };

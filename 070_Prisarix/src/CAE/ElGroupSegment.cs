@@ -169,7 +169,7 @@ namespace Prisarix.CAE
 
 		public override Enum Image
 		{
-			get { return Images.SCS_SB; }
+			get { return ObjectLib.WireCommon.Db.Images.SCS_SB; }
 		}
 	}
 }

@@ -1,3 +1,4 @@
+using Images = Prisarix.ObjectLib.WireCommon.Db.Images;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -99,7 +100,7 @@ namespace Prisarix.Et
 			// of none of these types gives null.
 			ContourSlaveItem contourSlaveItem = selectedItem as ContourSlaveItem;
 			if (contourSlaveItem != null) { returnValue = contourSlaveItem.ContourSlave; }
-			RoomContourItem roomContourItem = selectedItem as RoomContourItem;
+			Prisarix.ObjectLib.WireCommon.EtModel.Hierarchy.RoomContourItem roomContourItem = selectedItem as Prisarix.ObjectLib.WireCommon.EtModel.Hierarchy.RoomContourItem;
 			if (roomContourItem != null) { returnValue = roomContourItem.RoomContour; }
 			ContourSlavePortItem contourSlavePortItem = selectedItem as ContourSlavePortItem;
 			if (contourSlavePortItem != null) { returnValue = contourSlavePortItem.ContourSlavePort; }
@@ -196,7 +197,7 @@ namespace Prisarix.Et
 				: selectedObject;
 			_propertyGridControl.SelectObject(selectedItem);
 		}
-		private EtModelNet? EtModelNet => _connectedObjTreeControl.EtModelNet;
+		private Prisarix.ObjectLib.WireCommon.EtModel.Hierarchy.EtModelNet? EtModelNet => _connectedObjTreeControl.EtModelNet;
 		private IAcadNet? AcadNet
 		{
 			get => _connectedObjTreeControl.AcadNet;
@@ -239,7 +240,7 @@ namespace Prisarix.Et
 			// decides which nodes open.
 			_roomTreeControl.ExpandAll();
 		}
-		private List<Item> GetRoomRoots(EtModelNet modelNet)
+		private List<Item> GetRoomRoots(Prisarix.ObjectLib.WireCommon.EtModel.Hierarchy.EtModelNet modelNet)
 		{
 			// The default case also covers the initial zero value of _roomViewState, giving an
 			// empty tree until a view is chosen.
@@ -255,16 +256,16 @@ namespace Prisarix.Et
 					return GetRoomRootsForAreaHierarchy(modelNet);
 			}
 		}
-		private List<Item> GetRoomRootsForRooms(EtModelNet modelNet)
+		private List<Item> GetRoomRootsForRooms(Prisarix.ObjectLib.WireCommon.EtModel.Hierarchy.EtModelNet modelNet)
 		{
 			var roots = new List<Item>();
-			roots.AddRange(RoomSlavesService.GetRoomCircleItems(modelNet).ToArray());
+			roots.AddRange(Prisarix.ObjectLib.WireCommon.EtModel.Hierarchy.RoomSlavesService.GetRoomCircleItems(modelNet).ToArray());
 			// Each view sets its own ExpandFilter while building its roots, so the filter always
 			// matches the tree that is about to be added.
 			_roomTreeControl.ExpandFilter = RoomExpandFilterForBuildings;
 			return roots;
 		}
-		private List<Item> GetRoomRootsForDevices(EtModelNet modelNet)
+		private List<Item> GetRoomRootsForDevices(Prisarix.ObjectLib.WireCommon.EtModel.Hierarchy.EtModelNet modelNet)
 		{
 			var roots = new List<Item>();
 			var rootItem = new ItemCompositeSingleImage(Images.Device_Board_Jack_Antenna);
@@ -277,7 +278,7 @@ namespace Prisarix.Et
 				// null comparison is passed and the service keeps its own order.
 				roomContourCompareFunc = (room1, room2) => room1.RoomIndexD.CompareTo(room2.RoomIndexD);
 			}
-			foreach (var roomContourItem in RoomSlavesService.GetRoomCircleItems(modelNet, roomContourCompareFunc))
+			foreach (var roomContourItem in Prisarix.ObjectLib.WireCommon.EtModel.Hierarchy.RoomSlavesService.GetRoomCircleItems(modelNet, roomContourCompareFunc))
 			{
 				foreach (var slave in roomContourItem.ContourSlaves)
 				{
@@ -295,7 +296,7 @@ namespace Prisarix.Et
 			_roomTreeControl.ExpandFilter = RoomExpandFilterForDevices;
 			return roots;
 		}
-		private List<Item> GetRoomRootsForAreaHierarchy(EtModelNet modelNet)
+		private List<Item> GetRoomRootsForAreaHierarchy(Prisarix.ObjectLib.WireCommon.EtModel.Hierarchy.EtModelNet modelNet)
 		{
 			modelNet.BuildAreaHierarchy();
 			var roots = modelNet.AreaRoots?.ToList() ?? new List<Item>();
@@ -308,7 +309,7 @@ namespace Prisarix.Et
 		/// </summary>
 		private bool RoomExpandFilterForBuildings(IItem item)
 		{
-			if (item is RoomContourItem)
+			if (item is Prisarix.ObjectLib.WireCommon.EtModel.Hierarchy.RoomContourItem)
 			{
 				return false;
 			}

@@ -91,7 +91,7 @@ public sealed class ElControlPort : AcadData, ILabeledObject, IPort, IPortArchit
         return DbId;
     }
 
-    public override Enum Image => Images.BEROUT_PORT;
+    public override Enum Image => ObjectLib.WireCommon.Db.Images.BEROUT_PORT;
 
     #region IPort Members
 

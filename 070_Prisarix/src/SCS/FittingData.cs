@@ -67,8 +67,8 @@ public sealed class FittingData
                 var tmpTraceObject = new FittingArmData(trace, canal) { CpInd = -1 };
                 // Each trace has two ends, 0 and 1; the end whose node is this joint becomes
                 // CpInd.
-                iter.GetNode(ref node0, retObj, 0);
-                iter.GetNode(ref node1, retObj, 1);
+                iter.GetNode(out node0, retObj, 0);
+                iter.GetNode(out node1, retObj, 1);
                 if (node0 == nodeId)
                 {
                     tmpTraceObject.CpInd = 0;

@@ -490,8 +490,8 @@ namespace Prisarix.SCS
 				{
 					var dbFittingElement = new ScsGcFitting(scsGcFitting.Net) { DbId = dbFitting.DbId };
 					res.Add(dbFittingElement);
-					res.AddRange(DbUtilityUnit.GetUtilities(gutter.Configuration.TripleU));
-					res.AddRange(GcMsAccesoryWrp.GetAccesssories(scsGcFitting.Net, gutter.GutterFittings.DbTripleUAcessories));
+					res.AddRange(DbUtilityUnit.GetUtilities(gutter.Configuration.TripleU, 1));
+					res.AddRange(GcMsAccesoryWrp.GetAccesssories(scsGcFitting.Net, gutter.GutterFittings.DbTripleUAcessories, 1));
 					// A separate cover is listed only when the tee part is not already covered.
 					if (!dbFitting.IsCovered)
 					{
@@ -535,8 +535,8 @@ namespace Prisarix.SCS
 				}
 			}
 
-			res.AddRange(DbUtilityUnit.GetUtilities(gutter.Configuration.TripleY));
-			res.AddRange(GcMsAccesoryWrp.GetAccesssories(net, gutter.GutterFittings.DbTripleYAcessories));
+			res.AddRange(DbUtilityUnit.GetUtilities(gutter.Configuration.TripleY, 1));
+			res.AddRange(GcMsAccesoryWrp.GetAccesssories(net, gutter.GutterFittings.DbTripleYAcessories, 1));
 			return res;
 		}
 
@@ -555,8 +555,8 @@ namespace Prisarix.SCS
 				{
 					var dbFittingElement = new ScsGcFitting(scsGcFitting.Net) { DbId = dbFitting.DbId };
 					res.Add(dbFittingElement);
-					res.AddRange(DbUtilityUnit.GetUtilities(gutter.Configuration.CrossU));
-					res.AddRange(GcMsAccesoryWrp.GetAccesssories(scsGcFitting.Net, gutter.GutterFittings.DbCrossUAcessories));
+					res.AddRange(DbUtilityUnit.GetUtilities(gutter.Configuration.CrossU, 1));
+					res.AddRange(GcMsAccesoryWrp.GetAccesssories(scsGcFitting.Net, gutter.GutterFittings.DbCrossUAcessories, 1));
 					if (!dbFitting.IsCovered)
 					{
 						// Crosses pick their cover with the same width rule as tees.
@@ -600,8 +600,8 @@ namespace Prisarix.SCS
 				}
 			}
 
-			res.AddRange(DbUtilityUnit.GetUtilities(gutter.Configuration.CrossY));
-			res.AddRange(GcMsAccesoryWrp.GetAccesssories(net, gutter.GutterFittings.DbCrossYAcessories));
+			res.AddRange(DbUtilityUnit.GetUtilities(gutter.Configuration.CrossY, 1));
+			res.AddRange(GcMsAccesoryWrp.GetAccesssories(net, gutter.GutterFittings.DbCrossYAcessories, 1));
 			return res;
 		}
 
@@ -753,8 +753,8 @@ namespace Prisarix.SCS
 				}
 			}
 
-			res.AddRange(DbUtilityUnit.GetUtilities(gutter.Configuration.HBend90));
-			res.AddRange(GcMsAccesoryWrp.GetAccesssories(net, gutter.GutterFittings.DbBendAcessories));
+			res.AddRange(DbUtilityUnit.GetUtilities(gutter.Configuration.HBend90, 1));
+			res.AddRange(GcMsAccesoryWrp.GetAccesssories(net, gutter.GutterFittings.DbBendAcessories, 1));
 			return res;
 		}
 
@@ -782,8 +782,8 @@ namespace Prisarix.SCS
 				}
 			}
 
-			res.AddRange(DbUtilityUnit.GetUtilities(gutter.Configuration.HBend45));
-			res.AddRange(GcMsAccesoryWrp.GetAccesssories(net, gutter.GutterFittings.DbBendAngle45Acessories));
+			res.AddRange(DbUtilityUnit.GetUtilities(gutter.Configuration.HBend45, 1));
+			res.AddRange(GcMsAccesoryWrp.GetAccesssories(net, gutter.GutterFittings.DbBendAngle45Acessories, 1));
 			return res;
 		}
 
@@ -811,8 +811,8 @@ namespace Prisarix.SCS
 				}
 			}
 
-			res.AddRange(DbUtilityUnit.GetUtilities(gutter.Configuration.HBend0To45));
-			res.AddRange(GcMsAccesoryWrp.GetAccesssories(net, gutter.GutterFittings.DbBendOptional45Acessories));
+			res.AddRange(DbUtilityUnit.GetUtilities(gutter.Configuration.HBend0To45, 1));
+			res.AddRange(GcMsAccesoryWrp.GetAccesssories(net, gutter.GutterFittings.DbBendOptional45Acessories, 1));
 			return res;
 		}
 
@@ -840,8 +840,8 @@ namespace Prisarix.SCS
 				}
 			}
 
-			res.AddRange(DbUtilityUnit.GetUtilities(gutter.Configuration.HBend0To90));
-			res.AddRange(GcMsAccesoryWrp.GetAccesssories(net, gutter.GutterFittings.DbBendOptionalAcessories));
+			res.AddRange(DbUtilityUnit.GetUtilities(gutter.Configuration.HBend0To90, 1));
+			res.AddRange(GcMsAccesoryWrp.GetAccesssories(net, gutter.GutterFittings.DbBendOptionalAcessories, 1));
 			return res;
 		}
 
@@ -876,8 +876,8 @@ namespace Prisarix.SCS
 				return LinkVerticalUniverseBend(net, gutter);
 			}
 
-			res.AddRange(DbUtilityUnit.GetUtilities(gutter.Configuration.VBendInner90));
-			res.AddRange(GcMsAccesoryWrp.GetAccesssories(net, gutter.GutterFittings.DbVBendInnerAngle90Acessories));
+			res.AddRange(DbUtilityUnit.GetUtilities(gutter.Configuration.VBendInner90, 1));
+			res.AddRange(GcMsAccesoryWrp.GetAccesssories(net, gutter.GutterFittings.DbVBendInnerAngle90Acessories, 1));
 			return res;
 		}
 
@@ -911,8 +911,8 @@ namespace Prisarix.SCS
 				return LinkVerticalUniverseBend(net, gutter);
 			}
 
-			res.AddRange(DbUtilityUnit.GetUtilities(gutter.Configuration.VBendOuter90));
-			res.AddRange(GcMsAccesoryWrp.GetAccesssories(net, gutter.GutterFittings.DbVBendOuterAngle90Acessories));
+			res.AddRange(DbUtilityUnit.GetUtilities(gutter.Configuration.VBendOuter90, 1));
+			res.AddRange(GcMsAccesoryWrp.GetAccesssories(net, gutter.GutterFittings.DbVBendOuterAngle90Acessories, 1));
 			return res;
 		}
 
@@ -935,8 +935,8 @@ namespace Prisarix.SCS
 				res.Add(dbFittingElement);
 			}
 
-			res.AddRange(DbUtilityUnit.GetUtilities(gutter.Configuration.VBendUniversal));
-			res.AddRange(GcMsAccesoryWrp.GetAccesssories(net, gutter.GutterFittings.DbVBendUniversalAcessories));
+			res.AddRange(DbUtilityUnit.GetUtilities(gutter.Configuration.VBendUniversal, 1));
+			res.AddRange(GcMsAccesoryWrp.GetAccesssories(net, gutter.GutterFittings.DbVBendUniversalAcessories, 1));
 			return res;
 		}
 
@@ -964,8 +964,8 @@ namespace Prisarix.SCS
 				res.Add(dbFittingElement);
 			}
 
-			res.AddRange(DbUtilityUnit.GetUtilities(gutter.Configuration.Cork));
-			res.AddRange(GcMsAccesoryWrp.GetAccesssories(net, gutter.GutterFittings.DbCorkAcessories));
+			res.AddRange(DbUtilityUnit.GetUtilities(gutter.Configuration.Cork, 1));
+			res.AddRange(GcMsAccesoryWrp.GetAccesssories(net, gutter.GutterFittings.DbCorkAcessories, 1));
 			return res;
 		}
 	}

@@ -297,17 +297,17 @@ namespace Prisarix.SCS
                 switch (FittingType)
                 {
                     case ScsCableFittingTypeEnum.LeftTurn:
-                        return Images.EclMalogabaritnyjIzgibLeftImage;
+                        return ObjectLib.WireCommon.Db.Images.EclMalogabaritnyjIzgibLeftImage;
                     case ScsCableFittingTypeEnum.LeftVerticalTurn:
-                        return Images.EclMalogabaritnyjIzgibLeftVerticalImage;
+                        return ObjectLib.WireCommon.Db.Images.EclMalogabaritnyjIzgibLeftVerticalImage;
                     case ScsCableFittingTypeEnum.RightTurn:
-                        return Images.EclMalogabaritnyjIzgibRightImage;
+                        return ObjectLib.WireCommon.Db.Images.EclMalogabaritnyjIzgibRightImage;
                     case ScsCableFittingTypeEnum.RightVerticalTurn:
-                        return Images.EclMalogabaritnyjIzgibRightVerticalImage;
+                        return ObjectLib.WireCommon.Db.Images.EclMalogabaritnyjIzgibRightVerticalImage;
                     default:
                         // Any fitting type not listed above, for example CableCork, shows the
                         // right vertical turn image.
-                        return Images.EclMalogabaritnyjIzgibRightVerticalImage;
+                        return ObjectLib.WireCommon.Db.Images.EclMalogabaritnyjIzgibRightVerticalImage;
                 }
             }
         }

@@ -51,10 +51,10 @@ namespace Prisarix.SCS
                 // An output belonging to an input feeder shows the alternate icon.
                 if (ParentObject is CaeFider fider && fider.IsInputFider())
                 {                    
-                    return Images.ImgCabelOutIn;
+                    return ObjectLib.WireCommon.Db.Images.ImgCabelOutIn;
                 }
 
-                return Images.ImgCabelOut;
+                return ObjectLib.WireCommon.Db.Images.ImgCabelOut;
             }
         }
 

@@ -34,6 +34,6 @@ namespace Prisarix.SCS
 
         CwColor IPortSlave.TextColor => CwColors.Black;
 
-        public override Enum Image { get { return Images.ImgCabelIn; } }
+        public override Enum Image { get { return ObjectLib.WireCommon.Db.Images.ImgCabelIn; } }
     }
 }

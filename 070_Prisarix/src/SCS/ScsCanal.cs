@@ -381,7 +381,7 @@ namespace Prisarix.SCS
             set => _groomingMethod = value;
         }
 
-        public override Enum Image => Images.Local;
+        public override Enum Image => ObjectLib.WireCommon.Db.Images.Local;
 
         public virtual ReadOnlyCollection<SectionTraceViewPart> GetGeomParts(CanalGeomParams parameters)
         {

@@ -44,7 +44,7 @@ namespace Prisarix.SCS
 			MountFreqList = new List<double>();
 		}
 
-		public override Enum Image => Images.Element;
+		public override Enum Image => ObjectLib.WireCommon.Db.Images.Element;
 		/// <summary>
 		/// Canal units may be added under the container, but the container itself cannot be removed
 		/// or moved up or down.

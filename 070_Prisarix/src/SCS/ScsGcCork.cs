@@ -88,7 +88,7 @@ namespace Prisarix.SCS
         /// Получить иконку объекта
         ///<remarks>Метод используется без указателя "new" для быстрого доступа к иконке</remarks>
         ///</summary>
-        public override Enum Image => Images.sGutterCork;
+        public override Enum Image => ObjectLib.WireCommon.Db.Images.sGutterCork;
         #endregion
 
         #region IDbSpecificationObject

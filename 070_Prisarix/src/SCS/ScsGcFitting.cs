@@ -271,18 +271,18 @@ namespace Prisarix.SCS
                 switch (FittingType)
                 {
                     case ScsGutterFittingTypeEnum.Angular:
-                        return Images.A113_ScsGcFittingAngular;
+                        return ObjectLib.WireCommon.Db.Images.A113_ScsGcFittingAngular;
                     case ScsGutterFittingTypeEnum.Flat:
-                        return Images.A116_ScsGcFittingFlat;
+                        return ObjectLib.WireCommon.Db.Images.A116_ScsGcFittingFlat;
                     case ScsGutterFittingTypeEnum.SpecAngular:
-                        return Images.A117_ScsGcFittingSpecAngular;
+                        return ObjectLib.WireCommon.Db.Images.A117_ScsGcFittingSpecAngular;
                     case ScsGutterFittingTypeEnum.SpecialElement:
-                        return Images.A114_ScsGcFittingSpecialElement;
+                        return ObjectLib.WireCommon.Db.Images.A114_ScsGcFittingSpecialElement;
                     case ScsGutterFittingTypeEnum.ChangeHeight:
-                        return Images.A115_ScsGcFittingChangeHeight;
+                        return ObjectLib.WireCommon.Db.Images.A115_ScsGcFittingChangeHeight;
                     // Types with no icon of their own share the special-element icon.
                     default:
-                        return Images.A114_ScsGcFittingSpecialElement;
+                        return ObjectLib.WireCommon.Db.Images.A114_ScsGcFittingSpecialElement;
                 }
             }
         }

@@ -213,7 +213,7 @@ namespace Prisarix.SCS
         /// Получить иконку объекта
         /// <remarks>Метод используется без указателя "new" для быстрого доступа к иконке</remarks>
         /// </summary>
-        public override Enum Image => Images.uAccess_cable_tray;
+        public override Enum Image => ObjectLib.WireCommon.Db.Images.uAccess_cable_tray;
         #endregion
     }
 }

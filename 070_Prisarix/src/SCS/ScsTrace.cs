@@ -311,7 +311,7 @@ namespace Prisarix.SCS
 
         protected override string ContentNameDefault => LocalizationManager.Localize(PlatformLocalizationDictionary.Model);
 
-        public override Enum Image => Images.WireTrace;
+        public override Enum Image => ObjectLib.WireCommon.Db.Images.WireTrace;
 
         [Reflection.Property(Text = WireCommonLocalizationDictionary.ScsThreadNumber, Category = WireCommonLocalizationDictionary.WireCommonPropertyCategoryFittingArrangement, ReadOnly = true), DynamicPropertyFilter(typeof(AppTypeIsElectricaAndIsSimpleCanal)), PropertyOrder(139)]
         public PostSetMathodEnum MountSetMethod

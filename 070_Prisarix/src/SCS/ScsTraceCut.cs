@@ -135,7 +135,7 @@ namespace Prisarix.SCS
             get { return TraceRef.RefObject as ScsTrace; }
         }
 
-        public override Enum Image => Images.Tray_cut_section;
+        public override Enum Image => ObjectLib.WireCommon.Db.Images.Tray_cut_section;
 
         [SubProperty]
         [UgoProperty]

@@ -37,7 +37,7 @@ namespace Prisarix.SCS
 			var updateButton = new PropertyGridButtonCommandItem
 			{
 				AutomationId = "_updateButton",
-				Image = Images.Refresh,
+				Image = ObjectLib.WireCommon.Db.Images.Refresh,
 				Text = LocalizationManager.Localize(PlatformLocalizationDictionary.BUTTON_UPDATE)
 			};
 

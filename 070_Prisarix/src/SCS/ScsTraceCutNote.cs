@@ -178,7 +178,7 @@ namespace Prisarix.SCS
         /// </summary>
         IImageSource IPropertyGridImageProvider.PropertyGridImage => Trace?.TraceCutImage(_scsTraceCutService.IsReversed(this));
 
-        public override Enum Image => Images.Tray_cut_section;
+        public override Enum Image => ObjectLib.WireCommon.Db.Images.Tray_cut_section;
 
         public event EventHandler PropertyGridImageChanged;
 

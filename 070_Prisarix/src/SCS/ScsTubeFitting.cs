@@ -184,14 +184,14 @@ namespace Prisarix.SCS
                 switch (FittingType)
                 {
                     case ScsTubeFittingTypeEnum.Straight:
-                        return Images.BmpBend2_png;
+                        return ObjectLib.WireCommon.Db.Images.BmpBend2_png;
                     case ScsTubeFittingTypeEnum.Angular:
-                        return Images.BmpBend1_png;
+                        return ObjectLib.WireCommon.Db.Images.BmpBend1_png;
                     case ScsTubeFittingTypeEnum.WithConnectorCover:
-                        return Images.BmpBend3_png;
+                        return ObjectLib.WireCommon.Db.Images.BmpBend3_png;
                 }
                 // Any type not listed above falls back to the angular image.
-                return Images.BmpBend1_png;
+                return ObjectLib.WireCommon.Db.Images.BmpBend1_png;
             }
         }
 

@@ -296,7 +296,7 @@ namespace Prisarix.SCS
 
         #region Overrides of AcadObject
 
-        public override Enum Image => Images.Tray;
+        public override Enum Image => ObjectLib.WireCommon.Db.Images.Tray;
 
         protected override string ContentNameDefault => WireCommonLocalizationDictionary.ScsVerticalTraceContentName.GetLocalizedString();
 

@@ -110,7 +110,7 @@ namespace Prisarix.SCS
         public void SetTitleName() => TitleName = LocalizationManager.Localize(WireCommonLocalizationDictionary.ScsCorkName); 
 
         /// <inheritdoc />
-        public override Enum Image => Images.ScsCorkImage;
+        public override Enum Image => ObjectLib.WireCommon.Db.Images.ScsCorkImage;
 
         /// <inheritdoc />
         List<IDbSpecificationObject> IDbSpecificationObject.GetChildReportObjects(IMarkersFiltersInfo specFiltersInfo)

@@ -20,7 +20,7 @@ namespace Prisarix.Et
         /// Set only by GetEtModelStruct; until it has run, GetShellSchemas and GetShellStructs
         /// return empty collections.
         /// </summary>
-        private EtModel? _model;
+        private Prisarix.ObjectLib.WireCommon.EtModel.Hierarchy.EtModel? _model;
 
         private readonly IEtModelService _etModelService;
 
@@ -44,7 +44,7 @@ namespace Prisarix.Et
         /// Получает структуру эл модели.
         /// </summary>
         /// <returns>.</returns>
-        public EtModel GetEtModelStruct()
+        public Prisarix.ObjectLib.WireCommon.EtModel.Hierarchy.EtModel GetEtModelStruct()
         {
             // A fresh model is built on every call and replaces the previous one, so schemas and
             // structures always come from the last built model.

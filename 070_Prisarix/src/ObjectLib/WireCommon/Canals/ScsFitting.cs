@@ -1,3 +1,4 @@
+using Images = Prisarix.ObjectLib.WireCommon.Db.Images;
 using System;
 using Prisarix.Acad;
 using Prisarix.Acad.Cad.CadObjects;

@@ -274,7 +274,7 @@ namespace Prisarix.ObjectLib.WireCommon.EmbedObjects
                 {
                     // Fills the main connection point and its index; an object already linked
                     // there is left as it is.
-                    obj.GetMainCpInfo(ref mainCpPosition, ref objCpInd);
+                    obj.GetMainCpInfo(out mainCpPosition, out objCpInd);
                     if (obj.IsLinked(objCpInd))
                     {
                         continue;
@@ -325,8 +325,8 @@ namespace Prisarix.ObjectLib.WireCommon.EmbedObjects
                 foreach (ScsTrace scsTrace in traces)
                 {
                     if (scsTrace.GetConnClosestPoint(
-                        ref closestPointInTrace,
-                        ref segmentIndex,
+                        out closestPointInTrace,
+                        out segmentIndex,
                         obj.AreaPosition,
                         new Point3d(0, 0, 1),
                         0.005) != ErrCode.AsOk)

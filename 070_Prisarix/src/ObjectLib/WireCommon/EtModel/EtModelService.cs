@@ -1,3 +1,4 @@
+using Images = Prisarix.ObjectLib.WireCommon.Db.Images;
 using Prisarix.Et;
 using Prisarix.Acad;
 using Prisarix.CAE;
@@ -342,9 +343,9 @@ public sealed class EtModelService : IEtModelService, IEtApplicationAddIn
     {
     }
 
-    internal EtModelNet BuildModelNet(IAcadNet acadNet, Predicate<IPortMaster>? shellPredicate)
+    internal Hierarchy.EtModelNet BuildModelNet(IAcadNet acadNet, Predicate<IPortMaster>? shellPredicate)
     {
-        EtModelNet result = new(acadNet);
+        Hierarchy.EtModelNet result = new(acadNet);
         result.Build(shellPredicate);
 
         return result;

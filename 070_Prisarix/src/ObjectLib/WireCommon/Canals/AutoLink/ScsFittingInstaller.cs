@@ -410,8 +410,8 @@ namespace Prisarix.ObjectLib.WireCommon.Canals.AutoLink
 
                 foreach (var trace in _cableCanalTraces)
                 {
-                    _woHLGraphIterator.GetNode(ref startTransId, trace.AcId, 0);
-                    _woHLGraphIterator.GetNode(ref endTransId, trace.AcId, 1);
+                    _woHLGraphIterator.GetNode(out startTransId, trace.AcId, 0);
+                    _woHLGraphIterator.GetNode(out endTransId, trace.AcId, 1);
                     if (startTransId.IsNull)
                     {
                         InstallCork<ScsCcCork>(trace, 0);
@@ -428,8 +428,8 @@ namespace Prisarix.ObjectLib.WireCommon.Canals.AutoLink
 
                 foreach (var trace in _gutterTraces)
                 {
-                    _woHLGraphIterator.GetNode(ref startTransId, trace.AcId, 0);
-                    _woHLGraphIterator.GetNode(ref endTransId, trace.AcId, 1);
+                    _woHLGraphIterator.GetNode(out startTransId, trace.AcId, 0);
+                    _woHLGraphIterator.GetNode(out endTransId, trace.AcId, 1);
 
                     if (startTransId.IsNull)
                     {
@@ -496,13 +496,13 @@ namespace Prisarix.ObjectLib.WireCommon.Canals.AutoLink
 
                 // The cork symbol is looked up by type. If it is missing, a console message is
                 // written and null is returned, so no cork or link is made for that end.
-                if (typeof(T) == typeof(ScsCcCork) && _woUgoManager.GetUgoData("SCS_CC_CORK", ref data) != ErrCode.eOk)
+                if (typeof(T) == typeof(ScsCcCork) && _woUgoManager.GetUgoData("SCS_CC_CORK", out data) != ErrCode.eOk)
                 {
                     _acadArxService.acadConsoleWrite($"\n{LocalizationManagerExtension.GetLocalizedString(WireCommonLocalizationDictionary.UgoNotFound_SCS_CC_CORK)}");
                     return null;
                 }
 
-                if (typeof(T) == typeof(ScsGcCork) && _woUgoManager.GetUgoData("SCS_GC_CORK", ref data) != ErrCode.eOk)
+                if (typeof(T) == typeof(ScsGcCork) && _woUgoManager.GetUgoData("SCS_GC_CORK", out data) != ErrCode.eOk)
                 {
                     _acadArxService.acadConsoleWrite($"\n{LocalizationManagerExtension.GetLocalizedString(WireCommonLocalizationDictionary.UgoNotFound_SCS_GC_CORK)}");
                     return null;

@@ -1,3 +1,4 @@
+using Images = Prisarix.ObjectLib.WireCommon.Db.Images;
 using Prisarix.Acad;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Tree;

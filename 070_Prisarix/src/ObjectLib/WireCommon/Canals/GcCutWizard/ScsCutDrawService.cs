@@ -131,7 +131,7 @@ namespace Prisarix.ObjectLib.WireCommon.Canals.GcCutWizard
                         out toUnitMillimeters);
 
                     Point3d minPoint = default(Point3d), maxPoint = default(Point3d);
-                    scsTraceCut.CalcBoundBox(ref minPoint, ref maxPoint);
+                    scsTraceCut.CalcBoundBox(out minPoint, out maxPoint);
 
                     // Makes the bounds relative to the complex center. The dimension lines below
                     // are pinned to these X and Y extents.
@@ -153,7 +153,7 @@ namespace Prisarix.ObjectLib.WireCommon.Canals.GcCutWizard
 
                     // The bounds are recomputed after scaling. Otherwise the title and notes would
                     // be placed against the unscaled image.
-                    scsTraceCut.CalcBoundBox(ref minPoint, ref maxPoint);
+                    scsTraceCut.CalcBoundBox(out minPoint, out maxPoint);
                     DrawTitle(scsTraceCut, minPoint, maxPoint);
 
                     if (scsTraceCut.DrawPlainNotes)
@@ -258,7 +258,7 @@ namespace Prisarix.ObjectLib.WireCommon.Canals.GcCutWizard
             foreach (AcadAttributeNote note in notes)
             {
                 Point3d curInsertPoint = new Point3d(insertPoint);
-                note.GetBoundBox(ref min, ref max);
+                note.GetBoundBox(out min, out max);
 
                 double height = max.Y - min.Y;
                 // A note goes below the previous one while its bottom stays above the cut's lower
@@ -358,7 +358,7 @@ namespace Prisarix.ObjectLib.WireCommon.Canals.GcCutWizard
         {
             Point3d min = default(Point3d), max = default(Point3d);
 
-            note.GetBoundBox(ref max, ref min);
+            note.GetBoundBox(out max, out min);
 
             if (colMaxX < min.X)
                 colMaxX = min.X;
@@ -559,7 +559,7 @@ namespace Prisarix.ObjectLib.WireCommon.Canals.GcCutWizard
 
             AcadAttributeNote note = CreateNote(scsTraceCut, notePattern, scsTraceCut, Platform.Localization.LocalizationManager.Localize(PlatformLocalizationDictionary.NoteWindowTitle), scsTraceCut.CutOptions.TitleTextSize);
             Point3d min = default(Point3d), max = default(Point3d);
-            note.GetBoundBox(ref min, ref max);
+            note.GetBoundBox(out min, out max);
 
             // Centers the note horizontally on the anchor. It is lifted by half its height plus
             // the CutTitle gap converted by paper scale.

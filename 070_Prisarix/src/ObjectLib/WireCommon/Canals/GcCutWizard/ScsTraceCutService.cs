@@ -246,7 +246,7 @@ namespace Prisarix.ObjectLib.WireCommon.Canals.GcCutWizard
                 return;
             }
             WoUgoData data = default;
-            var r = _woUgoManager.GetUgoData(CutUgoName, ref data);
+            var r = _woUgoManager.GetUgoData(CutUgoName, out data);
             if (r != ErrCode.OK)
             {
                 _messageBox.Show(string.Format(
@@ -411,7 +411,7 @@ namespace Prisarix.ObjectLib.WireCommon.Canals.GcCutWizard
             }
 
             Point3d pt = default;
-            if (_scaledSelection.SelectUserPoint(ref pt, "\n" + LocalizationManagerExtension
+            if (_scaledSelection.SelectUserPoint(out pt, "\n" + LocalizationManagerExtension
                     .GetLocalizedString((WireCommonLocalizationDictionary)739)) != ErrCode.OK)
             {
                 return null;
@@ -477,7 +477,7 @@ namespace Prisarix.ObjectLib.WireCommon.Canals.GcCutWizard
             Point3d point = default;
             // Finds the segment nearest the note centre in the XY plane with tolerance 0.005, and
             // uses that segment's index.
-            if (scsTrace.GetConnClosestPoint(ref point, ref n, complexCenter, Point3d.AxeZ, 0.005)
+            if (scsTrace.GetConnClosestPoint(out point, out n, complexCenter, Point3d.AxeZ, 0.005)
                 != ErrCode.OK)
             {
                 // This throws instead of returning a default, so IsReversed, and through it

@@ -84,7 +84,7 @@ namespace Prisarix.ObjectLib.WireCommon.Module.RayTracing
 
             var insertPoint = new Point3d();
             // Shapes whose centre cannot be found are skipped.
-            if (_cwCadDrawManager.GetEntityCenter(objId, ref insertPoint) != ErrCode.NotErr)
+            if (_cwCadDrawManager.GetEntityCenter(objId, out insertPoint) != ErrCode.NotErr)
                 return null;
 
             // The centre is taken in the current paper's scale and converted to model coordinates

@@ -1,3 +1,4 @@
+using Images = Prisarix.ObjectLib.WireCommon.Db.Images;
 using System;
 using System.Collections.Generic;
 using JetBrains.Annotations;
