@@ -113,9 +113,9 @@ namespace Prisarix.ObjectLib.WireCommon.Db.PropertyVisible
             /// <inheritdoc/>
             public bool Visible => _unit.AccessorySelectType switch
             {
-                DbGutterConfig.DbGcMsAcceesorySelectType.SEL_H or
-                DbGutterConfig.DbGcMsAcceesorySelectType.SEL_DELW or
-                DbGutterConfig.DbGcMsAcceesorySelectType.SEL_DEL_H => true,
+                DbGcMsAcceesorySelectType.SEL_H or
+                DbGcMsAcceesorySelectType.SEL_DELW or
+                DbGcMsAcceesorySelectType.SEL_DEL_H => true,
                 _ => false,
             };
         }
@@ -136,8 +136,8 @@ namespace Prisarix.ObjectLib.WireCommon.Db.PropertyVisible
             /// <inheritdoc/>
             public bool Visible => _unit.AccessorySelectType switch
             {
-                DbGutterConfig.DbGcMsAcceesorySelectType.SEL_DELPASS or
-                    DbGutterConfig.DbGcMsAcceesorySelectType.SEL_PASS_W_DEL => true,
+                DbGcMsAcceesorySelectType.SEL_DELPASS or
+                    DbGcMsAcceesorySelectType.SEL_PASS_W_DEL => true,
                 _ => false,
             };
         }
@@ -159,9 +159,9 @@ namespace Prisarix.ObjectLib.WireCommon.Db.PropertyVisible
             /// <inheritdoc/>
             public bool Visible => _unit.AccessorySelectType switch
             {
-                DbGutterConfig.DbGcMsAcceesorySelectType.SEL_W or
-                DbGutterConfig.DbGcMsAcceesorySelectType.SEL_DELW or
-                DbGutterConfig.DbGcMsAcceesorySelectType.SEL_DELH_W => true,
+                DbGcMsAcceesorySelectType.SEL_W or
+                DbGcMsAcceesorySelectType.SEL_DELW or
+                DbGcMsAcceesorySelectType.SEL_DELH_W => true,
                 _ => false,
             };
         }

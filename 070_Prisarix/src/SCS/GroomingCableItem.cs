@@ -130,7 +130,7 @@ namespace Prisarix.SCS
             get
             {
                 string catStr = EnumManager.GetStringValue(typeof(PueCableGroupEnum), PueGroup);
-                if (GroomingSettingsStorage.Instance.CableGroupingType == GroomingCableGroupingFactorEnum.PueOnly)
+                if (GroomingSettingsStorage.Instance.CableGroupingType == CableGroupingTypeEnum.NOT_GROUPING)
                 {
                     return catStr;
                 }

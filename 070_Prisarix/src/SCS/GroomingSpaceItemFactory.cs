@@ -8,7 +8,8 @@ using Prisarix.Platform.Localization;
 using Prisarix.Studio;
 using Prisarix.Studio.Utils;
 using TubeCanal = Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal;
-using CableCanal = Prisarix.ObjectLib.WireCommon.Canals.CableCanal;
+using CableCanal = Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal;
+using TrayCanal = Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal;
 
 namespace Prisarix.SCS;
 

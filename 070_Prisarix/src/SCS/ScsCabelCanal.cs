@@ -1,3 +1,4 @@
+using Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.IfcTools.TypesConfiguration;

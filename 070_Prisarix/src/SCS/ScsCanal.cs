@@ -1,3 +1,4 @@
+using Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -30,6 +31,7 @@ using Prisarix.Studio.Tree;
 #if !evvivel
 using Prisarix.Acad.SlopeTraceKit;
 using DbWireCanals = Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
+using DbWires = Prisarix.ObjectLib.WireCommon.Db.DbWires;
 using Canal = Prisarix.ObjectLib.WireCommon.Canals.Canal;
 #endif
 

@@ -1,3 +1,4 @@
+using Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

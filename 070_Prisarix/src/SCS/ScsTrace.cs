@@ -1,3 +1,4 @@
+using Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators;
 using Prisarix.Acad.Ifaces;
 using System;
 using System.Collections.Generic;

@@ -290,7 +290,7 @@ namespace Prisarix.SCS
         public override Type VerticalStructLinkupType => typeof(VerticalStructLinkup);
         public override Type VerticalStructCuttingSegmentType => typeof(VerticalStructCuttingSegment);
         public override Type VerticalStructConsumerType => typeof(VerticalStructConsumer);
-        public override IVerticalStructHorizontalTraceResolver HorizontalTraceResolver => VerticalStructObject.VerticalStructHorizontalTraceResolver.Instance;
+        public override IVerticalStructHorizontalTraceResolver HorizontalTraceResolver => Acad.NetBuilder.VerticalStructObject.VerticalStructHorizontalTraceResolver.Instance;
 
         #endregion
 

@@ -194,9 +194,9 @@ namespace Prisarix.SCS
                 // When a database reference exists, an empty or null name gives an empty string
                 // rather than falling back to the title. The title is used only when there is no
                 // reference at all.
-                if (RefToDb != null)
+                if (((IRefToDb)this).RefToDb != null)
                 {
-                    string name = RefToDb?.DbName;
+                    string name = ((IRefToDb)this).RefToDb?.DbName;
 
                     if (string.IsNullOrEmpty(name))
                         return string.Empty;
@@ -305,7 +305,7 @@ namespace Prisarix.SCS
         {
             // Starts from the segments that take part in the specification, then appends wire data
             // for each sub-feeder that passes the filter.
-            var result = GetChildren<IWireTraceSegment>().OfType<IDbSpecificationObject>().ToList();
+            var result = GetChildren<IScsWireTraceSegment>().OfType<IDbSpecificationObject>().ToList();
 
             if (this is Prisarix.Electrica.ICaeSubFiderObjects fider)
             {
@@ -659,7 +659,7 @@ namespace Prisarix.SCS
         {
             get
             {
-                return VerticalStructObject.VerticalStructHorizontalTraceResolver.Instance;
+                return Acad.NetBuilder.VerticalStructObject.VerticalStructHorizontalTraceResolver.Instance;
             }
         }
 

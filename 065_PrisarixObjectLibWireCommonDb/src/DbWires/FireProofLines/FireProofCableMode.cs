@@ -30,5 +30,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires.FireProofLines
 		/// <summary>Only fire-proof lines: a suitable cable system is needed.</summary>
 		Special = FireProof,
 		/// <summary>Fire-proof and ordinary lines together: every cable fits.</summary>
-		Common = Combine}
+		Common = Combine,
+		/// <summary>No fire-proof systems to list for the canal (its note leaves them out).</summary>
+		ByNumber = NoFireProof}
 }

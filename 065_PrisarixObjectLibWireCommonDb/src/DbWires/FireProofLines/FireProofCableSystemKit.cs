@@ -1,3 +1,9 @@
+using Prisarix.CAE.Db.DatabaseProxyComponent;
+using Prisarix.CAE.Db.DbMaterialSets;
+using Prisarix.ObjectLib.WireCommon.Db.DbFider;
+using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbSegment;
+using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbSegment;
+using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbFittings;
 using Prisarix.Platform.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;

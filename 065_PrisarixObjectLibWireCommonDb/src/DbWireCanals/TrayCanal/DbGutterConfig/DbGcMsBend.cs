@@ -72,7 +72,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
             /// are needed; any other supplement kind is rejected.
             /// </summary>
             public bool Filter(DbScsGutterSupplement gutterCoverCanal, object currentObject) {
-                if (gutterCoverCanal.CanalSupplement != CanalSupplementEnum.COVER)
+                if (gutterCoverCanal.CanalSupplement != ScsCanalSupplementEnum.COVER)
                     return false;
                 return gutterCoverCanal.CoverType == Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbCover.ScsGcCoverType.BEND;
             }

@@ -70,7 +70,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGutterConfig
             {
                 // The supplement table holds more than covers. A row passes only if it is of the
                 // Cover kind and its cover type is CROSS.
-                if (gutterCoverCanal.CanalSupplement != DbScsGutterSupplement.CanalSupplementEnum.Cover)
+                if (gutterCoverCanal.CanalSupplement != ScsCanalSupplementEnum.COVER)
                     return false;
 
                 return gutterCoverCanal.CoverType == ScsGcCoverType.CROSS;

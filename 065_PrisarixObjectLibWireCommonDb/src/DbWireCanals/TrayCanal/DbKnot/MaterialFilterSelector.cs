@@ -1,3 +1,4 @@
+using Prisarix.CAE.Db.DbMaterialSets;
 using Prisarix.Data.Forms.Design;
 using Prisarix.Graphic;
 using Prisarix.Platform.UI;

@@ -1,3 +1,4 @@
+using Prisarix.Utils.Collections;
 using Images = Prisarix.ObjectLib.WireCommon.Db.Images;
 using System.Collections.Generic;
 using Prisarix.Platform.Localization;

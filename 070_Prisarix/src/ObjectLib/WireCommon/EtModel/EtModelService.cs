@@ -1,3 +1,4 @@
+using Prisarix.CAE.Localization;
 using Images = Prisarix.ObjectLib.WireCommon.Db.Images;
 using Prisarix.Et;
 using Prisarix.Acad;

@@ -1,3 +1,4 @@
+using Prisarix.CAE.Localization;
 using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.Platform.Localization;

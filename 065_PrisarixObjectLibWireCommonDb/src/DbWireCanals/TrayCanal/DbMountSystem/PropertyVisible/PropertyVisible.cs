@@ -62,7 +62,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbMountSystem.
             /// <summary>
             /// Fire-proof properties are hidden only when the fire-proof cable mode is NOT_USE.
             /// </summary>
-            public bool Visible => _mountSystem.FireProofCableMode != DbCcMountMsFireProofCableModeEnum.NOT_USE;
+            public bool Visible => _mountSystem.FireProofCableMode != DbWires.FireProofLines.FireProofCableMode.NoFireProof;
 
             #endregion
         }

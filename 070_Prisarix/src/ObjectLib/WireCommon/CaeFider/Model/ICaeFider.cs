@@ -14,7 +14,7 @@ namespace Prisarix.ObjectLib.WireCommon.CaeFider.Model {
     /// <summary>
     /// Интерфейс объекта группового щита
     /// </summary>
-    public interface ICaeFider : IElSupplyObject, IFiderTypeProvider {
+    public interface ICaeFider : IElSupplyObject, IFiderTypeProvider, IAcadMasterSlaveObject {
         
         /// <summary>
         /// Суммарное сопротивление при макс. загрузке (SN)

@@ -1,3 +1,9 @@
+using Prisarix.CAE.Localization;
+using Prisarix.ObjectLib.WireCommon.Canals.Grooming.Model;
+using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
+using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbMountSystem;
+using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGcSystem;
+using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbMountSystem;
 using Images = Prisarix.ObjectLib.WireCommon.Db.Images;
 using Prisarix.Acad;
 using Prisarix.Platform.Localization;

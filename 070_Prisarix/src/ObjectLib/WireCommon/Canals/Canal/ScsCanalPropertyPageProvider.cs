@@ -1,3 +1,6 @@
+using Prisarix.ObjectLib.WireCommon.Traces.Wire.CableSegment;
+using Prisarix.Reflection;
+using Prisarix.Studio.Forms;
 using Prisarix.Acad;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;

@@ -1,3 +1,4 @@
+using DatabaseProxyComponent = Prisarix.CAE.Db.DatabaseProxyComponent;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;

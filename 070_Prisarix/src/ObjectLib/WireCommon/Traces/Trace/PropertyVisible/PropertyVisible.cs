@@ -1,3 +1,4 @@
+using DbWireCanals = Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 using Prisarix.Acad;
 using Prisarix.Kit.Reflection;
 using Prisarix.ObjectLib.WireCommon.Db;
