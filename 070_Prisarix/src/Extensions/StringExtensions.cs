@@ -21,6 +21,11 @@ namespace Prisarix.Extensions
         public static bool IsEmpty(this string value) => string.IsNullOrEmpty(value);
 
         /// <summary>
+        /// The format string filled with <paramref name="args"/> (<see cref="string.Format(string, object[])"/>).
+        /// </summary>
+        public static string Fmt(this string format, params object[] args) => string.Format(format, args);
+
+        /// <summary>
         /// The strings that are not empty, joined by <paramref name="separator"/>.
         /// </summary>
         public static string CombineStringsWithSeparator(this IEnumerable<string> strings, string separator) =>

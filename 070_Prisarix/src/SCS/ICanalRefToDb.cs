@@ -4,7 +4,7 @@ namespace Prisarix.SCS
     /// A canal row of the specification that refers to a database item: its counted quantity and
     /// the heights of the canal's upper and lower edges.
     /// </summary>
-    public interface ICanalRefToDb
+    public interface ICanalRefToDb : Prisarix.CAE.Model.BoM.IDbSpecificationObject
     {
         /// <summary>
         /// The quantity the specification counts for this canal.

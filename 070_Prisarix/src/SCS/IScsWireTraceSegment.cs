@@ -118,5 +118,5 @@ public interface IScsWireTraceSegment: IAcadObject
     /// This returns a read-only view, so callers cannot add or remove cables through it. The list
     /// depends on the index and on whether cables are split into single cables.
     /// </summary>
-    IReadOnlyList<ScsSegmentCable> GetAllSegmentCables(int index, bool toSingleCables);
+    IReadOnlyList<ScsSegmentCable> GetAllSegmentCables(int index = 0, bool toSingleCables = true);
 }

@@ -672,7 +672,7 @@ namespace Prisarix.SCS
 
             foreach (var segment in this.GetChildrenRecursively<ScsVerticalStructSegment>())
             {
-                IScsCanal canal = segment.Canal;
+                IScsCanal canal = segment.Canal as IScsCanal;
 
                 // Segments without a canal produce no graphics at all.
                 if (canal != null)

@@ -242,7 +242,7 @@ public sealed partial class ConnectedObjTreeForm : Form
                 // Only Command items get a click handler and a Tag; Dropdown buttons just open
                 // their child items, and nested commands get their own handlers through the
                 // recursion.
-                popupMenuItem.DisplayStyle = menuItem.DisplayStyle.ConvertDisplayStyle();
+                popupMenuItem.DisplayStyle = ToolStripItemDisplayStyleConverter.ConvertDisplayStyle(menuItem.DisplayStyle);
                 popupMenuItem.Click += OnToolStripMenuItemClick;
                 popupMenuItem.Tag = menuItem;
                 foreach (var commandItem in menuItem.CommandItems)
@@ -256,7 +256,7 @@ public sealed partial class ConnectedObjTreeForm : Form
             case ContextMenuCommandItemType.Dropdown:
                 popupMenuItem = new ToolStripDropDownButton(menuItem.Text,
                     _imageSourceCache.GetImage(menuItem.Image).BitmapSourceToBitmap());
-                popupMenuItem.DisplayStyle = menuItem.DisplayStyle.ConvertDisplayStyle();
+                popupMenuItem.DisplayStyle = ToolStripItemDisplayStyleConverter.ConvertDisplayStyle(menuItem.DisplayStyle);
                 foreach (var commandItem in menuItem.CommandItems)
                 {
                     CreateMenuItem(commandItem, ((ToolStripDropDownButton)popupMenuItem).DropDown.Items);

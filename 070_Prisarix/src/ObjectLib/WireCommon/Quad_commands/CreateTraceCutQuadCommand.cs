@@ -1,3 +1,4 @@
+using Prisarix.Extensions;
 using System.Collections.ObjectModel;
 using Prisarix.Acad;
 using Prisarix.Acad.CadContextMenu;

@@ -1,3 +1,4 @@
+using Prisarix.Extensions;
 using Prisarix.CAE.Localization;
 using Prisarix.ObjectLib.WireCommon.Canals.Grooming.Model;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;

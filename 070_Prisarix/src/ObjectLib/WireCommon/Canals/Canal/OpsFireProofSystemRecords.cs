@@ -1,3 +1,4 @@
+using Prisarix.Extensions;
 using Prisarix.ObjectLib.WireCommon.Canals.CableCanal;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 using Prisarix.ObjectLib.WireCommon.Db.DbWires.FireProofLines;

@@ -22,6 +22,8 @@ using Prisarix.Utils.Point3d;
 using static Prisarix.OS;
 using Prisarix;
 using Point3d = Prisarix.Utils.Point3d.Point3d;
+using DialogResult = System.Windows.Forms.DialogResult;
+using Orientation = Prisarix.Acad.Orientation;
 
 namespace Prisarix.ObjectLib.WireCommon.Canals.GcCutWizard
 {

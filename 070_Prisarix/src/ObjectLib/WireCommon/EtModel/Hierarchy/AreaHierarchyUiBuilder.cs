@@ -1,3 +1,4 @@
+using static Prisarix.Studio.CollectionUtills;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;

@@ -405,7 +405,7 @@ namespace Prisarix.ObjectLib.WireCommon.Traces.Trace
 			List<AcadLevelPipe> horizontalTracePipes = null;
 			foreach (ScsVerticalStructSegment structSegment in this.GetChildrenRecursively<ScsVerticalStructSegment>())
 			{
-				IScsCanal canal = structSegment.Canal;
+				IScsCanal canal = structSegment.Canal as IScsCanal;
 				if(canal == null)
 					continue;
 				

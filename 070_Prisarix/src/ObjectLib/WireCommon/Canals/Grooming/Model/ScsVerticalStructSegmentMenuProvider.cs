@@ -60,8 +60,8 @@ public sealed class ScsVerticalStructSegmentMenuProvider : IPropertyGridMenuProv
 
         // -1 is passed when the segment has no canal, so no existing mount system is excluded from
         // the choice.
-        var exceptId = segment.Canal?.DbId ?? -1;
-        Type? type = segment.Canal?.DbRef?.GetType();
+        var exceptId = (segment.Canal as Prisarix.SCS.IScsCanal)?.DbId ?? -1;
+        Type? type = (segment.Canal as Prisarix.SCS.IScsCanal)?.DbRef?.GetType();
         IDataObject? userSelectedObject;
         // When the canal already has a database record, its type is passed so the picker can open
         // on that kind of system.
@@ -87,7 +87,7 @@ public sealed class ScsVerticalStructSegmentMenuProvider : IPropertyGridMenuProv
 
         // Keeps the mounting frequency of an existing child canal; 1.0 is used when the segment
         // has none.
-        double mountFreq = segment.GetChild<SCS.ScsCanal>()?.MountFreq ?? 1.0;
+        double mountFreq = segment.GetChild<Prisarix.SCS.ScsCanal>()?.MountFreq ?? 1.0;
         // The mount system is set inside this scope so the canal is rebuilt for the new system.
         using (new Traces.Trace.RecreateCanalCookie(segment))
         {
