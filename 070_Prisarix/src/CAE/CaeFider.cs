@@ -167,7 +167,7 @@ namespace Prisarix.CAE
                 // can change numbering across the whole board, because all groups are renumbered,
                 // not just this fider.
                 RenameParentFiders();
-                NotifyPropertyChanged(nameof(this.RectImage));
+                NotifyPropertyChanged(nameof(Prisarix.Platform.PlatformIfaces.IRectPropertyItem.RectImage));
             }
         }
 
@@ -229,7 +229,7 @@ namespace Prisarix.CAE
                 cabelSlave.TitleName = string.Format(
                     WireCommonLocalizationDictionary.CableConnection_DescrF.GetLocalizedString<WireCommonLocalizationDictionary>(), DescriptionName);
             }
-            NotifyPropertyChanged(nameof(this.RectTitle));
+            NotifyPropertyChanged(nameof(Prisarix.Platform.PlatformIfaces.IRectPropertyItem.RectTitle));
         }
 
         [PropertyOrder(123)]

@@ -131,6 +131,18 @@ public sealed class FittingData
         return direction;
     }
 
+    /// <summary>
+    /// Values of <see cref="FittingArmData.CpInd"/>: the end of the arm's trace that meets the fitting.
+    /// </summary>
+    public static class ArmInd
+    {
+        /// <summary>The trace starts at the fitting (its end 0).</summary>
+        public const int Start = 0;
+
+        /// <summary>The trace finishes at the fitting (its end 1).</summary>
+        public const int Finish = 1;
+    }
+
     public sealed class FittingArmData
     {
         public FittingArmData(ScsTrace trace, IScsCanal canal)

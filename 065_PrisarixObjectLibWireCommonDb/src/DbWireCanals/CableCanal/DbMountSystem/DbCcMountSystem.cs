@@ -361,7 +361,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbMountSystem
                 List<Enum> images = new List<Enum>();
                 // This parses the image by name, so renaming the CcMountSystem enum member throws
                 // at run time rather than failing to compile.
-                images.Add(Enum.Parse(typeof(Images), "CcMountSystem"));
+                images.Add((Enum)Enum.Parse(typeof(Images), "CcMountSystem"));
                 return images;
             }
         }

@@ -50,7 +50,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbMountSystem
                 List<Enum> images = new List<Enum>();
                 // The image is resolved by name, as in DbCcMountSystem, so a renamed enum member
                 // fails only at run time.
-                images.Add(Enum.Parse(typeof(Images), "UtilitySet"));
+                images.Add((Enum)Enum.Parse(typeof(Images), "UtilitySet"));
                 return images;
             }
         }

@@ -121,7 +121,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbMountSystem
         {
             // The current DbId is passed so the selector can open on the present choice;
             // PostFilter limits the list to bearing-type fittings.
-            return CwPlatform.ResolveNotNull<IDatabaseProxyComponent>().SelectDataObject(PostFilter, typeof(DbScsGutterBolting), DbId);
+            return CwPlatform.ResolveNotNull<IDatabaseProxyComponent>().SelectDataObject<DbScsGutterBolting>(PostFilter, typeof(DbScsGutterBolting), DbId);
         }
 
         /// <summary>

@@ -242,7 +242,7 @@ private ScsGutterType _gutterType;
         {
             // Path is the type text, or the common name if it has none, then a backslash and the
             // series, for example "Type\Series".
-            var category = typeof(ScsGutterType).GetStringValue(GutterType);
+            var category = EnumManager.GetStringValue(typeof(ScsGutterType), GutterType);
             
             if (string.IsNullOrEmpty(category))
             {

@@ -44,7 +44,7 @@ public class PropertyVisible
 		/// <summary>
 		/// Shown for every fire-proof mode except NO.
 		/// </summary>
-		public bool Visible => _mountSystem.FireProofMode != SCS.Gc.GcFireProofMode.NO;
+		public bool Visible => _mountSystem.FireProofMode != DbWires.FireProofLines.FireProofCableMode.NoFireProof;
 	}
 
 	public sealed class IsLinkToDbFields : IFilterPropertyProvider

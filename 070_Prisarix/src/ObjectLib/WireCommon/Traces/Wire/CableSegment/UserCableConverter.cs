@@ -33,7 +33,7 @@ public sealed class UserCableConverter : IUserCableConverter
     public void Convert()
     {
         IAcadNet net = _netFactory.NewNet();
-        _ = net.Load();
+        net.Load();
 
         // Nodes are copied into a separate list before the loop, so the conversion works from a
         // snapshot rather than the live net collection.
