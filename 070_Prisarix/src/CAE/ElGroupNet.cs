@@ -316,7 +316,7 @@ namespace Prisarix.CAE
                 }
                 else
                 {
-                    chapter.CableName = fider.TitleName + " : " + cabelOut.GetPortName();
+                    chapter.CableName = fider.TitleName + " : " + ((IPort)cabelOut).GetPortName();
                 }
 
                 CabelRecords.Add(chapter);

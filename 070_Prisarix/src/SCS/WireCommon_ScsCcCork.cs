@@ -128,7 +128,7 @@ namespace Prisarix.SCS
             base.OnRecalcView();
             // After its own view is rebuilt, the cork asks its trace to refresh it, passing
             // itself; objects without a trace are skipped.
-            var tbTrace = this.GetElementTrace();
+            var tbTrace = AcadTrace.GetElementTrace(this);
             tbTrace?.UpdateObjectOnThisTrace(this, true);
         }
 

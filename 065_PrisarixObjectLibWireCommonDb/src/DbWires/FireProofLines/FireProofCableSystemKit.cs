@@ -115,7 +115,7 @@ public sealed class DbFireProofCableTraceElementRecordKitItem : DbFireProofRecor
         if (dataObject == null) return;
         // LoadObject may produce an object that is not a DbScsCanal, so the null check below still
         // guards against that case.
-        DbScsCanal? dbCanal = dataObject.LoadObject<DbScsCanal>()!;
+        DbScsCanal? dbCanal = dataObject.LoadObject<DbScsCanal>(false)!;
         if (dbCanal == null) return;
 
         RecordNumber = dbCanal.DbDocument;

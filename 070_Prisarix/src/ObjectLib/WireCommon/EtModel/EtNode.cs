@@ -120,7 +120,7 @@ public abstract class EtNode : ItemCompositeSingleImage
                 {
                     modelNet.ShowObjectsOnPlan([(Object as AcadNode)!]);
                 },
-                Image = Images.ShowOnPlan
+                Image = Prisarix.ObjectLib.WireCommon.Db.Images.ShowOnPlan
             };
 
             menus.Add(showOnPlanItem);

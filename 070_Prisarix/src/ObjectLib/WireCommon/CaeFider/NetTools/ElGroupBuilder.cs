@@ -151,7 +151,7 @@ namespace Prisarix.ObjectLib.WireCommon.CaeFider.NetTools
         {
             foreach (var t in net.DijkstraAlgorithm.DijTraceSegments)
             {
-                t.Content<WireTraceSegmentData>().ClearThreads();
+                t.Content<WireTraceSegmentData>().ClearThreads(GlobalId.Null);
             }
         }
 

@@ -98,8 +98,8 @@ namespace Prisarix.ObjectLib.WireCommon.Canals.CableCanal
         /// precision step of 0.5, 1.2 + 1.1 = 2.3 gives 2.5.
         /// </summary>
         private double CanalLengthWithRoundPrecision =>
-            Content.OfType<ICanalRefToDb>().Sum(canal => canal.SpecCount)
-                .RoundValue(RoundEnum.Up, _roundPrecision);
+            RoundExtent.RoundValue(Content.OfType<ICanalRefToDb>().Sum(canal => canal.SpecCount),
+                RoundEnum.Ceiling, _roundPrecision);
 
         [SpecField(Text = WireCommonLocalizationDictionary.Length)]
         public double CanalLength => CanalLengthWithRoundPrecision;
@@ -142,7 +142,7 @@ namespace Prisarix.ObjectLib.WireCommon.Canals.CableCanal
                     var cordName = cordData.Cord.Db?.DbName ?? string.Empty;
                     // Each cable is rounded up separately after summing, for example 3.2 + 4.1 =
                     // 7.3, giving "NAME-7.5м" at a step of 0.5.
-                    var length = cordData.Length.RoundValue(RoundEnum.Up, _roundPrecision);
+                    var length = RoundExtent.RoundValue(cordData.Length, RoundEnum.Ceiling, _roundPrecision);
                     var cordDesignationWithLength = $"{cordName}-{length}м";
 
                     cablesSummary += cordDesignationWithLength;

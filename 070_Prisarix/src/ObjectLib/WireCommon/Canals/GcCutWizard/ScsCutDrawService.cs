@@ -135,8 +135,8 @@ namespace Prisarix.ObjectLib.WireCommon.Canals.GcCutWizard
 
                     // Makes the bounds relative to the complex center. The dimension lines below
                     // are pinned to these X and Y extents.
-                    minPoint = minPoint - scsTraceCut.GetComplexCenter();
-                    maxPoint = maxPoint - scsTraceCut.GetComplexCenter();
+                    minPoint = minPoint - scsTraceCut.GetCenter();
+                    maxPoint = maxPoint - scsTraceCut.GetCenter();
 
                     foreach (Dimension dimension in dimensions)
                     {

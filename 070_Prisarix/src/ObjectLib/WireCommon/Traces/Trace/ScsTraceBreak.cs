@@ -301,7 +301,7 @@ namespace Prisarix.ObjectLib.WireCommon.Traces.Trace
         /// </summary>
         protected override void OnRecalcView()
         {
-            var point = this.GetPositionOnTrace();
+            var point = AcadTrace.GetPositionOnTrace(this);
             SetCenter3DHeight(point.Z);
         }
     }

@@ -68,13 +68,13 @@ namespace Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.GcKnot
             {
                 foreach (var plain in dbLevel.Plains)
                 {
-                    childObjects.AddRange(plain.GetUtilities(count));
+                    childObjects.AddRange(DbUtilityUnit.GetUtilities(plain, count));
                 }
             }
 
             // Utilities from every level plane are added first, then those of the stand itself,
             // all scaled by the same count.
-            childObjects.AddRange(gcUtilitySet.Stand.GetUtilities(count));
+            childObjects.AddRange(DbUtilityUnit.GetUtilities(gcUtilitySet.Stand, count));
             return childObjects;
         }
 
