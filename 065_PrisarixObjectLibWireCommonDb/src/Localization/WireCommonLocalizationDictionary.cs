@@ -4644,5 +4644,9 @@ namespace Prisarix.ObjectLib.WireCommon.Db.Localization
         CordNumber,
         [DefaultLocalizeValue("Тип кабеля")]
         CordType,
+        [DefaultLocalizeValue("Whole vertical object")]
+        WholeVerticalObject,
+        [DefaultLocalizeValue("{0} ({1} - {2}, {3} m)")]
+        VerticalSegmentChoiceItemFormat,
     }
 }

@@ -88,7 +88,7 @@ namespace Prisarix.ObjectLib.WireCommon.Module.RayTracing
         /// Сущность является поверхностью
         /// </summary>
         [Property(Text = "IsPlanar", ReadOnly = true, Visible = false)]
-        public bool IsPlanar => CwCadDrawManager.IsEntityPlanar(EntityId);
+        public bool IsPlanar => CwPlatform.ResolveNotNull<Prisarix.Acad.Interop.NativeComponent.ICwCadDrawManager>().IsEntityPlanar(EntityId);
 
         /// <summary>
         /// Получает идентификатор объекта, породившего освещенность
