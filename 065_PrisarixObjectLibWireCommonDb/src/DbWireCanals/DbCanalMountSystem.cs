@@ -183,7 +183,7 @@ public abstract class DbCanalMountSystem : DbKit, IPropertyGridImageProvider,
     /// <summary>
     /// Изображение крепления по уровню
     /// </summary>
-    public virtual IImageSource GetBitmapOnLevel(double baseLevel, bool mirror) => null;
+    public virtual IImageSource GetBitmapOnLevel(double baseLevel = 0, bool mirror = false) => null;
 
     /// <summary>
     /// Вызывается, когда производится подбор позиций

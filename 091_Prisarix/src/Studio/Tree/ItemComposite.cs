@@ -121,6 +121,16 @@ namespace Prisarix.Studio.Tree
 		/// </summary>
 		public void Sort<T>() where T : class
 		{
+			Sort<T>(null);
+		}
+
+		/// <summary>
+		/// Сортирует дочерние элементы типа T между собой по <paramref name="comparison"/> (без него
+		/// по их <see cref="IComparable"/>), равные сохраняют порядок; элементы других типов остаются на
+		/// своих местах.
+		/// </summary>
+		public void Sort<T>(Comparison<T>? comparison) where T : class
+		{
 			var children = Children;
 			var slots = new List<int>();
 			var items = new List<T>();
@@ -138,7 +148,7 @@ namespace Prisarix.Studio.Tree
 				return;
 			}
 
-			var comparer = Comparer<T>.Default;
+			Comparison<T> compare = comparison ?? Comparer<T>.Default.Compare;
 			var order = new List<int>(items.Count);
 			for (var i = 0; i < items.Count; i++)
 			{
@@ -148,7 +158,7 @@ namespace Prisarix.Studio.Tree
 			// List.Sort is not stable: ties are broken by the original position.
 			order.Sort((a, b) =>
 			{
-				var result = comparer.Compare(items[a], items[b]);
+				var result = compare(items[a], items[b]);
 				return result != 0 ? result : a.CompareTo(b);
 			});
 

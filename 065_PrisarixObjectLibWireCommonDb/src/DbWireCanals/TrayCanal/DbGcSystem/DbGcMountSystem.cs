@@ -77,7 +77,7 @@ public sealed class DbGcMountSystem : DbCanalMountSystem, IPropertyGridImageProv
     // Regenerated on every read, not cached, so it always reflects the current plains and gutters.
     public override IImageSource Bitmap => _pictureGenarator.GeneratePicture(this, 0, null);
 
-    public override IImageSource GetBitmapOnLevel(double baseLevel, bool mirror)
+    public override IImageSource GetBitmapOnLevel(double baseLevel = 0, bool mirror = false)
     {
         double bitmapLength;
         // Passes the previous image back in so the generator can reuse it; the result replaces the

@@ -109,15 +109,15 @@ public sealed class ElGroupLeakIIterator : ElGroupIterator
                 // Each cable adds 0.01 per unit length to each phase it carries; a 50-long cable
                 // on A and B adds 0.5 to each.
                 double cableSectionOut = cable.CableLength * 0.01;
-                if (cable.ThreadData.IsThread(SCS.ThreadLabel.A))
+                if (cable.ThreadData.IsThread(Prisarix.SCS.ThreadLabel.A))
                 {
                     leakIa += cableSectionOut;
                 }
-                if (cable.ThreadData.IsThread(SCS.ThreadLabel.B))
+                if (cable.ThreadData.IsThread(Prisarix.SCS.ThreadLabel.B))
                 {
                     leakIb += cableSectionOut;
                 }
-                if (cable.ThreadData.IsThread(SCS.ThreadLabel.C))
+                if (cable.ThreadData.IsThread(Prisarix.SCS.ThreadLabel.C))
                 {
                     leakIc += cableSectionOut;
                 }
