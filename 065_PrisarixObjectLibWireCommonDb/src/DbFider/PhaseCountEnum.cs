@@ -30,6 +30,10 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbFider
         TwoPhase = 17,
         P1 = 18,
         P2 = 19,
-        THREE_PHASES_ENUM = 20
+        THREE_PHASES_ENUM = 20,
+
+        // Other names the callers use for one and three phases.
+        OnePhase = ONE,
+        ThreePhase = THREE
     }
 }

@@ -1,4 +1,3 @@
-using static Prisarix.Studio.CollectionUtills;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
@@ -473,7 +472,7 @@ internal sealed class AreaHierarchyUiBuilder
     {
         // The contour's objects are sorted before the walk, so devices enter the pool in sorted
         // order; that order is the order in which nodes receive them.
-        InsertionSort(contour.AreaObjects);
+        Prisarix.Studio.CollectionUtills.InsertionSort(contour.AreaObjects);
         foreach (var node in contour.AreaObjects)
         {
             // Only equipment is pooled; other area objects are ignored.
