@@ -399,7 +399,7 @@ namespace Prisarix.SCS
         {
             const double size = DefaultSize / 2.0;
 
-            SectionTraceViewPart section = new(true, startHeight: 0, endHeight: 0, height: 0)
+            SectionTraceViewPart section = new(true, 0, 0, 0)
             {
                 SectionItem = new CircleSectionItem(size, 0.0, 0.0),
                 ThreadId = index.ToString(),

@@ -42,7 +42,7 @@ namespace Prisarix.SCS
 {
     [NoteTable(Text = WireCommonLocalizationDictionary.NoteTableWires)]
     [SpecTableRoot]
-    public abstract class ScsVerticalCableObject : AcadVerticalTraceObject, IScsVerticalCableObject, IPortSlave, IBuildingInfoMark, IAcadDbIdObject
+    public abstract class ScsVerticalCableObject : AcadVerticalTraceObject, IScsVerticalCableObject, IPortSlave, IBuildingInfoMark, IAcadDbIdObject, IStructureCompose
     {
         private readonly IAcadNetService _acadNetService;
         private readonly IElementModelCreator _elementModelCreator;

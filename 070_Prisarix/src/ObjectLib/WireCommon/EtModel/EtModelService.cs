@@ -337,7 +337,7 @@ public sealed class EtModelService : IEtModelService, IEtApplicationAddIn
         // sees.
         IAcadNet net = _connectedObjTreeForm.AcadNet;
         Guard.ThrowIf.Argument.IsNull(net);
-        _checksRunner.RunChecker(net);
+        _checksRunner.RunChecker(net, true);
     }
 
     public void OnShowEtForm()

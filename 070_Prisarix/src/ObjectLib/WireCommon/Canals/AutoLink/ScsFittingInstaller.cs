@@ -456,7 +456,7 @@ namespace Prisarix.ObjectLib.WireCommon.Canals.AutoLink
                 // switch to it, the cork is skipped rather than created in the wrong drawing.
                 if (_cwCadDocService.IsDrawningOpened(drwName))
                 {
-                    _cwCadDocService.ActivateAcadDrawing(drawningName: drwName);
+                    _cwCadDocService.ActivateAcadDrawing(fileName: drwName);
 
                     _cwCadDocService.GetCurrentDwg(out var currentDrawing);
                     if (currentDrawing != drwName)

@@ -194,7 +194,7 @@ namespace Prisarix.ObjectLib.WireCommon.Traces.Trace
 		/// </summary>
 		protected override void OnRecalcView()
 		{
-			SetFloorHeights();
+			SetFloorHeights(this);
 			SetCenter3DHeight(MountingHeight);
 			UpdateStructure();
 		}
