@@ -1928,7 +1928,8 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.SectionGenerat
 					fontSize,
 					_drawContext.Brushes.Black,
 					new PointF((float)(strX), (float)(strY)),
-					90
+					90,
+					PointF.Empty
 					);
 			}
 		}

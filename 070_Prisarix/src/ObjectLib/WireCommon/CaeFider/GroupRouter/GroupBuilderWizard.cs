@@ -719,7 +719,7 @@ namespace Prisarix.ObjectLib.WireCommon.CaeFider.GroupRouter
             List<IAcadObject> traceObjectList,
             GroupBuilderResultInfo resultInfo)
         {
-            using (ICursorResult _ = _cursor.SetCursor(Prisarix.Utils.Cursors.Wait))
+            using (IDisposable _ = _cursor.SetCursor(Prisarix.Utils.Cursors.Wait))
             {
                 foreach (ICaeFider group in fiderShell.AllFiders)
                 {
@@ -739,7 +739,7 @@ namespace Prisarix.ObjectLib.WireCommon.CaeFider.GroupRouter
             List<IAcadObject> traceObjectList,
             GroupBuilderResultInfo resultInfo)
         {
-            using (ICursorResult _ = _cursor.SetCursor(Prisarix.Utils.Cursors.Wait))
+            using (IDisposable _ = _cursor.SetCursor(Prisarix.Utils.Cursors.Wait))
             {
                 foreach (ICaeFider group in fiderShell.Fiders)
                 {
