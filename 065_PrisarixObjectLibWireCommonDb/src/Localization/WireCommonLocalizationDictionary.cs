@@ -4648,5 +4648,11 @@ namespace Prisarix.ObjectLib.WireCommon.Db.Localization
         WholeVerticalObject,
         [DefaultLocalizeValue("{0} ({1} - {2}, {3} m)")]
         VerticalSegmentChoiceItemFormat,
+        [DefaultLocalizeValue("The connections form a cycle:")]
+        Cycleerror_errormessage,
+        [DefaultLocalizeValue("Break one of these connections.")]
+        Breakconnection_inputobject,
+        [DefaultLocalizeValue("Connection error")]
+        Connecterror_caption,
     }
 }
