@@ -11,5 +11,7 @@ public enum GroomingSpaceTypeEnum
     EMPTY,
 
     // Members the callers name beyond the ones above.
-    CANAL_MULTIVOLUME
+    CANAL_MULTIVOLUME,
+    /// <summary>An empty space that holds no cables.</summary>
+    Vacuum = EMPTY
 }

@@ -30,7 +30,7 @@ namespace Prisarix.SCS
         /// </summary>
         string IPortSlave.SlaveName => MainAcadNodeOwner != null ? MainAcadNodeOwner.TitleName : string.Empty;
         string IPortSlave.SlaveDbName => string.Empty;
-        object IPortSlave.SlaveOwner => ParentObject;
+        public object SlaveOwner => ParentObject;
 
         CwColor IPortSlave.TextColor => CwColors.Black;
 

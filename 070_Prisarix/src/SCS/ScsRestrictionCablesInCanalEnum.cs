@@ -23,6 +23,10 @@ namespace Prisarix.SCS
         // Members the callers name beyond the ones above.
         None,
         Count = BY_NUMBER,
-        Number = BY_NUMBER
+        Number = BY_NUMBER,
+        /// <summary>The usual restriction: by the canal's fill (volume).</summary>
+        Normal = BY_VOLUME,
+        /// <summary>Cables whose numbers do not match may not share the canal (OPS).</summary>
+        CablesOfNonMatchingNumbers = 3
     }
 }

@@ -8,6 +8,10 @@ namespace Prisarix.SCS
     /// </summary>
     public enum ScsTypeOfFireNotification
     {
+        /// <summary>
+        /// No fire notification is required; the zero value, so an unset field reads as this.
+        /// </summary>
+        NotRequired = 0,
         [EnumValue("1")]
         N1 = 1,
         [EnumValue("2")]
