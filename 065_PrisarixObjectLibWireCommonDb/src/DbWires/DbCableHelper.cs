@@ -19,7 +19,9 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
 		Interior = 6,
 		Optical = OPTIC,
 		UTP_CABLE = 8,
-		Utp = 9 };
+		Utp = 9,
+		Cuprum = CUPRUM,
+		Optic = OPTIC };
 
 	/// <summary>
 	/// Explicit values 0 to 3. DbWireCategory.OPTIC is a different type from CordTypeEnum.OPTIC and

@@ -439,6 +439,11 @@ public struct ThreadLabel : IComparable<ThreadLabel>
     public static ThreadLabel PEN = new ThreadLabel(5, "PEN");
     public static ThreadLabel P = new ThreadLabel(6, "P");
     /// <summary>
+    /// No conductor: a placeholder before a label is found. Its id is outside the lookup table
+    /// (and differs from default(ThreadLabel), which is A).
+    /// </summary>
+    public static ThreadLabel None = new ThreadLabel(-1, string.Empty);
+    /// <summary>
     /// Lookup by id for the seven predefined labels; any other id gives false.
     /// </summary>
     private static readonly IReadOnlyDictionary<int, ThreadLabel> Labels = new Dictionary<int, ThreadLabel>()

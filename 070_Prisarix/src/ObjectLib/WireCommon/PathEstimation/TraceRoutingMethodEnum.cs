@@ -21,4 +21,12 @@ public enum TraceRoutingMethodEnum
     ByOrderingPoint,
     FewPaths,
     Geometric,
+
+    // Other names the callers use: routing along the drawn traces is the precise method; lengths
+    // estimated by formula are the estimation method.
+    RectilinearPath = Precise,
+    DimensionerRouting = Precise,
+    MethodPathEstimation = Estimation,
+    EstimateMethod = Estimation,
+    FormulaCalculation = Estimation,
 }
