@@ -4644,5 +4644,15 @@ namespace Prisarix.ObjectLib.WireCommon.Db.Localization
         CordNumber,
         [DefaultLocalizeValue("Тип кабеля")]
         CordType,
+        [DefaultLocalizeValue("Whole vertical object")]
+        WholeVerticalObject,
+        [DefaultLocalizeValue("{0} ({1} - {2}, {3} m)")]
+        VerticalSegmentChoiceItemFormat,
+        [DefaultLocalizeValue("The connections form a cycle:")]
+        Cycleerror_errormessage,
+        [DefaultLocalizeValue("Break one of these connections.")]
+        Breakconnection_inputobject,
+        [DefaultLocalizeValue("Connection error")]
+        Connecterror_caption,
     }
 }

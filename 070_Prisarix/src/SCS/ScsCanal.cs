@@ -1,3 +1,4 @@
+using Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -30,6 +31,7 @@ using Prisarix.Studio.Tree;
 #if !evvivel
 using Prisarix.Acad.SlopeTraceKit;
 using DbWireCanals = Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
+using DbWires = Prisarix.ObjectLib.WireCommon.Db.DbWires;
 using Canal = Prisarix.ObjectLib.WireCommon.Canals.Canal;
 #endif
 
@@ -381,7 +383,7 @@ namespace Prisarix.SCS
             set => _groomingMethod = value;
         }
 
-        public override Enum Image => Images.Local;
+        public override Enum Image => ObjectLib.WireCommon.Db.Images.Local;
 
         public virtual ReadOnlyCollection<SectionTraceViewPart> GetGeomParts(CanalGeomParams parameters)
         {
@@ -397,7 +399,7 @@ namespace Prisarix.SCS
         {
             const double size = DefaultSize / 2.0;
 
-            SectionTraceViewPart section = new(true, startHeight: 0, endHeight: 0, height: 0)
+            SectionTraceViewPart section = new(true, 0, 0, 0)
             {
                 SectionItem = new CircleSectionItem(size, 0.0, 0.0),
                 ThreadId = index.ToString(),

@@ -1,3 +1,10 @@
+using Prisarix.CAE.Db.DatabaseProxyComponent;
+using Prisarix.CAE.Db.DbMaterialSets;
+using Prisarix.ObjectLib.WireCommon.Db.DbFider;
+using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbSegment;
+using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbSegment;
+using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbFittings;
+using Prisarix.Platform.Localization;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Studio;
@@ -108,7 +115,7 @@ public sealed class DbFireProofCableTraceElementRecordKitItem : DbFireProofRecor
         if (dataObject == null) return;
         // LoadObject may produce an object that is not a DbScsCanal, so the null check below still
         // guards against that case.
-        DbScsCanal? dbCanal = dataObject.LoadObject<DbScsCanal>()!;
+        DbScsCanal? dbCanal = dataObject.LoadObject<DbScsCanal>(false)!;
         if (dbCanal == null) return;
 
         RecordNumber = dbCanal.DbDocument;

@@ -1,3 +1,5 @@
+using Prisarix.Utils.Collections;
+using Images = Prisarix.ObjectLib.WireCommon.Db.Images;
 using System.Collections.Generic;
 using Prisarix.Platform.Localization;
 using System;

@@ -1,3 +1,5 @@
+using Prisarix.CAE.Localization;
+using Images = Prisarix.ObjectLib.WireCommon.Db.Images;
 using Prisarix.Et;
 using Prisarix.Acad;
 using Prisarix.CAE;
@@ -335,16 +337,16 @@ public sealed class EtModelService : IEtModelService, IEtApplicationAddIn
         // sees.
         IAcadNet net = _connectedObjTreeForm.AcadNet;
         Guard.ThrowIf.Argument.IsNull(net);
-        _checksRunner.RunChecker(net);
+        _checksRunner.RunChecker(net, true);
     }
 
     public void OnShowEtForm()
     {
     }
 
-    internal EtModelNet BuildModelNet(IAcadNet acadNet, Predicate<IPortMaster>? shellPredicate)
+    internal Hierarchy.EtModelNet BuildModelNet(IAcadNet acadNet, Predicate<IPortMaster>? shellPredicate)
     {
-        EtModelNet result = new(acadNet);
+        Hierarchy.EtModelNet result = new(acadNet);
         result.Build(shellPredicate);
 
         return result;

@@ -22,6 +22,12 @@ public enum TraceRoutingMethodEnum
     FewPaths,
     Geometric,
 
+    // Other names the callers use: routing along the drawn traces is the precise method; lengths
+    // estimated by formula are the estimation method.
+    RectilinearPath = Precise,
+    DimensionerRouting = Precise,
+    MethodPathEstimation = Estimation,
+    EstimateMethod = Estimation,
     /// <summary>The length is counted by formula, not taken from traces: the same value as <see cref="Estimation"/>.</summary>
     FormulaCalculation = Estimation,
 }
