@@ -19,7 +19,6 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals
         TUBE = 3,
 
         // Members the callers name beyond the ones above.
-        Trough = 4,
         Space = 5,
         NotSet = 6,
         PIPE = 7,
@@ -52,6 +51,8 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals
         CableTray = CABLE,
         /// <summary>Tray (gutter).</summary>
         Tray = GUTTER,
+        /// <summary>The Electrica cable-grooming settings' name for the tray (лоток).</summary>
+        Trough = GUTTER,
         TrayCanal = GUTTER,
         TRAY = GUTTER,
         Gutter = GUTTER,
