@@ -12,6 +12,8 @@ dotnet build build/CeToSqLiteConverter/CeToSqLiteConverter.csproj -v q -clp:NoSu
 # the CDS HTTP server and the collaboration server stand-in, which the server tests start on loopback
 dotnet build build/Eldeza.Cds.Server.Http/Eldeza.Cds.Server.Http.csproj -v q -clp:NoSummary -nologo
 dotnet build stubs/CollaborationServer/CollaborationServer.csproj -v q -clp:NoSummary -nologo
+# the ASU MCP relay (AsuMcp.exe, the program the ASU AI bridge starts), which relay tests start over stdio or --http
+dotnet build build/AsuMcp/AsuMcp.csproj -v q -clp:NoSummary -nologo
 # the model server stand-in, which the chat palette tests ask through the OpenAI provider
 dotnet build stubs/ModelServer/ModelServer.csproj -v q -clp:NoSummary -nologo
 # the CAD host stand-in (an exe named ncad that starts the add-in and runs its commands by name), with the native

@@ -9,20 +9,18 @@ public sealed record GetWaitingArgs(
     /// that device are returned.</summary>
     string? Element = null);
 
-/// <summary>The declared-but-unconnected signal endpoint of a placed, typed
-/// device (line x model).</summary>
+/// <summary>A signal that has no controller port yet: its node, position tag and connection, the
+/// kind of port it needs, and its naming and range, all as text.</summary>
 public sealed record WaitingSignalView(
-    string Element,string Device,string? DeviceId,string Line,string Role,
-    string Model,int Points,string Evidence);
+    string Node,string Position,string Connection,string PortType,string Naming,string Range);
 
-/// <summary>The outstanding supply need of one (device x port).</summary>
-public sealed record PortNeedView(
-    string Element,string Device,string? DeviceId,string Port,int Points,string Evidence);
+/// <summary>How many ports of one kind the waiting signals need.</summary>
+public sealed record PortNeedView(string PortType,int Count);
 
 /// <summary>
 /// Result of <c>cae.get_waiting</c>. Two views: <see cref="Signals"/> —
 /// declared signal endpoints with no connection yet; <see cref="Needs"/> —
-/// outstanding supply needs per (device × port). <see
+/// the needed ports counted by kind. <see
 /// cref="DevicesWithoutConnections"/> counts the devices that have no
 /// connection at all; <see cref="More"/> is an optional continuation signal.
 /// </summary>

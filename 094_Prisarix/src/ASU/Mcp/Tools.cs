@@ -135,39 +135,3 @@ namespace Prisarix.ASU.Mcp
         public static string BuildFromTz() => BuildFromTzText;
     }
 }
-
-namespace Prisarix.ASU.Bridge.Contract.Tools
-{
-    /// <summary>
-    /// Flat text view of one unit; every field is a string, so values reach the assistant already
-    /// formatted.
-    /// </summary>
-    public sealed record UnitView(string Position, string Role, string Device, string Installation);
-
-    /// <summary>
-    /// A signal that has no controller port yet; PortType tells the assistant what kind of port to
-    /// look for.
-    /// </summary>
-    public sealed record WaitingSignalView(string Node, string Position, string Connection,
-        string PortType, string Naming, string Range);
-
-    /// <summary>
-    /// To and Slot are optional and narrow which link is removed; when both are null, the request
-    /// names only the device.
-    /// </summary>
-    public sealed record UnlinkDevicesArgs(string Device, string? To = null, string? Slot = null);
-
-    /// <summary>
-    /// Lists what was actually unlinked, so the assistant can report the change instead of assuming
-    /// it.
-    /// </summary>
-    public sealed record UnlinkDevicesResult(ImmutableArray<string> Unlinked);
-
-    /// <summary>
-    /// Names and Element are both optional; the request may pick items by name, by element, or
-    /// leave both null.
-    /// </summary>
-    public sealed record UnplaceArgs(ImmutableArray<string>? Names = null, string? Element = null);
-
-    public sealed record UnplaceResult(ImmutableArray<string> Unplaced);
-}

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using System.Security.Principal;
 
 namespace Prisarix.CAE.AiBridge.Contract;
@@ -28,4 +29,18 @@ public static class BridgeContract {
         return identity.User
                ?? throw new InvalidOperationException("The current Windows identity has no SID");
     }
+
+    /// <summary>
+    /// The value of <see cref="CurrentUser"/>, which names the pipe and the relay's marker. Where no
+    /// Windows identity exists (a run under Unix, where the SID types are not supported), the Unix
+    /// user id in the SID form of the Unix-user authority (<c>S-1-22-1-uid</c>), so that the relay
+    /// and the add-in of one account still meet.
+    /// </summary>
+    public static string CurrentUserKey() =>
+        Environment.OSVersion.Platform == PlatformID.Win32NT
+            ? CurrentUser().Value
+            : "S-1-22-1-" + getuid();
+
+    [DllImport("libc")]
+    private static extern uint getuid();
 }

@@ -28,7 +28,7 @@ public sealed class BridgePipeClient {
     public static BridgePipeClient ForCurrentUser(BridgeProduct product) {
         ThrowIf.Argument.IsNull(product, nameof(product));
         return new BridgePipeClient(
-            product.PipeNameFor(BridgeContract.CurrentUser()),
+            product.PipeNameFor(BridgeContract.CurrentUserKey()),
             BridgeContract.ConnectTimeout,
             BridgeContract.ResponseTimeout);
     }

@@ -31,7 +31,17 @@ public sealed record BridgeProduct(string Name, string Title, int Contract)
     public string PipeNameFor(SecurityIdentifier user)
     {
         Guard.ThrowIf.Argument.IsNull(user);
-        return $"Prisarix.{Name}.AiBridge.{Contract}.{user.Value}";
+        return PipeNameFor(user.Value);
+    }
+
+    /// <summary>
+    /// The name of the pipe for the user whose SID value (or <see cref="BridgeContract.CurrentUserKey"/>)
+    /// is <paramref name="user"/>.
+    /// </summary>
+    public string PipeNameFor(string user)
+    {
+        Guard.ThrowIf.Argument.IsNull(user);
+        return $"Prisarix.{Name}.AiBridge.{Contract}.{user}";
     }
 
     /// <summary>
@@ -40,7 +50,17 @@ public sealed record BridgeProduct(string Name, string Title, int Contract)
     public string RelayMarkerNameFor(SecurityIdentifier user)
     {
         Guard.ThrowIf.Argument.IsNull(user);
-        return $"Prisarix.{Name}.McpRelay.{Contract}.{user.Value}";
+        return RelayMarkerNameFor(user.Value);
+    }
+
+    /// <summary>
+    /// The name of the relay's marker for the user whose SID value (or
+    /// <see cref="BridgeContract.CurrentUserKey"/>) is <paramref name="user"/>.
+    /// </summary>
+    public string RelayMarkerNameFor(string user)
+    {
+        Guard.ThrowIf.Argument.IsNull(user);
+        return $"Prisarix.{Name}.McpRelay.{Contract}.{user}";
     }
 
     /// <summary>

@@ -56,8 +56,8 @@ public static class HttpRelay {
         builder.Services.AddRelay(transport, product).WithHttpTransport(options => {
             // Every client gets its own session, so many clients share the one relay without
             // mixing their calls.
-            options.SessionMode = HttpServerSessionMode.Always;
-            options.EnableLegacySse = true;
+            // (a stateful server also maps the Server-Sent Events compatibility endpoints, /sse and /message)
+            options.Stateless = false;
         });
         builder.Services.AddCors(cors => cors.AddDefaultPolicy(policy => policy
             .SetIsOriginAllowed(IsLocalOrigin)

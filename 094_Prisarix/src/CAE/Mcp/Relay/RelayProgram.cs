@@ -30,7 +30,7 @@ public static class RelayProgram {
             return await HttpRelay.RunAsync(
                 product,
                 product.Bridge.RelayFolder(),
-                product.Bridge.RelayMarkerNameFor(BridgeContract.CurrentUser()),
+                product.Bridge.RelayMarkerNameFor(BridgeContract.CurrentUserKey()),
                 CancellationToken.None
             );
         }
