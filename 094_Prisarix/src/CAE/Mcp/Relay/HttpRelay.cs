@@ -103,7 +103,7 @@ public static class HttpRelay {
         Guard.ThrowIf.Argument.IsNull(product);
         Guard.ThrowIf.Argument.IsNull(folder);
         Guard.ThrowIf.Argument.IsNull(markerName);
-        using EventWaitHandle marker = new(false, EventResetMode.ManualReset, markerName, out bool createdNew);
+        using WaitHandle marker = Marker(markerName, out bool createdNew);
         if (!createdNew) {
             // Another relay holds the marker: this start ends as a success.
             return 0;
@@ -121,7 +121,7 @@ public static class HttpRelay {
             // Written only after the listener started, so the state file never names a port nobody
             // listens on.
             HttpRelayFiles.WriteState(folder, state);
-            marker.Set();
+            (marker as EventWaitHandle)?.Set();
             await app.WaitForShutdownAsync(cancellationToken);
             return 0;
         }
@@ -146,6 +146,16 @@ public static class HttpRelay {
 
     private static bool IsLoopbackName(string host) =>
         host == "127.0.0.1" || string.Equals(host, "localhost", StringComparison.OrdinalIgnoreCase);
+
+    /// <remarks>
+    /// Where named events are not supported (a run under Unix), a named mutex held for the whole run
+    /// keeps the one relay; the state file, written once the listener runs, is then the only sign that
+    /// the relay is ready.
+    /// </remarks>
+    private static WaitHandle Marker(string name, out bool createdNew) =>
+        OperatingSystem.IsWindows()
+            ? new EventWaitHandle(false, EventResetMode.ManualReset, name, out createdNew)
+            : new Mutex(true, name, out createdNew);
 
     private static string NewKey() =>
         Convert.ToHexString(RandomNumberGenerator.GetBytes(16)).ToLowerInvariant();
