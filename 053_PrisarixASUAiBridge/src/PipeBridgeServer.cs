@@ -122,6 +122,13 @@ namespace Prisarix.ASU.AiBridge
         }
         private NamedPipeServerStream CreatePipe()
         {
+            // Under Unix (Mono) a pipe takes no access rules: it is a socket in the user's temporary
+            // folder, named as the relay's client looks for it.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+            {
+                return new NamedPipeServerStream(_pipeName, PipeDirection.InOut, Instances, PipeTransmissionMode.Byte,
+                    PipeOptions.Asynchronous, 0, 0);
+            }
             // Grants the current user read, write and new-instance rights and explicitly denies
             // network logons, so remote clients are refused even if otherwise allowed.
             var security = new PipeSecurity();

@@ -23,6 +23,11 @@ public static class BridgeContract {
     public static TimeSpan ResponseTimeout { get; } = TimeSpan.FromSeconds(60);
 
     public static SecurityIdentifier CurrentUser() {
+        // Under Unix (the add-in's library under Mono) the SID of the Unix user stands for the
+        // Windows identity, which has none there.
+        if (Environment.OSVersion.Platform != PlatformID.Win32NT) {
+            return new SecurityIdentifier(CurrentUserKey());
+        }
         using WindowsIdentity identity = WindowsIdentity.GetCurrent();
         // Every pipe name is derived from this SID, so relay and host must run as the same user to
         // meet.
