@@ -23,7 +23,7 @@ public sealed record PortNeedView(
 /// <summary>
 /// Result of <c>cae.get_waiting</c>. Two views: <see cref="Signals"/> —
 /// declared signal endpoints with no connection yet; <see cref="Needs"/> —
-/// outstanding supply needs per (device × port). <see
+/// the needed ports counted by kind. <see
 /// cref="DevicesWithoutConnections"/> counts the devices that have no
 /// connection at all; <see cref="More"/> is an optional continuation signal.
 /// </summary>
