@@ -55,7 +55,7 @@ namespace Prisarix.Acad
         /// <param name="areaObject">Объект IAreaObject.</param>
         /// <param name="type">Тип контура, который необходимо извлечь.</param>
         /// <returns>Экземпляр IAcadContour или null, если контур не найден.</returns>
-        public static IAcadContour? GetContourByType(IAreaObject areaObject, Type type)
+        public static IAcadContour? GetContourByType(this IAreaObject areaObject, Type type)
         {
             Guard.ThrowIf.Argument.IsNull(type, nameof(type));
             Guard.ThrowIf.Argument.IsNull(areaObject, nameof(areaObject));

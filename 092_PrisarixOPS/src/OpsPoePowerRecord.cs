@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Common.Guard;
 using Prisarix.OPS.Interfaces;

@@ -38,7 +38,23 @@ namespace Prisarix.OPS.Enums
         // Контакты контроллера соединяются (возвращются в шкаф) с помощью одного кабеля, который не идёт от контроллера
         DIFFERENT_CABLE_RETURN = 2,
         // Возврат в шкаф контроллера осуществить возвратом кабеля
-        RETURN_CABLE = 3
+        RETURN_CABLE = 3,
+
+        // The same four routings under the names the callers use. A dead end has no return path.
+        None = WITHOUT_RETURN,
+        ExternalOrDirect = WITHOUT_RETURN,
+        // Both sides of the group filled: the return is worked out in the cable that comes from the
+        // controller, and the boxes return one by one.
+        Calculated = SAME_CABLE_RETURN,
+        // The return goes in a cable of its own, not the controller's: the next group is taken as
+        // it comes and the ring closes with a single return segment.
+        MixSerial = DIFFERENT_CABLE_RETURN,
+        NotUnited = DIFFERENT_CABLE_RETURN,
+        // The cable itself goes back: the group carries only the return line.
+        ReturnCable = RETURN_CABLE,
+        ReturnOnly = RETURN_CABLE,
+        OnlyReturn = RETURN_CABLE,
+        ToTransball = RETURN_CABLE
     }
 
     [Enum(OpsCommutationDeviceTypeEnum.BRANCH, ObjectLibOpsLocalizationDictionary.ShelveSplitter
@@ -57,7 +73,10 @@ namespace Prisarix.OPS.Enums
     public enum OpsDeviceSelectionTypeEnum
     {
         PLAN = 0,
-        LIST = 1
+        LIST = 1,
+
+        // Choosing from the list of the sockets the parent bus serves.
+        BusSelection = LIST
     }
 
     [Enum(OpsFpsInstPlace.ROOM, CaeProjectLocalizationDictionary.Plate
@@ -95,5 +114,15 @@ namespace Prisarix.OPS.Enums
         /// Values are implicit 0, 1 and 2, so reordering members changes stored values.
         /// </summary>
         Star, TrainWithReturnInSingleCable, TrainWithReturnInOwnCable,
+
+        // The same three topologies under the names the callers use: every output on its own line,
+        // a chain of nodes whose return stays in the one cable (a ring), and a chain whose return
+        // runs in its own pair (two wires, shown as return contacts).
+        AllOut = Star,
+        Nodes = TrainWithReturnInSingleCable,
+        СonsistentConnection = TrainWithReturnInSingleCable,
+        Ring = TrainWithReturnInSingleCable,
+        TwoWire = TrainWithReturnInOwnCable,
+        Indirect = TrainWithReturnInOwnCable,
     }
 }

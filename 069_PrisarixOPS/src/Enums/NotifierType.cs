@@ -41,5 +41,8 @@ namespace Prisarix.OPS.Enums
         // The sending block under the other names the callers use.
         Emitter = Sender,
         Transmitter = Sender,
+        WirelessOppositeSensor = Sender,
+        // The block that covers the zone: the sender of a linear complex.
+        Zone = Sender,
     }
 }

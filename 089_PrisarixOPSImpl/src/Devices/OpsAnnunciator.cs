@@ -72,13 +72,13 @@ public class OpsAnnunciator : OpsDevice, IOpsAnnunciator
     #region Multi letter code provider
 
     /// <inheritdoc />
-    public string MarkControlDevice => this.MarkControlDevice().MarkDevice;
+    public string MarkControlDevice => Prisarix.OPS.Static.OpsDeviceMethods.MarkControlDevice(this).MarkDevice;
 
     /// <inheritdoc />
     public string MarkControllerDevice => GetMarkOfControlDevice();
 
     /// <inheritdoc />
-    public string MarkControlDeviceMarkControllerDevice => this.MarkControlDeviceMarkControllerDevice();
+    public string MarkControlDeviceMarkControllerDevice => Prisarix.OPS.Static.OpsDeviceMethods.MarkControlDeviceMarkControllerDevice(this);
 
     /// <inheritdoc />
     public string MarkSlaveTrainNumber => GetSlaveTrainNumber();

@@ -46,7 +46,7 @@ public sealed class OpsBusEndDevice : OpsDevice, IOpsBusEndDevice
     #region IOpsMultiLetterCodeProvider
 
     /// <inheritdoc />
-    public string MarkControlDevice => this.MarkControlDevice().MarkDevice;
+    public string MarkControlDevice => Prisarix.OPS.Static.OpsDeviceMethods.MarkControlDevice(this).MarkDevice;
 
     /// <inheritdoc />
     public string MarkControllerDevice => GetMarkOfControlDevice();

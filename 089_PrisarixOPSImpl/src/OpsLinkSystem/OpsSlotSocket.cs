@@ -1613,7 +1613,7 @@ public sealed class OpsSlotSocket :
 			UsingCord.IsEmptyDbRef()
 			)
 		{
-			var source = AddIn.GetActiveSource(typeof(ElWire));
+			var source = Prisarix.Data.AddIn.GetActiveSource(typeof(ElWire));
 			if (source != null)
 			{
 				IDataObject? result;

@@ -79,7 +79,7 @@ namespace Prisarix.OPS.Module
         {
             // Needs an active data source for catalogue selection; without one nothing is placed
             // and nothing is written to the console.
-            var dataSource = AddIn.GetActiveSource(typeof(DbOpsFirePointSensor));
+            var dataSource = Prisarix.Data.AddIn.GetActiveSource(typeof(DbOpsFirePointSensor));
 
             if (dataSource == null)
                 return;

@@ -23,7 +23,8 @@ public interface IOpsAcousticContourExtension
 /// enum when adding members.
 /// </summary>
 [Reflection.Enum(FireAlarmNotificationMethod.SoundAlarm, "Звуковой",
-    FireAlarmNotificationMethod.VoiceAlarm, "Речевой")]
+    FireAlarmNotificationMethod.VoiceAlarm, "Речевой",
+    FireAlarmNotificationMethod.NotificationMethodNotSet, "Не задан")]
 public enum FireAlarmNotificationMethod
 {
     /// <summary>
@@ -31,7 +32,12 @@ public enum FireAlarmNotificationMethod
     /// would change any value already stored as a number.
     /// </summary>
     SoundAlarm = 0,
-    VoiceAlarm = 100
+    VoiceAlarm = 100,
+
+    /// <summary>
+    /// No zone type gives the room a method.
+    /// </summary>
+    NotificationMethodNotSet = -1
 }
 
 public interface IOpsFireProtectionZoneExtension : IExtensionableObject, IAcadNetObject

@@ -46,4 +46,7 @@ public enum CableUnionGroupType
     /// </summary>
     All = 0,
     Manual = 1,
+
+    // A simple union takes every out, as All does.
+    Simple = All,
 }

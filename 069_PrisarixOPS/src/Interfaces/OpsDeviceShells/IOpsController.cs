@@ -19,7 +19,7 @@ namespace Prisarix.OPS.Interfaces.OpsDeviceShells
     [SpecTable(Text = ObjectLibOpsLocalizationDictionary.Ops_Controller,
                Category = ObjectLibOpsLocalizationDictionary.Ops_Control_Devices)]
     [NoteTable(Text = ObjectLibOpsLocalizationDictionary.Ops_Controller)]
-    public interface IOpsController: IConsumerControlDevice, IOpsSchemaObject, IOpsPoeSupportDevice
+    public interface IOpsController: IConsumerControlDevice, IOpsSchemaObject, IOpsPoeSupportDevice, ISynchronizedDevice
     {
 
         [SpecField(Text = PlatformLocalizationDictionary.obj)]

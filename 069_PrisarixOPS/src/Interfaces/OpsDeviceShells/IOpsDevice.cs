@@ -23,7 +23,8 @@ namespace Prisarix.OPS.Interfaces.OpsDeviceShells
     [NoteTable(Text = ObjectLibOpsLocalizationDictionary.Ops_Device)]
     [OldNoteType("OpsDevice")]
     [TypeConverter(typeof(OpsDeviceToStringConverter))]
-    public interface IOpsDevice : Prisarix.SCS.IBusDevice, CAE.Db.IDwgSchemaListObject
+    public interface IOpsDevice : Prisarix.SCS.IBusDevice, CAE.Db.IDwgSchemaListObject, CAE.IPortMaster, CAE.ILabeledObject,
+        CAE.Model.BoM.IDbSpecificationObject, CAE.Module.BuildingModel.RoomServices.IBuildingInfoMark
     {
 
         /// <summary>

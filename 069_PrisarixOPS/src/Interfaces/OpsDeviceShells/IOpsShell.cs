@@ -78,4 +78,9 @@ public interface IOpsShell : IOpsDevice, IStretchObject, IFidersShell
     /// </summary>
     [Markable(shell_number_name)]
     string ShellNumber { get; set; }   
+
+    /// <summary>
+    /// The shell's label: one value both as an alarm device and as a feeder shell.
+    /// </summary>
+    new string Label { get; set; }
 }

@@ -30,7 +30,8 @@ namespace Prisarix.OPS.Interfaces.OpsDeviceShells
     /// </summary>
     public interface IOpsSlotSocket : IAcadMasterSlaveObject, IRefToDb, IMarkableObject, IExtensionableObject, 
         INotifyPropertyChanged, IItemContainerOwner, ISaveObject, I3DObjectView, 
-        IPortMasterSlave, INetObject, IStructureCompose, ILabeledObjectWithPersonalMask
+        IPortMasterSlave, INetObject, IStructureCompose, ILabeledObjectWithPersonalMask,
+        IPort, IPortSlave, IDbIdProvider
     {
         /// <summary>
         /// Cable type used to route this chain; shown under project parameters.
@@ -239,5 +240,10 @@ namespace Prisarix.OPS.Interfaces.OpsDeviceShells
 
         double CableLength { get; set; }
         bool IsFireProtectSystem { get; }
+
+        /// <summary>
+        /// Tree image of the socket; one image serves it as a port and as a slave.
+        /// </summary>
+        new Enum Image { get; }
     }
 }

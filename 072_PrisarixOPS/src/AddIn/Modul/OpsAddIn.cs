@@ -48,6 +48,8 @@ using static Prisarix.OS;
 using Prisarix.Utils;
 using System.Windows.Forms;
 using Prisarix.OPS.AddIn.Modul;
+using Prisarix.OPS.AddIn.Properties;
+using DbSourceFile = Prisarix.Data.DbSourceFile;
 using CanalService = Prisarix.ObjectLib.Core.Canals.CanalService;
 using DbWiresControl = Prisarix.ObjectLib.WireCommon.Db.DbWiresControl;
 

@@ -32,6 +32,7 @@ namespace Prisarix.OPS.Impl.Devices.DevicesData {
         private const ObjectLibOpsLocalizationDictionary ncrcType = ObjectLibOpsLocalizationDictionary.BatteryModel;
         private const ObjectLibOpsLocalizationDictionary ncrCode_Power = ObjectLibOpsLocalizationDictionary.Power;
         private const ObjectLibOpsLocalizationDictionary ncrCode_BatteryCount = ObjectLibOpsLocalizationDictionary.BatteryCount;
+        private const ObjectLibOpsLocalizationDictionary NcrCode_AlarmSensors = ObjectLibOpsLocalizationDictionary.OpsGuardAnnunciator;
         /// <summary>
         /// Конструктор.
         /// </summary>

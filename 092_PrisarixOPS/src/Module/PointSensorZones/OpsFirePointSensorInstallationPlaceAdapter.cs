@@ -29,7 +29,7 @@ namespace Prisarix.OPS.Module.PointSensorZones
 			return _sensorDistances;
 		}
 
-		public static void SetInstallPlace(IOpsFirePointSensor fps)
+		public static void SetInstallPlace(this IOpsFirePointSensor fps)
 		{
 			Guard.ThrowIf.Argument.IsNull(fps, nameof(fps));
 			RoomContour roomContour = fps.Net.ModelAreaData.GetAreaForPoint<RoomContour>(fps.AreaPosition, fps.AcId.paperId, true);

@@ -18,5 +18,10 @@ public enum FireZoneSorterType
     /// <summary>
     ///     Сортировка на основе пожарной зоны.
     /// </summary>
-    ByZone
+    ByZone,
+
+    /// <summary>
+    ///     Сортировка на основе помещения (the name some callers use).
+    /// </summary>
+    ByRooms = ByRoom
 }

@@ -979,7 +979,7 @@ namespace Prisarix.OPS.AddIn.Reports.SchemaReport.SchemaCreator
             {
                 // The image is looked up in the shared image cache on every read; no copy is kept
                 // in this object.
-                return CwPlatform.ResolveNotNull<IImageSourceCache>().GetImage(Images.OpsSchema);
+                return CwPlatform.ResolveNotNull<IImageSourceCache>().GetImage(Prisarix.OPS.AddIn.Images.OpsSchema);
             }
         }
 
@@ -1028,7 +1028,7 @@ namespace Prisarix.OPS.AddIn.Reports.SchemaReport.SchemaCreator
             // The selection dialog is skipped when there is no active data source. Cancelling the
             // dialog or picking something other than a DbOpsDeviceType leaves the children
             // unchanged.
-            var dataSource = CwPlatform.ResolveNotNull<IDatabaseProxyComponent>().DeviceAssembly.GetActiveSource();
+            var dataSource = Prisarix.Data.AddIn.GetActiveSource(CwPlatform.ResolveNotNull<IDatabaseProxyComponent>().DeviceAssembly);
             var o = dataSource?.UserSelect(typeof(DbOpsDeviceType), SelectPredicate);
             var dbModelDeviceType = (o as IItemObject)?.Object as DbOpsDeviceType;
 

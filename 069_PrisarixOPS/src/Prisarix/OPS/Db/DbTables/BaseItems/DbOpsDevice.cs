@@ -7,15 +7,21 @@ using Prisarix.Studio.Reflection;
 using System.Linq;
 using Prisarix.OPS.Db.DbTables.DbOpsLinks;
 using Prisarix.OPS.Db.Interfaces;
+using Prisarix.CAE.Db.DbDevice;
+using Prisarix.CAE.Model.Localization;
+using Prisarix.Data.DbObjects;
+using Prisarix.Data.ExcelImpoter;
+using Prisarix.ObjectLib.WireCommon.Db.DbScs.Links;
 
 namespace Prisarix.OPS.Db.DbTables.BaseItems;
 
 /// <summary>
 /// Base catalogue record of an alarm-system device: name, documents, sizes and the supply figures every
-/// device has. The trains (slot sockets) of the device are its DbOpsTrainKitItem children.
+/// device has. The trains (slot sockets) of the device are its DbOpsTrainKitItem children, so the
+/// record is a contact train provider: the catalogue's add-connection menu adds them.
 /// </summary>
 [ItemSerializable]
-public abstract class DbOpsDevice : DbKit, IDbOpsDevice, IDeviceType
+public abstract class DbOpsDevice : DbContactTrainProvider, IDbOpsDevice, IDeviceType, IDbDwgSchemaListObject
 {
     private string _dbName = string.Empty;
 
@@ -159,6 +165,16 @@ public abstract class DbOpsDevice : DbKit, IDbOpsDevice, IDeviceType
     /// </summary>
     public string DbSpecDescriptionOrDbDescriptionOrDbName =>
         !string.IsNullOrEmpty(DbSpecDescription) ? DbSpecDescription : !string.IsNullOrEmpty(DbDescription) ? DbDescription : DbName;
+
+    /// <summary>
+    /// DWG schemas of the device that can be shown on the plan; empty when none are attached.
+    /// </summary>
+    [DataFieldList(Text = CaeModelLocalizationDictionary.DwgFilesForSpecificationC,
+        TypeConverter = typeof(DbDwgFilesProvider),
+        Category = CaeModelLocalizationDictionary.DwgS)]
+    [CustomExcelImportStrategy(typeof(DwgFilesImportStrategy))]
+    [PropertyOrder(117)]
+    public List<DbDwgFiles> DbDwgSchemaList { get; set; } = new();
 
     public override string ToString() => DbName;
 }

@@ -29,4 +29,12 @@ public class DbOpsExecutiveDevice : DbOpsDevice
     [DataFieldPrimitive(Name = "ExecDevType", Category = PlatformLocalizationDictionary.General)]
     [PropertyOrder(200)]
     public OpsExecutiveDeviceTypeEnum ExecDevType { get; set; }
+
+    /// <summary>
+    /// Whether the device is driven by the supply (active) or works without it (passive); the supply
+    /// check leaves passive door closers out.
+    /// </summary>
+    [DataFieldPrimitive(Name = "OperationType", Category = PlatformLocalizationDictionary.General)]
+    [PropertyOrder(201)]
+    public OpsDeviceOperationType OperationType { get; set; }
 }

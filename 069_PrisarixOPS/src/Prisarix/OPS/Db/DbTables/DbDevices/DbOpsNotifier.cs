@@ -53,6 +53,11 @@ public class DbOpsNotifier : DbOpsDevice, IDbOpsNotifier
     public double SoundLevel { get; set; }
 
     /// <summary>
+    /// The notifier's own sound level: the 1000 Hz level.
+    /// </summary>
+    public double NoiseLevel => SoundLevel;
+
+    /// <summary>
     /// Sound level at 500 Hz, dB at 1 m; zero or less means not given.
     /// </summary>
     [DataFieldPrimitive(Name = "SoundLevel500", Category = PlatformLocalizationDictionary.General)]

@@ -19,6 +19,12 @@ public interface IDbOpsNotifier : IDbOpsDevice
     /// </summary>
     double SoundLevel { get; }
 
+    /// <summary>
+    /// Sound level the notifier makes, dB at 1 m (the 1000 Hz level), as the sound checks compare it
+    /// with the required level.
+    /// </summary>
+    double NoiseLevel { get; }
+
     double SoundLevel500 { get; }
 
     double SoundLevel2000 { get; }
