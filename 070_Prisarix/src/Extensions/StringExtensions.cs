@@ -25,5 +25,16 @@ namespace Prisarix.Extensions
         /// </summary>
         public static string CombineStringsWithSeparator(this IEnumerable<string> strings, string separator) =>
             StringUtils.CombineStringsWithSeparator(strings, separator);
+
+        /// <summary>
+        /// The path of <paramref name="name"/> inside the folder <paramref name="path"/>, joined by the
+        /// current system's path combiner.
+        /// </summary>
+        public static string Combine(this string path, string name) => OS.PathCombiner.Combine(path, name);
+
+        /// <summary>
+        /// Reads a double typed with a dot or a comma (<see cref="DoubleParser.TryParse"/>).
+        /// </summary>
+        public static bool TryParse(this string text, out double value) => DoubleParser.TryParse(text, out value);
     }
 }

@@ -738,7 +738,7 @@ namespace Prisarix.OPS.Impl.Devices
 		public override void Do()
 		{
 			// Only edited objects that carry a catalog id are passed to the replace service.
-			var objects = ObjDesc.GetEditedObjects().OfType<IAcadDbIdObject>().ToList();
+			var objects = ObjectTypeDescriptor.GetEditedObjects(ObjDesc).OfType<IAcadDbIdObject>().ToList();
 			_replaceService.UpdateItem(objects, SyncStrategy);
 		}
 	}

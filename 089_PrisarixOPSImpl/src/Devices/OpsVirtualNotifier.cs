@@ -6,6 +6,7 @@ using Prisarix.CAE.Localization;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.CAE.Module;
+using Prisarix.Extensions;
 using Prisarix.Kit.Reflection;
 using Prisarix.OPS.Attributes;
 using Prisarix.OPS.Db.Enums;

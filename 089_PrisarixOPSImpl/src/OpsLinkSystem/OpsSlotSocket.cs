@@ -727,7 +727,7 @@ public sealed class OpsSlotSocket :
         Text           = ObjectLibOpsLocalizationDictionary.IsFireProtectSystem_Name,
 		Category       = PlatformLocalizationDictionary.Properties,
         ReadOnly       = true)]
-    public bool IsFireProtectSystem => GetParent<IConsumerControlDevice>() is { IsFireProtectSystem: true };
+    public bool IsFireProtectSystem => GetParent<IConsumerControlDevice>() is IConsumerControlDevice { IsFireProtectSystem: true };
 
     /// <summary>
     /// Возможные типы устройств
@@ -1711,7 +1711,7 @@ public sealed class OpsSlotSocket :
 
     private void HighlightNeigbouringSlaves(ConnectHighlightInfo info)
     {
-        if (GetParent<IOpsDevice>() is not { } device)
+        if (GetParent<IOpsDevice>() is not IOpsDevice device)
         {
 	        return;
         }

@@ -34,7 +34,7 @@ namespace Prisarix.OPS.Impl.TreeFloatingWindowItems
             _replaceService.UpdateItem(devices, SyncStrategy);
             // Views and tree text are refreshed after the update, so they show the replaced data.
             devices.OfType<AcadNode>().ForEach(o => o.UpdateView(false));
-            treeViewItem.ForEach(t => t.InvokePropertyChanged(nameof(TreeItem.Text)));
+            treeViewItem.ForEach(t => t.InvokePropertyChanged(nameof(TreeFloatingPpItem.Text)));
         }
 
         #endregion

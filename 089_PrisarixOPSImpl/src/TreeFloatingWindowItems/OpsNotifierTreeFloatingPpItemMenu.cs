@@ -56,7 +56,7 @@ namespace Prisarix.OPS.Impl.TreeFloatingWindowItems
 
             var res = new PropertyGridButtonCommandItem(
                 "_chooseNotifierAxeOnPlan",
-                nameof(ObjectLibOpsLocalizationDictionary.NotifiersDirection).GetLocalizedString<ObjectLibOpsLocalizationDictionary>(),
+                ObjectLibOpsLocalizationDictionary.NotifiersDirection.GetLocalizedString(),
                 CAE.Images.CirclePlus);
             res.Click += ChooseNotifierAxeOnPlan;
             list.Add(res);
@@ -76,7 +76,7 @@ namespace Prisarix.OPS.Impl.TreeFloatingWindowItems
                 return;
             }
 
-            if (eventargs.PropertyGrid is not Studio.WPF.PropertyGrid.PropertyGridView {ParentForm: TreeFloatingPropertyPage.TreeFloatingPropertyPage myform})
+            if (eventargs.PropertyGrid is not Studio.WPF.PropertyGrid.PropertyGridView {ParentForm: TreeFloatingPropertyPage myform})
             {
                 return;
             }

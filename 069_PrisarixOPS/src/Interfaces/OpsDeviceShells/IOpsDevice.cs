@@ -24,7 +24,7 @@ namespace Prisarix.OPS.Interfaces.OpsDeviceShells
     [OldNoteType("OpsDevice")]
     [TypeConverter(typeof(OpsDeviceToStringConverter))]
     public interface IOpsDevice : Prisarix.SCS.IBusDevice, CAE.Db.IDwgSchemaListObject, CAE.IPortMaster, CAE.ILabeledObject,
-        CAE.Model.BoM.IDbSpecificationObject, CAE.Module.BuildingModel.RoomServices.IBuildingInfoMark
+        CAE.Model.BoM.IDbSpecificationObject, CAE.Module.BuildingModel.RoomServices.IBuildingInfoMark, Acad.IAcadDbIdObject
     {
 
         /// <summary>

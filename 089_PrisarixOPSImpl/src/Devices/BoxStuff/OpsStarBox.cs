@@ -137,6 +137,9 @@ namespace Prisarix.OPS.Impl.Devices.BoxStuff
         [PropertyOrder(800)]
         public DbCanalMountSystem MountSystemPrp
         {
+            // The record is read back from the stored id; null when none is chosen or the id is
+            // not in the catalogue.
+            get => Net.DatabaseObjects.GetDataObject(typeof(DbCanalMountSystem), CanalMountSystemId)?.Object as DbCanalMountSystem;
             set
             {
                 // Clearing the mount system resets both the id and the canal type to their

@@ -379,7 +379,7 @@ namespace Prisarix.OPS.Impl.Devices.BoxStuff
 			// Yellow marks this output's owner. Green marks devices on this output. Yellow-green
 			// marks devices on sibling outputs of the same parent and the upstream master output.
 			ConnectHighlightInfo info = new ConnectHighlightInfo();
-			AcadId parentAcId = MainOwner.AcId;
+			GlobalId parentAcId = MainOwner.AcId;
 
 			info.YellowObjects.Add(parentAcId);
 

@@ -25,7 +25,7 @@ internal sealed class CableUnionObjectsValuesConverter : ValueListConverter<OpsC
         // Devices that feed this device: the parent devices of the masters of its slave ports.
         var slaves = portSlaves.OfType<IAcadMasterSlaveObject>()
                                .Select(s => s.Master)
-                               .Select(m => m?.GetParent<IOpsDevice>());
+                               .Select(m => m?.GetParent<IOpsDevice>() as IOpsDevice);
 
         // Devices this device feeds: the parent devices of the slaves on its ports.
         var outs = ports.SelectMany(p => p.Slaves)

@@ -171,7 +171,7 @@ namespace Prisarix.OPS.Impl.Devices.DevicesData
         public int BatteryDbId { get; set; }
 
         /// <summary>Аккумулятор.</summary>
-        public DbOpsStorageBattery? Battery => (Net.DatabaseObjects.GetDataObject(typeof(DbOpsStorageBattery), (object)BatteryDbId))?.Object as DbOpsStorageBattery;
+        public DbOpsStorageBattery? Battery => (Net.DatabaseObjects.GetDataObject(typeof(DbOpsStorageBattery), BatteryDbId))?.Object as DbOpsStorageBattery;
 
         /// <summary>Количество аккумуляторов.</summary>
         [PropertyOrder(106)]

@@ -109,7 +109,7 @@ namespace Prisarix.OPS.Impl.Devices.DevicesData
                 ObjectLibOpsLocalization.AddCableUnion, this.OnAddCableUnion)
             {
                 DisplayStyle = ItemDisplayStyle.ImageAndText,
-                ToolTip = ObjectLibOpsLocalization.AddCableUnion,
+                ToolTip = ObjectLibOpsLocalization.AddCableUnion.GetLocalizedString(),
                 Image = Images.UgoDevInsert1
             };
             items.Add(contextMenuCommandItem);
@@ -132,6 +132,9 @@ namespace Prisarix.OPS.Impl.Devices.DevicesData
         [Property(Text = WireCommonLocalization.MountSystem, Category = PlatformLocalization.Display, EditorType = typeof(DbEditorT<DbCanalMountSystem>), HasResetMenuItem = true)]
         public DbCanalMountSystem? MountSystemPrp
         {
+            // The record is read back from the stored id; null when none is chosen or the id is
+            // not in the catalogue.
+            get => Net.DatabaseObjects.GetDataObject(typeof(DbCanalMountSystem), CanalMountSystemId)?.Object as DbCanalMountSystem;
             // Only a setter is shown; the mounting system id and the channel type are set together
             // so they stay consistent.
             set

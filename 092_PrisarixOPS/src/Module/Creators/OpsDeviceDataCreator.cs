@@ -23,7 +23,7 @@ internal sealed class OpsDeviceDataCreator : IDeviceCreator
         {
             return;
         }
-        containUgoName.UgoOpsDeviceData = containUgoName.SelectUgoOpsDeviceData();
+        containUgoName.UgoOpsDeviceData = containUgoName.SelectUgoOpsDeviceData() as string;
         obj.SaveMe();
     }
 }

@@ -26,7 +26,7 @@ public sealed class FireProtectionZoneTypesProvider : IFireProtectionZoneTypesPr
     /// "Пожарный_водопровод".
     /// </summary>
     private static string ToParam(string s)
-        => string.Join("_", s.Split(' ', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries));
+        => string.Join("_", s.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(part => part.Trim()));
     
     //
     // Типы пожароопасных зон.

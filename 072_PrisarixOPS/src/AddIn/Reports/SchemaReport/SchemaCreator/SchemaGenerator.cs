@@ -12,6 +12,7 @@ using Prisarix.OPS.Reports.SchemaReport;
 using Prisarix.SCS;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils.Point3d;
+using ReportTypeEnum = Prisarix.OPS.Reports.SchemaReport.OpsSchemaReportType;
 
 namespace Prisarix.OPS.AddIn.Reports.SchemaReport.SchemaCreator;
 
