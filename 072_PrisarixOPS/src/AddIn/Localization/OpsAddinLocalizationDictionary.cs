@@ -256,6 +256,12 @@ namespace Prisarix.OPS.AddIn.Localization
         ЕмкостьРИП_W__А_ч,
 
         /// <summary>
+        ///     Пусковые токи, мА
+        /// </summary>
+        [DefaultLocalizeValue("Пусковые токи, мА")]
+        Пусковые_токи_мА,
+
+        /// <summary>
         ///     Емкость РИП с учетом коэф. использования {0} (W), А*ч
         /// </summary>
         [DefaultLocalizeValue("Емкость РИП с учетом коэф. использования {0} (W), А*ч")]

@@ -47,7 +47,7 @@ public sealed class FireAlarmControlZoneModelWizardContextMenuContributor : IMod
 			{
 				Guard.ThrowIf.Argument.IsNull(args);
 				_showOnPlanAction.Execute(args, wizardContext,
-					ShowOnPlanAction<IRoomContour, FireAlarmControlZoneViewModel>.GetShowObjectIds(GetObjectIdsToShow));
+					new ShowOnPlanAction<IRoomContour, FireAlarmControlZoneViewModel>.GetShowObjectIds(GetObjectIdsToShow));
 			})
 		]);
 	}

@@ -224,12 +224,12 @@ public sealed class FireProtectionZoneContributor : IObjectModelTreeContributor
             yield return DomainChangeKind.ObjectModelTree;
             yield return DomainChangeKind.SystemModelTree;
         }
-        else if (changedPropertyName == nameof(FloorViewModel.RoomFloor))
+        else if (changedPropertyName == nameof(IBuildingModelFloorContour.RoomFloor))
         {
             yield return DomainChangeKind.ObjectModelTree;
             yield return DomainChangeKind.SystemModelTree;
         }
-        else if (changedPropertyName == nameof(FloorViewModel.BuildingIndex))
+        else if (changedPropertyName == nameof(IBuildingModelFloorContour.BuildingIndex))
         {
             // Changing the building index moves the floor under another building, which needs a
             // full rebuild.

@@ -1,13 +1,14 @@
 using System;
 using System.Collections.Generic;
 using Prisarix.Acad.BuildingModel;
+using Prisarix.CAE.Module.BuildingModel.GUI;
 using Prisarix.CAE.Module.BuildingModel.IFaces;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 
 namespace Prisarix.OPS.BuildingModels.SharedViewModels;
 
-public sealed class RoomViewModel : Item, IBuildingPropertyViewItem
+public sealed class RoomViewModel : Item, IBuildingPropertyViewItem, IModelWizardCoordinatorItem, IComparable
 {
     public IBuildingModelContour RoomContour { get; }
 

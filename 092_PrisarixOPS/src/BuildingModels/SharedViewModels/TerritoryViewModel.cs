@@ -2,13 +2,14 @@ using System;
 using System.Collections.Generic;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.CAE;
+using Prisarix.CAE.Module.BuildingModel.GUI;
 using Prisarix.CAE.Module.BuildingModel.IFaces;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 
 namespace Prisarix.OPS.BuildingModels.SharedViewModels;
 
-public sealed class TerritoryViewModel : ItemComposite, IBuildingPropertyViewItem
+public sealed class TerritoryViewModel : ItemComposite, IBuildingPropertyViewItem, IModelWizardCoordinatorItem, IComparable
 {
     public IBimTerritoryAreaContour TerritoryContour { get; }
 

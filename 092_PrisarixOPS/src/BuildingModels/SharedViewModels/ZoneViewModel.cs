@@ -2,13 +2,14 @@ using System;
 using System.Collections.Generic;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.CAE;
+using Prisarix.CAE.Module.BuildingModel.GUI;
 using Prisarix.CAE.Module.BuildingModel.IFaces;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 
 namespace Prisarix.OPS.BuildingModels.SharedViewModels;
 
-public sealed class ZoneViewModel : Item, IBuildingPropertyViewItem
+public sealed class ZoneViewModel : Item, IBuildingPropertyViewItem, IModelWizardCoordinatorItem, IComparable
 {
     public IBimZoneAreaContour ZoneContour { get; }
 

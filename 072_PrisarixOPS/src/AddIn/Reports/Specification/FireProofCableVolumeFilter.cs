@@ -18,7 +18,7 @@ namespace Prisarix.OPS.AddIn.Reports.Specification
         /// <summary>
         /// A null or empty label turns off matching by space label.
         /// </summary>
-        public FireProofCableVolumeFilter(string? spaceLabel)
+        public FireProofCableVolumeFilter(string? spaceLabel = null)
         {
             _spaceLabel = spaceLabel;
         }

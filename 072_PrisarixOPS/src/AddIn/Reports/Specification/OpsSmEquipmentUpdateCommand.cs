@@ -54,7 +54,7 @@ namespace Prisarix.OPS.AddIn.Reports.Specification
             // Without a filter, every space that is not a vacuum is counted in the single canal
             // list.
             specBuilder.AddCollector(new OpsSpecCanalCollector(segregateByHeight: false, collectorFilter: null));
-            specBuilder.AddCollector(new SpecCordCollector(_opsCordCalcService, fireProofMode: false));
+            specBuilder.AddCollector(new SpecCordCollector(_opsCordCalcService, excludeFireProofCables: false));
             specBuilder.AddCollector(new SpecGutterPostCollector());
             return specBuilder;
         }

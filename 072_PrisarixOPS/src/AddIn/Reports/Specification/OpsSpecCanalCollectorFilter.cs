@@ -13,7 +13,7 @@ namespace Prisarix.OPS.AddIn.Reports.Specification
         public OpsSpecCanalCollectorFilter(bool isFireProof)
         {
             _isFireProof = isFireProof;
-            _fireProofSystemContainer = new OpsFireProofSystemContainer(isEnabled: true);
+            _fireProofSystemContainer = new OpsFireProofSystemContainer(isFireProofMode: true);
         }
 
         /// <inheritdoc />

@@ -63,19 +63,19 @@ public sealed class OpsTerritorySpecificationUpdateCommand : TerritorySpecificat
         // Without fire-proof mode the canal collector gets no filter and collects every route.
         if (fireProofCableMode)
         {
-            filter = new OpsSpecCanalCollectorFilter(isExclude: false);
+            filter = new OpsSpecCanalCollectorFilter(isFireProof: false);
         }
 
         var collectors = new List<IExtraObjectCollector>
         {
-            new OpsSpecCanalCollector(isExclude: false, filter)
+            new OpsSpecCanalCollector(segregateByHeight: false, filter)
         };
         
         // The fire-resistant system collector is added only in fire-proof mode, rounding with the
         // document's precision.
         if (fireProofCableMode)
         {
-            collectors.Add(new OpsSpecFireProofSystemCollector(isExclude: false,
+            collectors.Add(new OpsSpecFireProofSystemCollector(segregateByHeight: false,
                  DocumentObject.FireProofSpecObjectsRoundPrecision));
         }
 
