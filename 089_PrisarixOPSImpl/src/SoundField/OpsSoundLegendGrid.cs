@@ -205,9 +205,9 @@ namespace Prisarix.OPS.Impl.SoundField
             SetData(
                 points,
                 tooltps,
-                colors.Select(c => c.R).ToList(),
-                colors.Select(c => c.G).ToList(),
-                colors.Select(c => c.B).ToList());
+                colors.Select(c => (int)c.R).ToList(),
+                colors.Select(c => (int)c.G).ToList(),
+                colors.Select(c => (int)c.B).ToList());
         }
 
         public override Enum Image => Images.SoundMap_Grid;

@@ -177,7 +177,7 @@ namespace Prisarix.OPS.AddIn.Reports.SchemaReport
             var startPoint = new Point3d();
 	        var message = $"\n{CaeProjectLocalizationDictionary.СУКАЗАТЬТОЧКУВСТАВКИ.GetLocalizedString()}";
 	        // Cancelling the point prompt, or any non-OK result, leaves the drawing untouched.
-	        if (_acadServicesScaledSelection.SelectUserPoint(ref startPoint, message) != ErrCode.OK)
+	        if (_acadServicesScaledSelection.SelectUserPoint(out startPoint, message) != ErrCode.OK)
                 return;
             Draw(rows, startPoint, conf);
         }

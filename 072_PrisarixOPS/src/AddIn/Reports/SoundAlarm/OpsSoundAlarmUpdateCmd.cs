@@ -80,7 +80,7 @@ public sealed class OpsSoundAlarmUpdateCmd : DocReportCommand<OpsSoundAlarmRepor
     private List<OpsSoundAlarmRoomRecord> GetRecords()
     {
         var net = _netFactory.NewNet();
-        net.Load(skip: null);
+        net.Load(typeFilter: null);
 
         return OpsSoundReportService.GetRecords(net);
     }

@@ -63,7 +63,7 @@ internal class SchemaObject
         // copied into the database.
         if (Device == null)
         {
-            if (_woUgoManager.GetUgoData(BlockName, ref ugoData) == ErrCode.Success)
+            if (_woUgoManager.GetUgoData(BlockName, out ugoData) == ErrCode.Success)
             {
                 _woUgoManager.GetUgoId(ref ugoId, ugoData.FileName, ugoData.UgoName);
             }
