@@ -49,12 +49,12 @@ public sealed class OpsSoundMapHitTesterBuilder : IOpsSoundMapHitTesterBuilder
     private RayHitScene GetRayHitScene(IAcadContour mainContour)
     {
         // The contour under calculation is the main layer; every other layer only blocks rays.
-        var mainFloor = new SoundRayHitLayer(mainContour, mainContour.GetContourHeight(), isMainContour: true);
+        var mainFloor = new SoundRayHitLayer(mainContour, ContourHeightHelper.GetContourHeight(mainContour), isMainLayer: true);
         List<RayHitLayer> isolationsFloors = new();
 
         IReadOnlyList<IAcadContour> obstacleContours = GetObstacleContours(mainContour);
         isolationsFloors.AddRange(obstacleContours.Select(c =>
-            new SoundRayHitLayer(c, c.GetContourHeight(), isMainContour: false)));
+            new SoundRayHitLayer(c, ContourHeightHelper.GetContourHeight(c), isMainLayer: false)));
 
         return new RayHitScene(mainFloor, isolationsFloors);
     }
