@@ -11,6 +11,7 @@ using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Studio.WPF.PropertyGrid;
 using Prisarix.Utils;
 using Prisarix.CAE.Localization;
+using Images = Prisarix.OPS.OpsImages.OpsImages;
 
 namespace Prisarix.OPS.Impl.Devices;
 

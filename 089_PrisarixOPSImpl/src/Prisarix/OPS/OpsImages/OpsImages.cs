@@ -62,5 +62,16 @@ public enum OpsImages
     UgoVideoDevices_RYum11_15,
     UgoVideoDevices_RYum15,
     UgoVideoDevices_Videoregistratory_inve,
-    VideoCameraDefault
+    VideoCameraDefault,
+
+    // Commands, legends and feeder icons of the alarm-system parts.
+    AppInImage,
+    AppOutImage,
+    AppSwitchSectionImage,
+    ChooseNotifierAxe,
+    mark_with_text,
+    OpsCableUnion,
+    SoundMap_Grid,
+    SoundMap_Legend,
+    UpdateSoundZone
 }
