@@ -50,7 +50,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbScs.Links
                     "_addTrain", itemText, null, null)
 				{
                     ToolTip = itemText,
-					Image = Images.AddOpsSlotSocket
+					Image = Prisarix.ObjectLib.WireCommon.Db.Images.AddOpsSlotSocket
 				};
 				addTrainItem.ClickDelegate += AddTrainClick;
 				items.Add(addTrainItem);
