@@ -235,7 +235,7 @@ namespace Prisarix.OPS.AddIn.Modul
         };
 
       // The note types have to be installed before the converter items below are added.
-      _noteService.InstallNotes(asList);
+      _noteService.InstallNotes(asList, null);
 
       // Введены новые типы - добавляем в конвертер
       _noteConverterService.AddNoteConvertItem(

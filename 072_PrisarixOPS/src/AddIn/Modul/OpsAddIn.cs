@@ -222,10 +222,10 @@ public sealed class OpsAddIn : IExtension
         // Each registered service gets a file in the local user settings folder. All registrations
         // must come before LoadAppSettings.
         _caeServiceSettingsManager.AddService(_caeStampInfoService, studio.Directories.LocalUserSettings,
-                                              "stampInfo.xml");
+                                              "stampInfo.xml", false);
 
         _caeServiceSettingsManager.AddService(_opsAppSettingService, studio.Directories.LocalUserSettings,
-                                              "OpsUgoSettings.xml");
+                                              "OpsUgoSettings.xml", false);
 
         // The schema config file lives under UserDataPath\Report\StructureSchema.
         string directory = ((IApplicationUserDataPath)_acadServicesGlobVars).UserDataPath;
@@ -237,7 +237,7 @@ public sealed class OpsAddIn : IExtension
 #pragma warning restore CS0219 // Переменной "systemSettings" присвоено значение, но оно ни разу не использовано.
 
 #pragma warning disable CS0618 // Тип или член устарел
-        _caeServiceSettingsManager.AddService(_opsSchemaConfigSettings, directory, "opsdimensions.xml");
+        _caeServiceSettingsManager.AddService(_opsSchemaConfigSettings, directory, "opsdimensions.xml", false);
 #pragma warning restore CS0618 // Тип или член устарел
 
         // Loads every service registered above. A service added after this call is not loaded at

@@ -319,14 +319,14 @@ public sealed class OpsFirePointSensor : OpsFireSensor,IOpsFirePointSensor
 		{
 			// A circle is drawn when no contour is stored; the radius is multiplied by 1000, so 5
 			// gives 5000 drawing units. The sweep stops just under a full turn.
-			WoGraphicContext.WoGraphicsAddArc(center, new Point3d(0, 0, 1), 0, 1.999 * System.Math.PI, this.ZoneRadius * 1000, OpsSettingFields.ConeLayerName, isCenterPoint:true);
+			WoGraphicContext.WoGraphicsAddArc(center, new Point3d(0, 0, 1), 0, 1.999 * System.Math.PI, this.ZoneRadius * 1000, OpsSettingFields.ConeLayerName, localCs: true);
 		}
 		if (ZoneRadius > 0 && ZoneVerticesData.Count > 0)
 		{
             var contour = GetZoneVertices();
             // A hatch needs more than three vertices; smaller contours draw nothing.
             if(contour.Count > 3)
-			    WoGraphicContext.WoGraphicsAddHatch(contour, GetZoneLayer());
+			    WoGraphicContext.WoGraphicsAddHatch(contour, GetZoneLayer(), true);
 		}
 	}
 

@@ -861,7 +861,7 @@ namespace Prisarix.OPS.Module.SensorInstaller
                         return false;
                     }
 
-                    if (!_ugoBaseComponent.ShowUgoBase(ref senderUgoData, _ugoTypes.GetTypeId(type), formTitle))
+                    if (!_ugoBaseComponent.ShowUgoBase(out senderUgoData, _ugoTypes.GetTypeId(type), formTitle))
                     {
                         return false;
                     }

@@ -76,7 +76,7 @@ internal sealed class A6TrainRect : ARect
 			extraObject.Draw(context);
 		}
 
-		if (Config is {ReportType: SchemaTypeEnum.PlanAndRooms, IsDrawRooms: true})
+		if (Config is {ReportType: OpsSchemaReportType.FULL, IsDrawRooms: true})
 		{
 			DrawRooms(context, basePoint);
 		}

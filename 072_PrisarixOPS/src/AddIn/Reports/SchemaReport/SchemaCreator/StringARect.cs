@@ -27,6 +27,6 @@ internal class StringARect : ARect
         point.X += ((float)W - size.Height) / 2f;
         point.Y -= ((float)H - size.Width) / 2f;
         context.DrawString(Text, IsUseDefaultStyle ? FONT_NAME : Config.StyleName, (int)Config.FontHeight,
-            context.Brushes.Black, point, -90);
+            context.Brushes.Black, point, -90, PointF.Empty);
     }
 }
