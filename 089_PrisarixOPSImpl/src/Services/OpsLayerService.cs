@@ -256,25 +256,25 @@ namespace Prisarix.OPS.Impl.Services
                 LocalizationManagerExtension.GetLocalizedString(ObjectLibOpsLocalizationDictionary.OpsLayerService_Activate_Оповещатель_ось),
                 OpsSettingFields.AxeLayerName,
                 Colors.LightPink,
-                isEditable: false);
+                false);
             _settingsServiceLayerSettings.AddLayer(
                 "OpsNotifier_CONE",
                 LocalizationManagerExtension.GetLocalizedString(ObjectLibOpsLocalizationDictionary.OpsLayerService_Activate_Оповещатель_конус),
                 OpsSettingFields.ConeLayerName,
                 Colors.HotPink,
-                isEditable: false);
+                false);
             _settingsServiceLayerSettings.AddLayer(
                 "OpsNotifier_SUPPORTING_VECTOR",
                 LocalizationManagerExtension.GetLocalizedString(ObjectLibOpsLocalizationDictionary.OpsLayerService_Activate_Оповещатель_вектор),
                 OpsSettingFields.SupportingVectorLayerName,
                 Colors.Red,
-                isEditable: false);
+                false);
             _settingsServiceLayerSettings.AddLayer(
                 "OpsVirtualNotifier",
                 LocalizationManagerExtension.GetLocalizedString(ObjectLibOpsLocalizationDictionary.OpsLayerService_Activate_Виртуальный_оповещатель),
                 OpsSettingFields.VirtualNotifierLayerName,
                 Colors.Brown,
-                isEditable: false);
+                false);
             _settingsServiceLayerSettings.AddLayer(
                 "OpsFirePointSensor",
                 LocalizationManagerExtension.GetLocalizedString(ObjectLibOpsLocalizationDictionary.OpsLayerService_Activate_Извещатель_пожарный_точечный),
