@@ -6,6 +6,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio.Reflection;
 using System.Collections.Generic;
+using Prisarix.OPS.Db.Interfaces;
 
 namespace Prisarix.OPS.Db.DbTables.DbDevices;
 
@@ -15,7 +16,7 @@ namespace Prisarix.OPS.Db.DbTables.DbDevices;
 /// </summary>
 [DataType(Name = "DbOpsControlDevice", Text = ObjectLibOpsLocalizationDictionary.ControlDevice)]
 [ItemSerializable]
-public class DbOpsControlDevice : DbOpsDevice
+public class DbOpsControlDevice : DbOpsDevice, IShellable
 {
     /// <summary>
     /// The empty record of this table, shared by every instance; DbEmptyObjectManager sets it.

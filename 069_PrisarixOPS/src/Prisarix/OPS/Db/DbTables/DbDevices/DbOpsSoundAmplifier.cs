@@ -5,6 +5,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio.Reflection;
 using System.Collections.Generic;
+using Prisarix.OPS.Db.Interfaces;
 
 namespace Prisarix.OPS.Db.DbTables.DbDevices;
 
@@ -13,7 +14,7 @@ namespace Prisarix.OPS.Db.DbTables.DbDevices;
 /// </summary>
 [DataType(Name = "DbOpsSoundAmplifier", Text = ObjectLibOpsLocalizationDictionary.SoundAmplifier)]
 [ItemSerializable]
-public class DbOpsSoundAmplifier : DbOpsDevice
+public class DbOpsSoundAmplifier : DbOpsDevice, IShellable
 {
     /// <summary>
     /// The empty record of this table, shared by every instance; DbEmptyObjectManager sets it.

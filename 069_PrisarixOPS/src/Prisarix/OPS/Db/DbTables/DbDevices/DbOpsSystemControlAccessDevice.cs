@@ -6,6 +6,7 @@ using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Studio.Reflection;
 using System.Collections.Generic;
+using Prisarix.OPS.Db.Interfaces;
 
 namespace Prisarix.OPS.Db.DbTables.DbDevices;
 
@@ -14,7 +15,7 @@ namespace Prisarix.OPS.Db.DbTables.DbDevices;
 /// </summary>
 [DataType(Name = "DbOpsSystemControlAccessDevice", Text = ObjectLibOpsLocalizationDictionary.SystemControlAccessDevice)]
 [ItemSerializable]
-public class DbOpsSystemControlAccessDevice : DbOpsDevice
+public class DbOpsSystemControlAccessDevice : DbOpsDevice, IShellable
 {
     /// <summary>
     /// The empty record of this table, shared by every instance; DbEmptyObjectManager sets it.
