@@ -6,6 +6,7 @@ using Prisarix.CAE.Localization;
 using Prisarix.CAE.Model.BoM;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.CAE.Module;
+using Prisarix.Extensions;
 using Prisarix.Kit.Reflection;
 using Prisarix.OPS.Attributes;
 using Prisarix.OPS.Db.Enums;
@@ -34,6 +35,7 @@ using Prisarix.Studio.WPF.PropertyGrid;
 using Prisarix.OPS.Impl.PropertyVisible;
 using Quick = Prisarix.CAE.GUI.StructureCompose.StructureComposeBaseWindow;
 using Window = System.Windows.Window;
+using Images = Prisarix.OPS.OpsImages.OpsImages;
 
 namespace Prisarix.OPS.Impl.Devices;
 
