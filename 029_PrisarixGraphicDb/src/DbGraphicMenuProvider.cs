@@ -24,6 +24,7 @@ using Prisarix.Utils;
 using DialogResult = System.Windows.Forms.DialogResult;
 using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 using SaveFileDialog = System.Windows.Forms.SaveFileDialog;
+using Images = Prisarix.Data.Images;
 
 namespace Prisarix.Graphic.Db;
 

@@ -89,4 +89,9 @@ public interface IDataTypedSource : IItemComposite, ICategoryProvider, IDataSour
     /// Загружает объекты из строк таблицы Excel без показа журнала; возвращает журнал импорта.
     /// </summary>
     IImportExportLog ImportFromExcelSimple(List<IRow> rows);
+
+    /// <summary>
+    /// Удаляет столбец из таблицы типа в базе данных; если столбца нет, ничего не делает.
+    /// </summary>
+    void RemoveSqlColumn(string columnName);
 }

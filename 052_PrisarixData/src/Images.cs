@@ -75,6 +75,7 @@ namespace Prisarix.Data
         id_card_16x16,
         Category,
         Serie,
-        Ok
+        Ok,
+        CompressIcon
     }
 }

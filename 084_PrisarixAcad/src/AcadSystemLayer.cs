@@ -140,6 +140,13 @@ public sealed class AcadSystemLayer : ISettingItem
     [Property(Text = CadToolwareLocalizationDictionary._4_ТолщинаЛиний)]
     public LineWeigh LineWeigh { get; set; } = LineWeigh.ByLayer;
 
+    /// <summary>
+    /// False for a system layer whose record the user may not change (its colour is fixed by the
+    /// module that adds it). Not stored in the settings file: the module sets it each time it adds
+    /// the layer.
+    /// </summary>
+    public bool IsEditable { get; set; } = true;
+
     /// <summary> Название категории объектов, в которую входит слой. </summary>
     [ColumnInfo(Name = nameof(CategoryName), Text = "Name", ColumnNumber = 5,
         ReadOnly = true, Visible = false)]

@@ -57,5 +57,30 @@ namespace Prisarix.Acad
     DwgBlue,
     /// <summary>Выноска атрибутов</summary>
     AttributeNote,
+
+    // Menu and tree icons the cable, heating and fire alarm parts take from here.
+    Device_Board_Jack_Antenna,
+    MenuShow,
+    tool_undo,
+    wire_err_end,
+    cloud_56,
+    Refresh,
+    MoveUp,
+    MoveDown,
+    insert,
+    insert_after,
+    VerticalPost,
+    VerticalPostUp,
+    VerticalPostDown,
+    Cross,
+    OpsCableUnion,
+    mark_with_text,
+    ChooseNotifierAxe,
+    UpdateSoundZone,
+    SoundMap_Legend,
+    SoundMap_Grid,
+    AppInImage,
+    AppOutImage,
+    AppSwitchSectionImage,
   }
 }

@@ -79,7 +79,16 @@ namespace Prisarix.Graphic.DrawStyles
         /// </summary>
         Noen = Default,
 
-        // Members the callers name beyond the ones above.
-        LineWeight030 = 212
+        // Other names the callers give to the same weights.
+        LineWeight030 = kLnWt030,
+        LineWeight040 = kLnWt040,
+        Weigh20 = kLnWt020,
+        Weigh050 = kLnWt050,
+        Ldw050 = kLnWt050,
+
+        /// <summary>
+        /// The callers' name for <see cref="Default"/>: no weight set for the layer.
+        /// </summary>
+        Weight_UNDEFINED = Default
     }
 }

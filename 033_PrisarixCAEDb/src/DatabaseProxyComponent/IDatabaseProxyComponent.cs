@@ -40,7 +40,8 @@ namespace Prisarix.CAE.Db.DatabaseProxyComponent
 
         IDataObject SelectDbFromTables(List<Type> types, UserSelectPredicate predicate, IDataSource dataSource);
 
-        object SelectDbObjectFromTables(List<Type> types, UserSelectPredicate predicate, IDataSource dataSource);
+        /// <summary> With no predicate every record is offered; with no data source the first type's active one is used. </summary>
+        object SelectDbObjectFromTables(List<Type> types, UserSelectPredicate predicate = null, IDataSource dataSource = null);
 
         Assembly DeviceAssembly { get; set; }
 

@@ -268,5 +268,56 @@ public enum ApplicationTypeEnum
 	OPSFile = 223,
 	VKFile = 224,
 	OtoplenieFile = 225,
-	EOMFile = 226
+	EOMFile = 226,
+
+	/// <summary>
+	/// Other names the cable-laying (wire, SCS, OPS) parts give to the products: the application
+	/// whose cables a trace segment holds, or the running application.
+	/// </summary>
+	Electrical = Electrica,
+	ELECTRICAL = Electrica,
+	ELECTRIC = Electrica,
+	Electronic = Electrica,
+	Txl = Electrica,
+	CAP = Electrica,
+	ETM = Electrica,
+	ScsApplication = SCS,
+	ScsEquipment = SCS,
+	SITESC = SCS,
+
+	/// <summary>
+	/// The cabling application, which hosts the grooming of the cables in the trays.
+	/// </summary>
+	Host = SCS,
+	OpsApplication = OPS,
+	Optic = OPS,
+	ОПС = OPS,
+
+	/// <summary>
+	/// The fire alarm application's own power cables (not the automation's).
+	/// </summary>
+	AplOtherNotAuto = OPS,
+
+	/// <summary>
+	/// The automation (control) application: its cables are control cables.
+	/// </summary>
+	Control = ASU,
+	Водопровод = WaterSupply,
+
+	/// <summary>
+	/// The Studio and the document manager, where the trace tree is only looked at.
+	/// </summary>
+	Study = Studio,
+	Manager = PdmClient,
+
+	/// <summary>
+	/// Editions with a narrower set of features: the model operator, the calculator and the viewer
+	/// (which take any tray configuration), the cell edition and two editions without shelf grooming.
+	/// </summary>
+	ModelOperator = 227,
+	Сalculator = 228,
+	Viewer = 229,
+	Cell = 230,
+	KOMPACT = 231,
+	SIMENS = 232
 }

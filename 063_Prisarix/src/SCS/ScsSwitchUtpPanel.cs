@@ -1,3 +1,4 @@
+using Prisarix.CAE.Db.DatabaseProxyComponent;
 using Prisarix.ObjectLib.SCS.Db.DbPanels;
 using Prisarix.ObjectLib.SCS.Db.DbPanels.SwitchPanelKit;
 using Prisarix.ObjectLib.SCS.Db.DbPorts;

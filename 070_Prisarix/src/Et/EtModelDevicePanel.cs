@@ -19,6 +19,7 @@ using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Studio.PropertyGrid.Merge;
 using Prisarix.Studio.Utils;
 using JetBrains.Annotations;
+using Images = Prisarix.Acad.Images;
 
 namespace Prisarix.Et
 {

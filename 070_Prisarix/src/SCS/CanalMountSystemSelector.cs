@@ -1,3 +1,4 @@
+using Prisarix.CAE.Db.DatabaseProxyComponent;
 using Prisarix.Kit.Editors;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 using Prisarix.Utils;

@@ -36,6 +36,7 @@ using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 using Prisarix.WS.DbObjects;
 using static Prisarix.Heating.Nets.Radiators.PropertyVisible.PropertyVisible;
+using Images = Prisarix.Acad.Images;
 
 /// <summary>
 /// Version is shared with the constant below; changing the stored properties must go with a bump of

@@ -34,6 +34,7 @@ using Prisarix.Studio.WPF.PropertyGrid;
 using Prisarix.OPS.Impl.PropertyVisible;
 using Quick = Prisarix.CAE.GUI.StructureCompose.StructureComposeBaseWindow;
 using Window = System.Windows.Window;
+using Images = Prisarix.Acad.Images;
 
 namespace Prisarix.OPS.Impl.Devices;
 

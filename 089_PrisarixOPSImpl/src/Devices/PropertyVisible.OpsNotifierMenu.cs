@@ -11,6 +11,7 @@ using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.Studio.WPF.PropertyGrid;
 using Prisarix.Utils;
 using Prisarix.CAE.Localization;
+using Images = Prisarix.Acad.Images;
 
 namespace Prisarix.OPS.Impl.Devices;
 

@@ -6,6 +6,7 @@ using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using Prisarix.Utils;
+using Images = Prisarix.Acad.Images;
 
 namespace Prisarix.OPS.Impl.SoundField
 {

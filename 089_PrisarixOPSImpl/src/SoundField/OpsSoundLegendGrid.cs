@@ -13,6 +13,7 @@ using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
+using Images = Prisarix.Acad.Images;
 
 namespace Prisarix.OPS.Impl.SoundField
 {

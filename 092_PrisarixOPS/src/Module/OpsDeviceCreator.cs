@@ -35,6 +35,7 @@ using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using System;
 using System.Collections.Generic;
+using Images = Prisarix.Acad.Images;
 
 namespace Prisarix.OPS.Module;
 

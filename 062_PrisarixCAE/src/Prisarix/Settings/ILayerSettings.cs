@@ -12,6 +12,10 @@ namespace Prisarix.Settings
         AcadSystemLayer GetLayer(string deviceName);
 
         /// <summary> Adds a layer record; <paramref name="descName"/> is localized before it is stored. </summary>
-        void AddLayer(string categoryName, object descName, string layerName, CwColor layerColor, bool isPrintable, LineWeigh lineWeigh = LineWeigh.Default);
+        /// <param name="layerColor">The layer's colour; <see cref="CwColor.None"/> when not given.</param>
+        /// <param name="isPrintable">Whether the layer is printed; printed when not given.</param>
+        /// <param name="lineWeigh">The layer's line weight.</param>
+        /// <param name="isEditable">False for a layer whose record the user may not change in the layers settings.</param>
+        void AddLayer(string categoryName, object descName, string layerName, CwColor? layerColor = null, bool isPrintable = true, LineWeigh lineWeigh = LineWeigh.Default, bool isEditable = true);
     }
 }

@@ -42,17 +42,21 @@ namespace Prisarix.Settings
             string categoryName, 
             object descName, 
             string layerName, 
-            CwColor layerColor, 
-            bool isPrintable,
-            LineWeigh lineWeigh = LineWeigh.Default)
+            CwColor? layerColor = null, 
+            bool isPrintable = true,
+            LineWeigh lineWeigh = LineWeigh.Default,
+            bool isEditable = true)
         {
             var layer = new AcadSystemLayer(
                 layerName, 
-                layerColor, 
+                layerColor ?? CwColor.None, 
                 isPrintable,
                 lineWeigh, 
                 categoryName, 
-                LocalizationManager.Localize(descName));
+                LocalizationManager.Localize(descName))
+            {
+                IsEditable = isEditable
+            };
 
             SettingsManager.AddSettingRecord(LayersFileName, (ISettingItem)layer);
         }

@@ -1,3 +1,4 @@
+using Prisarix.CAE.Db.DatabaseProxyComponent;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Studio;

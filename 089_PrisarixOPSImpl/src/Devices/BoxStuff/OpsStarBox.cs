@@ -32,6 +32,7 @@ using System.Linq;
 using Prisarix.Platform.Localization;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 using OpsImages = Prisarix.OPS.OpsImages.OpsImages;
+using Images = Prisarix.Acad.Images;
 
 namespace Prisarix.OPS.Impl.Devices.BoxStuff
 {

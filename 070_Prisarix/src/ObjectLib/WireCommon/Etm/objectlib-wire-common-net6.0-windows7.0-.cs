@@ -66,8 +66,8 @@ namespace Prisarix.ObjectLib.WireCommon.Etm
                 // The template folder is resolved from the base folder of the specification, and
                 // the CSV attachment is written into that same folder.
                 string baseFolder = global::System.IO.Path.GetDirectoryName(new global::Prisarix.CAE.Specification().GetBaseFolder())!;
-                string iProFolder = Prisarix.DirectoryManager.OS.PathCombiner.Combine(baseFolder, "IPro");
-                return Prisarix.DirectoryManager.OS.PathCombiner.Combine(iProFolder, "IProSpecificationTemplate.xml")!;
+                string iProFolder = Prisarix.OS.PathCombiner.Combine(baseFolder, "IPro");
+                return Prisarix.OS.PathCombiner.Combine(iProFolder, "IProSpecificationTemplate.xml")!;
             }
         }
 
@@ -196,7 +196,7 @@ namespace Prisarix.ObjectLib.WireCommon.Etm
         private static string? GenerateAttachmentName()
         {
             string directoryName = global::System.IO.Path.GetDirectoryName(SpecificationSenderBase<T>.EtmSpecificationPattern)!;
-            return global::Prisarix.DirectoryManager.OS.PathCombiner.Combine(directoryName, "Specification.csv");
+            return global::Prisarix.OS.PathCombiner.Combine(directoryName, "Specification.csv");
         }
 
         /// <summary>
@@ -382,7 +382,7 @@ namespace Prisarix.ObjectLib.WireCommon.Etm
 
         private string GetSpecificationSenderInfoFile()
         {
-            return global::Prisarix.DirectoryManager.OS.PathCombiner.Combine(this._directories.LocalUserSettings, "SpecificationSenderInfo.xml");
+            return global::Prisarix.OS.PathCombiner.Combine(this._directories.LocalUserSettings, "SpecificationSenderInfo.xml");
         }
     }
     [Prisarix.Studio.Reflection.ItemSerializableAttribute]
@@ -447,7 +447,7 @@ namespace Prisarix.ObjectLib.WireCommon.Etm
         [global::Prisarix.Reflection.Property(Text = WireCommonLocalizationDictionary.Email_RegionCode_DisplayName, Category = WireCommonLocalizationDictionary.Email_RegionCode_Category, TypeConverter = typeof(RegionValuesConverter), Visible = false)]
         public string? Region { get; set; }
 
-        public string LicenseAgreementFile => global::Prisarix.DirectoryManager.OS.PathCombiner.Combine(global::Prisarix.CwPlatform.ResolveNotNull<global::Prisarix.Studio.Core.IDirectories>().ProgramInstallation,
+        public string LicenseAgreementFile => global::Prisarix.OS.PathCombiner.Combine(global::Prisarix.CwPlatform.ResolveNotNull<global::Prisarix.Studio.Core.IDirectories>().ProgramInstallation,
             "Report", "IPro", "EtmLicenseAgreement.txt");
 
         [global::Prisarix.Studio.Reflection.ItemPropertySerializable]

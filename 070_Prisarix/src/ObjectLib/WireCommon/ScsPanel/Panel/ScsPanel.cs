@@ -34,6 +34,7 @@ using Prisarix.SCS.Utility;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using DbMaterialSet = Prisarix.CAE.Db.DbMaterialSet;
+using Images = Prisarix.Acad.Images;
 
 namespace Prisarix.ObjectLib.WireCommon.ScsPanel.Panel
 {
