@@ -14,6 +14,7 @@ public enum ViewsEnum
     PLAN_VIEW = VIEW_2D,
     FACE_VIEW = VIEW_2D,
     OTHER_VIEW = NOT_SET,
-    PaperDataView = VIEW_2D
+    PaperDataView = VIEW_2D,
+    csPaper3DWnd = VIEW_3D  // the paper of the 3D window
 
 };

@@ -115,8 +115,8 @@ public sealed class CadLibBuildingModelService : ICadLibGenerateCommand
         // requested.
         return _cadLibDatabaseSettings.Platform switch
         {
-            CadLibDatabasePlatform.SqlServer => cadLibService.GetDatabase(),
-            CadLibDatabasePlatform.Postgres => cadLibService.GetDatabase(2,  "PostgreSQL Unicode(x64)" ,_cadLibDatabaseSettings.PostgresPortId),
+            CadLibDatabasePlatform.Sql => cadLibService.GetDatabase(),
+            CadLibDatabasePlatform.PostgreSql => cadLibService.GetDatabase(2,  "PostgreSQL Unicode(x64)" ,_cadLibDatabaseSettings.PostgresPortId),
             _ => throw new ArgumentOutOfRangeException()
         };
     }
@@ -165,7 +165,7 @@ public sealed class CadLibBuildingModelService : ICadLibGenerateCommand
             {
                 foreach (var list in fragments)
                 {
-                    cadLibDatabase.EraseCadLibObjectsById(list);
+                    cadLibDatabase.DeleteObjects(list);
                     state.IncrementCount();
                     // Cancellation is checked only after a batch is erased, so batches already
                     // erased stay erased.

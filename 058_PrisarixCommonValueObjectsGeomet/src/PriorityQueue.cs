@@ -1,5 +1,6 @@
 using JetBrains.Annotations;
 using Prisarix.Common.Guard;
+using static Prisarix.Common.Guard.ThrowIf;
 using Prisarix.Extensions;
 using System;
 using System.Collections.Generic;

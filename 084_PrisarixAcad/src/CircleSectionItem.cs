@@ -15,7 +15,7 @@ namespace Prisarix.Acad
 
         public Double Radius { get; }
 
-        public CircleSectionItem(Double radius, Double shiftX, Double shiftY) : base(shiftX, shiftY)
+        public CircleSectionItem(Double radius, Double shiftX = 0, Double shiftY = 0) : base(shiftX, shiftY)
         {
             Radius = radius;
         }

@@ -44,8 +44,9 @@ namespace Prisarix.Graphic.Services
         /// <param name="cancellationToken">Токен отмены</param>
         public void GetGeometryModel(CancellationToken cancellationToken)
         {
-            // The file name is quoted so paths with spaces reach the helper as one argument.
-            var arguments = $"-f \"{_fileName}\" -p {PipeName} -c {nameof(IfcGeometryTask.ExtractModelGeometry)}";
+            // The file name is quoted so paths with spaces reach the helper as one argument. The task
+            // name is the helper process's own (its task class is not part of this library).
+            var arguments = $"-f \"{_fileName}\" -p {PipeName} -c ExtractModelGeometry";
             var result = RunTask(arguments, cancellationToken);
             // A result that is not a view transfer object, including a cancelled run, leaves the
             // model empty.

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Prisarix.Kit.RectPropertyControl;
+using Prisarix.Data;
 using Prisarix.Platform;
 
 namespace Prisarix.CAE.Db.DbMaterialSet

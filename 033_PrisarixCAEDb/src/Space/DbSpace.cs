@@ -66,7 +66,7 @@ public class DbSpace : DbKit, IDbSpace, IDbGraphicProvider, IObjectWithDimension
         var result = new List<ContextMenuCommandItem>();
         if (isReadOnly == false)
         {
-            var addItemCommand = new ContextMenuCommandItem("_addItem", PlatformLocalizationDictionary.AddItem, Images.AddItem, null);
+            var addItemCommand = new ContextMenuCommandItem("_addItem", PlatformLocalizationDictionary.AddItem, Platform.Images.AddItem, null);
             addItemCommand.ClickDelegate = AddElementClick;
             result.Add(addItemCommand);
         }

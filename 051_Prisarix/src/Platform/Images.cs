@@ -185,5 +185,8 @@ public enum Images
 	AcadPezSm,
 
 	// The picture of a page in the settings form's tree; appended, so the values above keep their numbers.
-	SheetOfPaper
+	SheetOfPaper,
+
+	// The picture of the "add an item" menu command; appended, so the values above keep their numbers.
+	AddItem
 }

@@ -49,7 +49,12 @@ namespace Prisarix.Utils
     public enum CustomTypeRefValType
     {
       BEFORE,
-      AFTER
+      AFTER,
+
+      // The diagnostics form's names for the two counts it shows beside each type: the count
+      // before the command and the count after it.
+      MeanPerformance = BEFORE,
+      MaxPerformance = AFTER
     }
 
 		/// <summary>

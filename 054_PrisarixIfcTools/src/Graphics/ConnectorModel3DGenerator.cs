@@ -26,7 +26,7 @@ using Xbim.Ifc4.Interfaces;
     {
         var connectorModel = (ConnectorModel)modelObject;
         var sectionTraceViewPart = (SectionTraceViewPart)viewPart;
-        var points = connectorModel.Points;
+        IReadOnlyList<Point3d> points = connectorModel.Points;
         var profileInfo = _profileGenerator.GenerateProfile(sectionTraceViewPart.SectionItem, sectionTraceViewPart.AlphaRot, model);
         if (sectionTraceViewPart.CurvePoints.Any())
         {

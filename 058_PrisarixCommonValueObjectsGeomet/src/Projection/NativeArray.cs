@@ -51,6 +51,12 @@ internal unsafe struct NativeArray<T> : IDisposable
 
     internal readonly T* Pointer => _ptr;
 
+    /// <summary>
+    /// The element at <paramref name="index" />, by reference. Not checked against <see cref="Length" />,
+    /// like a pointer read.
+    /// </summary>
+    public readonly ref T this[int index] => ref _ptr[index];
+
     public readonly Span<T> AsSpan()
     {
         return new Span<T>(_ptr, Length);

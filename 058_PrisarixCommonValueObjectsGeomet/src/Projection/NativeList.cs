@@ -22,6 +22,12 @@ internal unsafe struct NativeList<T> : IDisposable
 
     public readonly int Capacity => _capacity;
 
+    /// <summary>
+    /// The element at <paramref name="index" />, by reference. Not checked against <see cref="Count" />,
+    /// like a pointer read.
+    /// </summary>
+    public readonly ref T this[int index] => ref _ptr[index];
+
     public NativeList(int initialCapacity)
     {
         Guard.ThrowIf.Argument.Negative(initialCapacity);

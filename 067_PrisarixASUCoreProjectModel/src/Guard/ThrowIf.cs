@@ -220,6 +220,18 @@ public abstract class ThrowIf
                 throw new InvalidOperationException($"The field '{fieldName}' is null.");
             return field;
         }
+
+        /// <summary>
+        /// Throws when the field is null or holds no items.
+        /// </summary>
+        /// <exception cref="InvalidOperationException">The field is null or empty.</exception>
+        public static void IsNullOrEmpty(IEnumerable field, [CallerArgumentExpression(nameof(field))] string fieldName = null)
+        {
+            if (field == null)
+                throw new InvalidOperationException($"The field '{fieldName}' is null.");
+            if (field is ICollection collection ? collection.Count == 0 : !field.GetEnumerator().MoveNext())
+                throw new InvalidOperationException($"The field '{fieldName}' is empty.");
+        }
     }
 
     /// <summary>

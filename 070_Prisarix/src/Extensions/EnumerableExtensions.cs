@@ -198,5 +198,22 @@ namespace Prisarix.Extensions
                 return least;
             }
         }
+
+        /// <summary>
+        /// Keeps each item that equals no item kept before it, in order. The test need not be an
+        /// equivalence (e.g. points closer than a tolerance), so every kept item is compared.
+        /// </summary>
+        public static IEnumerable<T> Distinct<T>(this IEnumerable<T> items, Func<T, T, bool> equals)
+        {
+            if (items == null) throw new ArgumentNullException(nameof(items));
+            if (equals == null) throw new ArgumentNullException(nameof(equals));
+            var kept = new List<T>();
+            foreach (var item in items)
+            {
+                if (!kept.Any(k => equals(k, item)))
+                    kept.Add(item);
+            }
+            return kept;
+        }
     }
 }

@@ -105,7 +105,7 @@ public sealed class PlanSignNotes : IPlanSignNotes
                 continue;
             // Only a successful read that returns no linked nodes counts as orphaned; a failed
             // read keeps the note.
-            if (net.WoHlGraphIterator.GetNodes(ref nodes, id)
+            if (net.WoHlGraphIterator.GetNodes(out nodes, id)
                 == Prisarix.Acad.ErrCode.Success && nodes.Length == 0)
                 Delete(net, id);
         }

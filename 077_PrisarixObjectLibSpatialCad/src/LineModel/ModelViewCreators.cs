@@ -1,6 +1,7 @@
 namespace Prisarix.ObjectLib.Spatial.Cad.LineModel;
 
 using Prisarix.Acad.BuildingModel;
+using Prisarix.Acad.BuildingModel.ModelObjectsDwgViewsCreators;
 using Prisarix.Utils;
 
 /// <summary>

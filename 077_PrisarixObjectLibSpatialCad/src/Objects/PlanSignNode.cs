@@ -227,7 +227,7 @@ public abstract class PlanSignNode : ScsVerticalCableObject, IPlanNode
 
             // The point and link filled by the call are not needed; only whether a main point was
             // found counts.
-            return !GetMainCpInfo(ref unused,ref link);
+            return !GetMainCpInfo(out unused,out link);
         }
     }
 
@@ -388,7 +388,7 @@ public abstract class PlanSignNode : ScsVerticalCableObject, IPlanNode
         WoUgoData data=default;
 
         // Any error code other than Ok gives an empty name instead of throwing.
-        if(objects.GetUgoData(id,ref data)!=ErrCode.Ok)
+        if(objects.GetUgoData(id,out data)!=ErrCode.Ok)
             return string.Empty;
 
         return data.UgoName??string.Empty;

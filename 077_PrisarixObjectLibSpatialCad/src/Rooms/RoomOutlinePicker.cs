@@ -41,8 +41,8 @@ public sealed class RoomOutlinePicker : IRoomOutlinePicker
    {
       Guard.ThrowIf.Argument.IsNull( prompt, nameof( prompt ) );
 
+      // The selection manager answers a cancelled pick with an error code; it does not throw.
       if( _selection.SelectUserPoint( out Point3d point,
-                                      throwOnCancel: false,
                                       prompt ) != ErrCode.Ok )
          return null;
 

@@ -19,8 +19,9 @@ namespace Prisarix.Acad.RayTracing
             Interop.NativeComponent.ICwCadDrawManager drawService,
             IMeshGeometry3DService meshGeometry3DService,
             Interop.NativeComponent.IAcadDBSetter acadDBSetter,
-            ICadScaleService cadScaleService)
-            : base(drawService, meshGeometry3DService, acadDBSetter, cadScaleService)
+            ICadScaleService cadScaleService,
+            IPlanContourFootprintReader planContourReader)
+            : base(drawService, meshGeometry3DService, acadDBSetter, cadScaleService, planContourReader)
         {
         }
 
@@ -31,11 +32,22 @@ namespace Prisarix.Acad.RayTracing
         public RayHitModel CreateRayHitModel(IAcadContour contour, double h)
         {
             ThrowIf.Argument.IsNull(contour, nameof(contour));
-            var models = new List<Model3D>();
+            var parts = RayHitModelParts.ModelsOnly();
             Point3d basePoint = contour.GetBasePoint();
-            var parameters = new RayHitLayer(contour, h);
-            AddLayerGeometry(parameters, basePoint, models);
-            return new RayHitModel(models);
+            var parameters = new RoomLayer(contour, h);
+            AddLayerGeometry(parameters, basePoint, parts);
+            return parts.ToModel();
+        }
+
+        /// <summary>
+        /// The room itself: its walls always stop the ray, and it takes nothing off the work surface.
+        /// </summary>
+        private sealed class RoomLayer : RayHitLayer
+        {
+            public RoomLayer(IAcadContour contour, double heightMm)
+                : base(contour, heightMm, isTransparent: false)
+            {
+            }
         }
     }
 }

@@ -24,5 +24,24 @@ namespace Prisarix.Studio.Forms
                 state.ProgressValue = i + 1;
             }
         }
+
+        /// <summary>
+        /// Moves the value one step on, after a piece of work is done.
+        /// </summary>
+        public static void IncrementCount(this IProgressState state)
+        {
+            Guard.ThrowIf.Argument.IsNull(state, nameof(state));
+            state.ProgressValue++;
+        }
+
+        /// <summary>
+        /// Throws <see cref="System.OperationCanceledException"/> when the user has cancelled, so
+        /// the work stops between its pieces.
+        /// </summary>
+        public static void CheckisCanceled(this IProgressState state)
+        {
+            Guard.ThrowIf.Argument.IsNull(state, nameof(state));
+            state.CancellationToken.ThrowIfCancellationRequested();
+        }
     }
 }

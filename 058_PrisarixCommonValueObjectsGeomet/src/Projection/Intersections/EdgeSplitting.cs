@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Text;
 
 namespace Prisarix.Common.ValueObjects.Geometry.Projection.Intersections;

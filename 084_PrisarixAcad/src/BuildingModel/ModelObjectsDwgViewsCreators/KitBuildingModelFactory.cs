@@ -184,10 +184,10 @@ public sealed class KitBuildingModelFactory : IKitBuildingModelFactory
                     var rotation = AlphaBetaGamaRotation.ConvertFromAxis(axisX, axisY, axisZ);
 
                     result.Add(new Acad.ViewParts.GraphicsViewPart(
-                        isAlphaFreeOrientation: true,
-                        alphaOrientation: rotation.Alpha,
-                        betaOrientation: rotation.Beta,
-                        gammaOrientation: rotation.Gamma)
+                        true,
+                        rotation.Alpha,
+                        rotation.Beta,
+                        rotation.Gamma)
                     {
                         GraphicsNameId = provider.GetViewBlockName(),
                         Center = center - ownerOrigin,
@@ -357,10 +357,10 @@ public sealed class KitBuildingModelFactory : IKitBuildingModelFactory
         IDbGraphic view)
     {
         return new Acad.ViewParts.GraphicsViewPart(
-            isAlphaFreeOrientation: true,
-            alphaOrientation: 0,
-            betaOrientation: 0,
-            gammaOrientation: 0)
+            true,
+            0,
+            0,
+            0)
         {
             GraphicsNameId = graphicProvider.GetViewBlockName(),
             Center = Point3d.Zero,

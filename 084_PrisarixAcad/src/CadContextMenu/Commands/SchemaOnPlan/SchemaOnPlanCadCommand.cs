@@ -94,7 +94,7 @@ namespace Prisarix.Acad.CadContextMenu.Commands.SchemaOnPlan
 				var dropPoint = new Point3d();
 				// The prompt starts with a newline so it appears on its own line in the command
 				// prompt.
-				var scaledSelectionResult = _scaledSelectionService.SelectUserPoint(ref dropPoint, "\n" + PlatformLocalizationDictionary.COMMAND_PLAN_PICK_TO_POINT.GetLocalizedString());
+				var scaledSelectionResult = _scaledSelectionService.SelectUserPoint(out dropPoint, "\n" + PlatformLocalizationDictionary.COMMAND_PLAN_PICK_TO_POINT.GetLocalizedString());
 				// Any result other than eOk, including a cancelled pick, ends the command silently
 				// without inserting a block.
 				if (scaledSelectionResult != ErrCode.eOk)
