@@ -9,6 +9,7 @@ using System.Drawing;
 using static Prisarix.OS;
 using Prisarix.ASU.AddIn.Reports.AutomationScheme;
 using AvalonDock;
+using DockingManager = Prisarix.Studio.Forms.Docking.DockingManager;
 
 namespace Prisarix.Studio.UI.Controls;
 

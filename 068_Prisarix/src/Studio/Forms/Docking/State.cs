@@ -24,6 +24,10 @@ namespace Prisarix.Studio.Forms.Docking
         /// <summary>
         /// Перетаскиваемый объект находится вонутре <see cref="DockPanel"/> у правой границы.
         /// </summary>
-        DockRight = 4
+        DockRight = 4,
+        /// <summary>
+        /// A bar that the user may dock anywhere; it starts at the right edge.
+        /// </summary>
+        Dockable = DockRight
     }
 }
