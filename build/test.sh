@@ -9,6 +9,12 @@ dotnet build tests/Prisarix.Tests/Prisarix.Tests.csproj -v q -clp:NoSummary -nol
 dotnet build build/Prisarix.AiChat/Prisarix.AiChat.csproj -v q -clp:NoSummary -nologo
 # the CE-to-SQLite converter (027), which the converter test starts as its program
 dotnet build build/CeToSqLiteConverter/CeToSqLiteConverter.csproj -v q -clp:NoSummary -nologo
+# the three database editors of 087 (Electrica, SCS, ASU), each a WinExe over the library. Their Program.cs files name
+# catalogue tables that are still left out of the library (DbAcadDevice, DbGraphic, ScsWorkPlaceDbKit, 010's converters):
+# until those build, an editor that fails to build is reported here and the tests run on.
+for editor in ElectricaDataBaseEditor ScsDataBaseEditor AsuDbEditor; do
+  dotnet build build/$editor/$editor.csproj -v q -clp:NoSummary -nologo || echo "editor $editor does not build yet"
+done
 # the CDS HTTP server and the collaboration server stand-in, which the server tests start on loopback
 dotnet build build/Eldeza.Cds.Server.Http/Eldeza.Cds.Server.Http.csproj -v q -clp:NoSummary -nologo
 dotnet build stubs/CollaborationServer/CollaborationServer.csproj -v q -clp:NoSummary -nologo
@@ -21,6 +27,9 @@ bash stubs/CadHost/native/build.sh stubs/CadHost/Host/bin/Debug/net48
 # the chat palette runs inside the CAD program too: its system functions (user32) beside the tests
 g++ -std=c++17 -shared -fPIC -O1 -o tests/Prisarix.Tests/bin/Debug/net48/user32.dll stubs/CadHost/native/User32.cpp
 cp tests/Prisarix.Tests/bin/Debug/net48/user32.dll build/CeToSqLiteConverter/bin/Debug/net48/
+for editor in ElectricaDataBaseEditor ScsDataBaseEditor AsuDbEditor; do
+  if [ -d build/$editor/bin/Debug/net48 ]; then cp tests/Prisarix.Tests/bin/Debug/net48/user32.dll build/$editor/bin/Debug/net48/; fi
+done
 runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 out=tests/Prisarix.Tests/bin/Debug/net48
 set +e

@@ -8,8 +8,15 @@ namespace Prisarix.SelfLoader
     /// </summary>
     public static class ApplicationLoader
     {
+        /// <summary>
+        /// True once a program outside the CAD host has started through this loader; <see cref="OutsideCadHostTypeFilter"/>
+        /// then leaves the CAD host's components out of the container.
+        /// </summary>
+        internal static bool StartedOutsideCadHost { get; private set; }
+
         public static IContainer StartApplication()
         {
+            StartedOutsideCadHost = true;
             return CwPlatform.InitializeContainer();
         }
     }

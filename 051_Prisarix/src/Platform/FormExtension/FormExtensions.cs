@@ -110,12 +110,23 @@ namespace Prisarix.Platform.FormExtension
                 owner = dialogStack?.GetMainFormApp() ?? IntPtr.Zero;
             }
 
-            if (owner == IntPtr.Zero && System.Windows.Application.Current?.MainWindow is { } mainWindow && mainWindow.IsVisible)
+            if (owner == IntPtr.Zero && System.Windows.Application.Current != null)
             {
-                owner = new WindowInteropHelper(mainWindow).Handle;
+                owner = GetMainWindowHandle();
             }
 
             return owner;
+        }
+
+        /// <summary>
+        /// Описатель видимого главного окна WPF-приложения или IntPtr.Zero (a method of its own: a process without WPF,
+        /// where there is no application, never compiles the window's members).
+        /// </summary>
+        private static IntPtr GetMainWindowHandle()
+        {
+            return System.Windows.Application.Current?.MainWindow is { } mainWindow && mainWindow.IsVisible
+                ? new WindowInteropHelper(mainWindow).Handle
+                : IntPtr.Zero;
         }
 
         /// <summary>
@@ -128,6 +139,14 @@ namespace Prisarix.Platform.FormExtension
                 return null;
             }
 
+            return FindApplicationWindow(handle);
+        }
+
+        /// <summary>
+        /// Окно WPF-приложения с этим описателем или null (a method of its own, as <see cref="GetMainWindowHandle"/>).
+        /// </summary>
+        private static Window FindApplicationWindow(IntPtr handle)
+        {
             foreach (Window window in System.Windows.Application.Current.Windows)
             {
                 if (new WindowInteropHelper(window).Handle == handle)
