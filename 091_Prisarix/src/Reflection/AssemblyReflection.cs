@@ -55,7 +55,18 @@ namespace Prisarix.Reflection
 						continue;
 					}
 
-					var refl = reflection.Reflect(type);
+					IItem refl;
+					try
+					{
+						refl = reflection.Reflect(type);
+					}
+					catch (TypeLoadException)
+					{
+						// A type that this process cannot set up (e.g. a WPF window over the run-time stand-ins, which
+						// have no members) holds no data to reflect, as the types GetLoadableTypes leaves out.
+						continue;
+					}
+
 					if (itemComposite != null && refl != null)
 					{
 						itemComposite.Children.Add(refl);
