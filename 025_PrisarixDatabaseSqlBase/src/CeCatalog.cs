@@ -110,6 +110,10 @@ public sealed class CeCatalog
 		if (type.Equals("int", StringComparison.OrdinalIgnoreCase))
 			return SqlDbType.Int;
 
+		// CeColumn writes a long field's column as bigint
+		if (type.Equals("bigint", StringComparison.OrdinalIgnoreCase))
+			return SqlDbType.BigInt;
+
 		if (type.Equals("bit", StringComparison.OrdinalIgnoreCase))
 			return SqlDbType.Bit;
 
