@@ -20,7 +20,6 @@ using Prisarix.ObjectLib.WireCommon.Db;
 using Prisarix.Studio.PropertyGrid.Merge;
 using Prisarix.Studio.Utils;
 using JetBrains.Annotations;
-using Images = Prisarix.Acad.Images;
 
 namespace Prisarix.Et
 {

@@ -20,7 +20,6 @@ using Prisarix.Studio;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
-using Images = Prisarix.ObjectLib.WireCommon.Db.Images;
 
 namespace Prisarix.ObjectLib.WireCommon.BuildingModel
 {

@@ -20,7 +20,6 @@ using Prisarix.Reflection;
 using Prisarix.SCS;
 using Prisarix.Studio.Tree;
 using System.Collections.Generic;
-using Images = Prisarix.Acad.Images;
 
 namespace Prisarix.ObjectLib.WireCommon.Canals
 {

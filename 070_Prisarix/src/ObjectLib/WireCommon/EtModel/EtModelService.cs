@@ -15,7 +15,6 @@ using Prisarix.CAE.ChecksLib;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Settings;
 using System.Drawing;
-using Images = Prisarix.Acad.Images;
 
 namespace Prisarix.ObjectLib.WireCommon.EtModel;
 

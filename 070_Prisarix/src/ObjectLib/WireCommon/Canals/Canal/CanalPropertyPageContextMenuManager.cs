@@ -19,7 +19,6 @@ using Prisarix.Studio.PropertyGrid;
 using System.Diagnostics.CodeAnalysis;
 using Prisarix.Settings;
 using Prisarix.Reflection;
-using Images = Prisarix.Acad.Images;
 
 namespace Prisarix.ObjectLib.WireCommon.Canals.Canal
 {

@@ -35,7 +35,6 @@ using Prisarix.SCS.Utility;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
 using DbMaterialSet = Prisarix.CAE.Db.DbMaterialSet;
-using Images = Prisarix.Acad.Images;
 
 namespace Prisarix.ObjectLib.WireCommon.ScsPanel.Panel
 {

@@ -34,7 +34,6 @@ using Prisarix.SCS;
 using Prisarix.Studio;
 using Prisarix.Studio.DocCore;
 using Prisarix.Utils;
-using Images = Prisarix.Acad.Images;
 
 namespace Prisarix.ObjectLib.WireCommon.Traces.Trace
 {

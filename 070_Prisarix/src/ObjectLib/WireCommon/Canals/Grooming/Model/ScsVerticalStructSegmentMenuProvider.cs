@@ -9,7 +9,6 @@ using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbMountSystem;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGcSystem;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbMountSystem;
 using Prisarix.Studio.Forms;
-using Images = Prisarix.Acad.Images;
 
 namespace Prisarix.ObjectLib.WireCommon.Canals.Grooming.Model;
 
