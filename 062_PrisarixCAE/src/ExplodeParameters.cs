@@ -110,7 +110,7 @@ namespace Prisarix.CAE
             var openResult = _cwCadDocService.OpenAcadDrawing(path);
             if (openResult != ErrCode.Ok) return;
 
-            if (CwPlatform.CadPlatform == CadPlatform.Evvivel)
+            if (CwPlatform.CadPlatform == CadPlatform.EvviVel)
                 _acadCmdService.SendStringToExecute("EXPLODEALL\n");
         }
 

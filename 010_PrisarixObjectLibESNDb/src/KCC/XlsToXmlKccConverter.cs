@@ -82,7 +82,7 @@ namespace Prisarix.ObjectLib.ESN.Db.KCC
             for (int i = 3; i < rows.Count; i++)
             {
                 IRow row = rows[i];
-                factors.Add(row.Columns[0].ToDouble(), GetCoefList(row));
+                factors.Add(Converter.ToDouble(row.Columns[0]), GetCoefList(row));
             }
             return factors;
         }
@@ -94,8 +94,8 @@ namespace Prisarix.ObjectLib.ESN.Db.KCC
             if (row.Columns.Count <= 1) return coefList;
             for (int i = 1; i < row.Columns.Count; i++)
             {
-                IColumn column = row.Columns[i];
-                coefList.Add(column.ToDouble());
+                string? column = row.Columns[i];
+                coefList.Add(Converter.ToDouble(column));
             }
             return coefList;
         }

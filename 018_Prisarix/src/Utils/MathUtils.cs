@@ -13,6 +13,11 @@ namespace Prisarix.Utils
 		/// </summary>
 		public const double Degree90InRadian = Math.PI / 2;
 
+		/// <summary>
+		/// Converts an angle in degrees to radians, e.g. 180 gives π.
+		/// </summary>
+		public static double DegreesToRadians(double degrees) => degrees * Math.PI / 180.0;
+
 		#region Point On Curve
 		public static InsertedPoint GetInsertPointByPickPoint(
             Point3d.Point3d pickPoint,

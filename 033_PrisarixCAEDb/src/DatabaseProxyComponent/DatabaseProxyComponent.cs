@@ -173,7 +173,7 @@ public sealed class DatabaseProxyComponent : IDatabaseProxyComponent
     /// <summary>
     /// Предлагает пользователю выбрать объект заданного типа или из всей базы данных
     /// </summary>
-    public object? SelectDbObject(Type? type, int dbId = -1)
+    public object? SelectDbObject(Type? type = null, int dbId = -1)
     {
         var dataSource = GetDb(type);
         if (dataSource == null)

@@ -36,7 +36,7 @@ namespace Prisarix.CAE.Db.DatabaseProxyComponent
         
         IDataObject SelectDataObject(List<Type> types);
 
-        Object SelectDbObject(Type type, int dbId = -1);
+        Object SelectDbObject(Type type = null, int dbId = -1);
 
         IDataObject SelectDbFromTables(List<Type> types, UserSelectPredicate predicate, IDataSource dataSource);
 

@@ -134,8 +134,8 @@ namespace Prisarix.CAE.Db.DbMaterialSet
 
 			// The listener is removed before it is added, so repeated loads never register this
 			// item twice on the same data object.
-			CwPropertyChangedEventManager.RemoveListener(DataObj, this, nameof(LinkedDbObject.Text));
-			CwPropertyChangedEventManager.AddListener(DataObj, this, nameof(LinkedDbObject.Text));
+			CwPropertyChangedEventManager.RemoveListener(DataObj, this, nameof(DataObj.Text));
+			CwPropertyChangedEventManager.AddListener(DataObj, this, nameof(DataObj.Text));
 		}
 
 		/// <summary>
@@ -168,7 +168,7 @@ namespace Prisarix.CAE.Db.DbMaterialSet
 		{
 			LoadDataObj();
 			InvokePropertyChanged(nameof(Text));
-			InvokePropertyChanged(nameof(RectTitle));
+			InvokePropertyChanged(nameof(Prisarix.Platform.PlatformIfaces.IRectPropertyItem.RectTitle));
 			InvokePropertyChanged(nameof(PropertyGridImage));
 		}
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Prisarix.Data;
 using Prisarix.Kit.RectPropertyControl;
 using Prisarix.Platform;
 

@@ -35,5 +35,31 @@ public enum CadPlatform
 	/// <summary>
 	/// A platform version of its own, as <see cref="Cad2024"/>.
 	/// </summary>
-	Cad2025II = 1 << 4
+	Cad2025II = 1 << 4,
+
+	/// <summary>
+	/// Platforms the commands name that no process name selects here: a check against one of them
+	/// is false wherever the library runs on the platforms above.
+	/// </summary>
+	ZwCad = 1 << 5,
+
+	/// <summary>
+	/// The same platform as <see cref="ZwCad"/>.
+	/// </summary>
+	Zw = ZwCad,
+
+	/// <summary>
+	/// A platform of its own, as <see cref="ZwCad"/>.
+	/// </summary>
+	Progeny = 1 << 6,
+
+	/// <summary>
+	/// A platform of its own, as <see cref="ZwCad"/>.
+	/// </summary>
+	Gem = 1 << 7,
+
+	/// <summary>
+	/// The company's own CAD platform, as <see cref="ZwCad"/>.
+	/// </summary>
+	CwCadPlatform = 1 << 8
 }

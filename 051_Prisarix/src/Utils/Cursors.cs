@@ -15,5 +15,12 @@ public enum Cursors
 	Default,
 
 	// Members the callers name beyond the ones above.
-	Waiting = Wait
+	Waiting = Wait,
+	Busy = Wait,
+	HourGlass = Wait,
+
+	/// <summary>
+	/// The ordinary arrow, i.e. <see cref="Default"/>.
+	/// </summary>
+	Arrow = Default
 }

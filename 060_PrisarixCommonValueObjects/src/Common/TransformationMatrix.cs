@@ -33,6 +33,16 @@ public sealed class TransformationMatrix : IEquatable<TransformationMatrix>, IEq
         => _matrix.Determinant;
 
     /// <summary>
+    /// Composes as <c>left ∘ right</c> (right applied first); see the struct's operator.
+    /// </summary>
+    public static TransformationMatrix operator *(TransformationMatrix left, TransformationMatrix right)
+    {
+        Guard.ThrowIf.Argument.IsNull(left, nameof(left));
+        Guard.ThrowIf.Argument.IsNull(right, nameof(right));
+        return left._matrix * right._matrix;
+    }
+
+    /// <summary>
     /// Two nulls compare equal and one null compares unequal; otherwise the wrapped structs are
     /// compared.
     /// </summary>

@@ -100,6 +100,15 @@ public readonly partial struct TransformationMatrixStruct : IEquatable<Transform
         return new SpaceVector(meter, meter2, meter3);
     }
 
+    /// <summary>
+    /// Composes two transforms as <c>left ∘ right</c>: <paramref name="right"/> is applied first, then
+    /// <paramref name="left"/>, so <c>p * (left * right) == (p * right) * left</c>. Example: a parent at
+    /// X 1000 m inverted and composed with a child at X 1500 m gives a local X of 500 m.
+    /// </summary>
+    public static TransformationMatrixStruct operator *(in TransformationMatrixStruct left,
+        in TransformationMatrixStruct right)
+        => new(left.Transform * right.Transform, right.Translation * left);
+
     public static bool operator ==(in TransformationMatrixStruct left, in TransformationMatrixStruct right)
         => left.Equals(right);
 

@@ -38,7 +38,7 @@ public sealed class CaeServiceSettingsManager : CwComponent, ICaeServiceSettings
     /// <param name="globalPath">Глобальный путь к файлу установок(без учета свойств открытого и закрытого проекта)</param>
     /// <param name="fileName">Тмя файла установок</param>
     /// <param name="onlyGlobalSettings">Данные вне зависимости от открытия проекта о хранятся в общем каталоге</param>
-    public void AddService(IAppProjectService srv, string globalPath, string fileName, bool onlyGlobalSettings)
+    public void AddService(IAppProjectService srv, string globalPath, string fileName, bool onlyGlobalSettings = false)
     {
         var projectServiceData = new ProjectServiceData
         {

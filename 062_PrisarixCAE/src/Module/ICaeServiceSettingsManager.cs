@@ -5,9 +5,9 @@ namespace Prisarix.CAE.Module;
 public interface ICaeServiceSettingsManager : IProjectInfo
 {
 	/// <summary>
-	/// With onlyGlobalSettings set, the service keeps no settings per project.
+	/// With onlyGlobalSettings set, the service keeps no settings per project; by default it keeps them.
 	/// </summary>
-	void AddService(IAppProjectService srv, string globalPath, string fileName, bool onlyGlobalSettings);
+	void AddService(IAppProjectService srv, string globalPath, string fileName, bool onlyGlobalSettings = false);
 
 	/// <summary>
 	/// Loads the application-wide settings before any project is opened.

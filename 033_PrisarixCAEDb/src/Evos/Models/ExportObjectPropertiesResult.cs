@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Evos.Api.Model;
 
 namespace Prisarix.CAE.Db.Evos.Models;
@@ -34,6 +35,11 @@ public sealed class ExportObjectPropertiesResult
 	/// Получает список свойств, чьи значения невозможно вычислить.
 	/// </summary>
 	public IReadOnlyList<PropertyExportIssue> Issues { get; }
+
+	/// <summary>
+	/// Получает свойства, чьи значения невозможно вычислить (свойства из <see cref="Issues"/> по порядку).
+	/// </summary>
+	public IEnumerable<PropertyInfo> UnsetProperties => Issues.Select(issue => issue.Property);
 
 	/// <inheritdoc/>
 	public override string ToString() => $"PropertyContainer: {PropertyContainer}\n  Unset properties: [\n    {string.Join(",\n    ", Issues.Select(issue => issue.Property.Name))}\n  ]";

@@ -11,5 +11,16 @@ public enum LicenseStatus
 	/// <summary>
 	/// The licence was checked and is valid; the same as <see cref="Valid"/>.
 	/// </summary>
-	Success = Valid
+	Success = Valid,
+
+	/// <summary>
+	/// A status fixed by the delivery without a check (full edition); not <see cref="Valid"/>, so
+	/// nothing that asks for a checked licence accepts it.
+	/// </summary>
+	Unlimited,
+
+	/// <summary>
+	/// A status fixed by the delivery without a check (demonstration edition).
+	/// </summary>
+	Demo
 }

@@ -39,5 +39,11 @@ public enum LicenseValue
 	/// <summary>
 	/// The basic (not registered) licence; the same as <see cref="NotRegistered"/>.
 	/// </summary>
-	Basic = NotRegistered
+	Basic = NotRegistered,
+
+	/// <summary>
+	/// The licence is not activated (not registered): the activation window is offered.
+	/// </summary>
+	[EnumValue(PlatformLocalizationDictionary.LicenseNotRegistered)]
+	NotActivated = NotRegistered
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Prisarix.Kit.Reflection
 {
     /// <summary>
@@ -9,5 +11,12 @@ namespace Prisarix.Kit.Reflection
         /// The register of extension types.
         /// </summary>
         public static IExtensionTypesService ExtensionTypesService { get; } = new ExtensionTypeRegister();
+
+        /// <summary>
+        /// The extension values the register holds for <paramref name="o"/> (see
+        /// <see cref="IExtensionTypesService.GetExtensionValues"/>).
+        /// </summary>
+        public static IEnumerable<object> GetExtensionValues(this object o)
+            => ExtensionTypesService.GetExtensionValues(o);
     }
 }

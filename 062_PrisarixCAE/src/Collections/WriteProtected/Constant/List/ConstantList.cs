@@ -46,6 +46,20 @@ namespace Prisarix.Collections.WriteProtected.Constant.List
         public ImmutableArray<T> AsImmutableArray() => _items;
 
         /// <summary>
+        /// Makes the constant list of each item's projection, in the same order.
+        /// </summary>
+        public ConstantList<TResult> Select<TResult>(Func<T, TResult> selector)
+        {
+            if (selector == null)
+                throw new ArgumentNullException(nameof(selector));
+
+            var builder = ImmutableArray.CreateBuilder<TResult>(_items.Length);
+            foreach (var item in _items)
+                builder.Add(selector(item));
+            return new ConstantList<TResult>(builder.MoveToImmutable());
+        }
+
+        /// <summary>
         /// Enumerates the items without allocating.
         /// </summary>
         public new ImmutableArray<T>.Enumerator GetEnumerator() => _items.GetEnumerator();
