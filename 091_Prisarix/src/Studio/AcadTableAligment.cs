@@ -14,6 +14,10 @@ namespace Prisarix.Studio
     {
         CENTER_ALIGMENT,
         LEFT_ALIGMENT,
-        RIGHT_ALIGMENT
+        RIGHT_ALIGMENT,
+
+        // The callers' names for the same alignments.
+        ByCenter = CENTER_ALIGMENT,
+        ByLeftSide = LEFT_ALIGMENT
     }
 }

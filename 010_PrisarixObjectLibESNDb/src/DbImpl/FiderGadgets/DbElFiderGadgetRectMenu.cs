@@ -98,7 +98,7 @@ public sealed class DbElFiderGadgetRectMenu : IRectPropertyGridMenuProvider
             dbKitItem.Parent.Children.Add(copy);
             // Raised on the parent because the copy changes the parent's child list, not the
             // copied item.
-            dbKitItem.Parent.InvokePropertyChanged(nameof(DbObjectProvider.RectChildren));
+            (dbKitItem.Parent as DbKitItem)?.InvokePropertyChanged(nameof(DbObjectProvider.RectChildren));
         }
     }
 

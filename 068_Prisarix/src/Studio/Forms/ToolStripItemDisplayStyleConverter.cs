@@ -3,13 +3,13 @@ using Prisarix.Studio.Tree;
 
 namespace Prisarix.Studio.Forms
 {
-    public class ToolStripItemDisplayStyleConverter
+    public static class ToolStripItemDisplayStyleConverter
     {
         /// <summary>
         /// Any value other than None, Image or Text, including undefined ones, becomes
         /// ImageAndText.
         /// </summary>
-        public static ToolStripItemDisplayStyle ConvertDisplayStyle(ItemDisplayStyle itemDisplayStyle) => itemDisplayStyle switch
+        public static ToolStripItemDisplayStyle ConvertDisplayStyle(this ItemDisplayStyle itemDisplayStyle) => itemDisplayStyle switch
         {
             ItemDisplayStyle.None => ToolStripItemDisplayStyle.None,
             ItemDisplayStyle.Image => ToolStripItemDisplayStyle.Image,

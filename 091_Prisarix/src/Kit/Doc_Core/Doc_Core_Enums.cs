@@ -32,5 +32,5 @@ namespace Prisarix.Kit.Doc_Core
                     RoundEnum.Round, KitLocalizationDictionary.Ближайшего,
                     RoundEnum.Ceiling, KitLocalizationDictionary.БлижайшегоБольшего,
                     RoundEnum.Floor, KitLocalizationDictionary.БлижайшегоМеньшего)]
-    public enum RoundEnum { Round, Ceiling, Floor, NotRound }
+    public enum RoundEnum { Round, Ceiling, Floor, NotRound, Up = Ceiling }
 }

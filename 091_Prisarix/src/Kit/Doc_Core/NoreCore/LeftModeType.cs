@@ -19,6 +19,11 @@ namespace Prisarix.Kit.Doc_Core.NoreCore
     public enum LeftModeType
     {
         /// <summary>
+        /// No side is set (no slope-direction row): the zero value, matching neither mode.
+        /// </summary>
+        NoDefine = 0,
+
+        /// <summary>
         /// Numbering starts at one, so a default zero value matches neither mode.
         /// </summary>
         LEFT_MODE = 1,
@@ -29,6 +34,7 @@ namespace Prisarix.Kit.Doc_Core.NoreCore
         LeftMode = LEFT_MODE,
         RightMode = RIGHT_MODE,
         Down = LEFT_MODE,
-        Up = RIGHT_MODE
+        Up = RIGHT_MODE,
+        Left = LEFT_MODE
     }
 }

@@ -42,14 +42,14 @@ namespace Prisarix.ObjectLib.WireCommon.Canals.GutterCanal.CanalObjects
                     {
                         MaxX = cableCanal.CabelDepth,
                         MaxY = cableCanal.CabelWidth,
-                        CrossSection = CrossSectionShape.Rectangl
+                        CrossSection = CrossSectionShape.Rectangle
                     };
                 case DbScsGutterCanal trayCanal:
                     return new LinearFormParameters
                     {
                         MaxX = trayCanal.GutterDepth,
                         MaxY = trayCanal.GutterHeight,
-                        CrossSection = CrossSectionShape.Rectangl
+                        CrossSection = CrossSectionShape.Rectangle
                     };
                 case DbScsTubeCanal tubeCanal:
                     return new LinearFormParameters
