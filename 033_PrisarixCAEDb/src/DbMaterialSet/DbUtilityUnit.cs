@@ -437,9 +437,9 @@ namespace Prisarix.CAE.Db.DbMaterialSet
 
         /// <summary>
         /// Collects every unit's entries under kit and scales them by count: a unit count of 2 with
-        /// count 5 gives 10. A null kit gives an empty list.
+        /// count 5 gives 10. A null kit gives an empty list. Without a count the kit is taken once.
         /// </summary>
-        public static IEnumerable<IDbSpecificationObject> GetUtilities(DbKitItem kit, double count)
+        public static IEnumerable<IDbSpecificationObject> GetUtilities(DbKitItem kit, double count = 1)
         {
             List<IDbSpecificationObject> result = new List<IDbSpecificationObject>();
 

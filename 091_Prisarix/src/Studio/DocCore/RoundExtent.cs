@@ -9,7 +9,7 @@ namespace Prisarix.Studio.DocCore
 		/// <summary>
 		/// Rounds to a multiple of roundPrecision. A precision of zero or less acts as 1.
 		/// </summary>
-		public static Double RoundValue(Double retValue, RoundEnum roundType, Double roundPrecision)
+		public static Double RoundValue(this Double retValue, RoundEnum roundType, Double roundPrecision)
 		{
 			// Округляем до указанной точности.
 			if (roundPrecision <= 0.0) { roundPrecision = 1; }
