@@ -77,9 +77,9 @@ namespace Prisarix.Studio.Drawing
 		void DrawString(string text, string fontName, int fontHeight, IDrawBrush black, PointF pos);
 
 		/// <summary>
-		/// Draws rotated text by angle, with addShift applied as an extra offset.
+		/// Draws rotated text by angle, with addShift applied as an extra offset (none when omitted).
 		/// </summary>
-		void DrawString(string text, string fontName, int fontHeight, IDrawBrush brush, PointF pos, double angle, PointF addShift);
+		void DrawString(string text, string fontName, int fontHeight, IDrawBrush brush, PointF pos, double angle, PointF addShift = default);
 
 		SizeF MeasureString(String text, String fontName, int fontHeight);
 
