@@ -23,18 +23,6 @@ namespace Prisarix
         /// </summary>
         public static IDirectories Directories => CwPlatform.ResolveNotNull<IDirectories>();
 
-        /// <summary>
-        /// Joins a folder path with more parts by the current OS's separator, e.g.
-        /// <c>Directories.ProgramInstallation.Combine(@"Report\Rtm\A3.dotx")</c>.
-        /// </summary>
-        public static string Combine(this string path, params string[] paths)
-        {
-            var parts = new string[paths.Length + 1];
-            parts[0] = path;
-            paths.CopyTo(parts, 1);
-            return PathCombiner.Combine(parts);
-        }
-
         public static void SetOsType(string osInfo)
         {
             // Any string not starting with "Win" in any case counts as Linux, including an empty

@@ -10,6 +10,12 @@ namespace Prisarix.Extensions
     public static class StringExtensions
     {
         /// <summary>
+        /// The format string with its placeholders filled (<see cref="string.Format(string, object[])"/>),
+        /// e.g. "Длина: {0}".Fmt(1200) gives "Длина: 1200".
+        /// </summary>
+        public static string Fmt(this string format, params object[] args) => string.Format(format, args);
+
+        /// <summary>
         /// Whether the strings are equal when case is ignored; two nulls are equal.
         /// </summary>
         public static bool IsEqualNoCase(this string value, string other) =>

@@ -25,6 +25,7 @@ using Prisarix.Utils;
 using Prisarix.Utils.Point3d;
 using System;
 using System.Collections.Generic;
+using Prisarix.Extensions;
 using System.Collections.Immutable;
 using System.Linq;
 using JetBrains.Annotations;

@@ -4,6 +4,7 @@ using Prisarix.Studio.Tree;
 using Prisarix.SCS;
 using System;
 using System.Collections.Generic;
+using Prisarix.Extensions;
 using System.Linq;
 using Prisarix.Data;
 using Prisarix.Kit.ContextMenu;

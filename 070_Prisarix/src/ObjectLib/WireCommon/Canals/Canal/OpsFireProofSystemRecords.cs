@@ -2,6 +2,7 @@ using Prisarix.ObjectLib.WireCommon.Canals.CableCanal;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 using Prisarix.ObjectLib.WireCommon.Db.DbWires.FireProofLines;
 using System.Collections.Generic;
+using Prisarix.Extensions;
 using Prisarix.CAE.Model.BoM;
 
 namespace Prisarix.ObjectLib.WireCommon.Canals.Canal
