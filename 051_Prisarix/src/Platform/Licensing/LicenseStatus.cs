@@ -17,10 +17,10 @@ public enum LicenseStatus
 	/// A status fixed by the delivery without a check (full edition); not <see cref="Valid"/>, so
 	/// nothing that asks for a checked licence accepts it.
 	/// </summary>
-	Unlimited,
+	Unlimited = 2,
 
 	/// <summary>
 	/// A status fixed by the delivery without a check (demonstration edition).
 	/// </summary>
-	Demo
+	Demo = 3
 }

@@ -18,6 +18,7 @@ using Prisarix.Studio;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
+using Prisarix.Utils.Collections;
 
 namespace Prisarix.ObjectLib.WireCommon.BuildingModel
 {
