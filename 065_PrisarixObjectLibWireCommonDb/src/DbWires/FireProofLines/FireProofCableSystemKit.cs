@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using Prisarix.CAE.Db.DbMaterialSets;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWires.FireProofLines;
 using Prisarix.Data;

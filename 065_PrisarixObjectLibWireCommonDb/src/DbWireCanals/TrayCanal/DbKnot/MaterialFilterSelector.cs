@@ -1,6 +1,7 @@
 using Prisarix.Data.Forms.Design;
 using Prisarix.Graphic;
 using Prisarix.Platform.UI;
+using Prisarix.CAE.Db.DbMaterialSets;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbKnot
 {

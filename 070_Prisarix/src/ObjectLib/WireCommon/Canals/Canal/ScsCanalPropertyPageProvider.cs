@@ -9,6 +9,7 @@ using Prisarix.Acad.Module;
 using Prisarix.Acad.ObjectService;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Settings;
+using Prisarix.Reflection;
 
 namespace Prisarix.ObjectLib.WireCommon.Canals.Canal
 {

@@ -472,7 +472,7 @@ internal sealed class AreaHierarchyUiBuilder
     {
         // The contour's objects are sorted before the walk, so devices enter the pool in sorted
         // order; that order is the order in which nodes receive them.
-        InsertionSort(contour.AreaObjects);
+        contour.AreaObjects.InsertionSort();
         foreach (var node in contour.AreaObjects)
         {
             // Only equipment is pooled; other area objects are ignored.

@@ -88,7 +88,7 @@ namespace Prisarix.ObjectLib.WireCommon.Canals.Grooming.Model
 
 		public ObjectLib.WireCommon.Db.DbWireCanals.DbCanalMountSystem SelectCanalMountSystem()
 		{
-			return CwPlatform.ResolveNotNull<DatabaseProxyComponent.IDatabaseProxyComponent>()
+			return CwPlatform.ResolveNotNull<CAE.Db.DatabaseProxyComponent.IDatabaseProxyComponent>()
 				.SelectDbObject(typeof(ObjectLib.WireCommon.Db.DbWireCanals.DbCanalMountSystem), -1)
 				as ObjectLib.WireCommon.Db.DbWireCanals.DbCanalMountSystem;
 		}
