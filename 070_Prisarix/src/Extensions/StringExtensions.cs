@@ -10,12 +10,6 @@ namespace Prisarix.Extensions
     public static class StringExtensions
     {
         /// <summary>
-        /// The format string with its placeholders filled (<see cref="string.Format(string, object[])"/>),
-        /// e.g. "Длина: {0}".Fmt(1200) gives "Длина: 1200".
-        /// </summary>
-        public static string Fmt(this string format, params object[] args) => string.Format(format, args);
-
-        /// <summary>
         /// Whether the strings are equal when case is ignored; two nulls are equal.
         /// </summary>
         public static bool IsEqualNoCase(this string value, string other) =>
@@ -27,9 +21,25 @@ namespace Prisarix.Extensions
         public static bool IsEmpty(this string value) => string.IsNullOrEmpty(value);
 
         /// <summary>
+        /// The format string filled with <paramref name="args"/> (<see cref="string.Format(string, object[])"/>).
+        /// </summary>
+        public static string Fmt(this string format, params object[] args) => string.Format(format, args);
+
+        /// <summary>
         /// The strings that are not empty, joined by <paramref name="separator"/>.
         /// </summary>
         public static string CombineStringsWithSeparator(this IEnumerable<string> strings, string separator) =>
             StringUtils.CombineStringsWithSeparator(strings, separator);
+
+        /// <summary>
+        /// The path of <paramref name="name"/> inside the folder <paramref name="path"/>, joined by the
+        /// current system's path combiner.
+        /// </summary>
+        public static string Combine(this string path, string name) => OS.PathCombiner.Combine(path, name);
+
+        /// <summary>
+        /// Reads a double typed with a dot or a comma (<see cref="DoubleParser.TryParse"/>).
+        /// </summary>
+        public static bool TryParse(this string text, out double value) => DoubleParser.TryParse(text, out value);
     }
 }

@@ -30,10 +30,10 @@ namespace Prisarix.SCS
         /// </summary>
         string IPortSlave.SlaveName => MainAcadNodeOwner != null ? MainAcadNodeOwner.TitleName : string.Empty;
         string IPortSlave.SlaveDbName => string.Empty;
-        object IPortSlave.SlaveOwner => ParentObject;
+        public object SlaveOwner => ParentObject;
 
         CwColor IPortSlave.TextColor => CwColors.Black;
 
-        public override Enum Image { get { return Images.ImgCabelIn; } }
+        public override Enum Image { get { return ObjectLib.WireCommon.Db.Images.ImgCabelIn; } }
     }
 }

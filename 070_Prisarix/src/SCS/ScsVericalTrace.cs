@@ -290,13 +290,13 @@ namespace Prisarix.SCS
         public override Type VerticalStructLinkupType => typeof(VerticalStructLinkup);
         public override Type VerticalStructCuttingSegmentType => typeof(VerticalStructCuttingSegment);
         public override Type VerticalStructConsumerType => typeof(VerticalStructConsumer);
-        public override IVerticalStructHorizontalTraceResolver HorizontalTraceResolver => VerticalStructObject.VerticalStructHorizontalTraceResolver.Instance;
+        public override IVerticalStructHorizontalTraceResolver HorizontalTraceResolver => Acad.NetBuilder.VerticalStructObject.VerticalStructHorizontalTraceResolver.Instance;
 
         #endregion
 
         #region Overrides of AcadObject
 
-        public override Enum Image => Images.Tray;
+        public override Enum Image => ObjectLib.WireCommon.Db.Images.Tray;
 
         protected override string ContentNameDefault => WireCommonLocalizationDictionary.ScsVerticalTraceContentName.GetLocalizedString();
 

@@ -42,7 +42,7 @@ namespace Prisarix.SCS
 {
     [NoteTable(Text = WireCommonLocalizationDictionary.NoteTableWires)]
     [SpecTableRoot]
-    public abstract class ScsVerticalCableObject : AcadVerticalTraceObject, IScsVerticalCableObject, IPortSlave, IBuildingInfoMark, IAcadDbIdObject
+    public abstract class ScsVerticalCableObject : AcadVerticalTraceObject, IScsVerticalCableObject, IPortSlave, IBuildingInfoMark, IAcadDbIdObject, IStructureCompose
     {
         private readonly IAcadNetService _acadNetService;
         private readonly IElementModelCreator _elementModelCreator;
@@ -194,9 +194,9 @@ namespace Prisarix.SCS
                 // When a database reference exists, an empty or null name gives an empty string
                 // rather than falling back to the title. The title is used only when there is no
                 // reference at all.
-                if (RefToDb != null)
+                if (((IRefToDb)this).RefToDb != null)
                 {
-                    string name = RefToDb?.DbName;
+                    string name = ((IRefToDb)this).RefToDb?.DbName;
 
                     if (string.IsNullOrEmpty(name))
                         return string.Empty;
@@ -305,7 +305,7 @@ namespace Prisarix.SCS
         {
             // Starts from the segments that take part in the specification, then appends wire data
             // for each sub-feeder that passes the filter.
-            var result = GetChildren<IWireTraceSegment>().OfType<IDbSpecificationObject>().ToList();
+            var result = GetChildren<IScsWireTraceSegment>().OfType<IDbSpecificationObject>().ToList();
 
             if (this is Prisarix.Electrica.ICaeSubFiderObjects fider)
             {
@@ -659,7 +659,7 @@ namespace Prisarix.SCS
         {
             get
             {
-                return VerticalStructObject.VerticalStructHorizontalTraceResolver.Instance;
+                return Acad.NetBuilder.VerticalStructObject.VerticalStructHorizontalTraceResolver.Instance;
             }
         }
 
@@ -672,7 +672,7 @@ namespace Prisarix.SCS
 
             foreach (var segment in this.GetChildrenRecursively<ScsVerticalStructSegment>())
             {
-                IScsCanal canal = segment.Canal;
+                IScsCanal canal = segment.Canal as IScsCanal;
 
                 // Segments without a canal produce no graphics at all.
                 if (canal != null)

@@ -110,7 +110,7 @@ namespace Prisarix.SCS
         public void SetTitleName() => TitleName = LocalizationManager.Localize(WireCommonLocalizationDictionary.ScsCorkName); 
 
         /// <inheritdoc />
-        public override Enum Image => Images.ScsCorkImage;
+        public override Enum Image => ObjectLib.WireCommon.Db.Images.ScsCorkImage;
 
         /// <inheritdoc />
         List<IDbSpecificationObject> IDbSpecificationObject.GetChildReportObjects(IMarkersFiltersInfo specFiltersInfo)
@@ -128,7 +128,7 @@ namespace Prisarix.SCS
             base.OnRecalcView();
             // After its own view is rebuilt, the cork asks its trace to refresh it, passing
             // itself; objects without a trace are skipped.
-            var tbTrace = this.GetElementTrace();
+            var tbTrace = AcadTrace.GetElementTrace(this);
             tbTrace?.UpdateObjectOnThisTrace(this, true);
         }
 

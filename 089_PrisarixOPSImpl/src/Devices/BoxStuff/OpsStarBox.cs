@@ -32,6 +32,7 @@ using System.Linq;
 using Prisarix.Platform.Localization;
 using IContainer = Prisarix.Platform.Platform.IContainer;
 using OpsImages = Prisarix.OPS.OpsImages.OpsImages;
+using Images = Prisarix.OPS.OpsImages.OpsImages;
 
 namespace Prisarix.OPS.Impl.Devices.BoxStuff
 {
@@ -137,6 +138,9 @@ namespace Prisarix.OPS.Impl.Devices.BoxStuff
         [PropertyOrder(800)]
         public DbCanalMountSystem MountSystemPrp
         {
+            // The record is read back from the stored id; null when none is chosen or the id is
+            // not in the catalogue.
+            get => Net.DatabaseObjects.GetDataObject(typeof(DbCanalMountSystem), CanalMountSystemId)?.Object as DbCanalMountSystem;
             set
             {
                 // Clearing the mount system resets both the id and the canal type to their

@@ -861,12 +861,12 @@ namespace Prisarix.OPS.Module.SensorInstaller
                         return false;
                     }
 
-                    if (!_ugoBaseComponent.ShowUgoBase(ref senderUgoData, _ugoTypes.GetTypeId(type), formTitle))
+                    if (!_ugoBaseComponent.ShowUgoBase(out senderUgoData, _ugoTypes.GetTypeId(type), formTitle))
                     {
                         return false;
                     }
                 }
-                else if (_woUgoManager.GetUgoData(ugoName, ref senderUgoData) != ErrCode.FOUND)
+                else if (_woUgoManager.GetUgoData(ugoName, out senderUgoData) != ErrCode.FOUND)
                 {
                     _messageBox.Show(
                         string.Format(OpsCoreLocalizationDictionary.НеНайденЭлемент__0_.GetLocalizedString(), ugoName));

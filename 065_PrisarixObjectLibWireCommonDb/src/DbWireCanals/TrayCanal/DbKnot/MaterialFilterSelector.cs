@@ -1,7 +1,7 @@
+using Prisarix.CAE.Db.DbMaterialSets;
 using Prisarix.Data.Forms.Design;
 using Prisarix.Graphic;
 using Prisarix.Platform.UI;
-using Prisarix.CAE.Db.DbMaterialSets;
 
 namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbKnot
 {

@@ -1,3 +1,5 @@
+using Prisarix.Utils.Collections;
+using Images = Prisarix.ObjectLib.WireCommon.Db.Images;
 using System.Collections.Generic;
 using Prisarix.Platform.Localization;
 using System;
@@ -18,7 +20,6 @@ using Prisarix.Studio;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Utils;
 using Prisarix.Utils;
-using Prisarix.Utils.Collections;
 
 namespace Prisarix.ObjectLib.WireCommon.BuildingModel
 {

@@ -1,3 +1,6 @@
+using Prisarix.ObjectLib.WireCommon.Traces.Wire.CableSegment;
+using Prisarix.Reflection;
+using Prisarix.Studio.Forms;
 using Prisarix.Acad;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
@@ -9,7 +12,6 @@ using Prisarix.Acad.Module;
 using Prisarix.Acad.ObjectService;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Settings;
-using Prisarix.Reflection;
 
 namespace Prisarix.ObjectLib.WireCommon.Canals.Canal
 {

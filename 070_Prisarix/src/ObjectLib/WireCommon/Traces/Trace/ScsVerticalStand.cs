@@ -1,3 +1,4 @@
+using Images = Prisarix.ObjectLib.WireCommon.Db.Images;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -193,7 +194,7 @@ namespace Prisarix.ObjectLib.WireCommon.Traces.Trace
 		/// </summary>
 		protected override void OnRecalcView()
 		{
-			SetFloorHeights();
+			SetFloorHeights(this);
 			SetCenter3DHeight(MountingHeight);
 			UpdateStructure();
 		}
@@ -404,7 +405,7 @@ namespace Prisarix.ObjectLib.WireCommon.Traces.Trace
 			List<AcadLevelPipe> horizontalTracePipes = null;
 			foreach (ScsVerticalStructSegment structSegment in this.GetChildrenRecursively<ScsVerticalStructSegment>())
 			{
-				IScsCanal canal = structSegment.Canal;
+				IScsCanal canal = structSegment.Canal as IScsCanal;
 				if(canal == null)
 					continue;
 				

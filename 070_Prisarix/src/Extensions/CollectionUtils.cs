@@ -1,6 +1,7 @@
+using System;
 using System.Collections.Generic;
 
-namespace Prisarix.Utils.Collections
+namespace Prisarix.Extensions
 {
     /// <summary>
     /// Small helpers for filling collections.
@@ -8,17 +9,15 @@ namespace Prisarix.Utils.Collections
     public static class CollectionUtils
     {
         /// <summary>
-        /// Adds <paramref name="item"/> to <paramref name="collection"/> unless it is null; returns
-        /// whether it was added.
+        /// Adds <paramref name="item"/> to <paramref name="collection"/> unless it is null.
         /// </summary>
+        /// <returns>Whether the item was added.</returns>
         public static bool AddIfNotNull<T>(ICollection<T> collection, T item)
-            where T : class
         {
+            if (collection == null)
+                throw new ArgumentNullException(nameof(collection));
             if (item == null)
-            {
                 return false;
-            }
-
             collection.Add(item);
             return true;
         }
