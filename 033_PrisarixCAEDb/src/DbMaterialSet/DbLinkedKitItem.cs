@@ -134,8 +134,8 @@ namespace Prisarix.CAE.Db.DbMaterialSet
 
 			// The listener is removed before it is added, so repeated loads never register this
 			// item twice on the same data object.
-			CwPropertyChangedEventManager.RemoveListener(DataObj, this, nameof(DataObj.Text));
-			CwPropertyChangedEventManager.AddListener(DataObj, this, nameof(DataObj.Text));
+			CwPropertyChangedEventManager.RemoveListener(DataObj, this, nameof(IDataObject.Text));
+			CwPropertyChangedEventManager.AddListener(DataObj, this, nameof(IDataObject.Text));
 		}
 
 		/// <summary>

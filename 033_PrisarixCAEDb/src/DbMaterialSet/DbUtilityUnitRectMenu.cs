@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Prisarix.Data;
 using Prisarix.Kit.RectPropertyControl;
+using Prisarix.Data;
 using Prisarix.Platform;
 
 namespace Prisarix.CAE.Db.DbMaterialSet
