@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Prisarix.Data;
 using Prisarix.Kit.RectPropertyControl;
 using Prisarix.Data;
 using Prisarix.Platform;
