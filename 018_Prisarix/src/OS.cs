@@ -1,4 +1,5 @@
 using System;
+using Prisarix.Studio.Core;
 using Prisarix.Utils.OperationSystem;
 
 namespace Prisarix
@@ -11,6 +12,16 @@ namespace Prisarix
         /// </summary>
         public static OsType CurrentOS { get; private set; } = OsType.Windows;
         public static PathCombiner PathCombiner = new PathCombiner(CurrentOS);
+
+        /// <summary>
+        /// True while the current OS is Windows.
+        /// </summary>
+        public static bool IsWin => CurrentOS == OsType.Windows;
+
+        /// <summary>
+        /// The platform's folders with the data the program needs (installation, local settings).
+        /// </summary>
+        public static IDirectories Directories => CwPlatform.ResolveNotNull<IDirectories>();
 
         public static void SetOsType(string osInfo)
         {
