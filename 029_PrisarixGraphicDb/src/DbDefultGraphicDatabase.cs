@@ -3,6 +3,7 @@ using static Prisarix.OS;
 using Prisarix.Studio.Core;
 using Prisarix.Studio.Tree;
 using Prisarix.Utils;
+using DbSourceFile = Prisarix.Data.DbSourceFile;
 
 namespace Prisarix.Graphic.Db;
 

@@ -16,7 +16,7 @@ public sealed class DbGraphicConverter : IDbConverter
     public void Convert(IDataTypedSource dataTypedSource)
     {
         Guard.ThrowIf.Argument.IsNull(dataTypedSource);
-        if (dataTypedSource.DataSource.BranchVersion >= BranchVersion.v19) return;
+        if (dataTypedSource.DataSource.BranchVersion >= 19) return;
 
         // The field name is read from the attribute so it matches the name the property is stored
         // under.
