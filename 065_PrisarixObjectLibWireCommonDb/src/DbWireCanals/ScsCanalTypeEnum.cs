@@ -44,6 +44,9 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals
         CABEL = CABLE,
         BOX = CABLE,
         CC = CABLE,
+        /// <summary>The Electrica cable-grooming settings' third canal kind beside GUTTER and TUBE (they set the
+        /// routing mode on all three); those settings keep their box values under GUTTER and their tray values here.</summary>
+        Trough = CABLE,
         NetowrkCable = CABLE,
         NetworkCanal = CABLE,
         WireEnvelop = CABLE,
@@ -51,8 +54,6 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals
         CableTray = CABLE,
         /// <summary>Tray (gutter).</summary>
         Tray = GUTTER,
-        /// <summary>The Electrica cable-grooming settings' name for the tray (лоток).</summary>
-        Trough = GUTTER,
         TrayCanal = GUTTER,
         TRAY = GUTTER,
         Gutter = GUTTER,
