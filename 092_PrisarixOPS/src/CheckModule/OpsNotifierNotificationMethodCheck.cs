@@ -67,7 +67,7 @@ namespace Prisarix.OPS.CheckModule
 
             // Partial matches are included, so a notifier straddling the contour edge is judged
             // against this contour's method too.
-            foreach (var node in AcadNet.ModelAreaData.GetObjectsInsideArea(target.SourceContour, typeof(IOpsNotifier), includePartialMatches: true))
+            foreach (var node in AcadNet.ModelAreaData.GetObjectsInsideArea(target.SourceContour, typeof(IOpsNotifier), true))
             {
                 // Notifiers without a database record, and light-only types, are skipped and do
                 // not make the contour count as having a sound notifier.

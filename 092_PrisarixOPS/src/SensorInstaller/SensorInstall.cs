@@ -263,7 +263,7 @@ namespace Prisarix.OPS.SensorInstaller
         public object Select()
         {
             Acad.WoUgoData ugoData;
-            if (_ugoBaseComponent.ShowUgoBase(out ugoData, _ugoTypes.GetTypeId(OpsModelFactory.GetImplType<T>())))
+            if (_ugoBaseComponent.ShowUgoBase(out ugoData, _ugoTypes.GetTypeId(OpsModelFactory.GetImplType<T>()), false))
                 return ugoData.UgoName;
             return string.Empty;
         }

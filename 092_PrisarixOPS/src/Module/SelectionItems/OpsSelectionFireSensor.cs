@@ -59,7 +59,7 @@ namespace Prisarix.OPS.Module.SelectionItems
 		/// </summary>
 		public override void Select()
 		{
-            ItemComposite root = new ItemCompositeSingleImage(Images.Empty) { Text = Text };
+            ItemComposite root = new ItemCompositeSingleImage(Prisarix.ObjectLib.WireCommon.Db.Images.Empty) { Text = Text };
 			List<GlobalId> gidList = new List<GlobalId>();
 			IAcadNet net = _netFactory.NewNet();
 			_bankCollectionService.LoadBank();
@@ -229,7 +229,7 @@ namespace Prisarix.OPS.Module.SelectionItems
 		{
 			try
 			{
-				ItemComposite root = new ItemCompositeSingleImage(Images.Empty) { Text = Text };
+				ItemComposite root = new ItemCompositeSingleImage(Prisarix.ObjectLib.WireCommon.Db.Images.Empty) { Text = Text };
 				IAcadNet net = _netFactory.NewNet();
 				// LightLoad runs before the nodes are enumerated.
 				net.LightLoad();

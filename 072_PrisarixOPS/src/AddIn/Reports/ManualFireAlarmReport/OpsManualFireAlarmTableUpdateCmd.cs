@@ -151,9 +151,9 @@ internal sealed class OpsManualFireAlarmTableUpdateCmd : DocReportCommand<OpsMan
             // overwrites the same file.
             var path = building.IsUnused ? PathCombiner.Combine(
                 directory,
-                CHEMIN_111.GetLocalizedString() + extension) : PathCombiner.Combine(
+                NoBuildingName.GetLocalizedString() + extension) : PathCombiner.Combine(
                 directory,
-                CHEMIN_109.GetLocalizedString() + building.BuildingIndex + extension);
+                BuildingName.GetLocalizedString() + building.BuildingIndex + extension);
             buildingDocument.SaveAs(path);
         }
 
@@ -187,8 +187,8 @@ internal sealed class OpsManualFireAlarmTableUpdateCmd : DocReportCommand<OpsMan
             // number in one building save to the same path.
             string path = PathCombiner.Combine(
                 directory,
-                CHEMIN_109.GetLocalizedString() + building.BuildingIndex +
-                CHEMIN_107.GetLocalizedString() + floor.RoomFloor + extension);
+                BuildingName.GetLocalizedString() + building.BuildingIndex +
+                FloorName.GetLocalizedString() + floor.RoomFloor + extension);
             floorDocument.SaveAs(path);
         }
 
@@ -236,7 +236,7 @@ internal sealed class OpsManualFireAlarmTableUpdateCmd : DocReportCommand<OpsMan
             Rooms = string.Join(", ", rooms.OrderBy(r => r.RoomName).Select(r => r.RoomName)),
             RoomsNames = string.Join(", ", rooms.ToHashSet().Select(r => r.RoomDescription)),
             FireZone = string.IsNullOrEmpty(fireZone)
-                ? TEXT_64.GetLocalizedString()
+                ? NoData.GetLocalizedString()
                 : fireZone,
             Annunciator = deviceName,
             AnnunciatorCount = devices.Count.ToString(),

@@ -57,7 +57,7 @@ internal class SchemaObject
 
     public virtual void Draw(IDrawContext context)
     {
-        GlobalId ugoId = default;
+        ObjectId ugoId = default;
         WoUgoData ugoData = default;
         // Without a device the symbol is looked up by BlockName; with a device its own view is
         // copied into the database.
@@ -65,7 +65,7 @@ internal class SchemaObject
         {
             if (_woUgoManager.GetUgoData(BlockName, out ugoData) == ErrCode.Success)
             {
-                _woUgoManager.GetUgoId(ref ugoId, ugoData.FileName, ugoData.UgoName);
+                _woUgoManager.GetUgoId(out ugoId, ugoData.FileName, ugoData.UgoName);
             }
         }
         else
@@ -74,7 +74,7 @@ internal class SchemaObject
             if (id.IsNull)
                 return;
 
-            ugoId = _woUgoManager.CopyUgoViewToDb(id);
+            ugoId = _woUgoManager.CopyUgoViewToDb(id, string.Empty);
         }
 
         if (!ugoId.IsNull)
@@ -82,7 +82,7 @@ internal class SchemaObject
             // Element creation that does not return an OpsSchemaElement skips drawing the
             // children.
             if (_woObjectFactory.CreateObject(_netFactory.NewNet(), ugoId,
-                    typeof(OpsSchemaElement), PlanPosition) is not OpsSchemaElement element)
+                    typeof(OpsSchemaElement), PlanPosition, 0.0, new Point3d(0, 0, 1)) is not OpsSchemaElement element)
                 return;
 
             ElementId = element.AcId;

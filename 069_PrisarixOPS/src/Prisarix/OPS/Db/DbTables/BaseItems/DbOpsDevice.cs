@@ -83,6 +83,13 @@ public abstract class DbOpsDevice : DbContactTrainProvider, IDbOpsDevice, IDevic
     public double DbDepth { get; set; }
 
     /// <summary>
+    /// Maker (supplier) of the device.
+    /// </summary>
+    [DataFieldPrimitive(Name = "Manufacturer", Text = PlatformLocalizationDictionary.Supplier, Category = PlatformLocalizationDictionary.General)]
+    [PropertyOrder(118)]
+    public string Manufacturer { get; set; } = string.Empty;
+
+    /// <summary>
     /// Current the device draws on duty, mA.
     /// </summary>
     [DataFieldPrimitive(Name = "DutyCurrent", Category = PlatformLocalizationDictionary.General)]

@@ -1,4 +1,6 @@
+using Prisarix.CAE.Db.Space;
 using Prisarix.Data;
+using Prisarix.Graphic.Db;
 using Prisarix.OPS.Db.DbTables.BaseItems;
 using Prisarix.OPS.Db.Enums;
 using Prisarix.OPS.Localization;
@@ -94,6 +96,93 @@ public class DbOpsController : DbOpsControlDevice
     [DataFieldPrimitive(Name = "InstallationType", Category = PlatformLocalizationDictionary.General)]
     [PropertyOrder(209)]
     public DeviceInstallationType InstallationType { get; set; }
+
+    /// <summary>
+    /// Name of the kind of a controller that none of the listed kinds fits.
+    /// </summary>
+    [DataFieldPrimitive(Name = "DbOtherControllerType", Category = PlatformLocalizationDictionary.General)]
+    [PropertyOrder(210)]
+    public string DbOtherControllerType { get; set; } = string.Empty;
+
+    /// <summary>
+    /// Series of the controller.
+    /// </summary>
+    [DataFieldPrimitive(Name = "Series", Text = PlatformLocalizationDictionary.Series, Category = PlatformLocalizationDictionary.General)]
+    [PropertyOrder(211)]
+    public string DbSeries { get; set; } = string.Empty;
+
+    /// <summary>
+    /// Classifier code of the controller.
+    /// </summary>
+    [DataFieldPrimitive(Name = "DbClassificatorCode", Text = PlatformLocalizationDictionary.Classificator, Category = PlatformLocalizationDictionary.General)]
+    [PropertyOrder(212)]
+    public string DbClassificatorCode { get; set; } = string.Empty;
+
+    /// <summary>
+    /// Article (catalogue code) of the controller.
+    /// </summary>
+    [DataFieldPrimitive(Name = "DbCode", Text = PlatformLocalizationDictionary.Article, Category = PlatformLocalizationDictionary.General)]
+    [PropertyOrder(213)]
+    public string DbCode { get; set; } = string.Empty;
+
+    /// <summary>
+    /// Code of the controller in the supplier's trade catalogue.
+    /// </summary>
+    [DataFieldPrimitive(Name = "EtmCode", Text = PlatformLocalizationDictionary.EtmCode, Category = PlatformLocalizationDictionary.General)]
+    [PropertyOrder(214)]
+    public string EtmCode { get; set; } = string.Empty;
+
+    /// <summary>
+    /// Web page of the controller.
+    /// </summary>
+    [DataFieldPrimitive(Name = "Url", Text = PlatformLocalizationDictionary.WebLinkName, Category = PlatformLocalizationDictionary.General)]
+    [PropertyOrder(215)]
+    public string Url { get; set; } = string.Empty;
+
+    /// <summary>
+    /// Mass of the controller, kg.
+    /// </summary>
+    [DataFieldPrimitive(Name = "Mass", Text = PlatformLocalizationDictionary.Mass, Category = PlatformLocalizationDictionary.General)]
+    [PropertyOrder(216)]
+    public string Mass { get; set; } = string.Empty;
+
+    /// <summary>
+    /// Detail drawing or 3D model of the controller.
+    /// </summary>
+    [DataFieldParent(Text = PlatformLocalizationDictionary.Деталировка, Category = PlatformLocalizationDictionary.General, HasResetMenuItem = true)]
+    [PropertyOrder(217)]
+    public DbGraphic DbGraphicRef { get; set; }
+
+    /// <summary>
+    /// Picture of the controller.
+    /// </summary>
+    [DataFieldParent(Text = PlatformLocalizationDictionary.Image, Category = PlatformLocalizationDictionary.General, MainImage = true, HasResetMenuItem = true)]
+    [PropertyOrder(218)]
+    public DbImages DbImageRef { get; set; }
+
+    /// <summary>
+    /// Number of input (LAN) ports of a controller that is a switch; commutation panels of a rack are
+    /// counted from it.
+    /// </summary>
+    [DataFieldPrimitive(Name = "InletCountIn", Category = PlatformLocalizationDictionary.General)]
+    [PropertyOrder(219)]
+    public int InletCountIn { get; set; }
+
+    /// <summary>
+    /// Transformation of the controller when it is mounted into a rack or cabinet.
+    /// </summary>
+    public SpaceItemMatrix3d MountingTransformMatrix { get; } = new();
+
+    /// <summary>
+    /// Serialized form of the mounting matrix; the setter parses into the existing matrix, so whoever
+    /// holds the matrix sees the stored values.
+    /// </summary>
+    [DataFieldPrimitive(Name = "UnitMatrixStrData", Category = PlatformLocalizationDictionary.General, Visible = false)]
+    public string UnitMatrixStrData
+    {
+        get => MountingTransformMatrix.ToStringData();
+        set => MountingTransformMatrix.SetFromString(value);
+    }
 
     /// <summary>
     /// Name of the controller; the same as DbName.

@@ -147,6 +147,29 @@ public class DbOpsLink : DbObject
     public double PoePower { get; set; }
 
     /// <summary>
+    /// Kind of the input/output channel the connection gives to a controller (input, output, analog input).
+    /// </summary>
+    [DataFieldPrimitive(Name = "IoChannelType", Category = PlatformLocalizationDictionary.General)]
+    [PropertyOrder(217)]
+    public IoChannelType IoChannelType { get; set; }
+
+    /// <summary>
+    /// Icon of the connection: the interface socket for an interface, the input or output wire socket
+    /// for an input/output channel, the two-way wire socket for any other connection.
+    /// </summary>
+    public IEnumerable<Enum> Images => new List<Enum>
+    {
+        LinkType is OpsLinkTypeEnum.Interface or OpsLinkTypeEnum.INTERFACE or OpsLinkTypeEnum.InterfaceLink or OpsLinkTypeEnum.SignalInterface
+            ? Prisarix.ObjectLib.WireCommon.Db.Images.SocketInterface
+            : IoChannelType switch
+            {
+                IoChannelType.Input or IoChannelType.ANALOG => Prisarix.ObjectLib.WireCommon.Db.Images.SocketWireInput,
+                IoChannelType.Output => Prisarix.ObjectLib.WireCommon.Db.Images.SocketWireOutput,
+                _ => Prisarix.ObjectLib.WireCommon.Db.Images.SocketWireInputOutput
+            }
+    };
+
+    /// <summary>
     /// Database ids of the device types the connection serves, separated by ';'.
     /// </summary>
     [DataFieldPrimitive(Name = "DeviceTypes", Text = ObjectLibOpsLocalizationDictionary.DeviceTypesLst, Category = PlatformLocalizationDictionary.General)]
