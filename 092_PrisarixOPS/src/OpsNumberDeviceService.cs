@@ -27,13 +27,13 @@ public sealed class OpsNumberDeviceService : IOpsNumberDeviceService {
 
     private string GetFormattedTrainNumber(NumberPrefixFormats numberFormat, int value) {
         switch (numberFormat) {
-            case NumberPrefixFormats.DigitTwo:
+            case NumberPrefixFormats.D2:
                 return value.ToString("D2");
-            case NumberPrefixFormats.DigitThree:
+            case NumberPrefixFormats.D3:
                 return value.ToString("D3");
-            case NumberPrefixFormats.DigitFour:
+            case NumberPrefixFormats.D4:
                 return value.ToString("D4");
-            case NumberPrefixFormats.DigitFive:
+            case NumberPrefixFormats.D5:
                 return value.ToString("D5");
             default:
                 return value.ToString();

@@ -424,7 +424,7 @@ namespace Prisarix.OPS.BusBuilder
                     var cableSettings = new CableSettings
                     {
                         AppType = ApplicationTypeEnum.Ops,
-                        ConType = CableTypeEnum.Data,
+                        ConType = CableTypeEnum.INFO,
                         SegId = traceSegment.SegmentId,
                         MasterId = innerPair.Slot.AcId,
                         OutId = default(GlobalId),

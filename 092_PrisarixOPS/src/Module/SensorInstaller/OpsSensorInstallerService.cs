@@ -866,7 +866,7 @@ namespace Prisarix.OPS.Module.SensorInstaller
                         return false;
                     }
                 }
-                else if (_woUgoManager.GetUgoData(ugoName, out senderUgoData) != ErrCode.FOUND)
+                else if (_woUgoManager.GetUgoData(ugoName, out senderUgoData) != ErrCode.Success)
                 {
                     _messageBox.Show(
                         string.Format(OpsCoreLocalizationDictionary.НеНайденЭлемент__0_.GetLocalizedString(), ugoName));

@@ -34,7 +34,7 @@ namespace Prisarix.OPS.AddIn.Reports.Specification
                 return false;
             }
 
-            if (cableSegment.ConnectionType != CableTypeEnum.Power)
+            if (cableSegment.ConnectionType != CableTypeEnum.POWER)
             {
                 return false;
             }
