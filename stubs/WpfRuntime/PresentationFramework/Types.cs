@@ -31,8 +31,11 @@ namespace System.Windows.Controls
     public class DataGridTextColumn : global::System.Windows.Controls.DataGridBoundColumn { }
     public class DataTemplateSelector { }
     public class Decorator : global::System.Windows.FrameworkElement { }
+    public class DefinitionBase : global::System.Windows.FrameworkContentElement { }
+    public class DockPanel : global::System.Windows.Controls.Panel { }
     public class Grid : global::System.Windows.Controls.Panel { }
     public class GridSplitter : global::System.Windows.Controls.Primitives.Thumb { }
+    public class HeaderedContentControl : global::System.Windows.Controls.ContentControl { }
     public class HeaderedItemsControl : global::System.Windows.Controls.ItemsControl { }
     public class Image : global::System.Windows.FrameworkElement { }
     public class ItemsControl : global::System.Windows.Controls.Control { }
@@ -44,17 +47,20 @@ namespace System.Windows.Controls
     public class ProgressBar : global::System.Windows.Controls.Primitives.RangeBase { }
     public class RadioButton : global::System.Windows.Controls.Primitives.ToggleButton { }
     public class RichTextBox : global::System.Windows.Controls.Primitives.TextBoxBase { }
+    public class RowDefinition : global::System.Windows.Controls.DefinitionBase { }
     public class ScrollViewer : global::System.Windows.Controls.ContentControl { }
     public class SelectedCellsChangedEventArgs : global::System.EventArgs { }
     public class SelectionChangedEventArgs : global::System.Windows.RoutedEventArgs { }
     public delegate void SelectionChangedEventHandler(global::System.Object sender, global::System.Windows.Controls.SelectionChangedEventArgs e);
     public class StackPanel : global::System.Windows.Controls.Panel { }
     public class TabControl : global::System.Windows.Controls.Primitives.Selector { }
+    public class TabItem : global::System.Windows.Controls.HeaderedContentControl { }
     public class TextBlock : global::System.Windows.FrameworkElement { }
     public class TextBox : global::System.Windows.Controls.Primitives.TextBoxBase { }
     public class TextChangedEventArgs : global::System.Windows.RoutedEventArgs { }
     public class ToolBar : global::System.Windows.Controls.HeaderedItemsControl { }
     public class ToolBarTray : global::System.Windows.FrameworkElement { }
+    public class ToolTipEventArgs : global::System.Windows.RoutedEventArgs { }
     public class TreeView : global::System.Windows.Controls.ItemsControl { }
     public class TreeViewItem : global::System.Windows.Controls.HeaderedItemsControl { }
     public class UserControl : global::System.Windows.Controls.ContentControl { }
@@ -99,6 +105,7 @@ namespace System.Windows
     public class FrameworkContentElement : global::System.Windows.ContentElement { }
     public class FrameworkElement : global::System.Windows.UIElement { }
     public class FrameworkTemplate : global::System.Windows.Threading.DispatcherObject { }
+    public struct GridLength { }
     public enum MessageBoxButton { }
     public enum MessageBoxImage { }
     public enum MessageBoxResult { }
