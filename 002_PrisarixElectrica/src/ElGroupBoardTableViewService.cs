@@ -155,7 +155,7 @@ namespace Prisarix.Electrica
 
         private void GenerateExcelReport(System.Type type, List<GrBoardTableRecord> records, string defaultFileName = null)
         {
-            var tableGen = new CaeTableGenerator(type, records, showType: true);
+            var tableGen = new CaeTableGenerator(type, records, true);
             tableGen.GenerateDocument(defaultFileName);
         }
 

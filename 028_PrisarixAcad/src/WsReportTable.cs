@@ -55,6 +55,11 @@ public sealed class WsReportTable
     /// </summary>
     public bool IsNumerical { get; set; }
 
+    /// <summary>
+    /// Column that takes the row numbers; empty for none.
+    /// </summary>
+    public string NumberColName { get; set; }
+
     public string HeaderStyle { get; set; }
 
     public double HeaderHeight { get; set; }
@@ -108,7 +113,7 @@ public sealed class WsReportTable
             HeaderPath = HeaderPath ?? string.Empty,
             PerStartLines = PerStartLines,
             PerNextLines = PerNextLines,
-            NumberColName = string.Empty,
+            NumberColName = NumberColName ?? string.Empty,
             PageFormat = PageFormat ?? string.Empty,
             FirstPage = FirstPage ?? string.Empty,
             OtherPage = OtherPage ?? string.Empty,

@@ -113,7 +113,7 @@ public sealed class ElConsumerGroupService
     {
         // Consumers whose object is not a catalogue specification object, or has an empty
         // catalogue reference, are dropped and appear in no group.
-        if (consumer.ConsumerObject is not IDbSpecificationObject dbObj || dbObj.IsEmptyDbRef())
+        if (consumer.ConsumerObject is not IDbSpecificationObject dbObj || (dbObj is IRefToDb refToDb && refToDb.IsEmptyDbRef()))
         {
             return;
         }

@@ -48,7 +48,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
             // selected objects are expected to share them.
             if (objects.Count == 0) return;
             var fieldParent = ((IExportable)objects[0]).DataType.DataFieldsParent["KiTable"];
-            var dataSources = DataBase.AllSources.Select(w => w.DataSource).ToList<IItem>();
+            var dataSources = Prisarix.Data.AddIn.DataBase.AllSources.Select(w => w.DataSource).ToList<IItem>();
             var dlg = new ItemSelector();
             dlg.SetItems(dataSources);
             dlg.ShowDialogOnOwner(CwPlatform.ResolveNotNull<IDialogStack>());

@@ -24,7 +24,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
                 new DataTypeContextMenuItem(
                     name: "_setParamsFromReferenceData",
                     text: WireCommonLocalizationDictionary.УстановитьВсеПараметрыПоСправочнымДанным.GetLocalizedString(),
-                    onClick: i1OnClick)
+                    click: i1OnClick)
                 {
                     Image = ElectricaImages.edit
                 };

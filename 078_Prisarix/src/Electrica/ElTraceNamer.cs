@@ -132,7 +132,7 @@ public sealed class ElTraceNamer
         var canal = segment.Length.EqualsWithEpsilon(0, 1e-5) 
             ? new ScsCanal(segment.Net) 
             : segment.Canal as ScsCanal;
-        if (canal == null || !showCableSupports.ContainsCanalType(canal.CanalType))
+        if (canal == null || !DbWireCanals.ScsCanalTypeFlaggedEnumExtension.ContainsCanalType(showCableSupports, canal.CanalType))
             return;
 
         var canalInfo = _canalInfos.LastOrDefault();

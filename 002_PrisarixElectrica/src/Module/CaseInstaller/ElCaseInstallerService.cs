@@ -107,7 +107,7 @@ namespace Prisarix.Electrica.Module.CaseInstaller
                         // A point is linked to its joint only when it was created; the event check
                         // and command end still run either way.
                         if (point != null)
-                            _acadServicesLinkService.LinkToNode(joint.AcId, point.AcId);
+                            _acadServicesLinkService.LinkToNode(joint.AcId, point.AcId, 0);
                         _acadServicesLinkService.CheckEvents();
                         _acadServicesLinkService.CommandEnded();
                     }

@@ -48,7 +48,7 @@ namespace Prisarix.Electrica.Calc.LightCalc
       LightingCountType lightingCount
     )
     {
-      if (!_ugoBaseComponent.ShowUgoBase(out var lightingUgo, _ugoTypes.GetTypeId(typeof(ElLighting)), typeof(DbElLighting), lighting.DbId))
+      if (!_ugoBaseComponent.ShowUgoBase(out var lightingUgo, _ugoTypes.GetTypeId(typeof(ElLighting)), typeof(DbElLighting), lighting.DbId, isBackable: false))
         return false;
 
       return InstallLightingsForRoom(room, lighting, roomData, lightCoordCalcParams, lightingCount, lightingUgo);
@@ -121,7 +121,7 @@ namespace Prisarix.Electrica.Calc.LightCalc
     {
       // расставляем только по существующим раскетам, а не пересчитываем светильники в столах
 
-      if (!_ugoBaseComponent.ShowUgoBase(out var lightingUgo, _ugoTypes.GetTypeId(typeof(ElLighting)), typeof(DbElLighting), lighting.DbId))
+      if (!_ugoBaseComponent.ShowUgoBase(out var lightingUgo, _ugoTypes.GetTypeId(typeof(ElLighting)), typeof(DbElLighting), lighting.DbId, isBackable: false))
         return false;
 
       DetachAllLightingFromRoomRect(room, contourRect, roomData);
@@ -302,7 +302,7 @@ namespace Prisarix.Electrica.Calc.LightCalc
     private void DetachAllLightingFromRoom(AcadContour room, IElLumRoomData roomData)
     {
       // Every luminaire inside the room contour is removed, whichever work area it belongs to.
-      var lightToDelete = room.Net.ModelAreaData.GetObjectsInsideArea<ElLighting>(room);
+      var lightToDelete = room.Net.ModelAreaData.GetObjectsInsideArea<ElLighting>(room, true);
 
       DeleteLightsAndResetLightsCount(roomData, lightToDelete);
     }
@@ -323,7 +323,7 @@ namespace Prisarix.Electrica.Calc.LightCalc
     {
       // Only luminaires whose position lies inside this work area are removed. The room totals are
       // still reset to zero, so they count only the lights placed afterwards.
-      var lightToDelete = room.Net.ModelAreaData.GetObjectsInsideArea<ElLighting>(room)
+      var lightToDelete = room.Net.ModelAreaData.GetObjectsInsideArea<ElLighting>(room, true)
                               .Where(light => contourRect.IsPointInside(light.AreaPosition))
                               .ToList();
 

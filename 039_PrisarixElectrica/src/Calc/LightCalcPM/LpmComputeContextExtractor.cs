@@ -63,8 +63,7 @@ namespace Prisarix.Electrica.Calc.LightCalcPM
             var areaLayer = new ElLightRayHitLayer(
                 data.Area,
                 data.LpmArea.LpmAreaHeightMm,
-                checkInsideEdges: true,
-                checkOutsideEdges: false);
+                isMainLayer: true);
 
             // Obstacles test outer edges only; each contour is cast to IAreaContour for its
             // height, which throws if the provider returns another type.
@@ -73,8 +72,7 @@ namespace Prisarix.Electrica.Calc.LightCalcPM
                 .Select(contour => new ElLightRayHitLayer(
                     contour,
                     ContourHeightHelper.GetContourHeight((IAreaContour)contour),
-                    checkInsideEdges: false,
-                    attachToSolid: contour is IBimSolidAreaContour))
+                    isSolid: contour is IBimSolidAreaContour))
                 .ToArray();
 
             return new RayHitScene(areaLayer, obstacleLayers);

@@ -131,7 +131,7 @@ namespace Prisarix.Electrica.Calc.LightCalcPM.Isolines
 
         private int AddLevelHatches(AcadFilledIsolineComplex fillComplex, List<List<ContourData>> contoursByLevel)
         {
-            var complexCenter = fillComplex.GetComplexCenter();
+            var complexCenter = fillComplex.GetCenter();
             int loopsCount = 0;
             // Holds the loops of the previous, brighter level; added to the current hatch so the
             // band excludes the brighter area inside it. Null for the first level, whose hatch is

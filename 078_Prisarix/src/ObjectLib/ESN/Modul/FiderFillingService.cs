@@ -59,7 +59,7 @@ public sealed class FiderFillingService : IFiderFillingService
         // The target is emptied first so the clone replaces its contents instead of adding to
         // them, then saved.
         destFider.RemoveAllChildren();
-        AcadObjectCloner.DeepClone(origFider, destFider, cloneDatabase: true);
+        AcadObjectCloner.DeepClone(origFider, destFider);
         destFider.Save();
     }
 

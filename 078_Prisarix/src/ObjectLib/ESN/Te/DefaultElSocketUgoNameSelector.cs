@@ -40,7 +40,7 @@ namespace Prisarix.ObjectLib.ESN.Te
                 return string.Empty;
             }
 
-            if (_ugoBaseComponent.ShowUgoBase(out WoUgoData ugoData, elSocketTypeId))
+            if (_ugoBaseComponent.ShowUgoBase(out WoUgoData ugoData, elSocketTypeId, false))
             {
                 return ugoData.UgoName;
             }

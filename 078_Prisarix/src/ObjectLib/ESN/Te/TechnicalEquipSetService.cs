@@ -355,7 +355,7 @@ namespace Prisarix.ObjectLib.ESN.Te
         {
             // Switches the active database to the owner's sheet for the duration of creation and
             // restores it on dispose, including the early returns.
-            using (new DisposableDataBaseSetter(owner.PaperId, _acadDBSetter))
+            using (new DisposableDataBaseSetter(owner.paperId, _acadDBSetter))
             {
                 ObjectId ugoId;
                 _woUgoManager.GetUgoId(out ugoId, ugoData.FileName, ugoData.UgoName);

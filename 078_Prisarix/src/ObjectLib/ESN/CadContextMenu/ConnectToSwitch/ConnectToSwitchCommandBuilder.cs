@@ -43,7 +43,7 @@ public sealed class ConnectToSwitchCommandBuilder :
 
         var commands = new List<MenuCommand>();
 
-        var defaultCategoryName = Res.Endpoints;
+        var defaultCategoryName = PlatformLocalizationDictionary.Switch_group_cad_command_name.GetLocalizedString();
 
         // One item per section from 1 to the count. The Roman numeral is shown in the caption, and
         // the Arabic index is passed as the argument.

@@ -31,7 +31,7 @@ public sealed class CopyLightParamsCommandBuilder :
         var displayName = WireCommonLocalizationManager
             .CalcLight;
 
-        var defaultCategoryName = Res.Endpoints;
+        var defaultCategoryName = PlatformLocalizationDictionary.Switch_group_cad_command_name.GetLocalizedString();
 
         var command = new MenuCommand(
             _cadCommand,

@@ -44,7 +44,7 @@ public sealed class DisconnectFromSwitchCommandBuilder :
 
         var commands = new List<MenuCommand>();
 
-        var defaultCategoryName = Res.Endpoints;
+        var defaultCategoryName = PlatformLocalizationDictionary.Switch_group_cad_command_name.GetLocalizedString();
 
         // One menu item per section, numbered from 1. The caption shows the Roman numeral, e.g. II
         // for 2, while the command argument stays the Arabic "2".

@@ -1,11 +1,14 @@
 using JetBrains.Annotations;
 using Prisarix.Acad;
 using Prisarix.Acad.Objects;
+using Prisarix.Electrica.Calc.LightCalcPM.Isolines;
 using Prisarix.Extensions;
 using Prisarix.ObjectLib.WireCommon.Db.Localization;
 using Prisarix.Platform.Localization;
 using Prisarix.Reflection;
 using System;
+using System.Collections.Generic;
+using Prisarix.Utils.Point3d;
 
 namespace Prisarix.ObjectLib.ESN.Equipment.Consumer
 {
@@ -49,7 +52,54 @@ namespace Prisarix.ObjectLib.ESN.Equipment.Consumer
             SetSubEntitiesTransparency(transparency);
         }
 
+        /// <summary>
+        /// Добавляет в комплекс штриховку из контуров.
+        /// </summary>
+        /// <remarks>
+        /// The points of all parts go in one flat array; each part end and each loop end is the
+        /// index one past its last point in that array.
+        /// </remarks>
+        /// <param name="loops">Контуры штриховки</param>
+        public void AddHatchToComplex(IReadOnlyList<ContourLoop> loops)
+        {
+            if (loops == null)
+                throw new ArgumentNullException(nameof(loops));
+
+            var points = new List<Point3d>();
+            var partEnds = new List<int>();
+            var loopEnds = new List<int>();
+            foreach (var loop in loops)
+            {
+                foreach (var part in loop.Parts)
+                {
+                    points.AddRange(part);
+                    partEnds.Add(points.Count);
+                }
+                loopEnds.Add(points.Count);
+            }
+
+            using (var wo = GetDataAccess())
+            {
+                wo.WoComplex.AddHatchToComplex(points, partEnds.ToArray(), loopEnds.ToArray());
+            }
+        }
+
         #endregion Методы (public)
+
+        #region Методы (private)
+
+        /// <summary>
+        /// Задаёт прозрачность (альфа, 255 — непрозрачно) всем графическим подобъектам комплекса.
+        /// </summary>
+        private void SetSubEntitiesTransparency(int alpha)
+        {
+            using (var wo = GetDataAccess())
+            {
+                wo.WoComplex.SetSubEntitiesTransparency(alpha);
+            }
+        }
+
+        #endregion Методы (private)
 
         #region Свойства
 

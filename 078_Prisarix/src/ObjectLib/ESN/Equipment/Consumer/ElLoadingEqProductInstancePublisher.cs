@@ -37,7 +37,7 @@ namespace Prisarix.ObjectLib.ESN.Equipment.Consumer
             var instance = PublishInstanceFromDbObject(acadObject, prp, product, context);
             // Keys the exported instance by the drawing object id, so it can be matched to the
             // same object in later exports.
-            instance.KeyProperties.SetValue(global::Evos.Api.Model.Graphic.GraphicFamilies.ModelObjectId.ObjectId, ((Prisarix.Acad.IAcadObject)acadObject).AcId.ToGuid());
+            instance.KeyProperties.SetValue(global::Evos.Api.Model.PredefinedFamilies.GraphicFamilies.ModelObjectId.ObjectId, ((Prisarix.Acad.IAcadObject)acadObject).AcId.ToGuid());
             if (acadObject is ILabeledObject labeledObject)
             {
                 instance.Properties.SetValue(global::Evos.Api.Model.PredefinedFamilies.EvosFamilies.ProductName.Name, labeledObject.Marking);
