@@ -21,6 +21,7 @@ namespace Prisarix.ObjectLib.ESN.Db.ElsEnums
 
         // Members the callers name beyond the ones above.
         IN_SHIELD,
-        Parallel
+        Parallel,
+        IT_DIN
     }
 }

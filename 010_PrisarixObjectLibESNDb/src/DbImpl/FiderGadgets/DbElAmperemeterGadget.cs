@@ -7,6 +7,7 @@ using Prisarix.ObjectLib.WireCommon.Db.DbFider;
 using Prisarix.Reflection;
 using Prisarix.Studio.Reflection;
 using Prisarix.Data;
+using InstallType = Prisarix.ObjectLib.ESN.Db.ElsEnums.ElControlMeasureDeviceInstallType;
 
 namespace Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets;
 

@@ -42,7 +42,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets {
 
             // An ACTIVE install makes the meter an information-circuit gadget; every other install
             // type puts it in the power circuit.
-            this.FiderGadgetType = (((DbElCounter)this.DbObject).InstallType == DbElCounter.InstallTypeEnum.ACTIVE ? ElFiderGadgetType.INFORMATION : ElFiderGadgetType.POWER);
+            this.FiderGadgetType = (((DbElCounter)this.DbObject).CounterType == ElCounterType.ACTIVE_ENERGY_COUNTER ? ElFiderGadgetType.INFORMATION : ElFiderGadgetType.POWER);
 
         }
 
