@@ -53,5 +53,10 @@ public enum AcadNoteLineArrow
     /// Values are not in the order of the Enum attribute list, so keep numbers and list in step
     /// separately.
     /// </summary>
-    POINT_LINE = 6   // отметка "точка-кружок"
+    POINT_LINE = 6,   // отметка "точка-кружок"
+
+    /// <summary>
+    /// Другое имя <see cref="NO_LINE"/>.
+    /// </summary>
+    No = NO_LINE
 }

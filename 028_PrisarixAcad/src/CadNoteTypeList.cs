@@ -41,5 +41,15 @@ public enum CadNoteTypeList
     /// <summary>
     /// Линия подчеркнута, текст уходит вверх за линией.
     /// </summary>
-    INLINE_TEXT_TYPE = 6
+    INLINE_TEXT_TYPE = 6,
+
+    /// <summary>
+    /// Текст без рамки.
+    /// </summary>
+    TextNoBorder = 7,
+
+    /// <summary>
+    /// Текст в рамке.
+    /// </summary>
+    TextWithBorder = 8
 }

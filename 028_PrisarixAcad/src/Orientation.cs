@@ -23,5 +23,9 @@ public enum Orientation
     Direct = LEFT,
     Backward = RIGHT,
     Horizontal = LEFT,
-    Vertical = RIGHT
+    Vertical = RIGHT,
+
+    // The wire traces' names: a trace in its normal direction, or turned the other way.
+    scsnorm = LEFT,
+    scsother = RIGHT
 }

@@ -56,6 +56,10 @@ namespace Prisarix.Acad
     SchemaWireGLB = 49,
     WireSelection = 50,
     Маркировка_проводов = 51,
-    Список_оборуд = 52
+    Список_оборуд = 52,
+    Ugo = 53,
+    ScsNodeDataSkippedCharactersPattern = 54,
+    ScsDataLineSkippedCharactersPattern = 55,
+    LineType = 56
   }
 }

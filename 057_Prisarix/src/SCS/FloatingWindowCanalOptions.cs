@@ -210,7 +210,7 @@ namespace Prisarix.SCS
 		public IImageSource PropertyGridImage
 		{
 			// Null while no canal is selected.
-			get { return CanalOptions.Instance.SelectedCanal?.PropertyGridImage; }
+			get { return (CanalOptions.Instance.SelectedCanal as IPropertyGridImageProvider)?.PropertyGridImage; }
 		}
 
 		/// <inheritdoc />

@@ -17,6 +17,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
 		Copper = CUPRUM,
 		Exterior = 5,
 		Interior = 6,
+		InBlock = 7,
 		Optical = OPTIC,
 		UTP_CABLE = 8,
 		Utp = 9,

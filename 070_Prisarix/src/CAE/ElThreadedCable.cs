@@ -21,6 +21,7 @@ using Prisarix.Utils;
 using Math = System.Math;
 using CwCaeProjectLocalization = Prisarix.CAE.Localization.CaeProjectLocalizationDictionary;
 using CwPlatformLocalization = Prisarix.PlatformLocalizationDictionary;
+using CwDataBaseLocalization = Prisarix.Data.Localization.DataBaseLocalizationDictionary;
 
 namespace Prisarix.CAE
 {
@@ -294,7 +295,7 @@ namespace Prisarix.CAE
         }
 
         [SpecField(Text = CwWireCommon.CableLengthMeasure)]
-        public string SpecCountMeasure => CwDataBaseLocalization.Acm.GetLocalizedString();
+        public string SpecCountMeasure => CwDataBaseLocalization.М.GetLocalizedString();
         
         /// <summary>
         /// Clears the wire by saving id 0.

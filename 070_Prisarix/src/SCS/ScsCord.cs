@@ -258,7 +258,7 @@ public sealed class ScsCord : AcadData, ICord, IDbSpecificationObject, IDbIdProv
         get
         {
             // The unit label is always metres, even when the count is rounded to coils.
-            return DataBaseLocalizationDictionaryExtension.DataBaseLocalizationNameMetersValueShortKey.GetLocalizedString();
+            return DataBaseLocalizationDictionary.М.GetLocalizedString();
         }
     }
 }

@@ -162,7 +162,7 @@ namespace Prisarix.SCS
                 ReverseDirection = value;
                 // Rotates the marker to match the new direction, then asks for the preview image
                 // to be redrawn.
-                Rotate(new Point3d(-1, 0, 0));
+                Rotate(Point3d.AxeX.AngleTo(new Point3d(-1, 0, 0), Point3d.AxeZ), Point3d.AxeZ);
                 OnPropertyGridImageChanged();
             }
         }

@@ -51,7 +51,7 @@ namespace Prisarix.SCS
                 return;
             }
 
-            IDataSource ds = AddIn.GetActiveSource(typeof(DbCanalMountSystem));
+            IDataSource ds = Data.AddIn.GetActiveSource(typeof(DbCanalMountSystem));
 
             if (ds is null)
             {

@@ -16,6 +16,11 @@ namespace Prisarix.Acad.Events
 
         // Members the callers name beyond the ones above.
         Automatically,
-        Generating
+        Generating,
+
+        /// <summary>
+        /// Не запускать режим проектирования после вставки
+        /// </summary>
+        NotRunInDesignMode
     }
 }

@@ -592,6 +592,17 @@ using Prisarix.Reflection;
         /// </summary>
         [EnumValue(CadToolwareLocalizationDictionary.Одиночный)]
         Single = 3,
+
+        // Names the wire callers give to the same kinds: a top stand rises from the trace, a bottom
+        // stand drops from it, a full stand runs through from the floor to the trace.
+        Top = Up,
+        Bottom = Down,
+        Full = UpDown,
+
+        // Stands the path estimate tells apart from the direction: a free stand takes the down
+        // height, a joining stand the up height.
+        Free = 4,
+        Join = 5,
     }
 }
 namespace Prisarix.Acad.NetBuilder
@@ -850,6 +861,9 @@ internal interface INetBuilder
 
         /// <summary>Другое имя <see cref="MustBe"/>.</summary>
         Required = MustBe,
+
+        /// <summary>Другое имя <see cref="MustBe"/>.</summary>
+        Mandatory = MustBe,
 
         /// <summary>Другое имя <see cref="IfNeed"/>: переход ставится по требованиям объектов.</summary>
         ArtificialByObjectRequirements = IfNeed,
@@ -1549,6 +1563,15 @@ using Prisarix.Utils.Point3d;
         SlopeBySlopePercent = ByAngleAndFirstPoint,
         SlopeByEndHeight = ByFirstAndLastPoints,
         SlopeByHeight = ByAngleAndBothPoints,
+
+        // The wire canal router's names: zero slope (or slope off) keeps both ends at the first
+        // height, a horizontal trace takes its end height from the first one and the length, the
+        // automatic modes take both heights as given.
+        SlopeIsZero = NoSlope,
+        SlopeOff = NoSlope,
+        SlopeIsHorizontal = ByAngleAndFirstPoint,
+        SlopeIsAutoChange = ByFirstAndLastPoints,
+        SlopeIsAutoFromCategory = ByAngleAndBothPoints,
     }
 
     /// <summary>

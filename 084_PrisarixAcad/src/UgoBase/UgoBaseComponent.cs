@@ -40,7 +40,8 @@ public sealed class UgoBaseComponent : CwComponent, IUgoBaseComponent
         StandartWithFilter,
 
         // Members the callers name beyond the ones above.
-        NewForm
+        NewForm,
+        UgoBaseDockableEditor
     }
 
     /// <summary>

@@ -11,5 +11,10 @@ public enum ProductLanguage
 	/// <summary>
 	/// Russian under the short name the help commands use.
 	/// </summary>
-	RU = Russian
+	RU = Russian,
+
+	/// <summary>
+	/// Russian under the name the specification sender uses.
+	/// </summary>
+	Ru = Russian
 }

@@ -1268,7 +1268,10 @@ namespace Prisarix.Studio.DocCore
 		{
 			AutoSize,
 			Pixel,
-			Millimeter
+			Millimeter,
+
+			// The columns keep the width the grid gives them for their content.
+			ByContent
 		}
 	}
 }

@@ -48,7 +48,9 @@ public sealed class DataGridObjects : UserControl
 
         // Members the callers name beyond the ones above.
         AllCells,
-        Filling
+        Filling,
+        // The columns keep the grid's own default width.
+        Normal
     }
 
     public delegate void ShowPropertyFunc(object obj);

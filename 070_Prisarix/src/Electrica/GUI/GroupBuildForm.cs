@@ -26,7 +26,10 @@ namespace Prisarix.Electrica.GUI
       REMOVE_TRACE,
       REMOVE_ALL,
       AUTO_BUILD_TRACE,
-      AUTO_BUILD_BOARD
+      AUTO_BUILD_BOARD,
+
+      // The close button leaves NONE, and that is what ends the builder's loop.
+      BREAK = NONE
     }
 
     public GroupBuildForm()

@@ -150,7 +150,7 @@ namespace Prisarix.ObjectLib.SCS.WorkPlaces
         /// </summary>
         private void PlaceRect(IAcadContour room)
         {
-            var bigWalls = GetBigWalls(room.GetContourRect());
+            var bigWalls = GetBigWalls(room.GetContourRect(0));
             var copyRoomSegments = new List<Segment>();
             var roomSegments = GetRoomSegments(room);
             foreach (var segment in roomSegments)

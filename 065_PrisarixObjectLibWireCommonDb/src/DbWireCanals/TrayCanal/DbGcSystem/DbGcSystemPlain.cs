@@ -78,7 +78,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGcSystem
 
                 if (stand.StandType == DbGcKnotStandType.NO &&
                     stand.LevelType == DbGcKnotLevelType.C_BRACKET && 
-                    stand.InstallType == InstallType.NO)
+                    stand.InstallType == DbGcKnotInstallType.NO)
                 {
                     // With no stand type, a C-bracket level and no install type, the height is not
                     // read from a knot level but built up from the parts of the same stand

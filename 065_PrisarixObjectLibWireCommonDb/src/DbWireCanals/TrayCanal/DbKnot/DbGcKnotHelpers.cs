@@ -15,7 +15,10 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbKnot
 	/// behind each name. CEIL is both the language default and the DefaultValue of InstallType.
 	/// </summary>
 	[Enum(new object[] {DbGcKnotInstallType.CEIL,WireCommonLocalizationDictionary.Cell,DbGcKnotInstallType.WALL,WireCommonLocalizationDictionary.Wall,DbGcKnotInstallType.GROUND,WireCommonLocalizationDictionary.Floor})]
-	public enum DbGcKnotInstallType { CEIL,WALL,GROUND }
+	public enum DbGcKnotInstallType { CEIL,WALL,GROUND,
+		// No install type: the tier plain reads it with a C-bracket and no stand. Not in the list above,
+		// so it is not offered for choice.
+		NO = 3 }
 
 	/// <summary>
 	/// Implicit numbering: ONE=0, TWO=1, BACK_TO_BACK=2. ONE is the DefaultValue of StructureType,

@@ -1,4 +1,5 @@
 using Prisarix.CAE.Localization;
+using CaeImages = Prisarix.CAE.Images;
 using Images = Prisarix.ObjectLib.WireCommon.Db.Images;
 using Prisarix.Et;
 using Prisarix.Acad;

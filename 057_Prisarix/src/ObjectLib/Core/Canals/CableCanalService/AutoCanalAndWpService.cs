@@ -137,9 +137,9 @@ namespace Prisarix.ObjectLib.Core.Canals.CableCanalService
             Point3d pickPoint = default;
 
             // Выбор пользователем точки для исключения участка
-            while (_acadServicesScaledSelection.SelectUserPoint(ref pickPoint, false,
+            while (_acadServicesScaledSelection.SelectUserPoint(out pickPoint, false,
                        "\n" + ObjectLibCoreLocalizationDictionary.УкажитеУчастокКоробаДляИсключения
-                           .GetLocalizedString()) == _OK)
+                           .GetLocalizedString()) == sOK)
             {
                 // Each pick starts a fresh nearest-segment search; the segment whose closest
                 // connection point is nearest the pick is split.
@@ -152,7 +152,7 @@ namespace Prisarix.ObjectLib.Core.Canals.CableCanalService
                     {
                         // Найдем ближайший к точке выбора участок для расчета
                         if (segment.GetConnClosestPoint(
-                                out var retPoint2, out var tryPart, pickPoint) == _OK)
+                                out var retPoint2, out var tryPart, pickPoint, Point3d.AxeZ) == sOK)
                         {
                             var distance = (pickPoint - retPoint2).Length();
                             if (distance < min)

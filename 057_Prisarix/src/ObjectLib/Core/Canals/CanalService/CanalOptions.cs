@@ -278,7 +278,7 @@ namespace Prisarix.ObjectLib.Core.Canals.CanalService
             {
                 // bankIds is reused for each UGO id; every result is appended to allIds before the
                 // next call fills it.
-                _bankCollectionService.GetBankColl(ref bankIds, ugoId);
+                _bankCollectionService.GetBankColl(out bankIds, ugoId);
                 allIds.AddRange(bankIds);
             }
 
@@ -354,7 +354,7 @@ namespace Prisarix.ObjectLib.Core.Canals.CanalService
             if (obj is ScsVericalTrace verTrace)
             {
                 WoUgoData data = default;
-                if (_woWoUgoManager.GetWoUgoData(verTrace.AcId, ref data) == ErrCode.succsess)
+                if (_woWoUgoManager.GetWoUgoData(verTrace.AcId, out data) == ErrCode.succsess)
                 {
                     VerticalTraceOptions.Instance.VerticalTraceUgo = data;
                 }

@@ -46,7 +46,7 @@ namespace Prisarix.ObjectLib.Core.Canals.CanalService
             var net = trace.Net;
             var whlIter = net.WoHlGraphIterator;
             var nodeId = new GlobalId();
-            whlIter.GetNode(ref nodeId, trace.AcId, 0);
+            whlIter.GetNode(out nodeId, trace.AcId, 0);
             whlIter.GetNodeObjects(out var connectedTracesIds, out _, nodeId);
             Guard.ThrowIf.Variable.IsNull(connectedTracesIds, nameof(connectedTracesIds));
             var connectedTraces = new List<ScsTrace>(connectedTracesIds.Length);

@@ -12,6 +12,7 @@ using Prisarix.Acad.Module;
 using Prisarix.Acad.ObjectService;
 using Prisarix.Platform.FormExtension;
 using Prisarix.Settings;
+using WindowVisibility = System.Windows.Visibility;
 
 namespace Prisarix.ObjectLib.WireCommon.Canals.Canal
 {

@@ -342,7 +342,7 @@ namespace Prisarix.ObjectLib.WireCommon.Canals.GcCutWizard
             note.TraceRef.RefObject = trace;
             Generate(note);
             _defaultDataSetter.SetDefaultDataToObject(note);
-            note.Rotate(angle);
+            note.Rotate(Point3d.AxeX.AngleTo(angle, Point3d.AxeZ), Point3d.AxeZ);
 
             var ids = new[] { note.AcId };
             note.SaveMe();

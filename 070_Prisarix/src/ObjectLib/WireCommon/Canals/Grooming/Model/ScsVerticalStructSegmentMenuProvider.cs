@@ -25,9 +25,9 @@ public sealed class ScsVerticalStructSegmentMenuProvider : IPropertyGridMenuProv
 
         // New items and handler subscriptions are made on every call, so each returned list holds
         // its own buttons.
-        var selectCanalItem = new PropertyGridButtonCommandItem("_selectCanalButton", Localize.Order.SelectGroomingSystem, Images.wire_err_end);
+        var selectCanalItem = new PropertyGridButtonCommandItem("_selectCanalButton", PlatformLocalizationDictionary.SelectMountSystem, Images.wire_err_end);
         selectCanalItem.Click += SelectCanalButtonClick;
-        var resetCanalItem = new PropertyGridButtonCommandItem("_resetCanalButton", Localize.Order.ResetGroomingSystem, Images.tool_undo);
+        var resetCanalItem = new PropertyGridButtonCommandItem("_resetCanalButton", PlatformLocalizationDictionary.ResetToDefault, Images.tool_undo);
         resetCanalItem.Click += ResetCanalButtonClick;
 
         return new(){ selectCanalItem, resetCanalItem };
