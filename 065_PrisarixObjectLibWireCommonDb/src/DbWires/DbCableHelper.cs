@@ -18,6 +18,8 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
 		Exterior = 5,
 		Interior = 6,
 		InBlock = 7,
+		// The cord kind whose resistance the OPS cord check requires to be set.
+		Night = 10,
 		Optical = OPTIC,
 		UTP_CABLE = 8,
 		Utp = 9,

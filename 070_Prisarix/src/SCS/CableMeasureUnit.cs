@@ -18,4 +18,7 @@ public enum CableMeasureUnit
 
     // Members the callers name beyond the ones above.
     Meter = METRE,
+
+    // Both metres and coils.
+    Both = 2,
 }

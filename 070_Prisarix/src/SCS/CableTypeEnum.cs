@@ -26,4 +26,13 @@ public enum CableTypeEnum
 
     // Members the callers name beyond the ones above.
     Internal,
+
+    /// <summary>Другое имя <see cref="POWER"/>.</summary>
+    Power = POWER,
+
+    /// <summary>Другое имя <see cref="INFO"/>: a data (information) cable.</summary>
+    Data = INFO,
+
+    /// <summary>A trunk cable of the OPS lines.</summary>
+    Магистральный = 5,
 }

@@ -20,4 +20,7 @@ public enum CanalMeasureUnit
 
     // Members the callers name beyond the ones above.
     Position,
+
+    // The OPS project settings' default for canal and tray counts.
+    YogangFull,
 }

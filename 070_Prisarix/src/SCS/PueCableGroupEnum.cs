@@ -60,6 +60,8 @@ namespace Prisarix.SCS
         PW_WR_MS_16 = 30,
         PW_WR_RS = 31,
         PW_WR_RS_16 = 32,
-        Unknown = 33
+        Unknown = 33,
+        // The fire-proof cable group the OPS canal specification keeps apart.
+        FPC = 34
     }
 }

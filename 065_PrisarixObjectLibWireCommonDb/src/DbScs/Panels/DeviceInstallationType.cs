@@ -12,5 +12,8 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbScs.Panels
         /// </summary>
         Desktop = 0,
         Stand = 1,
+
+        // A stand mounted on a wall; not in the list above, so it is not offered for choice.
+        StandOnWall = 2,
     }
 }
