@@ -594,12 +594,10 @@ using Prisarix.Reflection;
         Single = 3,
 
         // Names the wire callers give to the same kinds: a top stand rises from the trace, a bottom
-        // stand drops from it, a full stand runs through from the floor to the trace, and the CAE
-        // check calls the through stand the center one.
+        // stand drops from it, a full stand runs through from the floor to the trace.
         Top = Up,
         Bottom = Down,
         Full = UpDown,
-        Center = UpDown,
 
         // Stands the path estimate tells apart from the direction: a free stand takes the down
         // height, a joining stand the up height.

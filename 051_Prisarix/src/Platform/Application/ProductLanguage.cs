@@ -11,10 +11,5 @@ public enum ProductLanguage
 	/// <summary>
 	/// Russian under the short name the help commands use.
 	/// </summary>
-	RU = Russian,
-
-	/// <summary>
-	/// Russian under the name the specification sender uses.
-	/// </summary>
-	Ru = Russian
+	RU = Russian
 }

@@ -1268,10 +1268,7 @@ namespace Prisarix.Studio.DocCore
 		{
 			AutoSize,
 			Pixel,
-			Millimeter,
-
-			// The columns keep the width the grid gives them for their content.
-			ByContent
+			Millimeter
 		}
 	}
 }

@@ -48,9 +48,7 @@ public sealed class DataGridObjects : UserControl
 
         // Members the callers name beyond the ones above.
         AllCells,
-        Filling,
-        // The columns keep the grid's own default width.
-        Normal
+        Filling
     }
 
     public delegate void ShowPropertyFunc(object obj);

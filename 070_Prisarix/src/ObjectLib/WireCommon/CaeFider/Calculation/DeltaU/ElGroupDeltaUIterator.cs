@@ -5,6 +5,7 @@ using Prisarix.CAE;
 using Prisarix.Electrica;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Model;
 using Prisarix.ObjectLib.WireCommon.Db;
+using DbFider = Prisarix.ObjectLib.WireCommon.Db.DbFider;
 
 namespace Prisarix.ObjectLib.WireCommon.CaeFider.Calculation.DeltaU;
 
