@@ -76,6 +76,13 @@ namespace Prisarix.Data
         Category,
         Serie,
         Ok,
-        CompressIcon
+        CompressIcon,
+
+        // The wire parts' property grid and context menu buttons.
+        Search,
+        Reverse,
+        ContainCanalGlyph,
+        DbLink,
+        MenuAdd
     }
 }

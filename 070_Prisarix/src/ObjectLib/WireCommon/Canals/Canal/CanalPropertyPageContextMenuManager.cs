@@ -6,6 +6,7 @@ using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbMountSystem;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbGcSystem;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TubeCanal.DbMountSystem;
 using Images = Prisarix.ObjectLib.WireCommon.Db.Images;
+using DataImages = Prisarix.Data.Images;
 using Prisarix.Acad;
 using Prisarix.Platform.Localization;
 using Prisarix.Studio.Tree;
