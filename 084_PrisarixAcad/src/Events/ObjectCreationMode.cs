@@ -21,6 +21,6 @@ namespace Prisarix.Acad.Events
         /// <summary>
         /// Не запускать режим проектирования после вставки
         /// </summary>
-        NotRunInDesignMode
+        NotRunInDesignMode = 4
     }
 }

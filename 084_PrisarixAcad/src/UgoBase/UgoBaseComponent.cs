@@ -41,7 +41,7 @@ public sealed class UgoBaseComponent : CwComponent, IUgoBaseComponent
 
         // Members the callers name beyond the ones above.
         NewForm,
-        UgoBaseDockableEditor
+        UgoBaseDockableEditor = 3
     }
 
     /// <summary>
