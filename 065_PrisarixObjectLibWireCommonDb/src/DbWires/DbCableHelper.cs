@@ -17,6 +17,9 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
 		Copper = CUPRUM,
 		Exterior = 5,
 		Interior = 6,
+		InBlock = 7,
+		// The cord kind whose resistance the OPS cord check requires to be set.
+		Night = 10,
 		Optical = OPTIC,
 		UTP_CABLE = 8,
 		Utp = 9,
