@@ -53,5 +53,10 @@ public enum AcadNoteLineArrow
     /// Values are not in the order of the Enum attribute list, so keep numbers and list in step
     /// separately.
     /// </summary>
-    POINT_LINE = 6   // отметка "точка-кружок"
+    POINT_LINE = 6,  // отметка "точка-кружок"
+
+    // The CAE note settings' names: no arrow (a note without a frame) and the closed arrow.
+    NoUse = NO_LINE,
+    NONE = NO_LINE,
+    Closed = CLOSE_ARROW_LINE
 }

@@ -41,5 +41,24 @@ public enum CadNoteTypeList
     /// <summary>
     /// Линия подчеркнута, текст уходит вверх за линией.
     /// </summary>
-    INLINE_TEXT_TYPE = 6
+    INLINE_TEXT_TYPE = 6,
+
+    // The CAE note settings' names for the same layouts: one row above the line, two rows, the leader with
+    // three rows, the list from the database, the multiline text and the slope (limit) note; the pipe
+    // hangers' view and the single-line view it turns into; the horizontal slope tag; and the names of the
+    // layouts that may have an outline.
+    Line = UP_LINE_TYPE,
+    TwoLine = DBL_TYPE,
+    LiderLineTree = FULL_TYPE,
+    MList = MLIST_TYPE,
+    MText = INLINE_TEXT_TYPE,
+    Limit = INCLINE_TYPE,
+    HKW_NOTE_VIEW_HANGERS = FULL_TYPE,
+    HKW_NOTE_VIEW_SINGLE_LINE = UP_LINE_TYPE,
+    HKW_NOTA_VIEW_DVL_HORIZ_TAG = INCLINE_TYPE,
+    MtextPart = DBL_TYPE,
+    Mleader = FULL_TYPE,
+    Mtext = INLINE_TEXT_TYPE,
+    MlistType = MLIST_TYPE,
+    Number = INCLINE_TYPE
 }

@@ -36,5 +36,6 @@ public enum ClassType
     TextElement = ClassTextelem,
     wcKontour = ClassContour,
     wcDotField = ClassDotfield,
-    wcBlocks = ClassBlockobject
+    wcBlocks = ClassBlockobject,
+    ctContourRect = ClassContour    // the rectangle contour of the room-zone editor
 }

@@ -87,5 +87,31 @@ public enum ErrCode
 
     /// <summary>The prompt was left without input (Enter alone): the same code as <see cref="eNone"/>.</summary>
     NoChanged = eNone,
-    SHOW_SHELL_NO_SELECTED = 27
+    SHOW_SHELL_NO_SELECTED = 27,
+
+    // The CAE callers' names.
+
+    /// <summary>Success as the paper display reports it: the same code as <see cref="sOK"/>.</summary>
+    Eok = sOK,
+
+    /// <summary>Cancelled: the same code as <see cref="eUserCancel"/>.</summary>
+    eCancel = eUserCancel,
+
+    /// <summary>A keyword was given instead of a value, so the prompt is asked again: the same code as <see cref="sInputKeyWord"/>.</summary>
+    Reset = sInputKeyWord,
+
+    /// <summary>Not yet known: a result holder before the call that sets it.</summary>
+    ERR_undefined = 28,
+
+    /// <summary>The data could not be written to the temporary database.</summary>
+    ERR_errTempCannotSetData = 29,
+
+    /// <summary>Nothing is selected to act on.</summary>
+    NoSel = 30,
+
+    /// <summary>A dialog was closed with OK and asks to be shown again (the wizard loop goes on).</summary>
+    OKCancel = 31,
+
+    /// <summary>The drawing goes on: the input is not finished yet.</summary>
+    Continue = 32
 }

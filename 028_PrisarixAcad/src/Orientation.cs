@@ -23,5 +23,9 @@ public enum Orientation
     Direct = LEFT,
     Backward = RIGHT,
     Horizontal = LEFT,
-    Vertical = RIGHT
+    Vertical = RIGHT,
+
+    // The side a wall lies on from a trace's turn: a clockwise turn is to the right.
+    Clockwise = RIGHT,
+    CounterClockwise = LEFT
 }

@@ -21,6 +21,13 @@ public enum ViewsEnum
     FACE_VIEW = VIEW_2D,
     OTHER_VIEW = NOT_SET,
     PaperDataView = VIEW_2D,
-    csPaper3DWnd = VIEW_3D  // the paper of the 3D window
+    csPaper3DWnd = VIEW_3D,  // the paper of the 3D window
+
+    // The CAE callers' names: a paper with no stored view, the top (plan) view, and the two axonometric
+    // views the 3D view toggles between (the first is the 3D view itself, the second its 3D-shaded twin).
+    VIEW_NULL = NOT_SET,
+    Top = VIEW_2D,
+    VIEW_AXON = VIEW_3D,
+    VIEW_AXON3D = 3
 
 };

@@ -87,5 +87,17 @@ public enum WiseObjectType
     UNIT            = 15,
     BOARD           = 16,
     POSTAMENT       = 17,
-    Opening         = 18
+    Opening         = 18,
+
+    // The CAE callers' kinds: the room contour is a contour; the kinds a note is offered for (equipment,
+    // notation, room, 3D fragment), the horizontal element of the one-plane check, the wall-mounted node
+    // that is moved to a wall, and the auxiliary object of the room-zone editor.
+    RoomContour     = WoContour,
+    EQUIPMENT       = 19,
+    NOTATION        = 20,
+    ROOM            = 21,
+    FRAG_3D         = 22,
+    HorizElement    = 23,
+    Sm              = 24,
+    otAuxiliary     = 25
 }

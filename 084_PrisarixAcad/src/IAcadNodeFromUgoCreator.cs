@@ -9,6 +9,9 @@ namespace Prisarix.Acad;
 /// </summary>
 public interface IAcadNodeFromUgoCreator
 {
-    List<IAcadNode> CreateFromUgoBase(IAcadNet net, Type objType, bool isShowDbAgent);
+    /// <summary>
+    /// With no <paramref name="objType"/> the whole symbol library is offered.
+    /// </summary>
+    List<IAcadNode> CreateFromUgoBase(IAcadNet net, Type objType = null, bool isShowDbAgent = false);
     List<IAcadNode> CreateByUgoData(IAcadNet net, WoUgoData ugoData);
 }

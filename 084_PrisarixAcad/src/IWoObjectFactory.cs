@@ -36,6 +36,13 @@ namespace Prisarix.Acad
         /// <summary>Создает криволинейный соединитель</summary>
         ConstantList<IAcadNode> CreateCurveConnector(IAcadNet net);
 
+        /// <summary>
+        /// Создает криволинейный соединитель по одной выбранной кривой; <paramref name="linkSegments"/> связывает
+        /// соединители соседних сегментов друг с другом. Возвращает последний созданный соединитель или null,
+        /// если пользователь ничего не выбрал.
+        /// </summary>
+        IAcadNode CreateCurveConnector(IAcadNet net, bool linkSegments);
+
         /// <summary>Создает контур</summary>
         T CreateContour<T>(IAcadNet net) where T : class, IAcadContour;
 

@@ -15,7 +15,18 @@ namespace Prisarix.RBimExchangerCommon.Serializer
 
         InvalidFileFormat,
 
-        WrongModelData
+        WrongModelData,
+
+        /// <summary>
+        /// The file to read does not exist.
+        /// </summary>
+        FileNotFound,
+
+        // The room import's names for the same results.
+        FileDoesntContainNeededData = InvalidFileFormat,
+        TryToOpenFileOfNewVersion = TryOpenNewerVersion,
+        WrongDataReading = WrongModelData,
+        UnknownError = UndefinedError
 
     }
 }

@@ -97,7 +97,7 @@ public sealed class BimBuildingAreaContour : BimAreaContour, IBimBuildingAreaCon
     protected override List<IViewPart> GetGraphicDefaultViewParts()
     {
         List<IViewPart> viewParts = new();
-        SectionTraceViewPart section = new(isMove: true);
+        SectionTraceViewPart section = new(true);
         PolyLineSectionItem item = new();
 
         // A zero height falls back to the flat default outline instead of an extruded volume.

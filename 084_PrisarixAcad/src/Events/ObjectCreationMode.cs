@@ -16,6 +16,11 @@ namespace Prisarix.Acad.Events
 
         // Members the callers name beyond the ones above.
         Automatically,
-        Generating
+        Generating,
+
+        /// <summary>
+        /// Made by the user's own command: the same mode as <see cref="Default"/>.
+        /// </summary>
+        UserCreated = Default
     }
 }

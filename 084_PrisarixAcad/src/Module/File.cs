@@ -592,6 +592,11 @@ using Prisarix.Reflection;
         /// </summary>
         [EnumValue(CadToolwareLocalizationDictionary.Одиночный)]
         Single = 3,
+
+        /// <summary>
+        /// The CAE checks' name of the through transition (the riser passes through its centre).
+        /// </summary>
+        Center = UpDown,
     }
 }
 namespace Prisarix.Acad.NetBuilder
@@ -1549,6 +1554,16 @@ using Prisarix.Utils.Point3d;
         SlopeBySlopePercent = ByAngleAndFirstPoint,
         SlopeByEndHeight = ByFirstAndLastPoints,
         SlopeByHeight = ByAngleAndBothPoints,
+
+        // The CAE trace router's names: the modes by the direction angle from one or both points, the line
+        // with both heights set, the linear slope that takes the end height from the length, and the smart
+        // mode that lasts for one segment and then falls back to no slope (it has no display text).
+        FirstPointModeFromDirectionAngle = ByAngleAndFirstPoint,
+        BothPointsModeFromDirectionAngle = ByAngleAndBothPoints,
+        LineModeWithTwoSettingHeights = ByFirstAndLastPoints,
+        ByAngle = ByAngleAndFirstPoint,
+        Linear = ByAngleAndFirstPoint,
+        Smart = 4,
     }
 
     /// <summary>

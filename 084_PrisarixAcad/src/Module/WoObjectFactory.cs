@@ -328,10 +328,27 @@ namespace Prisarix.Acad.Module
       }
 
       /// <summary>
+      /// Creates the connectors of one picked curve, linked to each other only when
+      /// <paramref name="linkSegments"/> is set. A cancelled pick, a failed explode or a curve that
+      /// gave no connector returns null, so a caller may repeat until the user stops.
+      /// </summary>
+      public IAcadNode CreateCurveConnector([NotNull] IAcadNet net, bool linkSegments)
+      {
+         var curveId = _acadServicesScaledSelection.SelectCurve();
+         if (curveId.IsNull) return null;
+
+         var ret = _cwCadDrawManager.ExplodeCurveAndGetSegments(curveId, out var segments);
+         if ((ret != ErrCode.Ok) || segments == null || segments.IsEmpty()) return null;
+
+         var connectors = CreateConnectorsBySegments(net, segments, linkSegments);
+         return connectors.Count == 0 ? null : connectors[connectors.Count - 1];
+      }
+
+      /// <summary>
       /// Consecutive straight-only segments are merged into one connector by GetWo. Each new
       /// connector is linked to the one before it at the connection points they share.
       /// </summary>
-      private ConstantList<IAcadNode> CreateConnectorsBySegments([NotNull] IAcadNet net, [NotNull] IReadOnlyList<ObjectId> segments)
+      private ConstantList<IAcadNode> CreateConnectorsBySegments([NotNull] IAcadNet net, [NotNull] IReadOnlyList<ObjectId> segments, bool linkSegments = true)
       {
          var newConnectors = new List<IAcadNode>(segments.Count); // Новые созданные элементы
          IAcadNode prevConnector = null;
@@ -359,7 +376,7 @@ namespace Prisarix.Acad.Module
                     newConnectors.Add(newObj);
 
                     // Установка связей между соседними сегментами
-                    if (prevConnector != null)
+                    if (linkSegments && prevConnector != null)
                         LinkConnectors(prevConnector, newObj);
                    prevConnector = newObj;
                 }

@@ -31,6 +31,13 @@ namespace Prisarix.Acad.Interop.Enum
         /// <summary>
         /// The callers' name for the rule the tracing notes take by default: the project's correspondence settings.
         /// </summary>
-        Kr = FromProjectSettings
+        Kr = FromProjectSettings,
+
+        /// <summary>
+        /// The CAE note layer updaters' names for the same rules.
+        /// </summary>
+        FromSettings = FromProjectSettings,
+        FromObject = FromAnnotatedObject,
+        UseParentObjectLayerWithPostfix = FromAnnotatedObjectWithPostfix
     }
 }

@@ -11,5 +11,6 @@ public enum ProductLanguage
 	/// <summary>
 	/// Russian under the short name the help commands use.
 	/// </summary>
-	RU = Russian
+	RU = Russian,
+	Ru = Russian
 }

@@ -28,5 +28,10 @@ public enum TestMessageType
 	Info,
 
 	// Members the callers name beyond the ones above.
-	Success = Ok
+	Success = Ok,
+
+	/// <summary>
+	/// A debugging trace of the test run.
+	/// </summary>
+	Debug = 5
 }

@@ -25,5 +25,10 @@ namespace Prisarix.Settings
         [EnumValue("Выбранная труба (фоновый поток)")] SelectedPipeFromBackgroundThread,
         [EnumValue("Выбранная труба: выбранная точка")] SelectedPipeSelectedPoint,
         [EnumValue("Выбранная труба: невыбранная точка")] SelectedPipeUnselectedPoint,
+        [EnumValue("Основные объекты подсветки")] MAIN_OBJS,
+        [EnumValue("Дружественные объекты подсветки")] FRIEND_OBJS,
+        [EnumValue("Ошибочные объекты подсветки")] RED_ERR_OBJS,
+        [EnumValue("Зелёные объекты подсветки")] GREEN_OBJS,
+        [EnumValue("Подсветка объектов модели здания")] ET_MODEL_HL_OBJECTS,
     }
 }

@@ -589,6 +589,9 @@ namespace Prisarix.Studio.DocCore
 						// Rounded up. At 96 dpi, 20 mm gives ceil(75.59) = 76 px.
 						grdColumn.Width = (int)Math.Ceiling(_pixelInMillimeter * column.ColumnInfo.Width);
 						break;
+					case ColumnSizeTypeEnum.SizeToAllCellsExceptHeader:
+						grdColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCellsExceptHeader;
+						break;
 				}
 				grdColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
 				grdColumn.ReadOnly = false;
@@ -1268,7 +1271,17 @@ namespace Prisarix.Studio.DocCore
 		{
 			AutoSize,
 			Pixel,
-			Millimeter
+			Millimeter,
+
+			/// <summary>
+			/// Each column is as wide as its widest cell, the header left out.
+			/// </summary>
+			SizeToAllCellsExceptHeader,
+
+			/// <summary>
+			/// The reports' name of <see cref="AutoSize"/>.
+			/// </summary>
+			Auto = AutoSize
 		}
 	}
 }

@@ -17,6 +17,10 @@ namespace Prisarix.Studio.Forms
         Abort = 0x10,
         Ignore = 0x20,
         Retry = 0x40,
-        Help = 0x80
+        Help = 0x80,
+
+        // The designers' names for the same buttons.
+        Buttons_OK = OK,
+        Buttons_Cancel = Cancel
     }
 }

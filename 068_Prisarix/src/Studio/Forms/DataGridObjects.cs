@@ -48,7 +48,17 @@ public sealed class DataGridObjects : UserControl
 
         // Members the callers name beyond the ones above.
         AllCells,
-        Filling
+        Filling,
+
+        /// <summary>
+        /// The widths are left as the grid makes them: no column gets a size from its column info.
+        /// </summary>
+        None,
+
+        /// <summary>
+        /// The widths of the column info in pixels: the same sizing as <see cref="Pixel"/>.
+        /// </summary>
+        Normal = Pixel
     }
 
     public delegate void ShowPropertyFunc(object obj);
@@ -105,6 +115,23 @@ public sealed class DataGridObjects : UserControl
     }
 
     public ToolStripButton AddItemButton { get; private set; }
+
+    /// <summary>
+    /// Whether the user may add items: the add button is enabled only while this is true, and the grid
+    /// offers no new-row entry when it is false.
+    /// </summary>
+    public bool AllowUserToAddItems
+    {
+        get => AddItemButton.Enabled;
+        set
+        {
+            AddItemButton.Enabled = value;
+            if (!value)
+            {
+                DataGridView.AllowUserToAddRows = false;
+            }
+        }
+    }
 
     public ToolStripButton RemoveItemButton { get; private set; }
 
@@ -985,6 +1012,14 @@ public sealed class DataGridObjects : UserControl
     public void UpdateString(object obj)
     {
         UpdateString(ReportData.DataList.IndexOf(obj));
+    }
+
+    /// <summary>
+    /// Shows the object's current property values in its row; an object not in the grid is ignored.
+    /// </summary>
+    public void UpdateRowRepresentation(object obj)
+    {
+        UpdateString(obj);
     }
 
     private void UpdateString(int index)

@@ -8,6 +8,7 @@ using Prisarix.Common.Guard;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.UI;
 using Prisarix.Reflection;
+using Prisarix.Studio.PropertyGrid;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.WPF;
 using Prisarix.Utils;
@@ -29,7 +30,7 @@ public partial class UppFormMulti {
     /// <summary>
     /// Объект для отображения в PropertyGrid
     /// </summary>
-    private class MultiPropGridItem : ItemCompositeSingleImage {
+    private class MultiPropGridItem : ItemCompositeSingleImage, IMultiPropertyGridItem {
         private const string AllName = "All";
         private const string CountTepmplateString = " ({0})";
         internal Object Object { get; set; }
@@ -142,6 +143,16 @@ public partial class UppFormMulti {
         EvviVelEscUnregistrator.UnregisterEscInEvviVel(CloseButton);
     }
 
+    /// <summary>
+    /// A form whose tree is built by the given manager (its own grouping of the objects) instead of by type.
+    /// </summary>
+    public UppFormMulti(IPropertyPageTreeManager treeManager) : this() {
+        Guard.ThrowIf.Argument.IsNull(treeManager, nameof(treeManager));
+        _treeManager = treeManager;
+    }
+
+    private readonly IPropertyPageTreeManager _treeManager;
+
     private void PropertyGridOnPropertyValueChanged(object o, PropertyGridValueChangedEventArgs propertyGridValueChangedEventArgs) {
         //если меняются поля в PropertyGrid значит нужно переименовать элемент в дереве
         foreach (IItem selectedItem in _treeControl.SelectedItems) {
@@ -184,7 +195,10 @@ public partial class UppFormMulti {
         _treeControl.ClearTree();
         // Kept so that every later selection change passes the same descriptor to the grid.
         _typeDescriptor = typeof(T);
-        MultiPropGridItem rootItem = MultiPropGridItem.Build(objs, getTextForType, getTextForObject, getImageForObject);
+        // A form made with a tree manager shows the manager's tree; otherwise the objects are grouped by type.
+        IItem rootItem = _treeManager != null
+            ? _treeManager.BuildTree(objs)
+            : MultiPropGridItem.Build(objs, getTextForType, getTextForObject, getImageForObject);
         _treeControl.AddRoot(rootItem);
         _treeControl.ExpandRoot();
         // Subscribe before selecting the root so that the first selection already fills the grid
@@ -200,10 +214,10 @@ public partial class UppFormMulti {
         // attaching also keeps the handler from being attached twice.
         _propertyGrid.PropertyValueChanged -= PropertyGridOnPropertyValueChanged;
         _propertyGrid.Select(null);
-        List<MultiPropGridItem> list=new List<MultiPropGridItem>();
-        list.AddRange(_treeControl.GetItemsInSelected<MultiPropGridItem>(false));
+        List<IMultiPropertyGridItem> list=new List<IMultiPropertyGridItem>();
+        list.AddRange(_treeControl.GetItemsInSelected<IMultiPropertyGridItem>(false));
         List<object> selObjects = new List<object>();
-        foreach (MultiPropGridItem gridItem in list) {
+        foreach (IMultiPropertyGridItem gridItem in list) {
             selObjects.AddRange(gridItem.GetObjects());
         }
         // With nothing to show, the grid stays empty and the handler stays detached.

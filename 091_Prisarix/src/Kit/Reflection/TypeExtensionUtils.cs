@@ -18,5 +18,12 @@ namespace Prisarix.Kit.Reflection
         /// </summary>
         public static IEnumerable<object> GetExtensionValues(this object o)
             => ExtensionTypesService.GetExtensionValues(o);
+
+        /// <summary>
+        /// Whether <paramref name="o"/> is itself a value of an installed extension type (see
+        /// <see cref="IExtensionTypesService.IsExtension"/>).
+        /// </summary>
+        public static bool IsExtension(this object o)
+            => ExtensionTypesService.IsExtension(o);
     }
 }
