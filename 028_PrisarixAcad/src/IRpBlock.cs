@@ -26,7 +26,10 @@ public interface IRpBlock: IRpWidget
     IRpBlock MakeBlock(string strName, Point3d p, bool needAlign);
     IRpBlock MakeBlock(string strName, string blockName, Point3d p);
 
-    IRpLine MakeLine(Point3d p1, Point3d p2, double fWidth1, double fWidth2);
+    /// <summary>
+    /// Without widths the line is drawn thin (zero width at both ends).
+    /// </summary>
+    IRpLine MakeLine(Point3d p1, Point3d p2, double fWidth1 = 0, double fWidth2 = 0);
     IRpText MakeText(Point3d p, string strStyle, string strText);
     IRpTable MakeTable(Point3d p);
 

@@ -15,7 +15,7 @@ public interface IRpDocument : IDisposable
     /// format and punch are passed through unchanged to the new page.
     /// </summary>
     IRpPage MakePage(string format, string punch);
-    IRpPage MakePageModalSpace(string punch);
+    IRpPage MakePageModalSpace(string punch = "");
     IRpPage GetPage(int index);
 
     ErrCode Update();

@@ -138,7 +138,7 @@ namespace Prisarix.IfcTools
             // export. Declining returns null without any message.
             if (!optionsQuery.QueryOptions(projectInfo)) return null;
 
-            var model = new VirtualBuildingModelBuilder().GenerateModelForNet(net, buildings, context: BuildingModelContext.Default, numerationIsNotNecessary: false);
+            var model = new VirtualBuildingModelBuilder().GenerateModelForNet(net, buildings, context: BuildingModelContext.Default);
 
             if (model is null) return null;
 

@@ -32,4 +32,10 @@ public interface IAcadTraceManager
     /// </summary>
     AcadTrace LinkObjects<TTrace>(IAcadNet net, GlobalId id1, GlobalId id2, Point3d pos1, Point3d pos2, int cpIndex1, int cpIndex2, AcadSystemLayer layer,
         string tooltip, List<Point3d> pathPoints) where TTrace : AcadTrace;
+
+    /// <summary>
+    /// Links two objects at the given positions through each object's main connection point, on the
+    /// default layer, with no tooltip and no path between the ends.
+    /// </summary>
+    AcadTrace LinkObjects<TTrace>(IAcadNet net, GlobalId id1, GlobalId id2, Point3d pos1, Point3d pos2) where TTrace : AcadTrace;
 }

@@ -6,4 +6,8 @@ namespace Prisarix.Acad;
 /// </summary>
 public interface IFitting
 {
+    /// <summary>
+    /// Removes the fitting from its net and the drawing (a route rebuilt through its node gets new fittings).
+    /// </summary>
+    void Delete();
 }

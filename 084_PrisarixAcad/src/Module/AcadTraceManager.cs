@@ -93,6 +93,24 @@ namespace Prisarix.Acad.Module
         }
 
         /// <summary>
+        /// An end whose object is not a node, or has no main connection point, stays free (index -1).
+        /// </summary>
+        public AcadTrace? LinkObjects<TTrace>(IAcadNet net, GlobalId id1, GlobalId id2, Point3d pos1, Point3d pos2)
+            where TTrace : AcadTrace
+        {
+            return LinkObjects<TTrace>(net, id1, id2, pos1, pos2, MainCpIndex(net, id1), MainCpIndex(net, id2),
+                                       null!, string.Empty, new List<Point3d>());
+        }
+
+        private static int MainCpIndex(IAcadNet net, GlobalId id)
+        {
+            if (id.IsNull || net.OpenObject(id) is not AcadNode node)
+                return -1;
+
+            return node.GetMainCpInfo(out _, out int cpIndex) ? cpIndex : -1;
+        }
+
+        /// <summary>
         /// Vertex 0 is placed at pos1 and linked to id1, and vertex 1 is placed at pos2 and linked
         /// to id2. Any pathPoints are inserted between these two ends.
         /// </summary>

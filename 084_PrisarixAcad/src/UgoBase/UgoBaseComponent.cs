@@ -40,7 +40,12 @@ public sealed class UgoBaseComponent : CwComponent, IUgoBaseComponent
         StandartWithFilter,
 
         // Members the callers name beyond the ones above.
-        NewForm
+        NewForm,
+
+        /// <summary>
+        /// The heating add-in's name of the standard modal properties dialog.
+        /// </summary>
+        Modal = Standart
     }
 
     /// <summary>

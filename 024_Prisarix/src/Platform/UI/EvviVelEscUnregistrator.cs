@@ -12,7 +12,7 @@ public static class EvviVelEscUnregistrator
 {
     /// <summary>Esc pressed in the button's window presses the button.</summary>
     /// <param name="cancelButton">The window's close or cancel button.</param>
-    public static void UnregisterEscInEvviVel(UIElement cancelButton)
+    public static void UnregisterEscInEvviVel(this UIElement cancelButton)
     {
         Guard.ThrowIf.Argument.IsNull(cancelButton, nameof(cancelButton));
 

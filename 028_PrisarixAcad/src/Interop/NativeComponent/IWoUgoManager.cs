@@ -52,7 +52,7 @@ namespace Prisarix.Acad.Interop.NativeComponent
         /// <summary>
         /// Возвращает Id созданного View
         /// </summary>
-        ObjectId CopyUgoViewToDb(GlobalId ugoId, [MarshalAsPrisarixString(NativeStringType.Std_String2_Utf8)][Ref] string dbName);
+        ObjectId CopyUgoViewToDb(GlobalId ugoId, [MarshalAsPrisarixString(NativeStringType.Std_String2_Utf8)][Ref] string dbName = "");
 
         /// <summary>
         /// Возвращает Id созданного слоя в dstDb

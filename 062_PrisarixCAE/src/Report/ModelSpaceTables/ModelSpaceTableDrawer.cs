@@ -51,7 +51,7 @@ namespace Prisarix.CAE.Report.ModelSpaceTables
 			Guard.ThrowIf.Argument.IsNull(document, nameof(document));
 			var currentPosition = userPoint;
 			var scaleCoef = _cwDatabaseInfo.GetPaperScaleToUnit();
-			var blockParent = document.MakePageModalSpace();
+			IRpBlock blockParent = document.MakePageModalSpace();
 			if (blockParent == null)
 				return false;
 			if (templateInformation.HeaderBlockName != null)
