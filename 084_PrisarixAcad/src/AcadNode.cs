@@ -487,6 +487,14 @@ namespace Prisarix.Acad
 			}
 			UpdateView();
 		}
+
+		/// <summary>
+		/// Rotates the object in the drawing plane: about the Z axis.
+		/// </summary>
+		public void Rotate(double angle)
+		{
+			Rotate(angle, new Point3d(0, 0, 1));
+		}
 		#endregion UGO
 
 		public virtual ErrCode GetWoExtensions(out Point3d min, out Point3d max)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Prisarix.Acad.CadWoIfaces;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Common.Nets;
@@ -18,6 +19,11 @@ public interface ITraceSegment : IAcadData, IDijkstraSegment
     T Content<T>() where T : class, new();
     double SegmentLength { get; set; }
     ICanalObject Canal { get; }
+
+    /// <summary>
+    /// The groups (feeders, canals' groups) whose ways run through the segment.
+    /// </summary>
+    HashSet<object> Groups { get; }
 }
 
 /// <summary>

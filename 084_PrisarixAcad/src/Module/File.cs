@@ -275,9 +275,10 @@ using Prisarix.Acad.VerticalStructures;
 
         /// <summary>
         /// The typed form of the overload above. The constraint limits T to reference types that
-        /// implement IAreaObject.
+        /// implement IAreaObject. Without doPaperBankLoading the objects of the contour's sheet are
+        /// loaded from the paper bank first, as most callers ask.
         /// </summary>
-        List<T> GetObjectsInsideArea<T>(IAreaContour contour, bool doPaperBankLoading) where T : class, IAreaObject;
+        List<T> GetObjectsInsideArea<T>(IAreaContour contour, bool doPaperBankLoading = true) where T : class, IAreaObject;
 
         /// <summary>
         /// Загружает из базы площадь заданного в модели ЦГ типа, в которой находится указанная точка.

@@ -110,6 +110,18 @@ public class AcadComplex : AcadNode, IAcadComplex
         UpdateView();
     }
 
+    /// <summary>
+    /// Turns the complex so that its X axis points along <paramref name="direction"/>, then redraws it.
+    /// </summary>
+    public void Rotate(Point3d direction)
+    {
+        using (var wo = GetDataAccess())
+        {
+            wo.WoComplex.ComplexRotate(direction);
+        }
+        UpdateView();
+    }
+
     public void ShowSubView()
     {
         using var wo = GetDataAccess();

@@ -1281,7 +1281,17 @@ namespace Prisarix.Studio.DocCore
 			/// <summary>
 			/// The reports' name of <see cref="AutoSize"/>.
 			/// </summary>
-			Auto = AutoSize
+			Auto = AutoSize,
+
+			/// <summary>
+			/// Fixed widths: the column info's width in pixels, the same sizing as <see cref="Pixel"/>.
+			/// </summary>
+			Fixed = Pixel,
+
+			/// <summary>
+			/// Sized by the cells' content: the same sizing as <see cref="SizeToAllCellsExceptHeader"/>.
+			/// </summary>
+			ByContent = SizeToAllCellsExceptHeader
 		}
 	}
 }

@@ -1022,6 +1022,41 @@ public sealed class DataGridObjects : UserControl
         UpdateString(obj);
     }
 
+    /// <summary>
+    /// Refreshes the rows of the given objects; objects not in the grid are ignored.
+    /// </summary>
+    public void UpdateRowsRepresentation(IEnumerable<object> objs)
+    {
+        foreach (var obj in objs)
+        {
+            UpdateString(obj);
+        }
+    }
+
+    /// <summary>
+    /// The objects of every row that has a selected cell, in row order, each once; the new row past
+    /// the data has no object and is left out.
+    /// </summary>
+    public List<object> GetSelectedObjects()
+    {
+        var rowIndexes = new SortedSet<int>();
+        foreach (DataGridViewCell cell in DataGridView.SelectedCells)
+        {
+            rowIndexes.Add(cell.RowIndex);
+        }
+
+        var result = new List<object>();
+        foreach (var index in rowIndexes)
+        {
+            if (index >= 0 && index < ReportData.DataList.Count)
+            {
+                result.Add(ReportData.DataList[index]);
+            }
+        }
+
+        return result;
+    }
+
     private void UpdateString(int index)
     {
         if (index < 0 || index >= ReportData.DataList.Count)

@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Prisarix;
 using Prisarix.Common.Guard;
+using Prisarix.Kit.ContextMenu;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.UI;
 using Prisarix.Reflection;
@@ -21,7 +22,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Логика взаимодействия для UppFormMulti.xaml
 /// </summary>
-public partial class UppFormMulti {
+public partial class UppFormMulti : IMultiPropertyPage {
     private Type _typeDescriptor;
     private static readonly string AllText = LocalizationManager.Localize(PlatformLocalizationDictionary.All);
 
@@ -152,6 +153,35 @@ public partial class UppFormMulti {
     }
 
     private readonly IPropertyPageTreeManager _treeManager;
+
+    /// <summary>
+    /// A form with a tree manager and its own caption, shown before the object count in the title.
+    /// </summary>
+    public UppFormMulti(IPropertyPageTreeManager treeManager, string caption) : this(treeManager) {
+        Model.Caption = caption;
+        Model.Title = caption;
+    }
+
+    /// <summary>
+    /// Set by a command that hides the page for a while (e.g. to show objects on the plan) so that the
+    /// caller shows the page again when the dialog ends.
+    /// </summary>
+    public bool ReOpenWindow { get; set; }
+
+    /// <summary>
+    /// The manager that builds the tree's context menu.
+    /// </summary>
+    public void SetContextMenuManager(IContextMenuManager contextMenuManager) {
+        _treeControl.ContextMenuManager = contextMenuManager;
+    }
+
+    /// <summary>
+    /// Selects the item's node and expands the nodes above it, so that it is in sight.
+    /// </summary>
+    public void SelectAndExpandItem(IItem item) {
+        _treeControl.SelectItem(item);
+        _treeControl.ExpandSelected();
+    }
 
     private void PropertyGridOnPropertyValueChanged(object o, PropertyGridValueChangedEventArgs propertyGridValueChangedEventArgs) {
         //если меняются поля в PropertyGrid значит нужно переименовать элемент в дереве

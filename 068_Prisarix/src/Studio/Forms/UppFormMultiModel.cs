@@ -15,6 +15,11 @@ class UppFormMultiModel : INotifyPropertyChanged {
         set {
             _objCount = value;
             StringBuilder builder = new StringBuilder();
+            // A page with a caption shows it before the count, e.g. "Caption - Objects: 5".
+            if (!string.IsNullOrEmpty(Caption)) {
+                builder.Append(Caption);
+                builder.Append(" - ");
+            }
             builder.Append(_objCountStr);
             builder.Append(": ");
             builder.Append(_objCount);
@@ -23,6 +28,11 @@ class UppFormMultiModel : INotifyPropertyChanged {
             Title = builder.ToString(); 
         }
     }
+
+    /// <summary>
+    /// The page's own caption, shown before the object count; none by default.
+    /// </summary>
+    public string Caption { get; set; }
 
     public string Title {
         get => _title;
