@@ -82,5 +82,15 @@ namespace Prisarix.Acad
     AppInImage,
     AppOutImage,
     AppSwitchSectionImage,
+
+    // Tree, tool bar and menu icons of the CAE and heating parts.
+    /// <summary>Проект (набор комплектации)</summary>
+    AcadProject,
+    /// <summary>Индивидуальная комплектация задана</summary>
+    CollectionFull,
+    /// <summary>Редакция объекта</summary>
+    РедакцияОбъекта,
+    /// <summary>Показать список</summary>
+    SHOW_LIST,
   }
 }

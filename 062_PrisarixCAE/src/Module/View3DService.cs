@@ -109,13 +109,13 @@ public sealed class View3DService : IView3DService
             {
                 if (view.AcId.paperId == currentPaper && view is not AcadTrace)
                 {
-                    view.UpdateView(squareCells: true);
+                    view.UpdateView();
                 }
             }
 
             foreach (var view in traces)
             {
-                view.UpdateView(squareCells: true);
+                view.UpdateView();
             }
         }
     }

@@ -397,7 +397,29 @@ namespace Prisarix.Studio
         /// <summary>
         /// Картинка Реестр малая.
         /// </summary>
-        ReestFreeSmall
+        ReestFreeSmall,
+
+        // Pictures of the CAE tree tool bar (add, remove, move up, move down).
+
+        /// <summary>
+        /// Картинка Добавить объект.
+        /// </summary>
+        ДобавитьОбъект,
+
+        /// <summary>
+        /// Картинка Удалить объект.
+        /// </summary>
+        УдалитьОбъект,
+
+        /// <summary>
+        /// Картинка Переместить наверх.
+        /// </summary>
+        ПереместитьНаверх,
+
+        /// <summary>
+        /// Картинка Переместить вниз.
+        /// </summary>
+        ПереместитьНизу
     }
 
     #endregion

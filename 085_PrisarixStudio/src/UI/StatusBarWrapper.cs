@@ -26,6 +26,40 @@ namespace Prisarix.Studio.UI
 			_progress = new ProgressBarWrapper(progress);
 		}
 
+		/// <summary>
+		/// Инициализирует объект для строки состояния формы WinForms: текст и индикатор
+		/// выполнения размещаются в ней как один элемент WPF.
+		/// </summary>
+		public StatusBarWrapper(System.Windows.Forms.StatusStrip statusStrip)
+			: this(statusStrip, new TextBlock(), new ProgressBar())
+		{
+		}
+
+		private StatusBarWrapper(System.Windows.Forms.StatusStrip statusStrip, TextBlock message, ProgressBar progress)
+			: this(message, progress)
+		{
+			ThrowIf.Argument.IsNull(statusStrip, nameof(statusStrip));
+
+			// The progress bar keeps a fixed width at the right end; the text takes the rest.
+			progress.Width = 150;
+			progress.Margin = new System.Windows.Thickness(4, 2, 4, 2);
+			message.VerticalAlignment = System.Windows.VerticalAlignment.Center;
+			var panel = new DockPanel { LastChildFill = true };
+			DockPanel.SetDock(progress, Dock.Right);
+			panel.Children.Add(progress);
+			panel.Children.Add(message);
+
+			var host = new System.Windows.Forms.Integration.ElementHost { Child = panel };
+			var item = new System.Windows.Forms.ToolStripControlHost(host)
+			{
+				AutoSize = false,
+				Width = Math.Max(statusStrip.Width - 20, 100)
+			};
+			statusStrip.Items.Add(item);
+			// The item follows the strip's width when the form is resized.
+			statusStrip.SizeChanged += (_, _) => item.Width = Math.Max(statusStrip.Width - 20, 100);
+		}
+
 		public string Message
 		{
 			get => _text;
