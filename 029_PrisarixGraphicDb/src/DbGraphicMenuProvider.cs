@@ -352,7 +352,7 @@ public sealed class DbGraphicMenuProvider : IDataTypeContextMenu
         Guard.ThrowIf.Argument.IsNull(objects);
         IEnumerable<DbGraphic> dbGraphics = objects.Select(o => o.Object).Cast<DbGraphic>().WhereNotNull();
 
-        GraphicViewSimplifyTool simplifyTool = new ();
+        IGraphicViewSimplifyTool simplifyTool = CwPlatform.ResolveNotNull<IGraphicViewSimplifyTool>();
 
         foreach (var dbGraphic in dbGraphics)
         {
