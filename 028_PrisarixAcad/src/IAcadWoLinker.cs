@@ -29,7 +29,7 @@ public interface IAcadWoLinker
     /// <summary>
     /// Links an object's connection point to a node.
     /// </summary>
-    ErrCode LinkToNode(GlobalId nodeId, GlobalId objId, int cpInd);
+    ErrCode LinkToNode(GlobalId nodeId, GlobalId objId, int cpInd = 0);
 
     /// <summary>
     /// Removes the link of an object's connection point from a node.

@@ -141,8 +141,11 @@ public class AcadTrace : AcadNode, IAcadTrace
 
 	public bool IsCurved { get; private set; }
 
-	public ErrCode GetConnClosestPoint(out Point3d closestPoint, out int segId, Point3d pickPoint, Point3d viewDir, double endDistSnap = 0.005)
+	public ErrCode GetConnClosestPoint(out Point3d closestPoint, out int segId, Point3d pickPoint, Point3d viewDir = default, double endDistSnap = 0.005)
 	{
+		// No view direction given: the pick is made on the plan, looking along Z.
+		if (viewDir == default(Point3d))
+			viewDir = new Point3d(0, 0, 1);
 		closestPoint = default;
 		segId = -1;
 		using IObjectData objData = GetDataAccess();

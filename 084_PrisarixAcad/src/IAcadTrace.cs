@@ -22,9 +22,9 @@ namespace Prisarix.Acad
         void LineOrientationChanged();
         /// <summary>
         /// endDistSnap defaults to 0.005, the distance within which a pick near a segment end snaps
-        /// to that end.
+        /// to that end. Without a view direction the plan's (the Z axis) is taken.
         /// </summary>
-        ErrCode GetConnClosestPoint(out Point3d closestPoint, out int segId, Point3d pickPoint, Point3d viewDir,
+        ErrCode GetConnClosestPoint(out Point3d closestPoint, out int segId, Point3d pickPoint, Point3d viewDir = default,
             double endDistSnap = 0.005);
 
         Point3d GetSegmentDirection(int segId);

@@ -32,6 +32,16 @@ public sealed class ElLightRayHitLayer : RayHitLayer
         Guard.ThrowIf.Argument.IsNull(contour);
     }
 
+    /// <summary>
+    /// A layer told by the edges its rays test: the calculation area tests its edges from inside only
+    /// (it is the main layer), an obstacle from outside; an obstacle attached to a solid is a solid layer.
+    /// </summary>
+    public ElLightRayHitLayer(IAcadContour contour, double heightMm, bool checkInsideEdges, bool checkOutsideEdges = true,
+        bool attachToSolid = false)
+        : this(contour, heightMm, isMainLayer: checkInsideEdges && !checkOutsideEdges, isSolid: attachToSolid)
+    {
+    }
+
     private static bool IsContourTransparent(IAcadContour contour, bool isMainLayer) =>
         !isMainLayer && ((contour as ILightTransparentContour)?.IsLightTransparent ?? false);
 

@@ -77,9 +77,9 @@ namespace Prisarix.Acad.Ifaces.Contours
     void SetRectName(int index, string name);
 
     /// <summary>
-    /// Возвращает прямоугольник контура по индексу
+    /// Возвращает прямоугольник контура по индексу (без индекса - первый)
     /// </summary>
-    AcadContour.AcadCountourRect GetContourRect(int index);
+    AcadContour.AcadCountourRect GetContourRect(int index = 0);
 
     /// <summary>
     /// Установка вершин контура
