@@ -11,5 +11,9 @@ public enum DotFieldMode
 
     // Members the callers name beyond the ones above.
     FixedSymmetry,
-    Intensity
+    Intensity,
+
+    // The sound map's modes: a field over a polygon, and a legend grid laid out by columns.
+    Poly,
+    ByColumns
 }

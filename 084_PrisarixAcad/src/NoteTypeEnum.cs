@@ -56,6 +56,16 @@ namespace Prisarix.Acad
     SchemaWireGLB = 49,
     WireSelection = 50,
     Маркировка_проводов = 51,
-    Список_оборуд = 52
+    Список_оборуд = 52,
+
+    // The note converter kinds the fire alarm and cable system installers register.
+    Title = 53,
+    CountOfModules = 54,
+    СountСlots = 55,
+    Address = 56,
+    Ugo = 57,
+    ScsNodeDataSkippedCharactersPattern = 58,
+    ScsDataLineSkippedCharactersPattern = 59,
+    LineType = 60
   }
 }

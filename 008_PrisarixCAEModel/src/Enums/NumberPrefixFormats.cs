@@ -15,6 +15,12 @@ namespace Prisarix.CAE.Model.Enums {
     [EnumValueAttribute(CaeModelLocalizationDictionary.PrefixNumberD2)]D2 = 1,
     [EnumValueAttribute(CaeModelLocalizationDictionary.PrefixNumberD3)]D3 = 2,
     [EnumValueAttribute(CaeModelLocalizationDictionary.PrefixNumberD4)]D4 = 3,
-    [EnumValueAttribute(CaeModelLocalizationDictionary.PrefixNumberD5)]D5 = 4
+    [EnumValueAttribute(CaeModelLocalizationDictionary.PrefixNumberD5)]D5 = 4,
+
+    // The fire alarm numbering's names for the same formats (a number of two to five digits).
+    DigitTwo = D2,
+    DigitThree = D3,
+    DigitFour = D4,
+    DigitFive = D5
   }
 }

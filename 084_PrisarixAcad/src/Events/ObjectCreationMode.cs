@@ -21,6 +21,12 @@ namespace Prisarix.Acad.Events
         /// <summary>
         /// Made by the user's own command: the same mode as <see cref="Default"/>.
         /// </summary>
-        UserCreated = Default
+        UserCreated = Default,
+
+        /// <summary>
+        /// Made by a service while it routes (e.g. the canal router): the handlers that run only for
+        /// objects placed in design mode are skipped.
+        /// </summary>
+        NotRunInDesignMode = 4
     }
 }

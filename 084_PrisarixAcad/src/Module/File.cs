@@ -598,6 +598,14 @@ using Prisarix.Reflection;
         /// The CAE checks' name of the through transition (the riser passes through its centre).
         /// </summary>
         Center = UpDown,
+
+        // The cable stands' names: a stand through the whole floor, one going up from a trace, one going
+        // down to it; a free single stand and a joining (through) one.
+        Full = UpDown,
+        Top = Up,
+        Bottom = Down,
+        Free = Single,
+        Join = UpDown,
     }
 }
 namespace Prisarix.Acad.NetBuilder
@@ -859,6 +867,9 @@ internal interface INetBuilder
 
         /// <summary>Другое имя <see cref="IfNeed"/>: переход ставится по требованиям объектов.</summary>
         ArtificialByObjectRequirements = IfNeed,
+
+        /// <summary>Другое имя <see cref="MustBe"/> (стойки кабельных систем).</summary>
+        Mandatory = MustBe,
     }
 
     /// <summary>
@@ -1565,6 +1576,15 @@ using Prisarix.Utils.Point3d;
         ByAngle = ByAngleAndFirstPoint,
         Linear = ByAngleAndFirstPoint,
         Smart = 4,
+
+        // The cable canal router's names: no slope (both ends at the first height), the level trace whose
+        // end height follows from its length, the slope that changes by itself per segment, and the slope
+        // taken from the trace's category.
+        SlopeIsZero = NoSlope,
+        SlopeOff = NoSlope,
+        SlopeIsHorizontal = ByAngleAndFirstPoint,
+        SlopeIsAutoChange = Smart,
+        SlopeIsAutoFromCategory = 5,
     }
 
     /// <summary>
