@@ -111,6 +111,15 @@ public class AcadComplex : AcadNode, IAcadComplex
     }
 
     /// <summary>
+    /// Sets the alpha of the complex's child graphics: 255 is opaque, 0 fully transparent.
+    /// </summary>
+    public void SetSubEntitiesTransparency(int alpha)
+    {
+        using var wo = GetDataAccess();
+        wo.WoComplex.SetSubEntitiesTransparency(alpha);
+    }
+
+    /// <summary>
     /// Turns the complex so that its X axis points along <paramref name="direction"/>, then redraws it.
     /// </summary>
     public void Rotate(Point3d direction)

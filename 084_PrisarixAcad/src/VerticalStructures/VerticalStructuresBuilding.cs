@@ -52,6 +52,12 @@ namespace Prisarix.Acad.VerticalStructures
         }
 
         /// <summary>
+        /// The riser of the given post name (the parts on every floor that share it), or null when the
+        /// building has none.
+        /// </summary>
+        public VerticalStructuresModelObject GetVerticalStructure(string postName) => FindRiser(postName ?? string.Empty);
+
+        /// <summary>
         /// Orders the risers (multi-part ones first, then by name) and the parts of each riser
         /// (from the top floor down).
         /// </summary>
