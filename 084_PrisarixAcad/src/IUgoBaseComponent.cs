@@ -55,7 +55,12 @@ public interface IUgoBaseComponent
     /// </summary>
     bool ShowUgoBase(out WoUgoData ugoData, int ugoTypeId, int dbId, bool isBackable, bool autoSelect);
 
-    bool ShowUgoBase(out WoUgoData ugoData, int ugoTypeId, Type dbType, int dbId, bool isBackable);
+    bool ShowUgoBase(out WoUgoData ugoData, int ugoTypeId, Type dbType, int dbId, bool isBackable = false);
+
+    /// <summary>
+    /// The symbols of one element type, without the DB agent; a single choice is taken at once.
+    /// </summary>
+    bool ShowUgoBase(out WoUgoData ugoData, int ugoTypeId);
 
     /// <summary>
     /// Applies one symbol to every node in the group.

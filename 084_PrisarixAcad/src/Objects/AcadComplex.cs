@@ -111,6 +111,11 @@ public class AcadComplex : AcadNode, IAcadComplex
     }
 
     /// <summary>
+    /// The centre of the complex: the same point as <see cref="ComplexPosition"/>.
+    /// </summary>
+    public Point3d GetComplexCenter() => ComplexPosition;
+
+    /// <summary>
     /// Sets the alpha of the complex's child graphics: 255 is opaque, 0 fully transparent.
     /// </summary>
     public void SetSubEntitiesTransparency(int alpha)

@@ -287,6 +287,11 @@ public sealed class UgoBaseComponent : CwComponent, IUgoBaseComponent
 
 
     /// <summary>
+    /// Окно выбора УГО из базы с заданым типом элемента, без агента БД; при одном варианте он выбирается сразу.
+    /// </summary>
+    public bool ShowUgoBase(out WoUgoData ugoData, int ugoTypeId) => ShowUgoBase(out ugoData, ugoTypeId, false);
+
+    /// <summary>
     /// Окно выбора УГО из базы
     /// </summary>
     /// <param name="autoSelect">При наличии одного варианта осуществлять автовыбор</param>
@@ -388,7 +393,10 @@ public sealed class UgoBaseComponent : CwComponent, IUgoBaseComponent
     }
 
 
-    public bool ShowUgoBase(out WoUgoData ugoData, int ugoTypeId, Type dbType, int dbId, bool isBackable)
+    /// <summary>
+    /// Without <paramref name="isBackable"/> the window offers no way back.
+    /// </summary>
+    public bool ShowUgoBase(out WoUgoData ugoData, int ugoTypeId, Type dbType, int dbId, bool isBackable = false)
     {
         ugoData = new WoUgoData();
 
