@@ -58,5 +58,11 @@ public enum AcadNoteLineArrow
     /// <summary>
     /// Другое имя <see cref="NO_LINE"/>.
     /// </summary>
-    No = NO_LINE
+    No = NO_LINE,
+    POINT_LINE = 6,  // отметка "точка-кружок"
+
+    // The CAE note settings' names: no arrow (a note without a frame) and the closed arrow.
+    NoUse = NO_LINE,
+    NONE = NO_LINE,
+    Closed = CLOSE_ARROW_LINE
 }

@@ -27,5 +27,8 @@ public enum Orientation
 
     // The wire traces' names: a trace in its normal direction, or turned the other way.
     scsnorm = LEFT,
-    scsother = RIGHT
+    scsother = RIGHT,
+    // The side a wall lies on from a trace's turn: a clockwise turn is to the right.
+    Clockwise = RIGHT,
+    CounterClockwise = LEFT
 }

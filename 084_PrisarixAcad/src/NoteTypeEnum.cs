@@ -60,6 +60,12 @@ namespace Prisarix.Acad
     Ugo = 53,
     ScsNodeDataSkippedCharactersPattern = 54,
     ScsDataLineSkippedCharactersPattern = 55,
-    LineType = 56
+    LineType = 56,
+
+    // The note converter kinds the fire alarm and cable system installers register.
+    Title = 57,
+    CountOfModules = 58,
+    СountСlots = 59,
+    Address = 60
   }
 }

@@ -21,6 +21,11 @@ namespace Prisarix.Acad.Events
         /// <summary>
         /// Не запускать режим проектирования после вставки
         /// </summary>
-        NotRunInDesignMode = 4
+        NotRunInDesignMode = 4,
+
+        /// <summary>
+        /// Made by the user's own command: the same mode as <see cref="Default"/>.
+        /// </summary>
+        UserCreated = Default
     }
 }

@@ -275,9 +275,10 @@ using Prisarix.Acad.VerticalStructures;
 
         /// <summary>
         /// The typed form of the overload above. The constraint limits T to reference types that
-        /// implement IAreaObject.
+        /// implement IAreaObject. Without doPaperBankLoading the objects of the contour's sheet are
+        /// loaded from the paper bank first, as most callers ask.
         /// </summary>
-        List<T> GetObjectsInsideArea<T>(IAreaContour contour, bool doPaperBankLoading) where T : class, IAreaObject;
+        List<T> GetObjectsInsideArea<T>(IAreaContour contour, bool doPaperBankLoading = true) where T : class, IAreaObject;
 
         /// <summary>
         /// Загружает из базы площадь заданного в модели ЦГ типа, в которой находится указанная точка.
@@ -603,6 +604,10 @@ using Prisarix.Reflection;
         // height, a joining stand the up height.
         Free = 4,
         Join = 5,
+        /// <summary>
+        /// The CAE checks' name of the through transition (the riser passes through its centre).
+        /// </summary>
+        Center = UpDown
     }
 }
 namespace Prisarix.Acad.NetBuilder
@@ -867,6 +872,9 @@ internal interface INetBuilder
 
         /// <summary>Другое имя <see cref="IfNeed"/>: переход ставится по требованиям объектов.</summary>
         ArtificialByObjectRequirements = IfNeed,
+
+        /// <summary>Другое имя <see cref="MustBe"/> (стойки кабельных систем).</summary>
+        Mandatory = MustBe,
     }
 
     /// <summary>
@@ -1572,6 +1580,15 @@ using Prisarix.Utils.Point3d;
         SlopeIsHorizontal = ByAngleAndFirstPoint,
         SlopeIsAutoChange = ByFirstAndLastPoints,
         SlopeIsAutoFromCategory = ByAngleAndBothPoints,
+        // The CAE trace router's names: the modes by the direction angle from one or both points, the line
+        // with both heights set, the linear slope that takes the end height from the length, and the smart
+        // mode that lasts for one segment and then falls back to no slope (it has no display text).
+        FirstPointModeFromDirectionAngle = ByAngleAndFirstPoint,
+        BothPointsModeFromDirectionAngle = ByAngleAndBothPoints,
+        LineModeWithTwoSettingHeights = ByFirstAndLastPoints,
+        ByAngle = ByAngleAndFirstPoint,
+        Linear = ByAngleAndFirstPoint,
+        Smart = 6
     }
 
     /// <summary>

@@ -110,6 +110,32 @@ public class AcadComplex : AcadNode, IAcadComplex
         UpdateView();
     }
 
+    /// <summary>
+    /// The centre of the complex: the same point as <see cref="ComplexPosition"/>.
+    /// </summary>
+    public Point3d GetComplexCenter() => ComplexPosition;
+
+    /// <summary>
+    /// Sets the alpha of the complex's child graphics: 255 is opaque, 0 fully transparent.
+    /// </summary>
+    public void SetSubEntitiesTransparency(int alpha)
+    {
+        using var wo = GetDataAccess();
+        wo.WoComplex.SetSubEntitiesTransparency(alpha);
+    }
+
+    /// <summary>
+    /// Turns the complex so that its X axis points along <paramref name="direction"/>, then redraws it.
+    /// </summary>
+    public void Rotate(Point3d direction)
+    {
+        using (var wo = GetDataAccess())
+        {
+            wo.WoComplex.ComplexRotate(direction);
+        }
+        UpdateView();
+    }
+
     public void ShowSubView()
     {
         using var wo = GetDataAccess();

@@ -41,7 +41,12 @@ public sealed class UgoBaseComponent : CwComponent, IUgoBaseComponent
 
         // Members the callers name beyond the ones above.
         NewForm,
-        UgoBaseDockableEditor = 3
+        UgoBaseDockableEditor = 3,
+
+        /// <summary>
+        /// The heating add-in's name of the standard modal properties dialog.
+        /// </summary>
+        Modal = Standart
     }
 
     /// <summary>
@@ -283,6 +288,11 @@ public sealed class UgoBaseComponent : CwComponent, IUgoBaseComponent
 
 
     /// <summary>
+    /// Окно выбора УГО из базы с заданым типом элемента, без агента БД; при одном варианте он выбирается сразу.
+    /// </summary>
+    public bool ShowUgoBase(out WoUgoData ugoData, int ugoTypeId) => ShowUgoBase(out ugoData, ugoTypeId, false);
+
+    /// <summary>
     /// Окно выбора УГО из базы
     /// </summary>
     /// <param name="autoSelect">При наличии одного варианта осуществлять автовыбор</param>
@@ -384,7 +394,10 @@ public sealed class UgoBaseComponent : CwComponent, IUgoBaseComponent
     }
 
 
-    public bool ShowUgoBase(out WoUgoData ugoData, int ugoTypeId, Type dbType, int dbId, bool isBackable)
+    /// <summary>
+    /// Without <paramref name="isBackable"/> the window offers no way back.
+    /// </summary>
+    public bool ShowUgoBase(out WoUgoData ugoData, int ugoTypeId, Type dbType, int dbId, bool isBackable = false)
     {
         ugoData = new WoUgoData();
 

@@ -5,9 +5,11 @@ using System.Windows;
 using System.Windows.Controls;
 using Prisarix;
 using Prisarix.Common.Guard;
+using Prisarix.Kit.ContextMenu;
 using Prisarix.Platform.Localization;
 using Prisarix.Platform.UI;
 using Prisarix.Reflection;
+using Prisarix.Studio.PropertyGrid;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.WPF;
 using Prisarix.Utils;
@@ -20,7 +22,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Логика взаимодействия для UppFormMulti.xaml
 /// </summary>
-public partial class UppFormMulti {
+public partial class UppFormMulti : IMultiPropertyPage {
     private Type _typeDescriptor;
     private static readonly string AllText = LocalizationManager.Localize(PlatformLocalizationDictionary.All);
 
@@ -29,7 +31,7 @@ public partial class UppFormMulti {
     /// <summary>
     /// Объект для отображения в PropertyGrid
     /// </summary>
-    private class MultiPropGridItem : ItemCompositeSingleImage {
+    private class MultiPropGridItem : ItemCompositeSingleImage, IMultiPropertyGridItem {
         private const string AllName = "All";
         private const string CountTepmplateString = " ({0})";
         internal Object Object { get; set; }
@@ -142,6 +144,45 @@ public partial class UppFormMulti {
         EvviVelEscUnregistrator.UnregisterEscInEvviVel(CloseButton);
     }
 
+    /// <summary>
+    /// A form whose tree is built by the given manager (its own grouping of the objects) instead of by type.
+    /// </summary>
+    public UppFormMulti(IPropertyPageTreeManager treeManager) : this() {
+        Guard.ThrowIf.Argument.IsNull(treeManager, nameof(treeManager));
+        _treeManager = treeManager;
+    }
+
+    private readonly IPropertyPageTreeManager _treeManager;
+
+    /// <summary>
+    /// A form with a tree manager and its own caption, shown before the object count in the title.
+    /// </summary>
+    public UppFormMulti(IPropertyPageTreeManager treeManager, string caption) : this(treeManager) {
+        Model.Caption = caption;
+        Model.Title = caption;
+    }
+
+    /// <summary>
+    /// Set by a command that hides the page for a while (e.g. to show objects on the plan) so that the
+    /// caller shows the page again when the dialog ends.
+    /// </summary>
+    public bool ReOpenWindow { get; set; }
+
+    /// <summary>
+    /// The manager that builds the tree's context menu.
+    /// </summary>
+    public void SetContextMenuManager(IContextMenuManager contextMenuManager) {
+        _treeControl.ContextMenuManager = contextMenuManager;
+    }
+
+    /// <summary>
+    /// Selects the item's node and expands the nodes above it, so that it is in sight.
+    /// </summary>
+    public void SelectAndExpandItem(IItem item) {
+        _treeControl.SelectItem(item);
+        _treeControl.ExpandSelected();
+    }
+
     private void PropertyGridOnPropertyValueChanged(object o, PropertyGridValueChangedEventArgs propertyGridValueChangedEventArgs) {
         //если меняются поля в PropertyGrid значит нужно переименовать элемент в дереве
         foreach (IItem selectedItem in _treeControl.SelectedItems) {
@@ -184,7 +225,10 @@ public partial class UppFormMulti {
         _treeControl.ClearTree();
         // Kept so that every later selection change passes the same descriptor to the grid.
         _typeDescriptor = typeof(T);
-        MultiPropGridItem rootItem = MultiPropGridItem.Build(objs, getTextForType, getTextForObject, getImageForObject);
+        // A form made with a tree manager shows the manager's tree; otherwise the objects are grouped by type.
+        IItem rootItem = _treeManager != null
+            ? _treeManager.BuildTree(objs)
+            : MultiPropGridItem.Build(objs, getTextForType, getTextForObject, getImageForObject);
         _treeControl.AddRoot(rootItem);
         _treeControl.ExpandRoot();
         // Subscribe before selecting the root so that the first selection already fills the grid
@@ -200,10 +244,10 @@ public partial class UppFormMulti {
         // attaching also keeps the handler from being attached twice.
         _propertyGrid.PropertyValueChanged -= PropertyGridOnPropertyValueChanged;
         _propertyGrid.Select(null);
-        List<MultiPropGridItem> list=new List<MultiPropGridItem>();
-        list.AddRange(_treeControl.GetItemsInSelected<MultiPropGridItem>(false));
+        List<IMultiPropertyGridItem> list=new List<IMultiPropertyGridItem>();
+        list.AddRange(_treeControl.GetItemsInSelected<IMultiPropertyGridItem>(false));
         List<object> selObjects = new List<object>();
-        foreach (MultiPropGridItem gridItem in list) {
+        foreach (IMultiPropertyGridItem gridItem in list) {
             selObjects.AddRange(gridItem.GetObjects());
         }
         // With nothing to show, the grid stays empty and the handler stays detached.
