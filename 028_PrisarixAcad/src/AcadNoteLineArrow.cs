@@ -59,7 +59,6 @@ public enum AcadNoteLineArrow
     /// Другое имя <see cref="NO_LINE"/>.
     /// </summary>
     No = NO_LINE,
-    POINT_LINE = 6,  // отметка "точка-кружок"
 
     // The CAE note settings' names: no arrow (a note without a frame) and the closed arrow.
     NoUse = NO_LINE,

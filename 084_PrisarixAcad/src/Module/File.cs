@@ -872,9 +872,6 @@ internal interface INetBuilder
 
         /// <summary>Другое имя <see cref="IfNeed"/>: переход ставится по требованиям объектов.</summary>
         ArtificialByObjectRequirements = IfNeed,
-
-        /// <summary>Другое имя <see cref="MustBe"/> (стойки кабельных систем).</summary>
-        Mandatory = MustBe,
     }
 
     /// <summary>
