@@ -23,5 +23,7 @@ namespace Prisarix.CAE
         , FireAlarmControll, FireAlarmControllZones, ЗонаПожарнойЗащиты, ПротивопожарнаяЗащита, ТипЗоныПожарнойЗащиты
         , Fixed, Fixing, ControlNetCable, SCS_SB, SCS_SCL, W_CtrolCabel, W_PowerCabel, W_VerticalCanal
         , _0304_ConnectomImageIn, _0304_ConnectorImageOut, _0307_ConnectorImageSegment
+        // The ET model's check-refresh menu command.
+        , InspectorChecklistValid
     }
 }

@@ -92,5 +92,9 @@ namespace Prisarix.Acad
     РедакцияОбъекта,
     /// <summary>Показать список</summary>
     SHOW_LIST,
+    /// <summary>Комплектация (the SCS canal unit)</summary>
+    Config,
+    /// <summary>Спецификация (the SCS canal utility)</summary>
+    Spec,
   }
 }

@@ -188,5 +188,9 @@ public enum Images
 	SheetOfPaper,
 
 	// The picture of the "add an item" menu command; appended, so the values above keep their numbers.
-	AddItem
+	AddItem,
+
+	// The pictures of the add command of the SCS panel kits and of the OPS star box's device insertion; appended.
+	ToolAdd,
+	UgoDevInsert1
 }
