@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Prisarix.Studio.AutoTest;
 using Prisarix.Studio.Settings;
+using Prisarix.Utils;
 
 namespace Prisarix.Controls.UI.AutoTest
 {
@@ -9,7 +11,8 @@ namespace Prisarix.Controls.UI.AutoTest
     /// Выполняет автотесты по одному, сообщая ход выполнения и останавливаясь по запросу отмены.
     /// Настройки запуска – настройки источника тестов.
     /// </summary>
-    internal sealed class AutoTestRunner : IAutoTestRunnerInternal
+    [Component]
+    internal sealed class AutoTestRunner : IAutoTestRunnerInternal, IAutoTestRunner
     {
         private readonly IAutoTestReflector _reflector;
 
@@ -50,6 +53,23 @@ namespace Prisarix.Controls.UI.AutoTest
             }
 
             return results;
+        }
+
+        /// <summary>
+        /// Выполняет все тесты дерева <see cref="IAutoTestReflector.ReflectTest"/> и возвращает строки отчета.
+        /// </summary>
+        public List<UnitTestResultRecord> RunAllTests()
+        {
+            var tests = _reflector?.ReflectTest()?.GetChildrenRecursively<AutoTestItem>() ?? new List<AutoTestItem>();
+            return RunTests(tests).Records.ToList();
+        }
+
+        /// <summary>
+        /// The tests form is not among the parts, so it cannot be shown.
+        /// </summary>
+        public void ShowAutoTestsForm()
+        {
+            throw new NotSupportedException("The self-tests form is not available in this build.");
         }
 
         /// <summary>
