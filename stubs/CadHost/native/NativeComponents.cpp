@@ -516,6 +516,7 @@ namespace
         Placeholder("IWoBankCollection"),
         Placeholder("IWoHLGraphIterator"),
         Placeholder("ICwCadLayerManager"),
+        Placeholder("IAcadCmdService"),
     };
 
     CwProtectionManagerStandIn protectionManager;
