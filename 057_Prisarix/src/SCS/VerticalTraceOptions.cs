@@ -109,7 +109,7 @@ namespace Prisarix.SCS
 			// it stores the choice and returns its description for the grid cell.
 			WoUgoData result;
 			if (
-				!_ugoBaseComponent.ShowUgoBase(out result, _ugoTypes.GetTypeId(typeof(ScsVericalTrace)), ignoreNotVisible: false, ignoreHidden: true))
+				!_ugoBaseComponent.ShowUgoBase(out result, _ugoTypes.GetTypeId(typeof(ScsVericalTrace)), false, true))
 			{
 				return null;
 			}
