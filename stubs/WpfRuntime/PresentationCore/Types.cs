@@ -59,6 +59,7 @@ namespace System.Windows.Media
     public class Drawing : global::System.Windows.Media.Animation.Animatable { }
     public class DrawingContext : global::System.Windows.Threading.DispatcherObject { }
     public class DrawingGroup : global::System.Windows.Media.Drawing { }
+    public class DrawingImage : global::System.Windows.Media.ImageSource { }
     public class FontFamily { }
     public class FormattedText { }
     public class GeneralTransform : global::System.Windows.Media.Animation.Animatable { }

@@ -14,6 +14,7 @@ namespace System.Windows.Controls
     public class Canvas : global::System.Windows.Controls.Panel { }
     public class CheckBox : global::System.Windows.Controls.Primitives.ToggleButton { }
     public class ComboBox : global::System.Windows.Controls.Primitives.Selector { }
+    public class ComboBoxItem : global::System.Windows.Controls.ListBoxItem { }
     public class ContentControl : global::System.Windows.Controls.Control { }
     public class ContentPresenter : global::System.Windows.FrameworkElement { }
     public class ContextMenu : global::System.Windows.Controls.Primitives.MenuBase { }
@@ -41,6 +42,8 @@ namespace System.Windows.Controls
     public class ItemsControl : global::System.Windows.Controls.Control { }
     public class Label : global::System.Windows.Controls.ContentControl { }
     public class ListBox : global::System.Windows.Controls.Primitives.Selector { }
+    public class ListBoxItem : global::System.Windows.Controls.ContentControl { }
+    public class ListView : global::System.Windows.Controls.ListBox { }
     public class Menu : global::System.Windows.Controls.Primitives.MenuBase { }
     public class MenuItem : global::System.Windows.Controls.HeaderedItemsControl { }
     public class Panel : global::System.Windows.FrameworkElement { }
