@@ -172,7 +172,7 @@ namespace Prisarix.Platform.FormExtension
         /// <summary>
         /// Окно-владелец Windows Forms по описателю.
         /// </summary>
-        private sealed class OwnerWindow : WinForms.IWin32Window
+        internal sealed class OwnerWindow : WinForms.IWin32Window
         {
             public OwnerWindow(IntPtr handle)
             {

@@ -44,7 +44,7 @@ namespace Prisarix.Platform.FormExtension
 
             var parentWindow = parent == null ? null : Window.GetWindow(parent);
             var handle = parentWindow == null ? IntPtr.Zero : new WindowInteropHelper(parentWindow).Handle;
-            return handle == IntPtr.Zero ? dialog.ShowDialog() : dialog.ShowDialog(new OwnerWindow(handle));
+            return handle == IntPtr.Zero ? dialog.ShowDialog() : dialog.ShowDialog(new FormExtensions.OwnerWindow(handle));
         }
 
         /// <summary>
@@ -78,19 +78,6 @@ namespace Prisarix.Platform.FormExtension
             }
 
             return IntPtr.Zero;
-        }
-
-        /// <summary>
-        /// Окно-владелец Windows Forms по описателю.
-        /// </summary>
-        private sealed class OwnerWindow : WinForms.IWin32Window
-        {
-            public OwnerWindow(IntPtr handle)
-            {
-                Handle = handle;
-            }
-
-            public IntPtr Handle { get; }
         }
     }
 }
