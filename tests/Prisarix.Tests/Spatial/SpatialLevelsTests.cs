@@ -23,7 +23,7 @@ namespace Prisarix.Tests.Spatial
         [Fact]
         public void A_copied_storey_joins_its_building_on_top_with_copies_of_its_rooms()
         {
-            var store = new MemoryStore();
+            var store = new MemorySpatialStore();
             var model = new SpatialModel(store, Mock.Of<IPlaceables>(), Mock.Of<ILevelBuildings>());
             var ground = model.Levels.Add(" Ground ", 0, 3000, House);
             model.Levels.Add("First", 3000, 3000, House);
@@ -48,7 +48,7 @@ namespace Prisarix.Tests.Spatial
         [Fact]
         public void Storeys_below_ground_count_down_from_minus_one_and_a_storey_reaches_up_to_the_next()
         {
-            var store = new MemoryStore();
+            var store = new MemorySpatialStore();
             var levels = new SpatialModel(store, Mock.Of<IPlaceables>(), Mock.Of<ILevelBuildings>()).Levels;
             var deep = levels.Add("B2", -6000, 3000, House);
             var basement = levels.Add("B1", -3000, 3000, House);
@@ -73,7 +73,7 @@ namespace Prisarix.Tests.Spatial
         [Fact]
         public void Removing_a_storey_removes_its_rooms_places_and_plans_and_nothing_of_other_storeys()
         {
-            var store = new MemoryStore();
+            var store = new MemorySpatialStore();
             var model = new SpatialModel(store, Mock.Of<IPlaceables>(), Mock.Of<ILevelBuildings>());
             var ground = model.Levels.Add("G", 0, 3000);
             var first = model.Levels.Add("1", 3000, 3000);
@@ -88,49 +88,6 @@ namespace Prisarix.Tests.Spatial
             Assert.Equal(new[] { kept }, store.Rooms);
             Assert.Empty(store.Places);
             Assert.Empty(store.Plans);
-        }
-
-        /// <summary>A layout store in memory: rows get increasing ids.</summary>
-        private sealed class MemoryStore : ISpatialStore
-        {
-            private readonly List<object> _rows = new();
-            private int _id;
-
-            public ImmutableArray<DbSpatialLevel> Levels => _rows.OfType<DbSpatialLevel>().ToImmutableArray();
-            public ImmutableArray<DbSpatialPlace> Places => _rows.OfType<DbSpatialPlace>().ToImmutableArray();
-            public ImmutableArray<DbSpatialPlan> Plans => _rows.OfType<DbSpatialPlan>().ToImmutableArray();
-            public ImmutableArray<DbSpatialRoom> Rooms => _rows.OfType<DbSpatialRoom>().ToImmutableArray();
-            public int Version { get; private set; }
-            public event EventHandler Changed;
-
-            public DbSpatialLevel AddLevel(Action<DbSpatialLevel> fill) => Add(new DbSpatialLevel { DbId = ++_id }, fill);
-            public DbSpatialPlace AddPlace(Action<DbSpatialPlace> fill) => Add(new DbSpatialPlace { DbId = ++_id }, fill);
-            public DbSpatialPlan AddPlan(Action<DbSpatialPlan> fill) => Add(new DbSpatialPlan { DbId = ++_id }, fill);
-            public DbSpatialRoom AddRoom(Action<DbSpatialRoom> fill) => Add(new DbSpatialRoom { DbId = ++_id }, fill);
-            public DbSpatialRoom RestoreRoom(int id, Action<DbSpatialRoom> fill) => Add(new DbSpatialRoom { DbId = id }, fill);
-            public bool Remove(DbSpatialLevel level) => Removed(level);
-            public bool Remove(DbSpatialPlace place) => Removed(place);
-            public bool Remove(DbSpatialPlan plan) => Removed(plan);
-            public bool Remove(DbSpatialRoom room) => Removed(room);
-            public void Save(DbSpatialLevel level) => Version++;
-            public void Save(DbSpatialPlace place) => Version++;
-            public void Save(DbSpatialPlan plan) => Version++;
-            public void Save(DbSpatialRoom room) => Version++;
-
-            private T Add<T>(T row, Action<T> fill)
-            {
-                fill(row);
-                _rows.Add(row);
-                Version++;
-                Changed?.Invoke(this, EventArgs.Empty);
-                return row;
-            }
-
-            private bool Removed(object row)
-            {
-                Version++;
-                return _rows.Remove(row);
-            }
         }
     }
 }
