@@ -356,9 +356,8 @@ namespace Prisarix.Electrica.Calc
                 if (Pinst.EqualsWithEpsilon(0))
                     return;
 
-                // p2 applies Kc a second time to sums that already carry it, while Qcalc carries
-                // it once.
-                var p2 = (Pa + Pb + Pc) * Kc;
+                // The phase sums already carry Kc, as Qcalc does.
+                var p2 = Pa + Pb + Pc;
                 var s2 = ElPowerCalculator.Sp(p2, Qcalc);
                 CosPhi = s2 > 0 ? p2 / s2 : 1.0;
                 Icalc = ElPowerCalculator.CalculateCurrent(s2, poleCount);
