@@ -286,7 +286,7 @@ namespace Prisarix.Electrica
                 // the drop is for normal operation.
                 group.Icalc = inFider.CalcResult.IcalcNormal;
                 group.IcalcNormal = inFider.CalcResult.IcalcNormal;
-                group.CosPhi = inFider.CalcResult.CosPhiNormal;
+                group.CosPhi = group.CosPhiNormal = inFider.CalcResult.CosPhiNormal;
                 group.CalcThisDeltaU(wireWrapper.Length, wireWrapper.Count);
 
                 result += group.dUthis;

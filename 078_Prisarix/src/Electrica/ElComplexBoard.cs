@@ -377,7 +377,7 @@ namespace Prisarix.Electrica
                 // feeder type throws InvalidCastException.
                 groupCable.Icalc = ((IElSupplyObject)inFider).CalcResult.IcalcNormal;
                 groupCable.IcalcNormal = ((IElSupplyObject)inFider).CalcResult.IcalcNormal;
-                groupCable.CosPhi = ((IElSupplyObject)inFider).CalcResult.CosPhiNormal;
+                groupCable.CosPhi = groupCable.CosPhiNormal = ((IElSupplyObject)inFider).CalcResult.CosPhiNormal;
                 groupCable.CalcThisDeltaU(wireItem.Length, wireItem.Count);
                 deltaU += groupCable.dUthis;
             }
