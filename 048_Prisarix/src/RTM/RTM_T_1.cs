@@ -86,14 +86,14 @@ namespace Prisarix.RTM
                     result = _interpoliator.CalcValue(arg.Ki);
                 }
 
-                // The else-if means the first record sets only minEff, so maxRecord stays null for
-                // a one-row table. Rows that are not in ascending order can also leave maxEff
-                // below the true maximum.
+                // Both bounds are tested on every row, so a one-row table or rows out of order
+                // still give the true range.
                 if (minEff > record.EffectiveCountReceiver)
                 {
                     minEff = record.EffectiveCountReceiver;
                 }
-                else if (maxEff < record.EffectiveCountReceiver)
+
+                if (maxEff < record.EffectiveCountReceiver)
                 {
                     maxEff = record.EffectiveCountReceiver;
                     maxRecord = record;

@@ -72,13 +72,14 @@ public class RTM_T_2 : ArgValTable<T_2Arg, double, T_2Record>, IElectricalRecord
                 result = _interpoliator.CalcValue(arg.Ki);
             }
 
-            // The else-if keeps the first record out of maxRecord. A single-row table therefore
-            // returns 1 above its Neff, and unsorted rows can understate maxEff.
+            // Both bounds are tested on every row, so a one-row table or rows out of order still
+            // give the true range.
             if (minEff > record.EffectiveCountReceiver)
             {
                 minEff = record.EffectiveCountReceiver;
             }
-            else if (maxEff < record.EffectiveCountReceiver)
+
+            if (maxEff < record.EffectiveCountReceiver)
             {
                 maxEff = record.EffectiveCountReceiver;
                 maxRecord = record;
