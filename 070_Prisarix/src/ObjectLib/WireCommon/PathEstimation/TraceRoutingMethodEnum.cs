@@ -18,9 +18,12 @@ public enum TraceRoutingMethodEnum
     Estimation,
 
     // Members the callers name beyond the ones above.
-    ByOrderingPoint,
-    FewPaths,
     Geometric,
+
+    // The SCS tracer's and settings' names of the precise method (the settings page offers only the two above):
+    // routing along the drawn traces through the ordering points.
+    ByOrderingPoint = Precise,
+    FewPaths = Precise,
 
     // Other names the callers use: routing along the drawn traces is the precise method; lengths
     // estimated by formula are the estimation method.

@@ -1,0 +1,187 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Moq;
+using Prisarix.Acad;
+using Prisarix.Acad.BuildingModel;
+using Prisarix.Acad.Ifaces.Contours;
+using Prisarix.Acad.Net;
+using Prisarix.Common.Nets;
+using Prisarix.ObjectLib.WireCommon.BuildingModel;
+using Prisarix.ObjectLib.WireCommon.PathEstimation;
+using Prisarix.SCS;
+using Prisarix.SCS.Module;
+using Prisarix.SCS.TraceModule;
+using Prisarix.Studio;
+using Prisarix.Utils;
+using Prisarix.Utils.Point3d;
+using Xunit;
+
+namespace Prisarix.Tests.Scs
+{
+    /// <summary>
+    /// The SCS cable laying (IScsAutoTracer.AutoTrace, the job behind the trace-routing command), with the routing
+    /// method chosen on the SCS settings page (ScsValueSettingService). Precise: from each cabinet's joint the shortest
+    /// way over the trace graph is found to the joints of the outlets whose ports hang on that cabinet; the port gets
+    /// the way's length and the posts along it, the cords go into the SCS trace segments of the way, and a port that no
+    /// way reaches keeps the length -1 that marks it for the trace check. Estimation: the plan distance along the axes
+    /// plus the drops from the floor height, with the settings' reserve in percent.
+    /// </summary>
+    public sealed class ScsAutoTracerTests
+    {
+        private readonly List<INode> _nodes = new List<INode>();
+        private readonly Mock<IAcadNet> _net = new Mock<IAcadNet>();
+        private readonly Mock<IScsCanalFillerService> _filler = new Mock<IScsCanalFillerService>();
+        private readonly ScsValueSettingService _settings;
+
+        public ScsAutoTracerTests()
+        {
+            _net.SetupGet(n => n.Nodes).Returns(_nodes);
+            _net.SetupGet(n => n.ModelObjects).Returns(Mock.Of<IModelRepository>());
+            _net.SetupGet(n => n.ModelAreaData).Returns(Mock.Of<IModelAreaData>());
+            _settings = new ScsValueSettingService(Mock.Of<IAcadNetFactory>(f => f.NewNet() == _net.Object));
+        }
+
+        [Fact]
+        public void Precise_routing_gives_a_port_the_shortest_way_over_the_traces_and_leaves_an_unreached_port_at_minus_one()
+        {
+            var cabinet = Node<IScsShell>();
+            var outlet = Node<IAcadNode>();
+            var farOutlet = Node<IAcadNode>();
+            var j0 = Joint(cabinet.Object);
+            var j1 = Joint();
+            var j2 = Joint(outlet.Object);
+            Joint(farOutlet.Object);
+            var appended = new List<CableSettings>();
+            var first = Segment(j0, j1, 3000, appended);
+            var second = Segment(j1, j2, 4000, appended);
+            var direct = Segment(j0, j2, 10000, appended);
+            var port = Port(cabinet.Object, outlet.Object, new ScsCord(_net.Object), 2);
+            var farPort = Port(cabinet.Object, farOutlet.Object, null, 1);
+
+            Trace(TraceRoutingMethodEnum.Precise);
+
+            Assert.Equal(7000, port.Object.CabelLength);
+            // the posts run from the outlet back to the cabinet
+            Assert.Equal(new[] { second.Post, first.Post }, port.Object.PostsWay);
+            Assert.Equal(new[] { first.Segment.SegmentId, second.Segment.SegmentId }, appended.Select(a => a.SegId));
+            Assert.All(appended, a => Assert.Equal(2, a.CableCount));
+            Assert.All(appended, a => Assert.Equal(ApplicationTypeEnum.ScsEquipment, a.AppType));
+            direct.Trace.Verify(t => t.AppendCable(It.IsAny<CableSettings>()), Times.Never);
+            Assert.Equal(-1, farPort.Object.CabelLength);
+            Assert.Empty(farPort.Object.PostsWay);
+            port.Verify(p => p.Modify(), Times.Once);
+            _filler.Verify(f => f.FillCanals(_net.Object), Times.Once);
+        }
+
+        [Fact]
+        public void Estimation_takes_the_axis_distance_and_the_drops_from_the_floor_with_the_reserve_and_skips_other_buildings()
+        {
+            var floor = Floor(1);
+            var cabinet = Node<IScsShell>(true);
+            Place(cabinet, floor, 0, 0);
+            var outlet = Node<IAcadNode>(true);
+            Place(outlet, floor, 3000, 4000);
+            var elsewhere = Node<IAcadNode>(true);
+            Place(elsewhere, Floor(2), 100, 100);
+            var port = Port(cabinet.Object, outlet.Object, null, 1);
+            var otherBuilding = Port(cabinet.Object, elsewhere.Object, null, 1);
+            _settings.ReserveForEstMethod = 20;
+
+            Trace(TraceRoutingMethodEnum.Estimation);
+
+            // 3000 + 4000 along the axes, a 3000 drop at each end from the floor height: 13000, and 20 % more
+            Assert.Equal(15600, port.Object.CabelLength, 6);
+            Assert.Equal(-1, otherBuilding.Object.CabelLength);
+        }
+
+        private void Trace(TraceRoutingMethodEnum method)
+        {
+            var cursor = new Mock<ICursor>();
+            cursor.Setup(c => c.SetCursor(It.IsAny<Cursors>())).Returns(Mock.Of<IDisposable>());
+            IScsAutoTracer tracer = new ScsAutoTracer(_settings, _filler.Object, Mock.Of<IAcadNetService>(), cursor.Object);
+            var before = _settings.TraceRoutingMethod;
+            _settings.TraceRoutingMethod = method;
+            try
+            {
+                tracer.AutoTrace(_net.Object);
+            }
+            finally
+            {
+                _settings.TraceRoutingMethod = before;
+            }
+        }
+
+        private Mock<T> Node<T>(bool inArea = false) where T : class, INode
+        {
+            var node = new Mock<T>();
+            if (inArea)
+            {
+                node.As<IAreaObject>().SetupProperty(a => a.AreaContoursTypeAttached);
+                node.As<IAreaObject>().SetupGet(a => a.Net).Returns(_net.Object);
+            }
+
+            var links = new NodeListWithOwner(node.Object);
+            node.SetupGet(n => n.Nodes).Returns(links);
+            _nodes.Add(node.Object);
+            return node;
+        }
+
+        private static IScsFloorContour Floor(int building)
+        {
+            var floor = new Mock<IScsFloorContour>();
+            floor.SetupGet(f => f.FloorHeightMm).Returns(3000);
+            floor.As<IBuildingModelFloorContour>().SetupGet(f => f.BuildingIndex).Returns(building);
+            return floor.Object;
+        }
+
+        private static void Place<T>(Mock<T> node, IScsFloorContour floor, double x, double y) where T : class
+        {
+            node.As<IAreaObject>().SetupGet(a => a.AreaContours).Returns(new List<IAreaContour> { floor });
+            node.As<IAreaObject>().SetupGet(a => a.AreaPosition).Returns(new Point3d(x, y));
+        }
+
+        private IJointObject Joint(INode owner = null)
+        {
+            var joint = Node<IJointObject>();
+            joint.SetupProperty(j => j.DijkstraId);
+            owner?.Nodes.Add(joint.Object);
+            return joint.Object;
+        }
+
+        private (ITraceSegment Segment, Mock<IScsWireTraceSegment> Trace, IWcPostObject Post) Segment(
+            IJointObject from, IJointObject to, double length, List<CableSettings> appended)
+        {
+            var trace = new Mock<IScsWireTraceSegment>();
+            trace.As<IWcPostObject>();
+            trace.Setup(t => t.AppendCable(It.IsAny<CableSettings>())).Callback<CableSettings>(appended.Add);
+            var segment = Node<ITraceSegment>();
+            segment.SetupGet(s => s.Length).Returns(length);
+            segment.SetupGet(s => s.SegmentId).Returns(_nodes.Count);
+            segment.SetupGet(s => s.RealTrace).Returns(trace.Object);
+            segment.Setup(s => s.Content<WireTraceSegmentData>()).Returns(new WireTraceSegmentData());
+            segment.Object.Nodes.Add(from);
+            segment.Object.Nodes.Add(to);
+            return (segment.Object, trace, (IWcPostObject)trace.Object);
+        }
+
+        private Mock<IScsPort> Port(IAcadObject cabinet, IAcadNode outlet, ScsCord cord, int count)
+        {
+            var panel = new Mock<IAcadMasterSlaveObject>();
+            panel.SetupGet(p => p.MainOwner).Returns(cabinet);
+            var port = Node<IScsPort>();
+            port.SetupProperty(p => p.CabelLength);
+            port.SetupGet(p => p.Master).Returns(panel.Object);
+            port.SetupGet(p => p.MainAcadNodeOwner).Returns(outlet);
+            port.SetupGet(p => p.PostsWay).Returns(new List<IWcPostObject>());
+            var cords = new List<CabelRecord>();
+            if (cord != null)
+            {
+                cords.Add(new CabelRecord { UsingCord = cord, CabelCount = count });
+            }
+
+            port.SetupGet(p => p.UsingCords).Returns(cords);
+            return port;
+        }
+    }
+}
