@@ -23,8 +23,6 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals
         NotSet = 6,
         PIPE = 7,
         GAS = 8,
-        /// <summary>A canal drawn by hand, with no catalogue record behind it.</summary>
-        Local = 9,
         /// <summary>Canal kind chosen automatically; like a tube it has no accessory table.</summary>
         Automatic = 10,
         /// <summary>A canal of several kinds at once; it never counts its canals automatically.</summary>
@@ -36,6 +34,9 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals
 
         // Other names the callers use for the three kinds and for none.
         None = NONE,
+        /// <summary>The plain canal's kind (ScsCanal): drawn by hand, with no catalogue record behind it, so of no
+        /// canal kind; the grooming settings keep one entry for it, under NONE.</summary>
+        Local = NONE,
         Undefined = NONE,
         Default = NONE,
         /// <summary>Cable canal (box).</summary>
