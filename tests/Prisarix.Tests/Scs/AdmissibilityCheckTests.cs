@@ -22,6 +22,7 @@ namespace Prisarix.Tests.Scs
     /// between the settings' minimum and the copper maximum (in m), and a canal filled over 100 % is an error against
     /// the segment that holds it. The settings come from the platform's container, as the check asks for them.
     /// </summary>
+    [Collection(nameof(AdmissibilityCheckTests))]
     public sealed class AdmissibilityCheckTests
     {
         private static readonly FieldInfo ContainerField =
@@ -91,5 +92,11 @@ namespace Prisarix.Tests.Scs
         }
 
         private static ScsCanal Canal(IAcadNet net, double filling) => new ScsCanal(net) { Filling = filling };
+    }
+
+    /// <summary>The test sets the platform's container for its checks: it runs alone, not beside other tests.</summary>
+    [CollectionDefinition(nameof(AdmissibilityCheckTests), DisableParallelization = true)]
+    public sealed class AdmissibilityCheckTestsAlone
+    {
     }
 }

@@ -6,10 +6,13 @@ using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Acad.Net;
+using Prisarix.CAE.ChecksLib;
 using Prisarix.Common.Nets;
 using Prisarix.ObjectLib.WireCommon.BuildingModel;
 using Prisarix.ObjectLib.WireCommon.PathEstimation;
+using Prisarix.ObjectLib.WireCommon.Traces.Trace;
 using Prisarix.SCS;
+using Prisarix.SCS.CheckModule.Checks;
 using Prisarix.SCS.Module;
 using Prisarix.SCS.TraceModule;
 using Prisarix.Studio;
@@ -20,12 +23,12 @@ using Xunit;
 namespace Prisarix.Tests.Scs
 {
     /// <summary>
-    /// The SCS cable laying (IScsAutoTracer.AutoTrace, the job behind the trace-routing command), with the routing
-    /// method chosen on the SCS settings page (ScsValueSettingService). Precise: from each cabinet's joint the shortest
-    /// way over the trace graph is found to the joints of the outlets whose ports hang on that cabinet; the port gets
-    /// the way's length and the posts along it, the cords go into the SCS trace segments of the way, and a port that no
-    /// way reaches keeps the length -1 that marks it for the trace check. Estimation: the plan distance along the axes
-    /// plus the drops from the floor height, with the settings' reserve in percent.
+    /// The SCS cable laying (IScsAutoTracer.AutoTrace, which the SCS update and the cable journals run), with the
+    /// routing method chosen on the SCS settings page (ScsValueSettingService). Precise: from each cabinet's joint the
+    /// shortest way over the trace graph is found to the joints of the outlets whose ports hang on that cabinet; the
+    /// port gets the way's length and the posts along it, the cords go into the SCS trace segments of the way, and a
+    /// port that no way reaches keeps the length -1, which the SCS check's trace child reports. Estimation: the plan
+    /// distance along the axes plus the drops from the floor height, with the settings' reserve in percent.
     /// </summary>
     public sealed class ScsAutoTracerTests
     {
@@ -72,6 +75,14 @@ namespace Prisarix.Tests.Scs
             Assert.Empty(farPort.Object.PostsWay);
             port.Verify(p => p.Modify(), Times.Once);
             _filler.Verify(f => f.FillCanals(_net.Object), Times.Once);
+
+            // the SCS check's trace child then names the unreached port's outlet
+            _net.Setup(n => n.GetNodes<IScsPort>()).Returns(new[] { port.Object, farPort.Object });
+            var traceCheck = new ScsCheck(_net.Object, Mock.Of<IEmptyTraceCanalCreatorService>()).GetChildren<CaeBaseCheck>()
+                .Single(c => c.GetType().Name == "CheckTraceForAllPorts");
+            traceCheck.DoCheck();
+            Assert.Equal(1, traceCheck.CountSuccObject);
+            Assert.Same(farOutlet.Object, Assert.Single(Assert.Single(traceCheck.ErrorList).ErrorObject));
         }
 
         [Fact]
@@ -173,6 +184,7 @@ namespace Prisarix.Tests.Scs
             port.SetupProperty(p => p.CabelLength);
             port.SetupGet(p => p.Master).Returns(panel.Object);
             port.SetupGet(p => p.MainAcadNodeOwner).Returns(outlet);
+            port.SetupGet(p => p.MainOwner).Returns(outlet);
             port.SetupGet(p => p.PostsWay).Returns(new List<IWcPostObject>());
             var cords = new List<CabelRecord>();
             if (cord != null)
