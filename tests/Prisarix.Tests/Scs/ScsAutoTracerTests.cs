@@ -6,6 +6,8 @@ using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Acad.Net;
+using Prisarix.Acad.VerticalStructures;
+using Prisarix.Acad.VerticalStructures.IFaces;
 using Prisarix.CAE.ChecksLib;
 using Prisarix.Common.Nets;
 using Prisarix.ObjectLib.WireCommon.BuildingModel;
@@ -28,7 +30,8 @@ namespace Prisarix.Tests.Scs
     /// shortest way over the trace graph is found to the joints of the outlets whose ports hang on that cabinet; the
     /// port gets the way's length and the posts along it, the cords go into the SCS trace segments of the way, and a
     /// port that no way reaches keeps the length -1, which the SCS check's trace child reports. Estimation: the plan
-    /// distance along the axes plus the drops from the floor height, with the settings' reserve in percent.
+    /// distance along the axes plus the drops from the floor height, with the settings' reserve in percent; between
+    /// floors, through the shortest riser with parts on both floors, plus the slab.
     /// </summary>
     public sealed class ScsAutoTracerTests
     {
@@ -106,6 +109,34 @@ namespace Prisarix.Tests.Scs
             Assert.Equal(-1, otherBuilding.Object.CabelLength);
         }
 
+        [Fact]
+        public void Estimation_between_floors_goes_through_the_shortest_riser_that_reaches_both_and_adds_the_slab()
+        {
+            var ground = Floor(1, paper: 1, level: 1, absoluteHeight: 0);
+            var first = Floor(1, paper: 2, level: 2, absoluteHeight: 3300);
+            var cabinet = Node<IScsShell>(true);
+            Place(cabinet, ground, 0, 0);
+            var outlet = Node<IAcadNode>(true);
+            Place(outlet, first, 5000, 2000);
+            var building = new VerticalStructuresBuilding { BuildingIndex = 1 };
+            Riser(building, "С3", ground, 10000, 0);
+            Riser(building, "С3", first, 10000, 0);
+            Riser(building, "С2", ground, 500, 0);
+            Riser(building, "С1", ground, 1000, 2000);
+            Riser(building, "С1", first, 1000, 2000);
+            _net.SetupGet(n => n.ModelVerticalStructData)
+                .Returns(Mock.Of<IModelVerticalStructData>(d => d.VerticalStructuresBuildings == new[] { building }));
+            var port = Port(cabinet.Object, outlet.Object, null, 1);
+            _settings.ReserveForEstMethod = 0;
+
+            Trace(TraceRoutingMethodEnum.Estimation);
+
+            // cabinet to riser С1 on the ground floor: 3000 along the axes and a 3000 drop at each end; riser to outlet
+            // on the first floor: 4000 and two drops; the slab: 3300 between the floors less the ground floor's 3000.
+            // С2 stands on one floor only, and the way through С3 is 29000 + 300.
+            Assert.Equal(9000 + 10000 + 300, port.Object.CabelLength, 6);
+        }
+
         private void Trace(TraceRoutingMethodEnum method)
         {
             var cursor = new Mock<ICursor>();
@@ -138,18 +169,34 @@ namespace Prisarix.Tests.Scs
             return node;
         }
 
-        private static IScsFloorContour Floor(int building)
+        private static IScsFloorContour Floor(int building, int paper = 0, int level = 1, double absoluteHeight = 0)
         {
             var floor = new Mock<IScsFloorContour>();
             floor.SetupGet(f => f.FloorHeightMm).Returns(3000);
-            floor.As<IBuildingModelFloorContour>().SetupGet(f => f.BuildingIndex).Returns(building);
+            floor.SetupGet(f => f.AcId).Returns(new GlobalId(default, paper));
+            var buildingFloor = floor.As<IBuildingModelFloorContour>();
+            buildingFloor.SetupGet(f => f.BuildingIndex).Returns(building);
+            buildingFloor.SetupGet(f => f.RoomFloor).Returns(level);
+            buildingFloor.SetupGet(f => f.FloorAbsolutHeight).Returns(absoluteHeight);
+            buildingFloor.SetupGet(f => f.FloorHeight).Returns(3000);
             return floor.Object;
+        }
+
+        // A part of a riser (vertical structure) on a floor, as the net's vertical structure data lists it.
+        private void Riser(VerticalStructuresBuilding building, string name, IScsFloorContour floor, double x, double y)
+        {
+            var part = Node<IVerticalStructureObject>(true);
+            Place(part, floor, x, y);
+            part.SetupGet(p => p.PostName).Returns(name);
+            part.SetupGet(p => p.FloorContour).Returns((IBuildingModelFloorContour)floor);
+            building.AddVerticalStructureObject(part.Object);
         }
 
         private static void Place<T>(Mock<T> node, IScsFloorContour floor, double x, double y) where T : class
         {
             node.As<IAreaObject>().SetupGet(a => a.AreaContours).Returns(new List<IAreaContour> { floor });
             node.As<IAreaObject>().SetupGet(a => a.AreaPosition).Returns(new Point3d(x, y));
+            node.As<IAreaObject>().SetupGet(a => a.AcId).Returns(new GlobalId(default, floor.AcId.paperId));
         }
 
         private IJointObject Joint(INode owner = null)
