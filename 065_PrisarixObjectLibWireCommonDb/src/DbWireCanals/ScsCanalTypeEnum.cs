@@ -21,7 +21,6 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals
         // Members the callers name beyond the ones above.
         Space = 5,
         NotSet = 6,
-        PIPE = 7,
         GAS = 8,
         /// <summary>Canal kind chosen automatically; like a tube it has no accessory table.</summary>
         Automatic = 10,
@@ -64,6 +63,8 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals
         Troba = GUTTER,
         /// <summary>Tube.</summary>
         Tube = TUBE,
+        /// <summary>The tube as the grooming names it (box, pipe and tray canals are groomed).</summary>
+        PIPE = TUBE,
         TubeCanal = TUBE,
         TUBE_CANAL = TUBE,
         MOUNTED_TUBE = TUBE,
