@@ -10,7 +10,6 @@ using Eldeza.Cds.Core.Tools.Interfaces;
 using Eldeza.Collaboration.VCS;
 using Eldeza.ModelsRepository;
 using Eldeza.ModelsRepository.Connection;
-using Eldeza.ModelsRepository.Locking;
 using Eldeza.RepositoryCommands.VCS;
 using Microsoft.Extensions.Logging;
 using Prisarix.Common.Guard;

@@ -10,6 +10,7 @@ using Eldeza.ModelsRepository.BasicData.Levels;
 using Eldeza.ModelsRepository.Connection;
 using Eldeza.ModelsRepository.DataProvider.TypesConverters;
 using Eldeza.ModelsRepository.Products;
+using Evos.Api.Model.Read;
 
 using Microsoft.Extensions.Logging;
 

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Eldeza.ModelsRepository.Products;
 
 namespace Eldeza.ModelsRepository.Connection;
 
@@ -7,4 +9,6 @@ namespace Eldeza.ModelsRepository.Connection;
 /// </summary>
 public interface IRepositoryReadConnection : IRepositoryReadAccess, IDisposable
 {
+    /// <summary> The products (models) stored in the repository, as read-only views. </summary>
+    IReadOnlyList<IReadOnlyProduct> GetProducts(ObjectAccessStrategy strategy);
 }

@@ -7,8 +7,11 @@ namespace Eldeza.ModelsRepository.Products;
 /// <summary>
 /// A read-only view of a product.
 /// </summary>
-public interface IReadOnlyProduct
+public interface IReadOnlyProduct : IReadOnlyProductInstanceComposition
 {
+    /// <summary> The product's model id. </summary>
+    ModelId ProductId { get; }
+
     /// <summary> The product's families of the facade <paramref name="facadeId"/>. </summary>
     IEnumerable<IFamily> GetFamilies(FamilyFacadeId facadeId);
 }

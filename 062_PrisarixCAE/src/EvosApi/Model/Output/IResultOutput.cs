@@ -6,7 +6,7 @@ namespace Evos.Api.Model.Output;
 /// <summary>
 /// The output an operation writes its messages to, shared by the parts of the operation.
 /// </summary>
-public interface IResultOutput
+public interface IResultOutput : IOutput
 {
     /// <summary> The entries written, in order. </summary>
     IReadOnlyList<OperationOutputEntry> DetailedOutput { get; }
@@ -16,9 +16,6 @@ public interface IResultOutput
 
     /// <summary> The first exception written, or null. </summary>
     Exception? Exception { get; }
-
-    /// <summary> Writes <paramref name="message"/> at <paramref name="level"/>. </summary>
-    void ToOutput(string message, OutputLevel level = OutputLevel.Information);
 
     /// <summary> Writes <paramref name="payload"/> at <paramref name="level"/>. </summary>
     void ToOutput(OutputPayload payload, OutputLevel level = OutputLevel.Information);

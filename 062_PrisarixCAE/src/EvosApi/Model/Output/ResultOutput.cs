@@ -20,7 +20,8 @@ public class ResultOutput : IResultOutput
         Exception != null || _entries.Any(entry => entry.Level >= OutputLevel.Error) ? ResultOutputState.Error : ResultOutputState.Success;
 
     /// <inheritdoc/>
-    public Exception? Exception { get; private set; }
+    /// <remarks> A caller that retries an operation clears it before the retry. </remarks>
+    public Exception? Exception { get; set; }
 
     /// <inheritdoc/>
     public void ToOutput(string message, OutputLevel level = OutputLevel.Information) => _entries.Add(new OperationOutputEntry(level, message));
