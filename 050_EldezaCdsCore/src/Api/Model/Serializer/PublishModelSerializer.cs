@@ -119,9 +119,9 @@ public sealed class PublishModelSerializer
                 case JsonValueKind.False:
                     return value.GetBoolean();
                 case JsonValueKind.Number:
-                    return value.TryGetInt64(out long whole) ? whole : value.GetDouble();
+                    return value.TryGetInt64(out long whole) ? (object)whole : value.GetDouble();
                 case JsonValueKind.String:
-                    return value.TryGetGuid(out Guid guid) ? guid : value.GetString();
+                    return value.TryGetGuid(out Guid guid) ? (object)guid : value.GetString();
                 default:
                     return value.GetRawText();
             }
