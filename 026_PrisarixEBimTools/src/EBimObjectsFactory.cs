@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using Prisarix.Utils;
+using Prisarix.Platform.Localization;
 
 namespace Prisarix.EBimTools;
 
@@ -66,7 +67,7 @@ public sealed class EBimObjectsFactory : IEBimObjectFactory
         catch
         {
             IAcadObject owner = net.OpenObject(buildingModelObject.Owner);
-            modelBuilder.AddError($"{PrisarixEBimToolsLocalizationDictionary.ОшибкаСозданияОбъекта}: '{owner?.TitleName ?? string.Empty}'");
+            modelBuilder.AddError($"{PrisarixEBimToolsLocalizationDictionary.ОшибкаСозданияОбъекта.GetLocalizedString()}: '{owner?.TitleName ?? string.Empty}'");
         }
     }
 }
