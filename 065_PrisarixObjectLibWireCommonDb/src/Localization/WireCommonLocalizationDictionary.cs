@@ -4654,5 +4654,9 @@ namespace Prisarix.ObjectLib.WireCommon.Db.Localization
         Breakconnection_inputobject,
         [DefaultLocalizeValue("Connection error")]
         Connecterror_caption,
+        [DefaultLocalizeValue("Select devices to add to the train")]
+        UserPromt_SelectDeviceForAddToSshs,
+        [DefaultLocalizeValue("Select the control device the train is connected to")]
+        UserPromt_SelectControlThatShouldBeConnectedToTrain,
     }
 }

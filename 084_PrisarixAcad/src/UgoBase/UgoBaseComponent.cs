@@ -46,7 +46,12 @@ public sealed class UgoBaseComponent : CwComponent, IUgoBaseComponent
         /// <summary>
         /// The heating add-in's name of the standard modal properties dialog.
         /// </summary>
-        Modal = Standart
+        Modal = Standart,
+
+        /// <summary>
+        /// The OPS add-in's name of the standard properties dialog, which shows the symbol's title.
+        /// </summary>
+        Titled = Standart
     }
 
     /// <summary>

@@ -36,5 +36,10 @@ public enum EnvRoomCategoryEnum
 	Room_D = 8,
 
 	// Members the callers name beyond the ones above.
-	Normal = 9
+	Normal = 9,
+
+	/// <summary>
+	/// The OPS room extension's value for a room without a CAE extension.
+	/// </summary>
+	M2 = 10
 }
