@@ -225,11 +225,14 @@ public class AcadContour: AcadNode, IAcadContour
 	public double     Area         { get; private set; }
 	public static     string CircleTextStyle { get; } = "CIRCLE_TEXT_STYLE";
 
-	List<IAreaObject> IAreaContour.AreaObjects { get; }
+	/// <summary>
+	/// The objects that lie inside the contour, as the net's area attacher linked them.
+	/// </summary>
+	public List<IAreaObject> AreaObjects { get; } = new();
 
 	#region VertexArray
 
-	public List<Point3d> CurvePnts { get; }
+	public List<Point3d> CurvePnts { get; } = new();
 
 	public IReadOnlyList<Point3d> CurvePntsFromBasePoint
 	{

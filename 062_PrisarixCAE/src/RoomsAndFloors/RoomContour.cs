@@ -489,11 +489,6 @@ namespace Prisarix.CAE.RoomsAndFloors
 
         #region IAcadContour Members
 
-        /// <summary>
-        /// The objects that lie inside the room, as the net's area attacher linked them.
-        /// </summary>
-        public List<IAreaObject> AreaObjects => ((Prisarix.Acad.Ifaces.Contours.IAreaContour)this).AreaObjects;
-
         public List<Point3d> DefineRectangle()
         {
             return ContourRectangleBuilder.BuildRectangleAndAddToContour(this);

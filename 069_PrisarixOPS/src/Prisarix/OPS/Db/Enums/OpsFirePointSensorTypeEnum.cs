@@ -17,17 +17,12 @@ public enum OpsFirePointSensorTypeEnum
     HandActivationStart,
     HandActivationStop,
     Handpoint,
-    HandSensor,
     HandStartPoint,
     HeatPoint,
     HensHeatInfraRedSensor,
     HensHeatSensor,
     HybridMultiSensor,
     HybridSensor,
-    ManualButton,
-    ManualFireAlarm,
-    ManualFirePointSensor,
-    ManualPushButton,
     MultiCriteria,
     Point,
     RemoteStart,
@@ -40,6 +35,14 @@ public enum OpsFirePointSensorTypeEnum
     Thermal,
     ThermalSensor,
     W24_19m,
-    Кнопка,
-    ПЦН
+    ПЦН,
+
+    // The manual fire call point under the other names its callers give it: one value, so that
+    // the device, the zone checks and the reports all take a call point for what it is.
+    ManualButton = Handpoint,
+    ManualFireAlarm = Handpoint,
+    ManualFirePointSensor = Handpoint,
+    ManualPushButton = Handpoint,
+    HandSensor = Handpoint,
+    Кнопка = Handpoint
 }

@@ -1,0 +1,72 @@
+using System.Linq;
+using Prisarix.CAE.ChecksLib;
+using Prisarix.OPS.CheckModule;
+using Prisarix.OPS.Db.Enums;
+using Prisarix.OPS.Enums;
+using Prisarix.OPS.GostTable;
+using Xunit;
+using static Prisarix.Tests.Ops.FireZoneRooms;
+
+namespace Prisarix.Tests.Ops
+{
+    /// <summary>
+    /// The fire zone rules that the fire alarm net checks rest on: which detectors of a room's zone count under the
+    /// algorithms A, B and C (address and non-address counts never add up; a call point counts only under A; SD and
+    /// combined devices and detectors of another install place are not in the zone), and the 32 detectors a zone holds.
+    /// </summary>
+    public sealed class FireZoneRulesTests
+    {
+        private const OpsAddressAnnunciatorTypeEnum Address = OpsAddressAnnunciatorTypeEnum.Adsress;
+        private const OpsAddressAnnunciatorTypeEnum NoAddress = OpsAddressAnnunciatorTypeEnum.NotAdsress;
+
+        [Fact]
+        public void Algorithms_A_B_and_C_each_need_their_own_count_of_address_or_non_address_detectors()
+        {
+            var rooms = new FireZoneRooms();
+            rooms.Room("A1", OpsFpInstallAlgorithms.AlgorithmA, Sensor(OpsFirePointSensorTypeEnum.Smoke, Address));
+            rooms.Room("A3", OpsFpInstallAlgorithms.AlgorithmA, Sensor(OpsFirePointSensorTypeEnum.Кнопка, NoAddress));
+            rooms.Room("A2", OpsFpInstallAlgorithms.AlgorithmA, Sensor(OpsFirePointSensorTypeEnum.Smoke, Address, OpsFpsInstPlace.Ceil));
+            rooms.Room("B1", OpsFpInstallAlgorithms.AlgorithmB, Sensor(OpsFirePointSensorTypeEnum.Кнопка, NoAddress));
+            rooms.Room("B2", OpsFpInstallAlgorithms.AlgorithmB, Sensor(OpsFirePointSensorTypeEnum.Smoke, NoAddress),
+                Sensor(OpsFirePointSensorTypeEnum.Smoke, NoAddress));
+            rooms.Room("B3", OpsFpInstallAlgorithms.AlgorithmB, Sensor(OpsFirePointSensorTypeEnum.SD, Address),
+                Sensor(OpsFirePointSensorTypeEnum.ComboDevice, Address));
+            rooms.Room("C1", OpsFpInstallAlgorithms.AlgorithmC, Sensor(OpsFirePointSensorTypeEnum.Smoke, Address),
+                Sensor(OpsFirePointSensorTypeEnum.Smoke, NoAddress));
+            rooms.Room("C2", OpsFpInstallAlgorithms.AlgorithmC, Sensor(OpsFirePointSensorTypeEnum.Smoke, Address),
+                Sensor(OpsFirePointSensorTypeEnum.HeatPoint, OpsAddressAnnunciatorTypeEnum.AndDefAddress));
+
+            Assert.Equal(new[] { "A2" }, Unprotected(Run(rooms, "OpsAlgorithmACheck"), succeeded: 2));
+            Assert.Equal(new[] { "B1", "B3" }, Unprotected(Run(rooms, "OpsAlgorithmBCheck"), succeeded: 1));
+            Assert.Equal(new[] { "C1" }, Unprotected(Run(rooms, "OpsAlgorithmCCheck"), succeeded: 1));
+        }
+
+        [Fact]
+        public void A_zone_holds_at_most_32_detectors_and_call_points_do_not_count()
+        {
+            var rooms = new FireZoneRooms();
+            rooms.Room("1", OpsFpInstallAlgorithms.AlgorithmA, Enumerable.Range(0, 33)
+                .Select(i => Sensor(OpsFirePointSensorTypeEnum.Smoke, Address, x: 100 + i * 150)).ToArray());
+            rooms.Room("2", OpsFpInstallAlgorithms.AlgorithmA, Enumerable.Range(0, 34)
+                .Select(i => Sensor(i < 2 ? OpsFirePointSensorTypeEnum.ManualPushButton : OpsFirePointSensorTypeEnum.Smoke,
+                    Address, x: 100 + i * 150)).ToArray());
+
+            Assert.Equal(new[] { "1" }, Unprotected(Run(rooms, "OpsFireZoneLimitChecker"), succeeded: 1));
+        }
+
+        private static CaeBaseCheck Run(FireZoneRooms rooms, string name)
+        {
+            var check = new OpsFireCheck(rooms.Net.Object).GetChildren<CaeBaseCheck>().Single(child => child.GetType().Name == name);
+            check.DoCheck();
+            return check;
+        }
+
+        private static string[] Unprotected(CaeBaseCheck check, int succeeded)
+        {
+            Assert.Equal(succeeded, check.CountSuccObject);
+            Assert.Equal(check.ErrorList.Count, check.CountErrorObject);
+            return check.ErrorList.SelectMany(error => error.ErrorObject).Cast<CAE.RoomsAndFloors.RoomContour>()
+                .Select(room => room.RoomName).ToArray();
+        }
+    }
+}
