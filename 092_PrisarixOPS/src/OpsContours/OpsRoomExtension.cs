@@ -41,7 +41,7 @@ namespace Prisarix.OPS.OpsContours;
 [NoteTable(Text = ObjectLibOpsLocalizationDictionary.Room_Props)]
 [ObjectExtension(typeof(RoomContour), ApplicationTypeEnum.OPS)]
 [UgoType(5045, Text = ObjectLibOpsLocalizationDictionary.Room_Props, Version = Version)]
-public sealed class OpsRoomExtension : AcadData, IOpsRoomExtension, IOpsFireProtectionZoneExtension
+public sealed class OpsRoomExtension : AcadData, IOpsRoomExtension, IOpsFireProtectionZoneExtension, IOpsSoundPressureLevelExtension
 {
     public const int Version = 14;
 

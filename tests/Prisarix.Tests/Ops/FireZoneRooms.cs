@@ -20,21 +20,23 @@ namespace Prisarix.Tests.Ops
 {
     /// <summary>
     /// Rooms of a fire alarm net for the fire zone tests: real room contours with the OPS room extension as their child,
-    /// on a Moq'd net whose stored contour holds one 6 x 4 m zone rectangle, and point detectors placed in the rooms.
+    /// 6 x 4 m, on a Moq'd net whose stored contour holds one zone rectangle of the room's size, and point detectors placed in the rooms.
     /// </summary>
     internal sealed class FireZoneRooms
     {
         public Mock<IAcadNet> Net { get; } = new Mock<IAcadNet>();
         private readonly List<IRoomContour> _rooms = new List<IRoomContour>();
 
+        private static readonly Point3d[] Corners =
+        {
+            new Point3d(0, 0, 0), new Point3d(6000, 0, 0), new Point3d(6000, 4000, 0), new Point3d(0, 4000, 0),
+        };
+
         public FireZoneRooms()
         {
             var contour = new Mock<IWoCadContour>();
             contour.SetupGet(c => c.ContourRectArray).Returns(new[] { "1" });
-            contour.Setup(c => c.ContourRectVertexArray(0)).Returns(new[]
-            {
-                new Point3d(0, 0, 0), new Point3d(6000, 0, 0), new Point3d(6000, 4000, 0), new Point3d(0, 4000, 0),
-            });
+            contour.Setup(c => c.ContourRectVertexArray(0)).Returns(Corners);
             var data = new Mock<IObjectData>();
             data.SetupGet(d => d.WoContour).Returns(contour.Object);
             var access = new Mock<IObjectDataAccessComponent>();
@@ -47,6 +49,7 @@ namespace Prisarix.Tests.Ops
         public RoomContour Room(string name, OpsFpInstallAlgorithms algorithm, params IOpsFirePointSensor[] sensors)
         {
             var room = new RoomContour(Net.Object) { RoomName = name };
+            room.CurvePnts.AddRange(Corners);
             room.ContentList.Add(new OpsRoomExtension(Net.Object) { FireSensorAlgorithm = algorithm });
             room.AreaObjects.AddRange(sensors);
             _rooms.Add(room);

@@ -12,7 +12,8 @@ namespace Prisarix.Tests.Ops
     /// <summary>
     /// The fire zone rules that the fire alarm net checks rest on: which detectors of a room's zone count under the
     /// algorithms A, B and C (address and non-address counts never add up; a call point counts only under A; SD and
-    /// combined devices and detectors of another install place are not in the zone), and the 32 detectors a zone holds.
+    /// combined devices and detectors of another install place are not in the zone), the 32 detectors a zone holds, and
+    /// the coverage of the zone by the detectors' radii (two detectors at every point under algorithm C).
     /// </summary>
     public sealed class FireZoneRulesTests
     {
@@ -52,6 +53,20 @@ namespace Prisarix.Tests.Ops
                     Address, x: 100 + i * 150)).ToArray());
 
             Assert.Equal(new[] { "1" }, Unprotected(Run(rooms, "OpsFireZoneLimitChecker"), succeeded: 1));
+        }
+
+        [Fact]
+        public void Every_point_of_a_rooms_zone_must_lie_within_the_radius_of_enough_detectors()
+        {
+            var rooms = new FireZoneRooms();
+            rooms.Room("1", OpsFpInstallAlgorithms.AlgorithmA, Sensor(OpsFirePointSensorTypeEnum.Smoke, Address, x: 3000, y: 2000));
+            rooms.Room("2", OpsFpInstallAlgorithms.AlgorithmA, Sensor(OpsFirePointSensorTypeEnum.Smoke, Address, x: 500, y: 500));
+            rooms.Room("3", OpsFpInstallAlgorithms.AlgorithmC, Sensor(OpsFirePointSensorTypeEnum.Smoke, Address, x: 3000, y: 2000));
+            rooms.Room("4", OpsFpInstallAlgorithms.AlgorithmC, Sensor(OpsFirePointSensorTypeEnum.Smoke, Address, x: 2000, y: 2000),
+                Sensor(OpsFirePointSensorTypeEnum.Smoke, Address, x: 4000, y: 2000));
+            rooms.Room("5", OpsFpInstallAlgorithms.AlgorithmNo);
+
+            Assert.Equal(new[] { "2", "3" }, Unprotected(Run(rooms, "OpsFireZoneChecker"), succeeded: 2));
         }
 
         private static CaeBaseCheck Run(FireZoneRooms rooms, string name)
