@@ -25,6 +25,7 @@ namespace Prisarix.Tests.Ops
     internal sealed class FireZoneRooms
     {
         public Mock<IAcadNet> Net { get; } = new Mock<IAcadNet>();
+        public Mock<IModelAreaData> AreaData { get; } = new Mock<IModelAreaData>();
         private readonly List<IRoomContour> _rooms = new List<IRoomContour>();
 
         private static readonly Point3d[] Corners =
@@ -42,7 +43,7 @@ namespace Prisarix.Tests.Ops
             var access = new Mock<IObjectDataAccessComponent>();
             access.Setup(a => a.GetObjectDataAccess(It.IsAny<GlobalId>())).Returns(data.Object);
             Net.SetupGet(n => n.ObjectDataAccess).Returns(access.Object);
-            Net.SetupGet(n => n.ModelAreaData).Returns(Mock.Of<IModelAreaData>());
+            Net.SetupGet(n => n.ModelAreaData).Returns(AreaData.Object);
             Net.Setup(n => n.GetNodes<IRoomContour>()).Returns(_rooms);
         }
 
