@@ -4,6 +4,7 @@ using Prisarix.OPS.CheckModule;
 using Prisarix.OPS.Db.Enums;
 using Prisarix.OPS.Enums;
 using Prisarix.OPS.GostTable;
+using Prisarix.OPS.OpsContours;
 using Xunit;
 using static Prisarix.Tests.Ops.FireZoneRooms;
 
@@ -13,7 +14,8 @@ namespace Prisarix.Tests.Ops
     /// The fire zone rules that the fire alarm net checks rest on: which detectors of a room's zone count under the
     /// algorithms A, B and C (address and non-address counts never add up; a call point counts only under A; SD and
     /// combined devices and detectors of another install place are not in the zone), the 32 detectors a zone holds, and
-    /// the coverage of the zone by the detectors' radii (two detectors at every point under algorithm C).
+    /// the coverage of the zone by the detectors' radii (two detectors at every point under algorithm C), and the area and
+    /// rooms a zone may take.
     /// </summary>
     public sealed class FireZoneRulesTests
     {
@@ -67,6 +69,32 @@ namespace Prisarix.Tests.Ops
             rooms.Room("5", OpsFpInstallAlgorithms.AlgorithmNo);
 
             Assert.Equal(new[] { "2", "3" }, Unprotected(Run(rooms, "OpsFireZoneChecker"), succeeded: 2));
+        }
+
+        [Fact]
+        public void A_zone_of_one_room_covers_up_to_2000_m2_and_a_zone_of_several_up_to_five_rooms_and_500_m2()
+        {
+            var rooms = new FireZoneRooms();
+            Room(rooms, "1", "1", 2000);
+            Room(rooms, "2", "2", 2000.01);
+            for (var i = 0; i < 3; i++)
+                Room(rooms, "3." + i, "З3", 170);
+            for (var i = 0; i < 2; i++)
+                Room(rooms, "4." + i, "З4", 250);
+            for (var i = 0; i < 6; i++)
+                Room(rooms, "5." + i, "З5", 10);
+
+            Assert.Equal(new[] { "2" }, Unprotected(Run(rooms, "OpsSingleRoomMaxSquareFireZoneCheck"), succeeded: 1));
+            Assert.Equal(new[] { "3.0", "3.1", "3.2", "5.0", "5.1", "5.2", "5.3", "5.4", "5.5" },
+                Unprotected(Run(rooms, "OpsComplexRoomsMaxSquareFireZoneCheck"), succeeded: 1));
+        }
+
+        private static void Room(FireZoneRooms rooms, string name, string zone, double squareMetres)
+        {
+            var room = rooms.Room(name, OpsFpInstallAlgorithms.AlgorithmA);
+            room.GetExtension<OpsRoomExtension>().RoomFireZoneLabel = zone;
+            // the area the stored contour reports when the room is attached to the drawing, in mm²
+            typeof(Prisarix.Acad.AcadContour).GetProperty(nameof(room.Area)).SetValue(room, squareMetres * 1e6);
         }
 
         private static CaeBaseCheck Run(FireZoneRooms rooms, string name)
