@@ -1556,7 +1556,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.Localization
         Marking,
         [DefaultLocalizeValue("Marking down up")]
         MarkingDownUp,
-        [DefaultLocalizeValue("Marking field code")]
+        [DefaultLocalizeValue("Code")]
         MarkingFieldCode,
         [DefaultLocalizeValue("Marking of explosion protection")]
         MarkingOfExplosionProtection,

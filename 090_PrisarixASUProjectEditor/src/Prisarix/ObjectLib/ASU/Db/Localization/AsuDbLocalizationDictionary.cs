@@ -70,31 +70,31 @@ namespace Prisarix.ObjectLib.ASU.Db.Localization
         MarkingCabinet,
         [DefaultLocalizeValue("Marking device")]
         MarkingDevice,
-        [DefaultLocalizeValue("Marking field address")]
+        [DefaultLocalizeValue("Address")]
         MarkingFieldAddress,
-        [DefaultLocalizeValue("Marking field cabinet")]
+        [DefaultLocalizeValue("Marking cabinet")]
         MarkingFieldCabinet,
-        [DefaultLocalizeValue("Marking field cabinet device")]
+        [DefaultLocalizeValue("Marking device")]
         MarkingFieldCabinetDevice,
-        [DefaultLocalizeValue("Marking field code")]
+        [DefaultLocalizeValue("Code")]
         MarkingFieldCode,
-        [DefaultLocalizeValue("Marking field device")]
+        [DefaultLocalizeValue("Signal device")]
         MarkingFieldDevice,
-        [DefaultLocalizeValue("Marking field line")]
+        [DefaultLocalizeValue("Line")]
         MarkingFieldLine,
-        [DefaultLocalizeValue("Marking field node")]
+        [DefaultLocalizeValue("Node")]
         MarkingFieldNode,
-        [DefaultLocalizeValue("Marking field number")]
+        [DefaultLocalizeValue("Number")]
         MarkingFieldNumber,
-        [DefaultLocalizeValue("Marking field parent")]
+        [DefaultLocalizeValue("Parent")]
         MarkingFieldParent,
         [DefaultLocalizeValue("Marking field port")]
         MarkingFieldPort,
-        [DefaultLocalizeValue("Marking field port label")]
+        [DefaultLocalizeValue("Port")]
         MarkingFieldPortLabel,
-        [DefaultLocalizeValue("Marking field position")]
+        [DefaultLocalizeValue("Position")]
         MarkingFieldPosition,
-        [DefaultLocalizeValue("Marking field span")]
+        [DefaultLocalizeValue("Span")]
         MarkingFieldSpan,
         [DefaultLocalizeValue("Marking field system")]
         MarkingFieldSystem,
@@ -126,9 +126,9 @@ namespace Prisarix.ObjectLib.ASU.Db.Localization
         SignalDevice,
         [DefaultLocalizeValue("Signal marking")]
         SignalMarking,
-        [DefaultLocalizeValue("Signal tag connection")]
+        [DefaultLocalizeValue("Connection")]
         SignalTagConnection,
-        [DefaultLocalizeValue("Signal tag device")]
+        [DefaultLocalizeValue("Tag device")]
         SignalTagDevice,
         [DefaultLocalizeValue("Span")]
         Span,
