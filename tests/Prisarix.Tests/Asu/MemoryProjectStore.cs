@@ -13,7 +13,7 @@ namespace Prisarix.Tests.Asu
     /// the project database as the model sees it, without a database file. Every write bumps the version, as a
     /// table's change does in the real store.
     /// </summary>
-    internal sealed class MemoryProjectStore : IProjectStore
+    internal sealed class MemoryProjectStore : IOwnedProjectStore
     {
         private readonly Dictionary<Type, List<IDbIdProvider>> _tables = new Dictionary<Type, List<IDbIdProvider>>();
         private int _lastId;
@@ -22,6 +22,11 @@ namespace Prisarix.Tests.Asu
         public event EventHandler Changed { add { } remove { } }
 
         public ProjectSchema Schema => AsuTables.Schema;
+
+        /// <summary>Whether its owner has closed it.</summary>
+        public bool Disposed { get; private set; }
+
+        public void Dispose() => Disposed = true;
 
         public int Version { get; private set; }
 
