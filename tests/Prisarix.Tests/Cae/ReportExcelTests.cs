@@ -16,6 +16,8 @@ namespace Prisarix.Tests.Cae
     /// sheet named by the document's table page, written to a workbook and read back; a column the pattern hides is left
     /// out of the header and of every row, so each value stays under its own header.
     /// </summary>
+    // ClosedXmlSession keeps the file it saves to in a static field: the tests that write workbooks never run side by side.
+    [Collection("Excel workbooks")]
     public class ReportExcelTests
     {
         [Fact]

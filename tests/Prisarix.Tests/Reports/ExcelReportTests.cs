@@ -6,6 +6,8 @@ using Xunit;
 
 namespace Prisarix.Tests.Reports
 {
+    // ClosedXmlSession keeps the file it saves to in a static field: the tests that write workbooks never run side by side.
+    [Collection("Excel workbooks")]
     public class ExcelReportTests
     {
         [Fact]
