@@ -42,14 +42,11 @@ public sealed class EvosPropertyAttribute : Attribute
         PropertySetter = propertySetter;
         // Marks the property as one of the values that identify the product; only Code and
         // Manufacturer set it to true in this base class.
-        KeyValue = keyValue;
-        IsAttributeOfVendor = isAttributeOfVendor;
-        PreviewProperty = previewProperty;
-        NoClearValue = noClearValue;
-        IsRequired = isRequired;
-        SetEmpty = setEmpty;
-        IsPromarkValueHolder = isPromarkValueHolder;
-        External = external;
+        // The attribute has the one flag keyValue. The other parameters are that flag under the names that seven catalogue
+        // classes pass it by (each one name for all its properties: true on Code and Manufacturer, false on the
+        // others), so any of them marks the key.
+        KeyValue = keyValue || isAttributeOfVendor || previewProperty || noClearValue || isRequired || setEmpty
+            || isPromarkValueHolder || external;
     }
 
     /// <summary>
@@ -63,39 +60,4 @@ public sealed class EvosPropertyAttribute : Attribute
     /// </para>
     /// </summary>
     public bool KeyValue { get; }
-
-    /// <summary>
-    /// The value is an attribute of the vendor's catalog item rather than of the project object.
-    /// </summary>
-    public bool IsAttributeOfVendor { get; }
-
-    /// <summary>
-    /// The value is shown in the preview of the exported properties.
-    /// </summary>
-    public bool PreviewProperty { get; }
-
-    /// <summary>
-    /// An empty value does not clear the value exported before.
-    /// </summary>
-    public bool NoClearValue { get; }
-
-    /// <summary>
-    /// The value must be set for the export to be complete.
-    /// </summary>
-    public bool IsRequired { get; }
-
-    /// <summary>
-    /// An empty value is exported as empty instead of being left out.
-    /// </summary>
-    public bool SetEmpty { get; }
-
-    /// <summary>
-    /// The property holds the value of the marking.
-    /// </summary>
-    public bool IsPromarkValueHolder { get; }
-
-    /// <summary>
-    /// The value comes from outside the object (another object or a service).
-    /// </summary>
-    public bool External { get; }
 }
