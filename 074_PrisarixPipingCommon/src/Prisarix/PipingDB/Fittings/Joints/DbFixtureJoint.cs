@@ -26,8 +26,11 @@ namespace Prisarix.PipingDB.Fittings.Joints
         [DataFieldPrimitive(Name = "ConnectionMethod", Visible = false)]
         public ConnectionMethodType ConnectionMethod { get; set; } = ConnectionMethodType.Angle;
 
-        /// <summary>The catalogue fixture of the joint, or null while none is set.</summary>
-        [DataFieldParent(Name = "Fixture", Text = PipingDBLocalizationDictionary.Арматура)]
+        /// <summary>
+        /// The catalogue fixture of the joint, or null while none is set. Not a parent field of the table: the data
+        /// model links a parent field to the one data type of its property's type, and DbFixture is the abstract base of
+        /// several tables (a parent field to it has no related type and stops the data model's build).
+        /// </summary>
         public DbFixture Fixture { get; set; }
 
         /// <summary>The id of <see cref="Fixture"/>, or -1 while none is set.</summary>
