@@ -17,7 +17,9 @@ namespace Prisarix.SelfLoader
     /// <item>the CAD host's code: the CAD implementation and its native wrappers, components limited to a CAD platform
     /// (<see cref="CadDependencyAttribute"/>) and components that call the CAD engine's native modules;</item>
     /// <item>then, repeatedly, every component whose constructors all ask for a service that no component left in
-    /// provides (the add-ins' modules and services over the CAD drawing).</item>
+    /// provides (the add-ins' modules and services over the CAD drawing), and every component that keeps in a field an
+    /// object of a plain class which holds a service that only components left out provide: the component makes that
+    /// object itself through the platform's resolve (062's system settings over the CAD host's services).</item>
     /// </list>
     /// In the CAD host (which starts the container itself) every type passes.
     /// </summary>
@@ -72,7 +74,27 @@ namespace Prisarix.SelfLoader
                 }
             }
 
-            // A component that cannot be built from what is left goes too, and with it what needed it.
+            // A component that cannot be built from what is left goes too, and with it what needed it. Once that has
+            // settled, a component holding an object over services that only the components left out serve goes, and
+            // what needed it.
+            RemoveUnbuildable(components, leftOut, entry);
+            var settled = components.Where(t => !leftOut.Contains(t)).ToList();
+            var componentSet = new HashSet<Type>(components);
+            var plainInterfaces = new HashSet<Type>(PrisarixTypesProvider.GetTypes()
+                                                                         .Where(t => t.IsClass && !componentSet.Contains(t))
+                                                                         .SelectMany(t => t.GetInterfaces()));
+            var holders = settled.Where(t => t.Assembly != entry && HoldsLeftOutService(t, settled, leftOut, plainInterfaces)).ToList();
+            if (holders.Count > 0)
+            {
+                leftOut.UnionWith(holders);
+                RemoveUnbuildable(components, leftOut, entry);
+            }
+
+            return leftOut;
+        }
+
+        private static void RemoveUnbuildable(List<Type> components, HashSet<Type> leftOut, Assembly entry)
+        {
             bool changed;
             do
             {
@@ -87,8 +109,6 @@ namespace Prisarix.SelfLoader
                     }
                 }
             } while (changed);
-
-            return leftOut;
         }
 
         private static bool IsCadHostCode(Type type)
@@ -107,6 +127,25 @@ namespace Prisarix.SelfLoader
             return type.GetMethods(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly)
                        .Select(m => m.GetCustomAttribute<System.Runtime.InteropServices.DllImportAttribute>())
                        .Any(d => d != null && d.Value.StartsWith(CadEngineModulePrefix, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// Whether an instance field of the component is of a plain class of its library (not a component) with an
+        /// instance field of a service: an interface that only components implement (no plain class does), which
+        /// components left out serve and no component left in does.
+        /// </summary>
+        private static bool HoldsLeftOutService(Type type, IReadOnlyList<Type> kept, HashSet<Type> leftOut, HashSet<Type> plainInterfaces)
+        {
+            const BindingFlags instanceFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            return type.GetFields(instanceFields)
+                       .Select(f => f.FieldType)
+                       .Where(held => held != type && held.Assembly == type.Assembly && held.IsClass && !held.IsAbstract &&
+                                      held.GetCustomAttribute<TypeRegistrarAttribute>() == null)
+                       .Any(held => held.GetFields(instanceFields)
+                                        .Select(f => f.FieldType)
+                                        .Any(service => service.IsInterface && !plainInterfaces.Contains(service) &&
+                                                        leftOut.Any(service.IsAssignableFrom) &&
+                                                        !kept.Any(service.IsAssignableFrom)));
         }
 
         /// <summary>
