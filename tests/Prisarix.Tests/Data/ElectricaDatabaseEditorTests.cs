@@ -1,0 +1,136 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Microsoft.Win32;
+using Prisarix.Data;
+using Prisarix.Data.DataBaseMager;
+using Prisarix.ObjectLib.ESN.Db.DbImpl;
+using Prisarix.Studio.Utils;
+using Xunit;
+
+namespace Prisarix.Tests.Data
+{
+    /// <summary>
+    /// The Electrica database editor (087's Program.Main), run as its program in a domain of its own (the editor's
+    /// assembly is the entry one, so its own components stand in the container) over an installation folder that the
+    /// editor's registry key names. Its start builds the container, runs the modules (the Evos caches among them), builds
+    /// the data model over the catalogue and opens the data folder, up to the database manager's window, a WPF window
+    /// that Mono cannot show. Then a new database of the editor's data model is made in the data folder, a record is
+    /// added and saved, and the editor's record of that database opens it with the record in it.
+    /// </summary>
+    public sealed class ElectricaDatabaseEditorTests : IDisposable
+    {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "prisarix-editor-" + Guid.NewGuid().ToString("N"));
+
+        [Fact]
+        public void The_editor_starts_up_to_its_window_and_a_new_database_keeps_a_record_added_to_it()
+        {
+            string editor = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
+                "../../../../../build/ElectricaDataBaseEditor/bin/Debug/net48/Prisarix.ElectricaDataBaseEditor.exe"));
+            Assert.True(File.Exists(editor), "the editor is not built: " + editor);
+            // an installation: its data folder, and the folder of the new database's template and of the default graphics
+            // database (which a database's graphics converter opens, and makes when it is not there)
+            Directory.CreateDirectory(Path.Combine(_folder, "install", "data"));
+            Directory.CreateDirectory(Path.Combine(_folder, "install", "NewDataBase"));
+
+            // the machine hive of Mono's registry is a folder that MONO_REGISTRY_PATH names, read once in each domain; the
+            // bug service that a logged error goes to is a closed port on loopback
+            string registry = Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH");
+            string bugs = Environment.GetEnvironmentVariable("PRISARIX_BUGS_SERVICE_URL");
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(_folder, "registry"));
+            Environment.SetEnvironmentVariable("PRISARIX_BUGS_SERVICE_URL", "http://127.0.0.1:9/bugz/BugzService.asmx");
+            var domain = AppDomain.CreateDomain("editor", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                var job = (EditorDomain)domain.CreateInstanceAndUnwrap(typeof(EditorDomain).Assembly.FullName, typeof(EditorDomain).FullName);
+                job.Install(editor, Path.Combine(_folder, "install"));
+                domain.ExecuteAssembly(editor);
+
+                // the one error of the start is the window's (the database manager's WPF window, which the run-time
+                // stand-ins do not carry, once the data model is built): nothing before it failed
+                string[] logged = job.Logged();
+                Assert.True(logged.Length == 1 && logged[0].Contains("System.Windows.Window") &&
+                            logged[0].Contains("DataBaseEditor.RunDbEditor"), string.Join("\n----\n", logged));
+
+                string file = Path.Combine(_folder, "install", "data", "counters.sdf");
+                Assert.Equal(new[] { "CE-101" }, job.AddCounterAndReadBack(file, "CE-101"));
+                Assert.Empty(job.Logged().Skip(1));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
+                Environment.SetEnvironmentVariable("PRISARIX_BUGS_SERVICE_URL", bugs);
+            }
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                Directory.Delete(_folder, true);
+            }
+            catch (IOException)
+            {
+            }
+        }
+
+        /// <summary>The editor's side: its settings before the start, its logged errors, and the data job after it.</summary>
+        public sealed class EditorDomain : MarshalByRefObject
+        {
+            private readonly List<string> _logged = new List<string>();
+
+            public void Install(string editor, string folder)
+            {
+                // the registry key that the editor's application information reads (its RunnerInfo)
+                var runnerInfo = System.Reflection.Assembly.LoadFrom(editor).GetType("Prisarix.Els.DbEditor.RunnerInfo", true);
+                var key = (string)runnerInfo.GetProperty("PsScsInstallRegPath").GetValue(null);
+                using (var values = Registry.LocalMachine.CreateSubKey(key))
+                {
+                    values.SetValue("CommonUserData", folder);
+                    values.SetValue("ProductName", "Electrica database editor");
+                    values.SetValue("CurVer", "26.1.0");
+                }
+
+                // the platform's silent mode: an error is reported to the bug service without a dialog, after
+                // ExceptionOccured tells the listeners
+                CwPlatform.Silent = true;
+                ExceptionLogger.ExceptionOccured += (sender, e) => _logged.Add(e.ErrorInfo.Description);
+            }
+
+            public string[] Logged() => _logged.ToArray();
+
+            public string[] AddCounterAndReadBack(string file, string name)
+            {
+                try
+                {
+                    return AddAndReadBack(file, name);
+                }
+                catch (Exception e)
+                {
+                    // the data layer's exceptions (the SQL Compact stand-in's among them) do not cross domains: their text does
+                    throw new InvalidOperationException(e.ToString());
+                }
+            }
+
+            private static string[] AddAndReadBack(string file, string name)
+            {
+                // a new database of the editor's data model, with every table, in the data folder
+                var loader = CwPlatform.ResolveNotNull<IGlbDbLoader>();
+                var source = loader.DataBase.DataModel.CreateDataSource(loader.DbAssembly);
+                source.Open(file);
+                var row = source.GetDataTypedSource(typeof(DbElCounter)).AddNewDataObject();
+                var counter = (DbElCounter)row.Object;
+                counter.DbName = name;
+                row.SaveObject(counter, false);
+                source.Close();
+
+                // the editor's record of a database of its data folder opens it again (the folder's scan, which makes these
+                // records, lists no file under Mono: it asks each file's Windows access rules, which Mono does not keep)
+                var record = new DataBaseInfoRecord(isReadOnly: true) { DbFile = file };
+                return record.DataSource.LoadTypedSource<DbElCounter>().Select(c => c.DbName).ToArray();
+            }
+        }
+    }
+}
