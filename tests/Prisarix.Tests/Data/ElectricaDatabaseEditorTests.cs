@@ -129,7 +129,9 @@ namespace Prisarix.Tests.Data
                 // the editor's record of a database of its data folder opens it again (the folder's scan, which makes these
                 // records, lists no file under Mono: it asks each file's Windows access rules, which Mono does not keep)
                 var record = new DataBaseInfoRecord(isReadOnly: true) { DbFile = file };
-                return record.DataSource.LoadTypedSource<DbElCounter>().Select(c => c.DbName).ToArray();
+                var names = record.DataSource.LoadTypedSource<DbElCounter>().Select(c => c.DbName).ToArray();
+                record.CloseDataSource();
+                return names;
             }
         }
     }
