@@ -19,6 +19,8 @@ namespace Prisarix.Tests.Data
     /// that Mono cannot show. Then a new database of the editor's data model is made in the data folder, a record is
     /// added and saved, and the editor's record of that database opens it with the record in it.
     /// </summary>
+    // It sets process-wide environment variables and runs a second domain: it runs after the others, alone.
+    [Collection(nameof(ElectricaDatabaseEditorTests))]
     public sealed class ElectricaDatabaseEditorTests : IDisposable
     {
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "prisarix-editor-" + Guid.NewGuid().ToString("N"));
@@ -134,5 +136,10 @@ namespace Prisarix.Tests.Data
                 return names;
             }
         }
+    }
+
+    [CollectionDefinition(nameof(ElectricaDatabaseEditorTests), DisableParallelization = true)]
+    public sealed class ElectricaDatabaseEditorCollection
+    {
     }
 }
