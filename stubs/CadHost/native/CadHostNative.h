@@ -52,6 +52,20 @@ struct WlAppModuleComponent
     virtual void* GetIfaceByName(ArxString* ifaceName) = 0;
 };
 
+// An object's id in the host's project: its handle in the drawing and the drawing's paper id (028 GlobalId).
+struct GlobalId
+{
+    unsigned int low;
+    unsigned int high;
+    int paperId;
+};
+
+// A point in the drawing: three doubles (018 Point3d).
+struct Point3d
+{
+    double x, y, z;
+};
+
 // The native arrays the wrappers exchange (021 ArxArrayInterop): data, size, capacity, growth step.
 template <typename T>
 struct ArxArray

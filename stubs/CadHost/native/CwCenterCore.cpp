@@ -37,14 +37,6 @@ CW_EXPORT const wchar16* getArxStringBuffer(ArxString* instance) { return instan
 CW_EXPORT ArxStringData* getArxStringDataInstance(const wchar16* value) { return new ArxStringData{ FromWide(value) }; }
 CW_EXPORT void deleteArxStringDataInstance(ArxStringData* data) { delete data; }
 
-// An object's id in the host's project: its handle in the drawing and the drawing's paper id (028 GlobalId).
-struct GlobalId
-{
-    unsigned int low;
-    unsigned int high;
-    int paperId;
-};
-
 // The native arrays of strings, integers and object ids that the wrappers make for array arguments (021 ArxArrayUtils).
 CW_EXPORT ArxArray<ArxString>* CreateCstrArray(int size)
 {
@@ -74,11 +66,7 @@ CW_EXPORT ArxArray<GlobalId>* CreateGlobalIdArray(int size) { return new ArxArra
 
 CW_EXPORT void DeleteGlobalIdArray(ArxArray<GlobalId>* array) { delete[] array->data; delete array; }
 
-// A drawing object's id is the engine's pointer to the object (028 ObjectId); a point is three doubles (018 Point3d).
-struct Point3d
-{
-    double x, y, z;
-};
+// A drawing object's id is the engine's pointer to the object (028 ObjectId).
 
 CW_EXPORT ArxArray<void*>* CreateObjectIdArray(int size) { return new ArxArray<void*>{ size > 0 ? new void*[size]() : nullptr, size, size, 8 }; }
 

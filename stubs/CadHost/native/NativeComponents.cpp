@@ -389,6 +389,215 @@ namespace
         EngDoFactoryStandIn() : Component("EngDoFactory") {}
     };
 
+    // IWoAttributeManager: the notes and attributes that the host draws beside the drawing's objects. The stand-in
+    // draws nothing: it keeps each note in memory (its id, the object it belongs to, its kind, template name and
+    // lines, where it stands), hands out a new id for each, and answers for them as the callers ask.
+    struct WoAttributeManager : WlAppModuleComponent
+    {
+        virtual ErrCode AddNoteAt(int noteType, ArxString* noteDataType, int arrowLineType, ArxArray<ArxString>* noteData,
+                                  bool isAttribute, bool isLeft, Point3d* pos, Point3d* line, double noteShift) = 0;
+        virtual ErrCode AddNote(int noteType, ArxString* noteDataType, int arrowLineType, ArxArray<ArxString>* noteData,
+                                bool isAttribute, double noteShift) = 0;
+        SLOT(7, "IWoAttributeManager.AddNote(WiseObjectType, GlobalId, Double)")
+        SLOT(8, "IWoAttributeManager.AddAttribute")
+        SLOT(9, "IWoAttributeManager.AddTextNote")
+        SLOT(10, "IWoAttributeManager.EditTextAttribute")
+        virtual GlobalId CreateAttributeWrapper(double shift, bool useCurrentData, bool attributeBehavior) = 0;
+        virtual ErrCode DrawAttribute(GlobalId attrObjId) = 0;
+        virtual ErrCode SetNoteZ(GlobalId objId, GlobalId attrObjId) = 0;
+        virtual ErrCode MakeAttributeAndElementLink(int woType, GlobalId attrObjId, GlobalId objId) = 0;
+        virtual ErrCode DrawTextNote(GlobalId objId, GlobalId noteObjId) = 0;
+        virtual ErrCode MakeTextNoteAndElemetLink(int woType, GlobalId objId, GlobalId noteObjId) = 0;
+        virtual ErrCode SetNoteObjectZ(int mode) = 0;
+        virtual int GetNoteObjectZ() = 0;
+        virtual ErrCode GetObjectNotes(GlobalId objId, ArxArray<GlobalId>* objIds) = 0;
+        virtual GlobalId AddNoteToObjectAt(GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
+                                           ArxArray<ArxString>* noteData, Point3d* pos, double shift) = 0;
+        virtual GlobalId AddNoteToObject(GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
+                                         ArxArray<ArxString>* noteData, double shift) = 0;
+        virtual ErrCode GetNoteDataType(GlobalId noteId, ArxString* name, int* noteDataType) = 0;
+        virtual ErrCode GetNoteDataRect(GlobalId noteId, Point3d* cor1, Point3d* cor2) = 0;
+        virtual ErrCode RefreshText(GlobalId noteId, int noteType, ArxArray<ArxString>* noteData) = 0;
+        virtual ErrCode SetCurrentTextStyle(ArxString* textStyle, double textSize) = 0;
+    };
+
+    struct WoNote
+    {
+        GlobalId id;
+        GlobalId owner;
+        int noteType;
+        std::u16string dataType;
+        int arrowLineType;
+        std::vector<std::u16string> lines;
+        Point3d position;
+        double textSize;
+        bool drawn;
+    };
+
+    bool SameId(const GlobalId& left, const GlobalId& right)
+    {
+        return left.low == right.low && left.high == right.high && left.paperId == right.paperId;
+    }
+
+    std::vector<std::u16string> Lines(ArxArray<ArxString>* noteData)
+    {
+        std::vector<std::u16string> lines;
+        for (int i = 0; noteData != nullptr && i < noteData->size; ++i)
+        {
+            lines.push_back(noteData->data[i].data != nullptr ? noteData->data[i].data->value : std::u16string());
+        }
+        return lines;
+    }
+
+    struct WoAttributeManagerStandIn : Component<WoAttributeManager>
+    {
+        std::vector<WoNote> notes;
+        // The handles the stand-in gives its notes, counted down from the top so that they meet no handle of a drawing.
+        unsigned int lastHandle = 0x7FFFFFFF;
+        int noteObjectZ = 1;
+        std::u16string textStyle = u"Standard";
+        double textSize = 2.5;
+
+        WoAttributeManagerStandIn() : Component("WoAttributeManager") {}
+
+        WoNote* Find(const GlobalId& id)
+        {
+            for (auto& note : notes)
+            {
+                if (SameId(note.id, id)) return &note;
+            }
+            return nullptr;
+        }
+
+        WoNote& Add(const GlobalId& owner, int noteType, ArxString* noteDataType, int arrowLineType, ArxArray<ArxString>* noteData,
+                    Point3d position)
+        {
+            GlobalId id{ lastHandle--, 0, owner.paperId };
+            notes.push_back({ id, owner, noteType, noteDataType != nullptr ? noteDataType->data->value : std::u16string(),
+                              arrowLineType, Lines(noteData), position, textSize, true });
+            return notes.back();
+        }
+
+        ErrCode AddNoteAt(int noteType, ArxString* noteDataType, int arrowLineType, ArxArray<ArxString>* noteData,
+                          bool, bool, Point3d* pos, Point3d*, double) override
+        {
+            Add(GlobalId{}, noteType, noteDataType, arrowLineType, noteData, pos != nullptr ? *pos : Point3d{});
+            return sOK;
+        }
+
+        ErrCode AddNote(int noteType, ArxString* noteDataType, int arrowLineType, ArxArray<ArxString>* noteData, bool, double) override
+        {
+            Add(GlobalId{}, noteType, noteDataType, arrowLineType, noteData, Point3d{});
+            return sOK;
+        }
+
+        // A note or attribute of no object yet, placed by DrawAttribute/DrawTextNote and linked afterwards.
+        GlobalId CreateAttributeWrapper(double, bool, bool attributeBehavior) override
+        {
+            auto& note = Add(GlobalId{}, attributeBehavior ? 1 : 0, nullptr, -1, nullptr, Point3d{});
+            note.drawn = false;
+            return note.id;
+        }
+
+        ErrCode DrawAttribute(GlobalId attrObjId) override
+        {
+            auto note = Find(attrObjId);
+            if (note == nullptr) return eFAIL;
+            note->drawn = true;
+            return sOK;
+        }
+
+        // The drawing order of a note against its object: the stand-in draws nothing, so there is none to change.
+        ErrCode SetNoteZ(GlobalId objId, GlobalId attrObjId) override { return Find(attrObjId) != nullptr ? sOK : eFAIL; }
+
+        ErrCode MakeAttributeAndElementLink(int, GlobalId attrObjId, GlobalId objId) override { return Link(attrObjId, objId, 1); }
+
+        ErrCode DrawTextNote(GlobalId, GlobalId noteObjId) override { return DrawAttribute(noteObjId); }
+
+        ErrCode MakeTextNoteAndElemetLink(int, GlobalId objId, GlobalId noteObjId) override { return Link(noteObjId, objId, 0); }
+
+        ErrCode Link(const GlobalId& noteId, const GlobalId& objId, int noteType)
+        {
+            auto note = Find(noteId);
+            if (note == nullptr) return eFAIL;
+            note->owner = objId;
+            note->noteType = noteType;
+            return sOK;
+        }
+
+        ErrCode SetNoteObjectZ(int mode) override
+        {
+            noteObjectZ = mode;
+            return sOK;
+        }
+
+        int GetNoteObjectZ() override { return noteObjectZ; }
+
+        ErrCode GetObjectNotes(GlobalId objId, ArxArray<GlobalId>* objIds) override
+        {
+            std::vector<GlobalId> found;
+            for (const auto& note : notes)
+            {
+                if (SameId(note.owner, objId)) found.push_back(note.id);
+            }
+            delete[] objIds->data;
+            objIds->data = found.empty() ? nullptr : new GlobalId[found.size()];
+            for (std::size_t i = 0; i < found.size(); ++i) objIds->data[i] = found[i];
+            objIds->size = objIds->maxSize = static_cast<int>(found.size());
+            return sOK;
+        }
+
+        GlobalId AddNoteToObjectAt(GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
+                                   ArxArray<ArxString>* noteData, Point3d* pos, double) override
+        {
+            return Add(objId, noteType, noteDataType, arrowLineType, noteData, pos != nullptr ? *pos : Point3d{}).id;
+        }
+
+        GlobalId AddNoteToObject(GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
+                                 ArxArray<ArxString>* noteData, double) override
+        {
+            return Add(objId, noteType, noteDataType, arrowLineType, noteData, Point3d{}).id;
+        }
+
+        ErrCode GetNoteDataType(GlobalId noteId, ArxString* name, int* noteDataType) override
+        {
+            auto note = Find(noteId);
+            if (note == nullptr) return eFAIL;
+            name->data->value = note->dataType;
+            *noteDataType = note->noteType;
+            return sOK;
+        }
+
+        // The box of the note's text from where it stands: a line of the text size a line, each character 0.7 of it wide.
+        ErrCode GetNoteDataRect(GlobalId noteId, Point3d* cor1, Point3d* cor2) override
+        {
+            auto note = Find(noteId);
+            if (note == nullptr) return eFAIL;
+            std::size_t longest = 0;
+            for (const auto& line : note->lines) longest = line.size() > longest ? line.size() : longest;
+            *cor1 = note->position;
+            *cor2 = Point3d{ note->position.x + longest * note->textSize * 0.7,
+                             note->position.y + note->lines.size() * note->textSize, note->position.z };
+            return sOK;
+        }
+
+        ErrCode RefreshText(GlobalId noteId, int noteType, ArxArray<ArxString>* noteData) override
+        {
+            auto note = Find(noteId);
+            if (note == nullptr) return eFAIL;
+            note->noteType = noteType;
+            note->lines = Lines(noteData);
+            return sOK;
+        }
+
+        ErrCode SetCurrentTextStyle(ArxString* style, double size) override
+        {
+            textStyle = style->data->value;
+            textSize = size;
+            return sOK;
+        }
+    };
+
     // A component the start constructs and the stand-in has not written yet: each of its methods (vtable slots 5 to 99,
     // after the module-component part) says on the error output which interface and slot was called, and answers 0.
     long NotInStandIn(const char* component, int slot)
@@ -533,6 +742,7 @@ namespace
     WoWrapFactoryStandIn woWrapFactoryStandIn;
     EngWoFactoryStandIn engWoFactoryStandIn;
     EngDoFactoryStandIn engDoFactoryStandIn;
+    WoAttributeManagerStandIn woAttributeManagerStandIn;
 
     bool SameName(const std::u16string& left, const std::u16string& right)
     {
@@ -563,6 +773,7 @@ WlAppModuleComponent* FindComponent(const std::u16string& interfaceName)
     if (interfaceName == u"IWoWrapFactory") return &woWrapFactoryStandIn;
     if (interfaceName == u"IEngWoFactory") return &engWoFactoryStandIn;
     if (interfaceName == u"IEngDoFactory") return &engDoFactoryStandIn;
+    if (interfaceName == u"IWoAttributeManager") return &woAttributeManagerStandIn;
     for (auto& placeholder : placeholders)
     {
         if (interfaceName == ToU16(placeholder.placeholderName)) return &placeholder;
