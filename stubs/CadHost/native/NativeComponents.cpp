@@ -726,6 +726,9 @@ namespace
         Placeholder("IWoHLGraphIterator"),
         Placeholder("ICwCadLayerManager"),
         Placeholder("IAcadCmdService"),
+        Placeholder("IWoAcsonGenerator"),
+        Placeholder("ICwsMathServiceSimplified"),
+        Placeholder("ICwCadFontManager"),
     };
 
     CwProtectionManagerStandIn protectionManager;
