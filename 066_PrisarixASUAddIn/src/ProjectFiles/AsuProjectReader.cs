@@ -14,7 +14,7 @@ namespace Prisarix.ASU.AddIn.ProjectFiles
     /// модель на текущих настройках приложения и отдаёт её делегату.
     /// </summary>
     [Component]
-    public sealed class AsuProjectReader : IAsuProjectReader
+    public sealed class AsuProjectReader : IAsuProjectReader, Prisarix.ASU.AddIn.ProjectReading.IAsuProjectReader
     {
         private readonly IDatabaseProxyComponent _databaseProxy;
         private readonly IAsuSettingService _settings;

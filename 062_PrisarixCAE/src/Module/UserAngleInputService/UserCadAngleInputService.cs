@@ -33,6 +33,8 @@ namespace Prisarix.CAE.Module.UserAngleInputService
         ApplicationTypeEnum.TruBIM => AngleInputType.Degree,
         ApplicationTypeEnum.Development => AngleInputType.Degree,
         ApplicationTypeEnum.AuxServicesCollaboration => AngleInputType.Degree,
+        ApplicationTypeEnum.Electrica or ApplicationTypeEnum.SCS or ApplicationTypeEnum.OPS or ApplicationTypeEnum.WaterSupply
+          or ApplicationTypeEnum.Heating or ApplicationTypeEnum.ASU => AngleInputType.Degree,
         ApplicationTypeEnum.RdStandAlone => AngleInputType.Fraction,
         ApplicationTypeEnum.TzStandAlone => AngleInputType.Fraction,
         _ => throw new ArgumentOutOfRangeException(nameof(appInfo))
