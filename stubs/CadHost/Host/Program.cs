@@ -44,6 +44,8 @@ namespace CadHost
             Console.WriteLine($"host: process {Process.GetCurrentProcess().ProcessName}");
             // The host shows no dialogs: the add-in reports errors without asking.
             CwPlatform.Silent = true;
+            // The host tells the add-in the system it runs on (the add-in takes Windows until told).
+            Prisarix.OS.SetOsType(Environment.OSVersion.Platform == PlatformID.Unix ? "Linux" : Environment.OSVersion.Platform.ToString());
             // The CAD loads the add-in on its window thread, which has the Windows Forms synchronization context.
             System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
             var errors = new List<string>();

@@ -29,6 +29,31 @@ namespace
         return result;
     }
 
+    // The console's text as UTF-8 (characters of the basic plane, as the add-in's texts are).
+    std::string ToUtf8(const std::u16string& text)
+    {
+        std::string result;
+        for (char16_t c : text)
+        {
+            if (c < 0x80)
+            {
+                result.push_back(static_cast<char>(c));
+            }
+            else if (c < 0x800)
+            {
+                result.push_back(static_cast<char>(0xC0 | (c >> 6)));
+                result.push_back(static_cast<char>(0x80 | (c & 0x3F)));
+            }
+            else
+            {
+                result.push_back(static_cast<char>(0xE0 | (c >> 12)));
+                result.push_back(static_cast<char>(0x80 | ((c >> 6) & 0x3F)));
+                result.push_back(static_cast<char>(0x80 | (c & 0x3F)));
+            }
+        }
+        return result;
+    }
+
     // The module-component part that every stand-in component shares: its name, nothing more it supports.
     template <typename Interface>
     struct Component : Interface
@@ -105,7 +130,7 @@ namespace
         SLOT(18, "IEngProjectService.ShowPaperInner")
         SLOT(19, "IEngProjectService.HidePaper")
         SLOT(20, "IEngProjectService.IsPaperVisible")
-        SLOT(21, "IEngProjectService.isCurrentPageInProject")
+        virtual bool isCurrentPageInProject() = 0;
         SLOT(22, "IEngProjectService.IsQuiescentState")
         SLOT(23, "IEngProjectService.IsCurPaperPrisarix")
         SLOT(24, "IEngProjectService.IsClosePossible")
@@ -124,6 +149,8 @@ namespace
         int lockCount = 0;
         EngProjectServiceStandIn() : Component("EngProjectService") {}
         bool IsProjectOpened() override { return false; }
+        // With no project open, the current drawing is in none.
+        bool isCurrentPageInProject() override { return false; }
         void LockProjectDocs() override { ++lockCount; }
         void UnlockProjectDocs() override
         {
@@ -169,9 +196,7 @@ namespace
         AcadHighlightManagerStandIn() : Component("AcadHighlightManager") {}
         void AcadConsolePrint(ArxString* prompt) override
         {
-            std::string text;
-            for (char16_t c : prompt->data->value) text.push_back(c < 128 ? static_cast<char>(c) : '?');
-            std::printf("console: %s\n", text.c_str());
+            std::printf("console: %s\n", ToUtf8(prompt->data->value).c_str());
             std::fflush(stdout);
         }
     };
@@ -598,6 +623,104 @@ namespace
         }
     };
 
+    // ISettingsMgr: the host's text style settings of the add-in's documents (a style name and a text height under each
+    // document's name). The add-in inserts its documents' styles as it starts; the stand-in keeps them in memory, with
+    // the host's default text style until one is set.
+    struct SettingsMgr : WlAppModuleComponent
+    {
+        virtual ErrCode SetTextStyle(ArxString* name, ArxString* styleName) = 0;
+        virtual ErrCode SetTextStyleChecked(ArxString* name, ArxString* styleName, bool needCheckStyle) = 0;
+        virtual ErrCode SetTextHeight(ArxString* name, double height) = 0;
+        virtual ErrCode Save() = 0;
+        virtual ErrCode GetTextStyle(ArxString* name, ArxString* styleName) = 0;
+        SLOT(10, "ISettingsMgr.GetTextStyles")
+        virtual ErrCode GetTextHeight(ArxString* name, double* height) = 0;
+        virtual ErrCode LoadSettings() = 0;
+        virtual ErrCode InsertTextStyle(ArxString* docName, ArxString* docDescName, double textSize) = 0;
+        virtual ErrCode LoadTextStyleInfo() = 0;
+        virtual ErrCode LoadTextStyleToCurrentDocument(ArxString* textStyle) = 0;
+    };
+
+    struct TextStyleSetting
+    {
+        std::u16string name;
+        std::u16string description;
+        std::u16string styleName;
+        double height;
+    };
+
+    struct SettingsMgrStandIn : Component<SettingsMgr>
+    {
+        std::vector<TextStyleSetting> settings;
+        SettingsMgrStandIn() : Component("SettingsMgr") {}
+
+        TextStyleSetting* Find(const std::u16string& name)
+        {
+            for (auto& setting : settings)
+            {
+                if (setting.name == name) return &setting;
+            }
+            return nullptr;
+        }
+
+        TextStyleSetting& FindOrAdd(const std::u16string& name)
+        {
+            if (auto setting = Find(name)) return *setting;
+            settings.push_back({ name, std::u16string(), u"Standard", 2.5 });
+            return settings.back();
+        }
+
+        ErrCode SetTextStyle(ArxString* name, ArxString* styleName) override
+        {
+            FindOrAdd(name->data->value).styleName = styleName->data->value;
+            return sOK;
+        }
+
+        ErrCode SetTextStyleChecked(ArxString* name, ArxString* styleName, bool) override { return SetTextStyle(name, styleName); }
+
+        ErrCode SetTextHeight(ArxString* name, double height) override
+        {
+            FindOrAdd(name->data->value).height = height;
+            return sOK;
+        }
+
+        // The settings live as long as the host runs: there is no file to save them to or load them from.
+        ErrCode Save() override { return sOK; }
+
+        ErrCode GetTextStyle(ArxString* name, ArxString* styleName) override
+        {
+            auto setting = Find(name->data->value);
+            if (setting == nullptr) return eFAIL;
+            styleName->data->value = setting->styleName;
+            return sOK;
+        }
+
+        ErrCode GetTextHeight(ArxString* name, double* height) override
+        {
+            auto setting = Find(name->data->value);
+            if (setting == nullptr) return eFAIL;
+            *height = setting->height;
+            return sOK;
+        }
+
+        ErrCode LoadSettings() override { return sOK; }
+
+        // A document's style is added once, with its size; inserting it again keeps what was set since.
+        ErrCode InsertTextStyle(ArxString* docName, ArxString* docDescName, double textSize) override
+        {
+            if (Find(docName->data->value) == nullptr)
+            {
+                settings.push_back({ docName->data->value, docDescName->data->value, u"Standard", textSize });
+            }
+            return sOK;
+        }
+
+        ErrCode LoadTextStyleInfo() override { return sOK; }
+
+        // The stand-in's drawing has every text style the add-in names.
+        ErrCode LoadTextStyleToCurrentDocument(ArxString*) override { return sOK; }
+    };
+
     // A component the start constructs and the stand-in has not written yet: each of its methods (vtable slots 5 to 99,
     // after the module-component part) says on the error output which interface and slot was called, and answers 0.
     long NotInStandIn(const char* component, int slot)
@@ -717,7 +840,6 @@ namespace
         Placeholder("ICwCadDrawManager"),
         Placeholder("IWoUgoManager"),
         Placeholder("ICwCadTableGenerator"),
-        Placeholder("ISettingsMgr"),
         Placeholder("IAcadDocumentFactory"),
         Placeholder("IAcadReportWizard"),
         Placeholder("ICwCadTextStyleMgr"),
@@ -750,6 +872,7 @@ namespace
     EngWoFactoryStandIn engWoFactoryStandIn;
     EngDoFactoryStandIn engDoFactoryStandIn;
     WoAttributeManagerStandIn woAttributeManagerStandIn;
+    SettingsMgrStandIn settingsMgrStandIn;
 
     bool SameName(const std::u16string& left, const std::u16string& right)
     {
@@ -781,6 +904,7 @@ WlAppModuleComponent* FindComponent(const std::u16string& interfaceName)
     if (interfaceName == u"IEngWoFactory") return &engWoFactoryStandIn;
     if (interfaceName == u"IEngDoFactory") return &engDoFactoryStandIn;
     if (interfaceName == u"IWoAttributeManager") return &woAttributeManagerStandIn;
+    if (interfaceName == u"ISettingsMgr") return &settingsMgrStandIn;
     for (auto& placeholder : placeholders)
     {
         if (interfaceName == ToU16(placeholder.placeholderName)) return &placeholder;
