@@ -1,0 +1,59 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using Xunit;
+
+namespace Prisarix.Tests.Cad
+{
+    /// <summary>
+    /// The CAD program's start of the add-in and two commands typed at its command line, through the CAD host stand-in
+    /// (stubs/CadHost: the exe ncad with its native core; `bash build/test.sh` builds it): the platform starts (every
+    /// component, native component wrapper and [CadCommand] of the add-in made), the commands are in the host's table,
+    /// and the host calls them by name. The drawing is in no project: the data version report (CW_PRINT_DONAMES), which
+    /// runs outside a project, writes its file in the working folder; a project command (GEN_EXCEPT) is refused by the
+    /// add-in's project check, which says so on the CAD console, and the command ends cleanly.
+    /// </summary>
+    public sealed class CadHostStartTests
+    {
+        [Fact]
+        public void The_add_in_starts_and_the_host_runs_its_commands_by_name()
+        {
+            string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
+            string work = Path.Combine(Path.GetTempPath(), "ncad-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(work);
+            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" CW_PRINT_DONAMES GEN_EXCEPT")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                StandardOutputEncoding = Encoding.UTF8,
+                WorkingDirectory = work,
+            };
+            using var ncad = Process.Start(info);
+            ncad.BeginErrorReadLine();
+            var output = ncad.StandardOutput.ReadToEndAsync();
+            try
+            {
+                Assert.True(ncad.WaitForExit(120_000), "ncad did not end");
+                string lines = output.Result;
+
+                Assert.Contains("start: ok", lines);
+                Assert.Contains("command CW_PRINT_DONAMES: ran", lines);
+                Assert.True(File.Exists(Path.Combine(work, "do_version.txt")), "the data version report was not written");
+                Assert.Contains("command GEN_EXCEPT: ran", lines);
+                Assert.Contains("console: \nКоманда доступна только при открытом проекте.", lines.Replace("\r", string.Empty));
+                Assert.Equal(0, ncad.ExitCode);
+            }
+            finally
+            {
+                if (!ncad.HasExited)
+                {
+                    ncad.Kill();
+                }
+
+                Directory.Delete(work, true);
+            }
+        }
+    }
+}
