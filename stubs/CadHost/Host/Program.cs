@@ -62,6 +62,13 @@ namespace CadHost
                 CwPlatform.InitializeContainer();
                 Console.WriteLine($"platform: {CwPlatform.CadPlatform}");
                 CwPlatform.ResolveNotNull<ICwModuleStorage>().RunSystem();
+                // The module storage logs what a component throws as it initializes or activates, and goes on.
+                if (errors.Count > 0)
+                {
+                    Console.WriteLine($"start: failed {OneLine(string.Join(" | ", errors))}");
+                    return 1;
+                }
+
                 Console.WriteLine("start: ok");
             }
             catch (Exception ex)

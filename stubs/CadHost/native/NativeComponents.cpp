@@ -124,7 +124,7 @@ namespace
         SLOT(12, "IEngProjectService.RemPaper(string)")
         SLOT(13, "IEngProjectService.GetPaperList")
         SLOT(14, "IEngProjectService.HasPaper")
-        SLOT(15, "IEngProjectService.CheckCanOpenFile")
+        virtual bool CheckCanOpenFile(ArxString* fileName) = 0;
         SLOT(16, "IEngProjectService.GetPaperId")
         SLOT(17, "IEngProjectService.GetPaperName")
         SLOT(18, "IEngProjectService.ShowPaperInner")
@@ -149,6 +149,15 @@ namespace
         int lockCount = 0;
         EngProjectServiceStandIn() : Component("EngProjectService") {}
         bool IsProjectOpened() override { return false; }
+        // A drawing file the host can open is one that is there to read.
+        bool CheckCanOpenFile(ArxString* fileName) override
+        {
+            std::FILE* file = std::fopen(ToUtf8(fileName->data->value).c_str(), "rb");
+            if (file == nullptr) return false;
+            std::fclose(file);
+            return true;
+        }
+
         // With no project open, the current drawing is in none.
         bool isCurrentPageInProject() override { return false; }
         void LockProjectDocs() override { ++lockCount; }
@@ -721,6 +730,67 @@ namespace
         ErrCode LoadTextStyleToCurrentDocument(ArxString*) override { return sOK; }
     };
 
+    // IWoUgoManager: the host's base of symbol (UGO) drawing files. The stand-in keeps the list of files the add-in
+    // adds; it reads no drawing, so the base lists no symbols.
+    struct WoUgoManager : WlAppModuleComponent
+    {
+        virtual ErrCode AddUgoFile(ArxString* fileName) = 0;
+        virtual ErrCode RemUgoFile(ArxString* fileName) = 0;
+        virtual ErrCode GetUgoFiles(ArxArray<ArxString>* fileNames) = 0;
+        virtual ErrCode ReloadUgoBase() = 0;
+        virtual ErrCode GetUgoList(ArxArray<unsigned char>* list) = 0;
+        virtual ErrCode GetUgoListFromCurFile(ArxArray<unsigned char>* list) = 0;
+        SLOT(11, "IWoUgoManager.GetUgoId")
+    };
+
+    struct WoUgoManagerStandIn : Component<WoUgoManager>
+    {
+        std::vector<std::u16string> files;
+        WoUgoManagerStandIn() : Component("WoUgoManager") {}
+
+        ErrCode AddUgoFile(ArxString* fileName) override
+        {
+            for (const auto& file : files)
+            {
+                if (file == fileName->data->value) return eFAIL;
+            }
+            files.push_back(fileName->data->value);
+            return sOK;
+        }
+
+        ErrCode RemUgoFile(ArxString* fileName) override
+        {
+            for (auto it = files.begin(); it != files.end(); ++it)
+            {
+                if (*it == fileName->data->value)
+                {
+                    files.erase(it);
+                    return sOK;
+                }
+            }
+            return eFAIL;
+        }
+
+        // The wrapper hands an empty array (CreateCstrArray(0)) and reads back what is put in it.
+        ErrCode GetUgoFiles(ArxArray<ArxString>* fileNames) override
+        {
+            for (int i = 0; i < fileNames->size; ++i) delete fileNames->data[i].data;
+            delete[] fileNames->data;
+            int count = static_cast<int>(files.size());
+            fileNames->data = count > 0 ? new ArxString[count] : nullptr;
+            for (int i = 0; i < count; ++i) fileNames->data[i].data = new ArxStringData{ files[i] };
+            fileNames->size = fileNames->maxSize = count;
+            return sOK;
+        }
+
+        ErrCode ReloadUgoBase() override { return sOK; }
+
+        // No symbol is read from the files: the lists stay empty.
+        ErrCode GetUgoList(ArxArray<unsigned char>*) override { return sOK; }
+
+        ErrCode GetUgoListFromCurFile(ArxArray<unsigned char>*) override { return sOK; }
+    };
+
     // A component the start constructs and the stand-in has not written yet: each of its methods (vtable slots 5 to 99,
     // after the module-component part) says on the error output which interface and slot was called, and answers 0.
     long NotInStandIn(const char* component, int slot)
@@ -838,7 +908,6 @@ namespace
     Placeholder placeholders[] = {
         Placeholder("IWsRoomContourBreakerMgr"),
         Placeholder("ICwCadDrawManager"),
-        Placeholder("IWoUgoManager"),
         Placeholder("ICwCadTableGenerator"),
         Placeholder("IAcadDocumentFactory"),
         Placeholder("IAcadReportWizard"),
@@ -873,6 +942,7 @@ namespace
     EngDoFactoryStandIn engDoFactoryStandIn;
     WoAttributeManagerStandIn woAttributeManagerStandIn;
     SettingsMgrStandIn settingsMgrStandIn;
+    WoUgoManagerStandIn woUgoManagerStandIn;
 
     bool SameName(const std::u16string& left, const std::u16string& right)
     {
@@ -905,6 +975,7 @@ WlAppModuleComponent* FindComponent(const std::u16string& interfaceName)
     if (interfaceName == u"IEngDoFactory") return &engDoFactoryStandIn;
     if (interfaceName == u"IWoAttributeManager") return &woAttributeManagerStandIn;
     if (interfaceName == u"ISettingsMgr") return &settingsMgrStandIn;
+    if (interfaceName == u"IWoUgoManager") return &woUgoManagerStandIn;
     for (auto& placeholder : placeholders)
     {
         if (interfaceName == ToU16(placeholder.placeholderName)) return &placeholder;
