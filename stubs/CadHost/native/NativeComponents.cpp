@@ -210,8 +210,8 @@ namespace
         }
     };
 
-    // IAcadDBSetter: constructed as the add-in starts; the stand-in has none of its methods yet, each answers that it
-    // is not in the stand-in.
+    // IAcadDBSetter: the stack of drawing databases the add-in sets in place of the current drawing's. The stand-in
+    // sets none: the current drawing is the one worked on; its other methods answer that they are not in the stand-in.
     struct AcadDBSetter : WlAppModuleComponent
     {
         SLOT(5, "IAcadDBSetter.CopyDataBase")
@@ -227,7 +227,7 @@ namespace
         SLOT(15, "IAcadDBSetter.RemDataBase")
         SLOT(16, "IAcadDBSetter.IsOpenedDB(Int32)")
         SLOT(17, "IAcadDBSetter.IsOpenedDB(String)")
-        SLOT(18, "IAcadDBSetter.IsCurrentDoc")
+        virtual bool IsCurrentDoc() = 0;
         SLOT(19, "IAcadDBSetter.GetCurrentPaperName")
         SLOT(20, "IAcadDBSetter.GetCurrentPaperId")
         SLOT(21, "IAcadDBSetter.GetCurrentDataBaseIndex")
@@ -244,6 +244,8 @@ namespace
     struct AcadDBSetterStandIn : Component<AcadDBSetter>
     {
         AcadDBSetterStandIn() : Component("AcadDBSetter") {}
+        // No other drawing's database is set in place of the current one: the drawing worked on is the current one.
+        bool IsCurrentDoc() override { return true; }
     };
 
     // ICwCadSelectionManager: the user's picks in the drawing. The stand-in host has no user at its drawing, so no
