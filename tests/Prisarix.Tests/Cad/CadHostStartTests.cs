@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text;
 using Xunit;
 
@@ -38,7 +39,7 @@ namespace Prisarix.Tests.Cad
                 Assert.True(ncad.WaitForExit(120_000), "ncad did not end");
                 string lines = output.Result;
 
-                Assert.Contains("start: ok", lines);
+                Assert.Equal("start: ok", lines.Split('\n').Select(line => line.TrimEnd('\r')).FirstOrDefault(line => line.StartsWith("start: ")));
                 Assert.Contains("command CW_PRINT_DONAMES: ran", lines);
                 Assert.True(File.Exists(Path.Combine(work, "do_version.txt")), "the data version report was not written");
                 Assert.Contains("command GEN_EXCEPT: ran", lines);
