@@ -29,6 +29,31 @@ namespace
         return result;
     }
 
+    // The console's text as UTF-8 (characters of the basic plane, as the add-in's texts are).
+    std::string ToUtf8(const std::u16string& text)
+    {
+        std::string result;
+        for (char16_t c : text)
+        {
+            if (c < 0x80)
+            {
+                result.push_back(static_cast<char>(c));
+            }
+            else if (c < 0x800)
+            {
+                result.push_back(static_cast<char>(0xC0 | (c >> 6)));
+                result.push_back(static_cast<char>(0x80 | (c & 0x3F)));
+            }
+            else
+            {
+                result.push_back(static_cast<char>(0xE0 | (c >> 12)));
+                result.push_back(static_cast<char>(0x80 | ((c >> 6) & 0x3F)));
+                result.push_back(static_cast<char>(0x80 | (c & 0x3F)));
+            }
+        }
+        return result;
+    }
+
     // The module-component part that every stand-in component shares: its name, nothing more it supports.
     template <typename Interface>
     struct Component : Interface
@@ -99,13 +124,13 @@ namespace
         SLOT(12, "IEngProjectService.RemPaper(string)")
         SLOT(13, "IEngProjectService.GetPaperList")
         SLOT(14, "IEngProjectService.HasPaper")
-        SLOT(15, "IEngProjectService.CheckCanOpenFile")
+        virtual bool CheckCanOpenFile(ArxString* fileName) = 0;
         SLOT(16, "IEngProjectService.GetPaperId")
         SLOT(17, "IEngProjectService.GetPaperName")
         SLOT(18, "IEngProjectService.ShowPaperInner")
         SLOT(19, "IEngProjectService.HidePaper")
         SLOT(20, "IEngProjectService.IsPaperVisible")
-        SLOT(21, "IEngProjectService.isCurrentPageInProject")
+        virtual bool isCurrentPageInProject() = 0;
         SLOT(22, "IEngProjectService.IsQuiescentState")
         SLOT(23, "IEngProjectService.IsCurPaperPrisarix")
         SLOT(24, "IEngProjectService.IsClosePossible")
@@ -124,6 +149,17 @@ namespace
         int lockCount = 0;
         EngProjectServiceStandIn() : Component("EngProjectService") {}
         bool IsProjectOpened() override { return false; }
+        // A drawing file the host can open is one that is there to read.
+        bool CheckCanOpenFile(ArxString* fileName) override
+        {
+            std::FILE* file = std::fopen(ToUtf8(fileName->data->value).c_str(), "rb");
+            if (file == nullptr) return false;
+            std::fclose(file);
+            return true;
+        }
+
+        // With no project open, the current drawing is in none.
+        bool isCurrentPageInProject() override { return false; }
         void LockProjectDocs() override { ++lockCount; }
         void UnlockProjectDocs() override
         {
@@ -169,15 +205,13 @@ namespace
         AcadHighlightManagerStandIn() : Component("AcadHighlightManager") {}
         void AcadConsolePrint(ArxString* prompt) override
         {
-            std::string text;
-            for (char16_t c : prompt->data->value) text.push_back(c < 128 ? static_cast<char>(c) : '?');
-            std::printf("console: %s\n", text.c_str());
+            std::printf("console: %s\n", ToUtf8(prompt->data->value).c_str());
             std::fflush(stdout);
         }
     };
 
-    // IAcadDBSetter: constructed as the add-in starts; the stand-in has none of its methods yet, each answers that it
-    // is not in the stand-in.
+    // IAcadDBSetter: the stack of drawing databases the add-in sets in place of the current drawing's. The stand-in
+    // sets none: the current drawing is the one worked on; its other methods answer that they are not in the stand-in.
     struct AcadDBSetter : WlAppModuleComponent
     {
         SLOT(5, "IAcadDBSetter.CopyDataBase")
@@ -193,7 +227,7 @@ namespace
         SLOT(15, "IAcadDBSetter.RemDataBase")
         SLOT(16, "IAcadDBSetter.IsOpenedDB(Int32)")
         SLOT(17, "IAcadDBSetter.IsOpenedDB(String)")
-        SLOT(18, "IAcadDBSetter.IsCurrentDoc")
+        virtual bool IsCurrentDoc() = 0;
         SLOT(19, "IAcadDBSetter.GetCurrentPaperName")
         SLOT(20, "IAcadDBSetter.GetCurrentPaperId")
         SLOT(21, "IAcadDBSetter.GetCurrentDataBaseIndex")
@@ -210,6 +244,8 @@ namespace
     struct AcadDBSetterStandIn : Component<AcadDBSetter>
     {
         AcadDBSetterStandIn() : Component("AcadDBSetter") {}
+        // No other drawing's database is set in place of the current one: the drawing worked on is the current one.
+        bool IsCurrentDoc() override { return true; }
     };
 
     // ICwCadSelectionManager: the user's picks in the drawing. The stand-in host has no user at its drawing, so no
@@ -389,6 +425,374 @@ namespace
         EngDoFactoryStandIn() : Component("EngDoFactory") {}
     };
 
+    // IWoAttributeManager: the notes and attributes that the host draws beside the drawing's objects. The stand-in
+    // draws nothing: it keeps each note in memory (its id, the object it belongs to, its kind, template name and
+    // lines, where it stands), hands out a new id for each, and answers for them as the callers ask.
+    struct WoAttributeManager : WlAppModuleComponent
+    {
+        virtual ErrCode AddNoteAt(int noteType, ArxString* noteDataType, int arrowLineType, ArxArray<ArxString>* noteData,
+                                  bool isAttribute, bool isLeft, Point3d* pos, Point3d* line, double noteShift) = 0;
+        virtual ErrCode AddNote(int noteType, ArxString* noteDataType, int arrowLineType, ArxArray<ArxString>* noteData,
+                                bool isAttribute, double noteShift) = 0;
+        SLOT(7, "IWoAttributeManager.AddNote(WiseObjectType, GlobalId, Double)")
+        SLOT(8, "IWoAttributeManager.AddAttribute")
+        SLOT(9, "IWoAttributeManager.AddTextNote")
+        SLOT(10, "IWoAttributeManager.EditTextAttribute")
+        virtual GlobalId CreateAttributeWrapper(double shift, bool useCurrentData, bool attributeBehavior) = 0;
+        virtual ErrCode DrawAttribute(GlobalId attrObjId) = 0;
+        virtual ErrCode SetNoteZ(GlobalId objId, GlobalId attrObjId) = 0;
+        virtual ErrCode MakeAttributeAndElementLink(int woType, GlobalId attrObjId, GlobalId objId) = 0;
+        virtual ErrCode DrawTextNote(GlobalId objId, GlobalId noteObjId) = 0;
+        virtual ErrCode MakeTextNoteAndElemetLink(int woType, GlobalId objId, GlobalId noteObjId) = 0;
+        virtual ErrCode SetNoteObjectZ(int mode) = 0;
+        virtual int GetNoteObjectZ() = 0;
+        virtual ErrCode GetObjectNotes(GlobalId objId, ArxArray<GlobalId>* objIds) = 0;
+        virtual GlobalId AddNoteToObjectAt(GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
+                                           ArxArray<ArxString>* noteData, Point3d* pos, double shift) = 0;
+        virtual GlobalId AddNoteToObject(GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
+                                         ArxArray<ArxString>* noteData, double shift) = 0;
+        virtual ErrCode GetNoteDataType(GlobalId noteId, ArxString* name, int* noteDataType) = 0;
+        virtual ErrCode GetNoteDataRect(GlobalId noteId, Point3d* cor1, Point3d* cor2) = 0;
+        virtual ErrCode RefreshText(GlobalId noteId, int noteType, ArxArray<ArxString>* noteData) = 0;
+        virtual ErrCode SetCurrentTextStyle(ArxString* textStyle, double textSize) = 0;
+    };
+
+    struct WoNote
+    {
+        GlobalId id;
+        GlobalId owner;
+        int noteType;
+        std::u16string dataType;
+        int arrowLineType;
+        std::vector<std::u16string> lines;
+        Point3d position;
+        double textSize;
+        bool drawn;
+    };
+
+    bool SameId(const GlobalId& left, const GlobalId& right)
+    {
+        return left.low == right.low && left.high == right.high && left.paperId == right.paperId;
+    }
+
+    std::vector<std::u16string> Lines(ArxArray<ArxString>* noteData)
+    {
+        std::vector<std::u16string> lines;
+        for (int i = 0; noteData != nullptr && i < noteData->size; ++i)
+        {
+            lines.push_back(noteData->data[i].data != nullptr ? noteData->data[i].data->value : std::u16string());
+        }
+        return lines;
+    }
+
+    struct WoAttributeManagerStandIn : Component<WoAttributeManager>
+    {
+        std::vector<WoNote> notes;
+        // The handles the stand-in gives its notes, counted down from the top so that they meet no handle of a drawing.
+        unsigned int lastHandle = 0x7FFFFFFF;
+        int noteObjectZ = 1;
+        std::u16string textStyle = u"Standard";
+        double textSize = 2.5;
+
+        WoAttributeManagerStandIn() : Component("WoAttributeManager") {}
+
+        WoNote* Find(const GlobalId& id)
+        {
+            for (auto& note : notes)
+            {
+                if (SameId(note.id, id)) return &note;
+            }
+            return nullptr;
+        }
+
+        WoNote& Add(const GlobalId& owner, int noteType, ArxString* noteDataType, int arrowLineType, ArxArray<ArxString>* noteData,
+                    Point3d position)
+        {
+            GlobalId id{ lastHandle--, 0, owner.paperId };
+            notes.push_back({ id, owner, noteType, noteDataType != nullptr ? noteDataType->data->value : std::u16string(),
+                              arrowLineType, Lines(noteData), position, textSize, true });
+            return notes.back();
+        }
+
+        ErrCode AddNoteAt(int noteType, ArxString* noteDataType, int arrowLineType, ArxArray<ArxString>* noteData,
+                          bool, bool, Point3d* pos, Point3d*, double) override
+        {
+            Add(GlobalId{}, noteType, noteDataType, arrowLineType, noteData, pos != nullptr ? *pos : Point3d{});
+            return sOK;
+        }
+
+        ErrCode AddNote(int noteType, ArxString* noteDataType, int arrowLineType, ArxArray<ArxString>* noteData, bool, double) override
+        {
+            Add(GlobalId{}, noteType, noteDataType, arrowLineType, noteData, Point3d{});
+            return sOK;
+        }
+
+        // A note or attribute of no object yet, placed by DrawAttribute/DrawTextNote and linked afterwards.
+        GlobalId CreateAttributeWrapper(double, bool, bool attributeBehavior) override
+        {
+            auto& note = Add(GlobalId{}, attributeBehavior ? 1 : 0, nullptr, -1, nullptr, Point3d{});
+            note.drawn = false;
+            return note.id;
+        }
+
+        ErrCode DrawAttribute(GlobalId attrObjId) override
+        {
+            auto note = Find(attrObjId);
+            if (note == nullptr) return eFAIL;
+            note->drawn = true;
+            return sOK;
+        }
+
+        // The drawing order of a note against its object: the stand-in draws nothing, so there is none to change.
+        ErrCode SetNoteZ(GlobalId objId, GlobalId attrObjId) override { return Find(attrObjId) != nullptr ? sOK : eFAIL; }
+
+        ErrCode MakeAttributeAndElementLink(int, GlobalId attrObjId, GlobalId objId) override { return Link(attrObjId, objId, 1); }
+
+        ErrCode DrawTextNote(GlobalId, GlobalId noteObjId) override { return DrawAttribute(noteObjId); }
+
+        ErrCode MakeTextNoteAndElemetLink(int, GlobalId objId, GlobalId noteObjId) override { return Link(noteObjId, objId, 0); }
+
+        ErrCode Link(const GlobalId& noteId, const GlobalId& objId, int noteType)
+        {
+            auto note = Find(noteId);
+            if (note == nullptr) return eFAIL;
+            note->owner = objId;
+            note->noteType = noteType;
+            return sOK;
+        }
+
+        ErrCode SetNoteObjectZ(int mode) override
+        {
+            noteObjectZ = mode;
+            return sOK;
+        }
+
+        int GetNoteObjectZ() override { return noteObjectZ; }
+
+        ErrCode GetObjectNotes(GlobalId objId, ArxArray<GlobalId>* objIds) override
+        {
+            std::vector<GlobalId> found;
+            for (const auto& note : notes)
+            {
+                if (SameId(note.owner, objId)) found.push_back(note.id);
+            }
+            delete[] objIds->data;
+            objIds->data = found.empty() ? nullptr : new GlobalId[found.size()];
+            for (std::size_t i = 0; i < found.size(); ++i) objIds->data[i] = found[i];
+            objIds->size = objIds->maxSize = static_cast<int>(found.size());
+            return sOK;
+        }
+
+        GlobalId AddNoteToObjectAt(GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
+                                   ArxArray<ArxString>* noteData, Point3d* pos, double) override
+        {
+            return Add(objId, noteType, noteDataType, arrowLineType, noteData, pos != nullptr ? *pos : Point3d{}).id;
+        }
+
+        GlobalId AddNoteToObject(GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
+                                 ArxArray<ArxString>* noteData, double) override
+        {
+            return Add(objId, noteType, noteDataType, arrowLineType, noteData, Point3d{}).id;
+        }
+
+        ErrCode GetNoteDataType(GlobalId noteId, ArxString* name, int* noteDataType) override
+        {
+            auto note = Find(noteId);
+            if (note == nullptr) return eFAIL;
+            name->data->value = note->dataType;
+            *noteDataType = note->noteType;
+            return sOK;
+        }
+
+        // The box of the note's text from where it stands: a line of the text size a line, each character 0.7 of it wide.
+        ErrCode GetNoteDataRect(GlobalId noteId, Point3d* cor1, Point3d* cor2) override
+        {
+            auto note = Find(noteId);
+            if (note == nullptr) return eFAIL;
+            std::size_t longest = 0;
+            for (const auto& line : note->lines) longest = line.size() > longest ? line.size() : longest;
+            *cor1 = note->position;
+            *cor2 = Point3d{ note->position.x + longest * note->textSize * 0.7,
+                             note->position.y + note->lines.size() * note->textSize, note->position.z };
+            return sOK;
+        }
+
+        ErrCode RefreshText(GlobalId noteId, int noteType, ArxArray<ArxString>* noteData) override
+        {
+            auto note = Find(noteId);
+            if (note == nullptr) return eFAIL;
+            note->noteType = noteType;
+            note->lines = Lines(noteData);
+            return sOK;
+        }
+
+        ErrCode SetCurrentTextStyle(ArxString* style, double size) override
+        {
+            textStyle = style->data->value;
+            textSize = size;
+            return sOK;
+        }
+    };
+
+    // ISettingsMgr: the host's text style settings of the add-in's documents (a style name and a text height under each
+    // document's name). The add-in inserts its documents' styles as it starts; the stand-in keeps them in memory, with
+    // the host's default text style until one is set.
+    struct SettingsMgr : WlAppModuleComponent
+    {
+        virtual ErrCode SetTextStyle(ArxString* name, ArxString* styleName) = 0;
+        virtual ErrCode SetTextStyleChecked(ArxString* name, ArxString* styleName, bool needCheckStyle) = 0;
+        virtual ErrCode SetTextHeight(ArxString* name, double height) = 0;
+        virtual ErrCode Save() = 0;
+        virtual ErrCode GetTextStyle(ArxString* name, ArxString* styleName) = 0;
+        SLOT(10, "ISettingsMgr.GetTextStyles")
+        virtual ErrCode GetTextHeight(ArxString* name, double* height) = 0;
+        virtual ErrCode LoadSettings() = 0;
+        virtual ErrCode InsertTextStyle(ArxString* docName, ArxString* docDescName, double textSize) = 0;
+        virtual ErrCode LoadTextStyleInfo() = 0;
+        virtual ErrCode LoadTextStyleToCurrentDocument(ArxString* textStyle) = 0;
+    };
+
+    struct TextStyleSetting
+    {
+        std::u16string name;
+        std::u16string description;
+        std::u16string styleName;
+        double height;
+    };
+
+    struct SettingsMgrStandIn : Component<SettingsMgr>
+    {
+        std::vector<TextStyleSetting> settings;
+        SettingsMgrStandIn() : Component("SettingsMgr") {}
+
+        TextStyleSetting* Find(const std::u16string& name)
+        {
+            for (auto& setting : settings)
+            {
+                if (setting.name == name) return &setting;
+            }
+            return nullptr;
+        }
+
+        TextStyleSetting& FindOrAdd(const std::u16string& name)
+        {
+            if (auto setting = Find(name)) return *setting;
+            settings.push_back({ name, std::u16string(), u"Standard", 2.5 });
+            return settings.back();
+        }
+
+        ErrCode SetTextStyle(ArxString* name, ArxString* styleName) override
+        {
+            FindOrAdd(name->data->value).styleName = styleName->data->value;
+            return sOK;
+        }
+
+        ErrCode SetTextStyleChecked(ArxString* name, ArxString* styleName, bool) override { return SetTextStyle(name, styleName); }
+
+        ErrCode SetTextHeight(ArxString* name, double height) override
+        {
+            FindOrAdd(name->data->value).height = height;
+            return sOK;
+        }
+
+        // The settings live as long as the host runs: there is no file to save them to or load them from.
+        ErrCode Save() override { return sOK; }
+
+        ErrCode GetTextStyle(ArxString* name, ArxString* styleName) override
+        {
+            auto setting = Find(name->data->value);
+            if (setting == nullptr) return eFAIL;
+            styleName->data->value = setting->styleName;
+            return sOK;
+        }
+
+        ErrCode GetTextHeight(ArxString* name, double* height) override
+        {
+            auto setting = Find(name->data->value);
+            if (setting == nullptr) return eFAIL;
+            *height = setting->height;
+            return sOK;
+        }
+
+        ErrCode LoadSettings() override { return sOK; }
+
+        // A document's style is added once, with its size; inserting it again keeps what was set since.
+        ErrCode InsertTextStyle(ArxString* docName, ArxString* docDescName, double textSize) override
+        {
+            if (Find(docName->data->value) == nullptr)
+            {
+                settings.push_back({ docName->data->value, docDescName->data->value, u"Standard", textSize });
+            }
+            return sOK;
+        }
+
+        ErrCode LoadTextStyleInfo() override { return sOK; }
+
+        // The stand-in's drawing has every text style the add-in names.
+        ErrCode LoadTextStyleToCurrentDocument(ArxString*) override { return sOK; }
+    };
+
+    // IWoUgoManager: the host's base of symbol (UGO) drawing files. The stand-in keeps the list of files the add-in
+    // adds; it reads no drawing, so the base lists no symbols.
+    struct WoUgoManager : WlAppModuleComponent
+    {
+        virtual ErrCode AddUgoFile(ArxString* fileName) = 0;
+        virtual ErrCode RemUgoFile(ArxString* fileName) = 0;
+        virtual ErrCode GetUgoFiles(ArxArray<ArxString>* fileNames) = 0;
+        virtual ErrCode ReloadUgoBase() = 0;
+        virtual ErrCode GetUgoList(ArxArray<unsigned char>* list) = 0;
+        virtual ErrCode GetUgoListFromCurFile(ArxArray<unsigned char>* list) = 0;
+        SLOT(11, "IWoUgoManager.GetUgoId")
+    };
+
+    struct WoUgoManagerStandIn : Component<WoUgoManager>
+    {
+        std::vector<std::u16string> files;
+        WoUgoManagerStandIn() : Component("WoUgoManager") {}
+
+        ErrCode AddUgoFile(ArxString* fileName) override
+        {
+            for (const auto& file : files)
+            {
+                if (file == fileName->data->value) return eFAIL;
+            }
+            files.push_back(fileName->data->value);
+            return sOK;
+        }
+
+        ErrCode RemUgoFile(ArxString* fileName) override
+        {
+            for (auto it = files.begin(); it != files.end(); ++it)
+            {
+                if (*it == fileName->data->value)
+                {
+                    files.erase(it);
+                    return sOK;
+                }
+            }
+            return eFAIL;
+        }
+
+        // The wrapper hands an empty array (CreateCstrArray(0)) and reads back what is put in it.
+        ErrCode GetUgoFiles(ArxArray<ArxString>* fileNames) override
+        {
+            for (int i = 0; i < fileNames->size; ++i) delete fileNames->data[i].data;
+            delete[] fileNames->data;
+            int count = static_cast<int>(files.size());
+            fileNames->data = count > 0 ? new ArxString[count] : nullptr;
+            for (int i = 0; i < count; ++i) fileNames->data[i].data = new ArxStringData{ files[i] };
+            fileNames->size = fileNames->maxSize = count;
+            return sOK;
+        }
+
+        ErrCode ReloadUgoBase() override { return sOK; }
+
+        // No symbol is read from the files: the lists stay empty.
+        ErrCode GetUgoList(ArxArray<unsigned char>*) override { return sOK; }
+
+        ErrCode GetUgoListFromCurFile(ArxArray<unsigned char>*) override { return sOK; }
+    };
+
     // A component the start constructs and the stand-in has not written yet: each of its methods (vtable slots 5 to 99,
     // after the module-component part) says on the error output which interface and slot was called, and answers 0.
     long NotInStandIn(const char* component, int slot)
@@ -506,9 +910,7 @@ namespace
     Placeholder placeholders[] = {
         Placeholder("IWsRoomContourBreakerMgr"),
         Placeholder("ICwCadDrawManager"),
-        Placeholder("IWoUgoManager"),
         Placeholder("ICwCadTableGenerator"),
-        Placeholder("ISettingsMgr"),
         Placeholder("IAcadDocumentFactory"),
         Placeholder("IAcadReportWizard"),
         Placeholder("ICwCadTextStyleMgr"),
@@ -517,6 +919,13 @@ namespace
         Placeholder("IWoHLGraphIterator"),
         Placeholder("ICwCadLayerManager"),
         Placeholder("IAcadCmdService"),
+        Placeholder("IWsSubNetExtractor"),
+        Placeholder("ICwCadExploder"),
+        Placeholder("ICwCadOsnapManager"),
+        Placeholder("IWoConnectorSplitter"),
+        Placeholder("IWoAcsonGenerator"),
+        Placeholder("ICwsMathServiceSimplified"),
+        Placeholder("ICwCadFontManager"),
     };
 
     CwProtectionManagerStandIn protectionManager;
@@ -533,6 +942,9 @@ namespace
     WoWrapFactoryStandIn woWrapFactoryStandIn;
     EngWoFactoryStandIn engWoFactoryStandIn;
     EngDoFactoryStandIn engDoFactoryStandIn;
+    WoAttributeManagerStandIn woAttributeManagerStandIn;
+    SettingsMgrStandIn settingsMgrStandIn;
+    WoUgoManagerStandIn woUgoManagerStandIn;
 
     bool SameName(const std::u16string& left, const std::u16string& right)
     {
@@ -563,6 +975,9 @@ WlAppModuleComponent* FindComponent(const std::u16string& interfaceName)
     if (interfaceName == u"IWoWrapFactory") return &woWrapFactoryStandIn;
     if (interfaceName == u"IEngWoFactory") return &engWoFactoryStandIn;
     if (interfaceName == u"IEngDoFactory") return &engDoFactoryStandIn;
+    if (interfaceName == u"IWoAttributeManager") return &woAttributeManagerStandIn;
+    if (interfaceName == u"ISettingsMgr") return &settingsMgrStandIn;
+    if (interfaceName == u"IWoUgoManager") return &woUgoManagerStandIn;
     for (auto& placeholder : placeholders)
     {
         if (interfaceName == ToU16(placeholder.placeholderName)) return &placeholder;
