@@ -43,9 +43,11 @@ internal sealed record ChatFolders
 	{
 		Guard.ThrowIf.Argument.IsNull(logFolder);
 		// Rejected up front so the log path never depends on the working directory.
-		// net48 has no Path.IsPathFullyQualified: a full path starts with a drive and its separator, or is a UNC path.
+		// net48 has no Path.IsPathFullyQualified: a full path starts with a drive and its separator, or is a UNC path;
+		// where '/' is the separator (Unix), it starts with '/'.
 		if (!(logFolder.StartsWith(@"\\", StringComparison.Ordinal)
-			|| (logFolder.Length >= 3 && char.IsLetter(logFolder[0]) && logFolder[1] == ':' && (logFolder[2] == '\\' || logFolder[2] == '/'))))
+			|| (logFolder.Length >= 3 && char.IsLetter(logFolder[0]) && logFolder[1] == ':' && (logFolder[2] == '\\' || logFolder[2] == '/'))
+			|| (Path.DirectorySeparatorChar == '/' && logFolder.StartsWith("/", StringComparison.Ordinal))))
 		{
 			throw new ArgumentException($"The log folder '{logFolder}' must be a full path.", nameof(logFolder));
 		}
