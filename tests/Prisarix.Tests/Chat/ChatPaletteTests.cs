@@ -152,6 +152,24 @@ namespace Prisarix.Tests.Chat
             });
         }
 
+        [Fact]
+        public void The_palette_a_product_starts_opens_over_the_users_folders_with_its_log_in_the_folder_given()
+        {
+            // As the products' chats (064's AiChat, 073's AsuChat) start it in the CAD program: the folders of the user who
+            // runs it, the log in the product's settings folder (a full path of this system).
+            bool visible = UiThread.Run(() =>
+            {
+                using var chat = new ChatPalette(new Product(_tools), _folder);
+                chat.Show();
+                var windows = (ChatWindows)typeof(ChatPalette).GetField("_windows", BindingFlags.Instance | BindingFlags.NonPublic)!.GetValue(chat)!;
+                var palette = (PaletteHost)typeof(ChatWindows).GetField("_palette", BindingFlags.Instance | BindingFlags.NonPublic)!.GetValue(windows)!;
+                return palette.Window.IsVisible;
+            });
+
+            Assert.True(visible);
+            Assert.Throws<ArgumentException>(() => new ChatPalette(new Product(_tools), "relative/folder"));
+        }
+
         public void Dispose()
         {
             if (!_modelServer.HasExited)
