@@ -15,9 +15,11 @@ using Prisarix.Platform.Localization;
 using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Solution;
+using Prisarix.Utils;
 
 namespace Prisarix.Heating.AddIn.Report.CommonReport
 {
+    [Component]
     public sealed class CommonHeatingReportUpdateCmd : HeatingHydralicUpdateCmd<CommonHeatingReport>,
                                                        ICommonHeatingReportUpdateCmd
     {

@@ -24,6 +24,7 @@ namespace Prisarix.Heating.AddIn.Report.Heat.HeatingDevicesHeatReport
 	/// Builds one heating devices heat report per calculated network and saves each as its own
 	/// document next to the current one.
 	/// </summary>
+	[Component]
 	public sealed class HeatingDevicesHeatUpdateCmd : HeatingHydralicUpdateCmd<Hydralic.HeatingDevicesHeatReport>, IHeatingDevicesHeatUpdateCmd
 	{
 		public HeatingDevicesHeatUpdateCmd(ICaeApplication caeApplication, IMessageBox messageBoxOutput, IHydralicVirtualHeatingCalculator virtualHeatingCalculator, IDocReportSettingsService docReportSettings) : base(caeApplication, messageBoxOutput, virtualHeatingCalculator, docReportSettings)

@@ -20,6 +20,7 @@ namespace Prisarix.Heating.AddIn.Report.Hydralic.BalancingReport
     /// <summary>
     /// Produces one balancing valve settings report per network, with rows sorted by riser.
     /// </summary>
+    [Component]
     public sealed class BalancingReportUpdateCmd : HeatingHydralicUpdateCmd<BalancingReport>, IBalancingReportUpdateCmd
     {
         public BalancingReportUpdateCmd(ICaeApplication caeApplication, IMessageBox messageBoxOutput, IHydralicVirtualHeatingCalculator virtualHeatingCalculator, IDocReportSettingsService docReportSettings)

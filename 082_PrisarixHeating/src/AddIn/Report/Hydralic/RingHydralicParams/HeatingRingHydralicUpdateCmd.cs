@@ -13,6 +13,7 @@ using Prisarix.Studio;
 using Prisarix.Studio.DocCore;
 using Prisarix.Heating.AddIn.Localization;
 using Prisarix.Studio.Solution;
+using Prisarix.Utils;
 
 namespace Prisarix.Heating.AddIn.Report.Hydralic.RingHydralicParams
 {
@@ -20,6 +21,7 @@ namespace Prisarix.Heating.AddIn.Report.Hydralic.RingHydralicParams
     /// Produces one hydraulic report per network and, nested under it, one report per circulation
     /// ring, each saved as its own file.
     /// </summary>
+    [Component]
     public sealed class HeatingRingHydralicUpdateCmd : HeatingHydralicUpdateCmd<HeatingRingHydralicReport>, IHeatingRingHydralicUpdateCmd
     {
         public HeatingRingHydralicUpdateCmd(ICaeApplication caeApplication, IMessageBox messageBoxOutput, IHydralicVirtualHeatingCalculator virtualHeatingCalculator, IDocReportSettingsService docReportSettings)

@@ -10,10 +10,12 @@ using Prisarix.CAE;
 using Prisarix.Studio.DocCore;
 using Prisarix.Studio.Tree;
 using Prisarix.Studio.Solution;
+using Prisarix.Utils;
 
 namespace Prisarix.Heating.AddIn.Report.Hydralic.SmallRingsReport
 {
     /// <summary>Команда обновления гидравлического отчета для кольца отопления, управления с помощью параметров</summary>
+    [Component]
     public sealed class SmallHydralicRingsUpdateCmd : HeatingHydralicUpdateCmd<SmallHydralicRingsReport>,
         ISmallHydralicRingsUpdateCmd
     {
