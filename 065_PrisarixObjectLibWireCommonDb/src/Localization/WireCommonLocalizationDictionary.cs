@@ -4658,5 +4658,18 @@ namespace Prisarix.ObjectLib.WireCommon.Db.Localization
         UserPromt_SelectDeviceForAddToSshs,
         [DefaultLocalizeValue("Select the control device the train is connected to")]
         UserPromt_SelectControlThatShouldBeConnectedToTrain,
+        // The prompts of the Electrica train builder (ElBuildTrainService), from their keys and where it shows them.
+        [DefaultLocalizeValue("Select the Electrica objects")]
+        Selectelectricaobjects,
+        [DefaultLocalizeValue("Please select all the electrical elements")]
+        Pleaseselectalltheelectricalelements,
+        [DefaultLocalizeValue("No train was found on the selected objects")]
+        Nevisyventsyavlenienatinog,
+        [DefaultLocalizeValue("The train is highlighted: select the wire to cut")]
+        Vyselectetevozhdisushd,
+        [DefaultLocalizeValue("Cancel or continue rebuilding the train")]
+        Otmenaprodolzhenaperstros,
+        [DefaultLocalizeValue("Select the wire to be cut")]
+        Vyberiteprovodpodlezas,
     }
 }
