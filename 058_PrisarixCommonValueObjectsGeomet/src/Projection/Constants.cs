@@ -12,6 +12,11 @@ namespace Prisarix.Common.ValueObjects.Geometry.Projection;
 static class Constants
 {
     /// <summary>
+    /// Degrees to radians factor
+    /// </summary>
+    public const float Deg2Rad = (float)(Math.PI / 180.0);
+
+    /// <summary>
     /// Epsilon for float operations
     /// </summary>
     public const float Epsilon = 1e-7f;

@@ -1,5 +1,6 @@
 using JetBrains.Annotations;
 using Prisarix.Common.Guard;
+using static Prisarix.Common.Guard.ThrowIf;
 using Prisarix.Common.ValueObjects.Geometry.Projection.Intersections;
 using Prisarix.Common.ValueObjects.Geometry.Projection.Occlusion;
 using System;

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
 namespace Prisarix.Common.ValueObjects.Geometry.Projection;
@@ -38,8 +39,8 @@ internal unsafe struct NativeArray<T> : IDisposable
         NativeArray<T> arr = new NativeArray<T>(length);
         if (length > 0)
         {
-            new Span<T>(arr._ptr, length)
-               .Clear();
+            // Cleared as bytes: a span of T is refused on .NET Framework when T holds a pointer.
+            Unsafe.InitBlockUnaligned(arr._ptr, 0, checked((uint)((long)length * sizeof(T))));
         }
 
         return arr;
@@ -79,8 +80,10 @@ internal unsafe struct NativeArray<T> : IDisposable
     /// </summary>
     public readonly void Clear()
     {
-        AsSpan()
-           .Clear();
+        if (_ptr != null)
+        {
+            Unsafe.InitBlockUnaligned(_ptr, 0, checked((uint)((long)Length * sizeof(T))));
+        }
     }
 
     /// <summary>

@@ -1,4 +1,3 @@
-#if NET7_0_OR_GREATER
 using System;
 using System.Numerics;
 using System.Runtime.CompilerServices;
@@ -33,7 +32,7 @@ internal unsafe partial struct NativeHashMap<TKey, TValue> : IDisposable
         Guard.ThrowIf.Argument.Negative(expectedElements);
 
         int requiredCapacity = Math.Max((int)(expectedElements / MaxLoadFactor) + 1, MinCapacity);
-        _capacity = (int)BitOperations.RoundUpToPowerOf2((uint)requiredCapacity);
+        _capacity = (int)BitMath.RoundUpToPowerOf2((uint)requiredCapacity);
         _capacityMask = _capacity - 1;
         _entries = (Entry*)NativeMemory.AllocZeroed((nuint)_capacity, (nuint)sizeof(Entry));
         _count = 0;
@@ -101,6 +100,8 @@ internal unsafe partial struct NativeHashMap<TKey, TValue> : IDisposable
             _index = i;
             return i < _capacity;
         }
+
+        /// <summary>The occupied entry the enumerator stands on.</summary>
+        public readonly ref readonly Entry Current => ref _entries[_index];
     }
 }
-#endif

@@ -1,4 +1,3 @@
-#if NET7_0_OR_GREATER
 using System;
 using System.Numerics;
 using System.Threading;
@@ -112,7 +111,7 @@ internal sealed class ParametersCollector<T> : IDisposable
                 return new BufferLocation(0, bufferGlobalIndex, FirstSegmentSize);
             }
 
-            int segmentIndex = BitOperations.Log2((uint)bufferGlobalIndex >> FirstSegmentShift);
+            int segmentIndex = BitMath.Log2((uint)bufferGlobalIndex >> FirstSegmentShift);
             int segmentSize = FirstSegmentSize << segmentIndex;
             int bufferIndexWithinSegment = bufferGlobalIndex - segmentSize;
             return new BufferLocation(segmentIndex + 1, bufferIndexWithinSegment, segmentSize);
@@ -165,4 +164,3 @@ internal sealed class ParametersCollector<T> : IDisposable
         }
     }
 }
-#endif

@@ -8,7 +8,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using JetBrains.Annotations;
 using Prisarix.Common.Extensions;
-using Prisarix.Common.BIM.ValueObjects;
 using Prisarix.Common.InternationalSystemOfUnits;
 using Prisarix.Common.ValueObjects.Geometry;
 
@@ -616,7 +615,7 @@ namespace Prisarix.Common.ValueObjects.Geometry.Projection
                 {
                     ref var list = ref buffers[i].List;
                     for (var j = 0; j < list.Count; j++)
-                        cumulativeResults.Add(in Unsafe.AsRef(in list[j]));
+                        cumulativeResults.Add(list[j]);
                     buffers[i].Dispose();
                 }
             }

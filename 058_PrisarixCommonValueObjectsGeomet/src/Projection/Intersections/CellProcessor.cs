@@ -1,6 +1,7 @@
 using System;
 using System.Numerics;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 using System.Threading;
 
 namespace Prisarix.Common.ValueObjects.Geometry.Projection.Intersections
@@ -32,6 +33,44 @@ namespace Prisarix.Common.ValueObjects.Geometry.Projection.Intersections
             else
             {
                 ProcessCellScalar(silhouetteEdges, nonSilhouetteEdges, ref edgeParams, cancellationToken, ownerCell);
+            }
+        }
+
+        /// <summary>
+        /// Processes the grid cells <c>[fromCell, toCell)</c>: gathers each cell's silhouette edges (from
+        /// the silhouette list) and non-silhouette edges (from the grid's coordinate pool, since the
+        /// non-silhouette list may already be freed) into SoA buffers from <paramref name="arena"/>,
+        /// then intersects them, through <see cref="CellSubdivider"/> when the cell is crowded. The
+        /// caller resets the arena after the range.
+        /// </summary>
+        internal static void Process(int fromCell,
+                                     int toCell,
+                                     in IntersectionGridBuilder.IntersectionGrid grid,
+                                     Silhouette.ClassifiedProjectedEdges allEdges,
+                                     ref ChunkedNativeList<EdgeParam> edgeParams,
+                                     NativeArena arena,
+                                     CancellationToken cancellationToken)
+        {
+            var silhouette = allEdges.Silhouette;
+            var nonSilhouetteCoords = grid.NonSilCoords.AsSpan();
+            for (var cellIndex = fromCell; cellIndex < toCell; cellIndex++)
+            {
+                cancellationToken.ThrowIfCancellationRequested();
+
+                ref readonly var cell = ref grid[cellIndex];
+                var silhouetteEdges = CellSoAEdges.CreateFromIndices(cell.Silhouette.AsSpan(), in silhouette, arena);
+                var nonSilhouetteEdges = cell.NonSilhouette.Count > 0
+                    ? CellSoAEdges.CreateFromCoords(cell.NonSilhouette.AsSpan(), nonSilhouetteCoords, arena)
+                    : default;
+
+                if (silhouetteEdges.OriginalCount + nonSilhouetteEdges.OriginalCount > CellSubdivider.SubdivisionThreshold)
+                {
+                    CellSubdivider.Process(silhouetteEdges, nonSilhouetteEdges, ref edgeParams, 0, arena, cell.OwnerCell, cancellationToken);
+                }
+                else
+                {
+                    ProcessCell(silhouetteEdges, nonSilhouetteEdges, ref edgeParams, cell.OwnerCell, cancellationToken);
+                }
             }
         }
 
@@ -181,7 +220,7 @@ namespace Prisarix.Common.ValueObjects.Geometry.Projection.Intersections
                                      CancellationToken cancellationToken,
                                      in ParallelIntersectionFinder.OwnerCellParams ownerCell)
         {
-            const int simdSize = Simd.Width;
+            var simdSize = Simd.Width;
             for (var simdStartIndex = 0; simdStartIndex < silhouetteEdges.PaddedCount; simdStartIndex += simdSize)
             {
                 // Number of real edges in the current silhouette vector; with 10 edges and width
@@ -270,10 +309,10 @@ namespace Prisarix.Common.ValueObjects.Geometry.Projection.Intersections
             var endX = cell.EndX.Slice(startIndexWithinCell, simdSize);
             var endY = cell.EndY.Slice(startIndexWithinCell, simdSize);
 
-            var startXSimd = new Vector<float>(startX);
-            var startYSimd = new Vector<float>(startY);
-            var endXSimd = new Vector<float>(endX);
-            var endYSimd = new Vector<float>(endY);
+            var startXSimd = MemoryMarshal.Cast<float, Vector<float>>(startX)[0];
+            var startYSimd = MemoryMarshal.Cast<float, Vector<float>>(startY)[0];
+            var endXSimd = MemoryMarshal.Cast<float, Vector<float>>(endX)[0];
+            var endYSimd = MemoryMarshal.Cast<float, Vector<float>>(endY)[0];
 
             var dxSimd = endXSimd - startXSimd;
             var dySimd = endYSimd - startYSimd;

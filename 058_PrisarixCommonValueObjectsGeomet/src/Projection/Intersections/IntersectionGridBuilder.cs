@@ -183,6 +183,9 @@ internal static partial class IntersectionGridBuilder
         /// <summary>Pool of non-silhouette endpoint coordinates indexed by global edge id.</summary>
         internal readonly NonSilhouetteCoords NonSilCoords = nonSilCoords;
 
+        /// <summary>The non-empty cell at <paramref name="index"/>, in <c>[0, CellCount)</c>; not range-checked.</summary>
+        internal ref readonly ParallelIntersectionFinder.CellEntry this[int index] => ref _cells[index];
+
         /// <summary>
         /// Releases the arena, which invalidates every cell view and the coordinate pool at once.
         /// </summary>

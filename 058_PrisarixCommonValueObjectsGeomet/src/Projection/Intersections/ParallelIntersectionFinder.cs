@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 
 namespace Prisarix.Common.ValueObjects.Geometry.Projection.Intersections;
 
-using Concurrent;
 using Silhouette;
 using Prisarix.Common.ValueObjects.Geometry.Projection;
 
@@ -128,10 +127,10 @@ internal sealed class ParallelIntersectionFinder : IIntersectionFinder {
             localInit: () => (allEdgeParams.CreateBuffer(), new NativeArena(PerThreadArenaBytes)),
             body: (range, _, tls) => {
             
-                CellProcessor.Process(range.Item1, range.Item2, grid, allEdges, tls.Item1.List, cancellationToken);
+                CellProcessor.Process(range.Item1, range.Item2, grid, allEdges, ref tls.Item1.List, tls.Item2, cancellationToken);
 
                 // Сбрасываем на 0 всегда, у нас только одна точка выхода в Parallel.For
-                tls.Item2.Clear();
+                tls.Item2.Reset();
 
                 // Возвращаем Params в реальный struct
                 return tls;

@@ -7,7 +7,6 @@ using System.Threading;
 using JetBrains.Annotations;
 using Prisarix.Common.Extensions;
 using Prisarix.Common.Guard;
-using Prisarix.Common.ValueObjects.Lifecycle;
 using Prisarix.Common.ValueObjects.Geometry.Projection;
 
 namespace Prisarix.Common.ValueObjects.Geometry.Projection.Occlusion;

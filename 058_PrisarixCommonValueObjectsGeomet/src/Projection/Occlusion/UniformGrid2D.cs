@@ -1,7 +1,6 @@
 using System;
 using System.Numerics;
 
-using Prisarix.Common.Collections;
 
 namespace Prisarix.Common.ValueObjects.Geometry.Projection.Occlusion;
 
