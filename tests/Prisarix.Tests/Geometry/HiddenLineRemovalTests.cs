@@ -12,7 +12,8 @@ namespace Prisarix.Tests.Geometry
     /// 2 x 2 x 1 box at z = 1..2 that covers the middle of the quad's upper edge (y = 2). The view direction points
     /// towards the viewer (depth grows along it): seen along +Z the box is in front and cuts the quad's upper edge at
     /// the box's sides x = -1 and x = 1; seen along -Z the quad is in front, its edge is whole, and the box's nearest
-    /// outline edge at x = 1 is hidden where the quad covers it (y below 2).
+    /// outline edge at x = 1 is hidden where the quad covers it (y below 2). A 400 long quad edge is cut as well (the
+    /// crossing test allows for float precision of long edges).
     /// </summary>
     public sealed class HiddenLineRemovalTests
     {
@@ -43,6 +44,13 @@ namespace Prisarix.Tests.Geometry
             IReadOnlyList<Segment> fromBehind = service.Project(scene, new Vector3(0, 0, -3)).VisibleSegments;
             Assert.Equal(new[] { (-2f, 2f) }, Pieces(fromBehind, QuadId, s => OnLine(s, y: 2, z: 0), v => v.X));
             Assert.Equal(new[] { (2f, 3f) }, Pieces(fromBehind, BoxId, s => OnLine(s, x: 1, z: 1), v => v.Y));
+
+            // A long edge (400 long): the crossing is found within float precision of its coordinates.
+            var longQuad = new Mesh(new[] { new Vector3(-2, -2, 0), new Vector3(400, -2, 0), new Vector3(400, 2, 0), new Vector3(-2, 2, 0) },
+                                    quad.Indices, QuadId);
+            var boxAt150 = new Mesh(box.Vertices.Select(v => v + new Vector3(150, 0, 0)).ToArray(), box.Indices, BoxId);
+            IReadOnlyList<Segment> longFromFront = service.Project(new Scene(new[] { longQuad, boxAt150 }), Vector3.UnitZ).VisibleSegments;
+            Assert.Equal(new[] { (-2f, 149f), (151f, 400f) }, Pieces(longFromFront, QuadId, s => OnLine(s, y: 2, z: 0), v => v.X));
 
             Assert.Throws<ArgumentException>(() => service.Project(scene, Vector3.Zero));
         }

@@ -1,3 +1,4 @@
+using System;
 using System.Numerics;
 using System.Runtime.CompilerServices;
 
@@ -14,6 +15,8 @@ internal static class IntersectionTester {
     private const float DetRelativeEpsilonSq = DetRelativeEpsilon * DetRelativeEpsilon;
     // SpatialEpsilonSq = 0.00001 * 0.00001
     private const float SpatialEpsilonSq = 1e-10f; 
+    // (1e-6)^2: the part of the coordinates' magnitude two float evaluations of one point may differ by
+    private const float SpatialRelativeEpsilonSq = 1e-12f;
 
     // Диапазоны параметров
     private const float StartParamMinusEpsilon = -0.01f;
@@ -65,7 +68,13 @@ internal static class IntersectionTester {
         float dY = py - qy;
         // Written as a negated greater-than so a NaN distance counts as a pass rather than a
         // rejection.
-        return !(dX * dX + dY * dY > SpatialEpsilonSq);
+        // A float holds about seven digits, so on long edges or far from the origin the two
+        // evaluations differ by a few units in the last place of the largest term; the allowance
+        // grows with that magnitude (1e-6 of it, about 8 ulps) and never drops below 1e-5.
+        float magnitude = Math.Max(Math.Max(Math.Abs(px), Math.Abs(py)),
+                                   Math.Max(Math.Abs(a.dx) + Math.Abs(a.dy), Math.Abs(b.dx) + Math.Abs(b.dy)));
+        float allowanceSq = Math.Max(SpatialEpsilonSq, magnitude * magnitude * SpatialRelativeEpsilonSq);
+        return !(dX * dX + dY * dY > allowanceSq);
     }
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
