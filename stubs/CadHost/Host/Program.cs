@@ -15,6 +15,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using Prisarix;
 using Prisarix.ModuleBase;
@@ -23,6 +24,12 @@ namespace CadHost
 {
     internal static class Program
     {
+        /// <summary>
+        /// The add-in's assemblies besides the library that the CAD loads: the products' chats (064's and 073's, which
+        /// open the chat palette), an assembly of their own beside the library.
+        /// </summary>
+        private static readonly string[] AddInAssemblies = { "Prisarix.AiChat" };
+
         // The host's own command line in its native part (../native/NativeComponents.cpp).
         [DllImport("CwCenterCore.dll", CallingConvention = CallingConvention.Cdecl)]
         private static extern int CadHost_getCommandCount();
@@ -57,6 +64,13 @@ namespace CadHost
                 foreach (var failure in failed)
                 {
                     Console.WriteLine($"interop failed: {failure}");
+                }
+
+                // The CAD loads the add-in's assemblies before the add-in starts its platform, whose type scan takes the
+                // add-in's loaded assemblies.
+                foreach (var name in AddInAssemblies)
+                {
+                    Assembly.Load(name);
                 }
 
                 CwPlatform.InitializeContainer();
