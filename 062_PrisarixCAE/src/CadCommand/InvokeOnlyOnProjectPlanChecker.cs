@@ -45,8 +45,9 @@ public sealed class InvokeOnlyOnProjectPlanChecker : ICadCommandSupportChecker
         foreach (var command in commands)
         {
             var canInvoke = IsCanInvokeOnlyOnProjectPlan(command);
-            // Add throws on a duplicate name, so two commands sharing a name fail construction.
-            _commandsCache.Add(command.Name, canInvoke);
+            // One name may stand for commands of several products (the CAD's command table qualifies it by the
+            // group); the checks go by the name alone, so the name keeps one entry, the last command's.
+            _commandsCache[command.Name] = canInvoke;
         }
     }
         

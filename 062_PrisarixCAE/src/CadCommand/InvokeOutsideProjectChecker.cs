@@ -63,8 +63,9 @@ public sealed class InvokeOutsideProjectChecker : ICadCommandSupportChecker
         foreach (var command in commands)
         {
             var isInvokeOutsideProject = IsCanInvokeOutsideProject(command);
-            // Add throws on a duplicate name, so duplicates fail construction.
-            _commandsCache.Add(command.Name, isInvokeOutsideProject);
+            // One name may stand for commands of several products (the CAD's command table qualifies it by the
+            // group); the checks go by the name alone, so the name keeps one entry, the last command's.
+            _commandsCache[command.Name] = isInvokeOutsideProject;
         }
     }
         

@@ -87,10 +87,15 @@ namespace
 
     // ICadCommandService: the host's command table. The add-in adds each command with the function the host calls
     // to run it; the host's command line (CadHost_runCommand) finds a command by name and calls that function.
+    // As a CAD's command table does, a command is known by its group and its name: the same name may stand in
+    // several groups (the group qualifies it), and the plain name runs the one registered last. A second command of
+    // the same name in the same group is refused (the first stays).
     struct CadCommandService : WlAppModuleComponent
     {
         virtual void AddCommand(ArxString* groupName, ArxString* commandName, int flag, void (*function)()) = 0;
     };
+
+    bool SameName(const std::u16string& left, const std::u16string& right);
 
     struct CadCommand
     {
@@ -106,6 +111,13 @@ namespace
         CadCommandServiceStandIn() : Component("CadCommandService") {}
         void AddCommand(ArxString* groupName, ArxString* commandName, int flag, void (*function)()) override
         {
+            for (const auto& command : commands)
+            {
+                if (SameName(command.group, groupName->data->value) && SameName(command.name, commandName->data->value))
+                {
+                    return;
+                }
+            }
             commands.push_back({ groupName->data->value, commandName->data->value, flag, function });
         }
     };
@@ -993,11 +1005,13 @@ CW_EXPORT const wchar16* CadHost_getCommandName(int index) { return commandServi
 
 CW_EXPORT int CadHost_runCommand(const wchar16* name)
 {
-    for (const auto& command : commandService.commands)
+    // The plain name runs the command of that name registered last (its group's registration stands above the
+    // earlier ones).
+    for (auto command = commandService.commands.rbegin(); command != commandService.commands.rend(); ++command)
     {
-        if (SameName(command.name, FromWide(name)))
+        if (SameName(command->name, FromWide(name)))
         {
-            command.function();
+            command->function();
             return 1;
         }
     }
