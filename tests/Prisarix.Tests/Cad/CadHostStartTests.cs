@@ -13,7 +13,8 @@ namespace Prisarix.Tests.Cad
     /// component, native component wrapper and [CadCommand] of the add-in made), the commands are in the host's table,
     /// and the host calls them by name. The drawing is in no project: the data version report (CW_PRINT_DONAMES), which
     /// runs outside a project, writes its file in the working folder; a project command (GEN_EXCEPT) is refused by the
-    /// add-in's project check, which says so on the CAD console, and the command ends cleanly.
+    /// add-in's project check, which says so on the CAD console, and the command ends cleanly; the CAE chat's command
+    /// (BIM_AI_CHAT, of the products' chats assembly the host loads beside the add-in) opens the chat palette.
     /// </summary>
     public sealed class CadHostStartTests
     {
@@ -23,7 +24,7 @@ namespace Prisarix.Tests.Cad
             string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
             string work = Path.Combine(Path.GetTempPath(), "ncad-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(work);
-            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" CW_PRINT_DONAMES GEN_EXCEPT")
+            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" CW_PRINT_DONAMES GEN_EXCEPT BIM_AI_CHAT")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
@@ -44,6 +45,8 @@ namespace Prisarix.Tests.Cad
                 Assert.True(File.Exists(Path.Combine(work, "do_version.txt")), "the data version report was not written");
                 Assert.Contains("command GEN_EXCEPT: ran", lines);
                 Assert.Contains("console: \nКоманда доступна только при открытом проекте.", lines.Replace("\r", string.Empty));
+                // the products' chats assembly is loaded with the add-in: the CAE chat's command opens its palette
+                Assert.Contains("command BIM_AI_CHAT: ran", lines);
                 Assert.Equal(0, ncad.ExitCode);
             }
             finally
