@@ -4,7 +4,10 @@
 // [CadCommand]s named on its command line: the add-in's command register adds each command to the host's command
 // table (ICadCommandService.AddCommand, with the function to call), and the host calls that function by name.
 //
-// Usage: mono ncad.exe [command name ...]
+// Usage: mono ncad.exe [--project <folder>] [command name ...]
+// --project opens a plain project in that folder before the commands run (the host's project service holds it open
+// with the current drawing as its one paper, and the add-in's project settings are loaded from that folder, as when
+// the CAD opens a project); "project: <folder>" says so.
 // Output, one line each: "start: ok" or "start: failed <innermost exception type>: <message>" (the whole exception
 // goes to the error output), then per command "command <name>: ran",
 // "command <name>: not registered" or "command <name>: failed <errors>"; "registered: <names>" lists the
@@ -40,12 +43,22 @@ namespace CadHost
         [DllImport("CwCenterCore.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode)]
         private static extern int CadHost_runCommand(string name);
 
+        [DllImport("CwCenterCore.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode)]
+        private static extern void CadHost_openProject(string folder);
+
         private static int Main(string[] args)
         {
             if (args.Length == 1 && args[0] == "--vtables")
             {
                 InteropAssembly.PrintVtables(typeof(CwPlatform).Assembly);
                 return 0;
+            }
+
+            string project = null;
+            if (args.Length >= 2 && args[0] == "--project")
+            {
+                project = System.IO.Path.GetFullPath(args[1]);
+                args = args.Skip(2).ToArray();
             }
 
             Console.WriteLine($"host: process {Process.GetCurrentProcess().ProcessName}");
@@ -84,6 +97,11 @@ namespace CadHost
                 }
 
                 Console.WriteLine("start: ok");
+                if (project != null)
+                {
+                    OpenProject(project);
+                    Console.WriteLine($"project: {project}");
+                }
             }
             catch (Exception ex)
             {
@@ -138,6 +156,19 @@ namespace CadHost
             }
 
             return exitCode;
+        }
+
+        /// <summary>
+        /// Opens a plain project in the folder, as the CAD does when the user opens one: its project service holds the
+        /// project open with the current drawing as its paper, and the add-in loads its project settings from the folder
+        /// (the project's file, named as the folder, stands in it).
+        /// </summary>
+        private static void OpenProject(string folder)
+        {
+            System.IO.Directory.CreateDirectory(folder);
+            CadHost_openProject(folder);
+            CwPlatform.ResolveNotNull<Prisarix.CAE.Module.ICaeServiceSettingsManager>()
+                .OpenProject(System.IO.Path.Combine(folder, System.IO.Path.GetFileName(folder)));
         }
 
         private static Exception Innermost(Exception exception)

@@ -122,8 +122,9 @@ namespace
         }
     };
 
-    // IEngProjectService: the host's project of drawings. The stand-in has no project open, so a command locks no
-    // project documents.
+    // IEngProjectService: the host's project of drawings (papers). No project is open until the host's command line
+    // opens one (CadHost_openProject, ncad's --project option): a plain project in a folder, kept in memory, whose one
+    // paper is the current drawing (paper id 1, named as the drawing's file in that folder).
     struct EngProjectService : WlAppModuleComponent
     {
         SLOT(5, "IEngProjectService.OpenProject")
@@ -135,10 +136,10 @@ namespace
         SLOT(11, "IEngProjectService.RemPaper(int)")
         SLOT(12, "IEngProjectService.RemPaper(string)")
         SLOT(13, "IEngProjectService.GetPaperList")
-        SLOT(14, "IEngProjectService.HasPaper")
+        virtual bool HasPaper(int paperId) = 0;
         virtual bool CheckCanOpenFile(ArxString* fileName) = 0;
-        SLOT(16, "IEngProjectService.GetPaperId")
-        SLOT(17, "IEngProjectService.GetPaperName")
+        virtual int GetPaperId(ArxString* name) = 0;
+        virtual void GetPaperName(int id, ArxString* name) = 0;
         SLOT(18, "IEngProjectService.ShowPaperInner")
         SLOT(19, "IEngProjectService.HidePaper")
         SLOT(20, "IEngProjectService.IsPaperVisible")
@@ -159,8 +160,18 @@ namespace
     struct EngProjectServiceStandIn : Component<EngProjectService>
     {
         int lockCount = 0;
+        bool opened = false;
+        std::u16string folder;
         EngProjectServiceStandIn() : Component("EngProjectService") {}
-        bool IsProjectOpened() override { return false; }
+        bool IsProjectOpened() override { return opened; }
+        // The project's one paper: the current drawing's file in the project's folder.
+        std::u16string PaperName() const { return folder + u"/Drawing1.dwg"; }
+        bool HasPaper(int paperId) override { return opened && paperId == 1; }
+        int GetPaperId(ArxString* name) override
+        {
+            return opened && (SameName(name->data->value, PaperName()) || SameName(name->data->value, u"Drawing1.dwg")) ? 1 : 0;
+        }
+        void GetPaperName(int id, ArxString* name) override { name->data->value = HasPaper(id) ? PaperName() : u""; }
         // A drawing file the host can open is one that is there to read.
         bool CheckCanOpenFile(ArxString* fileName) override
         {
@@ -170,8 +181,8 @@ namespace
             return true;
         }
 
-        // With no project open, the current drawing is in none.
-        bool isCurrentPageInProject() override { return false; }
+        // The current drawing is the open project's paper; with no project open it is in none.
+        bool isCurrentPageInProject() override { return opened; }
         void LockProjectDocs() override { ++lockCount; }
         void UnlockProjectDocs() override
         {
@@ -1002,6 +1013,13 @@ WlAppModuleComponent* FindComponent(const std::u16string& interfaceName)
 CW_EXPORT int CadHost_getCommandCount() { return static_cast<int>(commandService.commands.size()); }
 
 CW_EXPORT const wchar16* CadHost_getCommandName(int index) { return commandService.commands.at(index).name.c_str(); }
+
+// Opens the host's project: the folder that holds it (the drawing worked on becomes its paper).
+CW_EXPORT void CadHost_openProject(const wchar16* folder)
+{
+    projectService.folder = FromWide(folder);
+    projectService.opened = true;
+}
 
 CW_EXPORT int CadHost_runCommand(const wchar16* name)
 {
