@@ -448,6 +448,35 @@ namespace
         EngDoFactoryStandIn() : Component("EngDoFactory") {}
     };
 
+    // IWoBankCollection: the bank of the drawing's wise objects by paper. The stand-in's drawing (the current paper)
+    // holds no wise objects (the host makes none), so its bank loads empty and lists none.
+    struct WoBankCollection : WlAppModuleComponent
+    {
+        SLOT(5, "IWoBankCollection.AddPaperBank")
+        SLOT(6, "IWoBankCollection.RemPaperBank")
+        SLOT(7, "IWoBankCollection.ResetBank")
+        virtual ErrCode LoadBank() = 0;
+        SLOT(9, "IWoBankCollection.LoadPaperBank")
+        SLOT(10, "IWoBankCollection.GetBankColl")
+        SLOT(11, "IWoBankCollection.GetPaperColl")
+        virtual ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds) = 0;
+        virtual ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds, int depId) = 0;
+    };
+
+    struct WoBankCollectionStandIn : Component<WoBankCollection>
+    {
+        WoBankCollectionStandIn() : Component("WoBankCollection") {}
+        ErrCode LoadBank() override { return sOK; }
+        ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds) override
+        {
+            delete[] objIds->data;
+            objIds->data = nullptr;
+            objIds->size = objIds->maxSize = 0;
+            return sOK;
+        }
+        ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds, int) override { return GetCurrentPaperObjects(objIds); }
+    };
+
     // IWoAttributeManager: the notes and attributes that the host draws beside the drawing's objects. The stand-in
     // draws nothing: it keeps each note in memory (its id, the object it belongs to, its kind, template name and
     // lines, where it stands), hands out a new id for each, and answers for them as the callers ask.
@@ -938,7 +967,6 @@ namespace
         Placeholder("IAcadReportWizard"),
         Placeholder("ICwCadTextStyleMgr"),
         Placeholder("IAcadHightManager"),
-        Placeholder("IWoBankCollection"),
         Placeholder("IWoHLGraphIterator"),
         Placeholder("ICwCadLayerManager"),
         Placeholder("IAcadCmdService"),
@@ -968,6 +996,7 @@ namespace
     WoAttributeManagerStandIn woAttributeManagerStandIn;
     SettingsMgrStandIn settingsMgrStandIn;
     WoUgoManagerStandIn woUgoManagerStandIn;
+    WoBankCollectionStandIn woBankCollectionStandIn;
 
     bool SameName(const std::u16string& left, const std::u16string& right)
     {
@@ -1001,6 +1030,7 @@ WlAppModuleComponent* FindComponent(const std::u16string& interfaceName)
     if (interfaceName == u"IWoAttributeManager") return &woAttributeManagerStandIn;
     if (interfaceName == u"ISettingsMgr") return &settingsMgrStandIn;
     if (interfaceName == u"IWoUgoManager") return &woUgoManagerStandIn;
+    if (interfaceName == u"IWoBankCollection") return &woBankCollectionStandIn;
     for (auto& placeholder : placeholders)
     {
         if (interfaceName == ToU16(placeholder.placeholderName)) return &placeholder;
