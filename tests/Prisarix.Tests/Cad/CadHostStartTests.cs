@@ -13,7 +13,9 @@ namespace Prisarix.Tests.Cad
     /// component, native component wrapper and [CadCommand] of the add-in made), the commands are in the host's table,
     /// and the host calls them by name. The drawing is in no project: the data version report (CW_PRINT_DONAMES), which
     /// runs outside a project, writes its file in the working folder; a project command (GEN_EXCEPT) is refused by the
-    /// add-in's project check, which says so on the CAD console, and the command ends cleanly.
+    /// add-in's project check, which says so on the CAD console, and the command ends cleanly. With a project open
+    /// (ncad's --project: the host's project service holds a plain project in a folder, the current drawing its paper),
+    /// the project commands pass that check and do their work on the empty drawing.
     /// </summary>
     public sealed class CadHostStartTests
     {
@@ -44,6 +46,48 @@ namespace Prisarix.Tests.Cad
                 Assert.True(File.Exists(Path.Combine(work, "do_version.txt")), "the data version report was not written");
                 Assert.Contains("command GEN_EXCEPT: ran", lines);
                 Assert.Contains("console: \nКоманда доступна только при открытом проекте.", lines.Replace("\r", string.Empty));
+                Assert.Equal(0, ncad.ExitCode);
+            }
+            finally
+            {
+                if (!ncad.HasExited)
+                {
+                    ncad.Kill();
+                }
+
+                Directory.Delete(work, true);
+            }
+        }
+
+        [Fact]
+        public void With_a_project_open_the_host_runs_project_commands_on_the_empty_drawing()
+        {
+            string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
+            string work = Path.Combine(Path.GetTempPath(), "ncad-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(work);
+            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --project proj CW_CHECK_TOOLTIPS CW_CHANGE_TRACES_HEIGHT")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                StandardOutputEncoding = Encoding.UTF8,
+                WorkingDirectory = work,
+            };
+            using var ncad = Process.Start(info);
+            ncad.BeginErrorReadLine();
+            var output = ncad.StandardOutput.ReadToEndAsync();
+            try
+            {
+                Assert.True(ncad.WaitForExit(120_000), "ncad did not end");
+                string lines = output.Result.Replace("\r", string.Empty);
+
+                Assert.Equal("start: ok", lines.Split('\n').FirstOrDefault(line => line.StartsWith("start: ")));
+                Assert.Contains($"project: {Path.Combine(work, "proj")}\n", lines);
+                Assert.DoesNotContain("Команда доступна только", lines);
+                // The tooltip check goes over the objects of the current paper: the empty drawing has none.
+                Assert.Contains("console: Проверка тултипов завершена: [Число объектов 0]\ncommand CW_CHECK_TOOLTIPS: ran", lines);
+                // The height command finds no trace picked and says so instead of asking for a height.
+                Assert.Contains("console: Выделения объектов не произошло 2\ncommand CW_CHANGE_TRACES_HEIGHT: ran", lines);
                 Assert.Equal(0, ncad.ExitCode);
             }
             finally
