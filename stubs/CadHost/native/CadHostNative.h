@@ -40,6 +40,7 @@ enum ErrCode : int
     sOK = 1,
     eFAIL = 3,
     eNOINTERFACE = 4,
+    eUserCancel = 15,
 };
 
 // The base of every native component (the add-in's IWlAppModuleComponent, vtable slots 0-4 in its order).

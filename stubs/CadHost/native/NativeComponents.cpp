@@ -271,8 +271,9 @@ namespace
         bool IsCurrentDoc() override { return true; }
     };
 
-    // ICwCadSelectionManager: the user's picks in the drawing. The stand-in host has no user at its drawing, so no
-    // pick is answered yet.
+    // ICwCadSelectionManager: the user's picks in the drawing. The stand-in host has no user at its drawing: a pick
+    // of a set of objects shows its prompt at the command line and ends cancelled with nothing picked, and the
+    // drawing's selection set (the objects picked before a command) is kept here, empty until the add-in sets it.
     struct CwCadSelectionManager : WlAppModuleComponent
     {
         SLOT(5, "ICwCadSelectionManager.ZoomObjects")
@@ -284,8 +285,8 @@ namespace
         SLOT(11, "ICwCadSelectionManager.SelectEntityOnScreen")
         SLOT(12, "ICwCadSelectionManager.SelectWo(prompt)")
         SLOT(13, "ICwCadSelectionManager.SelectWo")
-        SLOT(14, "ICwCadSelectionManager.SelectWoSet(prompt, cleanSS)")
-        SLOT(15, "ICwCadSelectionManager.SelectWoSet")
+        virtual ErrCode SelectWoSet(ArxArray<void*>* ids, ArxString* prompt, int cleanSS) = 0;
+        virtual ErrCode SelectWoSet(ArxArray<void*>* ids) = 0;
         SLOT(16, "ICwCadSelectionManager.SelectWoInsidePolygon")
         SLOT(17, "ICwCadSelectionManager.SelectBlock(refId)")
         SLOT(18, "ICwCadSelectionManager.SelectBlock")
@@ -296,8 +297,8 @@ namespace
         SLOT(23, "ICwCadSelectionManager.SelectUserPoint(isOsnap)")
         SLOT(24, "ICwCadSelectionManager.SelectUserPoint")
         SLOT(25, "ICwCadSelectionManager.SelectAngle")
-        SLOT(26, "ICwCadSelectionManager.GetObjectsSs")
-        SLOT(27, "ICwCadSelectionManager.SetObjectsSs")
+        virtual ErrCode GetObjectsSs(ArxArray<void*>* ids) = 0;
+        virtual ErrCode SetObjectsSs(ArxArray<void*>* ids) = 0;
         SLOT(28, "ICwCadSelectionManager.RefreshBlockReference")
         SLOT(29, "ICwCadSelectionManager.BreakUserInput")
         SLOT(30, "ICwCadSelectionManager.PauseUserInput")
@@ -305,7 +306,45 @@ namespace
 
     struct CwCadSelectionManagerStandIn : Component<CwCadSelectionManager>
     {
+        std::vector<void*> selectionSet;
         CwCadSelectionManagerStandIn() : Component("CwCadSelectionManager") {}
+
+        static void Fill(ArxArray<void*>* ids, const std::vector<void*>& values)
+        {
+            delete[] ids->data;
+            ids->data = values.empty() ? nullptr : new void*[values.size()];
+            for (std::size_t i = 0; i < values.size(); ++i) ids->data[i] = values[i];
+            ids->size = ids->maxSize = static_cast<int>(values.size());
+        }
+
+        ErrCode SelectWoSet(ArxArray<void*>* ids, ArxString* prompt, int) override
+        {
+            if (prompt != nullptr && prompt->data != nullptr)
+            {
+                std::printf("console: %s\n", ToUtf8(prompt->data->value).c_str());
+                std::fflush(stdout);
+            }
+            return SelectWoSet(ids);
+        }
+
+        // No user answers the pick: it ends cancelled, nothing picked.
+        ErrCode SelectWoSet(ArxArray<void*>* ids) override
+        {
+            Fill(ids, {});
+            return eUserCancel;
+        }
+
+        ErrCode GetObjectsSs(ArxArray<void*>* ids) override
+        {
+            Fill(ids, selectionSet);
+            return sOK;
+        }
+
+        ErrCode SetObjectsSs(ArxArray<void*>* ids) override
+        {
+            selectionSet.assign(ids->data, ids->data + (ids->data != nullptr ? ids->size : 0));
+            return sOK;
+        }
     };
 
     // IWoNodeChecker: not called at the start; each method says so when it is.

@@ -86,8 +86,9 @@ namespace Prisarix.Tests.Cad
                 Assert.DoesNotContain("Команда доступна только", lines);
                 // The tooltip check goes over the objects of the current paper: the empty drawing has none.
                 Assert.Contains("console: Проверка тултипов завершена: [Число объектов 0]\ncommand CW_CHECK_TOOLTIPS: ran", lines);
-                // The height command finds no trace picked and says so instead of asking for a height.
-                Assert.Contains("console: Выделения объектов не произошло 2\ncommand CW_CHANGE_TRACES_HEIGHT: ran", lines);
+                // The height command, with nothing selected, asks for a set of objects; no one picks, so it says so
+                // instead of asking for a height.
+                Assert.Contains("console: \nУкажите набор объектов\nconsole: Выделения объектов не произошло 2\ncommand CW_CHANGE_TRACES_HEIGHT: ran", lines);
                 Assert.Equal(0, ncad.ExitCode);
             }
             finally
