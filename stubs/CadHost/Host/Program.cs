@@ -7,7 +7,7 @@
 // Usage: mono ncad.exe [--project <folder>] [command name ...]
 // --project opens a plain project in that folder before the commands run (the host's project service holds it open
 // with the current drawing as its one paper, and the add-in's project settings are loaded from that folder, as when
-// the CAD opens a project); "project: <folder>" says so.
+// the CAD opens a project); "project: <folder>" says so, then "paper <id>: <file>" for each paper of the project.
 // Output, one line each: "start: ok" or "start: failed <innermost exception type>: <message>" (the whole exception
 // goes to the error output), then per command "command <name>: ran",
 // "command <name>: not registered" or "command <name>: failed <errors>"; "registered: <names>" lists the
@@ -101,6 +101,12 @@ namespace CadHost
                 {
                     OpenProject(project);
                     Console.WriteLine($"project: {project}");
+                    // The project's papers as the add-in reads them through its wrapper of the host's project service.
+                    CwPlatform.ResolveNotNull<Prisarix.Acad.Interop.NativeComponent.IEngProjectService>().GetPaperList(out var papers, out var paperIds);
+                    for (var i = 0; i < papers.Length; i++)
+                    {
+                        Console.WriteLine($"paper {paperIds[i]}: {papers[i]}");
+                    }
                 }
             }
             catch (Exception ex)

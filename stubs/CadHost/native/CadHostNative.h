@@ -3,6 +3,8 @@
 // module information), with only the entry points the add-in calls. Built with g++ by build/test.sh.
 #pragma once
 #include <cstddef>
+#include <cstdint>
+#include <utility>
 #include <string>
 
 #define CW_EXPORT extern "C" __attribute__((visibility("default")))
@@ -23,10 +25,22 @@ inline std::u16string FromWide(const wchar16* text)
 
 // The native string the wrappers exchange (021 ArxStringInterop): an object whose one field points to its string
 // data. For an "out string" the wrapper makes an empty one that the method fills; for a "ref string" it makes one
-// around data made from the managed text.
+// around data made from the managed text. The wrapper of an "out string[]" reads each element's data directly in the
+// layout of 021's ArxStringDataInterop (reference count, length, buffer), so the data carries that layout before its
+// text; data made from a text points its buffer at it.
 struct ArxStringData
 {
+    std::intptr_t refCount = 1;
+    std::intptr_t length = 0;
+    const char16_t* buffer = u"";
     std::u16string value;
+
+    ArxStringData() = default;
+    explicit ArxStringData(std::u16string text) : value(std::move(text))
+    {
+        length = static_cast<std::intptr_t>(value.size());
+        buffer = value.c_str();
+    }
 };
 
 struct ArxString

@@ -135,7 +135,7 @@ namespace
         SLOT(10, "IEngProjectService.AddExistingPaper")
         SLOT(11, "IEngProjectService.RemPaper(int)")
         SLOT(12, "IEngProjectService.RemPaper(string)")
-        SLOT(13, "IEngProjectService.GetPaperList")
+        virtual ErrCode GetPaperList(ArxArray<ArxString>* paperNames, ArxArray<int>* paperIds) = 0;
         virtual bool HasPaper(int paperId) = 0;
         virtual bool CheckCanOpenFile(ArxString* fileName) = 0;
         virtual int GetPaperId(ArxString* name) = 0;
@@ -167,6 +167,20 @@ namespace
         // The project's one paper: the current drawing's file in the project's folder.
         std::u16string PaperName() const { return folder + u"/Drawing1.dwg"; }
         bool HasPaper(int paperId) override { return opened && paperId == 1; }
+        // The project's papers (the file of each and its id): the one paper while a project is open.
+        ErrCode GetPaperList(ArxArray<ArxString>* paperNames, ArxArray<int>* paperIds) override
+        {
+            if (!opened) return eFAIL;
+            for (int i = 0; i < paperNames->size; ++i) delete paperNames->data[i].data;
+            delete[] paperNames->data;
+            paperNames->data = new ArxString[1];
+            paperNames->data[0].data = new ArxStringData{ PaperName() };
+            paperNames->size = paperNames->maxSize = 1;
+            delete[] paperIds->data;
+            paperIds->data = new int[1]{ 1 };
+            paperIds->size = paperIds->maxSize = 1;
+            return sOK;
+        }
         int GetPaperId(ArxString* name) override
         {
             return opened && (SameName(name->data->value, PaperName()) || SameName(name->data->value, u"Drawing1.dwg")) ? 1 : 0;

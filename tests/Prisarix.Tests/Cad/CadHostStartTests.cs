@@ -82,7 +82,8 @@ namespace Prisarix.Tests.Cad
                 string lines = output.Result.Replace("\r", string.Empty);
 
                 Assert.Equal("start: ok", lines.Split('\n').FirstOrDefault(line => line.StartsWith("start: ")));
-                Assert.Contains($"project: {Path.Combine(work, "proj")}\n", lines);
+                // The project's one paper is the current drawing, as the add-in lists the papers.
+                Assert.Contains($"project: {Path.Combine(work, "proj")}\npaper 1: {Path.Combine(work, "proj")}/Drawing1.dwg\n", lines);
                 Assert.DoesNotContain("Команда доступна только", lines);
                 // The tooltip check goes over the objects of the current paper: the empty drawing has none.
                 Assert.Contains("console: Проверка тултипов завершена: [Число объектов 0]\ncommand CW_CHECK_TOOLTIPS: ran", lines);
