@@ -204,7 +204,8 @@ namespace
         }
     };
 
-    // ICwCadDocService: the host's documents. The stand-in has one drawing, which is the current one.
+    // ICwCadDocService: the host's documents. The stand-in has one drawing, which is the current one (in the open
+    // project's folder once a project is open).
     struct CwCadDocService : WlAppModuleComponent
     {
         SLOT(5, "ICwCadDocService.OpenAcadDrawing")
@@ -217,12 +218,14 @@ namespace
         virtual ErrCode GetCurrentDwg(ArxString* fileName) = 0;
     };
 
+    std::u16string CurrentDrawing();
+
     struct CwCadDocServiceStandIn : Component<CwCadDocService>
     {
         CwCadDocServiceStandIn() : Component("CwCadDocService") {}
         ErrCode GetCurrentDwg(ArxString* fileName) override
         {
-            fileName->data->value = u"Drawing1.dwg";
+            fileName->data->value = CurrentDrawing();
             return sOK;
         }
     };
@@ -1050,6 +1053,9 @@ namespace
     SettingsMgrStandIn settingsMgrStandIn;
     WoUgoManagerStandIn woUgoManagerStandIn;
     WoBankCollectionStandIn woBankCollectionStandIn;
+
+    // The current drawing's file: the open project's paper, else a drawing of no folder.
+    std::u16string CurrentDrawing() { return projectService.opened ? projectService.PaperName() : u"Drawing1.dwg"; }
 
     bool SameName(const std::u16string& left, const std::u16string& right)
     {
