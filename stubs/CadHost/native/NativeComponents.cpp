@@ -122,8 +122,9 @@ namespace
         }
     };
 
-    // IEngProjectService: the host's project of drawings. The stand-in has no project open, so a command locks no
-    // project documents.
+    // IEngProjectService: the host's project of drawings (papers). No project is open until the host's command line
+    // opens one (CadHost_openProject, ncad's --project option): a plain project in a folder, kept in memory, whose one
+    // paper is the current drawing (paper id 1, named as the drawing's file in that folder).
     struct EngProjectService : WlAppModuleComponent
     {
         SLOT(5, "IEngProjectService.OpenProject")
@@ -134,11 +135,11 @@ namespace
         SLOT(10, "IEngProjectService.AddExistingPaper")
         SLOT(11, "IEngProjectService.RemPaper(int)")
         SLOT(12, "IEngProjectService.RemPaper(string)")
-        SLOT(13, "IEngProjectService.GetPaperList")
-        SLOT(14, "IEngProjectService.HasPaper")
+        virtual ErrCode GetPaperList(ArxArray<ArxString>* paperNames, ArxArray<int>* paperIds) = 0;
+        virtual bool HasPaper(int paperId) = 0;
         virtual bool CheckCanOpenFile(ArxString* fileName) = 0;
-        SLOT(16, "IEngProjectService.GetPaperId")
-        SLOT(17, "IEngProjectService.GetPaperName")
+        virtual int GetPaperId(ArxString* name) = 0;
+        virtual void GetPaperName(int id, ArxString* name) = 0;
         SLOT(18, "IEngProjectService.ShowPaperInner")
         SLOT(19, "IEngProjectService.HidePaper")
         SLOT(20, "IEngProjectService.IsPaperVisible")
@@ -159,8 +160,32 @@ namespace
     struct EngProjectServiceStandIn : Component<EngProjectService>
     {
         int lockCount = 0;
+        bool opened = false;
+        std::u16string folder;
         EngProjectServiceStandIn() : Component("EngProjectService") {}
-        bool IsProjectOpened() override { return false; }
+        bool IsProjectOpened() override { return opened; }
+        // The project's one paper: the current drawing's file in the project's folder.
+        std::u16string PaperName() const { return folder + u"/Drawing1.dwg"; }
+        bool HasPaper(int paperId) override { return opened && paperId == 1; }
+        // The project's papers (the file of each and its id): the one paper while a project is open.
+        ErrCode GetPaperList(ArxArray<ArxString>* paperNames, ArxArray<int>* paperIds) override
+        {
+            if (!opened) return eFAIL;
+            for (int i = 0; i < paperNames->size; ++i) delete paperNames->data[i].data;
+            delete[] paperNames->data;
+            paperNames->data = new ArxString[1];
+            paperNames->data[0].data = new ArxStringData{ PaperName() };
+            paperNames->size = paperNames->maxSize = 1;
+            delete[] paperIds->data;
+            paperIds->data = new int[1]{ 1 };
+            paperIds->size = paperIds->maxSize = 1;
+            return sOK;
+        }
+        int GetPaperId(ArxString* name) override
+        {
+            return opened && (SameName(name->data->value, PaperName()) || SameName(name->data->value, u"Drawing1.dwg")) ? 1 : 0;
+        }
+        void GetPaperName(int id, ArxString* name) override { name->data->value = HasPaper(id) ? PaperName() : u""; }
         // A drawing file the host can open is one that is there to read.
         bool CheckCanOpenFile(ArxString* fileName) override
         {
@@ -170,8 +195,8 @@ namespace
             return true;
         }
 
-        // With no project open, the current drawing is in none.
-        bool isCurrentPageInProject() override { return false; }
+        // The current drawing is the open project's paper; with no project open it is in none.
+        bool isCurrentPageInProject() override { return opened; }
         void LockProjectDocs() override { ++lockCount; }
         void UnlockProjectDocs() override
         {
@@ -179,7 +204,8 @@ namespace
         }
     };
 
-    // ICwCadDocService: the host's documents. The stand-in has one drawing, which is the current one.
+    // ICwCadDocService: the host's documents. The stand-in has one drawing, which is the current one (in the open
+    // project's folder once a project is open).
     struct CwCadDocService : WlAppModuleComponent
     {
         SLOT(5, "ICwCadDocService.OpenAcadDrawing")
@@ -192,12 +218,14 @@ namespace
         virtual ErrCode GetCurrentDwg(ArxString* fileName) = 0;
     };
 
+    std::u16string CurrentDrawing();
+
     struct CwCadDocServiceStandIn : Component<CwCadDocService>
     {
         CwCadDocServiceStandIn() : Component("CwCadDocService") {}
         ErrCode GetCurrentDwg(ArxString* fileName) override
         {
-            fileName->data->value = u"Drawing1.dwg";
+            fileName->data->value = CurrentDrawing();
             return sOK;
         }
     };
@@ -260,8 +288,9 @@ namespace
         bool IsCurrentDoc() override { return true; }
     };
 
-    // ICwCadSelectionManager: the user's picks in the drawing. The stand-in host has no user at its drawing, so no
-    // pick is answered yet.
+    // ICwCadSelectionManager: the user's picks in the drawing. The stand-in host has no user at its drawing: a pick
+    // of a set of objects shows its prompt at the command line and ends cancelled with nothing picked, and the
+    // drawing's selection set (the objects picked before a command) is kept here, empty until the add-in sets it.
     struct CwCadSelectionManager : WlAppModuleComponent
     {
         SLOT(5, "ICwCadSelectionManager.ZoomObjects")
@@ -273,8 +302,8 @@ namespace
         SLOT(11, "ICwCadSelectionManager.SelectEntityOnScreen")
         SLOT(12, "ICwCadSelectionManager.SelectWo(prompt)")
         SLOT(13, "ICwCadSelectionManager.SelectWo")
-        SLOT(14, "ICwCadSelectionManager.SelectWoSet(prompt, cleanSS)")
-        SLOT(15, "ICwCadSelectionManager.SelectWoSet")
+        virtual ErrCode SelectWoSet(ArxArray<void*>* ids, ArxString* prompt, int cleanSS) = 0;
+        virtual ErrCode SelectWoSet(ArxArray<void*>* ids) = 0;
         SLOT(16, "ICwCadSelectionManager.SelectWoInsidePolygon")
         SLOT(17, "ICwCadSelectionManager.SelectBlock(refId)")
         SLOT(18, "ICwCadSelectionManager.SelectBlock")
@@ -285,8 +314,8 @@ namespace
         SLOT(23, "ICwCadSelectionManager.SelectUserPoint(isOsnap)")
         SLOT(24, "ICwCadSelectionManager.SelectUserPoint")
         SLOT(25, "ICwCadSelectionManager.SelectAngle")
-        SLOT(26, "ICwCadSelectionManager.GetObjectsSs")
-        SLOT(27, "ICwCadSelectionManager.SetObjectsSs")
+        virtual ErrCode GetObjectsSs(ArxArray<void*>* ids) = 0;
+        virtual ErrCode SetObjectsSs(ArxArray<void*>* ids) = 0;
         SLOT(28, "ICwCadSelectionManager.RefreshBlockReference")
         SLOT(29, "ICwCadSelectionManager.BreakUserInput")
         SLOT(30, "ICwCadSelectionManager.PauseUserInput")
@@ -294,7 +323,45 @@ namespace
 
     struct CwCadSelectionManagerStandIn : Component<CwCadSelectionManager>
     {
+        std::vector<void*> selectionSet;
         CwCadSelectionManagerStandIn() : Component("CwCadSelectionManager") {}
+
+        static void Fill(ArxArray<void*>* ids, const std::vector<void*>& values)
+        {
+            delete[] ids->data;
+            ids->data = values.empty() ? nullptr : new void*[values.size()];
+            for (std::size_t i = 0; i < values.size(); ++i) ids->data[i] = values[i];
+            ids->size = ids->maxSize = static_cast<int>(values.size());
+        }
+
+        ErrCode SelectWoSet(ArxArray<void*>* ids, ArxString* prompt, int) override
+        {
+            if (prompt != nullptr && prompt->data != nullptr)
+            {
+                std::printf("console: %s\n", ToUtf8(prompt->data->value).c_str());
+                std::fflush(stdout);
+            }
+            return SelectWoSet(ids);
+        }
+
+        // No user answers the pick: it ends cancelled, nothing picked.
+        ErrCode SelectWoSet(ArxArray<void*>* ids) override
+        {
+            Fill(ids, {});
+            return eUserCancel;
+        }
+
+        ErrCode GetObjectsSs(ArxArray<void*>* ids) override
+        {
+            Fill(ids, selectionSet);
+            return sOK;
+        }
+
+        ErrCode SetObjectsSs(ArxArray<void*>* ids) override
+        {
+            selectionSet.assign(ids->data, ids->data + (ids->data != nullptr ? ids->size : 0));
+            return sOK;
+        }
     };
 
     // IWoNodeChecker: not called at the start; each method says so when it is.
@@ -435,6 +502,35 @@ namespace
     struct EngDoFactoryStandIn : Component<EngDoFactory>
     {
         EngDoFactoryStandIn() : Component("EngDoFactory") {}
+    };
+
+    // IWoBankCollection: the bank of the drawing's wise objects by paper. The stand-in's drawing (the current paper)
+    // holds no wise objects (the host makes none), so its bank loads empty and lists none.
+    struct WoBankCollection : WlAppModuleComponent
+    {
+        SLOT(5, "IWoBankCollection.AddPaperBank")
+        SLOT(6, "IWoBankCollection.RemPaperBank")
+        SLOT(7, "IWoBankCollection.ResetBank")
+        virtual ErrCode LoadBank() = 0;
+        SLOT(9, "IWoBankCollection.LoadPaperBank")
+        SLOT(10, "IWoBankCollection.GetBankColl")
+        SLOT(11, "IWoBankCollection.GetPaperColl")
+        virtual ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds) = 0;
+        virtual ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds, int depId) = 0;
+    };
+
+    struct WoBankCollectionStandIn : Component<WoBankCollection>
+    {
+        WoBankCollectionStandIn() : Component("WoBankCollection") {}
+        ErrCode LoadBank() override { return sOK; }
+        ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds) override
+        {
+            delete[] objIds->data;
+            objIds->data = nullptr;
+            objIds->size = objIds->maxSize = 0;
+            return sOK;
+        }
+        ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds, int) override { return GetCurrentPaperObjects(objIds); }
     };
 
     // IWoAttributeManager: the notes and attributes that the host draws beside the drawing's objects. The stand-in
@@ -927,7 +1023,6 @@ namespace
         Placeholder("IAcadReportWizard"),
         Placeholder("ICwCadTextStyleMgr"),
         Placeholder("IAcadHightManager"),
-        Placeholder("IWoBankCollection"),
         Placeholder("IWoHLGraphIterator"),
         Placeholder("ICwCadLayerManager"),
         Placeholder("IAcadCmdService"),
@@ -957,6 +1052,10 @@ namespace
     WoAttributeManagerStandIn woAttributeManagerStandIn;
     SettingsMgrStandIn settingsMgrStandIn;
     WoUgoManagerStandIn woUgoManagerStandIn;
+    WoBankCollectionStandIn woBankCollectionStandIn;
+
+    // The current drawing's file: the open project's paper, else a drawing of no folder.
+    std::u16string CurrentDrawing() { return projectService.opened ? projectService.PaperName() : u"Drawing1.dwg"; }
 
     bool SameName(const std::u16string& left, const std::u16string& right)
     {
@@ -990,6 +1089,7 @@ WlAppModuleComponent* FindComponent(const std::u16string& interfaceName)
     if (interfaceName == u"IWoAttributeManager") return &woAttributeManagerStandIn;
     if (interfaceName == u"ISettingsMgr") return &settingsMgrStandIn;
     if (interfaceName == u"IWoUgoManager") return &woUgoManagerStandIn;
+    if (interfaceName == u"IWoBankCollection") return &woBankCollectionStandIn;
     for (auto& placeholder : placeholders)
     {
         if (interfaceName == ToU16(placeholder.placeholderName)) return &placeholder;
@@ -1002,6 +1102,13 @@ WlAppModuleComponent* FindComponent(const std::u16string& interfaceName)
 CW_EXPORT int CadHost_getCommandCount() { return static_cast<int>(commandService.commands.size()); }
 
 CW_EXPORT const wchar16* CadHost_getCommandName(int index) { return commandService.commands.at(index).name.c_str(); }
+
+// Opens the host's project: the folder that holds it (the drawing worked on becomes its paper).
+CW_EXPORT void CadHost_openProject(const wchar16* folder)
+{
+    projectService.folder = FromWide(folder);
+    projectService.opened = true;
+}
 
 CW_EXPORT int CadHost_runCommand(const wchar16* name)
 {

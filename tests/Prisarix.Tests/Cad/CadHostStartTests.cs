@@ -14,7 +14,9 @@ namespace Prisarix.Tests.Cad
     /// and the host calls them by name. The drawing is in no project: the data version report (CW_PRINT_DONAMES), which
     /// runs outside a project, writes its file in the working folder; a project command (GEN_EXCEPT) is refused by the
     /// add-in's project check, which says so on the CAD console, and the command ends cleanly; the CAE chat's command
-    /// (BIM_AI_CHAT, of the products' chats assembly the host loads beside the add-in) opens the chat palette.
+    /// (BIM_AI_CHAT, of the products' chats assembly the host loads beside the add-in) opens the chat palette. With a
+    /// project open (ncad's --project: the host's project service holds a plain project in a folder, the current drawing
+    /// its paper), the project commands pass that check and do their work on the empty drawing.
     /// </summary>
     public sealed class CadHostStartTests
     {
@@ -47,6 +49,50 @@ namespace Prisarix.Tests.Cad
                 Assert.Contains("console: \nКоманда доступна только при открытом проекте.", lines.Replace("\r", string.Empty));
                 // the products' chats assembly is loaded with the add-in: the CAE chat's command opens its palette
                 Assert.Contains("command BIM_AI_CHAT: ran", lines);
+                Assert.Equal(0, ncad.ExitCode);
+            }
+            finally
+            {
+                if (!ncad.HasExited)
+                {
+                    ncad.Kill();
+                }
+
+                Directory.Delete(work, true);
+            }
+        }
+
+        [Fact]
+        public void With_a_project_open_the_host_runs_project_commands_on_the_empty_drawing()
+        {
+            string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
+            string work = Path.Combine(Path.GetTempPath(), "ncad-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(work);
+            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --project proj CW_CHECK_TOOLTIPS CW_CHANGE_TRACES_HEIGHT")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                StandardOutputEncoding = Encoding.UTF8,
+                WorkingDirectory = work,
+            };
+            using var ncad = Process.Start(info);
+            ncad.BeginErrorReadLine();
+            var output = ncad.StandardOutput.ReadToEndAsync();
+            try
+            {
+                Assert.True(ncad.WaitForExit(120_000), "ncad did not end");
+                string lines = output.Result.Replace("\r", string.Empty);
+
+                Assert.Equal("start: ok", lines.Split('\n').FirstOrDefault(line => line.StartsWith("start: ")));
+                // The project's one paper is the current drawing, as the add-in lists the papers.
+                Assert.Contains($"project: {Path.Combine(work, "proj")}\npaper 1: {Path.Combine(work, "proj")}/Drawing1.dwg\n", lines);
+                Assert.DoesNotContain("Команда доступна только", lines);
+                // The tooltip check goes over the objects of the current paper: the empty drawing has none.
+                Assert.Contains("console: Проверка тултипов завершена: [Число объектов 0]\ncommand CW_CHECK_TOOLTIPS: ran", lines);
+                // The height command, with nothing selected, asks for a set of objects; no one picks, so it says so
+                // instead of asking for a height.
+                Assert.Contains("console: \nУкажите набор объектов\nconsole: Выделения объектов не произошло 2\ncommand CW_CHANGE_TRACES_HEIGHT: ran", lines);
                 Assert.Equal(0, ncad.ExitCode);
             }
             finally
