@@ -269,7 +269,7 @@ namespace
         SLOT(17, "IAcadDBSetter.IsOpenedDB(String)")
         virtual bool IsCurrentDoc() = 0;
         SLOT(19, "IAcadDBSetter.GetCurrentPaperName")
-        SLOT(20, "IAcadDBSetter.GetCurrentPaperId")
+        virtual int GetCurrentPaperId() = 0;
         SLOT(21, "IAcadDBSetter.GetCurrentDataBaseIndex")
         SLOT(22, "IAcadDBSetter.CheckDbStackOnEmpty")
         SLOT(23, "IAcadDBSetter.GetDB(String)")
@@ -281,11 +281,15 @@ namespace
         SLOT(29, "IAcadDBSetter.CloseEx")
     };
 
+    int CurrentPaperId();
+
     struct AcadDBSetterStandIn : Component<AcadDBSetter>
     {
         AcadDBSetterStandIn() : Component("AcadDBSetter") {}
         // No other drawing's database is set in place of the current one: the drawing worked on is the current one.
         bool IsCurrentDoc() override { return true; }
+        // The current drawing's paper: the open project's one paper (id 1), none (0) with no project open.
+        int GetCurrentPaperId() override { return CurrentPaperId(); }
     };
 
     // ICwCadSelectionManager: the user's picks in the drawing. The stand-in host has no user at its drawing: a pick
@@ -513,7 +517,7 @@ namespace
         SLOT(7, "IWoBankCollection.ResetBank")
         virtual ErrCode LoadBank() = 0;
         SLOT(9, "IWoBankCollection.LoadPaperBank")
-        SLOT(10, "IWoBankCollection.GetBankColl")
+        virtual ErrCode GetBankColl(ArxArray<GlobalId>* objIds, int depId) = 0;
         SLOT(11, "IWoBankCollection.GetPaperColl")
         virtual ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds) = 0;
         virtual ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds, int depId) = 0;
@@ -531,6 +535,8 @@ namespace
             return sOK;
         }
         ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds, int) override { return GetCurrentPaperObjects(objIds); }
+        // The bank's objects of one kind over all papers: none, as the drawing holds none.
+        ErrCode GetBankColl(ArxArray<GlobalId>* objIds, int) override { return GetCurrentPaperObjects(objIds); }
     };
 
     // IWoAttributeManager: the notes and attributes that the host draws beside the drawing's objects. The stand-in
@@ -1056,6 +1062,7 @@ namespace
 
     // The current drawing's file: the open project's paper, else a drawing of no folder.
     std::u16string CurrentDrawing() { return projectService.opened ? projectService.PaperName() : u"Drawing1.dwg"; }
+    int CurrentPaperId() { return projectService.opened ? 1 : 0; }
 
     bool SameName(const std::u16string& left, const std::u16string& right)
     {
