@@ -269,7 +269,7 @@ namespace
         SLOT(17, "IAcadDBSetter.IsOpenedDB(String)")
         virtual bool IsCurrentDoc() = 0;
         SLOT(19, "IAcadDBSetter.GetCurrentPaperName")
-        SLOT(20, "IAcadDBSetter.GetCurrentPaperId")
+        virtual int GetCurrentPaperId() = 0;
         SLOT(21, "IAcadDBSetter.GetCurrentDataBaseIndex")
         SLOT(22, "IAcadDBSetter.CheckDbStackOnEmpty")
         SLOT(23, "IAcadDBSetter.GetDB(String)")
@@ -281,11 +281,15 @@ namespace
         SLOT(29, "IAcadDBSetter.CloseEx")
     };
 
+    int CurrentPaperId();
+
     struct AcadDBSetterStandIn : Component<AcadDBSetter>
     {
         AcadDBSetterStandIn() : Component("AcadDBSetter") {}
         // No other drawing's database is set in place of the current one: the drawing worked on is the current one.
         bool IsCurrentDoc() override { return true; }
+        // The current drawing's paper: the open project's one paper (id 1); with no project open, none (0).
+        int GetCurrentPaperId() override { return CurrentPaperId(); }
     };
 
     // ICwCadSelectionManager: the user's picks in the drawing. The stand-in host has no user at its drawing: a pick
@@ -1056,6 +1060,7 @@ namespace
 
     // The current drawing's file: the open project's paper, else a drawing of no folder.
     std::u16string CurrentDrawing() { return projectService.opened ? projectService.PaperName() : u"Drawing1.dwg"; }
+    int CurrentPaperId() { return projectService.opened ? 1 : 0; }
 
     bool SameName(const std::u16string& left, const std::u16string& right)
     {
