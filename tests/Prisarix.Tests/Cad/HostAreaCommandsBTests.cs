@@ -28,6 +28,8 @@ namespace Prisarix.Tests.Cad
             {
                 "ASU_RECALCULATE_CABLES", "CW_3D_MODEL_BUILDING", "CW_CHANGE_SLOPE_OF_TRACES", "CW_REM_CANAL_FROM_TRACE",
                 "SCS_SET_ROOM_ORDER", "SCS_ROOM_WP_ORDER", "CW_ACSOGEN", "CW_SHOW_CANAL_PROPERTIES", "EL_BUILD_TRAIN",
+                // their native calls hand an out struct by address (SelectWo, GetUgoData) through 021's wrappers
+                "CW_ADD_MARKER", "SCS_AUTO_SORT_WP",
             };
             var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --project proj {string.Join(" ", commands)}")
             {

@@ -32,10 +32,10 @@ namespace Prisarix.NativeWrappersGenerator.InteropTypesWrappers.Argument.Out
 			
 			// IL:
 			//   ldarg.1
-			//   conv.i8 / conv.i4
+			//   conv.i
 			ILCodeHelper.LdArg(ilGenerator, _argumentIndex);
-			// Widens to the pointer width of the running process, chosen at generation time.
-			ilGenerator.Emit(Environment.Is64BitProcess ? OpCodes.Conv_I8 : OpCodes.Conv_I4);
+			// A native int, the pointer width of the running process (Mono's IL check refuses a by-ref widened to int64).
+			ilGenerator.Emit(OpCodes.Conv_I);
 		}
 
 

@@ -76,7 +76,7 @@ internal sealed class OutNotBlittableStructArgument : IMarshalArgument
         // The local's address is converted to a native-sized integer that matches the process
         // bitness.
         ilGenerator.Emit(OpCodes.Ldloca_S, _generatedStruct);
-        ilGenerator.Emit(Environment.Is64BitProcess ? OpCodes.Conv_I8 : OpCodes.Conv_I4);
+        ilGenerator.Emit(OpCodes.Conv_I);
     }
 
     public void PickUpArgumentFromStackIfNeed(ILGenerator ilGenerator)

@@ -62,7 +62,7 @@ internal  sealed class RefArxStringArgument:IMarshalArgument
         ilGenerator.Emit(OpCodes.Ldloca_S,arxStringInterop);
         // The local's address is converted to a native-width integer matching the process bitness,
         // 8 bytes on 64-bit and 4 on 32-bit.
-        ilGenerator.Emit(Environment.Is64BitProcess?OpCodes.Conv_I8:OpCodes.Conv_I4);  
+        ilGenerator.Emit(OpCodes.Conv_I);
     }
 
     private void SetStrDataField(ILGenerator ilGenerator,LocalBuilder arxStringInterop)
