@@ -15,7 +15,7 @@ namespace Prisarix.CAE
     /// A set of materials attached to a drawing object (a device, a cable riser): its items are materials
     /// of the database, and it is stored as a <see cref="DbCaeMaterialUtilitySet"/>.
     /// </summary>
-    [UgoType(2022, Version = Version, Text = "CaeMaterialUtilitySet", IsVisibleInUgoEditor = false)]
+    [UgoType(131, Version = Version, Text = "CaeMaterialUtilitySet", IsVisibleInUgoEditor = false)]
     [DbMapType(typeof(DbCaeMaterialUtilitySet))]
     public sealed class CaeMaterialUtilitySet : AcadUtilitySet
     {
@@ -48,7 +48,7 @@ namespace Prisarix.CAE
     /// One material of the bill of materials, chosen by its database id; the count is in the material's
     /// sale unit (e.g. metres of a post's length).
     /// </summary>
-    [UgoType(2023, Version = Version, Text = CaeDbLocalizationDictionary.Term_Material, IsVisibleInUgoEditor = false)]
+    [UgoType(132, Version = Version, Text = CaeDbLocalizationDictionary.Term_Material, IsVisibleInUgoEditor = false)]
     [DbMapType(typeof(DbCaeMaterialUtility))]
     [SpecTable(Text = CaeDbLocalizationDictionary.Term_Material, Category = CaeDbLocalizationDictionary.Term_Category_Material)]
     public sealed class CaeMaterialUtility : AcadDbData

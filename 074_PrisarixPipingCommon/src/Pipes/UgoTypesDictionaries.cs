@@ -6,6 +6,6 @@ namespace Prisarix.Piping.Common.Pipes
     public static class UgoTypesDictionaries
     {
         /// <summary>A vertical part of a pipe (<see cref="TbVerticalPipePart"/>); a cutting into it is 6505.</summary>
-        public const int vert_pipe = 6511;
+        public const int vert_pipe = 6540;
     }
 }

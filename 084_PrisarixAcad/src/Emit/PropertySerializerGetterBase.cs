@@ -40,7 +40,7 @@ internal abstract class PropertySerializerGetterBase<T>
         else
         {
             UnaryExpression instanceCast = Expression.Convert(param, objectType);
-            body = Expression.Property(instanceCast, propertyInfo.Name);
+            body = Expression.Property(instanceCast, propertyInfo);
         }
 
         // The reflection path yields object, so it always needs a cast to T, even when T matches

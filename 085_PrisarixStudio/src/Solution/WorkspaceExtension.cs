@@ -149,7 +149,7 @@ namespace Prisarix.Studio.Solution
             var doc = new DocType(attr, type) { IconSmall = attr.IconSmall as Enum, IconCorrupted = attr.IconCorrupted as Enum };
             DocumentTypes.Items.Add(doc);
             _docTypeTable.Add(type, doc);
-            _docAttrTable.Add(attr, doc);
+            _docAttrTable[attr] = doc;
 
             InstallItem(attr, type);
             return doc;

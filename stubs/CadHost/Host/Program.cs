@@ -1,15 +1,16 @@
 // Stand-in (CAD host, not the product): the CAD program that loads the add-in. Its exe is named "ncad", so the
 // add-in takes the process for a CAD process (051 Utils/CadPlatform.cs). It does the CAD's part: starts the
-// platform the way the add-in's load does (InitializeContainer, then the module storage's RunSystem), then runs the
-// [CadCommand]s named on its command line: the add-in's command register adds each command to the host's command
-// table (ICadCommandService.AddCommand, with the function to call), and the host calls that function by name.
+// platform the way the add-in's load does (InitializeContainer, then the module storage's RunSystem, then the Studio
+// through its factory), then runs the [CadCommand]s named on its command line: the add-in's command register adds each
+// command to the host's command table (ICadCommandService.AddCommand, with the function to call), and the host calls that function by name.
 //
 // Usage: mono ncad.exe [--project <folder>] [command name ...]
 // --project opens a plain project in that folder before the commands run (the host's project service holds it open
 // with the current drawing as its one paper, and the add-in's project settings are loaded from that folder, as when
 // the CAD opens a project); "project: <folder>" says so, then "paper <id>: <file>" for each paper of the project.
 // Output, one line each: "start: ok" or "start: failed <innermost exception type>: <message>" (the whole exception
-// goes to the error output), then per command "command <name>: ran",
+// goes to the error output), after a "studio: logged <error>" line for each error the Studio's start logged, then per
+// command "command <name>: ran",
 // "command <name>: not registered" or "command <name>: failed <errors>"; "registered: <names>" lists the
 // commands in the host's table; lines of the native stand-ins (e.g. the protection manager's) go to the error output. Exit code: 0 when the start and every command ran, 1 otherwise.
 // "mono ncad.exe --vtables" prints, for each [NativeComponent] interface, its methods in the vtable slot order in
@@ -96,6 +97,17 @@ namespace CadHost
                     return 1;
                 }
 
+                // Then the Studio, the project manager that runs inside the CAD: its start loads the plug-ins and
+                // starts their extensions (the CAE application installs the symbol types of each plug-in's
+                // assembly). It logs what an extension throws and goes on; under Mono its WPF main window is not
+                // built, so what it logs is listed ("studio: logged <error>") and the commands run.
+                CwPlatform.ResolveNotNull<Prisarix.Studio.IStudioFactory>().Create();
+                foreach (var error in errors)
+                {
+                    Console.WriteLine($"studio: logged {OneLine(error)}");
+                }
+
+                errors.Clear();
                 Console.WriteLine("start: ok");
                 if (project != null)
                 {

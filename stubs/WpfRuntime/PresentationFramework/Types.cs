@@ -106,7 +106,7 @@ namespace System.Windows
 {
     public class DataTemplate : global::System.Windows.FrameworkTemplate { }
     public class FrameworkContentElement : global::System.Windows.ContentElement { }
-    public class FrameworkElement : global::System.Windows.UIElement { }
+    public class FrameworkElement : global::System.Windows.UIElement { public virtual string Name { get; set; } }
     public class FrameworkTemplate : global::System.Windows.Threading.DispatcherObject { }
     public struct GridLength { }
     public enum MessageBoxButton { }

@@ -147,7 +147,7 @@ namespace Prisarix.Acad.Emit.PropertySerializers
             else
             {
                 var objectInstance = System.Linq.Expressions.Expression.Convert(paramExp, objectType);
-                var getValueExp    = System.Linq.Expressions.Expression.Property(objectInstance, propertyInfo.Name);
+                var getValueExp    = System.Linq.Expressions.Expression.Property(objectInstance, propertyInfo);
 
                 expBody = System.Linq.Expressions.Expression.Convert(getValueExp, typeof (object));
             }
