@@ -1,10 +1,12 @@
 // The library's own assembly attributes, which each part's assembly of the program declares for itself and this
 // single library declares once for all of them:
-// - the Studio's plug-in (PlugInSystem loads the assemblies that carry [AddIn], and makes the listed extensions
-//   their plug-in): the Studio's own extensions first, then the data, the CAE platform and the products, as their
-//   assemblies depend on one another;
-// - the symbol (UGO) assembly that the CAD installs with the plug-in (AcadAssemblyInstallerManager reads
-//   [UgoAssembly] on each plug-in's assembly): the library itself, named from the Mod folder of its install path.
+// - the Studio's plug-in (PlugInSystem loads the assemblies that carry [AddIn], and makes the listed extensions their
+//   plug-in): the data, the CAE platform, the products' add-ins and AI bridges, then the Studio's own extensions. One
+//   plug-in connects its extensions in this order and stops at the first that throws; the Studio's window extension
+//   comes last, as under Mono its WPF main window is not built.
+// - the symbol (UGO) assembly that the CAD installs with the plug-in (the CAE add-in's start hands each plug-in's
+//   assembly to AcadAssemblyInstallerManager, which reads [UgoAssembly]): the library itself, named from the Mod folder
+//   of its install path.
 [assembly: Prisarix.Studio.Attributes.AddIn("Prisarix", new[]
 {
     typeof(Prisarix.Data.AddIn),

@@ -250,6 +250,47 @@ namespace
         }
     };
 
+    // IAcadSettingManager: the host's settings of the piping graph's laying and display (trunk laying, the
+    // connector angle rule and its dialog, the object snap mode, the elevation dialog mode, the highlighting of
+    // connections and elements). The stand-in keeps each value as set, 0 until then.
+    struct AcadSettingManager : WlAppModuleComponent
+    {
+        virtual int GetTrunkMode() = 0;
+        virtual void SetTrunkMode(bool isTrunk) = 0;
+        virtual void SetConnectorAngleMode(int mode) = 0;
+        virtual int GetConnectorAngleMode() = 0;
+        virtual void SetConnectorAngleDlg(int mode) = 0;
+        virtual int GetConnectorAngleDlg() = 0;
+        virtual void SetWoOsnapMode(int mode) = 0;
+        virtual int GetWoOsnapMode() = 0;
+        virtual void SetHDlgMode(int mode) = 0;
+        virtual int GetHDlgMode() = 0;
+        virtual void SetCpVisConnMode(int mode) = 0;
+        virtual void SetCpVisElemMode(int mode) = 0;
+        virtual int GetCpVisConnMode() = 0;
+        virtual int GetCpVisElemMode() = 0;
+    };
+
+    struct AcadSettingManagerStandIn : Component<AcadSettingManager>
+    {
+        AcadSettingManagerStandIn() : Component("AcadSettingManager") {}
+        int trunk = 0, connectorAngleMode = 0, connectorAngleDlg = 0, osnap = 0, hDlg = 0, visConn = 0, visElem = 0;
+        int GetTrunkMode() override { return trunk; }
+        void SetTrunkMode(bool isTrunk) override { trunk = isTrunk ? 1 : 0; }
+        void SetConnectorAngleMode(int mode) override { connectorAngleMode = mode; }
+        int GetConnectorAngleMode() override { return connectorAngleMode; }
+        void SetConnectorAngleDlg(int mode) override { connectorAngleDlg = mode; }
+        int GetConnectorAngleDlg() override { return connectorAngleDlg; }
+        void SetWoOsnapMode(int mode) override { osnap = mode; }
+        int GetWoOsnapMode() override { return osnap; }
+        void SetHDlgMode(int mode) override { hDlg = mode; }
+        int GetHDlgMode() override { return hDlg; }
+        void SetCpVisConnMode(int mode) override { visConn = mode; }
+        void SetCpVisElemMode(int mode) override { visElem = mode; }
+        int GetCpVisConnMode() override { return visConn; }
+        int GetCpVisElemMode() override { return visElem; }
+    };
+
     // IAcadDBSetter: the stack of drawing databases the add-in sets in place of the current drawing's. The stand-in
     // sets none: the current drawing is the one worked on; its other methods answer that they are not in the stand-in.
     struct AcadDBSetter : WlAppModuleComponent
@@ -1046,6 +1087,7 @@ namespace
     EngProjectServiceStandIn projectService;
     CwCadDocServiceStandIn docService;
     AcadHighlightManagerStandIn highlightManager;
+    AcadSettingManagerStandIn acadSettingManager;
     AcadDBSetterStandIn acadDBSetter;
     CwCadSelectionManagerStandIn selectionManager;
     WoNodeCheckerStandIn woNodeCheckerStandIn;
@@ -1084,6 +1126,7 @@ WlAppModuleComponent* FindComponent(const std::u16string& interfaceName)
     if (interfaceName == u"IEngProjectService") return &projectService;
     if (interfaceName == u"ICwCadDocService") return &docService;
     if (interfaceName == u"IAcadHighlightManager") return &highlightManager;
+    if (interfaceName == u"IAcadSettingManager") return &acadSettingManager;
     if (interfaceName == u"IAcadDBSetter") return &acadDBSetter;
     if (interfaceName == u"ICwCadSelectionManager") return &selectionManager;
     if (interfaceName == u"IWoNodeChecker") return &woNodeCheckerStandIn;
