@@ -127,7 +127,7 @@ namespace
     // paper is the current drawing (paper id 1, named as the drawing's file in that folder).
     struct EngProjectService : WlAppModuleComponent
     {
-        SLOT(5, "IEngProjectService.OpenProject")
+        virtual ErrCode OpenProject(ArxArray<ArxString>* fileNames) = 0;
         SLOT(6, "IEngProjectService.CloseProject")
         SLOT(7, "IEngProjectService.SaveProject")
         virtual bool IsProjectOpened() = 0;
@@ -164,6 +164,10 @@ namespace
         std::u16string folder;
         EngProjectServiceStandIn() : Component("EngProjectService") {}
         bool IsProjectOpened() override { return opened; }
+        // Opening a project of the drawings named: the stand-in holds one project, which the host opens in its folder
+        // (--project); the CAE add-in's start opens one of no drawings before any project is open, which leaves the
+        // host's project as it is.
+        ErrCode OpenProject(ArxArray<ArxString>* fileNames) override { return fileNames->size == 0 ? sOK : eFAIL; }
         // The project's one paper: the current drawing's file in the project's folder.
         std::u16string PaperName() const { return folder + u"/Drawing1.dwg"; }
         bool HasPaper(int paperId) override { return opened && paperId == 1; }
