@@ -1,6 +1,7 @@
 // Stand-in for WPF's PresentationFramework at run time under Mono, which has no WPF: the types that loading the
 // library's types and their signatures needs (kind and base type), without members; the interfaces carry their
-// members, which the library's types implement. No control behaves.
+// members, which the library's types implement, and FrameworkElement its Name, with which the Studio's main window
+// implements its control interface (a type whose interface has no implementation does not load). No control behaves.
 
 namespace Microsoft.Win32
 {
