@@ -30,6 +30,7 @@ namespace Prisarix.Studio.Core
 		private static void ShowSplash()
 		{
 			ExceptionLogger.ExceptionOccured += OnExceptionOccured;
+			_splash.Shown += (sender, e) => { if (_splashThread == null) _splash.Close(); };
 			_splash.ShowDialogOnOwner(CwPlatform.ResolveNotNull<IDialogStack>());
 		}
 
@@ -40,12 +41,12 @@ namespace Prisarix.Studio.Core
 				if (_splashThread != null)
 				{
 					ExceptionLogger.ExceptionOccured -= OnExceptionOccured;
+					// Clearing the thread makes further calls do nothing, for example when an
+					// exception arrives after the splash is closed; it is cleared first, so a splash
+					// not shown yet closes itself once shown (ShowSplash).
+					_splashThread = null;
 					// Close has to run on the splash's thread, so it is marshalled through Invoke.
 					if (_splash.Created) _splash.Invoke(new CloseDelegate(_splash.Close));
-
-					// Clearing the thread makes further calls do nothing, for example when an
-					// exception arrives after the splash is closed.
-					_splashThread = null;
 				}
 			}
 		}
