@@ -1,3 +1,4 @@
+using System;
 using Prisarix.Studio.Tree;
 
 namespace Prisarix.Studio.Solution
@@ -27,5 +28,23 @@ namespace Prisarix.Studio.Solution
         /// The carried object; null when the item has none.
         /// </summary>
         public T Object { get; set; }
+
+        /// <summary>
+        /// Makes a new, empty item with a new object of its type's class (a new project gets its project object, which
+        /// the workspace requires before it saves and adds the project): made by the creator that the type's attribute
+        /// names, else by the class's parameterless constructor. An item that already has its object, or whose type
+        /// names no class (the workspace), keeps what it has.
+        /// </summary>
+        public override void Create()
+        {
+            if (Object == null && ItemType is ItemType { Object: not null } type)
+            {
+                Object = (T)(type.Attribute?.Creator is { } creator
+                    ? ((IObjectCreator)Activator.CreateInstance(creator)).Create()
+                    : Activator.CreateInstance(type.Object));
+            }
+
+            base.Create();
+        }
     }
 }
