@@ -16,7 +16,8 @@ namespace Prisarix.Tests.Studio
     /// Studio's WorkspaceExtension registers the project and document types of the plug-in's assembly
     /// (InstallAssembly) and relates documents to views at start-up, and a new project of a registered type gets its
     /// project object (what the workspace's AddNew requires before it saves the project). The main window (WPF) is
-    /// not built under Mono: its extension's connect is what the start logs.
+    /// not built under Mono: its extension's connect is what the start logs, and the new project's save, which writes
+    /// its progress to that window, stops there.
     /// </summary>
     [Collection(nameof(StudioSolutionTests))]
     public sealed class StudioStartTests
@@ -50,6 +51,11 @@ namespace Prisarix.Tests.Studio
             project.Create();
             Assert.IsType<ScsProject>(project.Object);
             Assert.True(project.IsOpened);
+            // the workspace's new project, so made, goes on to its save, which writes its progress to the main window
+            var stop = Assert.Throws<System.NullReferenceException>(() =>
+                studio.Workspace.AddNew(studio.PrjTypes["СКС"], System.IO.Path.Combine(System.IO.Path.GetTempPath(), "new.csp")));
+            Assert.Contains("Serialize", stop.StackTrace);
+            Assert.Equal(0, studio.Workspace.Projects.Count);
 
             Assert.Null(studio.MainForm);
             Assert.Contains(_start.Logged, logged => logged.Contains("UIExtension.OnConnect"));
