@@ -213,11 +213,16 @@ public sealed class OpsAddIn : IExtension
         // Разделение пространств имен OpsDb и Db
         IDataAssembly opsAssembly = _glbDbLoader.DataBase.DataModel.DataAssemblies["OPS.Db"];
         // The OPS.Db assembly is hidden. Its domain is removed and added again so that it sits
-        // last in the domain list, which separates the OpsDb and Db namespaces.
-        opsAssembly.IsVisible = false;
-        IDataDomain opsDomain = Prisarix.Data.AddIn.DataBase.DataDomains[opsAssembly.Name];
-        Prisarix.Data.AddIn.DataBase.DataDomains.Remove(opsDomain);
-        Prisarix.Data.AddIn.DataBase.DataDomains.Add(opsDomain);
+        // last in the domain list, which separates the OpsDb and Db namespaces. Built into one
+        // library with the other parts, the OPS tables stand in its one data assembly: no OPS.Db
+        // assembly is there to set apart.
+        if (opsAssembly != null)
+        {
+            opsAssembly.IsVisible = false;
+            IDataDomain opsDomain = Prisarix.Data.AddIn.DataBase.DataDomains[opsAssembly.Name];
+            Prisarix.Data.AddIn.DataBase.DataDomains.Remove(opsDomain);
+            Prisarix.Data.AddIn.DataBase.DataDomains.Add(opsDomain);
+        }
 
         // Each registered service gets a file in the local user settings folder. All registrations
         // must come before LoadAppSettings.
