@@ -3,7 +3,7 @@
 // ArxArrayUtils). A library is looked for among those loaded, then beside this one. The add-in also reads the version
 // of the process's main module from its file (084 Module/MainModuleInfo.cs, GetModuleFileName with no module): that
 // is the CAD program, the exe that Mono runs. Built as CadHostKernel32.dll, which Prisarix.dll.config names for
-// these functions.
+// these functions, and for the handle of a loaded module.
 #include "CadHostNative.h"
 #include <climits>
 #include <cstdlib>
@@ -45,16 +45,10 @@ CW_EXPORT void* GetProcAddress(void* module, const char* procName)
     return module == nullptr ? nullptr : dlsym(module, procName);
 }
 
-// The path of the process's main module (module null only): the first argument on Mono's command line that is not
-// an option, i.e. the CAD program's exe, made absolute. ANSI, as the add-in declares it; the result is cut to
-// size - 1 characters and ended with a null, and its length is returned (0 when it is not known).
-CW_EXPORT unsigned int GetModuleFileName(void* module, char* fileName, int size)
+// The path of the process's main module: the first argument on Mono's command line that is not an option, i.e. the
+// CAD program's exe, made absolute (empty when it is not known).
+static std::string MainModulePath()
 {
-    if (module != nullptr || fileName == nullptr || size <= 0)
-    {
-        return 0;
-    }
-
     std::ifstream cmdline("/proc/self/cmdline", std::ios::binary);
     std::string all((std::istreambuf_iterator<char>(cmdline)), std::istreambuf_iterator<char>());
     std::string exe;
@@ -82,20 +76,48 @@ CW_EXPORT unsigned int GetModuleFileName(void* module, char* fileName, int size)
         }
     }
 
+    char absolute[PATH_MAX];
+    if (!exe.empty() && realpath(exe.c_str(), absolute) != nullptr)
+    {
+        exe = absolute;
+    }
+
+    return exe;
+}
+
+// The path of the process's main module (module null only). ANSI, as the add-in declares it; the result is cut to
+// size - 1 characters and ended with a null, and its length is returned (0 when it is not known).
+CW_EXPORT unsigned int GetModuleFileName(void* module, char* fileName, int size)
+{
+    if (module != nullptr || fileName == nullptr || size <= 0)
+    {
+        return 0;
+    }
+
+    std::string exe = MainModulePath();
     if (exe.empty())
     {
         fileName[0] = 0;
         return 0;
     }
 
-    char absolute[PATH_MAX];
-    if (realpath(exe.c_str(), absolute) != nullptr)
-    {
-        exe = absolute;
-    }
-
     std::size_t length = exe.size() < static_cast<std::size_t>(size - 1) ? exe.size() : static_cast<std::size_t>(size - 1);
     std::memcpy(fileName, exe.data(), length);
     fileName[length] = 0;
     return static_cast<unsigned int>(length);
+}
+
+// The handle of a module loaded in the process (084 Module/UserActivityHook.cs names the main module when it installs
+// its keyboard hook): no name or the main module's file name gives the process's own handle, another name a library
+// loaded under it, else null. The name comes narrow (the add-in's CharSet.Auto, which Mono on Linux passes as UTF-8).
+CW_EXPORT void* GetModuleHandle(const char* moduleName)
+{
+    std::string main = MainModulePath();
+    std::string mainName = main.substr(main.find_last_of('/') + 1);
+    if (moduleName == nullptr || (!mainName.empty() && mainName == moduleName))
+    {
+        return dlopen(nullptr, RTLD_NOW);
+    }
+
+    return dlopen(moduleName, RTLD_NOW | RTLD_NOLOAD);
 }
