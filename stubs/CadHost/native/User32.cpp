@@ -1,7 +1,6 @@
 // Stand-in for the host process's system functions of user32.dll that Mono on Linux lacks: the message box, in which
 // the add-in shows start errors (051 Platform/WinMessageBox.cs), the clipboard and the input hooks. The host has no
-// screen: the text
-// goes to the error output and the box answers OK.
+// screen: the text goes to the error output and the box answers OK.
 #include "CadHostNative.h"
 #include <cstdio>
 
