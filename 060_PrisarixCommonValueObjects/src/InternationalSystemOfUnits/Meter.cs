@@ -13,9 +13,9 @@ namespace Prisarix.Common.InternationalSystemOfUnits
         public static readonly Meter Zero = new Meter(0);
 
         /// <summary>
-        /// The default tolerance for comparisons: 1e-9 m.
+        /// The default tolerance for comparisons: 0.1 mm (PositionWithEpsilonComparer requires it).
         /// </summary>
-        public static readonly Meter Epsilon = new Meter(1e-9);
+        public static readonly Meter Epsilon = new Meter(1e-4);
 
         public static readonly Meter MaxValue = new Meter(double.MaxValue);
 

@@ -7,11 +7,12 @@ using Xunit;
 namespace Prisarix.Tests.ValueObjects
 {
     /// <summary>
-    /// 060's lengths, angles and boxes as the model exchange reads them: a Length is positive (below two nanometres
-    /// refused), its difference a plain Meter, its ratio non-negative, division by about zero refused; the length
+    /// 060's lengths, angles and boxes as the model exchange reads them: a Length is positive (below twice Meter.Epsilon,
+    /// 0.2 mm, refused), its difference a plain Meter, its ratio non-negative, division by about zero refused; the length
     /// comparer truncates to its decimals (values in one step equal, with equal hashes); a principal angle stays in
-    /// [0, 2π]; positions equal within a distance (inclusive) and lie between two corners given in either order; a box
-    /// turned by a placement is the box of its eight turned corners, and boxes touching at a face intersect.
+    /// [0, 2π]; positions are equal within a distance (inclusive), one position for the positions' comparer within
+    /// Meter.Epsilon (0.1 mm), and lie between two corners given in either order with that slack; a box turned by a
+    /// placement is the box of its eight turned corners, and boxes touching at a face intersect.
     /// </summary>
     public sealed class LengthAndPlacementTests
     {
@@ -24,9 +25,9 @@ namespace Prisarix.Tests.ValueObjects
         {
             var two = Length.CreateOrThrow(M(2));
             var three = Length.CreateOrThrow(M(3));
-            Assert.Throws<ArgumentOutOfRangeException>(() => Length.CreateOrThrow(M(1e-9)));
+            Assert.Throws<ArgumentOutOfRangeException>(() => Length.CreateOrThrow(M(1.9e-4)));
             Assert.False(Length.TryCreate(M(-1), out _));
-            Assert.True(Length.TryCreate(M(2e-9), out _));
+            Assert.True(Length.TryCreate(M(2e-4), out _));
             Assert.Equal(-1, (two - three).ValueInMeter(), 12);
             Assert.Equal(5, (two + three).Meter.ValueInMeter(), 12);
             Assert.Equal(Length.CreateOrThrow(M(3)), (two * three) / two);
@@ -59,9 +60,15 @@ namespace Prisarix.Tests.ValueObjects
             Assert.True(At(0, 0, 0).Equals(At(3, 4, 0), M(5)));
             Assert.False(At(0, 0, 0).Equals(At(3, 4, 0), M(4.999)));
             Assert.True(At(1, 2, 3).InInterval(At(2, 5, 3), At(0, 0, 3)));
-            Assert.True(At(2 + 5e-10, 2, 3).InInterval(At(2, 5, 3), At(0, 0, 3)));
+            Assert.True(At(2 + 5e-5, 2, 3).InInterval(At(2, 5, 3), At(0, 0, 3)));
             Assert.False(At(2.001, 2, 3).InInterval(At(2, 5, 3), At(0, 0, 3)));
             Assert.Equal(new Vector3(1, 2, 2), (At(2, 3, 4) - At(1, 1, 2)) / M(1));
+
+            // The comparer of positions that lists and dictionaries use: within Meter.Epsilon (0.1 mm) one position.
+            var comparer = new PositionWithEpsilonComparer();
+            Assert.True(comparer.Equals(At(2.00001, 3, 4), At(2.00003, 3, 4.00005)));
+            Assert.Equal(comparer.GetHashCode(At(2.00001, 3, 4)), comparer.GetHashCode(At(2.00003, 3, 4.00005)));
+            Assert.False(comparer.Equals(At(2.00001, 3, 4), At(2.0003, 3, 4)));
 
             var box = BoundingBox3D.Create(At(0, 0, 0), At(1, 1, 1));
             var turned45 = new TransformationMatrix(At(10, 0, 0), new Vector3(Math.Sqrt(0.5), Math.Sqrt(0.5), 0), new Vector3(-Math.Sqrt(0.5), Math.Sqrt(0.5), 0), Vector3.ZAxis);
