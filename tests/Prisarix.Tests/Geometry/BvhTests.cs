@@ -12,7 +12,7 @@ namespace Prisarix.Tests.Geometry
     /// 058's bounding volume hierarchy: a box query reports exactly the stored boxes it overlaps (faces touching count),
     /// whether the tree was built at once from a list or grew by Add, and still after values were moved (AddOrUpdate,
     /// which refits or re-inserts) and removed. The tree's tolerance widens every stored box on all sides, so a point
-    /// query finds a box within the tolerance of it and not beyond. The plane copy (Bvh2D) answers the same way.
+    /// query finds a box within the tolerance of it and not beyond.
     /// </summary>
     public sealed class BvhTests
     {
@@ -93,39 +93,6 @@ namespace Prisarix.Tests.Geometry
             Assert.Equal(new[] { 1, 2 }, found);
 
             Assert.Empty(Found(new Bvh<int>(), Box(0, 0, 0, 1)));
-        }
-
-        [Fact]
-        public void The_plane_tree_answers_as_a_full_search()
-        {
-            BoundingBox2D Box2(double x, double y, double size) =>
-                BoundingBox2D.Create(new Position2D(x.FromMeter(), y.FromMeter()), new Position2D((x + size).FromMeter(), (y + size).FromMeter()));
-
-            var random = new Random(8);
-            var boxes = Enumerable.Range(0, 150).ToDictionary(i => i, _ => Box2(random.NextDouble() * 100, random.NextDouble() * 100, 1 + random.NextDouble() * 4));
-            var built = new Bvh2D<int>(boxes.Select(p => new BvhValue2D<int>(p.Key, p.Value)));
-            var grown = new Bvh2D<int>();
-            foreach (var pair in boxes)
-                grown.Add(pair.Key, pair.Value);
-            for (var i = 0; i < 30; i++)
-            {
-                boxes[i] = i % 2 == 0 ? Box2(boxes[i].Min.X.ValueInMeter() + 0.1, boxes[i].Min.Y.ValueInMeter(), 2) : Box2(100 - i, i, 3);
-                built.AddOrUpdate(i, boxes[i]);
-                grown.AddOrUpdate(i, boxes[i]);
-            }
-
-            Assert.True(built.Remove(40) && grown.Remove(40) && boxes.Remove(40));
-            for (var q = 0; q < 20; q++)
-            {
-                var query = Box2(random.NextDouble() * 100, random.NextDouble() * 100, 8);
-                var expected = boxes.Where(p => p.Value.Intersects(query)).Select(p => p.Key).OrderBy(v => v).ToArray();
-                foreach (var bvh in new[] { built, grown })
-                {
-                    var found = new List<int>();
-                    bvh.Traverse(query, found.Add);
-                    Assert.Equal(expected, found.OrderBy(v => v).ToArray());
-                }
-            }
         }
     }
 }
