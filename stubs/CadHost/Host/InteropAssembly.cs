@@ -84,13 +84,16 @@ namespace CadHost
         }
 
         /// <summary>
-        /// Prints the vtable slots of each [NativeComponent] interface in the order of the generator's MethodGenerator.
+        /// Prints the vtable slots of each [NativeComponent] interface, then of each [NativeAPI] interface (the native
+        /// objects the components hand out), in the order of the generator's MethodGenerator.
         /// </summary>
         public static void PrintVtables(Assembly library)
         {
             var methodGeneratorType = typeof(InteropAssemblyGenerator).Assembly.GetType("Prisarix.NativeWrappersGenerator.Generators.MethodGenerator", true);
             var buildMethods = methodGeneratorType.GetMethod("BuildMethods", PrivateStatic);
-            foreach (var component in SafeTypes(library).Where(t => t.IsInterface && t.GetCustomAttribute<NativeComponentAttribute>() != null).OrderBy(t => t.Name))
+            // The components, then the interfaces of the native objects their methods hand out ([NativeAPI]).
+            foreach (var component in SafeTypes(library).Where(t => t.IsInterface && (t.GetCustomAttribute<NativeComponentAttribute>() != null || t.GetCustomAttribute<NativeAPIAttribute>() != null))
+                                                          .OrderBy(t => t.GetCustomAttribute<NativeComponentAttribute>() == null).ThenBy(t => t.Name))
             {
                 Console.WriteLine(component.FullName);
                 foreach (MethodItem item in (IEnumerable<MethodItem>)buildMethods.Invoke(null, new object[] { component }))

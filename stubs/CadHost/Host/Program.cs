@@ -4,7 +4,7 @@
 // through its factory), then runs the [CadCommand]s named on its command line: the add-in's command register adds each
 // command to the host's command table (ICadCommandService.AddCommand, with the function to call), and the host calls that function by name.
 //
-// Usage: mono ncad.exe [--project <folder>] [command name ...]
+// Usage: mono ncad.exe [--project <folder>] [--dump] [command name ...]
 // --project opens a plain project in that folder before the commands run (the host's project service holds it open
 // with the current drawing as its one paper, and the add-in's project settings are loaded from that folder, as when
 // the CAD opens a project); "project: <folder>" says so, then "paper <id>: <file>" for each paper of the project.
@@ -13,8 +13,13 @@
 // command "command <name>: ran",
 // "command <name>: not registered" or "command <name>: failed <errors>"; "registered: <names>" lists the
 // commands in the host's table; lines of the native stand-ins (e.g. the protection manager's) go to the error output. Exit code: 0 when the start and every command ran, 1 otherwise.
-// "mono ncad.exe --vtables" prints, for each [NativeComponent] interface, its methods in the vtable slot order in
-// which the add-in's wrappers call them (what the native stand-ins in ../native must follow).
+// "mono ncad.exe --vtables" prints, for each [NativeComponent] interface (and each [NativeAPI] interface of the native
+// objects they hand out), its methods in the vtable slot order in which the add-in's wrappers call them (what the
+// native stand-ins in ../native must follow).
+// --dump (the host's own listing, not the add-in's): after the commands, "object <handle>: <type>" for each object the
+// stand-in's drawing holds (its handle and the wise-object type the add-in gave it, as the type's name), then
+// "objects: <count>". The process ends when the command line is done, as the CAD's does (a thread the add-in's start left
+// running, e.g. the Studio's splash, whose main window is not built under Mono, does not hold it open).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -47,7 +52,26 @@ namespace CadHost
         [DllImport("CwCenterCore.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode)]
         private static extern void CadHost_openProject(string folder);
 
+        // The host's listing of its drawing (../native/Drawing.cpp, in the wise objects' library): the objects it
+        // holds, by handle and type.
+        [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern int CadHost_getObjectCount();
+
+        [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern uint CadHost_getObjectHandle(int index);
+
+        [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern int CadHost_getObjectType(int index);
+
         private static int Main(string[] args)
+        {
+            var exitCode = Run(args);
+            Console.Out.Flush();
+            Environment.Exit(exitCode);
+            return exitCode;
+        }
+
+        private static int Run(string[] args)
         {
             if (args.Length == 1 && args[0] == "--vtables")
             {
@@ -60,6 +84,12 @@ namespace CadHost
             {
                 project = System.IO.Path.GetFullPath(args[1]);
                 args = args.Skip(2).ToArray();
+            }
+
+            var dump = args.Length >= 1 && args[0] == "--dump";
+            if (dump)
+            {
+                args = args.Skip(1).ToArray();
             }
 
             Console.WriteLine($"host: process {Process.GetCurrentProcess().ProcessName}");
@@ -173,7 +203,26 @@ namespace CadHost
                 }
             }
 
+            if (dump)
+            {
+                Dump();
+            }
+
             return exitCode;
+        }
+
+        /// <summary>
+        /// The host's listing of its drawing: each object it holds with the type the add-in created it with.
+        /// </summary>
+        private static void Dump()
+        {
+            var count = CadHost_getObjectCount();
+            for (var i = 0; i < count; i++)
+            {
+                Console.WriteLine($"object {CadHost_getObjectHandle(i)}: {(Prisarix.Acad.WiseObjectType)CadHost_getObjectType(i)}");
+            }
+
+            Console.WriteLine($"objects: {count}");
         }
 
         /// <summary>

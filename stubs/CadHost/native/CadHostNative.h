@@ -52,8 +52,10 @@ struct ArxString
 enum ErrCode : int
 {
     sOK = 1,
+    sFALSE = 2,
     eFAIL = 3,
     eNOINTERFACE = 4,
+    eNotFound = 11,
     eUserCancel = 15,
 };
 
@@ -90,3 +92,35 @@ struct ArxArray
     int maxSize;
     int growBy;
 };
+
+// An object's handle in its drawing (028 HandleId): two halves of a 64-bit number.
+struct HandleId
+{
+    unsigned int low;
+    unsigned int high;
+};
+
+// An object's id while its drawing is open (028 ObjectId): the engine's pointer to the object. The stand-in's ids
+// point to its drawing's objects (Drawing.cpp).
+struct ObjectId
+{
+    void* id;
+};
+
+// The stand-in's drawing (Drawing.cpp, in CwWiseObject.dll beside the wise objects' callback tables): the current
+// drawing's objects in memory. CwCenterCore's components reach it through these entry points.
+struct DrawingObject;
+
+// The host's native wrapper of a wise object (the add-in's IAcadWoWrapDrive), made by IWoWrapFactory.
+CW_EXPORT void Drawing_SetPaper(int paperId);
+CW_EXPORT void* Drawing_NewWoWrapper();
+CW_EXPORT void Drawing_DeleteWoWrapper(void* wrapper);
+// The object of that handle in that paper (null for none or erased), the object behind an id (null for none or
+// erased), the live objects of the paper (0 for every paper) whose deposit id is depId (-1 for any).
+CW_EXPORT DrawingObject* Drawing_Find(HandleId handle, int paperId);
+CW_EXPORT DrawingObject* Drawing_FromId(ObjectId id);
+CW_EXPORT int Drawing_List(int paperId, int depId, GlobalId* ids, int capacity);
+CW_EXPORT GlobalId Drawing_GlobalId(DrawingObject* object);
+CW_EXPORT int Drawing_Type(DrawingObject* object);
+CW_EXPORT int Drawing_Erase(DrawingObject* object);
+CW_EXPORT void* Drawing_WoDrive(DrawingObject* object);

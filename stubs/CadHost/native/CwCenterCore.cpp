@@ -37,6 +37,11 @@ CW_EXPORT const wchar16* getArxStringBuffer(ArxString* instance) { return instan
 CW_EXPORT ArxStringData* getArxStringDataInstance(const wchar16* value) { return new ArxStringData{ FromWide(value) }; }
 CW_EXPORT void deleteArxStringDataInstance(ArxStringData* data) { delete data; }
 
+// The native string that the add-in's callbacks receive (016 InteropString: the pointer to a native string): its text,
+// and freeing it.
+CW_EXPORT const wchar16* StrGetData(ArxString* str) { return str->data->value.c_str(); }
+CW_EXPORT void StrDestructor(ArxString* str) { deleteArxStringInstance(str); }
+
 // The native arrays of strings, integers and object ids that the wrappers make for array arguments (021 ArxArrayUtils).
 CW_EXPORT ArxArray<ArxString>* CreateCstrArray(int size)
 {

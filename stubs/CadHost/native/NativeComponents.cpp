@@ -96,6 +96,7 @@ namespace
     };
 
     bool SameName(const std::u16string& left, const std::u16string& right);
+    int CurrentPaperId();
 
     struct CadCommand
     {
@@ -281,8 +282,6 @@ namespace
         SLOT(29, "IAcadDBSetter.CloseEx")
     };
 
-    int CurrentPaperId();
-
     struct AcadDBSetterStandIn : Component<AcadDBSetter>
     {
         AcadDBSetterStandIn() : Component("AcadDBSetter") {}
@@ -304,15 +303,15 @@ namespace
         SLOT(9, "ICwCadSelectionManager.SelectEntityOnLayer")
         SLOT(10, "ICwCadSelectionManager.SelectEntityInsidePolygon")
         SLOT(11, "ICwCadSelectionManager.SelectEntityOnScreen")
-        SLOT(12, "ICwCadSelectionManager.SelectWo(prompt)")
-        SLOT(13, "ICwCadSelectionManager.SelectWo")
+        virtual ErrCode SelectWo(ObjectId* id, ArxString* prompt) = 0;
+        virtual ErrCode SelectWo(ObjectId* id) = 0;
         virtual ErrCode SelectWoSet(ArxArray<void*>* ids, ArxString* prompt, int cleanSS) = 0;
         virtual ErrCode SelectWoSet(ArxArray<void*>* ids) = 0;
         SLOT(16, "ICwCadSelectionManager.SelectWoInsidePolygon")
         SLOT(17, "ICwCadSelectionManager.SelectBlock(refId)")
         SLOT(18, "ICwCadSelectionManager.SelectBlock")
-        SLOT(19, "ICwCadSelectionManager.GetGlobalId")
-        SLOT(20, "ICwCadSelectionManager.GetGlobalIds")
+        virtual GlobalId* GetGlobalId(GlobalId* result, ObjectId id) = 0;
+        virtual void GetGlobalIds(ArxArray<GlobalId>* globalIds, ArxArray<void*>* objIds) = 0;
         SLOT(21, "ICwCadSelectionManager.SelectCurve")
         SLOT(22, "ICwCadSelectionManager.SelectUserPoint(prevPos)")
         SLOT(23, "ICwCadSelectionManager.SelectUserPoint(isOsnap)")
@@ -338,14 +337,49 @@ namespace
             ids->size = ids->maxSize = static_cast<int>(values.size());
         }
 
-        ErrCode SelectWoSet(ArxArray<void*>* ids, ArxString* prompt, int) override
+        static void Prompt(ArxString* prompt)
         {
             if (prompt != nullptr && prompt->data != nullptr)
             {
                 std::printf("console: %s\n", ToUtf8(prompt->data->value).c_str());
                 std::fflush(stdout);
             }
+        }
+
+        ErrCode SelectWoSet(ArxArray<void*>* ids, ArxString* prompt, int) override
+        {
+            Prompt(prompt);
             return SelectWoSet(ids);
+        }
+
+        ErrCode SelectWo(ObjectId* id, ArxString* prompt) override
+        {
+            Prompt(prompt);
+            return SelectWo(id);
+        }
+
+        // No user answers the pick of one object either: cancelled, no object.
+        ErrCode SelectWo(ObjectId* id) override
+        {
+            *id = ObjectId{ nullptr };
+            return eUserCancel;
+        }
+
+        // The global id (handle and paper) of an object of the drawing; an empty one for an id of no object.
+        GlobalId* GetGlobalId(GlobalId* result, ObjectId id) override
+        {
+            auto object = Drawing_FromId(id);
+            *result = object != nullptr ? Drawing_GlobalId(object) : GlobalId{};
+            return result;
+        }
+
+        void GetGlobalIds(ArxArray<GlobalId>* globalIds, ArxArray<void*>* objIds) override
+        {
+            int count = objIds != nullptr && objIds->data != nullptr ? objIds->size : 0;
+            delete[] globalIds->data;
+            globalIds->data = count > 0 ? new GlobalId[count] : nullptr;
+            for (int i = 0; i < count; ++i) GetGlobalId(&globalIds->data[i], ObjectId{ objIds->data[i] });
+            globalIds->size = globalIds->maxSize = count;
         }
 
         // No user answers the pick: it ends cancelled, nothing picked.
@@ -448,14 +482,15 @@ namespace
         AcadEventCheckerStandIn() : Component("AcadEventChecker") {}
     };
 
-    // IWoWrapFactory: not called at the start; each method says so when it is.
+    // IWoWrapFactory: the add-in's native wrappers of the drawing's wise objects (Drawing.cpp), one made for each
+    // wrapper the add-in opens and destroyed when it is done with it.
     struct WoWrapFactory : WlAppModuleComponent
     {
-        SLOT(5, "IWoWrapFactory.CreateWoWrapper")
+        virtual void* CreateWoWrapper() = 0;
         SLOT(6, "IWoWrapFactory.CreateDoWrapper")
-        SLOT(7, "IWoWrapFactory.DestroyWoWrapper")
+        virtual void DestroyWoWrapper(void* wrapper) = 0;
         SLOT(8, "IWoWrapFactory.DestroyDoWrapper")
-        SLOT(9, "IWoWrapFactory.IsWiseObject")
+        virtual bool IsWiseObject(GlobalId id) = 0;
         SLOT(10, "IWoWrapFactory.IsDataObject")
         SLOT(11, "IWoWrapFactory.CheckOnEmpty")
     };
@@ -463,30 +498,79 @@ namespace
     struct WoWrapFactoryStandIn : Component<WoWrapFactory>
     {
         WoWrapFactoryStandIn() : Component("WoWrapFactory") {}
+        void* CreateWoWrapper() override { return Drawing_NewWoWrapper(); }
+        void DestroyWoWrapper(void* wrapper) override { Drawing_DeleteWoWrapper(wrapper); }
+        // A wise object is an object of the drawing (every object the stand-in's drawing holds is one).
+        bool IsWiseObject(GlobalId id) override { return Drawing_Find(HandleId{ id.low, id.high }, id.paperId) != nullptr; }
     };
 
-    // IEngWoFactory: not called at the start; each method says so when it is.
+    // IEngWoFactory: the drawing's wise objects by id (Drawing.cpp).
     struct EngWoFactory : WlAppModuleComponent
     {
         SLOT(5, "IEngWoFactory.CreateWo")
-        SLOT(6, "IEngWoFactory.DeleteWo")
+        virtual ErrCode DeleteWo(int paperId, ObjectId id) = 0;
         SLOT(7, "IEngWoFactory.DrawWoMode")
-        SLOT(8, "IEngWoFactory.IsAliveWo")
-        SLOT(9, "IEngWoFactory.IsAliveObject")
-        SLOT(10, "IEngWoFactory.GetWo")
+        virtual ErrCode IsAliveWo(ObjectId id) = 0;
+        virtual ErrCode IsAliveObject(ObjectId id) = 0;
+        virtual void* GetWo(int paperId, ObjectId id) = 0;
         SLOT(11, "IEngWoFactory.ReleaseWo")
-        SLOT(12, "IEngWoFactory.GetWoType")
-        SLOT(13, "IEngWoFactory.GetIdByHandle")
-        SLOT(14, "IEngWoFactory.GetHandleById")
-        SLOT(15, "IEngWoFactory.GetVidByOid")
+        virtual int GetWoType(ObjectId id) = 0;
+        virtual ObjectId* GetIdByHandle(ObjectId* result, HandleId handle, ObjectId dbId) = 0;
+        virtual HandleId* GetHandleById(HandleId* result, ObjectId objId) = 0;
+        virtual GlobalId* GetVidByOid(GlobalId* result, ObjectId objId) = 0;
         SLOT(16, "IEngWoFactory.GetWoOwnerId")
         SLOT(17, "IEngWoFactory.GetWoMasterLevel")
-        SLOT(18, "IEngWoFactory.IsWo")
+        virtual bool IsWo(ObjectId id) = 0;
     };
 
     struct EngWoFactoryStandIn : Component<EngWoFactory>
     {
         EngWoFactoryStandIn() : Component("EngWoFactory") {}
+
+        ErrCode DeleteWo(int, ObjectId id) override
+        {
+            auto object = Drawing_FromId(id);
+            return object != nullptr ? static_cast<ErrCode>(Drawing_Erase(object)) : eFAIL;
+        }
+
+        ErrCode IsAliveWo(ObjectId id) override { return Drawing_FromId(id) != nullptr ? sOK : sFALSE; }
+        ErrCode IsAliveObject(ObjectId id) override { return IsAliveWo(id); }
+
+        void* GetWo(int, ObjectId id) override
+        {
+            auto object = Drawing_FromId(id);
+            return object != nullptr ? Drawing_WoDrive(object) : nullptr;
+        }
+
+        int GetWoType(ObjectId id) override
+        {
+            auto object = Drawing_FromId(id);
+            return object != nullptr ? Drawing_Type(object) : 0;
+        }
+
+        // A handle of the current drawing (the database id names no other: the stand-in has one drawing).
+        ObjectId* GetIdByHandle(ObjectId* result, HandleId handle, ObjectId) override
+        {
+            *result = ObjectId{ Drawing_Find(handle, CurrentPaperId()) };
+            return result;
+        }
+
+        HandleId* GetHandleById(HandleId* result, ObjectId objId) override
+        {
+            auto object = Drawing_FromId(objId);
+            auto id = object != nullptr ? Drawing_GlobalId(object) : GlobalId{};
+            *result = HandleId{ id.low, id.high };
+            return result;
+        }
+
+        GlobalId* GetVidByOid(GlobalId* result, ObjectId objId) override
+        {
+            auto object = Drawing_FromId(objId);
+            *result = object != nullptr ? Drawing_GlobalId(object) : GlobalId{};
+            return result;
+        }
+
+        bool IsWo(ObjectId id) override { return Drawing_FromId(id) != nullptr; }
     };
 
     // IEngDoFactory: not called at the start; each method says so when it is.
@@ -508,8 +592,8 @@ namespace
         EngDoFactoryStandIn() : Component("EngDoFactory") {}
     };
 
-    // IWoBankCollection: the bank of the drawing's wise objects by paper. The stand-in's drawing (the current paper)
-    // holds no wise objects (the host makes none), so its bank loads empty and lists none.
+    // IWoBankCollection: the bank of the drawing's wise objects by paper: the objects the stand-in's drawing holds
+    // (Drawing.cpp), erased ones left out; a kind (the objects' deposit id, their element type's id) of -1 is any.
     struct WoBankCollection : WlAppModuleComponent
     {
         SLOT(5, "IWoBankCollection.AddPaperBank")
@@ -518,7 +602,7 @@ namespace
         virtual ErrCode LoadBank() = 0;
         SLOT(9, "IWoBankCollection.LoadPaperBank")
         virtual ErrCode GetBankColl(ArxArray<GlobalId>* objIds, int depId) = 0;
-        SLOT(11, "IWoBankCollection.GetPaperColl")
+        virtual ErrCode GetPaperColl(ArxArray<GlobalId>* objIds, int depId, int paperId) = 0;
         virtual ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds) = 0;
         virtual ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds, int depId) = 0;
     };
@@ -526,17 +610,25 @@ namespace
     struct WoBankCollectionStandIn : Component<WoBankCollection>
     {
         WoBankCollectionStandIn() : Component("WoBankCollection") {}
+        // The drawing is in memory: there is nothing to load.
         ErrCode LoadBank() override { return sOK; }
-        ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds) override
+
+        // The objects of one paper (0: every paper) of that kind.
+        static ErrCode List(ArxArray<GlobalId>* objIds, int paperId, int depId)
         {
+            int count = Drawing_List(paperId, depId, nullptr, 0);
             delete[] objIds->data;
-            objIds->data = nullptr;
-            objIds->size = objIds->maxSize = 0;
+            objIds->data = count > 0 ? new GlobalId[count] : nullptr;
+            Drawing_List(paperId, depId, objIds->data, count);
+            objIds->size = objIds->maxSize = count;
             return sOK;
         }
-        ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds, int) override { return GetCurrentPaperObjects(objIds); }
-        // The bank's objects of one kind over all papers: none, as the drawing holds none.
-        ErrCode GetBankColl(ArxArray<GlobalId>* objIds, int) override { return GetCurrentPaperObjects(objIds); }
+
+        ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds) override { return List(objIds, CurrentPaperId(), -1); }
+        ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds, int depId) override { return List(objIds, CurrentPaperId(), depId); }
+        ErrCode GetPaperColl(ArxArray<GlobalId>* objIds, int depId, int paperId) override { return List(objIds, paperId, depId); }
+        // The bank's objects of one kind over all papers.
+        ErrCode GetBankColl(ArxArray<GlobalId>* objIds, int depId) override { return List(objIds, 0, depId); }
     };
 
     // IWoAttributeManager: the notes and attributes that the host draws beside the drawing's objects. The stand-in
@@ -857,6 +949,14 @@ namespace
         virtual ErrCode GetUgoList(ArxArray<unsigned char>* list) = 0;
         virtual ErrCode GetUgoListFromCurFile(ArxArray<unsigned char>* list) = 0;
         SLOT(11, "IWoUgoManager.GetUgoId")
+        SLOT(12, "IWoUgoManager.GetWoUgoData")
+        SLOT(13, "IWoUgoManager.CopyUgoViewToDb")
+        SLOT(14, "IWoUgoManager.CopyLayerToDb")
+        SLOT(15, "IWoUgoManager.CopyDimStyleToDb")
+        SLOT(16, "IWoUgoManager.GetBlockUgoData")
+        SLOT(17, "IWoUgoManager.SetBlockUgoData")
+        SLOT(18, "IWoUgoManager.SetPlugPoint")
+        virtual ErrCode GetUgoData(ArxString* ugoName, void* data) = 0;
     };
 
     struct WoUgoManagerStandIn : Component<WoUgoManager>
@@ -905,6 +1005,52 @@ namespace
         ErrCode GetUgoList(ArxArray<unsigned char>*) override { return sOK; }
 
         ErrCode GetUgoListFromCurFile(ArxArray<unsigned char>*) override { return sOK; }
+
+        // A symbol by name: the base read none, so none is found (its data is left as the caller made it).
+        ErrCode GetUgoData(ArxString*, void*) override { return eNotFound; }
+    };
+
+    // IAcadHightManager: the heights and angles the user gives in the drawing. No user answers at the stand-in host:
+    // asking for a rotation angle ends cancelled.
+    struct AcadHightManager : WlAppModuleComponent
+    {
+        SLOT(5, "IAcadHightManager.QueryZ")
+        SLOT(6, "IAcadHightManager.GetAcadValueFromSpace")
+        SLOT(7, "IAcadHightManager.GetSpaceValueFromAcad")
+        SLOT(8, "IAcadHightManager.SetHDlgMode")
+        SLOT(9, "IAcadHightManager.GetHDlgMode")
+        virtual ErrCode GetRotationAngle(double* angle) = 0;
+    };
+
+    struct AcadHightManagerStandIn : Component<AcadHightManager>
+    {
+        AcadHightManagerStandIn() : Component("AcadHightManager") {}
+        ErrCode GetRotationAngle(double* angle) override
+        {
+            *angle = 0;
+            return eUserCancel;
+        }
+    };
+
+    // IWsRoomContourBreakerMgr: the user's drawing of a room's contour. No user draws at the stand-in host: the
+    // drawing of a contour ends cancelled, the contour left as it was. Whether the contours' rectangles show is kept.
+    struct WsRoomContourBreakerMgr : WlAppModuleComponent
+    {
+        virtual ErrCode SetRectVisible(bool isVisible) = 0;
+        SLOT(6, "IWsRoomContourBreakerMgr.CreateRectContour")
+        virtual ErrCode CreateCustomContour(GlobalId contourId) = 0;
+    };
+
+    struct WsRoomContourBreakerMgrStandIn : Component<WsRoomContourBreakerMgr>
+    {
+        bool rectVisible = true;
+        WsRoomContourBreakerMgrStandIn() : Component("WsRoomContourBreakerMgr") {}
+        ErrCode SetRectVisible(bool isVisible) override
+        {
+            rectVisible = isVisible;
+            return sOK;
+        }
+        ErrCode CreateCustomContour(GlobalId) override { return eUserCancel; }
     };
 
     // A component the start constructs and the stand-in has not written yet: each of its methods (vtable slots 5 to 99,
@@ -1022,13 +1168,11 @@ namespace
 
     // The placeholders, by the name of the add-in's interface.
     Placeholder placeholders[] = {
-        Placeholder("IWsRoomContourBreakerMgr"),
         Placeholder("ICwCadDrawManager"),
         Placeholder("ICwCadTableGenerator"),
         Placeholder("IAcadDocumentFactory"),
         Placeholder("IAcadReportWizard"),
         Placeholder("ICwCadTextStyleMgr"),
-        Placeholder("IAcadHightManager"),
         Placeholder("IWoHLGraphIterator"),
         Placeholder("ICwCadLayerManager"),
         Placeholder("IAcadCmdService"),
@@ -1059,6 +1203,8 @@ namespace
     SettingsMgrStandIn settingsMgrStandIn;
     WoUgoManagerStandIn woUgoManagerStandIn;
     WoBankCollectionStandIn woBankCollectionStandIn;
+    WsRoomContourBreakerMgrStandIn wsRoomContourBreakerMgrStandIn;
+    AcadHightManagerStandIn acadHightManagerStandIn;
 
     // The current drawing's file: the open project's paper, else a drawing of no folder.
     std::u16string CurrentDrawing() { return projectService.opened ? projectService.PaperName() : u"Drawing1.dwg"; }
@@ -1097,6 +1243,8 @@ WlAppModuleComponent* FindComponent(const std::u16string& interfaceName)
     if (interfaceName == u"ISettingsMgr") return &settingsMgrStandIn;
     if (interfaceName == u"IWoUgoManager") return &woUgoManagerStandIn;
     if (interfaceName == u"IWoBankCollection") return &woBankCollectionStandIn;
+    if (interfaceName == u"IWsRoomContourBreakerMgr") return &wsRoomContourBreakerMgrStandIn;
+    if (interfaceName == u"IAcadHightManager") return &acadHightManagerStandIn;
     for (auto& placeholder : placeholders)
     {
         if (interfaceName == ToU16(placeholder.placeholderName)) return &placeholder;
@@ -1115,6 +1263,7 @@ CW_EXPORT void CadHost_openProject(const wchar16* folder)
 {
     projectService.folder = FromWide(folder);
     projectService.opened = true;
+    Drawing_SetPaper(CurrentPaperId());
 }
 
 CW_EXPORT int CadHost_runCommand(const wchar16* name)

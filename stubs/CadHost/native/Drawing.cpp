@@ -1,0 +1,631 @@
+// Stand-in for the CAD host's drawing and its wise objects (part of CwWiseObject.dll, see CadHostNative.h): the
+// current drawing's objects kept in memory, and the native wise-object interfaces the add-in's wrappers call on them
+// (IAcadWoWrapDrive, IWoDrive, IWoWiseObject, IDoDrive, IWoContour with its contour data, in the vtable slot order of
+// "mono ncad.exe --vtables"). As in the CAD, an object is the host's (its handle in the drawing, its paper, its
+// geometry, layer and visibility), and its wise-object data is the add-in's: creating an object asks the add-in's
+// factory (RegisterInteropWoFactoryDelegates) for its managed controller, which holds the object's type, class,
+// deposit, symbol and scale (reached through RegisterWoControllerDelegates) and its data record (the DsData, whose
+// fields the add-in writes and reads through RegisterDsDataDelegates). An erased object stays in memory, marked so:
+// its id no longer opens, and the lists leave it out. Only the methods the add-in calls are written; a slot before
+// them that it does not call is a placeholder (SLOT) that says so on the error output and answers 0.
+#include "CadHostNative.h"
+#include <cstdio>
+#include <cstdlib>
+#include <vector>
+
+// The add-in's callback tables that CwWiseObject.cpp keeps.
+extern CallbackTable<33> woControllerDelegatesTable;
+extern CallbackTable<3> woFactoryDelegatesTable;
+extern CallbackTable<15> dsDataDelegatesTable;
+
+struct DrawingObject;
+
+namespace
+{
+    long NotInStandIn(const char* member)
+    {
+        std::fprintf(stderr, "%s is not in the CAD host stand-in\n", member);
+        return 0;
+    }
+
+#define SLOT(index, member) virtual long Slot##index() { return NotInStandIn(member); }
+
+    // The add-in's managed controller of an object (016 WoControllerInterop, fields in its struct's order).
+    template <typename Function>
+    Function Controller(int index) { return reinterpret_cast<Function>(woControllerDelegatesTable.functions[index]); }
+
+    // The add-in's data record of an object (016 DsDataInterop, fields in its struct's order).
+    template <typename Function>
+    Function DsData(int index) { return reinterpret_cast<Function>(dsDataDelegatesTable.functions[index]); }
+
+    // IWoContourData / IWoContourDataSimplified: a contour's vertices and its number circle (text, sizes, position).
+    struct WoContourData
+    {
+        virtual void AddVertex(int index, Point3d* pos) = 0;
+        virtual void RemVertex(int index) = 0;
+        virtual void SetVertex(int index, Point3d* pos) = 0;
+        virtual ErrCode SetContour(ArxArray<Point3d>* vertices) = 0;
+        virtual ErrCode GetContour(ArxArray<Point3d>* vertices) = 0;
+        SLOT(5, "IWoContourData.GetRectArray")
+        SLOT(6, "IWoContourData.GetRectVertexArray")
+        SLOT(7, "IWoContourData.GetRectData")
+        SLOT(8, "IWoContourData.AddRect")
+        SLOT(9, "IWoContourData.RemRect")
+        virtual double GetArea() = 0;
+        virtual void GetCircleText(ArxString* text) = 0;
+        virtual void SetCircleText(ArxString* text) = 0;
+        virtual double GetTextSize() = 0;
+        virtual void SetTextSize(double size) = 0;
+        virtual double GetCircleSize() = 0;
+        virtual void SetCircleSize(double size) = 0;
+        virtual Point3d* GetCirclePosition(Point3d* result) = 0;
+        virtual void SetCirclePosition(Point3d* pos) = 0;
+        virtual bool IsCircleText() = 0;
+        virtual void SetIsCircleText(bool isCircle) = 0;
+        virtual bool IsPlotContour() = 0;
+        virtual void SetIsPlotContour(bool isPlot) = 0;
+        virtual void GetTextLayer(ArxString* layer) = 0;
+        virtual void SetTextLayer(ArxString* layer) = 0;
+    };
+
+    // IWoContour: the contour part of an object.
+    struct WoContour
+    {
+        virtual void* ContourData() = 0;
+        virtual void* ContourDataSimplified() = 0;
+        virtual void SetCircleTextFont(ArxString* name) = 0;
+        virtual void GetCircleTextFont(ArxString* name) = 0;
+    };
+
+    // IDoDrive: the object's data record.
+    struct DoDrive
+    {
+        SLOT(0, "IDoDrive.GetCadObject")
+        virtual bool InitDs(ArxString* dataName, int versionId) = 0;
+        virtual bool IsInit() = 0;
+        virtual void GetDataName(ArxString* name) = 0;
+        virtual short GetVersionId() = 0;
+        virtual HandleId* GetParentId(HandleId* result) = 0;
+        virtual void SetParentId(HandleId parent) = 0;
+        SLOT(7, "IDoDrive.GetHardSubDataIds")
+        SLOT(8, "IDoDrive.ClearObjectReferences")
+        virtual bool IsModified() = 0;
+        virtual void ReleaseModified() = 0;
+        SLOT(11, "IDoDrive.ConvertFrom")
+        SLOT(12, "IDoDrive.CopyStruct")
+        virtual void* GetDsData() = 0;
+    };
+
+    // IWoWiseObject: the object's wise-object properties, held by the add-in's controller.
+    struct WoWiseObject
+    {
+        SLOT(0, "IWoWiseObject.CopyFrom")
+        SLOT(1, "IWoWiseObject.DataIn")
+        SLOT(2, "IWoWiseObject.DataOut")
+        SLOT(3, "IWoWiseObject.GetConnData")
+        SLOT(4, "IWoWiseObject.GetWoData")
+        SLOT(5, "IWoWiseObject.GetDsData")
+        SLOT(6, "IWoWiseObject.GetWoView3DParts")
+        SLOT(7, "IWoWiseObject.GetWoView3DPartsSimplified")
+        SLOT(8, "IWoWiseObject.GetWoViewGraphics")
+        SLOT(9, "IWoWiseObject.GetWoViewGraphicsSimplified")
+        virtual ObjectId* GetCompositOwner(ObjectId* result) = 0;
+        virtual void SetCompositOwner(ObjectId* ownerId) = 0;
+        virtual int IsIndependent() = 0;
+        virtual void SetIndependence(int mode) = 0;
+        virtual void SetUgoId(ObjectId id, bool changeOrigId) = 0;
+        virtual ObjectId* GetUgoId(ObjectId* result) = 0;
+        virtual ObjectId* GetOrigUgoId(ObjectId* result) = 0;
+        virtual void SetOrigUgoId(ObjectId id) = 0;
+        virtual bool AllowOrientation() = 0;
+        virtual void SetAllowOrientation(bool mode) = 0;
+        virtual int IsVolumeIncut() = 0;
+        virtual void SetVolumeIncut(int value) = 0;
+        virtual void HighlightObject(int color) = 0;
+        virtual void UnhighlightObject() = 0;
+        virtual void SetScaleFactor(double factor) = 0;
+        virtual double GetScaleFactor() = 0;
+        virtual void SetAcadUnit(double unit) = 0;
+        virtual double GetAcadUnit() = 0;
+        virtual void SetObjectDepositId(int depId) = 0;
+        virtual int GetObjectDepositId() = 0;
+        virtual void SetWoType(int type) = 0;
+        virtual int GetWoType() = 0;
+        virtual void SetWoClassType(int type) = 0;
+        virtual int GetWoClassType() = 0;
+        virtual void SetWoPourposeType(int type) = 0;
+        virtual int GetWoPourposeType() = 0;
+        virtual bool IsSoftGripMode() = 0;
+        virtual bool GetPermanent3DMode() = 0;
+        virtual void SetPermanent3DMode(bool mode) = 0;
+    };
+
+    // IWoDrive: the object in the drawing (its data type, visibility, layer, position).
+    struct WoDrive
+    {
+        virtual void* GetWo() = 0;
+        virtual ErrCode SetDataType(ArxString* name) = 0;
+        SLOT(2, "IWoDrive.ChangeDataType")
+        virtual void* GetDoDrive() = 0;
+        virtual void SetVisible(bool mode) = 0;
+        virtual bool IsVisible() = 0;
+        SLOT(6, "IWoDrive.SetLinetypeScale")
+        SLOT(7, "IWoDrive.GetIdByHandle")
+        SLOT(8, "IWoDrive.AddNewAttributeConnectionPoint")
+        SLOT(9, "IWoDrive.SetAttributeCpPosition")
+        SLOT(10, "IWoDrive.CreateConnectionPoints")
+        SLOT(11, "IWoDrive.GetWoMasterLevel")
+        SLOT(12, "IWoDrive.UpdateConnPointPosition")
+        SLOT(13, "IWoDrive.RescaleObject")
+        SLOT(14, "IWoDrive.GetSubObjectCpInfo")
+        virtual void SetWoLayer(ArxString* name) = 0;
+        virtual void GetWoLayer(ArxString* name) = 0;
+        SLOT(17, "IWoDrive.GetDatabase")
+        virtual ErrCode GetWoPosition(Point3d* pos) = 0;
+    };
+
+    template <typename Interface>
+    struct Part : Interface
+    {
+        DrawingObject* object = nullptr;
+    };
+
+    struct WoContourDataPart;
+    struct WoContourPart;
+    struct DoDrivePart;
+    struct WoWiseObjectPart;
+    struct WoDrivePart;
+}
+
+// An object of the drawing: its handle and paper, the add-in's controller (its wise-object data), and what the host
+// keeps of it (layer, visibility, contour geometry and number circle).
+struct DrawingObject
+{
+    HandleId handle{};
+    int paperId = 0;
+    bool erased = false;
+    int openCount = 0;
+    void* controller = nullptr;
+    std::u16string layer = u"0";
+    bool visible = true;
+    std::vector<Point3d> vertices;
+    std::u16string circleText;
+    std::u16string circleTextFont;
+    std::u16string textLayer;
+    double textSize = 2.5;
+    double circleSize = 5.0;
+    Point3d circlePosition{};
+    bool isCircleText = true;
+    bool isPlotContour = true;
+
+    WoDrivePart* drive;
+    WoWiseObjectPart* wise;
+    DoDrivePart* doDrive;
+    WoContourPart* contour;
+    WoContourDataPart* contourData;
+
+    DrawingObject();
+    void* DsDataPtr() const { return Controller<void* (*)(void*)>(2)(controller); }
+};
+
+namespace
+{
+    // The drawing: its objects in the order made, the handle the next one gets, the paper it is (the open project's
+    // paper, 0 with none open).
+    std::vector<DrawingObject*> objects;
+    unsigned int nextHandle = 1;
+    int currentPaper = 0;
+
+    std::vector<Point3d> Points(ArxArray<Point3d>* array)
+    {
+        std::vector<Point3d> points;
+        for (int i = 0; array != nullptr && array->data != nullptr && i < array->size; ++i) points.push_back(array->data[i]);
+        return points;
+    }
+
+    struct WoContourDataPart : Part<WoContourData>
+    {
+        void AddVertex(int index, Point3d* pos) override
+        {
+            auto& vertices = object->vertices;
+            std::size_t at = index < 0 || static_cast<std::size_t>(index) > vertices.size() ? vertices.size() : index;
+            vertices.insert(vertices.begin() + at, *pos);
+        }
+
+        void RemVertex(int index) override
+        {
+            if (index >= 0 && static_cast<std::size_t>(index) < object->vertices.size()) object->vertices.erase(object->vertices.begin() + index);
+        }
+
+        void SetVertex(int index, Point3d* pos) override
+        {
+            if (index >= 0 && static_cast<std::size_t>(index) < object->vertices.size()) object->vertices[index] = *pos;
+        }
+
+        ErrCode SetContour(ArxArray<Point3d>* vertices) override
+        {
+            object->vertices = Points(vertices);
+            return sOK;
+        }
+
+        ErrCode GetContour(ArxArray<Point3d>* vertices) override
+        {
+            const auto& points = object->vertices;
+            delete[] vertices->data;
+            vertices->data = points.empty() ? nullptr : new Point3d[points.size()];
+            for (std::size_t i = 0; i < points.size(); ++i) vertices->data[i] = points[i];
+            vertices->size = vertices->maxSize = static_cast<int>(points.size());
+            return sOK;
+        }
+
+        // The area the closed contour encloses in its plane (the shoelace sum of its vertices).
+        double GetArea() override
+        {
+            const auto& points = object->vertices;
+            double sum = 0;
+            for (std::size_t i = 0; i < points.size(); ++i)
+            {
+                const auto& a = points[i];
+                const auto& b = points[(i + 1) % points.size()];
+                sum += a.x * b.y - b.x * a.y;
+            }
+            return sum < 0 ? -sum / 2 : sum / 2;
+        }
+
+        void GetCircleText(ArxString* text) override { text->data->value = object->circleText; }
+        void SetCircleText(ArxString* text) override { object->circleText = text->data->value; }
+        double GetTextSize() override { return object->textSize; }
+        void SetTextSize(double size) override { object->textSize = size; }
+        double GetCircleSize() override { return object->circleSize; }
+        void SetCircleSize(double size) override { object->circleSize = size; }
+        Point3d* GetCirclePosition(Point3d* result) override
+        {
+            *result = object->circlePosition;
+            return result;
+        }
+        void SetCirclePosition(Point3d* pos) override { object->circlePosition = *pos; }
+        bool IsCircleText() override { return object->isCircleText; }
+        void SetIsCircleText(bool isCircle) override { object->isCircleText = isCircle; }
+        bool IsPlotContour() override { return object->isPlotContour; }
+        void SetIsPlotContour(bool isPlot) override { object->isPlotContour = isPlot; }
+        void GetTextLayer(ArxString* layer) override { layer->data->value = object->textLayer; }
+        void SetTextLayer(ArxString* layer) override { object->textLayer = layer->data->value; }
+    };
+
+    struct WoContourPart : Part<WoContour>
+    {
+        void* ContourData() override;
+        void* ContourDataSimplified() override;
+        void SetCircleTextFont(ArxString* name) override { object->circleTextFont = name->data->value; }
+        void GetCircleTextFont(ArxString* name) override { name->data->value = object->circleTextFont; }
+    };
+
+    // The data record's calls go to the add-in's DsData of the object.
+    struct DoDrivePart : Part<DoDrive>
+    {
+        bool InitDs(ArxString* dataName, int versionId) override
+        {
+            return DsData<bool (*)(void*, ArxString*, int)>(1)(object->DsDataPtr(), dataName, versionId);
+        }
+
+        bool IsInit() override { return DsData<bool (*)(void*)>(0)(object->DsDataPtr()); }
+
+        // The add-in hands its name back as a native wide string of the marshaller's allocation, freed here.
+        void GetDataName(ArxString* name) override
+        {
+            auto text = DsData<char16_t* (*)(void*)>(3)(object->DsDataPtr());
+            name->data->value = FromWide(text);
+            std::free(text);
+        }
+
+        short GetVersionId() override { return static_cast<short>(DsData<int (*)(void*)>(2)(object->DsDataPtr())); }
+
+        HandleId* GetParentId(HandleId* result) override
+        {
+            *result = DsData<HandleId (*)(void*)>(7)(object->DsDataPtr());
+            return result;
+        }
+
+        void SetParentId(HandleId parent) override { DsData<void (*)(void*, HandleId)>(8)(object->DsDataPtr(), parent); }
+        bool IsModified() override { return DsData<bool (*)(void*)>(4)(object->DsDataPtr()); }
+        void ReleaseModified() override { DsData<void (*)(void*)>(6)(object->DsDataPtr()); }
+        void* GetDsData() override { return object->DsDataPtr(); }
+    };
+
+    // The wise-object properties go to the add-in's controller of the object.
+    struct WoWiseObjectPart : Part<WoWiseObject>
+    {
+        void* C() const { return object->controller; }
+        ObjectId* GetCompositOwner(ObjectId* result) override
+        {
+            *result = Controller<ObjectId (*)(void*)>(4)(C());
+            return result;
+        }
+        void SetCompositOwner(ObjectId* ownerId) override { Controller<void (*)(void*, ObjectId)>(5)(C(), *ownerId); }
+        int IsIndependent() override { return Controller<bool (*)(void*)>(6)(C()) ? 1 : 0; }
+        void SetIndependence(int mode) override { Controller<void (*)(void*, bool)>(7)(C(), mode != 0); }
+        void SetUgoId(ObjectId id, bool changeOrigId) override { Controller<void (*)(void*, ObjectId, bool)>(8)(C(), id, changeOrigId); }
+        ObjectId* GetUgoId(ObjectId* result) override
+        {
+            *result = Controller<ObjectId (*)(void*)>(9)(C());
+            return result;
+        }
+        ObjectId* GetOrigUgoId(ObjectId* result) override
+        {
+            *result = Controller<ObjectId (*)(void*)>(10)(C());
+            return result;
+        }
+        void SetOrigUgoId(ObjectId id) override { Controller<void (*)(void*, ObjectId)>(11)(C(), id); }
+        bool AllowOrientation() override { return Controller<bool (*)(void*)>(12)(C()); }
+        void SetAllowOrientation(bool mode) override { Controller<void (*)(void*, bool)>(13)(C(), mode); }
+        int IsVolumeIncut() override { return Controller<bool (*)(void*)>(14)(C()) ? 1 : 0; }
+        void SetVolumeIncut(int value) override { Controller<void (*)(void*, bool)>(15)(C(), value != 0); }
+        void HighlightObject(int color) override { Controller<void (*)(void*, int)>(16)(C(), color); }
+        void UnhighlightObject() override { Controller<void (*)(void*)>(17)(C()); }
+        void SetScaleFactor(double factor) override { Controller<void (*)(void*, double)>(18)(C(), factor); }
+        double GetScaleFactor() override { return Controller<double (*)(void*)>(19)(C()); }
+        void SetAcadUnit(double unit) override { Controller<void (*)(void*, double)>(20)(C(), unit); }
+        double GetAcadUnit() override { return Controller<double (*)(void*)>(21)(C()); }
+        void SetObjectDepositId(int depId) override { Controller<void (*)(void*, int)>(22)(C(), depId); }
+        int GetObjectDepositId() override { return Controller<int (*)(void*)>(23)(C()); }
+        void SetWoType(int type) override { Controller<void (*)(void*, int)>(24)(C(), type); }
+        int GetWoType() override { return Controller<int (*)(void*)>(25)(C()); }
+        void SetWoClassType(int type) override { Controller<void (*)(void*, int)>(26)(C(), type); }
+        int GetWoClassType() override { return Controller<int (*)(void*)>(27)(C()); }
+        void SetWoPourposeType(int type) override { Controller<void (*)(void*, int)>(28)(C(), type); }
+        int GetWoPourposeType() override { return Controller<int (*)(void*)>(29)(C()); }
+        bool IsSoftGripMode() override { return Controller<bool (*)(void*)>(30)(C()); }
+        // These two are marshalled as four-byte booleans by the add-in.
+        bool GetPermanent3DMode() override { return Controller<int (*)(void*)>(31)(C()) != 0; }
+        void SetPermanent3DMode(bool mode) override { Controller<void (*)(void*, int)>(32)(C(), mode ? 1 : 0); }
+    };
+
+    struct WoDrivePart : Part<WoDrive>
+    {
+        void* GetWo() override;
+        // The object's data record takes the layout of that data type (its current version).
+        ErrCode SetDataType(ArxString* name) override;
+        void* GetDoDrive() override;
+        void SetVisible(bool mode) override { object->visible = mode; }
+        bool IsVisible() override { return object->visible; }
+        void SetWoLayer(ArxString* name) override { object->layer = name->data->value; }
+        void GetWoLayer(ArxString* name) override { name->data->value = object->layer; }
+        // Where the object stands: the first vertex of its contour; an object of no geometry has none.
+        ErrCode GetWoPosition(Point3d* pos) override
+        {
+            if (object->vertices.empty()) return eFAIL;
+            *pos = object->vertices.front();
+            return sOK;
+        }
+    };
+
+    void* WoContourPart::ContourData() { return object->contourData; }
+    void* WoContourPart::ContourDataSimplified() { return object->contourData; }
+    void* WoDrivePart::GetWo() { return object->wise; }
+    void* WoDrivePart::GetDoDrive() { return object->doDrive; }
+    ErrCode WoDrivePart::SetDataType(ArxString* name)
+    {
+        return object->doDrive->InitDs(name, -1) ? sOK : eFAIL;
+    }
+
+    template <typename P>
+    P* MakePart(DrawingObject* object)
+    {
+        auto part = new P();
+        part->object = object;
+        return part;
+    }
+}
+
+DrawingObject::DrawingObject()
+    : drive(MakePart<WoDrivePart>(this)), wise(MakePart<WoWiseObjectPart>(this)), doDrive(MakePart<DoDrivePart>(this)),
+      contour(MakePart<WoContourPart>(this)), contourData(MakePart<WoContourDataPart>(this))
+{
+}
+
+namespace
+{
+    bool Alive(DrawingObject* object) { return object != nullptr && !object->erased; }
+
+    // IAcadWoWrapDrive: the add-in's handle on one object of the drawing at a time. It is bound to an object by creating
+    // it, by its global id (WrapWorkWith) or by opening its id; its parts are those of the bound object.
+    struct AcadWoWrapDrive
+    {
+        virtual ErrCode WrapWorkWith(GlobalId id) = 0;
+        virtual ErrCode CreateWo(int woType, int woClassType, int depId, ObjectId viewId, ObjectId ownerId) = 0;
+        virtual ErrCode DeleteWo() = 0;
+        virtual ErrCode DrawWo(ObjectId id) = 0;
+        virtual ErrCode DeleteWoById(ObjectId woId) = 0;
+        virtual ErrCode Open(ObjectId id) = 0;
+        virtual ErrCode Open() = 0;
+        virtual ErrCode Close() = 0;
+        virtual GlobalId* WrapGetObjId(GlobalId* result) = 0;
+        virtual ObjectId* WrapGetOldId(ObjectId* result) = 0;
+        virtual void* GetWoDrive() = 0;
+        virtual void* GetDoDrive() = 0;
+        SLOT(12, "IAcadWoWrapDrive.GetWoLinks")
+        SLOT(13, "IAcadWoWrapDrive.GetWoConnector")
+        SLOT(14, "IAcadWoWrapDrive.GetWoElement")
+        SLOT(15, "IAcadWoWrapDrive.GetWoNode")
+        SLOT(16, "IAcadWoWrapDrive.GetWoTrunk")
+        SLOT(17, "IAcadWoWrapDrive.GetWoComplex")
+        SLOT(18, "IAcadWoWrapDrive.GetWoCircleText")
+        SLOT(19, "IAcadWoWrapDrive.GetWoTextElement")
+        SLOT(20, "IAcadWoWrapDrive.GetWoRegionElement")
+        SLOT(21, "IAcadWoWrapDrive.GetWoTextTable")
+        virtual void* GetWoContour() = 0;
+        SLOT(23, "IAcadWoWrapDrive.GetWoTextNote")
+        SLOT(24, "IAcadWoWrapDrive.GetWoAttribute")
+        SLOT(25, "IAcadWoWrapDrive.GetWoDotField")
+        SLOT(26, "IAcadWoWrapDrive.GetWoBlockObject")
+        virtual void SetDb() = 0;
+        virtual void RemDb() = 0;
+    };
+
+    struct AcadWoWrapDriveStandIn : AcadWoWrapDrive
+    {
+        DrawingObject* bound = nullptr;
+
+        ErrCode WrapWorkWith(GlobalId id) override
+        {
+            bound = Drawing_Find(HandleId{ id.low, id.high }, id.paperId);
+            return bound != nullptr ? sOK : eNotFound;
+        }
+
+        // A new object of the current drawing: the add-in's controller is made for it and given its type, class,
+        // deposit and symbol (the view id); the owner is the drawing's model space.
+        ErrCode CreateWo(int woType, int woClassType, int depId, ObjectId viewId, ObjectId) override
+        {
+            auto create = reinterpret_cast<void* (*)(void*, void*)>(woFactoryDelegatesTable.functions[0]);
+            if (create == nullptr) return eFAIL;
+            auto object = new DrawingObject();
+            object->handle = HandleId{ nextHandle++, 0 };
+            object->paperId = currentPaper;
+            object->controller = create(object, object);
+            object->wise->SetWoType(woType);
+            object->wise->SetWoClassType(woClassType);
+            object->wise->SetObjectDepositId(depId);
+            if (viewId.id != nullptr) object->wise->SetUgoId(viewId, true);
+            objects.push_back(object);
+            bound = object;
+            return sOK;
+        }
+
+        ErrCode DeleteWo() override { return Alive(bound) ? static_cast<ErrCode>(Drawing_Erase(bound)) : eFAIL; }
+
+        // The stand-in draws nothing: an object there to draw is drawn.
+        ErrCode DrawWo(ObjectId id) override { return Alive(Drawing_FromId(id)) ? sOK : eFAIL; }
+
+        ErrCode DeleteWoById(ObjectId woId) override
+        {
+            auto object = Drawing_FromId(woId);
+            return object != nullptr ? static_cast<ErrCode>(Drawing_Erase(object)) : eFAIL;
+        }
+
+        ErrCode Open(ObjectId id) override
+        {
+            auto object = Drawing_FromId(id);
+            if (object == nullptr) return eFAIL;
+            bound = object;
+            return Open();
+        }
+
+        ErrCode Open() override
+        {
+            if (!Alive(bound)) return eFAIL;
+            ++bound->openCount;
+            return sOK;
+        }
+
+        ErrCode Close() override
+        {
+            if (bound == nullptr || bound->openCount == 0) return eFAIL;
+            --bound->openCount;
+            return sOK;
+        }
+
+        GlobalId* WrapGetObjId(GlobalId* result) override
+        {
+            *result = bound != nullptr ? Drawing_GlobalId(bound) : GlobalId{};
+            return result;
+        }
+
+        ObjectId* WrapGetOldId(ObjectId* result) override
+        {
+            *result = ObjectId{ bound };
+            return result;
+        }
+
+        void* GetWoDrive() override { return Alive(bound) ? bound->drive : nullptr; }
+        void* GetDoDrive() override { return Alive(bound) ? bound->doDrive : nullptr; }
+        void* GetWoContour() override { return Alive(bound) ? bound->contour : nullptr; }
+
+        // The wrapper works on the current drawing's database, which the stand-in never swaps.
+        void SetDb() override {}
+        void RemDb() override {}
+    };
+}
+
+// The drawing's paper: the open project's paper once the host opens one.
+CW_EXPORT void Drawing_SetPaper(int paperId) { currentPaper = paperId; }
+
+CW_EXPORT void* Drawing_NewWoWrapper() { return static_cast<AcadWoWrapDrive*>(new AcadWoWrapDriveStandIn()); }
+
+CW_EXPORT void Drawing_DeleteWoWrapper(void* wrapper) { delete static_cast<AcadWoWrapDriveStandIn*>(static_cast<AcadWoWrapDrive*>(wrapper)); }
+
+CW_EXPORT DrawingObject* Drawing_Find(HandleId handle, int paperId)
+{
+    for (auto object : objects)
+    {
+        if (!object->erased && object->handle.low == handle.low && object->handle.high == handle.high && object->paperId == paperId) return object;
+    }
+    return nullptr;
+}
+
+CW_EXPORT DrawingObject* Drawing_FromId(ObjectId id)
+{
+    for (auto object : objects)
+    {
+        if (object == id.id) return object->erased ? nullptr : object;
+    }
+    return nullptr;
+}
+
+CW_EXPORT int Drawing_List(int paperId, int depId, GlobalId* ids, int capacity)
+{
+    int count = 0;
+    for (auto object : objects)
+    {
+        if (object->erased || (paperId != 0 && object->paperId != paperId)) continue;
+        if (depId != -1 && object->wise->GetObjectDepositId() != depId) continue;
+        if (ids != nullptr && count < capacity) ids[count] = Drawing_GlobalId(object);
+        ++count;
+    }
+    return count;
+}
+
+CW_EXPORT GlobalId Drawing_GlobalId(DrawingObject* object) { return GlobalId{ object->handle.low, object->handle.high, object->paperId }; }
+
+CW_EXPORT int Drawing_Type(DrawingObject* object) { return object->wise->GetWoType(); }
+
+CW_EXPORT int Drawing_Erase(DrawingObject* object)
+{
+    if (object->erased) return eFAIL;
+    object->erased = true;
+    return sOK;
+}
+
+CW_EXPORT void* Drawing_WoDrive(DrawingObject* object) { return object->drive; }
+
+// The add-in's wrappers of the host's objects (016 CadInteropObject/CadInteropEntity) call these with the object the
+// controller was made for. The stand-in has no open modes to check: an object there is readable and writable.
+CW_EXPORT void CadObject_AssertWrite(DrawingObject*) {}
+
+CW_EXPORT void CadObject_AssertRead(DrawingObject*) {}
+
+CW_EXPORT ObjectId CadObject_ObjectId(DrawingObject* object) { return ObjectId{ object }; }
+
+CW_EXPORT ObjectId CadObject_GetIdByHandle(DrawingObject* object, HandleId handle)
+{
+    return ObjectId{ Drawing_Find(handle, object->paperId) };
+}
+
+// The host's own listing of its drawing (not an entry point of the add-in): the objects it holds, erased ones left
+// out, with their handles and the type their controllers hold.
+CW_EXPORT int CadHost_getObjectCount() { return Drawing_List(0, -1, nullptr, 0); }
+
+namespace
+{
+    DrawingObject* LiveObject(int index)
+    {
+        for (auto object : objects)
+        {
+            if (!object->erased && index-- == 0) return object;
+        }
+        return nullptr;
+    }
+}
+
+CW_EXPORT unsigned int CadHost_getObjectHandle(int index) { return LiveObject(index)->handle.low; }
+
+CW_EXPORT int CadHost_getObjectType(int index) { return Drawing_Type(LiveObject(index)); }
