@@ -16,9 +16,10 @@
 // "mono ncad.exe --vtables" prints, for each [NativeComponent] interface (and each [NativeAPI] interface of the native
 // objects they hand out), its methods in the vtable slot order in which the add-in's wrappers call them (what the
 // native stand-ins in ../native must follow).
-// --dump (the host's own listing, not the add-in's): after the commands, "object <handle>: <type>" for each object the
-// stand-in's drawing holds (its handle and the wise-object type the add-in gave it, as the type's name), then
-// "objects: <count>". The process ends when the command line is done, as the CAD's does (a thread the add-in's start left
+// --dump (the host's own listing, not the add-in's): after the commands, "object <handle>: <type> (deposit <id>)" for
+// each object the stand-in's drawing holds (its handle, the wise-object type the add-in gave it by the type's first
+// name, its deposit: the element type's id), ", erased" inside the brackets for one erased (a drawing keeps an
+// erased object until it is saved), then "objects: <count>" (the objects not erased). The process ends when the command line is done, as the CAD's does (a thread the add-in's start left
 // running, e.g. the Studio's splash, whose main window is not built under Mono, does not hold it open).
 using System;
 using System.Collections.Generic;
@@ -62,6 +63,12 @@ namespace CadHost
 
         [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
         private static extern int CadHost_getObjectType(int index);
+
+        [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern int CadHost_getObjectDeposit(int index);
+
+        [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern int CadHost_isObjectErased(int index);
 
         private static int Main(string[] args)
         {
@@ -217,13 +224,21 @@ namespace CadHost
         private static void Dump()
         {
             var count = CadHost_getObjectCount();
+            var live = 0;
             for (var i = 0; i < count; i++)
             {
-                Console.WriteLine($"object {CadHost_getObjectHandle(i)}: {(Prisarix.Acad.WiseObjectType)CadHost_getObjectType(i)}");
+                var erased = CadHost_isObjectErased(i) != 0;
+                live += erased ? 0 : 1;
+                Console.WriteLine($"object {CadHost_getObjectHandle(i)}: {TypeName(CadHost_getObjectType(i))} (deposit {CadHost_getObjectDeposit(i)}{(erased ? ", erased" : string.Empty)})");
             }
 
-            Console.WriteLine($"objects: {count}");
+            Console.WriteLine($"objects: {live}");
         }
+
+        // The wise-object type's name as first declared (its later names are other spellings of the same value).
+        private static string TypeName(int type) =>
+            typeof(Prisarix.Acad.WiseObjectType).GetFields(BindingFlags.Public | BindingFlags.Static)
+                                                .FirstOrDefault(f => Convert.ToInt32(f.GetValue(null)) == type)?.Name ?? type.ToString();
 
         /// <summary>
         /// Opens a plain project in the folder, as the CAD does when the user opens one: its project service holds the

@@ -10,6 +10,7 @@
 // them that it does not call is a placeholder (SLOT) that says so on the error output and answers 0.
 #include "CadHostNative.h"
 #include <cstdio>
+#include <cmath>
 #include <cstdlib>
 #include <vector>
 
@@ -75,6 +76,39 @@ namespace
         virtual void* ContourDataSimplified() = 0;
         virtual void SetCircleTextFont(ArxString* name) = 0;
         virtual void GetCircleTextFont(ArxString* name) = 0;
+    };
+
+    // IWoElementData / IWoElementDataSimplified: an element's placement (its centre, direction, how it shows).
+    struct WoElementData
+    {
+        virtual void RotateElement(double angle, Point3d* axe) = 0;
+        virtual Point3d* GetCenter(Point3d* result) = 0;
+        virtual void SetCenter(Point3d* center) = 0;
+        virtual Point3d* GetCenter3D(Point3d* result) = 0;
+        virtual void SetCenter3D(Point3d* center) = 0;
+        virtual bool GetIsModifiyer() = 0;
+        virtual void SetIsModifiyer(bool mode) = 0;
+        SLOT(7, "IWoElementData.GetUgoData")
+        SLOT(8, "IWoElementData.GetOpticAxe")
+        virtual Point3d* GetUgoDirection(Point3d* result) = 0;
+        virtual void SetUgoDirection(Point3d* direction) = 0;
+        virtual bool GetAcsoViewMode() = 0;
+        virtual void SetAcsoViewMode(bool isAcso) = 0;
+        virtual bool GetXCutDir() = 0;
+        virtual void SetXCutDir(bool isXDir) = 0;
+        SLOT(15, "IWoElementData.GetExtensionGeometry")
+        virtual double GetViewSlope() = 0;
+        virtual void SetViewSlope(double angle) = 0;
+    };
+
+    // IWoElement: the element part of an object.
+    struct WoElement
+    {
+        virtual bool IsAcsoSchemeConsumer() = 0;
+        virtual bool IsAcsoSchemeMediator() = 0;
+        virtual bool IsAcsoSchemeRotateVertical() = 0;
+        virtual void* ElementData() = 0;
+        virtual void* ElementDataSimplified() = 0;
     };
 
     // IDoDrive: the object's data record.
@@ -172,6 +206,8 @@ namespace
 
     struct WoContourDataPart;
     struct WoContourPart;
+    struct WoElementDataPart;
+    struct WoElementPart;
     struct DoDrivePart;
     struct WoWiseObjectPart;
     struct WoDrivePart;
@@ -197,12 +233,20 @@ struct DrawingObject
     Point3d circlePosition{};
     bool isCircleText = true;
     bool isPlotContour = true;
+    Point3d center{};
+    Point3d ugoDirection{ 1, 0, 0 };
+    bool isModifier = false;
+    bool acsoViewMode = false;
+    bool xCutDir = false;
+    double viewSlope = 0;
 
     WoDrivePart* drive;
     WoWiseObjectPart* wise;
     DoDrivePart* doDrive;
     WoContourPart* contour;
     WoContourDataPart* contourData;
+    WoElementPart* element;
+    WoElementDataPart* elementData;
 
     DrawingObject();
     void* DsDataPtr() const { return Controller<void* (*)(void*)>(2)(controller); }
@@ -290,6 +334,61 @@ namespace
         void SetIsPlotContour(bool isPlot) override { object->isPlotContour = isPlot; }
         void GetTextLayer(ArxString* layer) override { layer->data->value = object->textLayer; }
         void SetTextLayer(ArxString* layer) override { object->textLayer = layer->data->value; }
+    };
+
+    // An element's placement. Rotating turns its direction about the axis given (through its centre).
+    struct WoElementDataPart : Part<WoElementData>
+    {
+        void RotateElement(double angle, Point3d* axe) override
+        {
+            double length = std::sqrt(axe->x * axe->x + axe->y * axe->y + axe->z * axe->z);
+            if (length == 0) return;
+            Point3d k{ axe->x / length, axe->y / length, axe->z / length };
+            Point3d v = object->ugoDirection;
+            double c = std::cos(angle), s = std::sin(angle), dot = k.x * v.x + k.y * v.y + k.z * v.z;
+            // Rodrigues' rotation of the direction about the unit axis k.
+            object->ugoDirection = Point3d{ v.x * c + (k.y * v.z - k.z * v.y) * s + k.x * dot * (1 - c),
+                                            v.y * c + (k.z * v.x - k.x * v.z) * s + k.y * dot * (1 - c),
+                                            v.z * c + (k.x * v.y - k.y * v.x) * s + k.z * dot * (1 - c) };
+        }
+
+        // The centre in the plan (its height left out) and in space.
+        Point3d* GetCenter(Point3d* result) override
+        {
+            *result = Point3d{ object->center.x, object->center.y, 0 };
+            return result;
+        }
+        void SetCenter(Point3d* center) override { object->center = Point3d{ center->x, center->y, object->center.z }; }
+        Point3d* GetCenter3D(Point3d* result) override
+        {
+            *result = object->center;
+            return result;
+        }
+        void SetCenter3D(Point3d* center) override { object->center = *center; }
+        bool GetIsModifiyer() override { return object->isModifier; }
+        void SetIsModifiyer(bool mode) override { object->isModifier = mode; }
+        Point3d* GetUgoDirection(Point3d* result) override
+        {
+            *result = object->ugoDirection;
+            return result;
+        }
+        void SetUgoDirection(Point3d* direction) override { object->ugoDirection = *direction; }
+        bool GetAcsoViewMode() override { return object->acsoViewMode; }
+        void SetAcsoViewMode(bool isAcso) override { object->acsoViewMode = isAcso; }
+        bool GetXCutDir() override { return object->xCutDir; }
+        void SetXCutDir(bool isXDir) override { object->xCutDir = isXDir; }
+        double GetViewSlope() override { return object->viewSlope; }
+        void SetViewSlope(double angle) override { object->viewSlope = angle; }
+    };
+
+    // The stand-in's elements take no part in an automation scheme.
+    struct WoElementPart : Part<WoElement>
+    {
+        bool IsAcsoSchemeConsumer() override { return false; }
+        bool IsAcsoSchemeMediator() override { return false; }
+        bool IsAcsoSchemeRotateVertical() override { return false; }
+        void* ElementData() override;
+        void* ElementDataSimplified() override;
     };
 
     struct WoContourPart : Part<WoContour>
@@ -390,15 +489,16 @@ namespace
         bool IsVisible() override { return object->visible; }
         void SetWoLayer(ArxString* name) override { object->layer = name->data->value; }
         void GetWoLayer(ArxString* name) override { name->data->value = object->layer; }
-        // Where the object stands: the first vertex of its contour; an object of no geometry has none.
+        // Where the object stands: the first vertex of a contour, an element's centre.
         ErrCode GetWoPosition(Point3d* pos) override
         {
-            if (object->vertices.empty()) return eFAIL;
-            *pos = object->vertices.front();
+            *pos = object->vertices.empty() ? object->center : object->vertices.front();
             return sOK;
         }
     };
 
+    void* WoElementPart::ElementData() { return object->elementData; }
+    void* WoElementPart::ElementDataSimplified() { return object->elementData; }
     void* WoContourPart::ContourData() { return object->contourData; }
     void* WoContourPart::ContourDataSimplified() { return object->contourData; }
     void* WoDrivePart::GetWo() { return object->wise; }
@@ -419,7 +519,8 @@ namespace
 
 DrawingObject::DrawingObject()
     : drive(MakePart<WoDrivePart>(this)), wise(MakePart<WoWiseObjectPart>(this)), doDrive(MakePart<DoDrivePart>(this)),
-      contour(MakePart<WoContourPart>(this)), contourData(MakePart<WoContourDataPart>(this))
+      contour(MakePart<WoContourPart>(this)), contourData(MakePart<WoContourDataPart>(this)),
+      element(MakePart<WoElementPart>(this)), elementData(MakePart<WoElementDataPart>(this))
 {
 }
 
@@ -445,7 +546,7 @@ namespace
         virtual void* GetDoDrive() = 0;
         SLOT(12, "IAcadWoWrapDrive.GetWoLinks")
         SLOT(13, "IAcadWoWrapDrive.GetWoConnector")
-        SLOT(14, "IAcadWoWrapDrive.GetWoElement")
+        virtual void* GetWoElement() = 0;
         SLOT(15, "IAcadWoWrapDrive.GetWoNode")
         SLOT(16, "IAcadWoWrapDrive.GetWoTrunk")
         SLOT(17, "IAcadWoWrapDrive.GetWoComplex")
@@ -493,8 +594,9 @@ namespace
 
         ErrCode DeleteWo() override { return Alive(bound) ? static_cast<ErrCode>(Drawing_Erase(bound)) : eFAIL; }
 
-        // The stand-in draws nothing: an object there to draw is drawn.
-        ErrCode DrawWo(ObjectId id) override { return Alive(Drawing_FromId(id)) ? sOK : eFAIL; }
+        // Drawing an object is the user's placing it in the drawing: no user draws at the stand-in host, so it ends
+        // cancelled.
+        ErrCode DrawWo(ObjectId) override { return eUserCancel; }
 
         ErrCode DeleteWoById(ObjectId woId) override
         {
@@ -539,6 +641,7 @@ namespace
         void* GetWoDrive() override { return Alive(bound) ? bound->drive : nullptr; }
         void* GetDoDrive() override { return Alive(bound) ? bound->doDrive : nullptr; }
         void* GetWoContour() override { return Alive(bound) ? bound->contour : nullptr; }
+        void* GetWoElement() override { return Alive(bound) ? bound->element : nullptr; }
 
         // The wrapper works on the current drawing's database, which the stand-in never swaps.
         void SetDb() override {}
@@ -610,22 +713,15 @@ CW_EXPORT ObjectId CadObject_GetIdByHandle(DrawingObject* object, HandleId handl
     return ObjectId{ Drawing_Find(handle, object->paperId) };
 }
 
-// The host's own listing of its drawing (not an entry point of the add-in): the objects it holds, erased ones left
-// out, with their handles and the type their controllers hold.
-CW_EXPORT int CadHost_getObjectCount() { return Drawing_List(0, -1, nullptr, 0); }
+// The host's own listing of its drawing (not an entry point of the add-in): every object it holds in the order made,
+// erased ones too (a drawing keeps an erased object, marked so, until it is saved), with its handle, the type and
+// deposit its controller holds, and whether it is erased.
+CW_EXPORT int CadHost_getObjectCount() { return static_cast<int>(objects.size()); }
 
-namespace
-{
-    DrawingObject* LiveObject(int index)
-    {
-        for (auto object : objects)
-        {
-            if (!object->erased && index-- == 0) return object;
-        }
-        return nullptr;
-    }
-}
+CW_EXPORT unsigned int CadHost_getObjectHandle(int index) { return objects.at(index)->handle.low; }
 
-CW_EXPORT unsigned int CadHost_getObjectHandle(int index) { return LiveObject(index)->handle.low; }
+CW_EXPORT int CadHost_getObjectType(int index) { return Drawing_Type(objects.at(index)); }
 
-CW_EXPORT int CadHost_getObjectType(int index) { return Drawing_Type(LiveObject(index)); }
+CW_EXPORT int CadHost_getObjectDeposit(int index) { return objects.at(index)->wise->GetObjectDepositId(); }
+
+CW_EXPORT int CadHost_isObjectErased(int index) { return objects.at(index)->erased ? 1 : 0; }

@@ -251,8 +251,10 @@ namespace
         }
     };
 
-    // IAcadDBSetter: the stack of drawing databases the add-in sets in place of the current drawing's. The stand-in
-    // sets none: the current drawing is the one worked on; its other methods answer that they are not in the stand-in.
+    // IAcadDBSetter: the stack of drawing databases the add-in sets in place of the current drawing's. The stand-in's
+    // project has one paper, the current drawing: the add-in may set it (by its paper id) on the stack and take it off
+    // again; while the stack is empty, or holds the current paper, the drawing worked on is the current one. Its other
+    // methods answer that they are not in the stand-in.
     struct AcadDBSetter : WlAppModuleComponent
     {
         SLOT(5, "IAcadDBSetter.CopyDataBase")
@@ -263,9 +265,9 @@ namespace
         SLOT(10, "IAcadDBSetter.SaveDataBase")
         SLOT(11, "IAcadDBSetter.SetIndexToDataBase")
         SLOT(12, "IAcadDBSetter.GetIndexToDataBase")
-        SLOT(13, "IAcadDBSetter.SetDataBase(Int32)")
+        virtual ErrCode SetDataBase(int id) = 0;
         SLOT(14, "IAcadDBSetter.SetDataBase(String)")
-        SLOT(15, "IAcadDBSetter.RemDataBase")
+        virtual ErrCode RemDataBase() = 0;
         SLOT(16, "IAcadDBSetter.IsOpenedDB(Int32)")
         SLOT(17, "IAcadDBSetter.IsOpenedDB(String)")
         virtual bool IsCurrentDoc() = 0;
@@ -282,13 +284,32 @@ namespace
         SLOT(29, "IAcadDBSetter.CloseEx")
     };
 
+    bool HasPaper(int paperId);
+
     struct AcadDBSetterStandIn : Component<AcadDBSetter>
     {
+        std::vector<int> stack;
         AcadDBSetterStandIn() : Component("AcadDBSetter") {}
-        // No other drawing's database is set in place of the current one: the drawing worked on is the current one.
-        bool IsCurrentDoc() override { return true; }
-        // The current drawing's paper: the open project's one paper (id 1), none (0) with no project open.
-        int GetCurrentPaperId() override { return CurrentPaperId(); }
+
+        // A paper of the open project goes on the stack; there is no other drawing to set.
+        ErrCode SetDataBase(int id) override
+        {
+            if (!HasPaper(id)) return eNotFound;
+            stack.push_back(id);
+            return sOK;
+        }
+
+        ErrCode RemDataBase() override
+        {
+            if (stack.empty()) return eFAIL;
+            stack.pop_back();
+            return sOK;
+        }
+
+        bool IsCurrentDoc() override { return stack.empty() || stack.back() == CurrentPaperId(); }
+        // The paper worked on: the one set last on the stack, else the current drawing's (the open project's one
+        // paper, id 1; none, 0, with no project open).
+        int GetCurrentPaperId() override { return stack.empty() ? CurrentPaperId() : stack.back(); }
     };
 
     // ICwCadSelectionManager: the user's picks in the drawing. The stand-in host has no user at its drawing: a pick
@@ -313,10 +334,10 @@ namespace
         virtual GlobalId* GetGlobalId(GlobalId* result, ObjectId id) = 0;
         virtual void GetGlobalIds(ArxArray<GlobalId>* globalIds, ArxArray<void*>* objIds) = 0;
         SLOT(21, "ICwCadSelectionManager.SelectCurve")
-        SLOT(22, "ICwCadSelectionManager.SelectUserPoint(prevPos)")
-        SLOT(23, "ICwCadSelectionManager.SelectUserPoint(isOsnap)")
-        SLOT(24, "ICwCadSelectionManager.SelectUserPoint")
-        SLOT(25, "ICwCadSelectionManager.SelectAngle")
+        virtual ErrCode SelectUserPoint(Point3d* prevPos, Point3d* pos, ArxString* prompt) = 0;
+        virtual ErrCode SelectUserPoint(Point3d* pos, bool isOsnap, ArxString* prompt) = 0;
+        virtual ErrCode SelectUserPoint(Point3d* pos, ArxString* prompt) = 0;
+        virtual ErrCode SelectAngle(Point3d* pos, double* angle, ArxString* prompt) = 0;
         virtual ErrCode GetObjectsSs(ArxArray<void*>* ids) = 0;
         virtual ErrCode SetObjectsSs(ArxArray<void*>* ids) = 0;
         SLOT(28, "ICwCadSelectionManager.RefreshBlockReference")
@@ -356,6 +377,22 @@ namespace
         {
             Prompt(prompt);
             return SelectWo(id);
+        }
+
+        // Nor a point or an angle: the prompt shows, the pick ends cancelled.
+        ErrCode SelectUserPoint(Point3d*, Point3d* pos, ArxString* prompt) override { return SelectUserPoint(pos, prompt); }
+        ErrCode SelectUserPoint(Point3d* pos, bool, ArxString* prompt) override { return SelectUserPoint(pos, prompt); }
+        ErrCode SelectUserPoint(Point3d* pos, ArxString* prompt) override
+        {
+            Prompt(prompt);
+            *pos = Point3d{};
+            return eUserCancel;
+        }
+        ErrCode SelectAngle(Point3d*, double* angle, ArxString* prompt) override
+        {
+            Prompt(prompt);
+            *angle = 0;
+            return eUserCancel;
         }
 
         // No user answers the pick of one object either: cancelled, no object.
@@ -433,26 +470,38 @@ namespace
         WoHLLinkerManagerStandIn() : Component("WoHLLinkerManager") {}
     };
 
-    // ICwDatabaseInfo: not called at the start; each method says so when it is.
+    // ICwDatabaseInfo: the paper data of the drawing worked on (its view, its drawing unit and scale, its name). The
+    // stand-in's drawing is drawn in millimetres at full scale until the add-in sets other values, which it keeps.
     struct CwDatabaseInfo : WlAppModuleComponent
     {
         SLOT(5, "ICwDatabaseInfo.GetPaperData")
         SLOT(6, "ICwDatabaseInfo.SetPaperData")
-        SLOT(7, "ICwDatabaseInfo.GetPaperId")
-        SLOT(8, "ICwDatabaseInfo.GetPaperViewId")
-        SLOT(9, "ICwDatabaseInfo.SetPaperViewId")
-        SLOT(10, "ICwDatabaseInfo.GetPaperCadUnit")
-        SLOT(11, "ICwDatabaseInfo.SetPaperCadUnit")
-        SLOT(12, "ICwDatabaseInfo.GetPaperScale")
-        SLOT(13, "ICwDatabaseInfo.SetPaperScale")
-        SLOT(14, "ICwDatabaseInfo.GetPaperName")
+        virtual int GetPaperId() = 0;
+        virtual int GetPaperViewId() = 0;
+        virtual void SetPaperViewId(int value) = 0;
+        virtual double GetPaperCadUnit() = 0;
+        virtual void SetPaperCadUnit(double value) = 0;
+        virtual double GetPaperScale() = 0;
+        virtual void SetPaperScale(double value) = 0;
+        virtual void GetPaperName(ArxString* name) = 0;
         SLOT(15, "ICwDatabaseInfo.SetPaperName")
         SLOT(16, "ICwDatabaseInfo.GetPaperScaleToUnit")
     };
 
     struct CwDatabaseInfoStandIn : Component<CwDatabaseInfo>
     {
+        int viewId = 0;
+        double cadUnit = 1.0;
+        double scale = 1.0;
         CwDatabaseInfoStandIn() : Component("CwDatabaseInfo") {}
+        int GetPaperId() override { return CurrentPaperId(); }
+        int GetPaperViewId() override { return viewId; }
+        void SetPaperViewId(int value) override { viewId = value; }
+        double GetPaperCadUnit() override { return cadUnit; }
+        void SetPaperCadUnit(double value) override { cadUnit = value; }
+        double GetPaperScale() override { return scale; }
+        void SetPaperScale(double value) override { scale = value; }
+        void GetPaperName(ArxString* name) override { name->data->value = CurrentDrawing(); }
     };
 
     // IAcadEventChecker: not called at the start; each method says so when it is.
@@ -1209,6 +1258,7 @@ namespace
     // The current drawing's file: the open project's paper, else a drawing of no folder.
     std::u16string CurrentDrawing() { return projectService.opened ? projectService.PaperName() : u"Drawing1.dwg"; }
     int CurrentPaperId() { return projectService.opened ? 1 : 0; }
+    bool HasPaper(int paperId) { return projectService.HasPaper(paperId); }
 
     bool SameName(const std::u16string& left, const std::u16string& right)
     {
