@@ -128,7 +128,7 @@ namespace
     // paper is the current drawing (paper id 1, named as the drawing's file in that folder).
     struct EngProjectService : WlAppModuleComponent
     {
-        SLOT(5, "IEngProjectService.OpenProject")
+        virtual ErrCode OpenProject(ArxArray<ArxString>* fileNames) = 0;
         SLOT(6, "IEngProjectService.CloseProject")
         SLOT(7, "IEngProjectService.SaveProject")
         virtual bool IsProjectOpened() = 0;
@@ -152,8 +152,8 @@ namespace
         SLOT(26, "IEngProjectService.SetPaperData")
         SLOT(27, "IEngProjectService.GetPaperFormats")
         SLOT(28, "IEngProjectService.GetPaperFormat")
-        SLOT(29, "IEngProjectService.ActivateCadWindowInner")
-        SLOT(30, "IEngProjectService.GetCadWindowHandle")
+        virtual void ActivateCadWindowInner() = 0;
+        virtual void* GetCadWindowHandle() = 0;
         virtual void LockProjectDocs() = 0;
         virtual void UnlockProjectDocs() = 0;
     };
@@ -195,6 +195,23 @@ namespace
             std::fclose(file);
             return true;
         }
+
+        // The engine's project of the drawings named: the stand-in's project is the one the host opens (its folder, the
+        // current drawing its paper). The add-in's start opens it with no drawings, which leaves it as it is; drawings
+        // named are not opened by the stand-in.
+        ErrCode OpenProject(ArxArray<ArxString>* fileNames) override
+        {
+            if (fileNames != nullptr && fileNames->size > 0)
+            {
+                std::fprintf(stderr, "IEngProjectService.OpenProject of drawings is not in the CAD host stand-in\n");
+                return eFAIL;
+            }
+            return sOK;
+        }
+
+        // The stand-in host has no window: the add-in's dialogs get no owner, and there is none to bring forward.
+        void ActivateCadWindowInner() override {}
+        void* GetCadWindowHandle() override { return nullptr; }
 
         // The current drawing is the open project's paper; with no project open it is in none.
         bool isCurrentPageInProject() override { return opened; }

@@ -1,0 +1,93 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Xunit;
+
+namespace Prisarix.Tests.Cad
+{
+    /// <summary>
+    /// The drawing's objects as the add-in's own code makes, reads and erases them through the CAD host stand-in (ncad
+    /// --project --dump; `bash build/test.sh` builds it), whose drawing keeps them in memory and lists them after the
+    /// commands. A room-area contour (SCS lighting area) and a text element are created through the add-in's wise-object
+    /// wrappers: each becomes an object of the drawing with the type and deposit (its element type's id) that the add-in
+    /// gave its controller (read back from it for the listing); as no one draws the contour or places the text, the
+    /// add-in erases each again, which the drawing keeps marked erased. The platform's
+    /// context-menu commands run on the drawing too: with nothing picked they act on no object; the incline note asks
+    /// for its object, the trace vertex command for its objects, and no one picks.
+    /// </summary>
+    public sealed class HostDrawingTests
+    {
+        [Fact]
+        public void Objects_the_add_in_creates_are_held_by_the_drawing_and_erased_when_no_one_draws_them()
+        {
+            var (lines, errors, exitCode) = RunNcad("SCS_ADD_LIGHTING_AREA_CONTOUR CW_ADD_TEXT_ELEMENT");
+
+            Assert.Contains("command SCS_ADD_LIGHTING_AREA_CONTOUR: ran\ncommand CW_ADD_TEXT_ELEMENT: ran\n"
+                + "object 1: WoContour (deposit 2097, erased)\nobject 2: WoElement (deposit 2026, erased)\nobjects: 0\n", lines);
+            Assert.Equal(0, exitCode);
+            Assert.DoesNotContain("is not in the CAD host stand-in", errors);
+        }
+
+        [Fact]
+        public void The_platform_context_menu_commands_run_on_the_drawing_with_nothing_picked()
+        {
+            string commands = "CW_ADD_INCLINENOTE ADD_TRACE_VERTEX REMOVE_TRACE_VERTEX REVERT_TRACE_LINE_TYPE CHANGE_TRACE_ORIENTATION "
+                + "BREAK_TRACE_VERTEX ROTATE_TO_LEFT ROTATE_TO_RIGHT RESET_ROTATION ROTATE_Z ROTATE_180 MOVE_ACAD_NODE_TO_WALL CHANGE_UGO "
+                + "CHANGE_ALL_UGO UNLOCK_COMPLEX LOCK_COMPLEX COMPLEX_ROTATE_Z GO_TO_MANUFACTURER_SITE";
+            var (lines, errors, exitCode) = RunNcad(commands);
+
+            Assert.Contains("console: \nУкажите объект\ncommand CW_ADD_INCLINENOTE: ran\n", lines);
+            Assert.Contains("console: \nУкажите набор объектов\ncommand ADD_TRACE_VERTEX: ran\n", lines);
+            foreach (var command in commands.Split(' '))
+            {
+                Assert.Contains($"command {command}: ran\n", lines);
+            }
+
+            Assert.Contains("objects: 0\n", lines);
+            Assert.Equal(0, exitCode);
+            Assert.DoesNotContain("is not in the CAD host stand-in", errors);
+        }
+
+        private static (string Lines, string Errors, int ExitCode) RunNcad(string commands)
+        {
+            string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
+            string work = Path.Combine(Path.GetTempPath(), "ncad-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(work);
+            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --project proj --dump {commands}")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                StandardOutputEncoding = Encoding.UTF8,
+                WorkingDirectory = work,
+            };
+            using var ncad = Process.Start(info);
+            var errors = new StringBuilder();
+            ncad.ErrorDataReceived += (_, e) => { lock (errors) errors.AppendLine(e.Data); };
+            ncad.BeginErrorReadLine();
+            var output = ncad.StandardOutput.ReadToEndAsync();
+            try
+            {
+                Assert.True(ncad.WaitForExit(120_000), "ncad did not end");
+                ncad.WaitForExit();
+                string lines = output.Result.Replace("\r", string.Empty);
+                Assert.Equal("start: ok", lines.Split('\n').FirstOrDefault(line => line.StartsWith("start: ")));
+                lock (errors)
+                {
+                    return (lines, errors.ToString(), ncad.ExitCode);
+                }
+            }
+            finally
+            {
+                if (!ncad.HasExited)
+                {
+                    ncad.Kill();
+                }
+
+                Directory.Delete(work, true);
+            }
+        }
+    }
+}
