@@ -4,7 +4,7 @@
 // through its factory), then runs the [CadCommand]s named on its command line: the add-in's command register adds each
 // command to the host's command table (ICadCommandService.AddCommand, with the function to call), and the host calls that function by name.
 //
-// Usage: mono ncad.exe [--project <folder>] [--dump] [command name ...]
+// Usage: mono ncad.exe [--project <folder>] [--menu] [--dump] [command name ...]
 // --project opens a plain project in that folder before the commands run (the host's project service holds it open
 // with the current drawing as its one paper, and the add-in's project settings are loaded from that folder, as when
 // the CAD opens a project); "project: <folder>" says so, then "paper <id>: <file>" for each paper of the project.
@@ -16,6 +16,9 @@
 // "mono ncad.exe --vtables" prints, for each [NativeComponent] interface (and each [NativeAPI] interface of the native
 // objects they hand out), its methods in the vtable slot order in which the add-in's wrappers call them (what the
 // native stand-ins in ../native must follow).
+// --menu (the CAD's right-click in the drawing): after the commands, the host asks the add-in for the context menu of
+// the objects picked (the add-in's menu builder over its [CommandBuilder]s; the stand-in's user picks none), and prints
+// "menu item <command>: <label>" for each item, then "menu: <count> items", or "menu: failed <error>".
 // --dump (the host's own listing, not the add-in's): after the commands, "object <handle>: <type> (deposit <id>)" for
 // each object the stand-in's drawing holds (its handle, the wise-object type the add-in gave it by the type's first
 // name, its deposit: the element type's id), ", erased" inside the brackets for one erased (a drawing keeps an
@@ -91,6 +94,12 @@ namespace CadHost
             {
                 project = System.IO.Path.GetFullPath(args[1]);
                 args = args.Skip(2).ToArray();
+            }
+
+            var menu = args.Length >= 1 && args[0] == "--menu";
+            if (menu)
+            {
+                args = args.Skip(1).ToArray();
             }
 
             var dump = args.Length >= 1 && args[0] == "--dump";
@@ -210,12 +219,43 @@ namespace CadHost
                 }
             }
 
+            if (menu && !ContextMenu())
+            {
+                exitCode = 1;
+            }
+
             if (dump)
             {
                 Dump();
             }
 
             return exitCode;
+        }
+
+        /// <summary>
+        /// The CAD's right-click: the add-in builds the context menu of the objects picked (none: the stand-in's user picks
+        /// none) from its command builders, each asked whether it serves them.
+        /// </summary>
+        private static bool ContextMenu()
+        {
+            try
+            {
+                var items = CwPlatform.ResolveNotNull<Prisarix.Acad.CadContextMenu.IMenuBuilder>()
+                                      .GetSupportedContextMenuCommands(new List<Prisarix.Acad.GlobalId>());
+                foreach (var item in items)
+                {
+                    Console.WriteLine($"menu item {item.Command.Name}: {item.Label}");
+                }
+
+                Console.WriteLine($"menu: {items.Count} items");
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine($"menu: failed {OneLine(Innermost(ex))}");
+                Console.Error.WriteLine(ex);
+                return false;
+            }
         }
 
         /// <summary>

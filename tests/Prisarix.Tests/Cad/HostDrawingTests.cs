@@ -15,7 +15,9 @@ namespace Prisarix.Tests.Cad
     /// gave its controller (read back from it for the listing); as no one draws the contour or places the text, the
     /// add-in erases each again, which the drawing keeps marked erased. The platform's
     /// context-menu commands run on the drawing too: with nothing picked they act on no object; the incline note asks
-    /// for its object, the trace vertex command for its objects, and no one picks.
+    /// for its object, the trace vertex command for its objects, and no one picks. The right-click's menu (ncad --menu:
+    /// the add-in's menu builder over every [CommandBuilder]) is built with nothing picked, and none of these commands'
+    /// builders offers its command for it.
     /// </summary>
     public sealed class HostDrawingTests
     {
@@ -36,26 +38,29 @@ namespace Prisarix.Tests.Cad
             string commands = "CW_ADD_INCLINENOTE ADD_TRACE_VERTEX REMOVE_TRACE_VERTEX REVERT_TRACE_LINE_TYPE CHANGE_TRACE_ORIENTATION "
                 + "BREAK_TRACE_VERTEX ROTATE_TO_LEFT ROTATE_TO_RIGHT RESET_ROTATION ROTATE_Z ROTATE_180 MOVE_ACAD_NODE_TO_WALL CHANGE_UGO "
                 + "CHANGE_ALL_UGO UNLOCK_COMPLEX LOCK_COMPLEX COMPLEX_ROTATE_Z GO_TO_MANUFACTURER_SITE";
-            var (lines, errors, exitCode) = RunNcad(commands);
+            var (lines, errors, exitCode) = RunNcad(commands, "--menu");
 
             Assert.Contains("console: \nУкажите объект\ncommand CW_ADD_INCLINENOTE: ran\n", lines);
             Assert.Contains("console: \nУкажите набор объектов\ncommand ADD_TRACE_VERTEX: ran\n", lines);
             foreach (var command in commands.Split(' '))
             {
                 Assert.Contains($"command {command}: ran\n", lines);
+                // the right-click's menu: each command's builder refuses to serve no picked object
+                Assert.DoesNotContain($"menu item {command}:", lines);
             }
 
+            Assert.Matches("\nmenu: [0-9]+ items\n", lines);
             Assert.Contains("objects: 0\n", lines);
             Assert.Equal(0, exitCode);
             Assert.DoesNotContain("is not in the CAD host stand-in", errors);
         }
 
-        private static (string Lines, string Errors, int ExitCode) RunNcad(string commands)
+        private static (string Lines, string Errors, int ExitCode) RunNcad(string commands, string options = "")
         {
             string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
             string work = Path.Combine(Path.GetTempPath(), "ncad-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(work);
-            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --project proj --dump {commands}")
+            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --project proj {options} --dump {commands}")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
