@@ -710,7 +710,8 @@ namespace
         SLOT(8, "IWoAttributeManager.AddAttribute")
         SLOT(9, "IWoAttributeManager.AddTextNote")
         SLOT(10, "IWoAttributeManager.EditTextAttribute")
-        virtual GlobalId CreateAttributeWrapper(double shift, bool useCurrentData, bool attributeBehavior) = 0;
+        // A returned id comes back through the address the wrapper passes before the arguments (021's struct return).
+        virtual GlobalId* CreateAttributeWrapper(GlobalId* result, double shift, bool useCurrentData, bool attributeBehavior) = 0;
         virtual ErrCode DrawAttribute(GlobalId attrObjId) = 0;
         virtual ErrCode SetNoteZ(GlobalId objId, GlobalId attrObjId) = 0;
         virtual ErrCode MakeAttributeAndElementLink(int woType, GlobalId attrObjId, GlobalId objId) = 0;
@@ -719,9 +720,9 @@ namespace
         virtual ErrCode SetNoteObjectZ(int mode) = 0;
         virtual int GetNoteObjectZ() = 0;
         virtual ErrCode GetObjectNotes(GlobalId objId, ArxArray<GlobalId>* objIds) = 0;
-        virtual GlobalId AddNoteToObjectAt(GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
+        virtual GlobalId* AddNoteToObjectAt(GlobalId* result, GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
                                            ArxArray<ArxString>* noteData, Point3d* pos, double shift) = 0;
-        virtual GlobalId AddNoteToObject(GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
+        virtual GlobalId* AddNoteToObject(GlobalId* result, GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
                                          ArxArray<ArxString>* noteData, double shift) = 0;
         virtual ErrCode GetNoteDataType(GlobalId noteId, ArxString* name, int* noteDataType) = 0;
         virtual ErrCode GetNoteDataRect(GlobalId noteId, Point3d* cor1, Point3d* cor2) = 0;
@@ -800,11 +801,12 @@ namespace
         }
 
         // A note or attribute of no object yet, placed by DrawAttribute/DrawTextNote and linked afterwards.
-        GlobalId CreateAttributeWrapper(double, bool, bool attributeBehavior) override
+        GlobalId* CreateAttributeWrapper(GlobalId* result, double, bool, bool attributeBehavior) override
         {
             auto& note = Add(GlobalId{}, attributeBehavior ? 1 : 0, nullptr, -1, nullptr, Point3d{});
             note.drawn = false;
-            return note.id;
+            *result = note.id;
+            return result;
         }
 
         ErrCode DrawAttribute(GlobalId attrObjId) override
@@ -855,16 +857,18 @@ namespace
             return sOK;
         }
 
-        GlobalId AddNoteToObjectAt(GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
-                                   ArxArray<ArxString>* noteData, Point3d* pos, double) override
+        GlobalId* AddNoteToObjectAt(GlobalId* result, GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
+                                    ArxArray<ArxString>* noteData, Point3d* pos, double) override
         {
-            return Add(objId, noteType, noteDataType, arrowLineType, noteData, pos != nullptr ? *pos : Point3d{}).id;
+            *result = Add(objId, noteType, noteDataType, arrowLineType, noteData, pos != nullptr ? *pos : Point3d{}).id;
+            return result;
         }
 
-        GlobalId AddNoteToObject(GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
-                                 ArxArray<ArxString>* noteData, double) override
+        GlobalId* AddNoteToObject(GlobalId* result, GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
+                                  ArxArray<ArxString>* noteData, double) override
         {
-            return Add(objId, noteType, noteDataType, arrowLineType, noteData, Point3d{}).id;
+            *result = Add(objId, noteType, noteDataType, arrowLineType, noteData, Point3d{}).id;
+            return result;
         }
 
         ErrCode GetNoteDataType(GlobalId noteId, ArxString* name, int* noteDataType) override
@@ -1076,6 +1080,47 @@ namespace
         ErrCode GetUgoData(ArxString*, void*) override { return eNotFound; }
     };
 
+    // IAcadSettingManager: the wise-object engine's drawing settings (trunk drawing, connector angle and its dialog,
+    // object snap, height dialog, connection points shown), kept in memory; all off (0) until the add-in sets them.
+    struct AcadSettingManager : WlAppModuleComponent
+    {
+        virtual int GetTrunkMode() = 0;
+        virtual void SetTrunkMode(bool isTrunk) = 0;
+        virtual void SetConnectorAngleMode(int mode) = 0;
+        virtual int GetConnectorAngleMode() = 0;
+        virtual void SetConnectorAngleDlg(int mode) = 0;
+        virtual int GetConnectorAngleDlg() = 0;
+        virtual void SetWoOsnapMode(int mode) = 0;
+        virtual int GetWoOsnapMode() = 0;
+        virtual void SetHDlgMode(int mode) = 0;
+        virtual int GetHDlgMode() = 0;
+        virtual void SetCpVisConnMode(int mode) = 0;
+        virtual void SetCpVisElemMode(int mode) = 0;
+        virtual int GetCpVisConnMode() = 0;
+        virtual int GetCpVisElemMode() = 0;
+    };
+
+    struct AcadSettingManagerStandIn : Component<AcadSettingManager>
+    {
+        int trunkMode = 0, connectorAngleMode = 0, connectorAngleDlg = 0, woOsnapMode = 0, hDlgMode = 0, cpVisConnMode = 0,
+            cpVisElemMode = 0;
+        AcadSettingManagerStandIn() : Component("AcadSettingManager") {}
+        int GetTrunkMode() override { return trunkMode; }
+        void SetTrunkMode(bool isTrunk) override { trunkMode = isTrunk ? 1 : 0; }
+        void SetConnectorAngleMode(int mode) override { connectorAngleMode = mode; }
+        int GetConnectorAngleMode() override { return connectorAngleMode; }
+        void SetConnectorAngleDlg(int mode) override { connectorAngleDlg = mode; }
+        int GetConnectorAngleDlg() override { return connectorAngleDlg; }
+        void SetWoOsnapMode(int mode) override { woOsnapMode = mode; }
+        int GetWoOsnapMode() override { return woOsnapMode; }
+        void SetHDlgMode(int mode) override { hDlgMode = mode; }
+        int GetHDlgMode() override { return hDlgMode; }
+        void SetCpVisConnMode(int mode) override { cpVisConnMode = mode; }
+        void SetCpVisElemMode(int mode) override { cpVisElemMode = mode; }
+        int GetCpVisConnMode() override { return cpVisConnMode; }
+        int GetCpVisElemMode() override { return cpVisElemMode; }
+    };
+
     // IAcadHightManager: the heights and angles the user gives in the drawing. No user answers at the stand-in host:
     // asking for a rotation angle ends cancelled.
     struct AcadHightManager : WlAppModuleComponent
@@ -1271,6 +1316,7 @@ namespace
     WoBankCollectionStandIn woBankCollectionStandIn;
     WsRoomContourBreakerMgrStandIn wsRoomContourBreakerMgrStandIn;
     AcadHightManagerStandIn acadHightManagerStandIn;
+    AcadSettingManagerStandIn acadSettingManagerStandIn;
 
     // The current drawing's file: the open project's paper, else a drawing of no folder.
     std::u16string CurrentDrawing() { return projectService.opened ? projectService.PaperName() : u"Drawing1.dwg"; }
@@ -1312,6 +1358,7 @@ WlAppModuleComponent* FindComponent(const std::u16string& interfaceName)
     if (interfaceName == u"IWoBankCollection") return &woBankCollectionStandIn;
     if (interfaceName == u"IWsRoomContourBreakerMgr") return &wsRoomContourBreakerMgrStandIn;
     if (interfaceName == u"IAcadHightManager") return &acadHightManagerStandIn;
+    if (interfaceName == u"IAcadSettingManager") return &acadSettingManagerStandIn;
     for (auto& placeholder : placeholders)
     {
         if (interfaceName == ToU16(placeholder.placeholderName)) return &placeholder;
