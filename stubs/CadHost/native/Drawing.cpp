@@ -1,7 +1,7 @@
 // Stand-in for the CAD host's drawing and its wise objects (part of CwWiseObject.dll, see CadHostNative.h): the
 // current drawing's objects kept in memory, and the native wise-object interfaces the add-in's wrappers call on them
-// (IAcadWoWrapDrive, IWoDrive, IWoWiseObject, IDoDrive, IWoContour with its contour data, in the vtable slot order of
-// "mono ncad.exe --vtables"). As in the CAD, an object is the host's (its handle in the drawing, its paper, its
+// (IAcadWoWrapDrive, IWoDrive, IWoWiseObject, IDoDrive, IWoContour and IWoElement with their data, in the vtable slot
+// order of "mono ncad.exe --vtables"). As in the CAD, an object is the host's (its handle in the drawing, its paper, its
 // geometry, layer and visibility), and its wise-object data is the add-in's: creating an object asks the add-in's
 // factory (RegisterInteropWoFactoryDelegates) for its managed controller, which holds the object's type, class,
 // deposit, symbol and scale (reached through RegisterWoControllerDelegates) and its data record (the DsData, whose
