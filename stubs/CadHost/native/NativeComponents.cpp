@@ -96,6 +96,7 @@ namespace
     };
 
     bool SameName(const std::u16string& left, const std::u16string& right);
+    int CurrentPaperId();
 
     struct CadCommand
     {
@@ -151,8 +152,8 @@ namespace
         SLOT(26, "IEngProjectService.SetPaperData")
         SLOT(27, "IEngProjectService.GetPaperFormats")
         SLOT(28, "IEngProjectService.GetPaperFormat")
-        SLOT(29, "IEngProjectService.ActivateCadWindowInner")
-        SLOT(30, "IEngProjectService.GetCadWindowHandle")
+        virtual void ActivateCadWindowInner() = 0;
+        virtual void* GetCadWindowHandle() = 0;
         virtual void LockProjectDocs() = 0;
         virtual void UnlockProjectDocs() = 0;
     };
@@ -164,10 +165,6 @@ namespace
         std::u16string folder;
         EngProjectServiceStandIn() : Component("EngProjectService") {}
         bool IsProjectOpened() override { return opened; }
-        // Opening a project of the drawings named: the stand-in holds one project, which the host opens in its folder
-        // (--project); the CAE add-in's start opens one of no drawings before any project is open, which leaves the
-        // host's project as it is.
-        ErrCode OpenProject(ArxArray<ArxString>* fileNames) override { return fileNames->size == 0 ? sOK : eFAIL; }
         // The project's one paper: the current drawing's file in the project's folder.
         std::u16string PaperName() const { return folder + u"/Drawing1.dwg"; }
         bool HasPaper(int paperId) override { return opened && paperId == 1; }
@@ -198,6 +195,23 @@ namespace
             std::fclose(file);
             return true;
         }
+
+        // The engine's project of the drawings named: the stand-in's project is the one the host opens (its folder, the
+        // current drawing its paper). The add-in's start opens it with no drawings, which leaves it as it is; drawings
+        // named are not opened by the stand-in.
+        ErrCode OpenProject(ArxArray<ArxString>* fileNames) override
+        {
+            if (fileNames != nullptr && fileNames->size > 0)
+            {
+                std::fprintf(stderr, "IEngProjectService.OpenProject of drawings is not in the CAD host stand-in\n");
+                return eFAIL;
+            }
+            return sOK;
+        }
+
+        // The stand-in host has no window: the add-in's dialogs get no owner, and there is none to bring forward.
+        void ActivateCadWindowInner() override {}
+        void* GetCadWindowHandle() override { return nullptr; }
 
         // The current drawing is the open project's paper; with no project open it is in none.
         bool isCurrentPageInProject() override { return opened; }
@@ -254,49 +268,10 @@ namespace
         }
     };
 
-    // IAcadSettingManager: the host's settings of the piping graph's laying and display (trunk laying, the
-    // connector angle rule and its dialog, the object snap mode, the elevation dialog mode, the highlighting of
-    // connections and elements). The stand-in keeps each value as set, 0 until then.
-    struct AcadSettingManager : WlAppModuleComponent
-    {
-        virtual int GetTrunkMode() = 0;
-        virtual void SetTrunkMode(bool isTrunk) = 0;
-        virtual void SetConnectorAngleMode(int mode) = 0;
-        virtual int GetConnectorAngleMode() = 0;
-        virtual void SetConnectorAngleDlg(int mode) = 0;
-        virtual int GetConnectorAngleDlg() = 0;
-        virtual void SetWoOsnapMode(int mode) = 0;
-        virtual int GetWoOsnapMode() = 0;
-        virtual void SetHDlgMode(int mode) = 0;
-        virtual int GetHDlgMode() = 0;
-        virtual void SetCpVisConnMode(int mode) = 0;
-        virtual void SetCpVisElemMode(int mode) = 0;
-        virtual int GetCpVisConnMode() = 0;
-        virtual int GetCpVisElemMode() = 0;
-    };
-
-    struct AcadSettingManagerStandIn : Component<AcadSettingManager>
-    {
-        AcadSettingManagerStandIn() : Component("AcadSettingManager") {}
-        int trunk = 0, connectorAngleMode = 0, connectorAngleDlg = 0, osnap = 0, hDlg = 0, visConn = 0, visElem = 0;
-        int GetTrunkMode() override { return trunk; }
-        void SetTrunkMode(bool isTrunk) override { trunk = isTrunk ? 1 : 0; }
-        void SetConnectorAngleMode(int mode) override { connectorAngleMode = mode; }
-        int GetConnectorAngleMode() override { return connectorAngleMode; }
-        void SetConnectorAngleDlg(int mode) override { connectorAngleDlg = mode; }
-        int GetConnectorAngleDlg() override { return connectorAngleDlg; }
-        void SetWoOsnapMode(int mode) override { osnap = mode; }
-        int GetWoOsnapMode() override { return osnap; }
-        void SetHDlgMode(int mode) override { hDlg = mode; }
-        int GetHDlgMode() override { return hDlg; }
-        void SetCpVisConnMode(int mode) override { visConn = mode; }
-        void SetCpVisElemMode(int mode) override { visElem = mode; }
-        int GetCpVisConnMode() override { return visConn; }
-        int GetCpVisElemMode() override { return visElem; }
-    };
-
-    // IAcadDBSetter: the stack of drawing databases the add-in sets in place of the current drawing's. The stand-in
-    // sets none: the current drawing is the one worked on; its other methods answer that they are not in the stand-in.
+    // IAcadDBSetter: the stack of drawing databases the add-in sets in place of the current drawing's. The stand-in's
+    // project has one paper, the current drawing: the add-in may set it (by its paper id) on the stack and take it off
+    // again; while the stack is empty, or holds the current paper, the drawing worked on is the current one. Its other
+    // methods answer that they are not in the stand-in.
     struct AcadDBSetter : WlAppModuleComponent
     {
         SLOT(5, "IAcadDBSetter.CopyDataBase")
@@ -307,9 +282,9 @@ namespace
         SLOT(10, "IAcadDBSetter.SaveDataBase")
         SLOT(11, "IAcadDBSetter.SetIndexToDataBase")
         SLOT(12, "IAcadDBSetter.GetIndexToDataBase")
-        SLOT(13, "IAcadDBSetter.SetDataBase(Int32)")
+        virtual ErrCode SetDataBase(int id) = 0;
         SLOT(14, "IAcadDBSetter.SetDataBase(String)")
-        SLOT(15, "IAcadDBSetter.RemDataBase")
+        virtual ErrCode RemDataBase() = 0;
         SLOT(16, "IAcadDBSetter.IsOpenedDB(Int32)")
         SLOT(17, "IAcadDBSetter.IsOpenedDB(String)")
         virtual bool IsCurrentDoc() = 0;
@@ -326,15 +301,32 @@ namespace
         SLOT(29, "IAcadDBSetter.CloseEx")
     };
 
-    int CurrentPaperId();
+    bool HasPaper(int paperId);
 
     struct AcadDBSetterStandIn : Component<AcadDBSetter>
     {
+        std::vector<int> stack;
         AcadDBSetterStandIn() : Component("AcadDBSetter") {}
-        // No other drawing's database is set in place of the current one: the drawing worked on is the current one.
-        bool IsCurrentDoc() override { return true; }
-        // The current drawing's paper: the open project's one paper (id 1), none (0) with no project open.
-        int GetCurrentPaperId() override { return CurrentPaperId(); }
+
+        // A paper of the open project goes on the stack; there is no other drawing to set.
+        ErrCode SetDataBase(int id) override
+        {
+            if (!HasPaper(id)) return eNotFound;
+            stack.push_back(id);
+            return sOK;
+        }
+
+        ErrCode RemDataBase() override
+        {
+            if (stack.empty()) return eFAIL;
+            stack.pop_back();
+            return sOK;
+        }
+
+        bool IsCurrentDoc() override { return stack.empty() || stack.back() == CurrentPaperId(); }
+        // The paper worked on: the one set last on the stack, else the current drawing's (the open project's one
+        // paper, id 1; none, 0, with no project open).
+        int GetCurrentPaperId() override { return stack.empty() ? CurrentPaperId() : stack.back(); }
     };
 
     // ICwCadSelectionManager: the user's picks in the drawing. The stand-in host has no user at its drawing: a pick
@@ -349,20 +341,20 @@ namespace
         SLOT(9, "ICwCadSelectionManager.SelectEntityOnLayer")
         SLOT(10, "ICwCadSelectionManager.SelectEntityInsidePolygon")
         SLOT(11, "ICwCadSelectionManager.SelectEntityOnScreen")
-        SLOT(12, "ICwCadSelectionManager.SelectWo(prompt)")
-        SLOT(13, "ICwCadSelectionManager.SelectWo")
+        virtual ErrCode SelectWo(ObjectId* id, ArxString* prompt) = 0;
+        virtual ErrCode SelectWo(ObjectId* id) = 0;
         virtual ErrCode SelectWoSet(ArxArray<void*>* ids, ArxString* prompt, int cleanSS) = 0;
         virtual ErrCode SelectWoSet(ArxArray<void*>* ids) = 0;
         SLOT(16, "ICwCadSelectionManager.SelectWoInsidePolygon")
         SLOT(17, "ICwCadSelectionManager.SelectBlock(refId)")
         SLOT(18, "ICwCadSelectionManager.SelectBlock")
-        SLOT(19, "ICwCadSelectionManager.GetGlobalId")
-        SLOT(20, "ICwCadSelectionManager.GetGlobalIds")
+        virtual GlobalId* GetGlobalId(GlobalId* result, ObjectId id) = 0;
+        virtual void GetGlobalIds(ArxArray<GlobalId>* globalIds, ArxArray<void*>* objIds) = 0;
         SLOT(21, "ICwCadSelectionManager.SelectCurve")
-        SLOT(22, "ICwCadSelectionManager.SelectUserPoint(prevPos)")
-        SLOT(23, "ICwCadSelectionManager.SelectUserPoint(isOsnap)")
-        SLOT(24, "ICwCadSelectionManager.SelectUserPoint")
-        SLOT(25, "ICwCadSelectionManager.SelectAngle")
+        virtual ErrCode SelectUserPoint(Point3d* prevPos, Point3d* pos, ArxString* prompt) = 0;
+        virtual ErrCode SelectUserPoint(Point3d* pos, bool isOsnap, ArxString* prompt) = 0;
+        virtual ErrCode SelectUserPoint(Point3d* pos, ArxString* prompt) = 0;
+        virtual ErrCode SelectAngle(Point3d* pos, double* angle, ArxString* prompt) = 0;
         virtual ErrCode GetObjectsSs(ArxArray<void*>* ids) = 0;
         virtual ErrCode SetObjectsSs(ArxArray<void*>* ids) = 0;
         SLOT(28, "ICwCadSelectionManager.RefreshBlockReference")
@@ -383,14 +375,65 @@ namespace
             ids->size = ids->maxSize = static_cast<int>(values.size());
         }
 
-        ErrCode SelectWoSet(ArxArray<void*>* ids, ArxString* prompt, int) override
+        static void Prompt(ArxString* prompt)
         {
             if (prompt != nullptr && prompt->data != nullptr)
             {
                 std::printf("console: %s\n", ToUtf8(prompt->data->value).c_str());
                 std::fflush(stdout);
             }
+        }
+
+        ErrCode SelectWoSet(ArxArray<void*>* ids, ArxString* prompt, int) override
+        {
+            Prompt(prompt);
             return SelectWoSet(ids);
+        }
+
+        ErrCode SelectWo(ObjectId* id, ArxString* prompt) override
+        {
+            Prompt(prompt);
+            return SelectWo(id);
+        }
+
+        // Nor a point or an angle: the prompt shows, the pick ends cancelled.
+        ErrCode SelectUserPoint(Point3d*, Point3d* pos, ArxString* prompt) override { return SelectUserPoint(pos, prompt); }
+        ErrCode SelectUserPoint(Point3d* pos, bool, ArxString* prompt) override { return SelectUserPoint(pos, prompt); }
+        ErrCode SelectUserPoint(Point3d* pos, ArxString* prompt) override
+        {
+            Prompt(prompt);
+            *pos = Point3d{};
+            return eUserCancel;
+        }
+        ErrCode SelectAngle(Point3d*, double* angle, ArxString* prompt) override
+        {
+            Prompt(prompt);
+            *angle = 0;
+            return eUserCancel;
+        }
+
+        // No user answers the pick of one object either: cancelled, no object.
+        ErrCode SelectWo(ObjectId* id) override
+        {
+            *id = ObjectId{ nullptr };
+            return eUserCancel;
+        }
+
+        // The global id (handle and paper) of an object of the drawing; an empty one for an id of no object.
+        GlobalId* GetGlobalId(GlobalId* result, ObjectId id) override
+        {
+            auto object = Drawing_FromId(id);
+            *result = object != nullptr ? Drawing_GlobalId(object) : GlobalId{};
+            return result;
+        }
+
+        void GetGlobalIds(ArxArray<GlobalId>* globalIds, ArxArray<void*>* objIds) override
+        {
+            int count = objIds != nullptr && objIds->data != nullptr ? objIds->size : 0;
+            delete[] globalIds->data;
+            globalIds->data = count > 0 ? new GlobalId[count] : nullptr;
+            for (int i = 0; i < count; ++i) GetGlobalId(&globalIds->data[i], ObjectId{ objIds->data[i] });
+            globalIds->size = globalIds->maxSize = count;
         }
 
         // No user answers the pick: it ends cancelled, nothing picked.
@@ -444,26 +487,38 @@ namespace
         WoHLLinkerManagerStandIn() : Component("WoHLLinkerManager") {}
     };
 
-    // ICwDatabaseInfo: not called at the start; each method says so when it is.
+    // ICwDatabaseInfo: the paper data of the drawing worked on (its view, its drawing unit and scale, its name). The
+    // stand-in's drawing is drawn in millimetres at full scale until the add-in sets other values, which it keeps.
     struct CwDatabaseInfo : WlAppModuleComponent
     {
         SLOT(5, "ICwDatabaseInfo.GetPaperData")
         SLOT(6, "ICwDatabaseInfo.SetPaperData")
-        SLOT(7, "ICwDatabaseInfo.GetPaperId")
-        SLOT(8, "ICwDatabaseInfo.GetPaperViewId")
-        SLOT(9, "ICwDatabaseInfo.SetPaperViewId")
-        SLOT(10, "ICwDatabaseInfo.GetPaperCadUnit")
-        SLOT(11, "ICwDatabaseInfo.SetPaperCadUnit")
-        SLOT(12, "ICwDatabaseInfo.GetPaperScale")
-        SLOT(13, "ICwDatabaseInfo.SetPaperScale")
-        SLOT(14, "ICwDatabaseInfo.GetPaperName")
+        virtual int GetPaperId() = 0;
+        virtual int GetPaperViewId() = 0;
+        virtual void SetPaperViewId(int value) = 0;
+        virtual double GetPaperCadUnit() = 0;
+        virtual void SetPaperCadUnit(double value) = 0;
+        virtual double GetPaperScale() = 0;
+        virtual void SetPaperScale(double value) = 0;
+        virtual void GetPaperName(ArxString* name) = 0;
         SLOT(15, "ICwDatabaseInfo.SetPaperName")
         SLOT(16, "ICwDatabaseInfo.GetPaperScaleToUnit")
     };
 
     struct CwDatabaseInfoStandIn : Component<CwDatabaseInfo>
     {
+        int viewId = 0;
+        double cadUnit = 1.0;
+        double scale = 1.0;
         CwDatabaseInfoStandIn() : Component("CwDatabaseInfo") {}
+        int GetPaperId() override { return CurrentPaperId(); }
+        int GetPaperViewId() override { return viewId; }
+        void SetPaperViewId(int value) override { viewId = value; }
+        double GetPaperCadUnit() override { return cadUnit; }
+        void SetPaperCadUnit(double value) override { cadUnit = value; }
+        double GetPaperScale() override { return scale; }
+        void SetPaperScale(double value) override { scale = value; }
+        void GetPaperName(ArxString* name) override { name->data->value = CurrentDrawing(); }
     };
 
     // IAcadEventChecker: not called at the start; each method says so when it is.
@@ -493,14 +548,15 @@ namespace
         AcadEventCheckerStandIn() : Component("AcadEventChecker") {}
     };
 
-    // IWoWrapFactory: not called at the start; each method says so when it is.
+    // IWoWrapFactory: the add-in's native wrappers of the drawing's wise objects (Drawing.cpp), one made for each
+    // wrapper the add-in opens and destroyed when it is done with it.
     struct WoWrapFactory : WlAppModuleComponent
     {
-        SLOT(5, "IWoWrapFactory.CreateWoWrapper")
+        virtual void* CreateWoWrapper() = 0;
         SLOT(6, "IWoWrapFactory.CreateDoWrapper")
-        SLOT(7, "IWoWrapFactory.DestroyWoWrapper")
+        virtual void DestroyWoWrapper(void* wrapper) = 0;
         SLOT(8, "IWoWrapFactory.DestroyDoWrapper")
-        SLOT(9, "IWoWrapFactory.IsWiseObject")
+        virtual bool IsWiseObject(GlobalId id) = 0;
         SLOT(10, "IWoWrapFactory.IsDataObject")
         SLOT(11, "IWoWrapFactory.CheckOnEmpty")
     };
@@ -508,30 +564,79 @@ namespace
     struct WoWrapFactoryStandIn : Component<WoWrapFactory>
     {
         WoWrapFactoryStandIn() : Component("WoWrapFactory") {}
+        void* CreateWoWrapper() override { return Drawing_NewWoWrapper(); }
+        void DestroyWoWrapper(void* wrapper) override { Drawing_DeleteWoWrapper(wrapper); }
+        // A wise object is an object of the drawing (every object the stand-in's drawing holds is one).
+        bool IsWiseObject(GlobalId id) override { return Drawing_Find(HandleId{ id.low, id.high }, id.paperId) != nullptr; }
     };
 
-    // IEngWoFactory: not called at the start; each method says so when it is.
+    // IEngWoFactory: the drawing's wise objects by id (Drawing.cpp).
     struct EngWoFactory : WlAppModuleComponent
     {
         SLOT(5, "IEngWoFactory.CreateWo")
-        SLOT(6, "IEngWoFactory.DeleteWo")
+        virtual ErrCode DeleteWo(int paperId, ObjectId id) = 0;
         SLOT(7, "IEngWoFactory.DrawWoMode")
-        SLOT(8, "IEngWoFactory.IsAliveWo")
-        SLOT(9, "IEngWoFactory.IsAliveObject")
-        SLOT(10, "IEngWoFactory.GetWo")
+        virtual ErrCode IsAliveWo(ObjectId id) = 0;
+        virtual ErrCode IsAliveObject(ObjectId id) = 0;
+        virtual void* GetWo(int paperId, ObjectId id) = 0;
         SLOT(11, "IEngWoFactory.ReleaseWo")
-        SLOT(12, "IEngWoFactory.GetWoType")
-        SLOT(13, "IEngWoFactory.GetIdByHandle")
-        SLOT(14, "IEngWoFactory.GetHandleById")
-        SLOT(15, "IEngWoFactory.GetVidByOid")
+        virtual int GetWoType(ObjectId id) = 0;
+        virtual ObjectId* GetIdByHandle(ObjectId* result, HandleId handle, ObjectId dbId) = 0;
+        virtual HandleId* GetHandleById(HandleId* result, ObjectId objId) = 0;
+        virtual GlobalId* GetVidByOid(GlobalId* result, ObjectId objId) = 0;
         SLOT(16, "IEngWoFactory.GetWoOwnerId")
         SLOT(17, "IEngWoFactory.GetWoMasterLevel")
-        SLOT(18, "IEngWoFactory.IsWo")
+        virtual bool IsWo(ObjectId id) = 0;
     };
 
     struct EngWoFactoryStandIn : Component<EngWoFactory>
     {
         EngWoFactoryStandIn() : Component("EngWoFactory") {}
+
+        ErrCode DeleteWo(int, ObjectId id) override
+        {
+            auto object = Drawing_FromId(id);
+            return object != nullptr ? static_cast<ErrCode>(Drawing_Erase(object)) : eFAIL;
+        }
+
+        ErrCode IsAliveWo(ObjectId id) override { return Drawing_FromId(id) != nullptr ? sOK : sFALSE; }
+        ErrCode IsAliveObject(ObjectId id) override { return IsAliveWo(id); }
+
+        void* GetWo(int, ObjectId id) override
+        {
+            auto object = Drawing_FromId(id);
+            return object != nullptr ? Drawing_WoDrive(object) : nullptr;
+        }
+
+        int GetWoType(ObjectId id) override
+        {
+            auto object = Drawing_FromId(id);
+            return object != nullptr ? Drawing_Type(object) : 0;
+        }
+
+        // A handle of the current drawing (the database id names no other: the stand-in has one drawing).
+        ObjectId* GetIdByHandle(ObjectId* result, HandleId handle, ObjectId) override
+        {
+            *result = ObjectId{ Drawing_Find(handle, CurrentPaperId()) };
+            return result;
+        }
+
+        HandleId* GetHandleById(HandleId* result, ObjectId objId) override
+        {
+            auto object = Drawing_FromId(objId);
+            auto id = object != nullptr ? Drawing_GlobalId(object) : GlobalId{};
+            *result = HandleId{ id.low, id.high };
+            return result;
+        }
+
+        GlobalId* GetVidByOid(GlobalId* result, ObjectId objId) override
+        {
+            auto object = Drawing_FromId(objId);
+            *result = object != nullptr ? Drawing_GlobalId(object) : GlobalId{};
+            return result;
+        }
+
+        bool IsWo(ObjectId id) override { return Drawing_FromId(id) != nullptr; }
     };
 
     // IEngDoFactory: not called at the start; each method says so when it is.
@@ -553,8 +658,8 @@ namespace
         EngDoFactoryStandIn() : Component("EngDoFactory") {}
     };
 
-    // IWoBankCollection: the bank of the drawing's wise objects by paper. The stand-in's drawing (the current paper)
-    // holds no wise objects (the host makes none), so its bank loads empty and lists none.
+    // IWoBankCollection: the bank of the drawing's wise objects by paper: the objects the stand-in's drawing holds
+    // (Drawing.cpp), erased ones left out; a kind (the objects' deposit id, their element type's id) of -1 is any.
     struct WoBankCollection : WlAppModuleComponent
     {
         SLOT(5, "IWoBankCollection.AddPaperBank")
@@ -563,7 +668,7 @@ namespace
         virtual ErrCode LoadBank() = 0;
         SLOT(9, "IWoBankCollection.LoadPaperBank")
         virtual ErrCode GetBankColl(ArxArray<GlobalId>* objIds, int depId) = 0;
-        SLOT(11, "IWoBankCollection.GetPaperColl")
+        virtual ErrCode GetPaperColl(ArxArray<GlobalId>* objIds, int depId, int paperId) = 0;
         virtual ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds) = 0;
         virtual ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds, int depId) = 0;
     };
@@ -571,17 +676,25 @@ namespace
     struct WoBankCollectionStandIn : Component<WoBankCollection>
     {
         WoBankCollectionStandIn() : Component("WoBankCollection") {}
+        // The drawing is in memory: there is nothing to load.
         ErrCode LoadBank() override { return sOK; }
-        ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds) override
+
+        // The objects of one paper (0: every paper) of that kind.
+        static ErrCode List(ArxArray<GlobalId>* objIds, int paperId, int depId)
         {
+            int count = Drawing_List(paperId, depId, nullptr, 0);
             delete[] objIds->data;
-            objIds->data = nullptr;
-            objIds->size = objIds->maxSize = 0;
+            objIds->data = count > 0 ? new GlobalId[count] : nullptr;
+            Drawing_List(paperId, depId, objIds->data, count);
+            objIds->size = objIds->maxSize = count;
             return sOK;
         }
-        ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds, int) override { return GetCurrentPaperObjects(objIds); }
-        // The bank's objects of one kind over all papers: none, as the drawing holds none.
-        ErrCode GetBankColl(ArxArray<GlobalId>* objIds, int) override { return GetCurrentPaperObjects(objIds); }
+
+        ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds) override { return List(objIds, CurrentPaperId(), -1); }
+        ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds, int depId) override { return List(objIds, CurrentPaperId(), depId); }
+        ErrCode GetPaperColl(ArxArray<GlobalId>* objIds, int depId, int paperId) override { return List(objIds, paperId, depId); }
+        // The bank's objects of one kind over all papers.
+        ErrCode GetBankColl(ArxArray<GlobalId>* objIds, int depId) override { return List(objIds, 0, depId); }
     };
 
     // IWoAttributeManager: the notes and attributes that the host draws beside the drawing's objects. The stand-in
@@ -597,7 +710,8 @@ namespace
         SLOT(8, "IWoAttributeManager.AddAttribute")
         SLOT(9, "IWoAttributeManager.AddTextNote")
         SLOT(10, "IWoAttributeManager.EditTextAttribute")
-        virtual GlobalId CreateAttributeWrapper(double shift, bool useCurrentData, bool attributeBehavior) = 0;
+        // A returned id comes back through the address the wrapper passes before the arguments (021's struct return).
+        virtual GlobalId* CreateAttributeWrapper(GlobalId* result, double shift, bool useCurrentData, bool attributeBehavior) = 0;
         virtual ErrCode DrawAttribute(GlobalId attrObjId) = 0;
         virtual ErrCode SetNoteZ(GlobalId objId, GlobalId attrObjId) = 0;
         virtual ErrCode MakeAttributeAndElementLink(int woType, GlobalId attrObjId, GlobalId objId) = 0;
@@ -606,9 +720,9 @@ namespace
         virtual ErrCode SetNoteObjectZ(int mode) = 0;
         virtual int GetNoteObjectZ() = 0;
         virtual ErrCode GetObjectNotes(GlobalId objId, ArxArray<GlobalId>* objIds) = 0;
-        virtual GlobalId AddNoteToObjectAt(GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
+        virtual GlobalId* AddNoteToObjectAt(GlobalId* result, GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
                                            ArxArray<ArxString>* noteData, Point3d* pos, double shift) = 0;
-        virtual GlobalId AddNoteToObject(GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
+        virtual GlobalId* AddNoteToObject(GlobalId* result, GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
                                          ArxArray<ArxString>* noteData, double shift) = 0;
         virtual ErrCode GetNoteDataType(GlobalId noteId, ArxString* name, int* noteDataType) = 0;
         virtual ErrCode GetNoteDataRect(GlobalId noteId, Point3d* cor1, Point3d* cor2) = 0;
@@ -687,11 +801,12 @@ namespace
         }
 
         // A note or attribute of no object yet, placed by DrawAttribute/DrawTextNote and linked afterwards.
-        GlobalId CreateAttributeWrapper(double, bool, bool attributeBehavior) override
+        GlobalId* CreateAttributeWrapper(GlobalId* result, double, bool, bool attributeBehavior) override
         {
             auto& note = Add(GlobalId{}, attributeBehavior ? 1 : 0, nullptr, -1, nullptr, Point3d{});
             note.drawn = false;
-            return note.id;
+            *result = note.id;
+            return result;
         }
 
         ErrCode DrawAttribute(GlobalId attrObjId) override
@@ -742,16 +857,18 @@ namespace
             return sOK;
         }
 
-        GlobalId AddNoteToObjectAt(GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
-                                   ArxArray<ArxString>* noteData, Point3d* pos, double) override
+        GlobalId* AddNoteToObjectAt(GlobalId* result, GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
+                                    ArxArray<ArxString>* noteData, Point3d* pos, double) override
         {
-            return Add(objId, noteType, noteDataType, arrowLineType, noteData, pos != nullptr ? *pos : Point3d{}).id;
+            *result = Add(objId, noteType, noteDataType, arrowLineType, noteData, pos != nullptr ? *pos : Point3d{}).id;
+            return result;
         }
 
-        GlobalId AddNoteToObject(GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
-                                 ArxArray<ArxString>* noteData, double) override
+        GlobalId* AddNoteToObject(GlobalId* result, GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
+                                  ArxArray<ArxString>* noteData, double) override
         {
-            return Add(objId, noteType, noteDataType, arrowLineType, noteData, Point3d{}).id;
+            *result = Add(objId, noteType, noteDataType, arrowLineType, noteData, Point3d{}).id;
+            return result;
         }
 
         ErrCode GetNoteDataType(GlobalId noteId, ArxString* name, int* noteDataType) override
@@ -902,6 +1019,14 @@ namespace
         virtual ErrCode GetUgoList(ArxArray<unsigned char>* list) = 0;
         virtual ErrCode GetUgoListFromCurFile(ArxArray<unsigned char>* list) = 0;
         SLOT(11, "IWoUgoManager.GetUgoId")
+        SLOT(12, "IWoUgoManager.GetWoUgoData")
+        SLOT(13, "IWoUgoManager.CopyUgoViewToDb")
+        SLOT(14, "IWoUgoManager.CopyLayerToDb")
+        SLOT(15, "IWoUgoManager.CopyDimStyleToDb")
+        SLOT(16, "IWoUgoManager.GetBlockUgoData")
+        SLOT(17, "IWoUgoManager.SetBlockUgoData")
+        SLOT(18, "IWoUgoManager.SetPlugPoint")
+        virtual ErrCode GetUgoData(ArxString* ugoName, void* data) = 0;
     };
 
     struct WoUgoManagerStandIn : Component<WoUgoManager>
@@ -950,6 +1075,93 @@ namespace
         ErrCode GetUgoList(ArxArray<unsigned char>*) override { return sOK; }
 
         ErrCode GetUgoListFromCurFile(ArxArray<unsigned char>*) override { return sOK; }
+
+        // A symbol by name: the base read none, so none is found (its data is left as the caller made it).
+        ErrCode GetUgoData(ArxString*, void*) override { return eNotFound; }
+    };
+
+    // IAcadSettingManager: the wise-object engine's drawing settings (trunk drawing, connector angle and its dialog,
+    // object snap, height dialog, connection points shown), kept in memory; all off (0) until the add-in sets them.
+    struct AcadSettingManager : WlAppModuleComponent
+    {
+        virtual int GetTrunkMode() = 0;
+        virtual void SetTrunkMode(bool isTrunk) = 0;
+        virtual void SetConnectorAngleMode(int mode) = 0;
+        virtual int GetConnectorAngleMode() = 0;
+        virtual void SetConnectorAngleDlg(int mode) = 0;
+        virtual int GetConnectorAngleDlg() = 0;
+        virtual void SetWoOsnapMode(int mode) = 0;
+        virtual int GetWoOsnapMode() = 0;
+        virtual void SetHDlgMode(int mode) = 0;
+        virtual int GetHDlgMode() = 0;
+        virtual void SetCpVisConnMode(int mode) = 0;
+        virtual void SetCpVisElemMode(int mode) = 0;
+        virtual int GetCpVisConnMode() = 0;
+        virtual int GetCpVisElemMode() = 0;
+    };
+
+    struct AcadSettingManagerStandIn : Component<AcadSettingManager>
+    {
+        int trunkMode = 0, connectorAngleMode = 0, connectorAngleDlg = 0, woOsnapMode = 0, hDlgMode = 0, cpVisConnMode = 0,
+            cpVisElemMode = 0;
+        AcadSettingManagerStandIn() : Component("AcadSettingManager") {}
+        int GetTrunkMode() override { return trunkMode; }
+        void SetTrunkMode(bool isTrunk) override { trunkMode = isTrunk ? 1 : 0; }
+        void SetConnectorAngleMode(int mode) override { connectorAngleMode = mode; }
+        int GetConnectorAngleMode() override { return connectorAngleMode; }
+        void SetConnectorAngleDlg(int mode) override { connectorAngleDlg = mode; }
+        int GetConnectorAngleDlg() override { return connectorAngleDlg; }
+        void SetWoOsnapMode(int mode) override { woOsnapMode = mode; }
+        int GetWoOsnapMode() override { return woOsnapMode; }
+        void SetHDlgMode(int mode) override { hDlgMode = mode; }
+        int GetHDlgMode() override { return hDlgMode; }
+        void SetCpVisConnMode(int mode) override { cpVisConnMode = mode; }
+        void SetCpVisElemMode(int mode) override { cpVisElemMode = mode; }
+        int GetCpVisConnMode() override { return cpVisConnMode; }
+        int GetCpVisElemMode() override { return cpVisElemMode; }
+    };
+
+    // IAcadHightManager: the heights and angles the user gives in the drawing. No user answers at the stand-in host:
+    // asking for a rotation angle ends cancelled.
+    struct AcadHightManager : WlAppModuleComponent
+    {
+        SLOT(5, "IAcadHightManager.QueryZ")
+        SLOT(6, "IAcadHightManager.GetAcadValueFromSpace")
+        SLOT(7, "IAcadHightManager.GetSpaceValueFromAcad")
+        SLOT(8, "IAcadHightManager.SetHDlgMode")
+        SLOT(9, "IAcadHightManager.GetHDlgMode")
+        virtual ErrCode GetRotationAngle(double* angle) = 0;
+    };
+
+    struct AcadHightManagerStandIn : Component<AcadHightManager>
+    {
+        AcadHightManagerStandIn() : Component("AcadHightManager") {}
+        ErrCode GetRotationAngle(double* angle) override
+        {
+            *angle = 0;
+            return eUserCancel;
+        }
+    };
+
+    // IWsRoomContourBreakerMgr: the user's drawing of a room's contour. No user draws at the stand-in host: the
+    // drawing of a contour ends cancelled, the contour left as it was. Whether the contours' rectangles show is kept.
+    struct WsRoomContourBreakerMgr : WlAppModuleComponent
+    {
+        virtual ErrCode SetRectVisible(bool isVisible) = 0;
+        SLOT(6, "IWsRoomContourBreakerMgr.CreateRectContour")
+        virtual ErrCode CreateCustomContour(GlobalId contourId) = 0;
+    };
+
+    struct WsRoomContourBreakerMgrStandIn : Component<WsRoomContourBreakerMgr>
+    {
+        bool rectVisible = true;
+        WsRoomContourBreakerMgrStandIn() : Component("WsRoomContourBreakerMgr") {}
+        ErrCode SetRectVisible(bool isVisible) override
+        {
+            rectVisible = isVisible;
+            return sOK;
+        }
+        ErrCode CreateCustomContour(GlobalId) override { return eUserCancel; }
     };
 
     // A component the start constructs and the stand-in has not written yet: each of its methods (vtable slots 5 to 99,
@@ -1067,13 +1279,11 @@ namespace
 
     // The placeholders, by the name of the add-in's interface.
     Placeholder placeholders[] = {
-        Placeholder("IWsRoomContourBreakerMgr"),
         Placeholder("ICwCadDrawManager"),
         Placeholder("ICwCadTableGenerator"),
         Placeholder("IAcadDocumentFactory"),
         Placeholder("IAcadReportWizard"),
         Placeholder("ICwCadTextStyleMgr"),
-        Placeholder("IAcadHightManager"),
         Placeholder("IWoHLGraphIterator"),
         Placeholder("ICwCadLayerManager"),
         Placeholder("IAcadCmdService"),
@@ -1091,7 +1301,6 @@ namespace
     EngProjectServiceStandIn projectService;
     CwCadDocServiceStandIn docService;
     AcadHighlightManagerStandIn highlightManager;
-    AcadSettingManagerStandIn acadSettingManager;
     AcadDBSetterStandIn acadDBSetter;
     CwCadSelectionManagerStandIn selectionManager;
     WoNodeCheckerStandIn woNodeCheckerStandIn;
@@ -1105,10 +1314,14 @@ namespace
     SettingsMgrStandIn settingsMgrStandIn;
     WoUgoManagerStandIn woUgoManagerStandIn;
     WoBankCollectionStandIn woBankCollectionStandIn;
+    WsRoomContourBreakerMgrStandIn wsRoomContourBreakerMgrStandIn;
+    AcadHightManagerStandIn acadHightManagerStandIn;
+    AcadSettingManagerStandIn acadSettingManagerStandIn;
 
     // The current drawing's file: the open project's paper, else a drawing of no folder.
     std::u16string CurrentDrawing() { return projectService.opened ? projectService.PaperName() : u"Drawing1.dwg"; }
     int CurrentPaperId() { return projectService.opened ? 1 : 0; }
+    bool HasPaper(int paperId) { return projectService.HasPaper(paperId); }
 
     bool SameName(const std::u16string& left, const std::u16string& right)
     {
@@ -1130,7 +1343,6 @@ WlAppModuleComponent* FindComponent(const std::u16string& interfaceName)
     if (interfaceName == u"IEngProjectService") return &projectService;
     if (interfaceName == u"ICwCadDocService") return &docService;
     if (interfaceName == u"IAcadHighlightManager") return &highlightManager;
-    if (interfaceName == u"IAcadSettingManager") return &acadSettingManager;
     if (interfaceName == u"IAcadDBSetter") return &acadDBSetter;
     if (interfaceName == u"ICwCadSelectionManager") return &selectionManager;
     if (interfaceName == u"IWoNodeChecker") return &woNodeCheckerStandIn;
@@ -1144,6 +1356,9 @@ WlAppModuleComponent* FindComponent(const std::u16string& interfaceName)
     if (interfaceName == u"ISettingsMgr") return &settingsMgrStandIn;
     if (interfaceName == u"IWoUgoManager") return &woUgoManagerStandIn;
     if (interfaceName == u"IWoBankCollection") return &woBankCollectionStandIn;
+    if (interfaceName == u"IWsRoomContourBreakerMgr") return &wsRoomContourBreakerMgrStandIn;
+    if (interfaceName == u"IAcadHightManager") return &acadHightManagerStandIn;
+    if (interfaceName == u"IAcadSettingManager") return &acadSettingManagerStandIn;
     for (auto& placeholder : placeholders)
     {
         if (interfaceName == ToU16(placeholder.placeholderName)) return &placeholder;
@@ -1162,6 +1377,7 @@ CW_EXPORT void CadHost_openProject(const wchar16* folder)
 {
     projectService.folder = FromWide(folder);
     projectService.opened = true;
+    Drawing_SetPaper(CurrentPaperId());
 }
 
 CW_EXPORT int CadHost_runCommand(const wchar16* name)
