@@ -1164,6 +1164,72 @@ namespace
         ErrCode CreateCustomContour(GlobalId) override { return eUserCancel; }
     };
 
+    // ICwCadDrawManager: the host's drawing functions. The stand-in keeps the length of a fitting drawn on a trace (the
+    // CAE system settings' FittingLength, which the products' start sets); its other methods answer that they are not in
+    // the stand-in.
+    struct CwCadDrawManager : WlAppModuleComponent
+    {
+        SLOT(5, "ICwCadDrawManager.AddLine")
+        SLOT(6, "ICwCadDrawManager.AddSpline(String, Point3d[], Point3d, Point3d)")
+        SLOT(7, "ICwCadDrawManager.AddSpline(String, Point3d[])")
+        SLOT(8, "ICwCadDrawManager.AddPolyline")
+        SLOT(9, "ICwCadDrawManager.AddPoint")
+        SLOT(10, "ICwCadDrawManager.AddCircle(String, Point3d, Double, Point3d)")
+        SLOT(11, "ICwCadDrawManager.AddCircle(String, Point3d, Double)")
+        SLOT(12, "ICwCadDrawManager.AddText")
+        SLOT(13, "ICwCadDrawManager.AddHatch")
+        SLOT(14, "ICwCadDrawManager.AddDimension(String, String, Boolean, Point3d, Point3d, Point3d, String, Double)")
+        SLOT(15, "ICwCadDrawManager.AddDimension(String, String, Double, Point3d, Point3d, Point3d, String, Double)")
+        SLOT(16, "ICwCadDrawManager.AddBox")
+        SLOT(17, "ICwCadDrawManager.AddSphere")
+        SLOT(18, "ICwCadDrawManager.AddFrustum")
+        SLOT(19, "ICwCadDrawManager.AddPyramid")
+        SLOT(20, "ICwCadDrawManager.AddSweptSolid")
+        SLOT(21, "ICwCadDrawManager.SolidBooleanOper")
+        SLOT(22, "ICwCadDrawManager.SetVisibility(Boolean, ObjectId)")
+        SLOT(23, "ICwCadDrawManager.SetVisibility(Boolean, ObjectId[])")
+        SLOT(24, "ICwCadDrawManager.CreateAlignedDimension")
+        SLOT(25, "ICwCadDrawManager.EraseEntity")
+        SLOT(26, "ICwCadDrawManager.ComplexSetLineWeight")
+        SLOT(27, "ICwCadDrawManager.ComplexSetColor")
+        SLOT(28, "ICwCadDrawManager.ComplexReset")
+        SLOT(29, "ICwCadDrawManager.GetDimStyles")
+        SLOT(30, "ICwCadDrawManager.GetDimStyleId")
+        SLOT(31, "ICwCadDrawManager.GetDefaultDimStyleId")
+        SLOT(32, "ICwCadDrawManager.SwitchElemRotationOn")
+        SLOT(33, "ICwCadDrawManager.SwitchElemRotationOff")
+        SLOT(34, "ICwCadDrawManager.SetSelectContourMode")
+        SLOT(35, "ICwCadDrawManager.GetSelectContourMode")
+        SLOT(36, "ICwCadDrawManager.SetEntityColor")
+        SLOT(37, "ICwCadDrawManager.GetEntityCenter")
+        SLOT(38, "ICwCadDrawManager.IsEntityPlanar")
+        SLOT(39, "ICwCadDrawManager.GetWiseObject3DGeometry")
+        SLOT(40, "ICwCadDrawManager.GetSpdsRooms")
+        SLOT(41, "ICwCadDrawManager.HasSpdsRoomsSupport")
+        SLOT(42, "ICwCadDrawManager.GetEntities")
+        SLOT(43, "ICwCadDrawManager.GetBounds")
+        SLOT(44, "ICwCadDrawManager.GetPolylineSegments")
+        SLOT(45, "ICwCadDrawManager.GetAttributesFromBlock")
+        SLOT(46, "ICwCadDrawManager.GetAttributePositionsFromBlock")
+        SLOT(47, "ICwCadDrawManager.GetBlockInfos")
+        virtual double GetFittingLength() = 0;
+        virtual void SetFittingLength(double length) = 0;
+        SLOT(50, "ICwCadDrawManager.ResetElementJigOperationType")
+        SLOT(51, "ICwCadDrawManager.GetEntitiesGraphics(String, ShellEntityDto[])")
+        SLOT(52, "ICwCadDrawManager.GetEntitiesGraphics(ObjectId, ShellEntityDto[])")
+        SLOT(53, "ICwCadDrawManager.AppendEntity")
+        SLOT(54, "ICwCadDrawManager.TryGetVerticesIfCurveContainsOnlyLines")
+        SLOT(55, "ICwCadDrawManager.ExplodeCurveAndGetSegments")
+    };
+
+    struct CwCadDrawManagerStandIn : Component<CwCadDrawManager>
+    {
+        CwCadDrawManagerStandIn() : Component("CwCadDrawManager") {}
+        double fittingLength = 0;
+        double GetFittingLength() override { return fittingLength; }
+        void SetFittingLength(double length) override { fittingLength = length; }
+    };
+
     // A component the start constructs and the stand-in has not written yet: each of its methods (vtable slots 5 to 99,
     // after the module-component part) says on the error output which interface and slot was called, and answers 0.
     long NotInStandIn(const char* component, int slot)
@@ -1279,7 +1345,6 @@ namespace
 
     // The placeholders, by the name of the add-in's interface.
     Placeholder placeholders[] = {
-        Placeholder("ICwCadDrawManager"),
         Placeholder("ICwCadTableGenerator"),
         Placeholder("IAcadDocumentFactory"),
         Placeholder("IAcadReportWizard"),
@@ -1297,6 +1362,7 @@ namespace
     };
 
     CwProtectionManagerStandIn protectionManager;
+    CwCadDrawManagerStandIn drawManager;
     CadCommandServiceStandIn commandService;
     EngProjectServiceStandIn projectService;
     CwCadDocServiceStandIn docService;
@@ -1339,6 +1405,7 @@ namespace
 WlAppModuleComponent* FindComponent(const std::u16string& interfaceName)
 {
     if (interfaceName == u"ICwProtectionManager") return &protectionManager;
+    if (interfaceName == u"ICwCadDrawManager") return &drawManager;
     if (interfaceName == u"ICadCommandService") return &commandService;
     if (interfaceName == u"IEngProjectService") return &projectService;
     if (interfaceName == u"ICwCadDocService") return &docService;

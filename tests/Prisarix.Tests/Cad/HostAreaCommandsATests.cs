@@ -58,10 +58,7 @@ namespace Prisarix.Tests.Cad
                 ncad.WaitForExit();
                 lock (errors)
                 {
-                    // the calls of the Studio's start that the host lacks (the CAE add-in's OnStartUp opens no project,
-                    // the products' symbol bases add their drawings) are not the commands'
-                    Assert.DoesNotContain(errors.ToString().Split('\n'), line => line.Contains("is not in the CAD host stand-in")
-                        && !line.StartsWith("IEngProjectService.OpenProject ") && !line.StartsWith("WoUgoManager slot 5 "));
+                    Assert.DoesNotContain("is not in the CAD host stand-in", errors.ToString());
                 }
             }
             finally

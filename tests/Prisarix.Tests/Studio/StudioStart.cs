@@ -53,7 +53,12 @@ namespace Prisarix.Tests.Studio
             Container.Setup(c => c.Resolve<IPlugIn>()).Returns(() => new PlugIn(extensions));
 
             ExceptionLogger.ExceptionOccured += OnLogged;
-            Studio = new StudioFactory(new StudioCoreProvider()).Create();
+            // on a thread with a stack of its own size: the start is deep, and a runner's pool thread ran out of stack
+            Prisarix.Studio.Core.IStudio studio = null;
+            var start = new System.Threading.Thread(() => studio = new StudioFactory(new StudioCoreProvider()).Create(), 64 << 20);
+            start.Start();
+            start.Join();
+            Studio = studio;
             ExceptionLogger.ExceptionOccured -= OnLogged;
         }
 
