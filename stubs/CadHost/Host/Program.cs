@@ -1,19 +1,29 @@
 // Stand-in (CAD host, not the product): the CAD program that loads the add-in. Its exe is named "ncad", so the
 // add-in takes the process for a CAD process (051 Utils/CadPlatform.cs). It does the CAD's part: starts the
-// platform the way the add-in's load does (InitializeContainer, then the module storage's RunSystem), then runs the
-// [CadCommand]s named on its command line: the add-in's command register adds each command to the host's command
-// table (ICadCommandService.AddCommand, with the function to call), and the host calls that function by name.
+// platform the way the add-in's load does (InitializeContainer, then the module storage's RunSystem, then the Studio
+// through its factory), then runs the [CadCommand]s named on its command line: the add-in's command register adds each
+// command to the host's command table (ICadCommandService.AddCommand, with the function to call), and the host calls that function by name.
 //
-// Usage: mono ncad.exe [--project <folder>] [command name ...]
+// Usage: mono ncad.exe [--project <folder>] [--menu] [--dump] [command name ...]
 // --project opens a plain project in that folder before the commands run (the host's project service holds it open
 // with the current drawing as its one paper, and the add-in's project settings are loaded from that folder, as when
 // the CAD opens a project); "project: <folder>" says so, then "paper <id>: <file>" for each paper of the project.
 // Output, one line each: "start: ok" or "start: failed <innermost exception type>: <message>" (the whole exception
-// goes to the error output), then per command "command <name>: ran",
+// goes to the error output), after a "studio: logged <error>" line for each error the Studio's start logged, then per
+// command "command <name>: ran",
 // "command <name>: not registered" or "command <name>: failed <errors>"; "registered: <names>" lists the
 // commands in the host's table; lines of the native stand-ins (e.g. the protection manager's) go to the error output. Exit code: 0 when the start and every command ran, 1 otherwise.
-// "mono ncad.exe --vtables" prints, for each [NativeComponent] interface, its methods in the vtable slot order in
-// which the add-in's wrappers call them (what the native stand-ins in ../native must follow).
+// "mono ncad.exe --vtables" prints, for each [NativeComponent] interface (and each [NativeAPI] interface of the native
+// objects they hand out), its methods in the vtable slot order in which the add-in's wrappers call them (what the
+// native stand-ins in ../native must follow).
+// --menu (the CAD's right-click in the drawing): after the commands, the host asks the add-in for the context menu of
+// the objects picked (the add-in's menu builder over its [CommandBuilder]s; the stand-in's user picks none), and prints
+// "menu item <command>: <label>" for each item, then "menu: <count> items", or "menu: failed <error>".
+// --dump (the host's own listing, not the add-in's): after the commands, "object <handle>: <type> (deposit <id>)" for
+// each object the stand-in's drawing holds (its handle, the wise-object type the add-in gave it by the type's first
+// name, its deposit: the element type's id), ", erased" inside the brackets for one erased (a drawing keeps an
+// erased object until it is saved), then "objects: <count>" (the objects not erased). The process ends when the command line is done, as the CAD's does (a thread the add-in's start left
+// running, e.g. the Studio's splash, whose main window is not built under Mono, does not hold it open).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -46,7 +56,32 @@ namespace CadHost
         [DllImport("CwCenterCore.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode)]
         private static extern void CadHost_openProject(string folder);
 
+        // The host's listing of its drawing (../native/Drawing.cpp, in the wise objects' library): the objects it
+        // holds, by handle and type.
+        [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern int CadHost_getObjectCount();
+
+        [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern uint CadHost_getObjectHandle(int index);
+
+        [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern int CadHost_getObjectType(int index);
+
+        [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern int CadHost_getObjectDeposit(int index);
+
+        [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern int CadHost_isObjectErased(int index);
+
         private static int Main(string[] args)
+        {
+            var exitCode = Run(args);
+            Console.Out.Flush();
+            Environment.Exit(exitCode);
+            return exitCode;
+        }
+
+        private static int Run(string[] args)
         {
             if (args.Length == 1 && args[0] == "--vtables")
             {
@@ -59,6 +94,18 @@ namespace CadHost
             {
                 project = System.IO.Path.GetFullPath(args[1]);
                 args = args.Skip(2).ToArray();
+            }
+
+            var menu = args.Length >= 1 && args[0] == "--menu";
+            if (menu)
+            {
+                args = args.Skip(1).ToArray();
+            }
+
+            var dump = args.Length >= 1 && args[0] == "--dump";
+            if (dump)
+            {
+                args = args.Skip(1).ToArray();
             }
 
             Console.WriteLine($"host: process {Process.GetCurrentProcess().ProcessName}");
@@ -96,6 +143,17 @@ namespace CadHost
                     return 1;
                 }
 
+                // Then the Studio, the project manager that runs inside the CAD: its start loads the plug-ins and
+                // starts their extensions (the CAE application installs the symbol types of each plug-in's
+                // assembly). It logs what an extension throws and goes on; under Mono its WPF main window is not
+                // built, so what it logs is listed ("studio: logged <error>") and the commands run.
+                CwPlatform.ResolveNotNull<Prisarix.Studio.IStudioFactory>().Create();
+                foreach (var error in errors)
+                {
+                    Console.WriteLine($"studio: logged {OneLine(error)}");
+                }
+
+                errors.Clear();
                 Console.WriteLine("start: ok");
                 if (project != null)
                 {
@@ -161,8 +219,66 @@ namespace CadHost
                 }
             }
 
+            if (menu && !ContextMenu())
+            {
+                exitCode = 1;
+            }
+
+            if (dump)
+            {
+                Dump();
+            }
+
             return exitCode;
         }
+
+        /// <summary>
+        /// The CAD's right-click: the add-in builds the context menu of the objects picked (none: the stand-in's user picks
+        /// none) from its command builders, each asked whether it serves them.
+        /// </summary>
+        private static bool ContextMenu()
+        {
+            try
+            {
+                var items = CwPlatform.ResolveNotNull<Prisarix.Acad.CadContextMenu.IMenuBuilder>()
+                                      .GetSupportedContextMenuCommands(new List<Prisarix.Acad.GlobalId>());
+                foreach (var item in items)
+                {
+                    Console.WriteLine($"menu item {item.Command.Name}: {item.Label}");
+                }
+
+                Console.WriteLine($"menu: {items.Count} items");
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine($"menu: failed {OneLine(Innermost(ex))}");
+                Console.Error.WriteLine(ex);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The host's listing of its drawing: each object it holds with the type the add-in created it with.
+        /// </summary>
+        private static void Dump()
+        {
+            var count = CadHost_getObjectCount();
+            var live = 0;
+            for (var i = 0; i < count; i++)
+            {
+                var erased = CadHost_isObjectErased(i) != 0;
+                live += erased ? 0 : 1;
+                Console.WriteLine($"object {CadHost_getObjectHandle(i)}: {TypeName(CadHost_getObjectType(i))} (deposit {CadHost_getObjectDeposit(i)}{(erased ? ", erased" : string.Empty)})");
+            }
+
+            Console.WriteLine($"objects: {live}");
+        }
+
+        // The wise-object type's name as first declared (its later names are other spellings of the same value).
+        private static string TypeName(int type) =>
+            typeof(Prisarix.Acad.WiseObjectType).GetFields(BindingFlags.Public | BindingFlags.Static)
+                                                .FirstOrDefault(f => Convert.ToInt32(f.GetValue(null)) == type)?.Name ?? type.ToString();
 
         /// <summary>
         /// Opens a plain project in the folder, as the CAD does when the user opens one: its project service holds the

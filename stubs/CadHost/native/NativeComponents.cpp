@@ -96,6 +96,7 @@ namespace
     };
 
     bool SameName(const std::u16string& left, const std::u16string& right);
+    int CurrentPaperId();
 
     struct CadCommand
     {
@@ -127,7 +128,7 @@ namespace
     // paper is the current drawing (paper id 1, named as the drawing's file in that folder).
     struct EngProjectService : WlAppModuleComponent
     {
-        SLOT(5, "IEngProjectService.OpenProject")
+        virtual ErrCode OpenProject(ArxArray<ArxString>* fileNames) = 0;
         SLOT(6, "IEngProjectService.CloseProject")
         SLOT(7, "IEngProjectService.SaveProject")
         virtual bool IsProjectOpened() = 0;
@@ -151,8 +152,8 @@ namespace
         SLOT(26, "IEngProjectService.SetPaperData")
         SLOT(27, "IEngProjectService.GetPaperFormats")
         SLOT(28, "IEngProjectService.GetPaperFormat")
-        SLOT(29, "IEngProjectService.ActivateCadWindowInner")
-        SLOT(30, "IEngProjectService.GetCadWindowHandle")
+        virtual void ActivateCadWindowInner() = 0;
+        virtual void* GetCadWindowHandle() = 0;
         virtual void LockProjectDocs() = 0;
         virtual void UnlockProjectDocs() = 0;
     };
@@ -194,6 +195,23 @@ namespace
             std::fclose(file);
             return true;
         }
+
+        // The engine's project of the drawings named: the stand-in's project is the one the host opens (its folder, the
+        // current drawing its paper). The add-in's start opens it with no drawings, which leaves it as it is; drawings
+        // named are not opened by the stand-in.
+        ErrCode OpenProject(ArxArray<ArxString>* fileNames) override
+        {
+            if (fileNames != nullptr && fileNames->size > 0)
+            {
+                std::fprintf(stderr, "IEngProjectService.OpenProject of drawings is not in the CAD host stand-in\n");
+                return eFAIL;
+            }
+            return sOK;
+        }
+
+        // The stand-in host has no window: the add-in's dialogs get no owner, and there is none to bring forward.
+        void ActivateCadWindowInner() override {}
+        void* GetCadWindowHandle() override { return nullptr; }
 
         // The current drawing is the open project's paper; with no project open it is in none.
         bool isCurrentPageInProject() override { return opened; }
@@ -250,8 +268,10 @@ namespace
         }
     };
 
-    // IAcadDBSetter: the stack of drawing databases the add-in sets in place of the current drawing's. The stand-in
-    // sets none: the current drawing is the one worked on; its other methods answer that they are not in the stand-in.
+    // IAcadDBSetter: the stack of drawing databases the add-in sets in place of the current drawing's. The stand-in's
+    // project has one paper, the current drawing: the add-in may set it (by its paper id) on the stack and take it off
+    // again; while the stack is empty, or holds the current paper, the drawing worked on is the current one. Its other
+    // methods answer that they are not in the stand-in.
     struct AcadDBSetter : WlAppModuleComponent
     {
         SLOT(5, "IAcadDBSetter.CopyDataBase")
@@ -262,9 +282,9 @@ namespace
         SLOT(10, "IAcadDBSetter.SaveDataBase")
         SLOT(11, "IAcadDBSetter.SetIndexToDataBase")
         SLOT(12, "IAcadDBSetter.GetIndexToDataBase")
-        SLOT(13, "IAcadDBSetter.SetDataBase(Int32)")
+        virtual ErrCode SetDataBase(int id) = 0;
         SLOT(14, "IAcadDBSetter.SetDataBase(String)")
-        SLOT(15, "IAcadDBSetter.RemDataBase")
+        virtual ErrCode RemDataBase() = 0;
         SLOT(16, "IAcadDBSetter.IsOpenedDB(Int32)")
         SLOT(17, "IAcadDBSetter.IsOpenedDB(String)")
         virtual bool IsCurrentDoc() = 0;
@@ -281,15 +301,32 @@ namespace
         SLOT(29, "IAcadDBSetter.CloseEx")
     };
 
-    int CurrentPaperId();
+    bool HasPaper(int paperId);
 
     struct AcadDBSetterStandIn : Component<AcadDBSetter>
     {
+        std::vector<int> stack;
         AcadDBSetterStandIn() : Component("AcadDBSetter") {}
-        // No other drawing's database is set in place of the current one: the drawing worked on is the current one.
-        bool IsCurrentDoc() override { return true; }
-        // The current drawing's paper: the open project's one paper (id 1), none (0) with no project open.
-        int GetCurrentPaperId() override { return CurrentPaperId(); }
+
+        // A paper of the open project goes on the stack; there is no other drawing to set.
+        ErrCode SetDataBase(int id) override
+        {
+            if (!HasPaper(id)) return eNotFound;
+            stack.push_back(id);
+            return sOK;
+        }
+
+        ErrCode RemDataBase() override
+        {
+            if (stack.empty()) return eFAIL;
+            stack.pop_back();
+            return sOK;
+        }
+
+        bool IsCurrentDoc() override { return stack.empty() || stack.back() == CurrentPaperId(); }
+        // The paper worked on: the one set last on the stack, else the current drawing's (the open project's one
+        // paper, id 1; none, 0, with no project open).
+        int GetCurrentPaperId() override { return stack.empty() ? CurrentPaperId() : stack.back(); }
     };
 
     // ICwCadSelectionManager: the user's picks in the drawing. The stand-in host has no user at its drawing: a pick
@@ -304,20 +341,20 @@ namespace
         SLOT(9, "ICwCadSelectionManager.SelectEntityOnLayer")
         SLOT(10, "ICwCadSelectionManager.SelectEntityInsidePolygon")
         SLOT(11, "ICwCadSelectionManager.SelectEntityOnScreen")
-        SLOT(12, "ICwCadSelectionManager.SelectWo(prompt)")
-        SLOT(13, "ICwCadSelectionManager.SelectWo")
+        virtual ErrCode SelectWo(ObjectId* id, ArxString* prompt) = 0;
+        virtual ErrCode SelectWo(ObjectId* id) = 0;
         virtual ErrCode SelectWoSet(ArxArray<void*>* ids, ArxString* prompt, int cleanSS) = 0;
         virtual ErrCode SelectWoSet(ArxArray<void*>* ids) = 0;
         SLOT(16, "ICwCadSelectionManager.SelectWoInsidePolygon")
         SLOT(17, "ICwCadSelectionManager.SelectBlock(refId)")
         SLOT(18, "ICwCadSelectionManager.SelectBlock")
-        SLOT(19, "ICwCadSelectionManager.GetGlobalId")
-        SLOT(20, "ICwCadSelectionManager.GetGlobalIds")
+        virtual GlobalId* GetGlobalId(GlobalId* result, ObjectId id) = 0;
+        virtual void GetGlobalIds(ArxArray<GlobalId>* globalIds, ArxArray<void*>* objIds) = 0;
         SLOT(21, "ICwCadSelectionManager.SelectCurve")
-        SLOT(22, "ICwCadSelectionManager.SelectUserPoint(prevPos)")
-        SLOT(23, "ICwCadSelectionManager.SelectUserPoint(isOsnap)")
-        SLOT(24, "ICwCadSelectionManager.SelectUserPoint")
-        SLOT(25, "ICwCadSelectionManager.SelectAngle")
+        virtual ErrCode SelectUserPoint(Point3d* prevPos, Point3d* pos, ArxString* prompt) = 0;
+        virtual ErrCode SelectUserPoint(Point3d* pos, bool isOsnap, ArxString* prompt) = 0;
+        virtual ErrCode SelectUserPoint(Point3d* pos, ArxString* prompt) = 0;
+        virtual ErrCode SelectAngle(Point3d* pos, double* angle, ArxString* prompt) = 0;
         virtual ErrCode GetObjectsSs(ArxArray<void*>* ids) = 0;
         virtual ErrCode SetObjectsSs(ArxArray<void*>* ids) = 0;
         SLOT(28, "ICwCadSelectionManager.RefreshBlockReference")
@@ -338,14 +375,65 @@ namespace
             ids->size = ids->maxSize = static_cast<int>(values.size());
         }
 
-        ErrCode SelectWoSet(ArxArray<void*>* ids, ArxString* prompt, int) override
+        static void Prompt(ArxString* prompt)
         {
             if (prompt != nullptr && prompt->data != nullptr)
             {
                 std::printf("console: %s\n", ToUtf8(prompt->data->value).c_str());
                 std::fflush(stdout);
             }
+        }
+
+        ErrCode SelectWoSet(ArxArray<void*>* ids, ArxString* prompt, int) override
+        {
+            Prompt(prompt);
             return SelectWoSet(ids);
+        }
+
+        ErrCode SelectWo(ObjectId* id, ArxString* prompt) override
+        {
+            Prompt(prompt);
+            return SelectWo(id);
+        }
+
+        // Nor a point or an angle: the prompt shows, the pick ends cancelled.
+        ErrCode SelectUserPoint(Point3d*, Point3d* pos, ArxString* prompt) override { return SelectUserPoint(pos, prompt); }
+        ErrCode SelectUserPoint(Point3d* pos, bool, ArxString* prompt) override { return SelectUserPoint(pos, prompt); }
+        ErrCode SelectUserPoint(Point3d* pos, ArxString* prompt) override
+        {
+            Prompt(prompt);
+            *pos = Point3d{};
+            return eUserCancel;
+        }
+        ErrCode SelectAngle(Point3d*, double* angle, ArxString* prompt) override
+        {
+            Prompt(prompt);
+            *angle = 0;
+            return eUserCancel;
+        }
+
+        // No user answers the pick of one object either: cancelled, no object.
+        ErrCode SelectWo(ObjectId* id) override
+        {
+            *id = ObjectId{ nullptr };
+            return eUserCancel;
+        }
+
+        // The global id (handle and paper) of an object of the drawing; an empty one for an id of no object.
+        GlobalId* GetGlobalId(GlobalId* result, ObjectId id) override
+        {
+            auto object = Drawing_FromId(id);
+            *result = object != nullptr ? Drawing_GlobalId(object) : GlobalId{};
+            return result;
+        }
+
+        void GetGlobalIds(ArxArray<GlobalId>* globalIds, ArxArray<void*>* objIds) override
+        {
+            int count = objIds != nullptr && objIds->data != nullptr ? objIds->size : 0;
+            delete[] globalIds->data;
+            globalIds->data = count > 0 ? new GlobalId[count] : nullptr;
+            for (int i = 0; i < count; ++i) GetGlobalId(&globalIds->data[i], ObjectId{ objIds->data[i] });
+            globalIds->size = globalIds->maxSize = count;
         }
 
         // No user answers the pick: it ends cancelled, nothing picked.
@@ -399,26 +487,38 @@ namespace
         WoHLLinkerManagerStandIn() : Component("WoHLLinkerManager") {}
     };
 
-    // ICwDatabaseInfo: not called at the start; each method says so when it is.
+    // ICwDatabaseInfo: the paper data of the drawing worked on (its view, its drawing unit and scale, its name). The
+    // stand-in's drawing is drawn in millimetres at full scale until the add-in sets other values, which it keeps.
     struct CwDatabaseInfo : WlAppModuleComponent
     {
         SLOT(5, "ICwDatabaseInfo.GetPaperData")
         SLOT(6, "ICwDatabaseInfo.SetPaperData")
-        SLOT(7, "ICwDatabaseInfo.GetPaperId")
-        SLOT(8, "ICwDatabaseInfo.GetPaperViewId")
-        SLOT(9, "ICwDatabaseInfo.SetPaperViewId")
-        SLOT(10, "ICwDatabaseInfo.GetPaperCadUnit")
-        SLOT(11, "ICwDatabaseInfo.SetPaperCadUnit")
-        SLOT(12, "ICwDatabaseInfo.GetPaperScale")
-        SLOT(13, "ICwDatabaseInfo.SetPaperScale")
-        SLOT(14, "ICwDatabaseInfo.GetPaperName")
+        virtual int GetPaperId() = 0;
+        virtual int GetPaperViewId() = 0;
+        virtual void SetPaperViewId(int value) = 0;
+        virtual double GetPaperCadUnit() = 0;
+        virtual void SetPaperCadUnit(double value) = 0;
+        virtual double GetPaperScale() = 0;
+        virtual void SetPaperScale(double value) = 0;
+        virtual void GetPaperName(ArxString* name) = 0;
         SLOT(15, "ICwDatabaseInfo.SetPaperName")
         SLOT(16, "ICwDatabaseInfo.GetPaperScaleToUnit")
     };
 
     struct CwDatabaseInfoStandIn : Component<CwDatabaseInfo>
     {
+        int viewId = 0;
+        double cadUnit = 1.0;
+        double scale = 1.0;
         CwDatabaseInfoStandIn() : Component("CwDatabaseInfo") {}
+        int GetPaperId() override { return CurrentPaperId(); }
+        int GetPaperViewId() override { return viewId; }
+        void SetPaperViewId(int value) override { viewId = value; }
+        double GetPaperCadUnit() override { return cadUnit; }
+        void SetPaperCadUnit(double value) override { cadUnit = value; }
+        double GetPaperScale() override { return scale; }
+        void SetPaperScale(double value) override { scale = value; }
+        void GetPaperName(ArxString* name) override { name->data->value = CurrentDrawing(); }
     };
 
     // IAcadEventChecker: not called at the start; each method says so when it is.
@@ -448,14 +548,15 @@ namespace
         AcadEventCheckerStandIn() : Component("AcadEventChecker") {}
     };
 
-    // IWoWrapFactory: not called at the start; each method says so when it is.
+    // IWoWrapFactory: the add-in's native wrappers of the drawing's wise objects (Drawing.cpp), one made for each
+    // wrapper the add-in opens and destroyed when it is done with it.
     struct WoWrapFactory : WlAppModuleComponent
     {
-        SLOT(5, "IWoWrapFactory.CreateWoWrapper")
+        virtual void* CreateWoWrapper() = 0;
         SLOT(6, "IWoWrapFactory.CreateDoWrapper")
-        SLOT(7, "IWoWrapFactory.DestroyWoWrapper")
+        virtual void DestroyWoWrapper(void* wrapper) = 0;
         SLOT(8, "IWoWrapFactory.DestroyDoWrapper")
-        SLOT(9, "IWoWrapFactory.IsWiseObject")
+        virtual bool IsWiseObject(GlobalId id) = 0;
         SLOT(10, "IWoWrapFactory.IsDataObject")
         SLOT(11, "IWoWrapFactory.CheckOnEmpty")
     };
@@ -463,30 +564,79 @@ namespace
     struct WoWrapFactoryStandIn : Component<WoWrapFactory>
     {
         WoWrapFactoryStandIn() : Component("WoWrapFactory") {}
+        void* CreateWoWrapper() override { return Drawing_NewWoWrapper(); }
+        void DestroyWoWrapper(void* wrapper) override { Drawing_DeleteWoWrapper(wrapper); }
+        // A wise object is an object of the drawing (every object the stand-in's drawing holds is one).
+        bool IsWiseObject(GlobalId id) override { return Drawing_Find(HandleId{ id.low, id.high }, id.paperId) != nullptr; }
     };
 
-    // IEngWoFactory: not called at the start; each method says so when it is.
+    // IEngWoFactory: the drawing's wise objects by id (Drawing.cpp).
     struct EngWoFactory : WlAppModuleComponent
     {
         SLOT(5, "IEngWoFactory.CreateWo")
-        SLOT(6, "IEngWoFactory.DeleteWo")
+        virtual ErrCode DeleteWo(int paperId, ObjectId id) = 0;
         SLOT(7, "IEngWoFactory.DrawWoMode")
-        SLOT(8, "IEngWoFactory.IsAliveWo")
-        SLOT(9, "IEngWoFactory.IsAliveObject")
-        SLOT(10, "IEngWoFactory.GetWo")
+        virtual ErrCode IsAliveWo(ObjectId id) = 0;
+        virtual ErrCode IsAliveObject(ObjectId id) = 0;
+        virtual void* GetWo(int paperId, ObjectId id) = 0;
         SLOT(11, "IEngWoFactory.ReleaseWo")
-        SLOT(12, "IEngWoFactory.GetWoType")
-        SLOT(13, "IEngWoFactory.GetIdByHandle")
-        SLOT(14, "IEngWoFactory.GetHandleById")
-        SLOT(15, "IEngWoFactory.GetVidByOid")
+        virtual int GetWoType(ObjectId id) = 0;
+        virtual ObjectId* GetIdByHandle(ObjectId* result, HandleId handle, ObjectId dbId) = 0;
+        virtual HandleId* GetHandleById(HandleId* result, ObjectId objId) = 0;
+        virtual GlobalId* GetVidByOid(GlobalId* result, ObjectId objId) = 0;
         SLOT(16, "IEngWoFactory.GetWoOwnerId")
         SLOT(17, "IEngWoFactory.GetWoMasterLevel")
-        SLOT(18, "IEngWoFactory.IsWo")
+        virtual bool IsWo(ObjectId id) = 0;
     };
 
     struct EngWoFactoryStandIn : Component<EngWoFactory>
     {
         EngWoFactoryStandIn() : Component("EngWoFactory") {}
+
+        ErrCode DeleteWo(int, ObjectId id) override
+        {
+            auto object = Drawing_FromId(id);
+            return object != nullptr ? static_cast<ErrCode>(Drawing_Erase(object)) : eFAIL;
+        }
+
+        ErrCode IsAliveWo(ObjectId id) override { return Drawing_FromId(id) != nullptr ? sOK : sFALSE; }
+        ErrCode IsAliveObject(ObjectId id) override { return IsAliveWo(id); }
+
+        void* GetWo(int, ObjectId id) override
+        {
+            auto object = Drawing_FromId(id);
+            return object != nullptr ? Drawing_WoDrive(object) : nullptr;
+        }
+
+        int GetWoType(ObjectId id) override
+        {
+            auto object = Drawing_FromId(id);
+            return object != nullptr ? Drawing_Type(object) : 0;
+        }
+
+        // A handle of the current drawing (the database id names no other: the stand-in has one drawing).
+        ObjectId* GetIdByHandle(ObjectId* result, HandleId handle, ObjectId) override
+        {
+            *result = ObjectId{ Drawing_Find(handle, CurrentPaperId()) };
+            return result;
+        }
+
+        HandleId* GetHandleById(HandleId* result, ObjectId objId) override
+        {
+            auto object = Drawing_FromId(objId);
+            auto id = object != nullptr ? Drawing_GlobalId(object) : GlobalId{};
+            *result = HandleId{ id.low, id.high };
+            return result;
+        }
+
+        GlobalId* GetVidByOid(GlobalId* result, ObjectId objId) override
+        {
+            auto object = Drawing_FromId(objId);
+            *result = object != nullptr ? Drawing_GlobalId(object) : GlobalId{};
+            return result;
+        }
+
+        bool IsWo(ObjectId id) override { return Drawing_FromId(id) != nullptr; }
     };
 
     // IEngDoFactory: not called at the start; each method says so when it is.
@@ -508,8 +658,8 @@ namespace
         EngDoFactoryStandIn() : Component("EngDoFactory") {}
     };
 
-    // IWoBankCollection: the bank of the drawing's wise objects by paper. The stand-in's drawing (the current paper)
-    // holds no wise objects (the host makes none), so its bank loads empty and lists none.
+    // IWoBankCollection: the bank of the drawing's wise objects by paper: the objects the stand-in's drawing holds
+    // (Drawing.cpp), erased ones left out; a kind (the objects' deposit id, their element type's id) of -1 is any.
     struct WoBankCollection : WlAppModuleComponent
     {
         SLOT(5, "IWoBankCollection.AddPaperBank")
@@ -518,7 +668,7 @@ namespace
         virtual ErrCode LoadBank() = 0;
         SLOT(9, "IWoBankCollection.LoadPaperBank")
         virtual ErrCode GetBankColl(ArxArray<GlobalId>* objIds, int depId) = 0;
-        SLOT(11, "IWoBankCollection.GetPaperColl")
+        virtual ErrCode GetPaperColl(ArxArray<GlobalId>* objIds, int depId, int paperId) = 0;
         virtual ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds) = 0;
         virtual ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds, int depId) = 0;
     };
@@ -526,17 +676,25 @@ namespace
     struct WoBankCollectionStandIn : Component<WoBankCollection>
     {
         WoBankCollectionStandIn() : Component("WoBankCollection") {}
+        // The drawing is in memory: there is nothing to load.
         ErrCode LoadBank() override { return sOK; }
-        ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds) override
+
+        // The objects of one paper (0: every paper) of that kind.
+        static ErrCode List(ArxArray<GlobalId>* objIds, int paperId, int depId)
         {
+            int count = Drawing_List(paperId, depId, nullptr, 0);
             delete[] objIds->data;
-            objIds->data = nullptr;
-            objIds->size = objIds->maxSize = 0;
+            objIds->data = count > 0 ? new GlobalId[count] : nullptr;
+            Drawing_List(paperId, depId, objIds->data, count);
+            objIds->size = objIds->maxSize = count;
             return sOK;
         }
-        ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds, int) override { return GetCurrentPaperObjects(objIds); }
-        // The bank's objects of one kind over all papers: none, as the drawing holds none.
-        ErrCode GetBankColl(ArxArray<GlobalId>* objIds, int) override { return GetCurrentPaperObjects(objIds); }
+
+        ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds) override { return List(objIds, CurrentPaperId(), -1); }
+        ErrCode GetCurrentPaperObjects(ArxArray<GlobalId>* objIds, int depId) override { return List(objIds, CurrentPaperId(), depId); }
+        ErrCode GetPaperColl(ArxArray<GlobalId>* objIds, int depId, int paperId) override { return List(objIds, paperId, depId); }
+        // The bank's objects of one kind over all papers.
+        ErrCode GetBankColl(ArxArray<GlobalId>* objIds, int depId) override { return List(objIds, 0, depId); }
     };
 
     // IWoAttributeManager: the notes and attributes that the host draws beside the drawing's objects. The stand-in
@@ -552,7 +710,8 @@ namespace
         SLOT(8, "IWoAttributeManager.AddAttribute")
         SLOT(9, "IWoAttributeManager.AddTextNote")
         SLOT(10, "IWoAttributeManager.EditTextAttribute")
-        virtual GlobalId CreateAttributeWrapper(double shift, bool useCurrentData, bool attributeBehavior) = 0;
+        // A returned id comes back through the address the wrapper passes before the arguments (021's struct return).
+        virtual GlobalId* CreateAttributeWrapper(GlobalId* result, double shift, bool useCurrentData, bool attributeBehavior) = 0;
         virtual ErrCode DrawAttribute(GlobalId attrObjId) = 0;
         virtual ErrCode SetNoteZ(GlobalId objId, GlobalId attrObjId) = 0;
         virtual ErrCode MakeAttributeAndElementLink(int woType, GlobalId attrObjId, GlobalId objId) = 0;
@@ -561,9 +720,9 @@ namespace
         virtual ErrCode SetNoteObjectZ(int mode) = 0;
         virtual int GetNoteObjectZ() = 0;
         virtual ErrCode GetObjectNotes(GlobalId objId, ArxArray<GlobalId>* objIds) = 0;
-        virtual GlobalId AddNoteToObjectAt(GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
+        virtual GlobalId* AddNoteToObjectAt(GlobalId* result, GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
                                            ArxArray<ArxString>* noteData, Point3d* pos, double shift) = 0;
-        virtual GlobalId AddNoteToObject(GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
+        virtual GlobalId* AddNoteToObject(GlobalId* result, GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
                                          ArxArray<ArxString>* noteData, double shift) = 0;
         virtual ErrCode GetNoteDataType(GlobalId noteId, ArxString* name, int* noteDataType) = 0;
         virtual ErrCode GetNoteDataRect(GlobalId noteId, Point3d* cor1, Point3d* cor2) = 0;
@@ -642,11 +801,12 @@ namespace
         }
 
         // A note or attribute of no object yet, placed by DrawAttribute/DrawTextNote and linked afterwards.
-        GlobalId CreateAttributeWrapper(double, bool, bool attributeBehavior) override
+        GlobalId* CreateAttributeWrapper(GlobalId* result, double, bool, bool attributeBehavior) override
         {
             auto& note = Add(GlobalId{}, attributeBehavior ? 1 : 0, nullptr, -1, nullptr, Point3d{});
             note.drawn = false;
-            return note.id;
+            *result = note.id;
+            return result;
         }
 
         ErrCode DrawAttribute(GlobalId attrObjId) override
@@ -697,16 +857,18 @@ namespace
             return sOK;
         }
 
-        GlobalId AddNoteToObjectAt(GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
-                                   ArxArray<ArxString>* noteData, Point3d* pos, double) override
+        GlobalId* AddNoteToObjectAt(GlobalId* result, GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
+                                    ArxArray<ArxString>* noteData, Point3d* pos, double) override
         {
-            return Add(objId, noteType, noteDataType, arrowLineType, noteData, pos != nullptr ? *pos : Point3d{}).id;
+            *result = Add(objId, noteType, noteDataType, arrowLineType, noteData, pos != nullptr ? *pos : Point3d{}).id;
+            return result;
         }
 
-        GlobalId AddNoteToObject(GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
-                                 ArxArray<ArxString>* noteData, double) override
+        GlobalId* AddNoteToObject(GlobalId* result, GlobalId objId, int noteType, ArxString* noteDataType, int arrowLineType,
+                                  ArxArray<ArxString>* noteData, double) override
         {
-            return Add(objId, noteType, noteDataType, arrowLineType, noteData, Point3d{}).id;
+            *result = Add(objId, noteType, noteDataType, arrowLineType, noteData, Point3d{}).id;
+            return result;
         }
 
         ErrCode GetNoteDataType(GlobalId noteId, ArxString* name, int* noteDataType) override
@@ -857,6 +1019,14 @@ namespace
         virtual ErrCode GetUgoList(ArxArray<unsigned char>* list) = 0;
         virtual ErrCode GetUgoListFromCurFile(ArxArray<unsigned char>* list) = 0;
         SLOT(11, "IWoUgoManager.GetUgoId")
+        SLOT(12, "IWoUgoManager.GetWoUgoData")
+        SLOT(13, "IWoUgoManager.CopyUgoViewToDb")
+        SLOT(14, "IWoUgoManager.CopyLayerToDb")
+        SLOT(15, "IWoUgoManager.CopyDimStyleToDb")
+        SLOT(16, "IWoUgoManager.GetBlockUgoData")
+        SLOT(17, "IWoUgoManager.SetBlockUgoData")
+        SLOT(18, "IWoUgoManager.SetPlugPoint")
+        virtual ErrCode GetUgoData(ArxString* ugoName, void* data) = 0;
     };
 
     struct WoUgoManagerStandIn : Component<WoUgoManager>
@@ -905,6 +1075,159 @@ namespace
         ErrCode GetUgoList(ArxArray<unsigned char>*) override { return sOK; }
 
         ErrCode GetUgoListFromCurFile(ArxArray<unsigned char>*) override { return sOK; }
+
+        // A symbol by name: the base read none, so none is found (its data is left as the caller made it).
+        ErrCode GetUgoData(ArxString*, void*) override { return eNotFound; }
+    };
+
+    // IAcadSettingManager: the wise-object engine's drawing settings (trunk drawing, connector angle and its dialog,
+    // object snap, height dialog, connection points shown), kept in memory; all off (0) until the add-in sets them.
+    struct AcadSettingManager : WlAppModuleComponent
+    {
+        virtual int GetTrunkMode() = 0;
+        virtual void SetTrunkMode(bool isTrunk) = 0;
+        virtual void SetConnectorAngleMode(int mode) = 0;
+        virtual int GetConnectorAngleMode() = 0;
+        virtual void SetConnectorAngleDlg(int mode) = 0;
+        virtual int GetConnectorAngleDlg() = 0;
+        virtual void SetWoOsnapMode(int mode) = 0;
+        virtual int GetWoOsnapMode() = 0;
+        virtual void SetHDlgMode(int mode) = 0;
+        virtual int GetHDlgMode() = 0;
+        virtual void SetCpVisConnMode(int mode) = 0;
+        virtual void SetCpVisElemMode(int mode) = 0;
+        virtual int GetCpVisConnMode() = 0;
+        virtual int GetCpVisElemMode() = 0;
+    };
+
+    struct AcadSettingManagerStandIn : Component<AcadSettingManager>
+    {
+        int trunkMode = 0, connectorAngleMode = 0, connectorAngleDlg = 0, woOsnapMode = 0, hDlgMode = 0, cpVisConnMode = 0,
+            cpVisElemMode = 0;
+        AcadSettingManagerStandIn() : Component("AcadSettingManager") {}
+        int GetTrunkMode() override { return trunkMode; }
+        void SetTrunkMode(bool isTrunk) override { trunkMode = isTrunk ? 1 : 0; }
+        void SetConnectorAngleMode(int mode) override { connectorAngleMode = mode; }
+        int GetConnectorAngleMode() override { return connectorAngleMode; }
+        void SetConnectorAngleDlg(int mode) override { connectorAngleDlg = mode; }
+        int GetConnectorAngleDlg() override { return connectorAngleDlg; }
+        void SetWoOsnapMode(int mode) override { woOsnapMode = mode; }
+        int GetWoOsnapMode() override { return woOsnapMode; }
+        void SetHDlgMode(int mode) override { hDlgMode = mode; }
+        int GetHDlgMode() override { return hDlgMode; }
+        void SetCpVisConnMode(int mode) override { cpVisConnMode = mode; }
+        void SetCpVisElemMode(int mode) override { cpVisElemMode = mode; }
+        int GetCpVisConnMode() override { return cpVisConnMode; }
+        int GetCpVisElemMode() override { return cpVisElemMode; }
+    };
+
+    // IAcadHightManager: the heights and angles the user gives in the drawing. No user answers at the stand-in host:
+    // asking for a rotation angle ends cancelled.
+    struct AcadHightManager : WlAppModuleComponent
+    {
+        SLOT(5, "IAcadHightManager.QueryZ")
+        SLOT(6, "IAcadHightManager.GetAcadValueFromSpace")
+        SLOT(7, "IAcadHightManager.GetSpaceValueFromAcad")
+        SLOT(8, "IAcadHightManager.SetHDlgMode")
+        SLOT(9, "IAcadHightManager.GetHDlgMode")
+        virtual ErrCode GetRotationAngle(double* angle) = 0;
+    };
+
+    struct AcadHightManagerStandIn : Component<AcadHightManager>
+    {
+        AcadHightManagerStandIn() : Component("AcadHightManager") {}
+        ErrCode GetRotationAngle(double* angle) override
+        {
+            *angle = 0;
+            return eUserCancel;
+        }
+    };
+
+    // IWsRoomContourBreakerMgr: the user's drawing of a room's contour. No user draws at the stand-in host: the
+    // drawing of a contour ends cancelled, the contour left as it was. Whether the contours' rectangles show is kept.
+    struct WsRoomContourBreakerMgr : WlAppModuleComponent
+    {
+        virtual ErrCode SetRectVisible(bool isVisible) = 0;
+        SLOT(6, "IWsRoomContourBreakerMgr.CreateRectContour")
+        virtual ErrCode CreateCustomContour(GlobalId contourId) = 0;
+    };
+
+    struct WsRoomContourBreakerMgrStandIn : Component<WsRoomContourBreakerMgr>
+    {
+        bool rectVisible = true;
+        WsRoomContourBreakerMgrStandIn() : Component("WsRoomContourBreakerMgr") {}
+        ErrCode SetRectVisible(bool isVisible) override
+        {
+            rectVisible = isVisible;
+            return sOK;
+        }
+        ErrCode CreateCustomContour(GlobalId) override { return eUserCancel; }
+    };
+
+    // ICwCadDrawManager: the host's drawing functions. The stand-in keeps the length of a fitting drawn on a trace (the
+    // CAE system settings' FittingLength, which the products' start sets); its other methods answer that they are not in
+    // the stand-in.
+    struct CwCadDrawManager : WlAppModuleComponent
+    {
+        SLOT(5, "ICwCadDrawManager.AddLine")
+        SLOT(6, "ICwCadDrawManager.AddSpline(String, Point3d[], Point3d, Point3d)")
+        SLOT(7, "ICwCadDrawManager.AddSpline(String, Point3d[])")
+        SLOT(8, "ICwCadDrawManager.AddPolyline")
+        SLOT(9, "ICwCadDrawManager.AddPoint")
+        SLOT(10, "ICwCadDrawManager.AddCircle(String, Point3d, Double, Point3d)")
+        SLOT(11, "ICwCadDrawManager.AddCircle(String, Point3d, Double)")
+        SLOT(12, "ICwCadDrawManager.AddText")
+        SLOT(13, "ICwCadDrawManager.AddHatch")
+        SLOT(14, "ICwCadDrawManager.AddDimension(String, String, Boolean, Point3d, Point3d, Point3d, String, Double)")
+        SLOT(15, "ICwCadDrawManager.AddDimension(String, String, Double, Point3d, Point3d, Point3d, String, Double)")
+        SLOT(16, "ICwCadDrawManager.AddBox")
+        SLOT(17, "ICwCadDrawManager.AddSphere")
+        SLOT(18, "ICwCadDrawManager.AddFrustum")
+        SLOT(19, "ICwCadDrawManager.AddPyramid")
+        SLOT(20, "ICwCadDrawManager.AddSweptSolid")
+        SLOT(21, "ICwCadDrawManager.SolidBooleanOper")
+        SLOT(22, "ICwCadDrawManager.SetVisibility(Boolean, ObjectId)")
+        SLOT(23, "ICwCadDrawManager.SetVisibility(Boolean, ObjectId[])")
+        SLOT(24, "ICwCadDrawManager.CreateAlignedDimension")
+        SLOT(25, "ICwCadDrawManager.EraseEntity")
+        SLOT(26, "ICwCadDrawManager.ComplexSetLineWeight")
+        SLOT(27, "ICwCadDrawManager.ComplexSetColor")
+        SLOT(28, "ICwCadDrawManager.ComplexReset")
+        SLOT(29, "ICwCadDrawManager.GetDimStyles")
+        SLOT(30, "ICwCadDrawManager.GetDimStyleId")
+        SLOT(31, "ICwCadDrawManager.GetDefaultDimStyleId")
+        SLOT(32, "ICwCadDrawManager.SwitchElemRotationOn")
+        SLOT(33, "ICwCadDrawManager.SwitchElemRotationOff")
+        SLOT(34, "ICwCadDrawManager.SetSelectContourMode")
+        SLOT(35, "ICwCadDrawManager.GetSelectContourMode")
+        SLOT(36, "ICwCadDrawManager.SetEntityColor")
+        SLOT(37, "ICwCadDrawManager.GetEntityCenter")
+        SLOT(38, "ICwCadDrawManager.IsEntityPlanar")
+        SLOT(39, "ICwCadDrawManager.GetWiseObject3DGeometry")
+        SLOT(40, "ICwCadDrawManager.GetSpdsRooms")
+        SLOT(41, "ICwCadDrawManager.HasSpdsRoomsSupport")
+        SLOT(42, "ICwCadDrawManager.GetEntities")
+        SLOT(43, "ICwCadDrawManager.GetBounds")
+        SLOT(44, "ICwCadDrawManager.GetPolylineSegments")
+        SLOT(45, "ICwCadDrawManager.GetAttributesFromBlock")
+        SLOT(46, "ICwCadDrawManager.GetAttributePositionsFromBlock")
+        SLOT(47, "ICwCadDrawManager.GetBlockInfos")
+        virtual double GetFittingLength() = 0;
+        virtual void SetFittingLength(double length) = 0;
+        SLOT(50, "ICwCadDrawManager.ResetElementJigOperationType")
+        SLOT(51, "ICwCadDrawManager.GetEntitiesGraphics(String, ShellEntityDto[])")
+        SLOT(52, "ICwCadDrawManager.GetEntitiesGraphics(ObjectId, ShellEntityDto[])")
+        SLOT(53, "ICwCadDrawManager.AppendEntity")
+        SLOT(54, "ICwCadDrawManager.TryGetVerticesIfCurveContainsOnlyLines")
+        SLOT(55, "ICwCadDrawManager.ExplodeCurveAndGetSegments")
+    };
+
+    struct CwCadDrawManagerStandIn : Component<CwCadDrawManager>
+    {
+        CwCadDrawManagerStandIn() : Component("CwCadDrawManager") {}
+        double fittingLength = 0;
+        double GetFittingLength() override { return fittingLength; }
+        void SetFittingLength(double length) override { fittingLength = length; }
     };
 
     // A component the start constructs and the stand-in has not written yet: each of its methods (vtable slots 5 to 99,
@@ -1022,13 +1345,10 @@ namespace
 
     // The placeholders, by the name of the add-in's interface.
     Placeholder placeholders[] = {
-        Placeholder("IWsRoomContourBreakerMgr"),
-        Placeholder("ICwCadDrawManager"),
         Placeholder("ICwCadTableGenerator"),
         Placeholder("IAcadDocumentFactory"),
         Placeholder("IAcadReportWizard"),
         Placeholder("ICwCadTextStyleMgr"),
-        Placeholder("IAcadHightManager"),
         Placeholder("IWoHLGraphIterator"),
         Placeholder("ICwCadLayerManager"),
         Placeholder("IAcadCmdService"),
@@ -1042,6 +1362,7 @@ namespace
     };
 
     CwProtectionManagerStandIn protectionManager;
+    CwCadDrawManagerStandIn drawManager;
     CadCommandServiceStandIn commandService;
     EngProjectServiceStandIn projectService;
     CwCadDocServiceStandIn docService;
@@ -1059,10 +1380,14 @@ namespace
     SettingsMgrStandIn settingsMgrStandIn;
     WoUgoManagerStandIn woUgoManagerStandIn;
     WoBankCollectionStandIn woBankCollectionStandIn;
+    WsRoomContourBreakerMgrStandIn wsRoomContourBreakerMgrStandIn;
+    AcadHightManagerStandIn acadHightManagerStandIn;
+    AcadSettingManagerStandIn acadSettingManagerStandIn;
 
     // The current drawing's file: the open project's paper, else a drawing of no folder.
     std::u16string CurrentDrawing() { return projectService.opened ? projectService.PaperName() : u"Drawing1.dwg"; }
     int CurrentPaperId() { return projectService.opened ? 1 : 0; }
+    bool HasPaper(int paperId) { return projectService.HasPaper(paperId); }
 
     bool SameName(const std::u16string& left, const std::u16string& right)
     {
@@ -1080,6 +1405,7 @@ namespace
 WlAppModuleComponent* FindComponent(const std::u16string& interfaceName)
 {
     if (interfaceName == u"ICwProtectionManager") return &protectionManager;
+    if (interfaceName == u"ICwCadDrawManager") return &drawManager;
     if (interfaceName == u"ICadCommandService") return &commandService;
     if (interfaceName == u"IEngProjectService") return &projectService;
     if (interfaceName == u"ICwCadDocService") return &docService;
@@ -1097,6 +1423,9 @@ WlAppModuleComponent* FindComponent(const std::u16string& interfaceName)
     if (interfaceName == u"ISettingsMgr") return &settingsMgrStandIn;
     if (interfaceName == u"IWoUgoManager") return &woUgoManagerStandIn;
     if (interfaceName == u"IWoBankCollection") return &woBankCollectionStandIn;
+    if (interfaceName == u"IWsRoomContourBreakerMgr") return &wsRoomContourBreakerMgrStandIn;
+    if (interfaceName == u"IAcadHightManager") return &acadHightManagerStandIn;
+    if (interfaceName == u"IAcadSettingManager") return &acadSettingManagerStandIn;
     for (auto& placeholder : placeholders)
     {
         if (interfaceName == ToU16(placeholder.placeholderName)) return &placeholder;
@@ -1115,6 +1444,7 @@ CW_EXPORT void CadHost_openProject(const wchar16* folder)
 {
     projectService.folder = FromWide(folder);
     projectService.opened = true;
+    Drawing_SetPaper(CurrentPaperId());
 }
 
 CW_EXPORT int CadHost_runCommand(const wchar16* name)
