@@ -4,7 +4,7 @@
 // through its factory), then runs the [CadCommand]s named on its command line: the add-in's command register adds each
 // command to the host's command table (ICadCommandService.AddCommand, with the function to call), and the host calls that function by name.
 //
-// Usage: mono ncad.exe [--project <folder>] [--menu] [--dump] [command name ...]
+// Usage: mono ncad.exe [--project <folder>] [--menu] [--dump] [--input "<answer>;<answer>;..."] [command name ...]
 // --project opens a plain project in that folder before the commands run (the host's project service holds it open
 // with the current drawing as its one paper, and the add-in's project settings are loaded from that folder, as when
 // the CAD opens a project); "project: <folder>" says so, then "paper <id>: <file>" for each paper of the project.
@@ -22,7 +22,12 @@
 // --dump (the host's own listing, not the add-in's): after the commands, "object <handle>: <type> (deposit <id>)" for
 // each object the stand-in's drawing holds (its handle, the wise-object type the add-in gave it by the type's first
 // name, its deposit: the element type's id), ", erased" inside the brackets for one erased (a drawing keeps an
-// erased object until it is saved), then "objects: <count>" (the objects not erased). The process ends when the command line is done, as the CAD's does (a thread the add-in's start left
+// erased object until it is saved), after the brackets where a live one stands ("contour x,y,z ..." for its vertices,
+// else "at x,y,z", its centre), then "objects: <count>" (the objects not erased).
+// --input: the answers typed at the drawing's command line for the commands' prompts, ";" between them, in the order
+// the prompts take them (../native/CommandLine.cpp): a point "x,y[,z]", an angle in degrees, an empty answer for Enter
+// (it closes a contour's points). Each prompt echoes "console: <prompt> <answer>"; with no answer left it ends
+// cancelled, as with no user at all. "input: <n> answers not taken" after the commands tells of answers left over. The process ends when the command line is done, as the CAD's does (a thread the add-in's start left
 // running, e.g. the Studio's splash, whose main window is not built under Mono, does not hold it open).
 using System;
 using System.Collections.Generic;
@@ -73,6 +78,23 @@ namespace CadHost
         [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
         private static extern int CadHost_isObjectErased(int index);
 
+        [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern int CadHost_getObjectVertexCount(int index);
+
+        [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern void CadHost_getObjectVertex(int index, int vertex, out Prisarix.Utils.Point3d.Point3d pos);
+
+        [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern void CadHost_getObjectCenter(int index, out Prisarix.Utils.Point3d.Point3d pos);
+
+        // The host's command line (../native/CommandLine.cpp): the answers typed for the commands' prompts
+        // (";" between them, an empty one for Enter), and how many no prompt took.
+        [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode)]
+        private static extern void CadHost_typeAnswers(string answers);
+
+        [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern int CadHost_getAnswersLeft();
+
         private static int Main(string[] args)
         {
             var exitCode = Run(args);
@@ -96,16 +118,27 @@ namespace CadHost
                 args = args.Skip(2).ToArray();
             }
 
-            var menu = args.Length >= 1 && args[0] == "--menu";
-            if (menu)
+            bool menu = false, dump = false;
+            string input = null;
+            for (; args.Length >= 1; args = args.Skip(1).ToArray())
             {
-                args = args.Skip(1).ToArray();
-            }
-
-            var dump = args.Length >= 1 && args[0] == "--dump";
-            if (dump)
-            {
-                args = args.Skip(1).ToArray();
+                if (args[0] == "--menu")
+                {
+                    menu = true;
+                }
+                else if (args[0] == "--dump")
+                {
+                    dump = true;
+                }
+                else if (args[0] == "--input" && args.Length >= 2)
+                {
+                    input = args[1];
+                    args = args.Skip(1).ToArray();
+                }
+                else
+                {
+                    break;
+                }
             }
 
             Console.WriteLine($"host: process {Process.GetCurrentProcess().ProcessName}");
@@ -178,6 +211,12 @@ namespace CadHost
             var names = Enumerable.Range(0, CadHost_getCommandCount()).Select(i => Marshal.PtrToStringUni(CadHost_getCommandName(i))).ToList();
             Console.WriteLine($"registered: {string.Join(" ", names)}");
 
+            // What is typed at the command line for the commands' prompts, taken in order as they ask.
+            if (input != null)
+            {
+                CadHost_typeAnswers(input);
+            }
+
             var exitCode = 0;
             foreach (var name in args)
             {
@@ -217,6 +256,12 @@ namespace CadHost
                     Console.WriteLine($"command {name}: failed {OneLine(string.Join(" | ", errors))}");
                     exitCode = 1;
                 }
+            }
+
+            var left = CadHost_getAnswersLeft();
+            if (left > 0)
+            {
+                Console.WriteLine($"input: {left} answers not taken");
             }
 
             if (menu && !ContextMenu())
@@ -269,11 +314,29 @@ namespace CadHost
             {
                 var erased = CadHost_isObjectErased(i) != 0;
                 live += erased ? 0 : 1;
-                Console.WriteLine($"object {CadHost_getObjectHandle(i)}: {TypeName(CadHost_getObjectType(i))} (deposit {CadHost_getObjectDeposit(i)}{(erased ? ", erased" : string.Empty)})");
+                Console.WriteLine($"object {CadHost_getObjectHandle(i)}: {TypeName(CadHost_getObjectType(i))} (deposit {CadHost_getObjectDeposit(i)}{(erased ? ", erased" : string.Empty)}){(erased ? string.Empty : Where(i))}");
             }
 
             Console.WriteLine($"objects: {live}");
         }
+
+        // Where a live object stands: a contour's vertices, else an element's centre.
+        private static string Where(int index)
+        {
+            var count = CadHost_getObjectVertexCount(index);
+            var points = new List<string>();
+            for (var v = 0; v < count; v++)
+            {
+                CadHost_getObjectVertex(index, v, out var vertex);
+                points.Add(Text(vertex));
+            }
+
+            CadHost_getObjectCenter(index, out var center);
+            return count > 0 ? $" contour {string.Join(" ", points)}" : $" at {Text(center)}";
+        }
+
+        private static string Text(Prisarix.Utils.Point3d.Point3d point) =>
+            string.Join(",", new[] { point.X, point.Y, point.Z }.Select(v => v.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture)));
 
         // The wise-object type's name as first declared (its later names are other spellings of the same value).
         private static string TypeName(int type) =>

@@ -55,8 +55,11 @@ enum ErrCode : int
     sFALSE = 2,
     eFAIL = 3,
     eNOINTERFACE = 4,
+    eNone = 7,
+    eAlreadyExist = 10,
     eNotFound = 11,
     eUserCancel = 15,
+    eInvalidInput = 16,
 };
 
 // The base of every native component (the add-in's IWlAppModuleComponent, vtable slots 0-4 in its order).
@@ -124,3 +127,14 @@ CW_EXPORT GlobalId Drawing_GlobalId(DrawingObject* object);
 CW_EXPORT int Drawing_Type(DrawingObject* object);
 CW_EXPORT int Drawing_Erase(DrawingObject* object);
 CW_EXPORT void* Drawing_WoDrive(DrawingObject* object);
+
+// An object's vertices as drawn (a contour's points, in order).
+CW_EXPORT void Drawing_SetVertices(DrawingObject* object, const Point3d* points, int count);
+
+// The host's command line (CommandLine.cpp, in CwWiseObject.dll): the answers typed for the commands' prompts, taken in
+// order. Each asks with its prompt and echoes the answer; with no answer left it ends cancelled (eUserCancel), an empty
+// answer (Enter) gives eNone. A point is typed "x,y[,z]"; an angle in degrees (given in radians) or as a point, the
+// direction to it from the base point.
+CW_EXPORT bool CommandLine_Ask(const wchar16* prompt, std::u16string* answer);
+CW_EXPORT ErrCode CommandLine_GetPoint(const wchar16* prompt, Point3d* pos);
+CW_EXPORT ErrCode CommandLine_GetAngle(const wchar16* prompt, const Point3d* base, double* angle);

@@ -1,6 +1,6 @@
 // Stand-in for the CAD host's drawing and its wise objects (part of CwWiseObject.dll, see CadHostNative.h): the
 // current drawing's objects kept in memory, and the native wise-object interfaces the add-in's wrappers call on them
-// (IAcadWoWrapDrive, IWoDrive, IWoWiseObject, IDoDrive, IWoContour and IWoElement with their data, in the vtable slot
+// (IAcadWoWrapDrive, IWoDrive, IWoWiseObject, IDoDrive, IWoContour, IWoElement and IWoTextElement with their data, in the vtable slot
 // order of "mono ncad.exe --vtables"). As in the CAD, an object is the host's (its handle in the drawing, its paper, its
 // geometry, layer and visibility), and its wise-object data is the add-in's: creating an object asks the add-in's
 // factory (RegisterInteropWoFactoryDelegates) for its managed controller, which holds the object's type, class,
@@ -67,6 +67,9 @@ namespace
         virtual void SetIsPlotContour(bool isPlot) = 0;
         virtual void GetTextLayer(ArxString* layer) = 0;
         virtual void SetTextLayer(ArxString* layer) = 0;
+        virtual ErrCode SetRectVisible(bool isVisible) = 0;
+        virtual ErrCode GetRectVisible(bool* isVisible) = 0;
+        SLOT(27, "IWoContourData.SetContourName")
     };
 
     // IWoContour: the contour part of an object.
@@ -99,6 +102,34 @@ namespace
         SLOT(15, "IWoElementData.GetExtensionGeometry")
         virtual double GetViewSlope() = 0;
         virtual void SetViewSlope(double angle) = 0;
+    };
+
+    // IWoTextElement: a text element's text and how it shows (its position is the element's centre).
+    struct WoTextElement
+    {
+        virtual void SetPosition(Point3d* pos) = 0;
+        virtual Point3d* GetPosition(Point3d* result) = 0;
+        virtual void SetText(ArxString* text) = 0;
+        virtual void GetText(ArxString* text) = 0;
+        virtual double GetTextSize() = 0;
+        virtual void SetTextSize(double size) = 0;
+        virtual void SetFont(ArxString* name) = 0;
+        virtual void GetFont(ArxString* name) = 0;
+        virtual void SetTextStyle(ObjectId* textStyle) = 0;
+        virtual void SetTextStyle() = 0;
+        virtual ObjectId* GetTextStyle(ObjectId* result) = 0;
+        virtual void SetWipeout(bool mode) = 0;
+        virtual bool GetWipeout() = 0;
+        virtual bool IsTextUp() = 0;
+        virtual void SetTextUp(bool mode) = 0;
+        virtual bool IsHorizontalMode() = 0;
+        virtual void SetHorizontalMode(bool mode) = 0;
+        virtual int GetNoteType() = 0;
+        virtual void SetNoteType(int type) = 0;
+        virtual void GetNoteTypeName(ArxString* name) = 0;
+        virtual void SetNoteTypeName(ArxString* name) = 0;
+        virtual int GetNoteLayerRule() = 0;
+        virtual void SetNoteLayerRule(int rule) = 0;
     };
 
     // IWoElement: the element part of an object.
@@ -208,6 +239,7 @@ namespace
     struct WoContourPart;
     struct WoElementDataPart;
     struct WoElementPart;
+    struct WoTextElementPart;
     struct DoDrivePart;
     struct WoWiseObjectPart;
     struct WoDrivePart;
@@ -233,12 +265,23 @@ struct DrawingObject
     Point3d circlePosition{};
     bool isCircleText = true;
     bool isPlotContour = true;
+    bool rectVisible = true;
     Point3d center{};
     Point3d ugoDirection{ 1, 0, 0 };
     bool isModifier = false;
     bool acsoViewMode = false;
     bool xCutDir = false;
     double viewSlope = 0;
+    std::u16string text;
+    double elementTextSize = 2.5;
+    std::u16string font;
+    ObjectId textStyle{ nullptr };
+    bool wipeout = false;
+    bool textUp = false;
+    bool horizontalMode = false;
+    int noteType = 0;
+    std::u16string noteTypeName;
+    int noteLayerRule = 0;
 
     WoDrivePart* drive;
     WoWiseObjectPart* wise;
@@ -247,6 +290,7 @@ struct DrawingObject
     WoContourDataPart* contourData;
     WoElementPart* element;
     WoElementDataPart* elementData;
+    WoTextElementPart* textElement;
 
     DrawingObject();
     void* DsDataPtr() const { return Controller<void* (*)(void*)>(2)(controller); }
@@ -334,6 +378,17 @@ namespace
         void SetIsPlotContour(bool isPlot) override { object->isPlotContour = isPlot; }
         void GetTextLayer(ArxString* layer) override { layer->data->value = object->textLayer; }
         void SetTextLayer(ArxString* layer) override { object->textLayer = layer->data->value; }
+        // Whether the contour's rectangles show on the plan (the stand-in's contours hold none; the setting is kept).
+        ErrCode SetRectVisible(bool isVisible) override
+        {
+            object->rectVisible = isVisible;
+            return sOK;
+        }
+        ErrCode GetRectVisible(bool* isVisible) override
+        {
+            *isVisible = object->rectVisible;
+            return sOK;
+        }
     };
 
     // An element's placement. Rotating turns its direction about the axis given (through its centre).
@@ -389,6 +444,43 @@ namespace
         bool IsAcsoSchemeRotateVertical() override { return false; }
         void* ElementData() override;
         void* ElementDataSimplified() override;
+    };
+
+    // A text element: its text and settings are kept; it stands at the element's centre. Setting the style to none
+    // (the overload without one) leaves the drawing's current style, the stand-in's null id.
+    struct WoTextElementPart : Part<WoTextElement>
+    {
+        void SetPosition(Point3d* pos) override { object->center = *pos; }
+        Point3d* GetPosition(Point3d* result) override
+        {
+            *result = object->center;
+            return result;
+        }
+        void SetText(ArxString* text) override { object->text = text->data->value; }
+        void GetText(ArxString* text) override { text->data->value = object->text; }
+        double GetTextSize() override { return object->elementTextSize; }
+        void SetTextSize(double size) override { object->elementTextSize = size; }
+        void SetFont(ArxString* name) override { object->font = name->data->value; }
+        void GetFont(ArxString* name) override { name->data->value = object->font; }
+        void SetTextStyle(ObjectId* textStyle) override { object->textStyle = *textStyle; }
+        void SetTextStyle() override { object->textStyle = ObjectId{ nullptr }; }
+        ObjectId* GetTextStyle(ObjectId* result) override
+        {
+            *result = object->textStyle;
+            return result;
+        }
+        void SetWipeout(bool mode) override { object->wipeout = mode; }
+        bool GetWipeout() override { return object->wipeout; }
+        bool IsTextUp() override { return object->textUp; }
+        void SetTextUp(bool mode) override { object->textUp = mode; }
+        bool IsHorizontalMode() override { return object->horizontalMode; }
+        void SetHorizontalMode(bool mode) override { object->horizontalMode = mode; }
+        int GetNoteType() override { return object->noteType; }
+        void SetNoteType(int type) override { object->noteType = type; }
+        void GetNoteTypeName(ArxString* name) override { name->data->value = object->noteTypeName; }
+        void SetNoteTypeName(ArxString* name) override { object->noteTypeName = name->data->value; }
+        int GetNoteLayerRule() override { return object->noteLayerRule; }
+        void SetNoteLayerRule(int rule) override { object->noteLayerRule = rule; }
     };
 
     struct WoContourPart : Part<WoContour>
@@ -520,7 +612,8 @@ namespace
 DrawingObject::DrawingObject()
     : drive(MakePart<WoDrivePart>(this)), wise(MakePart<WoWiseObjectPart>(this)), doDrive(MakePart<DoDrivePart>(this)),
       contour(MakePart<WoContourPart>(this)), contourData(MakePart<WoContourDataPart>(this)),
-      element(MakePart<WoElementPart>(this)), elementData(MakePart<WoElementDataPart>(this))
+      element(MakePart<WoElementPart>(this)), elementData(MakePart<WoElementDataPart>(this)),
+      textElement(MakePart<WoTextElementPart>(this))
 {
 }
 
@@ -551,7 +644,7 @@ namespace
         SLOT(16, "IAcadWoWrapDrive.GetWoTrunk")
         SLOT(17, "IAcadWoWrapDrive.GetWoComplex")
         SLOT(18, "IAcadWoWrapDrive.GetWoCircleText")
-        SLOT(19, "IAcadWoWrapDrive.GetWoTextElement")
+        virtual void* GetWoTextElement() = 0;
         SLOT(20, "IAcadWoWrapDrive.GetWoRegionElement")
         SLOT(21, "IAcadWoWrapDrive.GetWoTextTable")
         virtual void* GetWoContour() = 0;
@@ -594,9 +687,17 @@ namespace
 
         ErrCode DeleteWo() override { return Alive(bound) ? static_cast<ErrCode>(Drawing_Erase(bound)) : eFAIL; }
 
-        // Drawing an object is the user's placing it in the drawing: no user draws at the stand-in host, so it ends
-        // cancelled.
-        ErrCode DrawWo(ObjectId) override { return eUserCancel; }
+        // Drawing an object is the user's placing it in the drawing: the point typed at the command line is where it
+        // stands (an element's centre); Enter or no answer ends the placing cancelled.
+        ErrCode DrawWo(ObjectId id) override
+        {
+            auto object = id.id != nullptr ? Drawing_FromId(id) : bound;
+            if (!Alive(object)) return eFAIL;
+            Point3d point;
+            if (CommandLine_GetPoint(u"Insertion point:", &point) != sOK) return eUserCancel;
+            object->center = point;
+            return sOK;
+        }
 
         ErrCode DeleteWoById(ObjectId woId) override
         {
@@ -642,6 +743,7 @@ namespace
         void* GetDoDrive() override { return Alive(bound) ? bound->doDrive : nullptr; }
         void* GetWoContour() override { return Alive(bound) ? bound->contour : nullptr; }
         void* GetWoElement() override { return Alive(bound) ? bound->element : nullptr; }
+        void* GetWoTextElement() override { return Alive(bound) ? bound->textElement : nullptr; }
 
         // The wrapper works on the current drawing's database, which the stand-in never swaps.
         void SetDb() override {}
@@ -700,6 +802,11 @@ CW_EXPORT int Drawing_Erase(DrawingObject* object)
 
 CW_EXPORT void* Drawing_WoDrive(DrawingObject* object) { return object->drive; }
 
+CW_EXPORT void Drawing_SetVertices(DrawingObject* object, const Point3d* points, int count)
+{
+    object->vertices.assign(points, points + count);
+}
+
 // The add-in's wrappers of the host's objects (016 CadInteropObject/CadInteropEntity) call these with the object the
 // controller was made for. The stand-in has no open modes to check: an object there is readable and writable.
 CW_EXPORT void CadObject_AssertWrite(DrawingObject*) {}
@@ -725,3 +832,11 @@ CW_EXPORT int CadHost_getObjectType(int index) { return Drawing_Type(objects.at(
 CW_EXPORT int CadHost_getObjectDeposit(int index) { return objects.at(index)->wise->GetObjectDepositId(); }
 
 CW_EXPORT int CadHost_isObjectErased(int index) { return objects.at(index)->erased ? 1 : 0; }
+
+// Where a live object stands, for the listing: a contour's vertices (their count, 0 for an element), and an element's
+// centre.
+CW_EXPORT int CadHost_getObjectVertexCount(int index) { return static_cast<int>(objects.at(index)->vertices.size()); }
+
+CW_EXPORT void CadHost_getObjectVertex(int index, int vertex, Point3d* pos) { *pos = objects.at(index)->vertices.at(vertex); }
+
+CW_EXPORT void CadHost_getObjectCenter(int index, Point3d* pos) { *pos = objects.at(index)->center; }

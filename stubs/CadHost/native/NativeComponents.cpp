@@ -7,6 +7,7 @@
 #include "CadHostNative.h"
 #include <cstdio>
 #include <cctype>
+#include <deque>
 #include <vector>
 
 namespace
@@ -396,20 +397,24 @@ namespace
             return SelectWo(id);
         }
 
-        // Nor a point or an angle: the prompt shows, the pick ends cancelled.
+        static const wchar16* Text(ArxString* prompt)
+        {
+            return prompt != nullptr && prompt->data != nullptr ? prompt->data->value.c_str() : u"";
+        }
+
+        // A point or an angle is what is typed at the command line (CommandLine.cpp): with no answer left the prompt
+        // shows and the pick ends cancelled; Enter gives no point (eNone).
         ErrCode SelectUserPoint(Point3d*, Point3d* pos, ArxString* prompt) override { return SelectUserPoint(pos, prompt); }
         ErrCode SelectUserPoint(Point3d* pos, bool, ArxString* prompt) override { return SelectUserPoint(pos, prompt); }
         ErrCode SelectUserPoint(Point3d* pos, ArxString* prompt) override
         {
-            Prompt(prompt);
             *pos = Point3d{};
-            return eUserCancel;
+            return CommandLine_GetPoint(Text(prompt), pos);
         }
-        ErrCode SelectAngle(Point3d*, double* angle, ArxString* prompt) override
+        ErrCode SelectAngle(Point3d* pos, double* angle, ArxString* prompt) override
         {
-            Prompt(prompt);
             *angle = 0;
-            return eUserCancel;
+            return CommandLine_GetAngle(Text(prompt), pos, angle);
         }
 
         // No user answers the pick of one object either: cancelled, no object.
@@ -1121,8 +1126,8 @@ namespace
         int GetCpVisElemMode() override { return cpVisElemMode; }
     };
 
-    // IAcadHightManager: the heights and angles the user gives in the drawing. No user answers at the stand-in host:
-    // asking for a rotation angle ends cancelled.
+    // IAcadHightManager: the heights and angles the user gives in the drawing. A rotation angle is the one typed at the
+    // command line (none left: cancelled).
     struct AcadHightManager : WlAppModuleComponent
     {
         SLOT(5, "IAcadHightManager.QueryZ")
@@ -1139,12 +1144,13 @@ namespace
         ErrCode GetRotationAngle(double* angle) override
         {
             *angle = 0;
-            return eUserCancel;
+            return CommandLine_GetAngle(u"Rotation angle:", nullptr, angle);
         }
     };
 
-    // IWsRoomContourBreakerMgr: the user's drawing of a room's contour. No user draws at the stand-in host: the
-    // drawing of a contour ends cancelled, the contour left as it was. Whether the contours' rectangles show is kept.
+    // IWsRoomContourBreakerMgr: the user's drawing of a room's contour, its points typed at the command line (Enter
+    // closes it after three or more); Enter before the third point or no answer left ends it cancelled, the contour
+    // left as it was. Whether the contours' rectangles show is kept.
     struct WsRoomContourBreakerMgr : WlAppModuleComponent
     {
         virtual ErrCode SetRectVisible(bool isVisible) = 0;
@@ -1161,7 +1167,172 @@ namespace
             rectVisible = isVisible;
             return sOK;
         }
-        ErrCode CreateCustomContour(GlobalId) override { return eUserCancel; }
+        ErrCode CreateCustomContour(GlobalId contourId) override
+        {
+            auto object = Drawing_Find(HandleId{ contourId.low, contourId.high }, contourId.paperId);
+            if (object == nullptr) return eNotFound;
+            std::vector<Point3d> points;
+            for (;;)
+            {
+                Point3d point{};
+                auto code = CommandLine_GetPoint(points.empty() ? u"First point of the contour:" : u"Next point or <Enter> to close:", &point);
+                if (code == sOK)
+                {
+                    points.push_back(point);
+                    continue;
+                }
+                if (code == eNone && points.size() >= 3) break;
+                return eUserCancel;
+            }
+            Drawing_SetVertices(object, points.data(), static_cast<int>(points.size()));
+            return sOK;
+        }
+    };
+
+    // ICwCadLayerManager: the drawing's layers, kept in memory by name (case-insensitive, as a CAD's layer table): layer
+    // "0", which every drawing has, and those the add-in adds, each with its colour, line weight, whether it plots and
+    // whether it shows. A layer's id is its record's address.
+    struct CwCadLayerManager : WlAppModuleComponent
+    {
+        SLOT(5, "ICwCadLayerManager.CreateHideConnectorLayer")
+        SLOT(6, "ICwCadLayerManager.CreateDirConnectorLayer")
+        SLOT(7, "ICwCadLayerManager.GetHideConnectorLayer")
+        SLOT(8, "ICwCadLayerManager.GetDirConnectorLayer")
+        SLOT(9, "ICwCadLayerManager.ObtainLayerId")
+        virtual ErrCode AddLayer(ArxString* name, ObjectId* id, bool isPrintable) = 0;
+        virtual ErrCode GetLayerId(ArxString* name, ObjectId* id) = 0;
+        SLOT(12, "ICwCadLayerManager.GetLayerName")
+        virtual ErrCode SetLayerVisibility(ArxString* name, bool visible) = 0;
+        virtual ErrCode GetLayerVisibility(ArxString* name, bool* visible) = 0;
+        virtual ErrCode IsLayer(ArxString* name) = 0;
+        virtual ErrCode SetLayerColor(ArxString* name, int r, int g, int b) = 0;
+        virtual ErrCode GetLayerColor(ArxString* name, int* r, int* g, int* b) = 0;
+        virtual ErrCode SetLayerWeight(ArxString* name, int weight) = 0;
+        virtual ErrCode GetLayerWeight(ArxString* name, int* weight) = 0;
+        SLOT(20, "ICwCadLayerManager.IsLayerPlotable")
+        virtual void SetLayerPlotable(ArxString* name, bool isPlotable) = 0;
+        SLOT(22, "ICwCadLayerManager.SetLayerPlotable(ObjectId, Boolean)")
+        virtual void GetLayerPlotable(ArxString* name, bool* isPlotable) = 0;
+        SLOT(24, "ICwCadLayerManager.GetCurrentDwgLayerList")
+        SLOT(25, "ICwCadLayerManager.UnlockLayer(ObjectId)")
+        SLOT(26, "ICwCadLayerManager.UnlockLayer(String)")
+        SLOT(27, "ICwCadLayerManager.SaveLayerColor")
+        SLOT(28, "ICwCadLayerManager.SetSavedLayerColor")
+        SLOT(29, "ICwCadLayerManager.SetLayerVisibilityFlag")
+        SLOT(30, "ICwCadLayerManager.GetCurrentLayer")
+    };
+
+    struct Layer
+    {
+        std::u16string name;
+        int r = 255, g = 255, b = 255;
+        // The CAD's "by default" line weight.
+        int weight = -3;
+        bool plotable = true;
+        bool visible = true;
+    };
+
+    struct CwCadLayerManagerStandIn : Component<CwCadLayerManager>
+    {
+        std::deque<Layer> layers{ Layer{ u"0" } };
+        CwCadLayerManagerStandIn() : Component("CwCadLayerManager") {}
+
+        Layer* Find(ArxString* name)
+        {
+            for (auto& layer : layers)
+            {
+                if (SameName(layer.name, name->data->value)) return &layer;
+            }
+            return nullptr;
+        }
+
+        // A layer of a name the drawing already has is not added again: its id is given.
+        ErrCode AddLayer(ArxString* name, ObjectId* id, bool isPrintable) override
+        {
+            auto layer = Find(name);
+            if (layer != nullptr)
+            {
+                *id = ObjectId{ layer };
+                return eAlreadyExist;
+            }
+            if (name->data->value.empty()) return eInvalidInput;
+            layers.push_back(Layer{ name->data->value });
+            layers.back().plotable = isPrintable;
+            *id = ObjectId{ &layers.back() };
+            return sOK;
+        }
+
+        ErrCode GetLayerId(ArxString* name, ObjectId* id) override
+        {
+            auto layer = Find(name);
+            *id = ObjectId{ layer };
+            return layer != nullptr ? sOK : eNotFound;
+        }
+
+        ErrCode SetLayerVisibility(ArxString* name, bool visible) override
+        {
+            auto layer = Find(name);
+            if (layer == nullptr) return eNotFound;
+            layer->visible = visible;
+            return sOK;
+        }
+
+        ErrCode GetLayerVisibility(ArxString* name, bool* visible) override
+        {
+            auto layer = Find(name);
+            if (layer == nullptr) return eNotFound;
+            *visible = layer->visible;
+            return sOK;
+        }
+
+        ErrCode IsLayer(ArxString* name) override { return Find(name) != nullptr ? sOK : eNotFound; }
+
+        ErrCode SetLayerColor(ArxString* name, int r, int g, int b) override
+        {
+            auto layer = Find(name);
+            if (layer == nullptr) return eNotFound;
+            layer->r = r;
+            layer->g = g;
+            layer->b = b;
+            return sOK;
+        }
+
+        ErrCode GetLayerColor(ArxString* name, int* r, int* g, int* b) override
+        {
+            auto layer = Find(name);
+            if (layer == nullptr) return eNotFound;
+            *r = layer->r;
+            *g = layer->g;
+            *b = layer->b;
+            return sOK;
+        }
+
+        ErrCode SetLayerWeight(ArxString* name, int weight) override
+        {
+            auto layer = Find(name);
+            if (layer == nullptr) return eNotFound;
+            layer->weight = weight;
+            return sOK;
+        }
+
+        ErrCode GetLayerWeight(ArxString* name, int* weight) override
+        {
+            auto layer = Find(name);
+            if (layer == nullptr) return eNotFound;
+            *weight = layer->weight;
+            return sOK;
+        }
+
+        void SetLayerPlotable(ArxString* name, bool isPlotable) override
+        {
+            if (auto layer = Find(name)) layer->plotable = isPlotable;
+        }
+
+        void GetLayerPlotable(ArxString* name, bool* isPlotable) override
+        {
+            auto layer = Find(name);
+            *isPlotable = layer != nullptr && layer->plotable;
+        }
     };
 
     // ICwCadDrawManager: the host's drawing functions. The stand-in keeps the length of a fitting drawn on a trace (the
@@ -1350,7 +1521,6 @@ namespace
         Placeholder("IAcadReportWizard"),
         Placeholder("ICwCadTextStyleMgr"),
         Placeholder("IWoHLGraphIterator"),
-        Placeholder("ICwCadLayerManager"),
         Placeholder("IAcadCmdService"),
         Placeholder("IWsSubNetExtractor"),
         Placeholder("ICwCadExploder"),
@@ -1383,6 +1553,7 @@ namespace
     WsRoomContourBreakerMgrStandIn wsRoomContourBreakerMgrStandIn;
     AcadHightManagerStandIn acadHightManagerStandIn;
     AcadSettingManagerStandIn acadSettingManagerStandIn;
+    CwCadLayerManagerStandIn cwCadLayerManagerStandIn;
 
     // The current drawing's file: the open project's paper, else a drawing of no folder.
     std::u16string CurrentDrawing() { return projectService.opened ? projectService.PaperName() : u"Drawing1.dwg"; }
@@ -1426,6 +1597,7 @@ WlAppModuleComponent* FindComponent(const std::u16string& interfaceName)
     if (interfaceName == u"IWsRoomContourBreakerMgr") return &wsRoomContourBreakerMgrStandIn;
     if (interfaceName == u"IAcadHightManager") return &acadHightManagerStandIn;
     if (interfaceName == u"IAcadSettingManager") return &acadSettingManagerStandIn;
+    if (interfaceName == u"ICwCadLayerManager") return &cwCadLayerManagerStandIn;
     for (auto& placeholder : placeholders)
     {
         if (interfaceName == ToU16(placeholder.placeholderName)) return &placeholder;

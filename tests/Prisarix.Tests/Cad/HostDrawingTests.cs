@@ -15,7 +15,9 @@ namespace Prisarix.Tests.Cad
     /// gave its controller (read back from it for the listing); as no one draws the contour or places the text, the
     /// add-in erases each again, which the drawing keeps marked erased. The platform's
     /// context-menu commands run on the drawing too: with nothing picked they act on no object; the incline note asks
-    /// for its object, the trace vertex command for its objects, and no one picks. The right-click's menu (ncad --menu:
+    /// for its object, the trace vertex command for its objects, and no one picks. With answers typed at the host's command
+    /// line (ncad --input), the contour takes the corners typed (Enter closes it) and the text the insertion point, and both
+    /// stay in the drawing with that geometry; Enter before a third corner, or text that is no point, is refused. The right-click's menu (ncad --menu:
     /// the add-in's menu builder over every [CommandBuilder]) is built with nothing picked, and none of these commands'
     /// builders offers its command for it.
     /// </summary>
@@ -26,10 +28,42 @@ namespace Prisarix.Tests.Cad
         {
             var (lines, errors, exitCode) = RunNcad("SCS_ADD_LIGHTING_AREA_CONTOUR CW_ADD_TEXT_ELEMENT");
 
-            Assert.Contains("command SCS_ADD_LIGHTING_AREA_CONTOUR: ran\ncommand CW_ADD_TEXT_ELEMENT: ran\n"
+            Assert.Contains("console: First point of the contour:\ncommand SCS_ADD_LIGHTING_AREA_CONTOUR: ran\n"
+                + "console: Insertion point:\ncommand CW_ADD_TEXT_ELEMENT: ran\n"
                 + "object 1: WoContour (deposit 2097, erased)\nobject 2: WoElement (deposit 2026, erased)\nobjects: 0\n", lines);
             Assert.Equal(0, exitCode);
             Assert.DoesNotContain("is not in the CAD host stand-in", errors);
+        }
+
+        [Fact]
+        public void Objects_the_add_in_creates_keep_the_geometry_typed_at_the_command_line()
+        {
+            // a lighting area of 4 x 3 m, its corners typed one by one and closed with Enter, then the text's insertion point
+            var (lines, errors, _) = RunNcad("SCS_ADD_LIGHTING_AREA_CONTOUR CW_ADD_TEXT_ELEMENT", "--input \"0,0;4000,0;4000,3000;0,3000;;1500,1200,300\"");
+
+            Assert.Contains("console: First point of the contour: 0,0\nconsole: Next point or <Enter> to close: 4000,0\n"
+                + "console: Next point or <Enter> to close: 4000,3000\nconsole: Next point or <Enter> to close: 0,3000\n"
+                + "console: Next point or <Enter> to close: \ncommand SCS_ADD_LIGHTING_AREA_CONTOUR: ", lines);
+            Assert.Contains("console: Insertion point: 1500,1200,300\ncommand CW_ADD_TEXT_ELEMENT: ", lines);
+            // Each command then shows the new object's property grid, a WPF window that Mono does not build: the objects stay.
+            Assert.Matches("command SCS_ADD_LIGHTING_AREA_CONTOUR: failed .*System.Windows.FrameworkElement", lines);
+            Assert.Matches("command CW_ADD_TEXT_ELEMENT: failed .*System.Windows.FrameworkElement", lines);
+            Assert.Contains("object 1: WoContour (deposit 2097) contour 0,0,0 4000,0,0 4000,3000,0 0,3000,0\n"
+                + "object 2: WoElement (deposit 2026) at 1500,1200,300\nobjects: 2\n", lines);
+            Assert.DoesNotContain("input: ", lines);
+            Assert.DoesNotContain("is not in the CAD host stand-in", errors);
+        }
+
+        [Fact]
+        public void Typed_answers_that_close_no_contour_or_are_no_point_are_refused_as_the_CAD_refuses_them()
+        {
+            // Enter after two corners closes no area; a text that is no point is asked again; what no prompt takes is left
+            var (lines, _, _) = RunNcad("SCS_ADD_LIGHTING_AREA_CONTOUR CW_ADD_TEXT_ELEMENT", "--input \"0,0;4000,0;;here;1500,1200;90\"");
+
+            Assert.Contains("console: Next point or <Enter> to close: \ncommand SCS_ADD_LIGHTING_AREA_CONTOUR: ran\n", lines);
+            Assert.Contains("console: Insertion point: here\nconsole: Invalid point.\nconsole: Insertion point: 1500,1200\n", lines);
+            Assert.Contains("input: 1 answers not taken\nobject 1: WoContour (deposit 2097, erased)\n"
+                + "object 2: WoElement (deposit 2026) at 1500,1200,0\nobjects: 1\n", lines);
         }
 
         [Fact]

@@ -1,0 +1,151 @@
+// Stand-in for the CAD host's command line (part of CwWiseObject.dll, see CadHostNative.h): the answers typed at it for
+// the commands' prompts. No user sits at the stand-in host, but its command line may be given the answers in advance
+// (ncad --input "<answer>;<answer>;..."), as a script typed into a CAD: each prompt for a point, an angle, the placing
+// of an object or a contour's points takes the next answer, echoes "console: <prompt> <answer>" as the CAD does, and
+// reads it as the CAD reads typed text: a point as "x,y[,z]" (z 0 when left out), an angle as a number of degrees
+// (or a point, which gives the direction to it from the prompt's base point), an empty answer as Enter. With no
+// answer left, the prompt shows and ends cancelled (Esc), as with no user at all. What is typed is all there is:
+// nothing is answered that was not typed.
+#include "CadHostNative.h"
+#include <cmath>
+#include <cstdio>
+#include <deque>
+#include <locale>
+#include <sstream>
+#include <vector>
+
+namespace
+{
+    std::deque<std::u16string> answers;
+
+    std::string ToUtf8(const std::u16string& text)
+    {
+        std::string result;
+        for (char16_t c : text)
+        {
+            if (c < 0x80)
+            {
+                result.push_back(static_cast<char>(c));
+            }
+            else if (c < 0x800)
+            {
+                result.push_back(static_cast<char>(0xC0 | (c >> 6)));
+                result.push_back(static_cast<char>(0x80 | (c & 0x3F)));
+            }
+            else
+            {
+                result.push_back(static_cast<char>(0xE0 | (c >> 12)));
+                result.push_back(static_cast<char>(0x80 | ((c >> 6) & 0x3F)));
+                result.push_back(static_cast<char>(0x80 | (c & 0x3F)));
+            }
+        }
+        return result;
+    }
+
+    void Print(const std::u16string& line)
+    {
+        std::printf("console: %s\n", ToUtf8(line).c_str());
+        std::fflush(stdout);
+    }
+
+    // One number as typed (a dot for the decimals, whatever the process's locale).
+    bool Number(const std::string& text, double* value)
+    {
+        std::istringstream stream(text);
+        stream.imbue(std::locale::classic());
+        stream >> *value;
+        if (stream.fail()) return false;
+        stream >> std::ws;
+        return stream.eof();
+    }
+
+    // "x,y" or "x,y,z".
+    bool ParsePoint(const std::u16string& answer, Point3d* pos)
+    {
+        std::vector<std::string> parts(1);
+        for (char c : ToUtf8(answer))
+        {
+            if (c == ',') parts.emplace_back();
+            else parts.back().push_back(c);
+        }
+        if (parts.size() < 2 || parts.size() > 3) return false;
+        double values[3] = { 0, 0, 0 };
+        for (std::size_t i = 0; i < parts.size(); ++i)
+        {
+            if (!Number(parts[i], &values[i])) return false;
+        }
+        *pos = Point3d{ values[0], values[1], values[2] };
+        return true;
+    }
+}
+
+// The answers typed at the command line, separated by ';' (an empty one is Enter), in the order the prompts take them.
+CW_EXPORT void CadHost_typeAnswers(const wchar16* typed)
+{
+    std::u16string text = FromWide(typed);
+    std::size_t start = 0;
+    for (std::size_t end; (end = text.find(u';', start)) != std::u16string::npos; start = end + 1)
+    {
+        answers.push_back(text.substr(start, end - start));
+    }
+    answers.push_back(text.substr(start));
+}
+
+CW_EXPORT int CadHost_getAnswersLeft() { return static_cast<int>(answers.size()); }
+
+// A prompt at the command line: the next answer, echoed after the prompt; with none left the prompt shows alone and
+// the prompt ends cancelled (false).
+CW_EXPORT bool CommandLine_Ask(const wchar16* prompt, std::u16string* answer)
+{
+    std::u16string text = FromWide(prompt);
+    if (answers.empty())
+    {
+        Print(text);
+        return false;
+    }
+
+    *answer = answers.front();
+    answers.pop_front();
+    Print(text + u" " + *answer);
+    return true;
+}
+
+// A point: sOK with the point typed, eNone for Enter, eUserCancel with no answer left. Text that is no point is
+// refused as the CAD refuses it, and the prompt asks again.
+CW_EXPORT ErrCode CommandLine_GetPoint(const wchar16* prompt, Point3d* pos)
+{
+    std::u16string answer;
+    while (CommandLine_Ask(prompt, &answer))
+    {
+        if (answer.empty()) return eNone;
+        if (ParsePoint(answer, pos)) return sOK;
+        Print(u"Invalid point.");
+    }
+    return eUserCancel;
+}
+
+// An angle in radians from a number of degrees typed, or the direction from the base point to a point typed (no base
+// point: from the origin); eNone for Enter, eUserCancel with no answer left.
+CW_EXPORT ErrCode CommandLine_GetAngle(const wchar16* prompt, const Point3d* base, double* angle)
+{
+    std::u16string answer;
+    while (CommandLine_Ask(prompt, &answer))
+    {
+        if (answer.empty()) return eNone;
+        double degrees;
+        Point3d to;
+        if (Number(ToUtf8(answer), &degrees))
+        {
+            *angle = degrees * M_PI / 180;
+            return sOK;
+        }
+        if (ParsePoint(answer, &to))
+        {
+            Point3d from = base != nullptr ? *base : Point3d{};
+            *angle = std::atan2(to.y - from.y, to.x - from.x);
+            return sOK;
+        }
+        Print(u"Requires a number or a point.");
+    }
+    return eUserCancel;
+}
