@@ -26,7 +26,8 @@
 // else "at x,y,z", its centre), then "objects: <count>" (the objects not erased).
 // --input: the answers typed at the drawing's command line for the commands' prompts, ";" between them, in the order
 // the prompts take them (../native/CommandLine.cpp): a point "x,y[,z]", an angle in degrees, an empty answer for Enter
-// (it closes a contour's points). Each prompt echoes "console: <prompt> <answer>"; with no answer left it ends
+// (it closes a contour's points), a point where an object is picks it. SELECT, the CAD's own command, picks objects so
+// (Enter ends the set) and leaves them picked for the next command, which takes them off when it ends. Each prompt echoes "console: <prompt> <answer>"; with no answer left it ends
 // cancelled, as with no user at all. "input: <n> answers not taken" after the commands tells of answers left over. The process ends when the command line is done, as the CAD's does (a thread the add-in's start left
 // running, e.g. the Studio's splash, whose main window is not built under Mono, does not hold it open).
 using System;

@@ -123,6 +123,9 @@ CW_EXPORT void Drawing_DeleteWoWrapper(void* wrapper);
 CW_EXPORT DrawingObject* Drawing_Find(HandleId handle, int paperId);
 CW_EXPORT DrawingObject* Drawing_FromId(ObjectId id);
 CW_EXPORT int Drawing_List(int paperId, int depId, GlobalId* ids, int capacity);
+// The live object of the current paper at a point of the plan: an element whose insertion point is within the
+// tolerance, else a contour that contains the point (null for none).
+CW_EXPORT DrawingObject* Drawing_At(const Point3d* point, double tolerance);
 CW_EXPORT GlobalId Drawing_GlobalId(DrawingObject* object);
 CW_EXPORT int Drawing_Type(DrawingObject* object);
 CW_EXPORT int Drawing_Erase(DrawingObject* object);
@@ -138,3 +141,6 @@ CW_EXPORT void Drawing_SetVertices(DrawingObject* object, const Point3d* points,
 CW_EXPORT bool CommandLine_Ask(const wchar16* prompt, std::u16string* answer);
 CW_EXPORT ErrCode CommandLine_GetPoint(const wchar16* prompt, Point3d* pos);
 CW_EXPORT ErrCode CommandLine_GetAngle(const wchar16* prompt, const Point3d* base, double* angle);
+// An object picked by a point typed: the live object there (Drawing_At); with none there "No object found." shows and
+// the prompt asks again. sOK with the object, eNone for Enter, eUserCancel with no answer left.
+CW_EXPORT ErrCode CommandLine_PickObject(const wchar16* prompt, DrawingObject** object);

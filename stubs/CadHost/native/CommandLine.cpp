@@ -149,3 +149,21 @@ CW_EXPORT ErrCode CommandLine_GetAngle(const wchar16* prompt, const Point3d* bas
     }
     return eUserCancel;
 }
+
+// An object picked by a point typed (CommandLine_GetPoint): the drawing's live object there (Drawing_At: an element
+// whose insertion point it is, within the pick box's half size, or a contour that contains it). With no object
+// there the CAD says so and asks again. sOK with the object, eNone for Enter, eUserCancel with no answer left.
+CW_EXPORT ErrCode CommandLine_PickObject(const wchar16* prompt, DrawingObject** object)
+{
+    const double pickBox = 1.0;
+    Point3d point;
+    ErrCode result;
+    while ((result = CommandLine_GetPoint(prompt, &point)) == sOK)
+    {
+        *object = Drawing_At(&point, pickBox);
+        if (*object != nullptr) return sOK;
+        Print(u"No object found.");
+    }
+    *object = nullptr;
+    return result;
+}

@@ -789,6 +789,38 @@ CW_EXPORT int Drawing_List(int paperId, int depId, GlobalId* ids, int capacity)
     return count;
 }
 
+// The object a point picks, as the CAD finds it under its pick box in the plan (heights left out): of the current
+// paper's live objects, the last made element whose insertion point lies within the tolerance, else the last made
+// contour that contains the point; null for none.
+CW_EXPORT DrawingObject* Drawing_At(const Point3d* point, double tolerance)
+{
+    DrawingObject* contour = nullptr;
+    for (auto it = objects.rbegin(); it != objects.rend(); ++it)
+    {
+        auto object = *it;
+        if (object->erased || object->paperId != currentPaper) continue;
+        const auto& v = object->vertices;
+        if (v.empty())
+        {
+            if (std::fabs(object->center.x - point->x) <= tolerance && std::fabs(object->center.y - point->y) <= tolerance) return object;
+            continue;
+        }
+
+        // A point inside the contour's polygon: an odd number of its edges cross the ray from the point along +x.
+        bool inside = false;
+        for (std::size_t i = 0, j = v.size() - 1; i < v.size(); j = i++)
+        {
+            if ((v[i].y > point->y) != (v[j].y > point->y)
+                && point->x < (v[j].x - v[i].x) * (point->y - v[i].y) / (v[j].y - v[i].y) + v[i].x)
+            {
+                inside = !inside;
+            }
+        }
+        if (inside && contour == nullptr) contour = object;
+    }
+    return contour;
+}
+
 CW_EXPORT GlobalId Drawing_GlobalId(DrawingObject* object) { return GlobalId{ object->handle.low, object->handle.high, object->paperId }; }
 
 CW_EXPORT int Drawing_Type(DrawingObject* object) { return object->wise->GetWoType(); }

@@ -5,6 +5,7 @@
 // prints them). Only the methods the add-in calls are written; a slot before them that it does not call is a
 // placeholder (SLOT) that says so on the error output and answers 0.
 #include "CadHostNative.h"
+#include <algorithm>
 #include <cstdio>
 #include <cctype>
 #include <deque>
@@ -330,9 +331,10 @@ namespace
         int GetCurrentPaperId() override { return stack.empty() ? CurrentPaperId() : stack.back(); }
     };
 
-    // ICwCadSelectionManager: the user's picks in the drawing. The stand-in host has no user at its drawing: a pick
-    // of a set of objects shows its prompt at the command line and ends cancelled with nothing picked, and the
-    // drawing's selection set (the objects picked before a command) is kept here, empty until the add-in sets it.
+    // ICwCadSelectionManager: the user's picks in the drawing. The stand-in host has no user at its drawing, but points
+    // typed at its command line pick objects (CommandLine.cpp); with none left a pick ends cancelled with nothing
+    // picked. The drawing's selection set (the objects picked before a command) is kept here, empty until the add-in
+    // sets it.
     struct CwCadSelectionManager : WlAppModuleComponent
     {
         SLOT(5, "ICwCadSelectionManager.ZoomObjects")
@@ -376,25 +378,29 @@ namespace
             ids->size = ids->maxSize = static_cast<int>(values.size());
         }
 
-        static void Prompt(ArxString* prompt)
-        {
-            if (prompt != nullptr && prompt->data != nullptr)
-            {
-                std::printf("console: %s\n", ToUtf8(prompt->data->value).c_str());
-                std::fflush(stdout);
-            }
-        }
-
+        // A set is picked a point at a time, the prompt asked again after each, until Enter ends it (eNone if it ends
+        // empty); with no answer left the pick ends cancelled and nothing is picked.
         ErrCode SelectWoSet(ArxArray<void*>* ids, ArxString* prompt, int) override
         {
-            Prompt(prompt);
-            return SelectWoSet(ids);
+            std::vector<void*> picked;
+            DrawingObject* object;
+            ErrCode result;
+            while ((result = CommandLine_PickObject(Text(prompt), &object)) == sOK)
+            {
+                if (std::find(picked.begin(), picked.end(), object) == picked.end()) picked.push_back(object);
+            }
+            if (result == eUserCancel) picked.clear();
+            Fill(ids, picked);
+            return result == eNone && !picked.empty() ? sOK : result;
         }
 
+        // One object, picked by the point typed: the drawing's object there; Enter picks none (eNone).
         ErrCode SelectWo(ObjectId* id, ArxString* prompt) override
         {
-            Prompt(prompt);
-            return SelectWo(id);
+            DrawingObject* object;
+            ErrCode result = CommandLine_PickObject(Text(prompt), &object);
+            *id = ObjectId{ result == sOK ? object : nullptr };
+            return result;
         }
 
         static const wchar16* Text(ArxString* prompt)
@@ -417,11 +423,11 @@ namespace
             return CommandLine_GetAngle(Text(prompt), pos, angle);
         }
 
-        // No user answers the pick of one object either: cancelled, no object.
         ErrCode SelectWo(ObjectId* id) override
         {
-            *id = ObjectId{ nullptr };
-            return eUserCancel;
+            ArxStringData text(u"Select object:");
+            ArxString prompt{ &text };
+            return SelectWo(id, &prompt);
         }
 
         // The global id (handle and paper) of an object of the drawing; an empty one for an id of no object.
@@ -441,11 +447,11 @@ namespace
             globalIds->size = globalIds->maxSize = count;
         }
 
-        // No user answers the pick: it ends cancelled, nothing picked.
         ErrCode SelectWoSet(ArxArray<void*>* ids) override
         {
-            Fill(ids, {});
-            return eUserCancel;
+            ArxStringData text(u"Select objects:");
+            ArxString prompt{ &text };
+            return SelectWoSet(ids, &prompt, 1);
         }
 
         ErrCode GetObjectsSs(ArxArray<void*>* ids) override
@@ -1619,6 +1625,9 @@ CW_EXPORT void CadHost_openProject(const wchar16* folder)
     Drawing_SetPaper(CurrentPaperId());
 }
 
+// The CAD's own SELECT, below the add-in's commands: objects picked by points typed at the command line (Enter ends
+// the set) stay picked for the next command, the drawing's selection set, as if clicked with no command running (the
+// host has no mouse). A command clears the selection set when it ends, as the CAD takes the picked objects off.
 CW_EXPORT int CadHost_runCommand(const wchar16* name)
 {
     // The plain name runs the command of that name registered last (its group's registration stands above the
@@ -1628,8 +1637,19 @@ CW_EXPORT int CadHost_runCommand(const wchar16* name)
         if (SameName(command->name, FromWide(name)))
         {
             command->function();
+            selectionManager.selectionSet.clear();
             return 1;
         }
+    }
+    if (SameName(FromWide(name), u"SELECT"))
+    {
+        ArxArray<void*> ids{ nullptr, 0, 0, 0 };
+        ArxStringData text(u"Select objects:");
+        ArxString prompt{ &text };
+        selectionManager.SelectWoSet(&ids, &prompt, 1);
+        selectionManager.SetObjectsSs(&ids);
+        delete[] ids.data;
+        return 1;
     }
     return 0;
 }

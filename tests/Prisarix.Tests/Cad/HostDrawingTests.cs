@@ -17,7 +17,9 @@ namespace Prisarix.Tests.Cad
     /// context-menu commands run on the drawing too: with nothing picked they act on no object; the incline note asks
     /// for its object, the trace vertex command for its objects, and no one picks. With answers typed at the host's command
     /// line (ncad --input), the contour takes the corners typed (Enter closes it) and the text the insertion point, and both
-    /// stay in the drawing with that geometry; Enter before a third corner, or text that is no point, is refused. The right-click's menu (ncad --menu:
+    /// stay in the drawing with that geometry; Enter before a third corner, or text that is no point, is refused. A point
+    /// typed for a pick of objects picks the drawing's object there (an element at its insertion point, an area that
+    /// contains it; none there is told and asked again), and the CAD's SELECT leaves its picks for the next command. The right-click's menu (ncad --menu:
     /// the add-in's menu builder over every [CommandBuilder]) is built with nothing picked, and none of these commands'
     /// builders offers its command for it.
     /// </summary>
@@ -64,6 +66,27 @@ namespace Prisarix.Tests.Cad
             Assert.Contains("console: Insertion point: here\nconsole: Invalid point.\nconsole: Insertion point: 1500,1200\n", lines);
             Assert.Contains("input: 1 answers not taken\nobject 1: WoContour (deposit 2097, erased)\n"
                 + "object 2: WoElement (deposit 2026) at 1500,1200,0\nobjects: 1\n", lines);
+        }
+
+        [Fact]
+        public void A_point_typed_at_an_object_pick_picks_the_drawing_object_there()
+        {
+            // a lighting area and a text element made in this run, then picked by points typed for the platform's commands:
+            // the incline note's object (a miss is told and asked again; the text's insertion point, within the pick box),
+            // then the CAD's SELECT (a point inside the area, the text's point, Enter), which ROTATE_Z takes as its objects
+            var (lines, errors, _) = RunNcad("SCS_ADD_LIGHTING_AREA_CONTOUR CW_ADD_TEXT_ELEMENT CW_ADD_INCLINENOTE SELECT ROTATE_Z",
+                "--input \"0,0;4000,0;4000,3000;0,3000;;1500,1200,300;9000,9000;1500.5,1199.5;2000,500;1500,1200;;90\"");
+
+            Assert.Contains("console: \nУкажите объект 9000,9000\nconsole: No object found.\n"
+                + "console: \nУкажите объект 1500.5,1199.5\ncommand CW_ADD_INCLINENOTE: ran\n", lines);
+            Assert.Contains("console: Select objects: 2000,500\nconsole: Select objects: 1500,1200\nconsole: Select objects: \n"
+                + "command SELECT: ran\nconsole: Rotation angle: 90\ncommand ROTATE_Z: ran\n", lines);
+            // The add-in opens no object of the drawing while the Studio has no project open (AcadNet.OpenObject): the
+            // picked objects stay as they were.
+            Assert.Contains("object 1: WoContour (deposit 2097) contour 0,0,0 4000,0,0 4000,3000,0 0,3000,0\n"
+                + "object 2: WoElement (deposit 2026) at 1500,1200,300\nobjects: 2\n", lines);
+            Assert.DoesNotContain("input: ", lines);
+            Assert.DoesNotContain("is not in the CAD host stand-in", errors);
         }
 
         [Fact]
