@@ -186,21 +186,7 @@ internal sealed class NativeArena : IDisposable
             return SimdAlignment;
         // Other sizes are rounded up to a power of two, with a floor of 8; for example 12 becomes
         // 16 and 2 becomes 8.
-        return (int)RoundUpToPowerOf2((uint)Math.Max(sizeofT, 8));
-    }
-
-    /// <summary>
-    /// The least power of two not below <paramref name="value"/> (the BCL has none on this framework).
-    /// </summary>
-    private static uint RoundUpToPowerOf2(uint value)
-    {
-        value--;
-        value |= value >> 1;
-        value |= value >> 2;
-        value |= value >> 4;
-        value |= value >> 8;
-        value |= value >> 16;
-        return value + 1;
+        return (int)BitMath.RoundUpToPowerOf2((uint)Math.Max(sizeofT, 8));
     }
 
     /// <summary>
