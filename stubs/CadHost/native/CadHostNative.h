@@ -6,6 +6,7 @@
 #include <cstdint>
 #include <utility>
 #include <string>
+#include <cstdio>
 
 #define CW_EXPORT extern "C" __attribute__((visibility("default")))
 
@@ -21,6 +22,41 @@ typedef char16_t wchar16;
 inline std::u16string FromWide(const wchar16* text)
 {
     return text == nullptr ? std::u16string() : std::u16string(text);
+}
+
+// A method of a native interface that the stand-in does not have: it says so on the error output and answers 0. SLOT
+// puts one in a vtable slot the add-in does not call, so the slots after it keep their places.
+inline long NotInStandIn(const char* member)
+{
+    std::fprintf(stderr, "%s is not in the CAD host stand-in\n", member);
+    return 0;
+}
+
+#define SLOT(index, member) virtual long Slot##index() { return ::NotInStandIn(member); }
+
+// The console's text as UTF-8 (characters of the basic plane, as the add-in's texts are).
+inline std::string ToUtf8(const std::u16string& text)
+{
+    std::string result;
+    for (char16_t c : text)
+    {
+        if (c < 0x80)
+        {
+            result.push_back(static_cast<char>(c));
+        }
+        else if (c < 0x800)
+        {
+            result.push_back(static_cast<char>(0xC0 | (c >> 6)));
+            result.push_back(static_cast<char>(0x80 | (c & 0x3F)));
+        }
+        else
+        {
+            result.push_back(static_cast<char>(0xE0 | (c >> 12)));
+            result.push_back(static_cast<char>(0x80 | ((c >> 6) & 0x3F)));
+            result.push_back(static_cast<char>(0x80 | (c & 0x3F)));
+        }
+    }
+    return result;
 }
 
 // The native string the wrappers exchange (021 ArxStringInterop): an object whose one field points to its string

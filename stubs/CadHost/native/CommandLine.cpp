@@ -18,30 +18,6 @@ namespace
 {
     std::deque<std::u16string> answers;
 
-    std::string ToUtf8(const std::u16string& text)
-    {
-        std::string result;
-        for (char16_t c : text)
-        {
-            if (c < 0x80)
-            {
-                result.push_back(static_cast<char>(c));
-            }
-            else if (c < 0x800)
-            {
-                result.push_back(static_cast<char>(0xC0 | (c >> 6)));
-                result.push_back(static_cast<char>(0x80 | (c & 0x3F)));
-            }
-            else
-            {
-                result.push_back(static_cast<char>(0xE0 | (c >> 12)));
-                result.push_back(static_cast<char>(0x80 | ((c >> 6) & 0x3F)));
-                result.push_back(static_cast<char>(0x80 | (c & 0x3F)));
-            }
-        }
-        return result;
-    }
-
     void Print(const std::u16string& line)
     {
         std::printf("console: %s\n", ToUtf8(line).c_str());

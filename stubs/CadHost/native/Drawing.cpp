@@ -23,14 +23,6 @@ struct DrawingObject;
 
 namespace
 {
-    long NotInStandIn(const char* member)
-    {
-        std::fprintf(stderr, "%s is not in the CAD host stand-in\n", member);
-        return 0;
-    }
-
-#define SLOT(index, member) virtual long Slot##index() { return NotInStandIn(member); }
-
     // The add-in's managed controller of an object (016 WoControllerInterop, fields in its struct's order).
     template <typename Function>
     Function Controller(int index) { return reinterpret_cast<Function>(woControllerDelegatesTable.functions[index]); }

@@ -13,45 +13,12 @@
 
 namespace
 {
-    long NotInStandIn(const char* member)
-    {
-        std::fprintf(stderr, "%s is not in the CAD host stand-in\n", member);
-        return 0;
-    }
-
-#define SLOT(index, member) virtual long Slot##index() { return NotInStandIn(member); }
-
     std::u16string ToU16(const char* text)
     {
         std::u16string result;
         for (; *text != 0; ++text)
         {
             result.push_back(static_cast<char16_t>(static_cast<unsigned char>(*text)));
-        }
-        return result;
-    }
-
-    // The console's text as UTF-8 (characters of the basic plane, as the add-in's texts are).
-    std::string ToUtf8(const std::u16string& text)
-    {
-        std::string result;
-        for (char16_t c : text)
-        {
-            if (c < 0x80)
-            {
-                result.push_back(static_cast<char>(c));
-            }
-            else if (c < 0x800)
-            {
-                result.push_back(static_cast<char>(0xC0 | (c >> 6)));
-                result.push_back(static_cast<char>(0x80 | (c & 0x3F)));
-            }
-            else
-            {
-                result.push_back(static_cast<char>(0xE0 | (c >> 12)));
-                result.push_back(static_cast<char>(0x80 | ((c >> 6) & 0x3F)));
-                result.push_back(static_cast<char>(0x80 | (c & 0x3F)));
-            }
         }
         return result;
     }
