@@ -181,6 +181,7 @@ namespace CadHost
                 // starts their extensions (the CAE application installs the symbol types of each plug-in's
                 // assembly). It logs what an extension throws and goes on; under Mono its WPF main window is not
                 // built, so what it logs is listed ("studio: logged <error>") and the commands run.
+                InstallUserData(CwPlatform.ResolveNotNull<Prisarix.Acad.IGlobVarsService>());
                 CwPlatform.ResolveNotNull<Prisarix.Studio.IStudioFactory>().Create();
                 foreach (var error in errors)
                 {
@@ -355,6 +356,30 @@ namespace CadHost
             CadHost_openProject(folder);
             CwPlatform.ResolveNotNull<Prisarix.CAE.Module.ICaeServiceSettingsManager>()
                 .OpenProject(System.IO.Path.Combine(folder, System.IO.Path.GetFileName(folder)));
+        }
+
+        /// <summary>
+        /// The installer's part, which the host plays before the Studio starts the products: the files that the add-in's
+        /// install folder ships under UserData and the running application's user data folder lacks are copied there
+        /// (an installed user's own files stay as they are).
+        /// </summary>
+        private static void InstallUserData(Prisarix.Acad.IGlobVarsService paths)
+        {
+            var shipped = System.IO.Path.Combine(paths.InstallPath, "UserData");
+            if (!System.IO.Directory.Exists(shipped))
+            {
+                return;
+            }
+
+            foreach (var file in System.IO.Directory.GetFiles(shipped, "*", System.IO.SearchOption.AllDirectories))
+            {
+                var target = System.IO.Path.Combine(paths.UserDataPath, file.Substring(shipped.Length + 1));
+                if (!System.IO.File.Exists(target))
+                {
+                    System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(target));
+                    System.IO.File.Copy(file, target);
+                }
+            }
         }
 
         private static Exception Innermost(Exception exception)

@@ -10,34 +10,35 @@ namespace Prisarix.Tests.Cad
     /// <summary>
     /// The products' start inside the CAD program (ncad, the CAD host stand-in; `bash build/test.sh` builds it): the
     /// Studio's start runs each product add-in's OnStartUp, whose CAD system installer reads the symbol filter table
-    /// that the install puts in the user data folder (Ugo/DbFilters.xml under the application data folder). With the
-    /// table there the Electrica installer goes through (the specification, notes and reports are installed and nothing
-    /// is logged under "installCadSystem"); without it the installer stops at the table and the Studio logs that path.
+    /// of the user data folder (Ugo/DbFilters.xml under the application data folder). The install's user data (the
+    /// library's UserData folder, an empty table) is put there first where the user's folder lacks it, so on a bare
+    /// folder the Electrica installer goes through (nothing is logged under "installCadSystem"); a user's own table
+    /// stays as it is and is read: one that is not a table stops the installer there, and the Studio logs it.
     /// </summary>
     public sealed class ProductsStartTests
     {
         [Fact]
-        public void The_products_start_reads_the_symbol_filter_table_of_the_user_data_folder()
+        public void The_products_start_reads_the_symbol_filter_table_that_the_install_puts_in_the_user_data_folder()
         {
             string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
             string ncadFolder = Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48");
             string work = Path.Combine(Path.GetTempPath(), "ncad-" + Guid.NewGuid().ToString("N"));
-            string installed = Path.Combine(work, "installed");
             string bare = Path.Combine(work, "bare");
-            // the install's user data: an empty filter table (the table file format: a Table root, one element a row)
-            Directory.CreateDirectory(Path.Combine(installed, "WelterenEl", "Ugo"));
-            File.WriteAllText(Path.Combine(installed, "WelterenEl", "Ugo", "DbFilters.xml"), "<?xml version=\"1.0\" encoding=\"utf-8\"?><Table />");
+            string own = Path.Combine(work, "own");
             Directory.CreateDirectory(bare);
+            Directory.CreateDirectory(Path.Combine(own, "WelterenEl", "Ugo"));
+            File.WriteAllText(Path.Combine(own, "WelterenEl", "Ugo", "DbFilters.xml"), "not a table");
             try
             {
-                string withTable = RunStart(ncadFolder, work, installed);
-                Assert.Equal("start: ok", withTable.Split('\n').FirstOrDefault(line => line.StartsWith("start: ")));
-                Assert.DoesNotContain("studio: logged installCadSystem", withTable);
+                string onBare = RunStart(ncadFolder, work, bare);
+                Assert.Equal("start: ok", onBare.Split('\n').FirstOrDefault(line => line.StartsWith("start: ")));
+                Assert.DoesNotContain("studio: logged installCadSystem", onBare);
+                Assert.Contains("<Table />", File.ReadAllText(Path.Combine(bare, "WelterenEl", "Ugo", "DbFilters.xml")));
 
-                string withoutTable = RunStart(ncadFolder, work, bare);
-                Assert.Equal("start: ok", withoutTable.Split('\n').FirstOrDefault(line => line.StartsWith("start: ")));
-                string logged = withoutTable.Split('\n').Single(line => line.StartsWith("studio: logged installCadSystem"));
-                Assert.Contains($"DirectoryNotFoundException: Could not find a part of the path \"{Path.Combine(bare, "WelterenEl", "Ugo", "DbFilters.xml")}\"", logged);
+                string onOwn = RunStart(ncadFolder, work, own);
+                Assert.Equal("start: ok", onOwn.Split('\n').FirstOrDefault(line => line.StartsWith("start: ")));
+                Assert.Contains("XmlException", onOwn.Split('\n').Single(line => line.StartsWith("studio: logged installCadSystem")));
+                Assert.Equal("not a table", File.ReadAllText(Path.Combine(own, "WelterenEl", "Ugo", "DbFilters.xml")));
             }
             finally
             {
