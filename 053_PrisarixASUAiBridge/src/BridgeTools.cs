@@ -64,6 +64,8 @@ public sealed class BridgeTools : IBridgeTools
             (context, args) => GetLocationTool.Run(context, plans, args))
         .Add<AddLevelArgs, AddLevelResult>("add_level",
             (context, args) => AddLevelTool.Run(context, plans, args))
+        .Add<CopyLevelArgs, CopyLevelResult>("copy_level", CopyLevelTool.Run)
+        .Add<EditLocationArgs, EditLocationResult>("edit_location", EditLocationTool.Run)
         .Add<AddPlanArgs, AddPlanResult>("add_plan",
             (context, args) => AddPlanTool.Run(context, plans, args))
         .Add<AddRoomArgs, AddRoomResult>("add_room",
@@ -94,7 +96,9 @@ public sealed class BridgeTools : IBridgeTools
         .Add<FindCatalogArgs, FindCatalogResult>("find_catalog", FindCatalogTool.Run)
         .Add<DescribeArgs, DescribeResult>("describe", DescribeTool.Run)
         .Add<CreateComplexArgs, CreateComplexResult>("create_complex", CreateComplexTool.Run)
-        .Add<CreateRecordArgs, DescribeResult>("create_record", CreateRecordTool.Run);
+        .Add<CreateRecordArgs, DescribeResult>("create_record", CreateRecordTool.Run)
+        .Add<EditRecordArgs, DescribeResult>("edit_record", EditRecordTool.Run)
+        .Add<DeleteRecordArgs, DeleteRecordResult>("delete_record", DeleteRecordTool.Run);
 
     /// <summary>
     /// Adds elements, complexes and devices to systems and edits devices; no injected service is
@@ -104,7 +108,9 @@ public sealed class BridgeTools : IBridgeTools
         .Add<AddElementArgs, AddElementResult>("add_element", AddElementTool.Run)
         .Add<AddComplexesArgs, AddComplexesResult>("add_complexes", AddComplexesTool.Run)
         .Add<AddDeviceArgs, AddDeviceResult>("add_device", AddDeviceTool.Run)
-        .Add<EditDeviceArgs, EditDeviceResult>("edit_device", EditDeviceTool.Run);
+        .Add<EditDeviceArgs, EditDeviceResult>("edit_device", EditDeviceTool.Run)
+        .Add<CopyElementArgs, CopyElementResult>("copy_element", CopyElementTool.Run)
+        .Add<MoveElementArgs, MoveElementResult>("move_element", MoveElementTool.Run);
 
     /// <summary>
     /// Cabinets and their contents: adding, placing complexes, moving devices and cabinets, setting
@@ -124,6 +130,7 @@ public sealed class BridgeTools : IBridgeTools
     /// </summary>
     private static readonly BridgeToolSet<AssistantContext> ConnectionTools = new BridgeToolSet<AssistantContext>()
         .Add<GetWaitingArgs, GetWaitingResult>("get_waiting", GetWaitingTool.Run)
+        .Add<GetSignalsArgs, GetSignalsResult>("get_signals", GetSignalsTool.Run)
         .Add<ConnectArgs, ConnectResult>("connect", ConnectTool.Run)
         .Add<DisconnectArgs, DisconnectResult>("disconnect", DisconnectTool.Run)
         .Add<GetLinksResult>("get_links", GetLinksTool.Run)

@@ -5,6 +5,7 @@ using System.Linq;
 using Prisarix.ASU.Core.ProjectModel.Store;
 using Prisarix.ASU.Core.ProjectModel.Tables;
 using Prisarix.Data;
+using Prisarix.ObjectLib.ASU.Db.Project;
 
 namespace Prisarix.Tests.Asu
 {
@@ -41,12 +42,17 @@ namespace Prisarix.Tests.Asu
             row.DbId = id;
             _lastId = Math.Max(_lastId, id);
             fill(row);
+            Remember(row);
             Table(typeof(TRow)).Add(row);
             Wrote();
             return row;
         }
 
-        public void Save<TRow>(TRow row) where TRow : class, IDbIdProvider => Wrote();
+        public void Save<TRow>(TRow row) where TRow : class, IDbIdProvider
+        {
+            Remember(row);
+            Wrote();
+        }
 
         public bool Remove<TRow>(TRow row) where TRow : class, IDbIdProvider
         {
@@ -66,10 +72,31 @@ namespace Prisarix.Tests.Asu
             return rows;
         }
 
+        // As the real store does on a write, a row that holds a catalog record names it by its table and id.
+        private static void Remember(object row)
+        {
+            if (row is ICatalogReference { CatalogObject: { } record } reference)
+            {
+                reference.CatalogTable = record.GetType().Name;
+                reference.CatalogId = record.DbId;
+            }
+        }
+
         private void Wrote()
         {
             Version++;
         }
+    }
+
+    /// <summary>The add-in's project reader (066's IAsuProjectReader) over a project that is open: the model of the
+    /// project's tables, as the reports and checks read it.</summary>
+    internal sealed class ProjectReader : Prisarix.ASU.AddIn.ProjectReading.IAsuProjectReader
+    {
+        private readonly Prisarix.ASU.Core.ProjectModel.AsuProjectModel _model;
+
+        public ProjectReader(Prisarix.ASU.Core.ProjectModel.AsuProjectModel model) => _model = model;
+
+        public T Read<T>(Func<Prisarix.ASU.Core.ProjectModel.AsuProjectModel, T> read, T none) => read(_model);
     }
 
     /// <summary>The application's deferred actions: posted actions wait until <see cref="Run"/>, as on the
