@@ -97,7 +97,7 @@ public sealed partial class ProjectCascade
     }
 
     /// <summary>
-    /// Depth-first so that followers within the same table are listed before their parent, removing
+    /// Depth-first so that followers, of any table, are listed before their parent, removing
     /// children before the rows they hang on.
     /// </summary>
     private List<ProjectRowKey> InRemovalOrder( List<ProjectRowKey> leaving )
@@ -112,10 +112,9 @@ public sealed partial class ProjectCascade
 
             foreach (var follower in FollowersOf( key ))
             {
-                // Only same-table followers are ordered here; rows in other tables keep the order
-                // of the closure.
-                if (follower.Table == key.Table)
-                    Visit( follower );
+                // Followers of every table go before the row they hang on (a cabinet before its
+                // element), so the history, which undoes a removal in reverse, remakes the parent first.
+                Visit( follower );
             }
 
             ordered.Add( key );
