@@ -11,7 +11,8 @@ namespace Prisarix.Tests.Scs
     /// The cable reserves of the SCS settings page (ScsValueSettingService), which every traced cable length takes before
     /// the length check, the cable journals and the specification read it: a work-place port's safe length is its traced
     /// length times the reserve percent plus the panel and outlet reserves (m) and its own extra length; a trunk (group)
-    /// port's adds the panel-to-panel reserve instead. Negative settings count as none. The reserves are the ports' shared statics: the test runs alone and puts them back.
+    /// port's adds the panel-to-panel reserve instead. Negative settings count as none. The reserves are the ports' shared
+    /// statics: the test runs alone and puts them back.
     /// </summary>
     [Collection(nameof(AdmissibilityCheckTests))]
     public sealed class CableReserveTests
