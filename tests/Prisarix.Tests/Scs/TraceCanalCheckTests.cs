@@ -20,9 +20,9 @@ namespace Prisarix.Tests.Scs
     /// The SCS check "traces without a canal" (ScsTraceCanalCheck, the last child of the SCS check that the SCS add-in's
     /// check group lists) and its repair, which the check window runs on the picked errors: each SCS trace segment with
     /// no canal is an error against the segment; the repair goes to the canal router (ScsCableCanalRouterService, the
-    /// program's IEmptyTraceCanalCreatorService), which makes a cable canal on the segment's paper (the model's), names it, hangs it on
-    /// the segment and saves the segment; each repaired error leaves the check's list,
-    /// and one with no object repairs nothing.
+    /// program's IEmptyTraceCanalCreatorService), which makes a cable canal on the segment's paper (the model's), names
+    /// it, hangs it on the segment and saves the segment; each repaired error leaves the check's list, and one with no
+    /// object repairs nothing.
     /// </summary>
     public sealed class TraceCanalCheckTests
     {
