@@ -14,14 +14,16 @@ namespace Prisarix.Tests.Scs
     /// segment's grooming runs after the cable laying): the cables fill the canal's section up to its allowed fill (the
     /// settings' percent of width x height), each taking its diameter squared; the canal gets the used area, the cable
     /// count and the filling in percent. Cables that do not fit go to the "cannot lay" space and the filling goes over
-    /// 100 %, which the canal-filling check reports; with the automatic canal count a further canal is opened instead.
-    /// A new laying starts afresh. The cables' catalogue record is the shared empty wire (no database is open): the test
+    /// 100 %, which the canal-filling check reports; with the automatic canal count a further canal is opened instead,
+    /// and a canal left empty by a later laying is dropped, its filling worked out over the canals that stay. A new
+    /// laying starts afresh. The cables' catalogue record is the shared empty wire (no database is open): the test
     /// gives it a diameter and puts it back.
     /// </summary>
     [Collection(nameof(AdmissibilityCheckTests))]
     public sealed class CanalFillingTests
     {
         private readonly IAcadNet _net = new Mock<IAcadNet>().Object;
+        private readonly IScsWireTraceSegment _segment = Mock.Of<IScsWireTraceSegment>();
 
         [Fact]
         public void Cables_fill_the_allowed_section_and_the_rest_overflows_or_opens_a_further_canal()
@@ -52,6 +54,10 @@ namespace Prisarix.Tests.Scs
                 Assert.Equal(2, auto.Object.CanalCount);
                 Assert.Equal((30.0, 30), (auto.Object.Filling, auto.Object.CordN));
                 Assert.True(autoLaying.FillCorrect);
+                // fewer cables later: the canal that stays empty is dropped
+                Lay(autoLaying, 8);
+                Assert.Equal(1, auto.Object.CanalCount);
+                Assert.Equal((16.0, 8), (auto.Object.Filling, auto.Object.CordN));
             }
             finally
             {
@@ -63,7 +69,7 @@ namespace Prisarix.Tests.Scs
         {
             var group = new GroomingCableGroup { GroupName = "DEFAULT" };
             group.Cables.Add(new ScsSegmentCable(_net) { CableCount = cables });
-            laying.AddCables(new List<GroomingCableGroup> { group }, new ScsCableVolumeAttachment());
+            laying.AddCablesAndFinalize(new List<GroomingCableGroup> { group }, new ScsCableVolumeAttachment(), _segment);
         }
 
         private static Mock<IScsCanal> Canal(bool autoCount)

@@ -232,6 +232,10 @@ namespace Prisarix.ObjectLib.WireCommon.Canals.Grooming.Model
 			var spacesBefore = GetChildren<GroomingSpaceItem>();
 			RemoveUselessSpaces();
 			SaveTubeResults(resultsOwner, spacesBefore);
+			// The filling was worked out over the spaces before the empty ones were dropped: once
+			// the canal count shrinks, it is worked out again over the spaces that stay.
+			if (GetChildren<GroomingSpaceItem>().Count != spacesBefore.Count)
+				FinalizeGrooming();
 		}
 
 		private void SaveTubeResults(IScsWireTraceSegment resultsOwner,
