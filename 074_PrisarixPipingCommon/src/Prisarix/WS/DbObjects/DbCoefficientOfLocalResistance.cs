@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Data;
 using Prisarix.PipingDB.Localization;
+using Prisarix.Studio.Reflection;
 
 namespace Prisarix.WS.DbObjects
 {
@@ -11,6 +12,7 @@ namespace Prisarix.WS.DbObjects
     /// (elbow, tee, widening ...) and nominal diameter, the coefficient. The rows are the table's children
     /// (<see cref="DbCoefficientOfLocalResistanceRow"/>).
     /// </summary>
+    [ItemSerializable]
     [DataType(Name = "CoefficientOfLocalResistance", Text = PipingDBLocalizationDictionary.КоэффициентМестныхСопротивлений)]
     public sealed class DbCoefficientOfLocalResistance : DbKit
     {

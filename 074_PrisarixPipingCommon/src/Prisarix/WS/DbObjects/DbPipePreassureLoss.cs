@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Prisarix.Data;
 using Prisarix.PipingDB.Localization;
+using Prisarix.Studio.Reflection;
 
 namespace Prisarix.WS.DbObjects
 {
@@ -11,6 +12,7 @@ namespace Prisarix.WS.DbObjects
     /// diameter and coolant temperature, the loss per metre and the velocity at given coolant flows. The
     /// rows are the table's children (<see cref="DbPipePreassureLossRow"/>).
     /// </summary>
+    [ItemSerializable]
     [DataType(Name = "PipePreassureLoss", Text = PipingDBLocalizationDictionary.ГидравлическоеСопротивлениеМетра)]
     public sealed class DbPipePreassureLoss : DbKit
     {

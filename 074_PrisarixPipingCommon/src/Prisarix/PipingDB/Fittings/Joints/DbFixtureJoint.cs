@@ -1,6 +1,7 @@
 using Prisarix.Data;
 using Prisarix.PipingDB.Localization;
 using Prisarix.PipingDB.Valves;
+using Prisarix.Studio.Reflection;
 
 namespace Prisarix.PipingDB.Fittings.Joints
 {
@@ -9,6 +10,7 @@ namespace Prisarix.PipingDB.Fittings.Joints
     /// pipe or between two pipes. A new record has two branches; the joint configuration fills as many
     /// as the fixture joins.
     /// </summary>
+    [ItemSerializable]
     [DataType(Name = "FixtureJoint", Text = PipingDBLocalizationDictionary.Арматура)]
     public sealed class DbFixtureJoint : DbTubeBaseJoint
     {
@@ -29,8 +31,10 @@ namespace Prisarix.PipingDB.Fittings.Joints
         /// <summary>
         /// The catalogue fixture of the joint, or null while none is set. Not a parent field of the table: the data
         /// model links a parent field to the one data type of its property's type, and DbFixture is the abstract base of
-        /// several tables (a parent field to it has no related type and stops the data model's build).
+        /// several tables (a parent field to it has no related type and stops the data model's build). So the record's
+        /// structure keeps it as a typed reference, its table and id, as a branch keeps its pipe.
         /// </summary>
+        [DatabaseSerializable(PropertyType = DbSerializablePropertyType.DbObjectRef)]
         public DbFixture Fixture { get; set; }
 
         /// <summary>The id of <see cref="Fixture"/>, or -1 while none is set.</summary>

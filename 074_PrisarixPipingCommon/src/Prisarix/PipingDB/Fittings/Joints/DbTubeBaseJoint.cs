@@ -1,3 +1,4 @@
+using System.Linq;
 using Prisarix.Data;
 
 namespace Prisarix.PipingDB.Fittings.Joints
@@ -11,8 +12,7 @@ namespace Prisarix.PipingDB.Fittings.Joints
         /// <summary>Makes a record holding an empty branch list.</summary>
         protected DbTubeBaseJoint()
         {
-            Branches = new DbPipeBranchList();
-            Children.Add(Branches);
+            Children.Add(new DbPipeBranchList());
         }
 
         /// <summary>The record's name.</summary>
@@ -27,8 +27,11 @@ namespace Prisarix.PipingDB.Fittings.Joints
         [DataFieldPrimitive(Name = "AutoFill", Visible = false)]
         public bool AutoFill { get; set; }
 
-        /// <summary>The branches of the joint, in the order of the joint's branches.</summary>
-        public DbPipeBranchList Branches { get; }
+        /// <summary>
+        /// The branches of the joint, in the order of the joint's branches: the record's branch list child, which
+        /// a stored structure replaces when it is read back.
+        /// </summary>
+        public DbPipeBranchList Branches => GetChildren<DbPipeBranchList>().First();
 
         /// <summary>The record is listed under its joint category.</summary>
         public override string Category

@@ -1,6 +1,7 @@
 using Prisarix.Data;
 using Prisarix.PipingDB.Localization;
 using Prisarix.WS.DbObjects;
+using Prisarix.Studio.Reflection;
 
 namespace Prisarix.PipingDB.Fittings.Joints
 {
@@ -9,6 +10,7 @@ namespace Prisarix.PipingDB.Fittings.Joints
     /// the branches, and the catalogue fitting of the kind (elbow, tee, cross, biplanar cross, reducer, gag or
     /// branch pipe). Setting <see cref="JointType"/> gives the record as many branches as the kind has.
     /// </summary>
+    [ItemSerializable]
     [DataType(Name = "TubeJoint", Text = PipingDBLocalizationDictionary.Fitting)]
     public sealed class DbTubeJoint : DbTubeBaseJoint, IDbFittingTubeJoint
     {

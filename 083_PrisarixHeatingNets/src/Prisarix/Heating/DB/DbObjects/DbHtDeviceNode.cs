@@ -3,6 +3,7 @@ using Prisarix.Heating.DB.Localization;
 using Prisarix.Heating.DbObjects;
 using Prisarix.PipingDB.Valves;
 using Prisarix.WS.DbObjects;
+using Prisarix.Studio.Reflection;
 
 namespace Prisarix.Heating.DB.DbObjects
 {
@@ -13,6 +14,7 @@ namespace Prisarix.Heating.DB.DbObjects
     /// its bypass (<see cref="DbBypass"/>) and their fittings as children. Its category is the name of the
     /// device's filling configuration.
     /// </summary>
+    [ItemSerializable]
     [DataType(Name = "HtDeviceNode", Text = HtDbLocalizationDictionary.HotDeviceKit)]
     public sealed class DbHtDeviceNode : DbKit
     {
