@@ -2,11 +2,20 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Moq;
+using Prisarix.Acad.Objects;
+using Prisarix.CAE.Db.DatabaseProxyComponent;
 using Prisarix.Data;
 using Prisarix.Heating.DB.DbObjects;
+using Prisarix.Piping.Common.Equipment;
+using Prisarix.Piping.Common.Ifaces;
+using Prisarix.Piping.Common.JointTools;
+using Prisarix.Piping.Common.JointTools.ConfigModel;
+using Prisarix.Piping.Common.Pipes;
 using Prisarix.PipingDB.Fittings.Joints;
+using Prisarix.PipingDB.Valves;
 using Prisarix.Reflection;
 using Prisarix.Studio.Reflection;
+using Prisarix.Utils.Point3d;
 using Prisarix.WS.DbObjects;
 using Xunit;
 
@@ -16,8 +25,9 @@ namespace Prisarix.Tests.Piping
     /// The kit records of the piping and heating catalogues, stored as their kit structure (the record's XML field, which
     /// the data layer writes and reads): the fixture joint of the joint configuration (the fixture match service makes one
     /// for each fixture set between pipes, and the fixture and stand pipe fixture models read its fixture back) keeps its
-    /// catalogue fixture as a typed reference (table and id) beside the branches' pipes; the fitting joints, the pipe loss
-    /// and resistance tables and the heating device nodes keep their rows.
+    /// catalogue fixture as a typed reference (table and id) beside the branches' pipes, so that the configuration finds
+    /// the stored record again for the same fixture and pipes (its match compares the fixture's category) instead of
+    /// making another; the fitting joints, the pipe loss and resistance tables and the heating device nodes keep their rows.
     /// </summary>
     public sealed class FixtureJointRecordTests
     {
@@ -53,6 +63,40 @@ namespace Prisarix.Tests.Piping
         }
 
         [Fact]
+        public void The_joint_configuration_finds_its_stored_fixture_joint_again_for_the_same_fixture_and_pipes()
+        {
+            var pipe = new DbPipe { DbId = 3, Diameter = 20, ShortName = "PP 20" };
+            var valve = new DbValve { DbId = 11, ShortName = "V-11", Diameter = 20, Category = "Valves" };
+            var source = Catalogue((typeof(DbValve), "Valve", valve), (typeof(DbPipe), "Pipe", pipe));
+            // the joint table: a new record is stored by its fields and read back from them, as the data layer does
+            var table = new List<DbFixtureJoint>();
+            var typed = new Mock<IDataTypedSource>();
+            typed.SetupGet(t => t.DataObjects).Returns(() => Rows(table));
+            typed.Setup(t => t.AddNewDataObject()).Returns(() =>
+            {
+                var row = new Mock<IDataObject>();
+                row.SetupGet(r => r.Object).Returns(new DbFixtureJoint { DataSource = source });
+                row.Setup(r => r.SaveObject(It.IsAny<object>())).Callback<object>(o => table.Add(ReadBack((DbFixtureJoint)o, source)));
+                return row.Object;
+            });
+            var proxy = Mock.Of<IDatabaseProxyComponent>(p =>
+                p.GetDb(typeof(DbFixtureJoint)) == Mock.Of<IDataSource>(d => d.GetDataTypedSource(typeof(DbFixtureJoint)) == typed.Object));
+            var service = new FixtureMatchService(proxy);
+
+            var first = Item(pipe, valve);
+            Assert.True(service.MatchOrCreateJoint(first));
+            var stored = Assert.Single(table);
+            Assert.Equal((PipeFixtureType.Valve, ConnectionMethodType.Angle, true), (stored.JointType, stored.ConnectionMethod, stored.AutoFill));
+            Assert.Equal(new IDbPipe[] { pipe, pipe }, stored.Branches.Pipes);
+
+            // the same valve between the same pipes elsewhere takes the stored record and makes no second one
+            var again = Item(pipe, valve);
+            Assert.True(service.MatchOrCreateJoint(again));
+            Assert.Same(stored, again.DbJoint);
+            Assert.Single(table);
+        }
+
+        [Fact]
         public void Fitting_joints_loss_and_resistance_tables_and_device_nodes_read_back_with_their_rows()
         {
             var tee = new DbTubeJoint { JointType = PipeJointType.Tee };
@@ -74,6 +118,36 @@ namespace Prisarix.Tests.Piping
             Assert.Equal(("Tee", 1.5), (Assert.Single(resistancesRead.Rows).ConnectionType, resistancesRead.Rows[0].Coefficient));
             var choke = Assert.Single(nodeRead.GetChildren<DbChoke>());
             Assert.Equal((ChokeIds.FirstLeft, true, 50.0), (choke.ChokeId, choke.IsPresent, choke.LengthFromBottom));
+        }
+
+        private static PipeJointFixtureItem Item(IDbPipe pipe, DbFixture fixture)
+        {
+            // a fixture set between two pipes of one system
+            var system = Mock.Of<IPipeJointsSystemItem>(i => i.Text == "T1");
+            var branches = new FixtureJointBranches(new[] { Branch(pipe, new Point3d(1, 0, 0)), Branch(pipe, new Point3d(-1, 0, 0)) }, system);
+            var item = new PipeJointFixtureItem(branches, false);
+            var placed = new Mock<IAutoOrientedObject>();
+            placed.As<IFixturePipeObject>().SetupGet(f => f.Db).Returns(fixture);
+            Assert.True(item.TryAdd(branches, placed.Object));
+            return item;
+        }
+
+        private static IPipeBranch Branch(IDbPipe pipe, Point3d direction) =>
+            Mock.Of<IPipeBranch>(b => b.Pipe == pipe && b.Direction == direction && b.Segment == Mock.Of<ISystemSegmentThread>());
+
+        private static DbFixtureJoint ReadBack(DbFixtureJoint saved, IDataSource source) =>
+            new()
+            {
+                DataSource = source, DbName = saved.DbName, JointType = saved.JointType, JointCategory = saved.JointCategory,
+                ConnectionMethod = saved.ConnectionMethod, AutoFill = saved.AutoFill, Structure = saved.Structure,
+            };
+
+        private static IDataObjectCollection Rows(IEnumerable<DbFixtureJoint> records)
+        {
+            var rows = records.Select(r => Mock.Of<IDataObject>(o => o.Object == r)).ToList();
+            var collection = new Mock<IDataObjectCollection>();
+            collection.As<IEnumerable<IDataObject>>().Setup(c => c.GetEnumerator()).Returns(() => rows.GetEnumerator());
+            return collection.Object;
         }
 
         private static IDataSource Catalogue(params (Type Type, string Table, IDbObject Row)[] tables)
