@@ -17,7 +17,8 @@ namespace Prisarix.Tests.Heating
     /// <summary>
     /// The heating project checks of catalogue links, the group "links to the catalogue": every pipe of a trace must
     /// have its catalogue pipe, and a radiator its catalogue radiator with a volume, the pipe of its stubs and, with a
-    /// bypass, the pipe of the bypass; a radiator missing several is one error each and no success.
+    /// bypass, the pipe of the bypass; a radiator missing several is one error each and no success. The group
+    /// "pipelines": each catalogue pipe laid on the plan, once however often laid, must have its loss and resistance tables.
     /// </summary>
     public sealed class DbLinkageChecksTests
     {
@@ -59,6 +60,25 @@ namespace Prisarix.Tests.Heating
             // four different faults, four different messages
             Assert.Equal(4, radiators.ErrorList.Select(e => e.ErrorMsg).Distinct().Count());
             Assert.Equal((4, 1), (radiators.CountErrorObject, radiators.CountSuccObject));
+        }
+
+        [Fact]
+        public void A_laid_catalogue_pipe_without_its_loss_or_resistance_table_is_one_catalogue_error()
+        {
+            Record(typeof(DbPipe), new DbPipe { DbId = 4, PipePreassureLoss = new DbPipePreassureLoss() });
+            Record(typeof(DbPipe), new DbPipe { DbId = 7, CoefficientOfLocalResistance = new DbCoefficientOfLocalResistance() });
+            _net.SetupGet(n => n.Nodes).Returns(new INode[] { Trace(3, 4), Trace(3, 7), Trace(-1) });
+
+            var group = new HtPipeDbChecks(_net.Object);
+            group.DoCheck();
+            var checks = group.GetChildren<CaeBaseCheck>();
+            var losses = checks.OfType<PreassureLossTablesSetInPipeDbCheck>().Single();
+            var resistances = checks.OfType<LocalResistanceTablesSetInPipeDbCheck>().Single();
+
+            Assert.Equal(new[] { 3, 7 }, losses.ErrorList.Select(e => e.DataBaseErrorObjectId).OrderBy(id => id));
+            Assert.Equal(new[] { 3, 4 }, resistances.ErrorList.Select(e => e.DataBaseErrorObjectId).OrderBy(id => id));
+            Assert.All(losses.ErrorList, e => Assert.Equal(typeof(DbPipe), e.DataObjType));
+            Assert.Equal((2, 1), (losses.CountErrorObject, losses.CountSuccObject));
         }
 
         private void Record(System.Type table, IDbObject row) =>
