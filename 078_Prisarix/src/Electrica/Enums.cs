@@ -172,11 +172,12 @@ public enum BusShellTypeEnum
 
     TRUNK,
 
-    // Members the callers name beyond the ones above.
+    // Members the callers name beyond the ones above: the calculation factory marks a board of one input OneInput and
+    // a transformer's buses TwoInput, which the RTM calculation reads as Lvr (table 1) and SpBus_701 (table 2).
     Lvr,
-    OneInput,
+    OneInput = Lvr,
     SpBus_701,
-    TwoInput
+    TwoInput = SpBus_701
 }
 
 [Enum(
