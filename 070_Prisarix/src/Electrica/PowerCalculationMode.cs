@@ -17,13 +17,16 @@ public enum PowerCalculationMode
 
    // Members the callers name beyond the ones above.
    DesignLoad,
-   Direct,
    EmergencyTransport,
-   Forced,
    MaxIdle,
-   NormalTechnologicalMode,
    Picking,
    RT,
    RTM,
-   TechnologicalAccidentMode
+
+   // The reports' names of the two modes above: the power report asks a feeder for its direct and forced results and
+   // titles them normal technological mode and technological accident mode.
+   Direct = Normal,
+   Forced = TechEmergency,
+   NormalTechnologicalMode = Normal,
+   TechnologicalAccidentMode = TechEmergency
 }

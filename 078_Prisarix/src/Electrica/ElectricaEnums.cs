@@ -152,8 +152,8 @@ namespace Prisarix.Electrica
         Winter = 1,
         Summer = 2,
 
-        // Members the callers name beyond the ones above.
-        Continuously = 3
+        // Members the callers name beyond the ones above: equipment that works continuously works all year.
+        Continuously = AllYear
     }
 
     [EnumAttribute(new object[]

@@ -1,0 +1,67 @@
+using System.Linq;
+using Moq;
+using Prisarix.CAE.Db.DatabaseProxyComponent;
+using Prisarix.Electrica;
+using Prisarix.Electrica.Calc;
+using Prisarix.Electrica.Localization;
+using Prisarix.Et;
+using Prisarix.ObjectLib.WireCommon.CaeFider.Calculation.Power;
+using Prisarix.Platform.Localization;
+using Prisarix.SP130;
+using Xunit;
+
+namespace Prisarix.Tests.Electrica
+{
+    /// <summary>
+    /// The power report and the RTM view over a feeder's results (ElPowerReportViewService and ElRtmViewService build their
+    /// rows through ElLoadsViewHelper): the four results the power calculator makes (normal and emergency mode, winter and
+    /// summer) are the report's direct and forced ones; when every consumer's equipment works all year the seasons are
+    /// merged, keeping the first normal and the first emergency result, titled by their mode alone; a seasonal consumer
+    /// keeps all four, titled with their season.
+    /// </summary>
+    public sealed class LoadsReportModesTests
+    {
+        [Fact]
+        public void A_feeders_results_are_the_reports_direct_and_forced_ones_and_merge_their_seasons_when_all_work_all_year()
+        {
+            var fider = new Mock<IElSupplyObject>();
+            PcData Data(PowerCalculationMode mode, PowerCalculationSeason season) => new PcData(fider.Object, default(SpBuildingT11),
+                BuildingTypeEnum.DEFAULT, 1, mode, season, ElPowerCalculator.CalcMode.NORMAL);
+            PcData normalSummer = Data(PowerCalculationMode.Normal, PowerCalculationSeason.Summer),
+                normalWinter = Data(PowerCalculationMode.Normal, PowerCalculationSeason.Winter),
+                emergencySummer = Data(PowerCalculationMode.TechEmergency, PowerCalculationSeason.Summer),
+                emergencyWinter = Data(PowerCalculationMode.TechEmergency, PowerCalculationSeason.Winter);
+            var items = new PowerCalculationItems(normalSummer, normalWinter, emergencySummer, emergencyWinter);
+
+            // The report's order: direct winter, forced winter, direct summer, forced summer.
+            var ordered = new[]
+            {
+                items.GetPowerCalculation(PowerCalculationMode.Direct, PowerCalculationSeason.Winter),
+                items.GetPowerCalculation(PowerCalculationMode.Forced, PowerCalculationSeason.Winter),
+                items.GetPowerCalculation(PowerCalculationMode.Direct, PowerCalculationSeason.Summer),
+                items.GetPowerCalculation(PowerCalculationMode.Forced, PowerCalculationSeason.Summer),
+            }.Cast<PcData>().ToList();
+            Assert.Equal(new[] { normalWinter, emergencyWinter, normalSummer, emergencySummer }, ordered);
+
+            var allYear = new[] { Consumer(WorkSeasonality.AllYear), Consumer(WorkSeasonality.AllYear) };
+            var united = ElLoadsViewHelper.UniteBySeasonIfNeed(ordered, _ => allYear, out bool split);
+            Assert.False(split);
+            Assert.Equal(new[] { normalWinter, emergencyWinter }, united);
+            Assert.Equal(string.Format(ElectricaCoreLocalizationDictionary.НормальныйТехнологическийРежим.GetLocalizedString(), string.Empty),
+                ElLoadsViewHelper.GetCalculationModeTitle(united[0].PowerCalculationMode, united[0].PowerCalculationSeason, split));
+
+            var oneInWinter = new[] { Consumer(WorkSeasonality.AllYear), Consumer(WorkSeasonality.Winter) };
+            Assert.Same(ordered, ElLoadsViewHelper.UniteBySeasonIfNeed(ordered, _ => oneInWinter, out split));
+            Assert.True(split);
+            Assert.Equal(string.Format(ElectricaCoreLocalizationDictionary.РежимТехнологическойАварии.GetLocalizedString(),
+                    " (" + ElectricaCoreLocalizationDictionary.Summer.GetLocalizedString() + ")"),
+                ElLoadsViewHelper.GetCalculationModeTitle(emergencySummer.PowerCalculationMode, emergencySummer.PowerCalculationSeason, split));
+        }
+
+        private static ElConsumerData Consumer(WorkSeasonality seasonality) =>
+            new ElConsumerData(Mock.Of<IGxlSetter>(), new ElConsumerDataContainer())
+            {
+                TechEquip = new TechnicalEquip(Mock.Of<IGxlSetter>(), Mock.Of<IDatabaseProxyComponent>()) { WorkSeasonality = seasonality },
+            };
+    }
+}
