@@ -265,14 +265,17 @@ public enum ElPhaseEnum
 
     // Members the callers name beyond the ones above.
     AC,
-    All,
-    None,
     NotDefine,
     NotSet,
     OnePhase,
     PhaseAB,
     Single,
-    Undefined
+    Undefined,
+
+    // The callers' names of the three-phase value: a consumer of all phases, not bound to one (a two-pole consumer's
+    // resolved phase; the load calculation counts only the others three times).
+    All = ABC,
+    None = ABC
 }
 
 /// <summary>
