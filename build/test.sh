@@ -20,6 +20,9 @@ dotnet build build/Eldeza.Cds.Server.Http/Eldeza.Cds.Server.Http.csproj -v q -cl
 dotnet build stubs/CollaborationServer/CollaborationServer.csproj -v q -clp:NoSummary -nologo
 # the ASU MCP relay (AsuMcp.exe, the program the ASU AI bridge starts), which relay tests start over stdio or --http
 dotnet build build/AsuMcp/AsuMcp.csproj -v q -clp:NoSummary -nologo
+# the common MCP relay (CwMcp.exe, the program the products of the common AI tools start), which the CAE relay test
+# starts over stdio with a product's name
+dotnet build build/CwMcp/CwMcp.csproj -v q -clp:NoSummary -nologo
 # the model server stand-in, which the chat palette tests ask through the OpenAI provider
 dotnet build stubs/ModelServer/ModelServer.csproj -v q -clp:NoSummary -nologo
 # the CAD host stand-in (an exe named ncad that starts the add-in and runs its commands by name), with the native

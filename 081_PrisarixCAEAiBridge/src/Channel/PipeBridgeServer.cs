@@ -163,6 +163,14 @@ public sealed class PipeBridgeServer : Disposable
 	/// </summary>
 	private NamedPipeServerStream CreatePipe()
 	{
+		// Under Unix (Mono) a pipe takes no access rules: it is a socket in the user's temporary
+		// folder, named as the relay's client looks for it.
+		if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+		{
+			return new NamedPipeServerStream(_pipeName, PipeDirection.InOut, Instances, PipeTransmissionMode.Byte,
+				PipeOptions.Asynchronous, 0, 0);
+		}
+
 		PipeSecurity security = new();
 		security.AddAccessRule(new PipeAccessRule(
 			_user,
