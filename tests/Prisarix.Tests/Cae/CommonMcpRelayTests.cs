@@ -17,7 +17,8 @@ namespace Prisarix.Tests.Cae
     /// (CommonBridge.Relay with the product's name after CommonBridge.ProductArgument): over stdio it lists the seven
     /// common tools and forwards a call over the named pipe of that product's bridge to the CAD side's bridge server
     /// (081's PipeBridgeServer), whose handler here stands in for the tools that run in the CAD program. A failure the
-    /// bridge answers twice word for word is told to the AI as repeated, so that it stops calling the same way.
+    /// bridge answers twice word for word is told to the AI as repeated, so that it stops calling the same way, and a kind
+    /// of tool the designer denies in the product's access file is gone from the next list.
     /// </summary>
     public sealed class CommonMcpRelayTests
     {
@@ -72,6 +73,11 @@ namespace Prisarix.Tests.Cae
                 var names = Ask(2, "tools/list", "{}").GetProperty("tools").EnumerateArray()
                     .Select(tool => tool.GetProperty("name").GetString()).OrderBy(name => name).ToList();
                 Assert.Equal(new[] { "create_record", "describe", "edit_record", "find_catalog", "get_project", "list_tables", "run_checks" }, names);
+                // the designer denies the AI to edit (the product's access file): the next list has no edit_record
+                AiAccessFile.Write(Path.Combine(home, ".local", "share", "Prisarix", "Electrica", "AiBridge", "access.json"),
+                    AiAccess.Default with { Edit = AccessMode.Deny });
+                Assert.DoesNotContain("edit_record", Ask(6, "tools/list", "{}").GetProperty("tools").EnumerateArray()
+                    .Select(tool => tool.GetProperty("name").GetString()));
 
                 var found = Ask(3, "tools/call", "{\"name\":\"find_catalog\",\"arguments\":{\"table\":\"FireDetector\",\"text\":\"smoke\"}}");
                 Assert.False(found.TryGetProperty("isError", out var isError) && isError.GetBoolean(), found.ToString());
@@ -92,6 +98,8 @@ namespace Prisarix.Tests.Cae
             {
                 if (!relay.HasExited)
                     relay.Kill();
+                relay.WaitForExit();
+                Directory.Delete(home, true);
             }
         }
 
