@@ -26,7 +26,9 @@ namespace Prisarix.Tests.Cae
         public void The_relay_of_a_product_lists_the_common_tools_and_forwards_a_call_to_the_products_bridge()
         {
             BridgeRequest seen = null;
-            var product = new BridgeProduct("Electrica", "Electrica", CommonBridge.Contract);
+            // a product's name of its own for this run, so that no other run's bridge or relay answers on its pipe
+            string name = "Electrica" + Guid.NewGuid().ToString("N");
+            var product = new BridgeProduct(name, name, CommonBridge.Contract);
             using var server = new PipeBridgeServer(
                 product.PipeNameFor(BridgeContract.CurrentUser()),
                 request =>
@@ -40,7 +42,7 @@ namespace Prisarix.Tests.Cae
 
             string home = Path.Combine(Path.GetTempPath(), "cwmcp-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(home, ".local", "share"));
-            var info = new ProcessStartInfo("dotnet", $"exec \"{Relay}\" {CommonBridge.ProductArgument} Electrica")
+            var info = new ProcessStartInfo("dotnet", $"exec \"{Relay}\" {CommonBridge.ProductArgument} {name}")
             {
                 UseShellExecute = false,
                 RedirectStandardInput = true,
@@ -71,10 +73,10 @@ namespace Prisarix.Tests.Cae
                 relay.StandardInput.WriteLine("{\"jsonrpc\":\"2.0\",\"method\":\"notifications/initialized\"}");
 
                 var names = Ask(2, "tools/list", "{}").GetProperty("tools").EnumerateArray()
-                    .Select(tool => tool.GetProperty("name").GetString()).OrderBy(name => name).ToList();
+                    .Select(tool => tool.GetProperty("name").GetString()).OrderBy(listed => listed).ToList();
                 Assert.Equal(new[] { "create_record", "describe", "edit_record", "find_catalog", "get_project", "list_tables", "run_checks" }, names);
                 // the designer denies the AI to edit (the product's access file): the next list has no edit_record
-                AiAccessFile.Write(Path.Combine(home, ".local", "share", "Prisarix", "Electrica", "AiBridge", "access.json"),
+                AiAccessFile.Write(Path.Combine(home, ".local", "share", "Prisarix", name, "AiBridge", "access.json"),
                     AiAccess.Default with { Edit = AccessMode.Deny });
                 Assert.DoesNotContain("edit_record", Ask(6, "tools/list", "{}").GetProperty("tools").EnumerateArray()
                     .Select(tool => tool.GetProperty("name").GetString()));
