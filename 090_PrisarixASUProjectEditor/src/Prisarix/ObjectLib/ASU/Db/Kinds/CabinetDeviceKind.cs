@@ -14,9 +14,10 @@ public abstract class CabinetDeviceKind
 {
     /// <summary>
     /// The kinds that own a catalog table. The order matters: a record is of the first kind whose table it is of, so a
-    /// derived table comes before its base.
+    /// derived table comes before its base. Made on each read, not in this class's static initializer: that runs inside
+    /// the first kind's own when the kind is touched first, and would take that kind's instance as null.
     /// </summary>
-    private static readonly ImmutableArray<CabinetDeviceKind> Kinds = ImmutableArray.Create<CabinetDeviceKind>(
+    private static ImmutableArray<CabinetDeviceKind> Kinds => ImmutableArray.Create<CabinetDeviceKind>(
         IoModuleKind.Instance,
         ModuleKind.Instance,
         ControllerKind.Instance,
