@@ -1,4 +1,5 @@
 using System.Collections.Immutable;
+using System.Linq;
 
 namespace Prisarix.OPS.Enums
 {
@@ -12,6 +13,6 @@ namespace Prisarix.OPS.Enums
         /// Follows the enum's declaration order, so adding a SoundFrequency member adds it here
         /// too; GetSensitivity would then throw for it until it gets a case.
         /// </summary>
-        public static readonly ImmutableArray<SoundFrequency> All = ImmutableArray.Create(System.Enum.GetValues<SoundFrequency>());
+        public static readonly ImmutableArray<SoundFrequency> All = System.Enum.GetValues<SoundFrequency>().Distinct().ToImmutableArray();
     }
 }

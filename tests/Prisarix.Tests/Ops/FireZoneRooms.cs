@@ -70,6 +70,7 @@ namespace Prisarix.Tests.Ops
             sensor.As<IOpsFireSensor>().SetupGet(s => s.Db).Returns(db);
             sensor.As<IOpsAnnunciator>().SetupGet(s => s.Db).Returns(db);
             sensor.As<IOpsDevice>().SetupGet(s => s.Db).Returns(db);
+            sensor.As<IAcadNode>();
             sensor.SetupGet(s => s.InstalationPlace).Returns(place);
             sensor.SetupGet(s => s.AreaPosition).Returns(new Point3d(x, y, 0));
             sensor.SetupGet(s => s.ZoneRadius).Returns(5);
