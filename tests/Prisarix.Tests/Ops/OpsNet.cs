@@ -5,6 +5,7 @@ using Moq;
 using Prisarix.Acad;
 using Prisarix.CAE.ChecksLib;
 using Prisarix.Common.Nets;
+using Prisarix.SCS;
 
 namespace Prisarix.Tests.Ops
 {
@@ -25,11 +26,11 @@ namespace Prisarix.Tests.Ops
 
         public Mock<IAcadNet> Net { get; }
 
-        /// <summary>A mock of T whose lists are empty until set up (a drawing node when T is a drawing object).</summary>
+        /// <summary>A mock of T whose lists are empty until set up (a drawing node when T is a device).</summary>
         public static Mock<T> Of<T>() where T : class
         {
             var mock = new Mock<T> { DefaultValueProvider = Empty };
-            if (typeof(IAcadObject).IsAssignableFrom(typeof(T)))
+            if (typeof(IBusDevice).IsAssignableFrom(typeof(T)))
             {
                 // a device of the drawing is a node: the checks' errors keep nodes only
                 mock.As<IAcadNode>();
