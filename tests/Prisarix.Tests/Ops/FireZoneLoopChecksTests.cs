@@ -18,7 +18,9 @@ namespace Prisarix.Tests.Ops
     /// <summary>
     /// The fire alarm net checks on the detectors' loops and zones, children of OpsFireCheck: a non-address loop of a
     /// fire system holds either manual call points or detectors, and the detectors of one fire zone only (address loops
-    /// are not checked); and every detector lies in a room's fire zone.
+    /// are not checked); an address ring loop passes from one zone to the next only behind a short-circuit isolator, a
+    /// device that allows no chain needs one before it, and an address bus (not a radial line) serves one zone; and every
+    /// detector lies in a room's fire zone.
     /// </summary>
     public sealed class FireZoneLoopChecksTests
     {
@@ -75,6 +77,61 @@ namespace Prisarix.Tests.Ops
             var error = Assert.Single(check.ErrorList);
             Assert.Same(outside, Assert.Single(error.ErrorObject));
             Assert.Contains("1.2", error.ErrorMsg);
+        }
+
+        [Fact]
+        public void An_address_loop_passing_to_another_zone_without_an_isolator_or_a_bus_over_two_zones_is_an_error()
+        {
+            var rooms = new FireZoneRooms();
+            IOpsFirePointSensor Smoke(string label, bool chain = true)
+            {
+                var sensor = Sensor(OpsFirePointSensorTypeEnum.Smoke, OpsAddressAnnunciatorTypeEnum.Adsress, label: label);
+                Mock.Get(sensor).SetupGet(s => s.FireSecuritySystemType).Returns(OpsNotifierSystemTypeEnum.Fire);
+                Mock.Get(sensor).SetupGet(s => s.KzChainAllowed).Returns(chain);
+                Mock.Get(sensor).As<IOpsDevice>().SetupGet(s => s.Label).Returns(label);
+                return sensor;
+            }
+            var ring = new IOpsDevice[] { Smoke("1.1"), Smoke("1.2"), Smoke("2.1") };
+            var isolated = new IOpsDevice[] { Smoke("1.3"), OpsNet.Of<IOpsShortCircuitProtectionDevice>().Object, Smoke("2.2") };
+            var bus = new IOpsDevice[] { Smoke("1.4"), Smoke("2.3") };
+            var unprotected = new IOpsDevice[] { Smoke("1.5", chain: false) };
+            var radial = new IOpsDevice[] { Smoke("1.6"), Smoke("2.4") };
+            rooms.Room("1", OpsFpInstallAlgorithms.AlgorithmB, new[] { ring[0], ring[1], isolated[0], bus[0], unprotected[0], radial[0] }.Cast<IOpsFirePointSensor>().ToArray());
+            rooms.Room("2", OpsFpInstallAlgorithms.AlgorithmB, new[] { ring[2], isolated[2], bus[1], radial[1] }.Cast<IOpsFirePointSensor>().ToArray());
+            var panel = OpsNet.Of<IControlDevice>();
+            panel.SetupGet(p => p.Label).Returns("ППК-1");
+            panel.Setup(p => p.GetChildren<IOpsSlotSocket>()).Returns(new List<IOpsSlotSocket>
+            {
+                AddressLoop(panel.Object, "Ш1", OpsTrainTopologyTypeEnum.Ring, ring),
+                AddressLoop(panel.Object, "Ш2", OpsTrainTopologyTypeEnum.Ring, isolated),
+                AddressLoop(panel.Object, "Ш3", OpsTrainTopologyTypeEnum.Bus, bus),
+                AddressLoop(panel.Object, "Ш4", OpsTrainTopologyTypeEnum.Ring, unprotected),
+                AddressLoop(panel.Object, "Ш5", OpsTrainTopologyTypeEnum.Bus, radial, OpsSlotSocketConnectionType.Radial),
+            });
+            rooms.Net.SetupGet(n => n.Nodes).Returns(new INode[] { panel.Object });
+
+            var check = OpsNet.Run(new OpsFireCheck(rooms.Net.Object), "OpsAddressSlotSocketFireZoneCheck");
+
+            Assert.Equal(3, check.CountErrorObject);
+            Assert.Equal(new[] { "Ш1", "Ш3", "Ш4" }, check.ErrorList.Select(error => new[] { "Ш1", "Ш3", "Ш4" }.Single(error.ErrorMsg.Contains)));
+            Assert.Same(ring[2], check.ErrorList[0].ErrorObject.Single());
+            Assert.Contains("2.1", check.ErrorList[0].ErrorMsg);
+            Assert.Contains("1, 2", check.ErrorList[1].ErrorMsg);
+            Assert.Same(unprotected[0], check.ErrorList[2].ErrorObject.Single());
+        }
+
+        private static IOpsSlotSocket AddressLoop(IControlDevice panel, string name, OpsTrainTopologyTypeEnum topology, IOpsDevice[] devices,
+            OpsSlotSocketConnectionType connection = OpsSlotSocketConnectionType.Cable)
+        {
+            var loop = OpsNet.Of<IOpsSlotSocket>();
+            loop.SetupGet(s => s.IsSlotMaster).Returns(true);
+            loop.SetupGet(s => s.Name).Returns(name);
+            loop.SetupGet(s => s.AddressType).Returns(OpsAddressTypeEnum.AddressSensor);
+            loop.SetupGet(s => s.BusSlotType).Returns(topology);
+            loop.SetupGet(s => s.ConnectionType).Returns(connection);
+            loop.SetupGet(s => s.ParentObject).Returns(panel);
+            loop.Setup(s => s.GetSlaveDevicesByNumberDeep(true)).Returns(devices.ToList());
+            return loop.Object;
         }
 
         private static IOpsSlotSocket Loop(IControlDevice panel, string name, OpsAddressTypeEnum address, IOpsFirePointSensor[] sensors)
