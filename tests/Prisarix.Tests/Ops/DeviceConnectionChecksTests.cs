@@ -10,7 +10,9 @@ using Prisarix.OPS.CheckModule;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.OPS.Db.DbTables.DbDevices;
 using Prisarix.OPS.Db.Enums;
+using Prisarix.OPS.Interfaces.BusNet;
 using Prisarix.OPS.Interfaces.OpsDeviceShells;
+using Prisarix.Studio.Tree;
 using Prisarix.OPS.Interfaces.OpsDeviceShells.FireAlarm;
 using Xunit;
 
@@ -19,7 +21,8 @@ namespace Prisarix.Tests.Ops
     /// <summary>
     /// The OPS root check's checks of how devices are joined: a device is connected to a master loop unless it works
     /// alone (an autonomous device that is connected is an error too), a wired socket on a wireless loop is an error, a
-    /// device that needs a base has one, and a loop (other than RS-485 or radial) runs over adjacent floors only.
+    /// device that needs a base has one, the traces of a cable loop reach each of its devices, and a loop (other than
+    /// RS-485 or radial) runs over adjacent floors only.
     /// </summary>
     public sealed class DeviceConnectionChecksTests
     {
@@ -98,6 +101,64 @@ namespace Prisarix.Tests.Ops
                 device.SetupGet(d => d.AreaContours).Returns(new List<IAreaContour> { room });
                 return device.Object;
             }).ToList());
+            return loop.Object;
+        }
+
+        [Fact]
+        public void A_device_of_a_cable_loop_that_the_loops_traces_do_not_reach_is_an_error()
+        {
+            var net = new OpsNet();
+            var panel = OpsNet.Of<IControlDevice>();
+            panel.SetupGet(p => p.IsMasterDevice).Returns(true);
+            panel.SetupGet(p => p.TitleName).Returns("ППК-1");
+            var (d1, d2, d3) = (Titled("И1"), Titled("И2"), Titled("И3"));
+            var base1 = OpsNet.Of<IOpsDevice>().Object;
+            Mock.Get(d1).Setup(d => d.GetChildren<IOpsDevice>()).Returns(new List<IOpsDevice> { base1 });
+            var traced = Point<IBusMainPointItem>(null, Point<IBusPointItem>(d1, Point<IBusPointItem>(d2)));
+            panel.Setup(p => p.GetChildren<IOpsSlotSocket>()).Returns(new List<IOpsSlotSocket>
+            {
+                CableLoop(OpsSlotSocketConnectionType.Cable, traced, d1, base1, d2),
+                CableLoop(OpsSlotSocketConnectionType.Cable, traced, d1, d2, d3),
+                CableLoop(OpsSlotSocketConnectionType.Radio, traced, d3),
+            });
+            net.Add(panel);
+
+            var check = OpsNet.Run(new OpsRootCheck(net.Net.Object, Mock.Of<IEmptyTraceCanalCreatorService>()), "Ops04Check");
+
+            Assert.Equal(1, check.CountSuccObject);
+            var error = Assert.Single(check.ErrorList);
+            Assert.Equal(new IAcadObject[] { d3, panel.Object }, error.ErrorObject);
+            Assert.Contains("И3", error.ErrorMsg);
+            Assert.Contains("ППК-1", error.ErrorMsg);
+        }
+
+        private static IOpsDevice Titled(string name)
+        {
+            var device = OpsNet.Of<IOpsDevice>();
+            device.SetupGet(d => d.TitleName).Returns(name);
+            return device.Object;
+        }
+
+        private static T Point<T>(IOpsDevice device, params IItem[] children) where T : class, IPointItem
+        {
+            var items = new Mock<IItemCollection<IItem>>();
+            items.Setup(c => c.GetEnumerator()).Returns(() => ((IEnumerable<IItem>)children).GetEnumerator());
+            var point = new Mock<T>();
+            point.SetupGet(p => p.MainObject).Returns(device);
+            point.SetupGet(p => p.Children).Returns(items.Object);
+            return point.Object;
+        }
+
+        private static IOpsSlotSocket CableLoop(OpsSlotSocketConnectionType type, IBusMainPointItem traces, params IOpsDevice[] devices)
+        {
+            var bus = new Mock<IOpsBusNet>();
+            bus.SetupGet(b => b.RootItem).Returns(traces);
+            var loop = OpsNet.Of<IOpsSlotSocket>();
+            loop.SetupGet(s => s.IsSlotMaster).Returns(true);
+            loop.SetupGet(s => s.ConnectionType).Returns(type);
+            loop.SetupGet(s => s.BusNet).Returns(bus.Object);
+            loop.SetupGet(s => s.SlaveList).Returns(new List<AcadObjectRef> { new AcadObjectRef(null) });
+            loop.Setup(s => s.GetSlaveDevicesByNumberDeep(true)).Returns(devices.ToList());
             return loop.Object;
         }
 
