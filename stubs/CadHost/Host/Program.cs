@@ -23,7 +23,9 @@
 // each object the stand-in's drawing holds (its handle, the wise-object type the add-in gave it by the type's first
 // name, its deposit: the element type's id), ", erased" inside the brackets for one erased (a drawing keeps an
 // erased object until it is saved), after the brackets where a live one stands ("contour x,y,z ..." for its vertices,
-// else "at x,y,z", its centre), then "objects: <count>" (the objects not erased).
+// else "at x,y,z", its centre); a data object (no wise object) is listed "data <handle>: <its data type>", then
+// " named <name> in <deposit>" for a named one, " of <handle>" for one that belongs to an object (its data record's
+// parent) and " (erased)" for an erased one; then "objects: <count>" (the objects not erased, data objects too).
 // --input: the answers typed at the drawing's command line for the commands' prompts, ";" between them, in the order
 // the prompts take them (../native/CommandLine.cpp): a point "x,y[,z]", an angle in degrees, an empty answer for Enter
 // (it closes a contour's points), a point where an object is picks it. SELECT, the CAD's own command, picks objects so
@@ -78,6 +80,16 @@ namespace CadHost
 
         [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
         private static extern int CadHost_isObjectErased(int index);
+
+        [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern int CadHost_isDataObject(int index);
+
+        [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern uint CadHost_getDataObjectParent(int index);
+
+        // A data object's data type (0), name (1) and deposit (2).
+        [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern IntPtr CadHost_getDataObjectText(int index, int part);
 
         [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
         private static extern int CadHost_getObjectVertexCount(int index);
@@ -306,7 +318,8 @@ namespace CadHost
         }
 
         /// <summary>
-        /// The host's listing of its drawing: each object it holds with the type the add-in created it with.
+        /// The host's listing of its drawing: each object it holds with the type the add-in created it with (a data object
+        /// with its data type, name and deposit).
         /// </summary>
         private static void Dump()
         {
@@ -316,6 +329,15 @@ namespace CadHost
             {
                 var erased = CadHost_isObjectErased(i) != 0;
                 live += erased ? 0 : 1;
+                if (CadHost_isDataObject(i) != 0)
+                {
+                    string Part(int part) => Marshal.PtrToStringUni(CadHost_getDataObjectText(i, part));
+                    var name = Part(1);
+                    var parent = CadHost_getDataObjectParent(i);
+                    Console.WriteLine($"data {CadHost_getObjectHandle(i)}: {Part(0)}{(name.Length > 0 ? $" named {name} in {Part(2)}" : string.Empty)}{(parent != 0 ? $" of {parent}" : string.Empty)}{(erased ? " (erased)" : string.Empty)}");
+                    continue;
+                }
+
                 Console.WriteLine($"object {CadHost_getObjectHandle(i)}: {TypeName(CadHost_getObjectType(i))} (deposit {CadHost_getObjectDeposit(i)}{(erased ? ", erased" : string.Empty)}){(erased ? string.Empty : Where(i))}");
             }
 

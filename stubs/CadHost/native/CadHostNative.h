@@ -154,6 +154,11 @@ struct DrawingObject;
 CW_EXPORT void Drawing_SetPaper(int paperId);
 CW_EXPORT void* Drawing_NewWoWrapper();
 CW_EXPORT void Drawing_DeleteWoWrapper(void* wrapper);
+// The host's native wrapper of a data object (the add-in's IAcadDoWrapDrive), made by IWoWrapFactory too, and whether
+// an object is a data object (no wise object: it has no controller, type or deposit id, and no place in the plan).
+CW_EXPORT void* Drawing_NewDoWrapper();
+CW_EXPORT void Drawing_DeleteDoWrapper(void* wrapper);
+CW_EXPORT bool Drawing_IsData(DrawingObject* object);
 // The object of that handle in that paper (null for none or erased), the object behind an id (null for none or
 // erased), the live objects of the paper (0 for every paper) whose deposit id is depId (-1 for any).
 CW_EXPORT DrawingObject* Drawing_Find(HandleId handle, int paperId);

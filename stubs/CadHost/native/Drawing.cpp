@@ -5,7 +5,9 @@
 // geometry, layer and visibility), and its wise-object data is the add-in's: creating an object asks the add-in's
 // factory (RegisterInteropWoFactoryDelegates) for its managed controller, which holds the object's type, class,
 // deposit, symbol and scale (reached through RegisterWoControllerDelegates) and its data record (the DsData, whose
-// fields the add-in writes and reads through RegisterDsDataDelegates). An erased object stays in memory, marked so:
+// fields the add-in writes and reads through RegisterDsDataDelegates). The drawing holds data objects too
+// (IAcadDoWrapDrive): a data record of its own, made by the add-in's factory, with a name and deposit or none, and no
+// place in the plan (the add-in's objects keep their extensions' data so). An erased object stays in memory, marked so:
 // its id no longer opens, and the lists leave it out. Only the methods the add-in calls are written; a slot before
 // them that it does not call is a placeholder (SLOT) that says so on the error output and answers 0.
 #include "CadHostNative.h"
@@ -94,6 +96,9 @@ namespace
         SLOT(15, "IWoElementData.GetExtensionGeometry")
         virtual double GetViewSlope() = 0;
         virtual void SetViewSlope(double angle) = 0;
+        SLOT(18, "IWoElementData.get_xformIn")
+        SLOT(19, "IWoElementData.transform")
+        SLOT(20, "IWoElementData.SetCoordSystem")
     };
 
     // IWoTextElement: a text element's text and how it shows (its position is the element's centre).
@@ -132,6 +137,7 @@ namespace
         virtual bool IsAcsoSchemeRotateVertical() = 0;
         virtual void* ElementData() = 0;
         virtual void* ElementDataSimplified() = 0;
+        SLOT(5, "IWoElement.GetWoExtensions")
     };
 
     // IDoDrive: the object's data record.
@@ -219,6 +225,13 @@ namespace
         virtual void GetWoLayer(ArxString* name) = 0;
         SLOT(17, "IWoDrive.GetDatabase")
         virtual ErrCode GetWoPosition(Point3d* pos) = 0;
+        SLOT(19, "IWoDrive.CopyGeomInfo")
+        SLOT(20, "IWoDrive.AcsonTransform")
+        virtual void BeginUpdate(int updateMode) = 0;
+        virtual bool EndUpdate() = 0;
+        SLOT(23, "IWoDrive.SendMoveEvent")
+        SLOT(24, "IWoDrive.SendToBottomZOrder")
+        SLOT(25, "IWoDrive.SendToTopZOrder")
     };
 
     template <typename Interface>
@@ -275,6 +288,13 @@ struct DrawingObject
     std::u16string noteTypeName;
     int noteLayerRule = 0;
 
+    // A data object: no wise object (no controller), its data record made on its own; its name and deposit (empty for
+    // an unnamed one).
+    bool isData = false;
+    void* dsData = nullptr;
+    std::u16string doName;
+    std::u16string depName;
+
     WoDrivePart* drive;
     WoWiseObjectPart* wise;
     DoDrivePart* doDrive;
@@ -285,7 +305,7 @@ struct DrawingObject
     WoTextElementPart* textElement;
 
     DrawingObject();
-    void* DsDataPtr() const { return Controller<void* (*)(void*)>(2)(controller); }
+    void* DsDataPtr() const { return isData ? dsData : Controller<void* (*)(void*)>(2)(controller); }
 };
 
 namespace
@@ -579,6 +599,10 @@ namespace
             *pos = object->vertices.empty() ? object->center : object->vertices.front();
             return sOK;
         }
+        // The object's changes made between these two are shown at once at the end; the drawing in memory has no view
+        // to redraw, so the update always ends done.
+        void BeginUpdate(int) override {}
+        bool EndUpdate() override { return true; }
     };
 
     void* WoElementPart::ElementData() { return object->elementData; }
@@ -655,6 +679,7 @@ namespace
         ErrCode WrapWorkWith(GlobalId id) override
         {
             bound = Drawing_Find(HandleId{ id.low, id.high }, id.paperId);
+            if (bound != nullptr && bound->isData) bound = nullptr;
             return bound != nullptr ? sOK : eNotFound;
         }
 
@@ -691,16 +716,17 @@ namespace
             return sOK;
         }
 
+        // A data object is no wise object: this wrapper neither erases nor opens one.
         ErrCode DeleteWoById(ObjectId woId) override
         {
             auto object = Drawing_FromId(woId);
-            return object != nullptr ? static_cast<ErrCode>(Drawing_Erase(object)) : eFAIL;
+            return object != nullptr && !object->isData ? static_cast<ErrCode>(Drawing_Erase(object)) : eFAIL;
         }
 
         ErrCode Open(ObjectId id) override
         {
             auto object = Drawing_FromId(id);
-            if (object == nullptr) return eFAIL;
+            if (object == nullptr || object->isData) return eFAIL;
             bound = object;
             return Open();
         }
@@ -741,6 +767,132 @@ namespace
         void SetDb() override {}
         void RemDb() override {}
     };
+
+    // IAcadDoWrapDrive: the add-in's handle on one data object of the drawing at a time (the CAD's named objects of a
+    // dictionary: a name in a deposit, or unnamed). It is bound by creating one, by its global id, by its name and
+    // deposit, or by opening its id; its data record is the add-in's DsData, made by the add-in's factory.
+    struct AcadDoWrapDrive
+    {
+        virtual ErrCode WrapWorkWith(ArxString* doName, ArxString* depName) = 0;
+        virtual ErrCode WrapWorkWith(GlobalId id) = 0;
+        virtual GlobalId* WrapGetObjId(GlobalId* result) = 0;
+        SLOT(3, "IAcadDoWrapDrive.WrapGetOldId")
+        virtual ErrCode CreateDo(const wchar16* typeName, const wchar16* doName, const wchar16* depName) = 0;
+        virtual ErrCode DeleteDo() = 0;
+        virtual ErrCode DeleteDoById(ObjectId woId) = 0;
+        virtual ErrCode Open(ObjectId id) = 0;
+        virtual ErrCode Open() = 0;
+        virtual ErrCode Close() = 0;
+        virtual ObjectId* GetId(ObjectId* result) = 0;
+        virtual void* GetDoDrive() = 0;
+        virtual void SetDb() = 0;
+        virtual void RemDb() = 0;
+    };
+
+    bool LiveData(DrawingObject* object) { return Alive(object) && object->isData; }
+
+    // The live data object of that name in that deposit of the current paper (null for none; an unnamed one has none).
+    DrawingObject* NamedData(const std::u16string& doName, const std::u16string& depName)
+    {
+        if (doName.empty()) return nullptr;
+        for (auto object : objects)
+        {
+            if (LiveData(object) && object->paperId == currentPaper && object->doName == doName && object->depName == depName) return object;
+        }
+        return nullptr;
+    }
+
+    struct AcadDoWrapDriveStandIn : AcadDoWrapDrive
+    {
+        DrawingObject* bound = nullptr;
+
+        ErrCode WrapWorkWith(ArxString* doName, ArxString* depName) override
+        {
+            bound = NamedData(doName->data->value, depName->data->value);
+            return bound != nullptr ? sOK : eNotFound;
+        }
+
+        ErrCode WrapWorkWith(GlobalId id) override
+        {
+            bound = Drawing_Find(HandleId{ id.low, id.high }, id.paperId);
+            if (bound != nullptr && !bound->isData) bound = nullptr;
+            return bound != nullptr ? sOK : eNotFound;
+        }
+
+        GlobalId* WrapGetObjId(GlobalId* result) override
+        {
+            *result = bound != nullptr ? Drawing_GlobalId(bound) : GlobalId{};
+            return result;
+        }
+
+        // A new data object of the current drawing with its data record of that type (its current version); a name
+        // already taken in its deposit, or a type the add-in does not know, makes none.
+        ErrCode CreateDo(const wchar16* typeName, const wchar16* doName, const wchar16* depName) override
+        {
+            auto create = reinterpret_cast<void* (*)(void*)>(woFactoryDelegatesTable.functions[1]);
+            if (create == nullptr) return eFAIL;
+            if (NamedData(FromWide(doName), FromWide(depName)) != nullptr) return eAlreadyExist;
+            auto object = new DrawingObject();
+            object->isData = true;
+            object->paperId = currentPaper;
+            object->doName = FromWide(doName);
+            object->depName = FromWide(depName);
+            object->dsData = create(object);
+            ArxStringData data(FromWide(typeName));
+            ArxString type{ &data };
+            if (!object->doDrive->InitDs(&type, -1))
+            {
+                reinterpret_cast<void (*)(void*)>(woFactoryDelegatesTable.functions[2])(object->dsData);
+                delete object;
+                return eFAIL;
+            }
+            object->handle = HandleId{ nextHandle++, 0 };
+            objects.push_back(object);
+            bound = object;
+            return sOK;
+        }
+
+        ErrCode DeleteDo() override { return LiveData(bound) ? static_cast<ErrCode>(Drawing_Erase(bound)) : eFAIL; }
+
+        ErrCode DeleteDoById(ObjectId woId) override
+        {
+            auto object = Drawing_FromId(woId);
+            return LiveData(object) ? static_cast<ErrCode>(Drawing_Erase(object)) : eFAIL;
+        }
+
+        ErrCode Open(ObjectId id) override
+        {
+            auto object = Drawing_FromId(id);
+            if (!LiveData(object)) return eFAIL;
+            bound = object;
+            return Open();
+        }
+
+        ErrCode Open() override
+        {
+            if (!LiveData(bound)) return eFAIL;
+            ++bound->openCount;
+            return sOK;
+        }
+
+        ErrCode Close() override
+        {
+            if (bound == nullptr || bound->openCount == 0) return eFAIL;
+            --bound->openCount;
+            return sOK;
+        }
+
+        ObjectId* GetId(ObjectId* result) override
+        {
+            *result = ObjectId{ LiveData(bound) ? bound : nullptr };
+            return result;
+        }
+
+        void* GetDoDrive() override { return LiveData(bound) ? bound->doDrive : nullptr; }
+
+        void SetDb() override {}
+        void RemDb() override {}
+    };
 }
 
 // The drawing's paper: the open project's paper once the host opens one.
@@ -749,6 +901,12 @@ CW_EXPORT void Drawing_SetPaper(int paperId) { currentPaper = paperId; }
 CW_EXPORT void* Drawing_NewWoWrapper() { return static_cast<AcadWoWrapDrive*>(new AcadWoWrapDriveStandIn()); }
 
 CW_EXPORT void Drawing_DeleteWoWrapper(void* wrapper) { delete static_cast<AcadWoWrapDriveStandIn*>(static_cast<AcadWoWrapDrive*>(wrapper)); }
+
+CW_EXPORT void* Drawing_NewDoWrapper() { return static_cast<AcadDoWrapDrive*>(new AcadDoWrapDriveStandIn()); }
+
+CW_EXPORT void Drawing_DeleteDoWrapper(void* wrapper) { delete static_cast<AcadDoWrapDriveStandIn*>(static_cast<AcadDoWrapDrive*>(wrapper)); }
+
+CW_EXPORT bool Drawing_IsData(DrawingObject* object) { return object->isData; }
 
 CW_EXPORT DrawingObject* Drawing_Find(HandleId handle, int paperId)
 {
@@ -773,7 +931,7 @@ CW_EXPORT int Drawing_List(int paperId, int depId, GlobalId* ids, int capacity)
     int count = 0;
     for (auto object : objects)
     {
-        if (object->erased || (paperId != 0 && object->paperId != paperId)) continue;
+        if (object->erased || object->isData || (paperId != 0 && object->paperId != paperId)) continue;
         if (depId != -1 && object->wise->GetObjectDepositId() != depId) continue;
         if (ids != nullptr && count < capacity) ids[count] = Drawing_GlobalId(object);
         ++count;
@@ -790,7 +948,7 @@ CW_EXPORT DrawingObject* Drawing_At(const Point3d* point, double tolerance)
     for (auto it = objects.rbegin(); it != objects.rend(); ++it)
     {
         auto object = *it;
-        if (object->erased || object->paperId != currentPaper) continue;
+        if (object->erased || object->isData || object->paperId != currentPaper) continue;
         const auto& v = object->vertices;
         if (v.empty())
         {
@@ -815,7 +973,7 @@ CW_EXPORT DrawingObject* Drawing_At(const Point3d* point, double tolerance)
 
 CW_EXPORT GlobalId Drawing_GlobalId(DrawingObject* object) { return GlobalId{ object->handle.low, object->handle.high, object->paperId }; }
 
-CW_EXPORT int Drawing_Type(DrawingObject* object) { return object->wise->GetWoType(); }
+CW_EXPORT int Drawing_Type(DrawingObject* object) { return object->isData ? 0 : object->wise->GetWoType(); }
 
 CW_EXPORT int Drawing_Erase(DrawingObject* object)
 {
@@ -853,7 +1011,7 @@ CW_EXPORT unsigned int CadHost_getObjectHandle(int index) { return objects.at(in
 
 CW_EXPORT int CadHost_getObjectType(int index) { return Drawing_Type(objects.at(index)); }
 
-CW_EXPORT int CadHost_getObjectDeposit(int index) { return objects.at(index)->wise->GetObjectDepositId(); }
+CW_EXPORT int CadHost_getObjectDeposit(int index) { return objects.at(index)->isData ? 0 : objects.at(index)->wise->GetObjectDepositId(); }
 
 CW_EXPORT int CadHost_isObjectErased(int index) { return objects.at(index)->erased ? 1 : 0; }
 
@@ -864,3 +1022,32 @@ CW_EXPORT int CadHost_getObjectVertexCount(int index) { return static_cast<int>(
 CW_EXPORT void CadHost_getObjectVertex(int index, int vertex, Point3d* pos) { *pos = objects.at(index)->vertices.at(vertex); }
 
 CW_EXPORT void CadHost_getObjectCenter(int index, Point3d* pos) { *pos = objects.at(index)->center; }
+
+// A data object in the listing: whether the object is one, the handle of the object it belongs to (its data record's
+// parent, 0 for none), the type of its data record (read back from it), its name and its deposit (empty for an unnamed
+// one). The texts stay valid until the next call.
+CW_EXPORT int CadHost_isDataObject(int index) { return objects.at(index)->isData ? 1 : 0; }
+
+CW_EXPORT unsigned int CadHost_getDataObjectParent(int index)
+{
+    HandleId parent{};
+    return objects.at(index)->doDrive->GetParentId(&parent)->low;
+}
+
+CW_EXPORT const wchar16* CadHost_getDataObjectText(int index, int part)
+{
+    static std::u16string text;
+    auto object = objects.at(index);
+    if (part == 0)
+    {
+        ArxStringData data;
+        ArxString name{ &data };
+        object->doDrive->GetDataName(&name);
+        text = data.value;
+    }
+    else
+    {
+        text = part == 1 ? object->doName : object->depName;
+    }
+    return text.c_str();
+}

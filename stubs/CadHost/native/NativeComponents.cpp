@@ -526,16 +526,16 @@ namespace
         AcadEventCheckerStandIn() : Component("AcadEventChecker") {}
     };
 
-    // IWoWrapFactory: the add-in's native wrappers of the drawing's wise objects (Drawing.cpp), one made for each
-    // wrapper the add-in opens and destroyed when it is done with it.
+    // IWoWrapFactory: the add-in's native wrappers of the drawing's wise objects and data objects (Drawing.cpp), one
+    // made for each wrapper the add-in opens and destroyed when it is done with it.
     struct WoWrapFactory : WlAppModuleComponent
     {
         virtual void* CreateWoWrapper() = 0;
-        SLOT(6, "IWoWrapFactory.CreateDoWrapper")
+        virtual void* CreateDoWrapper() = 0;
         virtual void DestroyWoWrapper(void* wrapper) = 0;
-        SLOT(8, "IWoWrapFactory.DestroyDoWrapper")
+        virtual void DestroyDoWrapper(void* wrapper) = 0;
         virtual bool IsWiseObject(GlobalId id) = 0;
-        SLOT(10, "IWoWrapFactory.IsDataObject")
+        virtual bool IsDataObject(GlobalId id) = 0;
         SLOT(11, "IWoWrapFactory.CheckOnEmpty")
     };
 
@@ -543,9 +543,20 @@ namespace
     {
         WoWrapFactoryStandIn() : Component("WoWrapFactory") {}
         void* CreateWoWrapper() override { return Drawing_NewWoWrapper(); }
+        void* CreateDoWrapper() override { return Drawing_NewDoWrapper(); }
         void DestroyWoWrapper(void* wrapper) override { Drawing_DeleteWoWrapper(wrapper); }
-        // A wise object is an object of the drawing (every object the stand-in's drawing holds is one).
-        bool IsWiseObject(GlobalId id) override { return Drawing_Find(HandleId{ id.low, id.high }, id.paperId) != nullptr; }
+        void DestroyDoWrapper(void* wrapper) override { Drawing_DeleteDoWrapper(wrapper); }
+        // An object of the drawing is a wise object or a data object.
+        bool IsWiseObject(GlobalId id) override
+        {
+            auto object = Drawing_Find(HandleId{ id.low, id.high }, id.paperId);
+            return object != nullptr && !Drawing_IsData(object);
+        }
+        bool IsDataObject(GlobalId id) override
+        {
+            auto object = Drawing_Find(HandleId{ id.low, id.high }, id.paperId);
+            return object != nullptr && Drawing_IsData(object);
+        }
     };
 
     // IEngWoFactory: the drawing's wise objects by id (Drawing.cpp).
@@ -577,14 +588,10 @@ namespace
             return object != nullptr ? static_cast<ErrCode>(Drawing_Erase(object)) : eFAIL;
         }
 
-        ErrCode IsAliveWo(ObjectId id) override { return Drawing_FromId(id) != nullptr ? sOK : sFALSE; }
-        ErrCode IsAliveObject(ObjectId id) override { return IsAliveWo(id); }
+        ErrCode IsAliveWo(ObjectId id) override { return IsWo(id) ? sOK : sFALSE; }
+        ErrCode IsAliveObject(ObjectId id) override { return Drawing_FromId(id) != nullptr ? sOK : sFALSE; }
 
-        void* GetWo(int, ObjectId id) override
-        {
-            auto object = Drawing_FromId(id);
-            return object != nullptr ? Drawing_WoDrive(object) : nullptr;
-        }
+        void* GetWo(int, ObjectId id) override { return IsWo(id) ? Drawing_WoDrive(Drawing_FromId(id)) : nullptr; }
 
         int GetWoType(ObjectId id) override
         {
@@ -614,7 +621,11 @@ namespace
             return result;
         }
 
-        bool IsWo(ObjectId id) override { return Drawing_FromId(id) != nullptr; }
+        bool IsWo(ObjectId id) override
+        {
+            auto object = Drawing_FromId(id);
+            return object != nullptr && !Drawing_IsData(object);
+        }
     };
 
     // IEngDoFactory: not called at the start; each method says so when it is.

@@ -21,7 +21,9 @@ namespace Prisarix.Tests.Cad
     /// typed for a pick of objects picks the drawing's object there (an element at its insertion point, an area that
     /// contains it; none there is told and asked again), and the CAD's SELECT leaves its picks for the next command. The right-click's menu (ncad --menu:
     /// the add-in's menu builder over every [CommandBuilder]) is built with nothing picked, and none of these commands'
-    /// builders offers its command for it.
+    /// builders offers its command for it. An object whose type has extensions (a floor contour, a room contour) gets each
+    /// extension as a data object of the drawing (the add-in's data-object wrapper over IAcadDoWrapDrive), which holds it
+    /// with the data type the add-in created it with and its data record's parent, the contour, as the add-in saved it.
     /// </summary>
     public sealed class HostDrawingTests
     {
@@ -87,6 +89,24 @@ namespace Prisarix.Tests.Cad
                 + "object 2: WoElement (deposit 2026) at 1500,1200,300\nobjects: 2\n", lines);
             Assert.DoesNotContain("input: ", lines);
             Assert.DoesNotContain("is not in the CAD host stand-in", errors);
+        }
+
+        [Fact]
+        public void A_contour_s_extensions_are_data_objects_of_the_drawing_that_belong_to_it()
+        {
+            // a floor contour (its one extension, Electrica's) and a room contour (an extension of each product's), both drawn
+            var (lines, errors, _) = RunNcad("CW_ADD_FLOOR_CONTOUR CW_ADD_RECT_ROOM_CONTOUR",
+                "--input \"0,0;4000,0;4000,3000;0,3000;;5000,0;9000,0;9000,3000;5000,3000;\"");
+
+            // The floor contour then shows its property grid, a WPF window that Mono does not build: its objects stay.
+            Assert.Matches("command CW_ADD_FLOOR_CONTOUR: failed .*System.Windows.FrameworkElement", lines);
+            Assert.Contains("object 1: WoContour (deposit 2047) contour 0,0,0 4000,0,0 4000,3000,0 0,3000,0\n"
+                + "data 2: ElFloorContourExtension of 1\n"
+                + "object 3: WoContour (deposit 110) contour 5000,0,0 9000,0,0 9000,3000,0 5000,3000,0\n"
+                + "data 4: OpsRoomExtension of 3\ndata 5: HeatingRoomExtension of 3\ndata 6: ScsRoomExtension of 3\n"
+                + "data 7: ElRoomExtension of 3\ndata 8: CaeRoomExtension of 3\nobjects: 8\n", lines);
+            Assert.DoesNotContain("IWoWrapFactory", errors);
+            Assert.DoesNotContain("IAcadDoWrapDrive", errors);
         }
 
         [Fact]
