@@ -160,7 +160,7 @@ CW_EXPORT void* Drawing_NewDoWrapper();
 CW_EXPORT void Drawing_DeleteDoWrapper(void* wrapper);
 CW_EXPORT bool Drawing_IsData(DrawingObject* object);
 // The object of that handle in that paper (null for none or erased), the object behind an id (null for none or
-// erased), the live objects of the paper (0 for every paper) whose deposit id is depId (-1 for any).
+// erased), the live wise objects of the paper (0 for every paper) whose deposit id is depId (-1 for any).
 CW_EXPORT DrawingObject* Drawing_Find(HandleId handle, int paperId);
 CW_EXPORT DrawingObject* Drawing_FromId(ObjectId id);
 CW_EXPORT int Drawing_List(int paperId, int depId, GlobalId* ids, int capacity);
