@@ -38,10 +38,12 @@ done
 runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 out=tests/Prisarix.Tests/bin/Debug/net48
 set +e
-xvfb-run -a mono "$runner" "$out/Prisarix.Tests.dll" -noshadow -nocolor | tee /tmp/prisarix-tests.log
+log=$(mktemp)
+xvfb-run -a mono "$runner" "$out/Prisarix.Tests.dll" -noshadow -nocolor | tee "$log"
 rc=${PIPESTATUS[0]}
 set -e
-summary=$(grep -E "Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+" /tmp/prisarix-tests.log | tail -1)
+summary=$(grep -a -E "Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+" "$log" | tail -1)
+rm -f "$log"
 total=$(sed -E 's/.*Total: ([0-9]+).*/\1/' <<<"$summary")
 failed=$(sed -E 's/.*Failed: ([0-9]+).*/\1/' <<<"$summary")
 skipped=$(sed -E 's/.*Skipped: ([0-9]+).*/\1/' <<<"$summary")
