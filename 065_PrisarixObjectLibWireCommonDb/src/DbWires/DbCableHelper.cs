@@ -17,14 +17,15 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
 		Copper = CUPRUM,
 		Exterior = 5,
 		Interior = 6,
-		InBlock = 7,
-		// The cord kind whose resistance the OPS cord check requires to be set.
-		Night = 10,
 		Optical = OPTIC,
 		UTP_CABLE = 8,
 		Utp = 9,
 		Cuprum = CUPRUM,
-		Optic = OPTIC };
+		Optic = OPTIC,
+		// A cable's medium under the checks' other names (ElWire.EnvType gives only CUPRUM or OPTIC): the OPS cord check
+		// requires the resistance of a copper cord (Night), the SCS UTP length check lets an optical one (InBlock) pass.
+		Night = CUPRUM,
+		InBlock = OPTIC };
 
 	/// <summary>
 	/// Explicit values 0 to 3. DbWireCategory.OPTIC is a different type from CordTypeEnum.OPTIC and

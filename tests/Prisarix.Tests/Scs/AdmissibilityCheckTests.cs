@@ -19,7 +19,7 @@ namespace Prisarix.Tests.Scs
     /// <summary>
     /// The SCS project checks "admissibility" (CheckAdmissibility, listed by the SCS add-in's check group
     /// ScsProjectChecks): a horizontal cable's length with its reserves (ScsPort.SafeCabelLength, in mm) must lie
-    /// between the settings' minimum and the copper maximum (in m), and a canal filled over 100 % is an error against
+    /// between the settings' minimum and the copper maximum (in m), an optical cable's is not limited, and a canal filled over 100 % is an error against
     /// the segment that holds it. The settings come from the platform's container, as the check asks for them.
     /// </summary>
     [Collection(nameof(AdmissibilityCheckTests))]
@@ -32,8 +32,9 @@ namespace Prisarix.Tests.Scs
         public void Cable_lengths_outside_the_limits_and_overfilled_canals_are_errors_against_their_owners()
         {
             var net = new Mock<IAcadNet>();
-            // a cord with no catalogue record reads as the empty wire (copper)
-            net.SetupGet(n => n.DatabaseObjects).Returns(Mock.Of<IModelDatabase>());
+            // a cord with no catalogue record reads as the empty wire (copper); record 7 is an optical cable (set below)
+            var database = new Mock<IModelDatabase>();
+            net.SetupGet(n => n.DatabaseObjects).Returns(database.Object);
             var emptyWire = ElWire.EmptyObjRef;
             new ElWire().SetEmptyObject(new ElWire());
             var settings = new ScsValueSettingService(Mock.Of<IAcadNetFactory>(f => f.NewNet() == net.Object))
@@ -46,7 +47,7 @@ namespace Prisarix.Tests.Scs
             var ports = new List<IScsPort>
             {
                 Port(net.Object, "Р1", 90000), Port(net.Object, "Р2", 90001), Port(net.Object, "Р3", 14999),
-                Port(net.Object, "Р4", 15000)
+                Port(net.Object, "Р4", 15000), Port(net.Object, "Р5", 300000, new ScsCord(net.Object) { DbId = 7 })
             };
             net.Setup(n => n.GetNodes<IScsPort>()).Returns(ports);
 
@@ -54,6 +55,8 @@ namespace Prisarix.Tests.Scs
             ContainerField.SetValue(null, container.Object);
             try
             {
+                var optical = new ElWire { DbId = 7, WireMark = new ElWireMark { WireCategory = DbWireCategory.OPTIC } };
+                database.Setup(d => d.GetDataObject(typeof(ElWire), 7)).Returns(Mock.Of<Prisarix.Data.IDataObject>(o => o.Object == optical));
                 var canals = new List<ScsCanal> { Canal(net.Object, 100), Canal(net.Object, 100.01) };
                 net.Setup(n => n.GetNodes<ScsCanal>()).Returns(canals);
                 var admissibility = new ScsProjectChecks(Mock.Of<IEmptyTraceCanalCreatorService>()).GetChecks(net.Object)
@@ -63,6 +66,7 @@ namespace Prisarix.Tests.Scs
                 var children = admissibility.GetChildren<CaeBaseCheck>();
                 var lengths = children.Single(c => c.GetType().Name == "CheckLengthUtp24");
                 Assert.Equal(2, lengths.CountErrorObject);
+                Assert.Equal(1, lengths.CountSuccObject);
                 Assert.Contains("Р2", lengths.ErrorList[0].ErrorMsg);
                 Assert.Contains("Р3", lengths.ErrorList[1].ErrorMsg);
                 Assert.All(lengths.ErrorList, e => Assert.Equal("Шкаф", Assert.Single(e.ErrorObject).TitleName));
@@ -78,7 +82,7 @@ namespace Prisarix.Tests.Scs
             }
         }
 
-        private static IScsPort Port(IAcadNet net, string name, double safeLengthMm)
+        private static IScsPort Port(IAcadNet net, string name, double safeLengthMm, ScsCord cord = null)
         {
             var cabinet = new Mock<IAcadNode>();
             cabinet.SetupGet(c => c.TitleName).Returns("Шкаф");
@@ -87,7 +91,7 @@ namespace Prisarix.Tests.Scs
             port.SetupGet(p => p.MainOwner).Returns(cabinet.Object);
             port.SetupGet(p => p.ParentObject).Returns(Mock.Of<IAcadObject>(panel => panel.TitleName == "Панель"));
             port.SetupGet(p => p.SafeCabelLength).Returns(safeLengthMm);
-            port.SetupGet(p => p.UsingCords).Returns(new List<CabelRecord> { new CabelRecord { UsingCord = new ScsCord(net) } });
+            port.SetupGet(p => p.UsingCords).Returns(new List<CabelRecord> { new CabelRecord { UsingCord = cord ?? new ScsCord(net) } });
             return port.Object;
         }
 

@@ -7,10 +7,13 @@ public enum OpsNotifierMountType
 {
     ByDirectionOfProtection,
     Ceiling,
-    CeilingMount,
-    Ceilling,
-    FreeMounting,
+    FreeMounting = 4,
     OnWall,
     Wall,
-    WallRail
+    WallRail,
+
+    // The ceiling mount under the callers' other names: the notifier takes Ceilling as its sound emitter kind without
+    // catalogue data, the cone test of the sound map reads Ceiling, the height check CeilingMount.
+    CeilingMount = Ceiling,
+    Ceilling = Ceiling
 }
