@@ -12,10 +12,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbJointUnits
         CORK,
         JOINT,
         TRIPLE,
-        InsideAngle,
-        OutsideAngle,
-        Bend,
-        Triplex,
+        Triplex = 10,
         Transition,
         Cork,
         CableCork,
@@ -24,6 +21,13 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbJointUnits
         RightTurn,
         LeftVerticalTurn,
         RightVerticalTurn,
-        Malp
+        Malp,
+
+        // The angle kinds under the auto-linker's names: it sets a fitting's kind from the angle (ScsAngleType's
+        // GetFittingType gives INSIDE_ANGLE, OUTSIDE_ANGLE, PLAIN_ANGLE) and finds the fitting's catalogue item by
+        // InsideAngle, OutsideAngle and Bend (a flat angle).
+        InsideAngle = INSIDE_ANGLE,
+        OutsideAngle = OUTSIDE_ANGLE,
+        Bend = PLAIN_ANGLE
     }
 }
