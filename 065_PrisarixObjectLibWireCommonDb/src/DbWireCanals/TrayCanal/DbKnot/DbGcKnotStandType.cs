@@ -15,8 +15,11 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbKnot
         Wall,
         Rack,
         RackPost,
-        Post,
-        CustomRack,
-        CustomPost
+        CustomRack = 11,
+        CustomPost,
+
+        // The post under the bill of materials' name: a stand of posts (POST, as the catalogue and the stand converter set
+        // it) takes its boltings by the post's height.
+        Post = POST
     }
 }
