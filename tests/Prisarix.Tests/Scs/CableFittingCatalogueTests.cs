@@ -2,6 +2,7 @@ using System.Linq;
 using System.Reflection;
 using Moq;
 using Prisarix.Acad;
+using Prisarix.Acad.Net;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.AutoFit;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbJointUnits;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbMountSystem;
@@ -34,14 +35,20 @@ namespace Prisarix.Tests.Scs
             ContainerField.SetValue(null, new Mock<IContainer> { DefaultValue = DefaultValue.Mock }.Object);
             try
             {
+                // The mount system's catalogue items, which the drawing's database gives for their ids.
+                var database = new Mock<IModelDatabase>();
+                net.SetupGet(n => n.DatabaseObjects).Returns(database.Object);
+                DbScsCableFitting Item(int id)
+                {
+                    var item = new DbScsCableFitting { DbId = id };
+                    database.Setup(d => d.GetDataObject(It.IsAny<System.Type>(), id)).Returns(Mock.Of<Prisarix.Data.IDataObject>(o => o.Object == item));
+                    return item;
+                }
+
                 var ms = new DbCcMountSystem
                 {
                     DbId = 1,
-                    CanalFittings = new CableCanalFittings
-                    {
-                        DbInsideAngle = new DbScsCableFitting { DbId = 11 }, DbOutsideAngle = new DbScsCableFitting { DbId = 12 },
-                        DbBend = new DbScsCableFitting { DbId = 13 },
-                    },
+                    CanalFittings = new CableCanalFittings { DbInsideAngle = Item(11), DbOutsideAngle = Item(12), DbBend = Item(13) },
                 };
                 int[] Items(ScsAngleType angle, int count) => linker
                     .GetFittingDbObjects(new ScsCableFitting(net.Object) { FittingType = angle.GetFittingType() }, ms, count)
