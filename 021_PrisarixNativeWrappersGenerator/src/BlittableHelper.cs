@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
 
@@ -19,6 +20,10 @@ namespace Prisarix.NativeWrappersGenerator
                 Guard.ThrowIf.Variable.IsNull(elem, nameof(elem));
                 return elem.IsValueType && elem.IsBlittable();
             }
+
+            // A structure holding an array is never blittable; Mono pins it all the same.
+            if (type.IsValueType && Array.Exists(type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic), f => f.FieldType.IsArray))
+                return false;
 
             try
             {

@@ -25,7 +25,9 @@
 // erased object until it is saved), after the brackets where a live one stands ("contour x,y,z ..." for its vertices,
 // else "at x,y,z", its centre); a data object (no wise object) is listed "data <handle>: <its data type>", then
 // " named <name> in <deposit>" for a named one, " of <handle>" for one that belongs to an object (its data record's
-// parent) and " (erased)" for an erased one; then "objects: <count>" (the objects not erased, data objects too).
+// parent) and " (erased)" for an erased one; a contour's rectangles follow its vertices (", rect <name>: <4 corners>"),
+// then an object's 3D view (", 3D <kind of each view>"); then "objects: <count>" (the objects not erased, data objects
+// too), "selection: <handles>" for the objects left picked, and "view: <paper view>, visual style <style>".
 // --input: the answers typed at the drawing's command line for the commands' prompts, ";" between them, in the order
 // the prompts take them (../native/CommandLine.cpp): a point "x,y[,z]", an angle in degrees, an empty answer for Enter
 // (it closes a contour's points), a point where an object is picks it. SELECT, the CAD's own command, picks objects so
@@ -99,6 +101,35 @@ namespace CadHost
 
         [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
         private static extern void CadHost_getObjectCenter(int index, out Prisarix.Utils.Point3d.Point3d pos);
+
+        // A contour's rectangles (name, four corners) and an object's 3D views (the kind of each).
+        [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern int CadHost_getObjectRectCount(int index);
+
+        [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern IntPtr CadHost_getObjectRectName(int index, int rect);
+
+        [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern void CadHost_getObjectRectVertex(int index, int rect, int vertex, out Prisarix.Utils.Point3d.Point3d pos);
+
+        [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern int CadHost_getObjectViewCount(int index);
+
+        [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern IntPtr CadHost_getObjectView(int index, int view);
+
+        // The drawing's selection set (the handles picked) and its view (the paper's view, the visual style).
+        [DllImport("CwCenterCore.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern int CadHost_getSelectionCount();
+
+        [DllImport("CwCenterCore.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern uint CadHost_getSelectionHandle(int index);
+
+        [DllImport("CwCenterCore.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern int CadHost_getPaperView();
+
+        [DllImport("CwCenterCore.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern int CadHost_getVisualStyle();
 
         // The host's command line (../native/CommandLine.cpp): the answers typed for the commands' prompts
         // (";" between them, an empty one for Enter), and how many no prompt took.
@@ -342,6 +373,13 @@ namespace CadHost
             }
 
             Console.WriteLine($"objects: {live}");
+            var selected = Enumerable.Range(0, CadHost_getSelectionCount()).Select(CadHost_getSelectionHandle).ToList();
+            if (selected.Count > 0)
+            {
+                Console.WriteLine($"selection: {string.Join(" ", selected)}");
+            }
+
+            Console.WriteLine($"view: {FirstName(typeof(Prisarix.Acad.ViewsEnum), CadHost_getPaperView())}, visual style {FirstName(typeof(Prisarix.Acad.CadVisualStyles), CadHost_getVisualStyle())}");
         }
 
         // Where a live object stands: a contour's vertices, else an element's centre.
@@ -356,16 +394,31 @@ namespace CadHost
             }
 
             CadHost_getObjectCenter(index, out var center);
-            return count > 0 ? $" contour {string.Join(" ", points)}" : $" at {Text(center)}";
+            var where = count > 0 ? $" contour {string.Join(" ", points)}" : $" at {Text(center)}";
+            for (var r = 0; r < CadHost_getObjectRectCount(index); r++)
+            {
+                var corners = Enumerable.Range(0, 4).Select(v =>
+                {
+                    CadHost_getObjectRectVertex(index, r, v, out var corner);
+                    return Text(corner);
+                });
+                where += $", rect {Marshal.PtrToStringUni(CadHost_getObjectRectName(index, r))}: {string.Join(" ", corners)}";
+            }
+
+            var views = Enumerable.Range(0, CadHost_getObjectViewCount(index)).Select(v => Marshal.PtrToStringAnsi(CadHost_getObjectView(index, v))).ToList();
+            return views.Count > 0 ? $"{where}, 3D {string.Join(" ", views)}" : where;
         }
 
         private static string Text(Prisarix.Utils.Point3d.Point3d point) =>
             string.Join(",", new[] { point.X, point.Y, point.Z }.Select(v => v.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture)));
 
         // The wise-object type's name as first declared (its later names are other spellings of the same value).
-        private static string TypeName(int type) =>
-            typeof(Prisarix.Acad.WiseObjectType).GetFields(BindingFlags.Public | BindingFlags.Static)
-                                                .FirstOrDefault(f => Convert.ToInt32(f.GetValue(null)) == type)?.Name ?? type.ToString();
+        private static string TypeName(int type) => FirstName(typeof(Prisarix.Acad.WiseObjectType), type);
+
+        // An enum value's name as first declared.
+        private static string FirstName(Type enumType, int value) =>
+            enumType.GetFields(BindingFlags.Public | BindingFlags.Static)
+                    .FirstOrDefault(f => Convert.ToInt32(f.GetValue(null)) == value)?.Name ?? value.ToString();
 
         /// <summary>
         /// Opens a plain project in the folder, as the CAD does when the user opens one: its project service holds the

@@ -139,6 +139,14 @@ struct HandleId
     unsigned int high;
 };
 
+// One segment of an outline the host traces (028 ContourSegment): its end points, the unit tangents at both ends and
+// the points that approximate it (its two ends for a straight segment).
+struct ContourSegment
+{
+    Point3d startPoint, endPoint, startVector, endVector;
+    ArxArray<Point3d> aproximatedPoints;
+};
+
 // An object's id while its drawing is open (028 ObjectId): the engine's pointer to the object. The stand-in's ids
 // point to its drawing's objects (Drawing.cpp).
 struct ObjectId
@@ -167,6 +175,10 @@ CW_EXPORT int Drawing_List(int paperId, int depId, GlobalId* ids, int capacity);
 // The live object of the current paper at a point of the plan: an element whose insertion point is within the
 // tolerance, else a contour that contains the point (null for none).
 CW_EXPORT DrawingObject* Drawing_At(const Point3d* point, double tolerance);
+// The innermost live contour of the current paper that contains a point of the plan (null for none), and an object's
+// vertices as drawn (their count; the pointer stays valid until the object changes).
+CW_EXPORT DrawingObject* Drawing_Around(const Point3d* point);
+CW_EXPORT int Drawing_Vertices(DrawingObject* object, const Point3d** points);
 CW_EXPORT GlobalId Drawing_GlobalId(DrawingObject* object);
 CW_EXPORT int Drawing_Type(DrawingObject* object);
 CW_EXPORT int Drawing_Erase(DrawingObject* object);

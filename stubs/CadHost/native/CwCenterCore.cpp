@@ -108,7 +108,6 @@ namespace
 
 RECORD_ARRAY(BlockAttr)
 RECORD_ARRAY(BlockInfo)
-RECORD_ARRAY(ContourSegment)
 RECORD_ARRAY(GraphNextNode)
 RECORD_ARRAY(ReportRecordCollDto)
 RECORD_ARRAY(ShellEntityDto)
@@ -123,6 +122,19 @@ RECORD_ARRAY(WoEventGripped)
 RECORD_ARRAY(WoEventMoved)
 RECORD_ARRAY(WoLink)
 RECORD_ARRAY(ArrayOfStringDto)
+
+// The outline segments the host traces (CadHostNative.h), each with its own array of approximating points, freed with it.
+CW_EXPORT ArxArray<ContourSegment>* CreateContourSegmentArray(int size)
+{
+    return new ArxArray<ContourSegment>{ size > 0 ? new ContourSegment[size]() : nullptr, size, size, 8 };
+}
+
+CW_EXPORT void DeleteContourSegmentArray(ArxArray<ContourSegment>* array)
+{
+    for (int i = 0; i < array->size; ++i) delete[] array->data[i].aproximatedPoints.data;
+    delete[] array->data;
+    delete array;
+}
 
 // The native component that implements the interface of that name (without namespace), null for none.
 WlAppModuleComponent* FindComponent(const std::u16string& interfaceName);

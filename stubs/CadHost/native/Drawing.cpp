@@ -41,11 +41,11 @@ namespace
         virtual void SetVertex(int index, Point3d* pos) = 0;
         virtual ErrCode SetContour(ArxArray<Point3d>* vertices) = 0;
         virtual ErrCode GetContour(ArxArray<Point3d>* vertices) = 0;
-        SLOT(5, "IWoContourData.GetRectArray")
-        SLOT(6, "IWoContourData.GetRectVertexArray")
-        SLOT(7, "IWoContourData.GetRectData")
-        SLOT(8, "IWoContourData.AddRect")
-        SLOT(9, "IWoContourData.RemRect")
+        virtual ErrCode GetRectArray(ArxArray<int>* indexList, ArxArray<ArxString>* nameList) = 0;
+        virtual ErrCode GetRectVertexArray(int index, ArxArray<Point3d>* vertexList) = 0;
+        virtual ErrCode GetRectData(int index, double* w, double* h) = 0;
+        virtual ErrCode AddRect(ArxArray<Point3d>* points, ArxString* rectName) = 0;
+        virtual ErrCode RemRect(int remIndex) = 0;
         virtual double GetArea() = 0;
         virtual void GetCircleText(ArxString* text) = 0;
         virtual void SetCircleText(ArxString* text) = 0;
@@ -63,7 +63,7 @@ namespace
         virtual void SetTextLayer(ArxString* layer) = 0;
         virtual ErrCode SetRectVisible(bool isVisible) = 0;
         virtual ErrCode GetRectVisible(bool* isVisible) = 0;
-        SLOT(27, "IWoContourData.SetContourName")
+        virtual void SetContourName(int index, ArxString* name) = 0;
     };
 
     // IWoContour: the contour part of an object.
@@ -73,6 +73,30 @@ namespace
         virtual void* ContourDataSimplified() = 0;
         virtual void SetCircleTextFont(ArxString* name) = 0;
         virtual void GetCircleTextFont(ArxString* name) = 0;
+    };
+
+    // IWoView3DPartsSimplified / IWoView3dParts: the object's 3D view, the views the add-in adds to it (its graphic
+    // blocks, boxes, lines, cones, spheres, entities, a trace's section along its path).
+    struct WoView3DParts
+    {
+        virtual void ClearViews() = 0;
+        virtual ObjectId* GetGraphicBlock(ObjectId* result, ArxString* name) = 0;
+        virtual ObjectId* CreateGraphicBlock(ObjectId* result, ArxString* name) = 0;
+        virtual bool IsGraphicBlockUpdated(ObjectId viewId) = 0;
+        virtual void UpdateGraphicBlock(ObjectId viewId, void* entities) = 0;
+        virtual void AddGraphicView(Point3d* center, ObjectId viewId, HandleId, bool, double, double, double, ArxString* layer) = 0;
+        virtual void AddGraphicView(Point3d* center, void* entities, HandleId, bool, double, double, double, ArxString* layer) = 0;
+        virtual void AddBoxView(Point3d* center, double x, double y, double z, HandleId, bool, double, double, double, ArxString* layer) = 0;
+        virtual void AddLineView(Point3d* center, Point3d* from, Point3d* to, HandleId, bool, double, double, double, ArxString* layer) = 0;
+        virtual void AddSectionTraceView(void* traceViewInfo, ArxString* layer) = 0;
+        virtual void AddConeView(Point3d* center, double radius1, double radius2, double height, HandleId, bool, double, double, double, ArxString* layer) = 0;
+        virtual void AddSphereView(Point3d* center, double radius, HandleId, ArxString* layer) = 0;
+        virtual void AddEntityView(Point3d* center, double height, ObjectId ownerId, HandleId, ArxString* layer) = 0;
+        virtual void AddBoxSectionItem(double x, double y, double shiftX, double shiftY) = 0;
+        virtual void AddPolyLineSectionItem(ArxArray<Point3d>* points, double shiftX, double shiftY) = 0;
+        virtual void AddCircleSectionItem(double radius, double shiftX, double shiftY) = 0;
+        virtual void SetPathCurve(ArxArray<Point3d>* points) = 0;
+        virtual void SetSectionTraceGap(Point3d* from, Point3d* to, double startGap, double endGap) = 0;
     };
 
     // IWoElementData / IWoElementDataSimplified: an element's placement (its centre, direction, how it shows).
@@ -168,8 +192,8 @@ namespace
         SLOT(3, "IWoWiseObject.GetConnData")
         SLOT(4, "IWoWiseObject.GetWoData")
         SLOT(5, "IWoWiseObject.GetDsData")
-        SLOT(6, "IWoWiseObject.GetWoView3DParts")
-        SLOT(7, "IWoWiseObject.GetWoView3DPartsSimplified")
+        virtual void* GetWoView3DParts() = 0;
+        virtual void* GetWoView3DPartsSimplified() = 0;
         SLOT(8, "IWoWiseObject.GetWoViewGraphics")
         SLOT(9, "IWoWiseObject.GetWoViewGraphicsSimplified")
         virtual ObjectId* GetCompositOwner(ObjectId* result) = 0;
@@ -242,6 +266,7 @@ namespace
 
     struct WoContourDataPart;
     struct WoContourPart;
+    struct WoView3DPartsPart;
     struct WoElementDataPart;
     struct WoElementPart;
     struct WoTextElementPart;
@@ -271,6 +296,18 @@ struct DrawingObject
     bool isCircleText = true;
     bool isPlotContour = true;
     bool rectVisible = true;
+    // A contour's named rectangles (its rectangular zones), each with its corners.
+    struct Rect
+    {
+        std::u16string name;
+        std::vector<Point3d> points;
+    };
+    std::vector<Rect> rects;
+    // The 3D view the add-in built last: the kind of each view in it, its graphic blocks by name (a block is updated
+    // once its entities are given), the section trace's path.
+    std::vector<const char*> views;
+    std::vector<std::pair<std::u16string, bool>> graphicBlocks;
+    std::vector<Point3d> pathCurve;
     Point3d center{};
     Point3d ugoDirection{ 1, 0, 0 };
     bool isModifier = false;
@@ -299,6 +336,7 @@ struct DrawingObject
     WoWiseObjectPart* wise;
     DoDrivePart* doDrive;
     WoContourPart* contour;
+    WoView3DPartsPart* view3D;
     WoContourDataPart* contourData;
     WoElementPart* element;
     WoElementDataPart* elementData;
@@ -358,6 +396,68 @@ namespace
             return sOK;
         }
 
+        // The contour's rectangles: their indexes and names side by side, the corners of one, its width and height
+        // (its first two sides), adding one with its corners and name, removing one by index (-1: all), renaming one.
+        ErrCode GetRectArray(ArxArray<int>* indexList, ArxArray<ArxString>* nameList) override
+        {
+            const auto& rects = object->rects;
+            int count = static_cast<int>(rects.size());
+            delete[] indexList->data;
+            indexList->data = count > 0 ? new int[count] : nullptr;
+            for (int i = 0; i < nameList->size; ++i) delete nameList->data[i].data;
+            delete[] nameList->data;
+            nameList->data = count > 0 ? new ArxString[count] : nullptr;
+            for (int i = 0; i < count; ++i)
+            {
+                indexList->data[i] = i;
+                nameList->data[i].data = new ArxStringData{ rects[i].name };
+            }
+            indexList->size = indexList->maxSize = nameList->size = nameList->maxSize = count;
+            return sOK;
+        }
+
+        ErrCode GetRectVertexArray(int index, ArxArray<Point3d>* vertexList) override
+        {
+            if (index < 0 || static_cast<std::size_t>(index) >= object->rects.size()) return eInvalidInput;
+            const auto& points = object->rects[index].points;
+            delete[] vertexList->data;
+            vertexList->data = points.empty() ? nullptr : new Point3d[points.size()];
+            for (std::size_t i = 0; i < points.size(); ++i) vertexList->data[i] = points[i];
+            vertexList->size = vertexList->maxSize = static_cast<int>(points.size());
+            return sOK;
+        }
+
+        ErrCode GetRectData(int index, double* w, double* h) override
+        {
+            if (index < 0 || static_cast<std::size_t>(index) >= object->rects.size() || object->rects[index].points.size() < 3) return eInvalidInput;
+            const auto& p = object->rects[index].points;
+            *w = std::hypot(p[1].x - p[0].x, p[1].y - p[0].y);
+            *h = std::hypot(p[2].x - p[1].x, p[2].y - p[1].y);
+            return sOK;
+        }
+
+        ErrCode AddRect(ArxArray<Point3d>* points, ArxString* rectName) override
+        {
+            auto corners = Points(points);
+            if (corners.size() != 4) return eInvalidInput;
+            object->rects.push_back(DrawingObject::Rect{ rectName != nullptr && rectName->data != nullptr ? rectName->data->value : u"", corners });
+            return sOK;
+        }
+
+        ErrCode RemRect(int remIndex) override
+        {
+            auto& rects = object->rects;
+            if (remIndex == -1) rects.clear();
+            else if (remIndex >= 0 && static_cast<std::size_t>(remIndex) < rects.size()) rects.erase(rects.begin() + remIndex);
+            else return eInvalidInput;
+            return sOK;
+        }
+
+        void SetContourName(int index, ArxString* name) override
+        {
+            if (index >= 0 && static_cast<std::size_t>(index) < object->rects.size()) object->rects[index].name = name->data->value;
+        }
+
         // The area the closed contour encloses in its plane (the shoelace sum of its vertices).
         double GetArea() override
         {
@@ -401,6 +501,57 @@ namespace
             *isVisible = object->rectVisible;
             return sOK;
         }
+    };
+
+    // The object's 3D view: each view added is kept by its kind (the drawing in memory draws none of them); a graphic
+    // block stands by its name, made once, and is updated once its entities are given; a trace's section follows the
+    // path curve given last.
+    struct WoView3DPartsPart : Part<WoView3DParts>
+    {
+        void Add(const char* kind) { object->views.push_back(kind); }
+        void ClearViews() override { object->views.clear(); }
+
+        // A block's id is its place among the object's blocks, counted from 1 (a null id: none of that name).
+        ObjectId* GetGraphicBlock(ObjectId* result, ArxString* name) override
+        {
+            auto& blocks = object->graphicBlocks;
+            std::size_t i = 0;
+            while (i < blocks.size() && blocks[i].first != name->data->value) ++i;
+            *result = ObjectId{ i < blocks.size() ? reinterpret_cast<void*>(i + 1) : nullptr };
+            return result;
+        }
+        ObjectId* CreateGraphicBlock(ObjectId* result, ArxString* name) override
+        {
+            if (GetGraphicBlock(result, name)->id == nullptr)
+            {
+                object->graphicBlocks.emplace_back(name->data->value, false);
+                *result = ObjectId{ reinterpret_cast<void*>(object->graphicBlocks.size()) };
+            }
+            return result;
+        }
+        std::pair<std::u16string, bool>* Block(ObjectId viewId)
+        {
+            auto i = reinterpret_cast<std::size_t>(viewId.id);
+            return i >= 1 && i <= object->graphicBlocks.size() ? &object->graphicBlocks[i - 1] : nullptr;
+        }
+        bool IsGraphicBlockUpdated(ObjectId viewId) override { return Block(viewId) != nullptr && Block(viewId)->second; }
+        void UpdateGraphicBlock(ObjectId viewId, void*) override
+        {
+            if (Block(viewId) != nullptr) Block(viewId)->second = true;
+        }
+        void AddGraphicView(Point3d*, ObjectId, HandleId, bool, double, double, double, ArxString*) override { Add("block"); }
+        void AddGraphicView(Point3d*, void*, HandleId, bool, double, double, double, ArxString*) override { Add("graphic"); }
+        void AddBoxView(Point3d*, double, double, double, HandleId, bool, double, double, double, ArxString*) override { Add("box"); }
+        void AddLineView(Point3d*, Point3d*, Point3d*, HandleId, bool, double, double, double, ArxString*) override { Add("line"); }
+        void AddSectionTraceView(void*, ArxString*) override { Add("section"); }
+        void AddConeView(Point3d*, double, double, double, HandleId, bool, double, double, double, ArxString*) override { Add("cone"); }
+        void AddSphereView(Point3d*, double, HandleId, ArxString*) override { Add("sphere"); }
+        void AddEntityView(Point3d*, double, ObjectId, HandleId, ArxString*) override { Add("entity"); }
+        void AddBoxSectionItem(double, double, double, double) override { Add("box section"); }
+        void AddPolyLineSectionItem(ArxArray<Point3d>*, double, double) override { Add("polyline section"); }
+        void AddCircleSectionItem(double, double, double) override { Add("circle section"); }
+        void SetPathCurve(ArxArray<Point3d>* points) override { object->pathCurve = Points(points); }
+        void SetSectionTraceGap(Point3d*, Point3d*, double, double) override {}
     };
 
     // An element's placement. Rotating turns its direction about the axis given (through its centre).
@@ -579,6 +730,8 @@ namespace
         int GetWoPourposeType() override { return Controller<int (*)(void*)>(29)(C()); }
         bool IsSoftGripMode() override { return Controller<bool (*)(void*)>(30)(C()); }
         // These two are marshalled as four-byte booleans by the add-in.
+        void* GetWoView3DParts() override;
+        void* GetWoView3DPartsSimplified() override;
         bool GetPermanent3DMode() override { return Controller<int (*)(void*)>(31)(C()) != 0; }
         void SetPermanent3DMode(bool mode) override { Controller<void (*)(void*, int)>(32)(C(), mode ? 1 : 0); }
     };
@@ -600,8 +753,12 @@ namespace
             return sOK;
         }
         // The object's changes made between these two are shown at once at the end; the drawing in memory has no view
-        // to redraw, so the update always ends done.
-        void BeginUpdate(int) override {}
+        // to redraw, so the update always ends done. An update of the 3D view (AcadNodeUpdateMode's Mode3D bit) builds
+        // it anew: the views added before its end are the object's.
+        void BeginUpdate(int updateMode) override
+        {
+            if ((updateMode & 2) != 0) object->views.clear();
+        }
         bool EndUpdate() override { return true; }
     };
 
@@ -609,6 +766,8 @@ namespace
     void* WoElementPart::ElementDataSimplified() { return object->elementData; }
     void* WoContourPart::ContourData() { return object->contourData; }
     void* WoContourPart::ContourDataSimplified() { return object->contourData; }
+    void* WoWiseObjectPart::GetWoView3DParts() { return object->view3D; }
+    void* WoWiseObjectPart::GetWoView3DPartsSimplified() { return object->view3D; }
     void* WoDrivePart::GetWo() { return object->wise; }
     void* WoDrivePart::GetDoDrive() { return object->doDrive; }
     ErrCode WoDrivePart::SetDataType(ArxString* name)
@@ -627,7 +786,7 @@ namespace
 
 DrawingObject::DrawingObject()
     : drive(MakePart<WoDrivePart>(this)), wise(MakePart<WoWiseObjectPart>(this)), doDrive(MakePart<DoDrivePart>(this)),
-      contour(MakePart<WoContourPart>(this)), contourData(MakePart<WoContourDataPart>(this)),
+      contour(MakePart<WoContourPart>(this)), view3D(MakePart<WoView3DPartsPart>(this)), contourData(MakePart<WoContourDataPart>(this)),
       element(MakePart<WoElementPart>(this)), elementData(MakePart<WoElementDataPart>(this)),
       textElement(MakePart<WoTextElementPart>(this))
 {
@@ -939,24 +1098,11 @@ CW_EXPORT int Drawing_List(int paperId, int depId, GlobalId* ids, int capacity)
     return count;
 }
 
-// The object a point picks, as the CAD finds it under its pick box in the plan (heights left out): of the current
-// paper's live objects, the last made element whose insertion point lies within the tolerance, else the last made
-// contour that contains the point; null for none.
-CW_EXPORT DrawingObject* Drawing_At(const Point3d* point, double tolerance)
+namespace
 {
-    DrawingObject* contour = nullptr;
-    for (auto it = objects.rbegin(); it != objects.rend(); ++it)
+    // A point inside a contour's polygon in the plan: an odd number of its edges cross the ray from the point along +x.
+    bool Inside(const std::vector<Point3d>& v, const Point3d* point)
     {
-        auto object = *it;
-        if (object->erased || object->isData || object->paperId != currentPaper) continue;
-        const auto& v = object->vertices;
-        if (v.empty())
-        {
-            if (std::fabs(object->center.x - point->x) <= tolerance && std::fabs(object->center.y - point->y) <= tolerance) return object;
-            continue;
-        }
-
-        // A point inside the contour's polygon: an odd number of its edges cross the ray from the point along +x.
         bool inside = false;
         for (std::size_t i = 0, j = v.size() - 1; i < v.size(); j = i++)
         {
@@ -966,9 +1112,56 @@ CW_EXPORT DrawingObject* Drawing_At(const Point3d* point, double tolerance)
                 inside = !inside;
             }
         }
-        if (inside && contour == nullptr) contour = object;
+        return inside;
+    }
+
+    bool InPlan(DrawingObject* object) { return !object->erased && !object->isData && object->paperId == currentPaper; }
+}
+
+// The object a point picks, as the CAD finds it under its pick box in the plan (heights left out): of the current
+// paper's live objects, the last made element whose insertion point lies within the tolerance, else the last made
+// contour that contains the point; null for none.
+CW_EXPORT DrawingObject* Drawing_At(const Point3d* point, double tolerance)
+{
+    DrawingObject* contour = nullptr;
+    for (auto it = objects.rbegin(); it != objects.rend(); ++it)
+    {
+        auto object = *it;
+        if (!InPlan(object)) continue;
+        const auto& v = object->vertices;
+        if (v.empty())
+        {
+            if (std::fabs(object->center.x - point->x) <= tolerance && std::fabs(object->center.y - point->y) <= tolerance) return object;
+            continue;
+        }
+        if (contour == nullptr && Inside(v, point)) contour = object;
     }
     return contour;
+}
+
+// The closed outline around a point of the plan, as the CAD traces the boundary of the area the point lies in: of the
+// current paper's live contours that contain it, the one of least area (the innermost); null for none.
+CW_EXPORT DrawingObject* Drawing_Around(const Point3d* point)
+{
+    DrawingObject* around = nullptr;
+    double least = 0;
+    for (auto object : objects)
+    {
+        if (!InPlan(object) || object->vertices.size() < 3 || !Inside(object->vertices, point)) continue;
+        double area = object->contourData->GetArea();
+        if (around == nullptr || area < least)
+        {
+            around = object;
+            least = area;
+        }
+    }
+    return around;
+}
+
+CW_EXPORT int Drawing_Vertices(DrawingObject* object, const Point3d** points)
+{
+    *points = object->vertices.data();
+    return static_cast<int>(object->vertices.size());
 }
 
 CW_EXPORT GlobalId Drawing_GlobalId(DrawingObject* object) { return GlobalId{ object->handle.low, object->handle.high, object->paperId }; }
@@ -1051,3 +1244,15 @@ CW_EXPORT const wchar16* CadHost_getDataObjectText(int index, int part)
     }
     return text.c_str();
 }
+
+// A contour's rectangles in the listing: their count, the name of one and its corners (four).
+CW_EXPORT int CadHost_getObjectRectCount(int index) { return static_cast<int>(objects.at(index)->rects.size()); }
+
+CW_EXPORT const wchar16* CadHost_getObjectRectName(int index, int rect) { return objects.at(index)->rects.at(rect).name.c_str(); }
+
+CW_EXPORT void CadHost_getObjectRectVertex(int index, int rect, int vertex, Point3d* pos) { *pos = objects.at(index)->rects.at(rect).points.at(vertex); }
+
+// An object's 3D view in the listing: the number of views in it and the kind of one ("box", "line", "graphic" ...).
+CW_EXPORT int CadHost_getObjectViewCount(int index) { return static_cast<int>(objects.at(index)->views.size()); }
+
+CW_EXPORT const char* CadHost_getObjectView(int index, int view) { return objects.at(index)->views.at(view); }

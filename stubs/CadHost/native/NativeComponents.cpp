@@ -8,6 +8,7 @@
 #include <algorithm>
 #include <cstdio>
 #include <cctype>
+#include <cmath>
 #include <deque>
 #include <vector>
 
@@ -203,13 +204,40 @@ namespace
         SLOT(10, "ICwCadDocService.CloseCurrentDwg")
         SLOT(11, "ICwCadDocService.SaveCurrentDwgAs")
         virtual ErrCode GetCurrentDwg(ArxString* fileName) = 0;
+        SLOT(13, "ICwCadDocService.IsQuiescentState(String)")
+        SLOT(14, "ICwCadDocService.IsQuiescentState()")
+        SLOT(15, "ICwCadDocService.CreateCadDatabase(IntPtr, Boolean)")
+        SLOT(16, "ICwCadDocService.CreateCadDatabase(Boolean, Boolean)")
+        SLOT(17, "ICwCadDocService.GetDocLockWrp")
+        SLOT(18, "ICwCadDocService.SaveAcadDrawing")
+        SLOT(19, "ICwCadDocService.GetAcadDrawingBase")
+        SLOT(20, "ICwCadDocService.IsDocumentSwitched")
+        SLOT(21, "ICwCadDocService.WorkingDatabase")
+        SLOT(22, "ICwCadDocService.CurDocument")
+        SLOT(23, "ICwCadDocService.GetDoc")
+        SLOT(24, "ICwCadDocService.RecordUndo")
+        SLOT(25, "ICwCadDocService.IsApplicationContext")
+        SLOT(26, "ICwCadDocService.AppContextNewDocument")
+        SLOT(27, "ICwCadDocService.ExecuteInApplicationContext")
+        SLOT(28, "ICwCadDocService.ZoomAll")
+        SLOT(29, "ICwCadDocService.SetSwisoView")
+        virtual bool IsModalSpace() = 0;
+        SLOT(31, "ICwCadDocService.LockCurDoc")
+        SLOT(32, "ICwCadDocService.UnlockCurDoc")
+        virtual void SetCurDocVisualStyle(int visualStyle) = 0;
+        SLOT(34, "ICwCadDocService.ActivateDrawingByDatabasePtr")
     };
 
     std::u16string CurrentDrawing();
 
     struct CwCadDocServiceStandIn : Component<CwCadDocService>
     {
+        // The current drawing's visual style (028 CadVisualStyles), 2D wireframe until the add-in sets one.
+        int visualStyle = 0;
         CwCadDocServiceStandIn() : Component("CwCadDocService") {}
+        void SetCurDocVisualStyle(int style) override { visualStyle = style; }
+        // The stand-in's drawing has its model space only (no layouts), so the user works in it.
+        bool IsModalSpace() override { return true; }
         ErrCode GetCurrentDwg(ArxString* fileName) override
         {
             fileName->data->value = CurrentDrawing();
@@ -254,7 +282,7 @@ namespace
         virtual ErrCode SetDataBase(int id) = 0;
         SLOT(14, "IAcadDBSetter.SetDataBase(String)")
         virtual ErrCode RemDataBase() = 0;
-        SLOT(16, "IAcadDBSetter.IsOpenedDB(Int32)")
+        virtual bool IsOpenedDB(int id) = 0;
         SLOT(17, "IAcadDBSetter.IsOpenedDB(String)")
         virtual bool IsCurrentDoc() = 0;
         SLOT(19, "IAcadDBSetter.GetCurrentPaperName")
@@ -292,6 +320,12 @@ namespace
             return sOK;
         }
 
+        // Whether the drawing of that paper is open: the current drawing's paper, or one set on the stack.
+        bool IsOpenedDB(int id) override
+        {
+            return (id != 0 && id == CurrentPaperId()) || std::find(stack.begin(), stack.end(), id) != stack.end();
+        }
+
         bool IsCurrentDoc() override { return stack.empty() || stack.back() == CurrentPaperId(); }
         // The paper worked on: the one set last on the stack, else the current drawing's (the open project's one
         // paper, id 1; none, 0, with no project open).
@@ -320,7 +354,7 @@ namespace
         SLOT(18, "ICwCadSelectionManager.SelectBlock")
         virtual GlobalId* GetGlobalId(GlobalId* result, ObjectId id) = 0;
         virtual void GetGlobalIds(ArxArray<GlobalId>* globalIds, ArxArray<void*>* objIds) = 0;
-        SLOT(21, "ICwCadSelectionManager.SelectCurve")
+        virtual ErrCode SelectCurve(ObjectId* curveId) = 0;
         virtual ErrCode SelectUserPoint(Point3d* prevPos, Point3d* pos, ArxString* prompt) = 0;
         virtual ErrCode SelectUserPoint(Point3d* pos, bool isOsnap, ArxString* prompt) = 0;
         virtual ErrCode SelectUserPoint(Point3d* pos, ArxString* prompt) = 0;
@@ -367,6 +401,22 @@ namespace
             DrawingObject* object;
             ErrCode result = CommandLine_PickObject(Text(prompt), &object);
             *id = ObjectId{ result == sOK ? object : nullptr };
+            return result;
+        }
+
+        // A curve picked by the point typed: an object of the drawing drawn as a curve (a contour's outline); an element
+        // there is no curve, and the prompt asks again. Enter picks none (eNone).
+        ErrCode SelectCurve(ObjectId* curveId) override
+        {
+            DrawingObject* object;
+            ErrCode result;
+            const Point3d* points;
+            while ((result = CommandLine_PickObject(u"Select curve:", &object)) == sOK && Drawing_Vertices(object, &points) < 2)
+            {
+                std::printf("console: Object is not a curve.\n");
+                std::fflush(stdout);
+            }
+            *curveId = ObjectId{ result == sOK ? object : nullptr };
             return result;
         }
 
@@ -1362,7 +1412,7 @@ namespace
         SLOT(40, "ICwCadDrawManager.GetSpdsRooms")
         SLOT(41, "ICwCadDrawManager.HasSpdsRoomsSupport")
         SLOT(42, "ICwCadDrawManager.GetEntities")
-        SLOT(43, "ICwCadDrawManager.GetBounds")
+        virtual ErrCode GetBounds(ArxArray<ContourSegment>* segments, Point3d point) = 0;
         SLOT(44, "ICwCadDrawManager.GetPolylineSegments")
         SLOT(45, "ICwCadDrawManager.GetAttributesFromBlock")
         SLOT(46, "ICwCadDrawManager.GetAttributePositionsFromBlock")
@@ -1382,7 +1432,78 @@ namespace
         CwCadDrawManagerStandIn() : Component("CwCadDrawManager") {}
         double fittingLength = 0;
         double GetFittingLength() override { return fittingLength; }
+
+        // The boundary of the closed area a point lies in, as the CAD traces it from the drawing's outlines: the edges
+        // of the innermost contour around the point, each a straight segment (its unit direction at both ends, its two
+        // ends approximating it); eNotFound with none.
+        ErrCode GetBounds(ArxArray<ContourSegment>* segments, Point3d point) override
+        {
+            auto around = Drawing_Around(&point);
+            const Point3d* v = nullptr;
+            int count = around != nullptr ? Drawing_Vertices(around, &v) : 0;
+            for (int i = 0; i < segments->size; ++i) delete[] segments->data[i].aproximatedPoints.data;
+            delete[] segments->data;
+            segments->data = count > 0 ? new ContourSegment[count]() : nullptr;
+            for (int i = 0; i < count; ++i)
+            {
+                Point3d a = v[i], b = v[(i + 1) % count];
+                double length = std::sqrt((b.x - a.x) * (b.x - a.x) + (b.y - a.y) * (b.y - a.y) + (b.z - a.z) * (b.z - a.z));
+                Point3d direction = length > 0 ? Point3d{ (b.x - a.x) / length, (b.y - a.y) / length, (b.z - a.z) / length } : Point3d{};
+                segments->data[i] = ContourSegment{ a, b, direction, direction, { new Point3d[2]{ a, b }, 2, 2, 8 } };
+            }
+            segments->size = segments->maxSize = count;
+            return count > 0 ? sOK : eNotFound;
+        }
         void SetFittingLength(double length) override { fittingLength = length; }
+    };
+
+    // IWsSubNetExtractor: a part of the drawing's network, picked on screen from the objects it starts at. The
+    // stand-in's drawing keeps no links between its objects, so a sub-network is the objects it starts at: picked by
+    // points typed (Enter ends the set), it is left as the drawing's selection set. Whether it runs through elements is
+    // kept as set.
+    struct WsSubNetExtractor : WlAppModuleComponent
+    {
+        virtual ErrCode SelectSubNetOnScreen() = 0;
+        virtual ErrCode GetSubNet(ArxArray<void*>* startIds, ArxArray<void*>* netIds) = 0;
+        virtual ErrCode SetIsSubNetThroughElements(bool value) = 0;
+    };
+
+    CwCadSelectionManagerStandIn& Selection();
+
+    struct WsSubNetExtractorStandIn : Component<WsSubNetExtractor>
+    {
+        bool throughElements = false;
+        WsSubNetExtractorStandIn() : Component("WsSubNetExtractor") {}
+
+        ErrCode SelectSubNetOnScreen() override
+        {
+            ArxArray<void*> ids{ nullptr, 0, 0, 0 };
+            ArxStringData text(u"Select the objects the sub-network starts at:");
+            ArxString prompt{ &text };
+            ErrCode result = Selection().SelectWoSet(&ids, &prompt, 1);
+            if (result == sOK) GetSubNet(&ids, &ids);
+            if (result == sOK) Selection().SetObjectsSs(&ids);
+            delete[] ids.data;
+            return result;
+        }
+
+        // The live objects of the drawing among the ids it starts at (no links lead further).
+        ErrCode GetSubNet(ArxArray<void*>* startIds, ArxArray<void*>* netIds) override
+        {
+            std::vector<void*> net;
+            for (int i = 0; startIds->data != nullptr && i < startIds->size; ++i)
+            {
+                if (Drawing_FromId(ObjectId{ startIds->data[i] }) != nullptr) net.push_back(startIds->data[i]);
+            }
+            CwCadSelectionManagerStandIn::Fill(netIds, net);
+            return net.empty() ? eNotFound : sOK;
+        }
+
+        ErrCode SetIsSubNetThroughElements(bool value) override
+        {
+            throughElements = value;
+            return sOK;
+        }
     };
 
     // A component the start constructs and the stand-in has not written yet: each of its methods (vtable slots 5 to 99,
@@ -1506,7 +1627,6 @@ namespace
         Placeholder("ICwCadTextStyleMgr"),
         Placeholder("IWoHLGraphIterator"),
         Placeholder("IAcadCmdService"),
-        Placeholder("IWsSubNetExtractor"),
         Placeholder("ICwCadExploder"),
         Placeholder("ICwCadOsnapManager"),
         Placeholder("IWoConnectorSplitter"),
@@ -1538,10 +1658,12 @@ namespace
     AcadHightManagerStandIn acadHightManagerStandIn;
     AcadSettingManagerStandIn acadSettingManagerStandIn;
     CwCadLayerManagerStandIn cwCadLayerManagerStandIn;
+    WsSubNetExtractorStandIn wsSubNetExtractorStandIn;
 
     // The current drawing's file: the open project's paper, else a drawing of no folder.
     std::u16string CurrentDrawing() { return projectService.opened ? projectService.PaperName() : u"Drawing1.dwg"; }
     int CurrentPaperId() { return projectService.opened ? 1 : 0; }
+    CwCadSelectionManagerStandIn& Selection() { return selectionManager; }
     bool HasPaper(int paperId) { return projectService.HasPaper(paperId); }
 
     bool SameName(const std::u16string& left, const std::u16string& right)
@@ -1582,6 +1704,7 @@ WlAppModuleComponent* FindComponent(const std::u16string& interfaceName)
     if (interfaceName == u"IAcadHightManager") return &acadHightManagerStandIn;
     if (interfaceName == u"IAcadSettingManager") return &acadSettingManagerStandIn;
     if (interfaceName == u"ICwCadLayerManager") return &cwCadLayerManagerStandIn;
+    if (interfaceName == u"IWsSubNetExtractor") return &wsSubNetExtractorStandIn;
     for (auto& placeholder : placeholders)
     {
         if (interfaceName == ToU16(placeholder.placeholderName)) return &placeholder;
@@ -1605,7 +1728,8 @@ CW_EXPORT void CadHost_openProject(const wchar16* folder)
 
 // The CAD's own SELECT, below the add-in's commands: objects picked by points typed at the command line (Enter ends
 // the set) stay picked for the next command, the drawing's selection set, as if clicked with no command running (the
-// host has no mouse). A command clears the selection set when it ends, as the CAD takes the picked objects off.
+// host has no mouse). A command clears the selection set it started with when it ends, as the CAD takes the picked
+// objects off; a set the command itself left picked (a sub-network selected) stays, as SELECT's does.
 CW_EXPORT int CadHost_runCommand(const wchar16* name)
 {
     // The plain name runs the command of that name registered last (its group's registration stands above the
@@ -1614,8 +1738,9 @@ CW_EXPORT int CadHost_runCommand(const wchar16* name)
     {
         if (SameName(command->name, FromWide(name)))
         {
+            auto picked = selectionManager.selectionSet;
             command->function();
-            selectionManager.selectionSet.clear();
+            if (selectionManager.selectionSet == picked) selectionManager.selectionSet.clear();
             return 1;
         }
     }
@@ -1631,3 +1756,18 @@ CW_EXPORT int CadHost_runCommand(const wchar16* name)
     }
     return 0;
 }
+
+// The drawing's selection set in the host's listing: how many objects are picked, and the handle of one.
+CW_EXPORT int CadHost_getSelectionCount() { return static_cast<int>(selectionManager.selectionSet.size()); }
+
+CW_EXPORT unsigned int CadHost_getSelectionHandle(int index)
+{
+    auto object = Drawing_FromId(ObjectId{ selectionManager.selectionSet.at(index) });
+    return object != nullptr ? Drawing_GlobalId(object).low : 0;
+}
+
+// The current drawing's view in the host's listing: the paper's view (028 ViewsEnum) and the document's visual style
+// (028 CadVisualStyles).
+CW_EXPORT int CadHost_getPaperView() { return cwDatabaseInfoStandIn.viewId; }
+
+CW_EXPORT int CadHost_getVisualStyle() { return docService.visualStyle; }

@@ -1,0 +1,83 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Xunit;
+
+namespace Prisarix.Tests.Cad
+{
+    /// <summary>
+    /// The CAE area commands that draw contours, trace a room from a point, switch the 3D view and pick a sub-network, run
+    /// by name through the CAD host stand-in (ncad --project --input --dump; `bash build/test.sh` builds it) on a drawing
+    /// they make. A building contour gets its 3D view (a section along the outline, as the add-in's view parts build it);
+    /// a zone contour the rectangle the add-in fits into it; a room created by a point inside the zone takes the outline
+    /// the host traces around the point (the innermost contour), with its rectangle, its 3D walls and the products'
+    /// extensions; the 3D view switch leaves the paper in the 3D view with the realistic visual style; the sub-network
+    /// picked by points stays the drawing's selection. Each contour command then shows its property grid, a WPF window
+    /// that Mono does not build: the objects stay.
+    /// </summary>
+    public sealed class HostContourCommandsTests
+    {
+        [Fact]
+        public void Contour_commands_leave_their_outlines_rectangles_and_3D_views_in_the_drawing()
+        {
+            var (lines, errors) = RunNcad("CW_ADD_BUILDING_CONTOUR CW_ADD_ZONE_CONTOUR CW_CREATE_ROOM_BY_POINT CW_SET_3D WS_SET_SUBNET",
+                "0,0;10000,0;10000,6000;0,6000;;1000,1000;5000,1000;5000,4000;1000,4000;;2000,2000;2000,2000;9000,5000;");
+
+            Assert.Contains("console: Укажите точку внутри помещения 2000,2000\ncommand CW_CREATE_ROOM_BY_POINT: failed", lines);
+            Assert.Matches("command CW_CREATE_ROOM_BY_POINT: failed .*System.Windows.FrameworkElement", lines);
+            Assert.Contains("command CW_SET_3D: ran\n", lines);
+            Assert.Contains("console: Select the objects the sub-network starts at: 9000,5000\n"
+                + "console: Select the objects the sub-network starts at: \ncommand WS_SET_SUBNET: ran\n", lines);
+            const string rect = "rect *Прямоугольная область: 1000,1000,0 5000,1000,0 5000,4000,0 1000,4000,0";
+            Assert.Contains("object 1: WoContour (deposit 130) contour 0,0,0 10000,0,0 10000,6000,0 0,6000,0, 3D section polyline section\n"
+                + $"object 2: WoContour (deposit 129) contour 1000,1000,0 5000,1000,0 5000,4000,0 1000,4000,0, {rect}\n"
+                + "data 3: OpsBimZoneContourExtension of 2\n"
+                + $"object 4: WoContour (deposit 110) contour 1000,1000,0 5000,1000,0 5000,4000,0 1000,4000,0 1000,1000,0, {rect}, 3D line", lines);
+            Assert.Contains("data 9: CaeRoomExtension of 4\nobjects: 9\nselection: 4 1\nview: VIEW_3D, visual style VS_REALISTIC\n", lines);
+            Assert.DoesNotContain("input: ", lines);
+            Assert.DoesNotContain("is not in the CAD host stand-in", errors);
+        }
+
+        private static (string Lines, string Errors) RunNcad(string commands, string input)
+        {
+            string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
+            string work = Path.Combine(Path.GetTempPath(), "ncad-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(work);
+            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --project proj --input \"{input}\" --dump {commands}")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                StandardOutputEncoding = Encoding.UTF8,
+                WorkingDirectory = work,
+            };
+            using var ncad = Process.Start(info);
+            var errors = new StringBuilder();
+            ncad.ErrorDataReceived += (_, e) => { lock (errors) errors.AppendLine(e.Data); };
+            ncad.BeginErrorReadLine();
+            var output = ncad.StandardOutput.ReadToEndAsync();
+            try
+            {
+                Assert.True(ncad.WaitForExit(120_000), "ncad did not end");
+                ncad.WaitForExit();
+                string lines = output.Result.Replace("\r", string.Empty);
+                Assert.Equal("start: ok", lines.Split('\n').FirstOrDefault(line => line.StartsWith("start: ")));
+                lock (errors)
+                {
+                    return (lines, errors.ToString());
+                }
+            }
+            finally
+            {
+                if (!ncad.HasExited)
+                {
+                    ncad.Kill();
+                }
+
+                Directory.Delete(work, true);
+            }
+        }
+    }
+}
