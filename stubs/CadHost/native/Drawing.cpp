@@ -75,6 +75,68 @@ namespace
         virtual void GetCircleTextFont(ArxString* name) = 0;
     };
 
+    // IWoConnectorData / IWoConnectorDataSimplified (its first 30 slots): a connector's path, its vertices in order.
+    struct WoConnectorData
+    {
+        virtual ErrCode GetVertex(int index, Point3d* point) = 0;
+        virtual ErrCode SetVertex(int index, Point3d point) = 0;
+        virtual int GetVertexNumber() = 0;
+        SLOT(3, "IWoConnectorData.GetLength(Int32, Int32, String)")
+        SLOT(4, "IWoConnectorData.GetLength(Int32, Int32, Double)")
+        SLOT(5, "IWoConnectorData.GetLength(Int32, Int32)")
+        virtual double GetLength() = 0;
+        SLOT(7, "IWoConnectorData.GetHeight3D")
+        SLOT(8, "IWoConnectorData.SetHeight3D")
+        virtual ErrCode InsertVertexAt(int index, Point3d vertex) = 0;
+        SLOT(10, "IWoConnectorData.RemoveVertexAt")
+        SLOT(11, "IWoConnectorData.ClearOffsets")
+        SLOT(12, "IWoConnectorData.AddOffset")
+        SLOT(13, "IWoConnectorData.GetOffsetThreadId")
+        SLOT(14, "IWoConnectorData.GetOrientation")
+        SLOT(15, "IWoConnectorData.SetOrientation")
+        SLOT(16, "IWoConnectorData.GetShowOrientation")
+        SLOT(17, "IWoConnectorData.SetShowOrientation")
+        SLOT(18, "IWoConnectorData.GetIsRevertLineType")
+        SLOT(19, "IWoConnectorData.SetIsRevertLineType")
+        SLOT(20, "IWoConnectorData.SetSingleSegmentBehavior")
+        SLOT(21, "IWoConnectorData.GetSingleSegmentBehavior")
+        SLOT(22, "IWoConnectorData.GetThreadEndPoint")
+        SLOT(23, "IWoConnectorData.GetExtensionGeometry")
+        SLOT(24, "IWoConnectorData.GetSegmentCpIdInfo")
+        SLOT(25, "IWoConnectorData.GetCp3DPosition")
+        SLOT(26, "IWoConnectorData.GetVertexPointArray(Int32, Int32, Point3d[], Double)")
+        SLOT(27, "IWoConnectorData.GetVertexPointArray(Int32, Int32, Point3d[])")
+        SLOT(28, "IWoConnectorData.GetVertexPointArray(Point3d[], Boolean)")
+        SLOT(29, "IWoConnectorData.GetVertexPointArrayWithCpPoints")
+        SLOT(30, "IWoConnectorData.GetClosestPoint(Point3d, Int32, Point3d, Point3d, Double)")
+        SLOT(31, "IWoConnectorData.GetClosestPoint(Point3d, Point3d, Point3d, Int32, Double)")
+        SLOT(32, "IWoConnectorData.GetClosestPointToLine")
+        SLOT(33, "IWoConnectorData.GetCpIdDirection")
+        SLOT(34, "IWoConnectorData.GetSegmentByPoint")
+        SLOT(35, "IWoConnectorData.GetSegmentPositionByPoint")
+        virtual bool IsCurved() = 0;
+        SLOT(37, "IWoConnectorData.SetCurve")
+        SLOT(38, "IWoConnectorData.GetCurve")
+        SLOT(39, "IWoConnectorData.GetSegmentDirection")
+        SLOT(40, "IWoConnectorData.GetHeight3DOfEnd")
+        SLOT(41, "IWoConnectorData.SetHeight3DOfEnd")
+    };
+
+    // IWoConnector: the connector part of an object.
+    struct WoConnector
+    {
+        virtual void* ConnectorController() = 0;
+        virtual void* ConnectorControllerSimplified() = 0;
+        SLOT(2, "IWoConnector.ClearOffsetsExtensions")
+        SLOT(3, "IWoConnector.getSegmentCpId_XY_Direction")
+        SLOT(4, "IWoConnector.PsevdoMove")
+        SLOT(5, "IWoConnector.GetDirectionVector")
+        SLOT(6, "IWoConnector.DrawFromSecondVertex")
+        SLOT(7, "IWoConnector.SetJigMode")
+        SLOT(8, "IWoConnector.GetJigMode")
+        SLOT(9, "IWoConnector.ShiftElementOnConnector")
+    };
+
     // IWoView3DPartsSimplified / IWoView3dParts: the object's 3D view, the views the add-in adds to it (its graphic
     // blocks, boxes, lines, cones, spheres, entities, a trace's section along its path).
     struct WoView3DParts
@@ -266,6 +328,8 @@ namespace
 
     struct WoContourDataPart;
     struct WoContourPart;
+    struct WoConnectorPart;
+    struct WoConnectorDataPart;
     struct WoView3DPartsPart;
     struct WoElementDataPart;
     struct WoElementPart;
@@ -341,6 +405,8 @@ struct DrawingObject
     WoElementPart* element;
     WoElementDataPart* elementData;
     WoTextElementPart* textElement;
+    WoConnectorPart* connector;
+    WoConnectorDataPart* connectorData;
 
     DrawingObject();
     void* DsDataPtr() const { return isData ? dsData : Controller<void* (*)(void*)>(2)(controller); }
@@ -654,6 +720,54 @@ namespace
         void GetCircleTextFont(ArxString* name) override { name->data->value = object->circleTextFont; }
     };
 
+    // A connector's path is kept as the object's vertices (listed as its outline); a vertex set past the end extends it.
+    struct WoConnectorDataPart : Part<WoConnectorData>
+    {
+        ErrCode GetVertex(int index, Point3d* point) override
+        {
+            if (index < 0 || index >= static_cast<int>(object->vertices.size())) return eFAIL;
+            *point = object->vertices[index];
+            return sOK;
+        }
+
+        ErrCode SetVertex(int index, Point3d point) override
+        {
+            if (index < 0) return eFAIL;
+            if (index >= static_cast<int>(object->vertices.size())) object->vertices.resize(index + 1, point);
+            object->vertices[index] = point;
+            return sOK;
+        }
+
+        int GetVertexNumber() override { return static_cast<int>(object->vertices.size()); }
+
+        // The path's length along its straight segments (the stand-in's connectors have no arcs).
+        double GetLength() override
+        {
+            double length = 0;
+            for (size_t i = 1; i < object->vertices.size(); ++i)
+            {
+                Point3d a = object->vertices[i - 1], b = object->vertices[i];
+                length += std::sqrt((b.x - a.x) * (b.x - a.x) + (b.y - a.y) * (b.y - a.y) + (b.z - a.z) * (b.z - a.z));
+            }
+            return length;
+        }
+
+        bool IsCurved() override { return false; }
+
+        ErrCode InsertVertexAt(int index, Point3d vertex) override
+        {
+            if (index < 0 || index > static_cast<int>(object->vertices.size())) return eFAIL;
+            object->vertices.insert(object->vertices.begin() + index, vertex);
+            return sOK;
+        }
+    };
+
+    struct WoConnectorPart : Part<WoConnector>
+    {
+        void* ConnectorController() override;
+        void* ConnectorControllerSimplified() override;
+    };
+
     // The data record's calls go to the add-in's DsData of the object.
     struct DoDrivePart : Part<DoDrive>
     {
@@ -766,6 +880,8 @@ namespace
     void* WoElementPart::ElementDataSimplified() { return object->elementData; }
     void* WoContourPart::ContourData() { return object->contourData; }
     void* WoContourPart::ContourDataSimplified() { return object->contourData; }
+    void* WoConnectorPart::ConnectorController() { return object->connectorData; }
+    void* WoConnectorPart::ConnectorControllerSimplified() { return object->connectorData; }
     void* WoWiseObjectPart::GetWoView3DParts() { return object->view3D; }
     void* WoWiseObjectPart::GetWoView3DPartsSimplified() { return object->view3D; }
     void* WoDrivePart::GetWo() { return object->wise; }
@@ -788,7 +904,8 @@ DrawingObject::DrawingObject()
     : drive(MakePart<WoDrivePart>(this)), wise(MakePart<WoWiseObjectPart>(this)), doDrive(MakePart<DoDrivePart>(this)),
       contour(MakePart<WoContourPart>(this)), view3D(MakePart<WoView3DPartsPart>(this)), contourData(MakePart<WoContourDataPart>(this)),
       element(MakePart<WoElementPart>(this)), elementData(MakePart<WoElementDataPart>(this)),
-      textElement(MakePart<WoTextElementPart>(this))
+      textElement(MakePart<WoTextElementPart>(this)), connector(MakePart<WoConnectorPart>(this)),
+      connectorData(MakePart<WoConnectorDataPart>(this))
 {
 }
 
@@ -813,7 +930,7 @@ namespace
         virtual void* GetWoDrive() = 0;
         virtual void* GetDoDrive() = 0;
         SLOT(12, "IAcadWoWrapDrive.GetWoLinks")
-        SLOT(13, "IAcadWoWrapDrive.GetWoConnector")
+        virtual void* GetWoConnector() = 0;
         virtual void* GetWoElement() = 0;
         SLOT(15, "IAcadWoWrapDrive.GetWoNode")
         SLOT(16, "IAcadWoWrapDrive.GetWoTrunk")
@@ -919,6 +1036,7 @@ namespace
         void* GetWoDrive() override { return Alive(bound) ? bound->drive : nullptr; }
         void* GetDoDrive() override { return Alive(bound) ? bound->doDrive : nullptr; }
         void* GetWoContour() override { return Alive(bound) ? bound->contour : nullptr; }
+        void* GetWoConnector() override { return Alive(bound) ? bound->connector : nullptr; }
         void* GetWoElement() override { return Alive(bound) ? bound->element : nullptr; }
         void* GetWoTextElement() override { return Alive(bound) ? bound->textElement : nullptr; }
 

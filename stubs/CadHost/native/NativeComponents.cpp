@@ -1370,8 +1370,8 @@ namespace
     };
 
     // ICwCadDrawManager: the host's drawing functions. The stand-in keeps the length of a fitting drawn on a trace (the
-    // CAE system settings' FittingLength, which the products' start sets); its other methods answer that they are not in
-    // the stand-in.
+    // CAE system settings' FittingLength, which the products' start sets), traces a point's bounds and explodes a
+    // contour's outline into lines; its other methods answer that they are not in the stand-in.
     struct CwCadDrawManager : WlAppModuleComponent
     {
         SLOT(5, "ICwCadDrawManager.AddLine")
@@ -1394,7 +1394,7 @@ namespace
         SLOT(22, "ICwCadDrawManager.SetVisibility(Boolean, ObjectId)")
         SLOT(23, "ICwCadDrawManager.SetVisibility(Boolean, ObjectId[])")
         SLOT(24, "ICwCadDrawManager.CreateAlignedDimension")
-        SLOT(25, "ICwCadDrawManager.EraseEntity")
+        virtual ErrCode EraseEntity(ObjectId id) = 0;
         SLOT(26, "ICwCadDrawManager.ComplexSetLineWeight")
         SLOT(27, "ICwCadDrawManager.ComplexSetColor")
         SLOT(28, "ICwCadDrawManager.ComplexReset")
@@ -1423,8 +1423,8 @@ namespace
         SLOT(51, "ICwCadDrawManager.GetEntitiesGraphics(String, ShellEntityDto[])")
         SLOT(52, "ICwCadDrawManager.GetEntitiesGraphics(ObjectId, ShellEntityDto[])")
         SLOT(53, "ICwCadDrawManager.AppendEntity")
-        SLOT(54, "ICwCadDrawManager.TryGetVerticesIfCurveContainsOnlyLines")
-        SLOT(55, "ICwCadDrawManager.ExplodeCurveAndGetSegments")
+        virtual bool TryGetVerticesIfCurveContainsOnlyLines(ObjectId curveId, ArxArray<Point3d>* vertices) = 0;
+        virtual ErrCode ExplodeCurveAndGetSegments(ObjectId curveId, ArxArray<void*>* segments) = 0;
     };
 
     struct CwCadDrawManagerStandIn : Component<CwCadDrawManager>
@@ -1455,6 +1455,55 @@ namespace
             return count > 0 ? sOK : eNotFound;
         }
         void SetFittingLength(double length) override { fittingLength = length; }
+
+        // The lines a curve explodes into (the drawing in memory keeps no plain entities): each its two ends, live until
+        // erased; their ids point here.
+        struct Line { Point3d start, end; bool erased; };
+        std::deque<Line> lines;
+
+        Line* FindLine(ObjectId id)
+        {
+            for (auto& line : lines) if (&line == id.id && !line.erased) return &line;
+            return nullptr;
+        }
+
+        // A curve exploded: a contour's outline as its straight edges, each a new line (the contour stays); eNotFound for
+        // an object that is no curve.
+        ErrCode ExplodeCurveAndGetSegments(ObjectId curveId, ArxArray<void*>* segments) override
+        {
+            auto object = Drawing_FromId(curveId);
+            const Point3d* v = nullptr;
+            int count = object != nullptr ? Drawing_Vertices(object, &v) : 0;
+            if (count < 2) return eNotFound;
+            delete[] segments->data;
+            segments->data = new void*[count];
+            for (int i = 0; i < count; ++i)
+            {
+                lines.push_back(Line{ v[i], v[(i + 1) % count], false });
+                segments->data[i] = &lines.back();
+            }
+            segments->size = segments->maxSize = count;
+            return sOK;
+        }
+
+        // A line's vertices (both its ends): it holds lines only. False for any other id.
+        bool TryGetVerticesIfCurveContainsOnlyLines(ObjectId curveId, ArxArray<Point3d>* vertices) override
+        {
+            auto line = FindLine(curveId);
+            if (line == nullptr) return false;
+            delete[] vertices->data;
+            *vertices = ArxArray<Point3d>{ new Point3d[2]{ line->start, line->end }, 2, 2, 8 };
+            return true;
+        }
+
+        // An exploded line or an object of the drawing erased.
+        ErrCode EraseEntity(ObjectId id) override
+        {
+            auto line = FindLine(id);
+            if (line != nullptr) line->erased = true;
+            auto object = line == nullptr ? Drawing_FromId(id) : nullptr;
+            return line != nullptr ? sOK : object != nullptr ? static_cast<ErrCode>(Drawing_Erase(object)) : eNotFound;
+        }
     };
 
     // IWsSubNetExtractor: a part of the drawing's network, picked on screen from the objects it starts at. The

@@ -40,6 +40,21 @@ namespace Prisarix.Tests.Cad
             Assert.DoesNotContain("is not in the CAD host stand-in", errors);
         }
 
+        /// <summary>
+        /// CW_CURVE_TRACE picks a contour's outline (a point inside it), has the host explode it into lines and draws one
+        /// trace along them all, closed, with its product extension; the exploded lines are erased, the contour stays.
+        /// </summary>
+        [Fact]
+        public void Curve_trace_follows_a_picked_contour_outline()
+        {
+            var (lines, errors) = RunNcad("CW_ADD_ZONE_CONTOUR CW_CURVE_TRACE", "1000,1000;5000,1000;5000,4000;1000,4000;;2000,2000;");
+
+            Assert.Contains("console: Select curve: 2000,2000\nconsole: Select curve: \ncommand CW_CURVE_TRACE: ran\n", lines);
+            Assert.Contains("object 3: WoConnector (deposit 2001) contour 1000,1000,0 5000,1000,0 5000,4000,0 1000,4000,0 1000,1000,0\n"
+                + "data 4: ScsCanal of 3\nobjects: 4\n", lines);
+            Assert.DoesNotContain("is not in the CAD host stand-in", errors);
+        }
+
         private static (string Lines, string Errors) RunNcad(string commands, string input)
         {
             string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
