@@ -86,7 +86,8 @@ namespace Prisarix.Tests.Ops
             IOpsFirePointSensor Smoke(string label, bool chain = true)
             {
                 var sensor = Sensor(OpsFirePointSensorTypeEnum.Smoke, OpsAddressAnnunciatorTypeEnum.Adsress, label: label);
-                Mock.Get(sensor).SetupGet(s => s.FireSecuritySystemType).Returns(OpsNotifierSystemTypeEnum.Fire);
+                // the system every fire detector of the add-in (OpsFireSensor) answers
+                Mock.Get(sensor).SetupGet(s => s.FireSecuritySystemType).Returns(OpsNotifierSystemTypeEnum.ExternalFireAlarmSystem);
                 Mock.Get(sensor).SetupGet(s => s.KzChainAllowed).Returns(chain);
                 Mock.Get(sensor).As<IOpsDevice>().SetupGet(s => s.Label).Returns(label);
                 return sensor;

@@ -6,9 +6,12 @@ namespace Prisarix.OPS.Db.Enums;
 public enum OpsNotifierSystemTypeEnum
 {
     None,
-    ExternalFireAlarmSystem,
     Fire,
     FireAlarm,
     FireSecurity,
-    Security
+    Security,
+
+    // The fire alarm system under the name the fire detectors (OpsFireSensor) give: the loop and zone checks take a
+    // device of the Fire system for a fire device, and a loop of detectors for a fire loop.
+    ExternalFireAlarmSystem = Fire
 }
