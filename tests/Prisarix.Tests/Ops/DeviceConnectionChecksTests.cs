@@ -70,6 +70,8 @@ namespace Prisarix.Tests.Ops
                 Loop(net, panel.Object, "Ш2", OpsLinkTypeEnum.AdIP, OpsTrainTopologyTypeEnum.Ring, 3, 1),
                 Loop(net, panel.Object, "Ш3", OpsLinkTypeEnum.RS485, OpsTrainTopologyTypeEnum.Ring, 1, 3),
                 Loop(net, panel.Object, "Ш4", OpsLinkTypeEnum.AdIP, OpsTrainTopologyTypeEnum.Radial, 1, 3),
+                // a radial line as the fire schema report names it
+                Loop(net, panel.Object, "Ш5", OpsLinkTypeEnum.AdIP, OpsTrainTopologyTypeEnum.RAD, 1, 3),
             });
             net.Add(panel);
 

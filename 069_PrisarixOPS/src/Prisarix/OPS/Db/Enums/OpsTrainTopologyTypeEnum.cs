@@ -6,10 +6,13 @@ namespace Prisarix.OPS.Db.Enums;
 public enum OpsTrainTopologyTypeEnum
 {
     Bus,
-    RAD,
     Radial,
     Ring,
     Star,
     TrainSimple,
-    VAGON
+    VAGON,
+
+    // The radial line under the name the fire schema report gives it (its return cable of a non-addressed radial line);
+    // the floor check skips Radial lines.
+    RAD = Radial
 }
