@@ -26,7 +26,6 @@ public enum OpsFirePointSensorTypeEnum
     MultiCriteria,
     Point,
     RemoteStart,
-    RemoteStartDevice,
     SD,
     Smoke,
     SmokePoint,
@@ -44,5 +43,9 @@ public enum OpsFirePointSensorTypeEnum
     ManualFirePointSensor = Handpoint,
     ManualPushButton = Handpoint,
     HandSensor = Handpoint,
-    Кнопка = Handpoint
+    Кнопка = Handpoint,
+
+    // The remote start device under the name its property visibility reads: the remote start devices report selects
+    // RemoteStart, so both take one device for what it is.
+    RemoteStartDevice = RemoteStart
 }

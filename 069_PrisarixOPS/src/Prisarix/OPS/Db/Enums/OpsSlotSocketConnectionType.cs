@@ -11,6 +11,9 @@ public enum OpsSlotSocketConnectionType
     Radial,
     Radio,
     Star,
-    Wireless,
-    СоСтолбом
+    СоСтолбом,
+
+    // A radio connection under the other name the slot socket gives it: one value, so that the socket asks for no cable
+    // where the route builder, the cable report and the schema take the connection for radio.
+    Wireless = Radio
 }
