@@ -22,6 +22,7 @@ namespace Prisarix.Tests.Electrica
     /// lighting zones under its own command and label, and for nothing once a picked contour is not a zone; the
     /// utilisation-factor method, which calculates one room alone, is offered for none of them.
     /// </summary>
+    [Collection(nameof(LightCalcMenuTests))]
     public sealed class LightCalcMenuTests
     {
         [Fact]
