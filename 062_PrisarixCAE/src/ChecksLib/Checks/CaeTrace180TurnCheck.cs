@@ -46,6 +46,7 @@ namespace Prisarix.CAE.ChecksLib.Checks
 
                 var vertexArray = traceNode.GetVertices();
                 var prevSegment = new Point3d();
+                var errorsBefore = CountErrorObject;
                 // A trace with fewer than two vertices has no segments and counts as a success.
                 for (var i = 1; i < vertexArray.Length; i++)
                 {
@@ -80,9 +81,8 @@ namespace Prisarix.CAE.ChecksLib.Checks
                     prevSegment = segment;
                 }
 
-                // This line is also reached after an error breaks out of the loop, so a faulty
-                // trace is counted as a success as well as an error.
-                CountSuccObject++;
+                // A trace that got an error above is not counted as a success too.
+                if (CountErrorObject == errorsBefore) CountSuccObject++;
             }
         }
 
