@@ -38,7 +38,7 @@ namespace Prisarix.Tests.Cae
             group.DoCheck();
 
             var check = group.Children.OfType<CaeTrace180TurnCheck>().Single();
-            Assert.Equal(new IAcadObject[] { zero, fold }, check.ErrorList.Select(error => error.ErrorObject.Single()));
+            Assert.Collection(check.ErrorList, error => Assert.Same(zero, error.ErrorObject.Single()), error => Assert.Same(fold, error.ErrorObject.Single()));
             Assert.Equal(string.Format(CaeProjectLocalizationDictionary.ТрассаИмеетСегмент0_йДлины__0_.GetLocalizedString(), zero),
                 check.ErrorList[0].ErrorMsg);
             Assert.Equal(string.Format(CaeProjectLocalizationDictionary.ТрассаИмеетПоворотБлизкийК180___0_.GetLocalizedString(), fold),
@@ -58,7 +58,7 @@ namespace Prisarix.Tests.Cae
 
             var check = new CaeOnePlaneCheck(Net(flatTrace, raisedTrace, flatRoom, raisedRoom).Object);
             check.DoCheck();
-            Assert.Equal(new object[] { raisedTrace, raisedRoom }, check.ErrorList.Select(error => (object)error.ErrorObject.Single()));
+            Assert.Collection(check.ErrorList, error => Assert.Same(raisedTrace, error.ErrorObject.Single()), error => Assert.Same(raisedRoom, error.ErrorObject.Single()));
             Assert.Contains("Помещение 2", check.ErrorList[1].ErrorMsg);
             Assert.Equal(2, check.CountSuccObject);
 
