@@ -10,6 +10,8 @@ using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.Builder;
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.Builder.Handlers.Creation;
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.Builder.Handlers.ExplicitParents;
 using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Processors.ContourTransforms;
+using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Selection;
+using Prisarix.CAE.Module.BuildingModel.AreaHierarchy.Selection.Coordinates;
 using Prisarix.Utils.Point3d;
 using Xunit;
 
@@ -21,6 +23,9 @@ namespace Prisarix.Tests.Cae
     /// registers): only contours with a main alignment marker take part; a contour is the child of the nearest contour
     /// around it that may hold its kind (a territory or zone holds zones and buildings, a building its floors), and a
     /// floor drawn inside another building than its building number names has two parents and is left out with a warning.
+    /// The selection window's view model takes the single root and the contours checked under it, and each contour is placed
+    /// relative to the root: through its parent, turned about its own marker as the marker is turned, and a floor lifted
+    /// by its absolute height.
     /// </summary>
     public sealed class AreaHierarchyTests
     {
@@ -63,6 +68,58 @@ namespace Prisarix.Tests.Cae
             Assert.False(model.MarkerByContour.ContainsKey(unmarked));
         }
 
+        [Fact]
+        public void The_selection_takes_every_contour_under_the_root_and_a_child_follows_its_parents_marker_and_a_floor_its_height()
+        {
+            var territory = Contour<IBimTerritoryAreaContour>(0, 100000, c => c.Setup(t => t.Id).Returns("T1"));
+            var building = Contour<IBimBuildingAreaContour>(20000, 30000, c => c.Setup(b => b.Id).Returns(1));
+            var floor = Contour<IBuildingModelFloorContour>(21000, 29000, c =>
+            {
+                c.SetupGet(f => f.BuildingIndex).Returns(1);
+                c.SetupGet(f => f.RoomFloor).Returns(1);
+                c.SetupGet(f => f.FloorAbsolutHeight).Returns(3000);
+            });
+            Holds(territory, building, floor);
+            Holds(building, floor);
+            var net = new Mock<IAcadNet>();
+            net.Setup(n => n.GetNodes<ILocalCoordinateSystemContour>()).Returns(new ILocalCoordinateSystemContour[] { territory, building, floor });
+            // the building's marker turned a quarter round: the building and what it holds turn about it
+            net.Setup(n => n.GetNodes<IFloorMarker>()).Returns(new[]
+            {
+                Marker(territory, new Point3d(0, 0, 0), new Point3d(1, 0, 0)),
+                Marker(building, new Point3d(20000, 20000, 0), new Point3d(0, 1, 0)),
+                Marker(floor, new Point3d(21000, 21000, 0), new Point3d(1, 0, 0)),
+            });
+            var model = new AreaHierarchyBuilder(
+                new INodeCreator[] { new TerritoryNodeCreator(), new ZoneNodeCreator(), new BuildingNodeCreator(), new FloorNodeCreator() },
+                new IExplicitParentProvider[] { new FloorExplicitParentProvider() }, new ContourContainmentResolver(), new HierarchyContourMarkerResolver())
+                .Build(net.Object, new List<OperationOutputEntry>());
+            var matrix = new AreaHierarchyInsertAreaMatrix();
+            var storage = Mock.Of<IAreaHierarchyTransformationStorageService>(s => s.GetMatrices(It.IsAny<AreaHierarchyNode>()) == new[] { matrix });
+
+            var window = new HierarchySelectionViewModel(model, storage);
+            Assert.Same(model.Items[0], window.SelectedRootItem.Node);
+            // the window's tree checks the contours under the root as the user sees them checked, then tells the view model
+            foreach (var contour in window.SelectionRoot.GetChildrenRecursively<HierarchyContourSelectionItem>())
+                contour.IsChecked = true;
+            window.UpdateSelection();
+            Assert.True(window.CanAccept, window.SelectionText);
+            Assert.Same(matrix, window.SelectedTransformMatrix);
+            var selection = window.CreateSelection();
+            Assert.Same(model.Items[0], selection.Root);
+            Assert.Equal(3, selection.ContoursByNode.Values.Sum(contours => contours.Count));
+
+            var placed = new HierarchyContourTransformationsCalculator(model, selection, model.NestedContoursByContour, model.MarkerByContour).Calculate();
+
+            Assert.True(placed.Succeeded, string.Join("\n", placed.Diagnostics));
+            AssertNear(new Point3d(50000, 50000, 0), placed.Value[territory].Transform(new Point3d(50000, 50000, 0)));
+            AssertNear(new Point3d(20000, 30000, 0), placed.Value[building].Transform(new Point3d(30000, 20000, 0)));
+            AssertNear(new Point3d(19000, 21000, 3000), placed.Value[floor].Transform(new Point3d(21000, 21000, 0)));
+        }
+
+        private static void AssertNear(Point3d expected, Point3d actual) =>
+            Assert.True(expected.DistanceTo(actual) < 1e-6, $"{actual.X}, {actual.Y}, {actual.Z} instead of {expected.X}, {expected.Y}, {expected.Z}");
+
         private static T Contour<T>(double from, double to, System.Action<Mock<T>> setup) where T : class, ILocalCoordinateSystemContour
         {
             var contour = new Mock<T>();
@@ -82,7 +139,10 @@ namespace Prisarix.Tests.Cae
 
         private static void Holds(ILocalCoordinateSystemContour contour, params ILocalCoordinateSystemContour[] inside) => contour.AreaObjects.AddRange(inside);
 
-        private static IFloorMarker Marker(ILocalCoordinateSystemContour contour) =>
-            Mock.Of<IFloorMarker>(m => m.LocalCoordinateSystemContour == contour && m.IsMainFloorMarker && m.MarkerLabel == "");
+        private static IFloorMarker Marker(ILocalCoordinateSystemContour contour) => Marker(contour, default, new Point3d(1, 0, 0));
+
+        private static IFloorMarker Marker(ILocalCoordinateSystemContour contour, Point3d position, Point3d rotation) =>
+            Mock.Of<IFloorMarker>(m => m.LocalCoordinateSystemContour == contour && m.IsMainFloorMarker && m.MarkerLabel == ""
+                && m.AreaPosition == position && m.GetUgoRotation() == rotation);
     }
 }
