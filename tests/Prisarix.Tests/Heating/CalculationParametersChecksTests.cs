@@ -3,9 +3,12 @@ using Moq;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.CAE.ChecksLib;
+using Prisarix.Common.Nets;
 using Prisarix.Heating.AddIn.Checks;
+using Prisarix.Heating.Nets.Radiators;
 using Prisarix.Piping.Common.Module.BuildingModel.ModelObjects;
 using Prisarix.PipingDB.Valves;
+using Prisarix.Platform.Platform;
 using Prisarix.WS.DbObjects;
 using Xunit;
 
@@ -14,7 +17,8 @@ namespace Prisarix.Tests.Heating
     /// <summary>
     /// The heating project check "local resistance coefficients", a child of the group of calculation parameters
     /// set in the catalogue: each catalogue fixture on a way of the building model is checked once for the value its
-    /// kind of resistance needs, and a missing value is an error that points at the catalogue record.
+    /// kind of resistance needs, and a missing value is an error that points at the catalogue record; a register (smooth
+    /// pipes case) laid on the plan must have its own local resistance coefficient.
     /// </summary>
     public sealed class CalculationParametersChecksTests
     {
@@ -43,6 +47,25 @@ namespace Prisarix.Tests.Heating
             Assert.Equal(3, check.ErrorCount);
             Assert.Equal(1, check.CountSuccObject);
             Assert.Equal(3, group.ErrorCount);
+        }
+
+        [Fact]
+        public void A_register_on_the_plan_without_its_local_resistance_is_one_error_however_often_it_is_listed()
+        {
+            var net = new Mock<IAcadNet> { DefaultValue = DefaultValue.Mock };
+            var container = new Mock<IContainer> { DefaultValue = DefaultValue.Mock };
+            // the register's heat calculator (internal to the library, so no mock of it) is no part of the check
+            container.Setup(c => c.Resolve<Prisarix.Heating.Nets.Calc.CalcHelpers.ISmoothPipeCaseHeatCalculator>()).Returns(() => null);
+            var bare = new SmoothPipesCase(net.Object, container.Object) { TitleName = "R-1" };
+            var set = new SmoothPipesCase(net.Object, container.Object) { TitleName = "R-2", LocalResistanceCoefficient = 1.5 };
+            net.SetupGet(n => n.Nodes).Returns(new INode[] { bare, set, bare });
+
+            var group = new HtDbCalculationParametersChecks(net.Object, new IBuildingModelObject[0]);
+            group.DoCheck();
+            var check = group.GetChildren<CaeBaseCheck>().OfType<SmoothPipeCaseLocalResistanceCheck>().Single();
+
+            Assert.Same(bare, Assert.Single(Assert.Single(check.ErrorList).ErrorObject));
+            Assert.Equal((1, 1), (check.ErrorCount, check.CountSuccObject));
         }
 
         private static DbValve Valve(int id, string name, LocalResistanceType kind, LocalResistanceSetupType setup,

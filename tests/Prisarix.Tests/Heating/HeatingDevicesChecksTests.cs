@@ -3,9 +3,11 @@ using System.Linq;
 using Moq;
 using Prisarix.Acad;
 using Prisarix.CAE.ChecksLib;
+using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.Common.Nets;
 using Prisarix.Data;
 using Prisarix.Heating.AddIn.Checks;
+using Prisarix.Heating.Nets.Calc.Extensions;
 using Prisarix.Heating.DbObjects;
 using Prisarix.Heating.Nets.Radiators;
 using Prisarix.Platform.Platform;
@@ -16,7 +18,8 @@ namespace Prisarix.Tests.Heating
     /// <summary>
     /// The heating project checks of heating devices, the group "heating devices": a device must be connected to a pipe,
     /// and a convector (a radiator that is not sectional) must give at its working temperatures at least the heat asked of
-    /// it; the catalogue's radiators must have their sizes and local resistance, each checked once however often placed.
+    /// it, and the devices in a heated room must make up at least 95 per cent of its heat loss; the catalogue's radiators
+    /// must have their sizes and local resistance, each checked once however often placed.
     /// </summary>
     public sealed class HeatingDevicesChecksTests
     {
@@ -76,6 +79,38 @@ namespace Prisarix.Tests.Heating
             Assert.Equal(new[] { 6 }, sizes.ErrorList.Select(e => e.DataBaseErrorObjectId));
             Assert.Equal(new[] { 7 }, resistances.ErrorList.Select(e => e.DataBaseErrorObjectId));
             Assert.Equal((1, 2), (sizes.ErrorCount, sizes.CountSuccObject));
+        }
+
+        [Fact]
+        public void A_heated_room_whose_devices_give_less_than_95_per_cent_of_its_heat_loss_is_an_error()
+        {
+            // 70 K over the air: each radiator gives its catalogue power
+            var half = Record(new DbRadiator { DbId = 5, DbPower = 500, RadiatorType = RadiatorType.Convector });
+            var less = Record(new DbRadiator { DbId = 6, DbPower = 450, RadiatorType = RadiatorType.Convector });
+            var least = Record(new DbRadiator { DbId = 7, DbPower = 440, RadiatorType = RadiatorType.Convector });
+            var enough = Room("101", 1000, Radiator(half), Radiator(less));
+            var short1 = Room("102", 1000, Radiator(half), Radiator(least));
+            var empty = Room("103", 1000);
+            var unheated = new RoomContour(_net.Object) { TitleName = "104" };
+            unheated.AreaObjects.Add(Radiator(least));
+            _net.SetupGet(n => n.Nodes).Returns(new INode[] { enough, short1, empty, unheated });
+
+            var group = new HtDevicesChecks(_net.Object, Mock.Of<IAcadNetService>());
+            group.DoCheck();
+            var check = group.GetChildren<CaeBaseCheck>().OfType<HeatingDeviceAndRoomHeatCheck>().Single();
+
+            var error = Assert.Single(check.ErrorList);
+            Assert.Same(short1, error.ErrorObject.Single());
+            Assert.Contains("102", error.ErrorMsg);
+            Assert.Equal((1, 1), (check.CountErrorObject, check.CountSuccObject));
+        }
+
+        private RoomContour Room(string name, double heatLoss, params Radiator[] devices)
+        {
+            var room = new RoomContour(_net.Object) { TitleName = name };
+            room.AddChild(new HeatingRoomExtension(_net.Object) { Heat = heatLoss, AirTemperature = 18 });
+            room.AreaObjects.AddRange(devices);
+            return room;
         }
 
         private DbRadiator Record(DbRadiator row)
