@@ -12,10 +12,39 @@ namespace Prisarix.Tests.Spatial
     /// What a storey's plan draws on its sheet (the plan content of the spatial model and the reconciliation of the
     /// drawing with it): the plan's base first, then the storey's rooms and placed objects, each at its place on the
     /// sheet and with a fingerprint of how it looks; the drawing then adds what is missing, redraws only what changed
-    /// and erases what no one wants, a second copy and an object of no key among them.
+    /// and erases what no one wants, a second copy and an object of no key among them. The storey's first plan among the
+    /// sheets also draws the floor: a rectangle around all it holds, 10 m wider each way and on a 10 m grid, kept as one
+    /// contour (the same ring in any order stays, another is reshaped, copies are erased).
     /// </summary>
     public sealed class PlanDrawingTests
     {
+        [Fact]
+        public void The_first_plan_of_a_storey_draws_its_floor_around_what_it_holds_on_a_ten_metre_grid()
+        {
+            var nothingPlaced = Mock.Of<IPlaceables>(a => a.All == ImmutableArray<IPlaceable>.Empty);
+            var model = new SpatialModel(new MemorySpatialStore(), nothingPlaced, Mock.Of<ILevelBuildings>());
+            var ground = model.Levels.Add("G", 0, 3000);
+            model.Rooms.Add(ground, RoomContour.Parse("0 0;6000 0;6000 4000;0 4000"));
+            var plan = model.Plans.Bind(12, ground, new PlanTransform(0, 0, 0, 0.01));
+            var second = model.Plans.Bind(13, ground, new PlanTransform(500, 0, 0, 0.01));
+            var papers = ImmutableArray.Create(12, 13);
+
+            var outline = PlanFloorOutline.Of(model, plan, papers, ImmutableArray.Create(new PlanPoint(250, 5)));
+
+            Assert.Equal(new[] { new PlanPoint(-100, -100), new PlanPoint(400, -100), new PlanPoint(400, 200), new PlanPoint(-100, 200) }, outline);
+            Assert.Empty(PlanFloorOutline.Of(model, second, papers, ImmutableArray<PlanPoint>.Empty));
+            Assert.True(FloorReconciliation.Of(outline, ImmutableArray<FloorObject<int>>.Empty).Create);
+            var same = new FloorObject<int>(1, outline.Reverse().ToImmutableArray());
+            var other = new FloorObject<int>(2, ImmutableArray.Create(new PlanPoint(0, 0), new PlanPoint(1, 0), new PlanPoint(1, 1)));
+            Assert.True(FloorReconciliation.Of(outline, ImmutableArray.Create(same)).IsEmpty);
+            var kept = FloorReconciliation.Of(outline, ImmutableArray.Create(other, same, same with { Id = 3 }));
+            Assert.Equal(new[] { 2, 3 }, kept.Erase);
+            Assert.Empty(kept.Reshape);
+            var reshaped = FloorReconciliation.Of(outline, ImmutableArray.Create(other, other with { Id = 4 }));
+            Assert.Equal(new[] { 4 }, reshaped.Erase);
+            Assert.Equal(new[] { 2 }, reshaped.Reshape);
+        }
+
         private static readonly SpatialKey Lamp = new("Lamp", 1, 0);
 
         [Fact]
