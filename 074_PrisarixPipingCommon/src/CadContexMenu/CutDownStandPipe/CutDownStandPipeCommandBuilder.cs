@@ -44,9 +44,9 @@ public sealed class CutDownStandPipeCommandBuilder : ICommandBuilder
     public bool Support(ReadOnlyCollection<IAcadObject> objects)
     {
         Guard.ThrowIf.Argument.IsNull(objects);
-        // All is also true for an empty selection, so this check on its own does not require
-        // anything to be selected.
-        return objects.All(o => o is ICuttableStandPipe);
+        // All alone is true for an empty selection, so a selection is required too: with nothing
+        // selected the item is not offered.
+        return objects.Count > 0 && objects.All(o => o is ICuttableStandPipe);
     }
 
     #endregion

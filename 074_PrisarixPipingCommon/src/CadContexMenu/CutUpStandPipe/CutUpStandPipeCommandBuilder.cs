@@ -46,9 +46,9 @@ public sealed class CutUpStandPipeCommandBuilder : ICommandBuilder
     public bool Support(ReadOnlyCollection<IAcadObject> objects)
     {
         Guard.ThrowIf.Argument.IsNull(objects);
-        // All returns true for an empty selection, so the item can be offered with nothing
-        // selected; Invoke then simply does nothing.
-        return objects.All(o => o is ICuttableStandPipe);
+        // All alone is true for an empty selection, so a selection is required too: with nothing
+        // selected the item is not offered.
+        return objects.Count > 0 && objects.All(o => o is ICuttableStandPipe);
     }
 
     #endregion

@@ -45,9 +45,9 @@ public sealed class Update2D3DStandpipeCommandBuilder : ICommandBuilder
     {
         Guard.ThrowIf.Argument.IsNull(objects, nameof(objects));
 
-        // All() returns true for an empty collection, so the menu item is also offered when
-        // nothing is selected. Any object that is neither ITbStandPipe nor ITwinStandPipe hides
-        // it.
-        return objects.All(o => o is ITbStandPipe or ITwinStandPipe);
+        // All() alone is true for an empty collection, so a selection is required too: with
+        // nothing selected the item is not offered. Any object that is neither ITbStandPipe nor
+        // ITwinStandPipe hides it.
+        return objects.Count > 0 && objects.All(o => o is ITbStandPipe or ITwinStandPipe);
     }
 }
