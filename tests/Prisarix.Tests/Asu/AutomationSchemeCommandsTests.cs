@@ -1,0 +1,103 @@
+using System.Collections.Generic;
+using System.Collections.Immutable;
+using System.Linq;
+using Moq;
+using Prisarix.Acad.CadCommand;
+using Prisarix.ASU.AddIn.CadCommand;
+using Prisarix.ASU.AddIn.Reports.AutomationScheme;
+using Prisarix.ASU.AddIn.Reports.Sheets;
+using Prisarix.ASU.Core.ProjectModel;
+using Prisarix.ASU.Core.ProjectModel.Schemes;
+using Prisarix.ASU.Core.ProjectModel.Settings;
+using Prisarix.ASU.Core.ProjectModel.Signals;
+using Prisarix.ObjectLib.ASU.Db.Signals;
+using Prisarix.Cad.Impl.CadCommand;
+using Prisarix.ObjectLib.ASU.Db.Catalog.Devices;
+using Prisarix.ObjectLib.ASU.Db.Project;
+using Prisarix.OPS.Db.DbTables.DbOpsLinks;
+using Prisarix.OPS.Db.DbTables.TrainDevices;
+using Prisarix.Platform.PlatformIfaces;
+using Xunit;
+
+namespace Prisarix.Tests.Asu
+{
+    /// <summary>
+    /// The automation scheme's commands (066's ASU_AUTOMATION_SCHEME and ASU_PICKED_AUTOMATION_SCHEME, registered as the
+    /// add-in registers its commands) over the project model: each system whose devices have signals gets its own
+    /// sheet, redrawn with the signals' captions; the editor's pick of devices draws only the systems that hold them,
+    /// once a request; a project or pick without signals gets a message and no sheet, and a sheet that does not open
+    /// is named in one warning.
+    /// </summary>
+    public sealed class AutomationSchemeCommandsTests
+    {
+        [Fact]
+        public void Each_system_with_signals_is_drawn_on_its_own_sheet_the_picked_ones_once_a_request_and_none_gets_a_message()
+        {
+            var store = new MemoryProjectStore();
+            var model = new AsuProjectModel(store, ModelSettings.Default);
+            var settings = Mock.Of<IAutomationSchemeSettings>(s => s.Caption == AutomationSchemeCaption.Default
+                && s.Sheets == AutomationSchemeSheets.ByDivisionElement);
+            var sheets = new Mock<IProjectSchemeSheets>();
+            var objects = new Mock<ISchemeSheetObjects>();
+            objects.Setup(o => o.Drawn()).Returns(ImmutableArray<DrawnSymbol>.Empty);
+            var redrawn = new List<(int Paper, ImmutableArray<SheetDrawing> Sheets)>();
+            objects.Setup(o => o.Redraw(It.IsAny<int>(), It.IsAny<ImmutableArray<SheetDrawing>>(), It.IsAny<ImmutableArray<SheetSymbol>>()))
+                .Callback<int, ImmutableArray<SheetDrawing>, ImmutableArray<SheetSymbol>>((paper, drawings, _) => redrawn.Add((paper, drawings)))
+                .Returns(true);
+            var texts = Mock.Of<ISchemeTexts>(t => t.TextOf(It.IsAny<string>()) == new SheetText(2.5, text => text.Length * 1.75));
+            var messages = new Mock<IMessageBox>();
+            var scheme = new ProjectAutomationScheme(new ProjectReader(model), settings);
+            var drawing = new AutomationSchemeDrawing(sheets.Object, objects.Object, texts, messages.Object);
+            var requests = new DocumentRequests();
+            var commands = Registered(new DrawAutomationScheme(scheme, drawing, messages.Object),
+                new DrawPickedAutomationScheme(requests, scheme, drawing, messages.Object));
+
+            commands[DrawAutomationScheme.CommandName]();
+            messages.Verify(m => m.Show(It.IsAny<object>(), It.IsAny<object>(), MessageBoxButton.OK, MessageBoxImage.Information), Times.Once);
+            sheets.Verify(s => s.Open(It.IsAny<SchemePartKey>(), It.IsAny<string>()), Times.Never);
+
+            var first = model.Systems.AddElement(SystemElementKind.System, null);
+            var second = model.Systems.AddElement(SystemElementKind.System, null);
+            var firstNode = Sensor(store, first, "TE1");
+            model.SignalTexts.SetText(firstNode.Connections()[0], new AsuSignalText("Temperature", AsuSignalRange.Empty, ""));
+            Sensor(store, second, "TE2");
+            sheets.Setup(s => s.Open(SchemePartKey.Of(first), It.IsAny<string>())).Returns(11);
+            sheets.Setup(s => s.Open(SchemePartKey.Of(second), It.IsAny<string>())).Returns(12);
+
+            commands[DrawAutomationScheme.CommandName]();
+            Assert.Equal(new[] { 11, 12 }, redrawn.Select(r => r.Paper));
+            Assert.Contains("Temperature", redrawn[0].Sheets.SelectMany(s => s.Picture.Labels).Select(l => l.Text));
+            sheets.Verify(s => s.Show(11), Times.Once);
+
+            redrawn.Clear();
+            requests.AutomationScheme(ImmutableArray.Create(firstNode.DbId));
+            commands[DrawPickedAutomationScheme.CommandName]();
+            commands[DrawPickedAutomationScheme.CommandName]();
+            Assert.Equal(new[] { 11 }, redrawn.Select(r => r.Paper));
+
+            sheets.Setup(s => s.Open(SchemePartKey.Of(second), It.IsAny<string>())).Returns((int?)null);
+            commands[DrawAutomationScheme.CommandName]();
+            messages.Verify(m => m.Show(It.Is<object>(text => text.ToString().Contains(model.Systems.TitleOf(second))), It.IsAny<object>(),
+                MessageBoxButton.OK, MessageBoxImage.Warning), Times.Once);
+        }
+
+        private static DbAsuNodeInstance Sensor(MemoryProjectStore store, DbAsuSystemElement element, string name)
+        {
+            var device = new DbAsuSensor { DbId = 40 + store.Version, DbName = "Sensor" };
+            device.Children.Add(new DbOpsTrainKitItem { TrainId = 1, Number = 1, DbSlotSocket = new DbOpsLink { DbId = 3, DbName = "AI" } });
+            var node = store.Add<DbAsuNodeInstance>(row => { row.Element = element; row.InstanceName = name; row.CatalogObject = device; });
+            return node;
+        }
+
+        private static Dictionary<string, System.Action> Registered(params ICadCommand[] commands)
+        {
+            var registered = new List<ICadCommandRegistration>();
+            var register = new Mock<ICadCommandRegister>();
+            register.Setup(r => r.Register(It.IsAny<ICadCommandRegistration>())).Callback<ICadCommandRegistration>(registered.Add);
+            var checker = new Mock<ICadCommandSupportChecker>();
+            checker.Setup(c => c.Support(It.IsAny<string>())).Returns(true);
+            new CadCommandHandler(commands, new[] { checker.Object }, register.Object);
+            return registered.Cast<CadCommandRegistration>().ToDictionary(r => r.Name, r => r.Action);
+        }
+    }
+}
