@@ -25,6 +25,7 @@ namespace Prisarix.ASU.Assistant {
 		/// <summary> <see cref="SystemElementKind"/> names <see cref="Parse"/> accepts </summary>
 		private static ImmutableArray<string> All { get; } = Enum.GetValues<SystemElementKind>()
 			.Select(kind => ToolName(kind))
+			.Distinct()
 			.ToImmutableArray();
 
 		#endregion

@@ -93,7 +93,7 @@ namespace Prisarix.ASU.Assistant.Tools
 		{
 			return [.. Enum.GetValues<SystemElementKind>()
 				.Where(kind => kind.CanPlace(parent?.Kind))
-				.Select(kind => ElementKindNames.ToolName(kind))];
+				.Select(kind => ElementKindNames.ToolName(kind)).Distinct()];
 		}
 	}
 }
