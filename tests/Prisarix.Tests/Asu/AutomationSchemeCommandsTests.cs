@@ -12,6 +12,12 @@ using Prisarix.ASU.Core.ProjectModel.Settings;
 using Prisarix.ASU.Core.ProjectModel.Signals;
 using Prisarix.ObjectLib.ASU.Db.Signals;
 using Prisarix.Cad.Impl.CadCommand;
+using Prisarix.Acad.Interop.NativeComponent;
+using Prisarix.ASU.ProjectEditor.Composition;
+using Prisarix.ASU.ProjectEditor.Roles;
+using Prisarix.ASU.ProjectEditor.Shell;
+using Prisarix.CAE.RoomsAndFloors.IfcRoomImport.Interfaces;
+using Prisarix.Studio.Tree;
 using Prisarix.ObjectLib.ASU.Db.Catalog.Devices;
 using Prisarix.ObjectLib.ASU.Db.Project;
 using Prisarix.OPS.Db.DbTables.DbOpsLinks;
@@ -22,16 +28,17 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The automation scheme's commands (066's ASU_AUTOMATION_SCHEME and ASU_PICKED_AUTOMATION_SCHEME, registered as the
-    /// add-in registers its commands) over the project model: each system whose devices have signals gets its own
-    /// sheet, redrawn with the signals' captions; the editor's pick of devices draws only the systems that hold them,
-    /// once a request; a project or pick without signals gets a message and no sheet, and a sheet that does not open
-    /// is named in one warning.
+    /// The automation scheme as the project editor's scheme button asks for it (090's SchemeCommands over 066's
+    /// AsuProjectDocuments, which types ASU_AUTOMATION_SCHEME or ASU_PICKED_AUTOMATION_SCHEME, the commands registered
+    /// as the add-in registers them) over the project model: each system whose devices have signals gets its own
+    /// sheet, redrawn with the signals' captions; with signal rows selected only the systems that hold them are drawn,
+    /// once a request; a project without signals gets a message and no sheet, and a sheet that does not open is named
+    /// in one warning.
     /// </summary>
     public sealed class AutomationSchemeCommandsTests
     {
         [Fact]
-        public void Each_system_with_signals_is_drawn_on_its_own_sheet_the_picked_ones_once_a_request_and_none_gets_a_message()
+        public void The_editors_button_draws_each_system_with_signals_on_its_own_sheet_or_the_selected_ones_and_none_gets_a_message()
         {
             var store = new MemoryProjectStore();
             var model = new AsuProjectModel(store, ModelSettings.Default);
@@ -51,7 +58,13 @@ namespace Prisarix.Tests.Asu
             var requests = new DocumentRequests();
             var commands = Registered(new DrawAutomationScheme(scheme, drawing, messages.Object),
                 new DrawPickedAutomationScheme(requests, scheme, drawing, messages.Object));
+            var commandLine = new Mock<IAcadCmdService>();
+            commandLine.Setup(c => c.SendStringToExecute(It.IsAny<string>())).Callback<string>(text => commands[text.TrimEnd('\n')]());
+            var selection = new Selection();
+            var button = new SchemeCommands(model, new AsuProjectDocuments(commandLine.Object, Mock.Of<IIfcBuildingImporter>(), requests),
+                selection).AutomationSchemeCommand;
 
+            Assert.False(button.CanExecute(null));
             commands[DrawAutomationScheme.CommandName]();
             messages.Verify(m => m.Show(It.IsAny<object>(), It.IsAny<object>(), MessageBoxButton.OK, MessageBoxImage.Information), Times.Once);
             sheets.Verify(s => s.Open(It.IsAny<SchemePartKey>(), It.IsAny<string>()), Times.Never);
@@ -64,14 +77,17 @@ namespace Prisarix.Tests.Asu
             sheets.Setup(s => s.Open(SchemePartKey.Of(first), It.IsAny<string>())).Returns(11);
             sheets.Setup(s => s.Open(SchemePartKey.Of(second), It.IsAny<string>())).Returns(12);
 
-            commands[DrawAutomationScheme.CommandName]();
+            Assert.True(button.CanExecute(null));
+            button.Execute(null);
             Assert.Equal(new[] { 11, 12 }, redrawn.Select(r => r.Paper));
             Assert.Contains("Temperature", redrawn[0].Sheets.SelectMany(s => s.Picture.Labels).Select(l => l.Text));
             sheets.Verify(s => s.Show(11), Times.Once);
 
             redrawn.Clear();
-            requests.AutomationScheme(ImmutableArray.Create(firstNode.DbId));
-            commands[DrawPickedAutomationScheme.CommandName]();
+            var signalRow = new Mock<ISignalRow>();
+            signalRow.Setup(r => r.Signals).Returns(firstNode.Connections());
+            selection.SelectedItems = ImmutableArray.Create<IItem>(signalRow.As<IItem>().Object);
+            button.Execute(null);
             commands[DrawPickedAutomationScheme.CommandName]();
             Assert.Equal(new[] { 11 }, redrawn.Select(r => r.Paper));
 
@@ -87,6 +103,23 @@ namespace Prisarix.Tests.Asu
             device.Children.Add(new DbOpsTrainKitItem { TrainId = 1, Number = 1, DbSlotSocket = new DbOpsLink { DbId = 3, DbName = "AI" } });
             var node = store.Add<DbAsuNodeInstance>(row => { row.Element = element; row.InstanceName = name; row.CatalogObject = device; });
             return node;
+        }
+
+        // The editor's tree as the scheme button reads it: the rows selected.
+        private sealed class Selection : IEditorSelection
+        {
+            public ImmutableArray<IItem> SelectedItems { get; set; } = ImmutableArray<IItem>.Empty;
+            public IProjectRow SelectedRow => throw new System.NotSupportedException();
+            public ImmutableArray<IProjectRow> SelectedRows => throw new System.NotSupportedException();
+            public ImmutableArray<TreeRowKey> RowsAbove(IProjectRow row) => throw new System.NotSupportedException();
+            public IItem Find(TreeRowKey key) => throw new System.NotSupportedException();
+            public void Select(IItem row) => throw new System.NotSupportedException();
+            public void Refresh() => throw new System.NotSupportedException();
+            public void Rebuild(ImmutableArray<TreeRowKey> keys) => throw new System.NotSupportedException();
+            public void ShowTrees(ImmutableArray<TreeRowKey> keys) => throw new System.NotSupportedException();
+            public void Show(TreeRowKey key) => throw new System.NotSupportedException();
+            public void ShowInProject(TreeRowKey key) => throw new System.NotSupportedException();
+            public void Reveal(TreeRowKey key) => throw new System.NotSupportedException();
         }
 
         private static Dictionary<string, System.Action> Registered(params ICadCommand[] commands)
