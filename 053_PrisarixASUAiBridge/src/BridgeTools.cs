@@ -25,7 +25,8 @@ public sealed class BridgeTools : IBridgeTools
         IProjectCheckSettings checkSettings,
         ICadPlans plans,
         IProjectCables cables,
-        ISpecificationExtras extras)
+        ISpecificationExtras extras,
+        CadWork work)
     {
         // Null checks run before the table is built; a null service would otherwise surface only
         // when a tool that uses it is called.
@@ -33,6 +34,7 @@ public sealed class BridgeTools : IBridgeTools
         Guard.ThrowIf.Argument.IsNull(plans, nameof(plans));
         Guard.ThrowIf.Argument.IsNull(cables, nameof(cables));
         Guard.ThrowIf.Argument.IsNull(extras, nameof(extras));
+        Guard.ThrowIf.Argument.IsNull(work, nameof(work));
 
         // Every group's names are merged into one table, so a tool name must be unique across all
         // groups, not just within its own.
@@ -44,7 +46,8 @@ public sealed class BridgeTools : IBridgeTools
             ConnectionTools,
             LocationTools(plans),
             SpecificationTools(extras),
-            CableTools(cables));
+            CableTools(cables),
+            CadTools(work));
     }
 
     /// <summary>Таблица «имя инструмента → обработчик».</summary>
@@ -82,6 +85,14 @@ public sealed class BridgeTools : IBridgeTools
             (context, args) => AddExtraEquipmentTool.Run(context, extras, args))
         .Add<RemoveExtraEquipmentArgs, RemoveExtraEquipmentResult>("remove_extra_equipment",
             (context, args) => RemoveExtraEquipmentTool.Run(context, extras, args));
+
+    /// <summary>
+    /// Work the CAD does after the call: a scheme drawn, and the markings and cables brought up to date.
+    /// </summary>
+    private static BridgeToolSet<AssistantContext> CadTools(CadWork work) => new BridgeToolSet<AssistantContext>()
+        .Add<DrawSchemeArgs, StartedResult>("draw_scheme",
+            (context, args) => DrawSchemeTool.Run(context, work.CommandLine, work.Documents, args))
+        .Add<StartedResult>("update_model", context => UpdateModelTool.Run(context, work.CommandLine, work.Cables));
 
     /// <summary>Кабели проекта и их маршруты.</summary>
     private static BridgeToolSet<AssistantContext> CableTools(IProjectCables cables) => new BridgeToolSet<AssistantContext>()

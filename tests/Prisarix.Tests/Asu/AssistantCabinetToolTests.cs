@@ -28,7 +28,7 @@ namespace Prisarix.Tests.Asu
             var system = model.Systems.AddElement(SystemElementKind.System, null);
             var context = new AssistantContext(model, Mock.Of<ICatalog>(), "Project 1");
             var addCabinet = new BridgeTools(Mock.Of<IProjectCheckSettings>(), Mock.Of<ICadPlans>(),
-                Mock.Of<IProjectCables>(), Mock.Of<ISpecificationExtras>()).Handlers["add_cabinet"];
+                Mock.Of<IProjectCables>(), Mock.Of<ISpecificationExtras>(), IdleCad.Work).Handlers["add_cabinet"];
             string number = model.Systems.FullNumber(system);
 
             var added = addCabinet(context, Args(new { element = number, position = "AK-1" }));

@@ -83,7 +83,7 @@ namespace Prisarix.Tests.Asu
             Mock.Of<ICatalogEntry>(entry => entry.Id == id && entry.Record == record);
 
         private static Prisarix.Collections.WriteProtected.Constant.Dictionary.ConstantDictionary<string, System.Func<AssistantContext, JsonElement, JsonElement>> Tools() =>
-            new BridgeTools(Mock.Of<IProjectCheckSettings>(), Mock.Of<ICadPlans>(), Mock.Of<IProjectCables>(), Mock.Of<ISpecificationExtras>()).Handlers;
+            new BridgeTools(Mock.Of<IProjectCheckSettings>(), Mock.Of<ICadPlans>(), Mock.Of<IProjectCables>(), Mock.Of<ISpecificationExtras>(), IdleCad.Work).Handlers;
 
         private static JsonElement Args(object args) => JsonSerializer.SerializeToElement(args);
     }

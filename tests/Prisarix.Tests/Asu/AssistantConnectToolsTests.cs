@@ -50,7 +50,7 @@ namespace Prisarix.Tests.Asu
             var controller = model.CabinetDevices.AddController(cabinet, plc);
             var context = new AssistantContext(model, Mock.Of<ICatalog>(), "Project 1");
             var tools = new BridgeTools(Mock.Of<IProjectCheckSettings>(), Mock.Of<ICadPlans>(),
-                Mock.Of<IProjectCables>(), Mock.Of<ISpecificationExtras>()).Handlers;
+                Mock.Of<IProjectCables>(), Mock.Of<ISpecificationExtras>(), IdleCad.Work).Handlers;
             JsonElement Run(string tool, object args) => tools[tool](context, JsonSerializer.SerializeToElement(args));
             var device = CabinetDeviceAddresses.Of(controller);
             var element = model.Systems.FullNumber(system);

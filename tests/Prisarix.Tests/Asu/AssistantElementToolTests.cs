@@ -33,7 +33,7 @@ namespace Prisarix.Tests.Asu
             model.Cabinets.Add(subsystem);
             var context = new AssistantContext(model, Mock.Of<ICatalog>(), "Project 1");
             var tools = new BridgeTools(Mock.Of<IProjectCheckSettings>(), Mock.Of<ICadPlans>(),
-                Mock.Of<IProjectCables>(), Mock.Of<ISpecificationExtras>()).Handlers;
+                Mock.Of<IProjectCables>(), Mock.Of<ISpecificationExtras>(), IdleCad.Work).Handlers;
             Assert.All(tools.Keys, name => Assert.Contains(name, ToolNames.All));
             Assert.All(tools.Keys, name => ToolKinds.Of(name));
 

@@ -43,7 +43,7 @@ namespace Prisarix.Tests.Asu
             var third = CabinetDeviceAddresses.Of(model.CabinetDevices.AddController(cabinet, other));
             var context = new AssistantContext(model, Mock.Of<ICatalog>(), "Project 1");
             var tools = new BridgeTools(Mock.Of<IProjectCheckSettings>(), Mock.Of<ICadPlans>(),
-                Mock.Of<IProjectCables>(), Mock.Of<ISpecificationExtras>()).Handlers;
+                Mock.Of<IProjectCables>(), Mock.Of<ISpecificationExtras>(), IdleCad.Work).Handlers;
             JsonElement Run(string tool, object args) => tools[tool](context, JsonSerializer.SerializeToElement(args));
             string Refused(object args) => Assert.Throws<ToolFailure>(() => Run(ToolNames.LinkDevices, args)).Code;
             string[] LinksOf(string address) => Run(ToolNames.GetLinks, new { }).GetProperty("devices").EnumerateArray()

@@ -49,7 +49,7 @@ namespace Prisarix.Tests.Asu
             });
             var context = new AssistantContext(model, Mock.Of<ICatalog>(), "Project 1");
             var tools = new BridgeTools(Mock.Of<IProjectCheckSettings>(), plans.Object,
-                Mock.Of<IProjectCables>(), Mock.Of<ISpecificationExtras>()).Handlers;
+                Mock.Of<IProjectCables>(), Mock.Of<ISpecificationExtras>(), IdleCad.Work).Handlers;
             JsonElement Run(string tool, object args) => tools[tool](context, JsonSerializer.SerializeToElement(args));
             string Refused(string tool, object args) => Assert.Throws<ToolFailure>(() => Run(tool, args)).Code;
 

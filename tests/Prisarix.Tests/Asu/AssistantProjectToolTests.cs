@@ -39,7 +39,7 @@ namespace Prisarix.Tests.Asu
             }
             var context = new AssistantContext(model, Mock.Of<ICatalog>(), "Project 1");
             var getProject = new BridgeTools(Mock.Of<IProjectCheckSettings>(), Mock.Of<ICadPlans>(),
-                Mock.Of<IProjectCables>(), Mock.Of<ISpecificationExtras>()).Handlers["get_project"];
+                Mock.Of<IProjectCables>(), Mock.Of<ISpecificationExtras>(), IdleCad.Work).Handlers["get_project"];
 
             var whole = getProject(context, JsonSerializer.SerializeToElement(new { }));
             var root = Assert.Single(whole.GetProperty("elements").EnumerateArray().ToList());

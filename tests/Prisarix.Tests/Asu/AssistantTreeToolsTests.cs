@@ -29,7 +29,7 @@ namespace Prisarix.Tests.Asu
             var model = new AsuProjectModel(new MemoryProjectStore(), ModelSettings.Default);
             var context = new AssistantContext(model, Mock.Of<ICatalog>(), "Project 1");
             var tools = new BridgeTools(Mock.Of<IProjectCheckSettings>(), Mock.Of<ICadPlans>(),
-                Mock.Of<IProjectCables>(), Mock.Of<ISpecificationExtras>()).Handlers;
+                Mock.Of<IProjectCables>(), Mock.Of<ISpecificationExtras>(), IdleCad.Work).Handlers;
             JsonElement Run(string tool, object args) => tools[tool](context, JsonSerializer.SerializeToElement(args));
             string Call(string tool, object args) => Run(tool, args).GetProperty("number").GetString();
             ToolFailure Refused(string tool, object args) => Assert.Throws<ToolFailure>(() => tools[tool](context, JsonSerializer.SerializeToElement(args)));

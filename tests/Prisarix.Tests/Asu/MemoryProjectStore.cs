@@ -115,4 +115,14 @@ namespace Prisarix.Tests.Asu
             }
         }
     }
+
+    /// <summary>The CAD's work as the bridge's tool table takes it, for tables whose tools are called without the
+    /// CAD: a command line, project documents and cables that do nothing.</summary>
+    internal static class IdleCad
+    {
+        public static Prisarix.ASU.AiBridge.CadWork Work => new Prisarix.ASU.AiBridge.CadWork(
+            Moq.Mock.Of<Prisarix.ASU.ProjectEditor.Cables.IProjectCables>(),
+            Moq.Mock.Of<Prisarix.ASU.ProjectEditor.Composition.IAsuProjectDocuments>(),
+            Moq.Mock.Of<Prisarix.CAE.AiBridge.Calls.ICommandLine>());
+    }
 }
