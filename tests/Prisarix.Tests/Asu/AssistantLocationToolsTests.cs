@@ -20,11 +20,12 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The assistant's location tools (076's add_level, add_room, place and unplace), called by name through the
-    /// bridge's tool table (053's BridgeTools): a level gets a new sheet of its name bound as its plan, rooms drawn as
-    /// rectangles on that plan line up beside each other, a system's waiting devices are placed in a room, and once
-    /// placed they wait no more until they are unplaced. A taken level name or room number, or a device already
-    /// standing, is refused with the code the AI acts on.
+    /// The assistant's location tools (076's add_level, add_room, place, unplace, copy_level and delete of a level),
+    /// called by name through the bridge's tool table (053's BridgeTools): a level gets a new sheet of its name bound as
+    /// its plan, rooms drawn as rectangles on that plan line up beside each other, a system's waiting devices are
+    /// placed in a room, and once placed they wait no more until they are unplaced; a copied level stands on the next
+    /// elevation with the rooms of its source, and goes with them when deleted. A taken level name or room number, or a
+    /// device already standing, is refused with the code the AI acts on.
     /// </summary>
     public sealed class AssistantLocationToolsTests
     {
@@ -75,6 +76,13 @@ namespace Prisarix.Tests.Asu
             var unplaced = Run(ToolNames.Unplace, new { element = number }).GetProperty("unplaced");
             Assert.Equal(label, Assert.Single(unplaced.EnumerateArray()).GetString());
             Assert.Single(model.Spatial.Places.Unplaced);
+
+            var copied = Run(ToolNames.CopyLevel, new { level = "L01", name = "L02" });
+            Assert.Equal((3000.0, 3000.0, 2), (copied.GetProperty("elevation").GetDouble(), copied.GetProperty("height").GetDouble(),
+                copied.GetProperty("rooms").GetInt32()));
+            Assert.Equal("refused", Refused(ToolNames.CopyLevel, new { level = "L01", name = " l02" }));
+            Assert.Contains("2 rooms", Run(ToolNames.Delete, new { level = "L02" }).GetProperty("deleted").GetString());
+            Assert.Equal("L01", Assert.Single(model.Spatial.Levels.In(null)).Name);
         }
     }
 }
