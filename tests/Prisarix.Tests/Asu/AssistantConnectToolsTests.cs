@@ -21,10 +21,11 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The assistant's connect and disconnect tools (076) over the project's cabinet wiring (067's CabinetWiring),
-    /// called by name through the bridge's tool table (053's BridgeTools): the waiting signals of an element's devices
-    /// go onto the free ports of a cabinet's controller that take their kind, a preview writes nothing, a signal no
-    /// port takes is named as not placed, and disconnected signals wait in the black box again.
+    /// The assistant's connect, get_signals and disconnect tools (076) over the project's cabinet wiring (067's
+    /// CabinetWiring), called by name through the bridge's tool table (053's BridgeTools): the waiting signals of an
+    /// element's devices go onto the free ports of a cabinet's controller that take their kind, a preview writes
+    /// nothing, a signal no port takes is named as not placed, the signals of a cabinet are those on its ports, and
+    /// disconnected signals wait in the black box again.
     /// </summary>
     public sealed class AssistantConnectToolsTests
     {
@@ -66,6 +67,8 @@ namespace Prisarix.Tests.Asu
             Assert.Equal(2, connected.GetProperty("signals").GetArrayLength());
             Assert.Equal(2, connected.GetProperty("notPlaced").GetArrayLength());
             Assert.Equal(2, Waiting());
+            int Listed(object args) => Run(ToolNames.GetSignals, args).GetProperty("signals").GetArrayLength();
+            Assert.Equal((4, 2, 1), (Listed(new { element }), Listed(new { cabinet = cabinet.Position }), Listed(new { nodes = new[] { "TE3" } })));
             var again = Assert.Throws<ToolFailure>(() => Run(ToolNames.Connect, new { device, nodes = new[] { "TE3" } }));
             Assert.Equal("refused", again.Code);
 
