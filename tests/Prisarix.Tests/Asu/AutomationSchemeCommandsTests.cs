@@ -84,9 +84,7 @@ namespace Prisarix.Tests.Asu
             sheets.Verify(s => s.Show(11), Times.Once);
 
             redrawn.Clear();
-            var signalRow = new Mock<ISignalRow>();
-            signalRow.Setup(r => r.Signals).Returns(firstNode.Connections());
-            selection.SelectedItems = ImmutableArray.Create<IItem>(signalRow.As<IItem>().Object);
+            selection.SelectedItems = ImmutableArray.Create<IItem>(new SignalRow(firstNode.Connections()));
             button.Execute(null);
             commands[DrawPickedAutomationScheme.CommandName]();
             Assert.Equal(new[] { 11 }, redrawn.Select(r => r.Paper));
@@ -103,6 +101,21 @@ namespace Prisarix.Tests.Asu
             device.Children.Add(new DbOpsTrainKitItem { TrainId = 1, Number = 1, DbSlotSocket = new DbOpsLink { DbId = 3, DbName = "AI" } });
             var node = store.Add<DbAsuNodeInstance>(row => { row.Element = element; row.InstanceName = name; row.CatalogObject = device; });
             return node;
+        }
+
+        // A signal row of the editor's tree as the scheme button reads it: the signals it stands for. (A proxy of the
+        // tree's row interfaces made by Moq left the runtime unable to start the Studio later in the same process.)
+        private sealed class SignalRow : Item, ISignalRow
+        {
+            public SignalRow(ImmutableArray<DeviceConnection> signals) => Signals = signals;
+            public ImmutableArray<DeviceConnection> Signals { get; }
+            public ImmutableArray<DeviceConnection> SignalsToMove => Signals;
+            public ImmutableArray<NodeDevice> Devices => NodeDevices.Of(Signals);
+            public DeviceConnection? Signal => Signals.Length == 1 ? Signals[0] : null;
+            public TreeRowKey Key => default;
+            public string Text => string.Empty;
+            public TreeRowKey? ParentKey => null;
+            public object CreateProperties() => null;
         }
 
         // The editor's tree as the scheme button reads it: the rows selected.

@@ -67,9 +67,7 @@ namespace Prisarix.Tests.Asu
             var dialogs = Mock.Of<ICableDialogs>();
             var showRoute = new CableCommands(new CommandServices(new AsuProjectModel(new MemoryProjectStore(), ModelSettings.Default), dialogs,
                 selection), dialogs, cables).ShowRouteCommand;
-            var row = new Mock<ICableLineRow>();
-            row.Setup(r => r.CableSpan).Returns(span);
-            selection.SelectedItems = ImmutableArray.Create<IItem>(row.As<IItem>().Object);
+            selection.SelectedItems = ImmutableArray.Create<IItem>(new CableRow(span));
             var net = new Mock<IAcadNet> { DefaultValue = DefaultValue.Mock };
             net.Setup(n => n.Nodes).Returns(Enumerable.Empty<INode>());
 
@@ -93,6 +91,19 @@ namespace Prisarix.Tests.Asu
             Assert.False(showRoute.CanExecute(null));
             show.Verify(s => s.ShowObjects(It.IsAny<IReadOnlyList<GlobalId>>(), It.IsAny<ShowObjectSettings>()), Times.Exactly(2));
             Assert.Equal(2, typed.Count);
+        }
+
+        // A row of the cable tab as its buttons read it: the span it stands for. (A proxy of the tree's row interfaces
+        // made by Moq left the runtime unable to start the Studio later in the same process.)
+        private sealed class CableRow : Item, ICableLineRow
+        {
+            public CableRow(CableSpanKey span) => CableSpan = span;
+            public CableLineKey? CableLine => null;
+            public CableSpanKey? CableSpan { get; }
+            public TreeRowKey Key => default;
+            public string Text => string.Empty;
+            public TreeRowKey? ParentKey => null;
+            public object CreateProperties() => null;
         }
 
         // The cable tab's tree as its buttons read it: the rows selected.
