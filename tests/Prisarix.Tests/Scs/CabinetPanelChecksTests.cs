@@ -6,6 +6,7 @@ using Prisarix.Acad;
 using Prisarix.CAE.ChecksLib;
 using Prisarix.ObjectLib.SCS.Db.DbPanels;
 using Prisarix.ObjectLib.WireCommon.Db.DbScs.Boards;
+using Prisarix.ObjectLib.WireCommon.ScsPanel.Panel;
 using Prisarix.ObjectLib.WireCommon.Traces.Trace;
 using Prisarix.Platform.Platform;
 using Prisarix.SCS;
@@ -66,6 +67,55 @@ namespace Prisarix.Tests.Scs
             {
                 new DbScsShellDistr().SetEmptyObject(emptyShell);
             }
+        }
+
+        /// <summary>
+        /// The connections between panels (group ports on a panel, each to a master panel): a connection of no ports is an
+        /// error against its panel's cabinet; one of more ports than its master panel has, an error against both cabinets
+        /// (CheckNumSlaves17); and a panel whose connections take a port twice is one error against its cabinet
+        /// (CheckDoubleUsageGp16).
+        /// </summary>
+        [Fact]
+        public void Connections_of_no_ports_more_ports_than_the_master_panel_has_or_a_port_taken_twice_are_errors()
+        {
+            Record(new DbScsSwitchUtpPanel { DbId = 5, SlotsCount = 12 });
+            var master = Cabinet("ШР1", (1, 1, true));
+            var slave = Cabinet("ШР2", (1, 1, true), (3, 2, true));
+            var masterPanel = (ScsSwitchPanel)master.PanelList.Single();
+            var ports = new List<IScsPort>
+            {
+                Connection(slave.PanelList[0], masterPanel, 1, 0),
+                Connection(slave.PanelList[0], masterPanel, 1, 13),
+                Connection(slave.PanelList[0], masterPanel, 13, 1),
+                Connection(slave.PanelList[1], masterPanel, 1, 12),
+                Connection(slave.PanelList[1], masterPanel, 13, 12),
+            };
+            _net.Setup(n => n.GetNodes<IScsPort>()).Returns(ports);
+            _net.Setup(n => n.GetNodes<ScsShellDistr>()).Returns(new List<ScsShellDistr> { master, slave });
+            var children = new ScsCheck(_net.Object, Mock.Of<IEmptyTraceCanalCreatorService>()).GetChildren<CaeBaseCheck>();
+
+            var counts = children.Single(c => c.GetType().Name == "CheckNumSlaves17");
+            counts.DoCheck();
+            Assert.Equal((3, 2), (counts.CountSuccObject, counts.CountErrorObject));
+            Assert.Same(slave, Assert.Single(counts.ErrorList[0].ErrorObject));
+            Assert.Equal(new IAcadObject[] { slave, master }, counts.ErrorList[1].ErrorObject);
+
+            // ШР2's first panel takes its port 13 twice (1-13 and 13); the second takes 1-12 and 13-24
+            var twice = children.Single(c => c.GetType().Name == "CheckDoubleUsageGp16");
+            twice.DoCheck();
+            Assert.Equal((2, 1), (twice.CountSuccObject, twice.CountErrorObject));
+            Assert.Same(slave, Assert.Single(Assert.Single(twice.ErrorList).ErrorObject));
+        }
+
+        // A connection of a panel's ports (from the first, how many) to a master panel.
+        private IScsPort Connection(IScsPanel panel, ScsSwitchPanel master, int start, int count)
+        {
+            var port = new ScsGroupPort(_net.Object) { StartPort = start, UsingPorts = count };
+            ((ScsSwitchPanel)panel).SerializationInProgress = true;
+            panel.AddChild(port);
+            ((ScsSwitchPanel)panel).SerializationInProgress = false;
+            port.Master = master;
+            return port;
         }
 
         // A cabinet with its panels: (first unit, number, whether a port hangs on it).
