@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Moq;
 using Prisarix.Acad;
+using Prisarix.Acad.BuildingModel;
+using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.CAE.ChecksLib;
 using Prisarix.ObjectLib.SCS.Db.DbPanels;
 using Prisarix.ObjectLib.WireCommon.Db.DbScs.Boards;
@@ -105,6 +107,49 @@ namespace Prisarix.Tests.Scs
             twice.DoCheck();
             Assert.Equal((2, 1), (twice.CountSuccObject, twice.CountErrorObject));
             Assert.Same(slave, Assert.Single(Assert.Single(twice.ErrorList).ErrorObject));
+        }
+
+        /// <summary>
+        /// The cabinets' numbers and names (CheckShellName20): a cabinet's number on its floor is above zero; two cabinets
+        /// in rooms of the same floor of a building share neither number nor name (one error each, against both); cabinets
+        /// on another floor are not compared, and each pair that passes counts both cabinets.
+        /// </summary>
+        [Fact]
+        public void Cabinets_of_one_floor_sharing_a_number_or_a_name_and_cabinets_numbered_zero_are_errors()
+        {
+            var room = Room(1, 1);
+            var first = Named(room, 1, "ШР1");
+            var same = Named(room, 1, "ШР1");
+            var third = Named(room, 2, "ШР2");
+            var upstairs = Named(Room(1, 2), 1, "ШР1");
+            var unnumbered = Named(Room(1, 3), 0, "ШР4");
+            _net.SetupGet(n => n.Nodes).Returns(new List<Prisarix.Common.Nets.INode> { first, same, third, upstairs, unnumbered });
+
+            var names = new ScsCheck(_net.Object, Mock.Of<IEmptyTraceCanalCreatorService>()).GetChildren<CaeBaseCheck>()
+                .Single(c => c.GetType().Name == "CheckShellName20");
+            names.DoCheck();
+
+            Assert.Equal(3, names.ErrorCount);
+            Assert.All(names.ErrorList.Take(2), e => Assert.Equal(new IAcadObject[] { first, same }, e.ErrorObject));
+            Assert.Same(unnumbered, Assert.Single(names.ErrorList[2].ErrorObject));
+            // ШР2 against each ШР1 of its floor
+            Assert.Equal(4, names.CountSuccObject);
+        }
+
+        // A room on a floor of a building.
+        private RoomContour Room(int building, int floor)
+        {
+            var room = new RoomContour(_net.Object);
+            room.AreaContours.Add(Mock.Of<IBuildingModelFloorContour>(f => f.BuildingIndex == building && f.RoomFloor == floor));
+            return room;
+        }
+
+        // A cabinet in a room with its number on the floor and its name.
+        private ScsShellDistr Named(RoomContour room, int number, string name)
+        {
+            var cabinet = new ScsShellDistr(_net.Object, _container) { ShellIndex = number, Label = name };
+            cabinet.AreaContours.Add(room);
+            return cabinet;
         }
 
         // A connection of a panel's ports (from the first, how many) to a master panel.
