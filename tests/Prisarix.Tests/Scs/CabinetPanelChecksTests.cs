@@ -7,6 +7,8 @@ using Prisarix.Acad.BuildingModel;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.CAE.ChecksLib;
 using Prisarix.ObjectLib.SCS.Db.DbPanels;
+using Prisarix.ObjectLib.SCS.Db.DbPorts;
+using Prisarix.ObjectLib.SCS.Db.DbWp;
 using Prisarix.ObjectLib.WireCommon.Db.DbScs.Boards;
 using Prisarix.ObjectLib.WireCommon.ScsPanel.Panel;
 using Prisarix.ObjectLib.WireCommon.Traces.Trace;
@@ -134,6 +136,40 @@ namespace Prisarix.Tests.Scs
             Assert.Same(unnumbered, Assert.Single(names.ErrorList[2].ErrorObject));
             // ШР2 against each ШР1 of its floor
             Assert.Equal(4, names.CountSuccObject);
+        }
+
+        /// <summary>
+        /// A patch panel takes no more cords of its work places' ports than its slots hold (ScsCheckSwitchPanels10):
+        /// each port counts the cords of its kind (two for a twin port), the panel holds its slots times its own kind's;
+        /// a panel over that is an error against its cabinet, a full one passes.
+        /// </summary>
+        [Fact]
+        public void A_panel_whose_ports_bring_more_cords_than_its_slots_hold_is_an_error_against_its_cabinet()
+        {
+            Record(new DbScsSwitchUtpPanel { DbId = 5, SlotsCount = 12, PortType = new ScsPortType { InletCordCount = 1 } });
+            var cabinet = Cabinet("ШР1", (1, 1, false), (3, 2, false));
+            Ports(cabinet.PanelList[0], 6);
+            Ports(cabinet.PanelList[1], 7);
+            _net.Setup(n => n.GetNodes<ScsShellDistr>()).Returns(new List<ScsShellDistr> { cabinet });
+
+            var cords = new ScsCheck(_net.Object, Mock.Of<IEmptyTraceCanalCreatorService>()).GetChildren<CaeBaseCheck>()
+                .Single(c => c.GetType().Name == "ScsCheckSwitchPanels10");
+            cords.DoCheck();
+
+            Assert.Equal((1, 1), (cords.CountSuccObject, cords.CountErrorObject));
+            Assert.Same(cabinet, Assert.Single(Assert.Single(cords.ErrorList).ErrorObject));
+        }
+
+        // Twin ports (two cords each) of work places on a panel.
+        private void Ports(IScsPanel panel, int count)
+        {
+            for (var i = 0; i < count; i++)
+            {
+                var kind = new ScsPortObjectDbKit { Db = new DbScsPortObject { PortType = new ScsPortType { InletCordCount = 2 } } };
+                var port = new ScsPortDbKit();
+                kind.Children.Add(port);
+                panel.SlaveList.Add(new AcadObjectRef((ScsSwitchPanel)panel) { RefObject = new ScsPort(_net.Object) { DbPort = port } });
+            }
         }
 
         // A room on a floor of a building.
