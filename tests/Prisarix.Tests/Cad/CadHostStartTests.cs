@@ -18,6 +18,7 @@ namespace Prisarix.Tests.Cad
     /// project open (ncad's --project: the host's project service holds a plain project in a folder, the current drawing
     /// its paper), the project commands pass that check and do their work on the empty drawing.
     /// </summary>
+    [Collection("CAD host")]
     public sealed class CadHostStartTests
     {
         [Fact]

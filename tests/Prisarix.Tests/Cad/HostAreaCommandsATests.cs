@@ -16,6 +16,7 @@ namespace Prisarix.Tests.Cad
     /// numbering, tracing of the whole net) goes over the empty drawing's bank and the current paper without a call the
     /// host lacks.
     /// </summary>
+    [Collection("CAD host")]
     public sealed class HostAreaCommandsATests
     {
         [Fact]

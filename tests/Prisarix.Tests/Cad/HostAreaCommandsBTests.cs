@@ -16,6 +16,7 @@ namespace Prisarix.Tests.Cad
     /// (trace slope, canal removal, room and work-place order, scheme generation, canal properties, train building) ask
     /// for them at the command line, and as no one picks they end cleanly.
     /// </summary>
+    [Collection("CAD host")]
     public sealed class HostAreaCommandsBTests
     {
         [Fact]

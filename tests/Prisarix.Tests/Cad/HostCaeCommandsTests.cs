@@ -16,6 +16,7 @@ namespace Prisarix.Tests.Cad
     /// longer has stay in the file; the territory contour is drawn with its rectangle as the user gives its corners; and
     /// the AI bridge switches on, tells so, and keeps the choice in the product's access file.
     /// </summary>
+    [Collection("CAD host")]
     public sealed class HostCaeCommandsTests
     {
         [Fact]

@@ -17,6 +17,7 @@ namespace Prisarix.Tests.Cad
     /// picked by points stays the drawing's selection. Each contour command then shows its property grid, a WPF window
     /// that Mono does not build: the objects stay.
     /// </summary>
+    [Collection("CAD host")]
     public sealed class HostContourCommandsTests
     {
         [Fact]

@@ -25,6 +25,7 @@ namespace Prisarix.Tests.Cad
     /// extension as a data object of the drawing (the add-in's data-object wrapper over IAcadDoWrapDrive), which holds it
     /// with the data type the add-in created it with and its data record's parent, the contour, as the add-in saved it.
     /// </summary>
+    [Collection("CAD host")]
     public sealed class HostDrawingTests
     {
         [Fact]

@@ -15,6 +15,7 @@ namespace Prisarix.Tests.Cad
     /// folder the Electrica installer goes through (nothing is logged under "installCadSystem"); a user's own table
     /// stays as it is and is read: one that is not a table stops the installer there, and the Studio logs it.
     /// </summary>
+    [Collection("CAD host")]
     public sealed class ProductsStartTests
     {
         [Fact]

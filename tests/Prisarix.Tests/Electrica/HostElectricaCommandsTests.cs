@@ -16,6 +16,7 @@ namespace Prisarix.Tests.Electrica
     /// none fits, and the net view, the RTM report (no RTM records yet) and the marking refresh run through. The drawing
     /// keeps the contour alone.
     /// </summary>
+    [Collection("CAD host")]
     public sealed class HostElectricaCommandsTests
     {
         [Fact]

@@ -13,6 +13,7 @@ namespace Prisarix.Tests.Ops
     /// sound map, retrace, notes, linked-sensor, equipment and schema commands find their registration and end cleanly
     /// with nothing to work on, and the notifier and camera commands report that the drawing holds none.
     /// </summary>
+    [Collection("CAD host")]
     public sealed class HostOpsCommandsTests
     {
         private static readonly string[] Commands =

@@ -14,6 +14,7 @@ namespace Prisarix.Tests.Piping
     /// offers none of them, as their builders serve only a selection of their objects (the stand pipe cuts and the
     /// stand pipe view update among them).
     /// </summary>
+    [Collection("CAD host")]
     public sealed class HostPipingCommandsTests
     {
         [Fact]
