@@ -39,10 +39,17 @@ runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2
 out=tests/Prisarix.Tests/bin/Debug/net48
 set +e
 log=$(mktemp)
-xvfb-run -a mono "$runner" "$out/Prisarix.Tests.dll" -noshadow -nocolor | tee "$log"
-rc=${PIPESTATUS[0]}
+# The Mono runtime sometimes dies under the runner (SIGSEGV as the tests start, an assertion in class.c) or hangs in its
+# process handling; such a run ends by a signal or the time limit without a summary, and runs again, at most three
+# times in all. A run that gives a summary counts as it is: a failed test is never run again.
+for attempt in 1 2 3; do
+  xvfb-run -a timeout -k 10 1500 mono "$runner" "$out/Prisarix.Tests.dll" -noshadow -nocolor | tee "$log"
+  rc=${PIPESTATUS[0]}
+  summary=$(grep -a -E "Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+" "$log" | tail -1)
+  if [ -n "$summary" ] || [ "$rc" -lt 124 ]; then break; fi
+  echo "test runner ended with $rc and no summary (attempt $attempt)"
+done
 set -e
-summary=$(grep -a -E "Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+" "$log" | tail -1)
 rm -f "$log"
 total=$(sed -E 's/.*Total: ([0-9]+).*/\1/' <<<"$summary")
 failed=$(sed -E 's/.*Failed: ([0-9]+).*/\1/' <<<"$summary")
