@@ -33,13 +33,13 @@ namespace Prisarix.Tests.Cae
             rows.SetupGet(r => r.DataType).Returns(dataType);
             rows.Setup(r => r.AddNewDataObject()).Returns(row.Object);
             rows.Setup(r => r.GetDataObject(7)).Returns(row.Object);
-            var project = Mock.Of<IDataSource>(p => p.Text == "Корпус 1" && p.Path == "/work/project.db"
+            var project = Mock.Of<IDataSource>(p => p.Text == "Корпус 1" && p.Path == "/projects/building/project.db"
                 && p.GetDataTypedSource(typeof(DbElCSwitch)) == rows.Object);
             var databases = new[]
             {
                 Mock.Of<IDataBaseInfo>(d => d.DbFile == "/db/Electrica.db" && d.DbName == "Электрика"),
                 Mock.Of<IDataBaseInfo>(d => d.DbFile == "/other/ELECTRICA.db" && d.DbName == "Копия"),
-                Mock.Of<IDataBaseInfo>(d => d.DbFile == "/work/project.db" && d.DbName == "Проект"),
+                Mock.Of<IDataBaseInfo>(d => d.DbFile == "/projects/building/project.db" && d.DbName == "Проект"),
                 Mock.Of<IDataBaseInfo>(d => d.DbFile == "" && d.DbName == "Без файла"),
             };
             var catalog = new PlatformCatalog(project, databases, carried => carried);
