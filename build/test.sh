@@ -39,22 +39,35 @@ runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2
 out=tests/Prisarix.Tests/bin/Debug/net48
 set +e
 log=$(mktemp)
-# The Mono runtime sometimes dies under the runner (SIGSEGV as the tests start, an assertion in class.c) or hangs in its
-# process handling; such a run ends by a signal or the time limit without a summary, and runs again, at most three
-# times in all. A run that gives a summary counts as it is: a failed test is never run again.
-for attempt in 1 2 3; do
-  xvfb-run -a timeout -k 10 1500 mono "$runner" "$out/Prisarix.Tests.dll" -noshadow -nocolor | tee "$log"
-  rc=${PIPESTATUS[0]}
-  summary=$(grep -a -E "Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+" "$log" | tail -1)
-  if [ -n "$summary" ] || [ "$rc" -lt 124 ]; then break; fi
-  echo "test runner ended with $rc and no summary (attempt $attempt)"
+# The Mono runtime sometimes dies under the runner (SIGSEGV as the tests start, an assertion in class.c, a SIGSEGV as
+# the Studio tests, which run after all the others, start the Studio) or hangs in its process handling; such a run ends
+# by a signal or the time limit without a summary, and runs again, at most three times in all. A run that gives a
+# summary counts as it is: a failed test is never run again. The Studio tests run in a runner of their own: in a fresh
+# process their start has not died.
+run_tests() {
+  for attempt in 1 2 3; do
+    xvfb-run -a timeout -k 10 1500 mono "$runner" "$out/Prisarix.Tests.dll" -noshadow -nocolor "$@" | tee "$log"
+    rc=${PIPESTATUS[0]}
+    summary=$(grep -a -E "Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+" "$log" | tail -1)
+    if [ -n "$summary" ] || [ "$rc" -lt 124 ]; then return; fi
+    echo "test runner ended with $rc and no summary (attempt $attempt)"
+  done
+}
+passed=0
+failed=0
+status=0
+for part in -nonamespace -namespace; do
+  run_tests "$part" Prisarix.Tests.Studio
+  if [ -z "$summary" ]; then failed=$((failed + 1)); status=1; continue; fi
+  total=$(sed -E 's/.*Total: ([0-9]+).*/\1/' <<<"$summary")
+  failures=$(sed -E 's/.*Failed: ([0-9]+).*/\1/' <<<"$summary")
+  skipped=$(sed -E 's/.*Skipped: ([0-9]+).*/\1/' <<<"$summary")
+  errors=$(sed -E 's/.*Errors: ([0-9]+).*/\1/' <<<"$summary")
+  passed=$((passed + total - failures - skipped))
+  failed=$((failed + failures + errors))
+  if [ "$rc" -ne 0 ]; then status=$rc; fi
 done
 set -e
 rm -f "$log"
-total=$(sed -E 's/.*Total: ([0-9]+).*/\1/' <<<"$summary")
-failed=$(sed -E 's/.*Failed: ([0-9]+).*/\1/' <<<"$summary")
-skipped=$(sed -E 's/.*Skipped: ([0-9]+).*/\1/' <<<"$summary")
-errors=$(sed -E 's/.*Errors: ([0-9]+).*/\1/' <<<"$summary")
-if [ -z "$summary" ]; then echo "0 passed, 1 failed"; exit 1; fi
-echo "$((total - failed - skipped)) passed, $((failed + errors)) failed"
-exit $rc
+echo "$passed passed, $failed failed"
+exit $status
