@@ -66,7 +66,8 @@ namespace Prisarix.Tests.CdsServer
 
         public static void WaitForPing(HttpClient client, string url)
         {
-            for (int i = 0; i < 100; i++)
+            // A minute at most, as the relay tests wait: on a loaded machine a server had not answered within 20 s.
+            for (int i = 0; i < 300; i++)
             {
                 try
                 {
