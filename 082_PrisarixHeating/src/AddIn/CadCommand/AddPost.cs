@@ -2,12 +2,13 @@ using Prisarix.Acad;
 using Prisarix.Acad.CadCommand;
 using Prisarix.Acad.Net;
 using Prisarix.Heating.Nets.Radiators;
+using Prisarix.Piping.Common.Pipes;
 using System;
 
 namespace Prisarix.Heating.AddIn.CadCommand
 {
     /// <summary>
-    /// Toolbar command that places an LHSimple riser in a new net.
+    /// Toolbar command that places a riser (a single stand pipe) in a new net.
     /// </summary>
     [CadCommand()]
     public sealed class AddPost : ICadCommand
@@ -38,7 +39,7 @@ namespace Prisarix.Heating.AddIn.CadCommand
         public void Invoke()
         {
             var net = _acadNetFactory.NewNet();
-            var acadObj =  _acadNodeFromUgoCreator.CreateFromUgoBase(net, typeof(LHSimple.LHSimple), true);
+            var acadObj =  _acadNodeFromUgoCreator.CreateFromUgoBase(net, typeof(TbStandPipe), true);
         }
 
     }
