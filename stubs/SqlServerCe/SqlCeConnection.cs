@@ -1,4 +1,5 @@
-// Stand-in for SQL Server Compact's SqlCeConnection: opens the database file named by "Data Source" with SQLite.
+// Stand-in for SQL Server Compact's SqlCeConnection: opens the database file named by "Data Source" with SQLite. As
+// Compact does, it opens only a database file that is there: a new database is a copy of a database file.
 using System.Data.Common;
 using System.Data.SQLite;
 
@@ -9,7 +10,11 @@ namespace System.Data.SqlServerCe
     /// </summary>
     public sealed class SqlCeConnection : DbConnection
     {
+        /// <summary>SQL Server Compact's native error of a database file that is not found.</summary>
+        private const int FileNotFoundNativeError = 25046;
+
         private string _connectionString;
+        private string _file;
 
         /// <summary>Makes an unopened connection with no connection string.</summary>
         public SqlCeConnection()
@@ -34,7 +39,7 @@ namespace System.Data.SqlServerCe
             set
             {
                 _connectionString = value ?? string.Empty;
-                Inner.ConnectionString = ToSqLiteConnectionString(_connectionString);
+                Inner.ConnectionString = ToSqLiteConnectionString(_connectionString, out _file);
             }
         }
 
@@ -59,6 +64,9 @@ namespace System.Data.SqlServerCe
         /// <inheritdoc/>
         public override void Open()
         {
+            if (!IO.File.Exists(_file))
+                throw new SqlCeException($"The database file cannot be found. Check the path to the database. [ Data Source = {_file} ]",
+                    FileNotFoundNativeError, null);
             try
             {
                 Inner.Open();
@@ -87,15 +95,16 @@ namespace System.Data.SqlServerCe
             base.Dispose(disposing);
         }
 
-        private static string ToSqLiteConnectionString(string connectionString)
+        private static string ToSqLiteConnectionString(string connectionString, out string file)
         {
+            file = null;
             if (string.IsNullOrWhiteSpace(connectionString))
                 return string.Empty;
 
             var source = new DbConnectionStringBuilder { ConnectionString = connectionString };
-            var target = new SQLiteConnectionStringBuilder { Version = 3 };
+            var target = new SQLiteConnectionStringBuilder { Version = 3, FailIfMissing = true };
             if (source.TryGetValue("Data Source", out object dataSource))
-                target.DataSource = Convert.ToString(dataSource);
+                target.DataSource = file = Convert.ToString(dataSource);
             if (source.TryGetValue("Password", out object password))
                 target.Password = Convert.ToString(password);
             return target.ConnectionString;

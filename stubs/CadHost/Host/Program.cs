@@ -11,7 +11,8 @@
 // Output, one line each: "start: ok" or "start: failed <innermost exception type>: <message>" (the whole exception
 // goes to the error output), after a "studio: logged <error>" line for each error the Studio's start logged, then per
 // command "command <name>: ran",
-// "command <name>: not registered" or "command <name>: failed <errors>"; "registered: <names>" lists the
+// "command <name>: not registered" or "command <name>: failed <errors>" (a command line that a command sends to run
+// after it runs, and is listed so, when it ends; the CAD's QUIT ends the command line); "registered: <names>" lists the
 // commands in the host's table; lines of the native stand-ins (e.g. the protection manager's) go to the error output. Exit code: 0 when the start and every command ran, 1 otherwise.
 // "mono ncad.exe --vtables" prints, for each [NativeComponent] interface (and each [NativeAPI] interface of the native
 // objects they hand out), its methods in the vtable slot order in which the add-in's wrappers call them (what the
@@ -26,8 +27,9 @@
 // else "at x,y,z", its centre); a data object (no wise object) is listed "data <handle>: <its data type>", then
 // " named <name> in <deposit>" for a named one, " of <handle>" for one that belongs to an object (its data record's
 // parent) and " (erased)" for an erased one; a contour's rectangles follow its vertices (", rect <name>: <4 corners>"),
-// then an object's 3D view (", 3D <kind of each view>"); then "objects: <count>" (the objects not erased, data objects
-// too), "selection: <handles>" for the objects left picked, and "view: <paper view>, visual style <style>".
+// then ", highlighted r,g,b" for one the drawing shows highlighted, then an object's 3D view (", 3D <kind of each
+// view>"); then "objects: <count>" (the objects not erased, data objects too), "selection: <handles>" for the objects
+// left picked, and "view: <paper view>, visual style <style>" (", axonometric" after it once the view is turned so).
 // --input: the answers typed at the drawing's command line for the commands' prompts, ";" between them, in the order
 // the prompts take them (../native/CommandLine.cpp): a point "x,y[,z]", an angle in degrees, an empty answer for Enter
 // (it closes a contour's points), a point where an object is picks it. SELECT, the CAD's own command, picks objects so
@@ -138,6 +140,17 @@ namespace CadHost
 
         [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
         private static extern int CadHost_getAnswersLeft();
+
+        // The command line's queue: the next line that a command sent to run after it (null for none).
+        [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern IntPtr CadHost_nextQueuedCommand();
+
+        // An object's highlight colour (0xRRGGBB, -1 for none), and whether the drawing's view is the axonometric one.
+        [DllImport("CwWiseObject.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern int CadHost_getObjectHighlight(int index);
+
+        [DllImport("CwCenterCore.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern int CadHost_isAcsonView();
 
         private static int Main(string[] args)
         {
@@ -263,7 +276,10 @@ namespace CadHost
             }
 
             var exitCode = 0;
-            foreach (var name in args)
+            // A command line that a command sends to run after it (IAcadCmdService.SendStringToExecute) runs when it ends,
+            // before the next command named; the CAD's QUIT (found 2) ends the command line.
+            var named = new Queue<string>(args);
+            for (string name; (name = Marshal.PtrToStringUni(CadHost_nextQueuedCommand()) ?? (named.Count > 0 ? named.Dequeue() : null)) != null;)
             {
                 errors.Clear();
                 var found = 0;
@@ -295,6 +311,10 @@ namespace CadHost
                 else if (errors.Count == 0)
                 {
                     Console.WriteLine($"command {name}: ran");
+                    if (found == 2)
+                    {
+                        break;
+                    }
                 }
                 else
                 {
@@ -379,7 +399,7 @@ namespace CadHost
                 Console.WriteLine($"selection: {string.Join(" ", selected)}");
             }
 
-            Console.WriteLine($"view: {FirstName(typeof(Prisarix.Acad.ViewsEnum), CadHost_getPaperView())}, visual style {FirstName(typeof(Prisarix.Acad.CadVisualStyles), CadHost_getVisualStyle())}");
+            Console.WriteLine($"view: {FirstName(typeof(Prisarix.Acad.ViewsEnum), CadHost_getPaperView())}, visual style {FirstName(typeof(Prisarix.Acad.CadVisualStyles), CadHost_getVisualStyle())}{(CadHost_isAcsonView() != 0 ? ", axonometric" : string.Empty)}");
         }
 
         // Where a live object stands: a contour's vertices, else an element's centre.
@@ -406,6 +426,8 @@ namespace CadHost
             }
 
             var views = Enumerable.Range(0, CadHost_getObjectViewCount(index)).Select(v => Marshal.PtrToStringAnsi(CadHost_getObjectView(index, v))).ToList();
+            var highlight = CadHost_getObjectHighlight(index);
+            where += highlight >= 0 ? $", highlighted {highlight >> 16},{(highlight >> 8) & 0xFF},{highlight & 0xFF}" : string.Empty;
             return views.Count > 0 ? $"{where}, 3D {string.Join(" ", views)}" : where;
         }
 

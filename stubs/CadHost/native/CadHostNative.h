@@ -186,6 +186,8 @@ CW_EXPORT void* Drawing_WoDrive(DrawingObject* object);
 
 // An object's vertices as drawn (a contour's points, in order).
 CW_EXPORT void Drawing_SetVertices(DrawingObject* object, const Point3d* points, int count);
+// An object highlighted in a colour (0xRRGGBB), or no longer (-1).
+CW_EXPORT void Drawing_Highlight(DrawingObject* object, int color);
 
 // The host's command line (CommandLine.cpp, in CwWiseObject.dll): the answers typed for the commands' prompts, taken in
 // order. Each asks with its prompt and echoes the answer; with no answer left it ends cancelled (eUserCancel), an empty
@@ -197,3 +199,6 @@ CW_EXPORT ErrCode CommandLine_GetAngle(const wchar16* prompt, const Point3d* bas
 // An object picked by a point typed: the live object there (Drawing_At); with none there "No object found." shows and
 // the prompt asks again. sOK with the object, eNone for Enter, eUserCancel with no answer left.
 CW_EXPORT ErrCode CommandLine_PickObject(const wchar16* prompt, DrawingObject** object);
+// Text put on the command line's queue to run after the current command (IAcadCmdService.SendStringToExecute), a line
+// at a time ("\n" ends one): the host's command loop runs each as a command once the command that sent it has ended.
+CW_EXPORT void CommandLine_Send(const wchar16* text);

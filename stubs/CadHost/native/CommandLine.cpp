@@ -5,7 +5,10 @@
 // reads it as the CAD reads typed text: a point as "x,y[,z]" (z 0 when left out), an angle as a number of degrees
 // (or a point, which gives the direction to it from the prompt's base point), an empty answer as Enter. With no
 // answer left, the prompt shows and ends cancelled (Esc), as with no user at all. What is typed is all there is:
-// nothing is answered that was not typed.
+// nothing is answered that was not typed. A command may put text on the command line's queue to run after it
+// (IAcadCmdService.SendStringToExecute): once it ends, the host's command loop takes the queued lines in order, each
+// line a command at the command prompt; the prompts of a command started so take the queued lines after it first, as
+// text typed ahead, as a CAD's input buffer gives them.
 #include "CadHostNative.h"
 #include <cmath>
 #include <cstdio>
@@ -17,6 +20,8 @@
 namespace
 {
     std::deque<std::u16string> answers;
+    // The lines sent by the command that runs (they wait until it ends), and those of ended commands, queued.
+    std::deque<std::u16string> sent, queued;
 
     void Print(const std::u16string& line)
     {
@@ -69,19 +74,47 @@ CW_EXPORT void CadHost_typeAnswers(const wchar16* typed)
 
 CW_EXPORT int CadHost_getAnswersLeft() { return static_cast<int>(answers.size()); }
 
-// A prompt at the command line: the next answer, echoed after the prompt; with none left the prompt shows alone and
-// the prompt ends cancelled (false).
+CW_EXPORT void CommandLine_Send(const wchar16* text)
+{
+    std::u16string lines = FromWide(text);
+    std::size_t start = 0;
+    for (std::size_t end; (end = lines.find(u'\n', start)) != std::u16string::npos; start = end + 1)
+    {
+        sent.push_back(lines.substr(start, end - start));
+    }
+    if (start < lines.size()) sent.push_back(lines.substr(start));
+}
+
+// The host's command loop, after a command ends: the next queued line that names a command (null for none left), after
+// the lines the ended command sent. An empty line at the command prompt runs nothing.
+CW_EXPORT const wchar16* CadHost_nextQueuedCommand()
+{
+    static std::u16string line;
+    queued.insert(queued.end(), sent.begin(), sent.end());
+    sent.clear();
+    while (!queued.empty())
+    {
+        line = queued.front();
+        queued.pop_front();
+        if (!line.empty()) return line.c_str();
+    }
+    return nullptr;
+}
+
+// A prompt at the command line: the next answer (a queued line first), echoed after the prompt; with none left the
+// prompt shows alone and the prompt ends cancelled (false).
 CW_EXPORT bool CommandLine_Ask(const wchar16* prompt, std::u16string* answer)
 {
     std::u16string text = FromWide(prompt);
-    if (answers.empty())
+    auto& typed = queued.empty() ? answers : queued;
+    if (typed.empty())
     {
         Print(text);
         return false;
     }
 
-    *answer = answers.front();
-    answers.pop_front();
+    *answer = typed.front();
+    typed.pop_front();
     Print(text + u" " + *answer);
     return true;
 }

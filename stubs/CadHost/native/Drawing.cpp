@@ -372,6 +372,8 @@ struct DrawingObject
     std::vector<const char*> views;
     std::vector<std::pair<std::u16string, bool>> graphicBlocks;
     std::vector<Point3d> pathCurve;
+    // The colour the host highlights it in (0xRRGGBB; -1 for none).
+    int highlight = -1;
     Point3d center{};
     Point3d ugoDirection{ 1, 0, 0 };
     bool isModifier = false;
@@ -1300,6 +1302,8 @@ CW_EXPORT void Drawing_SetVertices(DrawingObject* object, const Point3d* points,
     object->vertices.assign(points, points + count);
 }
 
+CW_EXPORT void Drawing_Highlight(DrawingObject* object, int color) { object->highlight = color; }
+
 // The add-in's wrappers of the host's objects (016 CadInteropObject/CadInteropEntity) call these with the object the
 // controller was made for. The stand-in has no open modes to check: an object there is readable and writable.
 CW_EXPORT void CadObject_AssertWrite(DrawingObject*) {}
@@ -1374,3 +1378,6 @@ CW_EXPORT void CadHost_getObjectRectVertex(int index, int rect, int vertex, Poin
 CW_EXPORT int CadHost_getObjectViewCount(int index) { return static_cast<int>(objects.at(index)->views.size()); }
 
 CW_EXPORT const char* CadHost_getObjectView(int index, int view) { return objects.at(index)->views.at(view); }
+
+// The colour an object is highlighted in, in the listing (0xRRGGBB; -1 for none).
+CW_EXPORT int CadHost_getObjectHighlight(int index) { return objects.at(index)->highlight; }

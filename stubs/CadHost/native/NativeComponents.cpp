@@ -245,23 +245,97 @@ namespace
         }
     };
 
-    // IAcadHighlightManager: the host's console (its command line), which the stand-in writes to the output.
+    // IAcadHighlightManager: the objects the drawing shows highlighted, and the host's console (its command line), which
+    // the stand-in writes to the output. The drawing keeps each highlighted object's colour; the stand-in has no view to
+    // bring the objects into.
     struct AcadHighlightManager : WlAppModuleComponent
     {
-        SLOT(5, "IAcadHighlightManager.HighlightObjects")
-        SLOT(6, "IAcadHighlightManager.HighlightObjectsWithOlds")
-        SLOT(7, "IAcadHighlightManager.UnhighlightObjects")
+        virtual ErrCode HighlightObjects(ArxArray<GlobalId>* ids, int r, int g, int b) = 0;
+        virtual ErrCode HighlightObjectsWithOlds(ArxArray<GlobalId>* ids, int r, int g, int b) = 0;
+        virtual ErrCode UnhighlightObjects() = 0;
         SLOT(8, "IAcadHighlightManager.WaitUserResponce")
         virtual void AcadConsolePrint(ArxString* prompt) = 0;
     };
 
     struct AcadHighlightManagerStandIn : Component<AcadHighlightManager>
     {
+        std::vector<DrawingObject*> highlighted;
         AcadHighlightManagerStandIn() : Component("AcadHighlightManager") {}
+
+        // These objects highlighted, in place of those highlighted before.
+        ErrCode HighlightObjects(ArxArray<GlobalId>* ids, int r, int g, int b) override
+        {
+            UnhighlightObjects();
+            return HighlightObjectsWithOlds(ids, r, g, b);
+        }
+
+        // These objects highlighted too (the drawing's objects among them, in the colour given).
+        ErrCode HighlightObjectsWithOlds(ArxArray<GlobalId>* ids, int r, int g, int b) override
+        {
+            for (int i = 0; ids != nullptr && i < ids->size; ++i)
+            {
+                auto object = Drawing_Find(HandleId{ ids->data[i].low, ids->data[i].high }, ids->data[i].paperId);
+                if (object == nullptr) continue;
+                Drawing_Highlight(object, (r & 0xFF) << 16 | (g & 0xFF) << 8 | (b & 0xFF));
+                if (std::find(highlighted.begin(), highlighted.end(), object) == highlighted.end()) highlighted.push_back(object);
+            }
+            return sOK;
+        }
+
+        // No object highlighted any more.
+        ErrCode UnhighlightObjects() override
+        {
+            for (auto object : highlighted) Drawing_Highlight(object, -1);
+            highlighted.clear();
+            return sOK;
+        }
+
         void AcadConsolePrint(ArxString* prompt) override
         {
             std::printf("console: %s\n", ToUtf8(prompt->data->value).c_str());
             std::fflush(stdout);
+        }
+    };
+
+    // IAcadCmdService: the host's command line as the add-in reaches it. A command line sent to it goes on the command
+    // line's queue and runs after the command that sends it, as if typed at the command prompt (CommandLine_Send).
+    struct AcadCmdService : WlAppModuleComponent
+    {
+        virtual ErrCode SendStringToExecute(const wchar16* text) = 0;
+        SLOT(6, "IAcadCmdService.GetEnvironmentVariable")
+        SLOT(7, "IAcadCmdService.TerminateSession")
+        SLOT(8, "IAcadCmdService.SetJustCalledCmd")
+        SLOT(9, "IAcadCmdService.GetAcadVersion")
+    };
+
+    struct AcadCmdServiceStandIn : Component<AcadCmdService>
+    {
+        AcadCmdServiceStandIn() : Component("AcadCmdService") {}
+        ErrCode SendStringToExecute(const wchar16* text) override
+        {
+            CommandLine_Send(text);
+            return sOK;
+        }
+    };
+
+    // IWoAcsonGenerator: the axonometric view of the drawing and the axonometric schemes of its objects. Setting the
+    // axonometric view turns the drawing's view to it, which the drawing keeps; the schemes are not in the stand-in.
+    struct WoAcsonGenerator : WlAppModuleComponent
+    {
+        virtual ErrCode SetAcsonView() = 0;
+        SLOT(6, "IWoAcsonGenerator.GenerateAcsonScheme(ObjectId[] objIds, ObjectId[] entIds)")
+        SLOT(7, "IWoAcsonGenerator.GenerateAcsonScheme(ObjectId[] selSetIds)")
+        SLOT(8, "IWoAcsonGenerator.GenerateAcsonScheme()")
+    };
+
+    struct WoAcsonGeneratorStandIn : Component<WoAcsonGenerator>
+    {
+        bool acsonView = false;
+        WoAcsonGeneratorStandIn() : Component("WoAcsonGenerator") {}
+        ErrCode SetAcsonView() override
+        {
+            acsonView = true;
+            return sOK;
         }
     };
 
@@ -1675,11 +1749,9 @@ namespace
         Placeholder("IAcadReportWizard"),
         Placeholder("ICwCadTextStyleMgr"),
         Placeholder("IWoHLGraphIterator"),
-        Placeholder("IAcadCmdService"),
         Placeholder("ICwCadExploder"),
         Placeholder("ICwCadOsnapManager"),
         Placeholder("IWoConnectorSplitter"),
-        Placeholder("IWoAcsonGenerator"),
         Placeholder("ICwsMathServiceSimplified"),
         Placeholder("ICwCadFontManager"),
     };
@@ -1690,6 +1762,8 @@ namespace
     EngProjectServiceStandIn projectService;
     CwCadDocServiceStandIn docService;
     AcadHighlightManagerStandIn highlightManager;
+    AcadCmdServiceStandIn acadCmdService;
+    WoAcsonGeneratorStandIn woAcsonGenerator;
     AcadDBSetterStandIn acadDBSetter;
     CwCadSelectionManagerStandIn selectionManager;
     WoNodeCheckerStandIn woNodeCheckerStandIn;
@@ -1736,6 +1810,8 @@ WlAppModuleComponent* FindComponent(const std::u16string& interfaceName)
     if (interfaceName == u"IEngProjectService") return &projectService;
     if (interfaceName == u"ICwCadDocService") return &docService;
     if (interfaceName == u"IAcadHighlightManager") return &highlightManager;
+    if (interfaceName == u"IAcadCmdService") return &acadCmdService;
+    if (interfaceName == u"IWoAcsonGenerator") return &woAcsonGenerator;
     if (interfaceName == u"IAcadDBSetter") return &acadDBSetter;
     if (interfaceName == u"ICwCadSelectionManager") return &selectionManager;
     if (interfaceName == u"IWoNodeChecker") return &woNodeCheckerStandIn;
@@ -1778,14 +1854,18 @@ CW_EXPORT void CadHost_openProject(const wchar16* folder)
 // The CAD's own SELECT, below the add-in's commands: objects picked by points typed at the command line (Enter ends
 // the set) stay picked for the next command, the drawing's selection set, as if clicked with no command running (the
 // host has no mouse). A command clears the selection set it started with when it ends, as the CAD takes the picked
-// objects off; a set the command itself left picked (a sub-network selected) stays, as SELECT's does.
-CW_EXPORT int CadHost_runCommand(const wchar16* name)
+// objects off; a set the command itself left picked (a sub-network selected) stays, as SELECT's does. The CAD's own
+// QUIT ends the session: 2 tells the host's command loop to run no more commands. A name typed with a leading "_" (the
+// CAD's prefix of a command's name in any language) is the name after it.
+CW_EXPORT int CadHost_runCommand(const wchar16* typed)
 {
+    std::u16string name = FromWide(typed);
+    if (!name.empty() && name[0] == u'_') name.erase(0, 1);
     // The plain name runs the command of that name registered last (its group's registration stands above the
     // earlier ones).
     for (auto command = commandService.commands.rbegin(); command != commandService.commands.rend(); ++command)
     {
-        if (SameName(command->name, FromWide(name)))
+        if (SameName(command->name, name))
         {
             auto picked = selectionManager.selectionSet;
             command->function();
@@ -1793,7 +1873,8 @@ CW_EXPORT int CadHost_runCommand(const wchar16* name)
             return 1;
         }
     }
-    if (SameName(FromWide(name), u"SELECT"))
+    if (SameName(name, u"QUIT")) return 2;
+    if (SameName(name, u"SELECT"))
     {
         ArxArray<void*> ids{ nullptr, 0, 0, 0 };
         ArxStringData text(u"Select objects:");
@@ -1820,3 +1901,6 @@ CW_EXPORT unsigned int CadHost_getSelectionHandle(int index)
 CW_EXPORT int CadHost_getPaperView() { return cwDatabaseInfoStandIn.viewId; }
 
 CW_EXPORT int CadHost_getVisualStyle() { return docService.visualStyle; }
+
+// Whether the drawing's view is the axonometric one (IWoAcsonGenerator.SetAcsonView).
+CW_EXPORT int CadHost_isAcsonView() { return woAcsonGenerator.acsonView ? 1 : 0; }

@@ -11,10 +11,12 @@ namespace Prisarix.Tests.Cad
     /// Commands of the SCS/WireCommon, CAE, ASU and piping parts typed at the CAD program's command line with a project
     /// open, through the CAD host stand-in (stubs/CadHost, ncad's --project; `bash build/test.sh` builds it): each is
     /// found by name in the host's command table, passes the add-in's project check and does its work on the empty
-    /// drawing. The ASU cable recalculation finds no cables in the project and says so; the CAE building model build
-    /// finds no floors or alignment markers and warns in a message box; the commands that work on objects the user picks
-    /// (trace slope, canal removal, room and work-place order, scheme generation, canal properties, train building) ask
-    /// for them at the command line, and as no one picks they end cleanly.
+    /// drawing. The ASU marking update queues the cable recalculation at the command line, which runs after it, finds no
+    /// cables in the project and says so; the CAE building model build finds no floors or alignment markers and warns in a
+    /// message box; the commands that work on objects the user picks (trace slope, canal removal, room and work-place
+    /// order, which first take the drawing's highlight off, scheme generation, canal properties, train building) ask
+    /// for them at the command line, and as no one picks they end cleanly; the axonometric view is set, and the drawing
+    /// keeps it. None of them reaches a call the host stand-in lacks.
     /// </summary>
     [Collection("CAD host")]
     public sealed class HostAreaCommandsBTests
@@ -27,12 +29,12 @@ namespace Prisarix.Tests.Cad
             Directory.CreateDirectory(work);
             string[] commands =
             {
-                "ASU_RECALCULATE_CABLES", "CW_3D_MODEL_BUILDING", "CW_CHANGE_SLOPE_OF_TRACES", "CW_REM_CANAL_FROM_TRACE",
+                "ASU_MARK_MGR", "CW_3D_MODEL_BUILDING", "CW_CHANGE_SLOPE_OF_TRACES", "CW_REM_CANAL_FROM_TRACE",
                 "SCS_SET_ROOM_ORDER", "SCS_ROOM_WP_ORDER", "CW_ACSOGEN", "CW_SHOW_CANAL_PROPERTIES", "EL_BUILD_TRAIN",
                 // their native calls hand an out struct by address (SelectWo, GetUgoData) through 021's wrappers
-                "CW_ADD_MARKER", "SCS_AUTO_SORT_WP",
+                "CW_ADD_MARKER", "SCS_AUTO_SORT_WP", "WS_SET_ACSO_VIEW",
             };
-            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --project proj {string.Join(" ", commands)}")
+            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --project proj --dump {string.Join(" ", commands)}")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
@@ -59,12 +61,13 @@ namespace Prisarix.Tests.Cad
                     Assert.Contains($"command {command}: ran\n", lines);
                 }
 
-                // The cable recalculation goes over the project's cables: there are none.
-                Assert.Contains("console: \nКабелей в проекте нет\ncommand ASU_RECALCULATE_CABLES: ran", lines);
+                // The recalculation queued by the marking update goes over the project's cables: there are none.
+                Assert.Contains("command ASU_MARK_MGR: ran\nconsole: \nКабелей в проекте нет\ncommand ASU_RECALCULATE_CABLES: ran", lines);
                 // The building model needs the project's floors and alignment markers: the message box says they are missing.
                 lock (errors)
                 {
                     Assert.Contains("message box: Внимание: В проекте не определены этажи или маркеры совмещения", errors.ToString());
+                    Assert.DoesNotContain("is not in the CAD host stand-in", errors.ToString());
                 }
 
                 // The pick prompts of the commands that work on picked objects.
@@ -75,6 +78,7 @@ namespace Prisarix.Tests.Cad
                 Assert.Contains("console: \nНе найдено выделенных объектов\ncommand CW_ACSOGEN: ran", lines);
                 Assert.Contains("console: \nУкажите набор объектов\ncommand CW_SHOW_CANAL_PROPERTIES: ran", lines);
                 Assert.Contains("console: \nSelect the Electrica objects\ncommand EL_BUILD_TRAIN: ran", lines);
+                Assert.Matches("\nview: [A-Z_0-9]+, visual style [A-Za-z_0-9]+, axonometric\n", lines);
                 Assert.Equal(0, ncad.ExitCode);
             }
             finally

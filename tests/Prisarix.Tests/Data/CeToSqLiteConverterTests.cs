@@ -9,7 +9,8 @@ namespace Prisarix.Tests.Data
 {
     /// <summary>
     /// The converter of database files to SQLite (027), started as its program with a database file of the SQL Compact
-    /// stand-in: the tables come over with their rows and "id" as their key, into a file beside the source.
+    /// stand-in: the tables come over with their rows and "id" as their key, into a file beside the source. A file
+    /// given that is not there is not opened, as SQL Server Compact opens no missing file: nothing is made for it.
     /// </summary>
     public sealed class CeToSqLiteConverterTests : IDisposable
     {
@@ -28,7 +29,8 @@ namespace Prisarix.Tests.Data
             }
 
             string converted = Path.ChangeExtension(source, "db");
-            var program = Process.Start(new ProcessStartInfo("mono", "CeToSqLiteConverter.exe \"" + source + "\"")
+            string missing = Path.Combine(_folder, "missing.sdf");
+            var program = Process.Start(new ProcessStartInfo("mono", "CeToSqLiteConverter.exe \"" + missing + "\" \"" + source + "\"")
             {
                 WorkingDirectory = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
                     "../../../../../build/CeToSqLiteConverter/bin/Debug/net48")),
@@ -54,6 +56,9 @@ namespace Prisarix.Tests.Data
                 program.WaitForExit(5000);
             }
 
+            // the files are converted in the order given: the missing one was left as it was
+            Assert.False(File.Exists(missing), "an empty database was made for the missing file");
+            Assert.False(File.Exists(Path.ChangeExtension(missing, "db")), "the missing file was converted");
             using (var connection = Open(converted))
             using (var read = new SQLiteCommand("select Name, Cores, Section from DbCable order by id", connection).ExecuteReader())
             {

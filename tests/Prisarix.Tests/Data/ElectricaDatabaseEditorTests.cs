@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using Microsoft.Win32;
@@ -16,8 +17,9 @@ namespace Prisarix.Tests.Data
     /// assembly is the entry one, so its own components stand in the container) over an installation folder that the
     /// editor's registry key names. Its start builds the container, runs the modules (the Evos caches among them), builds
     /// the data model over the catalogue and opens the data folder, up to the database manager's window, a WPF window
-    /// that Mono cannot show. Then a new database of the editor's data model is made in the data folder, a record is
-    /// added and saved, and the editor's record of that database opens it with the record in it.
+    /// that Mono cannot show. Then a new database is made in the data folder as the program makes one, a copy of the
+    /// installation's new database (the one the editor names), a record is added through the editor's data model and
+    /// saved, and the editor's record of that database opens it with the record in it.
     /// </summary>
     // It sets process-wide environment variables and runs a second domain: it runs after the others, alone.
     [Collection(nameof(ElectricaDatabaseEditorTests))]
@@ -31,10 +33,13 @@ namespace Prisarix.Tests.Data
             string editor = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
                 "../../../../../build/ElectricaDataBaseEditor/bin/Debug/net48/Prisarix.ElectricaDataBaseEditor.exe"));
             Assert.True(File.Exists(editor), "the editor is not built: " + editor);
-            // an installation: its data folder, and the folder of the new database's template and of the default graphics
-            // database (which a database's graphics converter opens, and makes when it is not there)
+            // an installation: its data folder, and the databases that the setup ships beside the new database's folder
+            // (empty database files of the SQL Compact stand-in, which keeps its databases in SQLite files): the new
+            // database, and the default graphics database, which a database's graphics converter opens
             Directory.CreateDirectory(Path.Combine(_folder, "install", "data"));
             Directory.CreateDirectory(Path.Combine(_folder, "install", "NewDataBase"));
+            SQLiteConnection.CreateFile(Path.Combine(_folder, "install", "NewDataBase", "el_dbnew.sdf"));
+            SQLiteConnection.CreateFile(Path.Combine(_folder, "install", "NewDataBase", "DefaultGraphic.sdf"));
 
             // the machine hive of Mono's registry is a folder that MONO_REGISTRY_PATH names, read once in each domain; the
             // bug service that a logged error goes to is a closed port on loopback
@@ -118,7 +123,9 @@ namespace Prisarix.Tests.Data
 
             private static string[] AddAndReadBack(string file, string name)
             {
-                // a new database of the editor's data model, with every table, in the data folder
+                // a new database in the data folder, copied from the installation's new database as a product's new
+                // project copies it; the editor's data model makes its tables as the database opens
+                DataBaseDocument.CopyDataBase(CwPlatform.ResolveNotNull<IDataBaseManager>().DefaultDbFileName, file, true);
                 var loader = CwPlatform.ResolveNotNull<IGlbDbLoader>();
                 var source = loader.DataBase.DataModel.CreateDataSource(loader.DbAssembly);
                 source.Open(file);
