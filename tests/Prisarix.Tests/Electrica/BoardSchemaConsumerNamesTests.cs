@@ -22,7 +22,8 @@ namespace Prisarix.Tests.Electrica
     /// The board's single-line schema (the board menu's "schema" item: ReportGenerator.GenerateSchema makes
     /// SchemaD1Generator, which takes its services from the platform's container, and draws the model it generates): a
     /// group feeder's column names its consumers by their technological names (IConsumerNameGenerator), a load by the
-    /// name of its technological equipment and a consumer without a name by its group's description, each once.
+    /// name of its technological equipment and a consumer without a name by its group's description, each once; the
+    /// feeder's block is named by its filling.
     /// </summary>
     [Collection(nameof(AdmissibilityCheckTests))]
     public sealed class BoardSchemaConsumerNamesTests
@@ -41,9 +42,10 @@ namespace Prisarix.Tests.Electrica
 
             var group = new ElFider(net.Object, Mock.Of<IFiderFillingService>(), Mock.Of<IDbElFiderCraetor>(), Mock.Of<IElEarthingService>(),
                 Mock.Of<IShellBusBuilder>(), Mock.Of<IGxlSetter>(), Mock.Of<IDialogStack>()) { UserDescription = "Насосная" };
-            // the feeder's calculation results; it has no switching device of its own and sits in a block of breakers
-            // whose record gives a contact kind that the schema draws (Alc)
+            // the feeder's calculation results and its switching device (a knife switch); it sits in a block
+            // of breakers whose record gives a contact kind that the schema draws (Alc)
             group.AddChild(new ScsCableOut(net.Object));
+            group.AddChild(new ElKnifeSwitch(net.Object));
             new ElBlock(net.Object).AddChild(group);
             // the feeder's schema net as the schema net builder leaves it: its consumers, none traced by a cable
             var schemaNet = new SchemaNet(new SchemaElement { ElementType = SchemaElementType.Automat }, true);
@@ -63,6 +65,8 @@ namespace Prisarix.Tests.Electrica
 
             var emptyBlock = DbElBlock.EmptyObjRef;
             new DbElBlock().SetEmptyObject(new DbElBlock { ContactType = AutomatContactType.Alc });
+            var emptyKnifeSwitch = DbElKnifeSwitch.EmptyObjRef;
+            new DbElKnifeSwitch().SetEmptyObject(new DbElKnifeSwitch());
             var host = new (System.Type, object)[]
             {
                 (typeof(ISchemaNetBuilder), builder.Object), (typeof(IElCableMarkerService), Mock.Of<IElCableMarkerService>()),
@@ -78,11 +82,14 @@ namespace Prisarix.Tests.Electrica
                     var column = schema.Columns.OfType<SchemaD1Column>()
                         .Single(c => c.TextWidgets.Any(w => w.WidgetName == "Consumer_Name" && w.WidgetValue != ""));
                     Assert.Equal("Насос; Насосная", column["Consumer_Name"].WidgetValue);
+                    // the feeder's filling (ElFider.FiderFilling's R) is the schema's knife switch block
+                    Assert.Equal("OUT_FIDER_BREAKER", column.FiderLevel.OldName);
                 }
             }
             finally
             {
                 new DbElBlock().SetEmptyObject(emptyBlock);
+                new DbElKnifeSwitch().SetEmptyObject(emptyKnifeSwitch);
             }
         }
     }
