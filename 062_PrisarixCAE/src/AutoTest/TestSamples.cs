@@ -105,7 +105,7 @@ namespace Prisarix.CAE.AutoTest {
             var objects = net.GetNodes<IAcadObject>();
             foreach (var o in objects) {
                 try {
-                    o.GetObjectTooltip(new SetViMode());
+                    o.GetObjectTooltip(0);
                 }
                 catch (Exception e) {
                     exceptions.Add(e);

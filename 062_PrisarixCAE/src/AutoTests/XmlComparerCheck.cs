@@ -20,7 +20,7 @@ namespace Prisarix.CAE.AutoTests
         {
             XmlComparer xmlComparer = new XmlComparer();
             // This only logs which comparison method is active and never fails the test.
-            Assert.Message((int) xmlComparer.ComparerMethod == (int) XmlComparerMethod.XmldiffPatch
+            Assert.Message((int) xmlComparer.ComparerMethod == (int) XmlComparer.XmlComparerMethod.XmlDiff
                                ? new TestMessage("XmlDiffPath assembly loaded")
                                : new TestMessage("XmlDiffPath assembly not loaded"));
 

@@ -57,7 +57,7 @@ public sealed class RoomImportAutoTest
             Assert.Message(message);
         }
 
-        Assert.True(result.Result == ProjectTestResults.Success);
+        Assert.True(result.Result == ProjectTestResults.Equal);
     }
 
     /// <summary>
@@ -87,10 +87,10 @@ public sealed class RoomImportAutoTest
         // 5 after, is a failure.
         if (countAfter <= countBeforeCount)
         {
-            return ProjectTestResults.Fail;
+            return ProjectTestResults.Different;
         }
 
-        return ProjectTestResults.Success;
+        return ProjectTestResults.Equal;
     }
 
     private int GetCurrentRoomCount()

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
+using Prisarix.Platform.AutoTest;
 using Prisarix.Studio.AutoTest;
 using Prisarix.Studio.Tree;
 
@@ -11,17 +12,21 @@ namespace Prisarix.Controls.UI.AutoTest
     /// <summary>
     /// Автотест: метод с <see cref="CwTestAttribute"/> объекта тестового класса. Перед методом
     /// вызываются методы класса с <see cref="CwSetUpAttribute"/>; метод с
-    /// <see cref="CwDispatcherInvoke"/> выполняется в потоке интерфейса. Тест провален, если
+    /// <see cref="CwDispatcherInvoke"/> выполняется в потоке интерфейса. Параметры метода – пути
+    /// <see cref="TestSourcePathAttribute"/>, собранные при запуске. Тест провален, если
     /// метод бросил исключение или записал сообщение об ошибке.
     /// </summary>
     public class AutoTestItem : Item, IAutoTestItem
     {
         private AutoTestStatusEnum _status = AutoTestStatusEnum.Unknown;
 
-        public AutoTestItem(object target, MethodInfo method)
+        private readonly ITestSourcePathFormater _pathFormater;
+
+        public AutoTestItem(object target, MethodInfo method, ITestSourcePathFormater pathFormater)
         {
             Target = target;
             Method = method;
+            _pathFormater = pathFormater;
             Name = method?.Name;
             Text = method?.Name;
         }
@@ -91,7 +96,8 @@ namespace Prisarix.Controls.UI.AutoTest
                 var dispatcher = (Parent as AutoTestClassItem)?.GetDispatcher();
                 if (dispatcher != null && Method.IsDefined(typeof(CwDispatcherInvoke), false) && !dispatcher.CheckAccess())
                 {
-                    dispatcher.Invoke(new Action(Invoke));
+                    // Invoke(Delegate, object[]): Mono's WindowsBase has no Invoke(Action), and the method would not load
+                    dispatcher.Invoke(new Action(Invoke), Array.Empty<object>());
                 }
                 else
                 {
@@ -127,7 +133,10 @@ namespace Prisarix.Controls.UI.AutoTest
                 }
             }
 
-            Method.Invoke(Method.IsStatic ? null : Target, null);
+            var args = Method.GetParameters()
+                             .Select(p => (object)_pathFormater.Format(p.GetCustomAttribute<TestSourcePathAttribute>().Collection))
+                             .ToArray();
+            Method.Invoke(Method.IsStatic ? null : Target, args);
         }
 
         private void SetStatus(AutoTestStatusEnum status)

@@ -13,17 +13,20 @@ namespace Prisarix.Controls.UI.AutoTest
 {
     /// <summary>
     /// Строит дерево автотестов: классы с <see cref="CwTestClassAttribute"/> сборки этого атрибута и загруженных
-    /// сборок, помеченных <see cref="CwTestAssembly"/>, и их методы с <see cref="CwTestAttribute"/>. Объект тестового класса
-    /// берется из контейнера; если его не создать, тесты класса проваливаются при запуске.
+    /// сборок, помеченных <see cref="CwTestAssembly"/>, и их методы с <see cref="CwTestAttribute"/> без параметров или с
+    /// параметрами-путями (<see cref="TestSourcePathAttribute"/>, их значения дает <see cref="ITestSourcePathFormater"/> при
+    /// запуске). Объект тестового класса берется из контейнера; если его не создать, тесты класса проваливаются при запуске.
     /// </summary>
     [Component]
     internal sealed class AutoTestReflector : IAutoTestReflector
     {
         private readonly IContainer _container;
+        private readonly ITestSourcePathFormater _pathFormater;
 
-        public AutoTestReflector(IContainer container)
+        public AutoTestReflector(IContainer container, ITestSourcePathFormater pathFormater)
         {
             _container = container;
+            _pathFormater = pathFormater;
         }
 
         /// <inheritdoc />
@@ -46,7 +49,8 @@ namespace Prisarix.Controls.UI.AutoTest
                     }
 
                     var methods = type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public)
-                                      .Where(m => m.IsDefined(typeof(CwTestAttribute), true) && m.GetParameters().Length == 0)
+                                      .Where(m => m.IsDefined(typeof(CwTestAttribute), true) &&
+                                                  m.GetParameters().All(p => p.IsDefined(typeof(TestSourcePathAttribute), false)))
                                       .ToList();
                     if (methods.Count == 0)
                     {
@@ -57,7 +61,7 @@ namespace Prisarix.Controls.UI.AutoTest
                     var classItem = new AutoTestClassItem(target) { TypeAttr = attr };
                     foreach (var method in methods)
                     {
-                        classItem.Children.Add(new AutoTestItem(target, method));
+                        classItem.Children.Add(new AutoTestItem(target, method, _pathFormater));
                     }
 
                     root.Children.Add(classItem);
