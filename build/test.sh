@@ -26,7 +26,9 @@ dotnet build build/CwMcp/CwMcp.csproj -v q -clp:NoSummary -nologo
 # the model server stand-in, which the chat palette tests ask through the OpenAI provider
 dotnet build stubs/ModelServer/ModelServer.csproj -v q -clp:NoSummary -nologo
 # the CAD host stand-in (an exe named ncad that starts the add-in and runs its commands by name), with the native
-# stand-ins of the host's core built beside it; the CAD tests start stubs/CadHost/Host/bin/Debug/net48/ncad.exe
+# stand-ins of the host's core built beside it; the CAD tests start stubs/CadHost/Host/bin/Debug/net48/ncad.exe. Its
+# build builds the products' own assemblies (build/Prisarix.Electrica, .SCS, .OPS, .Heating, .ASU) and copies them beside
+# it, where ncad --product loads one
 dotnet build stubs/CadHost/Host/Host.csproj -v q -clp:NoSummary -nologo
 bash stubs/CadHost/native/build.sh stubs/CadHost/Host/bin/Debug/net48
 # the chat palette runs inside the CAD program too: its system functions (user32) beside the tests

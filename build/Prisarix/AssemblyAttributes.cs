@@ -1,9 +1,12 @@
 // The library's own assembly attributes, which each part's assembly of the program declares for itself and this
 // single library declares once for all of them:
 // - the Studio's plug-in (PlugInSystem loads the assemblies that carry [AddIn], and makes the listed extensions their
-//   plug-in): the data, the CAE platform, the products' add-ins and AI bridges, then the Studio's own extensions. One
-//   plug-in connects its extensions in this order and stops at the first that throws; the Studio's window extension
-//   comes last, as under Mono its WPF main window is not built.
+//   plug-in): what every product shares, the data, the CAE platform, the AI bridges, then the Studio's own extensions.
+//   Each product is an application of its own: its add-in is the plug-in of the product's own assembly
+//   (build/Prisarix.Electrica, .SCS, .OPS, .Heating, .ASU), of which the CAD loads the one it starts; that plug-in loads
+//   after this one (the plug-ins load in the order of their assemblies' names). One plug-in connects its extensions in
+//   this order and stops at the first that throws; the Studio's window extension comes last, as under Mono its WPF main
+//   window is not built.
 // - the symbol (UGO) assembly that the CAD installs with the plug-in (the CAE add-in's start hands each plug-in's
 //   assembly to AcadAssemblyInstallerManager, which reads [UgoAssembly]): the library itself, named from the Mod folder
 //   of its install path.
@@ -11,11 +14,6 @@
 {
     typeof(Prisarix.Data.AddIn),
     typeof(Prisarix.CAE.Project.CaeAddin),
-    typeof(Prisarix.Electrica.AddIn.ElectricaAddIn),
-    typeof(Prisarix.SCS.AddIn.ScsAddIn),
-    typeof(Prisarix.OPS.AddIn.Modul.OpsAddIn),
-    typeof(Prisarix.Heating.AddIn.HeatingAddIn),
-    typeof(Prisarix.ASU.AddIn.Hosting.AsuAddIn),
     typeof(Prisarix.CAE.AiBridge.AiBridgeExtension),
     typeof(Prisarix.ASU.AiBridge.AiBridgeExtension),
     typeof(Prisarix.Studio.Core.SplashExtension),

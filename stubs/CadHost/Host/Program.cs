@@ -4,7 +4,11 @@
 // through its factory), then runs the [CadCommand]s named on its command line: the add-in's command register adds each
 // command to the host's command table (ICadCommandService.AddCommand, with the function to call), and the host calls that function by name.
 //
-// Usage: mono ncad.exe [--project <folder>] [--menu] [--dump] [--input "<answer>;<answer>;..."] [command name ...]
+// Usage: mono ncad.exe [--product <name>] [--project <folder>] [--menu] [--dump] [--input "<answer>;<answer>;..."] [command name ...]
+// (the options in any order, before the commands).
+// --product starts that product, as the CAD is started with a product's profile: Electrica (without it), SCS, OPS, Heating
+// or ASU, in any case. The host loads the product's own assembly (Prisarix.<name>: its application information and its
+// Studio plug-in) before the platform starts, and prints "application: <name>, user data <folder>" after the start.
 // --project opens a plain project in that folder before the commands run (the host's project service holds it open
 // with the current drawing as its one paper, and the add-in's project settings are loaded from that folder, as when
 // the CAD opens a project); "project: <folder>" says so, then "paper <id>: <file>" for each paper of the project.
@@ -52,6 +56,9 @@ namespace CadHost
         /// open the chat palette), an assembly of their own beside the library.
         /// </summary>
         private static readonly string[] AddInAssemblies = { "Prisarix.AiChat" };
+
+        /// <summary>The products, each an application of its own in the assembly Prisarix.&lt;product&gt;; the first starts without --product.</summary>
+        private static readonly string[] Products = { "Electrica", "SCS", "OPS", "Heating", "ASU" };
 
         // The host's own command line in its native part (../native/NativeComponents.cpp).
         [DllImport("CwCenterCore.dll", CallingConvention = CallingConvention.Cdecl)]
@@ -155,18 +162,28 @@ namespace CadHost
                 return 0;
             }
 
-            string project = null;
-            if (args.Length >= 2 && args[0] == "--project")
-            {
-                project = System.IO.Path.GetFullPath(args[1]);
-                args = args.Skip(2).ToArray();
-            }
-
+            string project = null, product = Products[0];
             bool menu = false, dump = false;
             string input = null;
             for (; args.Length >= 1; args = args.Skip(1).ToArray())
             {
-                if (args[0] == "--menu")
+                if (args[0] == "--product" && args.Length >= 2)
+                {
+                    product = Products.FirstOrDefault(name => string.Equals(name, args[1], StringComparison.OrdinalIgnoreCase));
+                    if (product == null)
+                    {
+                        Console.WriteLine($"start: failed no product {args[1]} (one of {string.Join(", ", Products)})");
+                        return 1;
+                    }
+
+                    args = args.Skip(1).ToArray();
+                }
+                else if (args[0] == "--project" && args.Length >= 2)
+                {
+                    project = System.IO.Path.GetFullPath(args[1]);
+                    args = args.Skip(1).ToArray();
+                }
+                else if (args[0] == "--menu")
                 {
                     menu = true;
                 }
@@ -204,8 +221,8 @@ namespace CadHost
                 }
 
                 // The CAD loads the add-in's assemblies before the add-in starts its platform, whose type scan takes the
-                // add-in's loaded assemblies.
-                foreach (var name in AddInAssemblies)
+                // add-in's loaded assemblies: the started product's own, then the others.
+                foreach (var name in AddInAssemblies.Prepend("Prisarix." + product))
                 {
                     Assembly.Load(name);
                 }
@@ -224,7 +241,8 @@ namespace CadHost
                 // starts their extensions (the CAE application installs the symbol types of each plug-in's
                 // assembly). It logs what an extension throws and goes on; under Mono its WPF main window is not
                 // built, so what it logs is listed ("studio: logged <error>") and the commands run.
-                InstallUserData(CwPlatform.ResolveNotNull<Prisarix.Acad.IGlobVarsService>());
+                var paths = CwPlatform.ResolveNotNull<Prisarix.Acad.IGlobVarsService>();
+                InstallUserData(paths);
                 CwPlatform.ResolveNotNull<Prisarix.Studio.IStudioFactory>().Create();
                 foreach (var error in errors)
                 {
@@ -232,6 +250,7 @@ namespace CadHost
                 }
 
                 errors.Clear();
+                Console.WriteLine($"application: {CwPlatform.ResolveNotNull<Prisarix.Studio.Utils.IApplicationInformation>().ApplicationName}, user data {paths.UserDataPath}");
                 Console.WriteLine("start: ok");
                 if (project != null)
                 {

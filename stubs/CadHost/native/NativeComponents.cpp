@@ -1047,6 +1047,43 @@ namespace
         ErrCode LoadTextStyleToCurrentDocument(ArxString*) override { return sOK; }
     };
 
+    // ICwCadTextStyleMgr: the text styles of the host's style database and of the current drawing. The stand-in's drawing
+    // has every text style the add-in names (SettingsMgr::LoadTextStyleToCurrentDocument), so both list the CAD's default
+    // style, Standard, and the styles of the add-in's documents' settings.
+    struct CwCadTextStyleMgr : WlAppModuleComponent
+    {
+        virtual ErrCode GetDbTextStyles(ArxArray<ArxString>* textStyles) = 0;
+        virtual ErrCode GetCurDocTextStyles(ArxArray<ArxString>* textStyles) = 0;
+        SLOT(7, "ICwCadTextStyleMgr.CloneTextStyleToDb")
+        SLOT(8, "ICwCadTextStyleMgr.CloneTextStyleFromDb")
+        SLOT(9, "ICwCadTextStyleMgr.CloneTextStyleFromDb(database)")
+        SLOT(10, "ICwCadTextStyleMgr.LoadTextStyleToCurrentDocument")
+        SLOT(11, "ICwCadTextStyleMgr.DeleteTextStyleFromDb")
+    };
+
+    struct CwCadTextStyleMgrStandIn : Component<CwCadTextStyleMgr>
+    {
+        const SettingsMgrStandIn& settings;
+        explicit CwCadTextStyleMgrStandIn(const SettingsMgrStandIn& settingsMgr) : Component("CwCadTextStyleMgr"), settings(settingsMgr) {}
+
+        ErrCode GetDbTextStyles(ArxArray<ArxString>* textStyles) override
+        {
+            std::vector<std::u16string> names{ u"Standard" };
+            for (const auto& setting : settings.settings)
+            {
+                if (std::find(names.begin(), names.end(), setting.styleName) == names.end()) names.push_back(setting.styleName);
+            }
+            for (int i = 0; i < textStyles->size; ++i) delete textStyles->data[i].data;
+            delete[] textStyles->data;
+            textStyles->data = new ArxString[names.size()];
+            for (std::size_t i = 0; i < names.size(); ++i) textStyles->data[i].data = new ArxStringData{ names[i] };
+            textStyles->size = textStyles->maxSize = static_cast<int>(names.size());
+            return sOK;
+        }
+
+        ErrCode GetCurDocTextStyles(ArxArray<ArxString>* textStyles) override { return GetDbTextStyles(textStyles); }
+    };
+
     // IWoUgoManager: the host's base of symbol (UGO) drawing files. The stand-in keeps the list of files the add-in
     // adds; it reads no drawing, so the base lists no symbols.
     struct WoUgoManager : WlAppModuleComponent
@@ -1673,7 +1710,6 @@ namespace
         Placeholder("ICwCadTableGenerator"),
         Placeholder("IAcadDocumentFactory"),
         Placeholder("IAcadReportWizard"),
-        Placeholder("ICwCadTextStyleMgr"),
         Placeholder("IWoHLGraphIterator"),
         Placeholder("IAcadCmdService"),
         Placeholder("ICwCadExploder"),
@@ -1701,6 +1737,7 @@ namespace
     EngDoFactoryStandIn engDoFactoryStandIn;
     WoAttributeManagerStandIn woAttributeManagerStandIn;
     SettingsMgrStandIn settingsMgrStandIn;
+    CwCadTextStyleMgrStandIn cwCadTextStyleMgrStandIn{ settingsMgrStandIn };
     WoUgoManagerStandIn woUgoManagerStandIn;
     WoBankCollectionStandIn woBankCollectionStandIn;
     WsRoomContourBreakerMgrStandIn wsRoomContourBreakerMgrStandIn;
@@ -1747,6 +1784,7 @@ WlAppModuleComponent* FindComponent(const std::u16string& interfaceName)
     if (interfaceName == u"IEngDoFactory") return &engDoFactoryStandIn;
     if (interfaceName == u"IWoAttributeManager") return &woAttributeManagerStandIn;
     if (interfaceName == u"ISettingsMgr") return &settingsMgrStandIn;
+    if (interfaceName == u"ICwCadTextStyleMgr") return &cwCadTextStyleMgrStandIn;
     if (interfaceName == u"IWoUgoManager") return &woUgoManagerStandIn;
     if (interfaceName == u"IWoBankCollection") return &woBankCollectionStandIn;
     if (interfaceName == u"IWsRoomContourBreakerMgr") return &wsRoomContourBreakerMgrStandIn;

@@ -9,7 +9,8 @@ namespace Prisarix.Tests.Cad
 {
     /// <summary>
     /// The CAD program's start of the add-in and two commands typed at its command line, through the CAD host stand-in
-    /// (stubs/CadHost: the exe ncad with its native core; `bash build/test.sh` builds it): the platform starts (every
+    /// (stubs/CadHost: the exe ncad with its native core; `bash build/test.sh` builds it), started as SCS (ncad --product:
+    /// GEN_EXCEPT is SCS's) and, for the CAE's project commands, as Electrica: the platform starts (every
     /// component, native component wrapper and [CadCommand] of the add-in made), the commands are in the host's table,
     /// and the host calls them by name. The drawing is in no project: the data version report (CW_PRINT_DONAMES), which
     /// runs outside a project, writes its file in the working folder; a project command (GEN_EXCEPT) is refused by the
@@ -27,7 +28,7 @@ namespace Prisarix.Tests.Cad
             string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
             string work = Path.Combine(Path.GetTempPath(), "ncad-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(work);
-            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" CW_PRINT_DONAMES GEN_EXCEPT BIM_AI_CHAT")
+            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --product SCS CW_PRINT_DONAMES GEN_EXCEPT BIM_AI_CHAT")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
@@ -69,7 +70,7 @@ namespace Prisarix.Tests.Cad
             string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
             string work = Path.Combine(Path.GetTempPath(), "ncad-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(work);
-            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --project proj CW_CHECK_TOOLTIPS CW_CHANGE_TRACES_HEIGHT")
+            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --product Electrica --project proj CW_CHECK_TOOLTIPS CW_CHANGE_TRACES_HEIGHT")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,

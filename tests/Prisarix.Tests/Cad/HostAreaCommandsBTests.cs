@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -9,7 +10,8 @@ namespace Prisarix.Tests.Cad
 {
     /// <summary>
     /// Commands of the SCS/WireCommon, CAE, ASU and piping parts typed at the CAD program's command line with a project
-    /// open, through the CAD host stand-in (stubs/CadHost, ncad's --project; `bash build/test.sh` builds it): each is
+    /// open, each product's in a session of that product (the CAE's with one of the products), through the CAD host stand-in
+    /// (stubs/CadHost, ncad's --product and --project; `bash build/test.sh` builds it): each is
     /// found by name in the host's command table, passes the add-in's project check and does its work on the empty
     /// drawing. The ASU cable recalculation finds no cables in the project and says so; the CAE building model build
     /// finds no floors or alignment markers and warns in a message box; the commands that work on objects the user picks
@@ -19,20 +21,37 @@ namespace Prisarix.Tests.Cad
     [Collection("CAD host")]
     public sealed class HostAreaCommandsBTests
     {
-        [Fact]
-        public void With_a_project_open_the_areas_commands_run_on_the_empty_drawing()
+        /// <summary>What each command says as it ends, on the CAD console or in a message box.</summary>
+        private static readonly Dictionary<string, string> Ends = new Dictionary<string, string>
+        {
+            // The cable recalculation goes over the project's cables: there are none.
+            ["ASU_RECALCULATE_CABLES"] = "console: \nКабелей в проекте нет\ncommand ASU_RECALCULATE_CABLES: ran\n",
+            // The building model needs the project's floors and alignment markers: the message box says they are missing.
+            ["CW_3D_MODEL_BUILDING"] = "message box: Внимание: В проекте не определены этажи или маркеры совмещения",
+            // The pick prompts of the commands that work on picked objects.
+            ["CW_CHANGE_SLOPE_OF_TRACES"] = "console: \nВыбирите трассы для изменения уклона\n",
+            ["CW_REM_CANAL_FROM_TRACE"] = "console: \nSwire trace segment\n",
+            ["SCS_SET_ROOM_ORDER"] = "console: \nУкажите последовательность объектов\n",
+            ["SCS_ROOM_WP_ORDER"] = "console: \nУкажите последовательность РМ\n",
+            ["CW_ACSOGEN"] = "console: \nНе найдено выделенных объектов\ncommand CW_ACSOGEN: ran\n",
+            ["CW_SHOW_CANAL_PROPERTIES"] = "console: \nУкажите набор объектов\ncommand CW_SHOW_CANAL_PROPERTIES: ran\n",
+            ["EL_BUILD_TRAIN"] = "console: \nSelect the Electrica objects\ncommand EL_BUILD_TRAIN: ran\n",
+            // their native calls hand an out struct by address (SelectWo, GetUgoData) through 021's wrappers
+            ["CW_ADD_MARKER"] = "command CW_ADD_MARKER: ran\n",
+            ["SCS_AUTO_SORT_WP"] = "command SCS_AUTO_SORT_WP: ran\n",
+        };
+
+        [Theory]
+        [InlineData("ASU", "ASU_RECALCULATE_CABLES CW_3D_MODEL_BUILDING")]
+        [InlineData("SCS", "SCS_SET_ROOM_ORDER SCS_ROOM_WP_ORDER CW_SHOW_CANAL_PROPERTIES SCS_AUTO_SORT_WP")]
+        [InlineData("Electrica", "CW_CHANGE_SLOPE_OF_TRACES CW_REM_CANAL_FROM_TRACE EL_BUILD_TRAIN CW_ADD_MARKER")]
+        [InlineData("Heating", "CW_ACSOGEN")]
+        public void With_a_project_open_the_areas_commands_run_on_the_empty_drawing(string product, string commands)
         {
             string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
             string work = Path.Combine(Path.GetTempPath(), "ncad-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(work);
-            string[] commands =
-            {
-                "ASU_RECALCULATE_CABLES", "CW_3D_MODEL_BUILDING", "CW_CHANGE_SLOPE_OF_TRACES", "CW_REM_CANAL_FROM_TRACE",
-                "SCS_SET_ROOM_ORDER", "SCS_ROOM_WP_ORDER", "CW_ACSOGEN", "CW_SHOW_CANAL_PROPERTIES", "EL_BUILD_TRAIN",
-                // their native calls hand an out struct by address (SelectWo, GetUgoData) through 021's wrappers
-                "CW_ADD_MARKER", "SCS_AUTO_SORT_WP",
-            };
-            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --project proj {string.Join(" ", commands)}")
+            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --product {product} --project proj {commands}")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
@@ -54,27 +73,15 @@ namespace Prisarix.Tests.Cad
 
                 Assert.Equal("start: ok", lines.Split('\n').FirstOrDefault(line => line.StartsWith("start: ")));
                 Assert.DoesNotContain("Команда доступна только", lines);
-                foreach (string command in commands)
-                {
-                    Assert.Contains($"command {command}: ran\n", lines);
-                }
-
-                // The cable recalculation goes over the project's cables: there are none.
-                Assert.Contains("console: \nКабелей в проекте нет\ncommand ASU_RECALCULATE_CABLES: ran", lines);
-                // The building model needs the project's floors and alignment markers: the message box says they are missing.
                 lock (errors)
                 {
-                    Assert.Contains("message box: Внимание: В проекте не определены этажи или маркеры совмещения", errors.ToString());
+                    foreach (string command in commands.Split(' '))
+                    {
+                        Assert.Contains($"command {command}: ran\n", lines);
+                        Assert.Contains(Ends[command], lines + errors);
+                    }
                 }
 
-                // The pick prompts of the commands that work on picked objects.
-                Assert.Contains("console: \nВыбирите трассы для изменения уклона\n", lines);
-                Assert.Contains("console: \nSwire trace segment\n", lines);
-                Assert.Contains("console: \nУкажите последовательность объектов\n", lines);
-                Assert.Contains("console: \nУкажите последовательность РМ\n", lines);
-                Assert.Contains("console: \nНе найдено выделенных объектов\ncommand CW_ACSOGEN: ran", lines);
-                Assert.Contains("console: \nУкажите набор объектов\ncommand CW_SHOW_CANAL_PROPERTIES: ran", lines);
-                Assert.Contains("console: \nSelect the Electrica objects\ncommand EL_BUILD_TRAIN: ran", lines);
                 Assert.Equal(0, ncad.ExitCode);
             }
             finally

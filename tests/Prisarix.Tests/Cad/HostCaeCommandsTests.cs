@@ -31,7 +31,7 @@ namespace Prisarix.Tests.Cad
                 + "<DO_VERSION_BANK DO_NAME=\"RetiredData\"><DO_STRUCT VER_ID=\"3\"><FIELD FieldName=\"Old\" FieldType=\"9\" /></DO_STRUCT>"
                 + "</DO_VERSION_BANK></VERSION_BANK>");
             string commands = "CW_LOAD_DONAMES_XML_NET CW_SAVE_DONAMES_XML_NET CW_ADD_TERRITORY_CONTOUR BIM_AI_BRIDGE";
-            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --project proj "
+            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --product Electrica --project proj "
                 + $"--input \"0,0;20000,0;20000,10000;0,10000;\" --dump {commands}")
             {
                 UseShellExecute = false,

@@ -9,7 +9,7 @@ namespace Prisarix.Tests.Cad
 {
     /// <summary>
     /// The CAE area commands that draw contours, trace a room from a point, switch the 3D view and pick a sub-network, run
-    /// by name through the CAD host stand-in (ncad --project --input --dump; `bash build/test.sh` builds it) on a drawing
+    /// by name through the CAD host stand-in (ncad --product --project --input --dump; `bash build/test.sh` builds it) on a drawing
     /// they make. A building contour gets its 3D view (a section along the outline, as the add-in's view parts build it);
     /// a zone contour the rectangle the add-in fits into it; a room created by a point inside the zone takes the outline
     /// the host traces around the point (the innermost contour), with its rectangle, its 3D walls and the products'
@@ -23,7 +23,7 @@ namespace Prisarix.Tests.Cad
         [Fact]
         public void Contour_commands_leave_their_outlines_rectangles_and_3D_views_in_the_drawing()
         {
-            var (lines, errors) = RunNcad("CW_ADD_BUILDING_CONTOUR CW_ADD_ZONE_CONTOUR CW_CREATE_ROOM_BY_POINT CW_SET_3D WS_SET_SUBNET",
+            var (lines, errors) = RunNcad("Electrica", "CW_ADD_BUILDING_CONTOUR CW_ADD_ZONE_CONTOUR CW_CREATE_ROOM_BY_POINT CW_SET_3D WS_SET_SUBNET",
                 "0,0;10000,0;10000,6000;0,6000;;1000,1000;5000,1000;5000,4000;1000,4000;;2000,2000;2000,2000;9000,5000;");
 
             Assert.Contains("console: Укажите точку внутри помещения 2000,2000\ncommand CW_CREATE_ROOM_BY_POINT: failed", lines);
@@ -42,26 +42,31 @@ namespace Prisarix.Tests.Cad
         }
 
         /// <summary>
-        /// CW_CURVE_TRACE picks a contour's outline (a point inside it), has the host explode it into lines and draws one
-        /// trace along them all, closed, with its product extension; the exploded lines are erased, the contour stays.
+        /// A curve trace command picks a contour's outline (a point inside it), has the host explode it into lines and draws
+        /// one connector along them all, closed, of the connector type that the session's product set at its start: SCS's
+        /// CW_CURVE_TRACE an SCS trace (2001), heating's CW_ADDTUBECURVE a heating pipe (074's TbTrace, 6006). Every new
+        /// trace gets a cable canal (057's canal router, which the one library starts in each product's session). The
+        /// exploded lines are erased, the contour stays.
         /// </summary>
-        [Fact]
-        public void Curve_trace_follows_a_picked_contour_outline()
+        [Theory]
+        [InlineData("SCS", "CW_CURVE_TRACE", "console: Select curve: 2000,2000\nconsole: Select curve: \n", 2001)]
+        [InlineData("Heating", "CW_ADDTUBECURVE", "console: Select curve: 2000,2000\n", 6006)]
+        public void A_curve_trace_follows_a_picked_contour_outline_as_the_product_s_connector(string product, string command, string picks, int deposit)
         {
-            var (lines, errors) = RunNcad("CW_ADD_ZONE_CONTOUR CW_CURVE_TRACE", "1000,1000;5000,1000;5000,4000;1000,4000;;2000,2000;");
+            var (lines, errors) = RunNcad(product, "CW_ADD_ZONE_CONTOUR " + command, "1000,1000;5000,1000;5000,4000;1000,4000;;2000,2000;");
 
-            Assert.Contains("console: Select curve: 2000,2000\nconsole: Select curve: \ncommand CW_CURVE_TRACE: ran\n", lines);
-            Assert.Contains("object 3: WoConnector (deposit 2001) contour 1000,1000,0 5000,1000,0 5000,4000,0 1000,4000,0 1000,1000,0\n"
+            Assert.Contains($"{picks}command {command}: ran\n", lines);
+            Assert.Contains($"object 3: WoConnector (deposit {deposit}) contour 1000,1000,0 5000,1000,0 5000,4000,0 1000,4000,0 1000,1000,0\n"
                 + "data 4: ScsCanal of 3\nobjects: 4\n", lines);
             Assert.DoesNotContain("is not in the CAD host stand-in", errors);
         }
 
-        private static (string Lines, string Errors) RunNcad(string commands, string input)
+        private static (string Lines, string Errors) RunNcad(string product, string commands, string input)
         {
             string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
             string work = Path.Combine(Path.GetTempPath(), "ncad-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(work);
-            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --project proj --input \"{input}\" --dump {commands}")
+            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --product {product} --project proj --input \"{input}\" --dump {commands}")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,

@@ -140,7 +140,7 @@ namespace Prisarix.Tests.Cad
             string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
             string work = Path.Combine(Path.GetTempPath(), "ncad-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(work);
-            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --project proj {options} --dump {commands}")
+            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --product Electrica --project proj {options} --dump {commands}")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,

@@ -29,7 +29,7 @@ namespace Prisarix.Tests.Electrica
             const string commands = "SCS_ADD_LIGHTING_AREA_CONTOUR EL_CREATE_COMPLEX_LT EL_BREAK_COMPLEX_LT EL_CREATE_COMPLEX_DD "
                 + "EL_ADD_LIGHT_COUNT_NOTE CW_PUE_GROOM EL_LPM_IES_KCC CW_VIEWNET2D CW_GEN_RTM_REPORT EL_MARK_MGR";
             var info = new ProcessStartInfo("mono",
-                $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --project proj --dump --input \"{input}\" {commands}")
+                $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --product Electrica --project proj --dump --input \"{input}\" {commands}")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,

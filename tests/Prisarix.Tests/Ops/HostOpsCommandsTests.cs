@@ -32,7 +32,7 @@ namespace Prisarix.Tests.Ops
             string work = Path.Combine(Path.GetTempPath(), "ncad-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(work);
             var info = new ProcessStartInfo("mono",
-                $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --project proj --dump {string.Join(" ", Commands)}")
+                $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --product OPS --project proj --dump {string.Join(" ", Commands)}")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,

@@ -30,7 +30,7 @@ namespace Prisarix.Tests.Piping
                 "CONNECT_TO_STAND_DIRECTLY", "PIPE_SETTINGS", "CW_RESET_AUTO_JOINT_ELEMENTS", "CW_ADD_LEVELNOTE",
             };
             var info = new ProcessStartInfo("mono",
-                $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --project proj --menu {string.Join(" ", commands)}")
+                $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --product Heating --project proj --menu {string.Join(" ", commands)}")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,

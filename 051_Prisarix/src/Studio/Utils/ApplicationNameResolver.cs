@@ -19,7 +19,10 @@ namespace Prisarix.Studio.Utils
         /// </summary>
         public static string GetApplicationName(ApplicationTypeEnum applicationType)
         {
-            var field = typeof(ApplicationTypeEnum).GetField(applicationType.ToString(), BindingFlags.Public | BindingFlags.Static);
+            // A value has other names too (the spellings the parts use, declared after it), and ToString may give any of
+            // them: the first declared is the application's own, with its attributes.
+            var field = typeof(ApplicationTypeEnum).GetFields(BindingFlags.Public | BindingFlags.Static)
+                                                   .FirstOrDefault(f => (ApplicationTypeEnum)f.GetValue(null) == applicationType);
             if (field == null)
             {
                 return applicationType.ToString();
