@@ -26,7 +26,7 @@ namespace Prisarix.Tests.Cad
             Directory.CreateDirectory(Path.Combine(work, "config", "WelterenEl"));
             new XDocument(new XElement("Table", new XElement("AutoRunTestSettings", new XElement("TestBoxPath", box),
                 new XElement("ReportPath", report), new XElement("LogDir", work)))).Save(Path.Combine(work, "config", "WelterenEl", "AutoTestRun.xml"));
-            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" CW_AUTO_TEST")
+            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --product Electrica CW_AUTO_TEST")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,

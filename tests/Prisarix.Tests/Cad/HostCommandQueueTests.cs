@@ -55,7 +55,7 @@ namespace Prisarix.Tests.Cad
             string work = Path.Combine(Path.GetTempPath(), "ncad-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(work);
             prepare(work);
-            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --project proj {commands}")
+            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --product Electrica --project proj {commands}")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,

@@ -23,7 +23,7 @@ namespace Prisarix.Tests.Heating
             string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
             string work = Path.Combine(Path.GetTempPath(), "ncad-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(work);
-            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --project proj --dump HT_ADD_POST")
+            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --product Heating --project proj --dump HT_ADD_POST")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
