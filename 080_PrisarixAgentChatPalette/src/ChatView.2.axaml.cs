@@ -46,9 +46,9 @@ internal sealed partial class ChatView : UserControl
 		DataTemplates.Add(new FuncDataTemplate<FeedViewModel>((_, _) => BuildFeedTemplate()));
 
 		var root = new DockPanel();
-		// While Overlay.IsOpen is true, the whole panel is disabled. This includes the composer
-		// and toolbar, so input cannot reach them behind the overlay.
-		root.Bind(InputElement.IsEnabledProperty, new Binding("!Overlay.IsOpen"));
+		// While the settings window is open, the whole panel is disabled. This includes the composer
+		// and toolbar, so input cannot reach them behind the settings window.
+		root.Bind(InputElement.IsEnabledProperty, new Binding("!SettingsWindow.IsOpen"));
 
 		// Header line
 		var header = new TextBlock
@@ -61,8 +61,8 @@ internal sealed partial class ChatView : UserControl
 		// left.
 		DockPanel.SetDock(header, Dock.Top);
 		header.Classes.Add("caption");
-		header.Bind(TextBlock.TextProperty, new Binding("Header"));
-		header.Bind(IsVisibleProperty, new Binding("IsReady"));
+		header.Bind(TextBlock.TextProperty, new Binding("ProjectTitle"));
+		header.Bind(IsVisibleProperty, new Binding("HasConversation"));
 		root.Children.Add(header);
 
 		// Bottom area
@@ -72,36 +72,36 @@ internal sealed partial class ChatView : UserControl
 
 		var notice = new TextBlock { TextWrapping = TextWrapping.Wrap };
 		notice.Classes.Add("caption");
-		notice.Bind(TextBlock.TextProperty, new Binding("Notice"));
-		// Visibility depends only on null. An empty Notice string still shows an empty caption
+		notice.Bind(TextBlock.TextProperty, new Binding("Status"));
+		// Visibility depends only on null. An empty Status string still shows an empty caption
 		// line.
-		notice.Bind(IsVisibleProperty, new Binding("Notice") { Converter = ObjectConverters.IsNotNull });
+		notice.Bind(IsVisibleProperty, new Binding("Status") { Converter = ObjectConverters.IsNotNull });
 		bottom.Children.Add(notice);
 
 		var errorBorder = new Border();
 		errorBorder.Classes.Add("warning");
-		errorBorder.Bind(IsVisibleProperty, new Binding("Error") { Converter = ObjectConverters.IsNotNull });
+		errorBorder.Bind(IsVisibleProperty, new Binding("SettingsWarning") { Converter = ObjectConverters.IsNotNull });
 		var errorText = new SelectableTextBlock { TextWrapping = TextWrapping.Wrap };
-		errorText.Bind(TextBlock.TextProperty, new Binding("Error"));
+		errorText.Bind(TextBlock.TextProperty, new Binding("SettingsWarning"));
 		errorBorder.Child = errorText;
 		bottom.Children.Add(errorBorder);
 
 		var prompt = new ContentControl();
-		prompt.Bind(ContentControl.ContentProperty, new Binding("ActivePrompt"));
-		prompt.Bind(IsVisibleProperty, new Binding("ActivePrompt") { Converter = ObjectConverters.IsNotNull });
+		prompt.Bind(ContentControl.ContentProperty, new Binding("Setup"));
+		prompt.Bind(IsVisibleProperty, new Binding("Setup") { Converter = ObjectConverters.IsNotNull });
 		bottom.Children.Add(prompt);
 
 		var attachmentStatus = new TextBlock { TextWrapping = TextWrapping.Wrap };
 		attachmentStatus.Classes.Add("caption");
-		attachmentStatus.Bind(TextBlock.TextProperty, new Binding("Composer.Attachments.Status"));
-		attachmentStatus.Bind(IsVisibleProperty, new Binding("Composer.Attachments.Status") { Converter = ObjectConverters.IsNotNull });
+		attachmentStatus.Bind(TextBlock.TextProperty, new Binding("Composer.Attachments.Problem"));
+		attachmentStatus.Bind(IsVisibleProperty, new Binding("Composer.Attachments.Problem") { Converter = ObjectConverters.IsNotNull });
 		bottom.Children.Add(attachmentStatus);
 
 		var composerWarning = new Border();
 		composerWarning.Classes.Add("warning");
-		composerWarning.Bind(IsVisibleProperty, new Binding("Composer.Warning") { Converter = ObjectConverters.IsNotNull });
+		composerWarning.Bind(IsVisibleProperty, new Binding("Composer.ImageWarning") { Converter = ObjectConverters.IsNotNull });
 		var composerWarningText = new TextBlock { TextWrapping = TextWrapping.Wrap };
-		composerWarningText.Bind(TextBlock.TextProperty, new Binding("Composer.Warning"));
+		composerWarningText.Bind(TextBlock.TextProperty, new Binding("Composer.ImageWarning"));
 		composerWarning.Child = composerWarningText;
 		bottom.Children.Add(composerWarning);
 
@@ -137,9 +137,8 @@ internal sealed partial class ChatView : UserControl
 
 		var attachments = new ItemsControl { Margin = new Thickness(6, 6, 6, 0) };
 		attachments.Bind(ItemsControl.ItemsSourceProperty, new Binding("Composer.Attachments.Items"));
-		// Visibility keys on the first attachment rather than on the collection. The strip
-		// therefore hides when the list is empty, even though Items itself is never null-checked.
-		attachments.Bind(IsVisibleProperty, new Binding("Composer.Attachments.First") { Converter = ObjectConverters.IsNotNull });
+		// The strip hides while the list is empty.
+		attachments.Bind(IsVisibleProperty, new Binding("Composer.Attachments.HasItems"));
 		attachments.ItemsPanel = new FuncTemplate<Panel>(BuildAttachmentsPanel);
 		attachments.ItemTemplate = new FuncDataTemplate<AttachmentViewModel>((_, _) => BuildAttachmentTemplate());
 		composerPanel.Children.Add(attachments);
@@ -154,11 +153,11 @@ internal sealed partial class ChatView : UserControl
 			Watermark = Strings.InputHint
 		};
 		scope.Register("QuestionBox", questionBox);
-		questionBox.Bind(TextBox.TextProperty, new Binding("Composer.Text"));
+		questionBox.Bind(TextBox.TextProperty, new Binding("Composer.Input"));
 		// The caret index is bound two-way so the view model can both read the insertion point and
 		// move it. The Text binding uses the default mode for TextBox.Text.
 		questionBox.Bind(TextBox.CaretIndexProperty, new Binding("Composer.CaretIndex") { Mode = BindingMode.TwoWay });
-		questionBox.Bind(InputElement.IsEnabledProperty, new Binding("IsReady"));
+		questionBox.Bind(InputElement.IsEnabledProperty, new Binding("HasConversation"));
 		composerPanel.Children.Add(questionBox);
 
 		// Columns hold, in order: settings, attach, model chip, context gauge and actions. Only
@@ -187,8 +186,8 @@ internal sealed partial class ChatView : UserControl
 		Grid.SetColumn(attachButton, 1);
 		attachButton.Classes.Add("square");
 		attachButton.Classes.Add("icon");
-		attachButton.Bind(Button.CommandProperty, new Binding("Composer.Attachments.AddCommand"));
-		attachButton.Bind(InputElement.IsEnabledProperty, new Binding("IsReady"));
+		attachButton.Bind(Button.CommandProperty, new Binding("Composer.Attachments.PickCommand"));
+		attachButton.Bind(InputElement.IsEnabledProperty, new Binding("HasConversation"));
 		ToolTip.SetTip(attachButton, Strings.Attach);
 		AutomationProperties.SetName(attachButton, Strings.Attach);
 		attachButton.Content = Icon("IconAttach");
@@ -201,7 +200,7 @@ internal sealed partial class ChatView : UserControl
 		modelButton.Classes.Add("chip");
 		// The model can be changed only while no request is running.
 		modelButton.Bind(InputElement.IsEnabledProperty, new Binding("!IsBusy"));
-		modelButton.Bind(ToolTip.TipProperty, new Binding("Picker.Selected.Name"));
+		modelButton.Bind(ToolTip.TipProperty, new Binding("Picker.Selected.Model"));
 		AutomationProperties.SetName(modelButton, Strings.PickerModel);
 
 		// The name column is the only star column, so the provider caption and chevron stay fully
@@ -212,7 +211,7 @@ internal sealed partial class ChatView : UserControl
 			VerticalAlignment = VerticalAlignment.Center,
 			TextTrimming = TextTrimming.CharacterEllipsis
 		};
-		modelName.Bind(TextBlock.TextProperty, new Binding("Picker.Selected.Name"));
+		modelName.Bind(TextBlock.TextProperty, new Binding("Picker.Selected.Model"));
 		modelGrid.Children.Add(modelName);
 
 		var modelProvider = new TextBlock
@@ -248,9 +247,9 @@ internal sealed partial class ChatView : UserControl
 		contextButton.Classes.Add("icon");
 		// The "near" and "full" classes are toggled from the view model so styles can recolor the
 		// gauge and its flyout as the context window fills.
-		contextButton.BindClass("near", new Binding("Context.IsNear"), null);
+		contextButton.BindClass("near", new Binding("Context.IsNearLimit"), null);
 		contextButton.BindClass("full", new Binding("Context.IsFull"), null);
-		contextButton.Bind(IsVisibleProperty, new Binding("Context.HasUsage"));
+		contextButton.Bind(IsVisibleProperty, new Binding("Context.IsKnown"));
 		ToolTip.SetTip(contextButton, Strings.ContextHint);
 		AutomationProperties.SetName(contextButton, Strings.ContextHint);
 
@@ -260,7 +259,7 @@ internal sealed partial class ChatView : UserControl
 			ShowMode = FlyoutShowMode.Transient
 		};
 		var contextPanel = new StackPanel { Width = 230 };
-		contextPanel.BindClass("near", new Binding("Context.IsNear"), null);
+		contextPanel.BindClass("near", new Binding("Context.IsNearLimit"), null);
 		contextPanel.BindClass("full", new Binding("Context.IsFull"), null);
 
 		var contextTitle = new TextBlock { TextWrapping = TextWrapping.Wrap };
@@ -270,20 +269,20 @@ internal sealed partial class ChatView : UserControl
 
 		var contextDetails = new TextBlock { Margin = new Thickness(0, 4, 0, 0), TextWrapping = TextWrapping.Wrap };
 		contextDetails.Classes.Add("caption");
-		contextDetails.Bind(TextBlock.TextProperty, new Binding("Context.Details"));
+		contextDetails.Bind(TextBlock.TextProperty, new Binding("Context.Detail"));
 		contextPanel.Children.Add(contextDetails);
 
-		var meter = new ProgressBar { Margin = new Thickness(0, 8, 0, 0) };
+		var meter = new ProgressBar { Margin = new Thickness(0, 8, 0, 0), Maximum = 1 };
 		meter.Classes.Add("meter");
-		// Share drives both the bar and the ring. The bar uses the ProgressBar's default 0 to 100
-		// range, and the ring converts the same value into a sweep angle.
+		// Share, 0 to 1, drives both the bar and the ring. The bar runs over the same range, and
+		// the ring converts the value into a sweep angle.
 		meter.Bind(RangeBase.ValueProperty, new Binding("Context.Share"));
 		contextPanel.Children.Add(meter);
 
 		var menuPanel = new StackPanel();
-		// The menu and the confirmation panel are bound to opposite values of IsConfirmingClear.
+		// The menu and the confirmation panel are bound to opposite values of IsClearPending.
 		// Exactly one of them is visible in the flyout at a time.
-		menuPanel.Bind(IsVisibleProperty, new Binding("!IsConfirmingClear"));
+		menuPanel.Bind(IsVisibleProperty, new Binding("!IsClearPending"));
 
 		var compactButton = new Button { Margin = new Thickness(0, 8, 0, 0) };
 		compactButton.Classes.Add("menu");
@@ -296,7 +295,7 @@ internal sealed partial class ChatView : UserControl
 
 		var clearButton = new Button { Margin = new Thickness(0, 2, 0, 0) };
 		clearButton.Classes.Add("menu");
-		clearButton.Bind(Button.CommandProperty, new Binding("RequestClearCommand"));
+		clearButton.Bind(Button.CommandProperty, new Binding("ClearCommand"));
 		var clearContent = new StackPanel { Orientation = Orientation.Horizontal, Spacing = 8 };
 		clearContent.Children.Add(Icon("IconClear"));
 		clearContent.Children.Add(new TextBlock { Text = Strings.ClearConversation });
@@ -306,7 +305,7 @@ internal sealed partial class ChatView : UserControl
 		contextPanel.Children.Add(menuPanel);
 
 		var confirmPanel = new StackPanel { Margin = new Thickness(0, 10, 0, 0), Spacing = 6 };
-		confirmPanel.Bind(IsVisibleProperty, new Binding("IsConfirmingClear"));
+		confirmPanel.Bind(IsVisibleProperty, new Binding("IsClearPending"));
 		confirmPanel.Children.Add(new TextBlock { TextWrapping = TextWrapping.Wrap, Text = Strings.ClearQuestion });
 
 		var confirmButtons = new StackPanel { Orientation = Orientation.Horizontal, Spacing = 4 };
@@ -338,7 +337,7 @@ internal sealed partial class ChatView : UserControl
 		contextContent.Children.Add(ring);
 
 		var contextLabel = new TextBlock { VerticalAlignment = VerticalAlignment.Center };
-		contextLabel.Bind(TextBlock.TextProperty, new Binding("Context.Label"));
+		contextLabel.Bind(TextBlock.TextProperty, new Binding("Context.Percent"));
 		contextContent.Children.Add(contextLabel);
 
 		contextButton.Content = contextContent;
@@ -399,10 +398,10 @@ internal sealed partial class ChatView : UserControl
 
 		var hint = new TextBlock();
 		hint.Classes.Add("hint");
-		hint.Bind(TextBlock.TextProperty, new Binding("Hint"));
+		hint.Bind(TextBlock.TextProperty, new Binding("NoConversationHint"));
 		// The hint is layered over the feed in the same Panel and shows only until the view is
 		// ready.
-		hint.Bind(IsVisibleProperty, new Binding("!IsReady"));
+		hint.Bind(IsVisibleProperty, new Binding("!HasConversation"));
 		body.Children.Add(hint);
 
 		root.Children.Add(body);

@@ -44,7 +44,7 @@ internal sealed partial class ChatView
 			var input = new TextBox();
 			input.Bind(TextBox.WatermarkProperty, new Binding("Hint"));
 			input.Bind(TextBox.TextProperty, new Binding("Input"));
-			input.KeyBindings.Add(SaveOnEnter());
+			input.KeyBindings.Add(SaveOnEnter(input));
 			field.Children.Add(input);
 			return field;
 		});
@@ -60,7 +60,7 @@ internal sealed partial class ChatView
 		AutomationProperties.SetName(key, Strings.KeyLabel);
 		key.Bind(TextBox.TextProperty, new Binding("KeyInput"));
 		key.Bind(IsVisibleProperty, new Binding("NeedsKey"));
-		key.KeyBindings.Add(SaveOnEnter());
+		key.KeyBindings.Add(SaveOnEnter(key));
 		root.Children.Add(key);
 
 		var save = new Button { Content = Strings.Save };
@@ -77,11 +77,14 @@ internal sealed partial class ChatView
 		return root;
 	}
 
-	/// <summary>Enter alone runs the card's save command; gestures with modifiers stay with the text box.</summary>
-	private static KeyBinding SaveOnEnter()
+	/// <summary>
+	/// Enter alone runs the save command of the box's data; gestures with modifiers stay with the text box. A key binding
+	/// has no data context of its own, so the command is read from the box's.
+	/// </summary>
+	private static KeyBinding SaveOnEnter(TextBox box)
 	{
 		var binding = new KeyBinding { Gesture = new KeyGesture(Key.Enter) };
-		binding.Bind(KeyBinding.CommandProperty, new Binding("SaveCommand"));
+		binding.Bind(KeyBinding.CommandProperty, new Binding("DataContext.SaveCommand") { Source = box });
 		return binding;
 	}
 

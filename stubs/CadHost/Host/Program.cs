@@ -4,7 +4,7 @@
 // through its factory), then runs the [CadCommand]s named on its command line: the add-in's command register adds each
 // command to the host's command table (ICadCommandService.AddCommand, with the function to call), and the host calls that function by name.
 //
-// Usage: mono ncad.exe [--project <folder>] [--menu] [--dump] [--input "<answer>;<answer>;..."] [command name ...]
+// Usage: mono ncad.exe [--project <folder>] [--menu] [--dump] [--stay] [--input "<answer>;<answer>;..."] [command name ...]
 // --project opens a plain project in that folder before the commands run (the host's project service holds it open
 // with the current drawing as its one paper, and the add-in's project settings are loaded from that folder, as when
 // the CAD opens a project); "project: <folder>" says so, then "paper <id>: <file>" for each paper of the project.
@@ -34,6 +34,9 @@
 // (Enter ends the set) and leaves them picked for the next command, which takes them off when it ends. Each prompt echoes "console: <prompt> <answer>"; with no answer left it ends
 // cancelled, as with no user at all. "input: <n> answers not taken" after the commands tells of answers left over. The process ends when the command line is done, as the CAD's does (a thread the add-in's start left
 // running, e.g. the Studio's splash, whose main window is not built under Mono, does not hold it open).
+// --stay: a CAD runs until its user closes it. After the commands, while a window of its palettes is shown (the chat
+// palette of BIM_AI_CHAT, ASU_AI_CHAT), the host runs its message loop ("palettes: <n> open"), so the user works in
+// them, and ends when the last is closed.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -162,7 +165,7 @@ namespace CadHost
                 args = args.Skip(2).ToArray();
             }
 
-            bool menu = false, dump = false;
+            bool menu = false, dump = false, stay = false;
             string input = null;
             for (; args.Length >= 1; args = args.Skip(1).ToArray())
             {
@@ -173,6 +176,10 @@ namespace CadHost
                 else if (args[0] == "--dump")
                 {
                     dump = true;
+                }
+                else if (args[0] == "--stay")
+                {
+                    stay = true;
                 }
                 else if (args[0] == "--input" && args.Length >= 2)
                 {
@@ -194,6 +201,23 @@ namespace CadHost
             System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
             var errors = new List<string>();
             ListenToExceptionLogger(errors);
+            // The palettes' windows shown (Avalonia windows, on this thread), followed for --stay.
+            var shown = new HashSet<Avalonia.Controls.Window>();
+            System.Threading.CancellationTokenSource allClosed = null;
+            if (stay)
+            {
+                Avalonia.AvaloniaObjectExtensions.AddClassHandler<Avalonia.Controls.Window>(Avalonia.Visual.IsVisibleProperty.Changed, (window, _) =>
+                {
+                    if (window.IsVisible)
+                    {
+                        shown.Add(window);
+                    }
+                    else if (shown.Remove(window) && shown.Count == 0)
+                    {
+                        allClosed?.Cancel();
+                    }
+                });
+            }
 
             try
             {
@@ -317,6 +341,14 @@ namespace CadHost
             if (dump)
             {
                 Dump();
+            }
+
+            if (shown.Count > 0)
+            {
+                Console.WriteLine($"palettes: {shown.Count} open");
+                Console.Out.Flush();
+                allClosed = new System.Threading.CancellationTokenSource();
+                Avalonia.Threading.Dispatcher.UIThread.MainLoop(allClosed.Token);
             }
 
             return exitCode;

@@ -15,13 +15,12 @@ namespace HostMgdAvalonia.ApplicationServices
     {
         static Application()
         {
-            // A host that already runs Avalonia keeps its own application.
-            if (Avalonia.Application.Current is null)
-            {
-                AppBuilder.Configure<HostApplication>()
-                    .UsePlatformDetect()
-                    .SetupWithoutStarting();
-            }
+            // The host starts Avalonia before anything reads its application: reading Avalonia's Application.Current
+            // first makes the UI thread's dispatcher one without the platform's message loop, and a palette then
+            // reads no keyboard or mouse.
+            AppBuilder.Configure<HostApplication>()
+                .UsePlatformDetect()
+                .SetupWithoutStarting();
         }
 
         /// <summary>

@@ -9,7 +9,10 @@ using System.Reflection;
 using System.Text.Json.Nodes;
 using System.Threading;
 using System.Threading.Tasks;
+using Avalonia.Input;
+using Avalonia.Interactivity;
 using Avalonia.Threading;
+using Avalonia.VisualTree;
 using Prisarix.AgentChat.Hosting;
 using Prisarix.AgentChat.Palette;
 using Prisarix.AgentChat.Presentation;
@@ -55,6 +58,30 @@ namespace Prisarix.Tests.Chat
             Assert.Equal("gpt-4.1", (string?)request["model"]);
             Assert.Contains(request["messages"]!.AsArray(), message =>
                 (string?)message!["role"] == "system" && ((string?)message["content"] ?? "").Contains("engineering design program"));
+        }
+
+        [Fact]
+        public void A_question_typed_into_the_box_goes_with_Enter_and_an_empty_box_sends_nothing()
+        {
+            string? left = null;
+            var asked = OnUiThread((chat, window) =>
+            {
+                PickStandIn(chat);
+                var view = window.GetVisualDescendants().OfType<ChatView>().Single();
+                view.QuestionBox.Focus();
+                // The keyboard's input goes to the element that has the focus, as the window hands it on.
+                var box = (Interactive)window.FocusManager!.GetFocusedElement()!;
+                box.RaiseEvent(new TextInputEventArgs { RoutedEvent = InputElement.TextInputEvent, Text = "How many floors?" });
+                box.RaiseEvent(new KeyEventArgs { RoutedEvent = InputElement.KeyDownEvent, Key = Key.Enter });
+                Pump(() => !chat.IsBusy && Answers(chat).Any(), chat);
+                box.RaiseEvent(new KeyEventArgs { RoutedEvent = InputElement.KeyDownEvent, Key = Key.Enter });
+                left = view.QuestionBox.Text;
+                return Pump(() => !chat.IsBusy, chat);
+            });
+
+            Assert.Equal("Answer to: How many floors?", Answers(asked).Single());
+            Assert.Single(Requests());
+            Assert.Equal("", left);
         }
 
         [Fact]
@@ -200,14 +227,16 @@ namespace Prisarix.Tests.Chat
             chat.Feed?.Items.OfType<AnswerTextViewModel>().Select(answer => answer.Text).ToArray() ?? new string[0];
 
         // Opens the palette on the host's UI thread and runs the step there.
-        private ChatViewModel OnUiThread(Func<ChatViewModel, ChatViewModel> step) => UiThread.Run(() =>
+        private ChatViewModel OnUiThread(Func<ChatViewModel, ChatViewModel> step) => OnUiThread((chat, _) => step(chat));
+
+        private ChatViewModel OnUiThread(Func<ChatViewModel, PaletteWindow, ChatViewModel> step) => UiThread.Run(() =>
         {
             using var windows = new ChatWindows(new Product(_tools), Folders(), new FileChatLog(Path.Combine(_folder, "chat.log"), new SystemClock()), new SystemClock());
             windows.ShowPalette();
             var palette = (PaletteHost)typeof(ChatWindows).GetField("_palette", BindingFlags.Instance | BindingFlags.NonPublic)!.GetValue(windows)!;
             Assert.True(palette.Window.IsVisible);
             var chat = ((PaletteViewModel)palette.Window.DataContext!).Chat!;
-            return step(Pump(() => chat.HasConversation, chat));
+            return step(Pump(() => chat.HasConversation, chat), palette.Window);
         });
 
         // The shipped settings as installed beside the library, with the OpenAI provider pointed at the model server
@@ -226,7 +255,8 @@ namespace Prisarix.Tests.Chat
                 Path.Combine(_folder, "AgentChat.log"), Path.Combine(_folder, "images"));
         }
 
-        // Runs the dispatcher's work, as the host's message loop does, until the chat gets there.
+        // Runs the host's message loop (Avalonia's, over the window system's input) a moment at a time, until the chat
+        // gets there.
         private static ChatViewModel Pump(Func<bool> done, ChatViewModel chat)
         {
             var stop = DateTime.UtcNow.AddSeconds(60);
@@ -235,13 +265,14 @@ namespace Prisarix.Tests.Chat
                 Assert.True(DateTime.UtcNow < stop, "the chat did not get there within a minute");
                 try
                 {
-                    Dispatcher.UIThread.RunJobs();
+                    using var moment = new CancellationTokenSource();
+                    DispatcherTimer.RunOnce(moment.Cancel, TimeSpan.FromMilliseconds(20));
+                    Dispatcher.UIThread.MainLoop(moment.Token);
                 }
                 catch (InvalidOperationException)
                 {
                     // Avalonia holds the dispatcher's processing for a moment at times; the jobs run on a later turn.
                 }
-                Thread.Sleep(20);
             }
             return chat;
         }
