@@ -40,6 +40,8 @@
 // (Enter ends the set) and leaves them picked for the next command, which takes them off when it ends. Each prompt echoes "console: <prompt> <answer>"; with no answer left it ends
 // cancelled, as with no user at all. "input: <n> answers not taken" after the commands tells of answers left over. The process ends when the command line is done, as the CAD's does (a thread the add-in's start left
 // running, e.g. the Studio's splash, whose main window is not built under Mono, does not hold it open).
+// After the start the host opens its drawing, which raises the add-in's FirstDocToBeOpened (IAcadAppEventService), as
+// the CAD's first drawing does through the callbacks the add-in gives its native part: the products' chats start then.
 // --stay: a CAD runs until its user closes it. After the commands, while a window of its palettes is shown (the chat
 // palette of BIM_AI_CHAT, ASU_AI_CHAT), the host runs its message loop ("palettes: <n> open"), so the user works in
 // them, and ends when the last is closed.
@@ -281,6 +283,8 @@ namespace CadHost
                 var paths = CwPlatform.ResolveNotNull<Prisarix.Acad.IGlobVarsService>();
                 InstallUserData(paths);
                 CwPlatform.ResolveNotNull<Prisarix.Studio.IStudioFactory>().Create();
+                // The CAD opens its drawing: its native part calls the add-in's FirstDocToBeOpened.
+                CwPlatform.ResolveNotNull<Prisarix.Acad.IAcadAppEventService>().OnFirstDocToBeOpened();
                 foreach (var error in errors)
                 {
                     Console.WriteLine($"studio: logged {OneLine(error)}");

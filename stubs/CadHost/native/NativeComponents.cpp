@@ -205,7 +205,7 @@ namespace
         SLOT(11, "ICwCadDocService.SaveCurrentDwgAs")
         virtual ErrCode GetCurrentDwg(ArxString* fileName) = 0;
         SLOT(13, "ICwCadDocService.IsQuiescentState(String)")
-        SLOT(14, "ICwCadDocService.IsQuiescentState()")
+        virtual bool IsQuiescentState() = 0;
         SLOT(15, "ICwCadDocService.CreateCadDatabase(IntPtr, Boolean)")
         SLOT(16, "ICwCadDocService.CreateCadDatabase(Boolean, Boolean)")
         SLOT(17, "ICwCadDocService.GetDocLockWrp")
@@ -230,8 +230,13 @@ namespace
 
     std::u16string CurrentDrawing();
 
+    // The commands running now (the host's command line runs one at a time; a command may run another).
+    int runningCommands = 0;
+
     struct CwCadDocServiceStandIn : Component<CwCadDocService>
     {
+        // The drawing is idle (quiescent) while no command runs: between the commands of the host's command line.
+        bool IsQuiescentState() override { return runningCommands == 0; }
         // The current drawing's visual style (028 CadVisualStyles), 2D wireframe until the add-in sets one.
         int visualStyle = 0;
         CwCadDocServiceStandIn() : Component("CwCadDocService") {}
@@ -1906,7 +1911,9 @@ CW_EXPORT int CadHost_runCommand(const wchar16* typed)
         if (SameName(command->name, name))
         {
             auto picked = selectionManager.selectionSet;
+            ++runningCommands;
             command->function();
+            --runningCommands;
             if (selectionManager.selectionSet == picked) selectionManager.selectionSet.clear();
             return 1;
         }
