@@ -4,6 +4,7 @@ using Prisarix.Graphic.Interfaces;
 using Prisarix.Utils.Point3d;
 using Meshellator;
 using Meshellator.Importers.Autodesk3ds;
+using Scene = Meshellator.Scene;
 using Prisarix.Platform;
 using Prisarix.Platform.Localization;
 using System;
