@@ -1,8 +1,6 @@
-using System;
-using System.Diagnostics;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Xml.Linq;
 using Xunit;
 
@@ -20,50 +18,31 @@ namespace Prisarix.Tests.Cad
         [Fact]
         public void The_auto_test_runs_the_products_tests_and_reports_each()
         {
-            string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
-            string work = Path.Combine(Path.GetTempPath(), "ncad-" + Guid.NewGuid().ToString("N"));
-            string box = Path.Combine(work, "box"), report = Path.Combine(work, "report.xml");
-            Directory.CreateDirectory(Path.Combine(work, "config", "WelterenEl"));
-            new XDocument(new XElement("Table", new XElement("AutoRunTestSettings", new XElement("TestBoxPath", box),
-                new XElement("ReportPath", report), new XElement("LogDir", work)))).Save(Path.Combine(work, "config", "WelterenEl", "AutoTestRun.xml"));
-            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --product Electrica CW_AUTO_TEST")
+            string box = null;
+            Dictionary<string, (string Success, string Message)> rows = null;
+            var (lines, _, _) = Ncad.Run("--product Electrica CW_AUTO_TEST", (work, environment) =>
             {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true,
-                StandardOutputEncoding = Encoding.UTF8,
-                WorkingDirectory = work,
-            };
-            info.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(work, "config");
-            info.EnvironmentVariables["XDG_DATA_HOME"] = Path.Combine(work, "data");
-            // the comparer's check leaves its two files in the temporary folder
-            info.EnvironmentVariables["TMPDIR"] = work;
-            using var ncad = Process.Start(info);
-            ncad.ErrorDataReceived += (_, _) => { };
-            ncad.BeginErrorReadLine();
-            var output = ncad.StandardOutput.ReadToEndAsync();
-            try
+                box = Path.Combine(work, "box");
+                Directory.CreateDirectory(Path.Combine(work, "config", "WelterenEl"));
+                new XDocument(new XElement("Table", new XElement("AutoRunTestSettings", new XElement("TestBoxPath", box),
+                    new XElement("ReportPath", Path.Combine(work, "report.xml")), new XElement("LogDir", work))))
+                    .Save(Path.Combine(work, "config", "WelterenEl", "AutoTestRun.xml"));
+                environment["XDG_CONFIG_HOME"] = Path.Combine(work, "config");
+                environment["XDG_DATA_HOME"] = Path.Combine(work, "data");
+                // the comparer's check leaves its two files in the temporary folder
+                environment["TMPDIR"] = work;
+            }, work =>
             {
-                Assert.True(ncad.WaitForExit(120_000), "ncad did not end");
-                ncad.WaitForExit();
-                Assert.Contains("command CW_AUTO_TEST: ran\n", output.Result.Replace("\r", string.Empty));
+                rows = XDocument.Load(Path.Combine(work, "report.xml")).Root.Elements("UnitTestResultRecord").ToDictionary(
+                    row => (string)row.Element("Text"), row => ((string)row.Element("Success"), (string)row.Element("TestMessage")));
+                return string.Empty;
+            });
 
-                var rows = XDocument.Load(report).Root.Elements("UnitTestResultRecord").ToDictionary(row => (string)row.Element("Text"),
-                    row => (Success: (string)row.Element("Success"), Message: (string)row.Element("TestMessage")));
-                Assert.Equal(("True", "XmlDiffPath assembly loaded"), rows["CheckComparer"]);
-                // a test with path arguments is run with them: the luminaire file is looked for under the test box
-                Assert.Contains("AutoTestStandardProjectsCheck", rows.Keys);
-                Assert.Contains(box + "/", rows["CheckSymmetricKcc"].Message);
-            }
-            finally
-            {
-                if (!ncad.HasExited)
-                {
-                    ncad.Kill();
-                }
-
-                Directory.Delete(work, true);
-            }
+            Assert.Contains("command CW_AUTO_TEST: ran\n", lines);
+            Assert.Equal(("True", "XmlDiffPath assembly loaded"), rows["CheckComparer"]);
+            // a test with path arguments is run with them: the luminaire file is looked for under the test box
+            Assert.Contains("AutoTestStandardProjectsCheck", rows.Keys);
+            Assert.Contains(box + "/", rows["CheckSymmetricKcc"].Message);
         }
     }
 }

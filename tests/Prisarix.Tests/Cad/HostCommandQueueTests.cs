@@ -1,8 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Linq;
-using System.Text;
 using Xunit;
 
 namespace Prisarix.Tests.Cad
@@ -50,49 +47,7 @@ namespace Prisarix.Tests.Cad
 
         // ncad's output (then the text of the file named, if any), its error output and its exit code.
         private static (string Lines, string Errors, int ExitCode) RunNcad(string commands, Action<string> prepare, string file = null)
-        {
-            string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
-            string work = Path.Combine(Path.GetTempPath(), "ncad-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(work);
-            prepare(work);
-            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --product Electrica --project proj {commands}")
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true,
-                StandardOutputEncoding = Encoding.UTF8,
-                WorkingDirectory = work,
-            };
-            var errors = new StringBuilder();
-            using var ncad = Process.Start(info);
-            ncad.ErrorDataReceived += (_, e) => { lock (errors) { errors.AppendLine(e.Data); } };
-            ncad.BeginErrorReadLine();
-            var output = ncad.StandardOutput.ReadToEndAsync();
-            try
-            {
-                Assert.True(ncad.WaitForExit(120_000), "ncad did not end");
-                ncad.WaitForExit();
-                string lines = output.Result.Replace("\r", string.Empty);
-                Assert.Equal("start: ok", lines.Split('\n').FirstOrDefault(line => line.StartsWith("start: ")));
-                if (file != null)
-                {
-                    lines += File.ReadAllText(Path.Combine(work, file));
-                }
-
-                lock (errors)
-                {
-                    return (lines, errors.ToString(), ncad.ExitCode);
-                }
-            }
-            finally
-            {
-                if (!ncad.HasExited)
-                {
-                    ncad.Kill();
-                }
-
-                Directory.Delete(work, true);
-            }
-        }
+            => Ncad.Run($"--product Electrica --project proj {commands}", (work, _) => prepare(work),
+                file == null ? null : work => File.ReadAllText(Path.Combine(work, file)));
     }
 }

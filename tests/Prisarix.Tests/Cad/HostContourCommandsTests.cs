@@ -1,8 +1,4 @@
 using System;
-using System.Diagnostics;
-using System.IO;
-using System.Linq;
-using System.Text;
 using Xunit;
 
 namespace Prisarix.Tests.Cad
@@ -63,42 +59,8 @@ namespace Prisarix.Tests.Cad
 
         private static (string Lines, string Errors) RunNcad(string product, string commands, string input)
         {
-            string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
-            string work = Path.Combine(Path.GetTempPath(), "ncad-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(work);
-            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(root, "stubs/CadHost/Host/bin/Debug/net48/ncad.exe")}\" --product {product} --project proj --input \"{input}\" --dump {commands}")
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true,
-                StandardOutputEncoding = Encoding.UTF8,
-                WorkingDirectory = work,
-            };
-            using var ncad = Process.Start(info);
-            var errors = new StringBuilder();
-            ncad.ErrorDataReceived += (_, e) => { lock (errors) errors.AppendLine(e.Data); };
-            ncad.BeginErrorReadLine();
-            var output = ncad.StandardOutput.ReadToEndAsync();
-            try
-            {
-                Assert.True(ncad.WaitForExit(120_000), "ncad did not end");
-                ncad.WaitForExit();
-                string lines = output.Result.Replace("\r", string.Empty);
-                Assert.Equal("start: ok", lines.Split('\n').FirstOrDefault(line => line.StartsWith("start: ")));
-                lock (errors)
-                {
-                    return (lines, errors.ToString());
-                }
-            }
-            finally
-            {
-                if (!ncad.HasExited)
-                {
-                    ncad.Kill();
-                }
-
-                Directory.Delete(work, true);
-            }
+            var (lines, errors, _) = Ncad.Run($"--product {product} --project proj --input \"{input}\" --dump {commands}");
+            return (lines, errors);
         }
     }
 }
