@@ -102,7 +102,7 @@ namespace System.Data.SqlServerCe
                 return string.Empty;
 
             var source = new DbConnectionStringBuilder { ConnectionString = connectionString };
-            var target = new SQLiteConnectionStringBuilder { Version = 3, FailIfMissing = true };
+            var target = new SQLiteConnectionStringBuilder { Version = 3 };
             if (source.TryGetValue("Data Source", out object dataSource))
                 target.DataSource = file = Convert.ToString(dataSource);
             if (source.TryGetValue("Password", out object password))
