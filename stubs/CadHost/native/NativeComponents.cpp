@@ -420,7 +420,7 @@ namespace
         SLOT(5, "ICwCadSelectionManager.ZoomObjects")
         SLOT(6, "ICwCadSelectionManager.SelectEntity(keyWords)")
         SLOT(7, "ICwCadSelectionManager.SelectEntity")
-        SLOT(8, "ICwCadSelectionManager.SelectEntitySet")
+        virtual ErrCode SelectEntitySet(ArxArray<void*>* ids, ArxString* prompt) = 0;
         SLOT(9, "ICwCadSelectionManager.SelectEntityOnLayer")
         SLOT(10, "ICwCadSelectionManager.SelectEntityInsidePolygon")
         SLOT(11, "ICwCadSelectionManager.SelectEntityOnScreen")
@@ -429,7 +429,7 @@ namespace
         virtual ErrCode SelectWoSet(ArxArray<void*>* ids, ArxString* prompt, int cleanSS) = 0;
         virtual ErrCode SelectWoSet(ArxArray<void*>* ids) = 0;
         SLOT(16, "ICwCadSelectionManager.SelectWoInsidePolygon")
-        SLOT(17, "ICwCadSelectionManager.SelectBlock(refId)")
+        virtual ErrCode SelectBlock(ObjectId* blkId, ObjectId* refId, ArxString* prompt) = 0;
         SLOT(18, "ICwCadSelectionManager.SelectBlock")
         virtual GlobalId* GetGlobalId(GlobalId* result, ObjectId id) = 0;
         virtual void GetGlobalIds(ArxArray<GlobalId>* globalIds, ArxArray<void*>* objIds) = 0;
@@ -472,6 +472,26 @@ namespace
             if (result == eUserCancel) picked.clear();
             Fill(ids, picked);
             return result == eNone && !picked.empty() ? sOK : result;
+        }
+
+        // A set of the drawing's entities, picked as a set of objects is: every object of the stand-in's drawing is an
+        // entity of the CAD's (it holds no plain CAD shapes besides them).
+        ErrCode SelectEntitySet(ArxArray<void*>* ids, ArxString* prompt) override { return SelectWoSet(ids, prompt, 1); }
+
+        // A block reference picked by the point typed, with the block it inserts. The stand-in's drawing holds no block
+        // references (its objects are the add-in's wise objects), so an object picked there is refused and the prompt
+        // asks again; the pick ends with none: Enter (eNone), or cancelled with no answer left.
+        ErrCode SelectBlock(ObjectId* blkId, ObjectId* refId, ArxString* prompt) override
+        {
+            DrawingObject* object;
+            ErrCode result;
+            while ((result = CommandLine_PickObject(Text(prompt), &object)) == sOK)
+            {
+                std::printf("console: Object is not a block reference.\n");
+                std::fflush(stdout);
+            }
+            *blkId = *refId = ObjectId{ nullptr };
+            return result;
         }
 
         // One object, picked by the point typed: the drawing's object there; Enter picks none (eNone).
@@ -562,6 +582,9 @@ namespace
             return sOK;
         }
     };
+
+    // The host's one selection manager, whose picks its other components use.
+    CwCadSelectionManagerStandIn& Selection();
 
     // IWoNodeChecker: not called at the start; each method says so when it is.
     struct WoNodeChecker : WlAppModuleComponent
@@ -1180,7 +1203,7 @@ namespace
         SLOT(15, "IWoUgoManager.CopyDimStyleToDb")
         SLOT(16, "IWoUgoManager.GetBlockUgoData")
         SLOT(17, "IWoUgoManager.SetBlockUgoData")
-        SLOT(18, "IWoUgoManager.SetPlugPoint")
+        virtual ErrCode SetPlugPoint() = 0;
         virtual ErrCode GetUgoData(ArxString* ugoName, void* data) = 0;
     };
 
@@ -1230,6 +1253,17 @@ namespace
         ErrCode GetUgoList(ArxArray<unsigned char>*) override { return sOK; }
 
         ErrCode GetUgoListFromCurFile(ArxArray<unsigned char>*) override { return sOK; }
+
+        // A block's plug point (its base point), set with the user at the command line: the block reference whose block
+        // gets it is picked first. The stand-in's drawing holds no block references, so the pick gives none and ends as
+        // it ends (Enter, or cancelled with no answer left); nothing more is asked and no block changes.
+        ErrCode SetPlugPoint() override
+        {
+            ObjectId block, reference;
+            ArxStringData text(u"Select block:");
+            ArxString prompt{ &text };
+            return Selection().SelectBlock(&block, &reference, &prompt);
+        }
 
         // A symbol by name: the base read none, so none is found (its data is left as the caller made it).
         ErrCode GetUgoData(ArxString*, void*) override { return eNotFound; }
@@ -1632,8 +1666,6 @@ namespace
         virtual ErrCode GetSubNet(ArxArray<void*>* startIds, ArxArray<void*>* netIds) = 0;
         virtual ErrCode SetIsSubNetThroughElements(bool value) = 0;
     };
-
-    CwCadSelectionManagerStandIn& Selection();
 
     struct WsSubNetExtractorStandIn : Component<WsSubNetExtractor>
     {

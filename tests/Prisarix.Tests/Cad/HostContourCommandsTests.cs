@@ -57,6 +57,25 @@ namespace Prisarix.Tests.Cad
             Assert.DoesNotContain("is not in the CAD host stand-in", errors);
         }
 
+        /// <summary>
+        /// The picks on a building contour: the shadow command's pick of entities takes the contour, a wise object, of which
+        /// it makes no shadow object (only of plain CAD shapes, which the drawing does not hold); the symbol commands pick a
+        /// block reference, of which the drawing holds none: the contour is refused, and Enter or no answer left ends the
+        /// command before the symbol's properties or its plug point.
+        /// </summary>
+        [Fact]
+        public void Entity_and_block_picks_take_typed_points_and_end_without_a_block()
+        {
+            var (lines, errors) = RunNcad("Electrica", "CW_ADD_BUILDING_CONTOUR CW_CREATE_SHADOW_OBJECT CW_UGOPROP CW_UGOSETPP",
+                "0,0;10000,0;10000,6000;0,6000;;2000,2000;;2000,2000;");
+
+            Assert.Contains("console: \nSelect entities for create shadow complex 2000,2000\nconsole: \nSelect entities for create shadow complex \n"
+                + "command CW_CREATE_SHADOW_OBJECT: ran\nconsole: \nУкажите блок УГО 2000,2000\nconsole: Object is not a block reference.\n"
+                + "console: \nУкажите блок УГО \ncommand CW_UGOPROP: ran\nconsole: Select block:\ncommand CW_UGOSETPP: ran\n", lines);
+            Assert.Contains("\nobjects: 1\n", lines);
+            Assert.DoesNotContain("is not in the CAD host stand-in", errors);
+        }
+
         private static (string Lines, string Errors) RunNcad(string product, string commands, string input)
         {
             var (lines, errors, _) = Ncad.Run($"--product {product} --project proj --input \"{input}\" --dump {commands}");
