@@ -11,6 +11,7 @@ namespace Prisarix.Tests.Cad
     /// AutoTestRun.xml in the user data folder sets: the product's own tests, every [CwTest] of the [CwTestClass] classes
     /// the container makes, run with their [TestSourcePath] arguments under the test box of that file, and their
     /// results go to the report file it names. The XML comparer's own check finds the XmlDiffPatch stand-in and passes.
+    /// CW_AT shows the self-tests window, a WPF window that Mono does not build.
     /// </summary>
     [Collection("CAD host")]
     public sealed class HostAutoTestTests
@@ -43,6 +44,14 @@ namespace Prisarix.Tests.Cad
             // a test with path arguments is run with them: the luminaire file is looked for under the test box
             Assert.Contains("AutoTestStandardProjectsCheck", rows.Keys);
             Assert.Contains(box + "/", rows["CheckSymmetricKcc"].Message);
+        }
+
+        [Fact]
+        public void CW_AT_stops_at_the_self_tests_window()
+        {
+            var (lines, _, _) = Ncad.Run("--product Electrica CW_AT");
+
+            Assert.Matches("command CW_AT: failed .*System.Windows.Window.ShowDialog", lines);
         }
     }
 }

@@ -65,11 +65,11 @@ namespace Prisarix.Controls.UI.AutoTest
         }
 
         /// <summary>
-        /// The tests form is not among the parts, so it cannot be shown.
+        /// Показывает окно автотестов: дерево тестов источника, их запуск этим исполнителем и итоги.
         /// </summary>
         public void ShowAutoTestsForm()
         {
-            throw new NotSupportedException("The self-tests form is not available in this build.");
+            new AutoTestWindow(this, _reflector).ShowDialog();
         }
 
         /// <summary>
