@@ -21,8 +21,8 @@ namespace Prisarix.NativeWrappersGenerator
                 return elem.IsValueType && elem.IsBlittable();
             }
 
-            // A structure holding an array is never blittable; Mono pins it all the same.
-            if (type.IsValueType && Array.Exists(type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic), f => f.FieldType.IsArray))
+            // A structure holding an array or a string is never blittable; Mono pins it all the same.
+            if (type.IsValueType && Array.Exists(type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic), f => f.FieldType.IsArray || f.FieldType == typeof(string)))
                 return false;
 
             try

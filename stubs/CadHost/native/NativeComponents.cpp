@@ -68,6 +68,65 @@ namespace
     bool SameName(const std::u16string& left, const std::u16string& right);
     int CurrentPaperId();
 
+    // The paper data the host keeps with a drawing: the paper's id, its drawing unit (millimetres in a unit) and paper
+    // scale (1:scale), the paper's name in the project and its view. The stand-in's drawing is drawn in millimetres at
+    // full scale and its paper has no name until the add-in sets them. A single setter leaves the unit or the scale as
+    // it is when given one that is not positive; the whole record, written at once, takes the host's defaults for such
+    // a one (1 mm a unit, 1:100). The scale to the unit is the scale divided by the unit.
+    struct PaperData;
+    struct PaperRecord
+    {
+        int paperId = 0;
+        double cadUnit = 1.0;
+        double scale = 1.0;
+        std::u16string name;
+        int viewId = 0;
+
+        void Get(PaperData* data) const;
+        void Set(const PaperData* data);
+        void SetCadUnit(double value)
+        {
+            if (value > 0) cadUnit = value;
+        }
+        void SetScale(double value)
+        {
+            if (value > 0) scale = value;
+        }
+        double ScaleToUnit() const { return scale / cadUnit; }
+    };
+
+    // The paper data as the add-in exchanges it whole (028 PaperData, laid out as 021's generator lays it out: the
+    // name a native string; for an out record the wrapper hands an empty one to fill).
+    struct PaperData
+    {
+        int paperId;
+        double acadUnit;
+        double paperScale;
+        ArxString paperName;
+        int paperViewId;
+    };
+
+    void PaperRecord::Get(PaperData* data) const
+    {
+        data->paperId = paperId;
+        data->acadUnit = cadUnit;
+        data->paperScale = scale;
+        data->paperName.data->value = name;
+        data->paperViewId = viewId;
+    }
+
+    void PaperRecord::Set(const PaperData* data)
+    {
+        paperId = data->paperId;
+        cadUnit = data->acadUnit > 0 ? data->acadUnit : 1.0;
+        scale = data->paperScale > 0 ? data->paperScale : 100.0;
+        name = data->paperName.data->value;
+        viewId = data->paperViewId;
+    }
+
+    // The current drawing's paper data (the one drawing of the stand-in).
+    PaperRecord& CurrentPaper();
+
     struct CadCommand
     {
         std::u16string group;
@@ -118,8 +177,8 @@ namespace
         SLOT(22, "IEngProjectService.IsQuiescentState")
         SLOT(23, "IEngProjectService.IsCurPaperPrisarix")
         SLOT(24, "IEngProjectService.IsClosePossible")
-        SLOT(25, "IEngProjectService.GetPaperData")
-        SLOT(26, "IEngProjectService.SetPaperData")
+        virtual ErrCode GetPaperData(ArxString* paperName, PaperData* data) = 0;
+        virtual ErrCode SetPaperData(ArxString* paperName, PaperData* data) = 0;
         SLOT(27, "IEngProjectService.GetPaperFormats")
         SLOT(28, "IEngProjectService.GetPaperFormat")
         virtual void ActivateCadWindowInner() = 0;
@@ -157,6 +216,29 @@ namespace
             return opened && (SameName(name->data->value, PaperName()) || SameName(name->data->value, u"Drawing1.dwg")) ? 1 : 0;
         }
         void GetPaperName(int id, ArxString* name) override { name->data->value = HasPaper(id) ? PaperName() : u""; }
+
+        // A paper's data, read and written whole: "" names the current drawing (in a project or not), another name a
+        // paper of the open project (its file, as GetPaperId takes it). The project's one paper is the current
+        // drawing, so both are that drawing's paper data; a paper the project does not have is not found.
+        PaperRecord* FindPaperData(ArxString* paperName)
+        {
+            if (paperName->data->value.empty() || GetPaperId(paperName) != 0) return &CurrentPaper();
+            return nullptr;
+        }
+        ErrCode GetPaperData(ArxString* paperName, PaperData* data) override
+        {
+            auto paper = FindPaperData(paperName);
+            if (paper == nullptr) return eNotFound;
+            paper->Get(data);
+            return sOK;
+        }
+        ErrCode SetPaperData(ArxString* paperName, PaperData* data) override
+        {
+            auto paper = FindPaperData(paperName);
+            if (paper == nullptr) return eNotFound;
+            paper->Set(data);
+            return sOK;
+        }
         // A drawing file the host can open is one that is there to read.
         bool CheckCanOpenFile(ArxString* fileName) override
         {
@@ -594,8 +676,9 @@ namespace
         WoHLLinkerManagerStandIn() : Component("WoHLLinkerManager") {}
     };
 
-    // ICwDatabaseInfo: the paper data of the drawing worked on (its view, its drawing unit and scale, its name). The
-    // stand-in's drawing is drawn in millimetres at full scale until the add-in sets other values, which it keeps.
+    // ICwDatabaseInfo: the paper data of the drawing worked on (its paper's id, its view, its drawing unit and scale,
+    // its name), a part at a time: the current drawing's paper data (PaperRecord), which IEngProjectService reads and
+    // writes whole.
     struct CwDatabaseInfo : WlAppModuleComponent
     {
         SLOT(5, "ICwDatabaseInfo.GetPaperData")
@@ -608,24 +691,23 @@ namespace
         virtual double GetPaperScale() = 0;
         virtual void SetPaperScale(double value) = 0;
         virtual void GetPaperName(ArxString* name) = 0;
-        SLOT(15, "ICwDatabaseInfo.SetPaperName")
-        SLOT(16, "ICwDatabaseInfo.GetPaperScaleToUnit")
+        virtual void SetPaperName(ArxString* value) = 0;
+        virtual double GetPaperScaleToUnit() = 0;
     };
 
     struct CwDatabaseInfoStandIn : Component<CwDatabaseInfo>
     {
-        int viewId = 0;
-        double cadUnit = 1.0;
-        double scale = 1.0;
         CwDatabaseInfoStandIn() : Component("CwDatabaseInfo") {}
-        int GetPaperId() override { return CurrentPaperId(); }
-        int GetPaperViewId() override { return viewId; }
-        void SetPaperViewId(int value) override { viewId = value; }
-        double GetPaperCadUnit() override { return cadUnit; }
-        void SetPaperCadUnit(double value) override { cadUnit = value; }
-        double GetPaperScale() override { return scale; }
-        void SetPaperScale(double value) override { scale = value; }
-        void GetPaperName(ArxString* name) override { name->data->value = CurrentDrawing(); }
+        int GetPaperId() override { return CurrentPaper().paperId; }
+        int GetPaperViewId() override { return CurrentPaper().viewId; }
+        void SetPaperViewId(int value) override { CurrentPaper().viewId = value; }
+        double GetPaperCadUnit() override { return CurrentPaper().cadUnit; }
+        void SetPaperCadUnit(double value) override { CurrentPaper().SetCadUnit(value); }
+        double GetPaperScale() override { return CurrentPaper().scale; }
+        void SetPaperScale(double value) override { CurrentPaper().SetScale(value); }
+        void GetPaperName(ArxString* name) override { name->data->value = CurrentPaper().name; }
+        void SetPaperName(ArxString* value) override { CurrentPaper().name = value->data->value; }
+        double GetPaperScaleToUnit() override { return CurrentPaper().ScaleToUnit(); }
     };
 
     // IAcadEventChecker: not called at the start; each method says so when it is.
@@ -1797,6 +1879,7 @@ namespace
         Placeholder("ICwCadFontManager"),
     };
 
+    PaperRecord currentPaper;
     CwProtectionManagerStandIn protectionManager;
     CwCadDrawManagerStandIn drawManager;
     CadCommandServiceStandIn commandService;
@@ -1828,6 +1911,7 @@ namespace
     // The current drawing's file: the open project's paper, else a drawing of no folder.
     std::u16string CurrentDrawing() { return projectService.opened ? projectService.PaperName() : u"Drawing1.dwg"; }
     int CurrentPaperId() { return projectService.opened ? 1 : 0; }
+    PaperRecord& CurrentPaper() { return currentPaper; }
     CwCadSelectionManagerStandIn& Selection() { return selectionManager; }
     bool HasPaper(int paperId) { return projectService.HasPaper(paperId); }
 
@@ -1886,12 +1970,14 @@ CW_EXPORT int CadHost_getCommandCount() { return static_cast<int>(commandService
 
 CW_EXPORT const wchar16* CadHost_getCommandName(int index) { return commandService.commands.at(index).name.c_str(); }
 
-// Opens the host's project: the folder that holds it (the drawing worked on becomes its paper).
+// Opens the host's project: the folder that holds it (the drawing worked on becomes its paper, and its paper data
+// take that paper's id).
 CW_EXPORT void CadHost_openProject(const wchar16* folder)
 {
     projectService.folder = FromWide(folder);
     projectService.opened = true;
     Drawing_SetPaper(CurrentPaperId());
+    currentPaper.paperId = CurrentPaperId();
 }
 
 // The CAD's own SELECT, below the add-in's commands: objects picked by points typed at the command line (Enter ends
@@ -1943,7 +2029,7 @@ CW_EXPORT unsigned int CadHost_getSelectionHandle(int index)
 
 // The current drawing's view in the host's listing: the paper's view (028 ViewsEnum) and the document's visual style
 // (028 CadVisualStyles).
-CW_EXPORT int CadHost_getPaperView() { return cwDatabaseInfoStandIn.viewId; }
+CW_EXPORT int CadHost_getPaperView() { return currentPaper.viewId; }
 
 CW_EXPORT int CadHost_getVisualStyle() { return docService.visualStyle; }
 
