@@ -628,12 +628,17 @@ namespace
         void GetPaperName(ArxString* name) override { name->data->value = CurrentDrawing(); }
     };
 
-    // IAcadEventChecker: not called at the start; each method says so when it is.
+    // IAcadEventChecker: the host's queue of the drawing's events that the add-in handles (connections made by moving
+    // or copying objects onto others, copies, moves). The add-in has the queue checked when it wants the drawing brought
+    // up to date after its own changes, and tells the host when its command has ended. The stand-in's drawing keeps no
+    // links between objects and has no move or copy of its own, so nothing is ever queued: a check finds no event and
+    // succeeds, and so does a command's end. The silent mode that the add-in sets for its unattended runs (the
+    // auto-test) is kept as set and read back.
     struct AcadEventChecker : WlAppModuleComponent
     {
         SLOT(5, "IAcadEventChecker.BeginQState")
-        SLOT(6, "IAcadEventChecker.CheckEvents")
-        SLOT(7, "IAcadEventChecker.CommandEnded")
+        virtual ErrCode CheckEvents() = 0;
+        virtual ErrCode CommandEnded() = 0;
         SLOT(8, "IAcadEventChecker.ClearCopyEvent")
         SLOT(9, "IAcadEventChecker.ClearEventCollectorOnDrag")
         SLOT(10, "IAcadEventChecker.ClearWoConnectionEventData")
@@ -646,13 +651,18 @@ namespace
         SLOT(17, "IAcadEventChecker.IsConnectionOccured")
         SLOT(18, "IAcadEventChecker.IsCopyEvent")
         SLOT(19, "IAcadEventChecker.BlockCheckEvents")
-        SLOT(20, "IAcadEventChecker.SetSilentMode")
-        SLOT(21, "IAcadEventChecker.IsSilentMode")
+        virtual void SetSilentMode(bool silent) = 0;
+        virtual bool IsSilentMode() = 0;
     };
 
     struct AcadEventCheckerStandIn : Component<AcadEventChecker>
     {
+        bool silentMode = false;
         AcadEventCheckerStandIn() : Component("AcadEventChecker") {}
+        ErrCode CheckEvents() override { return sOK; }
+        ErrCode CommandEnded() override { return sOK; }
+        void SetSilentMode(bool silent) override { silentMode = silent; }
+        bool IsSilentMode() override { return silentMode; }
     };
 
     // IWoWrapFactory: the add-in's native wrappers of the drawing's wise objects and data objects (Drawing.cpp), one

@@ -20,7 +20,7 @@ namespace Prisarix.Tests.Cad
         {
             string box = null;
             Dictionary<string, (string Success, string Message)> rows = null;
-            var (lines, _, _) = Ncad.Run("--product Electrica CW_AUTO_TEST", (work, environment) =>
+            var (lines, errors, _) = Ncad.Run("--product Electrica CW_AUTO_TEST", (work, environment) =>
             {
                 box = Path.Combine(work, "box");
                 Directory.CreateDirectory(Path.Combine(work, "config", "WelterenEl"));
@@ -43,6 +43,8 @@ namespace Prisarix.Tests.Cad
             // a test with path arguments is run with them: the luminaire file is looked for under the test box
             Assert.Contains("AutoTestStandardProjectsCheck", rows.Keys);
             Assert.Contains(box + "/", rows["CheckSymmetricKcc"].Message);
+            // the run is silent, and has the host's queue of drawing events checked and its command ended before the report
+            Assert.DoesNotContain("IAcadEventChecker", errors);
         }
     }
 }
