@@ -41,7 +41,8 @@ namespace Prisarix.Tests.Cae
                 _ => { });
 
             string home = Path.Combine(Path.GetTempPath(), "cwmcp-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(home, ".local", "share"));
+            string data = Path.Combine(home, ".local", "share");
+            Directory.CreateDirectory(data);
             var info = new ProcessStartInfo("dotnet", $"exec \"{Relay}\" {CommonBridge.ProductArgument} {name}")
             {
                 UseShellExecute = false,
@@ -50,6 +51,8 @@ namespace Prisarix.Tests.Cae
                 RedirectStandardError = true,
             };
             info.EnvironmentVariables["HOME"] = home;
+            // the relay's data folder (the product's access file) is XDG_DATA_HOME where the runner has one set
+            info.EnvironmentVariables["XDG_DATA_HOME"] = data;
             using var relay = Process.Start(info);
             relay.BeginErrorReadLine();
             try
@@ -76,7 +79,7 @@ namespace Prisarix.Tests.Cae
                     .Select(tool => tool.GetProperty("name").GetString()).OrderBy(listed => listed).ToList();
                 Assert.Equal(new[] { "create_record", "describe", "edit_record", "find_catalog", "get_project", "list_tables", "run_checks" }, names);
                 // the designer denies the AI to edit (the product's access file): the next list has no edit_record
-                AiAccessFile.Write(Path.Combine(home, ".local", "share", "Prisarix", name, "AiBridge", "access.json"),
+                AiAccessFile.Write(Path.Combine(data, "Prisarix", name, "AiBridge", "access.json"),
                     AiAccess.Default with { Edit = AccessMode.Deny });
                 Assert.DoesNotContain("edit_record", Ask(6, "tools/list", "{}").GetProperty("tools").EnumerateArray()
                     .Select(tool => tool.GetProperty("name").GetString()));
