@@ -21,7 +21,7 @@ namespace Prisarix.Tests.Cad
         {
             string box = null;
             Dictionary<string, (string Success, string Message)> rows = null;
-            var (lines, _, _) = Ncad.Run("--product Electrica CW_AUTO_TEST", (work, environment) =>
+            var (lines, errors, _) = Ncad.Run("--product Electrica CW_AUTO_TEST", (work, environment) =>
             {
                 box = Path.Combine(work, "box");
                 Directory.CreateDirectory(Path.Combine(work, "config", "WelterenEl"));
@@ -50,6 +50,8 @@ namespace Prisarix.Tests.Cad
             {
                 Assert.Equal((test, "True", string.Empty), (test, rows[test].Success, rows[test].Message));
             }
+            // the run is silent, and has the host's queue of drawing events checked and its command ended before the report
+            Assert.DoesNotContain("IAcadEventChecker", errors);
         }
 
         [Fact]
