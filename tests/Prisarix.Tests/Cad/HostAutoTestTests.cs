@@ -50,8 +50,10 @@ namespace Prisarix.Tests.Cad
             {
                 Assert.Equal((test, "True", string.Empty), (test, rows[test].Success, rows[test].Message));
             }
-            // the run is silent, and has the host's queue of drawing events checked and its command ended before the report
+            // the run is silent, and has the host's queue of drawing events checked and its command ended before the report;
+            // nothing it calls is a placeholder of the stand-in
             Assert.DoesNotContain("IAcadEventChecker", errors);
+            Assert.DoesNotContain("is not in the CAD host stand-in", errors);
         }
 
         [Fact]
