@@ -298,6 +298,7 @@ namespace Prisarix.Electrica
               case ElLtWorkMode.Control:
                 break;
               case ElLtWorkMode.Working:
+                break;
               case ElLtWorkMode.Emergency:
                 hasEmergency = true;
                 break;
