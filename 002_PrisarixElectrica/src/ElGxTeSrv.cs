@@ -71,7 +71,7 @@ namespace Prisarix.Electrica
         /// </summary>
         public object? FindTeGroup(int teId)
         {
-            List<TechnicalEquip>? teList = _techTaskServiceR2.TeContainer?.FullTeList;
+            List<TechnicalEquip>? teList = _techTaskServiceR2?.TeContainer?.FullTeList;
             if (teList == null) { return null; }
             for (int i = 0; i < teList.Count; i++)
             {
