@@ -103,9 +103,9 @@ namespace Prisarix.Electrica
         {
             get
             {
-                // Only _pp is checked here. If _qp is unset, Sp itself returns -1, and that -1
-                // would be tripled and printed.
-                if (_pp == null) return string.Empty;
+                // Both _pp and _qp are checked here, since Sp itself returns -1 when either is
+                // unset.
+                if (_pp == null || _qp == null) return string.Empty;
                 return DoubleParser.ToString(Math.Round(IsTriple ? 3 * Sp : Sp, 2)) ?? "";
             }
         }
