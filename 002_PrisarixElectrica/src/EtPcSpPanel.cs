@@ -275,6 +275,12 @@ namespace Prisarix.Electrica
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing && _powerCalcObj is { })
+            {
+                _powerCalcObj.OnRecalculate -= _powerRecalculateHandler;
+                _powerCalcObj = null;
+            }
+
             if (disposing && components != null)
             {
                 components.Dispose();
