@@ -79,9 +79,9 @@ namespace Prisarix.Electrica.GUI
             _closeButton.Text = mode == TechnicalFormMode.Simple
                 ? LocalizationManager.Localize(PlatformLocalizationDictionary.ЗакрытьОкно)
                 : LocalizationManager.Localize(PlatformLocalizationDictionary.Отменить);
-            // DlgRes is reset to Cancel on Load, so a value left from an earlier Hide/Show cycle
-            // does not survive the next showing.
-            Load += TechnicalTaskFormLoaded;
+            // DlgRes is reset to Cancel each time the form becomes visible, so a value left from an
+            // earlier Hide/Show cycle does not survive the next showing.
+            VisibleChanged += TechnicalTaskFormLoaded;
             _esnPowerCalcFactory = CwPlatform.ResolveNotNull<IEsnPowerCalcFactory>();
             _elRtmViewService = CwPlatform.ResolveNotNull<IElRtmViewService>();
             _elPowerReportViewService = CwPlatform.ResolveNotNull<IElPowerReportViewService>();
@@ -89,7 +89,8 @@ namespace Prisarix.Electrica.GUI
 
         private void TechnicalTaskFormLoaded(object sender, EventArgs e)
         {
-            DlgRes = TechnicalTaskFormResult.Cancel;
+            if (Visible)
+                DlgRes = TechnicalTaskFormResult.Cancel;
         }
 
         /// <summary>
@@ -149,6 +150,7 @@ namespace Prisarix.Electrica.GUI
             var targetParent = targetItem.Parent;
             var draggedParent = draggedBoard.Parent;
             if (targetParent == null) return;
+            if (!CheckParentRelation(targetParent, draggedBoard)) return;
             // The index is read before the dragged item is removed. If both share a parent and the
             // dragged item sits earlier, the insert lands one place later than the target's old
             // slot.
