@@ -75,10 +75,11 @@ public sealed class ComplexDestDeviceService : IComplexDestDeviceService
             if (childId.IsNull) continue;
             var childLamp = net.OpenObject(gId) as ElLighting;
             if (childLamp != null)
+            {
                 childLamps.Add(childLamp);
-            // Every resolved id joins the complex, not only luminaires; the lamp list only decides
-            // whether any luminaire was picked.
-            childnIds.Add(childId);
+                // Only luminaires join the complex; their ids stay aligned with the lamp list.
+                childnIds.Add(childId);
+            }
         }
 
         // At least one luminaire is required, otherwise no row is created.
