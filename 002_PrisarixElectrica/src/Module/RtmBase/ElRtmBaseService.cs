@@ -163,11 +163,12 @@ public sealed class ElRtmBaseService : CwComponent, IElRtmBaseService
 
             var rootElement = xmlList[0] as XmlElement;
             var rootName = rootElement!.GetAttribute(NAME);
-            _rootElement = new RtmRecordFolder(rootName);
+            var rootFolder = new RtmRecordFolder(rootName);
 
             // Any exception while reading is logged and swallowed, and the method still returns
             // true. Callers must check _rootElement rather than the return value.
-            AddChilds(rootElement, _rootElement);
+            AddChilds(rootElement, rootFolder);
+            _rootElement = rootFolder;
         }
         catch (Exception ex)
         {
