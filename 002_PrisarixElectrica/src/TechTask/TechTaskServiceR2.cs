@@ -122,9 +122,7 @@ namespace Prisarix.Electrica.TechTask
 		{
 			try
 			{
-				_prjPath = prjPath;
-
-				var prjFolder = Path.GetDirectoryName(_prjPath);
+				var prjFolder = Path.GetDirectoryName(prjPath);
 				var fileName = OS.PathCombiner.Combine(prjFolder!, TeFileName);
 
 				// When there is no saved list beside the project, an older project format is tried
@@ -143,6 +141,7 @@ namespace Prisarix.Electrica.TechTask
 					}
 
 					TeContainer.TeCounter = techEquipContainer.TeCounter;
+					_prjPath = prjPath;
 					return;
 				}
 
@@ -151,6 +150,7 @@ namespace Prisarix.Electrica.TechTask
 					TeContainer = techEquipContainerR2;
 					// Run on every loaded container before the list is used.
 					TeContainer.CheckTeIndices();
+					_prjPath = prjPath;
 				}
 				else
 				{
