@@ -66,10 +66,10 @@ namespace Prisarix.RbimExchange.Export.Services
             {
                 if (message.Equals("FromPs"))
                 {
-                    isConnectionEstablished = true;
-                    // The id is recorded before the data is pushed, so the transfer loop cannot
-                    // see an empty set and finish before this client is tracked.
+                    // The id is recorded before the flag is set and the data is pushed, so the
+                    // transfer loop cannot see an empty set and finish before this client is tracked.
                     _clientsId.Add(connection.Id);
+                    Volatile.Write(ref isConnectionEstablished, true);
                     connection.PushMessage(data);
                 }
             };
