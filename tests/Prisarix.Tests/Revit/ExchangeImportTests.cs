@@ -10,14 +10,17 @@ using Prisarix.EBimSerializer.Serialize.Serializers;
 using Prisarix.EBimSerializer.Serialize.Shapes;
 using Prisarix.Geometry.Objects;
 using Prisarix.RbimExchange.Import;
+using Prisarix.RbimExchange.Import.GraphicFactory;
 using Prisarix.RbimExchange.Import.ProgressWindow;
 using Prisarix.RBim.RPlatform.Application;
+using Prisarix.RBim.RPlatform.Geometry;
 using Prisarix.RPlatform.Realization.General;
 using Prisarix.ValueObjects.Common;
 using Xunit;
 using Color = Prisarix.EBimSerializer.Serialize.Color;
 using Connector = Prisarix.EBimSerializer.Serialize.Connector;
 using Element = Prisarix.EBimSerializer.Serialize.Element;
+using Mesh = Prisarix.EBimSerializer.Serialize.Mesh;
 
 namespace Prisarix.Tests.Revit
 {
@@ -64,6 +67,28 @@ namespace Prisarix.Tests.Revit
             {
                 Directory.Delete(families, true);
                 File.Delete(Path.Combine(information.XmlTablesDirectory, "Categories.xml"));
+            }
+        }
+
+        [Fact]
+        public void A_custom_shape_turned_about_its_own_centre_stays_at_that_centre()
+        {
+            // a closed tetrahedron about the graphic's local origin, its centre 1 m along X, turned a quarter about Z
+            var mm = new Func<double, double, double, Position3D>((x, y, z) => new Position3D(Coordinate.FromMm(x), Coordinate.FromMm(y), Coordinate.FromMm(z)));
+            var mesh = new Mesh(new[] { mm(0, 0, 0), mm(100, 0, 0), mm(0, 100, 0), mm(0, 0, 100) },
+                new[] { 3, 0, 2, 1, 3, 0, 1, 3, 3, 0, 3, 2, 3, 1, 2, 3 });
+            var graphic = new EBimCustomGraphic(new[] { new ShellEntity(mesh, new Color(10, 10, 200, 0)) }, mm(1000, 0, 0),
+                new RotationAngles(Angle.FromDegrees(90), Angle.Zero, Angle.Zero));
+            var family = new RevitDocument(new Autodesk.Revit.ApplicationServices.Application().NewFamilyDocument("Box.rft"));
+            using (var transaction = family.CreateTransaction("Box"))
+            {
+                transaction.Start();
+                var shape = new CustomGraphicFactory().Create(graphic, family, "Box_0");
+
+                var box = ((ISolid)Assert.Single(shape)).GetBoundingBox();
+                Assert.Equal(900, box.Min.X.GetValueInMm().Value, 0);
+                Assert.Equal(1000, box.Max.X.GetValueInMm().Value, 0);
+                transaction.Commit();
             }
         }
     }

@@ -28,8 +28,8 @@ namespace Prisarix.RbimExchange.Import.GraphicFactory
             ITessellatedShapeBuilder shapeBuilder = document.GeometryFactory.TessellatedShapeBuilder;
             IGeometryObjectFactory geometryObjectFactory = document.GeometryFactory.GeometryObjectFactory;
             ITransformFactory transformFactory = document.GeometryFactory.TransformFactory;
-            // Rotations compose in call order. They are applied to points already shifted by
-            // Center, so they turn about the origin, not about Center.
+            // Rotations compose in call order. They turn points about the origin, and Center is
+            // added after rotating.
             ITransform objectTransform =
                 transformFactory.CreateRotationAtPoint(Vector3D.ZAxis, customGraphic.RotationAngles.ZAxisRotationAngle,
                                                        Position3D.Zero);
@@ -62,7 +62,7 @@ namespace Prisarix.RbimExchange.Import.GraphicFactory
                     var facePoints = new List<Position3D>();
                     for (int j = 1; j <= verticesCount; j++)
                     {
-                        facePoints.Add(shell.Mesh.Vertices[faceVertices[i + j]] + customGraphic.Center);
+                        facePoints.Add(shell.Mesh.Vertices[faceVertices[i + j]]);
                     }
 
                     // Skips the indices just read, so the loop's own increment lands on the next
@@ -82,7 +82,7 @@ namespace Prisarix.RbimExchange.Import.GraphicFactory
                         foreach (List<Position3D> triangle in triangles)
                         {
                             ITessellatedFace face = faceFactory.Create(triangle.Select(p =>
-                                                                           objectTransform.OfPosition(p).ToPoint())
+                                                                           (objectTransform.OfPosition(p) + customGraphic.Center).ToPoint())
                                                                        .ToList(), material.Id);
                             shapeBuilder.AddFace(face);
                         }
@@ -90,7 +90,7 @@ namespace Prisarix.RbimExchange.Import.GraphicFactory
                     else
                     {
                         ITessellatedFace face = faceFactory.Create(facePoints.Select(p =>
-                                                  objectTransform.OfPosition(p).ToPoint()).ToList(),
+                                                  (objectTransform.OfPosition(p) + customGraphic.Center).ToPoint()).ToList(),
                                                                    material.Id);
                         shapeBuilder.AddFace(face);
                     }
