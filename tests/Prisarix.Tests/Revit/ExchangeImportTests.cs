@@ -71,6 +71,24 @@ namespace Prisarix.Tests.Revit
         }
 
         [Fact]
+        public void The_sphere_of_an_element_is_a_whole_sphere_in_its_family()
+        {
+            // the family's shape as the point-based family factory has the sphere factory make it (the stand-in's
+            // loaded family keeps no geometry, so the shape is read from the factory)
+            var family = new RevitDocument(new Autodesk.Revit.ApplicationServices.Application().NewFamilyDocument("Ball.rft"));
+            using (var transaction = family.CreateTransaction("Ball"))
+            {
+                transaction.Start();
+                var shape = new SphereGraphicFactory().Create(new EBimSphere(Distance.FromMm(500), Position3D.Zero, new Color(10, 200, 10, 0)), family, "Ball_0");
+
+                var box = ((ISolid)Assert.Single(shape)).GetBoundingBox();
+                Assert.Equal(1000, box.XSize.GetValueInMm().Value, 0);
+                Assert.Equal(1000, box.YSize.GetValueInMm().Value, 0);
+                transaction.Commit();
+            }
+        }
+
+        [Fact]
         public void A_custom_shape_turned_about_its_own_centre_stays_at_that_centre()
         {
             // a closed tetrahedron about the graphic's local origin, its centre 1 m along X, turned a quarter about Z

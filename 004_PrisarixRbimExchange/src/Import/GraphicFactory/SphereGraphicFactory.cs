@@ -38,7 +38,7 @@ namespace Prisarix.RbimExchange.Import.GraphicFactory
 			ISolidOptions opions = solidOptionsFactory.Create(material.Id, RevitElementId.Invalid);
 			// Revolving the closed half disc about the centre's coordinate system yields the
 			// sphere solid, coloured with the material created above.
-			var gometry = solidFactory.CreateRevolvedGeometry(coordinateSystem3D, new[] { curveLoop }, Angle.Zero, Angle.Pi, opions);
+			var gometry = solidFactory.CreateRevolvedGeometry(coordinateSystem3D, new[] { curveLoop }, Angle.Zero, Angle.Pi + Angle.Pi, opions);
 			return new ISolid[] { gometry };
 		}
 	}
