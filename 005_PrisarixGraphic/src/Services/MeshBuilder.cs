@@ -230,7 +230,7 @@ namespace Prisarix.Graphic.Services
           }
 
           // Enumeration ends only once the last array has been consumed.
-          if ((_j + 1) >= _positions[_i].Length)
+          if (_i >= _positions.Count || (_j + 1) >= _positions[_i].Length)
           {
             return false;
           }
