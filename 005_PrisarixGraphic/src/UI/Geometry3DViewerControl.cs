@@ -41,9 +41,6 @@ namespace Prisarix.Graphic.UI
         {
             InitializeComponent();
             _geometry3DFactory = CwPlatform.ResolveNotNull<IGeometry3DFactory>();
-            // Every binding in the XAML, including camera, effects manager, materials, geometries
-            // and view cube texture, resolves against this control's own properties.
-            DataContext = this;
             // Each control owns its effects manager and releases it in Dispose.
             EffectsManager = new DefaultEffectsManager();
 
@@ -67,6 +64,10 @@ namespace Prisarix.Graphic.UI
             };
 
             CustomViewCubeTexture = Geometry3DViewerHelper.CustomViewCubeTexture;
+
+            // Every binding in the XAML, including camera, effects manager, materials, geometries
+            // and view cube texture, resolves against this control's own properties.
+            DataContext = this;
 
             // The same MouseBinding instance from the helper is added to every control's viewport;
             // a left click pans.
@@ -349,6 +350,7 @@ namespace Prisarix.Graphic.UI
         {
             if (_selectedDbGraphic == null) return;
             _selectedDbGraphic.GraphicView = graphicView;
+            OnPropertyChanged(nameof(IsEditorEnabled));
             UpdateViewAndEnvironment();
         }
 
