@@ -156,9 +156,12 @@ public partial class OpenGlGeometry3DViewControl : UserControl, INotifyPropertyC
     /// </summary>
     private void BuildSolid()
     {
-        // Without a view nothing is built and Polygons keeps its current value.
+        // Without a view nothing is built and Polygons is cleared.
         if (GraphicView == null)
+        {
+            _glSceneControl.Polygons = null;
             return;
+        }
 
         _glSceneControl.Polygons = _openGlPolygonFactory.Create(GraphicView);
     }
