@@ -28,21 +28,26 @@ namespace Prisarix.RPlatform.Realization.Extensions
 
 			document.Application.SharedParametersFilename = applicationInformation.SharedParametersFile;
 
-			var definitionFile = document.Application.OpenSharedParameterFile();
+			try
+			{
+				var definitionFile = document.Application.OpenSharedParameterFile();
 
-			var definitions = new System.Collections.Generic.Dictionary<Guid, Autodesk.Revit.DB.ExternalDefinition>();
+				var definitions = new System.Collections.Generic.Dictionary<Guid, Autodesk.Revit.DB.ExternalDefinition>();
 
-			foreach (var group in definitionFile.Groups)
-				foreach (var definition in group.Definitions.OrderBy(d => d.Name).OfType<Autodesk.Revit.DB.ExternalDefinition>())
-					definitions[definition.GUID] = definition;
+				foreach (var group in definitionFile.Groups)
+					foreach (var definition in group.Definitions.OrderBy(d => d.Name).OfType<Autodesk.Revit.DB.ExternalDefinition>())
+						definitions[definition.GUID] = definition;
 
-			var externalDefinition = definitions[parameterName];
+				var externalDefinition = definitions[parameterName];
 
-			var sharedParameterElement = Autodesk.Revit.DB.SharedParameterElement.Create(document, externalDefinition);
+				var sharedParameterElement = Autodesk.Revit.DB.SharedParameterElement.Create(document, externalDefinition);
 
-			document.Application.SharedParametersFilename = originalSharedParametersFilename;
-
-			return sharedParameterElement;
+				return sharedParameterElement;
+			}
+			finally
+			{
+				document.Application.SharedParametersFilename = originalSharedParametersFilename;
+			}
 		}
 
 		#endregion
