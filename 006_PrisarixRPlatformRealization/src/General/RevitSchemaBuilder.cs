@@ -5,8 +5,8 @@ using Prisarix.RBim.RPlatform.General;
 namespace Prisarix.RPlatform.Realization.General;
 
 /// <summary>
-/// Wraps the host schema builder; each fluent setter returns a new wrapper around the builder the
-/// host returns.
+/// Wraps the host schema builder; each fluent setter applies the change to the wrapped builder and
+/// returns this wrapper.
 /// </summary>
 internal sealed class RevitSchemaBuilder : IRevitSchemaBuilder
 {
@@ -22,24 +22,27 @@ internal sealed class RevitSchemaBuilder : IRevitSchemaBuilder
 
     public IRevitSchemaBuilder SetReadAccessLevel(RevitAccessLevel accessLevel)
     {
-        // Constructing the returned wrapper resets both access levels to public, so setting read
-        // then write leaves read public again.
-        return new RevitSchemaBuilder(SchemaBuilder.SetReadAccessLevel(accessLevel.GetRevitAccessLevel()));
+        // The wrapped builder is updated in place, so earlier settings are kept.
+        SchemaBuilder.SetReadAccessLevel(accessLevel.GetRevitAccessLevel());
+        return this;
     }
 
     public IRevitSchemaBuilder SetWriteAccessLevel(RevitAccessLevel accessLevel)
     {
-        return new RevitSchemaBuilder(SchemaBuilder.SetWriteAccessLevel(accessLevel.GetRevitAccessLevel()));
+        SchemaBuilder.SetWriteAccessLevel(accessLevel.GetRevitAccessLevel());
+        return this;
     }
 
     public IRevitSchemaBuilder SetVendorId(string vendorId)
     {
-        return new RevitSchemaBuilder(SchemaBuilder.SetVendorId(vendorId));
+        SchemaBuilder.SetVendorId(vendorId);
+        return this;
     }
 
     public IRevitSchemaBuilder SetSchemaName(string schemaName)
     {
-        return new RevitSchemaBuilder(SchemaBuilder.SetSchemaName(schemaName));
+        SchemaBuilder.SetSchemaName(schemaName);
+        return this;
     }
 
     public IRevitFieldBuilder AddSimpleField<T>(string fieldName)
