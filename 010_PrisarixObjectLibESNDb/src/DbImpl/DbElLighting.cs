@@ -362,10 +362,10 @@ public sealed class DbElLighting : DbObject, IDbGraphicProvider, IObjectWithDime
     [DataOldEnumFieldName("DbLightingType", typeof(EnvironmentLightingTypeEnumConverter))]
     public string DbLighting
     {
-        // When lamps are part of the fixture, the type comes from the chosen lamp, or the
+        // When lamps exist as a separate part, the type comes from the chosen lamp, or the
         // localized "unknown" text if none is set. The stored value is returned only when lamps
-        // exist as a separate part.
-        get => LampExistance == LampExistance.UNEXIST ? Lamp is null ? LocalizationManagerExtension.GetLocalizedString(WireCommonLocalizationDictionary.НеизвестноPascal) : Lamp.LampsType : _sourceOfLight;
+        // are part of the fixture.
+        get => LampExistance == LampExistance.UNEXIST ? _sourceOfLight : Lamp is null ? LocalizationManagerExtension.GetLocalizedString(WireCommonLocalizationDictionary.НеизвестноPascal) : Lamp.LampsType;
         // The value is always stored, even when the getter currently ignores it, so it reappears
         // if LampExistance changes.
         set => _sourceOfLight = value;
