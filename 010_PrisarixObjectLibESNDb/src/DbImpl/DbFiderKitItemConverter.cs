@@ -104,7 +104,9 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 
 
             // Runs after the scan, so ids picked up from this fider's errors are already in the
-            // table.
+            // table. A fider whose filling needs a device type with no recorded id is left unfilled.
+            if (_obsoletePrps.Values.Any(t => ElFiderFillingResolver.IsFiderGadgetSupported(dbElFiderKitItem, t) && !_fiderGadgets.ContainsKey(t)))
+                return;
             FillFider(dbElFiderKitItem);
         }
 
@@ -112,8 +114,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
 		[Obsolete]
         private void FillFider(DbElFiderKitItem dbElFiderKitItem)
         {
-	        // Adds components in their order along the feeder. The indexer throws
-	        // KeyNotFoundException if no id was ever recorded for a type that is needed.
+	        // Adds components in their order along the feeder.
 	        switch (dbElFiderKitItem.FiderFilling)
 	        {
 				case ElFiderFillingEnum.AUTOMAT:
