@@ -64,8 +64,8 @@ namespace Prisarix.ObjectLib.ESN.Db.LightingsFromIes
                 _totalFilesCount = System.IO.Directory.GetFiles(folderDlg.SelectedPath, "*.ies", SearchOption.AllDirectories).Length;
 
                 var progressShower = ProgressShowerCreator.CreateInstance(ElsLocalizationDictionary.ИмпортДанныхИзIesФайлов.GetLocalizedString(), 100);
-                _dbElLightingDataTypedSource.DataObjects.BeginUpdate();
-                _dbLampDataTypedSource.DataObjects.BeginUpdate();
+                _dbElLightingDataTypedSource?.DataObjects.BeginUpdate();
+                _dbLampDataTypedSource?.DataObjects.BeginUpdate();
 
                 using (CwPlatform.ResolveNotNull<ICursor>().SetCursor(Prisarix.Utils.Cursors.WaitCursor))
                 {
@@ -83,8 +83,8 @@ namespace Prisarix.ObjectLib.ESN.Db.LightingsFromIes
                         );
                 }
 
-                _dbElLightingDataTypedSource.DataObjects.EndUpdate();
-                _dbLampDataTypedSource.DataObjects.EndUpdate();
+                _dbElLightingDataTypedSource?.DataObjects.EndUpdate();
+                _dbLampDataTypedSource?.DataObjects.EndUpdate();
             }
             finally
             {
@@ -346,7 +346,7 @@ namespace Prisarix.ObjectLib.ESN.Db.LightingsFromIes
             else
             {
                 dbElLighting.Width = -iesResult.Parameters.Width * multiplier;
-                dbElLighting.Height = -iesResult.Parameters.Width * multiplier;
+                dbElLighting.Height = Math.Abs(iesResult.Parameters.Height) * multiplier;
                 dbElLighting.LightLength = -iesResult.Parameters.Width * multiplier;
             }
 
