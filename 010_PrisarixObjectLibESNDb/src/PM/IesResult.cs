@@ -31,7 +31,7 @@ public sealed class IesResult : IKccResult
     public IesResult(IesParameters parameters, Dictionary<string, string> info, List<double> horizontalAngles, List<double> verticalAngles, List<List<double>> lightValues) 
     {
         Guard.ThrowIf.Argument.IsNull(parameters, nameof(parameters));
-        Guard.ThrowIf.Argument.IsNullOrEmpty(info, nameof(info));
+        Guard.ThrowIf.Argument.IsNull(info, nameof(info));
         Guard.ThrowIf.Argument.IsNullOrEmpty(horizontalAngles, nameof(horizontalAngles));
         Guard.ThrowIf.Argument.IsNullOrEmpty(verticalAngles, nameof(verticalAngles));
         Guard.ThrowIf.Argument.IsNullOrEmpty(lightValues, nameof(lightValues));
