@@ -153,7 +153,7 @@ public sealed class LdtResult : IKccResult
             {
                 // Shifting by 90 turns the mirror about 90–270 into a fold at 180: 120 → 60, 180 →
                 // 0.
-                horizontalAngle += 90;
+                horizontalAngle = (horizontalAngle + 90) % 360;
                 if (horizontalAngle > 180)
                 {
                     horizontalAngle = (360 - horizontalAngle) % 180;
