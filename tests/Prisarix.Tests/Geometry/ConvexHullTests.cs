@@ -8,7 +8,7 @@ namespace Prisarix.Tests.Geometry
 {
     /// <summary>
     /// 011's convex hull (Graham scan) and its area: the hull starts at the lowest point (the leftmost of equally low
-    /// ones) and goes counter-clockwise; points inside, on an edge (collinear) or repeated (other than the lowest one) are left off; the area is
+    /// ones) and goes counter-clockwise; points inside, on an edge (collinear) or repeated are left off; the area is
     /// the same whatever the input order. Fewer than three points, or points all on one line, are refused.
     /// </summary>
     public sealed class ConvexHullTests
@@ -41,6 +41,14 @@ namespace Prisarix.Tests.Geometry
             Assert.Throws<ArgumentException>(() => new ConvexHull(new[] { P(0, 0), P(1, 1) }, algorithm));
             Assert.Throws<InvalidOperationException>(() => new ConvexHull(new[] { P(0, 0), P(1, 1), P(2, 2), P(3, 3) }, algorithm));
             Assert.Throws<InvalidOperationException>(() => new ConvexHull(new[] { P(1, 1), P(1, 1), P(1, 1) }, algorithm));
+        }
+
+        [Fact]
+        public void A_repeated_lowest_point_is_listed_once()
+        {
+            var hull = new ConvexHull(new[] { P(0, 0), P(4, 0), P(4, 3), P(0, 3), P(0, 0) }, new GrahamScanAlgorithm());
+
+            Assert.Equal(new[] { P(0, 0), P(4, 0), P(4, 3), P(0, 3) }, hull.Points);
         }
     }
 }

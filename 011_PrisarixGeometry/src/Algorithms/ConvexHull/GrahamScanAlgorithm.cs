@@ -28,9 +28,9 @@ namespace Prisarix.Geometry.Algorithms.ConvexHull
             var points = pointsCollection.ToList();
 
             var lowestPoint = GetLowestPoint(points);
-            // Removes only the first equal instance; further copies are handled by the angle of
-            // 40.
-            points.Remove(lowestPoint);
+            // Removes every point coinciding with the lowest one, so none of them reaches the
+            // angle sort.
+            points.RemoveAll(p => (Math.Abs(p.X - lowestPoint.X) + Math.Abs(p.Y - lowestPoint.Y)).IsZero(0.00001));
 
             var sortedAnglePoints = SortByAngleValue(lowestPoint, points);
 
@@ -81,8 +81,7 @@ namespace Prisarix.Geometry.Algorithms.ConvexHull
             foreach (PointAnglePair pair in set)
             {
                 // Among points with equal pseudo-angle only the first is kept; the comparer puts
-                // the farthest first, so nearer collinear points are dropped. Duplicates of the
-                // lowest point all share 40 and collapse to one entry.
+                // the farthest first, so nearer collinear points are dropped.
                 if (!pair.AngleValue.EqualsWithEpsilon(lastAngleValue))
                 {
                     lastAngleValue = pair.AngleValue;
