@@ -98,6 +98,11 @@ namespace Prisarix.Geometry.Objects
             // scale back up.
             if (double.IsInfinity(result))
             {
+                if (double.IsInfinity(MaxAbsCoord))
+                {
+                    return double.PositiveInfinity;
+                }
+
                 return (this/MaxSqrt).Length()*MaxSqrt;
             }
 
