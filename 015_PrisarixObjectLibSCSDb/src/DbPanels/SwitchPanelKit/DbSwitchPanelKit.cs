@@ -89,6 +89,8 @@ public sealed class DbSwitchPanelKit : DbScsSwitchPanel, IDbSpace, IDbScsPanel
             {
                 return;
             }
+            if (!ReferenceEquals(_switchPanel, value))
+                _switchPanelSpaceWrapper = null;
             _switchPanel = value;
         }
     }
@@ -99,8 +101,7 @@ public sealed class DbSwitchPanelKit : DbScsSwitchPanel, IDbSpace, IDbScsPanel
         {
             if (SwitchPanel is null)
                 return null;
-            // The wrapper is created lazily and kept even if SwitchPanel later changes, so it
-            // keeps pointing at the first panel.
+            // The wrapper is created lazily and recreated after SwitchPanel changes.
             return _switchPanelSpaceWrapper ??= new DbScsSwitchUtpPanelWrapper(SwitchPanel);
         }
     }
