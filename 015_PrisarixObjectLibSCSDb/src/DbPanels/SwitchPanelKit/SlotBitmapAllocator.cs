@@ -52,10 +52,11 @@ internal sealed class SlotBitmapAllocator
         Guard.ThrowIf.Argument.IsNull(portModule);
         var size = portModule.OccupiedSlotsCount;
         var start = portModule.SlotNumber;
-        // Out-of-range or unplaced modules are ignored; SlotNumber is not reset after freeing.
+        // Out-of-range or unplaced modules are ignored; SlotNumber is reset to 0 after freeing.
         if (start < 1 || start + size - 1 > _totalSlots)
             return;
         SetRange(start, size, occupied: false);
+        portModule.SlotNumber = 0;
     }
 
     private void SetRange(int start1Based, int size, bool occupied)
