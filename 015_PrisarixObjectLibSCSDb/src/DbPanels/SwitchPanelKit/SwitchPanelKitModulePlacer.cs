@@ -55,9 +55,19 @@ internal sealed class SwitchPanelKitModulePlacer
    // One module at the requested slot position; overlapping modules are replaced on confirmation
    private void PlaceSingleModule(DbScsUtpSocket socket, string typedSourceName, SlotRange range)
    {
-      // Only slot range.Start is checked for overlap. A wider module that runs into a neighbour is
-      // rejected later by CanPlace, with no replace prompt.
-      var occupied = FindWrappersIntersectingRange(range);
+      // Every slot the new module will cover, from range.Start on, is checked for overlap.
+      var footprintEnd = range.Start + SwitchPanelKitModuleSizeProvider.GetOccupiedSlotsCount(socket) - 1;
+      // A module that runs past the last slot cannot be placed, so nothing is evicted for it.
+      if (footprintEnd > _kit.SlotsCount)
+      {
+         SwitchPanelDialogsProvider.ModuleInsertionFailed(range.Start);
+         return;
+      }
+
+      var occupied = _kit.GetWrappers()
+         .Where(w => w.SlotNumber + SwitchPanelKitModuleSizeProvider.GetOccupiedSlotsCount(w) - 1 >= range.Start
+            && w.SlotNumber <= footprintEnd)
+         .ToList();
 
       if (occupied.Any())
       {
