@@ -16,6 +16,7 @@ namespace Prisarix.Cad.Impl.DataContainers.Entity.CwWiseObject
     {
         public override ErrCode DataIn(IDataObjectFiler filer, WoDataContainer data, int versionId)
         {
+            data.ContVersion = versionId;
             data.WoType = (WiseObjectType)filer.ReadInt();
             data.WoClassType = (ClassType)filer.ReadInt();
             data.PourposeType = filer.ReadInt();
