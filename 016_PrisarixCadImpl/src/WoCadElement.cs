@@ -142,8 +142,8 @@ public sealed class WoCadElement : Prisarix.Acad.CadWoIfaces.IWoCadElement
     }
 
     /// <summary>
-    /// The getter converts the axis as a point, but the setter scales each component as a size, so
-    /// a read after a write can differ whenever the point conversion also shifts the origin.
+    /// The getter and the setter both scale each component of the axis as a size, so a read after
+    /// a write returns the written value.
     /// </summary>
     public Prisarix.Utils.Point3d.Point3d OpticElementAxe
     {
@@ -151,7 +151,10 @@ public sealed class WoCadElement : Prisarix.Acad.CadWoIfaces.IWoCadElement
         {
             var woValue = _woElement.ElementDataSimplified().GetOpticAxe().GetOpticAxe();
             var paperId = _wsWoWrapper.GetPaperId();
-            return _cadScaleService.GetPointScaledToModel(paperId, woValue);
+            return new Prisarix.Utils.Point3d.Point3d(
+                _cadScaleService.GetSizeScaledToModel(paperId, woValue.X),
+                _cadScaleService.GetSizeScaledToModel(paperId, woValue.Y),
+                _cadScaleService.GetSizeScaledToModel(paperId, woValue.Z));
         }
         set
         {
