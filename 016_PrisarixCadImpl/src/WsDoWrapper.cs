@@ -114,14 +114,17 @@ namespace Prisarix.Cad.Impl
             {
                 return ErrCode.RW_NULLOBJID;
             }
-            // The results of WorkWith and DeleteDo are ignored, so OK and the diagnostics
-            // decrement are reported whatever the native steps return.
-            WorkWith(id);
+            // The results of WorkWith and DeleteDo are returned, and the diagnostics
+            // decrement follows only a successful delete.
+            var errCode = WorkWith(id);
+            if (errCode != ErrCode.OK)
+                return errCode;
             GetDo().SetDb();
-            GetDo().DeleteDo();
+            errCode = GetDo().DeleteDo();
             GetDo().RemDb();
-            DiagnosticsService.DoObjectDeleted();
-            return ErrCode.OK;
+            if (errCode == ErrCode.OK)
+                DiagnosticsService.DoObjectDeleted();
+            return errCode;
         }
 
         public ErrCode Open(ObjectId id)
