@@ -86,12 +86,20 @@ namespace Prisarix.Cad.Impl
         {
             // Enters the monitor before creating the native wrapper, so only one native wrapper
             // exists process-wide at any time. A second instance on another thread blocks here
-            // until the first is freed. If CreateWoWrapper throws, the lock stays held while the
-            // field remains null, and the next call re-enters the monitor.
+            // until the first is freed. If CreateWoWrapper throws, the lock is released and the
+            // field remains null.
             if (_acadWoWrapDrive == null)
             {
                 Monitor.Enter(typeof(WsWoWrapper));
-                _acadWoWrapDrive = _woWrapFactory.CreateWoWrapper();
+                try
+                {
+                    _acadWoWrapDrive = _woWrapFactory.CreateWoWrapper();
+                }
+                catch
+                {
+                    Monitor.Exit(typeof(WsWoWrapper));
+                    throw;
+                }
             }
             return _acadWoWrapDrive;
         }
@@ -168,7 +176,9 @@ namespace Prisarix.Cad.Impl
             // The database is attached around the delete and detached afterward. The deletion
             // counter is bumped whatever error code DeleteWo returns, unlike the other Delete
             // overloads.
-            WorkWith(id);
+            var workErr = WorkWith(id);
+            if (workErr != ErrCode.True)
+                return workErr;
             GetWo().SetDb();
             var errCode = GetWo().DeleteWo();
             _acadEventChecker.CommandEnded();
