@@ -41,6 +41,9 @@ namespace Prisarix.RbimSerializer
             double y = 0d;
             double z = 0d;
 
+            if (reader.TokenType == JsonToken.Null)
+                return objectType == typeof(Point3D?) ? null : (object) new Point3D(x, y, z);
+
             while (reader.Read())
                 switch (reader.TokenType)
                 {
