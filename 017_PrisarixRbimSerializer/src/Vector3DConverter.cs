@@ -35,6 +35,9 @@ namespace Prisarix.RbimSerializer
         /// </summary>
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
+            if (reader.TokenType == JsonToken.Null)
+                return null;
+
             double x = 0d;
             double y = 0d;
             double z = 0d;
