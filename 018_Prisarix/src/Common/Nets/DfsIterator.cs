@@ -36,9 +36,9 @@ namespace Prisarix.Common.Nets
 
             foreach (var nextStep in GetNextNodes(node, prevEdge))
             {
-                // The edge is skipped if the target already holds an edge back to this node, so
-                // each link is stored on one side only.
-                if (nextStep.Target.Edges.All(edge1 => edge1.Target != node))
+                // The edge is skipped if the target, already visited in this walk, holds an edge
+                // back to this node, so each link is stored on one side only.
+                if (!_visitedNodes.Contains(nextStep.Target) || nextStep.Target.Edges.All(edge1 => edge1.Target != node))
                 {
                     node.Edges.Add(nextStep);
                 }
