@@ -100,8 +100,8 @@ namespace Prisarix.Studio
         { InsertionSort(list, comparer.Compare); }
 
         /// <summary>
-        /// If other is not a T, CompareTo receives null.
+        /// If other is not a T, CompareTo receives the default value of T (null for reference types).
         /// </summary>
-        private static int GenericCompare<T>(object obj, object other) where T : class => ((IComparable<T>)obj).CompareTo(other as T);
+        private static int GenericCompare<T>(object obj, object other) => ((IComparable<T>)obj).CompareTo(other is T t ? t : default(T));
     }
 }
