@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text;
 
 namespace Prisarix.Studio.Expressions
 {
@@ -53,8 +54,8 @@ namespace Prisarix.Studio.Expressions
         public static Expression Create(string str, List<SymbolTableObject> symbols, TextWriter errorStream)
         {
             var memoryStream = new MemoryStream();
-            // The default StreamWriter writes UTF-8, which is the encoding the scanner then reads.
-            var writer = new StreamWriter(memoryStream);
+            // The writer emits UTF-8 with a byte order mark, so the scanner reads the text as UTF-8.
+            var writer = new StreamWriter(memoryStream, new UTF8Encoding(true));
             writer.Write(str);
             writer.Flush();
             // The stream is moved back to the start so the scanner reads everything that was
