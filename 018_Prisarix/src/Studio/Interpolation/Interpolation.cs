@@ -10,6 +10,8 @@ namespace Prisarix.Studio.Interpolation
     {
         private InterpolationMode _mode;
         private Interpolator _interpolator;
+        private object _initArgs;
+        private object _initValues;
 
         public InterpolationMode Mode
         {
@@ -20,7 +22,7 @@ namespace Prisarix.Studio.Interpolation
                 // Initialize again below.
                 if (_mode != value)
                 {
-                    _mode = value; _interpolator = null;
+                    _mode = value; _interpolator = null; _initArgs = null; _initValues = null;
 
                     switch (value)
                     {
@@ -38,12 +40,24 @@ namespace Prisarix.Studio.Interpolation
                 }
 
                 // Gives the interpolator this object's arrays, which Initialize sorts in place.
-                _interpolator?.Initialize(GetArgs(), GetValues());
+                if (_interpolator != null) InitializeInner();
             }
+        }
+
+        private void InitializeInner()
+        {
+            var args = GetArgs();
+            var values = GetValues();
+            if (args == null || values == null) return;
+            _interpolator.Initialize(args, values);
+            _initArgs = args;
+            _initValues = values;
         }
 
         public override double CalcValue(double arg)
         {
+            if (_interpolator != null && (!ReferenceEquals(GetArgs(), _initArgs) || !ReferenceEquals(GetValues(), _initValues)))
+                InitializeInner();
             return _interpolator.CalcValue(arg);
         }
     }
