@@ -41,8 +41,8 @@ namespace Prisarix.Studio.Interpolation
             if (index > high)
                 return values[high];
 
-            var y1 = values[index - 1];
-            var y2 = values[index];
+            var y1 = arg - args[index - 1];
+            var y2 = args[index] - arg;
             return
                 (
                     (-_a[index - 1] / 6d * (y2 + _h[index]) * y1 + values[index - 1]) * y2 +
@@ -55,17 +55,18 @@ namespace Prisarix.Studio.Interpolation
             var args = GetArgs();
             var values = GetValues();
             var n = args.Length;
-            var h = new double[n];
+            var h = _h;
 
             for (var k = 0; k < n - 1; k++)
             {
-                h[k] = args[k + 1] - args[k];
+                h[k + 1] = args[k + 1] - args[k];
             }
 
-            // The tridiagonal system has n-1 rows; row 0 is left as zero.
+            // The tridiagonal system has n-1 rows; row 0 holds the zero end condition.
             var sub = new double[n - 1];
             var dia = new double[n - 1];
             var sup = new double[n - 1];
+            dia[0] = 1;
 
             for (var k = 1; k <= n - 2; k++)
             {
@@ -85,13 +86,13 @@ namespace Prisarix.Studio.Interpolation
 
             for (var k = 1; k < n; ++k)
             {
-                // Forward elimination; dia[0] is never set, so row 0 divides by zero.
+                // Forward elimination.
                 sub[k] = sub[k] / dia[k - 1];
                 dia[k] = dia[k] - sub[k] * sup[k - 1];
                 _a[k] = _a[k] - sub[k] * _a[k - 1];
             }
 
-            _a[n] = _a[n] / dia[n];
+            _a[n - 1] = _a[n - 1] / dia[n - 1];
 
             for (var k = n - 2; k >= 0; --k)
             {
