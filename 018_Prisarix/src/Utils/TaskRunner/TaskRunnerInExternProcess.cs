@@ -67,9 +67,20 @@ namespace Prisarix.Utils.TaskRunner
                         {
                             var message = new byte[MessageSize];
                             var readBytes = 0;
-                            while ((readBytes = server.ReadAsync(message, 0, MessageSize, cancellationToken).Result) > 0)
+                            try
                             {
-                                reader.Write(message, 0, readBytes);
+                                while ((readBytes = server.ReadAsync(message, 0, MessageSize, cancellationToken).Result) > 0)
+                                {
+                                    reader.Write(message, 0, readBytes);
+                                }
+                            }
+                            catch (AggregateException) when (cancellationToken.IsCancellationRequested)
+                            {
+                                if (!process.HasExited)
+                                {
+                                    process.Kill();
+                                }
+                                return null;
                             }
 
                             if (cancellationToken.IsCancellationRequested)
