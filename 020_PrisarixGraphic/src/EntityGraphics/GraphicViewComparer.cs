@@ -40,13 +40,12 @@ public sealed class GraphicViewComparer : IComparer<IGraphicView>
             var firstFaces = firstEnumeratorCurrent.Mesh.Faces;
             var secondFaces = secondEnumeratorCurrent.Mesh.Faces;
 
-            HashSet<int> firstFacesHashSet = new(firstFaces);
             HashSet<Point3d> firstVertexesHashset = new(firstVertexes, new Point3DEqualityComparer());
 
             // Except uses the default Point3d equality here, but the removal below goes through
-            // the set's Point3DEqualityComparer, so only the second check decides that vertices
+            // the set's Point3DEqualityComparer, so only the checks inside decide that vertices
             // differ.
-            if (firstVertexesHashset.Except(secondVertexes).Any())
+            if (firstVertexes.Count != secondVertexes.Count || firstVertexesHashset.Except(secondVertexes).Any())
             {
                 if (firstVertexes.Count != secondVertexes.Count)
                 {
@@ -64,9 +63,8 @@ public sealed class GraphicViewComparer : IComparer<IGraphicView>
                 }
             }
 
-            // Face lists are compared as sets of indices, so order and repeats are ignored and
-            // only indices found in the first view are checked.
-            if (firstFacesHashSet.Except(secondFaces).Any())
+            // Face lists are compared as ordered sequences of indices.
+            if (!firstFaces.SequenceEqual(secondFaces))
             {
                 return -2;
             }
