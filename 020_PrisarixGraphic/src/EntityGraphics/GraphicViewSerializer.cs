@@ -42,7 +42,7 @@ public static class GraphicViewSerializer
             writer.Write(compressedMesh.Length);
             writer.Write(compressedMesh);
         }
-        var byteArray = stream.GetBuffer();
+        var byteArray = stream.ToArray();
         // Serializing also marks the passed view as compressed, so this changes the caller's
         // object.
         value.CompressionMethod = CompressionMethod.Draco;
