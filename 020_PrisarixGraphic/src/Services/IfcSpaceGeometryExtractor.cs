@@ -64,6 +64,8 @@ internal sealed class IfcSpaceGeometryExtractor
 		// local coordinates.
 		var localPlacement    = _space.ObjectPlacement as IIfcLocalPlacement;
 		var localToWordMatrix = ToMatrix3D( localPlacement?.RelativePlacement as IIfcPlacement );
+		for ( var parent = localPlacement?.PlacementRelTo as IIfcLocalPlacement; parent != null; parent = parent.PlacementRelTo as IIfcLocalPlacement )
+			localToWordMatrix = XbimMatrix3D.Multiply( localToWordMatrix, ToMatrix3D( parent.RelativePlacement as IIfcPlacement ) );
 		if ( footPrint.RepresentationType == "GeometricCurveSet" )
 		{
 			var curveSet = footPrint.Items.OfType<IIfcGeometricCurveSet>().ToList();
