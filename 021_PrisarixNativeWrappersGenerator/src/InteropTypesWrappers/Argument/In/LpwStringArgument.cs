@@ -1,5 +1,6 @@
 using System;
 using System.Reflection.Emit;
+using System.Runtime.InteropServices;
 using Prisarix.NativeWrappersGenerator.Generators;
 using Prisarix.NativeWrappersGenerator.TypesInfo;
 
@@ -11,6 +12,7 @@ namespace Prisarix.NativeWrappersGenerator.InteropTypesWrappers.Argument.In;
 internal sealed class LpwStringArgument : IMarshalArgument
 {
     private readonly int _argumentIndex;
+    private LocalBuilder? _stringPointer;
 
     internal LpwStringArgument(int argumentIndex)
     {
@@ -24,12 +26,24 @@ internal sealed class LpwStringArgument : IMarshalArgument
         Guard.ThrowIf.Argument.IsNull(ilGenerator, nameof(ilGenerator));
         
         ilGenerator.LdArg(_argumentIndex);
-        // StringToHGlobalUni allocates unmanaged memory for the copy, and that memory is not freed
-        // here.
+        // StringToHGlobalUni allocates unmanaged memory for the copy; the pointer is kept in a local
+        // and freed after the call.
         ilGenerator.Emit(OpCodes.Call, MarshalInfo.StringToHGlobalUniMethodInfo);
+        _stringPointer = ilGenerator.DeclareLocal(typeof(IntPtr));
+        ilGenerator.Emit(OpCodes.Dup);
+        ilGenerator.Emit(OpCodes.Stloc, _stringPointer);
     }
 
     public void PickUpArgumentFromStackIfNeed(ILGenerator ilGenerator)
     {
+        Guard.ThrowIf.Argument.IsNull(ilGenerator, nameof(ilGenerator));
+
+        if (_stringPointer is null)
+        {
+            return;
+        }
+
+        ilGenerator.Emit(OpCodes.Ldloc, _stringPointer);
+        ilGenerator.Emit(OpCodes.Call, typeof(Marshal).GetMethod(nameof(Marshal.FreeHGlobal), new[] { typeof(IntPtr) })!);
     }
 }
