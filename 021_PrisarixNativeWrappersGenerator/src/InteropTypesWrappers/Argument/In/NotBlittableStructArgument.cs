@@ -27,7 +27,7 @@ internal sealed class NotBlittableStructArgument : IMarshalArgument
         Guard.ThrowIf.Argument.IsNull(structGenerator, nameof(structGenerator));
 
         _argumentIndex = argumentIndex;
-        var originalFields = originalStructureType.GetFields();
+        var originalFields = originalStructureType.GetFields(BindingFlags.Public | BindingFlags.Instance);
         _internalStructureFields = GetInternalStructureFields(originalFields);
         var internalStructureLightFields = _internalStructureFields.Select(f => f.FieldInfo).ToList();
         _internalStructure = new InternalStructure(structGenerator, originalStructureType, originalFields,
