@@ -46,9 +46,12 @@ internal sealed class LpwStrInternalField : IInternalField
     }
 
     /// <summary>
-    /// Emits nothing, so the memory allocated in PutFieldOnStack is not released here.
+    /// Releases the memory allocated in PutFieldOnStack with FreeHGlobal.
     /// </summary>
     public void DeleteFieldIfNeed(ILGenerator ilGenerator, FieldInfo generatedFieldInfo, LocalBuilder internalStructure)
     {
+        ILCodeHelper.Ldloc(ilGenerator, internalStructure); //[loc.structure]
+        ilGenerator.Emit(OpCodes.Ldfld, generatedFieldInfo); //[loc.structure.field]
+        ilGenerator.Emit(OpCodes.Call, typeof(System.Runtime.InteropServices.Marshal).GetMethod(nameof(System.Runtime.InteropServices.Marshal.FreeHGlobal), new[] { typeof(System.IntPtr) })!); //[]
     }
 }
