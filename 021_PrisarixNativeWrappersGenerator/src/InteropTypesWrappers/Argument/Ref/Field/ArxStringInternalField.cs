@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using System.Reflection.Emit;
+using System.Runtime.InteropServices;
 using Prisarix.NativeWrappersGenerator.Generators;
 using Prisarix.NativeWrappersGenerator.InteropTypesWrappers.NativeTypesWrappers;
 using Prisarix.NativeWrappersGenerator.TypesInfo;
@@ -20,6 +21,7 @@ namespace Prisarix.NativeWrappersGenerator.InteropTypesWrappers.Argument.Ref.Fie
         /// first for the same method body; the guard in DeleteFieldIfNeed throws otherwise.
         /// </summary>
         private LocalBuilder _arxStringInstance;
+        private LocalBuilder _unmanagedString;
         
         /// <summary>
         /// Constructor.
@@ -65,6 +67,9 @@ namespace Prisarix.NativeWrappersGenerator.InteropTypesWrappers.Argument.Ref.Fie
             // The managed string is copied into unmanaged UTF-16 memory first; its pointer is then
             // the argument for building the string data instance.
             ilGenerator.Emit(OpCodes.Call, MarshalInfo.StringToHGlobalUniMethodInfo);
+            _unmanagedString = ilGenerator.DeclareLocal(typeof(IntPtr));
+            ilGenerator.Stloc(_unmanagedString);
+            ilGenerator.Ldloc(_unmanagedString);
             ilGenerator.Emit(OpCodes.Call, _arxStringUtils.GetArxStringDataInstanceMethodInfo);
             ilGenerator.Emit(OpCodes.Stfld, ArxStringInterop.StrDataFieldInfo);
             // Leaves the filled ArxStringInterop value on the evaluation stack for the caller to
@@ -96,6 +101,9 @@ namespace Prisarix.NativeWrappersGenerator.InteropTypesWrappers.Argument.Ref.Fie
             // Deleting the instance must come after StructureToPtr, since that call writes through
             // the same pointer.
             ilGenerator.Emit(OpCodes.Call, _arxStringUtils.DeleteArxStringInstanceMethodInfo);
+            // The unmanaged UTF-16 copy of the string is released once the instance is gone.
+            ilGenerator.Ldloc(_unmanagedString);
+            ilGenerator.Emit(OpCodes.Call, typeof(Marshal).GetMethod(nameof(Marshal.FreeHGlobal), new[] { typeof(IntPtr) }));
         }
     }
 }
