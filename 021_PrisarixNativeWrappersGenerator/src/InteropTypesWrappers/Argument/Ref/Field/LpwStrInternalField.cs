@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using System.Reflection.Emit;
+using System.Runtime.InteropServices;
 using Prisarix.Common.Guard;
 using Prisarix.NativeWrappersGenerator.Generators;
 using Prisarix.NativeWrappersGenerator.TypesInfo;
@@ -46,6 +47,9 @@ namespace Prisarix.NativeWrappersGenerator.InteropTypesWrappers.Argument.Ref.Fie
         /// <inheritdoc />
         public void DeleteFieldIfNeed(ILGenerator ilGenerator, FieldInfo generatedFieldInfo, LocalBuilder internalStructure)
         {
+            ilGenerator.Ldloc(internalStructure);
+            ilGenerator.Emit(OpCodes.Ldfld, generatedFieldInfo);
+            ilGenerator.Emit(OpCodes.Call, typeof(Marshal).GetMethod(nameof(Marshal.FreeHGlobal), new[] { typeof(IntPtr) }));
         }
     }
 }
