@@ -117,10 +117,16 @@ namespace Prisarix.NativeWrappersGenerator.InteropTypesWrappers.Argument.Ref.Fie
 			ILCodeHelper.Ldloc(ilGenerator, elementIndex);
 			ilGenerator.Emit(OpCodes.Ldelem_Ref);
 			// StringToHGlobalUni makes a UTF-16 copy in unmanaged memory, and that pointer is
-			// passed on to build the string data. Nothing in this method frees it.
+			// passed on to build the string data. It is freed once the string data is built.
+			var hGlobalStr = ilGenerator.DeclareLocal(typeof(IntPtr));
 			ilGenerator.Emit(OpCodes.Call, MarshalInfo.StringToHGlobalUniMethodInfo);
+			ilGenerator.Emit(OpCodes.Dup);
+			ILCodeHelper.Stloc(ilGenerator, hGlobalStr);
 			ilGenerator.Emit(OpCodes.Call, _arxStringUtils.GetArxStringDataInstanceMethodInfo);
 			ilGenerator.Emit(OpCodes.Stfld, ArxStringInterop.StrDataFieldInfo);
+			ILCodeHelper.Ldloc(ilGenerator, hGlobalStr);
+			ilGenerator.Emit(OpCodes.Call, typeof(System.Runtime.InteropServices.Marshal).GetMethod(
+				nameof(System.Runtime.InteropServices.Marshal.FreeHGlobal), new[] { typeof(IntPtr) })!);
 			
 			var structureToPtrMethodInfo = MarshalInfo.StructureToPtrMethodInfo
 				.MakeGenericMethod(typeof(ArxStringInterop));
