@@ -1,5 +1,7 @@
 using System;
+using System.Reflection;
 using System.Reflection.Emit;
+using System.Runtime.InteropServices;
 using Prisarix.Common.Guard;
 using Prisarix.NativeWrappersGenerator.Generators;
 using Prisarix.NativeWrappersGenerator.InteropTypesWrappers.NativeTypesWrappers;
@@ -17,6 +19,9 @@ internal  sealed class RefArxStringArgument:IMarshalArgument
     private readonly int _argumentIndex;
     private readonly IArxStringUtils _arxStringUtils;
     private LocalBuilder? _stringDataInstance;
+    private LocalBuilder? _unmanagedString;
+    private static readonly MethodInfo FreeHGlobalMethodInfo =
+        typeof(Marshal).GetMethod(nameof(Marshal.FreeHGlobal),new[]{typeof(nint)})!;
     internal RefArxStringArgument
     (
         int argumentIndex,
@@ -55,6 +60,8 @@ internal  sealed class RefArxStringArgument:IMarshalArgument
         Guard.ThrowIf.Field.IsNull(_stringDataInstance);
         ilGenerator.Ldloc(_stringDataInstance);
         ilGenerator.Emit(OpCodes.Call,_arxStringUtils.DeleteArxStringDataInstanceMethodInfo);
+        ilGenerator.Ldloc(_unmanagedString!);
+        ilGenerator.Emit(OpCodes.Call,FreeHGlobalMethodInfo);
     }
 
     private static void PutAddressOnStack(ILGenerator ilGenerator,LocalBuilder arxStringInterop)
@@ -76,10 +83,13 @@ internal  sealed class RefArxStringArgument:IMarshalArgument
     private LocalBuilder CreateArxStringDataInstance(ILGenerator ilGenerator)
     {
         var str=ilGenerator.DeclareLocal(typeof(nint));
+        _unmanagedString=ilGenerator.DeclareLocal(typeof(nint));
         ilGenerator.LdArg(_argumentIndex);
         // The string is first copied to unmanaged Unicode memory, and that pointer is passed on to
         // build the native string data instance.
         ilGenerator.Emit(OpCodes.Call,MarshalInfo.StringToHGlobalUniMethodInfo);
+        ilGenerator.Emit(OpCodes.Dup);
+        ilGenerator.Stloc(_unmanagedString);
         ilGenerator.Emit(OpCodes.Call,_arxStringUtils.GetArxStringDataInstanceMethodInfo);
         ilGenerator.Stloc(str);     
         return str;
