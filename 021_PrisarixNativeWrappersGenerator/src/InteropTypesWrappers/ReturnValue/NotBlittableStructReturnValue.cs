@@ -38,7 +38,7 @@ internal sealed class NotBlittableStructReturnValue : IMarshalReturnValue
 
         // Field order from reflection drives everything below; the generated struct and the
         // conversion loop both assume the same index order.
-        FieldInfo[] originalFields = originalStructureType.GetFields();
+        FieldInfo[] originalFields = originalStructureType.GetFields(BindingFlags.Instance | BindingFlags.Public);
 
         _internalStructureFields = GetInternalStructureFields(originalFields);
 
