@@ -116,7 +116,7 @@ namespace Prisarix.RPlatform.Realization.Analysis
             Guard.ThrowIf.Argument.IsNull(valuePoints, nameof(valuePoints));
             var points = new List<Autodesk.Revit.DB.XYZ>();
             var values = new List<RAnalysis.ValueAtPoint>();
-            var index = AddSpatialFieldPrimitive();
+            var index = primitiveIndex;
             // The counter is 1-based so that the modulo check fires after each full block of 1000.
             for (var i = 1; i <= valuePoints.Count; i++)
             {
