@@ -29,9 +29,13 @@ namespace Prisarix.RPlatform.Realization.Analysis
             var revitManager = Autodesk.Revit.DB.Analysis.SpatialFieldManager.GetSpatialFieldManager(((RevitView)revitView).View);
             if (revitManager != null)
             {
-                // Assumes this factory created the manager; one made elsewhere has no entry and
-                // the dictionary lookup throws.
-                return new RevitSpatialFieldManager(revitManager, _primitiveManagers[revitManager.Id]);
+                // A manager made elsewhere has no entry yet, so one is registered for it here.
+                if (!_primitiveManagers.TryGetValue(revitManager.Id, out var existing))
+                {
+                    existing = new SpatialFieldPrimitiveManager();
+                    _primitiveManagers.Add(revitManager.Id, existing);
+                }
+                return new RevitSpatialFieldManager(revitManager, existing);
             }
             var created = Autodesk.Revit.DB.Analysis.SpatialFieldManager.CreateSpatialFieldManager(((RevitView)revitView).View, numberOfMeasurements);
             var primitiveManager = new SpatialFieldPrimitiveManager();
