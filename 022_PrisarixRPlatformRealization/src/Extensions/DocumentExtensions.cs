@@ -38,28 +38,33 @@ namespace Prisarix.RPlatform.Realization.Extensions
             var initialSharedParametersFilename = document.Application.SharedParametersFilename;
             document.Application.SharedParametersFilename = applicationInformation.SharedParametersFile;
 
-            var definitionFile = document.Application.OpenSharedParameterFile();
-            var definitions = new Dictionary<Guid, ExternalDefinition>();
-            foreach (var group in definitionFile.Groups)
+            try
             {
-                foreach (var externalDefinition in group.Definitions
-                                                        .OrderBy(d => d.Name)
-                                                        .OfType<ExternalDefinition>())
+                var definitionFile = document.Application.OpenSharedParameterFile();
+                var definitions = new Dictionary<Guid, ExternalDefinition>();
+                foreach (var group in definitionFile.Groups)
                 {
-                    // When several groups hold the same GUID, the last one seen wins.
-                    definitions[externalDefinition.GUID] = externalDefinition;
+                    foreach (var externalDefinition in group.Definitions
+                                                            .OrderBy(d => d.Name)
+                                                            .OfType<ExternalDefinition>())
+                    {
+                        // When several groups hold the same GUID, the last one seen wins.
+                        definitions[externalDefinition.GUID] = externalDefinition;
+                    }
                 }
+
+                // The lookup throws KeyNotFoundException when the GUID is missing from the file; the
+                // original filename is still restored by the finally block.
+                var specification = definitions[parameterName];
+                var sharedParameter = SharedParameterElement.Create(document, specification);
+
+                return sharedParameter;
             }
-
-            // The lookup throws KeyNotFoundException when the GUID is missing from the file; the
-            // original filename is then never restored, because there is no try/finally.
-            var specification = definitions[parameterName];
-            var sharedParameter = SharedParameterElement.Create(document, specification);
-
-            // The original path is restored only after the element has been created successfully.
-            document.Application.SharedParametersFilename = initialSharedParametersFilename;
-
-            return sharedParameter;
+            finally
+            {
+                // The original path is restored whether or not the element was created.
+                document.Application.SharedParametersFilename = initialSharedParametersFilename;
+            }
         }
 
     }
