@@ -40,7 +40,7 @@ namespace Prisarix.RPlatform.Realization.Extensions
 
             // Only the first solid in the geometry is used, so elements made of several solids are
             // tested against part of their shape.
-            var solid = element.get_Geometry(document.Application.Create.NewGeometryOptions()).OfType<Solid>().FirstOrDefault();
+            var solid = GetFirstSolid(element.get_Geometry(document.Application.Create.NewGeometryOptions()));
             var collector = new FilteredElementCollector(document);
 
             // Restricting to instances keeps types, which have no geometry, out of the
@@ -64,7 +64,7 @@ namespace Prisarix.RPlatform.Realization.Extensions
             Guard.ThrowIf.Argument.IsNull(document, nameof(document));
             Guard.ThrowIf.Argument.IsNull(elementsCategories, nameof(elementsCategories));
 
-            var solid = element.get_Geometry(document.Application.Create.NewGeometryOptions()).OfType<Solid>().FirstOrDefault();
+            var solid = GetFirstSolid(element.get_Geometry(document.Application.Create.NewGeometryOptions()));
             var collector = new FilteredElementCollector(document);
 
             collector.WhereElementIsNotElementType();
@@ -135,6 +135,26 @@ namespace Prisarix.RPlatform.Realization.Extensions
             collector.WherePasses(new ElementIntersectsElementFilter(element));
 
             return collector;
+        }
+
+        private static Solid GetFirstSolid(GeometryElement geometry)
+        {
+            foreach (var geometryObject in geometry)
+            {
+                var solid = geometryObject as Solid;
+                if (solid != null)
+                    return solid;
+
+                var instance = geometryObject as GeometryInstance;
+                if (instance != null)
+                {
+                    var instanceSolid = GetFirstSolid(instance.GetInstanceGeometry());
+                    if (instanceSolid != null)
+                        return instanceSolid;
+                }
+            }
+
+            return null;
         }
 
     }
