@@ -94,8 +94,7 @@ namespace Prisarix.RPlatform.Realization.General
 		}
 
 		/// <summary>
-		/// The structural type is passed through to the model, unlike the curve-and-level overload
-		/// below.
+		/// The structural type is passed through to the model.
 		/// </summary>
 		public IRevitFamilyInstance NewFamilyInstance(Position3D location, IRevitFamilySymbol symbol, RevitStructuralType structuralType)
 		{
@@ -136,8 +135,7 @@ namespace Prisarix.RPlatform.Realization.General
 		}
 
 		/// <summary>
-		/// The structuralType argument is ignored here and the instance is always created as
-		/// NonStructural.
+		/// The structuralType argument is passed through to the model.
 		/// </summary>
 		public IRevitFamilyInstance NewFamilyInstance(ICurve curve, IRevitFamilySymbol symbol, IRevitLevel revitLevel, RevitStructuralType structuralType)
 		{
@@ -150,7 +148,7 @@ namespace Prisarix.RPlatform.Realization.General
 					((Geometry.Curve)curve).RevitCurve,
 					((RevitFamilySymbol)symbol).FamilySymbol,
 					((RevitLevel)revitLevel).Level,
-					Autodesk.Revit.DB.Structure.StructuralType.NonStructural));
+					structuralType.GetRevitStructuralType()));
 		}
 
 		public IRevitFamilyInstance NewFamilyInstance(Position3D location, IRevitFamilySymbol symbol, IRevitLevel revitLevel, RevitStructuralType structuralType)
