@@ -52,7 +52,7 @@ namespace Prisarix.RPlatform.Realization.General
         public string Name => Field.GetName();
 
         /// <inheritdoc />
-        public IRevitFormatOptions GetFormatOptions() => new RevitFormatOptions(new Autodesk.Revit.DB.FormatOptions());
+        public IRevitFormatOptions GetFormatOptions() => new RevitFormatOptions(Field.GetFormatOptions());
 
         /// <inheritdoc />
         public void SetFormatOptions(IRevitFormatOptions options) => Field.SetFormatOptions(
