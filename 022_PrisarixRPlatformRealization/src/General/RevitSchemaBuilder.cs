@@ -6,17 +6,15 @@ using Prisarix.RPlatform.Realization.Extensions;
 namespace Prisarix.RPlatform.Realization.General
 {
     /// <summary>
-    /// Each fluent setter wraps the builder the host returns in a new adapter, and that constructor
-    /// sets read and write access back to Public; only AddField calls and Finish keep the last
-    /// chosen levels.
+    /// Each fluent setter updates the wrapped builder and returns this adapter; the constructor
+    /// sets read and write access to Public once, and later chosen levels are kept.
     /// </summary>
     internal sealed class RevitSchemaBuilder : IRevitSchemaBuilder
     {
         public RevitSchemaBuilder(SchemaBuilder schemaBuilder)
         {
             SchemaBuilder = schemaBuilder;
-            // Defaults both access levels to Public whenever a wrapper is built, including inside
-            // the fluent setters.
+            // Defaults both access levels to Public when the wrapper is built.
             SchemaBuilder.SetReadAccessLevel(AccessLevel.Public);
             SchemaBuilder.SetWriteAccessLevel(AccessLevel.Public);
         }
@@ -24,20 +22,32 @@ namespace Prisarix.RPlatform.Realization.General
         private SchemaBuilder SchemaBuilder { get; }
 
         /// <inheritdoc />
-        public IRevitSchemaBuilder SetReadAccessLevel(RevitAccessLevel accessLevel) =>
-            new RevitSchemaBuilder(SchemaBuilder.SetReadAccessLevel(accessLevel.GetRevitAccessLevel()));
+        public IRevitSchemaBuilder SetReadAccessLevel(RevitAccessLevel accessLevel)
+        {
+            SchemaBuilder.SetReadAccessLevel(accessLevel.GetRevitAccessLevel());
+            return this;
+        }
 
         /// <inheritdoc />
-        public IRevitSchemaBuilder SetWriteAccessLevel(RevitAccessLevel accessLevel) =>
-            new RevitSchemaBuilder(SchemaBuilder.SetWriteAccessLevel(accessLevel.GetRevitAccessLevel()));
+        public IRevitSchemaBuilder SetWriteAccessLevel(RevitAccessLevel accessLevel)
+        {
+            SchemaBuilder.SetWriteAccessLevel(accessLevel.GetRevitAccessLevel());
+            return this;
+        }
 
         /// <inheritdoc />
-        public IRevitSchemaBuilder SetVendorId(string vendorId) =>
-            new RevitSchemaBuilder(SchemaBuilder.SetVendorId(vendorId));
+        public IRevitSchemaBuilder SetVendorId(string vendorId)
+        {
+            SchemaBuilder.SetVendorId(vendorId);
+            return this;
+        }
 
         /// <inheritdoc />
-        public IRevitSchemaBuilder SetSchemaName(string schemaName) =>
-            new RevitSchemaBuilder(SchemaBuilder.SetSchemaName(schemaName));
+        public IRevitSchemaBuilder SetSchemaName(string schemaName)
+        {
+            SchemaBuilder.SetSchemaName(schemaName);
+            return this;
+        }
 
         /// <inheritdoc />
         public IRevitFieldBuilder AddSimpleField<T>(string fieldName) => new RevitFieldBuilder(
