@@ -51,18 +51,10 @@ namespace Prisarix.RPlatform.Realization.Geometry
             IReadOnlyList<IGeometryObject> geometryObjects)
         {
             var revitObjects = geometryObjects.OfType<GeometryObject>().Select(o => o.RevitObject).ToList();
-            // The action runs once per converted object, each time with the whole list; an empty
-            // list runs it zero times, and any exception from the host call is swallowed.
-            revitObjects.ForEach(s =>
-            {
-                try
-                {
-                    action(revitObjects);
-                }
-                catch (Exception)
-                {
-                }
-            });
+            // The action runs once with the whole list; an empty list runs it zero times, and any
+            // exception from the host call is passed on.
+            if (revitObjects.Count > 0)
+                action(revitObjects);
         }
     }
 }
