@@ -7,8 +7,8 @@ namespace Prisarix.RPlatform.Realization.Types.Common
 	#region Class GenericModel
 
 	/// <summary>
-	/// Generic model wrapper. Each getter assumes the element carries the built-in parameter it
-	/// reads.
+	/// Generic model wrapper. Each getter reads the built-in parameter from the element, or from
+	/// its type when the element does not carry it.
 	/// </summary>
 	internal sealed class GenericModel : RevitElement, IGenericModel
 	{
@@ -22,31 +22,49 @@ namespace Prisarix.RPlatform.Realization.Types.Common
 
 		public string KeyMark
 		{
-			get { return Element.get_Parameter(BuiltInParameter.ALL_MODEL_MARK).AsString(); }
+			get { return GetString(BuiltInParameter.ALL_MODEL_MARK); }
 		}
 		public string Manufacturer
 		{
-			get { return Element.get_Parameter(BuiltInParameter.ALL_MODEL_MANUFACTURER).AsString(); }
+			get { return GetString(BuiltInParameter.ALL_MODEL_MANUFACTURER); }
 		}
 		public string Comment
 		{
-			get { return Element.get_Parameter(BuiltInParameter.ALL_MODEL_TYPE_COMMENTS).AsString(); }
+			get { return GetString(BuiltInParameter.ALL_MODEL_TYPE_COMMENTS); }
 		}
 		public string Url
 		{
-			get { return Element.get_Parameter(BuiltInParameter.ALL_MODEL_URL).AsString(); }
+			get { return GetString(BuiltInParameter.ALL_MODEL_URL); }
 		}
 		public string Description
 		{
-			get { return Element.get_Parameter(BuiltInParameter.ALL_MODEL_DESCRIPTION).AsString(); }
+			get { return GetString(BuiltInParameter.ALL_MODEL_DESCRIPTION); }
 		}
 		public double Cost
 		{
 			// The cost is returned as a raw double, with no unit conversion.
-			get { return Element.get_Parameter(BuiltInParameter.ALL_MODEL_COST).AsDouble(); }
+			get { return GetParameter(BuiltInParameter.ALL_MODEL_COST).AsDouble(); }
 		}
 
 		#endregion IGenericModel Members
+
+		private Parameter GetParameter(BuiltInParameter id)
+		{
+			Parameter parameter = Element.get_Parameter(id);
+			if (parameter == null)
+			{
+				Element type = Element.Document.GetElement(Element.GetTypeId());
+				if (type != null)
+					parameter = type.get_Parameter(id);
+			}
+			return parameter;
+		}
+
+		private string GetString(BuiltInParameter id)
+		{
+			Parameter parameter = GetParameter(id);
+			return parameter == null ? null : parameter.AsString();
+		}
 	}
 
 	#endregion Class GenericModel
