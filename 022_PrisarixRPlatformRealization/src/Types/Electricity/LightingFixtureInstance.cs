@@ -82,7 +82,15 @@ namespace Prisarix.RPlatform.Realization.Types.Electricity
 			var family = ((FamilyInstance) Element).Symbol.Family;
 			// EditFamily opens the family document, so this cannot be called while a transaction
 			// is open.
-			return new Transform(LightFamily.GetLightFamily(Element.Document.EditFamily(family)).GetLightSourceTransform());
+			var familyDocument = Element.Document.EditFamily(family);
+			try
+			{
+				return new Transform(LightFamily.GetLightFamily(familyDocument).GetLightSourceTransform());
+			}
+			finally
+			{
+				familyDocument.Close(false);
+			}
 		}
 
 		#endregion ILightingFixtureInstance Members
