@@ -109,9 +109,9 @@ namespace Prisarix.Wpf
         }
 
         /// <summary>
-        /// Types already written or read. It is never cleared, so each control type is handled once
-        /// per serializer instance, across all Save and Load calls, and a second instance of the
-        /// same type is skipped.
+        /// Types already written or read. It is cleared at the start of each Save and Load walk, so
+        /// each control type is handled once per call, and a second instance of the same type is
+        /// skipped.
         /// </summary>
         readonly List<Type> _savedUserSettings = new List<Type>();
         private void SaveUserSettings(XmlWriter writer)
@@ -119,6 +119,7 @@ namespace Prisarix.Wpf
             if (_saveFormPosition.TargetElement == null)
                 return;
 
+            _savedUserSettings.Clear();
             SaveUserSettings(_saveFormPosition.TargetElement, writer);
         }
 
@@ -143,9 +144,8 @@ namespace Prisarix.Wpf
 
                 foreach (var property in collection)
                 {
-                    // A null property value throws here, and the swallowed exception ends the
-                    // whole save.
-                    writer.WriteElementString(property.Name, property.GetValue(frameworkElement, null).ToString());
+                    // A null property value is written as an empty element.
+                    writer.WriteElementString(property.Name, property.GetValue(frameworkElement, null)?.ToString());
                 }
 
                 writer.WriteEndElement();
@@ -370,6 +370,7 @@ namespace Prisarix.Wpf
             if (_saveFormPosition.TargetElement == null)
                 return;
 
+            _savedUserSettings.Clear();
             LoadUserSettings(_saveFormPosition.TargetElement, document);
         }
 
@@ -388,8 +389,7 @@ namespace Prisarix.Wpf
                 }
             }
 
-            // Shares the set with Save, so after a Save on the same instance these types are
-            // skipped on Load.
+            // Shares the set with Save; it is cleared at the start of each Load walk.
             if (collection.Count > 0 && !_savedUserSettings.Contains(frameworkElement.GetType()))
             {
                 //проверим что настройки еще не ставились
@@ -421,9 +421,9 @@ namespace Prisarix.Wpf
 
         private object GetValFromXmlNode(PropertyInfo propertyInfo, XmlNode xmlNode)
         {
-            // Only strings, enums and the listed numeric types are restored; any other type gets
+            // Only strings, enums, primitive types and decimal are restored; any other type gets
             // null.
-            if (!propertyInfo.PropertyType.IsPrimitive && !propertyInfo.PropertyType.IsEnum)
+            if (!propertyInfo.PropertyType.IsPrimitive && !propertyInfo.PropertyType.IsEnum && propertyInfo.PropertyType != typeof(decimal))
             {
                 if (propertyInfo.PropertyType == typeof(System.String)) return xmlNode.InnerText;
                 return null;
@@ -463,6 +463,7 @@ namespace Prisarix.Wpf
                 {
                     return Int64.Parse(xmlNode.InnerText);
                 }
+                return Convert.ChangeType(xmlNode.InnerText, propertyInfo.PropertyType);
             }
             return null;
         }
@@ -613,8 +614,8 @@ namespace Prisarix.Wpf
             var control = contentControl.Content as TabControl;
             if (control != null)
             {
-                // Cast throws if any tab item is not a ContentControl.
-                foreach (var item in control.Items.Cast<ContentControl>())
+                // Tab items that are not a ContentControl are skipped.
+                foreach (var item in control.Items.OfType<ContentControl>())
                 {
                     ProcessLoadElement(null, item.Content, splitters, propertySplitters);
                 }
