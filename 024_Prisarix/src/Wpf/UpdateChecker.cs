@@ -82,6 +82,8 @@ namespace Prisarix.Wpf
 		{
 			if (!isAuto)
 				CheckUpdates();
+			else
+				AutoCheckUpdate();
 		}
 
 		/// <summary>
