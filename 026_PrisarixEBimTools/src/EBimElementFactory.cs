@@ -198,7 +198,7 @@ namespace Prisarix.EBimTools
 				var toFCS = new Matrix3d(Point3d.Zero, elementModel.AxisX, elementModel.AxisY, elementModel.AxisZ).Inverse();
 				var graphicCode = shapes
 					.Select(o => o.GetChecksum())
-					.Aggregate((sum1, sum2) => (sum1 * 397) ^ sum2);
+					.Aggregate(0, (sum1, sum2) => (sum1 * 397) ^ sum2);
 				var eBimElement = CreateElement(acadObject, elementModel, graphicCode);
 				var part = new CombinedElementMainPart(eBimElement, shapes, toFCS);
 
