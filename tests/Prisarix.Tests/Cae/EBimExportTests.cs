@@ -8,6 +8,8 @@ using Prisarix.EBimSerializer.Serialize;
 using Prisarix.EBimSerializer.Serialize.Serializers;
 using Prisarix.EBimSerializer.Serialize.Shapes;
 using Prisarix.EBimTools;
+using Prisarix.EBimTools.ProfileFactories;
+using Prisarix.EBimTools.ProfileFactories.CachedFactories;
 using Prisarix.EBimTools.ShapeFactories;
 using Prisarix.EBimTools.ShapeFactories.CachedFactories;
 using Prisarix.Data;
@@ -52,6 +54,19 @@ namespace Prisarix.Tests.Cae
             Assert.Equal(new[] { Coordinate.FromM(0.0), Coordinate.FromM(3.0) }, back.Elements.Select(e => e.Position.X));
             var box = Assert.IsType<EBimBox>(back.GraphicObjects[back.Elements[0].GraphicIndices.Single()]);
             Assert.Equal(Distance.FromMm(600), box.Length);
+        }
+
+        [Fact]
+        public void ABoxProfileAskedAgainAtAnotherAngleIsTurnedByThatAngle()
+        {
+            var factory = new EBimBoxProfileCachedFactory(new EBimBoxProfileFactory());
+            var item = new BoxSectionItem(200, 100, 0, 0);
+            var color = new Color(0, 0, 0, 0);
+            factory.Create(item, Angle.Zero, color);
+
+            var turned = factory.Create(item, Angle.FromDegrees(90), color);
+
+            Assert.Equal(new EBimBoxProfileFactory().Create(item, Angle.FromDegrees(90), color), turned);
         }
 
         private static ElementModel Element(Mock<IAcadNet> net, uint handle, string title, double x)

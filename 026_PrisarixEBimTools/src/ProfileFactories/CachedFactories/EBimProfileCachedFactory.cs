@@ -22,8 +22,8 @@ namespace Prisarix.EBimTools.ProfileFactories.CachedFactories
         #region IEBimProfileFactory Members
 
         /// <summary>
-        /// The cache key is the section item alone. The angle and colour from the first call stick,
-        /// so a later call with the same item but a different rotation returns the first profile.
+        /// The cache key is the section item together with the angle and colour,
+        /// so a later call with the same item but a different rotation builds its own profile.
         /// </summary>
         public TResult Create(TSource sectionItem, Angle angle, Color color)
         {
@@ -31,7 +31,7 @@ namespace Prisarix.EBimTools.ProfileFactories.CachedFactories
             ThrowIf.Argument.IsNull(angle, nameof(angle));
             ThrowIf.Argument.IsNull(color, nameof(color));
 
-            if (_cache.TryGetValue(sectionItem, out var eBimProfile))
+            if (_cache.TryGetValue((sectionItem, angle, color), out var eBimProfile))
             {
                 return eBimProfile;
             }
@@ -39,7 +39,7 @@ namespace Prisarix.EBimTools.ProfileFactories.CachedFactories
             eBimProfile = _innerFactory.Create(sectionItem, angle, color);
             // The dictionary is unsynchronised and grows for the factory's lifetime. Nothing in
             // this class ever evicts an entry.
-            _cache.Add(sectionItem, eBimProfile);
+            _cache.Add((sectionItem, angle, color), eBimProfile);
 
             return eBimProfile;
         }
@@ -50,7 +50,7 @@ namespace Prisarix.EBimTools.ProfileFactories.CachedFactories
 
         private readonly IEBimProfileFactory<TSource, TResult> _innerFactory;
 
-        private readonly Dictionary<TSource, TResult> _cache = new Dictionary<TSource, TResult>();
+        private readonly Dictionary<(TSource, Angle, Color), TResult> _cache = new Dictionary<(TSource, Angle, Color), TResult>();
 
         #endregion
     }
