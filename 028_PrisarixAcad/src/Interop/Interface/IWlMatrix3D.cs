@@ -34,11 +34,11 @@ public interface IWlMatrix3D : IObject
     void SetToScaling(double scale);
 
     /// <summary>
-    /// The point is an out parameter, so nothing is read from the caller's value.
+    /// The point is passed by reference and transformed in place.
     /// </summary>
-    void TransformBy(out Point3d pnt);
+    void TransformBy(ref Point3d pnt);
 
-    void TransformBy2(out Point3d pnt);
+    void TransformBy2(ref Point3d pnt);
 
     void SetToRotation(double angle, [Ref] Point3d axies);
 
