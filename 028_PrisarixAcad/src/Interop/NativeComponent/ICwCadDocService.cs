@@ -77,7 +77,7 @@ namespace Prisarix.Acad.Interop.NativeComponent
         /// </summary>
         /// <param name="fileName">имя оригинала</param>
         /// <returns>Доступность</returns>
-        [Function(Name = "IsQuiescentState", Type = FunctionType.MANAGED)]
+        [Function(Name = "IsQuiescentState_1", Type = FunctionType.MANAGED)]
         bool IsQuiescentState([Ref]
             [MarshalAsPrisarixString(NativeStringType.UTF8)]
             string fileName);
