@@ -112,7 +112,7 @@ public sealed partial class DbGraphicViewerControl : IDbPropertyCustomControl, I
             {
                 // A window that closes on double click is used for picking, so the viewer is
                 // read-only there even when IsReadOnly is false.
-                ViewModel.IsReadOnly = IsReadOnly || _parentForm.CloseOnDblClick;
+                IsReadOnly = IsReadOnly || _parentForm.CloseOnDblClick;
                 // Block import hides and reshows the parent window, so it is offered only for a
                 // top-level window that is not in picking mode.
                 ViewModel.IsImportBlockAvailable = !_parentForm.CloseOnDblClick && _parentForm.Owner == null;
