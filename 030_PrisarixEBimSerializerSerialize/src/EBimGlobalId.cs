@@ -19,16 +19,22 @@ namespace Prisarix.EBimSerializer.Serialize
         public int CountId { get; }
 
         /// <summary>
-        /// Json.NET rebuilds through this constructor, which always sets CountId to 0. A serialized
-        /// CountId is therefore not restored.
+        /// Json.NET rebuilds through the private constructor below, which restores a serialized
+        /// CountId. This constructor always sets CountId to 0.
         /// </summary>
-        [JsonConstructor]
         public EBimGlobalId(int paperId, uint handleIdLow, uint handleIdHigh)
         {
             PaperId = paperId;
             HandleIdHigh = handleIdHigh;
             HandleIdLow = handleIdLow;
             CountId = 0;
+        }
+
+        [JsonConstructor]
+        private EBimGlobalId(int paperId, uint handleIdLow, uint handleIdHigh, int countId)
+            : this(paperId, handleIdLow, handleIdHigh)
+        {
+            CountId = countId;
         }
 
         /// <summary>
