@@ -14,14 +14,14 @@ internal class BoxViewPartRepresentationFactory : BaseViewPartRepresentationFact
     {
         var typedViewPart = (BoxViewPart)viewPart;
         var view = database.CreateViewObject();
-        // The box is built at its own center, then only rotated about the origin. Placement into
+        // The box is built at the origin, rotated there, then moved to its own center. Placement into
         // the model happens later through SetViewToObject.
-        view.buildBox(typedViewPart.Center, typedViewPart.X, typedViewPart.Y, typedViewPart.Z, objectColor);
+        view.buildBox(new Point3d(0, 0, 0), typedViewPart.X, typedViewPart.Y, typedViewPart.Z, objectColor);
         var rot = new Matrix3D(Point3d.AxeX, Point3d.AxeY, Point3d.AxeZ);
         // The part's three angles are combined with the identity basis, and the result gives the
         // rotated axes.
         rot *= Matrix3DFactory.CreateRotationMatrix(typedViewPart.AlphaRot, typedViewPart.BetaRot, typedViewPart.GammaRot);
-        view.transformBy(new Point3d(0, 0, 0), rot.X, rot.Y, rot.Z);
+        view.transformBy(typedViewPart.Center, rot.X, rot.Y, rot.Z);
 
         database.AddViewObject(view);
 
