@@ -114,7 +114,7 @@ public sealed class SectionItemProfileGenerator
         sectionItem.Points.ForEach(p =>
         {
             profile.ProfilePoints.Add(new Point3d(p.X, p.Y, p.Z)
-                .GetRotated(Point3d.AxeZ, Math.PI/2));
+                .GetRotated(Point3d.AxeZ, angle + Math.PI/2));
         });
 
         // The outline is closed only if it is not already, so an already-closed outline gets no
