@@ -367,7 +367,7 @@ public class DataGridReport
                     if (pa != null && pa.TypeConverter != null )
                     {
                             var bOverriden = Activator.CreateInstance( pa.TypeConverter ) as TypeConverter;
-                            if (bOverriden != null && bOverriden.CanConvertFrom( column.ColumnInfo.ColumnType ) )
+                            if (bOverriden != null && cellValue != null && bOverriden.CanConvertFrom( cellValue.GetType() ) )
                             {
                                 value = bOverriden.ConvertFrom (cellValue);
                             }
@@ -382,7 +382,7 @@ public class DataGridReport
                     {
                         Type tbOverriden = Type.GetType( tbCoverter.ConverterTypeName );
                         var tbInstance = Activator.CreateInstance(tbOverriden) as TypeConverter;
-                        if (tbInstance != null && tbInstance.CanConvertFrom(column.ColumnInfo.ColumnType))
+                        if (tbInstance != null && cellValue != null && tbInstance.CanConvertFrom(cellValue.GetType()))
                         {
                             value = tbInstance.ConvertFrom(cellValue);
                         }
