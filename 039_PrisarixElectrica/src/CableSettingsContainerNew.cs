@@ -122,6 +122,8 @@ namespace Prisarix.Electrica
 			var scab = new XmlSerializer(typeof(CabelProperties));
 			CabelProperties o2 = scab.Deserialize(reader) as CabelProperties;
 
+			reader.ReadEndElement();
+
 			// A missing or unreadable properties block keeps the current CabelProperties.
 			if (o2 != null)
 			{
