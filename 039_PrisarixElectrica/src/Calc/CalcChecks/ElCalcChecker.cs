@@ -512,8 +512,8 @@ namespace Prisarix.Electrica.Calc.CalcChecks
                 containerTemperatureCheck.Text = str;
                 containerDbCheck.Text = str;
 
-                // The as-cast gives null if the protecting object is not an ElFider. outFider is
-                // dereferenced further down without a test.
+                // The as-cast gives null if the protecting object is not an ElFider. The
+                // installed-current check is then skipped for this summary.
                 var outFider = ElCableSummary.GetSafeFider(cabelSummary.CabelOut, _fider) as ElFider;
                 foreach (var threadedCable in cabelSummary.CableList)
                 {
@@ -533,7 +533,7 @@ namespace Prisarix.Electrica.Calc.CalcChecks
 
                     // The installed-current comparison applies only when the outgoing feeder's
                     // protection has a thermal element.
-                    if (outFider.HasHeatSafeElement)
+                    if (outFider != null && outFider.HasHeatSafeElement)
                     {
                         var currentIlongCheck = new ElWireAprILongCheck
                         {
