@@ -191,10 +191,9 @@ internal sealed class ElLightCalcResultForm : Form
             _calculateBtn.Enabled = false;
         }
 
-        // The calculator is asked twice; the grid gets the second list, not the one kept in
-        // _calcResultRecord.
+        // The grid gets the same list that is kept in _calcResultRecord.
         _calcResultRecord = _lightCalculator.GetResultRecords(_selectedRect);
-        _dataGridObjects.SetData(typeof(ElLightCalcResultRecord), _lightCalculator.GetResultRecords(_selectedRect));
+        _dataGridObjects.SetData(typeof(ElLightCalcResultRecord), _calcResultRecord);
     }
 
     private void _dataGridObjects_SelectionChanged(Object sender, EventArgs e)
@@ -203,9 +202,11 @@ internal sealed class ElLightCalcResultForm : Form
 
         if (_dataGridObjects.DataGridView.SelectedRows.Count != 0)
         {
-            // A row index in a sortable grid is the display position, and this position is what is
-            // passed to the calculator when placing.
-            _selectedRecord = _dataGridObjects.DataGridView.SelectedRows[0].Index;
+            // A row index in a sortable grid is the display position, so the bound record is looked
+            // up in the result list to get the index passed to the calculator when placing.
+            var record = _dataGridObjects.DataGridView.SelectedRows[0].DataBoundItem as ElLightCalcResultRecord;
+            Int32 recordIndex = (record != null && _calcResultRecord != null) ? _calcResultRecord.IndexOf(record) : -1;
+            _selectedRecord = recordIndex >= 0 ? recordIndex : _dataGridObjects.DataGridView.SelectedRows[0].Index;
         }
 
         // Focus moves to the placement button, so Enter (the AcceptButton) places the selected
@@ -231,7 +232,7 @@ internal sealed class ElLightCalcResultForm : Form
         }
 
         // The dialog is hidden so the luminaires can be seen while they are placed in the drawing;
-        // it is shown again afterwards whatever the result.
+        // it is shown again afterwards unless the placement succeeded.
         Hide(); // скроем диалог, для того, чтобы визуально видеть установку светильников
 
         if (_lightCalculator.InstallLight(_selectedRect, _selectedRecord, _currentLightingCount))
@@ -239,6 +240,7 @@ internal sealed class ElLightCalcResultForm : Form
             Close();
             SaveRoomParams();
             DialogResult = DialogResult.OK;
+            return;
         }
 
         Show();
