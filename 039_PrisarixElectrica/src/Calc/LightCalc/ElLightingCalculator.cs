@@ -469,13 +469,13 @@ namespace Prisarix.Electrica.Calc.LightCalc {
         private void RecalcTotalResults(Prisarix.SCS.ElLumRoomData roomData) {
             for (int i = 0; i < roomData.TotalCalcList.Count; i++) {
                 var totalCalcResult = roomData.TotalCalcList[i];
+                totalCalcResult.RecommendedLightingNumber = 0;
                 foreach (var rectData in roomData.RectList) {
                     // A rectangle with fewer calculation results than the total list adds nothing
                     // to the total at this position.
                     if (i < rectData.CalcList.Count) {
-                        // The total is only ever added to, with no reset here. Running this again
-                        // on the same TotalCalcList adds every rectangle's recommended count a
-                        // second time.
+                        // The total is reset above and then summed over the rectangles, so running
+                        // this again on the same TotalCalcList gives the same count.
                         totalCalcResult.RecommendedLightingNumber += rectData.CalcList[i].RecommendedLightingNumber;
                         // The room total keeps the lowest recommended lux of any rectangle. A zero
                         // total is treated as not yet set, so the first rectangle's value is
@@ -510,8 +510,8 @@ namespace Prisarix.Electrica.Calc.LightCalc {
         /// <param name="rectData">Прямоульник, для рассчета координат</param>
         /// <param name="curCalcResult">Результат расчета при котором были получены используемые параметры: Кол-во СВ, Кол-во ламп в СВ, мощность ламп, индекс помещения и Eta</param>
         private void CalculateCoordinate(CwRoomRectData rectData, CwCalculationResult curCalcResult) {
-            // Only the first result seen since the last reset is kept, so every later coordinate
-            // pass uses that result's fixture length and width. InstallLight clears it to null
+            // Only the first result seen since the last reset is kept; each coordinate pass uses
+            // its own result's fixture length and width. InstallLight clears it to null
             // before recomputing, so that its record becomes the one installed.
             if (_currentCalculationResult == null) {
                 _currentCalculationResult = curCalcResult;
@@ -526,8 +526,8 @@ namespace Prisarix.Electrica.Calc.LightCalc {
             // The fixture length and width are multiplied by 1000 before they are passed, so a 1.2
             // length becomes 1200. The fixed 0.4 is passed as the fourth argument to the
             // coordinate calculator.
-            _coordCalculator.CalcLightingPositionInRoom(rectData.CalculatedLightCount, width, height, 0.4, out actualLightCount, out positions, out rotAngle, _currentCalculationResult.Lighting.LightLength*1000,
-                                                        _currentCalculationResult.Lighting.Width*1000, rectData.StepOfCeilingTiles);
+            _coordCalculator.CalcLightingPositionInRoom(rectData.CalculatedLightCount, width, height, 0.4, out actualLightCount, out positions, out rotAngle, curCalcResult.Lighting.LightLength*1000,
+                                                        curCalcResult.Lighting.Width*1000, rectData.StepOfCeilingTiles);
             rectData.RotAngle = rotAngle;
             rectData.ActualLightCount = actualLightCount;
             rectData.LightPositions = positions;
