@@ -179,7 +179,7 @@ namespace Prisarix.Electrica.Calc.LightCalcPM
 
         private string JoinLightingNames(bool emergency)
         {
-            return string.Join(", ", Lightings.Where(l => IsLightingEnable(l, emergency)).Select(l => l.Db.DbName).Distinct());
+            return string.Join(", ", Lightings.Where(l => IsLightingEnable(l, emergency) && l.Db != null).Select(l => l.Db.DbName).Distinct());
         }
 
         public void SaveResults()
