@@ -148,7 +148,7 @@ namespace Prisarix.Electrica.Calc
 					positions.Add( new Prisarix.Utils.Point3d.Point3d( px, py, 0 ) );
 				}
 			}
-			LastCalcParams = new LightCoordCalcParams( l - 1, g - 1, rY / l, rX / g );
+			LastCalcParams = new LightCoordCalcParams( g - 1, l - 1, rX / g, rY / l );
 		}
 
 		/// <summary>
