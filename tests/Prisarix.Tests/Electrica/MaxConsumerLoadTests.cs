@@ -1,11 +1,16 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using Moq;
 using Prisarix.Acad.Net;
 using Prisarix.CAE;
+using Prisarix.CAE.Db.DatabaseProxyComponent;
 using Prisarix.Electrica;
 using Prisarix.Electrica.Calc;
+using Prisarix.Electrica.Calc.PcCalc;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Calculation.Power;
 using Prisarix.SP130;
+using Prisarix.Studio.Tree;
 using Xunit;
 using PhaseCountEnum = Prisarix.ObjectLib.WireCommon.Db.DbFider.PhaseCountEnum;
 
@@ -46,6 +51,28 @@ namespace Prisarix.Tests.Electrica
         }
 
         // The normal winter calculation of a three-phase feeder whose groups gave the design current, demand factor 0.7.
+        [Fact]
+        public void Reserves_of_equipment_that_is_not_in_the_calculation_are_not_taken_as_reserving_it()
+        {
+            // Two reserves name the equipment 7, which is not among the consumers: neither is left out as a found reserve.
+            ElConsumerData Reserve() => new ElConsumerData(Mock.Of<IGxlSetter>(), new ElConsumerDataContainer())
+            {
+                TechEquip = new TechnicalEquip(Mock.Of<IGxlSetter>(), Mock.Of<IDatabaseProxyComponent>())
+                {
+                    PurposeWorkMode = PurposeWorkEnum.RESERVE, ReservedList = "7",
+                },
+            };
+            var (first, second) = (Reserve(), Reserve());
+            var children = new List<IItem> { first, second };
+            var collection = new Mock<IItemCollection<IItem>>();
+            collection.As<IEnumerable>().Setup(c => c.GetEnumerator()).Returns(() => children.GetEnumerator());
+
+            ReserveEquipmentDetector.Detect(collection.Object);
+
+            Assert.False(first.IsReservedEquipFound);
+            Assert.False(second.IsReservedEquipFound);
+        }
+
         private static PcData Data(IConsumerData largest, double icalc)
         {
             var fider = new Mock<IElSupplyObject>();

@@ -75,7 +75,7 @@ namespace Prisarix.Electrica.Calc.PcCalc
 
 			/// <summary>
 			/// The entry's own consumer is flagged only if a main consumer was found. Additional
-			/// reserves sharing the id are always flagged.
+			/// reserves sharing the id are flagged under the same condition.
 			/// </summary>
 			public void MarkReservationFound()
 			{
@@ -83,7 +83,7 @@ namespace Prisarix.Electrica.Calc.PcCalc
 				{
 					this._reserveConsumer.IsReservedEquipFound = MasterFound;
 				}
-				if (_reserveEquipment == null)
+				if (_reserveEquipment == null || !MasterFound)
 				{
 					return;
 				}
