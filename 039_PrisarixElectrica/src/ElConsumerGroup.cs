@@ -33,7 +33,20 @@ public sealed class ElConsumerGroup
     /// <summary>
     /// Режим расчета мощности
     /// </summary>
-    public PowerCalculationMode PowerCalculationMode { get; set; }
+    public PowerCalculationMode PowerCalculationMode
+    {
+        get => _powerCalculationMode;
+        set
+        {
+            _powerCalculationMode = value;
+            if (_consumers.Count > 0)
+            {
+                UseInCalculationsPhrase = GetModeCaption();
+            }
+        }
+    }
+
+    private PowerCalculationMode _powerCalculationMode;
 
     /// <summary>
     /// Имя оборудования из базы данных
@@ -175,8 +188,8 @@ public sealed class ElConsumerGroup
     public void Add(ElConsumerData data)
     {
         _consumers.Add(data);
-        // The caption is computed once, when the first consumer is added, and is kept for later
-        // additions.
+        // The caption is computed when the first consumer is added and is kept for later
+        // additions; setting PowerCalculationMode recomputes it.
         UseInCalculationsPhrase ??= GetModeCaption();
     }
 
@@ -192,8 +205,8 @@ public sealed class ElConsumerGroup
         }
         if (null!= TeRec)
         {
-            // Uses PowerCalculationMode as it stands at the first Add, which comes before the mode
-            // is set in GroupConsumers.
+            // Uses PowerCalculationMode as it currently stands; the caption is recomputed when the
+            // mode is set.
             return ElConsumerData.UseInCalcTe(_consumers[0], PowerCalculationMode);
         }
 
