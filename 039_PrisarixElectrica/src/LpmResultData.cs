@@ -154,12 +154,12 @@ namespace Prisarix.Electrica
                     }
                     else if (_borderYTopPoints.Contains(amplitudePoint))
                     {
-                        amplitudePoints.Insert(i, new AmplitudePoint(new Prisarix.Utils.Point3d.Point3d(amplitudePoint.Point.X - 1, amplitudePoint.Point.Y, 0), -1));
+                        amplitudePoints.Insert(i, new AmplitudePoint(new Prisarix.Utils.Point3d.Point3d(amplitudePoint.Point.X, amplitudePoint.Point.Y - 1, 0), -1));
                         i++;
                     }
                     else if (_borderYBotPoints.Contains(amplitudePoint))
                     {
-                        amplitudePoints.Insert(i + 1, new AmplitudePoint(new Prisarix.Utils.Point3d.Point3d(amplitudePoint.Point.X - 1, amplitudePoint.Point.Y, 0), -1));
+                        amplitudePoints.Insert(i + 1, new AmplitudePoint(new Prisarix.Utils.Point3d.Point3d(amplitudePoint.Point.X, amplitudePoint.Point.Y + 1, 0), -1));
                         i++;
                     }
                 }
