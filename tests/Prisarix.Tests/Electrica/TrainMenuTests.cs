@@ -74,6 +74,20 @@ namespace Prisarix.Tests.Electrica
             trains.Verify(t => t.BuildTrainFromLast(), Times.Once);
         }
 
+        [Fact]
+        public void Showing_or_breaking_a_line_with_nothing_selected_does_nothing()
+        {
+            var trains = new Mock<IElBuildTrainService>();
+            var highlight = new Mock<ICaeObjectHighlightService>();
+            var open = Mock.Of<ICadOpenService>(o => o.GetSelectedAcadObjects() == new List<IAcadObject>());
+
+            new ShowTrainCadCommand(trains.Object, highlight.Object, open).Invoke();
+            new BreakTrainCadCommand(open, trains.Object, highlight.Object).Invoke();
+
+            trains.Verify(t => t.HeadOut(It.IsAny<IAcadObject>()), Times.Never);
+            highlight.Verify(h => h.HighlightStructure(It.IsAny<ConnectHighlightInfo>()), Times.Never);
+        }
+
         private static IAcadObject LineDevice()
         {
             var device = new Mock<IAcadNode>();

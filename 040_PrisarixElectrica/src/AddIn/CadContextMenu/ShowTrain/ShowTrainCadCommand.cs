@@ -54,8 +54,8 @@ namespace Prisarix.Electrica.AddIn.CadContextMenu.ShowTrain
         public void Invoke()
         {
             var objects = _openService.GetSelectedAcadObjects();
-            // A null selection throws here; an empty one reaches the action, whose First() then
-            // throws.
+            // A null selection throws here; an empty one reaches the action, which then does
+            // nothing.
             Guard.ThrowIf.Variable.IsNull(objects);
 
             var action = new ShowTrainCommandSupportAction(_buildTrainService, _highlightService);

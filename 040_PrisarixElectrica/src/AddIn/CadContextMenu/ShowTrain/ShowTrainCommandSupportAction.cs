@@ -28,8 +28,12 @@ namespace Prisarix.Electrica.AddIn.CadContextMenu.ShowTrain
 
         public void Invoke(IReadOnlyList<IAcadObject> objects)
         {
-            // Only the first object is used; an empty list makes First() throw.
+            // Only the first object is used; an empty list means there is nothing to show.
             Guard.ThrowIf.Argument.IsNull(objects);
+            if (objects.Count == 0)
+            {
+                return;
+            }
 
             var obj = objects.First();
             var cableOut = _buildTrainService.HeadOut(obj);
