@@ -331,10 +331,13 @@ namespace Prisarix.Electrica.AddIn
             DataBaseDocument.NewDbName = PathCombiner.Combine(projectDir, $"{project.Name}{DbSourceFile.DbFileExtension.ActiveDbExtension}");
             SetupProject(project);
             var projectElProject = project.Object as ElProject;
-            // Unlike ProjectCreated, there is no type check here; a project whose Object is not
-            // ElProject makes this line throw.
-            projectElProject.PrjPath = project.Path;
-            projectElProject.OpenProjectSettings();
+            // As in ProjectCreated, a project whose Object is not ElProject skips the electrical
+            // settings.
+            if (projectElProject != null)
+            {
+                projectElProject.PrjPath = project.Path;
+                projectElProject.OpenProjectSettings();
+            }
             _techTaskServiceR2.Load(project.Path);
             _projectSettingService.GxlContainer.CheckDefaultGxlGroups();
             _projectSettingService.GxlContainer.CheckMaxGxlIndex();
@@ -362,7 +365,7 @@ namespace Prisarix.Electrica.AddIn
                 }
             // Shell conversion errors are not caught, so such a failure stops the rest of the
             // open, and the flag stays false so the conversion is tried again next time.
-            if (!projectElProject.IsShellsConverted)
+            if (projectElProject?.IsShellsConverted == false)
             {
                 try
                 {
@@ -394,7 +397,7 @@ namespace Prisarix.Electrica.AddIn
                 project.Save();
             }
 
-            if (!projectElProject.IsFarLinksConverted)
+            if (projectElProject?.IsFarLinksConverted == false)
             {
                 // The flag is set before conversion, so the conversion is not retried if it
                 // throws. The project is not saved here.
@@ -446,10 +449,13 @@ namespace Prisarix.Electrica.AddIn
                 }
             }
             _databaseProxyComponent.SetActiveDataBase(null);
-            // As in ProjectOpened, a project that is not ElProject throws here.
+            // As in ProjectOpened, a project that is not ElProject skips its electrical settings.
             var elProject = project.Object as ElProject;
-            elProject.PrjPath = project.Path;
-            elProject.CloseProjectSettings();
+            if (elProject != null)
+            {
+                elProject.PrjPath = project.Path;
+                elProject.CloseProjectSettings();
+            }
             _techTaskServiceR2.Close();
             _masterDeviceConnecting.ResetWizard();
             _groupBuilderWizard.ResetWizard();
