@@ -253,7 +253,7 @@ namespace Prisarix.Electrica
                 }
 
                 // Values added here stay in lsTextWidgets for the later siblings of this loop.
-                lsTextWidgets.AddRange(level.TextWidgets);
+                lsTextWidgets.InsertRange(0, level.TextWidgets);
                 MakeTextWidgets(nblock, lsTextWidgets);
 
                 // Child search set = all siblings plus this level's children, minus this level
