@@ -157,7 +157,7 @@ namespace Prisarix.SCS.Module
 
                 // A port with no port type never matches an existing group and always gets a new
                 // group of its own.
-                if (port.PortType is null)
+                if (port.PortType is null || group.PortType is null)
                 {
                     continue;
                 }
@@ -268,7 +268,7 @@ namespace Prisarix.SCS.Module
                         continue;
                     }
 
-                    if (PortType.PortType != item.FirstPort.PortType)
+                    if (PortType?.PortType != item.FirstPort.PortType)
                     {
                         continue;
                     }
