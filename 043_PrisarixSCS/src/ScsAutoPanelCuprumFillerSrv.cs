@@ -31,22 +31,24 @@ public sealed class ScsAutoPanelCuprumFillerSrv: IScsAutoPanelCuprumFillerSrv
             return;
 
         var shellRoom = shell.GetContour<RoomContour>();
+        // The optic lines already made on the current inlet port carry over to the next group too.
+        int inletCordIndex = 0;
 
         // inletFromIndex is shared by reference across groups, so each group continues on the
         // inlet ports left after the previous group.
         foreach (ScsGroupPort port in groupPorts)
         {
             if (cordType == DbWires.CordTypeEnum.Cuprum)
-                ProcessCuprumPort(switchPanel, inPorts, inPort, shell, port, shellRoom, ref inletFromIndex);
+                ProcessCuprumPort(switchPanel, inPorts, ref inPort, shell, port, shellRoom, ref inletFromIndex);
             else if (cordType == DbWires.CordTypeEnum.Optic)
-                ProcessOpticPort(switchPanel, inPorts, inPort, shell, port, shellRoom, ref inletFromIndex);
+                ProcessOpticPort(switchPanel, inPorts, ref inPort, shell, port, shellRoom, ref inletFromIndex, ref inletCordIndex);
         }
     }
 
     private void ProcessCuprumPort(
         IScsPanel switchPanel,
         IReadOnlyList<ScsPanelPort> inPorts,
-        ScsPanelPort inPort,
+        ref ScsPanelPort inPort,
         IScsShell shell,
         ScsGroupPort port,
         IRoomContour shellRoom,
@@ -95,6 +97,7 @@ public sealed class ScsAutoPanelCuprumFillerSrv: IScsAutoPanelCuprumFillerSrv
                 {
                     currentCord = GetNextCord(ref usingRecordIndex, ref usingCordIndex, cords);
                     cordPairCounter = 1;
+                    subCabelCounter++;
                     endPair = cordPairCounter + usingPairs - 1;
                     // If the cords run out, the remaining ports of the group get no lines.
                     if (currentCord == null)
@@ -109,7 +112,7 @@ public sealed class ScsAutoPanelCuprumFillerSrv: IScsAutoPanelCuprumFillerSrv
                     ScsPanelToPanelLine patchWare = new()
                     {
                         Pos = string.Empty,
-                        Cab_N = GetCurCordMarkName(usingRecordIndex, cords) + (hasNextCord ? $".{subCabelCounter++}" : string.Empty),
+                        Cab_N = GetCurCordMarkName(usingRecordIndex, cords) + (hasNextCord ? $".{subCabelCounter}" : string.Empty),
                         CordNumber = usingCordIndex,
                         Port_From = portInNum,
                         Pan_From = switchPanel.PanelMarking,
@@ -136,6 +139,7 @@ public sealed class ScsAutoPanelCuprumFillerSrv: IScsAutoPanelCuprumFillerSrv
                     if (cordPairCounter > currentCord.Db.ConductorsPairNumber)
                     {
                         cordPairCounter = 1;
+                        subCabelCounter++;
                         currentCord = GetNextCord(ref usingRecordIndex, ref usingCordIndex, cords);
                     }
 
@@ -150,11 +154,12 @@ public sealed class ScsAutoPanelCuprumFillerSrv: IScsAutoPanelCuprumFillerSrv
     private void ProcessOpticPort(
         IScsPanel switchPanel,
         IReadOnlyList<ScsPanelPort> inPorts,
-        ScsPanelPort inPort,
+        ref ScsPanelPort inPort,
         IScsShell shell,
         ScsGroupPort port,
         IRoomContour shellRoom,
-        ref int inletFromIndex)
+        ref int inletFromIndex,
+        ref int inletCordIndex)
     {
         if (port.UsingPairs <= 0)
             return;
@@ -182,8 +187,7 @@ public sealed class ScsAutoPanelCuprumFillerSrv: IScsAutoPanelCuprumFillerSrv
         int cordPairCounter = 1;
         // Optic counts one fiber per line; inlet ports with two cords take two lines, marked -A
         // and -B.
-        int inletCordCounter = inPort.PortType.InletCordCount;
-        int inletCordIndex = 0;
+        int inletCordCounter = inPort != null ? inPort.PortType.InletCordCount : 0;
         int subCabelCounter = 1;
         var hasNextCord = HasNextCord(usingRecordIndex, usingCordIndex, cords);
 
