@@ -256,6 +256,7 @@ namespace Prisarix.SCS
                     // Adds whole plints until the cable fits, taking only the needed pairs from
                     // the last one. The name continues the cross-wide offset, for example offset
                     // 10 with a third plint gives 13.
+                    if (result.Count < pairsCount)
                     do
                     {
                         ScsPlint newPlint = profile.AddPlint();
