@@ -99,7 +99,9 @@ namespace Prisarix.SCS
                 }
             }
 
-            // Throws when the variant has no profiles, because CurProfile is then null.
+            // Nothing to fill when the variant has no profiles, because CurProfile is then null.
+            if (CurProfile == null)
+                return;
             int maxCont = CurProfile.UsingModule.Db.PortNum;
 
             foreach (ScsPort port in ports)
@@ -119,7 +121,7 @@ namespace Prisarix.SCS
 
                         // When the cord does not fit on the current plint, a new one is started.
                         // The -1 makes NextPlintPair's pre-increment land on pair 0.
-                        if (cord.Db.ConductorsPairNumber > maxCont - _curPlintPair)
+                        if (cord.Db.ConductorsPairNumber > maxCont - _curPlintPair - 1)
                         {
                             AddPlint();
                             _curPlintPair = -1;
@@ -193,10 +195,10 @@ namespace Prisarix.SCS
                 maxCont = 10;
             }
 
-            if (curCord.Db.ConductorsPairNumber <= maxCont - _curPlintPair)
+            if (curCord.Db.ConductorsPairNumber <= maxCont - _curPlintPair - 1)
                 return true;
 
-            int curCont = curCord.Db.ConductorsPairNumber - (maxCont - _curPlintPair);
+            int curCont = curCord.Db.ConductorsPairNumber - (maxCont - _curPlintPair - 1);
 
             int sPortCount = 0;
             int plintsCountNeeded = 0;
