@@ -131,15 +131,17 @@ public sealed class ScsAutoTracer : IScsAutoTracer
                 contour = areaObject.GetContour<ScsFloorContour>();
             }
 
-            // Shortest-path routing runs once from each shell joint known to the graph; any other
-            // method falls back to estimated lengths.
+            // Shortest-path routing runs from each shell joint known to the graph, and each port is
+            // traced from the first of them that reaches it; any other method falls back to
+            // estimated lengths.
             if (TraceRoutingMethod == TraceRoutingMethodEnum.ByOrderingPoint)
             {
+                var tracedPorts = new HashSet<IScsPort>();
                 foreach (var shellJoint in shell.Nodes.OfType<IJointObject>())
                 {
                     if (_algorithm.IsJoint(shellJoint))
                     {
-                        ProcessCmShellInternal(shell, contour, shellJoint);
+                        ProcessCmShellInternal(shell, contour, shellJoint, tracedPorts);
                     }
                 }
             }
@@ -175,20 +177,25 @@ public sealed class ScsAutoTracer : IScsAutoTracer
         /// The search is limited to the floor contour first. If a port can't be reached there, it
         /// is retried without a contour, and the unbounded result is then reused for later ports.
         /// </summary>
-        private void ProcessCmShellInternal(IAcadObject shell, IAreaContour? contour, IDijkstraJoint shellJoint)
+        private void ProcessCmShellInternal(IAcadObject shell, IAreaContour? contour, IDijkstraJoint shellJoint,
+            HashSet<IScsPort> tracedPorts)
         {
             // Пройдемся по всем розеткам, находящимся в текущем этаже
             var algDijkstraResult = _algorithm.DoDijkstra(shellJoint, contour);
             foreach (IScsPort port in this._portList)
             {
-                if (IsPortConnectedToShell(port, shell))
+                if (!tracedPorts.Contains(port) && IsPortConnectedToShell(port, shell))
                 {
                     // Принять решение
-                    if (!TraceToPort(algDijkstraResult, port) && contour != null)
+                    var traced = TraceToPort(algDijkstraResult, port);
+                    if (!traced && contour != null)
                     {
                         algDijkstraResult = _algorithm.DoDijkstra(shellJoint, null);
-                        TraceToPort(algDijkstraResult, port);
+                        traced = TraceToPort(algDijkstraResult, port);
                     }
+
+                    if (traced)
+                        tracedPorts.Add(port);
                 }
             }
         }

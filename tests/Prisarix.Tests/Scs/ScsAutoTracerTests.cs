@@ -89,6 +89,25 @@ namespace Prisarix.Tests.Scs
         }
 
         [Fact]
+        public void Precise_routing_lays_a_port_once_when_both_joints_of_its_cabinet_reach_it()
+        {
+            var cabinet = Node<IScsShell>();
+            var outlet = Node<IAcadNode>();
+            var front = Joint(cabinet.Object);
+            var back = Joint(cabinet.Object);
+            var j1 = Joint(outlet.Object);
+            var appended = new List<CableSettings>();
+            var fromFront = Segment(front, j1, 3000, appended);
+            Segment(back, j1, 5000, appended);
+            var port = Port(cabinet.Object, outlet.Object, new ScsCord(_net.Object), 1);
+
+            Trace(TraceRoutingMethodEnum.Precise);
+
+            Assert.Equal(3000, port.Object.CabelLength);
+            Assert.Equal(new[] { fromFront.Segment.SegmentId }, appended.Select(a => a.SegId));
+        }
+
+        [Fact]
         public void Estimation_takes_the_axis_distance_and_the_drops_from_the_floor_with_the_reserve_and_skips_other_buildings()
         {
             var floor = Floor(1);
