@@ -33,7 +33,7 @@ namespace Prisarix.ValueObjects.Common
 		/// <summary>
 		/// Get value in SI.
 		/// </summary>
-		protected internal override double ValueInSI => _valueInGPerM;
+		protected internal override double ValueInSI => _valueInGPerM / GInKg;
 
 		/// <summary>
 		/// Объект, содержащий результат вычислений Линейного веса для класса <see cref="LinearWeight" />.
