@@ -13,9 +13,9 @@ namespace Prisarix.ValueObjects.Common
 	public sealed class Temperature : ValueInInternationalSystemOfUnits
 	{
 		/// <summary>
-		/// An integer offset is used, so 0 °C is stored as 273 K.
+		/// The exact offset is used, so 0 °C is stored as 273.15 K.
 		/// </summary>
-		private const int KelvinCelsiusDiff = 273;
+		private const double KelvinCelsiusDiff = 273.15;
 
 		private readonly double _valueInK;
 
@@ -82,7 +82,7 @@ namespace Prisarix.ValueObjects.Common
 		/// </summary>
 		public Celsius GetValueInC()
 		{
-			// Uses the same 273 offset as FromC, so the round trip from Celsius returns the input.
+			// Uses the same 273.15 offset as FromC, so the round trip from Celsius returns the input.
 			return new Celsius(_valueInK - KelvinCelsiusDiff);
 		}
 	}

@@ -11,7 +11,7 @@ namespace Prisarix.Tests.ValueObjects
         {
             var fromCelsius = Temperature.FromC(20);
 
-            Assert.Equal(293, fromCelsius.GetValueInK().Value, 9);
+            Assert.Equal(293.15, fromCelsius.GetValueInK().Value, 9);
             Assert.Equal(20, fromCelsius.GetValueInC().Value, 9);
             Assert.True(fromCelsius.Equals(Temperature.FromK(293.4), 0.5));
             Assert.False(fromCelsius.Equals(Temperature.FromK(294), 0.5));
