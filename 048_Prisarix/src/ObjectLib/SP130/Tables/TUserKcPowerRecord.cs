@@ -12,7 +12,7 @@ public sealed class TUserKcPowerRecord : ArgValRecord<double, double>
     [Property(Name = "Установленная мощность, кВт",
         Text = Sp130LocalizationDictionary.УстановленнаяМощность_КВт)]
     [ColumnInfo(Name = "Количество электоприемников",
-        Text = Sp130LocalizationDictionary.КоличествоЭлектоприемников, Width = 8, ColumnNumber = 1)]
+        Text = Sp130LocalizationDictionary.УстановленнаяМощность_КВт, Width = 8, ColumnNumber = 1)]
     [PropertyOrder(0)]
     public double Arg
     {
