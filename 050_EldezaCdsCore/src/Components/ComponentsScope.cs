@@ -96,7 +96,14 @@ namespace Eldeza.Cds.Core.Components
             component = null;
 
             if (_creators.TryGetValue(type, out var creator))
-                component = _components.GetOrAdd(type, creator());
+            {
+                if (!_components.TryGetValue(type, out component))
+                {
+                    component = creator();
+                    _componentsCreationOrder.Add(component);
+                    _components[type] = component;
+                }
+            }
             else if (BaseScope != null) _ = BaseScope.TryResolve(type, out component);
 
             // False means neither this scope nor any base scope has the type registered.
