@@ -40,9 +40,10 @@ namespace Eldeza.Cds.Core.Components
             where TAttribute : Attribute
         {
             // ToList fixes the set of types before any instances are built. Types that are not T
-            // give null from the as-cast, and WhereNotNull drops them.
+            // are skipped before construction, and WhereNotNull drops any null results.
             return TypesWithAttribute<TAttribute>()
                 .ToList()
+                .Where(t => typeof(T).IsAssignableFrom(t))
                 .Select(t => CreateInstance<T>(t) as T)
                 .WhereNotNull();
         }
