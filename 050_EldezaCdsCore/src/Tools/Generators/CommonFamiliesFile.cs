@@ -18,7 +18,7 @@ public class CommonFamiliesFile
 
     private static readonly Regex PropertyRegex = new Regex(
         @"public\s+static\s+([^\s]+)\s+([^\s{=;]+)\s*(.*)", // Skupi tip, ime i ostatak do ;
-        RegexOptions.Compiled);
+        RegexOptions.Compiled | RegexOptions.Singleline);
 
     /// <summary>
     /// A missing file is not an error: the defaults are used and only added families are written.
@@ -57,7 +57,7 @@ public class CommonFamiliesFile
 
         // The class body runs from the first brace after the first "class" word to the last brace
         // in the file.
-        int firstBrace = content.IndexOf('{', content.IndexOf("class", StringComparison.Ordinal));
+        int firstBrace = content.IndexOf("class", StringComparison.Ordinal) is var classIndex && classIndex >= 0 ? content.IndexOf('{', classIndex) : -1;
         int lastBrace = content.LastIndexOf('}');
         if (firstBrace != -1 && lastBrace > firstBrace)
         {
