@@ -219,7 +219,7 @@ public sealed class FamilyDefinitionGenerator : IFamilyDefinitionGenerator
         if (property.ValueType == typeof(CustomEnumValue))
         {
             var rangeValidValues =
-                $",\r\n{Indent(2)}new List<string> {{\r\n{Indent(4)}{string.Join(",\r\n" + Indent(4), property.RangeValidValues.Select(x => $"\"{x}\""))} }}";
+                $",\r\n{Indent(2)}new List<string> {{\r\n{Indent(4)}{string.Join(",\r\n" + Indent(4), property.RangeValidValues.Select(x => $"\"{x.Escape()}\""))} }}";
             sb.Replace("[%rangevalidvalues%]", rangeValidValues);
         }
         else
