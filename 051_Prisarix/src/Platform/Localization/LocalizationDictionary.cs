@@ -102,9 +102,9 @@ public sealed class LocalizationDictionary<T> : ILocalizationDictionary where T 
             string? stringValue = enumValue.ToString();
             Guard.ThrowIf.Variable.IsNull(stringValue);
 
-            // Throws on duplicate values. Two member names with the same numeric value would both
-            // reach this Add.
-            _localizeEnumValues.Add(enumValue, new LocalizationStringInfo(stringValue, attribute.DefaultLocalizeValue));
+            // Two member names with the same numeric value both reach this point; the first one
+            // keeps its entry.
+            _localizeEnumValues.TryAdd(enumValue, new LocalizationStringInfo(stringValue, attribute.DefaultLocalizeValue));
         }
     }
 }
