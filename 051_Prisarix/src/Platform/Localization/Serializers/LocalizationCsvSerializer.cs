@@ -8,6 +8,12 @@ namespace Prisarix.Platform.Localization.Serializers;
 /// </summary>
 public sealed class LocalizationCsvSerializer : CsvSerializerT<LocalizationStringInfo>, ILocalizationSerializer
 {
+    public LocalizationCsvSerializer()
+    {
+        // Must match the separator that SaveElement writes.
+        Delimiters = ";";
+    }
+
     public void Serialize(string filePath, IEnumerable<LocalizationStringInfo> localizationStrings)
     {
         Serialize(filePath, localizationStrings, SaveElement);
@@ -25,8 +31,7 @@ public sealed class LocalizationCsvSerializer : CsvSerializerT<LocalizationStrin
 
     private LocalizationStringInfo? LoadElement(string[] parts)
     {
-        // Rows are parsed with the base delimiter, a comma, while SaveElement joins columns with
-        // semicolons. A row needs exactly three comma-separated fields.
+        // A row needs exactly three semicolon-separated fields.
         if (parts.Length != 3)
         {
             return null;
