@@ -75,7 +75,9 @@ namespace Prisarix.Platform.ModuleBase
         {
             // ReleaseMutex throws when called from a thread that does not own the mutex, and a
             // second call throws as well.
-            _mutex?.ReleaseMutex();
+            Mutex mutex = _mutex;
+            _mutex = null;
+            mutex?.ReleaseMutex();
         }
 
         private void InitializeSystem()
@@ -112,9 +114,11 @@ namespace Prisarix.Platform.ModuleBase
 
         public void Dispose()
         {
-            // Dispose runs the whole shutdown again, so calling it after EndSystem deactivates the
-            // components a second time.
-            EndSystem();
+            // Dispose runs the shutdown only when EndSystem has not already released the mutex.
+            if (_mutex != null)
+            {
+                EndSystem();
+            }
         }
     }
 }
