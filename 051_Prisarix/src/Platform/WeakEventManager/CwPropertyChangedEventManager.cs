@@ -133,10 +133,26 @@ namespace Prisarix.Platform.WeakEventManager
 			Guard.ThrowIf.Argument.IsNull(aliveListeners, nameof( aliveListeners ));
 			Guard.ThrowIf.Argument.IsNull(source, nameof( source ));
 
-			// A null property name, meaning all properties changed, is treated as empty, so only
-			// listeners subscribed to every property are notified.
+			// A null or empty property name means all properties changed, so every listener
+			// subscribed to any property of the source is notified.
 			var propertyName = args.PropertyName ?? String.Empty;
 			var result       = new List<ICwWeakEventListener>( );
+			if (propertyName.Length == 0) {
+				lock (_propertyTableLock) {
+					foreach (var listener in aliveListeners) {
+						var listenerKey = new ReferenceKey<ICwWeakEventListener>(listener);
+						foreach (var pair in _propertyTable) {
+							if (ReferenceEquals(pair.Key.Source, source) && pair.Value.Contains(listenerKey)) {
+								result.Add(listener);
+								break;
+							}
+						}
+					}
+				}
+
+				return result;
+			}
+
 			lock (_propertyTableLock) {
 				var specificPropertyKey = new PropertyReferenceKey<INotifyPropertyChanged>(source, propertyName);
 				var generalPropertyKey  = new PropertyReferenceKey<INotifyPropertyChanged>(source, String.Empty);
