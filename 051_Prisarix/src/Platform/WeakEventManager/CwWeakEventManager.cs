@@ -30,7 +30,8 @@ namespace Prisarix.Platform.WeakEventManager
 
     protected CwWeakEventManager()
     {
-      _isWeakEventTemporaryListener = typeof (TListener).IsAssignableFrom(typeof (IWeakEventTemporaryListener));
+      _isWeakEventTemporaryListener = typeof (IWeakEventTemporaryListener).IsAssignableFrom(typeof (TListener)) ||
+                                      typeof (TListener).IsAssignableFrom(typeof (IWeakEventTemporaryListener));
     }
 
     private AddRemoveHandler _add;
