@@ -32,8 +32,9 @@ public abstract class ApplicationInformationDbEditorBase : ApplicationInformatio
         }
         _installRegPath = installRegPath;
         _registryDataProvider = registryDataProvider;
-        // The RELEASE call is compiled away in other builds, so there _programDataPath stays null
-        // and ProductVersion unset; SetDbDirectoryDebug is never called here.
+        // Each call is compiled only in its own build configuration, so exactly one of them
+        // sets _programDataPath.
+        SetDbDirectoryDebug(userDataDirectoryName);
         SetDbDirectoryRelease(installRegPath);
     }
     [Conditional("DEBUG")]
