@@ -139,8 +139,8 @@ public abstract class DataBaseDocument : IDisposable, IProjectNamedDocument
 
         foreach (var imageInfo in sourceImageInfos)
         {
-            // CopyTo without overwrite throws if the destination image already exists.
-            imageInfo.CopyTo(PathCombiner.Combine(destinationImageFolder, imageInfo.Name));
+            // CopyTo with overwrite replaces a destination image that already exists.
+            imageInfo.CopyTo(PathCombiner.Combine(destinationImageFolder, imageInfo.Name), true);
         }
     }
     

@@ -72,6 +72,28 @@ namespace Prisarix.Tests.Data
             }
         }
 
+        [Fact]
+        public void A_database_copied_again_over_its_copy_replaces_the_pictures_beside_it()
+        {
+            // a catalogue database of the active kind with its picture folder, copied into a project twice, as a product
+            // copies it on each new project of that name: the second copy takes the catalogue's new picture
+            string ext = Prisarix.Data.DbSourceFile.DbFileExtension.ActiveDbExtension;
+            string source = Path.Combine(_folder, "catalogue", "parts" + ext);
+            string picture = Path.Combine(_folder, "catalogue", "parts", "lamp.png");
+            string destination = Path.Combine(_folder, "project", "building" + ext);
+            Directory.CreateDirectory(Path.GetDirectoryName(picture));
+            File.WriteAllText(source, "first");
+            File.WriteAllText(picture, "old picture");
+            DataBaseDocument.CopyDataBase(source, destination, false);
+
+            File.WriteAllText(source, "second");
+            File.WriteAllText(picture, "new picture");
+            DataBaseDocument.CopyDataBase(source, destination, false);
+
+            Assert.Equal("second", File.ReadAllText(destination));
+            Assert.Equal("new picture", File.ReadAllText(Path.Combine(_folder, "project", "building", "lamp.png")));
+        }
+
         public void Dispose()
         {
             try
