@@ -538,7 +538,10 @@ namespace Prisarix.Data
                                 var rawValue = value as string;
                                 // Single quotes are doubled for DataTable.Select syntax. For
                                 // example, O'Neil becomes 'O''Neil'.
-                                result += field.Name + " = '" + rawValue.Replace("'", "''") + "'";
+                                if (rawValue == null)
+                                    result += field.Name + " IS NULL";
+                                else
+                                    result += field.Name + " = '" + rawValue.Replace("'", "''") + "'";
                             }
                             else
                             {
@@ -556,6 +559,12 @@ namespace Prisarix.Data
                                     var nfi = new System.Globalization.NumberFormatInfo {NumberDecimalSeparator = "."};
                                     value = ((double) value).ToString("G",nfi);
                                 }
+
+                                if (value is DateTime)
+                                    value = "#" + ((DateTime) value).ToString("yyyy-MM-ddTHH:mm:ss.fffffff", System.Globalization.CultureInfo.InvariantCulture) + "#";
+
+                                if (value is Enum)
+                                    value = Convert.ToInt64(value).ToString(System.Globalization.CultureInfo.InvariantCulture);
                                 
                                 result += $"{field.Name} = {value}";
                             }
