@@ -231,6 +231,11 @@ namespace Prisarix.Data.DataBaseMager
 
             // The new file is opened and added to the composite, and then the form selects it.
             var item = AddNewRecord(newFilePath);
+            if (item is null)
+            {
+                return;
+            }
+
             item.DbDescription = String.Empty;
             item.DbName = Path.GetFileNameWithoutExtension(newFileName);
 
@@ -524,7 +529,8 @@ namespace Prisarix.Data.DataBaseMager
                 string message =
                     string.Format(
                         DataBaseLocalizationDictionary.
-                            СлишкомДлинныйПутьДоРасположенияБазыДанных_0_РазместитеБазыДанныхБлижеККорнюДиска_.GetLocalizedString());
+                            СлишкомДлинныйПутьДоРасположенияБазыДанных_0_РазместитеБазыДанныхБлижеККорнюДиска_.GetLocalizedString(),
+                        selectedPath);
                 _messageBox.Show(message,
                     DataBaseLocalizationDictionary.ОшибкаУстановкиКаталога.GetLocalizedString(),
                     MessageBoxButton.OK, MessageBoxImage.Warning);
@@ -640,8 +646,9 @@ namespace Prisarix.Data.DataBaseMager
             public string DirDest
             {
                 // The stored value is made absolute each time it is read. A relative path is
-                // resolved against the current directory at the moment of reading.
-                get { return Path.GetFullPath(_dirDest); }
+                // resolved against the current directory at the moment of reading. An empty or
+                // whitespace value stays empty.
+                get { return string.IsNullOrWhiteSpace(_dirDest) ? string.Empty : Path.GetFullPath(_dirDest); }
                 set { _dirDest = value; }
             }
 
