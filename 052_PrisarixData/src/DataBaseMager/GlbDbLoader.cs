@@ -386,9 +386,10 @@ namespace Prisarix.Data.DataBaseMager
 
             foreach (var dbName in GetFileNamesInLocalFolder())
             {
-                // Entries are compared with the full stored path, while the folder scan yields the
-                // names passed to AddDbToList.
-                var info = DBComposite.DbList.FirstOrDefault(d => d.DbFile == dbName);
+                // Entries are compared with the full stored path, built from the scanned name the
+                // same way AddDbToList builds it.
+                var dbFile = PathCombiner.Combine(_dataBaseFolderSettings.DbFolder, dbName);
+                var info = DBComposite.DbList.FirstOrDefault(d => d.DbFile == dbFile);
 
                 if (info == null)
                 {
