@@ -194,11 +194,13 @@ internal class DataFieldChild : DataFieldRelation, IDataFieldChildren
 
 	public override IItem Copy()
 	{
-		// Only RelationField is copied here; the remaining flags are left at their defaults in the
-		// copy.
+		// RelationField and the flags declared on this class are copied here.
 		var field = base.Copy() as DataFieldChild;
 
 		field.RelationField = RelationField;
+		field.IsOrdered = IsOrdered;
+		field.IsPrivateRef = IsPrivateRef;
+		field.IsVirtualChildren = IsVirtualChildren;
 
 		return field;
 	}
