@@ -91,8 +91,8 @@ namespace Prisarix.Data
                 return false;
 
             bool isValid = true;
-            // Value must not be null here, or GetType throws.
-            if (Value.GetType().IsEnum)
+            // A null Value is compared directly with the stored value below.
+            if (Value != null && Value.GetType().IsEnum)
             {
                 object val = GetDataFieldValue(dataObj);
                 // A null stored value leaves isValid true, so it matches any enum filter.
@@ -112,7 +112,7 @@ namespace Prisarix.Data
                 }
             }
             else
-                isValid = Value.Equals(GetDataFieldValue(dataObj));
+                isValid = object.Equals(Value, GetDataFieldValue(dataObj));
             return isValid;
         }
     }
