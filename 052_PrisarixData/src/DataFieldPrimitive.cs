@@ -144,6 +144,8 @@ internal class DataFieldPrimitive : DataField, IDataFieldPrimitive
 
 		field.Main = Main;
 
+		field.TypeOfField = TypeOfField;
+
 		field.MainImage = MainImage;
 
 		field.DefaultValue = DefaultValue;
