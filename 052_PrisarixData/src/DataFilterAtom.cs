@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 namespace Prisarix.Data
 {
 ///<summary>
@@ -43,23 +44,22 @@ public class DataFilterAtom : DataFilter
         {
             return ret;
         }
-        // Booleans and strings always use "=", whatever FilterType is set.
-        if (Value is bool)
-        {
-            return " " + FieldName + " = " + Value + " ";
-        }
-
+        var value = Value;
+        // Strings are quoted; booleans and strings use the set FilterType too.
         if (Value is string)
         {
             // Single quotes are doubled, so O'Neil becomes 'O''Neil'.
-            return " " + FieldName + " = '" + Value.ToString().Replace("'", "''") + "' "; 
+            value = "'" + Value.ToString().Replace("'", "''") + "'";
         }
-        var value = Value;
-        if (Value is double)
+        if (Value is DateTime)
         {
-            // A comma decimal separator from the current culture is replaced by a dot, e.g. 1,5
-            // becomes 1.5.
-            value = Value.ToString().Replace(',', '.');
+            value = "'" + ((DateTime)Value).ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture) + "'";
+        }
+        if (Value is double || Value is float || Value is decimal)
+        {
+            // Numbers are written with the invariant culture, so the decimal separator is
+            // always a dot, e.g. 1.5.
+            value = ((IFormattable)Value).ToString(null, CultureInfo.InvariantCulture);
         }
         var t = " " + FieldName + " ";
         String v = " " + value + " ";
