@@ -462,21 +462,10 @@ internal class DataObject : Item, IDataObject
                     break;
                 }
 
-                // With no match, the first existing record of the parent type is used and the
-                // object's property is pointed at it, so a new parent row is created only when
-                // that table is empty.
+                // With no match, a new record of the parent type is created for the object.
                 if (childDataObject == null)
                 {
-                    if (dts.DataObjects.Count > 0)
-                    {
-                        childDataObject = (DataObject)dts.DataObjects[0];
-                        p.SetPropertyValue(objectToSave, childDataObject.Object);
-                        value = childDataObject.Object;
-                    }
-                    else
-                    {
-                        childDataObject = dts.AddNewDataObject();
-                    }
+                    childDataObject = dts.AddNewDataObject();
                 }
 
                 // The non-short-circuit & evaluates both operands; dependents are saved only when
@@ -582,10 +571,11 @@ internal class DataObject : Item, IDataObject
         }
         catch (Exception)
         {
-            // ignored
+            throw;
         }
         finally
         {
+            IsSaved = false;
             if (updA)
             {
                 dataSource.IsUpdatable = true;
@@ -739,7 +729,10 @@ internal class DataObject : Item, IDataObject
                     }
 
                     var co = child.DataType.CreateInstance();
-                    child.LoadObject(co, false);
+                    if (!((DataObject)child).IsLoaded)
+                    {
+                        child.LoadObject(co, false);
+                    }
                     val.Add(co);
                 }
             }
@@ -957,7 +950,7 @@ internal class DataObject : Item, IDataObject
         }
         catch (Exception)
         {
-            // ignored
+            throw;
         }
     }
 
@@ -1086,7 +1079,11 @@ internal class DataObject : Item, IDataObject
                 }
 
                 var co = child.DataType.CreateInstance();
-                child.LoadObject(co, false);
+                if (!((DataObject)child).IsLoaded)
+                {
+                    child.LoadObject(co, false);
+                }
+
                 val.Add(co);
             }
         }
