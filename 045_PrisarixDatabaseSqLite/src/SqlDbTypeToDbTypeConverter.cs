@@ -26,6 +26,7 @@ namespace Prisarix.Database.SqLite
             // Date maps to DateTime because DbType here carries both date and time; the time part
             // is not stripped.
             _dbTypes.Add(SqlDbType.Date, DbType.DateTime);
+            _dbTypes.Add(SqlDbType.DateTime, DbType.DateTime);
             _dbTypes.Add(SqlDbType.Float, DbType.Double);
             _dbTypes.Add(SqlDbType.Int, DbType.Int32);
             _dbTypes.Add(SqlDbType.SmallInt, DbType.Int16);

@@ -1054,7 +1054,7 @@ namespace Prisarix.Data
 			}
 			if (type == typeof(DateTime))
 			{
-				return SqlDbType.Date;
+				return SqlDbType.DateTime;
 			}
 			if (type == typeof(Double))
 			{
