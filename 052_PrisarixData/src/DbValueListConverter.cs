@@ -58,8 +58,8 @@ namespace Prisarix.Data
         public IEnumerable<IDataObject> GetDependentObjects(object curObject, object value)
         {
             var dataObjects = GetFilteredObjects(curObject);
-            // GetValue must not return null for a row, or Equals throws.
-            return dataObjects.Where(obj => GetValue(obj.Object as TTable).Equals(value));
+            // A row whose GetValue returns null matches only a null value.
+            return dataObjects.Where(obj => Equals(GetValue(obj.Object as TTable), value));
         }
 
         protected override List<TRet> GetValues(object curObj)
