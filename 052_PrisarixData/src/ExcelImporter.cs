@@ -176,7 +176,7 @@ namespace Prisarix.Data
 
 							// A missing parent is created with the cell text as its name only for
 							// types that need building; otherwise the parent stays null.
-							if (parentDataObject is null && AddIn.TypeService.IsNeedBuildDataObject(parentTypedSource.DataType.Type))
+							if (parentDataObject is null && !string.IsNullOrEmpty(_rows[i].Columns[j]) && AddIn.TypeService.IsNeedBuildDataObject(parentTypedSource.DataType.Type))
 							{
 								parentDataObject = parentTypedSource.AddNewDataObject();
 								parentTypedSource.AcceptChanges();
