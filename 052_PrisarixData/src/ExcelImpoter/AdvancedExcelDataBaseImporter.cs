@@ -362,7 +362,7 @@ namespace Prisarix.Data.ExcelImpoter
             var dataSource = dataObj.DataSource;
             ThrowIf.Variable.IsNull(dataSource, "dataSource");
 
-            var objStatusList = GetConflictedStatus(item as IDbIdProvider, dataSource);
+            var objStatusList = GetConflictedStatus(item as IDbIdProvider, dataObj.DataTypedSource.Name, dataSource);
 
             ImportConflictField conflictField = conflictFieldList.Find(field => field.DbFieldName == conflictedField);
             if (conflictField != null)
@@ -437,10 +437,10 @@ namespace Prisarix.Data.ExcelImpoter
 
         //--------------PRIVATE-----------------
 
-        private ImportObjectStatus GetConflictedStatus(IDbIdProvider obj, DataSource dataSource)
+        private ImportObjectStatus GetConflictedStatus(IDbIdProvider obj, string tableName, DataSource dataSource)
         {
-            // Returns the first status whose ObjectId equals the object's DbId, or null if there
-            // is none.
+            // Returns the status of the object's table whose ObjectId equals the object's DbId, or
+            // null if there is none.
             if (obj == null)
                 return null;
 
@@ -448,7 +448,7 @@ namespace Prisarix.Data.ExcelImpoter
                 from dataObj in dataSource.DataTypedSources[typeof(ImportObjectStatus)].DataObjects
                 select dataObj.Object as ImportObjectStatus
                 into status
-                where status != null && status.ObjectId == obj.DbId
+                where status != null && status.ObjectId == obj.DbId && status.TableName == tableName
                 select status;
 
             return objStatusList.FirstOrDefault();
