@@ -171,7 +171,7 @@ namespace Prisarix.Data.ExcelImpoter
                             if (columnProperty.PropertyType.IsEnum && value != null && oldValue != null)
                             {
                                 value = (Int32) value;
-                                if (!oldValue.Equals(value))
+                                if (!Convert.ToInt32(oldValue).Equals(value))
                                     useOldValue = true;
                             }
                             else if ((oldValue != null && !oldValue.Equals(value))
