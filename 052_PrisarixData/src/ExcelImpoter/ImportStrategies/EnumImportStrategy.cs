@@ -174,6 +174,7 @@ internal class EnumImportStrategy<T> : ItemComposite, IColumnImportStrategy, IIt
         {
           ExcelEnumValues.Clear();
           InitializeValues();
+          BuildItemType();
         }
       };
 
