@@ -129,7 +129,7 @@ namespace Prisarix.Data.ExcelImpoter
             // the whole category as conflicted.
             if (children == null)
                 return null;
-            if (children.Any(child => child.Images.Contains(Data.Images.ConflictedObject)))
+            if (children.Any(child => child.Images.Contains(Data.Images.ConflictedObject) || child.Images.Contains(Data.Images.DescriptionAndWarnings)))
                 return new List<Enum> { Data.Images.ConflictedObject };
             return new List<Enum> { Data.Images.CorrectObject };
         }
