@@ -140,8 +140,8 @@ namespace Prisarix.Data.ExcelImpoter.ImportedObjectEditing
                 if (itemType == null)
                     return list;
 
-                var oldVal = fieldInfo.OldValue.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
-                var newVal = fieldInfo.NewValue.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+                var oldVal = (fieldInfo.OldValue ?? string.Empty).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+                var newVal = (fieldInfo.NewValue ?? string.Empty).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
 
                 var oldValue = oldVal.Aggregate(string.Empty, (current, value) => current + GetConvertedName(itemType, obj, value) + ";");
                 var newValue = newVal.Aggregate(string.Empty, (current, value) => current + GetConvertedName(itemType, obj, value) + ";");
