@@ -85,7 +85,7 @@ public sealed class ExportDbModelService : CwComponent, IExportDbModelService
                     exportFieldEntity.TableText = dataFieldParent.ReferenceType.Text;
                     exportFieldEntity.TableName = dataFieldParent.ReferenceType.Name;
                     exportFieldEntity.Text = $"Name = <{dataFieldParent.Name}>; Text = <{dataFieldParent.Text}>; FType = <Reference>";
-                    exportFieldEntity.FType = "dataFieldParent.Name";
+                    exportFieldEntity.FType = dataFieldParent.ReferenceType.Name;
                 }
 
                 // This check does not depend on the reference check above. A primitive field
