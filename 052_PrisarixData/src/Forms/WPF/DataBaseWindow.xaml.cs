@@ -256,9 +256,12 @@ namespace Prisarix.Data.Forms.WPF
                 // Filtered items are drawn at half opacity while they cannot be chosen and at full
                 // opacity while they can.
                 DbTreeControl.TreeControl.FiltredItemsOpacity =  _canSelectFiltredItem ? 1.0 : 0.5;
-                // Precondition: when this is false and a filter is set, at least one item must be
-                // selected, because EnableOkButton reads SelectedItems[0].
-                this.EnableOkButton();
+                // OK is re-evaluated only while a single data object is selected, because
+                // EnableOkButton reads SelectedItems[0].
+                if (this.DbTreeControl.SelectedItems.Length == 1 && this.DbTreeControl.SelectedItems[0] is IDataObject)
+                {
+                    this.EnableOkButton();
+                }
             }
         }
 
