@@ -34,6 +34,10 @@ namespace Prisarix.Data.Forms.WPF
         /// of the same object.
         /// </summary>
         private readonly Dictionary<IItemObject, DbPropertyCustomControlChangedListener> _listeners = new();
+        /// <summary>
+        /// The object currently shown by SelectObject, or null when a list is shown.
+        /// </summary>
+        private IItemObject _selectedItemObject;
         
         public DbPropertyPageControl()
         {
@@ -84,6 +88,7 @@ namespace Prisarix.Data.Forms.WPF
 
         public void SelectObjects(ITreeControl treeControl, List<IItem> list)
         {
+            _selectedItemObject = null;
             bool tableAllow = false;
             // Multi-object editing is decided by the first selected item's data source only; an
             // empty list or a null source keeps it off.
@@ -111,6 +116,7 @@ namespace Prisarix.Data.Forms.WPF
         public void SelectObject(ITreeControl control, IItemObject itemObject)
         {
             PropertyGridInner.IsReadOnly = IsReadOnly;
+            _selectedItemObject = itemObject;
             if (itemObject?.Object is INotifyPropertyChanged changed)
             {
                 if (!_listeners.ContainsKey(itemObject))
@@ -171,8 +177,10 @@ namespace Prisarix.Data.Forms.WPF
 
             public bool ReceiveWeakEvent(Type managerType, object sender, EventArgs e)
             {
-                // On any change of the object: refresh the grid, pass the change on, then reload
-                // the editor, which may now be a different control.
+                // On any change of the object while it is shown: refresh the grid, pass the change
+                // on, then reload the editor, which may now be a different control.
+                if (!ReferenceEquals(_ppControl._selectedItemObject, _itemObject))
+                    return true;
                 _propertyGrid.RefreshPropertyGrid();
                 _ppControl.CustomControl.OnCustomPropertyChanged();
                 _ppControl.LoadCustomControl(_itemObject, _treeControl);
