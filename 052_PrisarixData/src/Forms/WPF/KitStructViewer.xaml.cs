@@ -129,7 +129,7 @@ public sealed partial class KitStructViewer : ICwWeakEventListener, IKitStructVi
     {
       StructViewer.IsReadOnly = value;
       StructurePropertyGridInner.IsReadOnly = value;
-      TreeControlInner.IsReadOnly = true;
+      TreeControlInner.IsReadOnly = value;
     }
   }
 
