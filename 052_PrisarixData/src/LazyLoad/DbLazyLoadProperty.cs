@@ -101,10 +101,10 @@ public class DbLazyLoadProperty<T> : IDbLazyLoadProperty
 		{
 			if (!IsLoaded)
 			{
-				// With no data object or field, Convert receives null; for value types the cast
-				// then throws.
+				// With no data object or field, the default value is kept.
 				var field = (DataFieldPrimitive?) DataObject?.DataType.DataFieldsPrimitive[_fieldName];
-				Value = Owner.Convert(field?.GetLazyField(DataObject as DataObject));
+				if (field != null)
+					Value = Owner.Convert(field.GetLazyField(DataObject as DataObject));
 
 				// Marked loaded even when the read yields null, so the field is fetched at most
 				// once until the entry is purged.
