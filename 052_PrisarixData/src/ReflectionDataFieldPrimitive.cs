@@ -93,7 +93,8 @@ namespace Prisarix.Data
                     if (Object.PropertyType == typeof(double) && ((double)value).EqualsWithEpsilon((double)currentValue, 1e-05)) return;
                     if (Object.PropertyType == typeof(bool) && (bool)value == (bool)currentValue) return;
                 }
-                else if (value == null) return;
+                // A value type cannot hold the stored null, so it keeps its own value.
+                else if (value == null && (currentValue == null || Nullable.GetUnderlyingType(Object.PropertyType) == null && Object.PropertyType.IsValueType)) return;
             }
             if (Object.CanWrite)
             {
@@ -125,8 +126,7 @@ namespace Prisarix.Data
             ReflectionDataObject reflectionDataObject = owner as ReflectionDataObject;
             if (reflectionDataObject != null)
             {
-                // DBNull is turned into null before it reaches the object property, which then
-                // skips the write.
+                // DBNull is turned into null before it reaches the object property.
                 if (value == DBNull.Value)
                     value = null;
                 if (reflectionDataObject.IsObjectLoaded)
