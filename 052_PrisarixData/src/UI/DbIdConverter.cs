@@ -47,6 +47,8 @@ public class DbIdConverter : TypeConverter
             return base.ConvertFrom(context, culture, value);
         var type = GetObjectType(context);
         var dataSource = DataSourceProviderHelper.GetDataSource(context, type);
+        if (dataSource is null)
+            return -1;
         // Linear scan by exact text. When several records share a text, the first one wins.
         foreach (var dataObject in dataSource.GetDataTypedSource(type).DataObjects)
         {
