@@ -91,7 +91,12 @@ namespace Prisarix.IfcTools {
 			catch (Exception) {
 				// Any failure, including a Setup that was never called, is logged rather than
 				// thrown, so one bad object does not stop the export.
-				_model?.AddError(PrisarixIfcToolsLocalizationDictionary.ОшибкаСозданияОбъекта.GetLocalizedString(), net.OpenObject(buildingModelObject.Owner));
+				try {
+					_model?.AddError(PrisarixIfcToolsLocalizationDictionary.ОшибкаСозданияОбъекта.GetLocalizedString(), net.OpenObject(buildingModelObject.Owner));
+				}
+				catch (Exception) {
+					_model?.AddError(PrisarixIfcToolsLocalizationDictionary.ОшибкаСозданияОбъекта.GetLocalizedString(), null);
+				}
 			}
 		}
 
