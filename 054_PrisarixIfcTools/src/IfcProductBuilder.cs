@@ -134,11 +134,13 @@ internal sealed class IfcProductBuilder
         Field.IsNull(_representationManager, nameof(_representationManager));
 
         var product = model.NewInstance<IIfcProduct>(IfcSchemaDescriptors.For(model.IfcVersion).FlowSegmentType);
-        // Unlike Build, owner history is not null-checked here, so a model that creates instances
-        // without it throws at this line.
-        product.OwnerHistory.CreationDate = DateTime.Now;
-        product.OwnerHistory.OwningUser = model.DefaultOwningUser;
-        product.OwnerHistory.OwningApplication = model.DefaultOwningApplication;
+        // As in Build, owner history is filled in only when present.
+        if (product.OwnerHistory is { })
+        {
+            product.OwnerHistory.CreationDate = DateTime.Now;
+            product.OwnerHistory.OwningUser = model.DefaultOwningUser;
+            product.OwnerHistory.OwningApplication = model.DefaultOwningApplication;
+        }
         AttachRepresentation(model, modelObject, product);
         return product;
     }
