@@ -56,8 +56,8 @@ namespace Prisarix.IfcTools.TypesConfiguration
             if (modelObject.PropertiesObject != null && IfcTypeByCwTypeCache.TryGetValue(modelObject.PropertiesObject.GetType(), out IIfcTypeInfo? ti))
                 return ti;
 
-            // Reached with a null net, this call dereferences null.
-            IAcadObject? obj = net.OpenObject(modelObject.Owner);
+            // Without a net the owner cannot be opened, so the result is null.
+            IAcadObject? obj = net?.OpenObject(modelObject.Owner);
             return obj is null ? null : GetIfcType(GetTypeForObject(obj));
         }
 
