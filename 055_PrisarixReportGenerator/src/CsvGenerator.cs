@@ -91,6 +91,7 @@ namespace Prisarix.ReportGenerator
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
