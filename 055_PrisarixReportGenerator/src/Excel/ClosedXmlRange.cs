@@ -17,21 +17,22 @@ namespace Prisarix.ReportGenerator.Excel
         public int RowsCount => (_range.RowsUsed() ?? throw new Exception()).Count();
 
         /// <summary>
-        /// The array is sized one larger in each dimension and filled by the sheet's own row and
-        /// column numbers, so index 0 stays empty.
+        /// Row i of the array holds the i-th used row and each cell sits at the sheet's own column
+        /// number, so index 0 stays empty.
         /// </summary>
         public object[,] GetRangeData()
         {
-            var data = new object[RowsCount + 1, ColumnsCount + 1];
+            var data = new object[RowsCount + 1, _range.RangeAddress.LastAddress.ColumnNumber + 1];
 
             var rows = _range.RowsUsed();
             Guard.ThrowIf.Variable.IsNull(rows, nameof(rows));
 
+            var currentIndex = 0;
             foreach (IXLRangeRow row in rows!)
             {
                 Guard.ThrowIf.Variable.IsNull(row, nameof(row));
 
-                var currentIndex = row.RowNumber();
+                currentIndex++;
 
                 var cells = row.Cells();
                 Guard.ThrowIf.Variable.IsNull(cells, nameof(cells));
