@@ -150,7 +150,7 @@ namespace Prisarix.ReportGenerator.Excel
                     bar.Update();
 
                     // Every exception in this loop and in the picture and border passes is
-                    // swallowed, so a failure leaves a partly filled sheet with no error shown.
+                    // passed on to the caller of GenerateDocument.
                     for (int n = 0; n < _tableData.Content.Count; n++)
                     {
                         var line = _tableData.Content[n];
@@ -206,6 +206,7 @@ namespace Prisarix.ReportGenerator.Excel
             }
             catch
             {
+                throw;
                 
             }
         }
