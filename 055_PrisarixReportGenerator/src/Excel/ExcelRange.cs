@@ -24,17 +24,18 @@ public sealed class ExcelRange : IRange
 
     public object[,] GetRangeData()
     {
-        // Sized one past the used counts so the array can be indexed by 1-based worksheet row and
-        // column numbers directly; index 0 stays null.
-        object[,] dataArr = new object[RowsCount + 1, ColumnsCount + 1];
+        // Row i holds the i-th used row, and each cell sits at its 1-based worksheet column number
+        // (sized one past the range's last column); index 0 stays null.
+        object[,] dataArr = new object[RowsCount + 1, _range.RangeAddress.LastAddress.ColumnNumber + 1];
 
         IXLRangeRows? rows = _range.RowsUsed();
         Guard.ThrowIf.Variable.IsNull(rows);
+        int rowNumber = 0;
         foreach (IXLRangeRow row in rows)
         {
             Guard.ThrowIf.Variable.IsNull(row);
 
-            int rowNumber = row.RowNumber();
+            rowNumber++;
             IXLCells? cells = row.Cells();
             Guard.ThrowIf.Variable.IsNull(cells);
             foreach (IXLCell? cell in cells)
@@ -43,8 +44,7 @@ public sealed class ExcelRange : IRange
                 {
                     throw new Exception();
                 }
-                // Cells are placed by absolute sheet position, so a used range that does not start
-                // at A1 can write past the array bounds.
+                // Cells are placed by their absolute sheet column.
                 dataArr[rowNumber, colNum] = cell.Value;
             }
         }
