@@ -54,10 +54,15 @@ namespace Prisarix.RbimExchange.Export.Extensions
                     return null;
                 }
 
-                // The helpers return a partial list on cancel instead of null; the next check at
-                // the top of this loop then turns the whole result into null.
+                // The helpers return a partial list on cancel instead of null; the check right
+                // after them then turns the whole result into null.
                 var serializableGraphicElements = GetSerializableGraphicElements(level, viewModel, token);
                 var serializableSpatialElements = GetSerializableSpatialElements(level, viewModel, token);
+                if (token.IsCancellationRequested)
+                {
+                    return null;
+                }
+
                 levels.Add(new SerializableLevel(level.Id, level.Name, serializableGraphicElements, serializableSpatialElements, level.Elevation));
             }
 
