@@ -374,7 +374,7 @@ namespace Prisarix.ObjectLib.Core.Canals.CableCanalService
         [Property(Text = ObjectLibCoreLocalizationDictionary.ВысотаПрокладки_Мм,
             TypeConverter = typeof(RouteHeightValuesProvider),
             Category = ObjectLibCoreLocalizationDictionary.ПараметрыПрокладкиКороба)]
-        public static double Height
+        public double Height
         {
             get => RouteTraceOptions.Instance.FirstPointHeight;
             // Setting a height turns slope drawing off, so the tray is laid level at this height.
