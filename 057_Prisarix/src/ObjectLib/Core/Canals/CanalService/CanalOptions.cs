@@ -359,7 +359,7 @@ namespace Prisarix.ObjectLib.Core.Canals.CanalService
                     VerticalTraceOptions.Instance.VerticalTraceUgo = data;
                 }
                 canal = verTrace.Canal;
-                freq = canal.MountFreq;
+                freq = canal?.MountFreq ?? 0;
                 layerName = verTrace.LayerName;
             }
 
