@@ -24,6 +24,7 @@ namespace Prisarix.SCS.Selection
         private TreeControl _treeControl;
         private Button _chooseBtn;
         private Button _closeBtn;
+        private bool _chosen;
 
         #endregion Fields 
 
@@ -70,7 +71,21 @@ namespace Prisarix.SCS.Selection
         {
             // Keeps the selection made in SelectedItemChanged. This button is enabled only while
             // that selection is non-null.
+            _chosen = true;
             Close();
+        }
+
+        /// <summary>
+        /// Clears the selection when the dialog closes without a choice being made.
+        /// </summary>
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            if (!_chosen)
+            {
+                SelectedObject = null;
+            }
+            _chosen = false;
+            base.OnFormClosed(e);
         }
         /// <summary>
         /// Реализует обработчик события  'SelectedItemChanged'.
@@ -111,10 +126,12 @@ namespace Prisarix.SCS.Selection
         private void _treeControl_TreeView_MouseDoubleClick(object sender, System.EventArgs eventArgs)
         {
             // Closes only when the double-clicked node is itself a T.
-            SelectedObject = _treeControl.SelectedItem as T;
+            T item = _treeControl.SelectedItem as T;
 			
-            if (SelectedObject != null)
+            if (item != null)
             {
+                SelectedObject = item;
+                _chosen = true;
                 Close();
             }
         }
