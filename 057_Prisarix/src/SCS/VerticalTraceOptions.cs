@@ -125,7 +125,7 @@ namespace Prisarix.SCS
 		public void ValidateVerticalTraceUgo()
 		{
 			WoUgoData traceUgo = this.VerticalTraceUgo;
-			if (string.IsNullOrEmpty(traceUgo.FileName))
+			if (!string.IsNullOrEmpty(traceUgo.FileName))
 			{
 				ObjectId id;
 				_ugoManager.GetUgoId(out id, traceUgo.FileName, traceUgo.UgoName);
