@@ -37,7 +37,7 @@ internal static class IntersectionTester {
 
         // Squared comparison avoids square roots; a zero-length edge makes the right side zero,
         // and then det is zero too, so it is rejected here before the division.
-        if (det * det < DetRelativeEpsilonSq * dLenSq * bLenSq) {
+        if (det * det <= DetRelativeEpsilonSq * dLenSq * bLenSq) {
             tA = 0; tB = 0;
             return false;
         }
