@@ -543,7 +543,7 @@ internal sealed class CsrUniformGrid2D : IDisposable
                     // per element, so offset lands on the cell's first float.
                     var offsetData = (int*)(_fine.FlatRowData + rowOffset) + offset;   // offset index in rowData
 
-                    if (SubGrid.TryBuild(count, (float*)offsetData, cellMin, cellMax, _arena!, out var grid))
+                    if (SubGrid.TryBuild(count, (float*)offsetData, cellMin, cellMax, in _basis, _arena!, out var grid))
                         subGrids.Add(key, grid);
                 }
             }
@@ -1183,7 +1183,7 @@ internal sealed class CsrUniformGrid2D : IDisposable
         /// <para>Cells here (<paramref name="count"/> ≥ <c>HotCellThreshold</c>) are small regions, the expansion check typically succeeds.</para>
         /// </summary>
         public static unsafe bool TryBuild(int count, float* cellData,
-            Vector2 cellMin, Vector2 cellMax,
+            Vector2 cellMin, Vector2 cellMax, in ProjectionBasis basis,
             NativeArena arena,
             out SubGrid subGrid)
         {
@@ -1207,8 +1207,11 @@ internal sealed class CsrUniformGrid2D : IDisposable
             {
                 var (v1, v2, v3) = UnpackTriangleVertices(cellData, paddedCount, n);
 
+                var p1 = v1.ProjectOnImagePlane(in basis);
+                var p2 = v2.ProjectOnImagePlane(in basis);
+                var p3 = v3.ProjectOnImagePlane(in basis);
                 var (subMinX, subMinY, subMaxX, subMaxY) = ComputeSubGridBounds(
-                    v1.X, v1.Y, v2.X, v2.Y, v3.X, v3.Y,
+                    p1.X, p1.Y, p2.X, p2.Y, p3.X, p3.Y,
                     cellMin, subCellSizeX, subCellSizeY);
 
                 for (var sy = subMinY; sy <= subMaxY; sy++)
@@ -1246,8 +1249,11 @@ internal sealed class CsrUniformGrid2D : IDisposable
             {
                 var (v1, v2, v3) = UnpackTriangleVertices(cellData, paddedCount, n);
 
+                var p1 = v1.ProjectOnImagePlane(in basis);
+                var p2 = v2.ProjectOnImagePlane(in basis);
+                var p3 = v3.ProjectOnImagePlane(in basis);
                 var (subMinX, subMinY, subMaxX, subMaxY) = ComputeSubGridBounds(
-                    v1.X, v1.Y, v2.X, v2.Y, v3.X, v3.Y,
+                    p1.X, p1.Y, p2.X, p2.Y, p3.X, p3.Y,
                     cellMin, subCellSizeX, subCellSizeY);
 
                 var t = CalculateInPlaneTolerance(v1, v2, v3);
