@@ -427,6 +427,16 @@ namespace Prisarix.Common.ValueObjects.Geometry.Projection
                 // does not load whole sub-batches.
                 localSet.IntersectWith(interSubMeshes);
 
+                // When the cross-pair meshes are the whole batch, splitting again cannot shrink it,
+                // so each pair is processed as its own two-mesh batch.
+                if (localSet.Count == batchMeshes.Count)
+                {
+                    foreach (var (m1, m2) in interPairs)
+                        ProcessSingleBatch(scene, in participatingMeshes,
+                            [m1, m2], [(m1, m2)], ref cumulativeResults, cancellationToken);
+                    continue;
+                }
+
                 var interSubBatchMeshes = new List<int>(localSet);
                 interSubBatchMeshes.Sort();
 
