@@ -160,6 +160,11 @@ public readonly partial struct Voltage : IEquatable<Voltage>
     /// </summary>
     public static Current operator /(Voltage voltage, Resistance resistance)
     {
+        if (resistance.Equals(Resistance.Zero, Resistance.Epsilon))
+        {
+            throw new DivideByZeroException(nameof(resistance));
+        }
+
         return new Current(voltage.Volt / resistance.Ohm);
     }
 
@@ -168,6 +173,11 @@ public readonly partial struct Voltage : IEquatable<Voltage>
     /// </summary>
     public static Resistance operator /(Voltage voltage, Current current)
     {
+        if (current.Equals(Current.Zero, Current.Epsilon))
+        {
+            throw new DivideByZeroException(nameof(current));
+        }
+
         return new Resistance(voltage.Volt / current.Ampere);
     }
 
