@@ -136,13 +136,14 @@ internal sealed class AnswerTextViewModel : FeedItemViewModel
 
     while (index < end && text[index] is '\t' or ' ') index++;
 
-    // Markers are counted in a row with no spaces between them, e.g. "> > -" counts only the first
-    // '>' because a space follows it.
+    // Markers are counted in a row, with any spaces or tabs between them, e.g. "> > -" counts three.
     while (MarkerEnd(text, index, end) is >= 0 and var next)
     {
       depth++;
 
       index = next;
+
+      while (index < end && text[index] is '\t' or ' ') index++;
     }
 
     return depth;
