@@ -18,9 +18,9 @@ namespace Prisarix.EBimTools.ProfileFactories
         #region IEBimProfileFactory Members
 
         /// <summary>
-        /// Copies the section points over unchanged, in millimetres and in their original order.
-        /// Unlike the box factory, it neither rotates nor swaps axes. An empty point list gives an
-        /// empty profile.
+        /// Copies the section points over in millimetres and in their original order, rotated about
+        /// the origin by the angle as in the box factory, but without swapping axes. An empty point
+        /// list gives an empty profile.
         /// </summary>
         public EBimPolyLineProfile Create(PolyLineSectionItem polyLineSectionItem, Angle angle, Color color)
         {
@@ -31,7 +31,7 @@ namespace Prisarix.EBimTools.ProfileFactories
             var positions = new List<Position2D>();
             foreach (var point in polyLineSectionItem.Points)
             {
-                positions.Add(new Position2D(Coordinate.FromMm(point.X), Coordinate.FromMm(point.Y)));
+                positions.Add(new Position2D(Coordinate.FromMm(point.X), Coordinate.FromMm(point.Y)).Rotate(Position2D.Zero, angle));
             }
 
             return new EBimPolyLineProfile(positions, color);

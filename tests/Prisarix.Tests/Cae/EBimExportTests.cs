@@ -69,6 +69,18 @@ namespace Prisarix.Tests.Cae
             Assert.Equal(new EBimBoxProfileFactory().Create(item, Angle.FromDegrees(90), color), turned);
         }
 
+        [Fact]
+        public void APolyLineProfileIsTurnedByItsAngleAsABoxProfileOfTheSameOutlineIs()
+        {
+            var polyLine = new PolyLineSectionItem();
+            polyLine.Points.AddRange(new[] { new Point3d(100, 50, 0), new Point3d(100, -50, 0), new Point3d(-100, -50, 0), new Point3d(-100, 50, 0) });
+            var color = new Color(0, 0, 0, 0);
+
+            var profile = new EBimPolyLineProfileFactory().Create(polyLine, Angle.FromDegrees(90), color);
+
+            Assert.Equal(new EBimBoxProfileFactory().Create(new BoxSectionItem(200, 100, 0, 0), Angle.FromDegrees(90), color).PolyLine, profile.PolyLine);
+        }
+
         private static ElementModel Element(Mock<IAcadNet> net, uint handle, string title, double x)
         {
             var owner = new Mock<IAcadObject>();
