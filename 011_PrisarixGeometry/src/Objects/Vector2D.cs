@@ -109,6 +109,11 @@ namespace Prisarix.Geometry.Objects
             // 7.5e44, whose square fits in a double.
             if (double.IsInfinity(result))
             {
+                if (double.IsInfinity(MaxAbsCoord))
+                {
+                    return double.PositiveInfinity;
+                }
+
                 return (this/MaxSqrt).Length()*MaxSqrt;
             }
 
