@@ -200,7 +200,12 @@ internal class DataFieldList : DataFieldRelation, IDataFieldList
 
 	public override IItem Copy()
 	{
-		return base.Copy() as DataFieldList;
+		var field = base.Copy() as DataFieldList;
+
+		field.IsOrdered = IsOrdered;
+		field.IsVirtualList = IsVirtualList;
+
+		return field;
 	}
 
 	public bool IsOrdered { get; set; }
