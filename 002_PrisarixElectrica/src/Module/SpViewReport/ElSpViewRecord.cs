@@ -80,7 +80,7 @@ public class ElSpViewRecord : IPwViewRecord, ISpLoadsViewRecord
     public string QpPrp => !_qp.HasValue ? string.Empty : DoubleParser.ToString(Math.Round(IsTriple ? 3 * Qp : Qp, 2)) ?? "";
 
     [ColumnInfo(Name = "SpPrp", Text = ElectricaCoreLocalizationDictionary.Sр_КВА, ColumnNumber = 11, Width = 20)]
-    public string SpPrp => !_pp.HasValue ? string.Empty : DoubleParser.ToString(Math.Round(IsTriple ? 3 * Sp : Sp, 2)) ?? "";
+    public string SpPrp => !_pp.HasValue || !_qp.HasValue ? string.Empty : DoubleParser.ToString(Math.Round(IsTriple ? 3 * Sp : Sp, 2)) ?? "";
 
     [ColumnInfo(Name = "Table", Text = KitLocalizationDictionary.Таблица, ColumnNumber = 7, Width = 50)]
     public string Table { get; set; } = string.Empty;
