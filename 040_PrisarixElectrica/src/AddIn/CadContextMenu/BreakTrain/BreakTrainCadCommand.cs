@@ -35,7 +35,7 @@ namespace Prisarix.Electrica.AddIn.CadContextMenu.BreakTrain {
         /// Запуск команды
         /// </summary>
         public void Invoke() {
-            // A null selection throws here. An empty one fails later, in the action's First call.
+            // A null selection throws here. An empty one is handled by the action.
             IReadOnlyList<IAcadObject> objects = _openService.GetSelectedAcadObjects();
             Guard.ThrowIf.Variable.IsNull(objects, nameof(objects));
             BreakTrainCommandAction action = new BreakTrainCommandAction(_buildTrainService, _highlightService);

@@ -23,8 +23,11 @@ namespace Prisarix.Electrica.AddIn.CadContextMenu.BreakTrain {
 
         public void Invoke(IReadOnlyList<IAcadObject> objects) {
             Guard.ThrowIf.Argument.IsNull(objects, nameof(objects));
-            // First throws on an empty list. The chain is found from this one object, whichever
+            // An empty selection is a no-op. The chain is found from the first object, whichever
             // part of it was selected.
+            if (objects.Count == 0) {
+                return;
+            }
             IAcadObject anyObj = objects.First();
 
             List<IScsCableOut> scsCableOuts = new List<IScsCableOut>();
