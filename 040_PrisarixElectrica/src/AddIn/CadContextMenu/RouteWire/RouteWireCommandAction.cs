@@ -25,8 +25,14 @@ namespace Prisarix.Electrica.AddIn.CadContextMenu.RouteWire
         {
             Guard.ThrowIf.Argument.IsNull(objects);
 
+            // An empty selection is a no-op rather than an error.
+            if (objects.Count == 0)
+            {
+                return;
+            }
+
             // The device id must be set before GroupBuildCommand runs, since the wizard reads it
-            // from this property; an empty list makes First() throw.
+            // from this property.
             _groupBuilderWizard.SelectedDeviceId = objects.First().AcId;
             _groupBuilderWizard.GroupBuildCommand();
         }
