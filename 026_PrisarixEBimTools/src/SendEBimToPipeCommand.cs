@@ -68,9 +68,10 @@ namespace Prisarix.EBimTools
                 if (message.Equals("FromRevit"))
                 {
                     // Setting this flag lets the first wait loop finish. Without it the dialog
-                    // would wait for a reply that has already arrived.
-                    isConnectionEstablished = true;
+                    // would wait for a reply that has already arrived. The id is recorded first,
+                    // so the second loop cannot see an empty list before this client is tracked.
                     _clientsId.Add(connection.Id);
+                    isConnectionEstablished = true;
                     connection.PushMessage(data);
                 }
             };
