@@ -121,10 +121,15 @@ internal sealed class RefStringArxArrayArgument : IMarshalArgument
         ILCodeHelper.Ldloc(ilGenerator, bufferIndexLocal);
         ilGenerator.Emit(OpCodes.Ldelem_Ref);
         // StringToHGlobalUni copies the element into unmanaged UTF-16 memory; a null element
-        // yields a zero pointer.
+        // yields a zero pointer. The copy is freed once the string data is built.
+        var hGlobalStrLocal = ilGenerator.DeclareLocal(typeof(IntPtr));
         ilGenerator.Emit(OpCodes.Call, MarshalInfo.StringToHGlobalUniMethodInfo);
+        ilGenerator.Emit(OpCodes.Dup);
+        ILCodeHelper.Stloc(ilGenerator, hGlobalStrLocal);
         ilGenerator.Emit(OpCodes.Call, _arxStringUtils.GetArxStringDataInstanceMethodInfo);
         ilGenerator.Emit(OpCodes.Stfld, ArxStringInterop.StrDataFieldInfo);
+        ILCodeHelper.Ldloc(ilGenerator, hGlobalStrLocal);
+        ilGenerator.Emit(OpCodes.Call, MarshalInfo.FreeHGlobalMethodInfo);
 
         var structureToPtrMethodInfo = MarshalInfo.StructureToPtrMethodInfo.MakeGenericMethod(typeof(ArxStringInterop));
 
