@@ -47,7 +47,7 @@ internal sealed class RefNotBlittableStructArgument : IMarshalArgument
 
         _argumentIndex = argumentIndex;
 
-        var fields = originalStructureType.GetFields();
+        var fields = originalStructureType.GetFields(BindingFlags.Public | BindingFlags.Instance);
 
         _internalStructureFields = InternalStructureHelper.GetInternalStructureFields(fields, arxStringUtils, arxArrayUtilsInfoField, structGenerator, interopAssemblyGenerator);
 
