@@ -62,7 +62,7 @@ internal sealed class RefNotBlittableArxArrayArgument : IMarshalArgument
 
         ThrowIf.Variable.IsNull(originalStructureType, nameof(originalStructureType));
 
-        var fields = originalStructureType.GetFields();
+        var fields = originalStructureType.GetFields(BindingFlags.Public | BindingFlags.Instance);
 
         _internalStructureFields = InternalStructureHelper.GetInternalStructureFields(fields, arxStringUtils, arxArrayUtilsInfoField, structGenerator, interopAssemblyGenerator);
 
