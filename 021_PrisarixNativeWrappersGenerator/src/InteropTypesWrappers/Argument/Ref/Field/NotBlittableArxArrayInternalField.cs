@@ -42,7 +42,7 @@ namespace Prisarix.NativeWrappersGenerator.InteropTypesWrappers.Argument.Ref.Fie
 			// fields get converted one by one.
 			var originalStructureType = fieldType.GetElementType();
 			Guard.ThrowIf.Variable.IsNull(originalStructureType, nameof(originalStructureType));
-			var originalFields = originalStructureType.GetFields();
+			var originalFields = originalStructureType.GetFields(BindingFlags.Public | BindingFlags.Instance);
 
 			// Handlers are produced per field in the order of originalFields, and the loop in
 			// PutFieldOnStack pairs them by index with OriginalFields and GeneratedFields, so the
