@@ -42,7 +42,7 @@ internal sealed class OutNotBlittableStructArgument : IMarshalArgument
         // The argument type is by-ref, so one GetElementType call gives the structure type.
         var elementType = originalStructureType.GetElementType();
         Guard.ThrowIf.Variable.IsNull(elementType);
-        var originalFields = elementType.GetFields();
+        var originalFields = elementType.GetFields(BindingFlags.Public | BindingFlags.Instance);
         _internalStructureFields = GetInternalStructureFields(originalFields);
         var lightFields = _internalStructureFields.Select(f => f.FieldInfo).ToList();
         _internalStructure = new InternalStructure(structGenerator, elementType, originalFields, lightFields);
