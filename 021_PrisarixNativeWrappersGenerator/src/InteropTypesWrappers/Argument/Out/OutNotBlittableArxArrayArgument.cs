@@ -38,7 +38,7 @@ internal sealed class OutNotBlittableArxArrayArgument : IMarshalArgument
         // the by-ref, once for the array.
         var elementType = argumentType.GetElementType()?.GetElementType();
         Guard.ThrowIf.Variable.IsNull(elementType);
-        var originalFields = elementType.GetFields();
+        var originalFields = elementType.GetFields(BindingFlags.Public | BindingFlags.Instance);
         _internalStructureFields = ArrayInternalStructureHelper.GetInternalStructureFields(originalFields,
             structGenerator);
         var lightFields = _internalStructureFields.Select(f => f.FieldInfo).ToList();
