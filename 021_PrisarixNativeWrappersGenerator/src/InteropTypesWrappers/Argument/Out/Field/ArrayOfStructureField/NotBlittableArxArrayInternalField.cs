@@ -30,7 +30,7 @@ internal sealed class NotBlittableArxArrayInternalField : IInternalField
         // Field order from GetFields drives everything below: the internal fields, original fields
         // and generated fields are paired by index, so all three lists must stay in the same
         // order.
-        var originalFields = originalStructureType.GetFields();
+        var originalFields = originalStructureType.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance);
         _internalStructureFields = ArrayInternalStructureHelper.GetInternalStructureFields(originalFields, structGenerator);
         var internalStructureLightFields =
             _internalStructureFields.Select(f => f.FieldInfo).ToList();
