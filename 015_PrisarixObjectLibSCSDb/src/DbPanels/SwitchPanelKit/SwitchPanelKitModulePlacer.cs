@@ -64,10 +64,7 @@ internal sealed class SwitchPanelKitModulePlacer
          return;
       }
 
-      var occupied = _kit.GetWrappers()
-         .Where(w => w.SlotNumber + SwitchPanelKitModuleSizeProvider.GetOccupiedSlotsCount(w) - 1 >= range.Start
-            && w.SlotNumber <= footprintEnd)
-         .ToList();
+      var occupied = FindWrappersIntersectingRange(new SlotRange(range.Start, footprintEnd));
 
       if (occupied.Any())
       {
