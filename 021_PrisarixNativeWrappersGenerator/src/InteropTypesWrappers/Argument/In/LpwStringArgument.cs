@@ -1,6 +1,5 @@
 using System;
 using System.Reflection.Emit;
-using System.Runtime.InteropServices;
 using Prisarix.NativeWrappersGenerator.Generators;
 using Prisarix.NativeWrappersGenerator.TypesInfo;
 
@@ -44,6 +43,6 @@ internal sealed class LpwStringArgument : IMarshalArgument
         }
 
         ilGenerator.Emit(OpCodes.Ldloc, _stringPointer);
-        ilGenerator.Emit(OpCodes.Call, typeof(Marshal).GetMethod(nameof(Marshal.FreeHGlobal), new[] { typeof(IntPtr) })!);
+        ilGenerator.Emit(OpCodes.Call, MarshalInfo.FreeHGlobalMethodInfo);
     }
 }

@@ -1,7 +1,5 @@
 using System;
-using System.Reflection;
 using System.Reflection.Emit;
-using System.Runtime.InteropServices;
 using Prisarix.Common.Guard;
 using Prisarix.NativeWrappersGenerator.Generators;
 using Prisarix.NativeWrappersGenerator.InteropTypesWrappers.NativeTypesWrappers;
@@ -20,8 +18,6 @@ internal  sealed class RefArxStringArgument:IMarshalArgument
     private readonly IArxStringUtils _arxStringUtils;
     private LocalBuilder? _stringDataInstance;
     private LocalBuilder? _unmanagedString;
-    private static readonly MethodInfo FreeHGlobalMethodInfo =
-        typeof(Marshal).GetMethod(nameof(Marshal.FreeHGlobal),new[]{typeof(nint)})!;
     internal RefArxStringArgument
     (
         int argumentIndex,
@@ -61,7 +57,7 @@ internal  sealed class RefArxStringArgument:IMarshalArgument
         ilGenerator.Ldloc(_stringDataInstance);
         ilGenerator.Emit(OpCodes.Call,_arxStringUtils.DeleteArxStringDataInstanceMethodInfo);
         ilGenerator.Ldloc(_unmanagedString!);
-        ilGenerator.Emit(OpCodes.Call,FreeHGlobalMethodInfo);
+        ilGenerator.Emit(OpCodes.Call,MarshalInfo.FreeHGlobalMethodInfo);
     }
 
     private static void PutAddressOnStack(ILGenerator ilGenerator,LocalBuilder arxStringInterop)

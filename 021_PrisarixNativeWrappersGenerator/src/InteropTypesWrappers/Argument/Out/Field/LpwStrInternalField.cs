@@ -52,6 +52,6 @@ internal sealed class LpwStrInternalField : IInternalField
     {
         ILCodeHelper.Ldloc(ilGenerator, internalStructure); //[loc.structure]
         ilGenerator.Emit(OpCodes.Ldfld, generatedFieldInfo); //[loc.structure.field]
-        ilGenerator.Emit(OpCodes.Call, typeof(System.Runtime.InteropServices.Marshal).GetMethod(nameof(System.Runtime.InteropServices.Marshal.FreeHGlobal), new[] { typeof(System.IntPtr) })!); //[]
+        ilGenerator.Emit(OpCodes.Call, MarshalInfo.FreeHGlobalMethodInfo); //[]
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using System.Reflection.Emit;
-using System.Runtime.InteropServices;
 using Prisarix.NativeWrappersGenerator.Generators;
 using Prisarix.NativeWrappersGenerator.InteropTypesWrappers.NativeTypesWrappers;
 using Prisarix.NativeWrappersGenerator.TypesInfo;
@@ -103,7 +102,7 @@ namespace Prisarix.NativeWrappersGenerator.InteropTypesWrappers.Argument.Ref.Fie
             ilGenerator.Emit(OpCodes.Call, _arxStringUtils.DeleteArxStringInstanceMethodInfo);
             // The unmanaged UTF-16 copy of the string is released once the instance is gone.
             ilGenerator.Ldloc(_unmanagedString);
-            ilGenerator.Emit(OpCodes.Call, typeof(Marshal).GetMethod(nameof(Marshal.FreeHGlobal), new[] { typeof(IntPtr) }));
+            ilGenerator.Emit(OpCodes.Call, MarshalInfo.FreeHGlobalMethodInfo);
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using System.Reflection.Emit;
-using System.Runtime.InteropServices;
 using Prisarix.Common.Guard;
 using Prisarix.NativeWrappersGenerator.Generators;
 using Prisarix.NativeWrappersGenerator.TypesInfo;
@@ -49,7 +48,7 @@ namespace Prisarix.NativeWrappersGenerator.InteropTypesWrappers.Argument.Ref.Fie
         {
             ilGenerator.Ldloc(internalStructure);
             ilGenerator.Emit(OpCodes.Ldfld, generatedFieldInfo);
-            ilGenerator.Emit(OpCodes.Call, typeof(Marshal).GetMethod(nameof(Marshal.FreeHGlobal), new[] { typeof(IntPtr) }));
+            ilGenerator.Emit(OpCodes.Call, MarshalInfo.FreeHGlobalMethodInfo);
         }
     }
 }

@@ -125,8 +125,7 @@ namespace Prisarix.NativeWrappersGenerator.InteropTypesWrappers.Argument.Ref.Fie
 			ilGenerator.Emit(OpCodes.Call, _arxStringUtils.GetArxStringDataInstanceMethodInfo);
 			ilGenerator.Emit(OpCodes.Stfld, ArxStringInterop.StrDataFieldInfo);
 			ILCodeHelper.Ldloc(ilGenerator, hGlobalStr);
-			ilGenerator.Emit(OpCodes.Call, typeof(System.Runtime.InteropServices.Marshal).GetMethod(
-				nameof(System.Runtime.InteropServices.Marshal.FreeHGlobal), new[] { typeof(IntPtr) })!);
+			ilGenerator.Emit(OpCodes.Call, MarshalInfo.FreeHGlobalMethodInfo);
 			
 			var structureToPtrMethodInfo = MarshalInfo.StructureToPtrMethodInfo
 				.MakeGenericMethod(typeof(ArxStringInterop));
