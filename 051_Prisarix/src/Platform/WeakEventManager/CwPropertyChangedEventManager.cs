@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using Prisarix.Extensions;
 using Prisarix.Utils;
 
@@ -139,13 +140,12 @@ namespace Prisarix.Platform.WeakEventManager
 			var result       = new List<ICwWeakEventListener>( );
 			if (propertyName.Length == 0) {
 				lock (_propertyTableLock) {
+					// The source's listener sets are gathered once, not once a listener.
+					var sourceListeners = _propertyTable.Where(pair => ReferenceEquals(pair.Key.Source, source)).Select(pair => pair.Value).ToList();
 					foreach (var listener in aliveListeners) {
 						var listenerKey = new ReferenceKey<ICwWeakEventListener>(listener);
-						foreach (var pair in _propertyTable) {
-							if (ReferenceEquals(pair.Key.Source, source) && pair.Value.Contains(listenerKey)) {
-								result.Add(listener);
-								break;
-							}
+						if (sourceListeners.Any(listeners => listeners.Contains(listenerKey))) {
+							result.Add(listener);
 						}
 					}
 				}
