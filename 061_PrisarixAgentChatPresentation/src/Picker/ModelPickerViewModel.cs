@@ -258,8 +258,8 @@ internal sealed class ModelPickerViewModel : ViewModel
     }
 
     // IndexOf gives -1 when no effort is saved or the saved one is no longer a level; the strip
-    // receives that -1 as is.
-    var selected = levels.IndexOf(settings.FindEffort(model) ?? "");
+    // then shows the first level.
+    var selected = Math.Max(levels.IndexOf(settings.FindEffort(model) ?? ""), 0);
 
     // The same model with the same levels reuses the strip and only moves its choice, so its
     // Chosen subscription and view stay intact.
