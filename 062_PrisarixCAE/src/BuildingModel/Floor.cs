@@ -125,7 +125,7 @@ public sealed class Floor : IFloor, IComparable<IFloor>
         // are not numbered twice.
         var objectsOutParts = AreaObjects.Where(areaObject => !(areaObject is IAcadContour))
             .Where(areaObject => areaObject.AreaContours
-                .All(a => !(a is RoomContour)));
+                .All(a => !(a is RoomContour) && !(a is ITerritoryObjects)));
         // Without a provider for the mark type, only objects whose exact runtime type equals it
         // are used; subclasses do not match.
         var areaMarkObjects = markObjectProvider != null
