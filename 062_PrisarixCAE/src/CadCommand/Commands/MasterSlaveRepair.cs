@@ -49,11 +49,11 @@ internal sealed class MasterSlaveRepair : INetRepair
 
     private static int CheckSlaves(IAcadMasterSlaveObject master)
     {
-        // An entry whose object is not master/slave gives null, which never matches, so it is also
-        // treated as broken.
+        // An entry whose object is not master/slave gives null, which is skipped, as it has no
+        // master link to check.
         var brokenLinks = master.SlaveList
             .Select(m => m.RefObject as IAcadMasterSlaveObject)
-            .Where(s => !ReferenceEquals(s?.Master, master))
+            .Where(s => s != null && !ReferenceEquals(s.Master, master))
             .ToList();
 
         foreach (var brokenLink in brokenLinks) master.RemoveSlave(brokenLink!.AcId);
