@@ -100,7 +100,7 @@ namespace Prisarix.CAE
         {
             var cwColor = _settingsService.GetColor(ColorTypes.RED_ERR_OBJS);
 
-            if (cwColor == CwColor.None) cwColor = CwColors.MediumSpringGreen;
+            if (cwColor == CwColor.None) cwColor = CwColors.Red;
 
             _acadHighlightManager.HighlightObjectsWithOlds(new[] { id }, cwColor.R, cwColor.G, cwColor.B);
         }
