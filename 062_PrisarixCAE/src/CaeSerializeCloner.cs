@@ -59,7 +59,7 @@ namespace Prisarix.CAE
             FileStream stream = null;
             try
             {
-                stream = new FileStream(fileName, FileMode.Open);
+                stream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
             }
             catch (Exception e)
             {
