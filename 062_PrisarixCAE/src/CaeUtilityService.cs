@@ -261,6 +261,7 @@ namespace Prisarix.CAE
                   obj is ICaePersonalUtilitySet personalUtilitySet)) return;
 
             if (utilitySet.DbUtility == null) return;
+            var converted = false;
             try
             {
                 var globalUtilitySet = GetUtilitySet(obj);
@@ -268,13 +269,16 @@ namespace Prisarix.CAE
                 if (globalUtilitySet == null) return;
 
                 AddUtilityUnit(globalUtilitySet, utilitySet.DbUtility, obj.Net, specCount: 1);
+                converted = true;
             }
             finally
             {
-                // Runs even when no set is found or the add throws, so once conversion starts the
-                // standard reference is always cleared and saved.
-                utilitySet.DbUtilityId = -1;
-                obj.SaveMe();
+                // The standard reference is cleared and saved only once a unit has replaced it.
+                if (converted)
+                {
+                    utilitySet.DbUtilityId = -1;
+                    obj.SaveMe();
+                }
             }
         }
     }
