@@ -64,7 +64,7 @@ namespace Prisarix.CAE.Check3GbFlag
             {
                 _messageBox.Show(string.Format(LocalizationManagerExtension.GetLocalizedString(CaeProjectLocalizationDictionary.ОтсутствуетЧастьПутиИлиНедостаточноПрав_Файл_0), filename));
             }
-            catch (PrivilegeNotHeldException)
+            catch (UnauthorizedAccessException)
             {
                 _messageBox.Show(string.Format(LocalizationManagerExtension.GetLocalizedString(CaeProjectLocalizationDictionary.НедостаточноПравДоступа_Файл_0), filename));
             }
