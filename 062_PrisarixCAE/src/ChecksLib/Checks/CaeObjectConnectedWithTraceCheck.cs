@@ -32,14 +32,14 @@ namespace Prisarix.CAE.ChecksLib.Checks
         /// </summary>
         protected override void Check()
         {
-            // The loop stops on the first centre-stand vertical structure it meets, so nodes after
-            // it are never checked.
+            // Centre-stand vertical structures are skipped, and the nodes after them are still
+            // checked.
             foreach (var node in AcadNet.Nodes)
             {
                 // Schema objects are skipped.
                 if (node is ISchemaObject) continue;
                 var upDownObj = node as IVerticalStructureObject;
-                if (CheckOnUpDown(upDownObj)) return;
+                if (CheckOnUpDown(upDownObj)) continue;
 
                 var traceVObj = node as AcadVerticalTraceObject;
                 // Only vertical trace objects flagged as needing a trace connection are counted,
