@@ -126,8 +126,8 @@ namespace Prisarix.CAE
                     continue;
                 }
 
-                // Record numbers map to settings by position; only 0 through 6 are known, and any
-                // other number throws NotSupportedException out of the load.
+                // Record numbers map to settings by position; only 0 through 6 are mapped, and any
+                // other number is skipped so the setting keeps its constructor value.
                 switch (record.Number)
                 {
                     case 0:
@@ -152,7 +152,7 @@ namespace Prisarix.CAE
                         settings.IsShowContourCircleOnCreate = record.IsSelected;
                         break;
                     default:
-                        throw new NotSupportedException();
+                        break;
                 }
 
             }
