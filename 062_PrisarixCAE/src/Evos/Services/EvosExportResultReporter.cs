@@ -38,7 +38,7 @@ internal sealed class EvosExportResultReporter : IEvosExportResultReporter
     }
 
     /// <summary>
-    /// Any output entry whose level is not WARN counts as an error, so warnings alone return false
+    /// Only output entries at ERROR level count as errors, so warnings alone return false
     /// and leave reporting to the success path.
     /// </summary>
     public bool TryReportErrors(IPublishContext? publishContext)
@@ -48,9 +48,9 @@ internal sealed class EvosExportResultReporter : IEvosExportResultReporter
             return false;
         }
 
-        // With only warnings, or with no entries at all, the caller is expected to report success
+        // With no error entries, the caller is expected to report success
         // instead.
-        if (!publishContext.Output.DetailedOutput.Any(x => x.Level != OutputLevel.WARN))
+        if (!publishContext.Output.DetailedOutput.Any(x => x.Level == OutputLevel.ERROR))
         {
             return false;
         }
