@@ -121,6 +121,7 @@ namespace Prisarix.CAE.Evos.Services
 			// Starts as Failed so that an exception, a failed generation or a null generation
 			// result is reported as a failure by the finally block.
 			EvosExportOutcome outcome = EvosExportOutcome.Failed;
+			EvosGenerateModelResult = null;
 
 			try
 			{
