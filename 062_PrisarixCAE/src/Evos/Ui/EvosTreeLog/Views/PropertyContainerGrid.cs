@@ -239,8 +239,8 @@ namespace Prisarix.CAE.Evos.Ui.EvosTreeLog.Views
                 else
                 {
                     // Full rows are placed directly in this grid, one row index per property; a
-                    // null entry here is not skipped.
-                    foreach (var prop in vm.ExportableProperties)
+                    // null entry here is skipped and takes no row.
+                    foreach (var prop in vm.ExportableProperties.Where(p => p != null))
                         AddExportablePropertyRow(this, prop, row++);
                 }
             }
