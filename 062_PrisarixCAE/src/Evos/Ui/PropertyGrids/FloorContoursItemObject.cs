@@ -56,8 +56,8 @@ namespace Prisarix.CAE.Evos.Ui.PropertyGrids
         {
             errorMessage = string.Empty;
             // Fails on the first floor with no binding or an empty name. Null floors in the list
-            // also count as unmapped here, although no row was built for them.
-            var error = _floors.FirstOrDefault(f => string.IsNullOrEmpty(f?.EvosBinding?.EvosFloorName));
+            // are skipped here, as no row was built for them.
+            var error = _floors.Where(f => f != null).FirstOrDefault(f => string.IsNullOrEmpty(f.EvosBinding?.EvosFloorName));
             if (error != null)
             {
                 errorMessage = GalmeriaEvosToolsLocalizationDictionary.НеВыбранУровеньСодДля.GetLocalizedString()
