@@ -151,7 +151,9 @@ namespace Prisarix.CAE.GUI
         /// IsChecked is a nullable bool, so an indeterminate (null) floor does not count as
         /// selected.
         /// </summary>
-        public IEnumerable<IBuildingModelFloorWrapper> SelectedFloors => AllFloorModelForSelectedBuilding.Floors.Where(floor => floor.IsChecked.HasValue && floor.IsChecked.Value)
+        public IEnumerable<IBuildingModelFloorWrapper> SelectedFloors => SelectedBuilding == null
+            ? Enumerable.Empty<IBuildingModelFloorWrapper>()
+            : AllFloorModelForSelectedBuilding.Floors.Where(floor => floor.IsChecked.HasValue && floor.IsChecked.Value)
             .Select(floor => floor.Floor);
 
         public bool IsAnySelectedFloors => SelectedFloors.Any();
