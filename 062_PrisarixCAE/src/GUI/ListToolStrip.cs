@@ -194,6 +194,7 @@ namespace Prisarix.CAE.GUI
 				DeleteItem(_objectList, forDelete);
 			}
 			UpdateView();
+			OnDeleteBtnClick(new ObjectArg(forDelete));
 		}
 
 
