@@ -117,6 +117,27 @@ namespace Prisarix.Tests.Cae
             AssertNear(new Point3d(19000, 21000, 3000), placed.Value[floor].Transform(new Point3d(21000, 21000, 0)));
         }
 
+        [Fact]
+        public void A_root_without_matrices_keeps_no_matrix_when_the_matrix_choice_is_cancelled()
+        {
+            var territory = Contour<IBimTerritoryAreaContour>(0, 100000, c => c.Setup(t => t.Id).Returns("T1"));
+            var net = new Mock<IAcadNet>();
+            net.Setup(n => n.GetNodes<ILocalCoordinateSystemContour>()).Returns(new ILocalCoordinateSystemContour[] { territory });
+            net.Setup(n => n.GetNodes<IFloorMarker>()).Returns(new[] { Marker(territory) });
+            var model = new AreaHierarchyBuilder(
+                new INodeCreator[] { new TerritoryNodeCreator(), new ZoneNodeCreator(), new BuildingNodeCreator(), new FloorNodeCreator() },
+                new IExplicitParentProvider[] { new FloorExplicitParentProvider() }, new ContourContainmentResolver(), new HierarchyContourMarkerResolver())
+                .Build(net.Object, new List<OperationOutputEntry>());
+            // no saved matrices, and the matrix dialog is cancelled (storage returns none)
+            var storage = Mock.Of<IAreaHierarchyTransformationStorageService>(s => s.GetMatrices(It.IsAny<AreaHierarchyNode>()) == new AreaHierarchyInsertAreaMatrix[0]);
+            var window = new HierarchySelectionViewModel(model, storage);
+
+            window.SelectMatrix();
+
+            Assert.Null(window.SelectedTransformMatrix);
+            Assert.False(window.CanAccept);
+        }
+
         private static void AssertNear(Point3d expected, Point3d actual) =>
             Assert.True(expected.DistanceTo(actual) < 1e-6, $"{actual.X}, {actual.Y}, {actual.Z} instead of {expected.X}, {expected.Y}, {expected.Z}");
 

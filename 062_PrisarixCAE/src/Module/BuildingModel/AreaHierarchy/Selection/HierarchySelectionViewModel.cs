@@ -174,9 +174,9 @@ internal sealed class HierarchySelectionViewModel : INotifyPropertyChanged
         AreaHierarchyInsertAreaMatrix? matrix = _transformationStorage.SelectMatrix(_selectedRootItem.Node, _selectedRootItem.Text);
         TransformMatrices = _transformationStorage.GetMatrices(_selectedRootItem.Node);
         // If storage returns no matrix, the current choice is kept when it is still in the
-        // reloaded list, otherwise the first one is taken; this indexer throws when the list is
+        // reloaded list, otherwise the first one is taken, or none when the list is
         // empty.
-        matrix ??= TransformMatrices.Contains(_selectedTransformMatrix) ? _selectedTransformMatrix : TransformMatrices[0];
+        matrix ??= TransformMatrices.Contains(_selectedTransformMatrix) ? _selectedTransformMatrix : TransformMatrices.FirstOrDefault();
         // The list change is raised before the selection is set so the bound control already holds
         // the new item when it is selected.
         OnPropertyChanged(nameof(TransformMatrices));
