@@ -260,10 +260,10 @@ namespace Prisarix.CAE.Module.BuildingModel
 		#region equals/hashcode - они нужны для доступа к элементам-свойств проекта через контейнер DI. При их отсутствии, однотипные сущности (этажи, здания) не будут латчиться в контейнере - выкидонуться исключения. 
 		/// <summary>
 		/// Buildings are equal when their building indices match. Two floorless buildings, both
-		/// with index -1, are therefore equal. The hash is left as the base hash.
+		/// with index -1, are therefore equal. The hash is taken from the building index.
 		/// </summary>
 		private bool Equals(IBuildingModelBuilding other) => other is not null && BuildingIndex == other.BuildingIndex;
-		public override int GetHashCode() => base.GetHashCode();
+		public override int GetHashCode() => BuildingIndex.GetHashCode();
 		public override bool Equals(object obj) => Equals(obj as BuildingModel);
 		#endregion
 	}
