@@ -108,12 +108,12 @@ namespace Prisarix.CAE.Module.BuildingModel
 
 		#region equals/hashcode - они нужны для доступа к элементам-свойств проекта через контейнер DI. При их отсутствии, однотипные сущности (этажи, здания) не будут латчиться в контейнере - выкидонуться исключения.
 		/// <summary>
-		/// Two wrappers are equal when their contours have the same AcId, while the hash stays the
-		/// base one.
+		/// Two wrappers are equal when their contours have the same AcId, and the hash is taken
+		/// from that AcId.
 		/// </summary>
 		public bool Equals(BuildingModelFloorWrapper obj) => 
 			obj is not null && obj.Contour.AcId == Contour.AcId;
-		public override int GetHashCode() => base.GetHashCode();
+		public override int GetHashCode() => Contour.AcId.GetHashCode();
 		public override bool Equals(object obj) => Equals(obj as BuildingModelFloorWrapper);
 		#endregion
 
