@@ -14,7 +14,7 @@ namespace Prisarix.CAE.Module.BuildingModel.RoomServices;
 /// </summary>
 public class AcadContourTreeItem : ItemComposite
 {
-    private void RealObject_ObjectChanged(object? sender, EventArgs e) => Text = "0";
+    private void RealObject_ObjectChanged(object? sender, EventArgs e) => Text = Text;
 
     /// <summary>
     /// Subscribes to ObjectChanged and never unsubscribes, so the contour keeps this item alive for
