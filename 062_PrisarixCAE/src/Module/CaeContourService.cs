@@ -62,6 +62,7 @@ public sealed class CaeContourService : ICaeContourService
         var point3DCollection = acadContour.CurvePnts;
         // Lets object snap lock onto the contour being edited.
         _cwCadOsnapManager.SetSnappedObject(_acadArxService.getObjectIdByGlobalId(acadContour.AcId));
+        var addedVertex = false;
         Point3d pointO = default;
         while (_acadServicesScaledSelection.SelectUserPoint(out pointO, "\n" + CaeProjectLocalizationDictionary
                                                                 .УкажитеНовуюВершину.GetLocalizedString())
@@ -76,6 +77,13 @@ public sealed class CaeContourService : ICaeContourService
             }
 
             acadContour.AddVertex(insertId, pointO);
+            addedVertex = true;
+            acadContour.UpdateView(true);
+        }
+
+        if (addedVertex)
+        {
+            FireContourGeometryChangedEvent(acadContour);
         }
     }
 
