@@ -53,11 +53,11 @@ public sealed class FixedSegmentRouterJiggerTools : IFixedSegmentRouterJiggerToo
                 n /= cadUnit;
             }
             nextPnts = new[] { prevPnt, prevPnt + n};
-            // The anchor moves to the cursor point only on the final input, so intermediate
-            // previews all start from the same point.
+            // The anchor moves to the end of the placed segment only on the final input, so
+            // intermediate previews all start from the same point.
             if (isFinal)
             {
-                TraceRouterService.PrevPointInfo.CustomJigPoint = nextPnt;
+                TraceRouterService.PrevPointInfo.CustomJigPoint = prevPnt + n;
             }
         }
     }
