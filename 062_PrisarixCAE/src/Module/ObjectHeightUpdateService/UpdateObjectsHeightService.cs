@@ -89,6 +89,11 @@ internal class UpdateObjectsHeightService : IUpdateObjectsHeightService
                 // не обрабатываем потребителя, так как он двигается вместе с каналом
                 continue;
             }
+            // A selected child is moved by the main loop itself.
+            if (context.SelectionSet.ContainsKey(child.AcId))
+            {
+                continue;
+            }
             // This overwrites TargetObject. The caller sets it again before each object, so
             // nothing reads the stale value.
             context.TargetObject = child;
