@@ -36,7 +36,7 @@ public sealed class NoteConverter
         }
         foreach (var notePatternItem in noteConvertItem.NotePatternItems)
         {
-            if (notePatternItem.IsValidForObject(obj))
+            if (notePatternItem != null && notePatternItem.IsValidForObject(obj))
             {
                 return notePatternItem;
             }
