@@ -687,13 +687,16 @@ namespace Prisarix.CAE.NoteSettings
 			if (noteObjectId.IsNull) return;
 
 			var noteAttr = obj.Net.OpenObject(noteObjectId) as AcadAttributeNote;
-			noteAttr.IsLine = patternItem.HasSplitLine;
-			noteAttr.IsBorder = patternItem.HasRectBorder;
-			noteAttr.IsWipeout = patternItem.HideBackground;
+			if (noteAttr != null)
+			{
+				noteAttr.IsLine = patternItem.HasSplitLine;
+				noteAttr.IsBorder = patternItem.HasRectBorder;
+				noteAttr.IsWipeout = patternItem.HideBackground;
 
-			noteAttr.TextSize = patternItem.TextHeight;
-			if (!string.IsNullOrEmpty(patternItem.TextStyle))
-				noteAttr.TextsStyle = patternItem.TextStyle;
+				noteAttr.TextSize = patternItem.TextHeight;
+				if (!string.IsNullOrEmpty(patternItem.TextStyle))
+					noteAttr.TextsStyle = patternItem.TextStyle;
+			}
 
 			_noteLayerService.SetDefaultLayerRule(obj.Net, noteObjectId);
 			_noteLayerService.SetNoteLayer(obj.Net, noteObjectId);
