@@ -152,11 +152,12 @@ namespace Prisarix.CAE.Objects
 
         protected override string GetTooltipString()
         {
-            // Db is dereferenced without a null check, so this assumes DbRef is a DbAcadDevice.
-            if (string.IsNullOrEmpty(Db.DbName))
+            // Falls back to the type name when DbRef is not a DbAcadDevice or has no name.
+            var dbName = Db?.DbName;
+            if (string.IsNullOrEmpty(dbName))
                 return GetType().Name;
 
-            return Db.DbName;
+            return dbName!;
         }
 
         [NoteField(Text = CadToolwareLocalizationDictionary.Acad_MountingHeightNote)]
