@@ -361,7 +361,7 @@ namespace Prisarix.CAE.Objects.Opening
             }
         }
 
-        [NoteField(Text = PlatformLocalizationDictionary.ПределОгнестойкости)]
+        [NoteField(Text = PlatformLocalizationDictionary.Назначение)]
         [UgoProperty]
         [PropertyOrder(230)]
         [Reflection.Property(Text = PlatformLocalizationDictionary.Назначение,
