@@ -43,15 +43,15 @@ namespace Prisarix.Settings
         public void InitSettingsTabs(List<ISettingsControl> settingsTabs, Type defaultTab)
         {
             SettingsItem selectedItem = null;
-            // An explicit defaultTab overrides the remembered page; matching is by the page
-            // control's exact runtime type.
+            // An explicit defaultTab overrides the remembered page; matching is by the exact
+            // runtime type of the page control, or of the WPF control a wrapped page shows.
             var currentTab = defaultTab ?? _lastSelectedControlType;
 
             foreach (var tab in settingsTabs)
             {
                 var item = AddItem(tab);
 
-                if (tab.Control.GetType() == currentTab)
+                if (PageType(tab) == currentTab)
                 {
                     selectedItem = item;
                 }
@@ -160,12 +160,21 @@ namespace Prisarix.Settings
             // remembered choice.
             if (selectedItem != null)
             {
-                _lastSelectedControlType = selectedItem.Control?.Control?.GetType();
+                _lastSelectedControlType = PageType(selectedItem.Control);
             }
             else
             {
                 _lastSelectedControlType = null;
             }
+        }
+
+        /// <summary>
+        /// The type a page is known by: the WPF control's for a wrapped WPF page, else the page control's.
+        /// </summary>
+        private static Type PageType(ISettingsControl tab)
+        {
+            var control = tab?.Control;
+            return control is WpfToWindowsFormsControl wpf ? wpf.WpfControl.GetType() : control?.GetType();
         }
 
         private void CloseBtnClick(object sender, EventArgs e)
