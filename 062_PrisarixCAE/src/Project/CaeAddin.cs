@@ -272,8 +272,8 @@ namespace Prisarix.CAE.Project
         /// </summary>
         private void DocumentEvents_AnyFileDocumentOpening(IDocument doc, CancelEventArgs args)
         {
-            // The check is case-sensitive, so a name ending in ".DWG" still opens in the studio.
-            if (!doc.Path.EndsWith(".dwg"))
+            // The check ignores case, so a name ending in ".DWG" is handed to the CAD host as well.
+            if (!doc.Path.EndsWith(".dwg", StringComparison.OrdinalIgnoreCase))
             {
                 return;
             }
