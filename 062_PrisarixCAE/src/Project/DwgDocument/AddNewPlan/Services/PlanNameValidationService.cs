@@ -87,8 +87,8 @@ internal sealed class PlanNameValidationService : IPlanNameValidationService
             return PlanNameValidationStatus.FileNameIsTooLarge;
         }
 
-        // Checked with the bare name rather than the combined path with its extension.
-        if (_fileService.Exists(planName))
+        // Checked with the combined path with its extension.
+        if (_fileService.Exists(path))
         {
             return PlanNameValidationStatus.FileExists;
         }
