@@ -60,8 +60,14 @@ public sealed class DwgDocumentView : UserControl, IView
         CaeAddin.Studio.MainForm.Hide();
         // Assumes the document object is an IDwgDocument; any other object leaves the field null
         // and this call throws.
-        _dwgDoc!.Activate();
-        CaeAddin.Studio.MainForm.Show();
+        try
+        {
+            _dwgDoc!.Activate();
+        }
+        finally
+        {
+            CaeAddin.Studio.MainForm.Show();
+        }
         ((IView)this).Update();
     }
 
@@ -72,8 +78,14 @@ public sealed class DwgDocumentView : UserControl, IView
     void IView.OnActivate()
     {
         CaeAddin.Studio.MainForm.Hide();
-        _dwgDoc!.Activate();
-        CaeAddin.Studio.MainForm.Show();
+        try
+        {
+            _dwgDoc!.Activate();
+        }
+        finally
+        {
+            CaeAddin.Studio.MainForm.Show();
+        }
     }
 
     #endregion
