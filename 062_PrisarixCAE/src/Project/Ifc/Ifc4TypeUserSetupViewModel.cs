@@ -52,11 +52,18 @@ namespace Prisarix.CAE.Project.Ifc
             get => _ifcObjectType;
             set
             {
+                if (_ifcObjectType != value)
+                {
+                    _ifcSpecialType = null;
+                    _ifcIfcSpecialTypeValue = null;
+                }
                 _ifcObjectType = value;
-                // The stored special type and value are sent unchanged, even if they belong to the
-                // previous object type.
+                // A special type and value belonging to the previous object type are cleared
+                // before saving.
                 _typesService.SetIfcTypeInfoFromIfc4(_cwType, _ifcObjectType, _ifcSpecialType, _ifcIfcSpecialTypeValue);
                 OnPropertyChanged();
+                OnPropertyChanged(nameof(SpecialType));
+                OnPropertyChanged(nameof(IfcSpecialTypeValue));
                 // Both dependent lists depend on ObjectType, so bound views reload them.
                 OnPropertyChanged(nameof(IfcSpecialTypes));
                 OnPropertyChanged(nameof(IfcSpecialTypeValues));
