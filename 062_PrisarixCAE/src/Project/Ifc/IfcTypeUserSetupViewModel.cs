@@ -125,13 +125,20 @@ namespace Prisarix.CAE.Project.Ifc
             set
             {
                 // No equality check here: setting the same product still writes the mapping again.
-                // The current type or enum value is kept even if it is not offered for the new
-                // product.
+                // When the product changes, a type or enum value not offered for the new
+                // product is cleared.
+                bool productChanged = !Equals(_productInfo, value);
                 _productInfo = value;
+                if (productChanged && !ProductTypeInfos.Contains(_productTypeInfo))
+                    _productTypeInfo = null;
+                if (productChanged && !PredefinedEnumValues.Contains(_predefinedEnumValue))
+                    _predefinedEnumValue = null;
                 ApplyMapping();
                 OnPropertyChanged(nameof(ProductInfo));
                 OnPropertyChanged(nameof(ProductTypeInfos));
                 OnPropertyChanged(nameof(PredefinedEnumValues));
+                OnPropertyChanged(nameof(ProductTypeInfo));
+                OnPropertyChanged(nameof(PredefinedEnumValue));
             }
         }
 
