@@ -271,9 +271,9 @@ namespace Prisarix.CAE.Report.Specification.BuildingModel
             // Without a project path the command does nothing.
             if (string.IsNullOrEmpty(PrjPath)) return;
 
-            // The file sits beside the document with the .sxd extension, e.g. "plan.dwg" becomes
-            // "plan.sxd".
-            string sxdFilePath = Path.ChangeExtension(DocumentObject.Document.Path, SpecificationExtrasFile.Extension);
+            // The project-folder .sxd file is used when it exists; otherwise the file beside the
+            // document, e.g. "plan.dwg" becomes "plan.sxd".
+            string sxdFilePath = SpecificationExtrasFile.FileOf(PrjPath, DocumentObject.Document.Path);
             var activeDataSource =  GetActiveDataSource();
 
             var addExtraEqpDlg = new Data.SpecExtraEquipment();
