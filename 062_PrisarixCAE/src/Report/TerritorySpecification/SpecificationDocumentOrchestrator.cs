@@ -186,8 +186,8 @@ namespace Prisarix.CAE.Report.TerritorySpecification
         #region SavingDocuments
 
         /// <summary>
-        /// The file sits in the root document's folder with the root's extension; two nodes with
-        /// the same name write to the same path.
+        /// The file sits in the root document's folder with the root's extension; a floor file name
+        /// is prefixed with its building, so floors are told apart across buildings.
         /// </summary>
         private static void SaveDocument(
             SpecificationAreaNode specificationNode,
@@ -195,7 +195,15 @@ namespace Prisarix.CAE.Report.TerritorySpecification
             IDocument document)
         {
             var nodeName = GetNodeName(specificationNode);
-            var specFileName = nodeName + documentFileSettings.SpecExt;
+            var fileName = nodeName;
+            if (specificationNode.SpecificationAreaType == SpecificationAreaType.Floor
+                && specificationNode.Contour is Prisarix.Acad.BuildingModel.IBuildingModelFloorContour floorContour)
+            {
+                fileName = string.Format(
+                    Localization.CaeProjectLocalizationDictionary.Здание_0_.GetLocalizedString(),
+                    floorContour.BuildingIndex) + " " + nodeName;
+            }
+            var specFileName = fileName + documentFileSettings.SpecExt;
             var path = Path.Combine(documentFileSettings.SpecDir, specFileName);
             document.Text = nodeName;
             document.SaveAs(path);
