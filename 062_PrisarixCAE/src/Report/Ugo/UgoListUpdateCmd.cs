@@ -160,10 +160,8 @@ namespace Prisarix.CAE.Report.Ugo
 
                     if (node.AcId.IsNull)
                         continue;
-                    // The indexer throws KeyNotFoundException for a sheet index not returned by
-                    // GetPaperList, so the null check below never filters anything.
-                    var paperData = papersDictionary[node.AcId.paperId];
-                    if (paperData == null) 
+                    // Objects on a sheet index not returned by GetPaperList are skipped.
+                    if (!papersDictionary.TryGetValue(node.AcId.paperId, out var paperData) || paperData == null) 
                         continue;
 
                     // The type entry is added before the specification check, so a sheet holding
