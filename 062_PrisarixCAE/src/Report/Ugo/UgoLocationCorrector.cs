@@ -36,7 +36,7 @@ namespace Prisarix.CAE.Report.Ugo
             var objectHalfHeight = (max - min) / 2;
             var middleOfPosition = min + objectHalfHeight;
 
-            var delta = -(middleOfPosition - insertPosition);
+            var delta = middleOfPosition - insertPosition;
             // The factor 0.01 ties the offset to scaleFactor being expressed in percent.
             var newPosition = insertPosition - delta * scaleFactor * 0.01;
             
