@@ -58,6 +58,7 @@ namespace Prisarix.CAE
         {
             Guard.ThrowIf.Argument.IsNull(docSettingsManager, nameof(docSettingsManager));
             Guard.ThrowIf.Argument.IsNull(caeApplication, nameof(caeApplication));
+            ConfigItem = new Config ();
             _docSettingsManager = docSettingsManager;
             _caeApplication = caeApplication;
         }
