@@ -125,7 +125,7 @@ internal class PointEntityPositionCalculator: IPointEntityPositionCalculator
             y *= 1000;
             var install = new EntityInstData(x, y, vertexDist)
             {
-                InstallationType = widthOffset.EqualsWithEpsilon(0)
+                InstallationType = heightOffset.EqualsWithEpsilon(0)
                     ? EntityInstallTypeEnum.Default
                     : EntityInstallTypeEnum.Twin
             };
