@@ -13,6 +13,8 @@ public sealed class RowWidthQuantizedPositionAdjuster
         , in PlacementParameters parameters)
     {
         var (length, placementDistance, margin) = parameters;
+        if (coordinates.Count == 0)
+            return new List<double>();
         var lastEntityPosition = coordinates.Last();
         Guard.ThrowIf.Precondition.Failed(length - placementDistance <= lastEntityPosition && lastEntityPosition <= length
             ,"length - placementDistance <= lastEntityPosition && lastEntityPosition <= length");
