@@ -58,7 +58,14 @@ namespace Prisarix.CAE.RoomsAndFloors.RevitRoomImport
 			// the load finishes.
 			progressWindow.ContentRendered += async (_, _) =>
 			{
-				deserializeResult = await _modelFromFileLoader.LoadAsync(fileName, tokenSource.Token);
+				try
+				{
+					deserializeResult = await _modelFromFileLoader.LoadAsync(fileName, tokenSource.Token);
+				}
+				catch (Exception e)
+				{
+					deserializeResult = new DeserializeVersionModelResult<SerializableModel>(DeserializeResultStatus.UnknownError, 0, null, e);
+				}
 				var dispatcher = progressWindow.Dispatcher;
 				Guard.ThrowIf.Variable.IsNull(dispatcher, nameof(dispatcher));
 				dispatcher.Invoke(() => progressWindow.Close());
