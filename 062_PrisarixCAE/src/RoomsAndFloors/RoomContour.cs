@@ -442,7 +442,7 @@ namespace Prisarix.CAE.RoomsAndFloors
             }
             // Seeding with the first point means it gets only a vertical edge. Each later point
             // adds a vertical edge plus floor and ceiling edges to the point before it. The
-            // closing edge back to the first point is not drawn.
+            // closing edge back to the first point is drawn after the loop.
             Point3d lastPart = CurvePnts[0];
             foreach (var part in CurvePnts)
             {
@@ -455,6 +455,12 @@ namespace Prisarix.CAE.RoomsAndFloors
                     list.Add(new LineViewPart(new Point3d(lastPart.X, lastPart.Y, RoomHeightMm), new Point3d(part.X, part.Y, RoomHeightMm), true, 0, 0, 0));
                 }
                 lastPart = part;
+            }
+            if (CurvePnts.Count > 2 && lastPart != CurvePnts[0])
+            {
+                Point3d firstPart = CurvePnts[0];
+                list.Add(new LineViewPart(new Point3d(lastPart.X, lastPart.Y, 0), new Point3d(firstPart.X, firstPart.Y, 0), true, 0, 0, 0));
+                list.Add(new LineViewPart(new Point3d(lastPart.X, lastPart.Y, RoomHeightMm), new Point3d(firstPart.X, firstPart.Y, RoomHeightMm), true, 0, 0, 0));
             }
             return list;
         }
