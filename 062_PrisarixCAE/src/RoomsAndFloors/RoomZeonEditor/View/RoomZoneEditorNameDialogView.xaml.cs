@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
@@ -86,6 +87,7 @@ public sealed partial class RoomZoneEditorNameDialogView : Window, INotifyProper
 		TextBox? textBox = sender as TextBox;
 		Ensure.That(textBox).IsNotNull();
 
+		IsNameTaken = _takenNames.Contains(textBox.Text);
 		ZoneName = textBox.Text;
 	}
 
