@@ -111,6 +111,7 @@ namespace Prisarix.CAE.RoomsAndFloors
                 }
                 catch (ArgumentException)
                 {
+                    createdOrUpdatedRooms.AddRange(roomContours.Where(r => string.Equals(r.UniqId, spdsRoom.Id)));
                 }
             }
 
