@@ -534,9 +534,11 @@ namespace Prisarix.CAE
             public int Compare(IItem x, IItem y)
             {
                 var itemContainer = x as ItemContainer;
-                if (itemContainer is { ContainerOwner: Prisarix.CAE.Objects.Sets.AcadUtilitySet })
+                var isUtilitySetX = itemContainer is { ContainerOwner: Prisarix.CAE.Objects.Sets.AcadUtilitySet };
+                var isUtilitySetY = y is ItemContainer { ContainerOwner: Prisarix.CAE.Objects.Sets.AcadUtilitySet };
+                if (isUtilitySetX != isUtilitySetY)
                 {
-                    return 1;
+                    return isUtilitySetX ? 1 : -1;
                 }
 
                 return 0;
