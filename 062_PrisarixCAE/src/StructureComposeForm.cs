@@ -41,7 +41,7 @@ namespace Prisarix.CAE
 			ShowInTaskbar = true;
 			// Every close saves: the view is refreshed first, then the object is saved. If no
 			// object was set, both steps are skipped.
-			Closed += (_, __) => SaveAcadObject();
+			Closed += (_, __) => { SaveAcadObject(); OnAfterCloseAction?.Invoke(this); };
 		}
 
         private void SaveAcadObject()
