@@ -341,10 +341,10 @@ public sealed class ItemsTreeStructure
         ItemComposite floor)
     {
         var roomName = item.RoomContour?.RoomName;
-        // A floor that is found but has no room name adds the item nowhere, yet the caller treats
-        // it as placed, so the fallback does not run.
+        // A floor that is found but has no room name keeps the item directly on the floor node.
         if (floor is not IFloorNode floorNode || string.IsNullOrWhiteSpace(roomName))
         {
+            floor.Children.Add(item);
             return;
         }
 
