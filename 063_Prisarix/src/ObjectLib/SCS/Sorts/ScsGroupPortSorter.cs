@@ -43,8 +43,11 @@ namespace Prisarix.ObjectLib.SCS.Sorts
 
 
             // Both groups have owners of equal rank here; the one listed first in the owner's
-            // group list sorts first. If neither is found, or the owner is not a shell, 0 is
-            // returned.
+            // group list sorts first. If the owners differ, neither is found, or the owner is not
+            // a shell, 0 is returned.
+            if (!ReferenceEquals(xOwner, yOwner))
+                return 0;
+
             foreach (var lp in _scsShellService.GetOwnGroupPortList(xOwner as IScsShell))
             {
                 if (ReferenceEquals(lp, x))
@@ -113,11 +116,14 @@ namespace Prisarix.ObjectLib.SCS.Sorts
                 return 0;
 
             // ScsShellDistr sorts after every other owner type. Two different types that are both
-            // not ScsShellDistr give -1 in both directions, so their order is not consistent.
+            // not ScsShellDistr rank equal.
             if (x == typeof(ScsShellDistr))
                 return 1;
 
-            return -1;
+            if (y == typeof(ScsShellDistr))
+                return -1;
+
+            return 0;
         }
     }
 }
