@@ -22,15 +22,11 @@ namespace Prisarix.ObjectLib.SCS.WorkPlaces
         public static LastUsedWpOptions Instance => _instance ?? (_instance = new LastUsedWpOptions());
         protected override bool IsPropertyValueEquals(object value1, object value2)
         {
-            // UGO values are compared property by property through reflection, recursing into each
-            // selected property, instead of by the struct's own equality.
-            if (value1 is WoUgoData && value2 is WoUgoData)
+            // UGO values are equal when they name the same symbol (type ids, name and file), not by
+            // the struct's own equality, which also compares the preview handle.
+            if (value1 is WoUgoData ugo1 && value2 is WoUgoData ugo2)
             {
-                var propertyInfos = typeof(WoUgoData).GetProperties(BindingFlags.Instance | BindingFlags.Public)
-                    .Where(propertyInfo => propertyInfo.PropertyType.IsAssignableFrom(typeof(ValueType)));
-
-                return propertyInfos
-                    .All(propertyInfo => IsPropertyValueEquals(propertyInfo.GetValue(value1, null), propertyInfo.GetValue(value2, null)));
+                return ugo1.IsSameUgoData(ugo2);
             }
 
             return base.IsPropertyValueEquals(value1, value2);
