@@ -48,6 +48,7 @@ namespace Prisarix.ObjectLib.SCS.WorkPlaces
                     workPlace.TitleName = portDbKit.Text;
                     workPlace.CopyMarkersFromObjectIfEmpty(wp);
                     wp.AddChild(workPlace);
+                    needSave = true;
                 }
 
                 workPlace.DbPort = portDbKit;
@@ -58,8 +59,8 @@ namespace Prisarix.ObjectLib.SCS.WorkPlaces
                 portNeedDelete.Delete();
             }
 
-            // The workplace is saved only when surplus ports were deleted; a run that only adds
-            // missing ports does not set needSave.
+            // The workplace is saved when surplus ports were deleted or missing ports were added
+            // above.
             if (portList.Count > 0)
             {
                 needSave = true;
