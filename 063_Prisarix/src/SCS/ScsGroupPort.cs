@@ -653,7 +653,7 @@ namespace Prisarix.SCS
                 //находим щит
                 var panel = ParentObject as ScsSwitchPanel;
 
-                if (panel == null)
+                if (panel?.PortType == null)
                 {
                     return ScsThreadType.None;
                 }
