@@ -568,6 +568,20 @@ namespace Prisarix.SCS
                         RemoveSlave(port);
                     }
                 }
+                else
+                {
+                    var contour = obj as Prisarix.CAE.RoomsAndFloors.RoomContour;
+                    if (contour != null)
+                    {
+                        foreach (var areaWp in contour.AreaObjects.OfType<ScsWorkPlace>())
+                        {
+                            foreach (var port in areaWp.WpPorts)
+                            {
+                                RemoveSlave(port);
+                            }
+                        }
+                    }
+                }
             }
         }
 
