@@ -197,7 +197,7 @@ public class ScsSwitchUtpPanel : ScsSwitchPanel, IScsSwitchUtpPanel, IAutoSortVa
 
 		foreach (int index in UnusedPorts)
 		{
-			if (index >= 0 && index < slotCount)
+			if (index >= 0 && index < slotCount && index < PanelPorts.Count)
 			{
 				PanelPorts[index].IsUsePort = false;
 			}
@@ -368,13 +368,13 @@ public class ScsSwitchUtpPanel : ScsSwitchPanel, IScsSwitchUtpPanel, IAutoSortVa
 	/// Типы портов (для отображения в спецификации или аннотациях).
 	/// </summary>
 	[Markable(ObjectLibScsLocalizationDictionary.Типы_гнезд)]
-	public string PortTypeMark => Db.PortType?.PortType;
+	public string PortTypeMark => Db?.PortType?.PortType;
 
 	/// <summary>
 	/// Системы кабелей (Cable Systems) для отображения или в аннотации.
 	/// </summary>
 	[Markable(WireCommonLocalizationDictionary.Кабельная_система)]
-	public string CableSystemMark => Db.CableSystemType?.DbName ?? string.Empty;
+	public string CableSystemMark => Db?.CableSystemType?.DbName ?? string.Empty;
 
 	#endregion
 
@@ -503,8 +503,9 @@ public class ScsSwitchUtpPanel : ScsSwitchPanel, IScsSwitchUtpPanel, IAutoSortVa
 			}
 
 			// Two pinned ports with the same index both land here; the later one in PortList
-			// overwrites the slot, and the earlier one is not added to the overport list.
+			// overwrites the slot, and the earlier one is added to the overport list.
 			var slot = panelPortsAll[port.PanelPortIndex];
+			if (slot.IsAttached && slot.AttachedPort is ScsPort earlierPort) { unattachedPorts.Add(earlierPort); }
 			slot.IsAttached = true;
 			slot.AttachedPort = port;
 		}

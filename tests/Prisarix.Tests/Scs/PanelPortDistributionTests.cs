@@ -4,6 +4,7 @@ using Moq;
 using Prisarix.Acad;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.ObjectLib.SCS.Db.DbPanels;
+using Prisarix.ObjectLib.SCS.Db.Enums;
 using Prisarix.Platform.Platform;
 using Prisarix.SCS;
 using Xunit;
@@ -41,6 +42,23 @@ namespace Prisarix.Tests.Scs
             Assert.Equal(new[] { 2, 0, 0, -1, -1 }, ports.Select(p => p.Object.PanelPortIndex));
             Assert.All(ports.Take(3), p => p.Verify(x => x.SaveMe(), Times.Once));
             Assert.All(ports.Skip(3), p => p.Verify(x => x.SaveMe(), Times.Never));
+        }
+
+        [Fact]
+        public void A_kit_panel_with_two_ports_pinned_to_one_slot_keeps_the_earlier_one_as_reserve()
+        {
+            var panel = (ScsSwitchUtpPanel)Panel(true, true);
+            panel.PanelType = PatchPanelType.Separate;
+            var ports = new[] { new ScsPort(_net.Object) { PanelPortIndex = 0 }, new ScsPort(_net.Object) { PanelPortIndex = 0 } };
+            panel.SlaveList.AddRange(ports.Select(p => new AcadObjectRef(panel) { RefObject = p }));
+            ScsPanelOverPort reserve = null;
+            panel.OnAppendPort += (_, e) => reserve = (ScsPanelOverPort)e.Object;
+
+            panel.FillPanelPorts();
+
+            // the later port takes the slot, the earlier one waits in the panel's reserve
+            Assert.Same(ports[1], panel.PanelPorts[0].AttachedPort);
+            Assert.Equal(new[] { ports[0] }, reserve?.Ports);
         }
 
         // A patch panel with its slots (whether each is in use).
