@@ -55,11 +55,10 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbSegment
         #region Properties
 
         /// <summary>
-        /// This property reports pieces, while the explicit CountType below reports meters, so the
-        /// two unit strings differ on purpose of the shown code.
+        /// This property reports meters, matching the explicit CountType below.
         /// </summary>
         [EvosProperty(typeof(EvosProductMeasurementUnitPropertySetter))]
-        public string MeasureUnits => DataBaseLocalizationDictionary.шт.GetLocalizedString();
+        public string MeasureUnits => WireCommonLocalizationDictionary.М_.GetLocalizedString();
 
         
         #region Отображаемые по умолчанию вкладка Таблица
