@@ -47,9 +47,9 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbKnot
         public override List<ContextMenuCommandItem> GetMenuItems(bool isReadOnly)
         {
             var list = new List<ContextMenuCommandItem>();
-            // The base items are always built as editable; isReadOnly only decides whether the
-            // copy commands are appended after them.
-            list.AddRange(base.GetMenuItems(false));
+            // The base items follow isReadOnly, which also decides whether the copy commands are
+            // appended after them.
+            list.AddRange(base.GetMenuItems(isReadOnly));
             if (isReadOnly) return list;
 
             list.Add(new ContextMenuSeparator());
