@@ -186,8 +186,8 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.DbKnot
                 Stand.Material = null;
             }
         }
-        // The field starts as NO, while the declared default for the field is POST.
-        DbGcKnotStandType _standType = DbGcKnotStandType.NO;
+        // The field starts as the declared default for the field, POST.
+        DbGcKnotStandType _standType = DbGcKnotStandType.POST;
 
         /// <summary>
         /// Количество креплений
