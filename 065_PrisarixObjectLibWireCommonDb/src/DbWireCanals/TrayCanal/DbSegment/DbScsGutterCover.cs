@@ -35,7 +35,7 @@ public sealed class DbScsGutterCover : DbAcadDbData, ISpecEquipCountProvider, IB
     #region IBoxMeasureUnit
     
     [EvosProperty(typeof(EvosProductMeasurementUnitPropertySetter), false)]
-    public string MeasureUnits => DataBaseLocalizationDictionary.ShtPackPartererednyasRulon.GetLocalizedString<DataBaseLocalizationDictionary>();
+    public string MeasureUnits => WireCommonLocalizationDictionary.М_.GetLocalizedString<WireCommonLocalizationDictionary>();
     
     [PropertyOrder(109)]
     [DataFieldPrimitive(Text = WireCommonLocalizationDictionary.ЕдиницаИзмеренияВУпаковке, Category = PlatformLocalizationDictionary.Специфичные_после_упаковки, DefaultValue = ScsBoxMeasureUnit.IN_METERS)]
