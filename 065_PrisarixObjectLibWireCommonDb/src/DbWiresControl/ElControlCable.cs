@@ -166,7 +166,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWiresControl
         {
             get
             {
-                if (!string.IsNullOrEmpty(this.DbSpecDescription))
+                if ((WireMark != null) && (!string.IsNullOrEmpty(ThreadLabel)) && (!string.IsNullOrEmpty(this.DbSpecDescription)))
                 {
                     return this.DbSpecDescription;
                 }
