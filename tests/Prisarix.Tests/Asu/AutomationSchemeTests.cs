@@ -1,9 +1,11 @@
 using System.Collections.Immutable;
 using System.Linq;
+using Prisarix.Acad;
 using Prisarix.ASU.AddIn.Reports.AutomationScheme;
 using Prisarix.ASU.AddIn.Reports.Sheets;
 using Prisarix.ASU.Core.ProjectModel.Schemes;
 using Prisarix.ObjectLib.ASU.Db.Project;
+using Prisarix.Utils.Point3d;
 using Xunit;
 
 namespace Prisarix.Tests.Asu
@@ -36,6 +38,17 @@ namespace Prisarix.Tests.Asu
             var part = Assert.Single(first.Drawing.Parts);
             Assert.Equal("AI", part.Kind);
             Assert.NotEmpty(part.Picture.Lines);
+        }
+
+        [Fact]
+        public void A_top_anchored_label_is_written_a_text_height_below_its_point()
+        {
+            var label = new SchemeLabel(new Point3d(10, 20, 0), "TE1", 2.5, RpAlign.TopLeft);
+
+            var corner = label.CornerOf(5, 2.5);
+
+            Assert.Equal(10, corner.X, 6);
+            Assert.Equal(17.5, corner.Y, 6);
         }
     }
 }

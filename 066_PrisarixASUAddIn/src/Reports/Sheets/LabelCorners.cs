@@ -21,10 +21,10 @@ public static class LabelCorners
         var (fractionAlong, fractionAcross) = Fractions(label.Align);
 
         // For MiddleMiddle with width 10 and height 4 on a horizontal label, the corner sits at
-        // Position + (-5, 2).
+        // Position + (-5, -2).
         return label.Position
                - direction * (fractionAlong * width)
-               + across * (fractionAcross * height);
+               - across * (fractionAcross * height);
     }
 
     /// <summary>Направление строки знаков.</summary>
