@@ -265,9 +265,16 @@ internal sealed class ProjectTree
         // Roots and children are pushed in reverse so they pop in sort order, giving a pre-order
         // walk where a parent comes before its children.
         var stack = new Stack<DbAsuSystemElement>(roots.Reverse());
+        // Identifiers already walked, so a parent chain that loops back on itself ends.
+        var visited = new HashSet<int>();
         while (stack.Count > 0)
         {
             var element = stack.Pop();
+            if (!visited.Add(element.DbId))
+            {
+                continue;
+            }
+
             result.Add(element);
             foreach (var child in ChildrenOf(element.DbId).Reverse())
             {
@@ -285,12 +292,19 @@ internal sealed class ProjectTree
         // nodes. This yields descendants first: for root A with child B, B's nodes come before
         // A's.
         var stack = new Stack<(DbAsuSystemElement Element, bool Emit)>(roots.Reverse().Select(root => (root, false)));
+        // Identifiers already expanded, so a parent chain that loops back on itself ends.
+        var visited = new HashSet<int>();
         while (stack.Count > 0)
         {
             var (element, emit) = stack.Pop();
             if (emit)
             {
                 result.AddRange(NodesOf(element.DbId));
+                continue;
+            }
+
+            if (!visited.Add(element.DbId))
+            {
                 continue;
             }
 
