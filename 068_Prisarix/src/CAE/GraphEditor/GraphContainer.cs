@@ -64,18 +64,17 @@ namespace Prisarix.CAE.GraphEditor
                 var y = GraphItem.YBeginValue;
                 if (GraphItem.XInZero)
                 {
-                    // Integer division truncates toward zero, so the origin snaps to a whole
-                    // multiple of the step. For example, MinY -37.5 with StepY 10 gives -37 / 10 =
-                    // -3, so y is -30. A step below one drawing unit truncates to 0, and the
-                    // division then throws DivideByZeroException.
-                    y = ((int)MinY / (int)StepY) * StepY;
+                    // The quotient is truncated toward zero, so the origin snaps to a whole
+                    // multiple of the step. For example, MinY -37.5 with StepY 10 gives -37.5 / 10 =
+                    // -3.75, truncated to -3, so y is -30. Fractional steps are used as they are.
+                    y = Math.Truncate(MinY / StepY) * StepY;
                 }
 
 
                 if (GraphItem.YInZero)
                 {
                     // Same snapping for X: MinX -37.5 with StepX 10 gives x = -30.
-                    x = ((int)MinX / (int)StepX) * StepX;
+                    x = Math.Truncate(MinX / StepX) * StepX;
                 }
 
                 return new Point(x, y);
