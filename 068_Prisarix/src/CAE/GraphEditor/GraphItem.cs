@@ -825,6 +825,7 @@ namespace Prisarix.CAE.GraphEditor
                 if (nextPoint != null && point.Y > nextPoint.Y)
                     continue;
                 nextPoint = point;
+                prevPoint = null;
                 if (i > 0 && points[i - 1].Y < y)
                 {
                     prevPoint = points[i - 1];
