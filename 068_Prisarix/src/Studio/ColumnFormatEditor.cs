@@ -25,7 +25,7 @@ namespace Prisarix.Studio
         /// </summary>
         public object EditValue(ICustomTypeDescriptor customTypeDescriptor, PropertyDescriptor propertyDescriptor, object value)
         {
-            var letter = value.ToString();
+            var letter = value?.ToString() ?? string.Empty;
             using (var form = new ColumnFormatForm())
             {
                 form.Format = letter;
