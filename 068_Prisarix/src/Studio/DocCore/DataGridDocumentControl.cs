@@ -513,8 +513,8 @@ namespace Prisarix.Studio.DocCore
 			}
 
 			// The new record goes above the row of the first selected cell, or at 0 on an empty
-			// grid. The same index is used in the list and the grid to keep them aligned.
-			var selectedRowIndex = ( DataGridView.Rows.Count == 0) ? 0 : DataGridView.SelectedCells[0].RowIndex;
+			// grid or when no cell is selected. The same index is used in the list and the grid to keep them aligned.
+			var selectedRowIndex = ( DataGridView.Rows.Count == 0 || DataGridView.SelectedCells.Count == 0 ) ? 0 : DataGridView.SelectedCells[0].RowIndex;
 			ReportData.DataList.Insert( selectedRowIndex, data );
 			var docRow = new DataGridViewRow();
 			DataGridView.Rows.Insert( selectedRowIndex , docRow );
@@ -999,6 +999,7 @@ namespace Prisarix.Studio.DocCore
 			}
 			catch ( Exception ex )
 			{
+				_isDataGridModifying = false;
 				Trace.WriteLine( ex.ToString() );
 			}
 			CollectionChanged?.Invoke(this, EventArgs.Empty);
