@@ -149,9 +149,9 @@ namespace Prisarix.Studio.Drawing
             Transform = m;
             if (IsMirrored)
             {
-                // The mirrored reset negates both M11 and M22 with OffsetX = Width. With Width
-                // 200, (50, 10) maps to (150, -10).
-                Transform = new Matrix(-Transform.Elements[0], Transform.Elements[1], Transform.Elements[2], -Transform.Elements[3],
+                // The mirrored reset negates M11 with OffsetX = Width. With Width
+                // 200, (50, 10) maps to (150, 10).
+                Transform = new Matrix(-Transform.Elements[0], Transform.Elements[1], Transform.Elements[2], Transform.Elements[3],
                Transform.OffsetX + (float)Width, Transform.OffsetY);
             }
         }
