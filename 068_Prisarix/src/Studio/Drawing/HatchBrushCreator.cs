@@ -32,16 +32,21 @@ namespace Prisarix.Studio.Drawing
       const int tileHeight = 12;
 
       var geoms = new GeometryGroup();
-      // Only the foreground is drawn, as a 1-unit line at y = 12/2 = 6. It runs from x = -5 to 17,
+      // The background fills the tile; the foreground is a 1-unit line at y = 12/2 = 6. It runs from x = -5 to 17,
       // past both tile edges.
       geoms.Children.Add(CreateLine(-5, tileHeight/2, tileWidth + 5, tileHeight/2));
+      var backRect = new GeometryDrawing(new SolidColorBrush(background.Convert()), null,
+        new RectangleGeometry(new System.Windows.Rect(0, 0, tileWidth, tileHeight)));
       var GM1b = new GeometryDrawing(null, new Pen(new SolidColorBrush(foreground.Convert()), 1), geoms);
       var backRectG = new DrawingGroup();
+      backRectG.Children.Add(backRect);
       backRectG.Children.Add(GM1b);
 
       // Absolute viewport units fix the tile at 12 by 12, however large the filled area is.
       var paintBrush = new DrawingBrush(backRectG)
       {
+        ViewboxUnits = BrushMappingMode.Absolute,
+        Viewbox = new System.Windows.Rect(0, 0, tileWidth, tileHeight),
         ViewportUnits = BrushMappingMode.Absolute,
         Viewport = new System.Windows.Rect(0, 0, tileWidth, tileHeight),
         TileMode = TileMode.Tile
