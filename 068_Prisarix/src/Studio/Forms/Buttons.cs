@@ -49,6 +49,7 @@ namespace Prisarix.Studio.Forms
 			if (ParentForm != null)
 			{
 				_parentFormClosing ??= ParentForm_FormClosing;
+				ParentForm.FormClosing -= _parentFormClosing;
 				ParentForm.FormClosing += _parentFormClosing;
 			}
 		}
@@ -198,6 +199,7 @@ namespace Prisarix.Studio.Forms
 			CheckButton(ButtonsFlags.OK, ButtonOK);
 			CheckButton(ButtonsFlags.Cancel, ButtonCancel);
 			CheckButton(ButtonsFlags.Help, ButtonHelp);
+			Buttons_ParentChanged(this, EventArgs.Empty);
 
 			MakeLayout();
 		}
