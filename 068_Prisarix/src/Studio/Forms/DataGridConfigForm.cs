@@ -170,6 +170,12 @@ namespace Prisarix.Studio.Forms
 
 		private void toolStripButtonRemoveCurrent_Click(object sender, EventArgs e)
 		{
+			// At least one config always remains.
+			if (rootItem.Children.Count <= 1)
+			{
+				return;
+			}
+
 			if (CwPlatform.ResolveNotNull<IMessageBox>().Show(StudioKitLocalizationDictionary.ТекущаяКонфигурацияБудетУдалена_ВыУвереныЧтоХотитеУдалитьТекущуюКонфигурацию_.GetLocalizedString(),
 					StudioKitLocalizationDictionary.ПодтверждениеУдаления.GetLocalizedString(), MessageBoxButton.YesNo, MessageBoxImage.Warning) != Prisarix.Platform.PlatformIfaces.DialogResult.Yes)
 			{
