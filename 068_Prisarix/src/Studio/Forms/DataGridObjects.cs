@@ -545,7 +545,7 @@ public sealed class DataGridObjects : UserControl
 
         int index;
 
-        if (DataGridView.Rows.Count == 0)
+        if (DataGridView.Rows.Count == 0 || DataGridView.SelectedCells.Count == 0)
         {
             index = 0;
         }
@@ -1440,6 +1440,7 @@ public sealed class DataGridObjects : UserControl
         }
         catch (Exception ex)
         {
+            _isDataGridModifying = false;
             Trace.WriteLine(ex.ToString());
         }
 
@@ -1606,12 +1607,12 @@ public sealed class DataGridObjects : UserControl
             }
             catch
             {
-                e.SortResult = string.CompareOrdinal(e.CellValue1.ToString(), e.CellValue2.ToString());
+                e.SortResult = string.CompareOrdinal(e.CellValue1?.ToString(), e.CellValue2?.ToString());
             }
         }
         else
         {
-            e.SortResult = string.CompareOrdinal(e.CellValue1.ToString(), e.CellValue2.ToString());
+            e.SortResult = string.CompareOrdinal(e.CellValue1?.ToString(), e.CellValue2?.ToString());
         }
         e.Handled = true;
     }
