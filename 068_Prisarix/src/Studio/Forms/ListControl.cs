@@ -89,6 +89,9 @@ namespace Prisarix.Studio.Forms
                     var args = e as PropertyChangedEventArgs;
                     if (args != null)
                     {
+                        if (Item == null)
+                            return true;
+
                         if (args.PropertyName == nameof(IItem.Text))
                             _item_TextChanged();
 
@@ -113,12 +116,12 @@ namespace Prisarix.Studio.Forms
             {
                 if (_setChecked)
                 {
-                    _setChecked = false;
                     return;
                 }
 
                 _setChecked = true;
                 Checked = _checkable.IsChecked.GetValueOrDefault(false);
+                _setChecked = false;
             }
 
             private void _item_DecsriptionChanged()
@@ -328,12 +331,19 @@ namespace Prisarix.Studio.Forms
 
         private void InsertItem(int index, Tree.Item item)
         {
-            // The collection index is used unchanged as the row position.
+            // The row position counts only the earlier collection elements that have a row.
             if(Filter != null && !Filter(item)) 
                 return;
 
             var newItem = CreateItem(item);
-            ListView.Items.Insert(index, newItem);
+            var position = 0;
+            for (var k = 0; k < index; k++)
+            {
+                if (FindListItem(_itemCollection[k]) != null)
+                    position++;
+            }
+
+            ListView.Items.Insert(position, newItem);
         }
 
         /// <summary>
@@ -470,10 +480,20 @@ namespace Prisarix.Studio.Forms
             var o1 = _itemCollection[index1];
             var o2 = _itemCollection[index2];
 
-            _itemCollection.Remove(o1);
-            _itemCollection.Insert(index1, o2);
-            _itemCollection.Remove(o2);
-            _itemCollection.Insert(index2, o1);
+            if (index1 < index2)
+            {
+                _itemCollection.Remove(o2);
+                _itemCollection.Insert(index2, o1);
+                _itemCollection.Remove(o1);
+                _itemCollection.Insert(index1, o2);
+            }
+            else
+            {
+                _itemCollection.Remove(o1);
+                _itemCollection.Insert(index1, o2);
+                _itemCollection.Remove(o2);
+                _itemCollection.Insert(index2, o1);
+            }
         }
 
         #endregion
@@ -504,6 +524,9 @@ namespace Prisarix.Studio.Forms
                 if (_selectedItem != value)
                 {
                     _selectedItem = value;
+                    _selectedItems.Clear();
+                    if (value != null)
+                        _selectedItems.Add(value);
                     // Listeners are notified before the row is selected in the view.
                     OnSelectedItemChanged();
                     var lvi = FindListItem(_selectedItem);
@@ -533,6 +556,8 @@ namespace Prisarix.Studio.Forms
                         var lvi = FindListItem(item);
                         if (lvi != null && !lvi.Selected)
                             lvi.Selected = true;
+                        if (lvi != null && !_selectedItems.Contains(item))
+                            _selectedItems.Add(item);
                     }
 
                     if (_selectedItems.Count > 0)
