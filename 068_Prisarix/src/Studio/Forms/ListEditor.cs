@@ -53,6 +53,7 @@ namespace Prisarix.Studio.Forms
             if (dropDownAdd)
                 _addButton = new ToolStripDropDownButton
                 {
+                    Enabled = _addButton.Enabled,
                     ShowDropDownArrow = true
                 };
 
