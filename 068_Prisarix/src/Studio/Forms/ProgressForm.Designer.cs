@@ -60,6 +60,9 @@ namespace Prisarix.Studio.Forms
 
         private void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+                DialogResult = DialogResult.Abort;
+
             Close();
         }
 
