@@ -145,10 +145,11 @@ namespace Prisarix.Studio.Forms
                 Guard.ThrowIf.Variable.IsNull(writer, nameof(writer));
                 writer.WriteStartDocument();
                 writer.WriteStartElement("position");
-                writer.WriteElementString("top", _ownerForm.Top.ToString());
-                writer.WriteElementString("left", _ownerForm.Left.ToString());
-                writer.WriteElementString("bottom", _ownerForm.Bottom.ToString());
-                writer.WriteElementString("right", _ownerForm.Right.ToString());
+                Rectangle formBounds = _ownerForm.WindowState == FormWindowState.Minimized ? _ownerForm.RestoreBounds : _ownerForm.Bounds;
+                writer.WriteElementString("top", formBounds.Top.ToString());
+                writer.WriteElementString("left", formBounds.Left.ToString());
+                writer.WriteElementString("bottom", formBounds.Bottom.ToString());
+                writer.WriteElementString("right", formBounds.Right.ToString());
                 writer.WriteStartElement("splitters");
                 foreach (var splitter in GetControls<Splitter>())
                 {
@@ -296,6 +297,7 @@ namespace Prisarix.Studio.Forms
                 }
 
                 var splitPanels = GetControls<SplitContainer>();
+                List<SplitContainer> lockedPanels = splitPanels.Values.Where(c => !c.IsSplitterFixed).ToList();
                 // ограничивают положение SplitContainer и не дают изменить его размер
                 // временно блокируем их чтобы отобразить соотвествующее сохраненному положению размер
                 foreach (KeyValuePair<string, SplitContainer> pair in splitPanels)
@@ -334,9 +336,9 @@ namespace Prisarix.Studio.Forms
 
                 // Splitters are unlocked only after every saved ratio has been applied or
                 // deferred.
-                foreach (KeyValuePair<string, SplitContainer> pair in splitPanels)
+                foreach (SplitContainer lockedPanel in lockedPanels)
                 {
-                    pair.Value.IsSplitterFixed = false;
+                    lockedPanel.IsSplitterFixed = false;
                 }
             }
             catch (Exception ex)
@@ -403,9 +405,10 @@ namespace Prisarix.Studio.Forms
                 _tabControl.Selected -= _tabControl_Selected;
             }
 
-            // The page must have at least one child control. Its first resize after selection
-            // triggers the delayed split positions.
-            page.Controls[0].SizeChanged += control_SizeChanged;
+            // A page without child controls is skipped. Otherwise the first resize of its first
+            // child after selection triggers the delayed split positions.
+            if (page.Controls.Count > 0)
+                page.Controls[0].SizeChanged += control_SizeChanged;
         }
 
         private void control_SizeChanged(object sender, EventArgs e)
@@ -417,6 +420,8 @@ namespace Prisarix.Studio.Forms
             // An empty prefix is enough because the keys are not used, only the SplitContainer
             // instances.
             GetControls(control, splitPanels, string.Empty);
+            if (control is SplitContainer ownContainer)
+                splitPanels["\\"] = ownContainer;
 
             foreach (SplitContainer sp in splitPanels.Values)
             {
