@@ -46,6 +46,7 @@ namespace Prisarix.Studio
             var encoder = new BmpBitmapEncoder();
             encoder.Frames.Add(BitmapFrame.Create(source));
             encoder.Save(ms);
+            ms.Position = 0;
 
             var img = new byte[ms.Length];
             ms.Read(img, 0, (int) ms.Length);
@@ -54,7 +55,7 @@ namespace Prisarix.Studio
             {
                 for (var ix = 0; ix < source.PixelWidth; ix++)
                 {
-                    var p = iy * source.PixelHeight * 4 + ix * 4;
+                    var p = BitConverter.ToInt32(img, 10) + iy * source.PixelWidth * 4 + ix * 4;
                     var b = img[p];
                     var g = img[p + 1];
                     var r = img[p + 2];
@@ -76,7 +77,7 @@ namespace Prisarix.Studio
             var bmpData = bitmap.LockBits(new System.Drawing.Rectangle(System.Drawing.Point.Empty, bitmap.Size), ImageLockMode.WriteOnly, bitmap.PixelFormat);
             // Int32Rect.Empty copies the whole image. The buffer size is Height * Stride of the
             // locked data, so it matches the bitmap's row padding.
-            source.CopyPixels(System.Windows.Int32Rect.Empty, bmpData.Scan0, bmpData.Height * bmpData.Stride, bmpData.Stride);
+            new FormatConvertedBitmap(source, System.Windows.Media.PixelFormats.Pbgra32, null, 0).CopyPixels(System.Windows.Int32Rect.Empty, bmpData.Scan0, bmpData.Height * bmpData.Stride, bmpData.Stride);
             bitmap.UnlockBits(bmpData);
 
             return bitmap;
