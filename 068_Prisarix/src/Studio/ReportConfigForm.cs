@@ -409,6 +409,11 @@ namespace Prisarix.Studio
 				CwPlatform.ResolveNotNull<IMessageBox>().Show(StudioKitLocalizationDictionary.ТекущаяКонфигурацияНеМожетБытьУдалена_.GetLocalizedString(), PlatformLocalizationDictionary.Ошибка, MessageBoxButton.OK, MessageBoxImage.Information);
 				return;
 			}
+			// The list always keeps at least one config.
+			if(_rootItem.Children.Count == 1)
+			{
+				return;
+			}
 			if(CwPlatform.ResolveNotNull<IMessageBox>().Show(StudioKitLocalizationDictionary.ТекущаяКонфигурацияБудетУдалена_ВыУвереныЧтоХотитеУдалитьТекущуюКонфигурацию_.GetLocalizedString(), StudioKitLocalizationDictionary.ПодтверждениеУдаления.GetLocalizedString(), MessageBoxButton.YesNo, MessageBoxImage.Warning) != Prisarix.Platform.PlatformIfaces.DialogResult.Yes)
 			{
 				return;
