@@ -138,7 +138,7 @@ namespace Prisarix.Studio
 				Type entryKeyType = entryKey.GetType();
 
 				object entryValue = entry.Value;
-				Type entryValueType = entryValue.GetType();
+				Type entryValueType = entryValue?.GetType();
 
 				// Each entry element is named after the entry's runtime type; the reader ignores
 				// the name and looks only for the Key and Value children.
@@ -146,7 +146,8 @@ namespace Prisarix.Studio
 
 				WriteValue(writer, entryKey, entryKeyType, "Key");
 
-				WriteValue(writer, entryValue, entryValueType, "Value");
+				if (entryValue != null)
+					WriteValue(writer, entryValue, entryValueType, "Value");
 
 				writer.WriteEndElement();
 			}
@@ -165,9 +166,13 @@ namespace Prisarix.Studio
 
 			for (int i = 0; i < array.Count; i++)
 			{
+				if (array[i] == null) continue;
+
+				Type itemType = elementType ?? array[i].GetType();
+
 				// Items are written by the declared element type, so a subclass item is read back
 				// as the base type.
-				WriteValue(writer, array[i], elementType, elementType.Name);
+				WriteValue(writer, array[i], itemType, itemType.Name);
 			}
 
 			writer.WriteEndElement();
@@ -459,12 +464,13 @@ namespace Prisarix.Studio
 					return;
 				}
 
-				// The list is cleared before reading, so a failed read can leave it holding one
-				// null item.
-				settings.Clear();
-
+				// The list is replaced only after a successful read; otherwise it stays as it is.
 				SerializeAttributeType = typeof(PropertyAttribute);
-				settings.Add(Deserialize(path) as ISettingItem);
+				ISettingItem loaded = Deserialize(path) as ISettingItem;
+				if (loaded == null) return;
+
+				settings.Clear();
+				settings.Add(loaded);
 			}
 			catch (Exception)
 			{
