@@ -41,7 +41,7 @@ namespace Prisarix.Studio.Utils
 			}
 
 			string folder = GetFolder();
-			if (!Directory.Exists(folder)) Directory.CreateDirectory(folder);
+			if (!string.IsNullOrEmpty(folder) && !Directory.Exists(folder)) Directory.CreateDirectory(folder);
 
 			File.WriteAllLines(path, list.ToArray());
 		}
