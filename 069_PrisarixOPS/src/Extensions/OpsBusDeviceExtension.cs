@@ -41,13 +41,14 @@ namespace Prisarix.OPS.Extensions
             }
 
             // Recurses into every child, panels included, so a panel's sockets are added once
-            // through the panel loop and again through its own recursive call.
+            // through the panel loop and again through its own recursive call; repeats are
+            // dropped before returning.
             foreach (var child in source.GetChildren<IAcadObject>())
             {
                 result.AddRange(GetSocketByType(child, socketType));
             }
 
-            return result;
+            return result.Distinct().ToList();
         }
 
         public static List<IOpsSlotSocket> GetMasterSlotSockets(this IAcadObject source)
