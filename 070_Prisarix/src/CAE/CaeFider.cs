@@ -558,7 +558,7 @@ namespace Prisarix.CAE
 
         [PropertyAttribute(Text = CaeProjectLocalizationDictionary.PowerCalculation, Category = CaeProjectLocalizationDictionary.Electrica, Application = new[] { ApplicationTypeEnum.Electrica })]
         [ElShellReportField(Text = CaeProjectLocalizationDictionary.PowerCalculation)]
-        public IScsPwCalcResult CalcResult { get { return GetChild<ScsCableOut>().CalcResult; } }
+        public IScsPwCalcResult CalcResult { get { return GetChild<ScsCableOut>()?.CalcResult; } }
 
         public void CalcResultModify()
         {
@@ -720,13 +720,13 @@ namespace Prisarix.CAE
 
         public double UpperDeltaU
         {
-            get { return CalcResult.UpperDeltaU; }
+            get { return CalcResult?.UpperDeltaU ?? 0; }
             set { CalcResult.UpperDeltaU = value; }
         }
 
         public double FiderDeltaU
         {
-            get { return CalcResult.FiderDeltaU; }
+            get { return CalcResult?.FiderDeltaU ?? 0; }
             set { CalcResult.FiderDeltaU = value; }
         }
 
