@@ -233,6 +233,8 @@ namespace Prisarix.CAE
                 threadedCable.SetWire(selRecord);
             }
 
+            OnCableChanged();
+
             return selRecord;
 
 
@@ -338,14 +340,16 @@ namespace Prisarix.CAE
 
         /// <summary>
         /// Created once and then reused. The adapter converts a generic handler into
-        /// PropertyChangedEventHandler so that device texts follow renames.
+        /// PropertyChangedEventHandler so that device texts follow renames; it binds the handler's
+        /// own target and method, so the one made on removal equals the one added.
         /// </summary>
         PrisarixWeakEventManager<IAcadObject, PropertyChangedEventArgs, ElGroupDevice> TextChangedEventManager
         {
             get
             {
                 Func<EventHandler<PropertyChangedEventArgs>, PropertyChangedEventHandler> convert =
-                    handler => (sender, args) => handler(sender, args);
+                    handler => (PropertyChangedEventHandler)Delegate.CreateDelegate(
+                        typeof(PropertyChangedEventHandler), handler.Target, handler.Method);
 
                 return _textChangedEventManager ?? (_textChangedEventManager =
                     PrisarixWeakEventManager<IAcadObject, PropertyChangedEventArgs, ElGroupDevice>.GetMgr(
