@@ -104,12 +104,11 @@ namespace Prisarix.CAE
 
 
         /// <summary>
-        /// Equality depends on the cable set but the hash does not, so equal records can hash
-        /// differently.
+        /// The hash depends only on the cable count, which equal records always share.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return _cables.Count;
         }
     }
 }
