@@ -126,15 +126,15 @@ namespace Prisarix.Electrica
       SetPen(pen);
       
       var center = new PointF((float)(x + width / 2), (float)(y + height / 2));
-      // The major-axis vector is (width, height/2) before the transform, and the last argument
-      // passes the ratio width/height.
-      var scale = new PointF((float)width, (float)(height / 2));
+      // The major-axis vector is half the larger dimension along its axis before the transform,
+      // and the last argument passes the ratio minor/major.
+      var scale = width >= height ? new PointF((float)(width / 2), 0) : new PointF(0, (float)(height / 2));
       var center1 = new[] { center };
       Transform.TransformPoints(center1);
       var scale1 = new[] { scale };
       Transform.TransformVectors(scale1);
       
-      Complex.AddEllipseToComplex(new Point3d(center1[0].X, center1[0].Y, 0), new Point3d(0, 0, 1), new Point3d(scale1[0].X, scale1[0].Y, 0), width / height);
+      Complex.AddEllipseToComplex(new Point3d(center1[0].X, center1[0].Y, 0), new Point3d(0, 0, 1), new Point3d(scale1[0].X, scale1[0].Y, 0), Math.Min(width, height) / Math.Max(width, height));
       ResetPen();
     }
 
