@@ -314,14 +314,16 @@ namespace Prisarix.Electrica
         /// <summary>
         /// Картинка для объекта в дереве
         /// </summary>
-        public override IEnumerable<Enum> Images => new List<Enum>() { ConnNetItem.ItemImage };
+        public override IEnumerable<Enum> Images => ConnNetItems.Count > 0
+            ? new List<Enum>() { ConnNetItem.ItemImage }
+            : new List<Enum>();
 
 
         /// <summary>
-        /// Image and colour come from the last merged section, which throws if there are no
-        /// connections.
+        /// Image and colour come from the last merged section; with no connections there is no
+        /// image and the default colour is used.
         /// </summary>
-        public override CwColor TextColor => ConnNetItem.ItemColor;
+        public override CwColor TextColor => ConnNetItems.Count > 0 ? ConnNetItem.ItemColor : base.TextColor;
 
         /// <summary>
         /// Построение дерева
