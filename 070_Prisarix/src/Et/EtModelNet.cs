@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Prisarix.Acad;
 using Prisarix.CAE.RoomsAndFloors;
 using Prisarix.Studio.Tree;
@@ -189,6 +190,11 @@ namespace Prisarix.Et
                     // An existing room item is reused and only its devices are rebuilt, so each
                     // RoomContour maps to one item.
                     roomItem.BuildDevices();
+                    if (!floor.Rooms.Contains(roomItem))
+                    {
+                        floor.Rooms.Add(roomItem);
+                    }
+
                     return roomItem;
                 }
             }
