@@ -150,12 +150,27 @@ namespace Prisarix.Et
             try
             {
                 Children.BeginUpdate();
+                FreeChildEvents(this);
                 Children.Clear();
                 BuildChildren(new List<EtNode>());
             }
             finally
             {
                 Children.EndUpdate();
+            }
+        }
+
+        private static void FreeChildEvents(EtNode node)
+        {
+            if (node.ETNodes == null)
+            {
+                return;
+            }
+
+            foreach (var child in node.ETNodes)
+            {
+                FreeChildEvents(child);
+                child.FreeEvents();
             }
         }
 
