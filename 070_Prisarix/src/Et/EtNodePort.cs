@@ -190,6 +190,7 @@ namespace Prisarix.Et
                     // Stops after the first match; this is required because the collection is
                     // modified while it is being enumerated.
                     ETNodes!.Remove(masterSlaveNode);
+                    masterSlaveNode.FreeEvents();
                     break;
                 }
             }
@@ -222,6 +223,7 @@ namespace Prisarix.Et
                 if (node is EtNodePort nodePort && nodePort.Port == e.Object)
                 {
                     ETNodes!.Remove(nodePort);
+                    nodePort.FreeEvents();
                     break;
                 }
             }
