@@ -198,7 +198,7 @@ namespace Prisarix.ObjectLib.WireCommon.BuildingModel
 		[UgoProperty(DefValue = true)]
 		[PropertyOrder(300)]
 		[Property(Text = CaeProjectLocalizationDictionary.IsAutoSetStandHeight, Category = CaeProjectLocalizationDictionary.VerticalZonePosition)]
-		public bool IsAutoSetStandHeight { get; private set; }
+		public bool IsAutoSetStandHeight { get; private set; } = true;
 		/// <summary>
 		/// The interface height is the total floor height in millimetres.
 		/// </summary>
