@@ -421,6 +421,10 @@ namespace Prisarix.ObjectLib.WireCommon.CaeFider.Calculation.KzCurrent
 					thisItem.Min3KzData.Ikz_min_3.Rarc = CalcArcResistance(thisItem.Min3KzData.KzObject as ElGroupNetItem, thisItem.Min3KzData.Ikz_min_3);
 					ElGroupNetItem groupNetItem = thisItem.Min1KzData.KzObject as ElGroupNetItem;
 					CalculateThisKz(groupNetItem.CalcData);
+					groupNetItem = thisItem.Min2KzData.KzObject as ElGroupNetItem;
+					CalculateThisKz(groupNetItem.CalcData);
+					groupNetItem = thisItem.Min3KzData.KzObject as ElGroupNetItem;
+					CalculateThisKz(groupNetItem.CalcData);
 					fider.CalcResult.KzResult.Ikz_min_1.SetIkzFrom(thisItem.Min1KzData.Ikz_min_1);
 					fider.CalcResult.KzResult.Ikz_min_2.SetIkzFrom(thisItem.Min2KzData.Ikz_min_2);
 					fider.CalcResult.KzResult.Ikz_min_3.SetIkzFrom(thisItem.Min3KzData.Ikz_min_3);
