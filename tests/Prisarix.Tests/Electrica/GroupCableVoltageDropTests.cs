@@ -5,6 +5,8 @@ using Prisarix.Acad;
 using Prisarix.CAE;
 using Prisarix.Electrica;
 using Prisarix.Et;
+using Prisarix.ObjectLib.WireCommon.CaeFider.NetTools.GroupNet;
+using Prisarix.ObjectLib.WireCommon.Db.DbWires;
 using Xunit;
 
 namespace Prisarix.Tests.Electrica
@@ -57,6 +59,18 @@ namespace Prisarix.Tests.Electrica
             {
                 ElGroupCable.CableInfoService = null;
             }
+        }
+
+        /// <summary>
+        /// A line has at least one cable in parallel (WireDuplicateModeTool, which the drop and the load current divide by),
+        /// and a line with no conductors traced yet counts all its cables.
+        /// </summary>
+        [Fact]
+        public void A_line_has_at_least_one_parallel_cable_and_one_without_traced_conductors_counts_all()
+        {
+            var wire = Mock.Of<IElWire>(w => w.ConductorsNumberL == 1 && w.ConductorsNumberPEN == 1);
+            Assert.Equal(1, WireDuplicateModeTool.GetParallelThreadCount(5, wire, 2));
+            Assert.Equal(2, WireDuplicateModeTool.GetParallelThreadCount(0, wire, 2));
         }
 
         private static ElGroupCable Cable(double lengthMm, bool leaf)

@@ -24,11 +24,17 @@ namespace Prisarix.ObjectLib.WireCommon.CaeFider.NetTools.GroupNet
 
             //ограничить МАКСИМАЛЬНОЕ число проводов в параллельной пачке по пропускной способности ИДЕАЛЬНОГО участка параллельной пачки
             //Математическое ожидание нагрузки
-            int maxParallelThreadCount = (wire.ConductorsNumberPEN + wire.ConductorsNumberL) * wireCount / threadCount;
+            int maxParallelThreadCount = threadCount > 0
+                ? (wire.ConductorsNumberPEN + wire.ConductorsNumberL) * wireCount / threadCount
+                : parallelCount;
             // The result is capped at wireCount.
             if (maxParallelThreadCount > parallelCount)
             {
                 maxParallelThreadCount = parallelCount;
+            }
+            if (maxParallelThreadCount < 1)
+            {
+                maxParallelThreadCount = 1;
             }
 
             return maxParallelThreadCount;
