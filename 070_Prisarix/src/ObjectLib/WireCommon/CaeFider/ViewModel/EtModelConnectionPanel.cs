@@ -155,7 +155,7 @@ public sealed partial class EtModelConnectionPanel : UserControl, IEtTab, ICwWea
 	{
 		// Shares the save rule of the Record menu item, but for a single record opened from the
 		// grid's property action.
-		if (_curConnGroupNet.EditRecord(target) != null)
+		if (_curConnGroupNet?.EditRecord(target) != null)
 			AcadNet?.ModelObjects.SaveMeModifiedObjects();
 		UpdateConnectionTreeItems();
 	}
@@ -163,7 +163,7 @@ public sealed partial class EtModelConnectionPanel : UserControl, IEtTab, ICwWea
 	void ResetProperty(Object target)
 	{
 		// ResetRecord returning false means nothing changed, so nothing is saved.
-		if (_curConnGroupNet.ResetRecord(target))
+		if (_curConnGroupNet?.ResetRecord(target) == true)
 			AcadNet?.ModelObjects.SaveMeModifiedObjects();
 		UpdateConnectionTreeItems();
 	}
