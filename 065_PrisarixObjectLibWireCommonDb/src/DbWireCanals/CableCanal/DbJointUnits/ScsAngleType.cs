@@ -20,6 +20,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbJointUnits
         Inside = INSIDE,
         Left = 5,
         Outside = OUTSIDE,
+        Right = 6,
         Straight = 7,
         Vertical = 8,
     }

@@ -102,7 +102,7 @@ namespace Prisarix.ObjectLib.WireCommon.Canals.AutoLink
                             : arm1Orientation == Orientation.Right;
 
             fittingData.Fitting.AngleType = angle
-                                            ? ScsAngleType.Straight
+                                            ? ScsAngleType.Right
                                             : ScsAngleType.Left;
             fittingData.Fitting.Modify();
         }
