@@ -54,13 +54,19 @@ namespace Prisarix.ObjectLib.WireCommon.Canals.Canal
       // Selected canals are reduced to their outermost ancestors, so two canals under one parent
       // give one entry; no canals at all means no menu.
       HashSet<IAcadObject> topParents = GetTopParents(selectedItems);
-      return topParents.IsEmpty()
-        ? null
-        : new()
-        {
-          ShowOnPlanCommand(topParents),
-          LinkToDbCommand()
-        };
+      if (topParents.IsEmpty())
+      {
+        return null;
+      }
+      List<ContextMenuCommandItem> menuItems = new()
+      {
+        ShowOnPlanCommand(topParents)
+      };
+      if (!isReadOnly)
+      {
+        menuItems.Add(LinkToDbCommand());
+      }
+      return menuItems;
     }
 
     private HashSet<IAcadObject> GetTopParents(IReadOnlyCollection<IItem> selectedItems)
