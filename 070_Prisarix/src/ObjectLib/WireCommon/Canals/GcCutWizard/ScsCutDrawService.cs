@@ -272,7 +272,7 @@ namespace Prisarix.ObjectLib.WireCommon.Canals.GcCutWizard
                     // Otherwise the note starts a new column. The column sits right of the widest
                     // X reached so far, plus the same gap.
                     double cutX = maxX + scsTraceCut.CutOptions.CutBetweenNotes * CadScale(scsTraceCut.AcId.paperId);
-                    double cutY = cMaxPoint.Y - max.Y - min.Y;
+                    double cutY = cMaxPoint.Y - (max.Y - min.Y);
                     curInsertPoint = new Point3d(cutX, cutY, curInsertPoint.Z);
                 }
 
