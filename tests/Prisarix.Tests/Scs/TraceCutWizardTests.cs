@@ -93,6 +93,23 @@ namespace Prisarix.Tests.Scs
             draw.Verify(d => d.Generate(kept), Times.Never);
         }
 
+        /// <summary>
+        /// A cut that does not update itself keeps the trace it has when the update runs.
+        /// </summary>
+        [Fact]
+        public void The_update_leaves_the_trace_of_a_cut_that_does_not_update_itself()
+        {
+            var net = Drawing();
+            var trace = new ScsTrace(net.Object);
+            var kept = Cut(net.Object, 1, false);
+            kept.TraceRef.RefObject = trace;
+            net.SetupGet(n => n.Nodes).Returns(new List<INode> { kept, Note(net.Object, 1, trace), trace });
+
+            Make(new Mock<IScsCutDrawService>().Object).UpdateCuts(net.Object);
+
+            Assert.Same(trace, kept.TraceRef.RefObject);
+        }
+
         // A drawing whose notes look along X over a trace segment that runs against X, of normal orientation.
         private static Mock<IAcadNet> Drawing()
         {

@@ -193,11 +193,14 @@ namespace Prisarix.ObjectLib.WireCommon.Canals.GcCutWizard
 
                 var cuts = helper.Cuts;
 
-                // Detaches every cut first, so a cut whose note is gone is left with no trace
-                // instead of a stale one.
+                // Detaches every auto-updated cut first, so such a cut whose note is gone is left
+                // with no trace instead of a stale one.
                 foreach (var cut in cuts)
                 {
-                    cut.TraceRef.RefObject = null;
+                    if (cut.AutoUpdate)
+                    {
+                        cut.TraceRef.RefObject = null;
+                    }
                 }
 
                 foreach (var note in helper.CutNotes)
