@@ -176,7 +176,10 @@ public sealed class SpecGutterPostCollector : IExtraObjectCollector
                     else
                     {
                         // Считают без учета секций!
-                        postCount += scsTrace.SlopedLength / scsTrace.KnsWrapper.MountFreq / 1000;
+                        if (scsTrace.KnsWrapper.MountFreq > 0)
+                        {
+                            postCount += scsTrace.SlopedLength / scsTrace.KnsWrapper.MountFreq / 1000;
+                        }
                         // Each joint between segments adds two posts further down; a trace with 3
                         // segments adds 2 joints, which becomes 4 posts.
                         underGascadeCount += scsTrace.SegmentCount - 1;
@@ -371,7 +374,7 @@ public sealed class SpecGutterPostCollector : IExtraObjectCollector
                 // move lastHeight forward.
                 if (scsSegment.Canal?.MountFreq > 0)
                 {
-                    length += segment.Length / mountFrequency / 1000;
+                    length += segment.Length / scsSegment.Canal.MountFreq / 1000;
                 }
 
                 lastHeight = segment.HeightUp;
