@@ -143,12 +143,27 @@ public abstract class EtNode : ItemCompositeSingleImage
         try
         {
             Children.BeginUpdate();
+            FreeChildEvents(this);
             Children.Clear();
             BuildChildren([]);
         }
         finally
         {
             Children.EndUpdate();
+        }
+    }
+
+    private static void FreeChildEvents(EtNode node)
+    {
+        if (node.ETNodes == null)
+        {
+            return;
+        }
+
+        foreach (var child in node.ETNodes)
+        {
+            FreeChildEvents(child);
+            child.FreeEvents();
         }
     }
 
