@@ -234,6 +234,7 @@ internal sealed class EtNodePort : EtNode, IExpandableByParent
             if (node is EtNodeMasterSlave slave && slave.PortMasterSlave == e.Object)
             {
                 ETNodes.Remove(slave);
+                slave.FreeEvents();
                 break;
             }
 
@@ -262,6 +263,7 @@ internal sealed class EtNodePort : EtNode, IExpandableByParent
             if (node is EtNodePort port && port.Port == e.Object)
             {
                 ETNodes.Remove(port);
+                port.FreeEvents();
                 break;
             }
 
