@@ -136,9 +136,8 @@ namespace Prisarix.ObjectLib.WireCommon.Etm
 
         private void GenerateSpecificationAttachment(string fileName, string? msgBody)
         {
-            // Every failure here, including a locked target file, is swallowed, so callers go on
-            // to attach or upload whatever file is at the path, possibly a stale one or none at
-            // all.
+            // Every failure here, including a locked target file, is passed on to the caller, so
+            // no stale or missing file is attached or uploaded.
             try
             {
                 global::Prisarix.ReportGenerator.CsvGenerator csvGenerator = new global::Prisarix.ReportGenerator.CsvGenerator(this.Specification, true);
@@ -155,6 +154,7 @@ namespace Prisarix.ObjectLib.WireCommon.Etm
             }
             catch (global::System.Exception)
             {
+                throw;
             }
         }
 
@@ -333,9 +333,15 @@ namespace Prisarix.ObjectLib.WireCommon.Etm
                 return false;
             }
             string fileName = saveFileDialog.FileName;
-            // Errors while writing are swallowed, so true means the user chose a file, not that it
-            // was written.
-            this.GenerateSpecificationAttachment(fileName, this.CreateFormatedMailBody(this.SenderInfo));
+            // Errors while writing return false, so true means the file was written.
+            try
+            {
+                this.GenerateSpecificationAttachment(fileName, this.CreateFormatedMailBody(this.SenderInfo));
+            }
+            catch (global::System.Exception)
+            {
+                return false;
+            }
             return true;
              #pragma warning restore CA1416
         }
