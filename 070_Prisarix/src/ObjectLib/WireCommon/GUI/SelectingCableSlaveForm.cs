@@ -45,7 +45,15 @@ namespace Prisarix.ObjectLib.WireCommon.GUI
 
         private void _okBtn_Click(object sender, EventArgs e)
         {
+            DialogResult = DialogResult.OK;
             Close();
+        }
+
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            if (DialogResult != DialogResult.OK)
+                SelectedCableSlave = null;
+            base.OnFormClosing(e);
         }
 
         private void _noBtn_Click(object sender, EventArgs e)
