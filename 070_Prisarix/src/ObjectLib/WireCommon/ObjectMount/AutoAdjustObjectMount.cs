@@ -58,6 +58,7 @@ namespace Prisarix.ObjectLib.WireCommon.ObjectMount
                 return;
             
             planeMountObject.PlaneMountType = mountType;
+            _mountTransformService.ProcessObject(planeMountObject);
             planeMountObject.Modify();
         }
     }
