@@ -219,7 +219,7 @@ namespace Prisarix.ObjectLib.WireCommon.PathEstimation
             // shortest route wins.
             foreach (var verticalStructure in verticalStructures)
             {
-                var verticalStructureObject = building.GetVerticalStructure(verticalStructure.PostName);
+                var verticalStructureObject = building?.GetVerticalStructure(verticalStructure.PostName);
                 if (verticalStructureObject == null || verticalStructureObject.SinglePart)
                 {
                     continue;
