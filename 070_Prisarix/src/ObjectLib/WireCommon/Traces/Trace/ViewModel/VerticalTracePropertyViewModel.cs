@@ -34,7 +34,7 @@ public sealed class VerticalTracePropertyViewModel :
         private set
         {
             _segmentGroomingItem = value;
-            OnPropertyChanged(nameof(SegmentGroomingItem));
+            base.OnPropertyChanged(nameof(SegmentGroomingItem));
         }
     }
 
