@@ -250,11 +250,16 @@ namespace Prisarix.ObjectLib.WireCommon.Traces.Wire.DbControlWire
             if (selectedPort is null)
                 return;
 
-            // Links are removed first. Each child panel's parent is then marked modified before
-            // the panel is deleted, and the same is done for the port.
+            // Slave panels are collected before the links are removed. Each panel's parent is then
+            // marked modified before the panel is deleted, and the same is done for the port.
+            var slavePanels = selectedPort.GetChildren<ElControlPanel>()
+                                          .Concat(new[] { selectedPort.SlavePanel }.OfType<ElControlPanel>())
+                                          .Distinct()
+                                          .ToList();
+
             selectedPort.RemoveAll();
 
-            foreach (var slavePanel in selectedPort.GetChildren<ElControlPanel>())
+            foreach (var slavePanel in slavePanels)
             {
                 var obj = (AcadObject)slavePanel;
 
