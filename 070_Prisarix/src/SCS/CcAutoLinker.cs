@@ -53,7 +53,7 @@ namespace Prisarix.SCS
         /// <inheritdoc/>
         public DbScsCableFitting GetTriple(FittingArmSizes sizes, DbCcMountSystem ms)
         {
-            if(ms == null) return null;
+            if(ms?.CanalFittings == null) return null;
             // Matches a tee whose main branch has the larger depth and width and whose outlet has
             // the smaller ones; the first match wins.
             foreach (DbScsCableFitting dbTriple in ms.CanalFittings.DbTriples)
@@ -392,7 +392,7 @@ namespace Prisarix.SCS
                 fitting.TitleName = string.Format(WireCommonLocalizationDictionary.LocalizationLabelCork.GetLocalizedString(), ms.CableCanal.DbName);
                 fitting.DbMsId = ms.DbId;
                 // Without a catalogue end cap the fitting keeps its title and any reused DbId.
-                if (ms.CanalFittings.DbCork != null)
+                if (ms.CanalFittings?.DbCork != null)
                     fitting.DbId = ms.CanalFittings.DbCork.DbId;
                 fitting.Modify();
             }
