@@ -170,9 +170,14 @@ namespace Prisarix.SCS
 						continue;
 					}
 
+					if (!(gutter.Kit is DbGcMountSystem gSystem))
+					{
+						continue;
+					}
+
 					var fitting = GetFitting(cork, oldFittings);
 					fitting.FittingType = ScsGutterFittingTypeEnum.CORK;
-					fitting.DbMsId = gsConstructionCanal.DbId;
+					fitting.DbMsId = gSystem.DbId;
 					fitting.GutterLabel = gutter.Label;
 					SetIsFireFitting(fitting, new List<IScsCanal> { gEndCanal }, gutter.Label);
 					fitting.GenerateTitleName();
