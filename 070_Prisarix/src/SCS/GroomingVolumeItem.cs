@@ -316,7 +316,9 @@ public sealed class GroomingVolumeItem : ItemComposite, ISpaceType, IGroomingIte
     /// </summary>
     private double GetCableSpace(double diameter)
     {
-        var cableGroomingType = GroomingType;
+        var cableGroomingType = SpaceType == GroomingSpaceTypeEnum.EMPTY
+            ? CableGroomingTypeEnum.MULTI_LAYER
+            : GroomingType;
         switch (cableGroomingType)
         {
             case CableGroomingTypeEnum.SINGLE_LAYER_SAME_DIAMETER:
@@ -347,7 +349,7 @@ public sealed class GroomingVolumeItem : ItemComposite, ISpaceType, IGroomingIte
                 return diameter * diameter;
         }
 
-        // A single-layer type in a circular or empty space ends here, although GroomingType never
+        // A single-layer type in a circular space ends here, although GroomingType never
         // gives single layer for a circle.
         throw new Exception(WireCommonLocalizationDictionary.GROOMING_INVALID_GRID_TYPE_ERROR.GetLocalizedString());
     }

@@ -5,6 +5,7 @@ using Prisarix.ObjectLib.WireCommon.Canals.Grooming.Model;
 using Prisarix.ObjectLib.WireCommon.Db.DbWireCanals;
 using Prisarix.ObjectLib.WireCommon.Db.DbWires;
 using Prisarix.SCS;
+using Prisarix.SCS.CableGrooming;
 using Xunit;
 
 namespace Prisarix.Tests.Scs
@@ -58,6 +59,27 @@ namespace Prisarix.Tests.Scs
                 Lay(autoLaying, 8);
                 Assert.Equal(1, auto.Object.CanalCount);
                 Assert.Equal((16.0, 8), (auto.Object.Filling, auto.Object.CordN));
+            }
+            finally
+            {
+                new ElWire().SetEmptyObject(emptyWire);
+            }
+        }
+
+        [Fact]
+        public void The_cannot_lay_space_takes_cables_also_into_a_volume_stored_as_single_layer()
+        {
+            var emptyWire = ElWire.EmptyObjRef;
+            new ElWire().SetEmptyObject(new ElWire { Diameter = 10 });
+            try
+            {
+                var overflow = new GroomingSpaceItem(GroomingSpaceTypeEnum.EMPTY, 0);
+                overflow.ClearVolumes();
+                overflow.AddVolume(new ScsCanalVolume { GroomingType = CableGroomingTypeEnum.SINGLE_LAYER_WITHOUT_SPACE });
+                var volume = Assert.Single(overflow.Volumes);
+
+                Assert.Equal(0, volume.AddCable(new ScsSegmentCable(_net), 3));
+                Assert.Equal((3, 300.0), (volume.ActualCablesCount, volume.UsedSpace));
             }
             finally
             {
