@@ -386,6 +386,12 @@ public sealed class ElPhaseThreadColl
 
     public void AppendThread(ElPhaseThread thread)
     {
+        if (_phaseThreads.Count != PhaseThreads.Count)
+        {
+            _phaseThreads.Clear();
+            _phaseThreads.UnionWith(PhaseThreads);
+        }
+
         if(!_phaseThreads.Add(thread))
             return;
 
