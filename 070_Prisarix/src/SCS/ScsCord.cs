@@ -196,9 +196,9 @@ public sealed class ScsCord : AcadData, ICord, IDbSpecificationObject, IDbIdProv
         }
         set
         {
-            // The setter stores the value as the shared percentage, not as a factor, so writing
-            // back 1.1 gives a factor of 1.011; the new value also applies to every cord.
-            SafeCoefStatic = value;
+            // The setter turns the factor back into the shared percentage, e.g. 1.1 gives 10;
+            // the new value also applies to every cord.
+            SafeCoefStatic = (value - 1.0) * 100;
         }
     }
 
