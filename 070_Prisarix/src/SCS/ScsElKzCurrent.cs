@@ -264,8 +264,8 @@ namespace Prisarix.SCS
             Zr = 2 * Rkz_up + Rkz_up_0 + 3 * Rarc;
             Zx = 2 * Xkz_up + Xkz_up_0;
 
-            //Если активное сопротивление участка 0 то тока нет
-            if (Rkz_up.EqualsWithEpsilon(0.0, 1E-5))
+            //Если сопротивление до N(0) вместе с дугой 0 то тока нет
+            if ((Znull + Rarc).EqualsWithEpsilon(0.0, 1E-5))
             {
                 Ikz = 0;
             }

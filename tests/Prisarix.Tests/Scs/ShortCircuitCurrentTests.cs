@@ -43,5 +43,13 @@ namespace Prisarix.Tests.Scs
             Assert.Equal(0, unknown.Ikz_max_3.Ikz);
             Assert.Equal(0, unknown.Ikz_min_1.Ikz);
         }
+
+        [Fact]
+        public void APointWithOnlyTheNeutralImpedanceKnownHasAPhaseToNeutralCurrent()
+        {
+            var point = new ScsElKzResult { Znull = 0.5 };
+            point.CalculatePhaseNullIkz(true, 230.4, 399);
+            Assert.Equal(460.8, point.Ikz_min_1.Ikz, 6);
+        }
     }
 }
