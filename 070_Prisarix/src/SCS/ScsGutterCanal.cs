@@ -77,6 +77,9 @@ namespace Prisarix.SCS
                 // Lines are joined with a line feed, one per gutter, with no separator before the
                 // first; no gutters give an empty string.
                 var result = string.Empty;
+                if (Db == null)
+                    return result;
+
                 foreach (var gutter in Db.Gutters)
                 {
                     // A gutter slot with no catalogue item still takes a line, shown as a dash, so
@@ -113,7 +116,7 @@ namespace Prisarix.SCS
             {
                 // When no gutter label matches, the volume may name a shelf plane, so the first
                 // plane whose label occurs in the volume name is used.
-                var plain = Db.Plains.FirstOrDefault(plain => volumeName.Contains(plain.Label));
+                var plain = Db.Plains.FirstOrDefault(plain => volumeName?.Contains(plain.Label) == true);
                 if (plain?.DbShelf != null)
                 {
                     return plain.DbShelf.DbName;
@@ -142,7 +145,7 @@ namespace Prisarix.SCS
             var canal = FindCanalByVolumeName(volumeName);
             if (canal?.Gutter == null)
             {
-                var plain = Db.Plains.FirstOrDefault(plain => volumeName.Contains(plain.Label));
+                var plain = Db.Plains.FirstOrDefault(plain => volumeName?.Contains(plain.Label) == true);
 
                 if (plain?.DbShelf != null)
                 {
