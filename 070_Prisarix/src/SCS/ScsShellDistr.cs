@@ -210,6 +210,7 @@ namespace Prisarix.SCS
                 if (panelEx == null)
                 {
                     ContentList.Insert(i, panel);
+                    SaveMe();
                     return;
                 }
             }
