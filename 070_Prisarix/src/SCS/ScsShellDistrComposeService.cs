@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Acad.StructureCompose;
 using Prisarix.CAE.MarkService;
@@ -56,9 +57,9 @@ public sealed class ScsShellDistrComposeService : CwComponent
             // The panel takes the shell's last free cell, so two adds in a row are given different
             // slots only if the shell updates that index.
             objForAdd.SetSlotDirect(shell.LastFreeCellIndex);
-            // Panel indices are 1-based and counted before AddChild, e.g. with 3 panels already in
-            // the shell the new one gets index 4.
-            objForAdd.PanelIndex = shell.GetChildren<IScsPanel>().Count + 1;
+            // Panel indices are 1-based and taken before AddChild as one past the highest index in
+            // the shell, e.g. with panels 1 to 3 already in the shell the new one gets index 4.
+            objForAdd.PanelIndex = shell.GetChildren<IScsPanel>().Select(p => p.PanelIndex).DefaultIfEmpty(0).Max() + 1;
             shell.AddChild(objForAdd);
             if (objForAdd.IsMarkablePanel)
             {
