@@ -81,9 +81,8 @@ public class ScsTraceCutOptions : IRefreshableObject, ISettingItem
     }
 
     /// <summary>
-    /// Copy leaves out BaseLevel, TitlePattern and NotePattern, so the copy gets the constructor
-    /// default for BaseLevel and empty patterns. DimensionStyle is assigned, but its setter ignores
-    /// the value.
+    /// Copy carries over every setting, including BaseLevel, TitlePattern and NotePattern.
+    /// DimensionStyle is assigned, but its setter ignores the value.
     /// </summary>
     public ScsTraceCutOptions Copy()
     {
@@ -109,6 +108,9 @@ public class ScsTraceCutOptions : IRefreshableObject, ISettingItem
             DimensionStyle = DimensionStyle,
             NoteTextSize = NoteTextSize,
             TitleTextSize = TitleTextSize,
+            BaseLevel = BaseLevel,
+            TitlePattern = TitlePattern,
+            NotePattern = NotePattern,
         };
     }
 
