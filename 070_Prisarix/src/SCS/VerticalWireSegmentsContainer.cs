@@ -53,9 +53,9 @@ namespace Prisarix.SCS
         {
             get
             {
-                // The highest SegId is searched among ElSegments, which holds only SegId 0, so the
-                // result is 0 whenever a power cable exists and Max throws when none does.
-                return GetElSegmentPowerCables(ElSegments
+                // The highest SegId is searched among the electrical power route cables, and Max
+                // throws when none exists.
+                return GetElSegmentPowerCables(RouteCables
                                                             .Where(c => c.AppType.Equals(Prisarix.Studio.ApplicationTypeEnum.ELECTRICAL) && c.ConnectionType.Equals(CableTypeEnum.POWER))
                                                             .Max(c => c.SegId));
             }
@@ -67,9 +67,9 @@ namespace Prisarix.SCS
         [NoteField(Text = WireCommonLocalizationDictionary.ElSegmentsControlDownText)]
         public List<ScsSegmentCable> ElDownSegmentsControl
         {
-            // The maximum is searched among ElSegments, which holds SegId 0 only, and it covers
-            // every electrical cable, not only control ones.
-            get { return GetElSegmentControlCables(ElSegments.Where(c => c.AppType == Prisarix.Studio.ApplicationTypeEnum.ELECTRICAL).Max(c => c.SegId)); }
+            // The highest SegId is searched among the electrical control route cables, and Max
+            // throws when none exists.
+            get { return GetElSegmentControlCables(RouteCables.Where(c => c.AppType == Prisarix.Studio.ApplicationTypeEnum.ELECTRICAL && c.ConnectionType == CableTypeEnum.CONTROL).Max(c => c.SegId)); }
         }
 
         [NoteField(Text = WireCommonLocalizationDictionary.ScsSegmentsUpText)]

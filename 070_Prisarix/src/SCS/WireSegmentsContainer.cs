@@ -326,9 +326,9 @@ namespace Prisarix.SCS
         protected List<ScsSegmentCable> GetElSegmentPowerCables(int index)
         {
             List<ScsSegmentCable> segments = new List<ScsSegmentCable>();
-            // Uses ElSegments, which holds SegId 0 only and already has bundles split. So a
-            // nonzero index returns an empty list and the result lists single cables.
-            foreach (ScsSegmentCable cable in ElSegments)
+            // Uses the electrical cables of the given segment, with bundles already split, so the
+            // result lists single cables.
+            foreach (ScsSegmentCable cable in GetElSegmentCables(index))
             {
                 if (cable.AppType != Prisarix.Studio.ApplicationTypeEnum.ELECTRICAL || cable.ConnectionType != CableTypeEnum.POWER)
                     continue;
@@ -354,8 +354,8 @@ namespace Prisarix.SCS
         protected List<ScsSegmentCable> GetElSegmentControlCables(int index)
         {
             List<ScsSegmentCable> segments = new List<ScsSegmentCable>();
-            // Same source as the power list: only SegId 0, already split into single cables.
-            foreach (ScsSegmentCable cable in ElSegments)
+            // Same source as the power list: the given segment, already split into single cables.
+            foreach (ScsSegmentCable cable in GetElSegmentCables(index))
             {
                 if (cable.AppType != Prisarix.Studio.ApplicationTypeEnum.ELECTRICAL || cable.ConnectionType != CableTypeEnum.CONTROL)
                     continue;
