@@ -202,7 +202,7 @@ namespace Prisarix.SCS
                     || segment.SegId != cableSettings.SegId
                     || segment.MasterIdRef.AcId != cableSettings.MasterId
                     || segment.OutIdRef.AcId != cableSettings.OutId
-                    || segment.IsReturnCable
+                    || segment.IsReturnCable || cableSettings.IsReturnCable
                     || segment.DbId != dbCable.DbId
                     || segment.DbIdType != dbIdType)
                     continue;
