@@ -202,17 +202,19 @@ namespace Prisarix.OPS.AddIn.Reports.SchemaReport
             return !_floorSrv.GetFloor(device, out var level) ? int.MinValue : level;
         }
 
-        private static List<LevelRecord> GetDevicesByLevel(List<IOpsSchemaObject> list)
+        private List<LevelRecord> GetDevicesByLevel(List<IOpsSchemaObject> list)
         {
             var dicts = new SortedDictionary<int, List<IOpsSchemaObject>>();
             foreach (var device in list)
             {
-                // Devices without a floor contour are put on level 0 here, not int.MinValue as in
+                // Devices found on no floor contour are put on level 0 here, not int.MinValue as in
                 // the slave lookup, so they merge with a real floor 0.
                 var level = 0;
                 var floor = device.GetContour<IBuildingModelFloorContour>();
                 if (floor != null)
                     level = floor.RoomFloor;
+                else if (_floorSrv.GetFloor(device, out var sheetLevel))
+                    level = sheetLevel;
 
                 if (!dicts.TryGetValue(level, out var devList))
                 {
