@@ -115,16 +115,16 @@ namespace Prisarix.OPS.AddIn.Reports.SchemaReport.SchemaCreator
         schemaObject6.BlockName = "SS_ARROW_LEFT_RC";
         this._startTrainPoint.Children.Add(schemaObject6);
         this._tooltipStack.Push(this._startSocketItem.Tooltip);
-        // topTooltip is appended to bottomTooltip, which may already hold a copy of it. The start
-        // socket's own tooltip goes only onto the stack.
-        if (!String.IsNullOrEmpty(topTooltip))
+        // The start socket's own tooltip is appended to bottomTooltip as well as pushed onto the
+        // stack.
+        if (!String.IsNullOrEmpty(this._startSocketItem.Tooltip))
         {
           if (!String.IsNullOrEmpty(bottomTooltip))
           {
             bottomTooltip += "\n";
           }
 
-          bottomTooltip += topTooltip;
+          bottomTooltip += this._startSocketItem.Tooltip;
         }
       }
       // A top exit is added only if the box carries any return line at all.
