@@ -359,6 +359,7 @@ internal sealed class A6TrainRect : ARect
 					};
 					ObjectList.Add(executivePoint);
 					_generator.AddExecutiveDeviceConnection(DeviceList[i].Device.AcId, executivePoint, Row);
+					x += lrFactor * Config.D1;
 					continue;
 				}
 				
