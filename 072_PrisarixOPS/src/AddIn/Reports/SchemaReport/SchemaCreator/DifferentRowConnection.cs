@@ -300,8 +300,8 @@ internal sealed class DifferentRowContainer
                 return false;
             }
 
-            // The highest first-free column over the span is used, so the chosen column is free in
-            // every gap only if the lower columns were occupied consistently.
+            // The highest first-free column over the span is a lower bound; the column used is the
+            // lowest one from there that is free in every gap.
             maxFreeThreadIndex = Math.Max(currentIndex, maxFreeThreadIndex);
             if (sign == 1)
             {
@@ -314,6 +314,32 @@ internal sealed class DifferentRowContainer
         {
             return false;
         }
+
+        var column = maxFreeThreadIndex;
+        for (; column < arr.GetLength(1); column++)
+        {
+            var isFree = true;
+            for (index = startIndex; index != endIndex; index += sign)
+            {
+                if (arr[sign == 1 ? index : index - 1, column] == 1)
+                {
+                    isFree = false;
+                    break;
+                }
+            }
+
+            if (isFree)
+            {
+                break;
+            }
+        }
+
+        if (column == arr.GetLength(1))
+        {
+            return false;
+        }
+
+        maxFreeThreadIndex = column;
 
         index = startIndex;
         while (index != endIndex)
