@@ -163,13 +163,15 @@ namespace Prisarix.OPS.AddIn.Reports.SchemaReport.SchemaCreator
         }
 
         /// <summary>
-        /// Only seven of the ten layers have their native layer reference cleared. RadioTrainLayer,
-        /// OutputTrainLayer and RadioInterfaceLayer keep theirs.
+        /// All ten layers have their native layer reference cleared.
         /// </summary>
         public void RestLayers()
         {
             TrainLayer.Layer = null;
+            RadioTrainLayer.Layer = null;
+            OutputTrainLayer.Layer = null;
             InterfaceLayer.Layer = null;
+            RadioInterfaceLayer.Layer = null;
             ElectricLayer.Layer = null;
             PortLayer.Layer = null;
             EquipmentLayer.Layer = null;
