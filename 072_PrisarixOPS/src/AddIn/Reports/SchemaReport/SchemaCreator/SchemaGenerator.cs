@@ -48,6 +48,8 @@ internal sealed class SchemaGenerator
         _config = config;
         _currentPoint                                  = new Point3d();
         _rows.Clear();
+        _extraConnections.Clear();
+        _executiveDeviceConnections.Clear();
         var buildingList = root.Children.OfType<ModelCreator.BuildingItem>();
         foreach (var buildingItem in buildingList)
         {
