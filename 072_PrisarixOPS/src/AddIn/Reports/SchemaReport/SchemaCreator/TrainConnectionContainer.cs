@@ -144,8 +144,8 @@ internal sealed class TrainConnectionContainer
     }
 
     /// <summary>
-    /// Picks the highest first-free thread over the gaps crossed, then marks it taken on all of
-    /// them; fails if any gap is full.
+    /// Picks the lowest thread, from the highest first-free one over the gaps crossed, that is free
+    /// on all of them, then marks it taken on all of them; fails if there is none.
     /// </summary>
     private static bool FindFreeIndex(int[,] arr, int startIndex, int endIndex, out int threadNumber)
     {
@@ -179,6 +179,13 @@ internal sealed class TrainConnectionContainer
         if (locMaximumRowNumber == int.MinValue) 
             return false;
 
+        while (locMaximumRowNumber < arr.GetLength(1) &&
+               !IsThreadFree(arr, startIndex, endIndex, locMaximumRowNumber))
+            locMaximumRowNumber++;
+
+        if (locMaximumRowNumber >= arr.GetLength(1))
+            return false;
+
         i = startIndex;
         while (i != endIndex)
         {
@@ -191,6 +198,17 @@ internal sealed class TrainConnectionContainer
         }
 
         threadNumber = locMaximumRowNumber;
+        return true;
+    }
+
+    private static bool IsThreadFree(int[,] arr, int startIndex, int endIndex, int thread)
+    {
+        for (int g = Math.Min(startIndex, endIndex); g < Math.Max(startIndex, endIndex); g++)
+        {
+            if (arr[g, thread] == 1)
+                return false;
+        }
+
         return true;
     }
 
