@@ -121,8 +121,8 @@ public sealed class AsuChatTools
             );
         }
 
-        // Инструмент был описан без вопроса, а теперь права требуют спрашивать: вызов не выполняется.
-        if (kind.ModeIn(_described) == AccessMode.Allow && kind.ModeIn(access) == AccessMode.Ask)
+        // Инструмент был описан без вопроса или не описан вовсе, а теперь права требуют спрашивать: вызов не выполняется.
+        if (kind.ModeIn(_described) != AccessMode.Ask && kind.ModeIn(access) == AccessMode.Ask)
         {
             return ToolResult.Error
             (

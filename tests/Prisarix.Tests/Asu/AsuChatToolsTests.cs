@@ -57,6 +57,21 @@ namespace Prisarix.Tests.Asu
         }
 
         [Fact]
+        public void A_kind_denied_when_listed_and_now_to_be_asked_about_is_refused_until_the_chat_lists_again()
+        {
+            var store = new AiAccessFileStore(_access);
+            store.Save(new AiAccess(Add: AccessMode.Allow, Edit: AccessMode.Allow, Delete: AccessMode.Deny, External: false));
+            var bridge = new Bridge();
+            var tools = new AsuChatTools(bridge, new ToolTitles(), store);
+            tools.DescribeAsync(CancellationToken.None).Wait();
+
+            store.Save(new AiAccess(Add: AccessMode.Allow, Edit: AccessMode.Allow, Delete: AccessMode.Ask, External: false));
+            var refused = tools.CallAsync(new ToolCall(ToolNames.Delete, "{}", new ToolCallContext(Guid.NewGuid(), 1, 1)), CancellationToken.None).Result;
+            Assert.Equal(ToolResultKind.Error, refused.Kind);
+            Assert.Empty(bridge.Requests);
+        }
+
+        [Fact]
         public void The_embedded_snapshot_names_the_tools_the_ASU_relay_lists()
         {
             string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
