@@ -248,7 +248,7 @@ namespace Prisarix.Piping.Common.Base
 			}
 			// When nothing was dropped or merged, the working array already has the exact length
 			// and is returned as is.
-			if (size == length)
+			if (size == values.Length)
 				return values;
 			// Copy into an array of the final length so callers can rely on Length, which may be
 			// 0.
