@@ -40,7 +40,7 @@ namespace Prisarix.Piping.Common.Checks.StandPipeChecks
                 if (node is TbStandPipe standPipe)
                 {
                     IBuildingModelFloorContour floor = standPipe.FloorContour;
-                    if (floor == null)
+                    if (floor == null || standPipe.TrunkName == null)
                         continue;
 
                     // Each floor number is kept once per trunk, so several stand segments on one
