@@ -75,7 +75,7 @@ namespace Prisarix.Piping.Common.Checks.TraceHeightCheck
                         // An error is raised when the highest thread height at the joint is above
                         // the riser top, or the lowest is below its bottom.
                         if (!(upHeightEnd < trace.Threads.Max(t => t.GetHeightByPosition(joint.AreaPosition)))
-                            && !(lowHeightEnd > trace.Threads.Min(t => t.GetHeightByPosition(joint.Position))))
+                            && !(lowHeightEnd > trace.Threads.Min(t => t.GetHeightByPosition(joint.AreaPosition))))
                         {
                             continue;
                         }
