@@ -504,9 +504,9 @@ namespace Prisarix.Piping.Common.Fitting
                 // unrotated at the origin; finally clears it even when an exception is thrown.
                 _generatingModelObjectsInProcess = true;
                 var viewParts = base.GetGraphic3DView();
-                // Parts are rotated here only for manual orientation; for automatic orientation
-                // the model's axes carry the rotation.
-                if (!IsAutoOriented)
+                // Parts are rotated here unless an automatic orientation is in effect; then the
+                // model's axes carry the rotation.
+                if (!IsAutoOriented || !HasAutoOrientation)
                 {
                     foreach (IViewPart vPart in viewParts)
                     {
