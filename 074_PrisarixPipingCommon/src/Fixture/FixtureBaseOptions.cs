@@ -83,7 +83,7 @@ namespace Prisarix.Piping.Common.Fixture
 
 
         /// <summary>
-        /// Null until SetFromType succeeds. Title dereferences this value with no null check.
+        /// Null until SetFromType succeeds. Title then shows only the base text.
         /// </summary>
         public Type UserDbIdType { get; private set; }
 
@@ -120,8 +120,8 @@ namespace Prisarix.Piping.Common.Fixture
                 string title = PipingCommonLocalizationDictionary.НастройкиАрматуры.GetLocalizedString<PipingCommonLocalizationDictionary>();
                 // Inherited attributes are included, so a DataTypeAttribute on a base catalogue
                 // type also names the page.
-                object[] attributes = UserDbIdType.GetCustomAttributes(typeof(DataTypeAttribute), true);
-                if (attributes.Length > 0)
+                object[] attributes = UserDbIdType?.GetCustomAttributes(typeof(DataTypeAttribute), true);
+                if (attributes != null && attributes.Length > 0)
                 {
                     DataTypeAttribute dataTypeAttribute = attributes[0] as DataTypeAttribute;
                     if (dataTypeAttribute != null)
