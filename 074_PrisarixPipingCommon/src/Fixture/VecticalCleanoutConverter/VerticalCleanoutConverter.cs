@@ -60,12 +60,14 @@ public sealed class VerticalCleanoutConverter : IVerticalCleanoutConverter
                 // class.
                 _woObjectFactory.ChangeDoType(fixture.AcId, 6534);
                 // A new net is needed because the loaded one still holds the old-typed instance;
-                // the result may be null, hence the guarded save.
+                // the result may be null, hence the guarded field move and save.
                 IAcadObject cvf = _netFactory.NewNet().OpenObject(fixture.AcId);
+                if (cvf == null)
+                    continue;
                 // Field values come from the old in-memory fixture, since the reopened object has
                 // no prior state of the new type.
                 MoveFieldsToAcadObject.Do(fixture, cvf);
-                cvf?.SaveMe();
+                cvf.SaveMe();
             }
         }
     }
