@@ -79,9 +79,9 @@ namespace Prisarix.Piping.Common.JointTools.ConfigModel
                 return;
             }
 
-            // Reverses the pair only when the normals' cross product points exactly along +Z,
-            // fixing a consistent winding.
-            if (normal3.Normalize().Equals(Point3d.AxeZ))
+            // Reverses the pair only when the normals' cross product points along the first
+            // straight branch, fixing a consistent winding.
+            if (normal3.AngleTo(firstBranches[0].Direction).ToDegrees() < 90d)
             {
                 secondBranches.Reverse();
             }
