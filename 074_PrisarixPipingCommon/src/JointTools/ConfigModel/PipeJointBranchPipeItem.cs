@@ -100,10 +100,10 @@ namespace Prisarix.Piping.Common.JointTools.ConfigModel
         {
             get
             {
-                // Here a gap of zero on the item is kept and returned, and only a negative value
-                // falls back to the fitting. GeomShift2 falls back on zero as well.
+                // A positive item gap wins. Zero or a negative value falls back to the fitting's
+                // GeomShift1 when a fitting is chosen. GeomShift2 falls back on zero as well.
                 var result = GetGeomShiftByIndex(0);
-                if (result >= 0)
+                if (result > 0)
                     return result;
                 if (BranchPipe != null)
                     result = BranchPipe.GeomShift1;
