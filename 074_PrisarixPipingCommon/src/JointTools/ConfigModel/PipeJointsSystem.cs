@@ -110,7 +110,9 @@ public sealed class PipeJointsSystemItemComparer : IComparer<PipeJointsSystemIte
             return 0;
         }
 
-        // A system name missing from the project list makes the dictionary lookup throw.
-        return _dictionary[x.Name] - _dictionary[y.Name];
+        // A system name missing from the project list is placed after all listed names.
+        var xIndex = _dictionary.TryGetValue(x.Name, out var xi) ? xi : _dictionary.Count;
+        var yIndex = _dictionary.TryGetValue(y.Name, out var yi) ? yi : _dictionary.Count;
+        return xIndex - yIndex;
     }
 }
