@@ -133,7 +133,7 @@ namespace Prisarix.Piping.Common.JointTools
 			
 			// A trace with only zero-length segments carries no geometry, so the branches of its
 			// connected traces are used in its place.
-			if (emptyTraceGraphic)
+			if (emptyTraceGraphic && _netService != null)
 			{
 				var connectedTraces = _netService.GetConnectedTraces(trace);
 				foreach (var connectedTrace in connectedTraces.OfType<TbTrace>())
