@@ -75,11 +75,12 @@ namespace Prisarix.Studio.Drawing
         /// </summary>
         public void Mirror()
         {
-            // Negates M11 and adds Width to OffsetX. With Width 200 and an identity matrix, x 50
-            // maps to 150.
+            // Reflects the output about the vertical centre line. With Width 200 and an identity
+            // matrix, x 50 maps to 150.
             IsMirrored = !IsMirrored;
-            Transform = new Matrix(-Transform.Elements[0], Transform.Elements[1], Transform.Elements[2], Transform.Elements[3],
-                Transform.OffsetX + (float)Width, Transform.OffsetY);
+            Matrix m = Transform;
+            m.Multiply(new Matrix(-1, 0, 0, 1, (float)Width, 0), MatrixOrder.Append);
+            Transform = m;
         }
 
         /// <summary>
