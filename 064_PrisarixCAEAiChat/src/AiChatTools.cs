@@ -107,10 +107,10 @@ namespace Prisarix.CAE.AiChat
             // the current rights.
             if (DiffersFromDescribed(access)) ToolsChanged?.Invoke(this, EventArgs.Empty);
             var kind = KindOf(call.Name);
-            // Confirmation is always sent as granted, so a tool listed as Allow that now needs Ask
-            // must be refused here, or it would run without asking. A kind that is now Deny is not
-            // refused by this check.
-            if (kind.ModeIn(_described) == AccessMode.Allow && kind.ModeIn(access) == AccessMode.Ask)
+            // Confirmation is always sent as granted, so a tool listed as Allow, or left out as Deny,
+            // that now needs Ask must be refused here, or it would run without asking. A kind that is
+            // now Deny is not refused by this check.
+            if (kind.ModeIn(_described) != AccessMode.Ask && kind.ModeIn(access) == AccessMode.Ask)
                 return ToolResult.Error(
                     "The rights changed after the chat listed its tools: the designer now wants to be asked " +
                     $"before the AI may {kind.Verb}. Nothing was done; call the tool again, and the chat asks first");
