@@ -652,14 +652,13 @@ namespace Prisarix.Studio.WPF.DataGridObjects
             }
 
             int index;
-            if (ReportData.DataList.Count == 0)
+            if (ReportData.DataList.Count == 0 || _dataGrid.SelectedCells.Count == 0)
             {
                 index = 0;
             }
             else
             {
-                // Inserts above the first selected cell. When the list is not empty this requires
-                // a selection, because SelectedCells[0] throws if none is selected.
+                // Inserts above the first selected cell.
                 index = _dataGrid.Items.IndexOf(_dataGrid.SelectedCells[0].Item);
             }
 
