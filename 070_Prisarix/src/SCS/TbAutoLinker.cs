@@ -45,7 +45,7 @@ namespace Prisarix.SCS
         {
             Guard.ThrowIf.Argument.IsNull(sizes, nameof(sizes));
 
-            if (ms == null)
+            if (ms?.CanalFittings == null)
                 return null;
 
             // The first tee whose main branch matches the largest arm and whose outlet matches the
