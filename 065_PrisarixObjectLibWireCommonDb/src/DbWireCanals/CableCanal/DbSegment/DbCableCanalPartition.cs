@@ -55,10 +55,10 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.CableCanal.DbSegment
         #region Properties
 
         /// <summary>
-        /// This property reports pieces, while CountType below reports meters.
+        /// This property reports meters, matching CountType below.
         /// </summary>
         [EvosProperty(typeof(EvosProductMeasurementUnitPropertySetter))]
-        public string MeasureUnits => DataBaseLocalizationDictionary.шт.GetLocalizedString();
+        public string MeasureUnits => WireCommonLocalizationDictionary.М_.GetLocalizedString();
 
         
         #region Отображаемые по умолчанию вкладка Таблица
