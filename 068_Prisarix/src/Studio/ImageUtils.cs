@@ -51,11 +51,13 @@ namespace Prisarix.Studio
             var img = new byte[ms.Length];
             ms.Read(img, 0, (int) ms.Length);
             var bitmap = new Bitmap(source.PixelWidth, source.PixelHeight, PixelFormat.Format32bppArgb);
+            // The file header gives where the pixel data starts, at byte 10.
+            var pixelDataOffset = BitConverter.ToInt32(img, 10);
             for (var iy = 0; iy < source.PixelHeight; iy++)
             {
                 for (var ix = 0; ix < source.PixelWidth; ix++)
                 {
-                    var p = BitConverter.ToInt32(img, 10) + iy * source.PixelWidth * 4 + ix * 4;
+                    var p = pixelDataOffset + iy * source.PixelWidth * 4 + ix * 4;
                     var b = img[p];
                     var g = img[p + 1];
                     var r = img[p + 2];
