@@ -338,10 +338,10 @@ public sealed class SpecGutterPostCollector : IExtraObjectCollector
             }
 
             return segmentsByParentObjects.Values
-                .Sum(segments => CollectPostsForSegments(segments, CanalWrappers[0].Canal.MountFreq));
+                .Sum(segments => CollectPostsForSegments(segments));
         }
 
-        private double CollectPostsForSegments(List<IVerticalStructSegment> segments, double mountFrequency)
+        private double CollectPostsForSegments(List<IVerticalStructSegment> segments)
         {
             if (segments.IsEmpty())
             {
