@@ -378,21 +378,14 @@ public sealed class
 public sealed class ElPhaseThreadColl
 {
     /// <summary>
-    /// Used only for the duplicate check; the list keeps the order in which threads were added.
+    /// Keeps the order in which threads were added; the duplicate check reads the list itself, so it
+    /// holds after callers clear the list.
     /// </summary>
-    private readonly HashSet<ElPhaseThread> _phaseThreads = new HashSet<ElPhaseThread>();
-
     public List<ElPhaseThread> PhaseThreads { get; } = new List<ElPhaseThread>(3);
 
     public void AppendThread(ElPhaseThread thread)
     {
-        if (_phaseThreads.Count != PhaseThreads.Count)
-        {
-            _phaseThreads.Clear();
-            _phaseThreads.UnionWith(PhaseThreads);
-        }
-
-        if(!_phaseThreads.Add(thread))
+        if(PhaseThreads.Contains(thread))
             return;
 
         PhaseThreads.Add(thread);
