@@ -316,22 +316,9 @@ internal sealed class DifferentRowContainer
         }
 
         var column = maxFreeThreadIndex;
-        for (; column < arr.GetLength(1); column++)
+        while (column < arr.GetLength(1) && !TrainConnectionContainer.IsThreadFree(arr, startIndex, endIndex, column))
         {
-            var isFree = true;
-            for (index = startIndex; index != endIndex; index += sign)
-            {
-                if (arr[sign == 1 ? index : index - 1, column] == 1)
-                {
-                    isFree = false;
-                    break;
-                }
-            }
-
-            if (isFree)
-            {
-                break;
-            }
+            column++;
         }
 
         if (column == arr.GetLength(1))

@@ -201,7 +201,7 @@ internal sealed class TrainConnectionContainer
         return true;
     }
 
-    private static bool IsThreadFree(int[,] arr, int startIndex, int endIndex, int thread)
+    internal static bool IsThreadFree(int[,] arr, int startIndex, int endIndex, int thread)
     {
         for (int g = Math.Min(startIndex, endIndex); g < Math.Max(startIndex, endIndex); g++)
         {
