@@ -89,10 +89,11 @@ namespace Prisarix.Piping.Common.JointTools.Orientation
             var directions = RotateDirections(dbPipeBranches, owner.RotationMatrix);
             // Branches nearest the rotated catalogue directions come first, so gap index 0 goes to
             // the branch closest to the rotated -X axis.
-            foreach (var index in GetBranchIndices(directions, owner.Branches.Branches))
+            var indices = GetBranchIndices(directions, owner.Branches.Branches);
+            for (var gapIndex = 0; gapIndex < indices.Count; gapIndex++)
             {
-                var branch = owner.Branches.Branches[index];
-                jointItem.SetGapToBranch(branch, index);
+                var branch = owner.Branches.Branches[indices[gapIndex]];
+                jointItem.SetGapToBranch(branch, gapIndex);
                 var segmentOwner = branch.Segment.MainAcadNodeOwner;
                 if (segmentOwner != null)
                 {
