@@ -606,6 +606,7 @@ namespace Prisarix.Piping.Common.PipeSettings
                 height = firstTrace.Threads[0].SystemId == secondTrace.Threads[0].SystemId
                              ? secondTrace.Threads[0].GetHeightByCpIndex(secondCpInd)
                              : secondTrace.Threads[1].GetHeightByCpIndex(secondCpInd);
+                secondHeight = height + secondTrace.DistanceBetweenTubes;
             }
             else if (secondTrace.Threads.Count == 1)
             {
