@@ -247,8 +247,11 @@ namespace Prisarix.Piping.Common.Pipes
                     }
                     return Images.StandPipe;
                 }
-                // Outside Cae, system is dereferenced without a null check, so SystemId must
-                // resolve to an existing system here.
+                // Outside Cae, a null system also falls back to the plain icon.
+                if (system == null)
+                {
+                    return Images.StandPipe;
+                }
                 return WsSystemConfigurationSettings.ImageBySystem(system.WaterSystemType);
             }
         }
@@ -440,11 +443,15 @@ namespace Prisarix.Piping.Common.Pipes
 
         public int CompareTo(IVerticalStructureObject other)
         {
-            // Ordering is reversed, so higher floors sort first; a riser without a floor always
-            // sorts first, even when the other riser has no floor either.
+            // Ordering is reversed, so higher floors sort first; a riser without a floor sorts
+            // first, and two risers without a floor are equal.
             if (FloorContour == null)
             {
-                return -1;
+                return other.FloorContour == null ? 0 : -1;
+            }
+            if (other.FloorContour == null)
+            {
+                return 1;
             }
 
             return ((IComparable)FloorContour).CompareTo(other.FloorContour) * -1;
