@@ -266,7 +266,7 @@ namespace Prisarix.Piping.Common.Pipes
 			}
 		}
 
-		public override CwColor TextColor => CwPlatform.ResolveNotNull<IWaterSystemService>().GetSystem(SystemId).LayerColor;
+		public override CwColor TextColor => CwPlatform.ResolveNotNull<IWaterSystemService>().GetSystem(SystemId)?.LayerColor ?? base.TextColor;
 
 		#region Тертиальные свойства
 
