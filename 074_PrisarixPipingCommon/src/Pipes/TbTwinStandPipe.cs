@@ -367,8 +367,8 @@ namespace Prisarix.Piping.Common.Pipes
             // children come back in the other order, supply still follows supply and return
             // follows return.
             var faceIndex = StandPipes[0].SystemId == origTbStandPipe.StandPipes[0].SystemId ? 0 : 1;
-            StandPipes[faceIndex].MoveStandPipe(origTbStandPipe.StandPipes[faceIndex], origMarkerPoint, markerPoint, isNew);
-            StandPipes[1 - faceIndex].MoveStandPipe(origTbStandPipe.StandPipes[1 - faceIndex], origMarkerPoint, markerPoint, isNew);
+            StandPipes[faceIndex].MoveStandPipe(origTbStandPipe.StandPipes[0], origMarkerPoint, markerPoint, isNew);
+            StandPipes[1 - faceIndex].MoveStandPipe(origTbStandPipe.StandPipes[1], origMarkerPoint, markerPoint, isNew);
 
             if (isNew)
             {

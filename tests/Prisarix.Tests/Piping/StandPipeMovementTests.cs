@@ -4,9 +4,13 @@ using Moq;
 using Prisarix.Acad;
 using Prisarix.Acad.BuildingModel;
 using Prisarix.Acad.Ifaces.Contours;
+using Prisarix.CAE.Module;
 using Prisarix.Common.Nets;
+using Prisarix.Heating;
 using Prisarix.Piping.Common.Base;
+using Prisarix.Piping.Common.Ifaces;
 using Prisarix.Piping.Common.Module;
+using Prisarix.Piping.Common.Pipes;
 using Prisarix.Utils.Point3d;
 using Xunit;
 
@@ -70,6 +74,37 @@ namespace Prisarix.Tests.Piping
 
             target.Verify(p => p.MoveStandPipe(It.IsAny<IMovableStandPipe>(), It.IsAny<Point3d>(), It.IsAny<Point3d>(), It.IsAny<bool>()), Times.Once);
         }
+
+        [Fact]
+        public void Each_pipe_of_a_twin_stand_pipe_follows_the_source_pipe_of_its_own_system()
+        {
+            var source = Twin(Pipe(1), Pipe(2));
+            var moved = Twin(Pipe(2), Pipe(1));
+            Point3d from = new(1000, 0, 0), to = new(5000, 0, 0);
+
+            moved.MoveStandPipe(source, from, to, false);
+
+            foreach (var pipe in moved.StandPipes)
+            {
+                var origin = source.StandPipes.Single(p => p.SystemId == pipe.SystemId);
+                Mock.Get(pipe).Verify(p => p.MoveStandPipe(origin, from, to, false), Times.Once);
+            }
+        }
+
+        private TbTwinStandPipe Twin(params ITbStandPipe[] pipes)
+        {
+            var twin = new TbTwinStandPipe(_net.Object, Mock.Of<IHtTwinStandPipeService>(), Mock.Of<IVerticalStructureNamesCache>(),
+                                           Mock.Of<IWaterSystemService>());
+            foreach (var pipe in pipes)
+            {
+                twin.AddChild(pipe);
+            }
+
+            return twin;
+        }
+
+        private ITbStandPipe Pipe(int system) =>
+            Mock.Of<ITbStandPipe>(p => p.SystemId == system && p.Net == _net.Object && p.ContentList == new ObservableCollectionAcadObject(null));
 
         private TbFloorContour Floor(int building, int number, double height)
         {
