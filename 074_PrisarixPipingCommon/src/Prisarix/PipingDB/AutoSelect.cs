@@ -29,10 +29,10 @@ internal sealed class AutoSelect : IDbFixtureAutoSelector
 	public IEnumerable<DbFixture> SelectSuitableFixtures(DbFixture fixture)
 	{
 		var source = _databaseProxyComponent.GetDb(typeof(DbFixture));
-		// The cast yields null for non-fixture objects, so IsGoodFixture is called with a null
-		// toCheck for them.
+		// The cast yields null for non-fixture objects, so those are skipped before
+		// IsGoodFixture is called.
 		return from dataObject in source.DataTypedSources[fixture.GetType()].DataObjects.Select(dataObject => dataObject.Object as DbFixture)
-			   where IsGoodFixture(fixture.Diameter, dataObject, fixture)
+			   where dataObject != null && IsGoodFixture(fixture.Diameter, dataObject, fixture)
 			   select dataObject;
 	}
 
