@@ -41,7 +41,7 @@ namespace Prisarix.WS.Consumers.CopyStructureGagConsumer
         }
 
         /// <summary>
-        /// Each source is copied into the first destination that accepts it. Returns true when at
+        /// Each source is copied into the first still unused destination that accepts it. Returns true when at
         /// least one copy succeeded; an empty list on either side returns false.
         /// </summary>
         protected bool TryCopyData(
@@ -50,16 +50,18 @@ namespace Prisarix.WS.Consumers.CopyStructureGagConsumer
             bool copyOwnerData)
         {
             bool result = false;
+            var freeDstList = new List<IAcadObject>(dstList);
 
             foreach (var src in srcList)
             {
-                foreach (var dst in dstList)
+                foreach (var dst in freeDstList)
                 {
                     if (CopyDataCommand(src, dst, copyOwnerData))
                     {
                         result = true;
                         // Stops at the first destination that accepts this source, and that
-                        // destination stays in the list for later sources.
+                        // destination is not used for later sources.
+                        freeDstList.Remove(dst);
                         break;
                     }
                 }
