@@ -276,6 +276,8 @@ namespace Prisarix.Piping.Common.WaterSystems
             catch
             {
                 CreateDefaultSettings();
+                // The defaults must not be written over a settings file that could not be read.
+                _filePath = null;
             }
         }
 

@@ -59,6 +59,19 @@ namespace Prisarix.Tests.Heating
             Assert.Equal(new[] { 1, 2 }, old.AllSettings.Select(s => s.Id).OrderBy(id => id));
         }
 
+        [Fact]
+        public void A_systems_file_that_cannot_be_read_is_not_overwritten_with_the_defaults()
+        {
+            var file = Path.Combine(_folder, "systemSettings_v1.xml");
+            File.WriteAllText(file, "not a table");
+            var systems = Systems(version: 6);
+            systems.Load(_folder);
+
+            systems.Save();
+
+            Assert.Equal("not a table", File.ReadAllText(file));
+        }
+
         public void Dispose() => Directory.Delete(_folder, true);
 
         private static HtSystemSettingsService Systems(int version)
