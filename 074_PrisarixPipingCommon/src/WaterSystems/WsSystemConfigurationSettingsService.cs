@@ -45,7 +45,7 @@ namespace Prisarix.Piping.Common.WaterSystems
 
         public void Save()
         {
-            // Does nothing until Load has set a path.
+            // Does nothing until Load has set a path, or when Load could not read the file.
             if (string.IsNullOrEmpty(_filePath))
                 return;
             TableFile.Save(typeof(WsSystemConfigurationSettings), SettingsList.Values, _filePath);
@@ -86,6 +86,8 @@ namespace Prisarix.Piping.Common.WaterSystems
 			}
 			catch
 			{
+				// Keeps the unreadable file from being overwritten by the defaults.
+				_filePath = null;
 				CreateDefaultSettings();
 			}
 		}
