@@ -51,12 +51,12 @@ public sealed class PlanLabel
     /// </summary>
     public LabelLayout Centred(ImmutableArray<string> lines, double height)
     {
-        // An empty lines array makes sizes[^1] below throw; at least one line is required.
+        // An empty lines array makes sizes[0] below throw; at least one line is required.
         var sizes = lines.Select(line => Size(line, height)).ToImmutableArray();
         var pitch = height * LineSpacing;
-        // Centres the block vertically: with 3 lines, height 2.5, pitch 3.5 and last height 2.5,
-        // top is (7 + 2.5) / 2 = 4.75.
-        var top = (pitch * (lines.Length - 1) + sizes[^1].Height) / 2;
+        // Centres the block vertically: with 3 lines, height 2.5, pitch 3.5 and first height 2.5,
+        // top is (7 - 2.5) / 2 = 2.25.
+        var top = (pitch * (lines.Length - 1) - sizes[0].Height) / 2;
         var corners = sizes
             .Select((size, index) => new Point3d(-size.Width / 2, top - index * pitch, 0))
             .ToImmutableArray();

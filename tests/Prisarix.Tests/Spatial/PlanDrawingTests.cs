@@ -1,7 +1,9 @@
 using System.Collections.Immutable;
 using System.Linq;
 using Moq;
+using Prisarix.Acad.Interop.NativeComponent;
 using Prisarix.ObjectLib.Spatial;
+using Prisarix.ObjectLib.Spatial.Cad.Objects;
 using Prisarix.ObjectLib.Spatial.Model;
 using Prisarix.ObjectLib.Spatial.Plans;
 using Xunit;
@@ -43,6 +45,16 @@ namespace Prisarix.Tests.Spatial
             var reshaped = FloorReconciliation.Of(outline, ImmutableArray.Create(other, other with { Id = 4 }));
             Assert.Equal(new[] { 4 }, reshaped.Erase);
             Assert.Equal(new[] { 2 }, reshaped.Reshape);
+        }
+
+        [Fact]
+        public void A_rooms_label_lines_are_centred_on_its_centre()
+        {
+            // the font manager measures nothing here, so a line is as high as the font and one height wide a character
+            var layout = new PlanLabel(Mock.Of<ICwCadFontManager>()).Centred(ImmutableArray.Create("A", "BB"), 2.5);
+
+            // lines stand on their corner, 1.4 heights apart: from -3 to 3 around the centre
+            Assert.Equal(new[] { (-1.25, 0.5), (-2.5, -3.0) }, layout.Corners.Select(c => (c.X, c.Y)));
         }
 
         private static readonly SpatialKey Lamp = new("Lamp", 1, 0);
