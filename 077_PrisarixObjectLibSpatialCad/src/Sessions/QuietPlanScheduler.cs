@@ -198,6 +198,14 @@ public sealed class QuietPlanScheduler : IPlanScheduler
    /// </summary>
    private void Run( Action action )
    {
+      Delegate[] handlers = action.GetInvocationList();
+      if( handlers.Length > 1 )
+      {
+         foreach( Action handler in handlers )
+            Run( handler );
+         return;
+      }
+
       // Restores the outer value afterwards, so a nested Run does not clear the flag too early.
       bool nested = _running;
       _running = true;
