@@ -243,7 +243,7 @@ namespace Prisarix.Electrica
 
 		/// <summary>
 		/// Section number of the feeder in its shell. It is empty when there is no feeder or when
-		/// the main owner is itself a shell.
+		/// the main owner is not a shell.
 		/// </summary>
 		[Markable(ElsLocalizationDictionary.BoardSection)]
 		public string BoardSection
@@ -256,7 +256,7 @@ namespace Prisarix.Electrica
 					return string.Empty;
 				}
 
-				if (f.MainOwner is IShell)
+				if (!(f.MainOwner is IShell))
 				{
 					return string.Empty;
 				}
