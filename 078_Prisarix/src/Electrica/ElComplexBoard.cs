@@ -356,15 +356,15 @@ namespace Prisarix.Electrica
             foreach (var wireItem in WiresToTransformer)
             {
                 var wire = wireItem.Wire;
-                // Any wire item without a loaded wire makes the whole upstream drop 0. The drops
-                // of earlier valid items are discarded rather than kept as a partial sum.
+                // Wire items without a loaded wire or with an unsaved wire are skipped, so the
+                // drops of the valid items are still summed.
                 if (wire == null)
                 {
-                    return 0;
+                    continue;
                 }
                 if (wire.DbId <= 0)
                 {
-                    return 0;
+                    continue;
                 }
                 var groupCable = new ElGroupCable(null)
                 {
@@ -441,9 +441,8 @@ namespace Prisarix.Electrica
                 foreach (var wireItem in WiresToTransformer)
                 {
                     var wire = wireItem.Wire;
-                    // Wire items with no wire or an unsaved wire (DbId <= 0) are skipped here.
-                    // CalculateWireDeltaUUp behaves differently and returns 0 on the first such
-                    // item.
+                    // Wire items with no wire or an unsaved wire (DbId <= 0) are skipped here,
+                    // as they are in CalculateWireDeltaUUp.
                     if (wire == null)
                         continue;
                     if (wire.DbId > 0)
