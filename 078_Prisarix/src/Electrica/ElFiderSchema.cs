@@ -24,8 +24,7 @@ namespace Prisarix.Electrica
 
         /// <summary>
         /// Resets the fields before each refill. The reactive and apparent power, the normative
-        /// values and the starting current are not listed here. They are written only by
-        /// FillSchemaData.
+        /// values and the starting current are reset here as well.
         /// </summary>
         void ClearValues()
         {
@@ -101,6 +100,16 @@ namespace Prisarix.Electrica
             SchemaWire_FV_In = string.Empty;
             SchemaWire_FV_Imax = string.Empty;
             SchemaWire_FV_Pole = string.Empty;
+            SchemaFider_Qcalc = string.Empty;
+            SchemaFider_Scalc = string.Empty;
+            SchemaFider_Pcalc_norm = string.Empty;
+            SchemaFider_Pinst_norm = string.Empty;
+            SchemaFider_Cosf_norm = string.Empty;
+            SchemaFider_Istart_norm = string.Empty;
+            SchemaFider_Ip_norm = string.Empty;
+            SchemaFider_Ia_norm = string.Empty;
+            SchemaFider_Ib_norm = string.Empty;
+            SchemaFider_Ic_norm = string.Empty;
         }
 
         /// <summary>
