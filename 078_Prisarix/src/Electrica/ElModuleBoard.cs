@@ -155,13 +155,12 @@ namespace Prisarix.Electrica
 					}
 				case DbFider.FiderTypeEnum.Abp:
 					{
-						// Automatic-transfer feeders with child groups use their own counter,
-						// while leaf ones use the outgoing counter; both get the prefix, so the
-						// two series can produce the same number.
+						// Automatic-transfer feeders with child groups and leaf ones both use the
+						// outgoing counter and the prefix, so their numbers form one series.
 						if (hasChildGroups)
 						{
-							_counterABP++;
-							group.GroupNumber = $"{prefix}{_counterABP}";
+							_counterOut++;
+							group.GroupNumber = $"{prefix}{_counterOut}";
 						}
 						else
 						{
