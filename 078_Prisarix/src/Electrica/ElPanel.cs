@@ -122,8 +122,9 @@ namespace Prisarix.Electrica
 
         /// <summary>
         /// Outgoing feeders collected by OutFiders are numbered first, from 1. The panel's own
-        /// feeders then use three separate counters, each starting at 1: inputs, outputs and
-        /// connections.
+        /// feeders then use three separate counters: inputs and connections start at 1, and
+        /// outputs continue after the numbers given by OutFiders; a series panel's direct outputs
+        /// are among OutFiders and keep the numbers given there.
         /// </summary>
         public void RenumberGroups(string prefix)
         {
@@ -136,7 +137,7 @@ namespace Prisarix.Electrica
                 outFider.GroupNumber = prefix + num.ToString();
             }
             var first = 1;
-            num = 1;
+            num++;
             var num2 = 1;
             foreach (var panelFider in PanelFiders)
             {
@@ -157,8 +158,10 @@ namespace Prisarix.Electrica
                         first++;
                         break;
                     case DbFider.FiderTypeEnum.OUTPUT_FIDER:
-                        // Direct outgoing feeders restart at 1, so they can repeat numbers already
-                        // given in the first loop.
+                        // Direct outgoing feeders continue after the numbers already given in the
+                        // first loop; a series panel numbered them there already.
+                        if (PanelType == PanelTypeEnum.Series)
+                            break;
                         panelFider.GroupNumber = prefix + num.ToString();
                         num++;
                         break;
