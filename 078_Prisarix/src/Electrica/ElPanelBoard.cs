@@ -99,8 +99,8 @@ namespace Prisarix.Electrica
 
         public override List<IPort> ShellFilling
         {
-            // Dereferences Panel without a null check, so this throws on a board with no ElPanel.
-            get { return Panel.GetChildren<IPort> (typeof(ElFider)); }
+            // Empty on a board with no ElPanel.
+            get { return Panel == null ? new List<IPort>() : Panel.GetChildren<IPort> (typeof(ElFider)); }
         }
 
         public override void RenumberGroups(string prefix)
@@ -121,7 +121,7 @@ namespace Prisarix.Electrica
                 var inFiderList = new List<ICaeFider>();
                   // A sub-board of a PanelTypeEnum.Two panel reports no input feeders of its own;
                   // otherwise the panel's list is returned as is, not a copy.
-                  if (Panel.PanelType == PanelTypeEnum.Two &&  IsSubBoard)
+                  if (Panel == null || Panel.PanelType == PanelTypeEnum.Two &&  IsSubBoard)
                     return inFiderList;
 
                 return Panel.InPanelFiders;
