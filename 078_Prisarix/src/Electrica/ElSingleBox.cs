@@ -318,7 +318,7 @@ public class ElSingleBox : ScsVerticalCableObject, IFiderObject, IWireThreadObje
             return specObjects;
         }
 
-        if (UsingCasing != null)
+        if (UsingCasing != null && UsingCasing.DbId != -1)
         {
             specObjects.Add(UsingCasing);
         }
