@@ -35,10 +35,10 @@ public enum ElWorkMode
 #region Общие
 
 /// <summary>
-/// The attribute pairs SINGLE_WIRE_CONDUCTOR with both captions. MULTI_WIRE_CONDUCTOR is not listed
-/// in it.
+/// The attribute pairs MULTI_WIRE_CONDUCTOR with the stranded caption and SINGLE_WIRE_CONDUCTOR
+/// with the monolithic caption.
 /// </summary>
-[Enum(ElCableCordConstr.SINGLE_WIRE_CONDUCTOR, ElsLocalizationDictionary.ElCableCordConstrStrandedWire,
+[Enum(ElCableCordConstr.MULTI_WIRE_CONDUCTOR, ElsLocalizationDictionary.ElCableCordConstrStrandedWire,
       ElCableCordConstr.SINGLE_WIRE_CONDUCTOR, ElsLocalizationDictionary.ElCableCordConstrMonolithicWire)]
 public enum ElCableCordConstr
 {
