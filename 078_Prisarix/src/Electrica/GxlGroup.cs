@@ -324,6 +324,14 @@ namespace Prisarix.Electrica
             _userPowerKcTable = new TUserPowerKcTable(this);
         }
 
+        [System.Runtime.Serialization.OnDeserialized]
+        private void OnDeserialized(System.Runtime.Serialization.StreamingContext context)
+        {
+            _userKcTable = new TUserKcTable(this);
+            _userPowerKcTable = new TUserPowerKcTable(this);
+            _isUserKcDataLoaded = false;
+        }
+
         /// <summary>
         /// Lists the reference tables that apply to the current category; a list of exactly one
         /// entry causes that table to be selected automatically.
