@@ -1257,7 +1257,7 @@ namespace Prisarix.Electrica
 		}
 
 		[PropertyOrder(100)]
-		[ColumnInfo(Name = "Width", Text = PlatformLocalizationDictionary.Depth, ColumnNumber = 46, Width = 10)]
+		[ColumnInfo(Name = "Depth", Text = PlatformLocalizationDictionary.Depth, ColumnNumber = 46, Width = 10)]
 		[Property(Text = PlatformLocalizationDictionary.Depth, Category = PlatformLocalizationDictionary.Tech3DView)]
 		[ItemPropertySerializable]
 		[EvosProperty(typeof(EvosDimensionsLengthOrDepthPropertySetter), true)]
@@ -1271,7 +1271,7 @@ namespace Prisarix.Electrica
 		public double Width { get; set; }
 
 		[PropertyOrder(120)]
-		[ColumnInfo(Name = "Width", Text = PlatformLocalizationDictionary.Height, ColumnNumber = 48, Width = 10)]
+		[ColumnInfo(Name = "Height", Text = PlatformLocalizationDictionary.Height, ColumnNumber = 48, Width = 10)]
 		[Property(Text = PlatformLocalizationDictionary.Height, Category = PlatformLocalizationDictionary.Tech3DView)]
 		[ItemPropertySerializable]
 		[EvosProperty(typeof(EvosDimensionsHeightPropertySetter), true)]
