@@ -19,7 +19,7 @@ namespace Prisarix.Electrica
       /// Null when no object is set, when the object is not an IItemObject, or when it does not
       /// hold lighting calculation data.
       /// </summary>
-      public ObjectLib.ESN.Db.Model.ILightingCalcInfo Lighting => ((Reflection.IItemObject)LightingDataObject)?.Object as ObjectLib.ESN.Db.Model.ILightingCalcInfo;
+      public ObjectLib.ESN.Db.Model.ILightingCalcInfo Lighting => (LightingDataObject as Reflection.IItemObject)?.Object as ObjectLib.ESN.Db.Model.ILightingCalcInfo;
 
       /// <summary>Объект светильника</summary>
       public Data.IDataObject LightingDataObject { get; set; }
