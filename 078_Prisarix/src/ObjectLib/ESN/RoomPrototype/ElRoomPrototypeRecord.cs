@@ -68,7 +68,7 @@ public sealed class ElRoomPrototypeRecord : ItemComposite, ElContours.IEnvExplCa
     public EnvRoomCategoryEnum EnvRoomCategory { get; set; }
 
     [PropertyOrder(201)]
-    [ColumnInfo(Name = "EnvExplCategory")]
+    [ColumnInfo(Name = "EnvExplFzCategory")]
     [Property(Text = WireCommonLocalizationDictionary.EnvExplFzCategory, Category = WireCommonLocalizationDictionary.EnvironmentCategory)]
     public EnvFire123FzCategoryEnum EnvExplFzCategory { get; set; }
 
@@ -123,7 +123,7 @@ public sealed class ElRoomPrototypeRecord : ItemComposite, ElContours.IEnvExplCa
 
     [PropertyOrder(304)]
     [Property(Text = ElsLocalizationDictionary.WorkSurfaceHeightMm, Category = WireCommonLocalizationDictionary.LmCategoryName)]
-    public double WorkSurfaceHeightMm { get; set; } = 0.800d;
+    public double WorkSurfaceHeightMm { get; set; } = 800d;
 
 
     [PropertyOrder(305)]
