@@ -87,8 +87,9 @@ public sealed class SchemaNet
             {
                 if (elem.ElementNode?.PropertyObject is ElSocket)
                     ++socCount;
-                // This adds lights, not sockets, from shielding units to the socket count.
-                socCount += ShieldingUnitElLightingCount(elem);
+                // Sockets fed from a shielding unit's ports are added to the unit itself.
+                if (elem.ElementNode?.PropertyObject is ElShieldingUnit shUnit)
+                    socCount += GetShieldingUnitSlaves(shUnit).OfType<ElSocket>().Count();
             }
 
             return socCount;
