@@ -184,11 +184,12 @@ namespace Prisarix.ObjectLib.ESN.Te
         {
             var ugoName = GetUgoName(technicalEquip);
 
-            // A socket item gets a socket first and then, because there is no early return, also
-            // the object for its load category, unlike CreateLoadingEq where the socket wins.
+            // A socket item gets only a socket, as in CreateLoadingEq where the socket wins over
+            // the load category.
             if (technicalEquip.UseSocket)
             {
                 CreateLoadingEqOnPlan<ElSocket>(net, technicalEquip, ugoName);
+                return;
             }
             switch (technicalEquip.LoadCategory)
             {
