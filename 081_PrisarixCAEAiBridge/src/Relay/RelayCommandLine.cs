@@ -21,10 +21,10 @@ public static class RelayCommandLine
   {
     Guard.ThrowIf.Argument.IsNull(program, nameof(program));
 
-    // Without arguments the program goes out unquoted as it stands, so a path holding a space is
-    // read back as two words.
+    // Without arguments the program still goes out quoted, so a path holding a space stays one
+    // word.
     if (arguments.IsEmpty)
-      return program;
+      return $@"""{program}""";
 
     // The program is always quoted, whatever it holds, so a path with spaces stays one word.
     return $@"""{program}"" {Arguments(arguments)}";
