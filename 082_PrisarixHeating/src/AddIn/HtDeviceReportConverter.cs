@@ -43,6 +43,7 @@ namespace Prisarix.Heating.AddIn
                 // The old document is taken out first so that the new report does not sit beside
                 // it under the same path.
                 project.Children.Remove(document);
+                i--;
 
                 // The replacement is created through the studio's registered document type for
                 // HtDeviceRootReport rather than constructed directly.
