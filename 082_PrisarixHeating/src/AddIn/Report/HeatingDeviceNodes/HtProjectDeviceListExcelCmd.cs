@@ -92,14 +92,14 @@ namespace Prisarix.Heating.AddIn.Report.HeatingDeviceNodes
                     Records.Add(new(null, null));
                 }
 
-                // The block ends at start + count - 2, and the next one starts two rows later, at
+                // The block ends at start + count - 1, and the next one starts one row later, at
                 // start + count, so consecutive blocks never overlap.
-                int imageFinRow = imageStartRow + imageCount - 2;
+                int imageFinRow = imageStartRow + imageCount - 1;
                 // The image is placed at a third of its pixel size, minus one.
                 Images.Add(new(imagePaths[i], 3, imageStartRow, 3, imageFinRow, image.Width / 3d - 1,
                     image.Height / 3d - 1));
                 Borders.Add(new(1, imageStartRow, 3, imageFinRow));
-                imageStartRow = imageFinRow + 2;
+                imageStartRow = imageFinRow + 1;
             }
         }
     }
