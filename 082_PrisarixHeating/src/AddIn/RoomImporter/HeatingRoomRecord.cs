@@ -21,6 +21,11 @@ public sealed class HeatingRoomRecord : ItemComposite
     private readonly RoomContour _roomContour;
 
     /// <summary>
+    /// Последний выданный идентификатор записи.
+    /// </summary>
+    private static int _lastUnicId;
+
+    /// <summary>
     /// Уникальный идентификатор записи.
     /// </summary>
     [ColumnInfo(Name = "UnicId", Visible = false)]
@@ -36,6 +41,7 @@ public sealed class HeatingRoomRecord : ItemComposite
     {
         Guard.ThrowIf.Argument.IsNull(roomContour);
         this._roomContour = roomContour;
+        this.UnicId = System.Threading.Interlocked.Increment(ref _lastUnicId);
     }
 
     /// <summary>
