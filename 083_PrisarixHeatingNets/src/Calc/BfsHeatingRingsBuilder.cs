@@ -47,8 +47,8 @@ namespace Prisarix.Heating.Nets.Calc
 				progressForm.ProgressHeaderText = Platform.Localization.LocalizationManagerExtension.GetLocalizedString<Localization.HtNetsLocalizationDictionary>(
 					Localization.HtNetsLocalizationDictionary.ПоискЦиркуляционныхКолец);
 				progressForm.Update();
-				// Loops until every model object has been seen; a pass that reaches no new objects
-				// would repeat forever if some object is unreachable from the root.
+				// Loops until every model object has been seen; stops early when a pass reaches no
+				// new objects, as happens when some object is unreachable from the root.
 				while(processedObjects.Count < network.ModelObjects.Count)
 				{
 					Queue<CirclePathInfo> bfsQueue = new Queue<CirclePathInfo>();
@@ -128,6 +128,8 @@ namespace Prisarix.Heating.Nets.Calc
 					}
 
 					progressForm.ProgressValue = Math.Min(processedObjects.Count, network.ModelObjects.Count);
+					if(processedObjectsCount == processedObjects.Count)
+						break;
 				}
 			}
 			return Rings;
