@@ -54,6 +54,17 @@ namespace Prisarix.Tests.Heating
             Assert.Equal((1, 5, 2), (radiator.Object.Number, numbered.Object.Number, last.Object.Number));
         }
 
+        [Fact]
+        public void A_new_device_takes_a_number_that_no_other_device_holds()
+        {
+            var added = Device(loss: 0, number: 0);
+            var numbered = Device(loss: 0, number: 1);
+
+            new HeatCalculator().NumerateDevices(new[] { Ring(added, numbered) });
+
+            Assert.Equal((2, 1), (added.Object.Number, numbered.Object.Number));
+        }
+
         private static IHeatingCirculatingRing Ring(params Mock[] objects)
         {
             var list = new List<IHeatingCalcModelObject>();

@@ -38,13 +38,24 @@ internal sealed class HeatCalculator : IHeatingHeatCalculator, IHeatingCalcNetwo
 
     public void NumerateDevices(IEnumerable<IHeatingCirculatingRing> rings)
     {
-        var number = 0;
         // Distinct ensures a device shared by several rings is counted once.
-        foreach (var device in rings.SelectMany(ring => ring.Objects.OfType<IHeatingCalcDeviceModelObject>()).Distinct())
+        var devices = rings.SelectMany(ring => ring.Objects.OfType<IHeatingCalcDeviceModelObject>()).Distinct().ToList();
+        var takenNumbers = new HashSet<int>(devices.Select(device => device.Number));
+        var number = 0;
+        foreach (var device in devices)
         {
             // Devices that already carry a non-zero number keep it; only unnumbered ones get the
-            // next counter value, so new numbers can repeat existing ones.
-            device.Number = device.Number != 0 ? device.Number : ++number;
+            // next counter value that no other device holds.
+            if (device.Number != 0)
+            {
+                continue;
+            }
+
+            while (takenNumbers.Contains(++number))
+            {
+            }
+
+            device.Number = number;
         }
     }
 
