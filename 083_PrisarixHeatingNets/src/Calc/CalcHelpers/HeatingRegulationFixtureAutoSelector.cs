@@ -42,7 +42,7 @@ internal sealed class HeatingRegulationFixtureAutoSelector : IHeatingRegulationF
 
         // This is the absolute difference per percent. It is used later to turn the allowed
         // percentage into a pressure.
-        var delimiter = ringForBalance.RegulationPreassureDiff / ringForBalance.PreassureDiff;
+        var delimiter = ringForBalance.PreassureDiff == 0 ? 0 : ringForBalance.RegulationPreassureDiff / ringForBalance.PreassureDiff;
 
         // The tolerance is split into one tenth and nine tenths. With 500 per percent and 15%
         // allowed, minError = 750 and maxError = 6750.
