@@ -48,9 +48,10 @@ namespace Prisarix.Heating.Nets.Calc.CalcHelpers {
                     continue;
                 }
                 var oldRealPressureLoss = currentFixture.Fixture.RealPressureLoss;
-                // The fixture is sized against its ring with the smallest regulation pressure
-                // difference, the root of the MinHeap.
-                _fixtureAutoSelector.AutoSelectFixture(currentFixture.Fixture, currentFixture.Rings.GetDominating(), _htSettingService.Settings.AllowedRingsPressureDifference);
+                // The fixture is sized against its ring with the smallest current regulation
+                // pressure difference.
+                var leastDiffRing = heatingCalcNetwork.Rings.Where(r => quickRingsHash[r].Contains(currentFixture.Fixture)).OrderBy(r => r.RegulationPreassureDiff).First();
+                _fixtureAutoSelector.AutoSelectFixture(currentFixture.Fixture, leastDiffRing, _htSettingService.Settings.AllowedRingsPressureDifference);
                 // Only the change in the fixture's real loss is passed on. For example, going from
                 // 2 kPa to 5 kPa subtracts 3 kPa from every ring through this fixture.
                 _ringsPressureDifferencesUpdater.UpdateRingsPressureDifferences(currentFixture.Rings, currentFixture.Fixture.RealPressureLoss - oldRealPressureLoss);
