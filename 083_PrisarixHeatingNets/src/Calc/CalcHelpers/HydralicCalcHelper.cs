@@ -48,8 +48,10 @@ namespace Prisarix.Heating.Nets.Calc.CalcHelpers {
         public static void RecalcLocalResistance(IEnumerable<IHeatingCalcModelObject> objects) {
             IHeatingCalcModelObject prevObj = null;
             IHeatingCalcTraceModelObject prevTrace = null;
+            double pendingCoeff = 0;
             foreach (var obj in objects) {
                 if (!(obj is IHeatingCalcTraceModelObject trace)) {
+                    pendingCoeff += obj.LocalResistanceCoefficient;
                     prevObj = obj;
                     continue;
                 }
@@ -65,7 +67,7 @@ namespace Prisarix.Heating.Nets.Calc.CalcHelpers {
                         }
                     }
                     //коэфф сопротивления prevObj
-                    var prevObjCoeff = prevObj.LocalResistanceCoefficient;
+                    var prevObjCoeff = prevObj is IHeatingCalcTraceModelObject ? prevObj.LocalResistanceCoefficient : pendingCoeff;
                     if (prevTrace != null) {
                         trace.CoefficientsOfLocalResistanceSum += prevObjCoeff / 2;
                         prevTrace.CoefficientsOfLocalResistanceSum += prevObjCoeff / 2;
@@ -80,6 +82,7 @@ namespace Prisarix.Heating.Nets.Calc.CalcHelpers {
                 // traces are adjacent.
                 prevObj = obj;
                 prevTrace = trace;
+                pendingCoeff = 0;
             }
         }
 
