@@ -10,8 +10,8 @@ namespace Prisarix.Heating.Nets.Calc.Extensions.PropertyVisible
 		#region HeatingRegulationFixtureModelExtension
 
 		/// <summary>
-		/// Visible only when the extension is set to auto-select and is a regulation fixture; it
-		/// also returns false for a null extension.
+		/// Visible only when the extension is set to auto-select, is a regulation fixture and is
+		/// visible; it also returns false for a null extension.
 		/// </summary>
 		public sealed class HeatingRegulationFixtureModelExtensionIsRegulationFixtureAndIsVisible
 			: IFilterPropertyProvider
@@ -29,7 +29,8 @@ namespace Prisarix.Heating.Nets.Calc.Extensions.PropertyVisible
 			public bool Visible =>
 				_extension is object &&
 				_extension.AutoSelect &&
-				_extension.RegulationFixture;
+				_extension.RegulationFixture &&
+				_extension.IsVisible;
 		}
 
 		/// <summary>
