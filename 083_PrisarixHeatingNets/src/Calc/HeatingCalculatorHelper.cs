@@ -203,11 +203,11 @@ public sealed class HeatingCalculatorHelper : IHeatingCalculatorHelper
     {
         foreach (var network in networks)
         {
-            // A network with critical errors stops the whole loop, so networks after it are
-            // neither calculated nor get their after-calculation actions.
+            // A network with critical errors is skipped: it is neither calculated nor gets its
+            // after-calculation actions, while the networks after it are still processed.
             if (network.HasCriticalErrors)
             {
-                return;
+                continue;
             }
 
             network.Calculate(calculators);
