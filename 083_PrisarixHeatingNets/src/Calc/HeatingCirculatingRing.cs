@@ -129,13 +129,14 @@ internal sealed class HeatingCirculatingRing: IHeatingCirculatingRing
 
     /// <summary>
     /// Numbers unnumbered trace segments from startNumber, starting a new number when flow or pipe
-    /// changes from the previous segment, and returns the last number used so the next ring
-    /// continues from it.
+    /// changes from the previous segment or that segment was numbered by an earlier ring, and
+    /// returns the last number used so the next ring continues from it.
     /// </summary>
     public int CreateSegments(int startNumber)
     {
         RecalcRingParams();
         IHeatingCalcTraceModelObject prevTrace = null;
+        bool prevNumberedHere = false;
         foreach (IHeatingCalcTraceModelObject trace in Objects.OfType<IHeatingCalcTraceModelObject>())
         {
             // Segments already numbered by an earlier ring keep their number and only serve as the
@@ -143,16 +144,18 @@ internal sealed class HeatingCirculatingRing: IHeatingCirculatingRing
             if (trace.Section > 0)
             {
                 prevTrace = trace;
+                prevNumberedHere = false;
                 continue;
             }
 
-            if (prevTrace != null && !SameSection(trace, prevTrace))
+            if (prevTrace != null && (!prevNumberedHere || !SameSection(trace, prevTrace)))
             {
                 startNumber++;
             }
 
             trace.Section = startNumber;
             prevTrace = trace;
+            prevNumberedHere = true;
         }
 
         _segments.Clear();
