@@ -250,10 +250,9 @@ namespace Prisarix.Heating.Nets.Calc
 
 		public double CalcCoolantFlow( double heatPortion, double feedTemperature, double returnTemperature )
 		{
-			// The feed and return arguments are ignored; the input's feed temperature and the
-			// output's return temperature are used instead.
+			// The given feed and return temperatures define the temperature difference used.
 			return this._hydralicCalculator.CalcCoolantFlow(heatPortion, this.BetaCoefficient1,
-				this.BetaCoefficient2,this.Input.FeedTemperature, this.Output.ReturnTemperature );
+				this.BetaCoefficient2, feedTemperature, returnTemperature );
 		}
 
 		public string RoomName
