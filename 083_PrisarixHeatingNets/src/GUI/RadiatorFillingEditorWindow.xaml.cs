@@ -31,7 +31,11 @@ public partial class RadiatorFillingEditorWindow
     public RadiatorFillingEditorWindow()
     {
         _htRadiatorFillingTemplateService = CwPlatform.ResolveNotNull<IHtRadiatorFillingTemplateService>();
+        _templatesView = CollectionViewSource.GetDefaultView(ExistingTemplates);
+        _templatesView.Filter = TemplateFilter;
         InitializeComponent();
+
+        LoadExistingTemplates();
     }
 
     /// <summary>
