@@ -104,14 +104,14 @@ namespace Prisarix.Heating.Nets.Module
             // devices compare equal.
             if (registrX == null)
             {
-                // 1 - x больше y
-                return registrY != null ? 1 : 0;
+                // -1 - х меньше y
+                return registrY != null ? -1 : 0;
             }
 
             if (registrY == null)
             {
-                // -1  - y больше x
-                return -1;
+                // 1 - x больше y
+                return 1;
             }
 
             // Registers sort by primary pipe length, so 1.5 comes before 2.0.
