@@ -86,13 +86,13 @@ namespace Prisarix.Heating.Nets.Module
         private void SetProjectParameters(ICollection<DeviceItemOnFloor> nodes, Dictionary<Type, List<PropertyInfo>> propertyCache)
         {
             var source = GetDataSource();
-            var existedNames = GetExistedNames(source);
+            var existedNames = source is null ? new HashSet<string>() : GetExistedNames(source);
             foreach (var deviceNode in nodes.OrderBy(deviceNode => deviceNode.Device, new HtDeviceNodeComparer()))
             {
                 deviceNode.Device.Count = deviceNode.TotalCount;
                 // Only the first member is compared, since all members of a group are already the
                 // same device.
-                var device = source.DataObjects.ToList().FirstOrDefault(
+                var device = source?.DataObjects.ToList().FirstOrDefault(
                     dataObject => IsSameHtDeviceAndDbHtDevice(deviceNode.Device.HtDevices[0], dataObject.Object as DbKitItem, propertyCache));
                 if (device is null)
                 {
@@ -458,7 +458,7 @@ namespace Prisarix.Heating.Nets.Module
             }
 
             // Records every child of the other device matched by some child of this device, so
-            // that the final check can require that nothing on the other side is left unmatched.
+            // that the final check can require that no marked child on the other side is left unmatched.
             var sameChildren = new List<IAcadObject>();
             for (int i = 0; i < deviceChildren.Count; i++)
             {
@@ -472,6 +472,8 @@ namespace Prisarix.Heating.Nets.Module
                 int i1 = i;
                 if (!otherDeviceChildren.Any(child =>
                 {
+                    if (sameChildren.Contains(child))
+                        return false;
                     var isSameHtDevice = IsSameHtDevice(child, deviceChildren[i1], propertyCache);
                     if (isSameHtDevice)
                     {
@@ -486,10 +488,9 @@ namespace Prisarix.Heating.Nets.Module
                 }
             }
 
-            // Matching is not one to one, so two equal children on one side can both match a
-            // single child on the other; this check only ensures every child on the other side was
-            // hit at least once.
-            return otherDeviceChildren.All(sameChildren.Contains);
+            // Matching is one to one, so each child on the other side can be matched only once;
+            // this check ensures every marked child on the other side was matched.
+            return otherDeviceChildren.All(child => child.GetType().GetCustomAttributes(typeof (HtDeviceNodeAttribute), true).Length == 0 || sameChildren.Contains(child));
         }
 
         private bool IsSameHtDeviceAndDbHtDevice(IAcadObject device, DbKitItem dbDevice, Dictionary<Type, List<PropertyInfo>> propertyCache)
@@ -536,6 +537,8 @@ namespace Prisarix.Heating.Nets.Module
                 int i1 = i;
                 if (!device.ContentList.Any(child =>
                 {
+                    if (sameChildren.Contains(child))
+                        return false;
                     if (!IsSameHtDeviceAndDbHtDevice(child, deviceChildren[i1] as DbKitItem, propertyCache))
                         return false;
                     sameChildren.Add(child);
