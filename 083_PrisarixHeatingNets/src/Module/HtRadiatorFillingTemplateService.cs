@@ -70,6 +70,7 @@ namespace Prisarix.Heating.Nets.Module
         public void SaveTemplates(List<RadiatorFillingConfig> templates)
         {
             XmlSerializer serializer = new XmlSerializer(typeof(List<RadiatorFillingConfig>));
+            Directory.CreateDirectory(Path.GetDirectoryName(FileName));
             using FileStream fs = new FileStream(FileName, FileMode.Create);
             serializer.Serialize(fs, templates);
         }

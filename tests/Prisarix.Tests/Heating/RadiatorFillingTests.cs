@@ -55,6 +55,25 @@ namespace Prisarix.Tests.Heating
         }
 
         [Fact]
+        public void The_first_save_of_a_new_user_creates_the_templates_folder()
+        {
+            Prisarix.OS.SetOsType("Linux");
+            var folder = Path.Combine(Path.GetTempPath(), "ht-fill-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                var service = new HtRadiatorFillingTemplateService(new HostServices.UserData(folder), Mock.Of<IDialogStack>());
+                service.SaveTemplates(new List<RadiatorFillingConfig> { Template("left", c => c.IsPresentFirstLeftChoke = true) });
+
+                Assert.Equal(new[] { "left" }, service.LoadTemplates().Select(t => t.ConfigName));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void The_user_is_asked_when_several_templates_suit_and_for_a_sectional_radiator_or_no_catalogue_entry()
         {
             var asked = new RadiatorFillingConfig();
