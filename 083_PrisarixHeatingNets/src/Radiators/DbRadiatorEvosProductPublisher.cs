@@ -123,7 +123,7 @@ namespace Prisarix.Heating.Nets.Radiators
             var sectionProduct = GetOrCreateSectionProduct(dbRadiator, publishContext);
             
             var sectionCount = radiator.SectionCount;
-            var singleSectionLength = GetSingleSectionLength(dbRadiator, sectionCount);
+            var singleSectionLength = GetSingleSectionLength(dbRadiator, 1);
             var totalLength = singleSectionLength * sectionCount;
             
             // The step spreads the 0.9-length sections so that the outer ones touch both ends of
@@ -209,8 +209,7 @@ namespace Prisarix.Heating.Nets.Radiators
                 return dbRadiator.Length;
 
             // The 800 mm default length is split by the given count; a count of zero or less is
-            // treated as 1. Example: an assembly with 8 sections uses 100 per section, while the
-            // section product itself (count 1) uses 800.
+            // treated as 1. Example: a count of 8 gives 100, while a count of 1 gives 800.
             return 800.0 / (sectionCountForFallback > 0 ? sectionCountForFallback : 1);
         }
 
