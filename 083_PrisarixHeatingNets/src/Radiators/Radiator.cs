@@ -481,7 +481,7 @@ namespace Prisarix.Heating.Nets.Radiators
             {
                 if (DoubleParser.TryParse(Db.Mass, out double mass))
                 {
-                    return Math.Round(mass * SectionCount, 3).ToInvariantString();
+                    return Math.Round(mass * SpecSectionCount, 3).ToInvariantString();
                 }
 
                 return string.Empty;
@@ -1197,10 +1197,9 @@ namespace Prisarix.Heating.Nets.Radiators
             }
             else
             {
-                // The left side passes true here, as the right side does, while the twin-tube
-                // branch passes false.
+                // The left side passes false here, as the twin-tube branch does.
                 DrawSingleTube(firstX, secondX, IsPresentFirstLeftChoke ? firstPipeSettings != null ? firstPipeSettings.Name : string.Empty :
-                    secondPipeSettings != null ? secondPipeSettings.Name : string.Empty, true, cpInd);
+                    secondPipeSettings != null ? secondPipeSettings.Name : string.Empty, false, cpInd);
             }
         }
 
@@ -1772,7 +1771,7 @@ namespace Prisarix.Heating.Nets.Radiators
 
                 // A choke whose system does not resolve leaves chokeConnection null here.
                 var extensions = GetBuildingModelTubeExtensions(this, cpInd,
-                                                                threadIdHelper.GetThreadId(chokeConnection.Name),
+                                                                chokeConnection != null ? threadIdHelper.GetThreadId(chokeConnection.Name) : string.Empty,
                                                                 radiatorChoke.DbId,
                                                                 AutoSelect);
 
