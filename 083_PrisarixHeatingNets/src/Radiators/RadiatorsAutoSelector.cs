@@ -27,6 +27,8 @@ namespace Prisarix.Heating.Nets.Radiators
         /// </summary>
         public int AutoSelectRadiatorFromDb(double area, DbRadiator db)
         {
+            if (db == null)
+                return -1;
             return AutoSelectRadiatorFromDb(area, db, GetSuitableRadiators(db));
         }
 
