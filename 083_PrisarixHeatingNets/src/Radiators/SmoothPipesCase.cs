@@ -669,11 +669,14 @@ namespace Prisarix.Heating.Nets.Radiators
         {
             var threadIdHelper = new ThreadIdHelper();
             GetConnectionPoint(ChokeType.Left, out _, out var cpIndex);
-            res.AddRange(GetChildren<Choke>().SelectMany(choke => GetBuildingModelTubeExtensions(
+            res.AddRange(GetChildren<Choke>()
+                .Select(choke => (choke, system: CwPlatform.Resolve<IWaterSystemService>().GetSystem(choke.SystemId)))
+                .Where(pair => pair.system is not null)
+                .SelectMany(pair => GetBuildingModelTubeExtensions(
                 this,
                 cpIndex,
-                threadIdHelper.GetThreadId(CwPlatform.Resolve<IWaterSystemService>().GetSystem(choke.SystemId).Name),
-                choke.DbId,
+                threadIdHelper.GetThreadId(pair.system.Name),
+                pair.choke.DbId,
                 AutoSelect)));
         }
 
