@@ -69,7 +69,7 @@ namespace Prisarix.Heating.Nets.Radiators
                 
                 // The Z axis of the rotation matrix is taken as the pipe axis.
                 var direction = Matrix3DFactory.CreateRotationMatrix(
-                        fragment.AlphaRot, fragment.BetaRot, fragment.BetaRot).Z;
+                        fragment.AlphaRot, fragment.BetaRot, fragment.GammaRot).Z;
                 
                 // End points lie half the length to each side of the centre, e.g. centre 0 and
                 // length 400 give -200 and +200 along the axis.
