@@ -1165,10 +1165,10 @@ namespace Prisarix.Acad
                 return;
             }
 
-            // The other object's list instances are assigned, not copied, so later edits on one
-            // object show on the other.
-            Markers = otherObject.Markers;
-            MarkersValues = otherObject.MarkersValues;
+            // The other object's lists are copied, so later edits on one object do not show on
+            // the other.
+            Markers = otherObject.Markers?.ToList();
+            MarkersValues = otherObject.MarkersValues?.ToList();
             SaveMe();
         }
 
