@@ -94,10 +94,9 @@ public sealed class AcadSystemLayer : ISettingItem
         set
         {
             // The component is cut to a byte, so 256 becomes 0 and 300 becomes 44. The other two
-            // components come from the backing fields, not from LayerColor, so when a colour was
-            // set through LayerColor they may still be 0.
+            // components are taken from the current LayerColor.
             _colorR = value;
-            LayerColor = new CwColor((byte)_colorR, (byte)_colorG, (byte)_colorB);
+            LayerColor = new CwColor((byte)_colorR, (byte)LayerColor.G, (byte)LayerColor.B);
         }
     }
 
@@ -108,7 +107,7 @@ public sealed class AcadSystemLayer : ISettingItem
         set
         {
             _colorG = value;
-            LayerColor = new CwColor((byte)_colorR, (byte)_colorG, (byte)_colorB);
+            LayerColor = new CwColor((byte)LayerColor.R, (byte)_colorG, (byte)LayerColor.B);
         }
     }
 
@@ -119,7 +118,7 @@ public sealed class AcadSystemLayer : ISettingItem
         set
         {
             _colorB = value;
-            LayerColor = new CwColor((byte)_colorR, (byte)_colorG, (byte)_colorB);
+            LayerColor = new CwColor((byte)LayerColor.R, (byte)LayerColor.G, (byte)_colorB);
         }
     }
 
