@@ -81,6 +81,8 @@ public class AcadTextElement : TraceDependentObject, ITextElement
 		using IObjectData objData = GetDataAccess();
 		objData.WoTextElement.ElementText = _text;
 		objData.WoTextElement.ElementTextSize = _textSize;
+		objData.WoTextElement.ElementTextUp = _isTextUp;
+		objData.WoTextElement.NoteLayerRule = _noteLayerRule;
 	}
 
 	[PropertyOrder(120)]
