@@ -135,7 +135,7 @@ public class AcadTrace : AcadNode, IAcadTrace
 
 		// The absolute cosine makes opposite directions parallel too: the result is 0 to 90
 		// degrees, e.g. cos 0.9998 gives about 1.1.
-		double cosScal = Math.Abs(vec2.Normalize() * vec1.Normalize());
+		double cosScal = Math.Min(1.0, Math.Abs(vec2.Normalize() * vec1.Normalize()));
 		return Math.Acos(cosScal) * 180 / Math.PI;
 	}
 
