@@ -80,7 +80,7 @@ namespace Prisarix.Acad
 			}
 			else if (column == CategoryColumn)
 			{
-				ugoData.UgoCatalogPath = (string)row.Cells[column.Index].Value;
+				ugoData.UgoCatalogPath = Convert.ToString(row.Cells[column.Index].Value);
 			}
 			else if (column == isLineColumn)
 			{
