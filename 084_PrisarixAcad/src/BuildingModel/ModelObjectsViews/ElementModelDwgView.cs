@@ -95,7 +95,7 @@ namespace Prisarix.Acad.BuildingModel.ModelObjectsViews
             Rotate(rotationAngle, Utils.Point3d.Point3d.AxeZ);
             // The second turn tilts from the projection to the full vector, about the horizontal
             // axis perpendicular to that projection.
-            var rotationAngle2 = MathUtils.AngleBetweenVectors(new Utils.Point3d.Point3d(rotation.X, rotation.Y, rotation.Z), axisXPostDeviation);
+            var rotationAngle2 = MathUtils.AngleBetweenVectors(new Utils.Point3d.Point3d(rotation.X, rotation.Y, rotation.Z), axisXPostDeviation, axisXPostDeviation.GetRotated(Utils.Point3d.Point3d.AxeZ, -MathUtils.Degree90InRadian));
             Rotate(rotationAngle2, axisXPostDeviation.GetRotated(Utils.Point3d.Point3d.AxeZ, MathUtils.Degree90InRadian));
         }
 
