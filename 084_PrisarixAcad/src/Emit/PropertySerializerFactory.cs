@@ -100,7 +100,7 @@ namespace Prisarix.Acad.Emit {
         /// treated as a single child.
         /// </summary>
         public IPropertySerializer CreateForChild(Type sourceType, PropertyInfo propInfo, UgoPropertyAttribute childAttr, UgoTypeInfo typeInfo) {
-            if (childAttr.PrpType == PropertyType.Composite) {
+            if (childAttr != null && childAttr.PrpType == PropertyType.Composite) {
                 return new PropertySerializers.ChildListPropertySerializer(sourceType, propInfo, typeInfo, _ugoDataBankComponent,
                     _woFactory, _instanceFactory, _dataSettings, _strategyManager);
             }
