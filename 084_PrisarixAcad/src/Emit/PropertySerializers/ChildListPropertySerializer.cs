@@ -49,8 +49,8 @@ internal sealed class ChildListPropertySerializer : PropertySerializerGetterBase
                 list.Add(test);
             }
         } else {
-            // A null list on the object drops any nested records stored for it.
-            propertySerializeData.DsData.DataCollection.RemDsData(PropertyInfo.Name);
+            // A null list on the object is left as is; the nested records stored for it are kept.
+            return;
         }
     }
 
