@@ -160,8 +160,8 @@ namespace Prisarix.Acad.FloatingPropertyPage
                     _defaultDataSetter.SetDefaultDataToObject(node);
 
                     // equipmentProcessor is null when the options do not implement
-                    // IEquipmentProcessor, so ProcessEquipment then throws.
-                    equipmentProcessor.ProcessEquipment(node);
+                    // IEquipmentProcessor, so processing is then skipped.
+                    equipmentProcessor?.ProcessEquipment(node);
 
                     node.Save();
 
