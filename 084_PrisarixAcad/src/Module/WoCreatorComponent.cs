@@ -351,6 +351,9 @@ using PrisarixWoWorker = Prisarix.Acad.IWoWorker;
 			    }
 			    catch (Exception)
 			    {
+				    result.Delete();
+				    result.Dispose();
+				    throw;
 			    }
 			    finally
 			    {
