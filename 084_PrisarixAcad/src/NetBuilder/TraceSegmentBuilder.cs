@@ -43,7 +43,6 @@ internal sealed class TraceSegmentBuilder : ITraceSegmentBuilder
         foreach (var item in segList!)
         {
             var segment = GetNextSegment(trace, usedSegments);
-            usedSegments.Add(segment);
 
             var prevJoint = net.OpenObject(item.PrevNodeId) as IJointObject;
             var nextJoint = net.OpenObject(item.NextNodeId) as IJointObject;
