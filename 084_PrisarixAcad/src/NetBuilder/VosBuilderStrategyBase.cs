@@ -136,7 +136,10 @@ namespace Prisarix.Acad.NetBuilder
 						}
 					}
 				}
-				SetResultHeight(vertTrace, resUpHeight, resDownHeight);
+				if (!double.IsNaN(resUpHeight) && !double.IsNaN(resDownHeight))
+				{
+					SetResultHeight(vertTrace, resUpHeight, resDownHeight);
+				}
 			}
 		}
 
