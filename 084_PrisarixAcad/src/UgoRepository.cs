@@ -181,8 +181,8 @@ namespace Prisarix.Acad
 
             var node = InstallCatalogNode(folderPath, parentNode);
 
-            // A complex symbol gets its own standalone node titled by its description, and that
-            // node is not attached to the tree. The folder path above is still created.
+            // A complex symbol gets its own node titled by its description, attached under the
+            // folder path above, or at the root when that path is empty.
             if (ugo.UgoComplex)
             {
                 // Writes the placeholder description back into the shared symbol data, so the
@@ -193,6 +193,10 @@ namespace Prisarix.Acad
                 }
 
                 var uItem = new CatalogItem(ugo.UgoElemDesc) { Tag = [] };
+                if (node != null)
+                    node.Children.Add(uItem);
+                else
+                    _roots.Add(uItem);
 
                 return uItem;
             }
