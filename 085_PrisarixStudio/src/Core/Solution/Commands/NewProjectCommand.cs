@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Forms;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Tree;
 
@@ -14,6 +15,7 @@ namespace Prisarix.Studio.Core.Solution.Commands
 
         public void Do()
         {
+            bool wasOpened = ((IPersistent)Studio.Instance.Workspace).IsOpened;
             try
             {
                 using (NewProjectForm newProjectForm = new NewProjectForm())
@@ -21,9 +23,10 @@ namespace Prisarix.Studio.Core.Solution.Commands
                     Studio.Instance.MainForm.ShowDialog(newProjectForm);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                if (((IPersistent)Studio.Instance.Workspace).IsOpened)
+                MessageBox.Show(ex.Message);
+                if (!wasOpened && ((IPersistent)Studio.Instance.Workspace).IsOpened)
                 {
                     Studio.Instance.Workspace.CloseNoSave();
                 }
