@@ -30,7 +30,7 @@ internal sealed class ContextMenuItemAdapter : ControlAdapter
             base.Icon = value;
             ToolStripItem itm = Control as ToolStripItem;
             if (itm != null)
-                itm.Image = new Bitmap(value, new Size(16, 16));
+                itm.Image = value != null ? new Bitmap(value, new Size(16, 16)) : null;
         }
     }
 
