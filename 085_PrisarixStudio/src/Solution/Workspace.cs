@@ -445,6 +445,10 @@ namespace Prisarix.Studio.Solution
             try
             {
                 base.Open(path);
+                // An older-branch solution is marked dirty once read (reading leaves it clean), so
+                // closing asks to save it, which rewrites VersionInfo with this program's version.
+                if (IsOpened && ApplicationInformation.BranchVersion > LastBranchVersion)
+                    SetDirty();
                 if (IsOpened)
                     Core.Studio.Instance.Events.WorkspaceEvents.RaiseOpened(this);
                 ShowExplorer();
@@ -502,7 +506,7 @@ namespace Prisarix.Studio.Solution
         /// Checks the workspace registered in WorkspaceExtension, including nested items at any
         /// depth.
         /// </summary>
-        private bool IsSaved => WorkspaceExtension.Workspace.Children.All(child => !IsItemDirty(child));
+        private bool IsSaved => !IsDirty && WorkspaceExtension.Workspace.Children.All(child => !IsItemDirty(child));
 
         private bool IsItemDirty(IItem item)
         {
@@ -732,9 +736,6 @@ namespace Prisarix.Studio.Solution
                     {
                         return false;
                     }
-                    // Marks the solution as dirty so closing asks to save it, which rewrites
-                    // VersionInfo with this program's version.
-                    IsDirty = true;
                 }
                 DeserializeProjects(root, status);
                 Core.Studio.Instance.Bars["Solution Explorer"].Show();

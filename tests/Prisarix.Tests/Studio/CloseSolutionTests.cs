@@ -12,9 +12,10 @@ namespace Prisarix.Tests.Studio
     /// <summary>
     /// Closing the solution through the Studio's command (085's CloseSolutionCommand over the ActiveCommandChecker that
     /// follows the CAD's command start and end): it is enabled while a solution is open, refuses to close while a CAD
-    /// command runs, and closes a saved solution once the command has ended (the workspace's Closing and Closed events
-    /// fire). A new solution is opened by Workspace.Create, which then shows the main window's Solution Explorer bar:
-    /// no bar is declared here and the main window is not built under Mono, so it stops there, open.
+    /// command runs, asks to save a solution with unsaved changes (its save form is not built under Mono) and closes a
+    /// saved solution once the command has ended (the workspace's Closing and Closed events fire). A new solution is
+    /// opened by Workspace.Create, which then shows the main window's Solution Explorer bar: no bar is declared here and
+    /// the main window is not built under Mono, so it stops there, open and not yet saved.
     /// </summary>
     [Collection(nameof(StudioSolutionTests))]
     public sealed class CloseSolutionTests
@@ -44,6 +45,12 @@ namespace Prisarix.Tests.Studio
             Assert.Empty(events);
 
             cad.Raise(c => c.EndCommandEvent += null, EventArgs.Empty);
+            var ask = Assert.ThrowsAny<Exception>(() => command.Do());
+            Assert.Contains("WorkspaceSaveForm", ask.StackTrace);
+            Assert.True(workspace.IsOpened);
+            Assert.Empty(events);
+
+            workspace.IsDirty = false; // as its save leaves it (the save writes to the main window's status line)
             command.Do();
             Assert.False(workspace.IsOpened);
             Assert.Equal(new[] { "closing 0", "closed" }, events);
