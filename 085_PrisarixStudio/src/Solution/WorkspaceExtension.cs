@@ -64,7 +64,11 @@ namespace Prisarix.Studio.Solution
 
         public void OnDisconnect(IStudio studio)
         {
-            // Lookup tables are left as they are; only the public lists are emptied.
+            // Lookup tables and public lists are both emptied.
+            _docTypeTable.Clear();
+            _docAttrTable.Clear();
+            _viewTypeTable.Clear();
+            _viewAttrTable.Clear();
             DocumentTypes.Items.Clear();
             ProjectTypes.Items.Clear();
             _ViewTypes.Clear();
