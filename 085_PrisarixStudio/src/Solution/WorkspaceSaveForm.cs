@@ -105,6 +105,7 @@ namespace Prisarix.Studio.Solution
                     PlatformLocalizationDictionary.ErrorCaption,
                     PlatformIfaces.MessageBoxButton.OK,
                     PlatformIfaces.MessageBoxImage.Error);
+                e.Cancel = true;
             }
         }
 
