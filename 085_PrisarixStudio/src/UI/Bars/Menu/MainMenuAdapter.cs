@@ -169,9 +169,9 @@ namespace Prisarix.Studio.UI.Bars.Menu
 
 		public virtual object ParentControl
     {
-			// Parent always returns null here, so setting this property throws a
-			// NullReferenceException.
-			set { Parent.Control = value; }
+			// Parent always returns null here, so setting this property has no
+			// effect.
+			set { if (Parent != null) Parent.Control = value; }
 		}
 
 		public virtual ICommandControl CreateControl(string name, ICommand command)
