@@ -15,9 +15,9 @@ namespace Prisarix.Studio.UI.Controls
 		{
 			Guard.ThrowIf.Argument.IsNull(window, nameof(window));
 
-			// A later handler may still cancel, so this flag reflects the cancel state at this
-			// handler's turn.
-			window.Closing += delegate(object _, CancelEventArgs e) { _closing = !e.Cancel; };
+			// A later handler may still cancel, so the cancel state is read from the event
+			// arguments when a message arrives.
+			window.Closing += delegate(object _, CancelEventArgs e) { _closingArgs = e; _closing = true; };
 		}
 
 
@@ -25,7 +25,7 @@ namespace Prisarix.Studio.UI.Controls
 		{
 			// The low word holds the activation state; any nonzero value means the window is being
 			// activated.
-			if ((msg == WM_ACTIVATE) && _closing && ((wParam.ToInt64() & ActivationMask) != 0))
+			if ((msg == WM_ACTIVATE) && _closing && !_closingArgs.Cancel && ((wParam.ToInt64() & ActivationMask) != 0))
 			{
 				handled = true;
 			}
@@ -39,5 +39,6 @@ namespace Prisarix.Studio.UI.Controls
 		private const long ActivationMask = 0xFFFF;
 
 		private bool _closing;
+		private CancelEventArgs _closingArgs;
 	}
 }
