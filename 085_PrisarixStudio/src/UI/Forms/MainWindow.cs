@@ -501,8 +501,11 @@ namespace Prisarix.Studio.UI.Forms
 			// On Windows the minimize button is removed from the native window style.
 			if (OS.CurrentOS == OsType.Windows)
 			{
-				long style = GetWindowLongPtr(handle, GWL_STYLE).ToInt64();
-				_ = SetWindowLongPtr(handle, GWL_STYLE, new IntPtr(style & ~WS_MINIMIZEBOX));
+				long style = IntPtr.Size == 8 ? GetWindowLongPtr(handle, GWL_STYLE).ToInt64() : GetWindowLong32(handle, GWL_STYLE);
+				if (IntPtr.Size == 8)
+					_ = SetWindowLongPtr(handle, GWL_STYLE, new IntPtr(style & ~WS_MINIMIZEBOX));
+				else
+					_ = SetWindowLong32(handle, GWL_STYLE, (int)(style & ~WS_MINIMIZEBOX));
 			}
 		}
 
@@ -602,6 +605,12 @@ namespace Prisarix.Studio.UI.Forms
 
 		[DllImport("user32.dll", EntryPoint = "SetWindowLongPtrW")]
 		private static extern IntPtr SetWindowLongPtr(IntPtr hWnd, int nIndex, IntPtr dwNewLong);
+
+		[DllImport("user32.dll", EntryPoint = "GetWindowLongW")]
+		private static extern int GetWindowLong32(IntPtr hWnd, int nIndex);
+
+		[DllImport("user32.dll", EntryPoint = "SetWindowLongW")]
+		private static extern int SetWindowLong32(IntPtr hWnd, int nIndex, int dwNewLong);
 
 		private readonly Prisarix.Studio.Core.IDirectories mDirectories;
 		private readonly StatusBarWrapper _status;
