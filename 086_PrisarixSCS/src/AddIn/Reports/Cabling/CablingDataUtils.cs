@@ -212,7 +212,7 @@ namespace Prisarix.SCS.AddIn.Reports.Cabling
             var panelPort = port as ScsPort;
             if (panelPort != null)
             {
-                if (!_scsValueSettingService.AddLengthPan.EqualsWithEpsilon(0))
+                if (!_scsValueSettingService.AddLengthPort.EqualsWithEpsilon(0))
                     return _scsValueSettingService.AddLengthPort;
             }
             return null;
