@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Prisarix.Acad;
 using Prisarix.Acad.Ifaces.Contours;
 using Prisarix.Acad.Net;
@@ -54,7 +55,7 @@ namespace Prisarix.SCS.AddIn.Reports.Schema.Generator
             _scsAutoTracer.AutoTrace(net1);
             BuildBuildings(net1, postdata, document, ScsAddIn.Studio.DocTypes[typeof(SchemaBuildingSettings)]);
 
-            // Opens a view for every child of the report, including the ones just saved.
+            // Opens a view for every child of the report: the ones just saved.
             foreach (var item in document.Children)
             {
                 var posdoc = item as IDocument;
@@ -63,7 +64,13 @@ namespace Prisarix.SCS.AddIn.Reports.Schema.Generator
         }
         private void CloseChildDocuments(IPersistent document)
         {
-            document.Close();
+            var composite = document as IItemComposite;
+            if (composite == null) return;
+            foreach (var child in composite.Children.Cast<object>().ToList())
+            {
+                (child as IPersistent)?.Close();
+            }
+            composite.Children.Clear();
         }
         /// <summary>
         /// Buildings come in ascending order of building index because of the SortedDictionary.
