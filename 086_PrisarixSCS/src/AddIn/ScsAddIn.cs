@@ -274,8 +274,12 @@ namespace Prisarix.SCS.AddIn {
             SetupProject(project);
 
             ScsProject scsProject = project.Object as ScsProject;
-            // This cast is not checked, unlike the one in the created handler, so a project that
-            // is not an SCS project throws here.
+            // As in the created handler, a project that is not an SCS project skips the SCS steps
+            // below.
+            if (scsProject == null) {
+                return;
+            }
+
             scsProject.PrjPath = project.Path;
             _woHLGraphIterator.CheckWoLinks();
             _caeServiceSettingsManager.OpenProject(project.Path);
@@ -378,7 +382,9 @@ namespace Prisarix.SCS.AddIn {
 
             _databaseProxyComponent.SetActiveDataBase(null);
 
-            ((ScsProject)project.Object).PrjPath = project.Path;
+            if (project.Object is ScsProject closingScsProject) {
+                closingScsProject.PrjPath = project.Path;
+            }
             _masterDeviceConnecting.ResetWizard();
 
             _caeServiceSettingsManager.CloseProject();
