@@ -358,7 +358,7 @@ namespace Prisarix.SCS.Reports.SchemaGenerator
 		[PropertyOrder(111)]
 		[Property(Text = ScsAddinLocalizationDictionary.МинимальнаяШиринаРабочегоМеста,
 			Category = StudioKitLocalizationDictionary.Annotations)]
-		[ColumnInfo(Name = "WpHeight")]
+		[ColumnInfo(Name = "WpWidth")]
 		[ItemPropertySerializable]
 		public double WpWidth
 		{
@@ -529,6 +529,7 @@ namespace Prisarix.SCS.Reports.SchemaGenerator
 		}
 
 		[ColumnInfo(Name = "ThreadColor1")]
+		[ItemPropertySerializable]
 		public CwColor ThreadColor1
 		{
 			get
