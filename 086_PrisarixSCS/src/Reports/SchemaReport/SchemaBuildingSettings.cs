@@ -79,6 +79,7 @@ namespace Prisarix.SCS.Reports.SchemaReport
             // SchemaObjects is cleared so that objects from an earlier call do not stay on their
             // floors.
             SchemaObjects.Clear();
+            _levels.Clear();
             AccumulateDataByLevel(areaContours, SchemaObjects);       
             UpdateData();
         }
