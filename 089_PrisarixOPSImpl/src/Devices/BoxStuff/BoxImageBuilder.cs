@@ -259,15 +259,16 @@ namespace Prisarix.OPS.Impl.Devices.BoxStuff
 
                // When every contact crosses, the other side has no contacts and routing is on, the
                // crossed contacts are split in half. The first half gets the reversed arrow and
-               // the second half the original one, so with an odd count the last contact is not
-               // drawn.
+               // the second half the original one, which takes the extra contact when the count
+               // is odd.
                if (result.Count == 0 && opositeContacts.Contacts.Count == 0 && contactGroup.BoxCableRoutingPrp != OpsBoxCableRoutingEnum.None)
                {
-                   DrawContacts(boxSize, mainContacts, start, end,
-                       dir.Contacts.GetRange(0, dir.Contacts.Count / 2), context, contactGroup.DevicePrp, GetOppositeDirection(dir2));
+                   if (dir.Contacts.Count / 2 > 0)
+                       DrawContacts(boxSize, mainContacts, start, end,
+                           dir.Contacts.GetRange(0, dir.Contacts.Count / 2), context, contactGroup.DevicePrp, GetOppositeDirection(dir2));
 
                    DrawContacts(boxSize, mainContacts, start, end,
-                       dir.Contacts.GetRange(dir.Contacts.Count / 2, dir.Contacts.Count / 2), context, contactGroup.DevicePrp, dir2);
+                       dir.Contacts.GetRange(dir.Contacts.Count / 2, dir.Contacts.Count - dir.Contacts.Count / 2), context, contactGroup.DevicePrp, dir2);
                }
                else
                {
@@ -296,7 +297,7 @@ namespace Prisarix.OPS.Impl.Devices.BoxStuff
                 }
                 else
                 {
-                    if (opositeContacts.Contacts.Count != 0)
+                    if (opositeContacts != null && opositeContacts.Contacts.Count != 0)
                     {
                         oppDirection = ArrowDir.OUT;
                         // On the B side, when the A side also has contacts, the new contacts are
