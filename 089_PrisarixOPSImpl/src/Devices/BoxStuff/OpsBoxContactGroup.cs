@@ -540,6 +540,7 @@ namespace Prisarix.OPS.Impl.Devices.BoxStuff
 					newLink = link;
 				}
 			}
+			var reused = newLink != null;
 			if (newLink == null)
 			{
 				newLink = CreateBoxLink(finalSSocket, isReturn);
@@ -549,8 +550,11 @@ namespace Prisarix.OPS.Impl.Devices.BoxStuff
 			}
 			// The previous link for this direction is removed only after the new one exists, so a
 			// cancelled dialog or a failed creation leaves the old connection in place.
-			DeleteBoxConnection(isReturn);
-			AddSlave(newLink);
+			if (!reused)
+			{
+				DeleteBoxConnection(isReturn);
+				AddSlave(newLink);
+			}
 			newLink.Modify();
 			// An empty cord is filled from the master socket's cord, or else from the chosen
 			// socket's own cord when it has slaves. A cord that is already set is never
