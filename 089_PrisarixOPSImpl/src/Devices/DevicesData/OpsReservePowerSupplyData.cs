@@ -175,9 +175,9 @@ namespace Prisarix.OPS.Impl.Devices.DevicesData
       }
       set
       {
-        // The setter stores the raw capacity without multiplying back by the factor, so reading
-        // right after writing returns the value divided by the factor.
-        CurrentCapacity = value;
+        // The setter multiplies back by the factor, so reading right after writing returns the
+        // entered value.
+        CurrentCapacity = value * AssuranceFactor;
       }
     }
 
