@@ -235,7 +235,7 @@ public sealed class OpsSlotSocket :
 		(GetControlDeviceMaster() as IOpsSlotSocket)?.Marking ?? "X";
 
 	public string MarkSlaveTrainLabel =>
-		(GetControlDeviceMaster() as IOpsSlotSocket)?.MarkSlaveTrainLabel ?? "X";
+		(GetControlDeviceMaster() as IOpsSlotSocket)?.Marking ?? "X";
 
 	private IAcadMasterSlaveObject? GetControlDeviceMaster()
 	{
