@@ -62,6 +62,7 @@ namespace Prisarix.Kit.Doc_Core.NoreCore
 			copyItem.Mask = Mask;
 			copyItem.GroupMask = GroupMask;
 			copyItem.StraighteningSplitter = StraighteningSplitter;
+			copyItem.DoListSort = DoListSort;
 			return copyItem;
 		}
 
