@@ -252,10 +252,11 @@ namespace Prisarix.Reflection
             }
             catch
             {
-
+                item.BeginUpdate();
+                throw;
             }
-            // Updates resume and the change is announced even when setting or saving threw,
-            // because the catch swallows every exception.
+            // Updates resume and the change is announced once setting and saving succeed;
+            // on an exception updates resume and the exception is passed on to the caller.
             item.BeginUpdate();
             OnValueChanged(component, System.EventArgs.Empty);
         }
