@@ -200,7 +200,7 @@ namespace Prisarix.Reflection
         /// </summary>
         public virtual object GetEditor(Type editorBaseType)
         {
-            if (ItemObject == null)
+            if (ItemObject?.ItemType == null)
             {
                 return null;
             }
@@ -226,7 +226,7 @@ namespace Prisarix.Reflection
 
         public virtual string GetClassName()
         {
-            if (ItemObject == null)
+            if (ItemObject?.ItemType == null)
             {
                 return string.Empty;
             }
