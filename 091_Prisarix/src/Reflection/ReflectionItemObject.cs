@@ -93,7 +93,19 @@ namespace Prisarix.Reflection
 				return;
 			}
 			
+			var oldPropertyChanged = Object as INotifyPropertyChanged;
+			if (oldPropertyChanged != null)
+			{
+				PropertyChangedWeakEventManager.RemoveListener(oldPropertyChanged, this);
+			}
+
 			Object = objectToSave;
+			var newPropertyChanged = objectToSave as INotifyPropertyChanged;
+			if (newPropertyChanged != null)
+			{
+				PropertyChangedWeakEventManager.AddListener(newPropertyChanged, this);
+			}
+
 			OnTextChanged();
 			OnDescriptionChanged();
 		}
