@@ -12,8 +12,11 @@ namespace Prisarix.Reflection
 	/// </summary>
 	internal sealed class ReflectionItemPropertyCollection : ReflectionItemProperty, IItemPropertyCollection
 	{
+		private readonly Type _propertyType;
+
 		public ReflectionItemPropertyCollection(PropertyInfo propInfo, PropertyAttribute attr) : base(propInfo)
 		{
+			_propertyType = propInfo.PropertyType;
 			ReferenceType = attr.ItemType != null
 				? ItemTypeBuilder.GetItemType(attr.ItemType)
                 : GetPropItemType(propInfo.PropertyType);
@@ -35,6 +38,19 @@ namespace Prisarix.Reflection
 			}
 
 			return ItemTypeBuilder.GetItemType(type.GetElementType());
+		}
+
+		private object CreateCollection()
+		{
+			var type = _propertyType.IsInterface && _propertyType.IsGenericType
+				? typeof(List<>).MakeGenericType(_propertyType.GetGenericArguments())
+				: _propertyType;
+			if (type.IsArray || type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null)
+			{
+				return null;
+			}
+
+			return Activator.CreateInstance(type);
 		}
 
 		/// <summary>
@@ -78,11 +94,11 @@ namespace Prisarix.Reflection
 					arrayList.Add(item.Object);
 				}
 
-				var colValue = base.GetValue(owner);
+				var colValue = base.GetValue(owner) ?? CreateCollection();
 
-				if (colValue.GetType().IsArray)
+				if ((colValue?.GetType() ?? _propertyType).IsArray)
 				{
-					var elementType = colValue.GetType().GetElementType();
+					var elementType = (colValue?.GetType() ?? _propertyType).GetElementType();
 					Guard.ThrowIf.Variable.IsNull(elementType);
 					var arr = arrayList.ToArray(elementType);
 					SetValueWithNotify(arr);
