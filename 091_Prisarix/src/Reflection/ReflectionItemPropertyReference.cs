@@ -41,7 +41,7 @@ namespace Prisarix.Reflection
 			{
 				// The nested getter reads this property's value again on each call and then reads
 				// the nested property from it.
-				subProp = prop => prop.GetValue(getSubPropertyValue(propInfo), null);
+				subProp = prop => getSubPropertyValue(propInfo) is object target ? prop.GetValue(target, null) : null;
 			}
 
 			// A value that is already an IItemObject supplies its own item type.
