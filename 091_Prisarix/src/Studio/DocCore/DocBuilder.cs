@@ -35,6 +35,8 @@ namespace Prisarix.Studio.DocCore
 
         private IItemComposite _rootUnion;
 
+        private bool _forceGroupByTables;
+
         private readonly List<DocRecord> _docRecords = new List<DocRecord>();
 
         public DocBuilder(IDocumentObjectsFilter documentObjectsFilter = null)
@@ -87,6 +89,7 @@ namespace Prisarix.Studio.DocCore
         private IEnumerable<DocRecord> BuildDocument(IEnumerable<object> rootItems, DocPattern pattern)
         {
             _docRecords.Clear();
+            _forceGroupByTables = true;
             _pattern = pattern;
             if (_pattern == null)
             {
@@ -338,7 +341,7 @@ namespace Prisarix.Studio.DocCore
             }
             foreach (DocUnionRecordItem rootItem in tables)
             {
-                if (_pattern.DoGroupByTables)
+                if (_pattern.DoGroupByTables || _forceGroupByTables)
                 {
                     AppendObject(item, null, rootItem);
                 }
@@ -512,7 +515,10 @@ namespace Prisarix.Studio.DocCore
 		        return list;
 	        }
 	        var obj = docSchemaTableField.GetValue(item) as IList;
-	        list.AddRange(obj.Cast<object>());
+	        if (obj != null)
+	        {
+		        list.AddRange(obj.Cast<object>());
+	        }
 	        return list;
         }
 
