@@ -211,7 +211,7 @@ namespace Prisarix.Studio.DocCore
             foreach (var rec in GetRecordList())
             {
                 rec.HasSplitLine = hasSplitLine;
-                resultList.AddRange(rec.GenerateGroupRecords(patternDocumentItem));
+                resultList.AddRange(rec.GenerateGroupRecords(patternDocumentItem, copyFieldInfo));
                 hasSplitLine = rec.GroupItem.HasSplitLine;
             }
             return resultList;
