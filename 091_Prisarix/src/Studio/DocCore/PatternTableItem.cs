@@ -44,8 +44,8 @@ namespace Prisarix.Studio.DocCore
 		}
 
 		/// <summary>
-		/// Maps the schema table type to the mask parts of the columns whose Text equals part. A
-		/// second match would make Add throw on the duplicate key.
+		/// Maps the schema table type to the mask parts of the columns whose Text equals part. Only
+		/// the first matching column is used.
 		/// </summary>
 		public override Dictionary<Type, List<MaskPart>> GetSubGroupFields(String part)
 		{
@@ -55,7 +55,7 @@ namespace Prisarix.Studio.DocCore
 
 			var childs = GetChildren<PatternTableColumnItem>();
 			foreach (var child in childs)
-				if (child.Text == part)
+				if (child.Text == part && !result.ContainsKey(SchemaTable.TableType))
 				{
 					result.Add(SchemaTable.TableType, child.MaskParts);
 				}
