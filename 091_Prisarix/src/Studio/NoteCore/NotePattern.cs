@@ -173,6 +173,7 @@ namespace Prisarix.Studio.NoteCore
             // is returned.
             if (!ItemSerializer.Serializer.Save(filePath, result))
                 return null;
+            result.Path = filePath;
             return result;
         }
 
@@ -184,7 +185,7 @@ namespace Prisarix.Studio.NoteCore
             // order.
             foreach (NotePatternItem patternItem in Children.OfType<NotePatternItem>())
             {
-                if (patternItem.SchemaTable.TableType.IsInstanceOfType(obj))
+                if (patternItem.SchemaTable is { } && patternItem.SchemaTable.TableType.IsInstanceOfType(obj))
                     result.AddRange(patternItem.Process(obj));
             }
             return result;
