@@ -99,6 +99,10 @@ namespace Prisarix.Studio
         {
             // Keeps only the values offered for every selected object. For example, {A,B,C} and
             // {B,C,D} give {B,C}, in the order of the first list.
+            if (objects.Count == 0)
+            {
+                return new List<TVal>();
+            }
             return objects.Select(GetValues).Aggregate((current, next) => current.Intersect(next).ToList());
         }
         protected string GetToolTipTextForValue(TVal val)
