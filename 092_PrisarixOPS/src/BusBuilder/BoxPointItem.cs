@@ -146,6 +146,11 @@ namespace Prisarix.OPS.BusBuilder
         /// </summary>
         internal static List<IOpsDevice> FindConnectedDevices(IOpsBoxContactGroup cg)
         {
+            return FindConnectedDevices(cg, new HashSet<IOpsBoxContactGroup>());
+        }
+
+        private static List<IOpsDevice> FindConnectedDevices(IOpsBoxContactGroup cg, HashSet<IOpsBoxContactGroup> visited)
+        {
             List<IOpsDevice> devices = new List<IOpsDevice>();
 
             if (cg.Device is IOpsDevice device)
@@ -186,14 +191,14 @@ namespace Prisarix.OPS.BusBuilder
                 }
 
 
-                // Recursion has no visited set, so a cycle of groups that point back to each other
-                // would not end.
-                if (group.Device is IOpsBoxContactGroup && group.ParentObject is IOpsBusBox opsBusBox)
+                // Each group is expanded once per walk, so a cycle of groups that point back to
+                // each other ends.
+                if (group.Device is IOpsBoxContactGroup && group.ParentObject is IOpsBusBox opsBusBox && visited.Add(group))
                 {
                     var oppositeGroup = opsBusBox.GetOppositeGroups(group);
                     foreach (var cgOpposite in oppositeGroup)
                     {
-                        var returningDevice = FindConnectedDevices(cgOpposite);
+                        var returningDevice = FindConnectedDevices(cgOpposite, visited);
                         if (returningDevice.Count == 0) continue;
                         foreach (var opsDevice in returningDevice)
                         {
@@ -213,6 +218,11 @@ namespace Prisarix.OPS.BusBuilder
         /// Same walk as FindConnectedDevices, but it collects slot sockets instead of devices.
         /// </summary>
         private static List<IOpsSlotSocket> FindConnectedSlots(IOpsBoxContactGroup cg)
+        {
+            return FindConnectedSlots(cg, new HashSet<IOpsBoxContactGroup>());
+        }
+
+        private static List<IOpsSlotSocket> FindConnectedSlots(IOpsBoxContactGroup cg, HashSet<IOpsBoxContactGroup> visited)
         {
             List<IOpsSlotSocket> slots = new List<IOpsSlotSocket>();
 
@@ -245,12 +255,12 @@ namespace Prisarix.OPS.BusBuilder
                     }
 
 
-                    if (group is { Device: IOpsBoxContactGroup, ParentObject: IOpsBusBox opsBusBox })
+                    if (group is { Device: IOpsBoxContactGroup, ParentObject: IOpsBusBox opsBusBox } && visited.Add(group))
                     {
                         var oppositeGroup = opsBusBox.GetOppositeGroups(group);
                         foreach (var cgOpposite in oppositeGroup)
                         {
-                            var returningDevice = FindConnectedSlots(cgOpposite);
+                            var returningDevice = FindConnectedSlots(cgOpposite, visited);
                             if (returningDevice.Count == 0) continue;
                             foreach (var opsDevice in returningDevice)
                             {
