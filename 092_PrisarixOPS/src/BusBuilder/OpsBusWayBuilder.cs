@@ -99,7 +99,7 @@ namespace Prisarix.OPS.BusBuilder
                 // The new segment starts from the last child added, which is the previous point or
                 // the previous segment's end. Segments and points are added to Children
                 // alternately, so the order of these two Add calls matters.
-                busSegmentItem.FromPoint = rootItem.Children.LastOrDefault() ?? rootItem;
+                busSegmentItem.FromPoint = ReferenceEquals(prevSocketItem, prevItem) ? rootItem.Children.LastOrDefault() ?? rootItem : prevSocketItem;
                 rootItem.Children.Add(busSegmentItem);
                 rootItem.Children.Add(nextObj);
                 busSegmentItem.ToPoint = nextObj;
