@@ -121,7 +121,7 @@ namespace Prisarix.OPS.BusBuilder
       firstBox.NextContactGroup.WireRouted = true;
 
 
-      IOpsBoxContactGroup prevContactGroup = null;
+      IOpsBoxContactGroup prevContactGroup = firstBox.NextContactGroup;
       // Stops one short of the end so the next point can always be read at i + 1.
       for (var i = index + 1; i < root.Children.Count - 1; i++)
       {
