@@ -97,7 +97,7 @@ namespace Prisarix.OPS.CheckModule.FireCheck
 			var firePointSensor = device as IOpsFirePointSensor;
 			if (firePointSensor != null)
 			{
-				if (firePointSensor.Db.FirePointSensorType == OpsFirePointSensorTypeEnum.Кнопка)
+				if (IsButton(firePointSensor))
 					return true;
 
 				return IsZoneFireDetector(firePointSensor);
