@@ -289,11 +289,11 @@ internal sealed class OpsFireProofPartsCodeCheck : CaeBaseCheck
       return;
     }
 
-    // Only interior objects of type ScsCableFitting are compared; other interior objects are
+    // Only interior objects of type ScsTubeFitting are compared; other interior objects are
     // neither errors nor successes.
     foreach (var dbElement in tbFitting.GetDbObjects(InteriorComponentsEvaluation.Occuracy1))
     {
-      if (dbElement is not ScsCableFitting fitting)
+      if (dbElement is not ScsTubeFitting fitting)
       {
         continue;
       }
