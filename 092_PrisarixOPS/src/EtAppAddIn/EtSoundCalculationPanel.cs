@@ -42,10 +42,8 @@ namespace Prisarix.OPS.EtAppAddIn
 
             _dataGridObjects.SetData(typeof(Reports.OpsSoundAlarmRoomRecord), records);
 
-            // IsVisible is only ever switched off here; a later net with records does not turn it
-            // back on.
-            if (records.Count == 0)
-                IsVisible = false;
+            // IsVisible follows the current net: off when it has no records, on when it has some.
+            IsVisible = records.Count != 0;
 
         }
 
