@@ -54,9 +54,9 @@ namespace Prisarix.OPS.Module.VideoObservation
         public static bool IsCodirectional(IList<Point3d> points, Point3d newPoint)
         {
             Guard.ThrowIf.Argument.IsNull(points, nameof(points));
-            // Requires at least three existing points; compares the last segment with the segment
+            // Requires at least two existing points; compares the last segment with the segment
             // from the last point to the new one.
-            return points.Count > 2 && MathUtils.IsCodirectional(points[^1] - points[^2], newPoint - points[^1]);
+            return points.Count > 1 && MathUtils.IsCodirectional(points[^1] - points[^2], newPoint - points[^1]);
         }
 
         #endregion
