@@ -298,7 +298,7 @@ public sealed class VideoObservationZoneCalculator : IVideoObservationZoneCalcul
         var nearest = GetNearestVisibleContourPart(opscamera, diff);
 
         return nearest is null
-            ? source
+            ? new List<Point3d>()
             : nearest.Vertices.Select(p => VideoObservationGeometryHelper.ToCameraCoordinateSystem(p, opscamera.AreaPosition, angle)).ToList();
     }
 
