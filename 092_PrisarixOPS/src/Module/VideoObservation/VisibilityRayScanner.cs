@@ -164,13 +164,11 @@ namespace Prisarix.OPS.Module.VideoObservation
             IOpsSecurityCamera camera,
             double observationRadiusInM)
         {
-            // The contour starts at the focal point on the camera axis, rotated to the azimuth, so
-            // the outline closes on the camera side.
+            // The contour starts at the focal point on the camera axis, in the camera's own frame
+            // like the hit points, so the outline closes on the camera side.
             var visContour = new List<Point3d>
             {
-                new Point3d(camera.FocalDistance, 0, 0).GetRotated(
-                    Point3d.AxeZ,
-                    cameraHorizontalAngleInRad)
+                new Point3d(camera.FocalDistance, 0, 0)
             };
 
             SceneRayHitTester rayTester = raySetup.Tester;
