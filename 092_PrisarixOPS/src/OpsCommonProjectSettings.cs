@@ -227,7 +227,7 @@ namespace Prisarix.OPS
         /// Запас в охранных извещателях
         /// </summary>
         [PropertyOrder(2)]
-        [ColumnInfo(Name = "ZipFireSensor")]
+        [ColumnInfo(Name = "ZipSecurity")]
         [Property(Text = OpsCoreLocalizationDictionary.ИзвещателиОхранные__, Category=OpsCoreLocalizationDictionary.ЗИП)]
         public double ZipSecurity
         {
@@ -452,10 +452,10 @@ namespace Prisarix.OPS
         }
 
         /// <summary>
-        /// The same property order and column name are also used on other members of this class.
+        /// The same property order is also used on another member of this class.
         /// </summary>
         [PropertyOrder(100)]
-        [ColumnInfo(Name = "LinearFireSensorFloorDistance")]
+        [ColumnInfo(Name = "InstallDistanceQuant")]
         [Property(Text = ObjectLibOpsLocalizationDictionary.ШагВысотыУстановки, Category = ObjectLibOpsLocalizationDictionary.УстановкаОборудования, TypeConverter = typeof(PrecisionValueConverter))]
         public double InstallDistanceQuant { get; set; } = 10;
 
