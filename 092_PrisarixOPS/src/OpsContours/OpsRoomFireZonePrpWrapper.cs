@@ -138,10 +138,33 @@ public sealed class OpsRoomFireZonePrpWrapper
             if( FireSensorAlgorithm == value )
                 return;
 
-            // Unlike the label, the method is always stored per zone, even when the room is one
-            // whole zone, but GetRoomFireZone ignores that entry in that mode.
-            OpsRoomFireZone zone = GetOrCreateRoomFireZone();
-            zone.FireSensorAlgorithm = value;
+            // Like the label, for a whole-room structure the method goes to the room-level
+            // property for this install place.
+            if( _roomExtension.FireZoneStructure == OpsRoomFireZoneStructure.EntireRoomZone )
+            {
+                switch( _instPlace )
+                {
+                    case OpsFpsInstPlace.RoomVolume:
+                        _roomExtension.FireSensorAlgorithm = value;
+                        break;
+
+                    case OpsFpsInstPlace.CeilVolume:
+                        _roomExtension.CeilFireSensorAlgorithm = value;
+                        break;
+
+                    case OpsFpsInstPlace.FloorVolume:
+                        _roomExtension.FloorFireSensorAlgorithm = value;
+                        break;
+
+                    default:
+                        throw new ArgumentOutOfRangeException();
+                }
+            }
+            else
+            {
+                OpsRoomFireZone zone = GetOrCreateRoomFireZone();
+                zone.FireSensorAlgorithm = value;
+            }
             _roomExtension.SaveMe();
         }
     }
@@ -257,10 +280,10 @@ public sealed class OpsRoomFireZonePrpWrapper
                     RectZone.Rect.Vertecies
                 );
 
-        if( result.Count == 1 )
+        if( result.Count <= 1 )
         {
             _intersectionContour = result
-                .First()
+                .FirstOrDefault()
                 ?.Vertices;
         }
         else

@@ -89,6 +89,17 @@ namespace Prisarix.Tests.Ops
                 Unprotected(Run(rooms, "OpsComplexRoomsMaxSquareFireZoneCheck"), succeeded: 1));
         }
 
+        [Fact]
+        public void The_method_set_on_the_zone_of_a_whole_room_zone_becomes_the_rooms_method()
+        {
+            var extension = new FireZoneRooms().Room("1", OpsFpInstallAlgorithms.AlgorithmA).GetExtension<OpsRoomExtension>();
+
+            extension.RoomFireZones.Single().FireSensorAlgorithm = OpsFpInstallAlgorithms.AlgorithmC;
+
+            Assert.Equal(OpsFpInstallAlgorithms.AlgorithmC, extension.FireSensorAlgorithm);
+            Assert.Equal(OpsFpInstallAlgorithms.AlgorithmC, extension.RoomFireZones.Single().FireSensorAlgorithm);
+        }
+
         private static void Room(FireZoneRooms rooms, string name, string zone, double squareMetres)
         {
             var room = rooms.Room(name, OpsFpInstallAlgorithms.AlgorithmA);
