@@ -330,7 +330,7 @@ namespace Prisarix.OPS
 		public string OpsLinearSensorSender { get; set; }
 
 		/// <summary>ОпсЛинейныйИзвещательПриемник</summary>
-		[ColumnInfo(Name = "OpsLinearSensorSender")]
+		[ColumnInfo(Name = "OpsLinearSensorReceiver")]
 		[PropertyAttribute(Text = ObjectLibOpsLocalizationDictionary.Линейный_ОПС_424, Category = OpsCoreLocalizationDictionary.ИзвещателиПожарные)]
 		public string OpsLinearSensorReceiver { get; set; }
 
@@ -425,7 +425,7 @@ namespace Prisarix.OPS
 		public string ExDevElectricalLock { get; set; }
 
 		/// <summary>ExDevDoorCloser</summary>
-		[ColumnInfo(Name = "ExDevElectricalLock")]
+		[ColumnInfo(Name = "ExDevDoorCloser")]
 		[PropertyAttribute(Text = ObjectLibOpsLocalizationDictionary.Доводчик, Category = ObjectLibOpsLocalizationDictionary.Системы_контроля_управления_доступом)]
 		public string ExDevDoorCloser { get; set; }
 
