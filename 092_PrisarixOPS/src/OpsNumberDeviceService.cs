@@ -220,9 +220,9 @@ public sealed class OpsNumberDeviceService : IOpsNumberDeviceService {
             //в противном случае - заполняем альтернейт
             else {
                 addressDeviceCounter = masterSlot.GetClosestNotForbiddenTrainNumber(addressDeviceCounter);
-                // The alternate range end is exclusive, unlike the primary range: with an end of
-                // 10, the last number given is 9.
-                if (addressDeviceCounter < maxAddressDevice) {
+                // The alternate range end is inclusive, like the primary range: with an end of
+                // 10, the last number given is 10.
+                if (addressDeviceCounter <= maxAddressDevice) {
                     // A multi-address device is only checked against the start of the alternate
                     // range, so its later addresses may run past the end.
                     if (orderedDevice.Db is IMultipleAddressDevice) {
