@@ -170,7 +170,7 @@ public sealed class ScsRoomContour : AcadContour
 	[PropertyOrder(103)]
 	[NoteField(Text = CaeProjectLocalizationDictionary.Площадь)]
 	[Property(Text = CaeProjectLocalizationDictionary.Площадь, Category = PlatformLocalizationDictionary.Реквизиты, ReadOnly = true)]
-	[RoomExplField(Text = CaeProjectLocalizationDictionary.МинимальнаяШирина)]
+	[RoomExplField(Text = CaeProjectLocalizationDictionary.Площадь)]
 	public double RoomArea
 	{
 		get
