@@ -136,12 +136,12 @@ namespace Prisarix.OPS.Reports
     {
       // The setter does nothing; the editor changes the notifier through the selector and not
       // through this text.
-      get => $"{Notifier.Label}/{Notifier.Db.DbName} [{MountType}]";
+      get => $"{Notifier.Label}/{Notifier.Db?.DbName} [{MountType}]";
       set { }
     }
 
     [OpsSoundTableField(Text = OpsCoreLocalizationDictionary.Маркировка_Оповещатель)]
-    public string NotifierLableAndBd => Notifier.Label + "/" + Notifier.Db.DbName;
+    public string NotifierLableAndBd => Notifier.Label + "/" + Notifier.Db?.DbName;
 
     [ColumnInfo(
       Text = PlatformLocalizationDictionary.Высота,
@@ -180,7 +180,7 @@ namespace Prisarix.OPS.Reports
     }
 
     [ColumnInfo(Text = OpsCoreLocalizationDictionary.SPL_1Вт_м_, ColumnNumber = 8, Width = 20, ReadOnly = true)]
-    public string SndSPL => GetPowerSplValue(ToGridString(Notifier.Db.SoundLevel));
+    public string SndSPL => Notifier.Db == null ? NotApplicableValue : GetPowerSplValue(ToGridString(Notifier.Db.SoundLevel));
 
     public Brush SndSPLBackColor => new SolidColorBrush(Colors.Yellow);
 
