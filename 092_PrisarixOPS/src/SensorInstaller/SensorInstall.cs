@@ -192,7 +192,18 @@ namespace Prisarix.OPS.SensorInstaller
         public string CloserOfDoor { get; set; }
 
         /// <summary>
-        /// Unlike the other heights, this has neither a ColumnInfo nor an obsolete metre column.
+        /// Legacy column in metres, converted into CloserOfDoorHeightMm.
+        /// </summary>
+        [ColumnInfo(Name = "CloserOfDoorHeight")]
+        [System.Obsolete]
+        public double CloserOfDoorHeight
+        {
+            get => CloserOfDoorHeightMm / 1000.0;
+            set => CloserOfDoorHeightMm = value * 1000.0;
+        }
+
+        /// <summary>
+        /// Like the other heights, a stored value arrives through the obsolete metre column.
         /// </summary>
         [PropertyOrder(16)]
         [Property(Text = OpsCoreLocalizationDictionary.ВысотаДоводчика_Мм, Category = OpsCoreLocalizationDictionary.УГООборудованиеСКУД)]
