@@ -55,8 +55,7 @@ namespace Prisarix.Studio.AutoTest
         {
             get
             {
-                // Any Success child returns at once, even if another child is still Processing or
-                // has failed. Otherwise Processing beats Fail, and a group with no test children
+                // Processing beats Fail, Fail beats Success, and a group with no test children
                 // is Unknown.
                 AutoTestStatusEnum stat = AutoTestStatusEnum.Unknown;
 
@@ -66,13 +65,13 @@ namespace Prisarix.Studio.AutoTest
                     {
                         stat = AutoTestStatusEnum.Processing;
                     }
-                    else if (child.AutoTestStat == AutoTestStatusEnum.Fail && stat == AutoTestStatusEnum.Unknown)
+                    else if (child.AutoTestStat == AutoTestStatusEnum.Fail && stat != AutoTestStatusEnum.Processing)
                     {
                         stat = AutoTestStatusEnum.Fail;
                     }
-                    else if (child.AutoTestStat == AutoTestStatusEnum.Success)
+                    else if (child.AutoTestStat == AutoTestStatusEnum.Success && stat == AutoTestStatusEnum.Unknown)
                     {
-                        return AutoTestStatusEnum.Success;
+                        stat = AutoTestStatusEnum.Success;
                     }
                 }
                 return stat;
