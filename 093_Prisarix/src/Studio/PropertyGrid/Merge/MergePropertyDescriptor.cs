@@ -175,26 +175,31 @@ public override void SetValue(object component, object value)
     // Stopwatch.Start resumes without resetting, so each logged Elapsed is cumulative across the
     // passes.
     watch.Start();
-    foreach (var pair in dictionary)
+    try
     {
-        pair.Value.SetValue(newValsDictionary[pair.Key], value);
-    }
-
-    watch.Stop();
-    Trace.WriteLine($"MergePropertyDescriptor.SetValue.SetValue :{watch.Elapsed}");
-
-    watch.Start();
-    foreach (var pair in newValsDictionary)
-    {
-
-        if (pair.Value is IItemObject itemObject)
+        foreach (var pair in dictionary)
         {
-            itemObject.BeginUpdate();
+            pair.Value.SetValue(newValsDictionary[pair.Key], value);
         }
-    }
 
-    watch.Stop();
-    Trace.WriteLine($"MergePropertyDescriptor.SetValue.BeginUpdate :{watch.Elapsed}");
+        watch.Stop();
+        Trace.WriteLine($"MergePropertyDescriptor.SetValue.SetValue :{watch.Elapsed}");
+    }
+    finally
+    {
+        watch.Start();
+        foreach (var pair in newValsDictionary)
+        {
+
+            if (pair.Value is IItemObject itemObject)
+            {
+                itemObject.BeginUpdate();
+            }
+        }
+
+        watch.Stop();
+        Trace.WriteLine($"MergePropertyDescriptor.SetValue.BeginUpdate :{watch.Elapsed}");
+    }
 
     // After a write all objects hold the same value, so the difference flag is cleared before
     // listeners are notified.
