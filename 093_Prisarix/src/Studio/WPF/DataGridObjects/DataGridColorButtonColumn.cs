@@ -64,6 +64,10 @@ namespace Prisarix.Studio.WPF.DataGridObjects
         {
             var rgb = new byte[4];
             var currStr = cellContent as string;
+            if (currStr == null || currStr.Length != 9)
+            {
+                return;
+            }
             rgb[0] = GetValFromHex(currStr.Substring(1, 2));
             rgb[1] = GetValFromHex(currStr.Substring(3, 2));
             rgb[2] = GetValFromHex(currStr.Substring(5, 2));
