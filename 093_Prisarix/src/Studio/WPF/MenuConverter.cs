@@ -73,9 +73,10 @@ public static class MenuConverter
 
                 foreach (var item in menuItem.CommandItems)
                 {
-                    // Child items are built without the selected items, so their click arguments
-                    // carry a null item list.
-                    foreach (var controlForAdd in CreateMenuItem(item, treeControl))
+                    // Child items are built with the selected items, so their click arguments
+                    // carry the same item list.
+                    var controlForAdd = CreateMenuItem(item, items, treeControl);
+                    if (controlForAdd is not null)
                     {
                         menuRootControl.Items.Add(controlForAdd);
                     }
@@ -87,22 +88,6 @@ public static class MenuConverter
         if (result is not null)
         {
             result.IsEnabled = menuItem.Enabled;
-        }
-
-        return result;
-    }
-
-    /// <summary>
-    /// Wraps a single child item in a list, empty when the child's type yields no control.
-    /// </summary>
-    private static IEnumerable<Control> CreateMenuItem(ContextMenuCommandItem menuItem, ITreeControl? treeControl)
-    {
-        var result = new List<Control>();
-
-        var menuItemControl = CreateMenuItem(menuItem, null, treeControl);
-        if (menuItemControl is not null)
-        {
-            result.Add(menuItemControl);
         }
 
         return result;
