@@ -531,6 +531,7 @@ namespace Prisarix.Studio.WPF.PropertyGrid
         /// <param name="generalAdvancedMenu"> Общее меню действий для всех подсписков</param>
         public void Load([NotNull] ICustomTypeDescriptor typeDescriptor, [NotNull] PropertyDescriptor property, bool useCacheEditor = true, [CanBeNull] AdvancedMenuItemAttribute generalAdvancedMenu = null)
         {
+            Property = null;
             CustomTypeDescriptor = typeDescriptor;
             // CustomTypeDescriptor must be assigned first. The Property setter resolves Instance
             // through it to attach the value-changed handler.
@@ -554,8 +555,8 @@ namespace Prisarix.Studio.WPF.PropertyGrid
 
         public void Reset()
         {
-            CustomTypeDescriptor = null;
             Property = null;
+            CustomTypeDescriptor = null;
             Editor = null;
         }
 
