@@ -416,7 +416,7 @@ public class ItemCompositeViewModel : ItemViewModel
 	{
 		// Folders and items whose parent is sorted are always placed by sort order, whatever the
 		// tree's sort setting.
-		if (OwnerTreeControl.Sorting == SortOrder.ASCENDING || node is Category || IsItemSort(node))
+		if (OwnerTreeControl.Sorting != SortOrder.NONE || node is Category || IsItemSort(node))
 		{
 			int position = 0;
 			foreach (ItemViewModel itemViewModel in collection)
