@@ -70,9 +70,10 @@ public static class HttpRelayFiles
 		// breaking the caller.
 		try
 		{
-			// A bare file name has no directory; the empty fallback keeps the null out of
-			// CreateDirectory.
-			Directory.CreateDirectory(Path.GetDirectoryName(path) ?? string.Empty);
+			// A bare file name has no directory; CreateDirectory is skipped for it.
+			string? directory = Path.GetDirectoryName(path);
+			if (!string.IsNullOrEmpty(directory))
+				Directory.CreateDirectory(directory);
 			File.AppendAllText(path, $"{DateTimeOffset.Now:O} {text}{Environment.NewLine}", new UTF8Encoding(false));
 		}
 		catch (Exception exception) when (exception is IOException or UnauthorizedAccessException)
