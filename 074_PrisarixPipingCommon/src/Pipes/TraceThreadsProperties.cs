@@ -64,7 +64,7 @@ namespace Prisarix.Piping.Common.Pipes
         {
             get => FirstThread == null
                 ? string.Empty
-                : WaterSystemService.GetSystem(((ISystemSegmentThread) FirstThread).SystemId).Name;
+                : WaterSystemService.GetSystem(((ISystemSegmentThread) FirstThread).SystemId)?.Name ?? string.Empty;
             // Thread ids carry the system name, so they are rebuilt after the system changes, even
             // when there is no thread to change.
             set
@@ -143,7 +143,7 @@ namespace Prisarix.Piping.Common.Pipes
         {
             get => SecondThread == null
                 ? string.Empty
-                : WaterSystemService.GetSystem(((ISystemSegmentThread) SecondThread).SystemId).Name;
+                : WaterSystemService.GetSystem(((ISystemSegmentThread) SecondThread).SystemId)?.Name ?? string.Empty;
             // Same rule as the first system: the owner's thread ids are rebuilt after every edit.
             set
             {
