@@ -267,11 +267,10 @@ namespace Prisarix.Electrica
             foreach (var wireWrapper in WiresToTransformerForCalc)
             {
                 var wire = wireWrapper.Wire;
-                // A single missing wire, or one with DbId <= 0, makes the whole drop 0, and
-                // segments already summed are discarded. GetUpperSystemR instead skips such wires
-                // and keeps the rest.
-                if (wire == null) return 0;
-                if (wire.DbId <= 0) return 0;
+                // A missing wire, or one with DbId <= 0, is skipped, as in GetUpperSystemR, so
+                // the drops of the valid segments are still summed.
+                if (wire == null) continue;
+                if (wire.DbId <= 0) continue;
 
                 var group = new ElGroupCable(null)
                                 {
