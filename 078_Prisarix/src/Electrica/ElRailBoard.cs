@@ -154,13 +154,12 @@ namespace Prisarix.Electrica
                     break;
 
                 case FiderTypeEnum.OUTPUT_FIDER:
-                    // Output feeders with children count on a separate counter from plain outputs,
-                    // so both sequences start at prefix+1; e.g. prefix "N" with one parent output
-                    // and two plain ones gives N1, N1, N2.
+                    // Output feeders with children and plain outputs share one counter, so their
+                    // prefixed numbers do not repeat.
                     if (flag)
                     {
-                        _counterABP++;
-                        group.GroupNumber = prefix + _counterABP.ToString();
+                        _counterOut++;
+                        group.GroupNumber = prefix + _counterOut.ToString();
                         break;
                     }
                     _counterOut++;
