@@ -220,10 +220,9 @@ namespace Prisarix.Heating.Nets.Calc
 
 		public double CalcCoolantFlow( double heatPortion, double feedTemperature, double returnTemperature )
 		{
-			// The feed and return arguments are ignored in favour of the input and output
-			// temperatures.
+			// The given feed and return temperatures define the temperature difference used.
 			return this._hydralicCalculator.CalcCoolantFlow(heatPortion, 
-				this.Input.FeedTemperature, this.Output.ReturnTemperature );
+				feedTemperature, returnTemperature );
 		}
 
 		#endregion
