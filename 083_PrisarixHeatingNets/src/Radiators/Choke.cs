@@ -277,7 +277,8 @@ public sealed class Choke : AcadData, IStructureCompose, IDbSpecificationObject,
         }
 
         SectionTraceViewPart traceViewPart = GetSectionTraceViewPart(radius, x, y, z, device);
-        traceViewPart.ThreadId = threadIdHelper.GetThreadId(CwPlatform.ResolveNotNull<IWaterSystemService>().GetSystem(SystemId).Name);
+        var system = CwPlatform.ResolveNotNull<IWaterSystemService>().GetSystem(SystemId);
+        traceViewPart.ThreadId = system != null ? threadIdHelper.GetThreadId(system.Name) : string.Empty;
         viewParts.Add(traceViewPart);
         return viewParts;
     }
