@@ -209,7 +209,7 @@ namespace Prisarix.Acad.BuildingModel
 
 				// The second turn tilts the element out of the horizontal plane about an axis
 				// perpendicular to the projection.
-				angle = MathUtils.AngleBetweenVectors(new Point3d(rotation.X, rotation.Y, rotation.Z), projRotation);
+				angle = MathUtils.AngleBetweenVectors(new Point3d(rotation.X, rotation.Y, rotation.Z), projRotation, projRotation.RotateBy(-Math.PI/2,Point3d.AxeZ));
 				Rotate(angle, projRotation.RotateBy(Math.PI/2,Point3d.AxeZ));
 			}
 		}
