@@ -73,7 +73,7 @@ namespace Prisarix.Acad.BuildingModel
 			var angle = MathUtils.AngleBetweenVectors(projRotation, Point3d.AxeX, new Point3d(0, 0, -1));
 			Rotate(angle, Point3d.AxeZ);
 
-			angle = MathUtils.AngleBetweenVectors(new Point3d(rotation.X, rotation.Y, rotation.Z), projRotation);
+			angle = MathUtils.AngleBetweenVectors(new Point3d(rotation.X, rotation.Y, rotation.Z), projRotation, projRotation.RotateBy(-Math.PI / 2, Point3d.AxeZ));
 			
 			Rotate(angle, projRotation.RotateBy(Math.PI / 2, Point3d.AxeZ));
 		}
