@@ -34,7 +34,7 @@ public static class Point3DExtension
         point = point.RotateBy(diffAngle, Point3d.AxeZ);
 
         // вращение вокруг оставшейся оси y
-        var angleFromY = MathUtils.AngleBetweenVectors(new Point3d(rotation.X, rotation.Y, rotation.Z), yAxis);
+        var angleFromY = MathUtils.AngleBetweenVectors(new Point3d(rotation.X, rotation.Y, rotation.Z), yAxis, yAxis.GetRotated(Point3d.AxeZ, -Math.PI / 2));
         // The tilt axis is the XY projection turned 90° about Z, perpendicular to it in the plane.
         return point.RotateBy(angleFromY, yAxis.GetRotated(Point3d.AxeZ, Math.PI / 2));
     }
