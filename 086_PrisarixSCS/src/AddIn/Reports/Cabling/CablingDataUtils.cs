@@ -234,7 +234,7 @@ namespace Prisarix.SCS.AddIn.Reports.Cabling
                     var groupPort = port as ScsGroupPort;
                     if (groupPort != null)
                     {
-                        if (!_scsValueSettingService.AddLengthPan.EqualsWithEpsilon(0))
+                        if (!_scsValueSettingService.AddLengthPtoP.EqualsWithEpsilon(0))
                             return _scsValueSettingService.AddLengthPtoP;
                     }
                 }
@@ -246,7 +246,7 @@ namespace Prisarix.SCS.AddIn.Reports.Cabling
                 var groupPort = port as ScsGroupPort;
                 if (groupPort != null)
                 {
-                    if (!_scsValueSettingService.AddLengthPan.EqualsWithEpsilon(0))
+                    if (!_scsValueSettingService.AddLengthPtoP.EqualsWithEpsilon(0))
                         return _scsValueSettingService.AddLengthPtoP;
                 }
                 return null;
