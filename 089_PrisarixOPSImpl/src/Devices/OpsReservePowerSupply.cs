@@ -233,9 +233,9 @@ namespace Prisarix.OPS.Impl.Devices
         public double CurrentCapacityWithAssuranceFactor
         {
             // Rounded to a whole number, unlike CapacityWithAssuranceFactor, which keeps two
-            // decimals. The setter stores the raw value without multiplying it by the factor back.
+            // decimals. The setter multiplies the value back by the factor.
             get => System.Math.Round(CurrentCapacity / AssuranceFactor);
-            set => CurrentCapacity = value;
+            set => CurrentCapacity = value * AssuranceFactor;
         }
 
         [UgoProperty]
