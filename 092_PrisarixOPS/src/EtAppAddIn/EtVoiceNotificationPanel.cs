@@ -45,10 +45,8 @@ namespace Prisarix.OPS.EtAppAddIn
 
             _dataGridObjects.SetData(typeof(OpsVoiceNotificationRecord), records);
 
-            // IsVisible is only ever switched off here; loading a net with records later does not
-            // turn it back on.
-            if (records.Count == 0)
-                IsVisible = false;
+            // IsVisible follows the current net: off when it has no records, on when it has some.
+            IsVisible = records.Count != 0;
         }
 
         string IEtTab.Text => OpsCoreLocalizationDictionary.VoiceNotificationTab.GetLocalizedString();
