@@ -55,7 +55,7 @@ namespace Prisarix.OPS
 
         private static bool IsSoundNotifier(IOpsNotifier notifier)
         {
-            var res = notifier.Db.NotifierType;
+            var res = notifier.Db?.NotifierType;
             bool value;
             switch (res)
             {
