@@ -175,6 +175,7 @@ namespace Prisarix.Studio.DocCore
         {
             var pattern = new DocPattern { SchemaName = schemaName };
             pattern.CreateDefault();
+            pattern.Path = filePath;
             // Returns null when the new pattern could not be written, though it was built in
             // memory.
             return !ItemSerializer.Serializer.Save(filePath, pattern) ? null : pattern;
