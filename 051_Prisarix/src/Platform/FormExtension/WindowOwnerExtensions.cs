@@ -32,10 +32,17 @@ namespace Prisarix.Platform.FormExtension
                 return;
             }
 
-            SetWindowLongPtr(handle, GWLP_HWNDPARENT, ownerHandle);
+            // 32-bit user32 has no SetWindowLongPtrW export; there the owner goes through SetWindowLongW.
+            if (IntPtr.Size == 8)
+                SetWindowLongPtr(handle, GWLP_HWNDPARENT, ownerHandle);
+            else
+                SetWindowLong32(handle, GWLP_HWNDPARENT, ownerHandle.ToInt32());
         }
 
         [DllImport("user32.dll", EntryPoint = "SetWindowLongPtrW", SetLastError = true)]
         private static extern IntPtr SetWindowLongPtr(IntPtr hWnd, int nIndex, IntPtr dwNewLong);
+
+        [DllImport("user32.dll", EntryPoint = "SetWindowLongW", SetLastError = true)]
+        private static extern int SetWindowLong32(IntPtr hWnd, int nIndex, int dwNewLong);
     }
 }
