@@ -183,9 +183,13 @@ namespace Prisarix.Acad.Net.VerticalObjects
             IBuildingModelFloorContour contour = FloorContour;
             if (contour == null)
             {
-                // With no floor contour this stand always sorts first, whatever the other object
-                // is.
-                return -1;
+                // With no floor contour this stand sorts first, and two objects without one are
+                // equal.
+                return other.FloorContour == null ? 0 : -1;
+            }
+            if (other.FloorContour == null)
+            {
+                return 1;
             }
 
             // The contour comparison is negated, so higher floors sort before lower ones.
