@@ -108,14 +108,12 @@ namespace Prisarix.Electrica
 		private int _counterIn;
 		private int _counterSec;
 		private int _counterOut;
-		private int _counterABP;
 
 		public override void RenumberGroups(string prefix)
 		{
 			_counterIn = 0;
 			_counterSec = 0;
 			_counterOut = 0;
-			_counterABP = 0;
 
 			foreach (var item in ContentList)
 			{
@@ -128,14 +126,7 @@ namespace Prisarix.Electrica
 
 		private void RenumberGroup(ElFider group, string prefix)
 		{
-			var hasChildGroups = false;
-
 			var children = group.GetChildren<ElFider>();
-
-			if (children.Count > 0)
-			{
-				hasChildGroups = true;
-			}
 
 			// Children are numbered before their parent, so nested feeders take lower numbers than
 			// the group holding them.
@@ -157,16 +148,8 @@ namespace Prisarix.Electrica
 					{
 						// Automatic-transfer feeders with child groups and leaf ones both use the
 						// outgoing counter and the prefix, so their numbers form one series.
-						if (hasChildGroups)
-						{
-							_counterOut++;
-							group.GroupNumber = $"{prefix}{_counterOut}";
-						}
-						else
-						{
-							_counterOut++;
-							group.GroupNumber = $"{prefix}{_counterOut}";
-						}
+						_counterOut++;
+						group.GroupNumber = $"{prefix}{_counterOut}";
 
 						break;
 					}

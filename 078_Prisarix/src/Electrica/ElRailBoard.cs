@@ -120,14 +120,12 @@ namespace Prisarix.Electrica
         int _counterIn;
         int _counterSec;
         int _counterOut;
-        int _counterABP;
         public override void RenumberGroups (string prefix)
         {
             // Reset on every call so numbering always restarts from 1.
             _counterIn = 0;
             _counterSec = 0;
             _counterOut = 0;
-            _counterABP = 0;
             foreach(var group in  ContentList)
             {
                 var railGroup = group as ElFider;
@@ -138,9 +136,7 @@ namespace Prisarix.Electrica
 
         void RenumberGroup(ElFider group, string prefix)
         {
-            var flag = false;
             var childGroups = group.GetChildren<ElFider>();
-            if (childGroups.Count > 0) flag = true;
             // Children are numbered before their parent (post-order), so nested feeders take lower
             // numbers than the feeder that holds them.
             foreach (var childGroup in childGroups) RenumberGroup(childGroup, prefix);
@@ -156,12 +152,6 @@ namespace Prisarix.Electrica
                 case FiderTypeEnum.OUTPUT_FIDER:
                     // Output feeders with children and plain outputs share one counter, so their
                     // prefixed numbers do not repeat.
-                    if (flag)
-                    {
-                        _counterOut++;
-                        group.GroupNumber = prefix + _counterOut.ToString();
-                        break;
-                    }
                     _counterOut++;
                     group.GroupNumber = prefix + _counterOut.ToString();
                     break;
