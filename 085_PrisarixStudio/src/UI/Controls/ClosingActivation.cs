@@ -17,7 +17,7 @@ namespace Prisarix.Studio.UI.Controls
 
 			// A later handler may still cancel, so the cancel state is read from the event
 			// arguments when a message arrives.
-			window.Closing += delegate(object _, CancelEventArgs e) { _closingArgs = e; _closing = true; };
+			window.Closing += delegate(object _, CancelEventArgs e) { _closingArgs = e; };
 		}
 
 
@@ -25,7 +25,7 @@ namespace Prisarix.Studio.UI.Controls
 		{
 			// The low word holds the activation state; any nonzero value means the window is being
 			// activated.
-			if ((msg == WM_ACTIVATE) && _closing && !_closingArgs.Cancel && ((wParam.ToInt64() & ActivationMask) != 0))
+			if ((msg == WM_ACTIVATE) && _closingArgs is { Cancel: false } && ((wParam.ToInt64() & ActivationMask) != 0))
 			{
 				handled = true;
 			}
@@ -38,7 +38,6 @@ namespace Prisarix.Studio.UI.Controls
 		private const int WA_INACTIVE = 0x0000;
 		private const long ActivationMask = 0xFFFF;
 
-		private bool _closing;
 		private CancelEventArgs _closingArgs;
 	}
 }
