@@ -95,10 +95,11 @@ namespace Prisarix.Reflection
 				}
 
 				var colValue = base.GetValue(owner) ?? CreateCollection();
+				var colType = colValue?.GetType() ?? _propertyType;
 
-				if ((colValue?.GetType() ?? _propertyType).IsArray)
+				if (colType.IsArray)
 				{
-					var elementType = (colValue?.GetType() ?? _propertyType).GetElementType();
+					var elementType = colType.GetElementType();
 					Guard.ThrowIf.Variable.IsNull(elementType);
 					var arr = arrayList.ToArray(elementType);
 					SetValueWithNotify(arr);
