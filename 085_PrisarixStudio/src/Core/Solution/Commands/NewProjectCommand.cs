@@ -1,5 +1,5 @@
 using System;
-using System.Windows.Forms;
+using Prisarix.Platform.PlatformIfaces;
 using Prisarix.Studio.Solution;
 using Prisarix.Studio.Tree;
 
@@ -25,7 +25,7 @@ namespace Prisarix.Studio.Core.Solution.Commands
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message);
+                CwPlatform.ResolveNotNull<IMessageBox>().Show(ex.Message);
                 if (!wasOpened && ((IPersistent)Studio.Instance.Workspace).IsOpened)
                 {
                     Studio.Instance.Workspace.CloseNoSave();
