@@ -8,7 +8,7 @@ using Prisarix.Studio;
 /// <summary>
 /// The images of the image enums' values (Images.X of each part) as bitmap sources, which both the WPF controls and
 /// the Windows Forms menus (ImageUtils.BitmapSourceToBitmap) take: the picture that the Studio's image cache reads
-/// for the value from its part's resource set, converted once (068's ImageConverter) and kept; null for a value
+/// for the value from its part's resource set, converted once (the Studio's ImageConverter) and kept; null for a value
 /// without one.
 /// </summary>
 [Component]

@@ -6,7 +6,7 @@ namespace Prisarix.Graphic.UI.Properties {
     // class via a tool like ResGen or Visual Studio.
     // To add or remove a member, edit your .ResX file then rerun ResGen
     // with the /str option, or rebuild your VS project.
-    // Public: the ASU project editor's arrangement view (090's SceneCube) takes the view-cube picture too.
+    // Public: the ASU project editor's arrangement view (SceneCube) takes the view-cube picture too.
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
