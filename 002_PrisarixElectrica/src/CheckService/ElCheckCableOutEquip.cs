@@ -77,10 +77,10 @@ namespace Prisarix.Electrica.CheckService
 			// slave, so a single device can add several counts.
 			if (fider != mainFider)
 			{
-				var obj = ElectricaCoreLocalizationDictionary.Оборудование.GetLocalizedString();
-				var end = ElectricaCoreLocalizationDictionary.И.GetLocalizedString();
+				var equipmentText = ElectricaCoreLocalizationDictionary.Оборудование.GetLocalizedString();
+				var andText = ElectricaCoreLocalizationDictionary.И.GetLocalizedString();
 				var connectDifferent = ElectricaCoreLocalizationDictionary.Подключено_к_разным_фидерам.GetLocalizedString();
-				var errorObj = new CaeCheckErrorObj($"{obj} '{masterObject.TitleName}' {end} '{equipObject.TitleName}' {connectDifferent}");
+				var errorObj = new CaeCheckErrorObj($"{equipmentText} '{masterObject.TitleName}' {andText} '{equipObject.TitleName}' {connectDifferent}");
 				errorObj.AddErrorObj(masterObject);
 				errorObj.AddErrorObj(equipObject);
 				ErrorList.Add(errorObj);

@@ -203,19 +203,19 @@ namespace Prisarix.Electrica.Module
 
 			foreach (var itm in list)
 			{
-				var num = 1;
+				var segmentNumber = 1;
 
 				foreach (var cp in itm.Value)
 				{
-					cp.ConsumerSegmentNumber = num;
+					cp.ConsumerSegmentNumber = segmentNumber;
 
 					// Suffixes appear only when a group has two or more ports. With three ports
 					// they get "-1", "-2", "-3" and ".1", ".2", ".3"; a lone port gets number 1
 					// and empty suffixes.
 					if (itm.Value.Count > 1)
 					{
-						cp.ConsumerSegmentNumberDush = "-" + num;
-						cp.ConsumerSegmentNumberDot = "." + num;
+						cp.ConsumerSegmentNumberDush = "-" + segmentNumber;
+						cp.ConsumerSegmentNumberDot = "." + segmentNumber;
 					}
 					else
 					{
@@ -223,7 +223,7 @@ namespace Prisarix.Electrica.Module
 						cp.ConsumerSegmentNumberDot = string.Empty;
 					}
 
-					++num;
+					++segmentNumber;
 				}
 			}
 		}

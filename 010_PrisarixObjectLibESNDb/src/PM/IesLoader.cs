@@ -80,9 +80,9 @@ public sealed class IesLoader : IKccLoader
     private void ReadParameters(IesParameters parameters)
     {
         //Парсим первые 13 параметров.
-        var strArray = new string[13];
-        var num = 0;
-        while (num < 13)
+        var parameterTexts = new string[13];
+        var parameterCount = 0;
+        while (parameterCount < 13)
         {
             var str = _reader.ReadLine();
             if (str == null)
@@ -93,16 +93,16 @@ public sealed class IesLoader : IKccLoader
             {
                 if (item.Length != 0)
                 {
-                    strArray[num] = item;
-                    ++num;
+                    parameterTexts[parameterCount] = item;
+                    ++parameterCount;
                 }
             }
         }
-        for (var index = 0; index < strArray.Length; ++index)
+        for (var index = 0; index < parameterTexts.Length; ++index)
         {
-            strArray[index] = strArray[index].Replace('.', ',');
+            parameterTexts[index] = parameterTexts[index].Replace('.', ',');
         }
-        parameters.SetData(strArray);
+        parameters.SetData(parameterTexts);
     }
 
     /// <summary>
@@ -111,8 +111,8 @@ public sealed class IesLoader : IKccLoader
     /// </summary>
     private void ReadAngles(IesParameters parameters, ICollection<double> horizontalAngles, ICollection<double> verticalAngles)
     {
-        var num = 0;
-        while (num < parameters.VerticalAnglesNumber)
+        var angleCount = 0;
+        while (angleCount < parameters.VerticalAnglesNumber)
         {
             var str = _reader.ReadLine();
             if (str == null)
@@ -124,12 +124,12 @@ public sealed class IesLoader : IKccLoader
                 if (item.Length != 0)
                 {
                     verticalAngles.Add(DoubleParser.Parse(item));
-                    ++num;
+                    ++angleCount;
                 }
             }
         }
-        num = 0;
-        while (num < parameters.HorizontalAnglesNumber)
+        angleCount = 0;
+        while (angleCount < parameters.HorizontalAnglesNumber)
         {
             var str = _reader.ReadLine();
             if (str == null)
@@ -141,7 +141,7 @@ public sealed class IesLoader : IKccLoader
                 if (item.Length != 0)
                 {
                     horizontalAngles.Add(DoubleParser.Parse(item));
-                    ++num;
+                    ++angleCount;
                 }
             }
         }
@@ -153,11 +153,11 @@ public sealed class IesLoader : IKccLoader
     /// </summary>
     private void ReadValues(IesParameters parameters, IList<List<double>> values)
     {
-        for (var index1 = 0; index1 < parameters.HorizontalAnglesNumber; ++index1)
+        for (var horizontalIndex = 0; horizontalIndex < parameters.HorizontalAnglesNumber; ++horizontalIndex)
         {
-            var num = 0;
+            var valueCount = 0;
             values.Add(new List<double>());
-            while (num < parameters.VerticalAnglesNumber)
+            while (valueCount < parameters.VerticalAnglesNumber)
             {
                 var str = _reader.ReadLine();
                 if (str == null)
@@ -168,18 +168,17 @@ public sealed class IesLoader : IKccLoader
                 {
                     if (item.Length != 0)
                     {
-                        var num2 = DoubleParser.Parse(item);
+                        var value = DoubleParser.Parse(item);
                         // A lumen value of -1 leaves values as read. Any other value rescales them
                         // to 1000 lm of total lamp flux. For example, 500 with 2 lamps of 1250 lm
                         // gives 500*1000/2500 = 200. The multiplying factor is applied in both
                         // cases.
                         if (!parameters.InitialRatedLumens.EqualsWithEpsilon(-1.0))
                         {
-                            num2 = (num2 * 1000.0) / (parameters.InitialRatedLumens * parameters.LampsNumber);
+                            value = (value * 1000.0) / (parameters.InitialRatedLumens * parameters.LampsNumber);
                         }
-                        var num3 = num2 * parameters.MultiplyingFactor;
-                        values[index1].Add(num3);
-                        ++num;
+                        values[horizontalIndex].Add(value * parameters.MultiplyingFactor);
+                        ++valueCount;
                     }
                 }
             }

@@ -21,24 +21,24 @@ namespace Prisarix.Studio.Utils
                 if (pos == -1)
                     continue;
 
-                var str1 = curStr.Substring(0, pos);
+                var name = curStr.Substring(0, pos);
                 // Only the first '=' splits the text; "a=b=c" gives the name "a" and the value
                 // "b=c".
-                var str2 = curStr.Substring(pos + 1, curStr.Length - (pos + 1));
+                var valueText = curStr.Substring(pos + 1, curStr.Length - (pos + 1));
 
-                str1 = str1.Trim();
-                str2 = str2.Trim();
+                name = name.Trim();
+                valueText = valueText.Trim();
 
-                if (string.IsNullOrEmpty(str1))
+                if (string.IsNullOrEmpty(name))
                     continue;
 
                 // A null from the factory means an unknown name, and that pair is skipped.
-                var val = factory.CreateValue(str1);
+                var val = factory.CreateValue(name);
 
                 if (val == null)
                     continue;
 
-                val.SetValue(str2);
+                val.SetValue(valueText);
                 result.Add(val);
             }
 
