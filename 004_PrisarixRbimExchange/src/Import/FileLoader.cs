@@ -17,8 +17,7 @@ namespace Prisarix.RbimExchange.Import
         {
             // A missing or unreadable file throws from File.ReadAllText; it is not caught here.
             Guard.ThrowIf.Argument.IsNull(filePath, nameof(filePath));
-            var text = File.ReadAllText(filePath);
-            return text;
+            return File.ReadAllText(filePath);
         }
     }
 }

@@ -90,8 +90,7 @@ namespace Prisarix.Graphic.UI
       IShellEntity entity
     )
     {
-      var brush = GetBrush(entity.Color);
-      return brush;
+      return GetBrush(entity.Color);
     }
     
     public Color4 GetMaterialColor(IGraphicView graphicView)
@@ -100,8 +99,7 @@ namespace Prisarix.Graphic.UI
       var entity = graphicView?.Entities.FirstOrDefault();
       if (entity != null)
       {
-        var brush = GetBrush(entity.Color);
-        return brush;
+        return GetBrush(entity.Color);
       }
       return LightGray();
     }

@@ -22,7 +22,6 @@ public sealed class Point3DToPlaneProjection
 	{
 		var posInWord  = inPnt * _wordToPlaneTransform;
 		// The local Z is dropped, so the result always lies in the plane's XY.
-		var posOnPlane = new Point3d( posInWord.X - _originTranslation.X, posInWord.Y - _originTranslation.Y );
-		return posOnPlane;
+		return new Point3d( posInWord.X - _originTranslation.X, posInWord.Y - _originTranslation.Y );
 	}
 }

@@ -51,8 +51,7 @@ namespace Prisarix.Graphic.Services
             var view = new GraphicView(shellEntities.AsReadOnly());
             // The whole view is rotated by a quarter turn about the X axis to stand the model
             // upright.
-            var newView = view.Rotate(new Point3d(1, 0, 0), Math.PI / 2);
-            return newView;
+            return view.Rotate(new Point3d(1, 0, 0), Math.PI / 2);
         }
 
         internal static Point3d ConvertPoint(Nexus.Point3D p) => new(p.X,p.Y,p.Z);

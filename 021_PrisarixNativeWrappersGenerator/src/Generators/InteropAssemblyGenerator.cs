@@ -234,8 +234,7 @@ public sealed class InteropAssemblyGenerator : IInteropAssemblyGenerator
 			return interfaceType.Name;
 		}
 
-		var existingName = interfaceType.Name.Substring(1);
-		return existingName;
+		return interfaceType.Name.Substring(1);
 	}
 
 	private static void ThrowIfInterfaceIsNotPublic(Type interfaceType)

@@ -73,8 +73,7 @@ public sealed class GraphicProjectionBitmapGenerator
             return projectionPolylines;
 
         var clipper = new UnionPolygonClipper(projectionPolylines);
-        var polylines = clipper.GetUnionResult();
-        return polylines;
+        return clipper.GetUnionResult();
     }
 
     private IReadOnlyList<Polyline3d> GetProjectionPolylines(TriangulatedMesh3D mesh)

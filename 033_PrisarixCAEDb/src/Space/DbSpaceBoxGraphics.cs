@@ -51,8 +51,7 @@ public static class DbSpaceBoxGraphics
         };
 
         var element = new ShellEntity(new Mesh(vertices, BoxFaces), color);
-        var dbGraphic = new DbSpaceGraphics(new List<IShellEntity>() { element });
-        return dbGraphic;
+        return new DbSpaceGraphics(new List<IShellEntity>() { element });
     }
 
 }

@@ -41,8 +41,7 @@ public sealed class WireTraceSegmentLoader : IWireTraceSegmentLoader
         // node kinds.
         _acadNet.Load(TypeFilter);
         var scsWireTraceSegments = _acadNet.GetNodes<IScsWireTraceSegment>();
-        var traceSegments = LoadVolumes(scsWireTraceSegments);
-        return traceSegments;
+        return LoadVolumes(scsWireTraceSegments);
     }
 
     /// <summary>

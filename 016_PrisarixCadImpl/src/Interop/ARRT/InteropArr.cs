@@ -111,8 +111,7 @@ internal static class InteropArr
     /// </summary>
     internal static void ArrAddLongEx(IntPtr arrPtr, long val)
     {
-        var intVal = (int)val;
-        ArrAddLong(arrPtr, intVal);
+        ArrAddLong(arrPtr, (int)val);
     }
 
     /// <summary>

@@ -53,8 +53,7 @@ namespace Prisarix.Cad.Impl.DataContainers.DataStruct.VersionNames
 
         public bool IsDataName(string dataName)
         {
-            var res = _dataDictionary.ContainsKey(dataName);
-            return res;
+            return _dataDictionary.ContainsKey(dataName);
         }
     }
 }
