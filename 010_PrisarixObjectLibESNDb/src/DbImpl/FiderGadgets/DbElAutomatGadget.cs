@@ -380,20 +380,20 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets {
                     result.Append(
                         string.Format(
                             LocalizationManagerExtension.GetLocalizedString(ElsLocalizationDictionary.Ir__0_А),
-                            DoubleParser.ToString(this.InstCurrent, (string)null)));
+                            DoubleParser.ToString(this.InstCurrent, null)));
                 }
 
                 // The three short-circuit branches are mutually exclusive through CurrentChoice,
                 // so at most one of Km, Im or Tm appears.
                 if (this.IsKzGuard && this.CurrentChoice == ElCurrentChoiseEnum.BY_MULTIPLICITY) {
-                    result.Append(string.Format("Km={0}   ", DoubleParser.ToString(this.MultiplicityAutomatCoef, (string)null)));
+                    result.Append(string.Format("Km={0}   ", DoubleParser.ToString(this.MultiplicityAutomatCoef, null)));
                 }
 
                 if (this.IsKzGuard && this.CurrentChoice == ElCurrentChoiseEnum.BY_CURRENT) {
                     result.Append(
                         string.Format(
                             LocalizationManagerExtension.GetLocalizedString(ElsLocalizationDictionary.Im__0_А),
-                            DoubleParser.ToString(this.ReleaseCurrent, (string)null)));
+                            DoubleParser.ToString(this.ReleaseCurrent, null)));
                 }
 
                 if (this.IsKzGuard && this.CurrentChoice == ElCurrentChoiseEnum.BY_CURVE) {
@@ -404,17 +404,17 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl.FiderGadgets {
                     result.Append(
                         string.Format(
                             LocalizationManagerExtension.GetLocalizedString(ElsLocalizationDictionary.I___0_МА),
-                            DoubleParser.ToString(this.CurrentUzo, (string)null)));
+                            DoubleParser.ToString(this.CurrentUzo, null)));
                 }
 
                 // Ki and Ii are likewise exclusive through InstantCurrentChoice and appear only
                 // for electronic releases.
                 if (this.IsErGuard && this.InstantCurrentChoice == ElInstantKzCurrentChoiseEnum.BY_MULTIPLICITY) {
-                    result.Append(string.Format("Ki={0}   ", DoubleParser.ToString(this.MultiplicityCoefInstant, (string)null)));
+                    result.Append(string.Format("Ki={0}   ", DoubleParser.ToString(this.MultiplicityCoefInstant, null)));
                 }
 
                 if (this.IsErGuard && this.InstantCurrentChoice == ElInstantKzCurrentChoiseEnum.BY_CURRENT) {
-                    result.Append(string.Format("Ii={0}   ", DoubleParser.ToString(this.ReleaseCurrentInstant, (string)null)));
+                    result.Append(string.Format("Ii={0}   ", DoubleParser.ToString(this.ReleaseCurrentInstant, null)));
                 }
 
                 // With no matching flags the result is an empty string.
