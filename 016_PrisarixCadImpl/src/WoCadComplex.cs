@@ -74,8 +74,7 @@ public sealed class WoCadComplex : IWoCadComplex
 		get => _woComplex.GetSubObjectsIndependence() == 1;
 		set
 		{
-			var b = value == true ? 1 : 0;
-			_woComplex.SetSubObjectsIndependence(b);
+			_woComplex.SetSubObjectsIndependence(value == true ? 1 : 0);
 		}
 	}
 

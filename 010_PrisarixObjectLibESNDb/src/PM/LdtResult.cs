@@ -115,7 +115,7 @@ public sealed class LdtResult : IKccResult
                     // The flag marks exact multiples of 180, which fold to 0. Other angles that
                     // fold to 0, such as 270, are set to 90 instead. Examples: 120 → 60, 200 → 20,
                     // 300 → 60.
-                    bool d = (horizontalAngle / 90 % 2).EqualsWithEpsilon(0, 1e-5);
+                    bool isMultipleOf180 = (horizontalAngle / 90 % 2).EqualsWithEpsilon(0, 1e-5);
                     if (horizontalAngle < 180)
                     {
                         horizontalAngle = 180 - horizontalAngle;
@@ -132,7 +132,7 @@ public sealed class LdtResult : IKccResult
                         horizontalAngle %= 90;
                     }
 
-                    if (!d && horizontalAngle.EqualsWithEpsilon(0, 1e-5))
+                    if (!isMultipleOf180 && horizontalAngle.EqualsWithEpsilon(0, 1e-5))
                     {
                         horizontalAngle = 90;
                     }
