@@ -147,12 +147,12 @@ namespace Prisarix.Electrica
             var groupTable = new List<RtmViewRecord>();
             // The full and brief equipment lists are grouped separately, both with the RTM data's
             // mode, and go into one table. Consumer names are appended to these rows only.
-            var groupedConsumers1 = ElConsumerGroupService.GroupConsumers(rtmData.RtmEquipment, rtmData.PowerCalculationMode);
-            foreach (var consumerGroup in groupedConsumers1)
+            var groupedFullConsumers = ElConsumerGroupService.GroupConsumers(rtmData.RtmEquipment, rtmData.PowerCalculationMode);
+            foreach (var consumerGroup in groupedFullConsumers)
                 groupTable.Add(FillGroupRecordRtm<RtmViewRecord>(consumerGroup, data.PowerCalculationMode, data.PowerCalculationSeason, true));
 
-            var groupedConsumers = ElConsumerGroupService.GroupConsumers(rtmData.RtmBriefEquipment, rtmData.PowerCalculationMode);
-            foreach (var consumerGroup in groupedConsumers)
+            var groupedBriefConsumers = ElConsumerGroupService.GroupConsumers(rtmData.RtmBriefEquipment, rtmData.PowerCalculationMode);
+            foreach (var consumerGroup in groupedBriefConsumers)
                 groupTable.Add(FillGroupRecordRtm<RtmViewRecord>(consumerGroup, data.PowerCalculationMode, data.PowerCalculationSeason, true));
 
             // The direct table is shown only when a total exists and has records. Otherwise the

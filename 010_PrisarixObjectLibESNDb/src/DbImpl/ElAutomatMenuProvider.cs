@@ -24,7 +24,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
                 new DataTypeContextMenuItem(
                     name: "_setParamsFromReferenceData",
                     text: WireCommonLocalizationDictionary.УстановитьВсеПараметрыПоСправочнымДанным.GetLocalizedString(),
-                    click: i1OnClick)
+                    click: SetParamsFromReferenceDataClick)
                 {
                     Image = ElectricaImages.edit
                 };
@@ -37,7 +37,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// The service is resolved on every click rather than when the menu is built. It receives
         /// the whole selection.
         /// </summary>
-        private void i1OnClick(List<IDataObject> objects)
+        private void SetParamsFromReferenceDataClick(List<IDataObject> objects)
         {
             CwPlatform.ResolveNotNull<IAutoDbValueSetterService>()
                 .SetValuesToAutomat(objects);

@@ -17,15 +17,15 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
             var result = new List<DataTypeContextMenuItem>();
 
             // The first argument is the item's fixed internal key; the visible text is localized.
-            var item1 = new DataTypeContextMenuItem(
+            var setParamsItem = new DataTypeContextMenuItem(
                 "_setParamsFromReferenceData",
                 LocalizationManagerExtension.GetLocalizedString(WireCommonLocalizationDictionary.УстановитьЗначенияПараметровПоЭталонномуИзделию),
-                i1OnClick)
+                SetParamsFromReferenceDataClick)
             {
                 Image = ElectricaImages.edit
             };
 
-            result.Add(item1);
+            result.Add(setParamsItem);
 
             return result;
         }
@@ -34,7 +34,7 @@ namespace Prisarix.ObjectLib.ESN.Db.DbImpl
         /// Passes all selected objects to the service unfiltered; ResolveNotNull is used because
         /// the service has to be registered.
         /// </summary>
-        private void i1OnClick(List<IDataObject> objects)
+        private void SetParamsFromReferenceDataClick(List<IDataObject> objects)
         {
             var autoDbValueSetterService = CwPlatform.ResolveNotNull<IAutoDbValueSetterService>();
 

@@ -19,13 +19,13 @@ public sealed class ElTransformerMenuProvider : IDataTypeContextMenu {
     /// </summary>
     List<DataTypeContextMenuItem> IDataTypeContextMenu.GetItems(List<IDataObject> dataObjects) {
         List<DataTypeContextMenuItem> result = [];
-        var i1 = new DataTypeContextMenuItem("_setParamsFromReferenceData", WireCommon.Db.Localization.WireCommonLocalizationDictionary.ПодобратьПараметры.GetLocalizedString(), i1OnClick) { Image = ElectricaImages.edit };
-        result.Add(i1);
+        var setParamsItem = new DataTypeContextMenuItem("_setParamsFromReferenceData", WireCommon.Db.Localization.WireCommonLocalizationDictionary.ПодобратьПараметры.GetLocalizedString(), SetParamsFromReferenceDataClick) { Image = ElectricaImages.edit };
+        result.Add(setParamsItem);
         return result;
     }
 
 
-    private void i1OnClick(List<IDataObject> objects) {
+    private void SetParamsFromReferenceDataClick(List<IDataObject> objects) {
         // Resolving the service throws if it is not registered; the service receives every
         // selected object.
         CwPlatform.ResolveNotNull<AutoDbValueSetter.IAutoDbValueSetterService>().SetValuesToTransformator(objects);

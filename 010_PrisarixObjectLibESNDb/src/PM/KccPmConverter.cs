@@ -87,10 +87,10 @@ internal sealed class KccPmConverter : TypeConverter
                 {
 
                     DbElLighting first;
-                    ObjectTypeDescriptor descriptor2 = list[0] as ObjectTypeDescriptor;
-                    if (descriptor2 != null)
+                    ObjectTypeDescriptor firstDescriptor = list[0] as ObjectTypeDescriptor;
+                    if (firstDescriptor != null)
                     {
-                        first = descriptor2.Object as DbElLighting;
+                        first = firstDescriptor.Object as DbElLighting;
                     }
                     else
                     {

@@ -14,9 +14,9 @@ namespace Prisarix.CAE.Db.DbMaterialSet
             List<RectPropertyGridButtonCommandItem> result = new List<RectPropertyGridButtonCommandItem>();
 
             //Кнопка "Удалить"
-            RectPropertyGridButtonCommandItem item1 = new RectPropertyGridButtonCommandItem(PlatformLocalizationDictionary.l_MainContextMenu_RemoveElement, Platform.Images.Delete, selectedObject, true);
-            item1.Click += DelClick;
-            result.Add(item1);
+            RectPropertyGridButtonCommandItem removeItem = new RectPropertyGridButtonCommandItem(PlatformLocalizationDictionary.l_MainContextMenu_RemoveElement, Platform.Images.Delete, selectedObject, true);
+            removeItem.Click += DelClick;
+            result.Add(removeItem);
             return result;
         }
 

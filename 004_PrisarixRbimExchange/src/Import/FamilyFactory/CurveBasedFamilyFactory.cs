@@ -62,9 +62,9 @@ namespace Prisarix.RbimExchange.Import.FamilyFactory
 						material.SetColor(color.Red, color.Green, color.Blue);
 						material.Transparency = color.Transparency;
 						var revitSweep = doc.FamilyItemFactory.NewSweep(doc, true, new[] { data.Contour }, new[] { referencePlane }, data.Plane);
-						IRevitElementParameter revitParameter1 = revitSweep.GetParameter(document.Application.BuiltInParameters.MaterialId);
+						IRevitElementParameter materialParameter = revitSweep.GetParameter(document.Application.BuiltInParameters.MaterialId);
 						// The material is set only when the sweep exposes the material parameter.
-						revitParameter1?.Set(material.Id);
+						materialParameter?.Set(material.Id);
 					}
 				}
 				// The type, category and parameters are set inside the same transaction as the
