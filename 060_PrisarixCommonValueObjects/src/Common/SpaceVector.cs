@@ -107,9 +107,9 @@ namespace Prisarix.Common.ValueObjects.Common
         [Pure]
         public SpaceVector Rotate(in Vector3 axis, Angle angle)
         {
-            var angle2 = angle * 0.5;
-            var sin = Angle.Sin(angle2);
-            var cos = Angle.Cos(angle2);
+            var halfAngle = angle * 0.5;
+            var sin = Angle.Sin(halfAngle);
+            var cos = Angle.Cos(halfAngle);
 
             // The matrix is a rotation only for a unit axis, so the axis is normalized first, with
             // ZeroVectorStrategy.Throw for a near-zero axis.

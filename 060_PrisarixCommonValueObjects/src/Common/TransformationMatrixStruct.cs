@@ -193,11 +193,11 @@ public readonly partial struct TransformationMatrixStruct : IEquatable<Transform
         var det = 1d / Transform.Determinant();
         // Signs alternate because the middle cofactor row carries the opposite sign of the other
         // two.
-        var num1 = -CrossDiagonalsComposition(1, 2) * det;
-        var num2 = CrossDiagonalsComposition(0, 2) * det;
-        var num3 = -CrossDiagonalsComposition(0, 1) * det;
+        var x = -CrossDiagonalsComposition(1, 2) * det;
+        var y = CrossDiagonalsComposition(0, 2) * det;
+        var z = -CrossDiagonalsComposition(0, 1) * det;
         var inverse = Transform.Inverse();
-        var position = new Position3D(num1, num2, num3);
+        var position = new Position3D(x, y, z);
         return new TransformationMatrixStruct(inverse, position);
     }
 

@@ -56,14 +56,14 @@ public readonly struct UnitQuaternion : IEquatable<UnitQuaternion>
     [Pure]
     public static UnitQuaternion Create(in Vector3 rotationAxis, Angle angle)
     {
-        var vector1 = rotationAxis.Normalize(ZeroVectorStrategy.Throw);
-        var num1 = angle / 2d;
-        var d1 = Angle.Sin(num1);
-        var cos = Angle.Cos(num1);
-        var num2 = vector1.X * d1;
-        var num3 = vector1.Y * d1;
-        var d2 = vector1.Z * d1;
-        return new UnitQuaternion(cos, num2, num3, d2);
+        var unitAxis = rotationAxis.Normalize(ZeroVectorStrategy.Throw);
+        var halfAngle = angle / 2d;
+        var sin = Angle.Sin(halfAngle);
+        var cos = Angle.Cos(halfAngle);
+        var x = unitAxis.X * sin;
+        var y = unitAxis.Y * sin;
+        var z = unitAxis.Z * sin;
+        return new UnitQuaternion(cos, x, y, z);
     }
 
     /// <summary>
@@ -95,24 +95,24 @@ public readonly struct UnitQuaternion : IEquatable<UnitQuaternion>
     [Pure]
     public UnitQuaternion RotateAxis(in UnitQuaternion rotation)
     {
-        var num1 = rotation.X + rotation.X;
-        var num2 = rotation.Y + rotation.Y;
-        var num3 = rotation.Z + rotation.Z;
-        var num4 = num1 * rotation.X;
-        var num5 = num2 * rotation.Y;
-        var num6 = num3 * rotation.Z;
-        var num7 = rotation.W * num1;
-        var num8 = rotation.W * num2;
-        var num9 = rotation.W * num3;
-        var num10 = num1 * rotation.Y;
-        var num11 = num1 * rotation.Z;
-        var num12 = num2 * rotation.Z;
+        var x2 = rotation.X + rotation.X;
+        var y2 = rotation.Y + rotation.Y;
+        var z2 = rotation.Z + rotation.Z;
+        var xx2 = x2 * rotation.X;
+        var yy2 = y2 * rotation.Y;
+        var zz2 = z2 * rotation.Z;
+        var wx2 = rotation.W * x2;
+        var wy2 = rotation.W * y2;
+        var wz2 = rotation.W * z2;
+        var xy2 = x2 * rotation.Y;
+        var xz2 = x2 * rotation.Z;
+        var yz2 = y2 * rotation.Z;
 
-        var num13 = X * (1.0 - num5 - num6) + Y * (num10 - num9) + Z * (num11 + num8);
-        var num14 = X * (num10 + num9) + Y * (1.0 - num4 - num6) + Z * (num12 - num7);
-        var num15 = X * (num11 - num8) + Y * (num12 + num7) + Z * (1.0 - num4 - num5);
+        var rotatedX = X * (1.0 - yy2 - zz2) + Y * (xy2 - wz2) + Z * (xz2 + wy2);
+        var rotatedY = X * (xy2 + wz2) + Y * (1.0 - xx2 - zz2) + Z * (yz2 - wx2);
+        var rotatedZ = X * (xz2 - wy2) + Y * (yz2 + wx2) + Z * (1.0 - xx2 - yy2);
 
-        return new UnitQuaternion(W, num13, num14, num15);
+        return new UnitQuaternion(W, rotatedX, rotatedY, rotatedZ);
     }
 
     /// <summary>
@@ -121,11 +121,11 @@ public readonly struct UnitQuaternion : IEquatable<UnitQuaternion>
     [Pure]
     public static UnitQuaternion operator *(in UnitQuaternion left, in UnitQuaternion right)
     {
-        var num1 = (((left.W * right.W) - (left.X * right.X)) - (left.Y * right.Y)) - (left.Z * right.Z);
-        var num2 = (((left.W * right.X) + (left.X * right.W)) + (left.Y * right.Z)) - (left.Z * right.Y);
-        var num3 = (((left.W * right.Y) - (left.X * right.Z)) + (left.Y * right.W)) + (left.Z * right.X);
-        var num4 = (((left.W * right.Z) + (left.X * right.Y)) - (left.Y * right.X)) + (left.Z * right.W);
-        return new UnitQuaternion(num1, num2, num3, num4);
+        var w = (((left.W * right.W) - (left.X * right.X)) - (left.Y * right.Y)) - (left.Z * right.Z);
+        var x = (((left.W * right.X) + (left.X * right.W)) + (left.Y * right.Z)) - (left.Z * right.Y);
+        var y = (((left.W * right.Y) - (left.X * right.Z)) + (left.Y * right.W)) + (left.Z * right.X);
+        var z = (((left.W * right.Z) + (left.X * right.Y)) - (left.Y * right.X)) + (left.Z * right.W);
+        return new UnitQuaternion(w, x, y, z);
     }
 
     [Pure]
@@ -159,42 +159,42 @@ public readonly struct UnitQuaternion : IEquatable<UnitQuaternion>
     [Pure]
     private static UnitQuaternion Create(in Matrix3 transform)
     {
-        var num1 = transform.E00 + transform.E11 + transform.E22;
-        double num2, num3, num4, num5;
-        if (num1 > 0.0)
+        var trace = transform.E00 + transform.E11 + transform.E22;
+        double w, x, y, z;
+        if (trace > 0.0)
         {
-            // Example: the identity has trace 3, so num6 = 0.25, W = 1 and X, Y, Z = 0.
-            var num6 = 0.5 / Math.Sqrt(num1 + 1.0);
-            num2 = 0.25 / num6;
-            num3 = (transform.E21 - transform.E12) * num6;
-            num4 = (transform.E02 - transform.E20) * num6;
-            num5 = (transform.E10 - transform.E01) * num6;
+            // Example: the identity has trace 3, so scale = 0.25, W = 1 and X, Y, Z = 0.
+            var scale = 0.5 / Math.Sqrt(trace + 1.0);
+            w = 0.25 / scale;
+            x = (transform.E21 - transform.E12) * scale;
+            y = (transform.E02 - transform.E20) * scale;
+            z = (transform.E10 - transform.E01) * scale;
         }
         else if (transform.E00 > transform.E11 && transform.E00 > transform.E22)
         {
-            var num7 = 2.0 * Math.Sqrt(1.0 + transform.E00 - transform.E11 - transform.E22);
-            num2 = (transform.E21 - transform.E12) / num7;
-            num3 = 0.25 * num7;
-            num4 = (transform.E01 + transform.E10) / num7;
-            num5 = (transform.E02 + transform.E20) / num7;
+            var fourX = 2.0 * Math.Sqrt(1.0 + transform.E00 - transform.E11 - transform.E22);
+            w = (transform.E21 - transform.E12) / fourX;
+            x = 0.25 * fourX;
+            y = (transform.E01 + transform.E10) / fourX;
+            z = (transform.E02 + transform.E20) / fourX;
         }
         else if (transform.E11 > transform.E22)
         {
-            var num8 = 2.0 * Math.Sqrt(1.0 + transform.E11 - transform.E00 - transform.E22);
-            num2 = (transform.E02 - transform.E20) / num8;
-            num3 = (transform.E01 + transform.E10) / num8;
-            num4 = 0.25 * num8;
-            num5 = (transform.E12 + transform.E21) / num8;
+            var fourY = 2.0 * Math.Sqrt(1.0 + transform.E11 - transform.E00 - transform.E22);
+            w = (transform.E02 - transform.E20) / fourY;
+            x = (transform.E01 + transform.E10) / fourY;
+            y = 0.25 * fourY;
+            z = (transform.E12 + transform.E21) / fourY;
         }
         else
         {
-            var num9 = 2.0 * Math.Sqrt(1.0 + transform.E22 - transform.E00 - transform.E11);
-            num2 = (transform.E10 - transform.E01) / num9;
-            num3 = (transform.E02 + transform.E20) / num9;
-            num4 = (transform.E12 + transform.E21) / num9;
-            num5 = 0.25 * num9;
+            var fourZ = 2.0 * Math.Sqrt(1.0 + transform.E22 - transform.E00 - transform.E11);
+            w = (transform.E10 - transform.E01) / fourZ;
+            x = (transform.E02 + transform.E20) / fourZ;
+            y = (transform.E12 + transform.E21) / fourZ;
+            z = 0.25 * fourZ;
         }
 
-        return new UnitQuaternion(num2, num3, num4, num5);
+        return new UnitQuaternion(w, x, y, z);
     }
 }

@@ -97,19 +97,19 @@ public readonly struct Vector3 : IEquatable<Vector3>
     [Pure]
     public Vector3 Rotate(in Vector3 axis, Angle angle, double epsilon = 1e-05)
     {
-        var angle1 = angle * 0.5;
-        var d1 = Angle.Sin(angle1);
-        var d2 = Angle.Cos(angle1);
-        var vector1 = axis.Normalize(ZeroVectorStrategy.Throw, epsilon);
-        var num1 = vector1.X * d1;
-        var num2 = vector1.Y * d1;
-        var d3 = vector1.Z * d1;
-        var x = X * (1.0 - num2 * num2 * 2.0 - d3 * d3 * 2.0) + Y * (num1 * num2 * 2.0 - d2 * d3 * 2.0)
-            + Z * (num1 * d3 * 2.0 + d2 * num2 * 2.0);
-        var y = X * (num1 * num2 * 2.0 + d2 * d3 * 2.0) + Y * (1.0 - num1 * num1 * 2.0 - d3 * d3 * 2.0)
-            + Z * (num2 * d3 * 2.0 - d2 * num1 * 2.0);
-        var z = X * (num1 * d3 * 2.0 - d2 * num2 * 2.0) + Y * (num2 * d3 * 2.0 + d2 * num1 * 2.0)
-            + Z * (1.0 - num1 * num1 * 2.0 - num2 * num2 * 2.0);
+        var halfAngle = angle * 0.5;
+        var sin = Angle.Sin(halfAngle);
+        var qw = Angle.Cos(halfAngle);
+        var unitAxis = axis.Normalize(ZeroVectorStrategy.Throw, epsilon);
+        var qx = unitAxis.X * sin;
+        var qy = unitAxis.Y * sin;
+        var qz = unitAxis.Z * sin;
+        var x = X * (1.0 - qy * qy * 2.0 - qz * qz * 2.0) + Y * (qx * qy * 2.0 - qw * qz * 2.0)
+            + Z * (qx * qz * 2.0 + qw * qy * 2.0);
+        var y = X * (qx * qy * 2.0 + qw * qz * 2.0) + Y * (1.0 - qx * qx * 2.0 - qz * qz * 2.0)
+            + Z * (qy * qz * 2.0 - qw * qx * 2.0);
+        var z = X * (qx * qz * 2.0 - qw * qy * 2.0) + Y * (qy * qz * 2.0 + qw * qx * 2.0)
+            + Z * (1.0 - qx * qx * 2.0 - qy * qy * 2.0);
         return new Vector3(x, y, z);
     }
 
