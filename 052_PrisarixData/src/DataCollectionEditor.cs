@@ -55,9 +55,9 @@ namespace Prisarix.Data
             var collection = new object[pd.Collection.Collection.Count];
 
             int i = 0;
-            foreach (ReflectionItemObject value1 in pd.Collection.Collection)
+            foreach (ReflectionItemObject itemObject in pd.Collection.Collection)
             {
-                collection[i] = value1.Object;
+                collection[i] = itemObject.Object;
                 i++;
             }
             editor.Values = collection;

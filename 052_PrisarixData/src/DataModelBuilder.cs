@@ -659,15 +659,15 @@ namespace Prisarix.Data
 
             if (attr.HasDefaulValue)
             {
-                object tmp = attr.DefaultValue;
+                object defaultValue = attr.DefaultValue;
                 // Throws if HasDefaulValue is set while DefaultValue is null.
-                if (tmp.GetType().IsEnum)
+                if (defaultValue.GetType().IsEnum)
                 {
                     // This localized value is overwritten by the next line, so the raw value is
                     // what the field keeps.
-                    dataField.DefaultValue = LocalizationManager.Localize(tmp);
+                    dataField.DefaultValue = LocalizationManager.Localize(defaultValue);
                 }
-                dataField.DefaultValue = tmp;
+                dataField.DefaultValue = defaultValue;
             }
             dataField.MaxLength = attr.MaxLength;
 

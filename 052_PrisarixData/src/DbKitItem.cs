@@ -258,9 +258,9 @@ namespace Prisarix.Data
 					case DbSerializablePropertyType.None:
 					case DbSerializablePropertyType.Primitive:
 						{
-							object obj2 = element.InnerText;
-							obj2 = Prisarix.Studio.Utils.Converter.ToObject(obj2.ToString(), propertyInfo.PropertyType);
-							propertyInfo.SetValue(item, obj2, null);
+							object value = element.InnerText;
+							value = Prisarix.Studio.Utils.Converter.ToObject(value.ToString(), propertyInfo.PropertyType);
+							propertyInfo.SetValue(item, value, null);
 							return;
 						}
 					case DbSerializablePropertyType.DbObjectRef:

@@ -53,8 +53,8 @@ public class DbIdEditorModal : DbIdEditorBase, IModalEditor
             // The chosen record is loaded into every selected object, with each object keeping its
             // own DbId. Only then is the new id returned.
             if (objectList != null)
-                foreach (var obj1 in objectList)
-                    LoadObject(EditorHelper.GetObject(obj1)!, dataObj);
+                foreach (var item in objectList)
+                    LoadObject(EditorHelper.GetObject(item)!, dataObj);
             else
                 LoadObject(EditorHelper.GetObject(obj)!, dataObj);
             return dataObj.Id;
@@ -100,8 +100,8 @@ public class DbIdEditorModal : DbIdEditorBase, IModalEditor
             if (dataObj is null)
                 return value;
             if (objectList != null)
-                foreach (var obj1 in objectList)
-                    LoadObject(EditorHelper.GetObject(obj1)!, dataObj);
+                foreach (var item in objectList)
+                    LoadObject(EditorHelper.GetObject(item)!, dataObj);
             else
                 LoadObject(EditorHelper.GetObject(obj)!, dataObj);
             return dataObj.Id;

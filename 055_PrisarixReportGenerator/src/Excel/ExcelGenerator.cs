@@ -274,7 +274,7 @@ namespace Prisarix.ReportGenerator.Excel
             for (int row = 0; row < rowCount; row++)
             {
                 AcadTableLineData tableLineData = new AcadTableLineData();
-                bool flag = false;
+                bool hasText = false;
                 for (int column = 0; column < columnCount; column++)
                 {
                     string str = string.Empty;
@@ -286,13 +286,13 @@ namespace Prisarix.ReportGenerator.Excel
 
                     if (!string.IsNullOrEmpty(str))
                     {
-                        flag = true;
+                        hasText = true;
                     }
 
                     tableLineData.AddField(str);
                 }
 
-                if (flag)
+                if (hasText)
                 {
                     tableData.Content.Add(tableLineData);
                 }

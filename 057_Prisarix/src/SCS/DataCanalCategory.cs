@@ -111,22 +111,22 @@ namespace Prisarix.SCS
                     {
                         return;
                     }
-                    var list1 = new List<DbKit>();
+                    var sourceKits = new List<DbKit>();
                     foreach (var item in dataObjects)
                     {
-                        list1.Add(item.Object as DbKit);
+                        sourceKits.Add(item.Object as DbKit);
                     }
 
-                    var list2 = new List<DbKit>();
+                    var staleKits = new List<DbKit>();
                     foreach (var item in Children)
                     {
-                        if (!list1.Contains(item as DbKit))
+                        if (!sourceKits.Contains(item as DbKit))
                         {
-                            list2.Add(item as DbKit);
+                            staleKits.Add(item as DbKit);
                         }
                     }
 
-                    foreach (var item in list2)
+                    foreach (var item in staleKits)
                     {
                         Children.Remove(item);
                     }

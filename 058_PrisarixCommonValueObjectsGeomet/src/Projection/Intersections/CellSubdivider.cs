@@ -236,23 +236,23 @@ namespace Prisarix.Common.ValueObjects.Geometry.Projection.Intersections
                     edgeMax = y0 > y1 ? y0 : y1;
                 }
 
-                byte flag = 0;
+                byte sides = 0;
                 // Strict less than on the left and greater-or-equal on the right, so an edge
                 // touching midPoint exactly is placed only on the right, and every edge lands on
                 // at least one side.
                 if (edgeMin < midPoint)
                 {
-                    flag |= LeftBit;
+                    sides |= LeftBit;
                     leftCount++;
                 }
 
                 if (edgeMax >= midPoint)
                 {
-                    flag |= RightBit;
+                    sides |= RightBit;
                     rightCount++;
                 }
 
-                classes[i] = flag;
+                classes[i] = sides;
             }
 
             return (leftCount, rightCount);
