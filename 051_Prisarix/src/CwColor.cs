@@ -94,11 +94,11 @@ namespace Prisarix
         {
             // Inputs are fractions from 0 to 1; for example 0.5 becomes 127, since the cast
             // truncates.
-            var agh = (byte)(255 * alpha);
-            var aghu = (byte)(255 * red);
-            var aghughu = (byte)(255 * green);
-            var aghughughu = (byte)(255 * blue);
-            var rez = (agh << 24) | (aghu << 16) | (aghughu << 8) | aghughughu;
+            var a = (byte)(255 * alpha);
+            var r = (byte)(255 * red);
+            var g = (byte)(255 * green);
+            var b = (byte)(255 * blue);
+            var rez = (a << 24) | (r << 16) | (g << 8) | b;
             return rez;
         }
         #endregion
