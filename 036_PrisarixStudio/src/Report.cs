@@ -309,8 +309,7 @@ public class DataGridReport
             // Throws KeyNotFoundException if the object's type was never registered through
             // AddObject or GetObjectData.
             PropertyInfo info = Properties.GetProperty(obj, column);
-            object result = ((info != null) ? info.GetValue(obj, null) : (null));
-            return result;
+            return ((info != null) ? info.GetValue(obj, null) : (null));
         }
         public object GetObjectPropertyValue(int columnId, int objId)
         {

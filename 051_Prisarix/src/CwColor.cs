@@ -98,8 +98,7 @@ namespace Prisarix
             var r = (byte)(255 * red);
             var g = (byte)(255 * green);
             var b = (byte)(255 * blue);
-            var rez = (a << 24) | (r << 16) | (g << 8) | b;
-            return rez;
+            return (a << 24) | (r << 16) | (g << 8) | b;
         }
         #endregion
 

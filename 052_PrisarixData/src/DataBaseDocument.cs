@@ -217,8 +217,7 @@ public abstract class DataBaseDocument : IDisposable, IProjectNamedDocument
 
     public override string ToString()
     {
-        string Text = string.Empty;
-        return Text;
+        return string.Empty;
     }
 
     protected void OnChanged()

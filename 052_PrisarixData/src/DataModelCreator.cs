@@ -23,7 +23,6 @@ public class DataModelCreator
     {
         Guard.ThrowIf.Argument.IsNull(dataModel, nameof(dataModel));
 
-        IDataBase db = new DataBase(dataModel);
-        return db;
+        return new DataBase(dataModel);
     }
 }

@@ -653,8 +653,7 @@ namespace Prisarix.Data
 		public DataTable GetCollectionTable(DataFieldList dataFieldList)
 		{
 			string tableListName = GetTableListName(dataFieldList);
-			DataTable collectionTable = DataSet.Tables[tableListName];
-			return collectionTable;
+			return DataSet.Tables[tableListName];
 		}
 
 		/// <summary>

@@ -194,8 +194,7 @@ namespace Prisarix.Data
 			{
 				// Resolved through the parent chain up to the kit; an item with no DbKitItem
 				// parent throws instead of returning null.
-				IDataSource source = ParentKit?.DataSource ?? throw new NullReferenceException();
-				return source;
+				return ParentKit?.DataSource ?? throw new NullReferenceException();
 			}
 			set
 			{

@@ -721,8 +721,7 @@ namespace Prisarix.Data.DataBaseMager
         {
             try
             {
-                var result = DbFileExtension.GetDbFilesInDirectory(folder);
-                return result;
+                return DbFileExtension.GetDbFilesInDirectory(folder);
             }
             catch
             {

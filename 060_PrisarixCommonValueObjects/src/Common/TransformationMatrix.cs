@@ -98,29 +98,25 @@ public sealed class TransformationMatrix : IEquatable<TransformationMatrix>, IEq
     [Pure]
     public TransformationMatrix RotateCoordinateSystem(in Vector3 axis, Angle angle)
     {
-        var matrix = _matrix.RotateCoordinateSystem(axis, angle);
-        return matrix;
+        return _matrix.RotateCoordinateSystem(axis, angle);
     }
 
     [Pure]
     public TransformationMatrix RotateCoordinateSystem(in Position3D center, in Vector3 axis, Angle angle)
     {
-        var matrix = _matrix.RotateCoordinateSystem(center, axis, angle);
-        return matrix;
+        return _matrix.RotateCoordinateSystem(center, axis, angle);
     }
 
     [Pure]
     public TransformationMatrix RevertZDirectionAroundX()
     {
-        var matrix = _matrix.RevertZDirectionAroundX();
-        return matrix;
+        return _matrix.RevertZDirectionAroundX();
     }
 
     [Pure]
     public TransformationMatrix Inverse()
     {
-        var matrix = _matrix.Inverse();
-        return matrix;
+        return _matrix.Inverse();
     }
 
     /// <summary>

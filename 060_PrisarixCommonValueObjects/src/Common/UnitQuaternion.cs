@@ -37,15 +37,13 @@ public readonly struct UnitQuaternion : IEquatable<UnitQuaternion>
     public static UnitQuaternion Create(TransformationMatrix matrix)
     {
         Guard.ThrowIf.Argument.IsNull(matrix, nameof(matrix));
-        var transform = matrix.Transform;
-        return Create(transform);
+        return Create(matrix.Transform);
     }
 
     [Pure]
     public static UnitQuaternion Create(in TransformationMatrixStruct matrix)
     {
-        var transform = matrix.Transform;
-        return Create(transform);
+        return Create(matrix.Transform);
     }
 
     /// <summary>

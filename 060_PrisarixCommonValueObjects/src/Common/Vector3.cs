@@ -169,8 +169,7 @@ public readonly struct Vector3 : IEquatable<Vector3>
             return 1.0;
 
         // Clamping stops rounding just past ±1 from making Acos return NaN.
-        var num = Math.Clamp(DotProduct(other) / (length * otherLength), -1.0, 1.0);
-        return num;
+        return Math.Clamp(DotProduct(other) / (length * otherLength), -1.0, 1.0);
     }
 
     /// <summary>

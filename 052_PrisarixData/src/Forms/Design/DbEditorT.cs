@@ -83,8 +83,7 @@ namespace Prisarix.Data.Forms.Design
 			var type = inst.GetType();
 			// For a property named Parent, this looks up ParentFilter, public or not, static or
 			// instance. An overloaded name makes GetMethod throw, and that is logged.
-			var method = type.GetMethod(methodName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
-			return method;
+			return type.GetMethod(methodName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
 		}
 	}
 }

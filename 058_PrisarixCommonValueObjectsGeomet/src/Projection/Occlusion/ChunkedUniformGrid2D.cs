@@ -195,8 +195,7 @@ internal sealed class ChunkedUniformGrid2D
 	public SoATriangles GetPotentiallyOverlappingTriangles(in Vector3 rayOrigin)
 	{
 		var origin2D = new Vector2(rayOrigin.X, rayOrigin.Y);
-		var overlappingTriangles = Query(origin2D);
-		return overlappingTriangles;
+		return Query(origin2D);
 	}
 
 	private Chunk GetChunk(Int32 cellX, Int32 cellY)

@@ -40,8 +40,7 @@ namespace Prisarix.Electrica.AddIn.CadContextMenu.CopyGroomingFrom {
         /// </summary>
         public bool Support(ReadOnlyCollection<IAcadObject> objects) {
             GroomingCommandsSupportChecker supportChecker = new GroomingCommandsSupportChecker();
-            bool isSupport = supportChecker.Support(objects);
-            return isSupport;
+            return supportChecker.Support(objects);
         }
     }
 }

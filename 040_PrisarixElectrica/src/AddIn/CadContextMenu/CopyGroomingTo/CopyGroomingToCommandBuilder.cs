@@ -41,8 +41,7 @@ namespace Prisarix.Electrica.AddIn.CadContextMenu.CopyGroomingTo {
         /// </summary>
         public bool Support(ReadOnlyCollection<IAcadObject> objects) {
             GroomingCommandsSupportChecker supportChecker = new GroomingCommandsSupportChecker();
-            bool isSupport = supportChecker.Support(objects);
-            return isSupport;
+            return supportChecker.Support(objects);
         }
     }
 }
