@@ -1,4 +1,4 @@
 using System.Runtime.CompilerServices;
 
-// The chat's Avalonia views (080) are built as their own assembly over the internal view models of this part.
+// The chat's Avalonia views (Prisarix.AgentChat.Palette) are built as their own assembly over the internal view models of this library.
 [assembly: InternalsVisibleTo("Prisarix.AgentChat.Palette")]
