@@ -81,7 +81,7 @@ public sealed class Building : IBuilding, IComparable<IBuilding>
         // Building numbering continues across floors in floor order; a multiple-mark object uses
         // one number per contained object, so two plain objects and one holding 3 get 1, 2 and 3
         // to 5.
-        var num = 1;
+        var markNumber = 1;
         foreach (var floorObject in floorObjects)
         {
             floorObject.BuildingMark = Number.ToString();
@@ -89,14 +89,14 @@ public sealed class Building : IBuilding, IComparable<IBuilding>
             {
                 for (var i = 0; i < multipleMark.ObjectsCount; i++)
                 {
-                    multipleMark.AddMarkData("NumberInBuildingMark", i, num);
-                    num++;
+                    multipleMark.AddMarkData("NumberInBuildingMark", i, markNumber);
+                    markNumber++;
                 }
             }
             else
             {
-                floorObject.NumberInBuildingMark = num.ToString();
-                num++;
+                floorObject.NumberInBuildingMark = markNumber.ToString();
+                markNumber++;
             }
         }
         return floorObjects;

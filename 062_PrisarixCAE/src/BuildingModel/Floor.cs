@@ -87,7 +87,7 @@ public sealed class Floor : IFloor, IComparable<IFloor>
 
     private void MarkFloorObjects(List<IBuildingInfoMark> floorObjects)
     {
-        var num = 1;
+        var markNumber = 1;
         foreach (var floorObject in floorObjects)
         {
             // An area object is tied to its own floor contour; other objects fall back to the
@@ -105,14 +105,14 @@ public sealed class Floor : IFloor, IComparable<IFloor>
                 {
                     for (var i = 0; i < multipleMark.ObjectsCount; i++)
                     {
-                        multipleMark.AddMarkData("NumberInFloorMark", i, num);
-                        num++;
+                        multipleMark.AddMarkData("NumberInFloorMark", i, markNumber);
+                        markNumber++;
                     }
                 }
                 else
                 {
-                    floorObject.NumberInFloorMark = num.ToString();
-                    num++;
+                    floorObject.NumberInFloorMark = markNumber.ToString();
+                    markNumber++;
                 }
             }
         }

@@ -43,7 +43,7 @@ public sealed class Room : IRoom, IComparable<IRoom>
             ? roomObjects.SelectMany(markObjectProvider.GetMarkObjects).ToList() 
             : roomObjects.OfType<IBuildingInfoMark>().Where(o => o.GetType() == markType).ToList();
         _roomObjectOrderService.SortRoomObjects<IBuildingInfoMark>(areaMarkObjects);
-        var num = 1;
+        var markNumber = 1;
         foreach (var obj in areaMarkObjects)
         {
             obj.RoomObj = Contour;
@@ -54,14 +54,14 @@ public sealed class Room : IRoom, IComparable<IRoom>
                 // holding 3 takes numbers 1 to 3.
                 for (var i = 0; i < multipleMark.ObjectsCount; i++)
                 {
-                    multipleMark.AddMarkData("NumberInRoomMark", i, num);
-                    num++;
+                    multipleMark.AddMarkData("NumberInRoomMark", i, markNumber);
+                    markNumber++;
                 }
             }
             else
             {
-                obj.NumberInRoomMark = num.ToString();
-                num++;
+                obj.NumberInRoomMark = markNumber.ToString();
+                markNumber++;
             }
         }
         return areaMarkObjects;

@@ -45,7 +45,7 @@ public sealed class Territory : ITerritory, IComparable<ITerritory>
                 .Where(a => a.GetType() == markType)
                 .ToList();
         _roomObjectOrderService.SortRoomObjects<IBuildingInfoMark>(areaMarkObjects);
-        var num = 1;
+        var markNumber = 1;
         foreach (var areaObj in areaMarkObjects.OfType<IBuildingInfoMark>())
         {
             // The territory name is written as the room mark, and the same room number keys are
@@ -55,14 +55,14 @@ public sealed class Territory : ITerritory, IComparable<ITerritory>
             {
                 for (var i = 0; i < multipleMark.ObjectsCount; i++)
                 {
-                    multipleMark.AddMarkData("NumberInRoomMark", i, num);
-                    num++;
+                    multipleMark.AddMarkData("NumberInRoomMark", i, markNumber);
+                    markNumber++;
                 }
             }
             else
             {
-                areaObj.NumberInRoomMark = num.ToString();
-                num++;
+                areaObj.NumberInRoomMark = markNumber.ToString();
+                markNumber++;
             }
         }
 

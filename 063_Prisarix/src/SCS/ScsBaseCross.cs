@@ -139,7 +139,7 @@ public class ScsBaseCross : ScsShell, IRoomSlave, IPortArchitecture, IPortMaster
     private void FillCellStructure()
     {
         ArrPanels.Clear();
-        int num = 1;
+        int nextSlot = 1;
         foreach (IAcadObject content in ContentList)
         {
             // Content that is not a profile, or that has SlotNumber 0 or less, is skipped and
@@ -147,7 +147,7 @@ public class ScsBaseCross : ScsShell, IRoomSlave, IPortArchitecture, IPortMaster
             if (content is ScsPhoneProfile { SlotNumber: > 0 } scsPhoneProfile)
             {
                 int slotNumber = scsPhoneProfile.SlotNumber;
-                for (int i = num; i < slotNumber; i++)
+                for (int i = nextSlot; i < slotNumber; i++)
                 {
                     ArrPanels.Add(null);
                 }
@@ -155,7 +155,7 @@ public class ScsBaseCross : ScsShell, IRoomSlave, IPortArchitecture, IPortMaster
                 {
                     ArrPanels.Add(scsPhoneProfile);
                 }
-                num = slotNumber + scsPhoneProfile.SlotSize;
+                nextSlot = slotNumber + scsPhoneProfile.SlotSize;
             }
         }
     }

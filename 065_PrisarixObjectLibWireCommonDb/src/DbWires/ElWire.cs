@@ -169,37 +169,37 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWires
 						value += ConductsDesignation;
 						return value;
 					default:
-						string value2 = string.Empty;
+						string description = string.Empty;
 						if (WireMark != null)
 						{
-							value2 = WireMark.SpecСomment;
+							description = WireMark.SpecСomment;
 						}
-						if (string.IsNullOrEmpty(value2))
+						if (string.IsNullOrEmpty(description))
 						{
-							value2 = LocalizationManager.Localize<WireCommonLocalizationDictionary>(WireCommonLocalizationDictionary.Cable);
+							description = LocalizationManager.Localize<WireCommonLocalizationDictionary>(WireCommonLocalizationDictionary.Cable);
 						}
 						switch (WireCategory)
 						{
 							case DbWireCategory.OPTIC:
 								// Optical cables show the fibre count (ConductorsNumberL) instead
 								// of a cross-section designation.
-								value2 += string.Format(LocalizationManagerExtension.GetLocalizedString<WireCommonLocalizationDictionary>(WireCommonLocalizationDictionary._КоличествоВолокон_0_), ConductorsNumberL);
+								description += string.Format(LocalizationManagerExtension.GetLocalizedString<WireCommonLocalizationDictionary>(WireCommonLocalizationDictionary._КоличествоВолокон_0_), ConductorsNumberL);
 								break;
 							default:
-								value2 += LocalizationManagerExtension.GetLocalizedString<WireCommonLocalizationDictionary>(WireCommonLocalizationDictionary._CЖиламиСечением);
+								description += LocalizationManagerExtension.GetLocalizedString<WireCommonLocalizationDictionary>(WireCommonLocalizationDictionary._CЖиламиСечением);
 								// The PAIR designation is empty when no diameter is set; DbName
 								// then takes its place.
 								if (string.IsNullOrEmpty(ConductsDesignation))
 								{
-									value2 += DbName;
+									description += DbName;
 								}
 								else
 								{
-									value2 += ConductsDesignation;
+									description += ConductsDesignation;
 								}
 								break;
 						}
-						return value2;
+						return description;
 				}
 			}
 			// Assignments are discarded; the value is always computed from the getter.

@@ -1272,17 +1272,17 @@ namespace Prisarix.CAE.Module.TraceRouter
                 if (firstObjId == lastObjId)
                     continue;
                 HighlightService.Reset();
-                var obj = net.OpenObject(firstObjId);
-                var obj2 = net.OpenObject(lastObjId);
+                var firstObj = net.OpenObject(firstObjId);
+                var lastObj = net.OpenObject(lastObjId);
                 GlobalId canalId;
                 // A trace as either object gives a perpendicular trace; when only the second
                 // object is a trace, the next pair starts with a new first pick.
-                if (obj is AcadTrace)
+                if (firstObj is AcadTrace)
                 {
                     canalId = _acadTraceManager.CreatePerpTrace<T>(firstObjId, lastObjId);
                     nextObjWasChanged = false;
                 }
-                else if (obj2 is AcadTrace)
+                else if (lastObj is AcadTrace)
                 {
                     canalId = _acadTraceManager.CreatePerpTrace<T>(firstObjId, lastObjId);
                     nextObjWasChanged = true;

@@ -12,14 +12,14 @@ public sealed class AcadOpeningKitProductInstancePublisher : SimpleDbProductInst
 {
 	public override void Publish(object publishObject, global::Evos.Api.Model.IExchangeProduct product, IPublishContext context)
 	{
-		Prisarix.CAE.Evos.Models.EvosExportableObject publishObject2;
+		Prisarix.CAE.Evos.Models.EvosExportableObject exportableObject;
 		AcadObject acadObject;
 		// Publishing goes on only when the export objects could be prepared; otherwise nothing is
 		// written to the product.
-		bool flag = PrepareExportObjects(publishObject, product, context, out publishObject2, out acadObject);
+		bool flag = PrepareExportObjects(publishObject, product, context, out exportableObject, out acadObject);
 		if (flag)
 		{
-			IBuildingModelObject building = publishObject2.BuildingModelObject;
+			IBuildingModelObject building = exportableObject.BuildingModelObject;
 			Prisarix.Data.IDbObject db = (building.PropertiesObject as Prisarix.Data.IRefToDb)?.RefToDb;
 			// A building model object with no database reference is skipped, since the instance is
 			// built from that database object.
@@ -44,7 +44,7 @@ public sealed class AcadOpeningKitProductInstancePublisher : SimpleDbProductInst
 				// The vertical position is worked out before attaching, because it decides how the
 				// instance is placed on its floor.
 				Prisarix.Common.ValueObjects.Common.TransformationMatrix verticalObjectPosition = GetVerticalObjectPosition(building, acadObject);
-				AttachInstanceToFloor(context, exchangeProductInstance, publishObject2, verticalObjectPosition);
+				AttachInstanceToFloor(context, exchangeProductInstance, exportableObject, verticalObjectPosition);
 			}
 		}
 	}

@@ -59,12 +59,12 @@ namespace Prisarix.SCS
             // "AB", caret 1, name "Len" gives "A<Len>B" with caret 1 + 3 + 2 = 6.
             if (_textBox.SelectionStart >= 0)
             {
-                var str = _textBox.Text;
-                var str1 = str.Substring(0, _textBox.SelectionStart);
-                var str2 = str.Substring(_textBox.SelectionStart, str.Length - _textBox.SelectionStart);
-                _textBox.Text = str1 + "<" + Prisarix.Platform.Localization.LocalizationManager.Localize(markAttr.MarkAttr.Text) + ">" + str2;
+                var text = _textBox.Text;
+                var textBeforeCaret = text.Substring(0, _textBox.SelectionStart);
+                var textAfterCaret = text.Substring(_textBox.SelectionStart, text.Length - _textBox.SelectionStart);
+                _textBox.Text = textBeforeCaret + "<" + Prisarix.Platform.Localization.LocalizationManager.Localize(markAttr.MarkAttr.Text) + ">" + textAfterCaret;
                 // The 2 accounts for the two angle brackets.
-                var newStart = str1.Length + Prisarix.Platform.Localization.LocalizationManager.Localize(markAttr.MarkAttr.Text).Length + 2;
+                var newStart = textBeforeCaret.Length + Prisarix.Platform.Localization.LocalizationManager.Localize(markAttr.MarkAttr.Text).Length + 2;
                 // Replacing Text moves the caret, so it is set again here.
                 _textBox.SelectionStart = newStart;
             }

@@ -64,14 +64,14 @@ namespace Prisarix.Studio.Doc_Core
                 {
                     string oldText = _maskTextBox.Text;
                     // Text goes in at the caret. Any selected text is kept, not replaced.
-                    string newText1 = oldText.Substring(0, _maskTextBox.SelectionStart);
-                    string newText2 = oldText.Substring(_maskTextBox.SelectionStart, oldText.Length - _maskTextBox.SelectionStart);
+                    string textBeforeCaret = oldText.Substring(0, _maskTextBox.SelectionStart);
+                    string textAfterCaret = oldText.Substring(_maskTextBox.SelectionStart, oldText.Length - _maskTextBox.SelectionStart);
 
-                    _maskTextBox.Text = newText1 + maskField.Prefix + maskField.PathName + maskField.Suffix + newText2;
+                    _maskTextBox.Text = textBeforeCaret + maskField.Prefix + maskField.PathName + maskField.Suffix + textAfterCaret;
                     // The +2 lands after the suffix only when prefix and suffix total two
                     // characters. For "ab" with caret 1 and "[" + "X" + "]", this gives "a[X]b"
                     // with caret 4.
-                    _maskTextBox.SelectionStart = newText1.Length + maskField.PathName.Length + 2;
+                    _maskTextBox.SelectionStart = textBeforeCaret.Length + maskField.PathName.Length + 2;
                 }
                 else
                 {

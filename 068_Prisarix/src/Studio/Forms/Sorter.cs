@@ -83,7 +83,7 @@ namespace Prisarix.Studio.Forms
         /// </summary>
         protected virtual TSort MergeSortTables(TSort newSortTable, TSort loadedSortTable)
         {
-            var list = new List<TSort>();
+            var itemsToRemove = new List<TSort>();
 
             foreach (TSort customItem in loadedSortTable.Children.OfType<TSort>())
             {
@@ -100,16 +100,16 @@ namespace Prisarix.Studio.Forms
                 if (newNode != null)
                     MergeSortTables(newNode, customItem);
                 else
-                    list.Add(customItem);
+                    itemsToRemove.Add(customItem);
             }
 
             // Removal happens after the scan, not while Children is being enumerated.
-            foreach (var item in list)
+            foreach (var item in itemsToRemove)
             {
                 loadedSortTable.Children.Remove(item);
             }
 
-            var list2 = new List<TSort>();
+            var itemsToAdd = new List<TSort>();
 
             foreach (TSort item in newSortTable.Children.OfType<TSort>())
             {
@@ -124,10 +124,10 @@ namespace Prisarix.Studio.Forms
                 }
 
                 if (!hasInList)
-                    list2.Add(item);
+                    itemsToAdd.Add(item);
             }
 
-            foreach (var item in list2)
+            foreach (var item in itemsToAdd)
             {
                 loadedSortTable.Children.Add(item);
             }
