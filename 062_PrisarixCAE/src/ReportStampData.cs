@@ -294,8 +294,7 @@ namespace Prisarix.CAE
                 markableInfo.ParseMask ();
 
                 // Rebuilt on every read from StampDocumentCode and the current field values.
-                var value = Prisarix.CAE.MarkService.CaeMarkableService.MakeText (this, markableInfo);            
-                return value;
+                return Prisarix.CAE.MarkService.CaeMarkableService.MakeText (this, markableInfo);
             }
         } 
     }

@@ -170,8 +170,7 @@ public class ScsBaseCross : ScsShell, IRoomSlave, IPortArchitecture, IPortMaster
         for (int i = 0; i < ContentList.Count; i++)
         {
             int? slotNumber = (ContentList[i] as ScsPhoneProfile)?.SlotNumber;
-            int slotNumber2 = panel.SlotNumber;
-            if (slotNumber >= slotNumber2)
+            if (slotNumber >= panel.SlotNumber)
             {
                 ContentList.Insert(i, panel);
                 SaveMe();

@@ -75,8 +75,7 @@ namespace Prisarix.Design
             var result = Activator.CreateInstance(pd.Collection.Collection.GetType()) as IList;
             foreach (object item in (object[])form.Values)
             {
-                var value2 = ItemObjectCreator.CreateItemObject(item);
-                result.Add(value2);
+                result.Add(ItemObjectCreator.CreateItemObject(item));
             }
             return result;
         }

@@ -87,8 +87,7 @@ namespace Prisarix.Studio
 
         public ReportConfig CreateConfig()
         {
-            var item = new ReportConfig();
-            return item;
+            return new ReportConfig();
         }
 
         public ReportConfigColumn CreateColumn()

@@ -28,8 +28,7 @@ public sealed class AttributeCommandBuilder : ICommandBuilder
     {
         var itemCaption = SR.CW_ADD_ATTRIBUTE.GetLocalizedString();
         var currentCommand = new MenuCommand(_cadCommand, itemCaption);
-        var currentCommands = new List<MenuCommand> {currentCommand};
-        return currentCommands;
+        return new List<MenuCommand> {currentCommand};
     }
         
     /// <summary>

@@ -44,8 +44,7 @@ public sealed class ChangeRoomRectZoneVisibilityCommandBuilder : ICommandBuilder
     public bool Support(ReadOnlyCollection<IAcadObject> objects)
     {
         ChangeRoomRectZoneVisibilityCommandSupportChecker checker = new();
-        var support = checker.Support(objects);
-        return support;
+        return checker.Support(objects);
     }
     #endregion
 }

@@ -40,8 +40,7 @@ public sealed class CreateRoomRectZoneCommandBuilder : ICommandBuilder
 	public bool Support(ReadOnlyCollection<IAcadObject> objects)
 	{
 		CreateRoomRectZoneCommandSupportChecker checker = new();
-		var support = checker.Support(objects);
-		return support;
+		return checker.Support(objects);
 	}
 	#endregion
 }

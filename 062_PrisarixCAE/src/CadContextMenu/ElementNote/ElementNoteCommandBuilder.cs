@@ -42,8 +42,7 @@ public sealed class ElementNoteCommandBuilder : ICommandBuilder
 		// Shares its checker with the properties command so both items show for the same
 		// selections.
 		ComplexElementsCommandsSupportChecker checker = new();
-		var support = checker.Support(objects);
-		return support;
+		return checker.Support(objects);
 	}
 
 	#endregion

@@ -37,8 +37,7 @@ public sealed class ElementPropertiesCommandBuilder : ICommandBuilder
 	{
 		// The same checker as the note command, so both items appear for the same selections.
 		ComplexElementsCommandsSupportChecker checker = new();
-		var support = checker.Support(objects);
-		return support;
+		return checker.Support(objects);
 	}
     #endregion
 }

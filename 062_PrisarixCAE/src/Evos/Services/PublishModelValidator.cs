@@ -39,8 +39,7 @@ public sealed class PublishModelValidator : IPublishModelValidator
 
         // Only Error entries count; the empty-key warnings raised by the checks are still written
         // at Error level by AddError.
-        var isValid = GetErrorCount() == errorCount;
-        return isValid;
+        return GetErrorCount() == errorCount;
     }
 
     private int GetErrorCount()

@@ -41,8 +41,7 @@ public class PropertyVisible
                     CadNoteTypeList.MlistType,
                     CadNoteTypeList.Number
                 };
-                var userAccess = visibleList.Any(t => t == _item.NoteViewTypeProp);
-                return userAccess;
+                return visibleList.Any(t => t == _item.NoteViewTypeProp);
             }
         }
 
@@ -97,8 +96,7 @@ public class PropertyVisible
             get
             {
                 // Only MlistType shows Text. Mlist is a different value and keeps it hidden.
-                var userAccess = _item.NoteViewTypeProp == CadNoteTypeList.MlistType;
-                return userAccess;
+                return _item.NoteViewTypeProp == CadNoteTypeList.MlistType;
             }
         }
 

@@ -16,8 +16,7 @@ public sealed class AcadOpeningKitProductInstancePublisher : SimpleDbProductInst
 		AcadObject acadObject;
 		// Publishing goes on only when the export objects could be prepared; otherwise nothing is
 		// written to the product.
-		bool flag = PrepareExportObjects(publishObject, product, context, out exportableObject, out acadObject);
-		if (flag)
+		if (PrepareExportObjects(publishObject, product, context, out exportableObject, out acadObject))
 		{
 			IBuildingModelObject building = exportableObject.BuildingModelObject;
 			Prisarix.Data.IDbObject db = (building.PropertiesObject as Prisarix.Data.IRefToDb)?.RefToDb;

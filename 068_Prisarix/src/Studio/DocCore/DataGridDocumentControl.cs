@@ -816,8 +816,7 @@ namespace Prisarix.Studio.DocCore
 				int selectedRow = DataGridView.CurrentCell.RowIndex;
 				if ( selectedRow >= ReportData.DataList.Count )
 					return null;
-				var selectedObj = ReportData.DataList[selectedRow];
-				return selectedObj;
+				return ReportData.DataList[selectedRow];
 			}
 			set
 			{

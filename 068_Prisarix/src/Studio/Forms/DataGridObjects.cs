@@ -1184,8 +1184,7 @@ public sealed class DataGridObjects : UserControl
                 return null;
             }
 
-            var obj = ReportData.DataList[index];
-            return obj;
+            return ReportData.DataList[index];
         }
 
         set

@@ -26,8 +26,7 @@ namespace Prisarix.CAE.Evos.Services.ProductInstancePublishers
                 subIdDict[acId]++;
             }
 
-            var objectId = acId.ToGuid(subIdDict[acId]);
-            return objectId;
+            return acId.ToGuid(subIdDict[acId]);
         }
     }
 }

@@ -117,8 +117,7 @@ namespace Prisarix.CAE.Module.BuildingModel.TerritoryServices
 
         private static BimBuildingViewModel PopulateBuilding(IBimBuildingAreaContour building)
         {
-            var buildingVm = new BimBuildingViewModel(building);
-            return buildingVm;
+            return new BimBuildingViewModel(building);
         }
     }
 }
