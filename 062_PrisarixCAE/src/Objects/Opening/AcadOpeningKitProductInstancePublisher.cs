@@ -29,16 +29,16 @@ public sealed class AcadOpeningKitProductInstancePublisher : SimpleDbProductInst
 				// same object give the same model id.
 				Guid objectId = ModelObjectIdGenerator.GenerateIdBasedOnExportCache(acId, this, context);
 				global::Evos.Api.Model.IExchangeProductInstance exchangeProductInstance = PublishInstanceFromDbObject(acadObject, db, product, context);
-				((global::Evos.Api.Model.IExchangePropertyContainer)exchangeProductInstance).KeyProperties.SetValue<Guid>(GraphicFamilies.ModelObjectId.ObjectId, objectId);
+				exchangeProductInstance.KeyProperties.SetValue<Guid>(GraphicFamilies.ModelObjectId.ObjectId, objectId);
 				// Labeled objects publish their marking as the product name; all others fall back
 				// to the title name.
 				if (acadObject is ILabeledObject labeledObject)
 				{
-					((global::Evos.Api.Model.IExchangePropertyContainer)exchangeProductInstance).Properties.SetValue<string>(EvosFamilies.ProductName.Name, labeledObject.Marking);
+					exchangeProductInstance.Properties.SetValue<string>(EvosFamilies.ProductName.Name, labeledObject.Marking);
 				}
 				else
 				{
-					((global::Evos.Api.Model.IExchangePropertyContainer)exchangeProductInstance).Properties.SetValue<string>(EvosFamilies.ProductName.Name, acadObject.TitleName);
+					exchangeProductInstance.Properties.SetValue<string>(EvosFamilies.ProductName.Name, acadObject.TitleName);
 				}
 				// The vertical position is worked out before attaching, because it decides how the
 				// instance is placed on its floor.
