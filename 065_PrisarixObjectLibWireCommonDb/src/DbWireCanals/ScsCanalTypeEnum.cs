@@ -50,7 +50,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals
         NetowrkCable = CABLE,
         NetworkCanal = CABLE,
         WireEnvelop = CABLE,
-        /// <summary>What 089's OpsStarBoxData maps a cable-canal mount system to.</summary>
+        /// <summary>What OpsStarBoxData maps a cable-canal mount system to.</summary>
         CableTray = CABLE,
         /// <summary>Tray (gutter).</summary>
         Tray = GUTTER,
@@ -59,7 +59,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals
         Gutter = GUTTER,
         GutterCanal = GUTTER,
         GC = GUTTER,
-        /// <summary>What 089's OpsStarBoxData maps a tray (Gc) mount system to.</summary>
+        /// <summary>What OpsStarBoxData maps a tray (Gc) mount system to.</summary>
         Troba = GUTTER,
         /// <summary>Tube.</summary>
         Tube = TUBE,
@@ -69,7 +69,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals
         TUBE_CANAL = TUBE,
         MOUNTED_TUBE = TUBE,
         Duct = TUBE,
-        /// <summary>What 089's OpsStarBox maps a tube mount system to.</summary>
+        /// <summary>What OpsStarBox maps a tube mount system to.</summary>
         BC = TUBE
     }
 }
