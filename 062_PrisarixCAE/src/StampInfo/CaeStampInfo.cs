@@ -44,12 +44,12 @@ namespace Prisarix.CAE.StampInfo
 		/// <summary>
 		/// Создает кортеж, описывающий поле таблицы [Имя поля в таблице - Значение поля в таблице]
 		/// </summary>
-		/// <param name="str1">Имя поля в таблице</param>
-		/// <param name="str2">Значение поля в таблице</param>
+		/// <param name="fieldName">Имя поля в таблице</param>
+		/// <param name="fieldValue">Значение поля в таблице</param>
 		/// <returns>Кортеж с полем в таблице и его значением</returns>
-		protected KeyValuePair<string, string> GetPair(string str1, string str2)
+		protected KeyValuePair<string, string> GetPair(string fieldName, string fieldValue)
 		{
-			return new KeyValuePair<string, string>(str1, str2);
+			return new KeyValuePair<string, string>(fieldName, fieldValue);
 		}
 
 		/// <summary>
