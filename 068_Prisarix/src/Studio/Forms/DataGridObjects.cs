@@ -270,7 +270,7 @@ public sealed class DataGridObjects : UserControl
         }
 
         var index = DataGridView.CurrentCell.RowIndex;
-        var c = DataGridView.CurrentCell.ColumnIndex;
+        var columnIndex = DataGridView.CurrentCell.ColumnIndex;
 
         if (index == 0)
         {
@@ -286,7 +286,7 @@ public sealed class DataGridObjects : UserControl
         UpdateString(index - 1);
         UpdateString(index);
         // The current cell follows the moved item and keeps its column.
-        DataGridView.CurrentCell = DataGridView[c, index - 1];
+        DataGridView.CurrentCell = DataGridView[columnIndex, index - 1];
         // Cleared before the final Selected assignment so that this last change runs
         // UpdateToolStripBtns and raises SelectionChanged.
         _isNotModifySelected = false;
@@ -308,13 +308,13 @@ public sealed class DataGridObjects : UserControl
         }
 
         var index = DataGridView.CurrentCell.RowIndex;
-        var c = DataGridView.CurrentCell.ColumnIndex;
+        var columnIndex = DataGridView.CurrentCell.ColumnIndex;
         ResetAllSelectedCells();
 
         ReportData.SwapItems(index + 1, index);
         UpdateString(index);
         UpdateString(index + 1);
-        DataGridView.CurrentCell = DataGridView[c, index + 1];
+        DataGridView.CurrentCell = DataGridView[columnIndex, index + 1];
         _isNotModifySelected = false;
         DataGridView.Rows[index + 1].Selected = true;
         _isDataGridModifying = false;
