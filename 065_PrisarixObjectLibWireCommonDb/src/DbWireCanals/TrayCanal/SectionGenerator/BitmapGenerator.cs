@@ -1974,8 +1974,8 @@ namespace Prisarix.ObjectLib.WireCommon.Db.DbWireCanals.TrayCanal.SectionGenerat
 				double dX = 12.5 * Math.Cos(45 * Math.PI / 180);
 				double dY = 12.5 * Math.Sin(45 * Math.PI / 180);
 				// рисуем стрелочки
-				_drawContext.DrawLine(PenBlack1, offsetX + 50, height, (float)(offsetX + 50.0 + dX), (float)((double)height - (double)(dY)));
-				_drawContext.DrawLine(PenBlack1, offsetX + 50, height, (float)(offsetX + 50.0 - dX), (float)((double)height - (double)(dY)));
+				_drawContext.DrawLine(PenBlack1, offsetX + 50, height, (float)(offsetX + 50.0 + dX), (float)(height - dY));
+				_drawContext.DrawLine(PenBlack1, offsetX + 50, height, (float)(offsetX + 50.0 - dX), (float)(height - dY));
 				// рисуем ширину полки(сверху)
 				_drawContext.DrawLine(PenBlack1, offsetX + 50, height - 25, offsetX + 50 + sizeText.Width, height - 25);
 
