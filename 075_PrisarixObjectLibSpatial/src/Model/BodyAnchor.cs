@@ -4,6 +4,7 @@ namespace Prisarix.ObjectLib.Spatial.Model;
 
 /// <summary>
 ///     Vertical point where the body sits.
+///     Middle is the default, because an unset field holds zero.
 /// </summary>
 public enum BodyAnchor
 {
