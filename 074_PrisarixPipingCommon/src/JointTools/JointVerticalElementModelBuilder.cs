@@ -121,7 +121,7 @@ public abstract class JointVerticalElementModelBuilder<T> : JointElementModelBui
     /// other end has the inverse.
     /// </summary>
     private Boolean IsFloorSegment(ITraceSegment segment, IDataJoint inJoint, AcadJointType direction) {
-        // Если это трубная часть. Пример AUDITOR-17084
+        // Если это трубная часть.
         if (segment is TbVerticalPipePart) {
             return false;
         }

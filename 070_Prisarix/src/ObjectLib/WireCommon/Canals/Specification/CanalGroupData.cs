@@ -112,7 +112,7 @@ internal sealed class CanalGroupData : ICanalGroupData
 
         var wires = new Dictionary<int, double>();
 
-        //WPF-33367 Группа длин кабелей
+        //Группа длин кабелей
         foreach (var canalSegment in _canalSpaceSegments)
         {
             ThrowIf.Variable.IsNull(canalSegment,nameof(canalSegment));

@@ -40,7 +40,7 @@ internal sealed class CanalHeightGroup : ICanalGroup
         {
             heightInfo = new CanalHeightInfo(verticalTrace.UpHeight, verticalTrace.DownHeight);
         }
-        // WPF-37975 Тут нельзя использовать IWireTrace
+        // Тут нельзя использовать IWireTrace
         else if (node is IScsTrace trace)
         {
             heightInfo = new CanalHeightInfo(trace.FirstPointHeight, trace.LastPointHeight);
