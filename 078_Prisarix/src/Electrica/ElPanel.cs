@@ -129,16 +129,16 @@ namespace Prisarix.Electrica
         public void RenumberGroups(string prefix)
         {
 
-            var num = 0;
+            var outputNumber = 0;
             foreach (var outFider in OutFiders)
             {
-                num++;
+                outputNumber++;
                 // Example: prefix "A" numbers the outputs A1, A2, A3.
-                outFider.GroupNumber = prefix + num.ToString();
+                outFider.GroupNumber = prefix + outputNumber.ToString();
             }
-            var first = 1;
-            num++;
-            var num2 = 1;
+            var inputNumber = 1;
+            outputNumber++;
+            var connectionNumber = 1;
             foreach (var panelFider in PanelFiders)
             {
                 switch (panelFider.FiderType)
@@ -148,26 +148,26 @@ namespace Prisarix.Electrica
                         {
                             // A series panel gets a fixed "InP: " label. Other panel types use the
                             // localized template with the prefix, the number and the group info.
-                            panelFider.DescriptionName = "InP: " + prefix + first.ToString() + panelFider.GroupInfo;
+                            panelFider.DescriptionName = "InP: " + prefix + inputNumber.ToString() + panelFider.GroupInfo;
                         }
                         else
                         {
                             panelFider.DescriptionName = string.Format(LocalizationManagerExtension.GetLocalizedString<ElsLocalizationDictionary>(ElsLocalizationDictionary.ElPanelInputFiderName), prefix,
-                                first.ToString(), panelFider.GroupInfo);
+                                inputNumber.ToString(), panelFider.GroupInfo);
                         }
-                        first++;
+                        inputNumber++;
                         break;
                     case DbFider.FiderTypeEnum.OUTPUT_FIDER:
                         // Direct outgoing feeders continue after the numbers already given in the
                         // first loop; a series panel numbered them there already.
                         if (PanelType == PanelTypeEnum.Series)
                             break;
-                        panelFider.GroupNumber = prefix + num.ToString();
-                        num++;
+                        panelFider.GroupNumber = prefix + outputNumber.ToString();
+                        outputNumber++;
                         break;
                     case DbFider.FiderTypeEnum.FiderConn:
-                        panelFider.GroupNumber = prefix + num2.ToString();
-                        num2++;
+                        panelFider.GroupNumber = prefix + connectionNumber.ToString();
+                        connectionNumber++;
                         break;
                 }
             }
@@ -197,16 +197,16 @@ namespace Prisarix.Electrica
         {
             get
             {
-                var list2 = new List<CaeFider>();
+                var fiders = new List<CaeFider>();
                 foreach (var item in ContentList)
                 {
                     var fider = item as CaeFider;
                     if (fider != null)
                     {
-                        list2.Add(fider);
+                        fiders.Add(fider);
                     }
                 }
-                return list2;
+                return fiders;
             }
         }
 
