@@ -26,24 +26,24 @@ public sealed class ElBusTypeSetter : BusSetterBase, IElBusTypeSetter, IBusSette
     /// </summary>
     protected override IBusChanger CreateBusChanger(IAcadObject acadObject)
     {
-        if (acadObject is ElBoard obj)
+        if (acadObject is ElBoard board)
         {
-            return new ElBoardBusChanger(obj);
+            return new ElBoardBusChanger(board);
         }
 
-        if (acadObject is IFiderBus obj2)
+        if (acadObject is IFiderBus fiderBus)
         {
-            return new ElFiderBusChanger(obj2);
+            return new ElFiderBusChanger(fiderBus);
         }
 
-        if (acadObject is ElSocket obj3)
+        if (acadObject is ElSocket socket)
         {
-            return new ElSocketBusChanger(obj3);
+            return new ElSocketBusChanger(socket);
         }
 
-        if (acadObject is ElSwitch obj4)
+        if (acadObject is ElSwitch elSwitch)
         {
-            return new ElSwitchBusChanger(obj4, _switchCreator);
+            return new ElSwitchBusChanger(elSwitch, _switchCreator);
         }
 
         // Any other object type is a caller error and aborts the change.

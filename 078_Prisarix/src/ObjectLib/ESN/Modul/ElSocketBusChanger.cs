@@ -33,8 +33,8 @@ internal sealed class ElSocketBusChanger : ElBusChanger<ElSocket>
         // removes sections 4 and 3.
         if (dbElSocket.SocketPartCount > children.Count)
         {
-            int num = dbElSocket.SocketPartCount - children.Count;
-            for (int i = 0; i < num; i++)
+            int missingCount = dbElSocket.SocketPartCount - children.Count;
+            for (int i = 0; i < missingCount; i++)
             {
                 ElSocketSection newChild = ((AcadNetNode)base.Instance).Net.ObjectFactory.CreateDo(typeof(ElSocketSection), base.Instance.AcId.paperId) as ElSocketSection;
                 base.Instance.AddChild(newChild);
@@ -42,8 +42,8 @@ internal sealed class ElSocketBusChanger : ElBusChanger<ElSocket>
         }
         else if (dbElSocket.SocketPartCount < children.Count)
         {
-            int num2 = children.Count - dbElSocket.SocketPartCount;
-            for (int j = 0; j < num2; j++)
+            int surplusCount = children.Count - dbElSocket.SocketPartCount;
+            for (int j = 0; j < surplusCount; j++)
             {
                 base.Instance.RemoveChild(children[children.Count - j - 1]);
             }

@@ -33,8 +33,8 @@ internal sealed class ElSwitchBusChanger : ElBusChanger<ElSwitch>
         var children = base.Instance.GetChildren<ElSwitchSection>();
         if (dbElSwitch.KeyCount > children.Count)
         {
-            int num = dbElSwitch.KeyCount - children.Count;
-            for (int i = 0; i < num; i++)
+            int missingCount = dbElSwitch.KeyCount - children.Count;
+            for (int i = 0; i < missingCount; i++)
             {
                 // New keys continue after the existing ones: with 1 key and KeyCount 3, keys 2 and
                 // 3 are added.
@@ -43,8 +43,8 @@ internal sealed class ElSwitchBusChanger : ElBusChanger<ElSwitch>
         }
         else if (dbElSwitch.KeyCount < children.Count)
         {
-            int num2 = children.Count - dbElSwitch.KeyCount;
-            for (int j = 0; j < num2; j++)
+            int surplusCount = children.Count - dbElSwitch.KeyCount;
+            for (int j = 0; j < surplusCount; j++)
             {
                 // Surplus keys are removed from the end, so keys 1 to KeyCount are the ones kept.
                 base.Instance.RemoveChild(children[children.Count - j - 1]);
