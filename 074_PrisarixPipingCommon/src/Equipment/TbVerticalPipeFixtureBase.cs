@@ -392,14 +392,14 @@ public abstract class TbVerticalPipeFixtureBase : VerticalStructDevice, IBuildin
         // so both end up in the same local frame.
         tbFixtureElementModel.MoveToPosition(new Point3d(0, 0, Height), Point3d.Zero);
         tbFixtureElementModel.Rotate(Math.PI, Point3d.AxeZ);
-        List<IViewPart> list1 = Get3DView();
+        List<IViewPart> viewParts = Get3DView();
 
-        foreach (IViewPart viewPart in list1)
+        foreach (IViewPart viewPart in viewParts)
         {
             viewPart.Move(0, 0, -Height);
         }
 
-        tbFixtureElementModel.ViewParts.AddRange(list1);
+        tbFixtureElementModel.ViewParts.AddRange(viewParts);
         dwgViewCreator.IsFixture = true;
         tbFixtureElementModel.SystemId = systemId;
         tbFixtureElementModel.AutoSelect = AutoSelect;

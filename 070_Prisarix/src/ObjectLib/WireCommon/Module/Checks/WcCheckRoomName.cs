@@ -33,11 +33,11 @@ namespace Prisarix.ObjectLib.WireCommon.Module.Checks
             Dictionary<string, List<RoomContour>> dic = new Dictionary<string, List<RoomContour>>();
             foreach (var item in list)
             {
-                bool flag = true;
+                bool isNewName = true;
                 if (dic.TryGetValue(item.RoomName, out List<RoomContour> tmplist))
                 {
                     tmplist.Add(item);
-                    flag = false;
+                    isNewName = false;
                 }
                 else
                 {
@@ -45,7 +45,7 @@ namespace Prisarix.ObjectLib.WireCommon.Module.Checks
                     dic.Add(item.RoomName, tmplist);
                 }
 
-                if (flag)
+                if (isNewName)
                     CountSuccObject++;
                 else
                     CountErrorObject++;
