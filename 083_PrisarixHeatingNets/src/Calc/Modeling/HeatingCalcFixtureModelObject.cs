@@ -45,7 +45,7 @@ internal class HeatingCalcFixtureModelObject : HeatingCalcModelObject<TbFixtureE
 	/// </summary>
 	public override void CopyParamsToOwner()
 	{
-		IAcadObject acadObject = ((INetObject)(object)base.Input).Net.OpenObject(ModelObject.Owner);
+		IAcadObject acadObject = ((INetObject)base.Input).Net.OpenObject(ModelObject.Owner);
 		if (acadObject is IDbIdProvider dbIdProvider && Fixture.DbId != dbIdProvider.DbId)
 		{
 			dbIdProvider.DbId = Fixture.DbId;
@@ -56,7 +56,7 @@ internal class HeatingCalcFixtureModelObject : HeatingCalcModelObject<TbFixtureE
 			if (mainAcadNodeOwner != null)
 			{
 				mainAcadNodeOwner.UpdateView(false);
-				((IAcadObject)(object)acadObject.MainAcadNodeOwner).SaveMe();
+				((IAcadObject)acadObject.MainAcadNodeOwner).SaveMe();
 			}
 		}
 	}
@@ -73,14 +73,14 @@ internal class HeatingCalcFixtureModelObject : HeatingCalcModelObject<TbFixtureE
 			tbFixtureElementModelDwgView.Diameter = DbFixture.Diameter;
 			((ElementModelBaseDwgView)tbFixtureElementModelDwgView).ToolTipString = string.Format("{0}: {1}", PipingDBLocalizationDictionary.Node_Diameter.GetLocalizedString(), tbFixtureElementModelDwgView.Diameter);
 		}
-		if (((AcadObject)(object)tbFixtureElementModelDwgView).GetExtension<HeatingRegulationFixtureModelExtension>() is HeatingRegulationFixtureModelExtension heatingRegulationFixtureModelExtension)
+		if (((AcadObject)tbFixtureElementModelDwgView).GetExtension<HeatingRegulationFixtureModelExtension>() is HeatingRegulationFixtureModelExtension heatingRegulationFixtureModelExtension)
 		{
 			heatingRegulationFixtureModelExtension.IsVisible = true;
 			heatingRegulationFixtureModelExtension.RegulationFixture = false;
 			heatingRegulationFixtureModelExtension.CalculatedDiameter = CalculatedDiameter;
 			heatingRegulationFixtureModelExtension.AutoSelect = AutoSelect;
 		}
-		((AcadObject)(object)tbFixtureElementModelDwgView).Save();
+		((AcadObject)tbFixtureElementModelDwgView).Save();
 	}
 
 	/// <summary>

@@ -121,7 +121,7 @@ internal sealed class HeatingCalcRegulationFixtureModelObject : HeatingCalcFixtu
 		// The base call runs first so a changed DbId is already saved before pressure loss and Kv
 		// are written.
 		base.CopyParamsToOwner();
-		IAcadObject acadObject = ((INetObject)(object)base.Input).Net.OpenObject(ModelObject.Owner);
+		IAcadObject acadObject = ((INetObject)base.Input).Net.OpenObject(ModelObject.Owner);
 		if (acadObject is IPressureRegulationFixture pressureRegulationFixture)
 		{
 			pressureRegulationFixture.PressureLoss = RealPressureLoss;
@@ -138,7 +138,7 @@ internal sealed class HeatingCalcRegulationFixtureModelObject : HeatingCalcFixtu
 		}
 		// The base sets RegulationFixture to false; the override below then sets it back to true.
 		base.CopyParamsToView(net);
-		if (((AcadObject)(object)view).GetExtension<HeatingRegulationFixtureModelExtension>() is HeatingRegulationFixtureModelExtension heatingRegulationFixtureModelExtension)
+		if (((AcadObject)view).GetExtension<HeatingRegulationFixtureModelExtension>() is HeatingRegulationFixtureModelExtension heatingRegulationFixtureModelExtension)
 		{
 			heatingRegulationFixtureModelExtension.RegulationFixture = true;
 			heatingRegulationFixtureModelExtension.CalculatedKv = CalculatedKv;
@@ -156,6 +156,6 @@ internal sealed class HeatingCalcRegulationFixtureModelObject : HeatingCalcFixtu
 				heatingRegulationFixtureModelExtension.MaxPreassure = base.DbFixture.MaxPreassure;
 			}
 		}
-		((AcadObject)(object)view).Save();
+		((AcadObject)view).Save();
 	}
 }
