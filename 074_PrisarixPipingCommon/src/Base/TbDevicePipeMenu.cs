@@ -44,9 +44,9 @@ namespace Prisarix.Piping.Common.Base {
             foreach (var item in propertyGridButtonEventArg.Objects.OfType<TbVerticalTraceObject>()) {
                 // Every nested pipe part of a riser gets the same catalogue id and is marked
                 // modified so the change is stored.
-                foreach (var item2 in ((AcadObject)item).GetChildrenRecursively<TbVerticalPipePart>()) {
-                    item2.DbId = selectDataObject.Id;
-                    ((AcadObject)item2).Modify();
+                foreach (var pipePart in ((AcadObject)item).GetChildrenRecursively<TbVerticalPipePart>()) {
+                    pipePart.DbId = selectDataObject.Id;
+                    ((AcadObject)pipePart).Modify();
                 }
             }
         }

@@ -23,13 +23,13 @@ public sealed class ElTeEquipmentNumeratorService : IElTeEquipmentNumeratorServi
 		internal void Add(ITeInfoMark infoMarkItem)
 		{
 			string tePosition = infoMarkItem.TePosition;
-			if (!TeInfoMarks.TryGetValue(tePosition, out var value))
+			if (!TeInfoMarks.TryGetValue(tePosition, out var marks))
 			{
-				value = new List<ITeInfoMark>();
-				TeInfoMarks.Add(tePosition, value);
+				marks = new List<ITeInfoMark>();
+				TeInfoMarks.Add(tePosition, marks);
 			}
-			Guard.ThrowIf.Variable.IsNull(value, "list");
-			value.Add(infoMarkItem);
+			Guard.ThrowIf.Variable.IsNull(marks, "list");
+			marks.Add(infoMarkItem);
 		}
 
 		/// <summary>
@@ -38,16 +38,16 @@ public sealed class ElTeEquipmentNumeratorService : IElTeEquipmentNumeratorServi
 		/// </summary>
 		internal void MarkObjects()
 		{
-			foreach (List<ITeInfoMark> value in TeInfoMarks.Values)
+			foreach (List<ITeInfoMark> marks in TeInfoMarks.Values)
 			{
-				if (value.Count == 1)
+				if (marks.Count == 1)
 				{
-					value[0].TePositionNumber = string.Empty;
+					marks[0].TePositionNumber = string.Empty;
 					continue;
 				}
-				for (int j = 0; j < value.Count; j++)
+				for (int j = 0; j < marks.Count; j++)
 				{
-					value[j].TePositionNumber = (j + 1).ToString();
+					marks[j].TePositionNumber = (j + 1).ToString();
 				}
 			}
 		}
@@ -55,24 +55,24 @@ public sealed class ElTeEquipmentNumeratorService : IElTeEquipmentNumeratorServi
 
 	public void MarkEquipment(IAcadNet net)
 	{
-		Dictionary<Type, TeTypeRecord> dictionary = new Dictionary<Type, TeTypeRecord>();
+		Dictionary<Type, TeTypeRecord> recordsByType = new Dictionary<Type, TeTypeRecord>();
 		// Grouping is keyed by the runtime type, so different classes with the same position text
 		// are numbered independently.
-		foreach (INode item in net.Nodes.ToList())
+		foreach (INode node in net.Nodes.ToList())
 		{
-			if (item is ITeInfoMark teInfoMark)
+			if (node is ITeInfoMark teInfoMark)
 			{
-				if (!dictionary.TryGetValue(teInfoMark.GetType(), out var value))
+				if (!recordsByType.TryGetValue(teInfoMark.GetType(), out var typeRecord))
 				{
-					value = new TeTypeRecord();
-					dictionary.Add(teInfoMark.GetType(), value);
+					typeRecord = new TeTypeRecord();
+					recordsByType.Add(teInfoMark.GetType(), typeRecord);
 				}
-				value.Add(teInfoMark);
+				typeRecord.Add(teInfoMark);
 			}
 		}
-		foreach (TeTypeRecord value2 in dictionary.Values)
+		foreach (TeTypeRecord typeRecord in recordsByType.Values)
 		{
-			value2.MarkObjects();
+			typeRecord.MarkObjects();
 		}
 	}
 }
