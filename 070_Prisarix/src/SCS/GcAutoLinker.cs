@@ -463,8 +463,7 @@ namespace Prisarix.SCS
 				return fitting;
 			}
 
-			var res = ScsCanalAutoLink.CreateNewFitting<ScsGcFitting>(scsFitting);
-			return res;
+			return ScsCanalAutoLink.CreateNewFitting<ScsGcFitting>(scsFitting);
 		}
 
 		/// <summary>

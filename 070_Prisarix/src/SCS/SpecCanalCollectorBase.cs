@@ -51,8 +51,7 @@ namespace Prisarix.SCS
                         AddCanal(itemCanal);
                 }
 
-            var list = GetResultList(net, objList, rootSpecObjects, specFiltersInfo);
-            return list;
+            return GetResultList(net, objList, rootSpecObjects, specFiltersInfo);
         }
 
         private void AddCanal(ScsCanalSpecificationWrapper canalWrapper)

@@ -15,8 +15,7 @@ namespace Prisarix.Piping.Common.Design
             // Resolves the service on each call; the method name implies it throws rather than
             // return null when the service is missing.
             var systemConfigurationService = CwPlatform.ResolveNotNull<IWaterSystemConfigurationService>();
-            var systemConfigurationNames = systemConfigurationService.GetWaterSystemConfigurationNames();
-            return systemConfigurationNames;
+            return systemConfigurationService.GetWaterSystemConfigurationNames();
         }
     }
 }

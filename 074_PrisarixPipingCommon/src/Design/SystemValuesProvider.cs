@@ -13,8 +13,7 @@ namespace Prisarix.Piping.Common.Design
         protected override List<string> GetValues(object objects)
         {
             var systemService = CwPlatform.ResolveNotNull<IWaterSystemService>();
-            var systemNames = systemService.GetWaterSystemNames();
-            return systemNames;
+            return systemService.GetWaterSystemNames();
         }
     }
 }

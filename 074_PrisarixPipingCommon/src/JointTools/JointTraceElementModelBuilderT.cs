@@ -54,7 +54,6 @@ public abstract class JointTraceElementModelBuilderT<T> : JointElementModelBuild
     /// </summary>
     private IReadOnlyList<TbTrace> GetTraces(IAcadNode element) {
         GlobalId[]?                    ids    = AcadTrace.GetTraceIds(element);
-        IReadOnlyList<TbTrace> traces = ids?.Select(id => element.Net.OpenObject(id)).OfType<TbTrace>().ToList() ?? new List<TbTrace>();
-        return traces;
+        return ids?.Select(id => element.Net.OpenObject(id)).OfType<TbTrace>().ToList() ?? new List<TbTrace>();
     }
 }

@@ -169,8 +169,7 @@ public abstract class JointVerticalElementModelBuilder<T> : JointElementModelBui
             return null;
         }
 
-        IDataJoint? endJoint = segment.Nodes.OfType<IDataJoint>().FirstOrDefault(j => j != inJoint);
-        return endJoint;
+        return segment.Nodes.OfType<IDataJoint>().FirstOrDefault(j => j != inJoint);
     }
 
     private PipeBranch? GetVerticalPipePartBranch(TbVerticalPipePart verticalPipePart, Double height) {

@@ -273,8 +273,7 @@ namespace Prisarix.Piping.Common.Pipes
 			// Lifted nullable arithmetic: if DistanceToWall or DrawTraceOptions.Offset is null,
 			// the sum is null and the schema offset is used instead. When both are set, the schema
 			// offset is ignored. For example, DistanceToWall 50 and Offset 20 give -50 + 20 = -30.
-			var result = -DistanceToWall + DrawTraceOptions.Offset ?? additionalOffsetForSchema;
-			return result;
+			return -DistanceToWall + DrawTraceOptions.Offset ?? additionalOffsetForSchema;
 		}
 
 		[Property(Visible = false)]

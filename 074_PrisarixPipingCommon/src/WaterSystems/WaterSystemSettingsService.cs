@@ -108,8 +108,7 @@ namespace Prisarix.Piping.Common.WaterSystems
             var pair = SettingsList.FirstOrDefault(p => p.Value.Name == name);
             // A missing name gives a default pair; -1 marks "not found". A system stored under key
             // 0 would also give -1.
-            var result = pair.Equals(default(KeyValuePair<int, IWsSystemBaseSettings>)) ? -1 : pair.Key;
-            return result;
+            return pair.Equals(default(KeyValuePair<int, IWsSystemBaseSettings>)) ? -1 : pair.Key;
         }
 
         public IEnumerable<IWsSystemBaseSettings> GetFeadSystems()

@@ -289,8 +289,7 @@ namespace Prisarix.Electrica
 
         public List<ElShellBusStructure> GetShellStructure()
         {
-            List<ElShellBusStructure> sss = new List<ElShellBusStructure>();
-            return sss;
+            return new List<ElShellBusStructure>();
         }
 
         public string OutFiderMask

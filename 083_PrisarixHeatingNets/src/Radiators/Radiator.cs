@@ -547,8 +547,7 @@ namespace Prisarix.Heating.Nets.Radiators
 
         protected internal override BoundBox3d GetBoundBox()
         {
-            var boundBox3d = new BoundBox3d();
-            return boundBox3d;
+            return new BoundBox3d();
         }
 
         [PropertyOrder(120)]

@@ -35,8 +35,7 @@ namespace Prisarix.Piping.Common.Equipment.MarkableObjectResolvers
             }
 
             var objects = node.GetChildren<ITbFixture>().Where(IsCorrectFixtureType);
-            var instances = objects.Cast<IBuildingInfoMark>().ToList();
-            return instances;
+            return objects.Cast<IBuildingInfoMark>().ToList();
         }
 
         private bool IsCorrectFixtureType(ITbFixture arg)

@@ -37,8 +37,7 @@ namespace Prisarix.Piping.Common.Equipment.MarkableObjectResolvers
                 return null;
             }
 
-            var markType = TbFixtures.GetUgoTypeByEnum(fixtureType);
-            return markType;
+            return TbFixtures.GetUgoTypeByEnum(fixtureType);
         }
     }
 }

@@ -18,8 +18,7 @@ namespace Prisarix.Piping.Common.Equipment.MarkableObjectResolvers
 
         public Type GetMarkType(IBuildingInfoMark acadObject)
         {
-            var markType = typeof(IWaterGauge);
-            return markType;
+            return typeof(IWaterGauge);
         }
     }
 }

@@ -51,8 +51,7 @@ namespace Prisarix.Acad
 
         internal static string GetSelfThreadId(ITbStandPipe standPipe)
         {
-            var threadPrp = new ThreadIdHelper().GetThreadId(standPipe.SystemPrp);
-            return threadPrp;
+            return new ThreadIdHelper().GetThreadId(standPipe.SystemPrp);
         }
     }
 }

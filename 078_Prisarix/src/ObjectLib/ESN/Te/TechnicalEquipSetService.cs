@@ -177,8 +177,7 @@ namespace Prisarix.ObjectLib.ESN.Te
                 return null;
             }
 
-            var eqObj = CreateLoadingEq(net, technicalEquip, floorContour);
-            return eqObj;
+            return CreateLoadingEq(net, technicalEquip, floorContour);
         }
         private void SetOnPlan([NotNull] TechnicalEquip technicalEquip, IAcadNet net)
         {

@@ -166,8 +166,7 @@ internal class ARect
     /// </summary>
     public double GetTrainHeight()
     {
-        var trainHeight = H - Config.H1;
-        return trainHeight;
+        return H - Config.H1;
     }
 
     internal void RemoveVerticalBounds()

@@ -146,8 +146,7 @@ namespace Prisarix.Heating.AddIn.Report.Hydralic.RingHydralicParams
             // root document's extension, so two networks with one name map to the same file.
             var netName = Format(HtAddinLocalizationDictionary.Сеть_0__1.GetLocalizedString(), network.Name, Path.GetExtension(Document.Path));
             
-            var docPath = PathCombiner.Combine(docDirPath, netName);
-            return docPath;
+            return PathCombiner.Combine(docDirPath, netName);
         }
 
         /// <summary>

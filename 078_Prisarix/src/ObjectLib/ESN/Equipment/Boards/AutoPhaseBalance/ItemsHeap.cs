@@ -52,8 +52,7 @@ public sealed class ItemsHeap
 
     public ItemsHeap GetClone()
     {
-        var clone = new ItemsHeap(this);
-        return clone;
+        return new ItemsHeap(this);
     }
 
     /// <summary>

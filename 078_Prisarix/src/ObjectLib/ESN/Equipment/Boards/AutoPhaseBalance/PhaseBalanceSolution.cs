@@ -59,8 +59,7 @@ public sealed class PhaseBalanceSolution
     {
         var minHeap = GetMinHeap();
 
-        var error = (GetMaxHeap().GroupWeight - minHeap.GroupWeight) / _bestAverageWeight;
-        return error;
+        return (GetMaxHeap().GroupWeight - minHeap.GroupWeight) / _bestAverageWeight;
     }
 
     private ItemsHeap GetMinHeap()
