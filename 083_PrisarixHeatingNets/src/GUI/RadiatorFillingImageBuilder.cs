@@ -222,14 +222,14 @@ namespace Prisarix.Heating.Nets.GUI
                 case ChokeIds.FirstRightTop:
                     {
                         pnt1 = new Point(500, RadiatorRectY + ChokeOffsetY);
-                        pnt2 = new Point(600, RadiatorRectY + ChokeOffsetY);
+                        pnt2 = new Point(BorderWidth, RadiatorRectY + ChokeOffsetY);
 
                         break;
                     }
                 case ChokeIds.FirstRightBottom:
                     {
                         pnt1 = new Point(500, RadiatorRectY + RadiatorHeight - ChokeOffsetY);
-                        pnt2 = new Point(600, RadiatorRectY + RadiatorHeight - ChokeOffsetY);
+                        pnt2 = new Point(BorderWidth, RadiatorRectY + RadiatorHeight - ChokeOffsetY);
 
                         break;
                     }
