@@ -55,26 +55,26 @@ public sealed class ElBoardEtMenuProvider : IContextMenuItemsProvider
     public List<ContextMenuCommandItem> GetMenuItems()
     {
         List<ContextMenuCommandItem> menuItems = new List<ContextMenuCommandItem>();
-        ContextMenuCommandItem GroupBoardTable = new ContextMenuCommandItem("_groupBoardTable", ((CaeProjectLocalizationDictionary)249).GetLocalizedString(), OnGroupBoardTable);
+        ContextMenuCommandItem GroupBoardTable = new ContextMenuCommandItem("_groupBoardTable", CaeProjectLocalizationDictionary.ТаблицаГрупповыхЩитков.GetLocalizedString(), OnGroupBoardTable);
         menuItems.Add(GroupBoardTable);
         // The schema generator is the one dependency not checked for null, so a board without a
         // generator gets no schema item and OnCreateSchema does nothing.
         if (_schemaGenerator != null)
         {
-            ContextMenuCommandItem generateSchema = new ContextMenuCommandItem("_createSchema", ((ElsLocalizationDictionary)458).GetLocalizedString(), OnCreateSchema);
+            ContextMenuCommandItem generateSchema = new ContextMenuCommandItem("_createSchema", ElsLocalizationDictionary.СоздатьПринципиальнуюСхему.GetLocalizedString(), OnCreateSchema);
             menuItems.Add(generateSchema);
         }
 
         if (IsAutoBalance)
         {
-            ContextMenuCommandItem phaseBalance = new ContextMenuCommandItem("_autoPhaseBoardBalance", ((ElsLocalizationDictionary)887).GetLocalizedString(), OnAutoPhaseLoadBalance);
+            ContextMenuCommandItem phaseBalance = new ContextMenuCommandItem("_autoPhaseBoardBalance", ElsLocalizationDictionary.AutoPhaseBalance.GetLocalizedString(), OnAutoPhaseLoadBalance);
             menuItems.Add(phaseBalance);
         }
 
         // The separator keeps Properties apart at the end, after whichever optional items were
         // added.
         menuItems.Add(new ContextMenuSeparator());
-        ContextMenuCommandItem Properties = new ContextMenuCommandItem("_showProperties", (PlatformLocalizationDictionary)8, OnShowProperties);
+        ContextMenuCommandItem Properties = new ContextMenuCommandItem("_showProperties", PlatformLocalizationDictionary.Properties, OnShowProperties);
         menuItems.Add(Properties);
         return menuItems;
     }

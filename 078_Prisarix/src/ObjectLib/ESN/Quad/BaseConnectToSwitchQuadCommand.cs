@@ -53,7 +53,7 @@ internal abstract class BaseConnectToSwitchQuadCommand : IQuadMenuCommand
     /// The key number is shown in Roman numerals, so key 2 is rendered as II in the localized
     /// label.
     /// </summary>
-    public string Label => string.Format(((ElsLocalizationDictionary)708).GetLocalizedString(), ElSwitchSection.ConvertArabicNumbersToRome(KeyNumber));
+    public string Label => string.Format(ElsLocalizationDictionary.ПодключитьККлавише_0_.GetLocalizedString(), ElSwitchSection.ConvertArabicNumbersToRome(KeyNumber));
 
     public bool SupportMultipleObjects => false;
 }

@@ -35,7 +35,7 @@ internal abstract class BaseDisconnectFromSwitchQuadCommand : IQuadMenuCommand
         new DisconnectFromSwitchCommandAction().Invoke(objects, KeyNumber);
     }
 
-    public string Label => string.Format(((ElsLocalizationDictionary)710).GetLocalizedString(), ElSwitchSection.ConvertArabicNumbersToRome(KeyNumber));
+    public string Label => string.Format(ElsLocalizationDictionary.ОтключитьВсеОтКлавиши_0_.GetLocalizedString(), ElSwitchSection.ConvertArabicNumbersToRome(KeyNumber));
 
     public bool SupportMultipleObjects => false;
 }

@@ -49,7 +49,7 @@ internal sealed class ConnectToSwitchQuadCommand : IQuadMenuCommand
 
     public string Name => "CW_CONNECT_ALL_TO_SWITCH";
 
-    public string Label => ((ElsLocalizationDictionary)709).GetLocalizedString();
+    public string Label => ElsLocalizationDictionary.ПодключитьВсеСветильники.GetLocalizedString();
 
     public bool SupportMultipleObjects => true;
 }
