@@ -616,10 +616,10 @@ namespace Prisarix.SCS
 		/// </summary>
 		private static DbScsGcFitting GetTriple(FittingArmSizes sizes, List<DbScsGcFitting> triples)
 		{
-			DbScsGcFitting sFitting = null;
+			DbScsGcFitting wildcardFitting = null;
 			foreach (var fitting in triples)
 			{
-				var s = false;
+				var usesWildcard = false;
 				if (!fitting.HeightMainBranch.EqualsWithEpsilon(-1d, 1e-05))
 				{
 					if (!fitting.HeightMainBranch.EqualsWithEpsilon(sizes.MaxD, 1e-05))
@@ -629,7 +629,7 @@ namespace Prisarix.SCS
 				}
 				else
 				{
-					s = true;
+					usesWildcard = true;
 				}
 
 				if (!fitting.WidthMainBranch.EqualsWithEpsilon(-1d, 1e-05))
@@ -641,7 +641,7 @@ namespace Prisarix.SCS
 				}
 				else
 				{
-					s = true;
+					usesWildcard = true;
 				}
 
 				if (!fitting.HeightOutBranch.EqualsWithEpsilon(sizes.MinD, 1e-05) || !fitting.WidthOutBranch.EqualsWithEpsilon(sizes.MinW, 1e-05))
@@ -649,9 +649,9 @@ namespace Prisarix.SCS
 					continue;
 				}
 
-				if (s)
+				if (usesWildcard)
 				{
-					sFitting = fitting;
+					wildcardFitting = fitting;
 				}
 				else
 				{
@@ -659,7 +659,7 @@ namespace Prisarix.SCS
 				}
 			}
 
-			return sFitting;
+			return wildcardFitting;
 		}
 
 		/// <summary>

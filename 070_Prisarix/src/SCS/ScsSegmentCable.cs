@@ -126,8 +126,8 @@ namespace Prisarix.SCS
 		{
 			get
 			{
-				var f = MasterPort as IAcadObject;
-				return f?.MainOwner as IFidersShell;
+				var masterObject = MasterPort as IAcadObject;
+				return masterObject?.MainOwner as IFidersShell;
 			}
 		}
 
@@ -302,8 +302,8 @@ namespace Prisarix.SCS
 		{
 			get
 			{
-				var f = MasterPort as IPowerCableFiderInfo;
-				return f != null ? f.BoardLabel : string.Empty;
+				var fiderInfo = MasterPort as IPowerCableFiderInfo;
+				return fiderInfo != null ? fiderInfo.BoardLabel : string.Empty;
 			}
 		}
 
@@ -313,8 +313,8 @@ namespace Prisarix.SCS
 		{
 			get
 			{
-				var f = MasterPort as IPowerCableFiderInfo;
-				return f != null ? f.FiderGroupNumber : string.Empty;
+				var fiderInfo = MasterPort as IPowerCableFiderInfo;
+				return fiderInfo != null ? fiderInfo.FiderGroupNumber : string.Empty;
 			}
 		}
 

@@ -576,12 +576,12 @@ namespace Prisarix.SCS
 
             // Combines the segment graphics with the element's own model object. The element
             // object is added only when the creator returns one.
-            var r = inheritedGenerateModelObjects();
-            var b = GetElementBuildingModelObject();
-            if (b != null)
-                r.Add(b);
+            var modelObjects = inheritedGenerateModelObjects();
+            var elementObject = GetElementBuildingModelObject();
+            if (elementObject != null)
+                modelObjects.Add(elementObject);
 
-            return r;
+            return modelObjects;
 
             List<IBuildingModelObject> inheritedGenerateModelObjects()
             {

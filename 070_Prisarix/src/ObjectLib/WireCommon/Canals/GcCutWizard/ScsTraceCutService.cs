@@ -251,8 +251,8 @@ namespace Prisarix.ObjectLib.WireCommon.Canals.GcCutWizard
                 return;
             }
             WoUgoData data = default;
-            var r = _woUgoManager.GetUgoData(CutUgoName, out data);
-            if (r != ErrCode.OK)
+            var errCode = _woUgoManager.GetUgoData(CutUgoName, out data);
+            if (errCode != ErrCode.OK)
             {
                 _messageBox.Show(string.Format(
                             LocalizationManagerExtension
