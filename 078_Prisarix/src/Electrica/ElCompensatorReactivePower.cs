@@ -226,18 +226,18 @@ namespace Prisarix.Electrica
 		{
 			get
 			{
-				var f = GetFider();
-				if (f == null)
+				var fider = GetFider();
+				if (fider == null)
 				{
 					return string.Empty;
 				}
 
-				if (f.MainOwner is IShell)
+				if (fider.MainOwner is IShell)
 				{
-					return ((IFidersShell)f.MainOwner).Label;
+					return ((IFidersShell)fider.MainOwner).Label;
 				}
 
-				return f.MainOwner.TitleName;
+				return fider.MainOwner.TitleName;
 			}
 		}
 
@@ -250,18 +250,18 @@ namespace Prisarix.Electrica
 		{
 			get
 			{
-				var f = GetFider();
-				if (f == null)
+				var fider = GetFider();
+				if (fider == null)
 				{
 					return string.Empty;
 				}
 
-				if (!(f.MainOwner is IShell))
+				if (!(fider.MainOwner is IShell))
 				{
 					return string.Empty;
 				}
 
-				return ((ICaeFider)f).ShellSecNum.ToString();
+				return ((ICaeFider)fider).ShellSecNum.ToString();
 			}
 		}
 		#endregion

@@ -162,17 +162,17 @@ namespace Prisarix.Electrica
         {
             get
             {
-                var f = GetFider();
-                var lo = f?.MainOwner as ILabeledObject;
+                var fider = GetFider();
+                var labeledOwner = fider?.MainOwner as ILabeledObject;
 
                 // "X" stands for the board position when there is no feeder or its owner has no
                 // marking.
-                if (lo == null)
+                if (labeledOwner == null)
                 {
                     return "X";
                 }
 
-                return lo.Marking;
+                return labeledOwner.Marking;
             }
         }
 
@@ -182,14 +182,14 @@ namespace Prisarix.Electrica
         {
             get
             {
-                var f = GetFider();
+                var fider = GetFider();
 
-                if (f == null)
+                if (fider == null)
                 {
                     return "X";
                 }
 
-                return f.GroupNumber;
+                return fider.GroupNumber;
             }
         }
 
@@ -215,16 +215,16 @@ namespace Prisarix.Electrica
         {
             get
             {
-                var f = GetFider();
+                var fider = GetFider();
 
-                if (f == null)
+                if (fider == null)
                 {
                     return WireCommonLocalizationDictionary.UnknownGroupName.GetLocalizedString();
                 }
 
                 // The index is zero-based among slaves of this type in the feeder; -1 means not
                 // found, otherwise shown one-based, so index 0 prints "1".
-                var index = f.GetSlaveTypeIndex(GetType(), this);
+                var index = fider.GetSlaveTypeIndex(GetType(), this);
 
                 if (index == -1)
                 {

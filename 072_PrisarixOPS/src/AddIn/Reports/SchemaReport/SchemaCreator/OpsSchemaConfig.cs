@@ -1031,8 +1031,8 @@ namespace Prisarix.OPS.AddIn.Reports.SchemaReport.SchemaCreator
             // dialog or picking something other than a DbOpsDeviceType leaves the children
             // unchanged.
             var dataSource = Prisarix.Data.AddIn.GetActiveSource(CwPlatform.ResolveNotNull<IDatabaseProxyComponent>().DeviceAssembly);
-            var o = dataSource?.UserSelect(typeof(DbOpsDeviceType), SelectPredicate);
-            var dbModelDeviceType = (o as IItemObject)?.Object as DbOpsDeviceType;
+            var selected = dataSource?.UserSelect(typeof(DbOpsDeviceType), SelectPredicate);
+            var dbModelDeviceType = (selected as IItemObject)?.Object as DbOpsDeviceType;
 
             if (dbModelDeviceType == null)
             {
