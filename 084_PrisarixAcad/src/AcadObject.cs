@@ -666,7 +666,7 @@ namespace Prisarix.Acad
         {
             // Numbering starts at 1. Example: default name "Item" and three children give "Item1",
             // "Item2", "Item3".
-            int num = 0;
+            int childNumber = 0;
             if (!IsRenamingContent)
             {
                 return;
@@ -676,8 +676,8 @@ namespace Prisarix.Acad
             // TitleName, which raises its change events.
             foreach (IItemContainerOwner icOwner in ContentList)
             {
-                num++;
-                icOwner.ContentName = icOwner.ContentNameDef + num;
+                childNumber++;
+                icOwner.ContentName = icOwner.ContentNameDef + childNumber;
             }
         }
 
@@ -751,18 +751,18 @@ namespace Prisarix.Acad
         /// <param name="child"> Ребёнок.</param>
         public void UpChild(IAcadObject child)
         {
-            int num = GetChildIndex(child);
+            int index = GetChildIndex(child);
             // Index 0 is already first and -1 means not a child; both are left unchanged.
-            if (num <= 0)
+            if (index <= 0)
             {
                 return;
             }
 
-            IAcadObject item = ContentList[num];
+            IAcadObject item = ContentList[index];
             ContentList.Remove(item);
-            // After removing at num, inserting at num - 1 swaps the item with its previous
+            // After removing at index, inserting at index - 1 swaps the item with its previous
             // neighbour.
-            ContentList.Insert(num - 1, item);
+            ContentList.Insert(index - 1, item);
             SaveMe();
             OnObjectStructChanged();
         }
@@ -771,17 +771,17 @@ namespace Prisarix.Acad
         /// <param name="child"> Ребёнок.</param>
         public void DownChild(IAcadObject child)
         {
-            int num = GetChildIndex(child);
+            int index = GetChildIndex(child);
             // The last item and non-children are left in place; index Count - 1 has no following
             // neighbour.
-            if (num >= ContentList.Count - 1 || num < 0)
+            if (index >= ContentList.Count - 1 || index < 0)
             {
                 return;
             }
 
-            IAcadObject item = ContentList[num];
+            IAcadObject item = ContentList[index];
             ContentList.Remove(item);
-            ContentList.Insert(num + 1, item);
+            ContentList.Insert(index + 1, item);
             SaveMe();
             OnObjectStructChanged();
         }

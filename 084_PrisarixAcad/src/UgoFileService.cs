@@ -64,10 +64,10 @@ namespace Prisarix.Acad
 		/// </summary>
 		public void Save()
 		{
-			string text = FilePath;
-			if ((Root != null) && !String.IsNullOrEmpty(text))
+			string path = FilePath;
+			if ((Root != null) && !String.IsNullOrEmpty(path))
 			{
-				ItemSerializer.Serializer.Save(text, Root);
+				ItemSerializer.Serializer.Save(path, Root);
 			}
 		}
 

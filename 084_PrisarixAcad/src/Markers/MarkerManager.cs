@@ -74,12 +74,12 @@ namespace Prisarix.Acad.Markers
         /// </summary>
         private string GenerateNewName(HashSet<string> existed, string prefix)
         {
-            int num = 0;
+            int suffix = 0;
             string name;
             do
             {
-                num++;
-                name = $"{prefix}{num}";
+                suffix++;
+                name = $"{prefix}{suffix}";
             } while (existed.Contains(name));
             return name;
         }

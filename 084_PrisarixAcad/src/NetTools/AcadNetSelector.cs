@@ -175,9 +175,9 @@ public sealed class AcadNetSelector : IAcadNetSelector
             }
 
             // Consumers are reached through vertical structures, not as joint nodes.
-            foreach (AcadNode item2 in jnt.Nodes.OfType<IVerticalStructConsumer>().Select(x => x.Consumer).OfType<AcadNode>())
+            foreach (AcadNode consumer in jnt.Nodes.OfType<IVerticalStructConsumer>().Select(x => x.Consumer).OfType<AcadNode>())
             {
-                AddToList(item2, woList);
+                AddToList(consumer, woList);
             }
             foreach (var edge in jnt.Edges)
             {
