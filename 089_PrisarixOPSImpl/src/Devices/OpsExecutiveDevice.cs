@@ -188,14 +188,14 @@ public sealed class OpsExecutiveDevice : OpsDevice, IOpsExecutiveDevice, ICurren
 
         _ = res.AppendLine();
 
-        var str2 = GetMasterStr();
+        var masterText = GetMasterStr();
 
-        if (!string.IsNullOrEmpty(str2))
+        if (!string.IsNullOrEmpty(masterText))
 
             _ = res.AppendFormat(
                 LocalizationManagerExtension.GetLocalizedString<ObjectLibOpsLocalizationDictionary>(
                     ObjectLibOpsLocalizationDictionary.ControlDevTooltipFormat) + "\n",
-                str2);
+                masterText);
 
         _ = res.AppendFormat(
             LocalizationManagerExtension.GetLocalizedString<WireCommonLocalizationDictionary>(

@@ -128,12 +128,12 @@ namespace Prisarix.OPS.CheckModule
         private bool CheckWireAndWirelessConnection(IOpsDevice device)
         {
             List<IOpsSlotSocket> list = device.GetChildren<IOpsSlotSocket>();
-            bool flag = true;
+            bool isCorrect = true;
             foreach (IOpsSlotSocket socket in list)
             {
                 if (socket.Master is IOpsSlotSocket master && master.ConnectionType != socket.ConnectionType)
                 {
-                    flag = false;
+                    isCorrect = false;
                     CaeCheckErrorObj checkErrorObj = new(string.Format(
                         OpsCoreLocalizationDictionary.ПроводноеБеспроводноеПодключениеУстройство_0_Подключено_к_1.GetLocalizedString(),
                         device.Label, master.Marking));
@@ -142,7 +142,7 @@ namespace Prisarix.OPS.CheckModule
                     ++CountErrorObject;
                 }
             }
-            return flag;
+            return isCorrect;
         }
     }
 }

@@ -340,18 +340,18 @@ namespace Prisarix.SCS.Reports.SchemaReport
 
             Post postNumber = _doc.GetPostNumber(postObject);
 
-            var flag = false;
+            var startReached = false;
             foreach (KeyValuePair<Post,FloorPipeColumn> pair in level.PostPipeDic)
             {
                 // The loop relies on PostPipeDic keeping insertion order. Only the start post and
                 // the columns after it get threads.
-                if (flag || pair.Key == postNumber)
+                if (startReached || pair.Key == postNumber)
                 {
                     FloorPipeColumn column = pair.Value;
 
                     if (pair.Key == postNumber)
                     {
-                        flag = true;
+                        startReached = true;
                         column.AddRightThread(data);
                         continue;
                     }
@@ -431,16 +431,16 @@ namespace Prisarix.SCS.Reports.SchemaReport
                 p2 = temp;
             }
             
-            var flag = false;
+            var startReached = false;
             foreach (KeyValuePair<Post,FloorPipeColumn> pair in level1.PostPipeDic)
             {
-                if (flag || pair.Key == p1)
+                if (startReached || pair.Key == p1)
                 {
                     FloorPipeColumn column = pair.Value;
 
                     if (pair.Key == p1)
                     {
-                        flag = true;
+                        startReached = true;
                         // When both ends are the same post, no thread is added.
                         if (p1 != p2) 
                             column.AddRightThread(data);
@@ -475,16 +475,16 @@ namespace Prisarix.SCS.Reports.SchemaReport
 
         private void RLtoPost(LevelWrp level, ThreadsData data, IWcPostObject postObject)
         {
-            var flag = false;
+            var startReached = false;
             foreach (KeyValuePair<Post,FloorPipeColumn> pair in level.PostPipeDic)
             {
                 FloorPipeColumn column = pair.Value;
 
-                if (flag || pair.Key.Contain(postObject))
+                if (startReached || pair.Key.Contain(postObject))
                 {
                     if (pair.Key.Contain(postObject))
                     {
-                        flag = true;
+                        startReached = true;
                         column.AddRightThread(data);
                         continue;
                     }
@@ -554,15 +554,15 @@ namespace Prisarix.SCS.Reports.SchemaReport
         /// </summary>
         private static void RLtoShell(LevelWrp level, ThreadsData data, IAcadObject mainMasterOwner)
         {
-            var flag = false;
+            var startReached = false;
             foreach (KeyValuePair<IAcadObject, BoxColumn> shell in level.ShellBoxDic)
             {
-                if (flag || shell.Key == mainMasterOwner)
+                if (startReached || shell.Key == mainMasterOwner)
                 {
                     BoxColumn boxColumn = shell.Value;
-                    if (!flag && shell.Key == mainMasterOwner)
+                    if (!startReached && shell.Key == mainMasterOwner)
                     {
-                        flag = true;
+                        startReached = true;
                         boxColumn.RightColumn.AddBottomThread(data);
                         boxColumn.RightColumn.AddRightThread(data);
                     }

@@ -56,20 +56,20 @@ namespace Prisarix.Studio.Core.Solution.Documents
                 ret.AddRange(provider.GetToolStripItems(additObjs));
             }
             // Each button is handed out as a copy whose Click unwraps the grid's item objects and
-            // forwards them to the original button. item2 gives the lambda its own captured
+            // forwards them to the original button. original gives the lambda its own captured
             // variable for each iteration.
             List<PropertyGridButtonCommandItem> ret2 = new List<PropertyGridButtonCommandItem>();
             foreach (PropertyGridButtonCommandItem item in ret)
             {
-                PropertyGridButtonCommandItem item3 = item.Copy();
-                PropertyGridButtonCommandItem item2 = item;
-                item3.Click += (s, e) => item2.InvokeClick(
+                PropertyGridButtonCommandItem copy = item.Copy();
+                PropertyGridButtonCommandItem original = item;
+                copy.Click += (s, e) => original.InvokeClick(
                     new PropertyGridButtonEventArg(
                         ((IList<object>)e.Objects).OfType<IItemObject>().Select(itemObj => ((IObjectProvider<object>)itemObj).Object).ToList(),
                         e.PropertyGrid
                     )
                 );
-                ret2.Add(item3);
+                ret2.Add(copy);
             }
             return ret2;
         }
