@@ -516,22 +516,22 @@ namespace Prisarix.Reflection
         /// <param name="obj">Свойство с которым необходимо сравнить текущее</param>
         public override bool Equals(object obj)
         {
-            var obj1 = obj as CustomPropertyDescriptor;
-            if (obj1 == null)
+            var other = obj as CustomPropertyDescriptor;
+            if (other == null)
             {
                 return false;
             }
-            if (!obj1.ItemProperty.Equals(ItemProperty))
+            if (!other.ItemProperty.Equals(ItemProperty))
             {
                 return false;
             }
             // Two descriptors are equal when their item properties match and their owner chains
             // match recursively; two roots with no owner are equal.
-            if (OwnerProperty == null && obj1.OwnerProperty == null)
+            if (OwnerProperty == null && other.OwnerProperty == null)
             {
                 return true;
             }
-            return OwnerProperty != null && OwnerProperty.Equals(obj1.OwnerProperty);
+            return OwnerProperty != null && OwnerProperty.Equals(other.OwnerProperty);
         }
 
         /// <summary>

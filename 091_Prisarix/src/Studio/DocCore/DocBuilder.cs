@@ -123,9 +123,9 @@ namespace Prisarix.Studio.DocCore
             }
             else
             {
-                foreach (IItem item2 in ((IItemComposite)item).Children)
+                foreach (IItem child in ((IItemComposite)item).Children)
                 {
-                    list.AddRange(GenerateDocRecords(item2));
+                    list.AddRange(GenerateDocRecords(child));
                 }
             }
             return list;
@@ -147,28 +147,28 @@ namespace Prisarix.Studio.DocCore
             {
                 foreach (DocRecordField item in record.Fields)
                 {
-                    var text2 = item.StringValue;
+                    var value = item.StringValue;
                     // Repeated until no pair remains, so for example three consecutive markers
                     // collapse to one.
-                    while (text2.Contains(DoubleNotEmptyEnter))
+                    while (value.Contains(DoubleNotEmptyEnter))
                     {
-                        text2 = text2.Replace(DoubleNotEmptyEnter, NotEmptyEnter);
+                        value = value.Replace(DoubleNotEmptyEnter, NotEmptyEnter);
                     }
                     // Leading and trailing markers are stripped so a value never begins or ends
                     // with an empty line.
-                    while (text2.StartsWith(NotEmptyEnter))
+                    while (value.StartsWith(NotEmptyEnter))
                     {
-                        text2 = text2.Remove(0, NotEmptyEnter.Length);
+                        value = value.Remove(0, NotEmptyEnter.Length);
                     }
-                    while (text2.EndsWith(NotEmptyEnter))
+                    while (value.EndsWith(NotEmptyEnter))
                     {
-                        text2 = text2.Remove(text2.Length - NotEmptyEnter.Length, NotEmptyEnter.Length);
+                        value = value.Remove(value.Length - NotEmptyEnter.Length, NotEmptyEnter.Length);
                     }
-                    text2 = text2.Replace(NotEmptyEnter, "\n");
+                    value = value.Replace(NotEmptyEnter, "\n");
                     // Escaped line breaks written without braces are also turned into real
                     // newlines after the markers are handled.
-                    text2 = text2.Replace("\\n", "\n");
-                    item.StringValue = text2;
+                    value = value.Replace("\\n", "\n");
+                    item.StringValue = value;
                 }
             }
         }
@@ -251,7 +251,7 @@ namespace Prisarix.Studio.DocCore
             {
                 list = GenerateCategory(item.GroupItem as PatternDocCategoryItem);
             }
-            var list2 = new List<DocRecord>();
+            var groupRecords = new List<DocRecord>();
             List<DocRecord> recordList = item.GetRecordList();
             // Records are sorted before output so the order does not depend on the order objects
             // were appended.
@@ -262,27 +262,27 @@ namespace Prisarix.Studio.DocCore
                 // A split line is taken from the previous record's group, so the first record
                 // never gets one.
                 docRec.HasSplitLine = hasSplitLine;
-                list2.AddRange(docRec.GenerateGroupRecords(_pattern.Document,
+                groupRecords.AddRange(docRec.GenerateGroupRecords(_pattern.Document,
                     _pattern.Structure.IsSumForEveryBaseElement));
                 hasSplitLine = docRec.GroupItem.HasSplitLine;
             }
-            foreach (IItem item2 in item.Children)
+            foreach (IItem child in item.Children)
             {
-                list2.AddRange(GenerateDocRecords(item2));
+                groupRecords.AddRange(GenerateDocRecords(child));
             }
             // The trailing empty record is added only when the group produced something.
-            if (item.GroupItem.HasEndSpaceLine && list2.Count > 0)
+            if (item.GroupItem.HasEndSpaceLine && groupRecords.Count > 0)
             {
                 var docRecord = new DocRecord(_pattern.Document);
-                list2.Add(docRecord);
+                groupRecords.Add(docRecord);
             }
             // An empty group returns nothing, which also discards the category heading built
             // above.
-            if (list2.Count == 0)
+            if (groupRecords.Count == 0)
             {
                 return new List<DocRecord>();
             }
-            list.AddRange(list2);
+            list.AddRange(groupRecords);
             return list;
         }
 
@@ -319,9 +319,9 @@ namespace Prisarix.Studio.DocCore
         private void AppendObject(object item)
         {
             AppendObjectThis(item);
-            foreach (object item2 in GetChildren(item))
+            foreach (object child in GetChildren(item))
             {
-                AppendObject(item2);
+                AppendObject(child);
             }
         }
 
@@ -448,9 +448,9 @@ namespace Prisarix.Studio.DocCore
 	        {
 		        docRecord2.AppendRecord(docRecord);
 	        }
-	        foreach (IItem item2 in unionRec.Children)
+	        foreach (IItem child in unionRec.Children)
 	        {
-		        if (item2 is DocUnionRecordItem docUnionRecordItem && docUnionRecordItem.Types.Contains(item.GetType()))
+		        if (child is DocUnionRecordItem docUnionRecordItem && docUnionRecordItem.Types.Contains(item.GetType()))
 		        {
 			        AppendObject(item, docRecord2, docUnionRecordItem);
 		        }
@@ -459,11 +459,11 @@ namespace Prisarix.Studio.DocCore
 
         private void AppendObjectToList(object item, DocRecord parentRec, DocUnionRecordItem unionRec)
         {
-	        var item2 = new DocRecord(item, unionRec.GroupItem)
+	        var record = new DocRecord(item, unionRec.GroupItem)
 	        {
 		        UnionRecord = unionRec
 	        };
-	        _docRecords.Add(item2);
+	        _docRecords.Add(record);
         }
 
         /// <summary>
@@ -486,16 +486,16 @@ namespace Prisarix.Studio.DocCore
 	        {
 		        return;
 	        }
-	        foreach (DocPattern item2 in children)
+	        foreach (DocPattern subPattern in children)
 	        {
 		        var docBuilder = new DocBuilder(_documentObjectsFilter);
-		        IList<object> structureData = GetStructureData(item, item2);
+		        IList<object> structureData = GetStructureData(item, subPattern);
 		        // With no list data the object itself serves as the only root for the sub-pattern.
 		        if (structureData.Count == 0)
 		        {
 			        structureData.Add(item);
 		        }
-		        record.SubRecords.AddRange(docBuilder.BuildDocument(structureData, item2));
+		        record.SubRecords.AddRange(docBuilder.BuildDocument(structureData, subPattern));
 	        }
         }
 

@@ -120,13 +120,13 @@ namespace Prisarix.Studio.NoteCore
                 noteSelectForm.AddNotes(list);
                 if (!string.IsNullOrEmpty(_lastSelectedPatternName))
                 {
-                    foreach (INotePatternItem item2 in list)
+                    foreach (INotePatternItem pattern in list)
                     {
                         // Matches when the names are equal; the first item with that name is
                         // preselected.
-                        if (!(item2.Name != _lastSelectedPatternName))
+                        if (!(pattern.Name != _lastSelectedPatternName))
                         {
-                            noteSelectForm.SelectedPatternItem = item2;
+                            noteSelectForm.SelectedPatternItem = pattern;
                             break;
                         }
                     }
