@@ -90,7 +90,7 @@ namespace Prisarix.Acad
 			{
 				// The value is trimmed before it is stored, so surrounding spaces typed in the
 				// grid are dropped.
-				ugoData.UgoElemDesc = (string)row.Cells[column.Index].Value.ToString().Trim();
+				ugoData.UgoElemDesc = row.Cells[column.Index].Value.ToString().Trim();
 			}
 			// The block id is looked up by file and symbol name on every edit, then the whole
 			// record is written to it.

@@ -596,7 +596,7 @@ public class UgoPropertiesFormWithFilter : EditorUgoForm
             return;
         }
 
-        _propertyGridControl.SelectObject((object)currentFilter.FilterObject);
+        _propertyGridControl.SelectObject(currentFilter.FilterObject);
     }
 
     private void _propertyGrid_PropertyValueChanged(object s, PropertyGridValueChangedEventArgs e)

@@ -64,7 +64,7 @@ namespace Prisarix.OPS.Impl.Devices.GuardAlarm
         /// </summary>
         string IPortSlave.SlaveDbName => string.Empty;
 
-        object IPortSlave.SlaveOwner => (object) this;
+        object IPortSlave.SlaveOwner => this;
 
         CwColor IPortSlave.TextColor => CwColors.Black;
 

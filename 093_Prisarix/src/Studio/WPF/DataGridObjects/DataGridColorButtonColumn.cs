@@ -73,8 +73,7 @@ namespace Prisarix.Studio.WPF.DataGridObjects
             rgb[2] = GetValFromHex(currStr.Substring(5, 2));
             rgb[3] = GetValFromHex(currStr.Substring(7, 2));
             var val = Color.FromArgb(rgb[0], rgb[1], rgb[2], rgb[3]);
-            // ReSharper disable once RedundantCast
-            SetValueToItem(item, (object)val);
+            SetValueToItem(item, val);
             // Re-applies the binding so the cell shows the pasted colour.
             OnBindingChanged(Binding, Binding);
         }
