@@ -45,8 +45,7 @@ public class AcadDotField: AcadNode
 		get
 		{
 			using var wrapper = GetDataAccess();
-			var       result  = wrapper.WoDotField.DotFieldWidth;
-			return result;
+			return wrapper.WoDotField.DotFieldWidth;
 		}
 		set
 		{
@@ -60,8 +59,7 @@ public class AcadDotField: AcadNode
 		get
 		{
 			using var wrapper = GetDataAccess();
-			var       result  = wrapper.WoDotField.DotFieldHeight;
-			return result;
+			return wrapper.WoDotField.DotFieldHeight;
 		}
 		set
 		{
@@ -75,8 +73,7 @@ public class AcadDotField: AcadNode
 		get
 		{
 			using var wrapper = GetDataAccess();
-			var       result  = wrapper.WoDotField.BorderVisibility;
-			return result;
+			return wrapper.WoDotField.BorderVisibility;
 		}
 		set
 		{
@@ -92,8 +89,7 @@ public class AcadDotField: AcadNode
 			using var wrapper = GetDataAccess();
 			// The stored integer is cast without a range check, so unknown values surface as
 			// undefined enum values.
-			var       result  = (DotFieldMode)wrapper.WoDotField.FieldMode;
-			return result;
+			return (DotFieldMode)wrapper.WoDotField.FieldMode;
 		}
 		set
 		{
@@ -120,7 +116,6 @@ public class AcadDotField: AcadNode
 	protected string GetDotTooltip(int index)
 	{
 		using var wrapper = GetDataAccess();
-		var       result  = wrapper.WoDotField.GetDotTooltip(index);
-		return result;
+		return wrapper.WoDotField.GetDotTooltip(index);
 	}
 }

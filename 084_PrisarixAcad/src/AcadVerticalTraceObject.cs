@@ -114,8 +114,7 @@ namespace Prisarix.Acad
 			{
 				// Truncates to whole millimetres and always shows a sign: 120.7 gives "+120", -40
 				// gives "-40", zero gives "+0".
-				var str = $"{(int)MountingHeightMm:+#;-#;+0}";
-				return str;
+				return $"{(int)MountingHeightMm:+#;-#;+0}";
 			}
 		}
 

@@ -48,8 +48,7 @@ namespace Prisarix.Acad.Module
             var productMajorPart = fileVersionInfo.ProductMajorPart;
             var productMinorPart = fileVersionInfo.ProductMinorPart;
 
-            var      v          = new Version(productMajorPart, productMinorPart);
-            return v;
+            return new Version(productMajorPart, productMinorPart);
         }
 
         public override ApplicationTypeEnum ApplicationType { get; }

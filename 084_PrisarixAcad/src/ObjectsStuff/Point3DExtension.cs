@@ -49,8 +49,7 @@ public static class Point3DExtension
             // Crossing Z into zAxis twice gives a vector in the plane of Z and zAxis,
             // perpendicular to zAxis.
             var right = Point3d.AxeZ.CrossProduct(zAxis);
-            var result = right.CrossProduct(zAxis);
-            return result;
+            return right.CrossProduct(zAxis);
         }
 
         if (!zAxis.X.IsZero() && !zAxis.Y.IsZero() && zAxis.Z.IsZero()) //only x,y

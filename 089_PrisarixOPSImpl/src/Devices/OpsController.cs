@@ -98,8 +98,7 @@ public sealed class OpsController : OpsSynchronizedDevice, IOpsController, IMast
             if (GetNodeOfMasterSlot(this) is not IOpsControlDevice controlDevice)
                 return "X";
 
-            var res = controlDevice.ControlDeviceNumber;
-            return res;
+            return controlDevice.ControlDeviceNumber;
         }
     }
 

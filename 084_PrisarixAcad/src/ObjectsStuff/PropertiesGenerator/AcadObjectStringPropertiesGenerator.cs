@@ -107,8 +107,7 @@ namespace Prisarix.Acad.ObjectsStuff.PropertiesGenerator
 		{
 			// Single quotes become double quotes, so "O'Brien" prints as O"Brien; display names
 			// and categories never contain a single quote.
-			var v = property.Replace("'", "\"");
-			return v;
+			return property.Replace("'", "\"");
 		}
 
 		/// <summary>

@@ -145,8 +145,7 @@ public sealed class OpsBox : OpsDevice, IOpsBusBox, ICustomPropetyPage, IMasterD
                 return "X";
             }
 
-            var result = lstSocket.First().TrainName;
-            return result;
+            return lstSocket.First().TrainName;
         }
     }
 

@@ -193,8 +193,7 @@ namespace Prisarix.Studio.Tree
 		/// <returns>Новый объкт копии элемента-источника</returns>
 		protected virtual IItem CreateItem()
 		{
-			var item = Activator.CreateInstance(GetType()) as IItem;
-			return item;
+			return Activator.CreateInstance(GetType()) as IItem;
 		}
         #endregion
 

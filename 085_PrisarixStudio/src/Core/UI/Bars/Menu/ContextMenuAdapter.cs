@@ -24,8 +24,7 @@ internal class ContextMenuAdapter : BarAdapter
 
     public override ICommandControl CreateControl(string name, ICommand command)
     {
-        var c = new ContextMenuItemAdapter(this, name, command);
-        return c;
+        return new ContextMenuItemAdapter(this, name, command);
     }
 
     /// <summary>

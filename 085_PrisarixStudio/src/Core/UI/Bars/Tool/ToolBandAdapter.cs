@@ -14,8 +14,7 @@ namespace Prisarix.Studio.Core.UI.Bars.Tool
 
         public override ICommandControl CreateControl(string name, ICommand command)
         {
-            var control = new ToolButtonAdapter(this, name, command);
-            return control;
+            return new ToolButtonAdapter(this, name, command);
         }
 
         public override void Create()
