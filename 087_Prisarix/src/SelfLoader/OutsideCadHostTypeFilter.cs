@@ -19,7 +19,7 @@ namespace Prisarix.SelfLoader
     /// <item>then, repeatedly, every component whose constructors all ask for a service that no component left in
     /// provides (the add-ins' modules and services over the CAD drawing), and every component that keeps in a field an
     /// object of a plain class which holds a service that only components left out provide: the component makes that
-    /// object itself through the platform's resolve (062's system settings over the CAD host's services).</item>
+    /// object itself through the platform's resolve (Prisarix.CAE's system settings over the CAD host's services).</item>
     /// </list>
     /// In the CAD host (which starts the container itself) every type passes.
     /// </summary>
