@@ -1,12 +1,9 @@
-using Prisarix.Utils;
+namespace Prisarix.Studio.AutoTest;
 
-namespace Prisarix.Studio.AutoTest
+public interface IParser
 {
-    /// <summary>
-    /// Resolves one path placeholder to its value.
-    /// </summary>
-    internal interface IParser
-    {
-        string Parse();
-    }
+	/// <summary>
+	/// Parse takes no input, so the parser carries whatever it needs from its creation.
+	/// </summary>
+	string Parse();
 }
