@@ -39,7 +39,11 @@ namespace CadHost
             var types = SafeTypes(library);
             var interfaces = types.Where(t => t.IsInterface && t.IsPublic)
                                   .GroupBy(t => ImplementationTypeName(t))
-                                  .ToDictionary(g => g.Key, g => g.OrderByDescending(t => t.GetCustomAttribute<NativeComponentAttribute>() != null).First());
+                                  // of two interfaces of one name (ILine), the interop's own (Prisarix.Acad.Interop), whatever the
+                                  // order of the library's types
+                                  .ToDictionary(g => g.Key, g => g.OrderByDescending(t => t.GetCustomAttribute<NativeComponentAttribute>() != null)
+                                                                  .ThenByDescending(t => t.Namespace?.StartsWith("Prisarix.Acad.Interop") == true)
+                                                                  .First());
             var generateNewType = generatorType.GetMethod("GenerateNewType", Private);
 
             Set(generator, "_arxStringUtils", new ArxStringUtils());
