@@ -14,8 +14,8 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The ASU AI settings page (073's AiSettingsSection, which ASU_AI_SETTINGS shows) over the access file of the
-    /// bridge (053's AiAccessFileStore): the model's rights to add, edit and delete shown as they are kept (the defaults while no file is written), a choice
+    /// The ASU AI settings page (Prisarix.ASU.AiChat.AiSettingsSection, which ASU_AI_SETTINGS shows) over the access file of the
+    /// bridge (Prisarix.ASU.AiBridge.Channel.AiAccessFileStore): the model's rights to add, edit and delete shown as they are kept (the defaults while no file is written), a choice
     /// written to the file where the bridge reads it, a value or setting the page does not know refused, and turning
     /// outside access on answered with why the relay did not start.
     /// </summary>

@@ -13,7 +13,7 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The project editor's arrangement of a cabinet (090's ArrangementPane) as its toolbar and plate drive it: a rail
+    /// The project editor's arrangement of a cabinet (ArrangementPane) as its toolbar and plate drive it: a rail
     /// picked from the catalog is laid on the shown side and stays selected after the editor rebuilds, a nudge moves
     /// it by the step, and a remove the user confirms takes it off; nothing is added while no cabinet is shown or the
     /// pick is cancelled. The editor that rebuilds and re-shows the cabinet is a stand-in over the pane.

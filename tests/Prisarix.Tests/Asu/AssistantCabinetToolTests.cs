@@ -15,7 +15,7 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The assistant's add_cabinet tool (076) called by name through the bridge's tool table (053's BridgeTools) on
+    /// The assistant's add_cabinet tool (Prisarix.ASU.Assistant) called by name through the bridge's tool table (BridgeTools) on
     /// an open project: a cabinet goes into the element the hierarchical number names, under the position asked
     /// for; a taken position or an unknown number fails with the code the AI acts on and leaves no cabinet behind.
     /// </summary>

@@ -21,9 +21,9 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The tools whose work the CAD does after the call (053's draw_scheme and update_model), called by name through
-    /// the bridge's tool table: every tool the contract names (088's ToolNames) is served. A scheme is asked of the
-    /// add-in's project documents (066), which leave the picked nodes and type the scheme's command once the command
+    /// The tools whose work the CAD does after the call (Prisarix.ASU.AiBridge's draw_scheme and update_model), called by name through
+    /// the bridge's tool table: every tool the contract names (Prisarix.ASU.Bridge.Contract.Tools.ToolNames) is served. A scheme is asked of the
+    /// add-in's project documents (AsuProjectDocuments), which leave the picked nodes and type the scheme's command once the command
     /// line is idle; update_model starts the cables' recalculation. A scheme of an empty project, an unknown kind, or
     /// nodes for a scheme other than the automation scheme is refused.
     /// </summary>

@@ -18,7 +18,7 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The assistant's catalog (076) as find_catalog reads it through the bridge's tool table: records of the kind
+    /// The assistant's catalog (Prisarix.ASU.Assistant) as find_catalog reads it through the bridge's tool table: records of the kind
     /// asked for from every database, at most the limit with a mark that more are left, a limit out of range or an
     /// unknown kind refused, and notes on the filters when nothing is found. Then the search text's rules the
     /// databases match by: endings of Russian words dropped, look-alike letters of both alphabets one, model codes

@@ -21,8 +21,8 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The assistant's connect, get_signals and disconnect tools (076) over the project's cabinet wiring (067's
-    /// CabinetWiring), called by name through the bridge's tool table (053's BridgeTools): the waiting signals of an
+    /// The assistant's connect, get_signals and disconnect tools (Prisarix.ASU.Assistant) over the project's cabinet wiring
+    /// (CabinetWiring), called by name through the bridge's tool table (BridgeTools): the waiting signals of an
     /// element's devices go onto the free ports of a cabinet's controller that take their kind, a preview writes
     /// nothing, a signal no port takes is named as not placed, the signals of a cabinet are those on its ports, and
     /// disconnected signals wait in the black box again.

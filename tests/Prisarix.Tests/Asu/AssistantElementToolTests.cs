@@ -16,8 +16,8 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The assistant's copy_element and move_element tools (076), which the MCP relay and the chat offer under the
-    /// contract's names (088's ToolNames), called by name through the bridge's tool table (053's BridgeTools): a
+    /// The assistant's copy_element and move_element tools (Prisarix.ASU.Assistant), which the MCP relay and the chat offer under the
+    /// contract's names (Prisarix.ASU.Bridge.Contract.Tools.ToolNames), called by name through the bridge's tool table (BridgeTools): a
     /// subsystem copied beside itself takes numbers of its own, a system is refused, and a moved subsystem is numbered
     /// under its new system. Every name the table serves is a contract name with a kind.
     /// </summary>

@@ -20,8 +20,8 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The assistant's link_devices, get_links and unlink_devices tools (076) over the project's device network
-    /// (067's ProjectDeviceLinks), called by name through the bridge's tool table (053's BridgeTools): controllers of
+    /// The assistant's link_devices, get_links and unlink_devices tools (Prisarix.ASU.Assistant) over the project's device network
+    /// (ProjectDeviceLinks), called by name through the bridge's tool table (BridgeTools): controllers of
     /// two cabinets are linked through interfaces of one kind, the link shows at both ends and starts a cable line
     /// between the cabinets; a controller with no free interface of a fitting kind is refused, a device does not link
     /// with itself, and an unlinked pair shows no link until it is linked again.

@@ -20,8 +20,8 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The assistant's location tools (076's add_level, add_room, place, unplace, copy_level and delete of a level),
-    /// called by name through the bridge's tool table (053's BridgeTools): a level gets a new sheet of its name bound as
+    /// The assistant's location tools (Prisarix.ASU.Assistant's add_level, add_room, place, unplace, copy_level and delete of a level),
+    /// called by name through the bridge's tool table (BridgeTools): a level gets a new sheet of its name bound as
     /// its plan, rooms drawn as rectangles on that plan line up beside each other, a system's waiting devices are
     /// placed in a room, and once placed they wait no more until they are unplaced; a copied level stands on the next
     /// elevation with the rooms of its source, and goes with them when deleted. A taken level name or room number, or a

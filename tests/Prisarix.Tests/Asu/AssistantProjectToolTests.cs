@@ -14,7 +14,7 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The assistant's get_project tool (076) called by name through the bridge's tool table (053's BridgeTools): the
+    /// The assistant's get_project tool (Prisarix.ASU.Assistant) called by name through the bridge's tool table (BridgeTools): the
     /// project's element tree with its cabinets and nodes; past a hundred nodes a read gives each element's node count
     /// and a hint instead of the nodes, and a read of one element by its number lists that element's nodes.
     /// </summary>

@@ -21,8 +21,8 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The ASU project checks as the AI runs them (053's run_checks through the bridge's tool table, over the check
-    /// groups 090's AsuChecks lists): only the checks the settings switch on run, a check that finds nothing leaves no
+    /// The ASU project checks as the AI runs them (Prisarix.ASU.AiBridge's run_checks through the bridge's tool table, over the check
+    /// groups AsuChecks lists): only the checks the settings switch on run, a check that finds nothing leaves no
     /// entry, and a check's faults are counted whole but listed up to ten.
     /// </summary>
     public sealed class AssistantRunChecksToolTests

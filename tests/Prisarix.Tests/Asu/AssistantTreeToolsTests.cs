@@ -15,8 +15,8 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The assistant's add_element, rename and delete tools (076) on the element tree, called by name through the
-    /// bridge's tool table (053's BridgeTools): an element goes under the parent its number names with the title and
+    /// The assistant's add_element, rename and delete tools (Prisarix.ASU.Assistant) on the element tree, called by name through the
+    /// bridge's tool table (BridgeTools): an element goes under the parent its number names with the title and
     /// code asked for; a kind that may not stand there, a blank title or a code a sibling holds is refused with the
     /// code and hints the AI acts on, and leaves the tree as it was; a rename refused for its code keeps the title;
     /// a delete takes the element's cabinets along.

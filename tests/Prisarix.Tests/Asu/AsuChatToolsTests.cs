@@ -16,7 +16,7 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The ASU chat's tools (073's AsuChatTools, which AsuChatProduct hands the chat): the tool set is the contract snapshot
+    /// The ASU chat's tools (AsuChatTools, which AsuChatProduct hands the chat): the tool set is the contract snapshot
     /// embedded in the library, listed as the AI access allows, and a call goes to the CAD side's bridge. The snapshot is
     /// the ASU MCP relay's own tools/list, and must not drift from it.
     /// </summary>
@@ -118,7 +118,7 @@ namespace Prisarix.Tests.Asu
 
         public void Dispose() => File.Delete(_access);
 
-        // The CAD side's bridge (053's AssistantBridgeHandler in the program): answers every call as done.
+        // The CAD side's bridge (AssistantBridgeHandler in the program): answers every call as done.
         private sealed class Bridge : IBridgeHandler
         {
             public List<BridgeRequest> Requests { get; } = new List<BridgeRequest>();

@@ -28,7 +28,7 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The automation scheme as the project editor's scheme button asks for it (090's SchemeCommands over 066's
+    /// The automation scheme as the project editor's scheme button asks for it (SchemeCommands over
     /// AsuProjectDocuments, which types ASU_AUTOMATION_SCHEME or ASU_PICKED_AUTOMATION_SCHEME, the commands registered
     /// as the add-in registers them) over the project model: each system whose devices have signals gets its own
     /// sheet, redrawn with the signals' captions; with signal rows selected only the systems that hold them are drawn,

@@ -11,7 +11,7 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The automation scheme (066), as the command that draws it lays a project's sections out on sheets: the
+    /// The automation scheme (Prisarix.ASU.AddIn), as the command that draws it lays a project's sections out on sheets: the
     /// controller band, a row for the device with its signal, the signal's number and caption, and a part for
     /// each kind of signal.
     /// </summary>

@@ -9,7 +9,7 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// Moving and copying a branch of the element tree (067's ProjectBranches), as the editor's "move to" and
+    /// Moving and copying a branch of the element tree (ProjectBranches), as the editor's "move to" and
     /// "copy to" menus offer them: the places offered, a copy with its own code and its cabinets under positions
     /// of their own, and a move that takes the branch's cabinets along.
     /// </summary>

@@ -8,7 +8,7 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The devices of the project's cabinets (067's CabinetDevices), as the editor's cabinet tab adds, names and
+    /// The devices of the project's cabinets (CabinetDevices), as the editor's cabinet tab adds, names and
     /// moves them: controllers added to a cabinet get positions of their own by the cabinet's mask, a position
     /// another device of the cabinet holds is refused in any case, and a controller moved into a cabinet where its
     /// position is taken takes the next free one there and goes after what the cabinet holds.

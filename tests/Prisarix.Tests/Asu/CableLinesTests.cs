@@ -12,7 +12,7 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// What the editor sets on a cable line from a device's port (067's ProjectCables): the cable, a marking of its
+    /// What the editor sets on a cable line from a device's port (ProjectCables): the cable, a marking of its
     /// own and its place in the specification are kept in one row of the port's line, made when the first choice is
     /// made and removed when none is left; a line whose device is not in the project takes none.
     /// </summary>

@@ -17,7 +17,7 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The project editor shell's delete and undo (090's DeleteCommands and HistoryCommands) on rows of the systems
+    /// The project editor shell's delete and undo (DeleteCommands and HistoryCommands) on rows of the systems
     /// tree: the selected elements go after one confirmation, with their cabinets, as one step of the history that
     /// the tree rebuilds at their parent, and one undo brings them all back; a refused confirmation deletes nothing.
     /// The tree's selection is a stand-in over the editor's own element rows.

@@ -17,7 +17,7 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The division scheme (066): the [CadCommand] ASU_DIVISION_SCHEME, registered as the CAD add-in registers its
+    /// The division scheme (Prisarix.ASU.AddIn): the [CadCommand] ASU_DIVISION_SCHEME, registered as the CAD add-in registers its
     /// commands, reads the project's element tree through the project reader and hands the laid-out sheet to the
     /// sheet document; a project without systems gets a message and no drawing. Then the layout's rules: a block
     /// per element with its nodes under a divider, children hung centred under their parent and joined to it.

@@ -16,7 +16,7 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The project editor's building-and-plan tab (090's LocationCommands) as its ribbon and tree menu run it: a level
+    /// The project editor's building-and-plan tab (LocationCommands) as its ribbon and tree menu run it: a level
     /// added under a free default name at the next elevation, and a copy of the selected level proposed under its
     /// name's next free number (width kept; a name without a number gets one), at the height of the level copied.
     /// A cancelled dialog adds nothing. The dialogs answer what they are offered.

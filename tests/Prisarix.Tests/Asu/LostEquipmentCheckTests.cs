@@ -11,7 +11,7 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The project editor's check of equipment not found in the database (090), found through the check group that
+    /// The project editor's check of equipment not found in the database (Prisarix.ASU.ProjectEditor), found through the check group that
     /// lists it (AsuChecks) and run by the fault finder over the project: a device whose catalog record is gone is a
     /// fault naming it; a device whose record is there, or that names no record, is not.
     /// </summary>

@@ -4,7 +4,7 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The project's default marking masks (067): each mask names its fields by the words the fields' own
+    /// The project's default marking masks (MarkingMasks): each mask names its fields by the words the fields' own
     /// attributes give, so every field of a default mask takes its value, and a field left empty drops the
     /// separator before it.
     /// </summary>

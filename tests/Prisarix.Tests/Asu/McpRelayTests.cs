@@ -12,9 +12,9 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The ASU MCP relay (build/AsuMcp, 094's Program.cs) over stdio, as an MCP client starts it: it lists the
-    /// ASU tools and forwards a tool call over the named pipe to the CAD side's bridge server (053's
-    /// PipeBridgeServer), whose handler here stands in for the assistant that runs in the CAD program.
+    /// The ASU MCP relay (build/AsuMcp, Program.cs over Prisarix.ASU.Mcp's AsuRelay) over stdio, as an MCP client starts it: it lists the
+    /// ASU tools and forwards a tool call over the named pipe to the CAD side's bridge server
+    /// (Prisarix.ASU.AiBridge.PipeBridgeServer), whose handler here stands in for the assistant that runs in the CAD program.
     /// </summary>
     public sealed class McpRelayTests
     {

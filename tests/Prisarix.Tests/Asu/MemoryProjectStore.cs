@@ -88,7 +88,7 @@ namespace Prisarix.Tests.Asu
         }
     }
 
-    /// <summary>The add-in's project reader (066's IAsuProjectReader) over a project that is open: the model of the
+    /// <summary>The add-in's project reader (IAsuProjectReader) over a project that is open: the model of the
     /// project's tables, as the reports and checks read it.</summary>
     internal sealed class ProjectReader : Prisarix.ASU.AddIn.ProjectReading.IAsuProjectReader
     {

@@ -19,7 +19,7 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The project editor's "add device" (090's NodeCommands) on an element of the systems tree: the device picked
+    /// The project editor's "add device" (NodeCommands) on an element of the systems tree: the device picked
     /// from the catalog goes in as many stand-alone nodes as the user asks for, named on from those already there,
     /// and the first is shown; a cancelled pick or count adds nothing. The tree's selection is a stand-in over the
     /// editor's own element rows.

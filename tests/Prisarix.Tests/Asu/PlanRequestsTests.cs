@@ -16,7 +16,7 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// How the project editor's building-and-plan tab reaches the drawing (066's AsuProjectPlans): it leaves a request
+    /// How the project editor's building-and-plan tab reaches the drawing (AsuProjectPlans): it leaves a request
     /// and types the command's name at the CAD command line; the [CadCommand] of that name, registered as the add-in
     /// registers its commands, takes the request once and does it (opens the plan's sheet, shows the object on its
     /// plan, binds a new sheet to the level); run again without a request it does nothing. The command line runs the

@@ -18,7 +18,7 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The building-and-plan tab's work on the plans (066's AsuProjectPlans and the plan [CadCommand]s, registered as
+    /// The building-and-plan tab's work on the plans (AsuProjectPlans and the plan [CadCommand]s, registered as
     /// the add-in registers its commands): rooms added or created, a floor transition, devices placed by points or in
     /// a room, a sign chosen, and sheets attached to a level, each done on the sheet the request names after the
     /// command brings it up; a sheet that does not come up drops the request. The command line queues what is typed

@@ -5,7 +5,7 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// Snapping a part dragged on a cabinet plate (059's PlateSnap), which the arrangement of a cabinet rests on: an
+    /// Snapping a part dragged on a cabinet plate (Prisarix.ASU.Arrangement.PlateSnap), which the arrangement of a cabinet rests on: an
     /// edge within reach of a neighbour's edge or of a frame's inner wall is taken, flush outside a neighbour that the
     /// part crosses; out of reach, or where the edge is not allowed, the part goes to a whole step off the row origin.
     /// </summary>

@@ -12,8 +12,8 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The project's cabinets (067) as the add-in opens the model: over the project history, whose steps the
-    /// editor's undo and redo replay; and the cabinet's position as the editor's property grid sets it (090).
+    /// The project's cabinets (ProjectCabinets) as the add-in opens the model: over the project history, whose steps the
+    /// editor's undo and redo replay; and the cabinet's position as the editor's property grid sets it (Prisarix.ASU.ProjectEditor).
     /// </summary>
     public sealed class ProjectCabinetsTests
     {

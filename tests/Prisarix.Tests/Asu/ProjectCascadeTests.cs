@@ -6,7 +6,7 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The links between the project's tables (067's AsuTables schema) that a removal follows: rows that go with a
+    /// The links between the project's tables (AsuTables schema) that a removal follows: rows that go with a
     /// removed row go too, down the element tree, and a node standing in a removed cabinet stays, in no cabinet.
     /// </summary>
     public sealed class ProjectCascadeTests

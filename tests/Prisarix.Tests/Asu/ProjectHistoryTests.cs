@@ -7,7 +7,7 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The project history's rules (067's ProjectHistory) that the editor's commands rest on: a command that fails
+    /// The project history's rules (ProjectHistory) that the editor's commands rest on: a command that fails
     /// is rolled back and leaves no step of its own, and a change made to the project past the history drops the
     /// steps it no longer describes.
     /// </summary>

@@ -9,7 +9,7 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// Opening the project model as the add-in does (066's AsuProjectModelService): the model over the project's
+    /// Opening the project model as the add-in does (AsuProjectModelService): the model over the project's
     /// store is kept while the project settings stay, made anew over a newly opened store (the old one closed) when
     /// they change, not made while no project database is open, and its store closed on Close.
     /// </summary>

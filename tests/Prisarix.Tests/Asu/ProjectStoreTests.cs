@@ -11,7 +11,7 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The project store over the project's database (067's ProjectStore, opened by AsuTables.OpenStore as the
+    /// The project store over the project's database (ProjectStore, opened by AsuTables.OpenStore as the
     /// add-in opens it): a row added is filled before it is saved into its table, its own writes are not echoed as
     /// changes, other changes of its tables and of the catalog tables come as one change a batch, and a closed store
     /// no longer listens. The database's tables are mocks.

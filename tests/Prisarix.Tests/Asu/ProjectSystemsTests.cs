@@ -7,7 +7,7 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The project's element tree (067's ProjectSystems), which every part of the project hangs under: where a kind
+    /// The project's element tree (ProjectSystems), which every part of the project hangs under: where a kind
     /// of element may stand, the codes new elements take, the hierarchical number built from the codes, and a code
     /// refused when a sibling holds it.
     /// </summary>

@@ -18,8 +18,8 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The ASU [CadCommand] that recalculates the cables (066's RecalculateCables), registered as the CAD add-in
-    /// registers its commands (016's CadCommandHandler) and run from its registration: it loads a new drawing net,
+    /// The ASU [CadCommand] that recalculates the cables (RecalculateCables), registered as the CAD add-in
+    /// registers its commands (CadCommandHandler) and run from its registration: it loads a new drawing net,
     /// lays the project's cables over it and tells the count on the CAD console; a checker that refuses the command
     /// keeps it from running. The CAD net, console and the project's cables are mocks.
     /// </summary>

@@ -27,8 +27,8 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The "show" of a cable fault or of a cable's route (066's AsuProjectCables; the route as the cable tab's button
-    /// asks for it, 090's CableCommands, offered on a row of a routed span) through the [CadCommand]
+    /// The "show" of a cable fault or of a cable's route (AsuProjectCables; the route as the cable tab's button
+    /// asks for it, CableCommands, offered on a row of a routed span) through the [CadCommand]
     /// ASU_SHOW_CABLE_OBJECTS, registered as the add-in registers its commands: the objects of the last count are
     /// selected and zoomed to on the plan, once a request; an unknown fault, or a count the drawing has changed
     /// since, shows nothing and offers no route.

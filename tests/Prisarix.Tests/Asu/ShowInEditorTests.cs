@@ -23,9 +23,9 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// "Show in the editor" on a device picked on the plan (066's ShowInEditorMenu and the [CadCommand]
+    /// "Show in the editor" on a device picked on the plan (ShowInEditorMenu and the [CadCommand]
     /// ASU_SHOW_IN_EDITOR): the context menu offers one item a tab of the project editor where the object has a row
-    /// (its rows as the editor finds them, 090's PlanObjectRows), and the item chosen, typed back as its number, opens
+    /// (its rows as the editor finds them, PlanObjectRows), and the item chosen, typed back as its number, opens
     /// that row; a number past the rows, a signed number or a selection of two objects opens none.
     /// </summary>
     public sealed class ShowInEditorTests

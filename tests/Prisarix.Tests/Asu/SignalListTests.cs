@@ -8,7 +8,7 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The signal list report (066) as its collector reads it from the project model: one section a cabinet under
+    /// The signal list report (Prisarix.ASU.AddIn) as its collector reads it from the project model: one section a cabinet under
     /// the cabinet's caption (position and element number), each cabinet's own sheet, and no black-box section
     /// while every signal has its place.
     /// </summary>

@@ -13,7 +13,7 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The texts of a stand-alone device's signals (067's ProjectSignalTexts): one row a signal, kept under the
+    /// The texts of a stand-alone device's signals (ProjectSignalTexts): one row a signal, kept under the
     /// signal's node, unit and connection, changed in place, removed when the text is emptied; a template's node
     /// takes its texts from the template and refuses its own.
     /// </summary>

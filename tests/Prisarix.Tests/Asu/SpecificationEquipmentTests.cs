@@ -11,7 +11,7 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The equipment the ASU specification and the embedded parts list take from the project (066's ProjectEquipment
+    /// The equipment the ASU specification and the embedded parts list take from the project (ProjectEquipment
     /// and ProjectEmbeddedParts over the add-in's project reader): one group an element of the tree with the
     /// element's devices counted by model, a node taken out of the specification not counted; one embedded-parts row
     /// a device standing on site under its tag, none for a device mounted in a cabinet.

@@ -16,7 +16,7 @@ using Xunit;
 namespace Prisarix.Tests.Asu
 {
     /// <summary>
-    /// The project editor's system commands (090's SystemCommands) as the systems tab's toolbar binds them: create a
+    /// The project editor's system commands (SystemCommands) as the systems tab's toolbar binds them: create a
     /// system, and split the selected element territorially or functionally, each offered only where the element's
     /// kind may hold the part; the new element is shown in the tree. The tree's selection is a stand-in over the
     /// editor's own element rows.

@@ -10,7 +10,7 @@ using Xunit;
 namespace Prisarix.Tests.Cad
 {
     /// <summary>
-    /// A CAD command as the add-in hands it to the CAD program (016's CadCommandRegister): registered under its
+    /// A CAD command as the add-in hands it to the CAD program (CadCommandRegister): registered under its
     /// group, name and kind with a function pointer, which the host calls when the command is typed. The host's
     /// command and project services are mocks.
     /// </summary>

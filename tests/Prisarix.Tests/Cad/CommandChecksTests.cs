@@ -11,9 +11,9 @@ using Xunit;
 namespace Prisarix.Tests.Cad
 {
     /// <summary>
-    /// The add-in's checks that its command handler asks before a command runs (062's InvokeOutsideProjectChecker and
+    /// The add-in's checks that its command handler asks before a command runs (InvokeOutsideProjectChecker and
     /// InvokeOnlyOnProjectPlanChecker, made at the CAD start over every [CadCommand]). They go by the command's name,
-    /// and one name may stand for commands of two products (CW_ADD_FLOOR_CONTOUR of 057's and of 074's groups): the
+    /// and one name may stand for commands of two products (CW_ADD_FLOOR_CONTOUR of Prisarix.ObjectLib.Core's and of Prisarix.Piping.Common's groups): the
     /// checks are made all the same. The commands are the products' own classes (not constructed: the checks read
     /// only their names and marks); the host's project services are mocks, with no project open.
     /// </summary>

@@ -38,7 +38,7 @@ namespace Prisarix.Tests.Cad
             ["CW_ACSOGEN"] = "console: \nНе найдено выделенных объектов\ncommand CW_ACSOGEN: ran\n",
             ["CW_SHOW_CANAL_PROPERTIES"] = "console: \nУкажите набор объектов\ncommand CW_SHOW_CANAL_PROPERTIES: ran\n",
             ["EL_BUILD_TRAIN"] = "console: \nSelect the Electrica objects\ncommand EL_BUILD_TRAIN: ran\n",
-            // their native calls hand an out struct by address (SelectWo, GetUgoData) through 021's wrappers
+            // their native calls hand an out struct by address (SelectWo, GetUgoData) through Prisarix.NativeWrappersGenerator's wrappers
             ["CW_ADD_MARKER"] = "command CW_ADD_MARKER: ran\n",
             ["SCS_AUTO_SORT_WP"] = "command SCS_AUTO_SORT_WP: ran\n",
             ["WS_SET_ACSO_VIEW"] = "command WS_SET_ACSO_VIEW: ran\n",

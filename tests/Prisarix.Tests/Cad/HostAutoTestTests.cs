@@ -44,7 +44,7 @@ namespace Prisarix.Tests.Cad
             // a test with path arguments is run with them: the luminaire file is looked for under the test box
             Assert.Contains("AutoTestStandardProjectsCheck", rows.Keys);
             Assert.Contains(box + "/", rows["CheckSymmetricKcc"].Message);
-            // 084's TestPaperData: the drawing's paper data read and written whole and a part at a time
+            // TestPaperData: the drawing's paper data read and written whole and a part at a time
             foreach (var test in new[] { "CheckValuesOfPersonalGettersIsSameOfGetPaperData", "CheckSetPaperDataToDwgBySetPaperData",
                 "CheckSetPaperDataToDwgByPropertySetters", "CheckNegativeCadUnitAndPaperScaleValues", "CheckZeroCadUnitAndPaperScaleValues" })
             {

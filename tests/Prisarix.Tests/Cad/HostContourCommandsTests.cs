@@ -40,8 +40,8 @@ namespace Prisarix.Tests.Cad
         /// <summary>
         /// A curve trace command picks a contour's outline (a point inside it), has the host explode it into lines and draws
         /// one connector along them all, closed, of the connector type that the session's product set at its start: SCS's
-        /// CW_CURVE_TRACE an SCS trace (2001), heating's CW_ADDTUBECURVE a heating pipe (074's TbTrace, 6006). Every new
-        /// trace gets a cable canal (057's canal router, which the one library starts in each product's session). The
+        /// CW_CURVE_TRACE an SCS trace (2001), heating's CW_ADDTUBECURVE a heating pipe (TbTrace, 6006). Every new
+        /// trace gets a cable canal (Prisarix.ObjectLib.Core's canal router, which the one library starts in each product's session). The
         /// exploded lines are erased, the contour stays.
         /// </summary>
         [Theory]

@@ -13,10 +13,10 @@ using Xunit;
 namespace Prisarix.Tests.Cae
 {
     /// <summary>
-    /// The common MCP relay (build/CwMcp, 096's Program.cs), as a product served by the common AI tools starts it
+    /// The common MCP relay (build/CwMcp, Program.cs over Prisarix.CAE.Mcp's CommonRelay), as a product served by the common AI tools starts it
     /// (CommonBridge.Relay with the product's name after CommonBridge.ProductArgument): over stdio it lists the seven
     /// common tools and forwards a call over the named pipe of that product's bridge to the CAD side's bridge server
-    /// (081's PipeBridgeServer), whose handler here stands in for the tools that run in the CAD program. A failure the
+    /// (Prisarix.CAE.AiBridge.Channel.PipeBridgeServer), whose handler here stands in for the tools that run in the CAD program. A failure the
     /// bridge answers twice word for word is told to the AI as repeated, so that it stops calling the same way, and a kind
     /// of tool the designer denies in the product's access file is gone from the next list.
     /// </summary>

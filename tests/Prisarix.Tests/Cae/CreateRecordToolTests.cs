@@ -21,7 +21,7 @@ namespace Prisarix.Tests.Cae
 {
     /// <summary>
     /// The AI's create_record as the CAD side's bridge answers it for a product of the common tools (Electrica's AI
-    /// product over CommonTools, through 081's ProductBridgeHandler) with the catalogue the program makes over the
+    /// product over CommonTools, through ProductBridgeHandler) with the catalogue the program makes over the
     /// project's database (PlatformCatalog): the record is added to the table's rows with the fields given, and the answer
     /// names it by its reference and designation; a designation the project's database holds already, in other letter
     /// case, is refused with the record that holds it, and nothing is added.

@@ -11,8 +11,8 @@ using Xunit;
 namespace Prisarix.Tests.Cae
 {
     /// <summary>
-    /// The point grid that the dot-field calculations (illuminance, sound level) lay over a zone (062's
-    /// DotFieldGridBuilder): the zone's bounds are split into steps, every node is reported, and the nodes inside the
+    /// The point grid that the dot-field calculations (illuminance, sound level) lay over a zone
+    /// (DotFieldGridBuilder): the zone's bounds are split into steps, every node is reported, and the nodes inside the
     /// room's contour become the result points at the working height.
     /// </summary>
     public sealed class DotFieldGridTests

@@ -7,7 +7,7 @@ using Xunit;
 namespace Prisarix.Tests.Cae
 {
     /// <summary>
-    /// A building model element turned to its drawing object's direction (084's ElementModelBase.Rotate, as the model
+    /// A building model element turned to its drawing object's direction (ElementModelBase.Rotate, as the model
     /// builders turn it) points its X axis along that direction, also where the direction rises.
     /// </summary>
     public class ElementModelRotationTests

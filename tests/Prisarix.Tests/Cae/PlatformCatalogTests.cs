@@ -12,7 +12,7 @@ using Xunit;
 namespace Prisarix.Tests.Cae
 {
     /// <summary>
-    /// The catalogue the AI's tools write through in the CAD program (081's PlatformCatalog over the project's database
+    /// The catalogue the AI's tools write through in the CAD program (Prisarix.CAE.AiBridge.Catalog.PlatformCatalog over the project's database
     /// and the databases the program knows): the project is the first base, each other database joins once by its file
     /// name and the project's own file not at all; a table offers the AI its imported, writable fields; a record whose
     /// filling fails is taken away again, and a change whose saving fails puts the record's fields back.

@@ -7,7 +7,7 @@ using Xunit;
 namespace Prisarix.Tests.Cae
 {
     /// <summary>
-    /// The sample projects' auto-test compares each rebuilt report with its reference copy (062's XmlComparer, over the
+    /// The sample projects' auto-test compares each rebuilt report with its reference copy (XmlComparer, over the
     /// XmlDiffPatch stand-in, as Test.CompareReports asks it): by content, so rows in another order, attributes in another
     /// order and another indentation are equal, a changed value or an added row is a difference, and a report that
     /// cannot be read is an exception.

@@ -24,7 +24,7 @@ namespace Prisarix.Tests.Cae
 {
     /// <summary>
     /// The AI's run_checks as the CAD side's bridge answers it for a product of the common tools (Electrica's AI product
-    /// over CommonTools and ProjectChecks, through 081's ProductBridgeHandler): the project's check groups run on a new
+    /// over CommonTools and ProjectChecks, through ProductBridgeHandler): the project's check groups run on a new
     /// net, each check with errors is one entry with its number of errors and at most ten of its messages, the total
     /// counts every error, and a check that throws is one error carrying its message while the others still run.
     /// </summary>

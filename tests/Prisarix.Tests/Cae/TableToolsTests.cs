@@ -21,7 +21,7 @@ namespace Prisarix.Tests.Cae
 {
     /// <summary>
     /// The AI's list_tables and describe (by table) as the CAD side's bridge answers them for a product of the common
-    /// tools (Electrica's AI product over CommonTools, through 081's ProductBridgeHandler): the project database's
+    /// tools (Electrica's AI product over CommonTools, through ProductBridgeHandler): the project database's
     /// tables are its visible, not obsolete record types, each listed with its number of records and kept when every
     /// word asked is in its name or title; describe names a table by its name before its title, a title two tables
     /// share is ambiguous, and a name of no table is not found with the tables that hold a word of it as hints.

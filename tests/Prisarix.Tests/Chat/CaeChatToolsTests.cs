@@ -22,7 +22,7 @@ using Xunit;
 namespace Prisarix.Tests.Chat
 {
     /// <summary>
-    /// The product's tools as the CAD program's chat sees them (064's AiChatTools over Electrica's AI product, its bridge
+    /// The product's tools as the CAD program's chat sees them (AiChatTools over Electrica's AI product, its bridge
     /// handler and the designer's access file): a kind the designer denies leaves the list, with a note in the
     /// instructions; a call goes to the open project through the bridge and comes back as the tool's text; a change of the
     /// rights tells the chat to list again, and a call the designer now wants to be asked about is refused until then.

@@ -182,7 +182,7 @@ namespace Prisarix.Tests.Chat
         [Fact]
         public void The_palette_a_product_starts_opens_over_the_users_folders_with_its_log_in_the_folder_given()
         {
-            // As the products' chats (064's AiChat, 073's AsuChat) start it in the CAD program: the folders of the user who
+            // As the products' chats (AiChat, AsuChat) start it in the CAD program: the folders of the user who
             // runs it, the log in the product's settings folder (a full path of this system).
             bool visible = UiThread.Run(() =>
             {

@@ -8,7 +8,7 @@ using Xunit;
 namespace Prisarix.Tests.Data
 {
     /// <summary>
-    /// The converter of database files to SQLite (027), started as its program with a database file of the SQL Compact
+    /// The converter of database files to SQLite (Prisarix.CeToSqLiteConverter), started as its program with a database file of the SQL Compact
     /// stand-in: the tables come over with their rows and "id" as their key, into a file beside the source. A file
     /// given that is not there is not opened, as SQL Server Compact opens no missing file: nothing is made for it.
     /// </summary>

@@ -13,7 +13,7 @@ using Xunit;
 namespace Prisarix.Tests.Data
 {
     /// <summary>
-    /// The Electrica database editor (087's Program.Main), run as its program in a domain of its own (the editor's
+    /// The Electrica database editor (ElectricaDataBaseEditor's Program.Main), run as its program in a domain of its own (the editor's
     /// assembly is the entry one, so its own components stand in the container) over an installation folder that the
     /// editor's registry key names. Its start builds the container, runs the modules (the Evos caches among them), builds
     /// the data model over the catalogue and opens the data folder, up to the database manager's window, a WPF window

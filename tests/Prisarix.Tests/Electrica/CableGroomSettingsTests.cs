@@ -6,7 +6,7 @@ using Xunit;
 namespace Prisarix.Tests.Electrica
 {
     /// <summary>
-    /// The Electrica project's cable grooming settings (039's CableGroomSettingsContainer), which the cable laying reads
+    /// The Electrica project's cable grooming settings (CableGroomSettingsContainer), which the cable laying reads
     /// from the shared grooming settings of each canal kind: the routing mode reaches all three kinds, and the box,
     /// tray and tube fills are kept apart.
     /// </summary>

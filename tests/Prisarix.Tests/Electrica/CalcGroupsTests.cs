@@ -9,8 +9,8 @@ using Xunit;
 namespace Prisarix.Tests.Electrica
 {
     /// <summary>
-    /// The load calculation groups (078's GxlGroup), which an old project settings file brings back through the binary
-    /// formatter (039's ProjectSettingService.LoadOldProjectSettings): a group's own demand factor table by device count
+    /// The load calculation groups (GxlGroup), which an old project settings file brings back through the binary
+    /// formatter (ProjectSettingService.LoadOldProjectSettings): a group's own demand factor table by device count
     /// still answers after that.
     /// </summary>
     public sealed class CalcGroupsTests

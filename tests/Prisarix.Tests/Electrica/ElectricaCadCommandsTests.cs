@@ -11,8 +11,8 @@ namespace Prisarix.Tests.Electrica
 {
     /// <summary>
     /// The Electrica CAD commands as the platform joins them: every [CadCommand] class of the Electrica add-in and core
-    /// and of the ESN object library is made with its services and handed to the CAD command handler (016's
-    /// CadCommandHandler), which registers each under its group and name; the host's call of a registration runs the
+    /// and of the ESN object library is made with its services and handed to the CAD command handler
+    /// (CadCommandHandler), which registers each under its group and name; the host's call of a registration runs the
     /// command, here the toolbar's RTM report, which draws the RTM view's records and draws nothing while there are none.
     /// </summary>
     public sealed class ElectricaCadCommandsTests

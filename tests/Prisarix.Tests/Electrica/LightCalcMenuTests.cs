@@ -16,7 +16,7 @@ using Xunit;
 namespace Prisarix.Tests.Electrica
 {
     /// <summary>
-    /// The light calculation's entries of the CAD context menu as the add-in's menu builder (084's MenuBuilder) asks the
+    /// The light calculation's entries of the CAD context menu as the add-in's menu builder (MenuBuilder) asks the
     /// ESN command builders for the objects picked: each builder asks the calculation service the light services left in
     /// ElRoomExtension when they were made; the point method (which calculates several at once) is offered for one or more
     /// lighting zones under its own command and label, and for nothing once a picked contour is not a zone; the

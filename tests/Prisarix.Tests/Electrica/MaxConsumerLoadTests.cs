@@ -17,7 +17,7 @@ using PhaseCountEnum = Prisarix.ObjectLib.WireCommon.Db.DbFider.PhaseCountEnum;
 namespace Prisarix.Tests.Electrica
 {
     /// <summary>
-    /// The last step of a supply object's load calculation (ElPowerCalculator asks the calculation factory, 039's
+    /// The last step of a supply object's load calculation (ElPowerCalculator asks the calculation factory,
     /// EsnPowerCalcFactory, to check the largest consumer): when that consumer's rated current exceeds the design current
     /// by more than 0.2 % the result is taken from it alone, its power divided by its efficiency, three times the power
     /// of a consumer bound to one phase of a three-phase object (not of a three-phase consumer), with the demand factor 1.

@@ -6,7 +6,7 @@ using Xunit;
 namespace Prisarix.Tests.Electrica
 {
     /// <summary>
-    /// The room prototypes (078's ElRoomPrototypeSrv), which the prototype editor keeps as a table file of
+    /// The room prototypes (ElRoomPrototypeSrv), which the prototype editor keeps as a table file of
     /// ElRoomPrototypeRecord rows: each property of a prototype comes back as it was saved.
     /// </summary>
     public sealed class RoomPrototypesTests

@@ -6,7 +6,7 @@ using Xunit;
 namespace Prisarix.Tests.Geometry
 {
     /// <summary>
-    /// 011's axis-aligned box: containment (boundary and 0.01 mm beyond it inside), the gap between two boxes (per-axis
+    /// Prisarix.Geometry's axis-aligned box: containment (boundary and 0.01 mm beyond it inside), the gap between two boxes (per-axis
     /// gaps joined Euclidean, overlapping axes adding nothing), merging starting from the empty box, and the ray test
     /// by slabs: a ray parallel to an axis (infinite inverse), one grazing a face (0 × ∞ = NaN), one starting inside and
     /// one pointing away.

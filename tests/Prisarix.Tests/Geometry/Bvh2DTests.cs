@@ -9,7 +9,7 @@ using Xunit;
 namespace Prisarix.Tests.Geometry
 {
     /// <summary>
-    /// 058's plane copy of the bounding volume hierarchy (Bvh2D, its own code): a box query reports exactly the stored
+    /// Prisarix.Common.ValueObjects.Geometry's plane copy of the bounding volume hierarchy (Bvh2D, its own code): a box query reports exactly the stored
     /// rectangles it overlaps, for a tree built at once and one grown by Add, after moves (refit or re-insertion) and a
     /// removal.
     /// </summary>

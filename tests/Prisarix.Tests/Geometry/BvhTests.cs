@@ -9,7 +9,7 @@ using Xunit;
 namespace Prisarix.Tests.Geometry
 {
     /// <summary>
-    /// 058's bounding volume hierarchy: a box query reports exactly the stored boxes it overlaps (faces touching count),
+    /// Prisarix.Common.ValueObjects.Geometry's bounding volume hierarchy: a box query reports exactly the stored boxes it overlaps (faces touching count),
     /// whether the tree was built at once from a list or grew by Add, and still after values were moved (AddOrUpdate,
     /// which refits or re-inserts) and removed. The tree's tolerance widens every stored box on all sides, so a point
     /// query finds a box within the tolerance of it and not beyond.

@@ -7,7 +7,7 @@ using Xunit;
 namespace Prisarix.Tests.Geometry
 {
     /// <summary>
-    /// 011's convex hull (Graham scan) and its area: the hull starts at the lowest point (the leftmost of equally low
+    /// Prisarix.Geometry's convex hull (Graham scan) and its area: the hull starts at the lowest point (the leftmost of equally low
     /// ones) and goes counter-clockwise; points inside, on an edge (collinear) or repeated are left off; the area is
     /// the same whatever the input order. Fewer than three points, or points all on one line, are refused.
     /// </summary>

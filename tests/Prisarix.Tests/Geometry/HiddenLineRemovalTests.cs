@@ -8,7 +8,7 @@ using Xunit;
 namespace Prisarix.Tests.Geometry
 {
     /// <summary>
-    /// Hidden line removal of triangle meshes (058's HiddenLineRemovalService): a 4 x 4 quad in the plane z = 0 and a
+    /// Hidden line removal of triangle meshes (HiddenLineRemovalService): a 4 x 4 quad in the plane z = 0 and a
     /// 2 x 2 x 1 box at z = 1..2 that covers the middle of the quad's upper edge (y = 2). The view direction points
     /// towards the viewer (depth grows along it): seen along +Z the box is in front and cuts the quad's upper edge at
     /// the box's sides x = -1 and x = 1; seen along -Z the quad is in front, its edge is whole, and the box's nearest

@@ -6,7 +6,7 @@ using Xunit;
 namespace Prisarix.Tests.Geometry
 {
     /// <summary>
-    /// 011's mesh triangle, which the model exchange gets from triangulated solids: a ray hits it from either side, on
+    /// Prisarix.Geometry's mesh triangle, which the model exchange gets from triangulated solids: a ray hits it from either side, on
     /// an edge too, but not behind its origin, not parallel, not from a start on the triangle; a segment hits only when
     /// it reaches the plane; a box meets it unless one of the separating axes parts them (the box's faces, the
     /// triangle's plane, and the edge-cross axes for a box beside the slanted edge inside the triangle's extent); a

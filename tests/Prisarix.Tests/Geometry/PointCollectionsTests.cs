@@ -4,7 +4,7 @@ using Xunit;
 namespace Prisarix.Tests.Geometry
 {
     /// <summary>
-    /// 011's point sets and dictionaries keyed by coordinates within 1e-5: a point within the tolerance of a stored one
+    /// Prisarix.Geometry's point sets and dictionaries keyed by coordinates within 1e-5: a point within the tolerance of a stored one
     /// on every axis is the same point (not added again, found, the first object kept, read back at the stored
     /// coordinates), one that differs on any single axis is another; the contents come out ordered by X, then Y, then Z.
     /// </summary>

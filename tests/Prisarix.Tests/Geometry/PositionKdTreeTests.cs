@@ -9,7 +9,7 @@ using Xunit;
 namespace Prisarix.Tests.Geometry
 {
     /// <summary>
-    /// 058's k-d tree of positions: its neighbour searches (k nearest, within a radius, the single nearest) find what a
+    /// Prisarix.Common.ValueObjects.Geometry's k-d tree of positions: its neighbour searches (k nearest, within a radius, the single nearest) find what a
     /// full search finds, nearest first; a removed node's subtree is re-inserted so every other value is still found at
     /// its position; a second value at a taken position is refused, skipped or replaces the first as the tree was made.
     /// </summary>

@@ -7,7 +7,7 @@ using Xunit;
 namespace Prisarix.Tests.Geometry
 {
     /// <summary>
-    /// 011's vector rules that the model exchange and CAE parts rest on: lengths of very small and very large vectors
+    /// Prisarix.Geometry's vector rules that the model exchange and CAE parts rest on: lengths of very small and very large vectors
     /// (rescaled instead of under- or overflowing), angles (unsigned, a zero vector giving 0; full turn of a point read
     /// counter-clockwise in [0, 2π)), rotation about an axis by the right-hand rule, codirection (parallel, not opposite,
     /// never a zero vector), the projection on a plane, moving a position into another coordinate system, and dropping

@@ -21,10 +21,10 @@ namespace Prisarix.Tests.Graphic
 {
     /// <summary>
     /// The graphic database's jobs that reach their tools through the platform's container, built here as the database
-    /// editors build it (087's ApplicationLoader: the type scan of the library's components, without the CAD host's,
+    /// editors build it (ApplicationLoader: the type scan of the library's components, without the CAD host's,
     /// whose native parts the test process lacks): simplifying a graphic from
-    /// the graphic record's context menu (029's DbGraphicMenuProvider, which resolves IGraphicViewSimplifyTool), and the
-    /// Excel import of a catalogue's graphic column from the model files of a folder (029's GraphicImportStrategy, which
+    /// the graphic record's context menu (DbGraphicMenuProvider, which resolves IGraphicViewSimplifyTool), and the
+    /// Excel import of a catalogue's graphic column from the model files of a folder (GraphicImportStrategy, which
     /// resolves IDbGraphicImporter).
     /// </summary>
     [Collection(nameof(Scs.AdmissibilityCheckTests))]
@@ -46,7 +46,7 @@ namespace Prisarix.Tests.Graphic
 
             InProgramContainer(() =>
             {
-                // the data type's context menu is resolved so (052's DataType.ContextMenu); its one listed item compresses,
+                // the data type's context menu is resolved so (Prisarix.Data.DataType.ContextMenu); its one listed item compresses,
                 // so the simplification is started as an item's action would start it
                 var menu = CwPlatform.ResolveNotNull<IContainer>().Resolve(typeof(DbGraphicMenuProvider));
                 typeof(DbGraphicMenuProvider).GetMethod("OnDecimateGraphic", BindingFlags.Instance | BindingFlags.NonPublic)!
@@ -93,8 +93,8 @@ namespace Prisarix.Tests.Graphic
             var values = new List<object>();
             InProgramContainer(() =>
             {
-                // the box catalogue's graphic column, with the strategy the import gives a DbGraphic column (052's
-                // ImportProfileBase: the type's default strategy, then its initialisation: the folder is the workbook's)
+                // the box catalogue's graphic column, with the strategy the import gives a DbGraphic column
+                // (ImportProfileBase: the type's default strategy, then its initialisation: the folder is the workbook's)
                 var column = new ColumnDataFieldImportProfile("Graphic", nameof(DbElBox.DbGraphicRef), string.Empty, typeof(DbGraphic), 0, profile)
                 {
                     Column = new ExcelColumn("Graphic", 0)

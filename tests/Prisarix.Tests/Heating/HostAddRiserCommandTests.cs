@@ -4,11 +4,11 @@ using Xunit;
 namespace Prisarix.Tests.Heating
 {
     /// <summary>
-    /// The heating toolbar's riser command (HT_ADD_POST, 082's AddPost) typed at the CAD program's command line in an open
+    /// The heating toolbar's riser command (HT_ADD_POST, AddPost) typed at the CAD program's command line in an open
     /// project, through the CAD host stand-in (ncad --project --dump; `bash build/test.sh` builds it): the command table
-    /// reaches it by name, and it asks the symbol base for a stand pipe's symbol (074's TbStandPipe, the single riser, whose
-    /// symbol type the host's symbol types know) to place in a new net. The symbol picker is a WPF window (084's
-    /// UgoBaseWindow), which Mono does not build, so the command stops there and the drawing stays empty.
+    /// reaches it by name, and it asks the symbol base for a stand pipe's symbol (TbStandPipe, the single riser, whose
+    /// symbol type the host's symbol types know) to place in a new net. The symbol picker is a WPF window
+    /// (UgoBaseWindow), which Mono does not build, so the command stops there and the drawing stays empty.
     /// </summary>
     [Collection("CAD host")]
     public sealed class HostAddRiserCommandTests

@@ -19,7 +19,7 @@ using Zone = Prisarix.OPS.Module.FireProtectionZone.FireProtectionZone;
 namespace Prisarix.Tests.Ops
 {
     /// <summary>
-    /// The fire alarm (OPS) context menu (the CAD's right-click): the platform's menu builder (084's MenuBuilder) asks every
+    /// The fire alarm (OPS) context menu (the CAD's right-click): the platform's menu builder (MenuBuilder) asks every
     /// OPS [CommandBuilder], each made over its own [CadCommand], which items the picked objects get: room contours the
     /// detector zone items (the ceiling zones only while every picked room has a raised ceiling), the sound map items (a
     /// layer a frequency) and the fire protection zone items (add one a zone type, delete one a type the rooms carry,

@@ -8,7 +8,7 @@ using Xunit;
 namespace Prisarix.Tests.Revit
 {
     /// <summary>
-    /// The user's details that the dropship add-in's feedback command fills in (046's UserInfoService, as 001's
+    /// The user's details that the dropship add-in's feedback command fills in (UserInfoService, as
     /// RevitServices builds it over the application's data folder): saved as a file there and read back by the next
     /// session; a file that cannot be read gives empty details.
     /// </summary>

@@ -12,7 +12,7 @@ namespace Prisarix.Tests.Scs
     /// <summary>
     /// The SCS and wire-common CAD commands as the platform joins them: every [CadCommand] class of the SCS add-in, the
     /// SCS and core object libraries and WireCommon is made with its services and handed to the CAD command handler
-    /// (016's CadCommandHandler), which registers each under its group and name; the host's call of a registration runs
+    /// (CadCommandHandler), which registers each under its group and name; the host's call of a registration runs
     /// the command (here the toolbar's automatic connection of the work places to the cabinets).
     /// </summary>
     public sealed class ScsCadCommandsTests

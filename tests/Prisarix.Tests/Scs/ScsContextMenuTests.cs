@@ -16,7 +16,7 @@ using Xunit;
 namespace Prisarix.Tests.Scs
 {
     /// <summary>
-    /// The SCS and wire-common context menu (the CAD's right-click): the platform's menu builder (084's MenuBuilder) asks
+    /// The SCS and wire-common context menu (the CAD's right-click): the platform's menu builder (MenuBuilder) asks
     /// every [CommandBuilder] of the SCS and WireCommon object libraries, each made over its own [CadCommand], which items
     /// the picked objects get: room contours get the work-place and cable-canal items (the rectangle layout only for
     /// one-rectangle rooms), one distribution cabinet its two schema items, trace cut notes the reversal, the grips and,

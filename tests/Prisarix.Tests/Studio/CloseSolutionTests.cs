@@ -10,7 +10,7 @@ using Xunit;
 namespace Prisarix.Tests.Studio
 {
     /// <summary>
-    /// Closing the solution through the Studio's command (085's CloseSolutionCommand over the ActiveCommandChecker that
+    /// Closing the solution through the Studio's command (CloseSolutionCommand over the ActiveCommandChecker that
     /// follows the CAD's command start and end): it is enabled while a solution is open, refuses to close while a CAD
     /// command runs, asks to save a solution with unsaved changes (its save form is not built under Mono) and closes a
     /// saved solution once the command has ended (the workspace's Closing and Closed events fire). A new solution is

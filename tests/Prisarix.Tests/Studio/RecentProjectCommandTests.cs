@@ -13,7 +13,7 @@ using Xunit;
 namespace Prisarix.Tests.Studio
 {
     /// <summary>
-    /// A recent solution chosen in the Studio's menu (085's RecentProjectCommand, bound to a menu item "&amp;N path"): a
+    /// A recent solution chosen in the Studio's menu (RecentProjectCommand, bound to a menu item "&amp;N path"): a
     /// solution whose file is gone is dropped from the recent list instead of opened; one that exists is opened by the
     /// workspace, whose reading writes its progress to the main window's status line. Under Mono that window is not
     /// built, so the open is reported as failed (a message), the workspace stays closed and the list is unchanged.

@@ -7,7 +7,7 @@ using Xunit;
 namespace Prisarix.Tests.Studio
 {
     /// <summary>
-    /// The recent projects (085's RecentProjectCommand over 068's History): an opened solution goes to the top of
+    /// The recent projects (RecentProjectCommand over History): an opened solution goes to the top of
     /// the list, once whatever its case, the list keeps the newest entries only, and the last project is the top one.
     /// </summary>
     public sealed class RecentProjectsTests : IDisposable

@@ -10,7 +10,7 @@ using Xunit;
 namespace Prisarix.Tests.Studio
 {
     /// <summary>
-    /// The Studio started as the program does (036's StudioFactory over 085's StudioCoreProvider, which creates and
+    /// The Studio started as the program does (StudioFactory over StudioCoreProvider, which creates and
     /// starts the Studio and hands it to the static facade), and a project opened into its workspace as an edition
     /// joins it: the CAE application, handed the Studio, checks every project file the workspace adds
     /// (Workspace.AddFromFile asks OnValidateProjectFile), so a project of another edition, or one without a type, is

@@ -14,7 +14,7 @@ using Prisarix.Studio.Utils;
 namespace Prisarix.Tests.Studio
 {
     /// <summary>
-    /// The process's one Studio, started as the program starts it (036's StudioFactory over 085's StudioCoreProvider):
+    /// The process's one Studio, started as the program starts it (StudioFactory over StudioCoreProvider):
     /// its start loads the plug-in that the library declares ([assembly: AddIn], build/Prisarix/AssemblyAttributes.cs)
     /// and connects and starts the extensions it lists. The platform's own container does not build in the test
     /// process (its CAD components are made by the CAD host's interop), so the container is a mock as in the first

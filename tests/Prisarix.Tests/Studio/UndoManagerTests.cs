@@ -5,7 +5,7 @@ using Xunit;
 namespace Prisarix.Tests.Studio
 {
     /// <summary>
-    /// Undo and redo of a document's edits as the Studio keeps them (085): the Studio's undo manager hands each
+    /// Undo and redo of a document's edits as the Studio keeps them (Prisarix.Studio.Solution): the Studio's undo manager hands each
     /// document its own context, and a committed group of commands is undone and redone as one step.
     /// </summary>
     public sealed class UndoManagerTests

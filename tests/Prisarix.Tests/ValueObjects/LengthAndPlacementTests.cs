@@ -7,7 +7,7 @@ using Xunit;
 namespace Prisarix.Tests.ValueObjects
 {
     /// <summary>
-    /// 060's lengths, angles and boxes as the model exchange reads them: a Length is positive (below twice Meter.Epsilon,
+    /// Prisarix.Common.ValueObjects' lengths, angles and boxes as the model exchange reads them: a Length is positive (below twice Meter.Epsilon,
     /// 0.2 mm, refused), its difference a plain Meter, its ratio non-negative, division by about zero refused; the length
     /// comparer truncates to its decimals (values in one step equal, with equal hashes); a principal angle stays in
     /// [0, 2π]; positions are equal within a distance (inclusive), one position for the positions' comparer within

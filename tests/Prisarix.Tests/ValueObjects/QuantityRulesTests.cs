@@ -9,7 +9,7 @@ using Xunit;
 namespace Prisarix.Tests.ValueObjects
 {
     /// <summary>
-    /// 047's comparisons and arithmetic between quantities: equality within a tolerance (inclusive), intervals given in
+    /// Prisarix.ValueObjects' comparisons and arithmetic between quantities: equality within a tolerance (inclusive), intervals given in
     /// either order with their 0.01 mm allowance, ordering by the SI value whatever unit a value was made in, null
     /// operands refused, the smaller-first ties of Min/Max; and the products and quotients that turn one quantity into
     /// another (area, length, weight per metre, current, reactive power, illuminance, pressure drop), with the results

@@ -6,7 +6,7 @@ using Xunit;
 namespace Prisarix.Tests.ValueObjects
 {
     /// <summary>
-    /// 060's rotations: the quaternion read from a placement gives back the placement's axes in each of its four
+    /// Prisarix.Common.ValueObjects' rotations: the quaternion read from a placement gives back the placement's axes in each of its four
     /// branches (positive trace, and a half turn about X, Y or Z, where one diagonal element leads), agrees with the
     /// quaternion made from an axis and an angle, and composes like the turns it stands for; Euler angles taken from a
     /// placement made of them come back unchanged.

@@ -7,7 +7,7 @@ using Xunit;
 namespace Prisarix.Tests.ValueObjects
 {
     /// <summary>
-    /// 060's placement matrix (axes as columns and a translation), as the CAE publishers use it to place a child in its
+    /// Prisarix.Common.ValueObjects' placement matrix (axes as columns and a translation), as the CAE publishers use it to place a child in its
     /// parent (parent.Inverse() * child): a position is mapped by the axes and then moved, a vector only turned; a product
     /// applies its right factor first; the inverse of a general (sheared, scaled) matrix undoes it, translation included;
     /// turning the system about a centre also turns its origin around that centre; flipping Z about X keeps it

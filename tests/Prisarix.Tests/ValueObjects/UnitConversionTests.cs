@@ -8,7 +8,7 @@ using Xunit;
 namespace Prisarix.Tests.ValueObjects
 {
     /// <summary>
-    /// 047's unit conversions: a quantity made in one unit and read in another, and back (lengths in mm, cm, dm, m, km,
+    /// Prisarix.ValueObjects' unit conversions: a quantity made in one unit and read in another, and back (lengths in mm, cm, dm, m, km,
     /// inches, feet and typographic points; areas in mm², m² and ft²; flows in m³/h and l/s; power, pressure and mass in
     /// their multiples; lighting per square foot; sound pressure in decibels), and the ranges of the ratio quantities
     /// given in percent (efficiency up to 100 %, safety factor from 100 %, parsed as a fraction).
