@@ -7,10 +7,10 @@ export MONO_IOMAP=all
 dotnet build tests/Prisarix.Tests/Prisarix.Tests.csproj -v q -clp:NoSummary -nologo
 # the products' chats, which open the chat palette (an assembly of their own over the library and the palette)
 dotnet build build/Prisarix.AiChat/Prisarix.AiChat.csproj -v q -clp:NoSummary -nologo
-# the CE-to-SQLite converter (027), which the converter test starts as its program
+# the CE-to-SQLite converter (Prisarix.CeToSqLiteConverter), which the converter test starts as its program
 dotnet build build/CeToSqLiteConverter/CeToSqLiteConverter.csproj -v q -clp:NoSummary -nologo
-# the three database editors of 087 (Electrica, SCS, ASU), each a WinExe over the library. Their Program.cs files name
-# catalogue tables that are still left out of the library (DbAcadDevice, DbGraphic, ScsWorkPlaceDbKit, 010's converters):
+# the three database editors (Electrica, SCS, ASU), each a WinExe over the library. Their Program.cs files name
+# catalogue tables that are still left out of the library (DbAcadDevice, DbGraphic, ScsWorkPlaceDbKit, Prisarix.ObjectLib.ESN.Db.DbConverters):
 # until those build, an editor that fails to build is reported here and the tests run on.
 for editor in ElectricaDataBaseEditor ScsDataBaseEditor AsuDbEditor; do
   dotnet build build/$editor/$editor.csproj -v q -clp:NoSummary -nologo || echo "editor $editor does not build yet"

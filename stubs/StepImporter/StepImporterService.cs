@@ -1,4 +1,4 @@
-// A plain stand-in for the STEP importer that 029's DbGraphicImporter calls and that no file of the tree holds. Reading
+// A plain stand-in for the STEP importer that DbGraphicImporter calls and that no file of the tree holds. Reading
 // the shapes of a STEP file (.stp, .step) and making their triangles needs a CAD kernel (a solid modeller for the
 // file's boundary representations) that no package registry serves, and would far outgrow its one caller; so this
 // stand-in reads no file and says so, which the importer shows as a file it cannot read. Compiled into the library,

@@ -1,5 +1,5 @@
 // Stand-in for the XmlDiffPatch library's XmlDiff: tells whether two XML documents are equal. Written from its one
-// caller (062's XmlComparer, which makes it through reflection with IgnoreChildOrder and reads Compare's answer).
+// caller (XmlComparer, which makes it through reflection with IgnoreChildOrder and reads Compare's answer).
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,6 +1,6 @@
 // Stand-in (CAD host, not the product): the add-in's wrappers of native components come from a prebuilt interop
-// assembly "Prisarix.CppInterop" (part 012 holds its types without their bodies, which are calli through the native
-// vtables that the wrapper generator of part 021 emits). The one library of this build has no such assembly, so the
+// assembly "Prisarix.CppInterop" (the CppInterop namespace holds its types without their bodies, which are calli through the native
+// vtables that the wrapper generator of Prisarix.NativeWrappersGenerator emits). The one library of this build has no such assembly, so the
 // host makes it before the add-in starts, with the add-in's own generator: each interface gets the type that the
 // generator's GenerateNewType emits, in a run-time assembly of that name, where the add-in's GenerateType finds it.
 using System;

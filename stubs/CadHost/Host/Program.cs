@@ -1,5 +1,5 @@
 // Stand-in (CAD host, not the product): the CAD program that loads the add-in. Its exe is named "ncad", so the
-// add-in takes the process for a CAD process (051 Utils/CadPlatform.cs). It does the CAD's part: starts the
+// add-in takes the process for a CAD process (Prisarix.Utils' CadPlatform). It does the CAD's part: starts the
 // platform the way the add-in's load does (InitializeContainer, then the module storage's RunSystem, then the Studio
 // through its factory), then runs the [CadCommand]s named on its command line: the add-in's command register adds each
 // command to the host's command table (ICadCommandService.AddCommand, with the function to call), and the host calls that function by name.
@@ -59,7 +59,7 @@ namespace CadHost
     internal static class Program
     {
         /// <summary>
-        /// The add-in's assemblies besides the library that the CAD loads: the products' chats (064's and 073's, which
+        /// The add-in's assemblies besides the library that the CAD loads: the products' chats (Prisarix.CAE.AiChat and Prisarix.ASU.AiChat, which
         /// open the chat palette), an assembly of their own beside the library.
         /// </summary>
         private static readonly string[] AddInAssemblies = { "Prisarix.AiChat" };

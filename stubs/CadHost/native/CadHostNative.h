@@ -59,10 +59,10 @@ inline std::string ToUtf8(const std::u16string& text)
     return result;
 }
 
-// The native string the wrappers exchange (021 ArxStringInterop): an object whose one field points to its string
+// The native string the wrappers exchange (ArxStringInterop): an object whose one field points to its string
 // data. For an "out string" the wrapper makes an empty one that the method fills; for a "ref string" it makes one
 // around data made from the managed text. The wrapper of an "out string[]" reads each element's data directly in the
-// layout of 021's ArxStringDataInterop (reference count, length, buffer), so the data carries that layout before its
+// layout of ArxStringDataInterop (reference count, length, buffer), so the data carries that layout before its
 // text; data made from a text points its buffer at it.
 struct ArxStringData
 {
@@ -84,7 +84,7 @@ struct ArxString
     ArxStringData* data;
 };
 
-// The add-in's result codes (028 ERRCODE.cs), only those the stand-in returns.
+// The add-in's result codes (Prisarix.Acad.ErrCode), only those the stand-in returns.
 enum ErrCode : int
 {
     sOK = 1,
@@ -108,7 +108,7 @@ struct WlAppModuleComponent
     virtual void* GetIfaceByName(ArxString* ifaceName) = 0;
 };
 
-// An object's id in the host's project: its handle in the drawing and the drawing's paper id (028 GlobalId).
+// An object's id in the host's project: its handle in the drawing and the drawing's paper id (Prisarix.Acad.GlobalId).
 struct GlobalId
 {
     unsigned int low;
@@ -116,13 +116,13 @@ struct GlobalId
     int paperId;
 };
 
-// A point in the drawing: three doubles (018 Point3d).
+// A point in the drawing: three doubles (Prisarix.Utils.Point3d.Point3d).
 struct Point3d
 {
     double x, y, z;
 };
 
-// The native arrays the wrappers exchange (021 ArxArrayInterop): data, size, capacity, growth step.
+// The native arrays the wrappers exchange (ArxArrayInterop): data, size, capacity, growth step.
 template <typename T>
 struct ArxArray
 {
@@ -132,14 +132,14 @@ struct ArxArray
     int growBy;
 };
 
-// An object's handle in its drawing (028 HandleId): two halves of a 64-bit number.
+// An object's handle in its drawing (Prisarix.Acad.HandleId): two halves of a 64-bit number.
 struct HandleId
 {
     unsigned int low;
     unsigned int high;
 };
 
-// One segment of an outline the host traces (028 ContourSegment): its end points, the unit tangents at both ends and
+// One segment of an outline the host traces (ContourSegment): its end points, the unit tangents at both ends and
 // the points that approximate it (its two ends for a straight segment).
 struct ContourSegment
 {
@@ -147,7 +147,7 @@ struct ContourSegment
     ArxArray<Point3d> aproximatedPoints;
 };
 
-// An object's id while its drawing is open (028 ObjectId): the engine's pointer to the object. The stand-in's ids
+// An object's id while its drawing is open (Prisarix.Acad.ObjectId): the engine's pointer to the object. The stand-in's ids
 // point to its drawing's objects (Drawing.cpp).
 struct ObjectId
 {

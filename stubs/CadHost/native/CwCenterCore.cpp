@@ -37,12 +37,12 @@ CW_EXPORT const wchar16* getArxStringBuffer(ArxString* instance) { return instan
 CW_EXPORT ArxStringData* getArxStringDataInstance(const wchar16* value) { return new ArxStringData{ FromWide(value) }; }
 CW_EXPORT void deleteArxStringDataInstance(ArxStringData* data) { delete data; }
 
-// The native string that the add-in's callbacks receive (016 InteropString: the pointer to a native string): its text,
+// The native string that the add-in's callbacks receive (InteropString: the pointer to a native string): its text,
 // and freeing it.
 CW_EXPORT const wchar16* StrGetData(ArxString* str) { return str->data->value.c_str(); }
 CW_EXPORT void StrDestructor(ArxString* str) { deleteArxStringInstance(str); }
 
-// The native arrays of strings, integers and object ids that the wrappers make for array arguments (021 ArxArrayUtils).
+// The native arrays of strings, integers and object ids that the wrappers make for array arguments (ArxArrayUtils).
 CW_EXPORT ArxArray<ArxString>* CreateCstrArray(int size)
 {
     auto array = new ArxArray<ArxString>{ size > 0 ? new ArxString[size] : nullptr, size, size, 8 };
@@ -71,7 +71,7 @@ CW_EXPORT ArxArray<GlobalId>* CreateGlobalIdArray(int size) { return new ArxArra
 
 CW_EXPORT void DeleteGlobalIdArray(ArxArray<GlobalId>* array) { delete[] array->data; delete array; }
 
-// A drawing object's id is the engine's pointer to the object (028 ObjectId).
+// A drawing object's id is the engine's pointer to the object (Prisarix.Acad.ObjectId).
 
 CW_EXPORT ArxArray<void*>* CreateObjectIdArray(int size) { return new ArxArray<void*>{ size > 0 ? new void*[size]() : nullptr, size, size, 8 }; }
 

@@ -25,11 +25,11 @@ struct DrawingObject;
 
 namespace
 {
-    // The add-in's managed controller of an object (016 WoControllerInterop, fields in its struct's order).
+    // The add-in's managed controller of an object (WoControllerInterop, fields in its struct's order).
     template <typename Function>
     Function Controller(int index) { return reinterpret_cast<Function>(woControllerDelegatesTable.functions[index]); }
 
-    // The add-in's data record of an object (016 DsDataInterop, fields in its struct's order).
+    // The add-in's data record of an object (DsDataInterop, fields in its struct's order).
     template <typename Function>
     Function DsData(int index) { return reinterpret_cast<Function>(dsDataDelegatesTable.functions[index]); }
 
@@ -1304,7 +1304,7 @@ CW_EXPORT void Drawing_SetVertices(DrawingObject* object, const Point3d* points,
 
 CW_EXPORT void Drawing_Highlight(DrawingObject* object, int color) { object->highlight = color; }
 
-// The add-in's wrappers of the host's objects (016 CadInteropObject/CadInteropEntity) call these with the object the
+// The add-in's wrappers of the host's objects (CadInteropObject/CadInteropEntity) call these with the object the
 // controller was made for. The stand-in has no open modes to check: an object there is readable and writable.
 CW_EXPORT void CadObject_AssertWrite(DrawingObject*) {}
 

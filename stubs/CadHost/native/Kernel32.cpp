@@ -1,7 +1,7 @@
 // Stand-in for the library loader of the host process's system (kernel32.dll), as Mono on Linux lacks it: the
-// add-in loads the host's libraries and finds their functions by name (051 Utils/NativeMethods.cs, used by 021's
+// add-in loads the host's libraries and finds their functions by name (Prisarix.Utils' NativeMethods, used by
 // ArxArrayUtils). A library is looked for among those loaded, then beside this one. The add-in also reads the version
-// of the process's main module from its file (084 Module/MainModuleInfo.cs, GetModuleFileName with no module): that
+// of the process's main module from its file (Prisarix.Acad.Module's MainModuleInfo, GetModuleFileName with no module): that
 // is the CAD program, the exe that Mono runs. Built as CadHostKernel32.dll, which Prisarix.dll.config names for
 // these functions, and for the handle of a loaded module.
 #include "CadHostNative.h"
@@ -107,7 +107,7 @@ CW_EXPORT unsigned int GetModuleFileName(void* module, char* fileName, int size)
     return static_cast<unsigned int>(length);
 }
 
-// The handle of a module loaded in the process (084 Module/UserActivityHook.cs names the main module when it installs
+// The handle of a module loaded in the process (Prisarix.Acad.Module's UserActivityHook names the main module when it installs
 // its keyboard hook): no name or the main module's file name gives the process's own handle, another name a library
 // loaded under it, else null. The name comes narrow (the add-in's CharSet.Auto, which Mono on Linux passes as UTF-8).
 CW_EXPORT void* GetModuleHandle(const char* moduleName)

@@ -1,6 +1,6 @@
 // Stand-in for the native components of the CAD host's core (see CadHostNative.h), which AcrxCoreService_getIface
 // hands out by the name of the add-in's [NativeComponent] interface. Each is a C++ object whose virtual methods lie
-// in the vtable order in which the add-in's wrapper generator (021 MethodGenerator) calls them: the methods of the
+// in the vtable order in which the add-in's wrapper generator (MethodGenerator) calls them: the methods of the
 // base interfaces first, then the interface's own, overloads of one name in reverse order ("mono ncad.exe --vtables"
 // prints them). Only the methods the add-in calls are written; a slot before them that it does not call is a
 // placeholder (SLOT) that says so on the error output and answers 0.
@@ -95,7 +95,7 @@ namespace
         double ScaleToUnit() const { return scale / cadUnit; }
     };
 
-    // The paper data as the add-in exchanges it whole (028 PaperData, laid out as 021's generator lays it out: the
+    // The paper data as the add-in exchanges it whole (Prisarix.Acad.PaperData, laid out as the wrapper generator lays it out: the
     // name a native string; for an out record the wrapper hands an empty one to fill).
     struct PaperData
     {
@@ -319,7 +319,7 @@ namespace
     {
         // The drawing is idle (quiescent) while no command runs: between the commands of the host's command line.
         bool IsQuiescentState() override { return runningCommands == 0; }
-        // The current drawing's visual style (028 CadVisualStyles), 2D wireframe until the add-in sets one.
+        // The current drawing's visual style (CadVisualStyles), 2D wireframe until the add-in sets one.
         int visualStyle = 0;
         CwCadDocServiceStandIn() : Component("CwCadDocService") {}
         void SetCurDocVisualStyle(int style) override { visualStyle = style; }
@@ -943,7 +943,7 @@ namespace
         SLOT(8, "IWoAttributeManager.AddAttribute")
         SLOT(9, "IWoAttributeManager.AddTextNote")
         SLOT(10, "IWoAttributeManager.EditTextAttribute")
-        // A returned id comes back through the address the wrapper passes before the arguments (021's struct return).
+        // A returned id comes back through the address the wrapper passes before the arguments (the wrapper generator's struct return).
         virtual GlobalId* CreateAttributeWrapper(GlobalId* result, double shift, bool useCurrentData, bool attributeBehavior) = 0;
         virtual ErrCode DrawAttribute(GlobalId attrObjId) = 0;
         virtual ErrCode SetNoteZ(GlobalId objId, GlobalId attrObjId) = 0;
@@ -2069,8 +2069,8 @@ CW_EXPORT unsigned int CadHost_getSelectionHandle(int index)
     return object != nullptr ? Drawing_GlobalId(object).low : 0;
 }
 
-// The current drawing's view in the host's listing: the paper's view (028 ViewsEnum) and the document's visual style
-// (028 CadVisualStyles).
+// The current drawing's view in the host's listing: the paper's view (ViewsEnum) and the document's visual style
+// (CadVisualStyles).
 CW_EXPORT int CadHost_getPaperView() { return currentPaper.viewId; }
 
 CW_EXPORT int CadHost_getVisualStyle() { return docService.visualStyle; }

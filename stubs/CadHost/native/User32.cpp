@@ -1,5 +1,5 @@
 // Stand-in for the host process's system functions of user32.dll that Mono on Linux lacks: the message box, in which
-// the add-in shows start errors (051 Platform/WinMessageBox.cs), the clipboard and the input hooks. The host has no
+// the add-in shows start errors (Prisarix.Platform's WinMessageBox), the clipboard and the input hooks. The host has no
 // screen: the text goes to the error output and the box answers OK.
 #include "CadHostNative.h"
 #include <cstdio>
@@ -11,13 +11,13 @@ CW_EXPORT int MessageBox(int, const char* text, const char* caption, unsigned in
 }
 
 // The clipboard of the host's system. The host has no clipboard here: registering a format fails (0), which the chat
-// palette (080 WindowsClipboard) takes as "no PNG on the clipboard".
+// palette (WindowsClipboard) takes as "no PNG on the clipboard".
 CW_EXPORT unsigned int RegisterClipboardFormat(const char16_t*)
 {
     return 0;
 }
 
-// The system's input hooks (084 Module/UserActivityHook.cs hooks the keyboard while a command places objects). The
+// The system's input hooks (Prisarix.Acad.Module's UserActivityHook hooks the keyboard while a command places objects). The
 // host has no keyboard or mouse of its own: a hook is installed (it gets an id) and is never called.
 CW_EXPORT void* SetWindowsHookEx(int, void*, void*, int)
 {

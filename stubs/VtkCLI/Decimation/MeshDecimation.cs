@@ -1,5 +1,5 @@
 // Stand-in for VtkCLI's mesh decimation (a wrapper of a decimation library that no registry serves), written from its
-// caller (020's GraphicViewSimplifyTool): a plain edge collapse. Compiled into the library with Primitives.Mesh, whose
+// caller (GraphicViewSimplifyTool): a plain edge collapse. Compiled into the library with Primitives.Mesh, whose
 // vertices are the library's own positions.
 using System;
 using System.Collections.Generic;

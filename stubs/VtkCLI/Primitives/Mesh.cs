@@ -1,6 +1,6 @@
-// Stand-in for the Primitives mesh that VtkCLI's decimation takes and gives, written from its caller (020's
-// GraphicViewSimplifyTool). Compiled into the library, not a project of its own: its vertices are the library's own
-// positions (060's Position3D), which a project that the library references cannot see.
+// Stand-in for the Primitives mesh that VtkCLI's decimation takes and gives, written from its caller
+// (GraphicViewSimplifyTool). Compiled into the library, not a project of its own: its vertices are the library's own
+// positions (Prisarix.Common.ValueObjects' Position3D), which a project that the library references cannot see.
 using System;
 using System.Collections.Generic;
 using Prisarix.Common.ValueObjects.Common;

@@ -1,6 +1,6 @@
 // Stand-in for WPF types at run time under Mono (written by hand; regen.sh's Types.cs holds the types the library
 // names): these are named by the docking library beside it (AvalonDock's layout types: `mono scan.exe AvalonDock.dll`
-// lists them), whose types the CAD start's type scans load (054's IFC types collector looks at every type).
+// lists them), whose types the CAD start's type scans load (Prisarix.IfcTools' IFC types collector looks at every type).
 
 namespace System.Windows
 {
