@@ -99,8 +99,7 @@ namespace Prisarix.Tests.Asu
         {
             var device = new DbAsuSensor { DbId = 40 + store.Version, DbName = "Sensor" };
             device.Children.Add(new DbOpsTrainKitItem { TrainId = 1, Number = 1, DbSlotSocket = new DbOpsLink { DbId = 3, DbName = "AI" } });
-            var node = store.Add<DbAsuNodeInstance>(row => { row.Element = element; row.InstanceName = name; row.CatalogObject = device; });
-            return node;
+            return store.Add<DbAsuNodeInstance>(row => { row.Element = element; row.InstanceName = name; row.CatalogObject = device; });
         }
 
         // A signal row of the editor's tree as the scheme button reads it: the signals it stands for. (A proxy of the
