@@ -103,8 +103,8 @@ namespace Prisarix.Tests.Cad
                 + "data 2: ElFloorContourExtension of 1\n"
                 + "object 3: WoContour (deposit 110) contour 5000,0,0 9000,0,0 9000,3000,0 5000,3000,0, "
                 + "rect *Прямоугольная область: 5000,0,0 9000,0,0 9000,3000,0 5000,3000,0, 3D" + string.Concat(Enumerable.Repeat(" line", 12)) + "\n"
-                + "data 4: OpsRoomExtension of 3\ndata 5: HeatingRoomExtension of 3\ndata 6: ScsRoomExtension of 3\n"
-                + "data 7: ElRoomExtension of 3\ndata 8: CaeRoomExtension of 3\nobjects: 8\n", lines);
+                + "data 4: OpsRoomExtension of 3\ndata 5: ScsRoomExtension of 3\ndata 6: ElRoomExtension of 3\n"
+                + "data 7: HeatingRoomExtension of 3\ndata 8: CaeRoomExtension of 3\nobjects: 8\n", lines);
             Assert.DoesNotContain("IWoWrapFactory", errors);
             Assert.DoesNotContain("IAcadDoWrapDrive", errors);
         }
