@@ -575,12 +575,12 @@ using Prisarix.Reflection;
         /// <summary>
         /// вниз
         /// </summary>
-        [EnumValue((PlatformLocalizationDictionary)141)]
+        [EnumValue(PlatformLocalizationDictionary.TraceDown)]
         Down = 0,
         /// <summary>
         /// вверх
         /// </summary>
-        [EnumValue((PlatformLocalizationDictionary)142)]
+        [EnumValue(PlatformLocalizationDictionary.TraceUp)]
         Up = 1,
         /// <summary>
         /// сквозной переход

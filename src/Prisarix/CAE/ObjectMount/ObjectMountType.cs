@@ -8,7 +8,7 @@ namespace Prisarix.CAE.ObjectMount;
 /// </summary>
 [EnumAttribute(new object[]
 {
-	ObjectMountType.None, (PlatformLocalizationDictionary)188,
+	ObjectMountType.None, PlatformLocalizationDictionary.NotSetted,
 	ObjectMountType.Default, CaeProjectLocalizationDictionary.По_точке_установки,
 	ObjectMountType.OnCanal, CaeProjectLocalizationDictionary.Короб
 })]

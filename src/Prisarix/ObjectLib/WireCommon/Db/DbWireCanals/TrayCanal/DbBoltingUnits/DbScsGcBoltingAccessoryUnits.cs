@@ -19,13 +19,13 @@ public sealed class DbScsGcBoltingAccessoryUnits : DbAcadDbData, IDbImageProvide
 	private string _dbOtherName = string.Empty;
 
 	[PropertyOrder(300)]
-	[DataFieldPrimitive(Text = (PlatformLocalizationDictionary)91, Category = (PlatformLocalizationDictionary)20)]
+	[DataFieldPrimitive(Text = PlatformLocalizationDictionary.MassInKg, Category = PlatformLocalizationDictionary.MechanicalData)]
 	public override string Mass { get; set; } = string.Empty;
 
 	public static IDbObject EmptyObjRef { get; private set; }
 
 	[PropertyOrder(107)]
-	[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.Кол_воВУпаковке_М, Category = (PlatformLocalizationDictionary)18, DefaultValue = 1.0)]
+	[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.Кол_воВУпаковке_М, Category = PlatformLocalizationDictionary.GeneralParameters, DefaultValue = 1.0)]
 	public double CountPerBox
 	{
 		get
@@ -44,7 +44,7 @@ public sealed class DbScsGcBoltingAccessoryUnits : DbAcadDbData, IDbImageProvide
 	}
 
 	[PropertyOrder(203)]
-	[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.ТипАксессуара, Category = (PlatformLocalizationDictionary)7, TypeConverter = typeof(DbCurrentFieldValueListConverter<string>))]
+	[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.ТипАксессуара, Category = PlatformLocalizationDictionary.TechnicalData, TypeConverter = typeof(DbCurrentFieldValueListConverter<string>))]
 	[DataOldPrimitiveTableFieldName("PrevDbOtherName", "CurrentDbOtherName", "DbOtherName")]
 	public string DbOtherName
 	{

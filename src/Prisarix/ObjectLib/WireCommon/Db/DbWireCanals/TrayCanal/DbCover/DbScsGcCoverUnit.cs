@@ -19,13 +19,13 @@ public sealed class DbScsGcCoverUnit : DbAcadDbData, ICoverTypeProvider
 	private ScsGcCoverType _coverType = ScsGcCoverType.BEND;
 
 	[PropertyOrder(300)]
-	[DataFieldPrimitive(Text = (PlatformLocalizationDictionary)91, Category = (PlatformLocalizationDictionary)20)]
+	[DataFieldPrimitive(Text = PlatformLocalizationDictionary.MassInKg, Category = PlatformLocalizationDictionary.MechanicalData)]
 	public override string Mass { get; set; } = string.Empty;
 
 	// Shared by all instances: SetEmptyObject on any record replaces it for the whole type.
 	public static IDbObject EmptyObjRef { get; private set; }
 
-	[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.Кол_воВУпаковке_Шт, Category = (PlatformLocalizationDictionary)18, DefaultValue = 1.0)]
+	[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.Кол_воВУпаковке_Шт, Category = PlatformLocalizationDictionary.GeneralParameters, DefaultValue = 1.0)]
 	public double CountPerBox
 	{
 		get
@@ -47,7 +47,7 @@ public sealed class DbScsGcCoverUnit : DbAcadDbData, ICoverTypeProvider
 	}
 
 	[PropertyOrder(202)]
-	[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.ТипКрышки, Category = (PlatformLocalizationDictionary)7, DefaultValue = ScsGcCoverType.BEND)]
+	[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.ТипКрышки, Category = PlatformLocalizationDictionary.TechnicalData, DefaultValue = ScsGcCoverType.BEND)]
 	public ScsGcCoverType CoverType
 	{
 		get
@@ -66,17 +66,17 @@ public sealed class DbScsGcCoverUnit : DbAcadDbData, ICoverTypeProvider
 	// complex ones, as the filters decide.
 	[PropertyOrder(401)]
 	[DynamicPropertyFilter(typeof(PropertyVisible.PropertyVisible.IsSimpleCover))]
-	[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.ШиринаКрышки_Мм, Category = (PlatformLocalizationDictionary)21)]
+	[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.ШиринаКрышки_Мм, Category = PlatformLocalizationDictionary.Dimensions)]
 	public double CoverWidth { get; set; }
 
 	[PropertyOrder(403)]
 	[DynamicPropertyFilter(typeof(PropertyVisible.PropertyVisible.IsComplexCover))]
-	[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.ШиринаОсновнойВетки_Мм, Category = (PlatformLocalizationDictionary)21)]
+	[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.ШиринаОсновнойВетки_Мм, Category = PlatformLocalizationDictionary.Dimensions)]
 	public double CoverWidth1 { get; set; }
 
 	[PropertyOrder(404)]
 	[DynamicPropertyFilter(typeof(PropertyVisible.PropertyVisible.IsComplexCover))]
-	[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.ШиринаОтходящейВетки_Мм, Category = (PlatformLocalizationDictionary)21)]
+	[DataFieldPrimitive(Text = WireCommonLocalizationDictionary.ШиринаОтходящейВетки_Мм, Category = PlatformLocalizationDictionary.Dimensions)]
 	public double CoverWidth2 { get; set; }
 
 	public override string Category
