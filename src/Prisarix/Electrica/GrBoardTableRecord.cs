@@ -66,7 +66,7 @@ namespace Prisarix.Electrica
 
     [ColumnInfo(
       Name = nameof(Icalc),
-      Text = WireCommonLocalizationDictionary.IkzМаксимал,
+      Text = WireCommonLocalizationDictionary.Iр_А,
       ColumnNumber = 7, ReadOnly = true, Width = 15)]
     public string Icalc { get; set; }
 
