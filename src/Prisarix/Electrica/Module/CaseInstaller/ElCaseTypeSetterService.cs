@@ -154,8 +154,7 @@ namespace Prisarix.Electrica.Module.CaseInstaller
             var result = new List<ElCaseRow>();
             var dbCases = node.Cases;
             // One row object is reused as a search key for every case and copied into a new row
-            // only when no match exists. Its environment is overwritten only when a room is found,
-            // so a case without a room keeps the previous case's environment.
+            // only when no match exists. A case without a room gets the normal environment.
             var row = new ElCaseRow();
             foreach (var dbCase in dbCases)
             {
@@ -165,6 +164,10 @@ namespace Prisarix.Electrica.Module.CaseInstaller
                 {
                     var roomExt = room.GetExtension<ElRoomExtension>();
                     row.Enviroment = roomExt.EnvSurrounding;
+                }
+                else
+                {
+                    row.Enviroment = Prisarix.SCS.EnvSurroundingEnum.Normal;
                 }
                 row.SplitCount = dbCase.SplitCount;
                 row.MaxSection = dbCase.MaxSection;
