@@ -261,10 +261,9 @@ namespace Prisarix.Electrica.TechTask
                     continue;
                 }
 
-                // Once an object has changed-field entries, only a field already listed there
-                // passes this check. The first recorded value is kept, so repeated edits still
-                // roll back to the pre-import value.
-                if (ChangedFieldsCache.TryGetValue(realObj, out var changedFields) && changedFields.All(f => f.DbFieldName != fieldName))
+                // A field already listed in the changed-field entries is skipped. The first recorded
+                // value is kept, so repeated edits still roll back to the pre-import value.
+                if (ChangedFieldsCache.TryGetValue(realObj, out var changedFields) && changedFields.Any(f => f.DbFieldName == fieldName))
                 {
                     continue;
                 }
