@@ -212,17 +212,17 @@ namespace Prisarix.Electrica.Calc.LightCalc
 
       var setPositions = new List<Point3d>();
 
-      // The precomputed positions are rotated in place. If this runs twice on the same data
-      // without recalculating, they end up rotated twice.
+      // The precomputed positions are rotated into copies and stay as calculated, so placing
+      // the same data again gives the same points.
       for (var i = 0; i < lightCount; i++)
       {
-        rectData.LightPositions[i] = rectData.LightPositions[i].GetRotated(new Point3d(0, 0, 1), roomRotation);
+        var position = rectData.LightPositions[i].GetRotated(new Point3d(0, 0, 1), roomRotation);
 
         // Positions are relative to the corner the layout was computed from. That is vertex 1 for
         // a counter-clockwise contour and vertex 0 otherwise.
         var pntStart = contourRect.IsNotClockwise ? contourRect.Vertecies[1] : contourRect.Vertecies[0];
 
-        setPositions.Add(pntStart + rectData.LightPositions[i]);
+        setPositions.Add(pntStart + position);
       }
 
       SetLightingOnPlan(setPositions, lighting, lightInstData, ugoData, room, rectRotation);
