@@ -88,10 +88,15 @@ internal sealed class DbElModuleBoardShellBanConverter : IDbConverter
         newBoard.DbSeries = moduleBoard.DbSeries;
         newBoard.DbDescription = moduleBoard.DbDescription;
         newBoard.DbSpecDescription = moduleBoard.DbSpecDescription;
+        newBoard.DbClassificatorCode = moduleBoard.DbClassificatorCode;
         newBoard.DbDocument = moduleBoard.DbDocument;
         newBoard.Manufacturer = moduleBoard.Manufacturer;
+        newBoard.Url = moduleBoard.Url;
         newBoard.DbCode = moduleBoard.DbCode;
         newBoard.DbImageRef = moduleBoard.DbImageRef;
+        newBoard.DbVoltage = moduleBoard.DbVoltage;
+        newBoard.DbInom = moduleBoard.DbInom;
+        newBoard.ShockIkz = moduleBoard.ShockIkz;
         newBoard.BoardType = ElsEnums.BoardType.MODULAR;
         newBoard.DbInstType = moduleBoard.DbInstType;
         newBoard.CableLeadIn = moduleBoard.CableLeadIn;
