@@ -32,8 +32,8 @@ class CurvePmContentSelector : ISelectObjectEditorSelector
         {
             if (dialogu.KccSelect())
             {
-                _lighting.CurvePmContent = dialogu.KccData.ToString();
                 dialogu.ShowDialogOnOwner(functionalDialogStack);
+                _lighting.CurvePmContent = dialogu.KccData.ToString();
                 return _lighting.CurvePmContent;
             }
         }
