@@ -48,8 +48,7 @@ internal sealed class SwitchPanelKitSynchronizer
       finally
       {
          _panelKit.Children.EndUpdate();
+         _isSyncing = false;
       }
-
-      _isSyncing = false;
    }
 }
