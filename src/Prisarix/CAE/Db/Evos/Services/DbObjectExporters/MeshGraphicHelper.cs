@@ -118,12 +118,12 @@ public static class MeshGraphicHelper
 			// The two triangles of each side quad share the edge b2-t1; their winding must match
 			// the caps for consistent outward faces.
 			faceIndices.Add(b1);
-			faceIndices.Add(t1);
 			faceIndices.Add(b2);
+			faceIndices.Add(t1);
 
 			faceIndices.Add(b2);
-			faceIndices.Add(t1);
 			faceIndices.Add(t2);
+			faceIndices.Add(t1);
 		}
 
 		// Caps are triangle fans from vertex 0, which is correct only for convex profiles such as
