@@ -129,6 +129,25 @@ namespace Prisarix.Tests.Graphic
             Assert.Empty(cabinet.GraphicView!.Entities);
         }
 
+        [Fact]
+        public void Merging_a_graphic_s_sub_meshes_of_one_colour_saves_the_merged_graphic_in_its_record()
+        {
+            // two shells of one colour, which the graphic table's merge converter joins into one
+            var colour = new EntityColor(0, 128, 255);
+            var graphic = new DbGraphic { DbName = "cubes" };
+            graphic.GraphicView = new GraphicView(new IShellEntity[] { new ShellEntity(Cube(1), colour), new ShellEntity(Cube(2), colour) });
+            var record = new Mock<IDataObject>();
+            record.SetupGet(r => r.Object).Returns(graphic);
+            var records = new Mock<IDataObjectCollection>();
+            records.As<IEnumerable<IDataObject>>().Setup(c => c.GetEnumerator()).Returns(() => new List<IDataObject> { record.Object }.GetEnumerator());
+            var table = Mock.Of<IDataTypedSource>(s => s.DataObjects == records.Object && s.DataSource == Mock.Of<IDataSource>());
+
+            new DbMeshMergerConverter().Convert(table);
+
+            Assert.Single(graphic.GraphicView!.Entities);
+            record.Verify(r => r.SaveObject(graphic));
+        }
+
         public void Dispose()
         {
             if (Directory.Exists(_folder))

@@ -26,7 +26,10 @@ public sealed class DbMeshMergerConverter : IDbConverter
             {
                 var mergeHelper = new SubMeshMerger(gView);
                 if (mergeHelper.IsMergeNeeded())
+                {
                     graphic.GraphicView = mergeHelper.GetMergedMesh();
+                    dataObject.SaveObject(graphic);
+                }
             }
         }
 
