@@ -32,7 +32,7 @@ namespace Prisarix.RBim.RPlatform.Geometry
         Floor = 3,
         NotBounding = 4,
         /// <summary>
-        /// A roof, or a ceiling reported as the space's top.
+        /// A roof.
         /// </summary>
         Roof = 5,
         /// <summary>

@@ -89,11 +89,11 @@ namespace Prisarix.RPlatform.Realization.Geometry
 					case Wall _:
 						return SpatialBoundaryElementType.Wall;
 					case Ceiling _:
-						// A Ceiling boundary is reported as Roof, so callers that test for Roof
-						// also get ceilings.
-						return SpatialBoundaryElementType.Roof;
+						return SpatialBoundaryElementType.Ceiling;
 					case Floor _:
 						return SpatialBoundaryElementType.Floor;
+					case RoofBase _:
+						return SpatialBoundaryElementType.Roof;
 				}
 			}
 			// Any other element type, or an element that could not be found, is reported as Other.
