@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.IO.Pipes;
+using System.Runtime.InteropServices;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using Prisarix.Utils.IO;
@@ -14,6 +15,10 @@ namespace Prisarix.Utils.TaskRunner
         private readonly string _appName;
         private readonly string _pipeName;
         private const int MessageSize = 1024 * 10;
+
+        [DllImport("kernel32.dll", SetLastError = true)]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool GetNamedPipeClientProcessId(SafeHandle pipe, out uint clientProcessId);
 
         protected TaskRunnerInExternProcess(string appName, string pipeName)
         {
@@ -53,13 +58,20 @@ namespace Prisarix.Utils.TaskRunner
                             if (waitingAction.IsCompleted)
                             {
                                 server.EndWaitForConnection(waitingAction);
-                                connected = true;
+                                // Only the started process may send the result: what another process sends first
+                                // is not read. Under Unix (Mono) the pipe is a socket, which this call cannot ask.
+                                connected = Environment.OSVersion.Platform != PlatformID.Win32NT
+                                    || GetNamedPipeClientProcessId(server.SafePipeHandle, out var clientProcessId) && clientProcessId == process.Id;
                                 break;
                             }
                         } while (!process.HasExited);
 
                         if (!connected)
                         {
+                            if (!process.HasExited)
+                            {
+                                process.Kill();
+                            }
                             return null;
                         }
 
