@@ -62,18 +62,19 @@ namespace Prisarix.CAE.ChecksLib
 		}
 
 		/// <summary>
-		/// Opens the check dialog and keeps reopening it until the result is None. Whatever way it
-		/// exits, the finally block resets every check and allows a new session to start.
+		/// Opens the check dialog and keeps reopening it until the result is None. Whatever way an
+		/// opened session exits, the finally block resets every check and allows a new session to
+		/// start; a call turned away by CanRunChecks leaves the open session alone.
 		/// </summary>
 		public void DoCheck(IReadOnlyList<CaeBaseCheck> checkList, Boolean isShowOnPlanBtn)
 		{
+			if (!CanRunChecks())
+			{
+				return;
+			}
+
 			try
 			{
-				if (!CanRunChecks())
-				{
-					return;
-				}
-
 				// This is set before the dialog opens. A second call while the dialog is open is
 				// then rejected by CanRunChecks.
 				ChecksStarted = true;
