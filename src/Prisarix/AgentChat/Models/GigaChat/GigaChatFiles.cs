@@ -32,6 +32,10 @@ internal sealed class GigaChatFiles
   /// call always clears and records it.
   /// </summary>
   private string _uploadedWith;
+  /// <summary>
+  /// Guards the cache and its key fingerprint, which the clients sharing the connection reach at once.
+  /// </summary>
+  private readonly object _gate = new();
 
   /// <summary>
   /// Creates the uploader for a provider endpoint.
@@ -68,11 +72,16 @@ internal sealed class GigaChatFiles
 
     // Runs before the cache lookup: ids from another key are dropped so a changed key never reuses
     // a file it did not upload.
-    ForgetUploadsOfOtherKey();
-
-    if( _uploaded.TryGetValue( hash, out var known ) )
+    string uploadedWith;
+    lock( _gate )
     {
-      return known;
+      ForgetUploadsOfOtherKey();
+      uploadedWith = _uploadedWith;
+
+      if( _uploaded.TryGetValue( hash, out var known ) )
+      {
+        return known;
+      }
     }
 
     // GIF and WebP are converted off the calling thread; other formats are sent unchanged.
@@ -89,8 +98,14 @@ internal sealed class GigaChatFiles
     var id = await ReadIdAsync( response, cancellationToken ).ConfigureAwait( false );
 
     // Only a successful upload with a non-empty id is cached; failures throw above and leave the
-    // cache unchanged.
-    _uploaded[hash] = id;
+    // cache unchanged. An upload that outlived a change of key is not cached under the new key.
+    lock( _gate )
+    {
+      if( string.Equals( uploadedWith, _uploadedWith, StringComparison.Ordinal ) )
+      {
+        _uploaded[hash] = id;
+      }
+    }
 
     return id;
   }
