@@ -35,5 +35,27 @@ namespace Prisarix.Tests.Platform
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public void CsvFilesReadBackTextsWithSemicolonsLineBreaksAndQuotes()
+        {
+            var path = Path.GetTempFileName();
+            try
+            {
+                var global = new GlobalLocalizationCsvSerializer();
+                global.Serialize(path, new[] { new GlobalLocalizationStringInfo("Platform", "Hint", "Да; нет\n\"или\"") { Value = "Yes; no\n\"or\"" } });
+                var row = Assert.Single(global.Deserialize(path));
+                Assert.Equal(new[] { "Platform", "Hint", "Да; нет\n\"или\"", "Yes; no\n\"or\"" }, new[] { row.DictionaryName, row.Identifier, row.DefaultValue, row.Value });
+
+                var dictionary = new LocalizationCsvSerializer();
+                dictionary.Serialize(path, new[] { new LocalizationStringInfo("Hint", "Да; нет\n\"или\"") { Value = "Yes; no\n\"or\"" } });
+                var entry = Assert.Single(dictionary.Deserialize(path));
+                Assert.Equal(new[] { "Hint", "Да; нет\n\"или\"", "Yes; no\n\"or\"" }, new[] { entry.Identifier, entry.DefaultValue, entry.Value });
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }

@@ -24,8 +24,8 @@ public class CsvSerializerT<T>
         foreach (var localizationStringInfo in localizationStrings)
         {
             string line = saveAction(localizationStringInfo);
-            // Values are written unquoted and unescaped, so a delimiter or newline inside a value
-            // shifts the columns when the file is read back.
+            // The line is written as the SaveAction made it, so quoting a value that holds a
+            // delimiter, quote or newline is left to the SaveAction.
             streamWriter.WriteLine(line);
         }
     }

@@ -27,13 +27,15 @@ public sealed class GlobalLocalizationCsvSerializer : CsvSerializerT<GlobalLocal
 
     private string SaveElement(GlobalLocalizationStringInfo localizationStringInfo)
     {
-        return $@"{localizationStringInfo.DictionaryName};{localizationStringInfo.Identifier};{localizationStringInfo.DefaultValue};{localizationStringInfo.Value}";
+        // Every column is quoted with its quotes doubled, so a semicolon, quote or line break in a
+        // text reads back as part of it.
+        return $"\"{Escape(localizationStringInfo.DictionaryName)}\";\"{Escape(localizationStringInfo.Identifier)}\";\"{Escape(localizationStringInfo.DefaultValue)}\";\"{Escape(localizationStringInfo.Value)}\"";
     }
 
     private GlobalLocalizationStringInfo? LoadElement(string[] parts)
     {
-        // Rows with any other column count are dropped, including rows whose text contains a
-        // semicolon.
+        // Rows with any other column count are dropped, including unquoted rows whose text
+        // contains a semicolon.
         if (parts.Length != 4)
         {
             return null;

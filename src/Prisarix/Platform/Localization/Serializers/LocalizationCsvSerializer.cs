@@ -26,7 +26,9 @@ public sealed class LocalizationCsvSerializer : CsvSerializerT<LocalizationStrin
 
     private string SaveElement(LocalizationStringInfo localizationStringInfo)
     {
-        return $@"{localizationStringInfo.Identifier};{localizationStringInfo.DefaultValue};{localizationStringInfo.Value}";
+        // Every column is quoted with its quotes doubled, so a semicolon, quote or line break in a
+        // text reads back as part of it.
+        return $"\"{Escape(localizationStringInfo.Identifier)}\";\"{Escape(localizationStringInfo.DefaultValue)}\";\"{Escape(localizationStringInfo.Value)}\"";
     }
 
     private LocalizationStringInfo? LoadElement(string[] parts)
