@@ -86,12 +86,13 @@ namespace Prisarix.Data
             get { return _dbName; }
             set
             {
-                _dbName = value;
-
                 // Reading DataSource may open the database file and restarts the idle timer. If
-                // the file is missing it returns null and only the cached value changes.
+                // the file is missing it returns null and only the cached value changes. The field
+                // is set after it, since opening refills the cached values from the file.
                 if (DataSource != null)
                     DataSource.Text = value;
+
+                _dbName = value;
 
                 // Text is derived from DbName, so bound views are told Text changed.
                 InvokePropertyChanged("Text");
@@ -110,10 +111,10 @@ namespace Prisarix.Data
             get { return _dbDescription; }
             set
             {
-                _dbDescription = value;
-
                 if (DataSource != null)
                     DataSource.Description = value;
+
+                _dbDescription = value;
             }
         }
 
@@ -128,9 +129,9 @@ namespace Prisarix.Data
             get { return _dbCatalog; }
             set
             {
-                _dbCatalog = value;
                 if (DataSource != null)
                     DataSource.Category = value;
+                _dbCatalog = value;
 
                 OnCategoryChanged();
             }
@@ -147,10 +148,10 @@ namespace Prisarix.Data
             get { return _hideEmptyTables; }
             set
             {
-                _hideEmptyTables = value;
-
                 if (DataSource != null)
                     DataSource.HideEmptyTable = value;
+
+                _hideEmptyTables = value;
             }
         }
 
@@ -165,10 +166,10 @@ namespace Prisarix.Data
             get { return _isEnableEditMultypleObjects; }
             set
             {
-                _isEnableEditMultypleObjects = value;
-
                 if (DataSource != null)
                     DataSource.IsEnableEditMultypleObjects = value;
+
+                _isEnableEditMultypleObjects = value;
             }
         }
         

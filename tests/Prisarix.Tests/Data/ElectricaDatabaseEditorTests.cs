@@ -62,6 +62,7 @@ namespace Prisarix.Tests.Data
 
                 string file = Path.Combine(_folder, "install", "data", "counters.sdf");
                 Assert.Equal(new[] { "CE-101" }, job.AddCounterAndReadBack(file, "CE-101"));
+                Assert.Equal("Cable counters", job.NameWhileClosed(file, "Cable counters"));
                 Assert.Empty(job.Logged().Skip(1));
             }
             finally
@@ -141,6 +142,15 @@ namespace Prisarix.Tests.Data
                     // the data layer's exceptions (the SQL Compact stand-in's among them) do not cross domains: their text does
                     throw new InvalidOperationException(e.ToString());
                 }
+            }
+
+            /// <summary>The name given to a record whose database is closed (as after its idle unload), which opens it.</summary>
+            public string NameWhileClosed(string file, string name)
+            {
+                var record = new DataBaseInfoRecord(isReadOnly: true) { DbFile = file };
+                record.DbName = name;
+                record.CloseDataSource();
+                return record.DbName;
             }
 
             private static string[] AddAndReadBack(string file, string name)
