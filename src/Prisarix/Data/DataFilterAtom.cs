@@ -39,10 +39,12 @@ public class DataFilterAtom : DataFilter
 	public override String GetFilter()
 	{
         String ret = String.Empty;
-        // A null value yields an empty condition, which composite filters still wrap as "()".
+        // A null value is tested with IS NULL, or IS NOT NULL for NotEquals, since a comparison
+        // with null is never true; with any other FilterType it yields an empty condition.
         if (Value == null)
         {
-            return ret;
+            return FilterType == DataFilterType.Equals ? " " + FieldName + " IS NULL "
+                : FilterType == DataFilterType.NotEquals ? " " + FieldName + " IS NOT NULL " : ret;
         }
         var value = Value;
         // Strings are quoted; booleans and strings use the set FilterType too.
