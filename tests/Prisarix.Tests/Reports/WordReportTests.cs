@@ -50,6 +50,46 @@ namespace Prisarix.Tests.Reports
             }
         }
 
+        [Fact]
+        public void DocPropertyFieldsShowTheValuesOfTheirOwnProperties()
+        {
+            string template = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".docx");
+            string result = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".docx");
+            using (var document = WordprocessingDocument.Create(template, DocumentFormat.OpenXml.WordprocessingDocumentType.Document))
+            {
+                document.AddMainDocumentPart().Document = new Document(new Body(Field("DesignerFull", "old full name"), Field("Designer", "old name"), new Table(Row("Cable"))));
+            }
+
+            try
+            {
+                var session = OpenXmlWordSession.TryCreateWordSession(result);
+                Assert.True(session.AddDocument(template, null, true));
+                // longest name first, as MsWordReport sets them
+                session.SetCustomProperty("DesignerFull", "Ivanov I. I.");
+                session.SetCustomProperty("Designer", "Ivanov");
+                session.ReleaseApplication();
+
+                using (var document = WordprocessingDocument.Open(result, false))
+                {
+                    var texts = document.MainDocumentPart.Document.Body.Elements<Paragraph>()
+                        .Select(paragraph => string.Concat(paragraph.Descendants<Text>().Select(text => text.Text))).ToArray();
+                    Assert.Equal(new[] { "Ivanov I. I.", "Ivanov" }, texts);
+                }
+            }
+            finally
+            {
+                File.Delete(template);
+                File.Delete(result);
+            }
+        }
+
+        private static Paragraph Field(string property, string shown) => new Paragraph(
+            new Run(new FieldChar { FieldCharType = FieldCharValues.Begin }),
+            new Run(new FieldCode(" DOCPROPERTY  " + property + "  \\* MERGEFORMAT ")),
+            new Run(new FieldChar { FieldCharType = FieldCharValues.Separate }),
+            new Run(new Text(shown)),
+            new Run(new FieldChar { FieldCharType = FieldCharValues.End }));
+
         private static TableRow Row(params string[] texts) =>
             new TableRow(texts.Select(text => new TableCell(new Paragraph(new Run(new Text(text))))));
     }

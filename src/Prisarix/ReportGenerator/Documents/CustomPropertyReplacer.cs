@@ -6,6 +6,7 @@ using Prisarix.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace Prisarix.ReportGenerator.Documents;
 
@@ -62,9 +63,8 @@ public sealed class CustomPropertyReplacer
         string value,
         OpenXmlPartRootElement root)
     {
-        // Matching on the field code is by substring and ignores case, so a property whose name
-        // contains another one, such as "Date" inside "DateSigned", also gets the shorter name's
-        // value.
+        // Matching on the field code ignores case and takes the whole name after DOCPROPERTY, bare
+        // or quoted, so "Date" does not match a field of "DateSigned".
         var docPropertyFields = root.Descendants<FieldChar>()
             .Where(f => f.FieldCharType == FieldCharValues.Begin).ToList();
 
@@ -78,16 +78,16 @@ public sealed class CustomPropertyReplacer
             var fieldCode = fieldCodeRun?.GetFirstChild<FieldCode>();
 
             if (fieldCode == null ||
-                !fieldCode.Text.Contains("DOCPROPERTY", StringComparison.OrdinalIgnoreCase) ||
-                !fieldCode.Text.Contains(name, StringComparison.OrdinalIgnoreCase))
+                !Regex.IsMatch(fieldCode.Text, @"DOCPROPERTY\s+(""" + Regex.Escape(name) + @"""|" + Regex.Escape(name) + @")(\s|$)", RegexOptions.IgnoreCase))
             {
                 continue;
             }
 
 
             // Only the cached result between the separate and end markers is replaced, and the
-            // field code is left as it is, so updating fields recomputes the same field.
-            var fieldSeparate = fieldCodeRun!.ElementsAfter().OfType<FieldChar>()
+            // field code is left as it is, so updating fields recomputes the same field. The
+            // markers sit inside the runs that follow the code run.
+            var fieldSeparate = fieldCodeRun!.ElementsAfter().OfType<Run>().SelectMany(r => r.Elements<FieldChar>())
                 .FirstOrDefault(f => f.FieldCharType == FieldCharValues.Separate);
 
             if (fieldSeparate == null)
@@ -103,15 +103,15 @@ public sealed class CustomPropertyReplacer
     }
 
     /// <summary>
-    /// Collects the runs that follow the separate marker up to the end marker, where the marker is
-    /// the node itself. The loop also stops when it runs past the last sibling.
+    /// Collects the runs that follow the run of the separate marker, up to and including the run of
+    /// the end marker. The loop also stops when it runs past the last sibling.
     /// </summary>
     private static List<Run> GetRuns(FieldChar fieldSeparate)
     {
         var runs = new List<Run>();
-        OpenXmlElement? next = fieldSeparate;
+        OpenXmlElement? next = fieldSeparate.Parent;
 
-        while (next is not null && !(next is FieldChar { FieldCharType: not null } endChar && endChar.FieldCharType.Value == FieldCharValues.End))
+        while (next is not null && !(next.GetFirstChild<FieldChar>() is { FieldCharType: not null } endChar && endChar.FieldCharType.Value == FieldCharValues.End))
         {
             next = next.NextSibling();
             if (next is Run run)
