@@ -82,5 +82,14 @@ namespace Prisarix.Tests.ValueObjects
             Assert.True(BoundingBox3D.Create(At(-1, 0, 0), At(2, 1, 1)).IsInside(box));
             Assert.False(box.IsInside(BoundingBox3D.Create(At(-1, 0, 0), At(2, 1, 1))));
         }
+
+        [Fact]
+        public void Positions_the_comparer_takes_for_one_are_one_entry_of_a_set()
+        {
+            // 0.02 mm apart, on either side of the 1 mm cells the hash once snapped to
+            var positions = new System.Collections.Generic.HashSet<Position3D>(new PositionWithEpsilonComparer()) { At(2.00109, 3, 4), At(2.00111, 3, 4) };
+
+            Assert.Single(positions);
+        }
     }
 }

@@ -8,7 +8,7 @@ namespace Prisarix.Common.ValueObjects.Common {
 	using MeterAccess = InternationalSystemOfUnits.Access.ValueObjectsAccess.Meter;
 
 	/// <summary>
-	/// Equality allows a tolerance of Meter.Epsilon, and hashing snaps each coordinate to a grid.
+	/// Equality allows a tolerance of Meter.Epsilon, and all positions share one hash code.
 	/// </summary>
 	public sealed class PositionWithEpsilonComparer : IEqualityComparer<Position3D> {
 
@@ -26,11 +26,9 @@ namespace Prisarix.Common.ValueObjects.Common {
 
 		public int GetHashCode(Position3D obj) {
 
-			double x = Round(obj.X);
-			double y = Round(obj.Y);
-			double z = Round(obj.Z);
-
-			return HashCode.Combine(x, y, z);
+			// Positions within Meter.Epsilon of each other reach across any grid boundary, so only
+			// one hash code for all of them keeps equal positions in one bucket.
+			return 0;
 		}
 
 		/// <summary>
