@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using Prisarix.CAE.RoomsAndFloors.IfcRoomImport.View;
+using Prisarix.CAE.RoomsAndFloors.RevitRoomImport.View;
 using Prisarix.CAE.RoomsAndFloors.RoomImportCommon;
 using Prisarix.CAE.RoomsAndFloors.RoomImportCommon.Data;
 using Prisarix.CAE.RoomsAndFloors.Ui;
@@ -54,6 +56,16 @@ namespace Prisarix.Tests.Cae
             Assert.Same(storey, window.CurrentStorey);
 
             Assert.Equal("Корпус А : Этаж 1", new RoomImportViewModel(buildings, "Корпус Б : Этаж 9", "Импорт").SelectedFloorName);
+        }
+
+        [Fact]
+        public void The_revit_and_ifc_import_windows_show_no_storey_for_a_model_without_floors()
+        {
+            var buildings = new BuildingFromModelFactory(new Model(new Building("1", "Корпус А", new List<Level>()),
+                new Dictionary<int, CAE.RoomsAndFloors.RoomImportCommon.Data.Graphic>())).GetBuildings();
+
+            Assert.Null(new RevitRoomImportViewModel(buildings, "Корпус А : Этаж 1", "Импорт").CurrentStorey);
+            Assert.Null(new IfcRoomImportViewModel(buildings, "Корпус А : Этаж 1", "Импорт").CurrentStorey);
         }
 
         private static Level Level(string id, string name, double elevation, params SpatialElement[] rooms) =>

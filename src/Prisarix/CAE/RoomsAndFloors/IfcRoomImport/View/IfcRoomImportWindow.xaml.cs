@@ -15,7 +15,7 @@ namespace Prisarix.CAE.RoomsAndFloors.IfcRoomImport.View
         public IfcRoomImportWindow()
         {
             // Parameterless constructor for the XAML designer: no data context is set and the tree
-            // is never filled, because CurrentStorey would fail with no floors.
+            // is never filled.
             _viewModel = new IfcRoomImportViewModel(new List<IBuildingView>(), string.Empty, string.Empty);
             InitializeComponent();
         }

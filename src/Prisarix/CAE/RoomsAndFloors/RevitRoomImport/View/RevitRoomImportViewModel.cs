@@ -30,7 +30,7 @@ namespace Prisarix.CAE.RoomsAndFloors.RevitRoomImport.View
             OkButtonTitle = operationTitleName;
             FillFloors();
             // An unknown requested floor falls back to the first floor; with no floors at all the
-            // selection is null and CurrentStorey must not be read.
+            // selection is null and so is CurrentStorey.
             SelectedFloorName = Floors.Contains(selectedFloorName) ? selectedFloorName : Floors.FirstOrDefault();
         }
 
@@ -70,6 +70,11 @@ namespace Prisarix.CAE.RoomsAndFloors.RevitRoomImport.View
         {
             get
             {
+                if (SelectedFloorName is null)
+                {
+                    return null;
+                }
+
                 if (!_floors.TryGetValue(SelectedFloorName, out var currentStorey))
                 {
                     currentStorey = new ImportStoreyItem(_storeys[SelectedFloorName]);

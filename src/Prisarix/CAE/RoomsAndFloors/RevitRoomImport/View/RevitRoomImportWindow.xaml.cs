@@ -15,7 +15,7 @@ namespace Prisarix.CAE.RoomsAndFloors.RevitRoomImport.View
         public RevitRoomImportWindow()
         {
             // Parameterless constructor for the XAML designer: no data context is set and the tree
-            // is never filled, because CurrentStorey would fail with no floors.
+            // is never filled.
             _viewModel = new RevitRoomImportViewModel(new List<IBuildingView>(), string.Empty, string.Empty);
             InitializeComponent();
         }
