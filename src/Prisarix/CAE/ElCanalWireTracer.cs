@@ -61,6 +61,9 @@ namespace Prisarix.CAE
 			if (tsegs.Count == 0)
 				return;
 
+			// A cable running on through several segments is listed in each of them, so the trace
+			// takes the conductor count of its busiest segment.
+			Int32 threadNumber = 0;
 			foreach (ITraceSegment tseg in tsegs)
 			{
 				if (tseg == null)
@@ -98,10 +101,12 @@ namespace Prisarix.CAE
 					}
 				}
 
-				// ReSharper disable once PatternAlwaysOfType
-				if (trace is ScsTrace)
-					((ScsTrace)trace).ThreadNumber = wireCount;
+				threadNumber = Math.Max(threadNumber, wireCount);
 			}
+
+			// ReSharper disable once PatternAlwaysOfType
+			if (trace is ScsTrace)
+				((ScsTrace)trace).ThreadNumber = threadNumber;
 
 			// Modify only when Clear reports a change, avoiding needless dirty marks.
 			if (!segment.Clear())
