@@ -209,7 +209,7 @@ public class GraphControl : UserControl
 
     private void DrawAxes(Graphics g) //рисуем оси
     {
-        var rect = new RectangleF(Left, Top, Width, Height);
+        var rect = new RectangleF(0, 0, Width, Height);
         Brush textBrush = new SolidBrush(TextColor);
         // Despite its name, this is the origin corner where both axes meet.
         var yAxes = new PointF(rect.Left + _padding.Left, rect.Bottom - _padding.Bottom);
