@@ -958,5 +958,7 @@ namespace Prisarix.Piping.Common.Localization
         Целостность_сети_отопления,
         [DefaultLocalizeValue("М")]
         м,
+        [DefaultLocalizeValue("Подающий теплопровод")]
+        ПодающийТеплопровод,
     }
 }

@@ -30,7 +30,7 @@ namespace Prisarix.Piping.Common.Pipes
 			{TbNetType.SewerDomestic, new TbNetTypeDescriptor(PipingCommonLocalizationDictionary.К1.GetLocalizedString(), PipingCommonLocalizationDictionary.КанализацияБытовая.GetLocalizedString())},
 			{TbNetType.SewerStorm, new TbNetTypeDescriptor(PipingCommonLocalizationDictionary.К2.GetLocalizedString(), PipingCommonLocalizationDictionary.КанализацияДождевая.GetLocalizedString())},
 			{TbNetType.Heat, new TbNetTypeDescriptor(PipingCommonLocalizationDictionary.Т0.GetLocalizedString(), PipingCommonLocalizationDictionary.Теплопровод.GetLocalizedString())},
-			{TbNetType.HeatFead, new TbNetTypeDescriptor(PipingCommonLocalizationDictionary.Т1.GetLocalizedString(), PipingCommonLocalizationDictionary.ПодающийТеплопроводГорячейВодыДляТехнологическихПроцессов.GetLocalizedString())},
+			{TbNetType.HeatFead, new TbNetTypeDescriptor(PipingCommonLocalizationDictionary.Т1.GetLocalizedString(), PipingCommonLocalizationDictionary.ПодающийТеплопровод.GetLocalizedString())},
 			{TbNetType.HeatReturn, new TbNetTypeDescriptor(PipingCommonLocalizationDictionary.Т2.GetLocalizedString(), PipingCommonLocalizationDictionary.ОбратныйТрубопровод.GetLocalizedString())},
 			{TbNetType.HeatFeedTech, new TbNetTypeDescriptor(PipingCommonLocalizationDictionary.Т5.GetLocalizedString(), PipingCommonLocalizationDictionary.ПодающийТеплопроводГорячейВодыДляТехнологическихПроцессов.GetLocalizedString())},
 			{TbNetType.HeatReturnTech, new TbNetTypeDescriptor(PipingCommonLocalizationDictionary.Т6.GetLocalizedString(), PipingCommonLocalizationDictionary.ОбратныйТеплопроводГорячейВодыДляТехнологическихПроцессов.GetLocalizedString())},
