@@ -189,14 +189,13 @@ namespace Prisarix.CAE.Project
         public string StampBasicMark { get; set; }
 
         /// <summary>
-        /// Reuses the basic-mark description text, so the grid shows the same hint for both
-        /// properties.
+        /// The [AGREEMENT_CODE] token names the title-block field this value fills.
         /// </summary>
         [DynamicPropertyFilterAttribute(typeof(PropertyVisible.PropertyVisible.AppTypeIsOpsOrScsOrWaterSupply))]
         [PropertyOrder(107)]
 		[PropertyAttribute(
 			Text = CaeProjectLocalizationDictionary.НомерДоговораКонтракта, 
-			Description = CaeProjectLocalizationDictionary.МаркаОсновногоКомплектаРабочихЧертежейПоГОСТ21_101_97_BASIC_MARK_,
+			Description = "[AGREEMENT_CODE]",
 			Category = CaeProjectLocalizationDictionary.СвойстваПроекта)]
         public string StampAgreementCode { get; set; }
 
