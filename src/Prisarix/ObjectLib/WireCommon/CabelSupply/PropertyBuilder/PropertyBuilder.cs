@@ -38,11 +38,7 @@ namespace Prisarix.ObjectLib.WireCommon.CabelSupply.PropertyBuilder
 				_result = result;
 			}
 
-			/// <summary>
-			/// Uses the same format text as the maximum-load message, filled with the minimum
-			/// section number.
-			/// </summary>
-			public string Text => string.Format(WireCommonLocalizationDictionary.MaxLoadSectionIsFind.GetLocalizedString(), _result.MinLoadSectionNumber);
+			public string Text => string.Format(WireCommonLocalizationDictionary.MinLoadSectionIsFind.GetLocalizedString(), _result.MinLoadSectionNumber);
 		}
 	}
 }

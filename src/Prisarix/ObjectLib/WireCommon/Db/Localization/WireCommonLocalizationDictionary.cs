@@ -4671,5 +4671,7 @@ namespace Prisarix.ObjectLib.WireCommon.Db.Localization
         Otmenaprodolzhenaperstros,
         [DefaultLocalizeValue("Select the wire to be cut")]
         Vyberiteprovodpodlezas,
+        [DefaultLocalizeValue("Min load section is find {0}")]
+        MinLoadSectionIsFind,
     }
 }
