@@ -29,15 +29,13 @@ namespace Prisarix.Electrica
 
             if (_fider.IsSectionCalculationData())
             {
-                // This normal-mode entry is wired to the emergency handler and the emergency entry
-                // below to the normal one, so the captions and the modes they open are swapped.
                 commandItems.Add(new ContextMenuCommandItem("_powerCalcResultNormal",
                     ElsLocalizationDictionary.PowerResultNormalMode.GetLocalizedString(),
-                    OnShowPowerCalcResultEmergency));
+                    OnShowPowerCalcResultNormal));
 
                 commandItems.Add(new ContextMenuCommandItem("_powerCalcResultEmergency",
                     ElsLocalizationDictionary.PowerResultEmergencyMode.GetLocalizedString(),
-                    OnShowPowerCalcResultNormal));
+                    OnShowPowerCalcResultEmergency));
             }
             else
             {

@@ -1,12 +1,15 @@
 using System.Linq;
 using Moq;
+using Prisarix.Acad;
 using Prisarix.CAE.Db.DatabaseProxyComponent;
 using Prisarix.Electrica;
 using Prisarix.Electrica.Calc;
 using Prisarix.Electrica.Localization;
 using Prisarix.Et;
 using Prisarix.ObjectLib.WireCommon.CaeFider.Calculation.Power;
+using Prisarix.Platform.FormExtension;
 using Prisarix.Platform.Localization;
+using Prisarix.SCS;
 using Prisarix.SP130;
 using Xunit;
 
@@ -17,7 +20,8 @@ namespace Prisarix.Tests.Electrica
     /// rows through ElLoadsViewHelper): the four results the power calculator makes (normal and emergency mode, winter and
     /// summer) are the report's direct and forced ones; when every consumer's equipment works all year the seasons are
     /// merged, keeping the first normal and the first emergency result, titled by their mode alone; a seasonal consumer
-    /// keeps all four, titled with their season.
+    /// keeps all four, titled with their season. A feeder with section data offers both reports in its menu
+    /// (ElFiderEtMenuProvider), each entry opening the mode it names.
     /// </summary>
     public sealed class LoadsReportModesTests
     {
@@ -56,6 +60,24 @@ namespace Prisarix.Tests.Electrica
             Assert.Equal(string.Format(ElectricaCoreLocalizationDictionary.РежимТехнологическойАварии.GetLocalizedString(),
                     " (" + ElectricaCoreLocalizationDictionary.Summer.GetLocalizedString() + ")"),
                 ElLoadsViewHelper.GetCalculationModeTitle(emergencySummer.PowerCalculationMode, emergencySummer.PowerCalculationSeason, split));
+        }
+
+        [Fact]
+        public void A_feeder_with_section_data_opens_the_normal_report_from_its_normal_entry_and_the_emergency_one_from_its_emergency_entry()
+        {
+            var fider = new ElFider(new Mock<IAcadNet> { DefaultValue = DefaultValue.Mock }.Object, Mock.Of<IFiderFillingService>(),
+                Mock.Of<IDbElFiderCraetor>(), Mock.Of<IElEarthingService>(), Mock.Of<IShellBusBuilder>(), Mock.Of<IGxlSetter>(), Mock.Of<IDialogStack>());
+            var items = new PowerCalculationItems(null, null, null, null);
+            ((IPowerCalcObject)fider).SetCalculationData(items);
+            ((IPowerCalcObject)fider).SetSectionCalculationData(items);
+            var service = new Mock<IElFiderService>();
+
+            var menu = new ElFiderEtMenuProvider(fider, service.Object).GetMenuItems();
+
+            menu.Single(item => item.AutomationId == "_powerCalcResultNormal").ClickDelegate(null);
+            service.Verify(s => s.ShowPwReport(fider, ElPowerCalculator.CalcMode.Normal), Times.Once);
+            menu.Single(item => item.AutomationId == "_powerCalcResultEmergency").ClickDelegate(null);
+            service.Verify(s => s.ShowPwReport(fider, ElPowerCalculator.CalcMode.Emergency), Times.Once);
         }
 
         private static ElConsumerData Consumer(WorkSeasonality seasonality) =>
