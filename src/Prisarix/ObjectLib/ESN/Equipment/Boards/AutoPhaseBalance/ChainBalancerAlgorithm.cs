@@ -87,8 +87,9 @@ public sealed class ChainBalancerAlgorithm<T> where T : class, IBalancerItem
             var phaseBalanceAlgorithm = new BalancerAlgorithm<T>(itemsInGroup, currentHeapBalance);
             var solution = phaseBalanceAlgorithm.Solve();
             solutionsList.Add(solution);
-            // Each group's result is added to the starting loads of the next group.
-            currentHeapBalance = currentHeapBalance.AddBalance(solution);
+            // Each group's heaps, which already hold its starting loads, are the starting loads of
+            // the next group.
+            currentHeapBalance = new InitialHeapBalance(solution.Heaps.Select(heap => heap.GroupWeight).ToList());
         }
 
         // Merges each group's heap contents by heap index into a single answer built on the
