@@ -12,6 +12,15 @@ namespace Prisarix.Tests.Electrica
     public sealed class PhaseBalanceTests
     {
         [Fact]
+        public void The_rough_answer_measures_its_spread_against_the_average_of_the_starting_loads_and_the_items()
+        {
+            var solution = new RoughBalancerAlgorithm<Item>(Items(3, 3), new InitialHeapBalance(new[] { 6d, 0, 0 })).Solve();
+
+            // heaps 6, 3, 3 around the average 12 / 3 = 4
+            Assert.Equal(0.75, solution.GetError(), 9);
+        }
+
+        [Fact]
         public void Items_solved_in_groups_end_as_even_as_they_can_over_the_starting_loads()
         {
             var items = Items(5, 4, 4, 3, 3, 3, 2, 2, 2, 1, 1, 1);

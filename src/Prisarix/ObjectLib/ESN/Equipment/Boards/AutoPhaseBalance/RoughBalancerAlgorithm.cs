@@ -29,9 +29,9 @@ public sealed class RoughBalancerAlgorithm<T> where T : class, IBalancerItem
         filteredItems.InsertionSort((item1, item2) => item1.Weight.CompareTo(item2.Weight) * -1);
         _items = filteredItems;
 
-        // The average counts only the items, not the initial heap weights. For weights 5, 3 and 2
-        // over 3 heaps, it is 10 / 3.
-        var itemsWeight = filteredItems.Sum(item => item.Weight);
+        // The average includes the initial heap weights. For starting loads 10, 0, 0 and items
+        // 6 and 2 over 3 heaps, it is 18 / 3 = 6.
+        var itemsWeight = filteredItems.Sum(item => item.Weight) + initialHeapBalance.HeapsBalance.Sum();
         _averageWeight = itemsWeight / initialHeapBalance.HeapsCount;
     }
 
