@@ -65,10 +65,10 @@ public sealed class SchemaNetBuilder : ISchemaNetBuilder
             foreach (EtConnNetItem item in elFider.FiderGroupNet.RootItem.Children)
             {
                 BuildSchemaNet(item, elFider.FiderSchemaNet.RootElement);
-                // Refresh runs after each child, so schemaNet.Wires and ConsumerElements can
-                // receive the same wire or element more than once when there are several children.
-                RefreshSchema(elFider.FiderSchemaNet, elFider);
             }
+
+            // Refresh runs once all children are built, so each wire and element is collected once.
+            RefreshSchema(elFider.FiderSchemaNet, elFider);
 
             if (elFider.FiderGroupNet.RootItem is ElGroupNetItem fiderGNI)
             {
