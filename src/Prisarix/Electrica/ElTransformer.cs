@@ -166,16 +166,12 @@ namespace Prisarix.Electrica
         [Obsolete]
         public double ReactiveSystemUpResistance { get; set; }
 
-        /// <summary>
-        /// This reads the high-voltage catalogue value although the display text key names the
-        /// low-voltage winding; the next property is the mirror case.
-        /// </summary>
         [PropertyOrder(204)]
-        [Property(Text = ElsLocalizationDictionary.Tr_WindingLv_Voltage, Category = ElsLocalizationDictionary.CatDbParameter, Description = ElsLocalizationDictionary.Tr_WindingLv_Voltage, ReadOnly = true)]
+        [Property(Text = ElsLocalizationDictionary.Tr_WindingHv_Voltage, Category = ElsLocalizationDictionary.CatDbParameter, Description = ElsLocalizationDictionary.Tr_WindingHv_Voltage, ReadOnly = true)]
         public double RatedVoltageOfHvWinding => Db?.DbHighVoltage ?? 0d;
 
         [PropertyOrder(205)]
-        [Property(Text = ElsLocalizationDictionary.Tr_WindingHv_Voltage, Category = ElsLocalizationDictionary.CatDbParameter, Description = ElsLocalizationDictionary.Tr_WindingHv_Voltage, ReadOnly = true)]
+        [Property(Text = ElsLocalizationDictionary.Tr_WindingLv_Voltage, Category = ElsLocalizationDictionary.CatDbParameter, Description = ElsLocalizationDictionary.Tr_WindingLv_Voltage, ReadOnly = true)]
         public double RatedVoltageOfLvWinding => Db?.DbLowVoltage ?? 0d;
 
         [UgoProperty]
