@@ -9,6 +9,7 @@ using Prisarix.CAE.ChecksLib;
 using Prisarix.ObjectLib.SCS.Db.DbPanels;
 using Prisarix.ObjectLib.SCS.Db.DbPorts;
 using Prisarix.ObjectLib.SCS.Db.DbWp;
+using Prisarix.ObjectLib.SCS.Ports;
 using Prisarix.ObjectLib.WireCommon.Db.DbScs.Boards;
 using Prisarix.ObjectLib.WireCommon.ScsPanel.Panel;
 using Prisarix.ObjectLib.WireCommon.Traces.Trace;
@@ -109,6 +110,21 @@ namespace Prisarix.Tests.Scs
             twice.DoCheck();
             Assert.Equal((2, 1), (twice.CountSuccObject, twice.CountErrorObject));
             Assert.Same(slave, Assert.Single(Assert.Single(twice.ErrorList).ErrorObject));
+        }
+
+        /// <summary>
+        /// The label mask of a connection's cables (ScsGroupCordsMask): the "From" fields name the connection's own panel,
+        /// the "To" fields its master panel.
+        /// </summary>
+        [Fact]
+        public void A_connections_cable_mask_runs_from_its_own_panel_to_its_master_panel()
+        {
+            Record(new DbScsSwitchUtpPanel { DbId = 5, SlotsCount = 12 });
+            var master = (ScsSwitchPanel)Cabinet("ШР1", (1, 1, true)).PanelList.Single();
+            var port = (ScsGroupPort)Connection(Cabinet("ШР2", (1, 2, true)).PanelList[0], master, 1, 1);
+
+            var mask = ScsGroupCordsMask.GetMaskData(port, new ScsCabelRecord(_net.Object));
+            Assert.Equal(("2", "1"), (mask.PanelIndexFrom, mask.PanelIndexTo));
         }
 
         /// <summary>

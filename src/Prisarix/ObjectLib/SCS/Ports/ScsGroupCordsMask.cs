@@ -195,22 +195,22 @@ public sealed class ScsGroupCordsMask
         var masterOwnerRoomNumber = GetRoomNumber(masterOwnerRoomContour);
         var buildingNumberTo = GetBuildingIndex(masterOwnerRoomContour);
 
-        // Arguments follow the constructor's order, so values built from the port's own owner fill
-        // the "To" properties and the master's values fill the "From" properties. Keep both lists
-        // in step when editing either.
+        // Arguments follow the constructor's order, so the master's values fill the "To"
+        // properties and values built from the port's own owner fill the "From" properties. Keep
+        // both lists in step when editing either.
         return new(
-            ownerShellLabel,
-            ownerShellIndex, 
-            ownerRoomNumber,
-            buildingNumberFrom,
-            ownerPanelIndex,
-            ownerPanelName,
-            masterOwnerPanelIndex, 
-            masterOwnerPanelLabel, 
+            masterOwnerShellLabel,
             masterOwnerShellIndex, 
-            masterOwnerShellLabel, 
             masterOwnerRoomNumber,
-            buildingNumberTo, 
+            buildingNumberTo,
+            masterOwnerPanelIndex,
+            masterOwnerPanelLabel,
+            ownerPanelIndex, 
+            ownerPanelName, 
+            ownerShellIndex, 
+            ownerShellLabel, 
+            ownerRoomNumber,
+            buildingNumberFrom, 
             cabelRecord.UsingCordMark, 
             cabelRecord.CabelNumber.ToString());
     }
