@@ -198,9 +198,9 @@ namespace Prisarix.ObjectLib.SCS.WorkPlaces
 
         public void SetFromLastUsedData(LastUsedWorkPlaceOptionsItem wpData)
         {
+            SelectedWorkPlace = wpData.SelectedWorkPlace;
             Height = wpData.Height;
             LayerName = wpData.LayerName;
-            SelectedWorkPlace = wpData.SelectedWorkPlace;
             WorkPlaceUgo = wpData.WorkPlaceUgo;
         }
 
@@ -228,11 +228,11 @@ namespace Prisarix.ObjectLib.SCS.WorkPlaces
 
             if (arg is ScsWorkPlace workPlace)
             {
+                // The type is taken first, so the height and layer copied from the workplace then
+                // replace the database values this assignment sets.
+                SelectedWorkPlace = workPlace.Db;
                 Height = workPlace.MountingHeightMm;
                 LayerName = workPlace.LayerName;
-                // This assignment overwrites the height and, when the type has a layer, the layer
-                // just copied from the workplace with the database values.
-                SelectedWorkPlace = workPlace.Db;
 
                 // If no symbol data is found for the object, the current symbol stays as it is.
                 if (_woUgoManager.GetWoUgoData(workPlace.AcId, out var ugoData) == ErrCode.Ok)
