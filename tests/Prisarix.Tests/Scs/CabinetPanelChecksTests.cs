@@ -11,6 +11,7 @@ using Prisarix.ObjectLib.SCS.Db.DbPorts;
 using Prisarix.ObjectLib.SCS.Db.DbWp;
 using Prisarix.ObjectLib.SCS.Ports;
 using Prisarix.ObjectLib.WireCommon.Db.DbScs.Boards;
+using Prisarix.ObjectLib.WireCommon.Db.DbScs.Panels;
 using Prisarix.ObjectLib.WireCommon.ScsPanel.Panel;
 using Prisarix.ObjectLib.WireCommon.Traces.Trace;
 using Prisarix.Platform.Platform;
@@ -125,6 +126,23 @@ namespace Prisarix.Tests.Scs
 
             var mask = ScsGroupCordsMask.GetMaskData(port, new ScsCabelRecord(_net.Object));
             Assert.Equal(("2", "1"), (mask.PanelIndexFrom, mask.PanelIndexTo));
+        }
+
+        /// <summary>
+        /// A panel inserted after another from its menu takes the next free slot; one that is not markable (a group panel)
+        /// is titled with its slot and its catalogue name, which is its designation.
+        /// </summary>
+        [Fact]
+        public void A_panel_inserted_after_another_is_titled_with_its_catalogue_name()
+        {
+            Record(new DbScsSwitchUtpPanel { DbId = 5, DbName = "PP-24" });
+            var panel = (ScsPanel)Cabinet("ШР1", (1, 1, false)).PanelList.Single();
+            var inserted = new ScsGroupPanel(_net.Object, _container) { DbId = 5 };
+            _net.Setup(n => n.ObjectFactory.CreateDoFromDb(typeof(IDbScsPanel), It.IsAny<int>())).Returns(inserted);
+
+            panel.GetMenuItems().Single(i => i.AutomationId == "_insertAfter").ClickDelegate(null);
+
+            Assert.Equal("(2) PP-24", inserted.TitleName);
         }
 
         /// <summary>

@@ -705,11 +705,11 @@ namespace Prisarix.ObjectLib.WireCommon.ScsPanel.Panel
                 panelParam.SetSlotDirect(panelParam.SlotNumber + panel.SlotSize);
             }
 
+            // The new panel starts with its catalogue name as its designation.
+            panel.DescriptionName = panel.Name;
             // Placed only after the shift, so its slots are free when the shell inserts it.
             panel.SetSlotDirect(newSlotNumber);
             shell.InsertScsPanel(panel);
-            // The new panel starts with its catalogue name as its designation.
-            panel.DescriptionName = panel.Name;
             if (panel.IsMarkablePanel)
                 _caeMarkableService.MarkObject(panel);
 
