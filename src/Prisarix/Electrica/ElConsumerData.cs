@@ -222,12 +222,12 @@ public sealed class ElConsumerData : ConsumerData<ElConsumerDataContainer>
         switch (season)
         {
             case PowerCalculationSeason.Winter:
-                // A load marked Winter is excluded in the winter calculation, and one marked
-                // Summer in the summer calculation; any other seasonality is never excluded.
-                isNotUseInCurrentSeason = seasonality is WorkSeasonality.Winter;
+                // A load marked Summer is excluded in the winter calculation, and one marked
+                // Winter in the summer calculation; any other seasonality is never excluded.
+                isNotUseInCurrentSeason = seasonality is WorkSeasonality.Summer;
                 break;
             case PowerCalculationSeason.Summer:
-                isNotUseInCurrentSeason = seasonality is WorkSeasonality.Summer;
+                isNotUseInCurrentSeason = seasonality is WorkSeasonality.Winter;
                 break;
             default:
                 throw new ArgumentOutOfRangeException(nameof(season), season, null);

@@ -20,8 +20,8 @@ namespace Prisarix.Tests.Electrica
     /// rows through ElLoadsViewHelper): the four results the power calculator makes (normal and emergency mode, winter and
     /// summer) are the report's direct and forced ones; when every consumer's equipment works all year the seasons are
     /// merged, keeping the first normal and the first emergency result, titled by their mode alone; a seasonal consumer
-    /// keeps all four, titled with their season. A feeder with section data offers both reports in its menu
-    /// (ElFiderEtMenuProvider), each entry opening the mode it names.
+    /// keeps all four, titled with their season, and a load working in one season only counts in that season's results. A
+    /// feeder with section data offers both reports in its menu (ElFiderEtMenuProvider), each entry opening the mode it names.
     /// </summary>
     public sealed class LoadsReportModesTests
     {
@@ -78,6 +78,14 @@ namespace Prisarix.Tests.Electrica
             service.Verify(s => s.ShowPwReport(fider, ElPowerCalculator.CalcMode.Normal), Times.Once);
             menu.Single(item => item.AutomationId == "_powerCalcResultEmergency").ClickDelegate(null);
             service.Verify(s => s.ShowPwReport(fider, ElPowerCalculator.CalcMode.Emergency), Times.Once);
+        }
+
+        [Fact]
+        public void A_load_working_in_winter_only_counts_in_the_winter_calculation_only()
+        {
+            var winter = Consumer(WorkSeasonality.Winter);
+            Assert.False(winter.GetIsNotUseInCalculation(PowerCalculationMode.Normal, PowerCalculationSeason.Winter));
+            Assert.True(winter.GetIsNotUseInCalculation(PowerCalculationMode.Normal, PowerCalculationSeason.Summer));
         }
 
         private static ElConsumerData Consumer(WorkSeasonality seasonality) =>
