@@ -59,14 +59,13 @@ internal sealed class OpsAddressTableUpdateCmd : DocReportCommand<OpsAddressTabl
         var records = new List<OpsAddressTableRecord>();
         foreach (KeyValuePair<int, BuildingsEquipmentUtil.BuildingData> building in util.Buildings)
         {
-            // The first floor of a building names the building as well, later ones only the floor.
+            // The first listed floor of a building names the building as well, later ones only the floor.
             bool isFirst = true;
             foreach (KeyValuePair<int, BuildingsEquipmentUtil.FloorData> floor in building.Value.Floors)
             {
                 string heading = isFirst
                     ? string.Format(OpsAddinLocalizationDictionary.Здание_0__Этаж_1_0.GetLocalizedString(), building.Key, floor.Key)
                     : string.Format(ObjectLibCoreLocalizationDictionary.Этаж_0.GetLocalizedString(), floor.Key);
-                isFirst = false;
 
                 var floorRecords = new List<OpsAddressTableRecord>();
                 foreach (BuildingsEquipmentUtil.RoomData room in floor.Value.Rooms)
@@ -80,6 +79,7 @@ internal sealed class OpsAddressTableUpdateCmd : DocReportCommand<OpsAddressTabl
                 // A floor without addressable devices leaves no heading.
                 if (floorRecords.Count > 0)
                 {
+                    isFirst = false;
                     records.Add(new OpsAddressTableRecord { Name = heading });
                     records.AddRange(floorRecords);
                 }

@@ -69,22 +69,21 @@ namespace Prisarix.OPS.AddIn.Reports.GuardAnnunciatorReport
          List<GuardAnnunciatorReportRecord> records = new List<GuardAnnunciatorReportRecord>();
          foreach (KeyValuePair<int, BuildingsEquipmentUtil.BuildingData> building in util.Buildings)
          {
-            // Only the first floor of each building that is handled carries the building number in
+            // Only the first floor of each building that is listed carries the building number in
             // its heading; later floors show the floor alone, e.g. "Building 1, floor 1" then
             // "Floor 2".
             bool isFirst = true;
             foreach (KeyValuePair<int, BuildingsEquipmentUtil.FloorData> floor in building.Value.Floors)
             {
                GuardAnnunciatorReportRecord groupRecord = new GuardAnnunciatorReportRecord();
-               // The flag is cleared even when this floor turns out to be empty and its heading is
-               // dropped, so a building whose first floor has no sounders never shows its number.
+               // The flag is cleared only when this floor's heading is added, so the first floor
+               // with sounders shows the building number.
                if (isFirst)
                {
                   groupRecord.AnnunciatorLabel =
                      string.Format(OpsAddinLocalizationDictionary.Здание_0__Этаж_1_0.GetLocalizedString(),
                                    building.Key,
                                    floor.Key);
-                  isFirst = false;
                }
                else
                {
@@ -106,6 +105,7 @@ namespace Prisarix.OPS.AddIn.Reports.GuardAnnunciatorReport
                // empty floors leave no heading.
                if (annRecords.Count > 0)
                {
+                  isFirst = false;
                   records.Add(groupRecord);
                   records.AddRange(annRecords);
                }
