@@ -181,7 +181,7 @@ namespace Prisarix.Electrica
                 // This reads the slave's own cached threads, computing them if needed.
                 foreach (var inPhaseThread in wireSlaveObj.RequiredPhaseThreads)
                 {
-                    var tmpThread = new ElPhaseThread(inPhaseThread.SourceId, inPhaseThread.CabelId, inPhaseThread.Phase);
+                    var tmpThread = new ElPhaseThread(inPhaseThread.SourceId, inPhaseThread.CabelId, inPhaseThread.Phase, inPhaseThread.ThreadId);
                     // Threads sourced at this section are re-pointed upstream: PE, N and PEL go to
                     // the earth id, all others to the phase source id.
                     if (inPhaseThread.SourceId == AcId)

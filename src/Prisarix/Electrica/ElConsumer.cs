@@ -361,7 +361,7 @@ namespace Prisarix.Electrica
                 {                   
                     foreach (var thread in csableConsumer.RequiredPhaseThreads)
                     {                        
-                        var newThread = new ElPhaseThread(thread.SourceId, thread.CabelId, thread.Phase);
+                        var newThread = new ElPhaseThread(thread.SourceId, thread.CabelId, thread.Phase, thread.ThreadId);
                         // Conductors sourced at this consumer are re-sourced upstream: phase ids 3
                         // to 5 go to the earth source, all others to the phase source. Threads
                         // from other sources keep their source.
