@@ -22,23 +22,6 @@ public sealed class InitialHeapBalance
         HeapsBalance = new List<double>(heapsBalance.HeapsBalance);
     }
 
-    /// <summary>
-    /// Returns a new balance and leaves this one unchanged. It expects the solution to have at
-    /// least as many heaps as there are entries here.
-    /// </summary>
-    public InitialHeapBalance AddBalance(PhaseBalanceSolution solution)
-    {
-        Guard.ThrowIf.Argument.IsNull(solution);
-
-        var newHeapsBalance = new List<double>(HeapsBalance);
-        for (int i = 0; i < newHeapsBalance.Count; i++)
-        {
-            newHeapsBalance[i] += solution.Heaps[i].GroupWeight;
-        }
-
-        return new InitialHeapBalance(newHeapsBalance);
-    }
-
     public IReadOnlyList<double> HeapsBalance { get; }
     public int HeapsCount => HeapsBalance.Count;
 }
