@@ -408,7 +408,7 @@ namespace Prisarix.Acad
 
         /// <summary>
         /// This walks the whole content tree depth-first and moves each part by offsetVec. A null
-        /// child is not drawn, but it is still passed down the recursion.
+        /// child is skipped.
         /// </summary>
         protected static IEnumerable<IViewPart> GetStructureObject3DViews(Point3d offsetVec, IAcadObject acadObj)
         {
@@ -423,8 +423,8 @@ namespace Prisarix.Acad
                         viewPart.Move(offsetVec.X, offsetVec.Y, offsetVec.Z);
                     }
                     viewParts.AddRange(newViewParts);
+                    viewParts.AddRange(GetStructureObject3DViews(offsetVec, acadObject));
                 }
-                viewParts.AddRange(GetStructureObject3DViews(offsetVec, acadObject));
             }
 
             return viewParts;
