@@ -120,13 +120,10 @@ namespace Prisarix.Acad.Module.Tests
                                 Assert.Message(new TestMessage((string.Format(LocalizationManagerExtension.GetLocalizedString<CadToolwareLocalizationDictionary>(CadToolwareLocalizationDictionary._0__ВерсияВышеВерсииВБазовомКлассе), type.FullName)), TestMessageType.Error));
                                 localSuccess = false;
                             }
-                            // The failure flag and the counter are only updated when the base type
-                            // also has an int Version field, so a version mismatch in a type
-                            // without one is reported but does not fail the test.
-                            if (!localSuccess)
-                                fullSuccess = false;
-                            checkedTypes++;
                         }
+                        if (!localSuccess)
+                            fullSuccess = false;
+                        checkedTypes++;
                     }
                 }
             }
