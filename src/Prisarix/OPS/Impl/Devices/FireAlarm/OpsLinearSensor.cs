@@ -78,10 +78,9 @@ namespace Prisarix.OPS.Impl.Devices.FireAlarm
         {
             List<IDbSpecificationObject> specItems = base.GetChildReportObjects(specFiltersInfo);
 
-            // The sensor base is added twice, so the parts list counts two bases per sensor.
+            // The sensor base is listed once per sensor when a base is fitted and the filter admits it.
             if (HasBase && SensorBase != null && specFiltersInfo.ShowObject(this))
             {
-                specItems.Add(SensorBase);
                 specItems.Add(SensorBase);
             }
 
