@@ -253,13 +253,13 @@ namespace Prisarix.OPS.Impl.Devices
                     case OpsBatteryConnectType.NotSpecified:
                         return IsReadOnlyCurrentCapacity ? Db.BatteryCapacity : _currentCapacity;
                     case OpsBatteryConnectType.Serial:
-                        // In series the battery capacity is multiplied by the count. Example: 2
+                        // In series only the voltage grows, so the result is the capacity of a
+                        // single battery, whatever the count.
+                        return Batteries.Db.Capacity;
+                    case OpsBatteryConnectType.Parallel:
+                        // In parallel the battery capacity is multiplied by the count. Example: 2
                         // batteries of 7 give 14.
                         return BatteryCount * Batteries.Db.Capacity;
-                    case OpsBatteryConnectType.Parallel:
-                        // In parallel the result is the capacity of a single battery, whatever the
-                        // count.
-                        return Batteries.Db.Capacity;
                     case OpsBatteryConnectType.Combination:
                         // A ParallelConnectionCount of 0 is treated like 1 so the capacity does
                         // not drop to zero. Example: 3 × 7 gives 21.
