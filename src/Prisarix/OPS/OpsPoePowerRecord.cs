@@ -129,12 +129,6 @@ namespace Prisarix.OPS {
         private void AddDevice(IOpsSlotSocket deviceSlot) {
             // Если это не устройство, а слот без устройства возвращаемся
             if (deviceSlot.GetParent<IOpsPoeSupportDevice>() is not IOpsPoeSupportDevice device) {
-                // A socket with no device on it still adds its own PoE power, so a reserved empty
-                // port counts against the budget.
-                if (deviceSlot.IsPoE) {
-                    SumDevicesPoe += deviceSlot.PoePower;
-                }
-
                 return;
             }
 
