@@ -190,7 +190,8 @@ namespace Prisarix.SCS.Reports.SchemaReport
         }        
 
         // Reconciles PostList with the posts found now: posts absent from postDic are dropped,
-        // existing ones keep their numbers, and only new names get the next number.
+        // existing ones keep their numbers but take the objects found now, and only new names get
+        // the next number.
         private void AnalyzePosts(IDictionary<string, List<IWcPostObject>> postDic)
         {
             var toRemove = new List<Post>();
@@ -208,17 +209,19 @@ namespace Prisarix.SCS.Reports.SchemaReport
 
             foreach (var pair in postDic)
             {
-                var exists = false;                
+                Post existing = null;                
                 foreach (var post in PostList)
                 {
                     if (post.PostName == pair.Key)
                     {
-                        exists = true;
+                        existing = post;
                         break;
                     }
                 }
-                if (exists)
+                if (existing != null)
                 {
+                    // The post keeps its number and takes the objects found now.
+                    PostList[PostList.IndexOf(existing)] = new Post(pair.Key, existing.PostNumber, BuildingIndex, pair.Value);
                     continue;
                 }
                 AddNewPost(pair);
