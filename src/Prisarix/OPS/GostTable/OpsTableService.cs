@@ -29,7 +29,7 @@ namespace Prisarix.OPS.GostTable
 
         /// <summary>
         /// Returns the first registered table whose TableType matches. Tables that do not implement
-        /// IOpsTable, such as the noise and frequency tables, can never be found here.
+        /// IOpsTable can never be found here.
         /// </summary>
         public ICaeColumnInfoTable GetTable(OpsTableEnum tableId)
         {
