@@ -88,10 +88,10 @@ namespace Prisarix.Studio.Solution
                         break;
 
                     case ItemCollectionChangeAction.Remove:
-                        // The document is detached and dropped from Documents before the removing
-                        // event is raised.
-                        RemoveDocument(item);
+                        // The removing event is raised while the document is still in Documents;
+                        // it is detached and dropped from them afterwards.
                         Studio.Instance.Events.ProjectEvents.RaiseDocumentRemoving(item);
+                        RemoveDocument(item);
                         break;
                 }
             }
