@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Autodesk.Revit.DB;
+using Moq;
 using Prisarix.Dropship.Resources;
 using Prisarix.DropshipAddin;
 using Prisarix.EBimSerializer.Serialize;
@@ -10,9 +11,13 @@ using Prisarix.EBimSerializer.Serialize.Serializers;
 using Prisarix.EBimSerializer.Serialize.Shapes;
 using Prisarix.Geometry.Objects;
 using Prisarix.RbimExchange.Import;
+using Prisarix.RbimExchange.Import.CategoriesTools;
+using Prisarix.RbimExchange.Import.FamilyFactory;
 using Prisarix.RbimExchange.Import.GraphicFactory;
 using Prisarix.RbimExchange.Import.ProgressWindow;
 using Prisarix.RBim.RPlatform.Application;
+using Prisarix.RBim.RPlatform.Exceptions;
+using Prisarix.RBim.RPlatform.General;
 using Prisarix.RBim.RPlatform.Geometry;
 using Prisarix.RPlatform.Realization.General;
 using Prisarix.ValueObjects.Common;
@@ -108,6 +113,34 @@ namespace Prisarix.Tests.Revit
                 Assert.Equal(1000, box.Max.X.GetValueInMm().Value, 0);
                 transaction.Commit();
             }
+        }
+
+        [Fact]
+        public void A_family_whose_shape_the_host_refuses_is_not_made_and_its_document_is_closed()
+        {
+            // the host refuses to build the tetrahedron's shape (its builder raises the platform's invalid operation)
+            var mm = new Func<double, double, double, Position3D>((x, y, z) => new Position3D(Coordinate.FromMm(x), Coordinate.FromMm(y), Coordinate.FromMm(z)));
+            var mesh = new Mesh(new[] { mm(0, 0, 0), mm(100, 0, 0), mm(0, 100, 0), mm(0, 0, 100) },
+                new[] { 3, 0, 2, 1, 3, 0, 1, 3, 3, 0, 3, 2, 3, 1, 2, 3 });
+            var graphic = new EBimCustomGraphic(new[] { new ShellEntity(mesh, new Color(10, 10, 200, 0)) }, Position3D.Zero,
+                new RotationAngles(Angle.Zero, Angle.Zero, Angle.Zero));
+            var element = new Element("Cabinet", Position3D.Zero, new PropertyInfo[0],
+                new Transformation(Vector3D.XAxis, Vector3D.YAxis, Vector3D.ZAxis), "Cabinet", new EBimGlobalId(1, 2, 3));
+            var family = new Mock<IRevitDocument> { DefaultValue = DefaultValue.Mock };
+            Mock.Get(family.Object.GeometryFactory).Setup(g => g.TransformFactory)
+                .Returns(new Prisarix.RPlatform.Realization.Geometry.TransformFactory());
+            Mock.Get(family.Object.GeometryFactory.TessellatedShapeBuilder).Setup(b => b.Build())
+                .Throws(new PrisarixInvalidOperationException("The faces do not close a solid."));
+            var project = new Mock<IRevitDocument> { DefaultValue = DefaultValue.Mock };
+            Mock.Get(project.Object.Application).Setup(a => a.NewFamilyDocument(It.IsAny<string>())).Returns(family.Object);
+            var information = Mock.Of<IApplicationInformation>(i => i.FamilyTemplatesDirectory == Path.GetTempPath());
+            var categories = new CategoriesProvider(Mock.Of<ICategorySerializer>(c => c.Deserialize() == new System.Collections.Generic.Dictionary<string, string>()));
+
+            Assert.False(new PointBasedFamilyFactory(information, categories)
+                .TryCreateFamily(project.Object, new[] { graphic }, element, "Cabinet", Path.GetTempPath(), out var made));
+
+            Assert.Null(made);
+            family.Verify(d => d.Close(false), Times.Once);
         }
     }
 }

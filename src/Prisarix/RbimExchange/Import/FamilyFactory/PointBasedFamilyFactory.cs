@@ -73,10 +73,13 @@ namespace Prisarix.RbimExchange.Import.FamilyFactory
 					catch (TargetInvocationException exception)
 					{
 						// A PrisarixInvalidOperationException raised inside a factory abandons the
-						// whole family and returns false. Any other failure is rethrown.
+						// whole family: its changes are rolled back, its document is closed unsaved
+						// and false is returned. Any other failure is rethrown.
 						if (exception.InnerException is PrisarixInvalidOperationException)
 						{
 							family = null;
+							transaction.Rollback();
+							doc.Close(false);
 							return false;
 						}
 						throw;
