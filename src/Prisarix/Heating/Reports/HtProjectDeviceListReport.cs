@@ -179,13 +179,14 @@ namespace Prisarix.Heating.Reports
             {
                 try
                 {
-                    // If deserialization fails, the message goes to the console and the previous
-                    // Devices list is kept; images are still loaded for that list.
+                    // If deserialization fails, the message goes to the console and the exception
+                    // on to the caller, which marks the document as corrupted.
                     this.Devices = (List<HtDeviceRecordBase>)deviceSerializer.Deserialize(stream);
                 }
                 catch (Exception e)
                 {
                     Console.WriteLine(e.Message);
+                    throw;
                 }
             }
 
