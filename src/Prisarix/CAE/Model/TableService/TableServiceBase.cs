@@ -40,8 +40,10 @@ namespace Prisarix.CAE.Model.TableService {
     /// in a table are kept.
     /// </summary>
     public override void Activate() {
-      try {
-        foreach (var table in _tableList) {
+      // Each table is read on its own, so a file that fails to read leaves only its table
+      // unloaded and the following tables still load.
+      foreach (var table in _tableList) {
+        try {
           var sourceFile = PathCombiner.Combine(FilePath, table.FileName);
           System.Collections.IList tableRows = null;
           // A missing file is treated like an empty one and leads to the warning below.
@@ -60,9 +62,9 @@ namespace Prisarix.CAE.Model.TableService {
             _messageBox.Show(string.Format(error, sourceFile),PlatformLocalizationDictionary.Error, MessageBoxButton.Ok, MessageBoxImage.Warning);
           }
         }
-      }
-      catch (System.Exception e) {
-        ExceptionLogger.Log(e, CaeModelLocalizationDictionary.ЗагрузкаТаблицTableServiceBase.GetLocalizedString());
+        catch (System.Exception e) {
+          ExceptionLogger.Log(e, CaeModelLocalizationDictionary.ЗагрузкаТаблицTableServiceBase.GetLocalizedString());
+        }
       }
     }
 
