@@ -85,8 +85,8 @@ namespace Prisarix.Electrica
 
                         #endregion
 
-                        // All exceptions while drawing are swallowed. The finally block still
-                        // closes the template database.
+                        // An exception while drawing goes on to the caller. The finally block
+                        // still closes the template database.
                         try
                         {
                             #region Создаем листы с схемой
@@ -121,6 +121,7 @@ namespace Prisarix.Electrica
                         }
                         catch (Exception)
                         {
+                            throw;
                         }
                         finally
                         {
