@@ -29,10 +29,10 @@ namespace Prisarix.Piping.Common.Checks.StandPipeChecks
         /// <inheritdoc />
         protected override void Check()
         {
-            // Keyed by trunk name only, so same-named stands in different buildings are merged
-            // into one entry, and the first stand seen with a name is the one reported for every
-            // error on that trunk.
-            var standFloorParentSegment = new Dictionary<string, StandFloorParentPair>();
+            // Keyed by building and trunk name, as names need to be unique only within a building,
+            // so same-named stands of different buildings stay apart; the first stand seen of a
+            // trunk is the one reported for every error on it.
+            var standFloorParentSegment = new Dictionary<(int, string), StandFloorParentPair>();
             var floorNumbers = new List<int>();
 
             foreach (var node in AcadNet.Nodes)
@@ -45,13 +45,13 @@ namespace Prisarix.Piping.Common.Checks.StandPipeChecks
 
                     // Each floor number is kept once per trunk, so several stand segments on one
                     // floor count as a single floor.
-                    if (standFloorParentSegment.TryGetValue(standPipe.TrunkName, out StandFloorParentPair floorParent))
+                    if (standFloorParentSegment.TryGetValue((floor.BuildingIndex, standPipe.TrunkName), out StandFloorParentPair floorParent))
                     {
                         if (!floorParent.FloorNumbers.Contains(floor.RoomFloor))
                             floorParent.FloorNumbers.Add(floor.RoomFloor);
                     }
                     else
-                        standFloorParentSegment.Add(standPipe.TrunkName, new StandFloorParentPair
+                        standFloorParentSegment.Add((floor.BuildingIndex, standPipe.TrunkName), new StandFloorParentPair
                         {
                             FloorNumbers = new List<int> { floor.RoomFloor },
                             Parent = standPipe
@@ -135,7 +135,7 @@ namespace Prisarix.Piping.Common.Checks.StandPipeChecks
         }
 
         /// <summary>
-        /// Holds the floor numbers collected for one trunk name, plus the stand used as the
+        /// Holds the floor numbers collected for one trunk of a building, plus the stand used as the
         /// reported object.
         /// </summary>
         private sealed class StandFloorParentPair
