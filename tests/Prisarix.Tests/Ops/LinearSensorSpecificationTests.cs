@@ -1,7 +1,9 @@
+using System;
 using System.Linq;
 using System.Reflection;
 using Moq;
 using Prisarix.Acad.Net;
+using Prisarix.Acad.Objects.DefaultDataSetter;
 using Prisarix.CAE.Model.Markers;
 using Prisarix.OPS.Db.DbTables.DbAnnunciators;
 using Prisarix.OPS.Db.DbTables.DbDevices;
@@ -14,8 +16,9 @@ namespace Prisarix.Tests.Ops
 {
     /// <summary>
     /// The rows a linear detector block adds to the specification: a block whose catalogue record has a base lists the
-    /// base it is given once. A block asks the platform's container for its services when it is made, so the test sets
-    /// the container (as the SCS admissibility test does) and runs in that test's collection, alone.
+    /// base it is given once, and a new block is put on the linear detector layer. A block asks the platform's container
+    /// for its services when it is made, so the test sets the container (as the SCS admissibility test does) and runs in
+    /// that test's collection, alone.
     /// </summary>
     [Collection(nameof(AdmissibilityCheckTests))]
     public sealed class LinearSensorSpecificationTests
@@ -51,6 +54,28 @@ namespace Prisarix.Tests.Ops
             {
                 ContainerField.SetValue(null, saved);
                 new DbOpsFireLinearSensor().SetEmptyObject(emptySensor);
+            }
+        }
+
+        [Fact]
+        public void A_new_linear_detector_is_put_on_the_linear_sensor_layer()
+        {
+            var layers = new Mock<IObjectDefaultLayerSetter>();
+            var setter = (IDefaultDataSetterT<OpsLinearSensor>)Activator.CreateInstance(
+                typeof(OpsLinearSensor).Assembly.GetType("Prisarix.OPS.Impl.Devices.FireAlarm.OpsLinearSensorDefaultLayerSetter"), layers.Object);
+            var saved = ContainerField.GetValue(null);
+            ContainerField.SetValue(null, new Mock<IContainer> { DefaultValue = DefaultValue.Mock }.Object);
+            try
+            {
+                var receiver = new OpsLinearSensorReceiver(new OpsNet().Net.Object);
+
+                setter.SetupObject(receiver);
+
+                layers.Verify(l => l.SetDefaultLayer(receiver, "OpsLinearSensor"));
+            }
+            finally
+            {
+                ContainerField.SetValue(null, saved);
             }
         }
     }

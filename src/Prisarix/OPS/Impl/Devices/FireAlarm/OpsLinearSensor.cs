@@ -31,7 +31,7 @@ namespace Prisarix.OPS.Impl.Devices.FireAlarm
 
         public void SetupObject(OpsLinearSensor objToSetup)
         {
-            _defaultLayerSetter.CreateLayer(objToSetup.AcId.paperId, "OpsLinearSensor");
+            _defaultLayerSetter.SetDefaultLayer(objToSetup, "OpsLinearSensor");
         }
     }
     /// <summary>
