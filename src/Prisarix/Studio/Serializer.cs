@@ -192,9 +192,9 @@ namespace Prisarix.Studio
 				}
 			}
 
-			// ToString uses the current culture, so a double written under one culture may not
-			// parse under another.
-			writer.WriteValue(value.ToString());
+			// Numbers are written with the invariant culture, as Converter reads them back under
+			// any culture.
+			writer.WriteValue(Prisarix.Studio.Utils.Converter.ToString(value));
 
 			writer.WriteEndElement();
 		}
