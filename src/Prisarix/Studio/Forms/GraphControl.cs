@@ -491,12 +491,12 @@ public class GraphControl : UserControl
                 break;
 
             case GraphType.Ln:
-                // Values up to e are unchanged, and above e the result is e + ln, so e squared
-                // becomes e + 2.
+                // Values up to e are unchanged, and above e the result is e - 1 + ln, so e squared
+                // becomes e + 1, joining the unchanged range at e.
                 if (value <= Math.E)
                     return value;
 
-                result = Math.E + Math.Log(value);
+                result = Math.E - 1 + Math.Log(value);
                 break;
         }
 
