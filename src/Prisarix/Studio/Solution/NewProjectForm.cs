@@ -285,13 +285,12 @@ namespace Prisarix.Studio.Solution
 
         private void _nameBox_TextChanged(object sender, EventArgs e)
         {
-            // Only when creating a new workspace without its own folder does the workspace name
-            // follow the project name and the name get validated.
+            // The name is validated in every mode. Only when creating a new workspace without its
+            // own folder does the workspace name follow the project name.
+            CheckFileNameError(_nameBox);
+            CheckErrors();
             if (_workspaceAction.SelectedIndex == 0 && !_createWorkspaceDirectory.Checked)
             {
-                CheckFileNameError(_nameBox);
-                CheckErrors();
-
                 _workspaceNameBox.Text = _nameBox.Text;
             }
 
