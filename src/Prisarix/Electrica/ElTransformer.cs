@@ -400,8 +400,9 @@ namespace Prisarix.Electrica
             get
             {
                 List<ICaeFider> fiders = InputFiders;
-                // The first input feeder must also be an IElSupplyObject, or the cast throws.
-                return fiders.Count > 0 ? ((IElSupplyObject)fiders[0]).CalcResult : new ScsPwCalcResult();
+                // The list always holds the feeder child, null when there is none; then an empty
+                // result is returned. The feeder must also be an IElSupplyObject, or the cast throws.
+                return fiders.Count > 0 && fiders[0] != null ? ((IElSupplyObject)fiders[0]).CalcResult : new ScsPwCalcResult();
             }
         }
 
