@@ -78,6 +78,20 @@ namespace Prisarix.Tests.Electrica
             Assert.Equal(0, board.PhaseDisbalance, 9);
         }
 
+        [Fact]
+        public void A_boards_total_takes_a_groups_compensation_off_once()
+        {
+            var group = Result(kc: 1);
+            group.Calculate(false, new List<IItem> { Consumer(ElPhaseEnum.ABC, 10, 0.8, qnom: 4.5) }, PhaseCountEnum.THREE);
+
+            var board = new PcResult();
+            board.Calculate(new List<PcResult> { group }, PhaseCountEnum.THREE);
+
+            Assert.Equal(3, group.Qcalc, 9);
+            Assert.Equal(3, board.Qcalc, 9);
+            Assert.Equal(3, board.QcalcPhase, 9);
+        }
+
         private static PcResult Result(double kc)
         {
             var root = new Mock<IPowerCalcData>();
@@ -87,11 +101,12 @@ namespace Prisarix.Tests.Electrica
             return result;
         }
 
-        private static IConsumerData Consumer(ElPhaseEnum phase, double pnom, double cosPhi, bool leftOut = false)
+        private static IConsumerData Consumer(ElPhaseEnum phase, double pnom, double cosPhi, bool leftOut = false, double qnom = 0)
         {
             var consumer = new Mock<IConsumerData>();
             consumer.SetupGet(c => c.Phase).Returns(phase);
             consumer.SetupGet(c => c.Pnom).Returns(pnom);
+            consumer.SetupGet(c => c.Qnom).Returns(qnom);
             consumer.SetupGet(c => c.CosPhi).Returns(cosPhi);
             consumer.SetupGet(c => c.TgPhi).Returns(Math.Sqrt(1 - cosPhi * cosPhi) / cosPhi);
             consumer.SetupGet(c => c.Kpd).Returns(1);

@@ -503,8 +503,9 @@ namespace Prisarix.Electrica.Calc
             {
                 Pabc_inst += result.Pabc_inst;
                 // Child Q is rebuilt from the child's P times its overall tg phi, not taken from
-                // the child's own Q sums.
-                Pabc += result.Pabc; Qabc += result.Pabc * result.TgPhi;
+                // the child's own Q sums. That tg phi already carries the child's compensation, so
+                // QabcComp, summed below and taken off again, is added back here.
+                Pabc += result.Pabc; Qabc += result.Pabc * result.TgPhi + result.QabcComp;
                 QabcComp += result.QabcComp;
                 Pabc_skipped += result.Pabc_skipped;
                 Pphase_skipped += result.Pphase_skipped;
