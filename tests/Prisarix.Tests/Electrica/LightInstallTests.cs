@@ -13,6 +13,7 @@ using Prisarix.SCS;
 using Prisarix.Utils.Point3d;
 using Xunit;
 using static Prisarix.Acad.AcadContour;
+using IContainer = Prisarix.Platform.Platform.IContainer;
 
 namespace Prisarix.Tests.Electrica
 {
@@ -54,6 +55,33 @@ namespace Prisarix.Tests.Electrica
             Assert.Equal(2, placed.Count);
             Assert.Equal((1000.0, 500.0), (Math.Round(placed[0].X), Math.Round(placed[0].Y)));
             Assert.Equal((1000.0, 500.0), (Math.Round(placed[1].X), Math.Round(placed[1].Y)));
+        }
+
+        [Fact]
+        public void Placing_one_work_area_keeps_the_luminaires_of_the_others_in_the_rooms_mounted_count()
+        {
+            var net = new Mock<IAcadNet> { DefaultValue = DefaultValue.Mock }.Object;
+            var room = new RoomContour(net);
+            var lighting = new ElRoomExtension(net);
+            room.AddChild(lighting);
+            room.AddChild(new CaeRoomExtension(net));
+            var roomData = new ElLumRoomData(lighting);
+            // one luminaire already stands at (0, 0), in another work area than this one
+            Mock.Get(net.ModelAreaData).Setup(a => a.GetObjectsInsideArea<ElLighting>(room, true))
+                .Returns(new List<ElLighting> { new ElLighting(net, Mock.Of<IContainer>()) });
+            var area = new AcadCountourRect();
+            area.Vertecies.AddRange(new[] { new Point3d(4000, 0, 0), new Point3d(6000, 0, 0), new Point3d(6000, 3000, 0), new Point3d(4000, 3000, 0) });
+            var rect = new CwRoomRectData { A = 2000, B = 3000, CalculatedLightCount = 1, ActualLightCount = 1 };
+            rect.LightPositions.Add(new Point3d(500, 1000, 0));
+            roomData.RectList.Add(rect);
+            var ugo = default(WoUgoData);
+            var symbols = new Mock<IUgoBaseComponent>();
+            symbols.Setup(s => s.ShowUgoBase(out ugo, It.IsAny<int>(), It.IsAny<Type>(), It.IsAny<int>(), It.IsAny<bool>())).Returns(true);
+            var installer = new LightInstaller(Mock.Of<IWoObjectFactory>(), symbols.Object, Mock.Of<IUgoTypes>());
+
+            Assert.True(installer.InstallLightingsForRect(room, new DbElLighting(), roomData, rect, area, new LightCoordCalcParams(1, 1, 0, 0), LightingCountType.Actual));
+
+            Assert.Equal(2, roomData.LumRoomData.MountedLightingsCount);
         }
     }
 }

@@ -165,8 +165,8 @@ namespace Prisarix.Electrica.Calc.LightCalc
       };
 
       roomData.LumRoomData.CalcLux = lightInstData.ActIlumination;
-      // Counts are added per work area, which is why every caller resets them to zero before
-      // placing lights.
+      // Counts are added per work area, which is why every caller resets them before placing
+      // lights (the mounted count to the luminaires left in the room's other work areas).
       roomData.LumRoomData.MountedLightingsCount += (int) lightInstData.ActualLightCount;
       roomData.LumRoomData.CalcLightingsCount += (int) lightInstData.CalculatedLightCount;
 
@@ -321,13 +321,16 @@ namespace Prisarix.Electrica.Calc.LightCalc
     /// </summary>
     private void DetachAllLightingFromRoomRect(AcadContour room, AcadCountourRect contourRect, IElLumRoomData roomData)
     {
-      // Only luminaires whose position lies inside this work area are removed. The room totals are
-      // still reset to zero, so they count only the lights placed afterwards.
-      var lightToDelete = room.Net.ModelAreaData.GetObjectsInsideArea<ElLighting>(room, true)
+      // Only luminaires whose position lies inside this work area are removed. The mounted total
+      // then counts the luminaires left in the other work areas; the calculated total is still
+      // reset to zero, so it counts only the lights placed afterwards.
+      var lightsInRoom = room.Net.ModelAreaData.GetObjectsInsideArea<ElLighting>(room, true);
+      var lightToDelete = lightsInRoom
                               .Where(light => contourRect.IsPointInside(light.AreaPosition))
                               .ToList();
 
       DeleteLightsAndResetLightsCount(roomData, lightToDelete);
+      roomData.LumRoomData.MountedLightingsCount = lightsInRoom.Count - lightToDelete.Count;
     }
   }
 }
