@@ -97,8 +97,8 @@ public sealed class LpmResultsViewModel
     }
 
     /// <summary>
-    /// One contour set feeds both the fills and the outlines, so they match. Only plain isolines
-    /// are removed first.
+    /// One contour set feeds both the fills and the outlines, so they match. The old isolines of
+    /// both kinds and their fills are removed first.
     /// </summary>
     private void DrawFilledIsolines()
     {
