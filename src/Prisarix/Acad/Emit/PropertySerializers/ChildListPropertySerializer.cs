@@ -56,8 +56,11 @@ internal sealed class ChildListPropertySerializer : PropertySerializerGetterBase
 
     public void SaveValue(PropertySerializeData propertySerializeData, bool deepSave)
     {
-        // The list must not be null here; Count is read without a check.
         IList list = Getter(propertySerializeData.Obj);
+        // A null list is left out, as on load; the nested records stored for it are kept.
+        if (list == null) {
+            return;
+        }
         IReadOnlyList<IDsData> dataList = null;
         bool check = false;
         dataList = propertySerializeData.DsData.DataCollection.GetDsData(PropertyInfo.Name);
