@@ -135,12 +135,12 @@ public sealed class UgoObjectInstaller : IUgoObjectInstaller
 		// afterwards.
 		using (wo)
 		{
+			// A type id of zero or below is reported as a plain object and no node is made.
+			if (UgoSettedWithNoType(ugoData, wo)) return null;
 			if (!_ugoTypesComponent.ContainsTypeId(ugoData.UgoElemTypeId)) return null;
 			Type classInfo = _ugoTypesComponent.GetTypeById(ugoData.UgoElemTypeId);
 			if (classInfo == null) return null;
 			if (!classInfo.IsSubclassOf(typeof(AcadNode))) return null;
-			// A type id of zero or below is reported as a plain object and no node is made.
-			if (UgoSettedWithNoType(ugoData, wo)) return null;
 			Type objectType = GetObjectType(ugoData.UgoElemTypeId);
 			if (objectType == null) return null;
 			return net.ObjectFactory.CreateWo(objectType, wo);
