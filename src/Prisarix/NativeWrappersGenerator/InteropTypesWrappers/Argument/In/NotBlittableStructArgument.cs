@@ -6,6 +6,7 @@ using System.Reflection.Emit;
 using Prisarix.NativeWrappersGenerator.Generators;
 using Prisarix.NativeWrappersGenerator.InteropTypesWrappers.Argument.In.Field;
 using Prisarix.NativeWrappersGenerator.MarshalAsPrisarixAttribute;
+using Prisarix.NativeWrappersGenerator.TypesInfo;
 
 namespace Prisarix.NativeWrappersGenerator.InteropTypesWrappers.Argument.In;
 
@@ -18,7 +19,7 @@ internal sealed class NotBlittableStructArgument : IMarshalArgument
     private readonly int _argumentIndex;
     private readonly InternalStructure _internalStructure;
     private readonly IReadOnlyList<IInternalField> _internalStructureFields;
-
+    private LocalBuilder? _structureLocal;
 
     internal NotBlittableStructArgument(int argumentIndex, Type originalStructureType,
         InternalStructGenerator structGenerator)
@@ -41,7 +42,7 @@ internal sealed class NotBlittableStructArgument : IMarshalArgument
     {
         Guard.ThrowIf.Argument.IsNull(ilGenerator, nameof(ilGenerator));
 
-        var structureLocalBuilder = ilGenerator.DeclareLocal(_internalStructure.GeneratedType);
+        var structureLocalBuilder = _structureLocal = ilGenerator.DeclareLocal(_internalStructure.GeneratedType);
         ilGenerator.Emit(OpCodes.Ldloca_S, structureLocalBuilder);
         // Zeroes the generated structure first so that every field starts from a known value
         // before the converters fill it.
@@ -65,6 +66,16 @@ internal sealed class NotBlittableStructArgument : IMarshalArgument
 
     public void PickUpArgumentFromStackIfNeed(ILGenerator ilGenerator)
     {
+        // Frees the copies that the string fields made with StringToHGlobalUni before the call.
+        for (var i = 0; i < _internalStructureFields.Count; i++)
+        {
+            if (_internalStructureFields[i] is LpwStrInternalField)
+            {
+                ilGenerator.Ldloc(_structureLocal);
+                ilGenerator.Emit(OpCodes.Ldfld, _internalStructure.GeneratedFields[i]);
+                ilGenerator.Emit(OpCodes.Call, MarshalInfo.FreeHGlobalMethodInfo);
+            }
+        }
     }
 
     /// <summary>
