@@ -17,8 +17,9 @@ namespace Prisarix.Tests.Electrica
     /// <summary>
     /// Cancelling the technical task's spreadsheet import (AdvancedExcelTechTaskImporter, as the imported objects' editing
     /// window drives it): before each edit of a field the window has its value saved, and cancelling gives every field
-    /// the user edited the value it had before its first edit. The importer takes the technical task service from the
-    /// platform's container, so the test runs in the collection of the tests that set it.
+    /// the user edited the value it had before its first edit; the window's tree lists an existing entry with a changed
+    /// field under the updated positions. The importer takes the technical task service from the platform's container,
+    /// so the tests run in the collection of the tests that set it.
     /// </summary>
     [Collection(nameof(AdmissibilityCheckTests))]
     public sealed class TechTaskImportCancelTests
@@ -45,7 +46,7 @@ namespace Prisarix.Tests.Electrica
             importer.GetType().GetField("ChangedFieldsCache", BindingFlags.Instance | BindingFlags.NonPublic)!
                 .SetValue(importer, new Dictionary<object, List<ImportConflictField>>());
             var equipment = new Mock<IItem>();
-            var imported = new ImportedObject(new ImportObjectStatus { ObjectStatus = ImportObjectType.Existed }, equipment.Object);
+            var imported = new ImportedObject(new ImportObjectStatus { ObjectStatus = ImportObjectType.Update }, equipment.Object);
             var save = typeof(AdvancedExcelImporter).GetMethod("SaveCurrentFieldsValues", BindingFlags.Instance | BindingFlags.NonPublic)!;
             void Edit(string field, string value)
             {
@@ -61,6 +62,31 @@ namespace Prisarix.Tests.Electrica
             importer.CancelImport(root);
 
             Assert.Equal(("Насос", "5"), (values["NameTe"], values["Power"]));
+        }
+
+        [Fact]
+        public void An_existing_entry_with_a_changed_field_is_listed_under_the_updated_positions()
+        {
+            var type = new Mock<IItemType>();
+            type.SetupGet(t => t.ItemPropertes).Returns(new List<IItemProperty>());
+            var container = new TeContainerR2();
+            AdvancedExcelImporter importer;
+            using (new PlatformJoin(Type.EmptyTypes, (typeof(ITechTaskServiceR2), Mock.Of<ITechTaskServiceR2>(s => s.TeContainer == container))))
+            {
+                importer = (AdvancedExcelImporter)Activator.CreateInstance(
+                    typeof(ITechTaskServiceR2).Assembly.GetType("Prisarix.Electrica.TechTask.AdvancedExcelTechTaskImporter", true), type.Object);
+                importer.ImportProfile = new TechTaskImportProfile(type.Object, new TechnicalEquip[0], importer);
+            }
+            // an existing entry as the profile lists one whose imported power differs from its own
+            var changed = new ImportedObject(new ImportObjectStatus { ObjectStatus = ImportObjectType.Update, IsConflicted = true }, Mock.Of<IItem>());
+            ((TechTaskImportProfile)importer.ImportProfile).ObjectsToImportCache = new Dictionary<ImportedObject, List<ImportConflictField>>
+            {
+                [changed] = new List<ImportConflictField> { new ImportConflictField { DbFieldName = "Power", OldValue = "5", NewValue = "7" } },
+            };
+
+            var roots = (List<ItemComposite>)importer.GetType().GetMethod("CreateRoots", BindingFlags.Instance | BindingFlags.NonPublic)!.Invoke(importer, null);
+
+            Assert.Same(changed, Assert.Single(Assert.Single(roots).Children));
         }
     }
 }

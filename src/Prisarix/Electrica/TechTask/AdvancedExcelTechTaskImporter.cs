@@ -87,7 +87,7 @@ namespace Prisarix.Electrica.TechTask
             // ToList takes a snapshot so the cache can be changed inside the loop. Removed new and
             // deleted entries drop out here, so the accept step below neither adds nor deletes
             // them. Removed existing entries stay in the cache after their rollback.
-            foreach (var key in TechImportProfile.ObjectsToImportCache.Keys.Where(k => k.Status.ObjectStatus != ImportObjectType.Existed && k.Removed).ToList())
+            foreach (var key in TechImportProfile.ObjectsToImportCache.Keys.Where(k => k.Status.ObjectStatus != ImportObjectType.Update && k.Removed).ToList())
             {
                 TechImportProfile.ObjectsToImportCache.Remove(key);
             }
@@ -164,7 +164,7 @@ namespace Prisarix.Electrica.TechTask
                         ((ICollection<IItem>)newTEContainer.Children).Add(importedObjData.Key);
                         _techTaskServiceR2.TeContainer.TempNotImportedTeList.Add((TechnicalEquip)(object)importedObjData.Key.Object);
                         break;
-                    case ImportObjectType.Existed:
+                    case ImportObjectType.Update:
                         ((ICollection<IItem>)changedTEContainer.Children).Add(importedObjData.Key);
                         break;
                     case ImportObjectType.Deleted:
@@ -300,7 +300,7 @@ namespace Prisarix.Electrica.TechTask
             }
 
             var objToImport = TechImportProfile.ObjectsToImportCache.Keys.FirstOrDefault(k => k.Object == obj);
-            if (objToImport != null && objToImport.Status.ObjectStatus == ImportObjectType.Existed)
+            if (objToImport != null && objToImport.Status.ObjectStatus == ImportObjectType.Update)
             {
                 // The conflict flag is recomputed only for existing entries. This indexer requires
                 // the object to have a conflict-cache entry.
