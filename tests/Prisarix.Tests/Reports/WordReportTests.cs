@@ -83,6 +83,41 @@ namespace Prisarix.Tests.Reports
             }
         }
 
+        [Fact]
+        public void APropertyNameSplitOverRunsIsReplacedAndTheParagraphKeepsItsBreakAndBoldText()
+        {
+            string template = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".docx");
+            string result = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".docx");
+            using (var document = WordprocessingDocument.Create(template, DocumentFormat.OpenXml.WordprocessingDocumentType.Document))
+            {
+                document.AddMainDocumentPart().Document = new Document(new Body(
+                    new Paragraph(new Run(new Text("Desi")), new Run(new Text("gner")), new Run(new Break()),
+                        new Run(new RunProperties(new Bold()), new Text("signed"))),
+                    new Table(Row("Cable"))));
+            }
+
+            try
+            {
+                var session = OpenXmlWordSession.TryCreateWordSession(result);
+                Assert.True(session.AddDocument(template, null, true));
+                session.SetCustomProperty("Designer", "Ivanov");
+                session.ReleaseApplication();
+
+                using (var document = WordprocessingDocument.Open(result, false))
+                {
+                    var paragraph = document.MainDocumentPart.Document.Body.Elements<Paragraph>().Single();
+                    Assert.Equal("Ivanovsigned", string.Concat(paragraph.Descendants<Text>().Select(text => text.Text)));
+                    Assert.Single(paragraph.Descendants<Break>());
+                    Assert.Equal("signed", paragraph.Elements<Run>().Single(run => run.RunProperties?.Bold != null).InnerText);
+                }
+            }
+            finally
+            {
+                File.Delete(template);
+                File.Delete(result);
+            }
+        }
+
         private static Paragraph Field(string property, string shown) => new Paragraph(
             new Run(new FieldChar { FieldCharType = FieldCharValues.Begin }),
             new Run(new FieldCode(" DOCPROPERTY  " + property + "  \\* MERGEFORMAT ")),

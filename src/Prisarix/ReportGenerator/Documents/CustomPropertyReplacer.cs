@@ -43,16 +43,15 @@ public sealed class CustomPropertyReplacer
                 continue;
             }
 
-            // ToList takes a snapshot because ReplaceTextInParagraph removes and appends runs
-            // while the tree is being walked.
+            // ToList takes a snapshot of the paragraphs before their texts are rewritten.
             foreach (var paragraph in root.Descendants<Paragraph>().ToList())
             {
                 ReplaceTextInParagraph(paragraph, name, value);
             }
 
-            // Runs after the paragraph rewrite, so only fields whose begin, code and separate
-            // markers are still sibling runs are found here; a merged paragraph no longer has
-            // them.
+            // Runs after the paragraph rewrite, which leaves the field markers and codes in
+            // place; only fields whose begin, code and separate markers are sibling runs are
+            // found here.
             ReplaceDocPropertyFieldValues(name, value, root);
             ReplaceTextOccurrences(name, value, root);
         }
@@ -170,9 +169,9 @@ public sealed class CustomPropertyReplacer
     }
 
     /// <summary>
-    /// Joins the text of all runs so that a name split across several runs still matches. If it
-    /// matches, every direct run is replaced by one run that has the first run's properties. Other
-    /// formatting, and run content other than text such as breaks or field characters, is lost.
+    /// Joins the text of all runs so that a name split across several runs still matches. Only the
+    /// text of the name changes; the runs keep their formatting and their other content, such as
+    /// breaks, tabs, pictures or field characters.
     /// </summary>
     private static void ReplaceTextInParagraph(Paragraph paragraph, string name, string value)
     {
@@ -198,26 +197,22 @@ public sealed class CustomPropertyReplacer
             return;
         }
 
-        var updatedText = combinedText.Replace(name, value);
-
-        // The properties are cloned before the runs are removed, because the original node goes
-        // away together with its run.
-        var runProperties = runs.FirstOrDefault()?.RunProperties?.CloneNode(true) as RunProperties;
-
-        foreach (var run in runs)
+        // Occurrences as string.Replace finds them: left to right, none overlapping.
+        var starts = new List<int>();
+        for (var i = combinedText.IndexOf(name, StringComparison.Ordinal); i >= 0; i = combinedText.IndexOf(name, i + name.Length, StringComparison.Ordinal))
         {
-            paragraph.RemoveChild(run);
+            starts.Add(i);
         }
 
-        var newRun = new Run(new Text(updatedText));
-
-        if (runProperties != null)
+        // The value goes into the Text element where an occurrence starts and the rest of the
+        // name is cut from the elements it runs on into; the runs and their other content stay.
+        var offset = 0;
+        foreach (var text in allTextElements)
         {
-            newRun.PrependChild(runProperties);
+            var from = offset;
+            offset += text.Text.Length;
+            text.Text = string.Concat(text.Text.Select((c, i) => starts.Contains(from + i) ? value
+                : starts.Any(s => s < from + i && from + i < s + name.Length) ? string.Empty : c.ToString()));
         }
-
-        // Appended after any non-run children left in the paragraph, such as hyperlinks, so the
-        // text can change position relative to them.
-        paragraph.AppendChild(newRun);
     }
 }
