@@ -51,6 +51,43 @@ namespace Prisarix.Tests.Reports
         }
 
         [Fact]
+        public void ACellClearedAndGivenItsValueBackAsASpanningCellIsMergedHoldsThatValueOnce()
+        {
+            string template = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".docx");
+            string result = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".docx");
+            using (var document = WordprocessingDocument.Create(template, DocumentFormat.OpenXml.WordprocessingDocumentType.Document))
+            {
+                // the pattern row's cell holds a bold run without text
+                document.AddMainDocumentPart().Document = new Document(new Body(new Table(Row("Cable"),
+                    new TableRow(new TableCell(new Paragraph(new Run(new RunProperties(new Bold()))))))));
+            }
+
+            try
+            {
+                var session = OpenXmlWordSession.TryCreateWordSession(result);
+                Assert.True(session.AddDocument(template, null, true));
+                session.SetCellValue(session.TableRowCount, 1, "VVG 3x2.5\nreserve");
+                // as MsWordReportGenerator.MergeCells does for a cell with a span
+                string value = session.GetCellValue(session.TableRowCount, 1);
+                session.SetCellValue(session.TableRowCount, 1, string.Empty);
+                session.SetCellValue(session.TableRowCount, 1, value);
+                session.ReleaseApplication();
+
+                using (var document = WordprocessingDocument.Open(result, false))
+                {
+                    var row = document.MainDocumentPart.Document.Body.Descendants<TableRow>().Last();
+                    Assert.Equal("VVG 3x2.5reserve", string.Concat(row.Descendants<Text>().Select(text => text.Text)));
+                    Assert.Single(row.Descendants<Break>());
+                }
+            }
+            finally
+            {
+                File.Delete(template);
+                File.Delete(result);
+            }
+        }
+
+        [Fact]
         public void DocPropertyFieldsShowTheValuesOfTheirOwnProperties()
         {
             string template = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".docx");

@@ -217,9 +217,11 @@ namespace Prisarix.ReportGenerator.Documents
 					value = string.Empty;
 				}
 
-				// Writes into the first run of the cell, appending to the text it already has; a
-				// cell without runs gets a new run.
+				// Writes into the first run of the cell in place of the text and breaks it already
+				// has, so an empty value clears it; a cell without runs gets a new run.
 				var run = foundedCell.Descendants<Run>().FirstOrDefault() ?? GetNewCell(foundedCell);
+				run.RemoveAllChildren<Text>();
+				run.RemoveAllChildren<Break>();
 
 				ParseTextForOpenXml(run, value);
             }
@@ -260,8 +262,9 @@ namespace Prisarix.ReportGenerator.Documents
 				if (foundedCell == null)
 					return string.Empty;
 
-				// Throws, wrapped, if the cell has no Text element.
-				return foundedCell.Descendants<Text>().First().Text;
+				// The first run's text as SetCellValue writes it, a break read as a new line; throws,
+				// wrapped, if the cell has no run.
+				return string.Join(Environment.NewLine, foundedCell.Descendants<Run>().First().Elements<Text>().Select(t => t.Text));
 			}
 			catch (Exception e)
 			{
