@@ -80,13 +80,13 @@ namespace Prisarix.Data
 
 
             // The object side is updated only if the object was already built; an unloaded object
-            // picks the value up when it is next loaded.
+            // picks the value up when it is next loaded. A plain Id gives the record it names.
             if (dataObject != null && dataObject.IsObjectLoaded)
             {
                 if (op != null)
                     SetPropertyValue(dataObject.Object, op.Object);
 
-                else SetPropertyValue(dataObject.Object, null);
+                else SetPropertyValue(dataObject.Object, GetParentData(dataObject)?.Object);
             }
 
             if (MainImage)

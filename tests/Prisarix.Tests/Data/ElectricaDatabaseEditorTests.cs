@@ -7,6 +7,7 @@ using Microsoft.Win32;
 using Prisarix.Data;
 using Prisarix.Data.DataBaseMager;
 using Prisarix.ObjectLib.ESN.Db.DbImpl;
+using Prisarix.ObjectLib.WireCommon.Db.DbEnvironment;
 using Prisarix.Studio.Utils;
 using Xunit;
 
@@ -19,7 +20,8 @@ namespace Prisarix.Tests.Data
     /// the data model over the catalogue and opens the data folder, up to the database manager's window, a WPF window
     /// that Mono cannot show. Then a new database is made in the data folder as the program makes one, a copy of the
     /// installation's new database (the one the editor names), a record is added through the editor's data model and
-    /// saved, and the editor's record of that database opens it with the record in it.
+    /// saved, and the editor's record of that database opens it with the record in it; a record whose object is loaded
+    /// holds the record named by the Id its reference field is given.
     /// </summary>
     // It sets process-wide environment variables and runs a second domain: it runs after the others, alone.
     [Collection(nameof(ElectricaDatabaseEditorTests))]
@@ -63,6 +65,7 @@ namespace Prisarix.Tests.Data
                 string file = Path.Combine(_folder, "install", "data", "counters.sdf");
                 Assert.Equal(new[] { "CE-101" }, job.AddCounterAndReadBack(file, "CE-101"));
                 Assert.Equal("Cable counters", job.NameWhileClosed(file, "Cable counters"));
+                Assert.Equal("IP54", job.DegreeSetByIdOnALoadedCounter(Path.Combine(_folder, "install", "data", "degrees.sdf")));
                 Assert.Empty(job.Logged().Skip(1));
             }
             finally
@@ -140,6 +143,31 @@ namespace Prisarix.Tests.Data
                 catch (Exception e)
                 {
                     // the data layer's exceptions (the SQL Compact stand-in's among them) do not cross domains: their text does
+                    throw new InvalidOperationException(e.ToString());
+                }
+            }
+
+            /// <summary>The protection degree a counter already loaded holds after its field is given the degree record's Id.</summary>
+            public string DegreeSetByIdOnALoadedCounter(string file)
+            {
+                try
+                {
+                    DataBaseDocument.CopyDataBase(CwPlatform.ResolveNotNull<IDataBaseManager>().DefaultDbFileName, file, true);
+                    var loader = CwPlatform.ResolveNotNull<IGlbDbLoader>();
+                    var source = loader.DataBase.DataModel.CreateDataSource(loader.DbAssembly);
+                    source.Open(file);
+                    var degree = source.GetDataTypedSource(typeof(SafeDegree)).AddNewDataObject();
+                    ((SafeDegree)degree.Object).Degree = "IP54";
+                    degree.SaveObject(degree.Object, false);
+                    var row = source.GetDataTypedSource(typeof(DbElCounter)).AddNewDataObject();
+                    var counter = (DbElCounter)row.Object;
+                    row.DataType.DataFieldsParent.OfType<ReflectionDataFieldParent>().Single(f => f.Object.Name == nameof(DbElCounter.SafeDegree))
+                        .SetValue(row, degree.Id);
+                    source.Close();
+                    return counter.SafeDegree?.Degree;
+                }
+                catch (Exception e)
+                {
                     throw new InvalidOperationException(e.ToString());
                 }
             }
