@@ -121,11 +121,12 @@ internal sealed class PropertyMapper : IPropertyMapper
                     throw new InvalidOperationException("Family properties not prepared. Call Prepare method first.");
                 }
 
-                // If several properties share a field id, the last one wins.
+                // If several properties share a field id, the last one wins. Field ids are compared
+                // by value.
                 for (int i = 0; i < familyProperties.Count; i++)
                 {
                     var properties = familyProperties[i];
-                    if (properties.FieldId.DataFieldId == propertyValueMap.DataValueFieldId)
+                    if (properties.FieldId.DataFieldId.Equals(propertyValueMap.DataValueFieldId))
                     {
                         propertyValueMap.Map(properties);
                     }
