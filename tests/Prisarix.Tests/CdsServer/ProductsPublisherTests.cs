@@ -30,6 +30,12 @@ namespace Prisarix.Tests.CdsServer
             Assert.Equal(new Dictionary<string, bool> { ["power"] = true }, Publish("power"));
         }
 
+        [Fact]
+        public void APropertyTheRepositoryProductHasIsMatchedAlsoAfterOneItLacks()
+        {
+            Assert.Equal(new Dictionary<string, bool> { ["voltage"] = false, ["power"] = true }, Publish("voltage", "power"));
+        }
+
         /// <summary>Publishes a product with the values named; gives whether each is matched.</summary>
         private Dictionary<string, bool> Publish(params string[] values)
         {

@@ -58,7 +58,9 @@ internal sealed class ProductsPublisher : IProductsPublisher
             _resultOutput.ToOutput($"Failed to map key properties for product '{product.Id}'.", OutputLevel.Error);
         }
 
-        if(!propertyMapper.TryMap(product, productMap.PropertiesMap))
+        // Every ordinary property the product has is mapped, also after one it lacks, so that
+        // those are still written.
+        if(!propertyMapper.TryMap(product, productMap.PropertiesMap, mapAll: true))
         {
             // Failing to map ordinary properties is reported only as a warning, unlike key
             // properties.
