@@ -171,7 +171,7 @@ namespace Prisarix.Electrica.TechTask
                         ((ICollection<IItem>)removedTEContainer.Children).Add(importedObjData.Key);
                         break;
                     default:
-                        // Any status other than New, Existed or Deleted throws rather than leaving
+                        // Any status other than New, Update or Deleted throws rather than leaving
                         // an entry out of the tree.
                         throw new ArgumentOutOfRangeException();
                 }
