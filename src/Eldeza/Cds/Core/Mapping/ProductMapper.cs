@@ -78,7 +78,7 @@ internal sealed class ProductMapper : IProductMapper
             _propertyMapComparator.IsPropertyMapEqual(productMap.KeyPropertiesMap))
         {
             productMap.Map(product);
-            propertyMapper.TryMap(product, productMap.PropertiesMap);
+            propertyMapper.TryMap(product, productMap.PropertiesMap, mapAll: true);
             return true;
         }
 
