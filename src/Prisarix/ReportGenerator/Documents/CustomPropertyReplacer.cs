@@ -175,8 +175,7 @@ public sealed class CustomPropertyReplacer
     /// </summary>
     private static void ReplaceTextInParagraph(Paragraph paragraph, string name, string value)
     {
-        // An empty name would match every paragraph and collapse all of its runs, so it is
-        // skipped.
+        // An empty name would match every paragraph, so it is skipped.
         if (paragraph == null || string.IsNullOrEmpty(name))
         {
             return;
